@@ -1,0 +1,615 @@
+using Localization;
+using System;
+using System.Drawing;
+
+namespace App.Styling
+{
+	internal class CssConverter
+	{
+		/// <summary>
+		/// Every non-colour value, identifiers included, yields Transparent.
+		/// </summary>
+		public static Color ToColor(CssValue cssColor)
+		{
+			Color result;
+			if (cssColor.IsAbsoluteLength())
+			{
+				result = cssColor.GetColorValue();
+			}
+			else if (ErrorCode.Ident == cssColor.Kind)
+			{
+				if (27 == cssColor.GetIntValue())
+				{
+					result = Color.Transparent;
+				}
+				else
+				{
+					result = Color.Transparent;
+				}
+			}
+			else
+			{
+				result = Color.Transparent;
+			}
+			return result;
+		}
+
+		public static string ToFontFamilyName(CssValue cssFamily)
+		{
+			string result;
+			// GetStringValue returns an empty string, not null, for non-string kinds, so the Arial
+			// fallback applies only when a null was actually stored.
+			if (cssFamily.GetStringValue() == null)
+			{
+				result = "Arial";
+			}
+			else if (cssFamily.GetStringValue().IndexOf(",") != -1)
+			{
+				char[] separator = new char[]
+				{
+					',',
+					'|'
+				};
+				// A count of 1 returns the whole string as one element, so array[0] is the full
+				// list, not just the first family.
+				string[] array = cssFamily.GetStringValue().Split(separator, 1);
+				result = array[0];
+			}
+			else
+			{
+				result = cssFamily.GetStringValue();
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Keyword identifiers 0 to 8 map to fixed point sizes, for example 4 gives 18pt. Inputs
+		/// that cannot be resolved (Ex, unknown units, or Em or Percent without a parent) throw
+		/// rather than return a default.
+		/// </summary>
+		public static float ToFontSizePoints(CssValue cssFontSize, IStyleBase parentStyle)
+		{
+			float result;
+			switch (cssFontSize.Kind)
+			{
+			case ErrorCode.Ident:
+				switch (cssFontSize.GetIntValue())
+				{
+				case 0:
+					result = 7.5f;
+					return result;
+				case 1:
+					result = 10f;
+					return result;
+				case 2:
+					result = 12f;
+					return result;
+				case 3:
+					result = 13.5f;
+					return result;
+				case 4:
+					result = 18f;
+					return result;
+				case 5:
+					result = 24f;
+					return result;
+				case 6:
+					result = 36f;
+					return result;
+				case 7:
+					result = 12f;
+					return result;
+				case 8:
+					result = 10f;
+					return result;
+				default:
+					throw new ApplicationException(ResourceStrings.jej("CSSException6", "Font-size was specified in an unknown enumerated unit, not enough data to convert value."));
+				}
+			case ErrorCode.Inch:
+			{
+				float num = Units.InchesToTwips(cssFontSize.GetFloatValue());
+				// Twips are turned into points with a scale of 1, for example 1 inch goes to 1440
+				// twips and then to 72pt if TwipsToUnits divides by 20.
+				result = Units.TwipsToUnits(num, 1f);
+				return result;
+			}
+			case ErrorCode.Centimeter:
+			{
+				float num = Units.CentimetersToTwips(cssFontSize.GetFloatValue());
+				result = Units.TwipsToUnits(num, 1f);
+				return result;
+			}
+			case ErrorCode.Millimeter:
+			{
+				float num = Units.MillimetersToTwips(cssFontSize.GetFloatValue());
+				result = Units.TwipsToUnits(num, 1f);
+				return result;
+			}
+			case ErrorCode.Point:
+				result = cssFontSize.GetFloatValue();
+				return result;
+			case ErrorCode.Em:
+				if (parentStyle != null)
+				{
+					// Parent Width is used as the parent font size (ApplyFontChanges stores
+					// SizeInPoints there); for example a parent at 10 with 1.5em gives 15.
+					result = parentStyle.Width * cssFontSize.GetFloatValue();
+					return result;
+				}
+				throw new ApplicationException(ResourceStrings.jej("CSSException5", "Size was specified in EM height (relative to parent), not enough data to convert value."));
+			case ErrorCode.Pixel:
+				// Treats 96 pixels as 72 points, so 16px gives 12pt.
+				result = cssFontSize.GetFloatValue() * 0.75f;
+				return result;
+			case ErrorCode.Ex:
+				throw new ApplicationException(ResourceStrings.jej("CSSException7", "Font-size was specified in XHeight, not enough data to convert value."));
+			case ErrorCode.Percent:
+				if (parentStyle != null)
+				{
+					// The percent is multiplied unscaled, so the stored percent must already be a
+					// fraction for the result to be a size.
+					result = parentStyle.Width * cssFontSize.GetFloatValue();
+					return result;
+				}
+				throw new ApplicationException(ResourceStrings.jej("CSSException8", "Size was specified in Percent, and there's no parent, not enough data to convert value."));
+			}
+			throw new ApplicationException(ResourceStrings.jej("CSSException9", "Font-size was specified in an unknown unit, not enough data to convert value."));
+		}
+
+		public static CssValue FromFontStyle(Spacing fsValue)
+		{
+			Spacing spacing = fsValue;
+			CssValue result;
+			if (spacing != Spacing.Normal)
+			{
+				if (spacing != Spacing.Italic)
+				{
+					if (spacing != Spacing.Oblique)
+					{
+						result = new CssValue(ErrorCode.Inherit);
+					}
+					else
+					{
+						result = new CssValue(2, ErrorCode.Ident);
+					}
+				}
+				else
+				{
+					result = new CssValue(1, ErrorCode.Ident);
+				}
+			}
+			else
+			{
+				result = new CssValue(ErrorCode.Normal);
+			}
+			return result;
+		}
+
+		public static Spacing ToFontStyle(CssValue cssVal)
+		{
+			Spacing result;
+			if (cssVal.Kind != ErrorCode.Normal)
+			{
+				if (cssVal.Kind != ErrorCode.Ident)
+				{
+					result = Spacing.Inherit;
+				}
+				else
+				{
+					switch (cssVal.GetIntValue())
+					{
+					case 0:
+						result = Spacing.Normal;
+						return result;
+					case 1:
+						result = Spacing.Italic;
+						return result;
+					case 2:
+						result = Spacing.Oblique;
+						return result;
+					default:
+						result = Spacing.Inherit;
+						return result;
+					}
+				}
+			}
+			else
+			{
+				result = Spacing.Normal;
+			}
+			return result;
+		}
+
+		public static CssValue FromFontWeight(Scale fwValue)
+		{
+			switch (fwValue)
+			{
+			case Scale.Bold:
+				// Bold is written as 700 but ToFontWeight also maps identifier 2 to Bold, so
+				// either code reads back as Bold.
+				return new CssValue(700, ErrorCode.Ident);
+			case Scale.Bolder:
+				return new CssValue(1, ErrorCode.Ident);
+			case Scale.Inherit:
+				return new CssValue(ErrorCode.Inherit);
+			case Scale.Lighter:
+				return new CssValue(-1, ErrorCode.Ident);
+			case Scale.Normal:
+				return new CssValue(ErrorCode.Normal);
+			case Scale.W100:
+				return new CssValue(100, ErrorCode.Number);
+			case Scale.W200:
+				return new CssValue(200, ErrorCode.Number);
+			case Scale.W300:
+				return new CssValue(300, ErrorCode.Number);
+			case Scale.W400:
+				return new CssValue(400, ErrorCode.Number);
+			case Scale.W500:
+				return new CssValue(500, ErrorCode.Number);
+			case Scale.W600:
+				return new CssValue(600, ErrorCode.Number);
+			case Scale.W700:
+				return new CssValue(700, ErrorCode.Number);
+			case Scale.W800:
+				return new CssValue(800, ErrorCode.Number);
+			case Scale.W900:
+				return new CssValue(900, ErrorCode.Number);
+			default:
+				return new CssValue(ErrorCode.Inherit);
+			}
+		}
+
+		public static Scale ToFontWeight(CssValue cssVal)
+		{
+			switch (cssVal.Kind)
+			{
+			case ErrorCode.Ident:
+				switch (cssVal.GetIntValue())
+				{
+				case 2:
+					return Scale.Bold;
+				case 1:
+					return Scale.Bolder;
+				case -1:
+					return Scale.Lighter;
+				case 400:
+					return Scale.Normal;
+				case 700:
+					return Scale.Bold;
+				default:
+					return Scale.Inherit;
+				}
+			case ErrorCode.Number:
+				switch (cssVal.GetIntValue())
+				{
+				case 100:
+					return Scale.W100;
+				case 200:
+					return Scale.W200;
+				case 300:
+					return Scale.W300;
+				case 400:
+					return Scale.W400;
+				case 500:
+					return Scale.W500;
+				case 600:
+					return Scale.W600;
+				case 700:
+					return Scale.W700;
+				case 800:
+					return Scale.W800;
+				case 900:
+					return Scale.W900;
+				default:
+					return Scale.Inherit;
+				}
+			case ErrorCode.Normal:
+				return Scale.Normal;
+			default:
+				return Scale.Inherit;
+			}
+		}
+
+		public static Color ToColorOrTransparent(CssValue cssColor)
+		{
+			Color result;
+			if (cssColor.IsAbsoluteLength())
+			{
+				result = cssColor.GetColorValue();
+			}
+			else
+			{
+				result = Color.Transparent;
+			}
+			return result;
+		}
+
+		public static Level ToHorizontalAlign(CssValue cssAlign)
+		{
+			if (cssAlign.Kind == ErrorCode.Inherit)
+			{
+				return Level.Inherit;
+			}
+			if (ErrorCode.Ident == cssAlign.Kind)
+			{
+				switch (cssAlign.GetIntValue())
+				{
+				case 1:
+					return Level.Left;
+				case 2:
+					return Level.Right;
+				case 3:
+					return Level.Center;
+				case 4:
+					return Level.Justify;
+				case 6:
+					return Level.Center;
+				case 7:
+					return Level.Right;
+				default:
+					return Level.Inherit;
+				}
+			}
+			return Level.Inherit;
+		}
+
+		public static CssValue FromTextDecoration(Flags tdValue)
+		{
+			CssValue result;
+			// Non-empty flags are packed as underline 1, overline 2, line-through 4, blink 8;
+			// ToTextDecoration casts the integer straight back to Flags, so the round trip holds
+			// only if Flags uses those same bit values.
+			if (tdValue == Flags.None)
+			{
+				result = new CssValue(0, ErrorCode.Ident);
+			}
+			else if (tdValue == Flags.Inherit)
+			{
+				result = new CssValue(ErrorCode.Inherit);
+			}
+			else
+			{
+				int num = 0;
+				if ((tdValue & Flags.Blink) != Flags.None)
+				{
+					num |= 8;
+				}
+				if ((tdValue & Flags.LineThrough) != Flags.None)
+				{
+					num |= 4;
+				}
+				if ((tdValue & Flags.Overline) != Flags.None)
+				{
+					num |= 2;
+				}
+				if ((tdValue & Flags.Underline) != Flags.None)
+				{
+					num |= 1;
+				}
+				result = new CssValue(num, ErrorCode.Ident);
+			}
+			return result;
+		}
+
+		public static Flags ToTextDecoration(CssValue cssTD)
+		{
+			Flags result;
+			if (ErrorCode.None == cssTD.Kind)
+			{
+				result = Flags.None;
+			}
+			else
+			{
+				result = (Flags)cssTD.GetIntValue();
+			}
+			return result;
+		}
+
+		public static CssValue FromHorizontalAlign(Level taValue)
+		{
+			switch (taValue)
+			{
+			case Level.Center:
+				return new CssValue(3, ErrorCode.Ident);
+			case Level.Inherit:
+				return new CssValue(ErrorCode.Inherit);
+			case Level.Justify:
+				return new CssValue(4, ErrorCode.Ident);
+			case Level.Left:
+				return new CssValue(1, ErrorCode.Ident);
+			case Level.Right:
+				return new CssValue(2, ErrorCode.Ident);
+			default:
+				return new CssValue(ErrorCode.Inherit);
+			}
+		}
+
+		public static CssValue FromVerticalAlign(Density vaValue)
+		{
+			switch (vaValue)
+			{
+			case Density.Baseline:
+				return new CssValue(10, ErrorCode.Ident);
+			case Density.TextBottom:
+				return new CssValue(17, ErrorCode.Ident);
+			case Density.Inherit:
+				return new CssValue(ErrorCode.Inherit);
+			case Density.Middle:
+				return new CssValue(15, ErrorCode.Ident);
+			case Density.Sub:
+				return new CssValue(11, ErrorCode.Ident);
+			case Density.Super:
+				return new CssValue(12, ErrorCode.Ident);
+			case Density.Bottom:
+				return new CssValue(16, ErrorCode.Ident);
+			case Density.TextTop:
+				return new CssValue(14, ErrorCode.Ident);
+			case Density.Top:
+				return new CssValue(13, ErrorCode.Ident);
+			default:
+				return new CssValue(ErrorCode.Inherit);
+			}
+		}
+
+		public static Density ToVerticalAlign(CssValue cssVAlign)
+		{
+			Density result;
+			if (ErrorCode.Ident == cssVAlign.Kind)
+			{
+				switch (cssVAlign.GetIntValue())
+				{
+				case 10:
+					result = Density.Baseline;
+					return result;
+				case 11:
+					result = Density.Sub;
+					return result;
+				case 12:
+					result = Density.Super;
+					return result;
+				case 13:
+					result = Density.Top;
+					return result;
+				case 14:
+					result = Density.TextTop;
+					return result;
+				case 15:
+					result = Density.Middle;
+					return result;
+				case 17:
+					result = Density.TextBottom;
+					return result;
+				case 16:
+					result = Density.Bottom;
+					return result;
+				}
+			}
+			result = Density.Inherit;
+			return result;
+		}
+
+		public static CssValue FromWhiteSpace(Direction wsValue)
+		{
+			Direction direction = wsValue;
+			CssValue result;
+			if (direction != Direction.Inherit)
+			{
+				if (direction != Direction.Normal)
+				{
+					if (direction != Direction.Nowrap)
+					{
+						if (direction != Direction.Pre)
+						{
+							result = new CssValue(ErrorCode.Inherit);
+						}
+						else
+						{
+							result = new CssValue(1, ErrorCode.Ident);
+						}
+					}
+					else
+					{
+						result = new CssValue(2, ErrorCode.Ident);
+					}
+				}
+				else
+				{
+					result = new CssValue(ErrorCode.Normal);
+				}
+			}
+			else
+			{
+				result = new CssValue(ErrorCode.Inherit);
+			}
+			return result;
+		}
+
+		public static void ApplyFontChanges(IStyleBase rule, Font oldFont, Font newFont)
+		{
+			if (oldFont.Bold != newFont.Bold)
+			{
+				if (newFont.Bold)
+				{
+					rule.Shading = Scale.Bold;
+				}
+				else
+				{
+					rule.Shading = Scale.Normal;
+				}
+			}
+			if (oldFont.Italic != newFont.Italic)
+			{
+				if (newFont.Italic)
+				{
+					rule.Alignment = Spacing.Italic;
+				}
+				else
+				{
+					rule.Alignment = Spacing.Normal;
+				}
+			}
+			if (oldFont.SizeInPoints != newFont.SizeInPoints)
+			{
+				rule.Width = newFont.SizeInPoints;
+			}
+			if (oldFont.Strikeout != newFont.Strikeout)
+			{
+				if (newFont.Strikeout)
+				{
+					rule.Borders |= Flags.LineThrough;
+				}
+				else
+				{
+					// XOR clears the bit only because the old font had it set; that depends on
+					// Borders already matching oldFont.
+					rule.Borders ^= Flags.LineThrough;
+				}
+			}
+			if (oldFont.Underline != newFont.Underline)
+			{
+				if (newFont.Underline)
+				{
+					rule.Borders |= Flags.Underline;
+				}
+				else
+				{
+					rule.Borders ^= Flags.Underline;
+				}
+			}
+			if (oldFont.FontFamily.Name != newFont.FontFamily.Name)
+			{
+				rule.Text = newFont.FontFamily.Name;
+			}
+			if (oldFont.GdiCharSet != newFont.GdiCharSet)
+			{
+				// The character set is stored as its decimal text.
+				rule.Caption = newFont.GdiCharSet.ToString();
+			}
+		}
+
+		public static Direction ToWhiteSpace(CssValue cssWhiteSpace)
+		{
+			if (ErrorCode.Ident == cssWhiteSpace.Kind)
+			{
+				int result = cssWhiteSpace.GetIntValue();
+				// Identifiers other than 1 and 2 fall through and return Inherit.
+				if (result != 1)
+				{
+					if (result == 2)
+					{
+						return Direction.Nowrap;
+					}
+				}
+				else
+				{
+					return Direction.Pre;
+				}
+			}
+			if (ErrorCode.Normal == cssWhiteSpace.Kind)
+			{
+				return Direction.Normal;
+			}
+			return Direction.Inherit;
+		}
+	}
+}

@@ -1,0 +1,936 @@
+using System;
+
+namespace App.Styling
+{
+	/// <summary>
+	/// A style backed by a parsed CSS declaration; any property not set or set to inherit is
+	/// resolved from the parent style, but only when day() is true.
+	/// </summary>
+	internal class ElementStyle : IStyleBase
+	{
+		private StyleDeclaration declarationData;
+		private IStyleBase parentStyle;								// parent CSS Style	(there can only be one by position of creation only)
+		private bool fontDirty = true;
+		private System.Drawing.Font cachedFont = null;
+
+		private string styleClassName = string.Empty;			// external stylesheet class name
+		private StyleSheet ownerStyleSheet = null;
+		
+		/// <summary>
+		/// constructor with default
+		/// </summary>
+		public ElementStyle() 
+		{
+			declarationData = new StyleDeclaration();
+			parentStyle = null;
+			ownerStyleSheet = null;
+			styleClassName = string.Empty;
+		}
+
+		/// <summary>
+		/// constructor that takes the CSSText to be parsed and the ClassName for this Style Object
+		/// </summary>
+		/// <param name="cssText">string of CSS text to be parsed for this class</param>
+		/// <param name="className">string the pertains to what class this is</param>
+		/// <param name="parentStyleSheet">	reference to the parent stylesheet object </param>
+		public ElementStyle(string cssText, string className, StyleSheet parentStyleSheet)
+		{
+			styleClassName = className;
+			ownerStyleSheet = parentStyleSheet;
+
+			parentStyle = null;
+			declarationData = new StyleDeclaration();
+
+			// A null text leaves an empty declaration, and so does blank text, because parsing
+			// only runs when the trimmed text is non-empty.
+			if(cssText == null) {
+				return;
+			}
+
+			if(String.Empty != cssText.Trim()) 
+			{
+				CssParser parser = new CssParser();
+				parser.bte (cssText, declarationData);
+			}
+			return;
+		}
+
+
+		/// <summary>
+		/// Returns the CSS Style object parent
+		/// </summary>
+		public IStyleBase ParentStyle
+		{
+			get { return parentStyle; }
+			set { parentStyle = value; }
+		}
+
+		/// <summary>
+		/// Returns the name of the CSS class in the style sheet
+		/// </summary>
+		public string ClassName
+		{
+			get
+			{
+				return styleClassName;
+			}
+			set
+			{
+				styleClassName = value;
+			}
+		}
+
+
+		/// <summary>
+		/// Returns the parent style sheet.
+		/// </summary>
+		public StyleSheet ParentStyleSheet
+		{
+			get { return ownerStyleSheet; }
+		}
+
+		/// <summary>
+		/// Returns the datastore object used to store the key value pairs for the style/selector
+		/// </summary>
+		public StyleDeclaration Declaration
+		{
+			get { return declarationData; }
+			set { declarationData = value; }
+		}
+		
+
+		/// <summary>
+		/// Returns true when the font-family is not set or is inherited in the datastore;
+		/// without a datastore, returns whether there is a parent
+		/// </summary>
+		public bool HasFontFamily
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					// This is true when the value is absent (None) or marked inherit, so "Has"
+					// means the value comes from elsewhere, not that it is set here.
+					return (ErrorCode.None == declarationData.Font.azy.Kind) || (ErrorCode.ExplicitValueInherit == declarationData.Font.azy.Kind);
+				}
+
+				if(parentStyle != null)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+
+		/// <summary>
+		/// Returns the font-family property as a string
+		/// </summary>
+		public string FontFamily2
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					if((ErrorCode.None != declarationData.Font.azy.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.azy.Kind))
+					{
+						return CssConverter.ToFontFamilyName(declarationData.Font.azy);
+					}
+				}
+
+				// Inheritance needs both a parent and a parent OwnerSection; a parent with no
+				// OwnerSection is ignored here and empty is returned.
+				if(day())
+				{
+					return parentStyle.Text;
+				}
+				return string.Empty;
+			}
+			set
+			{
+				fontDirty = true;
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				declarationData.SetProperty(Encoding2.Font_Family, new CssValue(value, ErrorCode.String));
+			}
+		}
+
+
+		/// <summary>
+		/// Returns the language property "lang" as a string
+		/// </summary>
+		public string FontName
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					// This reads the Content store, not Font, yet the setter writes
+					// Encoding2.Language; the getter and setter go through different accessors.
+					if((ErrorCode.None != declarationData.Content.bai.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Content.bai.Kind))
+					{
+						return declarationData.Content.bai.GetStringValue();
+					}
+				}
+
+				if(day())
+				{
+					return parentStyle.Caption;
+				}
+				return string.Empty;
+			}
+			set
+			{
+				fontDirty = true;
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				declarationData.SetProperty(Encoding2.Language, new CssValue(value, ErrorCode.String));
+			}
+		}
+
+		/// <summary>
+		/// Returns true when the font-size is not set or is inherited in the datastore;
+		/// without a datastore, returns whether there is a parent.
+		/// Setting it to true clears the font-size in the datastore.
+		/// </summary>
+		public bool HasFontSize
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					return ((ErrorCode.None == declarationData.Font.bac.Kind) || (ErrorCode.ExplicitValueInherit == declarationData.Font.bac.Kind));
+				}
+
+				return parentStyle != null;
+			}
+			set
+			{
+				// Setting false does nothing; only true clears the stored size, and it does so by
+				// resetting Kind rather than removing the property.
+				if(value == true && declarationData != null)
+				{
+					declarationData.Font.bac.Kind = ErrorCode.None;
+				}
+			}
+		}
+
+
+		/// <summary>
+		/// Returns the floating point value for the current CSS font-size setting
+		/// </summary>
+		public float FontSize
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					if((ErrorCode.None != declarationData.Font.bac.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.bac.Kind))
+					{
+						// The parent is passed in so relative sizes can be resolved against it.
+						return CssConverter.ToFontSizePoints(declarationData.Font.bac, parentStyle);
+					}
+
+					// Unlike the other properties, this checks the parent directly and not through
+					// day(), so a parent without an OwnerSection still supplies the size.
+					if(parentStyle != null)
+					{
+						return parentStyle.Width;
+					}
+
+					// With no local size and no parent, the getter throws instead of returning a
+					// default; fetchParsedFontData catches this and falls back to 10.
+					throw new ApplicationException(Localization.ResourceStrings.jej("CSSException14","Font-size was not specified."));
+				}
+
+				if(parentStyle != null)
+				{
+					return parentStyle.Width;
+				}
+				
+				throw new ApplicationException(Localization.ResourceStrings.jej("CSSException15","There is no value in this instance nor the parent."));
+			}
+			set
+			{
+				fontDirty = true;
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				declarationData.SetProperty(Encoding2.Font_Size, new CssValue(value, ErrorCode.Points));
+			}
+		}
+
+
+		/// <summary>
+		/// Returns true when the font-style is not set or is inherited in the datastore;
+		/// without a datastore, returns whether there is a parent
+		/// </summary>
+		public bool HasFontStyle
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					return ((ErrorCode.None == declarationData.Font.azz.Kind) 
+						|| (ErrorCode.ExplicitValueInherit == declarationData.Font.azz.Kind));
+				}
+				else if (parentStyle != null)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+
+
+		/// <summary>
+		/// Returns true when the font-weight is not set or is inherited in the datastore;
+		/// without a datastore, returns whether there is a parent
+		/// </summary>
+		public bool HasFontWeight
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					return ((ErrorCode.None == declarationData.Font.bab.Kind) 
+						|| (ErrorCode.ExplicitValueInherit == declarationData.Font.bab.Kind));
+				}
+				else if (parentStyle != null)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+
+		/// <summary>
+		/// Returns true when the text-decoration is not set or is inherited in the datastore;
+		/// without a datastore, returns whether there is a parent
+		/// </summary>
+		public bool HasTextDecoration
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					return ((ErrorCode.None == declarationData.Border.azd.Kind)
+						|| (ErrorCode.ExplicitValueInherit == declarationData.Border.azd.Kind));
+				}
+				else if (parentStyle != null)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+
+
+		/// <summary>
+		/// Returns the font-style property value that is specified in the instance or on the parent.
+		/// default will be Normal
+		/// </summary>
+		public Spacing FontStyle
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					if((ErrorCode.None != declarationData.Font.azz.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.azz.Kind))
+					{
+						return CssConverter.ToFontStyle(declarationData.Font.azz);
+					}
+
+					// Both branches fall back the same way; Normal is the default when nothing is
+					// inherited.
+					if(day())
+					{
+						return parentStyle.Alignment;
+					}
+					
+					return Spacing.Normal;
+				}
+
+				if(day())
+				{
+					return parentStyle.Alignment;
+				}
+				return Spacing.Normal;
+			}
+			set
+			{
+				fontDirty = true;
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				declarationData.SetProperty(Encoding2.Font_Style, CssConverter.FromFontStyle(value));
+			}
+		}
+
+
+		/// <summary>
+		/// Returns the weight of the font.  normal, bolder, light, explictwieghtdetermined
+		/// </summary>
+		public Scale FontWeight
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					if((ErrorCode.None != declarationData.Font.bab.Kind)
+						&& (ErrorCode.ExplicitValueInherit != declarationData.Font.bab.Kind))
+					{
+						return CssConverter.ToFontWeight(declarationData.Font.bab);
+					}
+					else if(day())
+					{
+						return parentStyle.Shading;
+					}
+				}
+				else if(day())
+				{
+					return parentStyle.Shading;
+				}
+				return Scale.normal;
+			}
+			set
+			{
+				fontDirty = true;
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				declarationData.SetProperty(Encoding2.Font_Weight, CssConverter.FromFontWeight(value));
+			}
+		}
+
+
+		/// <summary>
+		/// Returns the text decorations done through css that pertain to this 
+		/// text.  This can be return NONE, OVERLINE, UNDERLINE, LINETHROUGH
+		/// </summary>
+		public Flags TextDecoration
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					if((ErrorCode.None != declarationData.Border.azd.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Border.azd.Kind))
+					{
+						return CssConverter.ToTextDecoration(declarationData.Border.azd);
+					}
+					else if(day())
+					{
+						return parentStyle.Borders;
+					}
+				}
+				else if(day())
+				{
+					return parentStyle.Borders;
+				}
+				return Flags.None;
+			}
+			set
+			{
+				fontDirty = true;
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				declarationData.SetProperty(Encoding2.Text_Decoration, CssConverter.FromTextDecoration(value));
+			}
+		}
+
+		/// <summary>
+		/// Returns a true font object that represents the font css representation.
+		/// If the font is not in any of the css nor on the parent a font object miust be passed from the outside.
+		/// </summary>
+		public System.Drawing.Font Font2
+		{
+			get
+			{
+				// The cache is rebuilt whenever a font-affecting setter has set fontDirty. Colour
+				// and alignment setters leave it alone because they don't change the font.
+				if(fontDirty == true || (cachedFont == null))
+				{
+					fetchParsedFontData();
+				}
+				
+				return cachedFont;				
+			}
+			set
+			{			
+				if((cachedFont == null) || (fontDirty == true))
+				{
+					fetchParsedFontData();
+				}
+
+				// The cache must be current before this call, because ApplyFontChanges receives
+				// the old font together with the new one.
+				CssConverter.ApplyFontChanges(this, cachedFont, value);
+			}
+		}
+
+		/// <summary>
+		/// Builds the font from the resolved properties. Any failure to get a size falls back to 10
+		/// points.
+		/// </summary>
+		private void fetchParsedFontData()
+		{
+			string sFamily = this.FontFamily2;
+
+			float fSize = 10.0f;
+			System.Drawing.FontStyle fs = 0;
+			try
+			{
+				fSize = this.FontSize;
+			}
+			catch(Exception e)
+			{
+				fSize = 10.0f;
+			}
+			Spacing faSyle = this.FontStyle;
+			Flags fcDecor = this.TextDecoration;
+			if(Spacing.Italic == faSyle)
+			{
+				fs |= System.Drawing.FontStyle.Italic;
+			}
+			// Text decoration is a bit set, so underline and line-through can both apply at once.
+			if(((int)Flags.Line_Through & (int)fcDecor) != 0)
+			{
+				fs |= System.Drawing.FontStyle.Strikeout;
+			}
+			if(((int)Flags.Underline & (int)fcDecor) != 0)
+			{
+				fs |= System.Drawing.FontStyle.Underline;
+			}
+
+			Scale weight = this.FontWeight;
+			switch(weight)
+			{
+				case Scale.Bold:
+					fs |= System.Drawing.FontStyle.Bold;
+					break;
+				case Scale.bolder:
+					fs |= System.Drawing.FontStyle.Bold;
+					break;
+				case Scale.normal:
+					break;
+				case Scale.lighter:
+					break;
+				default:
+					// Numeric weights are cast to Scale. For example, 700 or 900 gives Bold, while
+					// 600 does not.
+					if((int)weight >= 700)
+					{
+						fs |= System.Drawing.FontStyle.Bold;
+					}
+					break;
+			}
+
+			// The value passed as the GDI charset comes from the Language property when it parses
+			// as a byte. Otherwise it stays 1, and a parse failure is ignored.
+			byte byteAntiAlias = 1;
+			try
+			{
+				byteAntiAlias = 	byte.Parse(this.FontName);
+			}
+			catch(Exception e)
+			{
+			}
+			// The flag is cleared before the constructor runs, so if construction throws, the old
+			// cache stays and is treated as current.
+			fontDirty = false;
+			cachedFont = new System.Drawing.Font(sFamily, fSize, fs, System.Drawing.GraphicsUnit.Point, byteAntiAlias);
+		}
+
+		
+		/// <summary>
+		/// Returns true when the background color is not set or is inherited in the datastore;
+		/// without a datastore, returns whether there is a parent
+		/// </summary>
+		public bool HasBackgroundColor
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					return ((ErrorCode.None == declarationData.Background.azo.Kind) 
+						|| (ErrorCode.ExplicitValueInherit == declarationData.Background.azo.Kind));
+				}
+				else if (parentStyle != null)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+
+		/// <summary>
+		/// ReadWrite allows value to be set or it defaults to this style instance or the parent
+		/// </summary>
+		public System.Drawing.Color BackgroundColor
+		{
+			get
+			{
+				// The datastore is dereferenced before the null check below, so a null declaration
+				// throws here.
+				CssValue oCurrentColorDatum = declarationData.Background.azo;
+				if(declarationData != null)
+				{
+					bool boolTest = false;
+					if(ErrorCode.None == oCurrentColorDatum.Kind)
+					{
+						boolTest = true;
+					}
+					else if(ErrorCode.ExplicitValueInherit == oCurrentColorDatum.Kind)
+					{
+						boolTest = true;
+					}
+					if(!boolTest)
+					{
+						return CssConverter.ToColor(oCurrentColorDatum);
+					}
+					// Inherited from the parent's ForeColor member of IStyleBase.
+					if(day())
+					{
+						return parentStyle.ForeColor;
+					}
+					else
+					{
+						return System.Drawing.Color.Transparent;
+					}
+				}
+				else if(day())
+				{
+					return parentStyle.ForeColor;
+				}
+				else
+				{
+					return System.Drawing.Color.Transparent;
+				}
+			}
+			set
+			{
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				
+				// Transparent is stored by clearing the value, so the getter then falls back to
+				// the parent or to Transparent.
+				if(value == System.Drawing.Color.Transparent)
+				{
+					declarationData.Background.azo.Kind = ErrorCode.None;
+					return;
+				}
+						
+				string sCurrentColor = System.Drawing.ColorTranslator.ToHtml(value);
+				declarationData.SetProperty(Encoding2.Background_Color,  new CssValue(ErrorCode.ColorString, value, sCurrentColor));
+			}
+		}
+
+
+		/// <summary>
+		/// Returns true when the color is not set or is inherited in the datastore;
+		/// without a datastore, returns whether there is a parent
+		/// </summary>
+		public bool HasColor
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					return ((ErrorCode.None == declarationData.Background.azn.Kind) 
+						|| (ErrorCode.ExplicitValueInherit == declarationData.Background.azn.Kind));
+				}
+				else if (parentStyle != null)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+
+		/// <summary>
+		/// Returns ReadWrite Color which is the text color of the class or the parent if nothing is 
+		/// set.
+		/// </summary>
+		public System.Drawing.Color Color
+		{
+			get
+			{
+				// As in BackgroundColor, the datastore is dereferenced before it is checked for
+				// null.
+				CssValue oCurrentBackColorDatum = declarationData.Background.azn;
+				if(declarationData != null)
+				{
+					bool boolTest = (ErrorCode.None == oCurrentBackColorDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentBackColorDatum.Kind);
+					if(!boolTest)
+					{
+						return CssConverter.ToColorOrTransparent(oCurrentBackColorDatum);
+					}
+					if(day())
+					{
+						return parentStyle.BackColor;
+					}
+					else
+					{
+						return System.Drawing.Color.Transparent;
+					}
+				}
+				else if(day())
+				{
+					return parentStyle.BackColor;
+				}
+				else
+				{
+					return System.Drawing.Color.Transparent;
+				}
+			}
+			set
+			{
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				string sCurrentColor = System.Drawing.ColorTranslator.ToHtml(value);
+				declarationData.SetProperty(Encoding2.Color, new CssValue(ErrorCode.ColorString, value, sCurrentColor));
+			}
+		}
+		
+		
+		/// <summary>
+		/// Returns true when the vertical alignment is not set or is inherited in the datastore;
+		/// without a datastore, returns whether there is a parent
+		/// </summary>
+		public bool HasVisibility
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					CssValue oCurrentVertAlignDatum = declarationData.Border.azg;
+					return (ErrorCode.ExplicitValueInherit == oCurrentVertAlignDatum.Kind) || (ErrorCode.None == oCurrentVertAlignDatum.Kind);
+				}
+				else if (parentStyle != null)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+
+		/// <summary>
+		/// ReadWrite Property which gets the vertical alignment of text in theGraphElement.
+		/// ex: sub, super, baseline
+		/// </summary>
+		public Level Visibility
+		{
+			get
+			{
+				if(declarationData == null)
+				{
+					if(day())
+					{
+						return parentStyle.Quality;
+					}
+					return Level.baseline;
+				}
+				
+				CssValue oCurrentVertAlignDatum = declarationData.Border.azg;
+				bool boolTest = (ErrorCode.ExplicitValueInherit == oCurrentVertAlignDatum.Kind) || (ErrorCode.None == oCurrentVertAlignDatum.Kind);
+				if(!boolTest)
+				{
+					// Vertical-align reads go through the converter named ToHorizontalAlign; it
+					// must stay paired with FromHorizontalAlign in the setter.
+					return CssConverter.ToHorizontalAlign(oCurrentVertAlignDatum);
+				}
+				if(day())
+				{
+					return parentStyle.Quality;
+				}
+				return Level.baseline;
+			}
+			set
+			{
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				declarationData.SetProperty(Encoding2.Vertical_Align, CssConverter.FromHorizontalAlign(value));
+			}
+		}
+
+		/// <summary>
+		/// Returns true when the white space is not set or is inherited in the datastore;
+		/// without a datastore, returns whether there is a parent
+		/// </summary>
+		public bool HasPosition
+		{
+			get
+			{
+				if(declarationData != null)
+				{
+					CssValue oCurrentWhiteSpaceDatum = declarationData.Border.aze;
+					return (ErrorCode.None == oCurrentWhiteSpaceDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
+				}
+				else if (parentStyle != null)
+				{
+					return true;
+				}
+				return false;
+			}
+		}
+
+
+		/// <summary>
+		/// Returns the whitespace Present in the style/parent
+		/// </summary>
+		public Density Position
+		{
+			get
+			{
+				// If there is no datastore and no inheriting parent, this falls through and
+				// dereferences the null declaration.
+				if(declarationData == null && day())
+				{
+					return parentStyle.Pitch;
+				}
+
+				CssValue oCurrentWhiteSpaceDatum = declarationData.Border.aze;
+				bool boolTest = (ErrorCode.None == oCurrentWhiteSpaceDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
+				if(!boolTest)
+				{
+					return CssConverter.ToVerticalAlign(declarationData.Border.aze);
+				}
+				if(day())
+				{
+					return parentStyle.Pitch;
+				}
+				return Density.normal;
+			}
+			set
+			{
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				declarationData.SetProperty(Encoding2.White_Space,CssConverter.FromVerticalAlign(value));
+			}
+		}
+
+
+		/// <summary>
+		/// Returns the Text Alignment within the class
+		/// </summary>
+		public Direction TextAlign
+		{
+			get
+			{
+				if(declarationData == null && day())
+				{
+					return parentStyle.Orientation;
+				}
+
+				CssValue oCurrentTextAlignDatum = declarationData.Border.azl;
+				bool boolTest = (ErrorCode.None == oCurrentTextAlignDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentTextAlignDatum.Kind);
+				if(!boolTest)
+				{
+					return CssConverter.ToWhiteSpace(oCurrentTextAlignDatum);
+				}
+
+				// These are only reached for None or inherit kinds, because every other kind has
+				// already been converted above.
+				if(ErrorCode.UnknownParcel == oCurrentTextAlignDatum.Kind)
+				{
+					// A raw integer parcel maps 2 to Right and 1 to Center; any other value falls
+					// through to inheritance.
+					switch(oCurrentTextAlignDatum.GetIntValue())
+					{
+						case 2:
+							return Direction.Right;
+						case 1:
+							return Direction.Center;
+					}
+				}
+
+				if(ErrorCode.Number == oCurrentTextAlignDatum.Kind)
+				{
+					return Direction.None;
+				}
+
+				if(day())
+				{
+					return parentStyle.Orientation;
+				}
+				else
+				{
+					return Direction.Left;
+				}
+			}
+			set
+			{
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				declarationData.SetProperty(Encoding2.Text_Align,CssConverter.FromWhiteSpace(value));
+			}
+		}
+
+		
+		public string CssText
+		{
+			get
+			{
+				if (declarationData != null)
+				{
+					return declarationData.ToString();
+				}
+				else
+				{
+					return string.Empty;
+				}
+			}
+			set
+			{
+				// The setter assumes a datastore exists; it resets that datastore and reparses
+				// into it.
+				declarationData.Reset();
+				CssParser parser = new CssParser();
+				parser.bte(value,declarationData);
+			}
+		}
+
+		/// <summary>
+		/// This is true only when there is a parent and that parent has an OwnerSection. Most
+		/// getters use it as the condition for inheriting.
+		/// </summary>
+		private bool day()
+		{
+			if(parentStyle != null && parentStyle.OwnerSection != null)
+			{
+				return true;
+			}
+			return false;
+		}
+
+	}//END of class
+
+
+
+
+}//END of namespace

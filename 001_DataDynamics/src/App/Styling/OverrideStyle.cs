@@ -1,0 +1,695 @@
+using System;
+using System.Collections;
+using System.Drawing;
+
+namespace App.Styling
+{
+	/// <summary>
+	/// A style that keeps explicit overrides in a hashtable keyed by Encoding2. Anything not
+	/// present there is read from the parent style, falling back to a fixed default.
+	/// </summary>
+	internal class OverrideStyle : IStyleBase
+	{
+		private Hashtable styleData = new Hashtable(20);
+		private IStyleBase parentStyle = null;		// parent CSS Style	(there can only be one by position of creation only)
+		private StyleSheet ownerStyleSheet= null;
+		private StyleDeclaration declarationData = null;
+		private bool fontDirty = true;
+		private System.Drawing.Font cachedFont = null;
+
+		/// <summary>
+		/// constructor with default
+		/// </summary>
+		public OverrideStyle() 
+		{
+		}
+
+		/// <summary>
+		/// sets the parent style sheet
+		/// </summary>
+		/// <param name="parentStyleSheet">parent style sheet</param>
+		public void ApplyParentStyleSheet( StyleSheet parentStyleSheet) 
+		{
+			ownerStyleSheet= parentStyleSheet;
+			if(parentStyleSheet != null) {
+				// The parent is looked up by StyleName, which itself reads the current parent, so
+				// whatever parent is already set decides the name used.
+				parentStyle = parentStyleSheet.GetStyle( StyleName);
+			}
+			fontDirty = true;
+		}
+
+		private void addColorData(Encoding2 eProp, System.Drawing.Color oColor, string sColor) 
+		{
+			StyleInfo oTempDataBean = new StyleInfo();
+			oTempDataBean.Color = oColor;
+			oTempDataBean.Name = sColor;
+			// Remove comes before Add because Hashtable.Add throws on a duplicate key; this gives
+			// replace semantics.
+			styleData.Remove(eProp);
+			styleData.Add(eProp, oTempDataBean);
+			return;
+		}
+
+		private void addStyleDatum(Encoding2 eProp, int iVal) 
+		{
+			StyleInfo oTempDataBean = new StyleInfo();
+			oTempDataBean.Index = iVal;
+			styleData.Remove(eProp);
+			styleData.Add(eProp, oTempDataBean);
+			return;
+		}
+
+		private void addStyleDatum(Encoding2 eProp, bool bVal) 
+		{
+			StyleInfo oTempDataBean = new StyleInfo();
+			oTempDataBean.Enabled = bVal;
+			styleData.Remove(eProp);
+			styleData.Add(eProp, oTempDataBean);
+			return;
+		}
+
+		private void addStyleDatum(Encoding2 eProp, float fVal) 
+		{
+			StyleInfo oTempDataBean = new StyleInfo();
+			oTempDataBean.Size = fVal;
+			styleData.Remove(eProp);
+			styleData.Add(eProp, oTempDataBean);
+			return;
+		}
+
+		private void addStyleDatum(Encoding2 eProp, string sVal) 
+		{
+			StyleInfo oTempDataBean = new StyleInfo();
+			oTempDataBean.Name = sVal;
+			styleData.Remove(eProp);
+			styleData.Add(eProp, oTempDataBean);
+			return;
+		}
+
+		private bool fetchStyleDatum(Encoding2 eProp, ref StyleInfo modData) 
+		{
+			// A missing key gives null from Hashtable, so this returns false and modData is left
+			// untouched.
+			object oObj = styleData[eProp];
+			if(oObj != null) 
+			{
+				modData = (StyleInfo)oObj;
+				return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// Returns a true font object that represents the font css representation.
+		/// If the font is not in any of the css nor on the parent a font object miust be passed from the outside.
+		/// </summary>
+		public System.Drawing.Font Font3
+		{
+			get
+			{
+				if(fontDirty == true || (cachedFont == null))
+				{
+					fetchParsedFontData();
+				}
+				
+				return cachedFont;				
+			}
+			set
+			{			
+				if((cachedFont == null) || (fontDirty == true))
+				{
+					fetchParsedFontData();
+				}
+
+				CssConverter.ApplyFontChanges(this, cachedFont, value);
+			}
+		}
+
+		public Direction TextAlign
+		{
+			get
+			{
+				StyleInfo modData = new StyleInfo();
+				if(fetchStyleDatum(Encoding2.Text_Align, ref modData)) 
+				{
+					return (Direction)modData.Index;
+				}
+				if(parentStyle != null) 
+				{
+					return parentStyle.Orientation;
+				}
+				return Direction.Left;
+			}
+			set
+			{
+				addStyleDatum(Encoding2.Text_Align, (int)value);
+			}
+		}
+		
+		public Density Position
+		{
+			get
+			{
+				StyleInfo modData = new StyleInfo();
+				if(fetchStyleDatum(Encoding2.White_Space, ref modData)) 
+				{
+					return (Density)modData.Index;
+				}
+				if(parentStyle != null) 
+				{
+					return parentStyle.Pitch;
+				}
+				return Density.normal;
+			}
+			set
+			{
+				addStyleDatum(Encoding2.White_Space, (int)value);
+			}
+		}
+
+		public Flags TextDecoration
+		{
+			get
+			{
+				StyleInfo modData = new StyleInfo();
+				if(fetchStyleDatum(Encoding2.Text_Decoration, ref modData)) 
+				{
+					return (Flags)modData.Index;
+				}
+				if(parentStyle != null) 
+				{
+					return parentStyle.Borders;
+				}
+				return Flags.None;
+			}
+			set
+			{
+				fontDirty = true;
+				addStyleDatum(Encoding2.Text_Decoration, (int)value);
+			}
+		}
+		
+		public Level Visibility
+		{
+			get
+			{
+				StyleInfo modData = new StyleInfo();
+				if(fetchStyleDatum(Encoding2.Vertical_Align, ref modData)) 
+				{
+					return (Level)modData.Index;
+				}
+				if(parentStyle != null) 
+				{
+					return parentStyle.Quality;
+				}
+				return Level.baseline;
+			}
+			set
+			{
+				addStyleDatum(Encoding2.Vertical_Align, (int)value);
+			}
+		}
+		
+		public System.Drawing.Color Color
+		{
+			get
+			{
+				StyleInfo modData = new StyleInfo();
+				if(fetchStyleDatum(Encoding2.Color, ref modData)) 
+				{
+					return modData.Color;
+				}
+				if(parentStyle != null) 
+				{
+					return parentStyle.BackColor;
+				}
+				// Unlike ElementStyle, which defaults to Transparent, text colour here defaults to
+				// Black.
+				return System.Drawing.Color.Black;
+			}
+			set
+			{
+				// Empty and Transparent both mean "not overridden", so the entry is removed and
+				// the colour is inherited again.
+				if(System.Drawing.Color.Empty == value || System.Drawing.Color.Transparent == value)
+				{
+					if(styleData != null)
+					{
+						styleData.Remove(Encoding2.Color);
+					}
+					if(declarationData != null)
+					{
+						declarationData.RemoveFromOrder((int)Encoding2.Color);
+					}
+					return;
+				}
+				string sColor;
+				// HotTrack is stored by its name so it stays a system colour rather than becoming
+				// a fixed hex value.
+				if(SystemColors.HotTrack == value)
+					sColor = "Hottrack";	
+				else 
+					sColor = ColorTranslator.ToHtml(value);
+				addColorData(Encoding2.Color, value, sColor);
+			}
+		}
+		
+		public Scale FontWeight
+		{
+			get
+			{
+				StyleInfo modData = new StyleInfo();
+				if(fetchStyleDatum(Encoding2.Font_Weight, ref modData)) 
+				{
+					return (Scale)modData.Index;
+				}
+				if(parentStyle != null) 
+				{
+					return parentStyle.Shading;
+				}
+				return Scale.normal;
+			}
+			set
+			{
+				fontDirty = true;
+				addStyleDatum(Encoding2.Font_Weight, (int)value);
+			}
+		}
+		
+		public Spacing FontStyle
+		{
+			get
+			{
+				StyleInfo modData = new StyleInfo();
+				if(fetchStyleDatum(Encoding2.Font_Style, ref modData)) 
+				{
+					return (Spacing)modData.Index;
+				}
+				if(parentStyle != null) 
+				{
+					return parentStyle.Alignment;
+				}
+				return Spacing.Normal;
+			}
+			set
+			{
+				fontDirty = true;
+				addStyleDatum(Encoding2.Font_Style, (int)value);
+			}
+		}
+		
+		public float FontSize
+		{
+			get
+			{
+				StyleInfo modData = new StyleInfo();
+				if(fetchStyleDatum(Encoding2.Font_Size, ref modData)) 
+				{
+					return modData.Size;
+				}
+				if(parentStyle != null) 
+				{
+					return parentStyle.Width;
+				}
+				return 10.0f;
+			}
+			set
+			{
+				fontDirty = true;
+				addStyleDatum(Encoding2.Font_Size, value);
+			}
+		}
+	
+		public string FontFamily3
+		{
+			get
+			{
+				StyleInfo modData = new StyleInfo();
+				if(fetchStyleDatum(Encoding2.Font_Family, ref modData)) 
+				{
+					return modData.Name;
+				}
+				if(parentStyle != null) 
+				{
+					return parentStyle.Text;
+				}
+				return string.Empty;
+			}
+			set
+			{
+				fontDirty = true;
+				// A null or empty family removes the override so the family is inherited again.
+				if(value == null || value == string.Empty) 
+				{
+					styleData.Remove(Encoding2.Font_Family);
+					return;
+				}
+				addStyleDatum(Encoding2.Font_Family, value);
+			}
+		}
+		
+		public string FontName
+		{
+			get
+			{
+				StyleInfo modData = new StyleInfo();
+				if(fetchStyleDatum(Encoding2.Language, ref modData)) 
+				{
+					return modData.Name;
+				}
+				if(parentStyle != null) 
+				{
+					return parentStyle.Caption;
+				}
+				return string.Empty;
+			}
+			set
+			{
+				fontDirty = true;
+				if(value == null || value == string.Empty) 
+				{
+					styleData.Remove(Encoding2.Language);
+					return;
+				}
+				addStyleDatum(Encoding2.Language, value);
+			}
+		}
+		
+		public StyleDeclaration Declaration
+		{
+			get { return declarationData; }
+		}
+		
+		public string StyleName
+		{
+			get
+			{
+				if(parentStyle != null) 
+				{
+					return parentStyle.Language;
+				}
+				return "Normal";
+			}
+			set
+			{
+				// An empty name, or a name the sheet doesn't know, falls back to the "Normal"
+				// style. This requires ownerStyleSheet to be set, and a null value is passed
+				// straight to GetStyle.
+				if(string.Empty == value) 
+				{
+					parentStyle = ownerStyleSheet.GetStyle("Normal");
+				} 
+				else 
+				{
+					parentStyle = ownerStyleSheet.GetStyle(value);
+					if(parentStyle == null)
+					{
+						parentStyle = ownerStyleSheet.GetStyle("Normal");
+					}
+				}
+				fontDirty = true;
+			}
+		}
+		
+		public System.Drawing.Color BackgroundColor
+		{
+			get
+			{
+				StyleInfo modData = new StyleInfo();
+				if(fetchStyleDatum(Encoding2.Background_Color, ref modData)) 
+				{
+					return modData.Color;
+				}
+				if(parentStyle != null) 
+				{
+					return parentStyle.ForeColor;
+				}
+				return System.Drawing.Color.Transparent;
+			}
+			set
+			{
+				if(System.Drawing.Color.Empty == value || System.Drawing.Color.Transparent == value) 
+				{
+					if(declarationData != null) 
+					{
+						declarationData.RemoveFromOrder((int)Encoding2.Background_Color);
+					}
+					styleData.Remove(Encoding2.Background_Color);
+					return;
+				}
+				string sColor;
+				if(SystemColors.HotTrack == value)
+					sColor = "Hottrack";	
+				else 
+					sColor = ColorTranslator.ToHtml(value);
+				addColorData(Encoding2.Background_Color, value, sColor);
+			}
+		}
+
+		public IStyleBase ParentStyle
+		{
+			get { return parentStyle; }
+			set { parentStyle = value; }
+		}
+
+		public string CssText
+		{
+			get {
+				if(declarationData == null) {
+					if(styleData == null || styleData.Count == 0) {return "";}
+				}
+
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+					declarationData.Reset();
+				}
+
+				object oObj;
+
+				StyleInfo modData;
+				// Override entries are written on top of the existing declaration, which is not
+				// reset, so properties parsed earlier and never overridden stay in the output.
+				foreach(Encoding2 property in styleData.Keys)
+				{
+					oObj = styleData[property];
+					modData = (StyleInfo)oObj;
+					switch(property)	
+					{
+						case Encoding2.Background_Color:
+							declarationData.SetProperty(property,new CssValue(ErrorCode.ColorString,modData.Color,modData.Name));
+							break;
+						case Encoding2.Color:
+							System.Drawing.Color oC = modData.Color;
+							ColorTranslator.ToHtml(oC);
+							declarationData.SetProperty(property,new CssValue(ErrorCode.ColorString,modData.Color,modData.Name));
+							break;
+						case Encoding2.Font_Family:
+							declarationData.SetProperty(property,new CssValue(modData.Name, ErrorCode.String));
+							break;
+						case Encoding2.Font_Size:
+							declarationData.SetProperty(property,new CssValue(modData.Size, ErrorCode.Points));
+							break;
+						case Encoding2.Font_Style:
+							declarationData.SetProperty(property,CssConverter.FromFontStyle((Spacing)modData.Index));
+							break;
+						case Encoding2.Font_Weight:
+							declarationData.SetProperty(property,CssConverter.FromFontWeight((Scale)modData.Index));
+							break;
+						case Encoding2.Text_Align:
+							declarationData.SetProperty(property,CssConverter.FromWhiteSpace((Direction)modData.Index));
+							break;
+						case Encoding2.Text_Decoration:
+							declarationData.SetProperty(property,CssConverter.FromTextDecoration((Flags)modData.Index));
+							break;
+						case Encoding2.Vertical_Align:
+							declarationData.SetProperty(property,CssConverter.FromHorizontalAlign((Level)modData.Index));
+							break;
+						case Encoding2.White_Space:
+							declarationData.SetProperty(property,CssConverter.FromVerticalAlign((Density)modData.Index));
+							break;
+						case Encoding2.Language:
+							declarationData.SetProperty(property,new CssValue(modData.Name, ErrorCode.String));
+							break;
+					}
+				}
+				return declarationData.ToString();
+			}
+
+			set 
+			{
+				fontDirty = true;
+				if(declarationData == null) 
+				{
+					declarationData = new StyleDeclaration();
+				}
+				// The declaration and the override table are both cleared so only the new text
+				// remains. Each parsed property is then copied into the table in its parse order.
+				declarationData.Reset();
+				styleData.Clear();
+				CssParser parser = new CssParser();
+				parser.bte(value,declarationData);
+				ArrayList oParceldStore = declarationData.PropertyOrder;
+				Encoding2 eDatum = Encoding2.UNKNOWN;
+				int count = oParceldStore.Count;
+				for(int c = 0 ; c < count ; c++)
+				{
+					eDatum = (Encoding2)oParceldStore[c];
+					string sColor;
+					System.Drawing.Color oColor;
+					CssValue eCpvTemp;
+					switch(eDatum)
+					{
+						case Encoding2.Background_Color:
+							eCpvTemp = declarationData.GetProperty(eDatum);
+							oColor = CssConverter.ToColor(eCpvTemp);
+							// A transparent background keeps the name "Transparent" rather than
+							// the parsed string.
+							sColor = (oColor == System.Drawing.Color.Transparent ) ? "Transparent" : eCpvTemp.GetStringValue();
+							addColorData(eDatum, oColor, sColor);
+							break;
+						case Encoding2.Color:
+							eCpvTemp = declarationData.GetProperty(eDatum);
+							oColor = CssConverter.ToColorOrTransparent(eCpvTemp);
+							sColor = eCpvTemp.GetStringValue();
+							addColorData(eDatum, oColor, sColor);
+							break;
+						case Encoding2.Font_Family:
+							addStyleDatum(eDatum, CssConverter.ToFontFamilyName(declarationData.GetProperty(eDatum)));
+							break;
+						case Encoding2.Font_Size:
+							// The size is converted to points once here, against the current
+							// parent; a later parent change doesn't rescale it.
+							addStyleDatum(eDatum, CssConverter.ToFontSizePoints(declarationData.GetProperty(eDatum), parentStyle));
+							break;
+						case Encoding2.Font_Style:
+							addStyleDatum(eDatum, (int)CssConverter.ToFontStyle(declarationData.GetProperty(eDatum)));
+							break;
+						case Encoding2.Font_Weight:
+							addStyleDatum(eDatum, (int)CssConverter.ToFontWeight(declarationData.GetProperty(eDatum)));
+							break;
+						case Encoding2.Language:
+							addStyleDatum(eDatum, declarationData.GetProperty(eDatum).GetStringValue());
+							break;
+						case Encoding2.Text_Align:
+							addStyleDatum(eDatum, (int)CssConverter.ToWhiteSpace(declarationData.GetProperty(eDatum)));
+							break;
+						case Encoding2.Text_Decoration:
+							addStyleDatum(eDatum, (int)CssConverter.ToTextDecoration(declarationData.GetProperty(eDatum)));
+							break;
+						case Encoding2.Vertical_Align:
+							addStyleDatum(eDatum, (int)CssConverter.ToHorizontalAlign(declarationData.GetProperty(eDatum)));
+							break;
+						case Encoding2.White_Space:
+							addStyleDatum(eDatum, (int)CssConverter.ToVerticalAlign(declarationData.GetProperty(eDatum)));
+							break;
+					}
+				}
+			}
+		}
+
+		public StyleSheet ParentStyleSheet
+		{
+			get { return ownerStyleSheet; }
+			set { ownerStyleSheet = value; }
+		}
+
+		private void fetchParsedFontData()
+		{
+			string sFamily = this.FontFamily3;
+
+			float fSize = 10.0f;
+			System.Drawing.FontStyle fs = 0;
+			try
+			{
+				fSize = this.FontSize;
+			}
+			catch(Exception e)
+			{
+				fSize = 10.0f;
+			}
+
+			Spacing faSyle = this.FontStyle;
+			Flags fcDecor = this.TextDecoration;
+			if(Spacing.Italic == faSyle)
+			{
+				fs |= System.Drawing.FontStyle.Italic;
+			}
+			if(((int)Flags.Line_Through & (int)fcDecor) != 0)
+			{
+				fs |= System.Drawing.FontStyle.Strikeout;
+			}
+			if(((int)Flags.Underline & (int)fcDecor) != 0)
+			{
+				fs |= System.Drawing.FontStyle.Underline;
+			}
+
+			Scale weight = this.FontWeight;
+			switch(weight)
+			{
+				case Scale.Bold:
+					fs |= System.Drawing.FontStyle.Bold;
+					break;
+				case Scale.bolder:
+					fs |= System.Drawing.FontStyle.Bold;
+					break;
+				case Scale.normal:
+					break;
+				case Scale.lighter:
+					break;
+				default:
+					if((int)weight >= 700)
+					{
+						fs |= System.Drawing.FontStyle.Bold;
+					}
+					break;
+			}
+			byte byteAntiAlias = 1;
+			string[] familyParts;
+
+			try
+			{
+				if(this.FontName != null && this.FontName.Length > 0)
+				{
+					byteAntiAlias = byte.Parse(this.FontName);
+				}
+			}
+			catch(Exception e)
+			{
+			}
+			
+			fontDirty = false;
+			// Only the first entry of a comma-separated family list is used. Quotes and spaces are
+			// then trimmed, so for example "'Segoe UI', Arial" becomes Segoe UI.
+			familyParts = sFamily.Split(new char[]{','});
+
+			if(familyParts.Length > 0)
+			{
+				sFamily = familyParts[0];
+			}
+			
+			sFamily = sFamily.Trim(new char[]{'\'','\"',' '});
+
+			try
+			{
+				cachedFont = new System.Drawing.Font(sFamily, fSize, fs, System.Drawing.GraphicsUnit.Point, byteAntiAlias);
+			}
+			catch(Exception e)
+			{
+				// If the family cannot be created, this retries with Arial and without the
+				// charset. If that also fails, the cache stays null while fontDirty is already
+				// false.
+				try
+				{
+					cachedFont = new System.Drawing.Font("Arial", fSize, fs, System.Drawing.GraphicsUnit.Point);
+				}
+				catch(Exception d)
+				{
+					cachedFont = null;
+				}
+			}
+		}
+
+	}
+}

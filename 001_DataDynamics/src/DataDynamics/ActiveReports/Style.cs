@@ -1,0 +1,342 @@
+using System.Drawing;
+using App.Styling;
+
+namespace DataDynamics.ActiveReports
+{
+
+	/// <summary>
+	/// Summary description for Style.
+	/// </summary>
+	public class Style
+	{
+		private IStyleBase _rule;
+
+		/// <summary>
+		/// The wrapper holds the rule itself, so changes through it reach the style sheet directly.
+		/// </summary>
+		internal Style(IStyleBase rule)
+		{
+			_rule = rule;
+		}
+
+		/// <summary>
+		/// Gets the parent style.
+		/// </summary>
+		public Style Parent
+		{
+			get
+			{
+				// Each call creates a new wrapper, so two reads of Parent are not reference-equal.
+				if (_rule.Parent != null)
+					return new Style(_rule.Parent);
+				else
+					return null;
+			}
+		}
+
+		/// <summary>
+		/// Gets the style name.
+		/// </summary>
+		public string Name
+		{
+			get{return _rule.Language;}
+		}
+
+
+		/// <summary>
+		/// Gets/Sets the style value for output.
+		/// </summary>
+		public string Value
+		{
+			get{return _rule.FontFamily;}
+			set{_rule.FontFamily = value;}
+		}
+
+		/// <summary>
+		/// Gets/sets font name in style.
+		/// </summary>
+		public object FontName
+		{
+			//If Font name was not assigned, return null.
+			get
+			{
+				// The cast throws InvalidCastException if the rule is not an ElementStyle.
+				ElementStyle rule = (ElementStyle)this._rule;
+				return rule.HasFontFamily? null:this._rule.Text;
+			}
+			set
+			{
+				this._rule.Text = (value as string);
+			}
+		}
+
+		/// <summary>
+		/// Gets/sets font size (float) in style.
+		/// </summary>
+		public object FontSize
+		{
+			//If font size was not assigned, return null.
+			get
+			{
+                ElementStyle rule = (ElementStyle)this._rule;
+                return rule.HasFontSize? null:(object)(this._rule.Width);
+			}
+			set
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				// A null value resets the size; any other value must be a boxed float or the cast
+				// throws.
+				if (value == null)
+					rule.HasFontSize = true;
+				else
+					this._rule.Width = (float)value;
+			}
+		}
+
+		/// <summary>
+		/// Gets/Sets bold in font style.
+		/// When user sets this property to null, the bold setting is cleared,
+		/// user can also set Bold = true to set font to bold.
+		/// If font bold was not assigned, return null.
+		/// </summary>
+		public object FontBold
+		{
+			get
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				if (rule.HasFontWeight)
+					return null;
+				return this._rule.Shading == Scale.Bold? true : false;
+			}
+			set
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				// A null value clears the weight; a non-null value must be a bool.
+				if (value == null)
+					//If font bold was null, clear the font weight.
+					rule.FontWeight = Scale.NotSet;
+				else
+					rule.FontWeight = (bool)value == true? Scale.Bold : Scale.Normal;
+			}
+		}
+
+		/// <summary>
+		/// Gets/Sets the italic in font style. When user sets this property to True,
+		/// the font will display as italic.  When user sets this property to null,
+		/// the italic setting is cleared.
+		/// If font bold was not assigned, return null.
+		/// </summary>
+		public object FontItalic
+		{
+			get
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				if (rule.HasFontStyle)
+					return null;
+				return ((this._rule.Alignment & Spacing.Italic) != 0) ? true : false;
+			}
+			set
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				if (value == null)
+					rule.FontStyle = Spacing.NotSet;
+				else
+					rule.FontStyle = (bool)value ? Spacing.Italic : Spacing.Normal;
+			}
+		}
+
+		/// <summary>
+		/// Gets/sets underline in font style. When user sets this property to True,
+		/// the font will be drawn a line under characters.
+		/// When user sets this property to null, the text decoration is cleared.
+		/// If font bold was not assigned, return null.
+		/// </summary>
+		public object FontUnderline
+		{
+			get
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				if (rule.HasTextDecoration)
+					return null;
+				return ((this._rule.Borders & Flags.Underline)!=0) ? true : false ;
+			}
+			set
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				if (value == null)
+					rule.TextDecoration = Flags.NotSet;
+				else
+				{
+					// Setting underline keeps any line-through already present, because both share
+					// one decoration value.
+					Flags newStyle =this._rule.Borders;
+					Flags tmp = (bool)value? Flags.Underline :Flags.None;
+					if ((newStyle & Flags.LineThrough) != 0)
+						tmp |= Flags.LineThrough;
+					rule.TextDecoration = tmp;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets/sets the strikethrough in font style. When user sets this property to True,
+		/// the font will be strikethrough when it is drawn.
+		/// When user sets this property to null, the text decoration is cleared.
+		/// If strikethrough was not assigned, return null.
+		/// </summary>
+		public object FontStrikeThrough
+		{
+			get
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				if (rule.HasTextDecoration)
+					return null;
+				return ((this._rule.Borders & Flags.LineThrough)!=0) ? true : false ;
+			}
+			set
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				if (value == null)
+					rule.TextDecoration = Flags.NotSet;
+				else
+				{
+					// Setting strikethrough keeps any underline already present.
+					Flags newStyle =this._rule.Borders;
+					Flags tmp = (bool)value? Flags.LineThrough : Flags.None;
+					if ((newStyle & Flags.Underline) != 0)
+						tmp |= Flags.Underline;
+					rule.TextDecoration = tmp;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets/sets style back color.
+		/// If back color was not assigned, return null.
+		/// </summary>
+		public object BackColor 
+		{ 		
+			get 
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				return (rule.HasBackgroundColor? null:(object)rule.BackgroundColor);
+			}		
+			set 
+			{
+				this._rule.ForeColor = value == null? Color.Empty: (Color)value;
+			}
+		} 
+
+		/// <summary>
+		/// Gets/sets style fore color.
+		/// If fore color was not assigned, return null.
+		/// </summary>
+		public object ForeColor 
+		{
+			get
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				return rule.HasColor?null:(object)rule.Color;
+			}		
+			set 
+			{
+				this._rule.BackColor = value==null?Color.Empty :(Color)value;
+			}
+		}
+
+		/// <summary>
+		/// Gets/Sets style text alignment.
+		/// If text alignment was not assigned, return null.
+		/// </summary>
+		public object Alignment 
+		{ 		
+			get
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				if (rule.HasVisibility)
+					return null;
+				switch(rule.Visibility)
+				{
+					case Level.Right:
+						return TextAlignment.Right;
+					case Level.Center:
+						return TextAlignment.Center;
+					case Level.Justify:
+						return TextAlignment.Justified;
+					default:
+						return TextAlignment.Left;
+				}
+			}		
+			set 
+			{
+				// A null value clears the alignment; enum values outside the four cases are
+				// ignored.
+				if (value == null)
+				{
+					_rule.Quality = Level.NotSet;
+					return;
+				}
+				switch ((TextAlignment)value)
+				{
+					case TextAlignment.Left:
+						_rule.Quality = Level.Left;
+						break;
+					case TextAlignment.Right:
+						_rule.Quality = Level.Right;
+						break;
+					case TextAlignment.Center:
+						_rule.Quality = Level.Center;
+						break;
+					case TextAlignment.Justified:
+						_rule.Quality = Level.Justify;
+						break;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Gets/sets the style vertical text alignment.
+		/// If vertical text alignment was not assigned, return null.
+		/// </summary>
+		public object VerticalAlignment
+		{ 
+			get
+			{
+				ElementStyle rule = (ElementStyle)this._rule;
+				if (rule.HasPosition)
+					return null;
+				switch(rule.Position)
+				{
+					case Density.Middle:
+						return VerticalTextAlignment.Middle;
+					case Density.Bottom:
+						return VerticalTextAlignment.Bottom;
+					default:
+						return VerticalTextAlignment.Top;
+				}
+			}
+			set
+			{
+				// A null value clears the vertical alignment; unknown values leave the setting
+				// unchanged.
+				if (value == null)
+				{
+					this._rule.Pitch = Density.NotSet;
+					return;
+				}
+				switch ((VerticalTextAlignment)value)
+				{
+					case VerticalTextAlignment.Top:
+						this._rule.Pitch = Density.Top;
+						break;
+					case VerticalTextAlignment.Middle:
+						this._rule.Pitch = Density.Middle;
+						break;
+					case VerticalTextAlignment.Bottom:
+						this._rule.Pitch = Density.Bottom;
+						break;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,234 @@
+using System;
+using System.IO;
+using System.Xml;
+using DataDynamics.Utility;
+
+namespace DataDynamics.ActiveReports {
+	internal class RepeatRow : TableRow {
+		private bool mIsOnFirstPage = false;
+
+		public RepeatRow() { }
+
+		public RepeatRow(int type)
+			: base(type) {
+		}
+
+		#region Public Members
+
+		public bool RepeatOnNewPage {
+			get { return mIsOnFirstPage; }
+			set {
+				if (mIsOnFirstPage != value) {
+					mIsOnFirstPage = value;
+					if (mPropertyChanged != null)
+						mPropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("RepeatOnNewPage"));
+				}
+			}
+		}
+
+		#endregion
+
+		#region IO
+
+		/// <summary>
+		///  binary save.
+		/// </summary>
+		internal override void Save(BinaryWriter writer, short fileVersion) {
+			// The flag is written after the base row data; Load must read it in the same position,
+			// so the order here and in Load has to stay in step.
+			base.Save(writer, fileVersion);
+			writer.Write(mIsOnFirstPage);
+		}
+
+		/// <summary>
+		/// binary Load.
+		/// </summary>
+		internal override void Load(BinaryReader reader, short fileVersion) {
+			base.Load(reader, fileVersion);
+			mIsOnFirstPage = reader.ReadBoolean();
+		}
+
+		/// <summary>
+		/// Called when quick save called.
+		/// Writes the current data into given stream.
+		/// </summary>
+		protected internal override void QuickSave(BinaryWriter writer) {
+			// Same layout as Save: base data first, then one boolean, and QuickLoad reads it back
+			// in that order.
+			base.QuickSave(writer);
+			writer.Write(mIsOnFirstPage);
+		}
+
+		/// <summary>
+		/// Read data from file or stream into current instance.
+		/// </summary>
+		protected internal override void QuickLoad(BinaryReader reader) {
+			base.QuickLoad(reader);
+			mIsOnFirstPage = reader.ReadBoolean();
+		}
+
+		internal override bool WriteXml(XmlElement rowNode) {
+			mText.WriteXml(rowNode);
+			// Written as "1" or "0"; the reader also accepts "true" and "false", so either form
+			// loads.
+			XmlAttributeHelper.SetBoolAttribute(rowNode, "RepeatOnNewPage", mIsOnFirstPage);
+			// The Cells element is appended after the row's own attributes and must be the first
+			// child, because ReadXml takes FirstChild as the cells node.
+			XmlElement cellsNode = rowNode.OwnerDocument.CreateElement("Cells");
+			rowNode.AppendChild(cellsNode);
+			mCells.WriteXml(cellsNode);
+			return true;
+		}
+
+		internal override bool ReadXml(XmlNode rowNode) {
+			mText.ReadXml(rowNode);
+			// If the attribute is absent the field keeps its current value, false on a new row.
+			XmlAttributeHelper.TryGetBoolAttribute(rowNode, "RepeatOnNewPage", ref mIsOnFirstPage);
+			// Relies on the Cells element being the first child, as WriteXml produces; any other
+			// child placed before it would be read as the cells.
+			XmlNode cellsNode = rowNode.FirstChild;
+			mCells.ReadXml(cellsNode);
+			return true;
+		}
+
+		#endregion IO
+
+		#region ICloneable
+		public override TableRow ShallowClone() {
+			RepeatRow copy = new RepeatRow();
+			copy.mIsNew = true;
+			copy.mParent = this.mParent;
+			copy.mCells = mCells.ShallowClone();
+			copy.mText = this.mText;
+			// The copy shares mText with this row, so changes to the text show in both; Clone
+			// copies the text instead.
+			copy.mIsShallowCopy = true;
+			// Goes through the property, so listeners on the new copy, if any, get a change event
+			// when the flag is true.
+			copy.RepeatOnNewPage = this.mIsOnFirstPage;
+			return copy;
+		}
+
+		public override TableRow Clone() {
+			RepeatRow copy = new RepeatRow();
+			copy.mIsNew = true;
+			copy.mParent = this.mParent;
+			copy.mCells = mCells.Clone();
+			// A null mText stays null in the copy.
+			if (mText != null)
+				copy.mText = this.mText.Clone();
+			copy.mIsOnFirstPage = this.mIsOnFirstPage;
+			return copy;
+		}
+		#endregion
+	}
+
+	/// <summary>
+	/// Same stored layout and XML form as RepeatRow, so both read and write each other's data field
+	/// for field.
+	/// </summary>
+	internal class RepeatRowAlt : TableRow {
+		private bool mIsOnFirstPage = false;
+
+		public RepeatRowAlt() { }
+
+		public RepeatRowAlt(int type)
+			: base(type) {
+		}
+
+		#region Public Members
+
+		public bool RepeatOnNewPage {
+			get { return mIsOnFirstPage; }
+			set {
+				if (mIsOnFirstPage != value) {
+					mIsOnFirstPage = value;
+					if (mPropertyChanged != null)
+						mPropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("RepeatOnNewPage"));
+				}
+			}
+		}
+
+		#endregion
+		#region IO
+
+		/// <summary>
+		///  binary save.
+		/// </summary>
+		internal override void Save(BinaryWriter writer, short fileVersion) {
+			base.Save(writer, fileVersion);
+			writer.Write(mIsOnFirstPage);
+		}
+
+		/// <summary>
+		/// binary Load.
+		/// </summary>
+		internal override void Load(BinaryReader reader, short fileVersion) {
+			base.Load(reader, fileVersion);
+			mIsOnFirstPage = reader.ReadBoolean();
+		}
+
+		/// <summary>
+		/// Called when quick save called.
+		/// Writes the current data into given stream.
+		/// </summary>
+		protected internal override void QuickSave(BinaryWriter writer) {
+			base.QuickSave(writer);
+			writer.Write(mIsOnFirstPage);
+		}
+
+		/// <summary>
+		/// Read data from file or stream into current instance.
+		/// </summary>
+		protected internal override void QuickLoad(BinaryReader reader) {
+			base.QuickLoad(reader);
+			mIsOnFirstPage = reader.ReadBoolean();
+		}
+
+		internal override bool WriteXml(XmlElement rowNode) {
+			// The order here must match ReadXml: row text and flag as attributes, then Cells as
+			// the first child element.
+			mText.WriteXml(rowNode);
+			XmlAttributeHelper.SetBoolAttribute(rowNode, "RepeatOnNewPage", mIsOnFirstPage);
+			XmlElement cellsNode = rowNode.OwnerDocument.CreateElement("Cells");
+			rowNode.AppendChild(cellsNode);
+			mCells.WriteXml(cellsNode);
+			return true;
+		}
+
+		internal override bool ReadXml(XmlNode rowNode) {
+			mText.ReadXml(rowNode);
+			XmlAttributeHelper.TryGetBoolAttribute(rowNode, "RepeatOnNewPage", ref mIsOnFirstPage);
+			// Assumes Cells is the first child, as WriteXml writes it.
+			XmlNode cellsNode = rowNode.FirstChild;
+			mCells.ReadXml(cellsNode);
+			return true;
+		}
+
+		#endregion IO
+		#region ICloneable
+		public override TableRow ShallowClone() {
+			RepeatRowAlt copy = new RepeatRowAlt();
+			copy.mIsNew = true;
+			copy.mParent = this.mParent;
+			copy.mCells = mCells.ShallowClone();
+			copy.mText = this.mText;
+
+			copy.mIsShallowCopy = true;
+			copy.RepeatOnNewPage = this.mIsOnFirstPage;
+			return copy;
+		}
+
+		public override TableRow Clone() {
+			RepeatRowAlt copy = new RepeatRowAlt();
+			copy.mIsNew = true;
+			copy.mParent = this.mParent;
+			copy.mCells = mCells.Clone();
+			if (mText != null)
+				copy.mText = this.mText.Clone();
+			copy.mIsOnFirstPage = this.mIsOnFirstPage;
+			return copy;
+		}
+		#endregion
+	}
+}

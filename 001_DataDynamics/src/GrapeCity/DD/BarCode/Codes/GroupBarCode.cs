@@ -1,0 +1,26 @@
+namespace GrapeCity.DD.BarCode.Codes
+{
+	internal class GroupBarCode : ImplementIBarCode
+	{
+		public GroupBarCode()
+		{
+			global::Options.GroupOptions groupOptions = new global::Options.GroupOptions();
+			groupOptions.SetNotifier("Options", this);
+			options = groupOptions;
+		}
+
+		/// <summary>
+		/// A new encoder is made on each build and takes the current group option values.
+		/// </summary>
+		protected override object OnCreateBarCode()
+		{
+			GroupEncoder encoder = new GroupEncoder();
+			global::Options.GroupOptions groupOptions = (global::Options.GroupOptions)Options;
+			encoder.drl = groupOptions.krt;
+			encoder.drk = groupOptions.kru;
+			encoder.drj = groupOptions.krv;
+			encoder.drm = groupOptions.krw;
+			return encoder;
+		}
+	}
+}

@@ -1,0 +1,33 @@
+namespace GrapeCity.DD.BarCode.Codes
+{
+	internal class ModeBarCode : ImplementIBarCode
+	{
+		public ModeBarCode()
+		{
+			global::Options.ModeOptions modeOptions = new global::Options.ModeOptions();
+			modeOptions.SetNotifier("Options", this);
+			options = modeOptions;
+		}
+
+		protected override object OnCreateBarCode()
+		{
+			global::Options.ModeOptions modeOptions = (global::Options.ModeOptions)Options;
+			ModeEncoder encoder = null;
+			// ModeTwo selects the second encoder; every other mode value uses ModeOneEncoder.
+			if (modeOptions.ksb == global::Options.ModeOptions.OptionMode.ModeTwo)
+			{
+				encoder = new ModeTwoEncoder();
+			}
+			else
+			{
+				encoder = new ModeOneEncoder();
+			}
+			encoder.dty = modeOptions.ksa;
+			encoder.dtx = modeOptions.ksc;
+			encoder.dtz = modeOptions.ksd;
+			encoder.dua = modeOptions.kse;
+			encoder.dub = modeOptions.ksf;
+			return encoder;
+		}
+	}
+}

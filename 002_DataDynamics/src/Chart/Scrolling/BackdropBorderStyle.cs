@@ -1,0 +1,51 @@
+using System;
+using dp=DataDynamics.ActiveReports.Chart.Graphics;
+
+namespace Chart.Scrolling
+{
+	#region class BackdropBorderStyle
+
+	internal sealed class BackdropBorderStyle: BorderStyle3
+	{
+		#region Fields
+
+		private float spread = 10F;
+		/// <summary>
+		/// Both backdrops are null until assigned.
+		/// </summary>
+		private dp.Backdrop innerBackdrop = null;
+        private dp.Backdrop outerBackdrop = null;
+
+		#endregion
+
+		#region Properties
+
+		/// <summary>
+		/// Negative values are stored as 0, so the spread is never below zero.
+		/// </summary>
+		public float Spread
+		{
+			get { return spread; }
+			set { spread = Math.Max(0, value); }
+		}
+
+		#endregion
+
+        #region Properties
+
+        public dp.Backdrop InnerBackdrop
+        {
+            get { return innerBackdrop; }
+            set { innerBackdrop = value; }
+        }
+
+        public dp.Backdrop OuterBackdrop
+        {
+            get { return outerBackdrop; }
+            set { outerBackdrop = value; }
+        }
+        #endregion
+    }
+
+	#endregion
+}

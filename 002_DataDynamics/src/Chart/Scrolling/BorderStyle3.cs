@@ -1,0 +1,64 @@
+using dp=DataDynamics.ActiveReports.Chart.Graphics;
+
+namespace Chart.Scrolling
+{
+	#region Class BorderStyle3
+
+	internal class BorderStyle3: StyleBase
+	{
+		#region Nested
+
+		internal enum ToggleMode
+		{
+			Disabled,
+			Enabled
+		}
+
+		#endregion
+
+		#region Fields
+
+		/// <summary>
+		/// Enabled by default, and the inner and outer lines stay null until assigned.
+		/// </summary>
+		private BorderStyle3.ToggleMode mode=ToggleMode.Enabled;
+        /// <summary>
+        /// Thickness is stored as given, with no range check.
+        /// </summary>
+        private float thickness = 1.0F;
+		private dp.Line innerLine=null;
+		private dp.Line outerLine=null;
+
+		#endregion
+
+		#region Properties
+
+		public BorderStyle3.ToggleMode Mode
+		{
+			get{return mode;}
+			set{mode=value;}
+		}
+
+        public float Thickness
+		{
+			get{return thickness;}
+			set { thickness = value; }
+		}
+
+		public dp.Line InnerLine
+		{
+			get{return innerLine;}
+			set{innerLine = value;}
+		}
+
+		public dp.Line OuterLine
+		{
+			get{return outerLine;}
+			set{outerLine=value;}
+		}
+
+		#endregion
+	}
+
+	#endregion
+}

@@ -1,0 +1,53 @@
+using dp=DataDynamics.ActiveReports.Chart.Graphics;
+
+namespace Chart.Scrolling
+{
+	#region Class GridStyle2
+
+	internal sealed class GridStyle2: StyleBase
+	{
+		#region Fields
+
+		/// <summary>
+		/// Spacing is stored as given, so zero or negative values are not rejected here.
+		/// </summary>
+		private float spacing = 1;
+		/// <summary>
+		/// The grid line and both backdrops stay null until assigned.
+		/// </summary>
+		private dp.Line gridLine=null;
+        private dp.Backdrop minorBackdrop = null;
+        private dp.Backdrop majorBackdrop = null;
+
+		#endregion
+
+		#region Properties
+
+		public float Spacing 
+		{
+			get{return spacing;}
+			set{spacing = value;}
+		}
+
+		public dp.Line GridLine
+		{
+			get{return gridLine;}
+			set{gridLine = value;}
+		}
+
+        public dp.Backdrop MinorBackdrop
+        {
+            get { return minorBackdrop; }
+            set { minorBackdrop = value; }
+        }
+
+        public dp.Backdrop MajorBackdrop
+        {
+            get { return majorBackdrop; }
+            set { majorBackdrop = value; }
+        }
+        #endregion
+    }
+
+	#endregion
+}

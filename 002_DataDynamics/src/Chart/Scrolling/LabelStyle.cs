@@ -1,0 +1,53 @@
+using dp=DataDynamics.ActiveReports.Chart.Graphics;
+
+namespace Chart.Scrolling
+{
+	#region class LabelStyle
+
+	internal sealed class LabelStyle: StyleBase
+	{
+		#region Fields
+
+		/// <summary>
+		/// Digits defaults to 3 and is not range checked.
+		/// </summary>
+		private int digits = 3;
+		/// <summary>
+		/// The border and both backdrops are null until assigned.
+		/// </summary>
+		private dp.Line border = null;
+        private dp.Backdrop fillBackdrop = null;
+        private dp.Backdrop shadowBackdrop = null;
+
+		#endregion
+
+		#region Properties
+
+		public int Digits
+		{
+			get { return digits; }
+			set { digits = value; }
+		}
+
+		public dp.Line Border
+		{
+			get{return border;}
+			set{border = value;}
+		}
+
+        public dp.Backdrop FillBackdrop
+        {
+            get { return fillBackdrop; }
+            set { fillBackdrop = value; }
+        }
+
+        public dp.Backdrop ShadowBackdrop
+        {
+            get { return shadowBackdrop; }
+            set { shadowBackdrop = value; }
+        }
+        #endregion
+    }
+
+	#endregion
+}

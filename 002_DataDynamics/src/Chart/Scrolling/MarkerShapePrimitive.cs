@@ -1,0 +1,145 @@
+using System;
+
+using System.Drawing;
+using DataDynamics.ActiveReports.Chart.Graphics;
+
+namespace Chart.Scrolling
+{
+	internal partial class MarkerShapePrimitive : GraphicShape
+	{
+		private PointF chord;
+
+		public PointF Center
+		{
+			get { return chord; }
+			set { chord = value; }
+		}
+
+		private float size;
+
+		public float Radius
+		{
+			get { return size; }
+			set { size = value; }
+		}
+
+		private LegendMarker.MarkerShape shape;
+
+		public LegendMarker.MarkerShape Shape
+		{
+			get { return shape; }
+			set { shape = value; }
+		}
+
+		private Backdrop backdrop;
+
+		public Backdrop Fill
+		{
+			get { return backdrop; }
+			set { backdrop = value; }
+		}
+
+		private Line border;
+
+		public Line Outline
+		{
+			get { return border; }
+			set { border = value; }
+		}
+
+		protected override void DrawInternal(GraphicsDevice d)
+		{
+			if(Radius == 0 || Shape == LegendMarker.MarkerShape.None || (backdrop == null && border == null))
+				return;
+
+			PointF[] ptfMarkerInterior = null;
+
+			float fHalfMarkerSize = Radius / 2;
+			// atoms is Radius times about 0.254, which sets the triangle's vertical extent.
+			// Example: Radius 10 gives about 2.54, so the apex sits about 5.1 from centre.
+			float atoms = Radius * K * 0.88f;
+
+			// prepare the points lists
+			PointF[] ptfDEF = new PointF[]{
+											  new PointF(Center.X - fHalfMarkerSize, Center.Y - fHalfMarkerSize),
+											  new PointF(Center.X + fHalfMarkerSize, Center.Y - fHalfMarkerSize),
+											  new PointF(Center.X + fHalfMarkerSize, Center.Y + fHalfMarkerSize),
+											  new PointF(Center.X - fHalfMarkerSize, Center.Y + fHalfMarkerSize)
+										  };
+			// fit the marker interior mapping to the points list
+			if(backdrop != null)
+				backdrop.FitToRectangle(ptfDEF);
+			
+			// The sign follows the backdrop's Y inversion; with no backdrop it is always flipped.
+			if(backdrop == null || !backdrop.IsInvertedY)
+				atoms = -atoms;
+
+			switch(Shape)
+			{
+				case LegendMarker.MarkerShape.Square:
+					ptfMarkerInterior = ptfDEF;
+					break;
+				case LegendMarker.MarkerShape.TriangleUp:
+				case LegendMarker.MarkerShape.Triangle:
+					ptfDEF = new PointF[] {
+											  new PointF(Center.X, Center.Y + atoms * 2),
+											  new PointF(Center.X + fHalfMarkerSize, Center.Y - atoms),
+											  new PointF(Center.X - fHalfMarkerSize, Center.Y - atoms)
+										  };
+					ptfMarkerInterior = ptfDEF;
+					break;
+				case LegendMarker.MarkerShape.TriangleDown:
+					ptfDEF = new PointF[] {
+											  new PointF(Center.X, Center.Y - atoms * 2),
+											  new PointF(Center.X + fHalfMarkerSize, Center.Y + atoms),
+											  new PointF(Center.X - fHalfMarkerSize, Center.Y + atoms)
+										  };
+					ptfMarkerInterior = ptfDEF;
+					break;
+				case LegendMarker.MarkerShape.Diamond:
+					ptfDEF = new PointF[] {
+											  new PointF(Center.X, Center.Y - fHalfMarkerSize),
+											  new PointF(Center.X + fHalfMarkerSize, Center.Y),
+											  new PointF(Center.X, Center.Y + fHalfMarkerSize),
+											  new PointF(Center.X - fHalfMarkerSize, Center.Y)
+										  };
+					ptfMarkerInterior = ptfDEF;
+					break;
+				case LegendMarker.MarkerShape.Cross:
+					if(border != null)
+					{
+						PointF[] pt1 = new PointF[] {
+														new PointF(Center.X - fHalfMarkerSize, Center.Y - fHalfMarkerSize),
+														new PointF(Center.X + fHalfMarkerSize, Center.Y + fHalfMarkerSize)
+													};
+			
+						PointF[] pt2 = new PointF[] {
+														new PointF(Center.X - fHalfMarkerSize, Center.Y + fHalfMarkerSize),
+														new PointF(Center.X + fHalfMarkerSize, Center.Y - fHalfMarkerSize)
+													};
+						d.DrawLine(border, pt1, false);
+						d.DrawLine(border, pt2, false);
+					}
+					break;
+				case LegendMarker.MarkerShape.Circle:
+					d.DrawEllipse(border, backdrop, Center, 0, 0, fHalfMarkerSize, fHalfMarkerSize, 0, (float)(2 * Math.PI), false);
+					break;
+				case LegendMarker.MarkerShape.FilledCircle:
+					// FilledCircle reads Outline.Color, so it needs an outline even though it only
+					// fills.
+					d.DrawEllipse(null, new Backdrop(Outline.Color), Center, 0, 0, fHalfMarkerSize, fHalfMarkerSize, 0, (float)(2 * Math.PI), true);
+					break;
+			}				
+
+			if(ptfMarkerInterior != null)
+			{
+				if(backdrop != null)
+					d.DrawPolygon(backdrop, ptfMarkerInterior);
+				if(border != null)
+					d.DrawLine(border, ptfMarkerInterior, true);
+			}
+		}
+
+		private static readonly float K = 0.5f / (float)Math.Sqrt(3);
+	}
+}

@@ -1,0 +1,335 @@
+using System;
+using System.Drawing;
+using ip=DataDynamics.ActiveReports.Chart.Graphics;
+using ChartData;
+using ChartRendering.Shapes;
+
+namespace Chart.Scrolling
+{
+	#region Class PlotWall
+
+	/// <summary>
+	/// Summary description for Wall.
+	/// </summary>
+	internal class PlotWall: ChartArea2
+	{
+		#region Fields
+
+		private CoreAxis firstAxis=null;
+		private CoreAxis secondAxis=null;
+		private CoreAxis oppositeFirstAxis=null;
+		private CoreAxis oppositeSecondAxis=null;
+		private float wallThickness=10F;
+		private BackdropElement backdrop=null;
+		internal WallGridLineCollection gridLines = null;
+		#endregion
+
+		#region Constructors
+		public PlotWall(CoreAxis axis1, CoreAxis axis2): base()
+		{
+			FirstAxis=axis1;
+			SecondAxis=axis2;
+		}
+		#endregion
+
+		#region Properties
+		public BackdropElement Backdrop
+		{
+			get{return backdrop;}
+			set{backdrop=value;}
+		}
+
+		public CoreAxis FirstAxis
+		{
+			get{return firstAxis;}
+			set
+			{
+				// Throws on null as well, because value.gym is read before any null check.
+				if(!value.gym)
+					throw new ArgumentException("Wall.Axis should be primary axis");
+				else
+					firstAxis=value;
+			}
+		}
+
+		public CoreAxis SecondAxis
+		{
+			get{return secondAxis;}
+			set
+			{
+				if(!value.gym)
+					throw new ArgumentException("Wall.Axis should be primary axis");
+				else
+					secondAxis=value;
+			}
+		}
+
+		public CoreAxis OppositeFirstAxis
+		{
+			get{return oppositeFirstAxis;}
+			set
+			{
+				// Opposite axes may be null, but a non-null axis must still pass the gym check.
+				if (value != null && !value.gym)
+					throw new ArgumentException("Wall.Axis should be primary axis");
+				else
+					oppositeFirstAxis = value;
+			}
+		}
+
+		public CoreAxis OppositeSecondAxis
+		{
+			get{return oppositeSecondAxis;}
+			set
+			{
+				if (value != null && !value.gym)
+					throw new ArgumentException("Wall.Axis should be primary axis");
+				else
+					oppositeSecondAxis = value;
+			}
+		}
+
+		public float Thickness
+		{
+			get { return wallThickness; }
+			set { wallThickness = value; }
+		}
+		#endregion
+
+		#region Methods
+
+		public override void Prepare(ip.GraphicsDevice device)
+		{
+		}
+
+		protected override void draw(ip.GraphicsDevice device)
+		{
+            if (!bmx)
+                return;
+
+			ip.GraphicsPlane xAxis=ip.GraphicsPlane.gfn(firstAxis.gzn, secondAxis.gzn);
+			if(device.hqe)
+				xAxis=ip.GraphicsPlane.gfh(xAxis);
+
+			// The grid is skipped only when the plane value is zero and the projection is
+			// Identical.
+			bool drawGrid = (xAxis.huu!=0.0F || device.hpz!=ip.ProjectionType.Identical);
+
+			using(new ChartUtil.RegisteredDrawScope(this, device))
+			{
+				// draw back plane
+				if(Backdrop!=null)
+				{
+					Backdrop.Backdrop.IsInvertedY = true;
+				}
+				device.SetPlane(ip.GraphicsPlane.ger, firstAxis.gzn, secondAxis.gzn);
+				float thickness=0.0F;
+				if(Backdrop!=null)
+				{
+					RectangleF rect=new RectangleF(0, 0, firstAxis.gzg, secondAxis.gzg);
+					// The backdrop is cloned, so fitting it to the wall rectangle leaves the
+					// shared backdrop unchanged.
+					ip.Backdrop bd=(ip.Backdrop)Backdrop.Backdrop.Clone();
+					bd.FitToRectangle(rect);
+					ip.GraphicShape bdps=null;
+					// A box with depth is drawn only when the thickness is positive and the
+					// projection is not Identical; otherwise a flat backdrop is used, and only
+					// when the grid is drawn.
+					if(wallThickness>0.0F && device.hpz!=ip.ProjectionType.Identical)			
+					{
+						bdps=new BoxShape(null, bd, rect);
+						thickness=wallThickness;
+						bool treeD = (ip.GraphicsPlane.gfp(ip.GraphicsPlane.gfn(firstAxis.gzn, secondAxis.gzn), ip.GraphicsPlane.gev)!=0.0F);
+						// In orthogonal projection with depth, the thickness is divided by 1 plus
+						// the length of (hpw, hpx); with 3 and 4 it becomes thickness/6.
+						if(device.hpz==ip.ProjectionType.Orthogonal && treeD)
+							thickness/=1f+(float)Math.Sqrt(device.hpw*device.hpw + device.hpx*device.hpx);
+						((BoxShape) bdps).Depth = thickness;
+					}
+					else
+					{
+						if(drawGrid)
+							bdps=new BackdropItem2(null, bd, rect);
+					}
+					if(bdps!=null)
+						bdps.Draw(device);
+				}
+				// The side planes are drawn only after a box gave the wall a positive thickness.
+				if(thickness>0.0F && device.hpz!=ip.ProjectionType.Identical)
+				{
+					//left plane
+					ip.GraphicsPlane yAxis=ip.GraphicsPlane.gfn(secondAxis.gzn, firstAxis.gzn);
+					if(device.hqe)
+						yAxis=ip.GraphicsPlane.gfh(yAxis);		
+					ip.GraphicsPlane yz=ip.GraphicsPlane.gfj(firstAxis.gzn, firstAxis.gzg);
+					// Each side plane is set and its grid lines drawn only when fld accepts the
+					// plane.
+					if(device.fld(yz, secondAxis.gzn, ip.GraphicsPlane.gfh(yAxis)))
+					{
+						device.SetPlane(yz, secondAxis.gzn,yAxis);
+						DrawAxisGridLines(device, secondAxis, thickness, true);
+					}
+		
+					//bottom plane
+					ip.GraphicsPlane xz=ip.GraphicsPlane.gfj(secondAxis.gzn, secondAxis.gzg);
+					if(device.fld(xz, firstAxis.gzn, yAxis))
+					{
+						device.SetPlane(xz, firstAxis.gzn, yAxis);
+						DrawAxisGridLines(device, firstAxis, thickness, true);
+					}
+				}
+			}
+
+			if(drawGrid && PlotArea.IsWallVisible(device, this))
+			{
+				device.SetPlane(ip.GraphicsPlane.ger, firstAxis.gzn, secondAxis.gzn);
+				// Lines that are not on top are drawn before the axis grid lines, and lines on top
+				// after them.
+				DrawWallGridLines(device, false);
+
+                if (firstAxis != null && secondAxis != null)
+                {
+                    DrawAxisGridLines(device, firstAxis, secondAxis.gzi, true);
+                    if (oppositeFirstAxis != null)
+                        DrawAxisGridLines(device, oppositeFirstAxis, secondAxis.gzi, true);
+
+                    DrawAxisGridLines(device, secondAxis, firstAxis.gzi, false);
+                    if (oppositeSecondAxis != null)
+                        DrawAxisGridLines(device, oppositeSecondAxis, firstAxis.gzi, false);
+                }
+                DrawWallGridLines(device, true);
+            }
+        }
+        
+        private void DrawWallGridLines(ip.GraphicsDevice device, bool drawOnTopOfGrid)
+        {
+            if (gridLines == null || gridLines.Count == 0)
+                return;
+
+            foreach (WallGridLine plane in gridLines)
+            {
+                if (!plane.bmx || drawOnTopOfGrid != plane.DrawOnTop)
+                    continue;
+                // Skipped when the line's primary axis is orthogonal to both wall axes.
+                if (AreOrthogonal(this.firstAxis, plane.primaryAxis) && AreOrthogonal(this.secondAxis, plane.primaryAxis)) continue;
+                AxisList nonParallelAxes = new AxisList();
+                // Only axes not parallel to the grid line's axis give it extent; unknown axes use
+                // both wall axes.
+                if (plane.primaryAxis == this.firstAxis || plane.primaryAxis == this.oppositeFirstAxis)
+                    nonParallelAxes.bro(this.secondAxis);
+                else if (plane.primaryAxis == this.secondAxis || plane.primaryAxis == this.oppositeSecondAxis)
+                    nonParallelAxes.bro(this.firstAxis);
+                else
+                {
+                    nonParallelAxes.bro(this.firstAxis);
+                    nonParallelAxes.bro(this.secondAxis);
+                }
+                AxisList axesToDraw = new AxisList();
+                // A list of explicit axes is narrowed to those sharing an axis group with a
+                // non-parallel axis.
+                if (plane.Axes.Count > 0)
+                {
+                    foreach (CoreAxis axis in plane.Axes)
+                    {
+                        ShadeLevel axisGroup = axis.gye;
+                        foreach (CoreAxis nonParallelAxis in nonParallelAxes)
+                        {
+                            if (nonParallelAxis.gye == axisGroup)
+                            {
+                                axesToDraw.bro(axis);
+                                break;
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    axesToDraw = nonParallelAxes;
+                }
+                // Rounding removes tiny floating errors in the world coordinate.
+                float val1 = (float)Math.Round(plane.Axis.ToWorldFromValue(plane.StartValue), 0); // Note: translation can produce value like 209.99998474121096 (TRS2005 #75046)
+                float val2 = (float)Math.Round(plane.Axis.ToWorldFromValue(plane.EndValue), 0);
+                float dim = Math.Min(val1, val2);
+                // +1 covers the last pixel, so positions 10 to 20 give a size of 11.
+                float size = Math.Abs(val2 - val1) + 1;
+                bool isAxis1 = AreOrthogonal(plane.primaryAxis, this.secondAxis);
+                if (!float.IsNaN(dim) && !float.IsNaN(size))
+                {
+					using(new ChartUtil.RegisteredDrawScope(plane, device)) {
+						foreach (CoreAxis axis in axesToDraw)
+						{
+							RectangleF rect;
+							if (isAxis1)
+								rect = new RectangleF(dim, axis.gzh, size, axis.gzg + 1);
+							else
+								rect = new RectangleF(axis.gzh, dim, axis.gzg + 1, size);
+							plane.SetBoundRect(device, rect);
+							plane.bmz(device);
+						}
+					}
+                }
+            }
+        }
+
+		/// <summary>
+		/// Child axes in boe are drawn first, then the minor and major ticks of the axis.
+		/// </summary>
+		private void DrawAxisGridLines(ip.GraphicsDevice device, CoreAxis axis, float gridLineWidth, bool isAxis1)
+		{
+            if (!axis.bmx)
+                return;
+
+            if (axis.boe != null)
+			{
+				foreach(CoreAxis a in axis.boe)
+					DrawAxisGridLines(device, a, gridLineWidth, isAxis1);			
+			}
+			DrawTickGridLines(device, axis.gys, axis, gridLineWidth, isAxis1);
+			DrawTickGridLines(device, axis.gyr, axis, gridLineWidth, isAxis1);
+		}
+
+        private void DrawTickGridLines(ip.GraphicsDevice device, AxisTick tick, CoreAxis axis, float gridLineWidth, bool isAxis1)
+        {
+            // Nothing is drawn for a disabled tick, a non-positive step, a missing line, or a line
+            // with zero weight, zero style, or transparent colour.
+            if (!tick.gxt || tick.gxw <= 0 || tick.gxv == null ||
+                tick.gxv.Weight <= 0 || tick.gxv.Style == 0 ||
+                tick.gxv.Color == System.Drawing.Color.Transparent)
+                return;
+            LineDrawCommand line = new LineDrawCommand(tick.gxv, null);
+            int nTicks;
+            double val;
+            axis.brh(tick, out val, out nTicks);
+
+            float s_p = float.MinValue;
+            // The step gxw must be positive, or the loop would never end; the check above ensures
+            // it.
+            for (; val <= axis.gyj; val += tick.gxw)
+            {
+                float pos = (float)(System.Math.Round(axis.ToWorldFromValue(val), 0));
+                // Positions closer than 2 to the last drawn line are skipped, which avoids
+                // overdrawn duplicate lines.
+                if (Math.Abs(pos - s_p) < 2) continue;
+                s_p = pos;
+                line.hsd = !isAxis1 ? new PointF[] { new PointF(0, pos), new PointF(gridLineWidth, pos) } : new PointF[] { new PointF(pos, 0), new PointF(pos, gridLineWidth) };
+                device.fkq(line);
+            }//for
+        }
+
+		protected override void PreparePlaneSettings(ip.GraphicsDevice device)
+        {
+            device.SetPlane(ip.GraphicsPlane.ger, firstAxis.gzn, secondAxis.gzn);
+        }
+
+        private bool AreOrthogonal(CoreAxis axis1, CoreAxis axis2)
+        {
+            // The axes are treated as orthogonal when the absolute product is at most
+            // float.Epsilon.
+            return Math.Abs(ip.GraphicsPlane.gfp(axis1.gzn, axis2.gzn)) <= float.Epsilon;
+        }
+
+		#endregion
+	}
+
+	#endregion
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Collections;
+using DataDynamics.ActiveReports.Chart.Graphics;
+using System.Drawing;
+using Chart.Scrolling;
+
+
+namespace Charting
+{
+	internal class AreaRenderer : LineAreaRenderer
+	{
+		/// <summary>
+		/// These bounds are never reset, so they grow across every run and series this renderer
+		/// fills.
+		/// </summary>
+		protected float minY = float.MaxValue;
+		protected float maxY = float.MinValue;
+
+		public AreaRenderer(SeriesLabelLayer layer)
+			: base(layer)
+		{
+			
+		}
+
+		protected AreaRenderer(SeriesLabelLayer layer, bool renderBackToFront):base(layer, renderBackToFront ){}
+
+		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
+		{
+			return base.CreateLegendItemsFor(seriesView,
+				ValueAxisScale.hek);
+		}
+
+		protected override void FillArea(GraphicsDevice device,
+			ArrayList fillPath, ChartSeries sv)
+		{
+			// Only series whose style is a BorderStyle2 with a Fill get an area.
+			if (sv.SeriesStyle is BorderStyle2)
+			{
+				BorderStyle2 l = (BorderStyle2)sv.SeriesStyle;
+				if (l.Fill != null)
+				{
+					System.Drawing.PointF[] bounds = new PointF[fillPath.Count];
+
+					// Copies the path and widens the vertical bounds in the same pass. An empty
+					// path would throw at bounds[0].
+					int i = fillPath.Count;
+					while (--i >= 0)
+					{
+						bounds[i] = (PointF)fillPath[i];
+						minY = Math.Min(minY, bounds[i].Y);
+						maxY = Math.Max(maxY, bounds[i].Y);
+					}
+
+					System.Drawing.RectangleF r =
+						new RectangleF(bounds[0].X, minY,
+						bounds[fillPath.Count - 1].X - bounds[0].X,
+							maxY - minY
+							);
+
+					// Scale backdrop to available space
+					l.Fill.haa.IsInvertedY = true;
+					// Fits the backdrop to the accumulated bounds, so gradients span every run
+					// drawn so far, not just this one.
+					l.Fill.haa.FitToRectangle(r);
+
+					Backdrop bd = l.Fill.haa;
+
+					if (bd != null)
+						device.fkw(bd, bounds);
+
+					if (l.Edge != null)
+						device.fks(l.Edge, bounds, true);
+				}
+			}
+		}
+	}
+}

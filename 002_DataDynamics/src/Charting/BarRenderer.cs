@@ -1,0 +1,97 @@
+using System;
+using System.Drawing;
+
+using Chart.Scrolling;
+using ChartRendering.Shapes;
+using DataDynamics.ActiveReports.Chart.Graphics;
+using DataDynamics.ActiveReports.Chart.SharedLib;
+
+namespace Charting
+{
+	internal class BarRenderer : BarLayerBase
+	{
+		public BarRenderer(SeriesLabelLayer layer) : base(layer)
+		{
+		}
+
+		/// <summary>
+		/// Returns 2 for hse and 0 for hsf and hsh. Any other mode returns -1.
+		/// </summary>
+		public override int SeriesIndex(ScaleMode idx)
+		{
+			int retVal = -1;
+			switch(idx)
+			{
+				case ScaleMode.hse:
+					retVal = 2;
+					break;
+				case ScaleMode.hsf:
+				case ScaleMode.hsh:
+					retVal = 0;
+					break;
+			}
+
+			return retVal;
+		}
+
+		/// <summary>
+		/// For hsf and hsh the result is the indices 0 to n-1, where n is the count returned for
+		/// hse. Any other mode uses the base class.
+		/// </summary>
+		public override int[] SeriesIndexA(ScaleMode idx)
+		{
+			int seriesCount = this.SeriesIndex(ScaleMode.hse);
+
+			if (idx == ScaleMode.hsf || idx == ScaleMode.hsh)
+			{
+				int[] indices = new int[seriesCount];
+				for (int i = 0; i < seriesCount; i++)
+				{
+					indices[i] = i;
+				}
+				return indices;
+			}
+			else
+			{
+				return base.SeriesIndexA (idx);
+			}
+		}
+
+		protected override void GetPointShape(ChartSeries sv, int seriesNo, int pointIndex, 
+			out GraphicShape shape, out PointF markerPointOut)
+		{
+			BorderStyle2 ptSt = sv.PointStyles[pointIndex].hbj as BorderStyle2;
+
+			// Calculate the rectangle that represents the bar (boundary)
+			RectangleF bR = RectangleF.Empty;
+			PointF markerPoint = PointF.Empty;
+			CalcBarRect(sv, seriesNo, pointIndex, ref bR, ref markerPoint);
+
+			// If the bar's height or width is < 4 pixels, then don't draw a border line
+			bool border = Math.Abs(bR.Height) < 4 || this.barWidth < 4 ? false : true;
+			bool weightValid = (ptSt != null && ptSt.Edge != null && ptSt.Edge.Weight > 0);
+			Line line = (border && weightValid == true) ? ptSt.Edge : null;
+			Backdrop backdrop = null;
+
+			// Draw the backdrop
+			if (ptSt != null && ptSt.Fill != null && bR.Height > 0)
+			{
+				backdrop = ptSt.Fill.Backdrop.Clone() as Backdrop;
+				backdrop.IsInvertedY = true;
+				backdrop.FitToRectangle (bR);
+			}
+
+			// Draw the bar as a rectangle with a border line and a backdrop
+			if (backdrop != null || line != null)
+			{
+				shape = new BackdropItem2(line, backdrop, bR);
+				markerPointOut = markerPoint;
+			}
+			else
+			{
+				shape = null;
+				markerPointOut = PointF.Empty;
+			}
+		}
+	}
+}

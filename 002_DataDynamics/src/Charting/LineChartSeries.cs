@@ -1,0 +1,48 @@
+using System.Collections;
+using System.Drawing;
+using DataDynamics.ActiveReports.Chart.Graphics;
+using k = Chart.Scrolling;
+using u = ChartRendering.Shapes;
+
+namespace Charting
+{
+	/// <summary>
+	/// Represents line series view plugin.
+	/// </summary>
+	internal sealed class LineChartSeries : LineAreaRenderer
+	{
+		/// <summary>
+		/// Initializes an instance of LineChartSeries.
+		/// </summary>
+		public LineChartSeries(k.SeriesLabelLayer layer) : base (layer)
+		{
+			
+		}
+
+		/// <summary>
+		/// Draws given line.
+		/// </summary>
+		/// <param name="device">Device context to draw on.</param>
+		/// <param name="linePath">Points to draw line of.</param>
+		/// <param name="sv">Series to draw.</param>
+		protected override void DrawLine(GraphicsDevice device, ArrayList linePath,  k.ChartSeries sv )
+		{
+			k.BorderStyle2 style = sv.SeriesStyle as k.BorderStyle2;
+			// Nothing is drawn without a BorderStyle2 border, with fewer than two points, or with
+			// a zero edge weight.
+			if (style == null || style.Border == null || linePath.Count < 2 || style.Edge.Weight == 0)
+				return;
+
+			// The whole path is drawn as one polyline.
+			device.Draw(new u.LineDrawCommand(style.Border, (PointF[])linePath.ToArray(typeof(PointF))));
+
+		}
+
+		#region ISeriesViewRenderer Members
+		public override k.LegendItemBase[] CreateLegendItems(k.ChartSeries seriesView)
+		{
+			return this.CreateLegendItemsFor(seriesView, k.ValueAxisScale.Line);
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,392 @@
+using System;
+using System.Collections;
+using System.Drawing;
+
+using Chart.Scrolling;
+using ChartRendering.Shapes;
+using DataDynamics.ActiveReports.Chart;
+using DataDynamics.ActiveReports.Chart.Graphics;
+using DataDynamics.ActiveReports.Chart.SharedLib;
+
+namespace Charting
+{
+	internal sealed partial class NeckFunnelRenderer : FunnelRenderer
+	{
+		/// <summary>
+		/// A 3D funnel: each segment becomes a tapered bar or cone, or a cone with a neck, and the
+		/// segments are sorted by depth before drawing.
+		/// </summary>
+		public NeckFunnelRenderer(SeriesLabelLayer layer) : base(layer)
+		{
+		}
+
+		/// <summary>
+		/// A lower bound on the neck width in pixels, so a neck never collapses to zero width.
+		/// </summary>
+		private static float minNeckWidth = 0.1f;
+
+		protected override GraphicShape CreateFunnelSegment(RectangleF bounds, float topFactor, float bottomFactor, int itemIndex, ChartSeries sv)
+		{
+			NeckFunnelRenderer.NeckedSegment segment = new NeckFunnelRenderer.NeckedSegment(bounds, topFactor, bottomFactor, this, itemIndex, sv);
+			if (segment != null)
+			{
+				segment.Fill = sv.GetPointBackdrop(itemIndex, bounds, false);
+				segment.Outline = sv.GetPointLine(itemIndex);
+			}
+
+			return segment;
+		}
+
+		/// <summary>
+		/// Segments must be drawn back to front, because 3D segments overlap and the drawing order
+		/// determines what hides what.
+		/// </summary>
+		protected override void SortFunnelSegment(ArrayList shapes, GraphicsDevice device)
+		{
+			shapes.Sort(new NeckedSegment.SegmentYComparer(device));
+		}
+
+		private partial class NeckedSegment : GraphicShape
+		{
+			public Backdrop Fill
+			{
+				get
+				{
+					return this.fill;
+				}
+				set
+				{
+					this.fill = value;
+				}
+			}
+
+			public Line Outline
+			{
+				get
+				{
+					return this.outline;
+				}
+				set
+				{
+					this.outline = value;
+				}
+			}
+
+			/// <summary>
+			/// Only proportional funnel segments use the neck. The standard layout clears the
+			/// insets, so its segments are always tapered.
+			/// </summary>
+			private const int BarSides = 4;
+			private const float BarHeight = 1f;
+
+			private PointF anchor;
+			public PointF Anchor
+			{
+				get
+				{
+					return this.anchor;
+				}
+			}
+
+			private RectangleF bounds;
+			private float topFactor;
+			private float bottomFactor;
+			private NeckFunnelRenderer renderer;
+			private PointLabelMode labelMode;
+			private float shapeDepth;
+			private Line outline;
+			private Backdrop fill;					
+			
+			protected override void DrawInternal(GraphicsDevice device)
+			{
+				float topWidth = this.topFactor * this.bounds.Width;
+				float bottomWidth = this.bottomFactor * this.bounds.Width;
+
+				// Draw nothing if there is nothing to draw
+				if (topWidth < 1 && bottomWidth < 1)
+					return;
+
+				float neckY = this.renderer.TopInset;
+				float neckWidth = Math.Max(this.renderer.LeftInset, NeckFunnelRenderer.minNeckWidth);
+
+				// The local bounds are always based on the wider edge, so the taper factor stays
+				// at 1 or below. The anchor is placed on the narrow edge.
+				bool zLargerWidth = topWidth / bottomWidth < 1 ? false : true;
+
+				// Order matters: 
+				// - normal z-up
+				// - rotate z with rectangle width
+				// - translate with rectangle height
+				GraphicsPlane modelMatrix = device.hqa;
+				GraphicsPlane xAxis = device.hqb;
+				GraphicsPlane yAxis = device.hqc;
+
+				RectangleF localBounds;
+				float localFactor;
+				if (!zLargerWidth)
+				{
+					// Vertical case, width is narrower, 
+					// rotate z-width about "local 1" axis
+					localBounds = new RectangleF(-bottomWidth/2f, 0.0f, bottomWidth, this.bounds.Height);
+					localFactor = topWidth / bottomWidth;
+					// VERTICAL CASE: rotate about axis 1
+					modelMatrix = GraphicsPlane.gfr(modelMatrix, 
+						GraphicsPlane.gfr(GraphicsPlane.gfj(xAxis, this.bounds.X + this.bounds.Width/2f),
+						GraphicsPlane.gfj(yAxis, this.bounds.Y)));
+				}	
+				else
+				{
+					localBounds = new RectangleF(-topWidth/2f, 0.0f, topWidth, this.bounds.Height);
+					localFactor = bottomWidth / topWidth;
+					// HORIZONTAL CASE: rotate about axis 0
+					modelMatrix = GraphicsPlane.gfr(modelMatrix, 
+						GraphicsPlane.gfr(GraphicsPlane.gfj(xAxis, this.bounds.X + this.bounds.Width/2f),
+						GraphicsPlane.gfj(yAxis, this.bounds.Y + this.bounds.Height)));
+				}
+					
+				
+				GraphicShape shape;
+				// The neck is strictly inside the segment; the neck height is measured from the
+				// top of the segment.
+				if (this.bounds.Y < neckY && neckY < this.bounds.Y + this.bounds.Height)
+				{
+					// Shape has neck!
+					shape = this.CreateNeckShape(localBounds, neckWidth, neckY - this.bounds.Y);
+				}
+				else if (neckY <= this.bounds.Y)
+				{
+					// No neck!
+					shape = this.CreateTaperedShape(localBounds, localFactor);
+				}
+				else
+				{
+					// Neck is above top edge - draw cylinder
+					shape = this.CreateRectangularShape(localBounds, neckWidth);
+				}
+
+				// Keeps the device plane settings from leaking into later segments.
+				using (var state = new GraphicsDevice.ok(device))
+				{
+					// Set transformed local z-axis - z-up to positive neck!
+					if (!zLargerWidth)
+						device.SetPlane(modelMatrix, xAxis, yAxis);
+					else
+						device.SetPlane(modelMatrix, GraphicsPlane.gfh(xAxis), GraphicsPlane.gfh(yAxis));
+
+					device.fkq(shape);
+				}				
+			}
+
+			protected GraphicShape CreateTaperedShape(RectangleF localBounds, float localFactor)
+			{
+				GraphicShape shape;
+#pragma warning disable 618
+				if (this.labelMode == PointLabelMode.het)
+				{
+					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
+					{
+						bar.hsl = localFactor;
+						bar.hsm = this.shapeDepth;
+						bar.hsk = 4;
+						bar.hsi = 1f;
+					}
+					shape = bar;
+				}
+				else
+				{
+					ConeShape cone = new ConeShape(this.Outline, this.Fill, localBounds);
+					{
+						cone.TopRadiusFactor = localFactor;
+						cone.Depth = 1f;
+					}
+					shape = cone;
+				}
+					
+#pragma warning restore 618
+				return shape;
+			}
+			protected GraphicShape CreateRectangularShape(RectangleF localBounds, float neckWidth)
+			{
+				GraphicShape shape;
+#pragma warning disable 618
+				if (this.labelMode == PointLabelMode.het)
+				{
+					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
+					{
+						bar.hsl = 1f;
+						bar.hsm = this.shapeDepth;
+						bar.hsk = 4;
+						bar.hsi = 1f;
+					}
+					shape = bar;
+				}
+				else 
+				{
+					ConeShape cone = new ConeShape(this.Outline, this.Fill, localBounds);
+					{
+						cone.TopRadiusFactor = 1f;
+						cone.Depth = 1f;
+					}
+					shape = cone;
+				}
+					
+#pragma warning restore 618
+				return shape;
+			}
+			protected GraphicShape CreateNeckShape(RectangleF localBounds, float neckWidth, float neckHeight)
+			{
+				GraphicShape shape;
+#pragma warning disable 618
+				if (this.labelMode == PointLabelMode.het)
+				{
+					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
+					{
+						// Bars have no neck, so they are tapered to the neck width instead.
+						bar.hsl = neckWidth / localBounds.Width;
+						bar.hsm = this.shapeDepth;
+						bar.hsk = 4;
+						bar.hsi = 1f;
+					}
+					shape = bar;
+				}
+				else
+				{
+					// neck only if all necessary arguments valid
+					if (neckWidth > 0 && neckHeight > 0)
+						shape = new NeckShape(this.Outline, this.Fill, localBounds, neckWidth, neckHeight);
+					else
+						shape = null;
+				}
+				
+#pragma warning restore 618
+				return shape;
+			}
+
+			internal sealed class SegmentYComparer : System.Collections.IComparer
+			{
+				private GraphicsPlane viewPlane;
+				public SegmentYComparer(GraphicsDevice device)
+				{
+					this.viewPlane = device.flb();
+				}
+				#region IComparer Members
+
+				/// <summary>
+				/// Segments farther from the view plane in Y sort first, so that nearer segments
+				/// are painted over them. The casts assume that every shape is a NeckedSegment.
+				/// </summary>
+				public int Compare(object x, object y)
+				{
+					if (x == y)
+						return 0;
+
+					NeckFunnelRenderer.NeckedSegment f2 = (NeckFunnelRenderer.NeckedSegment) x;
+					NeckFunnelRenderer.NeckedSegment f3 = (NeckFunnelRenderer.NeckedSegment) y;
+
+					double f1_delta = Math.Abs(this.viewPlane.hut - f2.Anchor.Y);
+					double f2_delta = Math.Abs(this.viewPlane.hut - f3.Anchor.Y);
+					return Math.Sign(f2_delta - f1_delta);
+				}
+
+				#endregion
+			}
+
+		}
+
+		/// <summary>
+		/// A cone frustum that ends in a cylindrical neck. Its caps and bodies are drawn in an
+		/// order that depends on which faces point toward the viewer.
+		/// </summary>
+		private class NeckShape : GraphicShape
+		{
+			private RectangleF bounds;
+			private float neckWidth = 0f;
+			private float neckHeight = 0f;
+			private Line outline = null;
+			private Backdrop fill = null;	
+
+			public NeckShape(Line lineStyle, Backdrop fillStyle, RectangleF bounds, float neckWidth, float neckHeight)
+			{
+				// set members
+				if (neckWidth <= 0f || neckWidth - bounds.Width > 0.001f) throw new System.ArgumentException("Neck.ctor: neckWidth must be in a valid range!");
+				// 0.001 allows for float rounding when the neck fills the whole bounds.
+				if (neckHeight <= 0f || neckHeight - bounds.Height > 0.001f) throw new System.ArgumentException("Neck.ctor: neckHeight must be in a valid range!");
+				this.outline = lineStyle;
+				this.fill = fillStyle;
+				this.bounds = bounds;
+				this.neckWidth = neckWidth;
+				this.neckHeight = neckHeight;
+
+			}
+
+			protected override void DrawInternal(GraphicsDevice device)
+			{
+				using (new GraphicsDevice.ok(device))
+				{
+					GraphicsPlane coordSys = device.hqb, 
+						yAxis = device.hqc,
+						zAxis = GraphicsPlane.gfh(device.hqd);
+
+					// square bounds of the neck
+					RectangleF neckBounds = new RectangleF(-neckWidth/2f, -neckWidth/2f, neckWidth, neckWidth);
+					RectangleF baseBounds = new RectangleF(-bounds.Width/2f, -bounds.Width/2f, bounds.Width, bounds.Width);
+					float neckRadius = neckWidth / bounds.Width;
+					float baseHeight = bounds.Height;
+
+					GraphicsPlane model = device.hqa;
+					model = GraphicsPlane.gfr(model, GraphicsPlane.gfj(coordSys, bounds.X + bounds.Width/2f));
+					model = GraphicsPlane.gfr(model, GraphicsPlane.gfj(yAxis, bounds.Y));
+						
+						// Drawing order of the base disc
+						int triItemA = device.fld(model, coordSys, GraphicsPlane.gfh(zAxis)) ? 3 : 0;
+						
+						// Drawing order of the top disc of the neck
+						int triItemB = device.fld(GraphicsPlane.gfr(model, GraphicsPlane.gfj(yAxis, baseHeight)), coordSys, zAxis) ? 3 : 0;
+						
+						// Order of the truncated base plane and the cylinder!
+						bool cylinderFirst = device.fld(GraphicsPlane.gfr(model, GraphicsPlane.gfj(yAxis, baseHeight - neckHeight)), coordSys, zAxis);					
+						// Slots 1 and 2 are swapped according to which of the frustum and the neck
+						// cylinder is nearer to the viewer.
+						int cylinderX = cylinderFirst ? 1 : 2;		// For the cylinder
+						int neckIndex = cylinderFirst ? 2 : 1;		// For the eventual neck
+
+					for (int i = 0; i < 4; i++)
+					{					
+
+						if (i == triItemA)
+						{
+							device.SetPlane(model, coordSys, GraphicsPlane.gfh(zAxis));
+							device.fky(outline, fill, new PointF(0,0), 0f, 0f, baseBounds.Width/2f, baseBounds.Width/2f, 0.0f, 6.2831855f, false);
+						}
+						// The neck cap is skipped when its diameter is under one pixel.
+						if (i == triItemB && neckWidth > 1f)
+						{
+							device.SetPlane(GraphicsPlane.gfr(model, GraphicsPlane.gfj(yAxis, baseHeight)), coordSys, zAxis);
+							device.fky(outline, fill, new PointF(0,0), 0f, 0f, neckWidth/2f, neckWidth/2f, 0.0f, 6.2831855f, false);
+
+						}
+
+						if (i == cylinderX)
+						{
+							device.SetPlane(model, coordSys, zAxis);
+
+							device.fkx(null, fill, new PointF(0,0),
+								baseBounds, baseHeight - neckHeight, 0.0f, 6.2831855f, neckRadius);
+						}
+						// Cylinders under a pixel in height or width are skipped.
+						if (i == neckIndex && neckHeight > 1f && neckBounds.Width > 1f && neckBounds.Height > 1f)
+						{
+							device.SetPlane(GraphicsPlane.gfr(model, GraphicsPlane.gfj(yAxis, baseHeight - neckHeight)), coordSys, zAxis);
+
+							device.fkx(null, fill, new PointF(0,0),
+								neckBounds, neckHeight, 0.0f, 6.2831855f, 0.99f);
+
+						}
+					}
+				}
+			}
+
+		}
+
+	}
+}

@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using System.Collections;
+using DataDynamics.ActiveReports.Chart.Graphics;
+using System.Drawing;
+using Buffers;
+using ChartData;
+using Chart.Scrolling;
+
+namespace Charting
+{
+	/// <summary>
+	/// Base for layer renderers. It holds per-series screen points for the current draw and builds
+	/// legend items.
+	/// </summary>
+	internal abstract class SeriesRenderer
+	{
+
+		public abstract void Draw(GraphicsDevice device, ref RenderBuffer layerDrawContext);
+
+		protected System.Drawing.PointF[][] seriesPoints = null;
+
+		private readonly SeriesLabelLayer layer = null;
+
+		protected SeriesRenderer(SeriesLabelLayer layer)
+		{
+			this.layer = layer;
+		}
+
+		public SeriesLabelLayer Layer
+		{
+			get { return layer; }
+		}
+
+		/// <summary>
+		/// Gets the collection of enabled series in this layer.
+		/// </summary>
+		public virtual IEnumerable GetFilteredSeriesColl()
+		{
+			// A fresh list on every call, so indexes line up with enabled series only.
+			ArrayList filteredSeriesColl = new ArrayList();
+
+			foreach (ChartSeries sv in this.Layer.SeriesCollection)
+				if (sv.IsEnabled) // Series Enabled
+
+					filteredSeriesColl.Add(sv);
+
+			return filteredSeriesColl;
+		}
+
+		public abstract int SeriesIndex(ScaleMode idx);
+
+		public virtual bool IsVisible
+		{
+			get { return true; }
+		}
+
+		public virtual LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
+		{
+			return null;
+		}
+
+		/// <summary>
+		/// A series style that is not a BorderStyle2 is passed on as null.
+		/// </summary>
+		public virtual LegendItemBase CreateLegendItem(ValueAxisScale markerStyle, StyleBase seriesStyle, string text, LegendMarker marker)
+		{
+			return new LegendItem2(markerStyle, seriesStyle as BorderStyle2, text, marker);
+		}
+
+		/// <summary>
+		/// Wraps SeriesIndex into a one-element array, or returns null when the index is negative.
+		/// </summary>
+		public virtual int[] SeriesIndexA(ScaleMode idx)
+		{
+			int index = SeriesIndex(idx);
+
+			if (index >= 0)
+			{
+				int[] iA = new int[1];
+				iA[0] = index;
+				return iA;
+			}
+			else
+				return null;
+		}
+
+		/// <summary>
+		/// Points that are never set stay PointF.Empty; DrawMarkers treats those as gaps.
+		/// </summary>
+		protected void AllocatePoints(int seriesCount, int pointCount)
+		{
+			this.seriesPoints = new PointF[seriesCount][];
+			for (int i = 0; i < seriesCount; i++)
+			{
+				this.seriesPoints[i] = new PointF[pointCount];
+			}
+		}
+
+		protected void ClearPoints()
+		{
+			this.seriesPoints = null;
+		}
+
+		protected void SetPoint(int seriesNo, int pointNo, PointF pos)
+		{
+			// seriesNo and pointNo must fall inside the AllocatePoints dimensions.
+			this.seriesPoints[seriesNo][pointNo] = pos;
+		}
+
+		/// <summary>
+		/// Draws data point markers for a series defined view.
+		/// </summary>
+		/// <param name="device">Device</param>
+		/// <param name="sv">SeriesView</param>
+		/// <param name="markerPoints">Markers position array</param>
+		protected void DrawMarkers(GraphicsDevice device,
+			ChartSeries sv, PointF[] markerPoints)
+		{
+			// Marker point i belongs to data point seriesClipFromX + i. For example, with a scroll
+			// start of 5, markerPoints[0] is point 5.
+			int seriesClipFromX =
+				this.Layer.AxisX is PointAxis ? (int)((PointAxis)this.Layer.AxisX).gyi : 0;
+			seriesClipFromX = Math.Max(0, seriesClipFromX);
+			// Limits drawing so iPoint never runs past the series data or the marker array.
+			int visibleMarkerCount =
+				Math.Min(
+					markerPoints.Length,
+					sv.FirstPoint.Count - seriesClipFromX);
+
+			for (int i = 0; i < visibleMarkerCount; i++)
+			{
+				int iPoint = seriesClipFromX + i;
+
+				LegendMarker marker = sv.PointStyles[iPoint].Marker;
+				if (marker == null)
+				{
+					// A point without its own marker falls back to the series default. When
+					// neither exists, the point gets no marker.
+					if (sv.DefaultShape == null) continue;
+					marker = sv.DefaultShape;
+				}
+				if (marker != null && markerPoints[i] != PointF.Empty)
+				{
+					marker.LabelStyle.hbz = new System.Drawing.RectangleF(
+						0, 0,
+						this.Layer.AxisX.gzg,
+						this.Layer.AxisY.gzg
+						);
+					// The scope registers what is drawn under this point index so hit testing can
+					// map it back.
+					using (new ChartUtil.RegisteredDrawScope(sv.Container, device, iPoint))
+					{
+						marker.FillStyle.haa.IsInvertedY = true;
+						marker.DrawAt(device, markerPoints[i],
+							this.Layer.FormatLabel(sv, iPoint, marker.LabelStyle.hby));
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Draws data point markers for all series defined views in the layer.
+		/// </summary>
+		/// <param name="device">Device</param>
+		/// <param name="pointArrayArray">Array of marker position arrays(one array for each series)</param>
+		protected void DrawMarkersForSeries(GraphicsDevice device, PointF[][] pointArrayArray)
+		{
+			// pointArrayArray must hold one entry per enabled series, in GetFilteredSeriesColl
+			// order.
+			int i = 0;
+			foreach (ChartSeries sv in GetFilteredSeriesColl())
+				this.DrawMarkers(device, sv, pointArrayArray[i++]);
+		}
+
+		protected void DrawAllMarkers(GraphicsDevice device)
+		{
+			if (this.seriesPoints == null) return;
+			this.DrawMarkersForSeries(device, this.seriesPoints);
+		}
+
+		protected LegendItemBase[] CreateLegendItemsFor(ChartSeries seriesView, ValueAxisScale legendMarkerShape)
+		{
+			return BuildLegendItems(seriesView, legendMarkerShape);
+		}
+
+		protected LegendItemBase[] BuildLegendItems(ChartSeries seriesView, ValueAxisScale legendMarkerShape)
+		{
+			ArrayList legendItems = new ArrayList();
+
+			// A highlighted series lists each non-empty styled point, falling back to series
+			// defaults. Otherwise only visible BorderStyle2 point styles are listed, with one
+			// series entry if none qualify.
+			if (seriesView.Highlighted)
+			// Different markers are not draw per each item in interval and thus
+			// must not be used in legend
+			{
+				// Points in Ranges will be shown if the layer is initially enabled
+				if (seriesView.ParentLayer != null &&
+					seriesView.PointStyles.hbq) // Use point as markers
+				{
+					// Add a legend for each filled range
+					for (int i = 0; i < seriesView.MinimumPointIndex; i++)
+					{
+						if (seriesView.FirstPoint.IsEmpty(i)) continue;
+						StyleBase itemStyle = null;
+						string text = string.Empty;
+						LegendMarker marker = null;
+						if (seriesView.PointStyles.byw(i))
+						{
+							PointStyle bucketItem = seriesView.PointStyles[i];
+							// This dereference happens before the null check on the next line.
+							if (!bucketItem.SeriesStyle.Visible) continue;
+							if (bucketItem != null &&
+								bucketItem.SeriesStyle is BorderStyle2)
+							{
+								itemStyle = bucketItem.SeriesStyle;
+								text = bucketItem.SeriesStyle.Label;
+								marker = bucketItem.Marker;
+							}
+						}
+						// Label fallback order: point label, then series caption, then the literal
+						// "{Value}" placeholder, which is formatted for the point.
+						if (text.Length <= 0)
+							text = seriesView.Caption; // Use series label
+						if (text.Length <= 0)
+							text = "{Value}"; // Use series value
+						string itemLabel = Layer.FormatLabel(seriesView, i, text);
+						LegendItemBase iLegendItem =
+							CreateLegendItem(legendMarkerShape, itemStyle == null ?
+								seriesView.SeriesStyle : itemStyle,
+								itemLabel, marker == null ? seriesView.DefaultShape : marker);
+						legendItems.Add(iLegendItem);
+					}
+				}
+			}
+			else
+			{
+				// Points in Points will be shown if the layer is initially enabled
+
+				if (seriesView.ParentLayer != null &&
+					seriesView.PointStyles.hbq) // Use point as markers
+				{
+					// Add legends for filtered and filled points
+					for (int i = 0; i < seriesView.MinimumPointIndex; i++)
+					{
+						if (seriesView.PointStyles.byw(i) &&
+							!seriesView.FirstPoint.IsEmpty(i))
+						{
+							PointStyle bucketItem = seriesView.PointStyles[i];
+							if (bucketItem != null &&
+								bucketItem.SeriesStyle is BorderStyle2 &&
+								bucketItem.SeriesStyle.Visible // Supposed to be shown in Legend
+								)
+							{
+								string text = bucketItem.SeriesStyle.Label;
+								if (text.Length <= 0)
+									text = seriesView.Caption; // Use series label
+								if (text.Length <= 0)
+									text = "{Value}"; // Use series value
+								string itemLabel =
+									Layer.FormatLabel(seriesView, i, text);
+								LegendItemBase iLegendItem =
+									CreateLegendItem(legendMarkerShape, bucketItem.SeriesStyle,
+									itemLabel, bucketItem.Marker);
+								legendItems.Add(iLegendItem);
+							}
+						}
+					}
+				}
+
+				// If no points are shown, add a legend for the series
+				if (legendItems.Count == 0)
+				{
+					LegendItemBase iLegendItem =
+						CreateLegendItem(legendMarkerShape, seriesView.SeriesStyle,
+						GetSeriesLabel(seriesView), seriesView.DefaultShape);
+					legendItems.Add(iLegendItem);
+				}
+			}
+
+			return legendItems.ToArray(typeof(LegendItemBase)) as LegendItemBase[];
+		}
+
+		/// <summary>
+		/// Falls back to Name when Caption is null or empty.
+		/// </summary>
+		protected static string GetSeriesLabel(ChartSeries seriesView)
+		{
+			string seriesLabel = seriesView.Caption; // Label text for legend
+			if (seriesLabel == null || seriesLabel.Length <= 0)
+				seriesLabel = seriesView.Name; // Series name
+			return seriesLabel;
+		}
+
+	}
+}

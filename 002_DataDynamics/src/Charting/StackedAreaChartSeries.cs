@@ -1,0 +1,26 @@
+using k=Chart.Scrolling;
+
+namespace Charting
+{
+	/// <summary>
+	/// Represents stacked area series view.
+	/// </summary>
+	internal partial class StackedAreaChartSeries : StackedSeries
+	{
+		public StackedAreaChartSeries(k.SeriesLabelLayer layer):base(layer, false){}
+
+		/// <summary>
+		/// Lets the 100% subclass pass true for IsStacked100Pct.
+		/// </summary>
+		protected StackedAreaChartSeries(k.SeriesLabelLayer layer, bool isStacked100):base(layer, isStacked100){}
+
+		#region AreaView Members
+
+		public override k.LegendItemBase[] CreateLegendItems( k.ChartSeries seriesView )
+		{	
+			// The legend shows an area sample.
+			return this.CreateLegendItemsFor(seriesView, k.ValueAxisScale.Area);
+		}
+		#endregion
+	}
+}

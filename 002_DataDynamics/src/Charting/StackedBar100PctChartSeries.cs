@@ -1,0 +1,14 @@
+using Chart.Scrolling;
+
+namespace Charting
+{
+	internal sealed class StackedBar100PctChartSeries : StackedBarChartSeries
+	{
+		/// <summary>
+		/// Same drawing as StackedBarChartSeries; the true flag selects 100% stacking.
+		/// </summary>
+		public StackedBar100PctChartSeries( SeriesLabelLayer layer ) : base( layer,true )
+		{
+		}
+	}
+}

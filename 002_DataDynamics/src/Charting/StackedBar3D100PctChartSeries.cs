@@ -1,0 +1,14 @@
+using Chart.Scrolling;
+
+namespace Charting
+{
+	internal sealed class StackedBar3D100PctChartSeries : StackedBar3DChartSeries
+	{
+		/// <summary>
+		/// Same drawing as StackedBar3DChartSeries; the true flag selects 100% stacking.
+		/// </summary>
+		public StackedBar3D100PctChartSeries( SeriesLabelLayer layer ) : base( layer,true )
+		{
+		}
+	}
+}

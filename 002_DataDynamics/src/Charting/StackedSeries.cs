@@ -1,0 +1,70 @@
+using System;
+using DataDynamics.ActiveReports.Chart.Graphics;
+using k=Chart.Scrolling;
+
+namespace Charting
+{
+	/// <summary>
+	/// Base class for all stacked seriesviews
+	/// </summary>
+	internal abstract class StackedSeries : LayerSeriesRenderer
+	{
+		/// <summary>
+		/// Draws a stacked layer
+		/// </summary>
+		/// <param name="device">the device to use</param>
+		/// <param name="data">The stacked data to draw</param>
+		protected abstract void DrawStacked(GraphicsDevice device, double[,] data);
+
+		//Is series stacked 100 or simple one.
+		private readonly bool mIsStacked100Pct = false;
+		#region Constructors
+
+		/// <summary>
+		/// Create StackedSeries
+		/// </summary>
+		/// <param name="layer">parent layer</param>
+		/// <param name="isStacked100Pct">is series stacked 100 of simple one</param>
+		protected StackedSeries(k.SeriesLabelLayer layer, bool isStacked100Pct) : base(layer) 
+		{
+			mIsStacked100Pct = isStacked100Pct;
+		}
+
+		#endregion
+		#region Implementation
+
+		public bool IsStacked100Pct{get{return this.mIsStacked100Pct;}}
+
+		/// <summary>
+		/// Positive values add to max and negative values to min across the filtered series, so the
+		/// range always includes 0. Series that are too short or empty at pointIndex are skipped.
+		/// </summary>
+		public static void GetStackedRange(k.SeriesLabelLayer layer, int pointIndex, out double min, out double max)
+		{
+			k.LogarithmicAxis scale = layer.AxisY as k.LogarithmicAxis;
+			min = max = 0;
+			System.Collections.IEnumerable en = layer.Renderer.GetFilteredSeriesColl();
+			foreach (k.ChartSeries sv in en)
+			{
+				double value;
+				if (sv.FirstPoint.Count > pointIndex && !sv.FirstPoint.IsEmpty(pointIndex))
+				{
+					value = sv.FirstPoint[pointIndex];
+					// On a log scale each value becomes its logarithm, e.g. 100 in base 10 becomes
+					// 2. Non-positive values become 0 and add nothing.
+					if (scale.IsLogScale)
+						value = value > 0 ? Math.Log(value, scale.LogBase) : 0;
+
+					if (value > 0)
+						max += value;
+					else
+						min += value;
+				}
+			}
+		}
+
+		#endregion
+	}
+
+
+}

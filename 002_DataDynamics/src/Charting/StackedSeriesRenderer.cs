@@ -1,0 +1,32 @@
+using DataDynamics.ActiveReports.Chart.SharedLib;
+
+namespace Charting
+{
+	/// <summary>
+	/// Returns 2 for hse, so the legend item is created without the extra entries that the base
+	/// class enables for 4.
+	/// </summary>
+	internal sealed class StackedSeriesRenderer : LegendedSeriesRenderer
+	{
+		public StackedSeriesRenderer(Chart.Scrolling.SeriesLabelLayer layer) : base(layer)
+		{
+		}
+
+		public override int SeriesIndex(ScaleMode idx)
+		{
+			int retVal = -1;
+			switch(idx)
+			{
+				case ScaleMode.hse:
+					retVal = 2;
+					break;
+				case ScaleMode.hsf:
+				case ScaleMode.hsh:
+					retVal = 0;
+					break;
+			}
+
+			return retVal;
+		}
+	}
+}

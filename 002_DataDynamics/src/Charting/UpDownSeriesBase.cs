@@ -1,0 +1,182 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Drawing;
+
+using Chart.Scrolling;
+using DataDynamics.ActiveReports.Chart;
+using DataDynamics.ActiveReports.Chart.Graphics;
+using DataDynamics.ActiveReports.Chart.Globalization;
+using DataDynamics.ActiveReports.Chart.SharedLib;
+
+namespace Charting
+{
+	/// <summary>
+	/// Up/down swing series renderer. Only the first enabled series is ever drawn.
+	/// </summary>
+	internal abstract class UpDownSeriesBase : LayerSeriesRenderer
+	{
+		protected abstract void drawSeriesView(GraphicsDevice device, ChartSeries seriesView, int seriesNo);
+
+		private readonly bool sortShapes = false;
+		protected UpDownSeriesBase(SeriesLabelLayer layer, bool performShapeSort) : base(layer)
+		{
+			this.sortShapes = performShapeSort;
+		}
+
+		// Common methods for all stock series
+		protected sealed override void DrawLayer(GraphicsDevice device)
+		{
+			// we just take the first found series that doesn't have suppressed visibility
+			ChartSeries sv = null;
+			foreach (ChartSeries view in this.GetFilteredSeriesColl ())
+			{
+				sv = view;
+				break;
+			}
+
+			if (sv == null)
+				return;
+
+			// A swing needs at least two points.
+			if (sv.FirstPoint.hja >= 2)
+			{
+				// One extra point slot is allocated beyond pointCount.
+				this.AllocatePoints (this.seriesCount, this.pointCount + 1);
+				this.drawSeriesView (device, sv, 0);
+				this.DrawAllMarkers (device);			
+				this.ClearPoints ();
+			}
+		}
+
+		public override int SeriesIndex(ScaleMode idx)
+		{
+			int retVal = -1;
+			switch(idx)
+			{
+				case ScaleMode.hse:
+					retVal = 1;
+					break;
+				case ScaleMode.hsf:
+				case ScaleMode.hsh:
+					retVal = 0;
+					break;
+				case ScaleMode.hsi:
+					retVal = 1;
+					break;
+			}
+
+			return retVal;
+		}
+
+		/// <summary>
+		/// Returns at most one series, and returns none when every series is disabled.
+		/// </summary>
+		public override System.Collections.IEnumerable GetFilteredSeriesColl()
+		{
+			ArrayList seriesColl = new ArrayList();
+			foreach(ChartSeries sv in this.Layer.SeriesCollection)
+			{
+				if (sv.IsEnabled)
+				{
+					seriesColl.Add (sv);	// use only the first one
+					break;
+				}
+			}
+			
+			return seriesColl;
+		}
+
+		/// <summary>
+		/// Sorting happens only when the subclass asks for it in the constructor. The shapes must
+		/// implement IPositionedShape.
+		/// </summary>
+		protected void SortShapes(ArrayList shapes, GraphicsDevice device)
+		{
+			if (this.sortShapes)
+			{
+				shapes.Sort(new UpDownSeriesBase.ShapeXComparer (device));
+			}
+		}
+		
+		
+		protected virtual Color GetDefaultColor(UpDownSeriesBase.SwingDirection direction)
+		{
+			return (direction == UpDownSeriesBase.SwingDirection.Downward) ? Color.Coral : Color.Blue;
+		}
+
+		/// <summary>
+		/// Always returns two items, up first and then down. When legendText is empty, each label
+		/// is just the localized swing name.
+		/// </summary>
+		public LegendItemBase[] CreateSwingLegendItems(ValueAxisScale upMarkerType, Line upLine, BackdropElement upBackdrop, ValueAxisScale downMarkerType, Line downLine, BackdropElement downBackdrop, string legendText)
+		{
+			var res = new ArrayList();
+			string up = ResourceLoader.GetString("Description_Upswing_Line");
+			string down = ResourceLoader.GetString("Description_Downswing_Line");
+
+			BorderStyle2 seriesStyleUp = new BorderStyle2();
+			{
+				seriesStyleUp.Border = upLine;
+				seriesStyleUp.Fill = upBackdrop;
+			}
+			LegendItemBase up1 = new LegendItem2(upMarkerType, seriesStyleUp, legendText == string.Empty ? up : legendText + ": " + up, null);
+			
+			res.Add(up1);
+			
+			BorderStyle2 seriesStyleDown = new BorderStyle2();
+			{
+				seriesStyleDown.Border = downLine;
+				seriesStyleDown.Fill = downBackdrop;
+			}
+			LegendItemBase down1 = new LegendItem2(downMarkerType, seriesStyleDown, legendText == string.Empty ? down : legendText + ": " + down, null);
+			
+			res.Add(down1);
+			
+			return res.ToArray(typeof(LegendItemBase)) as LegendItemBase[];
+		}
+
+		#region shapeSort
+		private sealed class ShapeXComparer : IComparer
+		{
+			private GraphicsPlane viewPlane;
+			public ShapeXComparer(GraphicsDevice device)
+			{
+				this.viewPlane = device.flb ();
+			}
+
+			#region IComparer Members
+
+			/// <summary>
+			/// Shapes farther from the view plane in X sort first, so that nearer shapes are drawn
+			/// over them.
+			/// </summary>
+			public int Compare(object x, object y)
+			{
+				if (object.ReferenceEquals(x, y))
+					return 0;
+
+				UpDownSeriesBase.IPositionedShape f1 = (UpDownSeriesBase.IPositionedShape) x;
+				UpDownSeriesBase.IPositionedShape f2 = (UpDownSeriesBase.IPositionedShape) y;
+
+				double f1_delta = Math.Abs(this.viewPlane.hus - f1.Position.X);
+				double f2_delta = Math.Abs(this.viewPlane.hus - f2.Position.X);
+				return Math.Sign(f2_delta - f1_delta);
+			}
+
+			#endregion
+		}
+		#endregion
+		
+		protected enum SwingDirection : int
+		{
+			Upward = 1,
+			Downward = 2,
+		}
+
+		internal interface IPositionedShape
+		{
+			PointF Position { get; }
+		}		
+	}
+}

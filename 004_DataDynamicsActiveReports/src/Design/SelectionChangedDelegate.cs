@@ -1,0 +1,7 @@
+namespace DataDynamics.ActiveReports.Design
+{
+	/// <summary>
+	/// "Selection changed" delegate handler
+	/// </summary>
+	public delegate void SelChangedDelegate();
+}

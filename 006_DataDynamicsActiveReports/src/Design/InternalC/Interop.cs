@@ -1,0 +1,1 @@
+namespace DataDynamics.ActiveReports.Design.InternalC {}

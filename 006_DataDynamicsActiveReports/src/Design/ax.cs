@@ -1,0 +1,4 @@
+using DataDynamics.ActiveReports;
+
+namespace DataDynamics.ActiveReports.Design{
+}

@@ -1,0 +1,8 @@
+using DataDynamics;
+using DataDynamics.ActiveReports;
+using System.Windows.Forms;
+using System.CodeDom.Compiler;
+
+namespace DataDynamics.ActiveReports.Design
+{
+}

@@ -1,0 +1,5 @@
+using DataDynamics.ActiveReports.Viewer;
+
+namespace DataDynamics.ActiveReports.Design
+{
+}

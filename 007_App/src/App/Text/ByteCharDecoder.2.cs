@@ -1,0 +1,16 @@
+using System.Drawing.Imaging;
+using System.Web;
+using DataDynamics.ActiveReports.Document;
+
+namespace App.Text
+{
+	/// <summary>
+	/// Holds no state and defines no members beyond a parameterless constructor.
+	/// </summary>
+	internal class ByteCharDecoder
+	{
+		public ByteCharDecoder()
+		{
+		}
+	}
+}

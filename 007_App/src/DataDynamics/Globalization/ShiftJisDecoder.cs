@@ -1,0 +1,6 @@
+namespace DataDynamics.Globalization
+{
+	public partial class ShiftJisDecoder
+	{
+	}
+}

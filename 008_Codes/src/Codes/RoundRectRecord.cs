@@ -1,0 +1,19 @@
+using DataDynamics.GDI;
+using System.Drawing;
+
+namespace Codes
+{
+    internal class RoundRectRecord : WmfRecord
+    {
+        public BoundsRect Bounds;
+
+        public Size CornerSize;			// rounding width // heigth
+
+        public override void Render(RenderDevice renderDevice)
+        {
+            renderDevice.RoundRectangle(this.Bounds.Left, this.Bounds.Top,
+                this.Bounds.Right - this.Bounds.Left, this.Bounds.Bottom - this.Bounds.Top, this.CornerSize.Width, this.CornerSize.Height);
+        }
+    }
+
+}

@@ -1,0 +1,29 @@
+using System;
+using System.IO;
+using DataDynamics.GDI;
+
+namespace Codes
+{
+    internal class SetMapModeRecord : WmfRecord
+    {
+        public MapMode2 Mode;
+
+        public SetMapModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
+            : base(recordType, recordSize)
+        {
+            if (recordType != RecordType.SetPolyFillMode)
+                throw new ArgumentException("invalid record type");
+            this.Mode = (MapMode2)reader.ReadInt32();
+        }
+
+        public override void Render(RenderDevice device)
+        {
+			device.ArcDirection = this.Mode;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{0} ({1}) Mode:[{2}]", RecordType, RecordSize - 8, this.Mode);
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using DataDynamics.GDI;
+using System.Drawing;
+
+namespace Codes
+{
+    internal class SetOriginRecord : WmfRecord
+    {
+        private Point origin;
+
+        public override void Render(RenderDevice renderDevice)
+        {
+            switch (this.RecordType)
+            {
+                case RecordType.SetWindowOrgEx:
+					renderDevice.CurrentPosition = origin;
+                    break;
+                case RecordType.SetViewportOrgEx:
+					renderDevice.WindowOrigin = origin;
+                    break;
+            }
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{0} ({1}) Org:{2}", RecordType, RecordSize - 8, this.origin);
+        }
+    }
+}

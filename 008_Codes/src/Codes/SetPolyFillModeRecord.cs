@@ -1,0 +1,30 @@
+using System;
+using DataDynamics.GDI;
+using System.IO;
+
+namespace Codes
+{
+    internal class SetPolyFillModeRecord : WmfRecord
+    {
+        private PolyFillMode mode;
+
+        public SetPolyFillModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
+            : base(recordType, recordSize)
+        {
+            if (recordType != RecordType.SetMapMode)
+                throw new ArgumentOutOfRangeException("recordType");
+
+            this.mode = (PolyFillMode)reader.ReadInt32();
+        }
+
+        public override void Render(RenderDevice renderDevice)
+        {
+            renderDevice.ViewportMode = this.mode;
+        }
+
+        public override string ToString()
+        {
+            return string.Format("{0} ({1}) Mode:[{2}]", RecordType, RecordSize - 8, this.mode);
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace DataDynamics.JaldaFen.PdfEngine
+{
+	/// <summary>
+	/// Values are distinct bits so modes can be OR-combined; None means no bit set.
+	/// </summary>
+	[Flags]
+	public enum DisplayMode
+	{
+		None			= 0, //UseNone
+		Outlines		= 1, //UseOutlines
+		Thumbs			= 2, //UseThumbs
+		FullScreen		= 4, //FullScreen
+	}
+
+}

@@ -1,0 +1,156 @@
+using System;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.IO;
+using System.ComponentModel;
+
+namespace DataDynamics.ActiveReports.Document
+{
+	/// <summary>
+	/// <see cref="Ellipse"/> contains information needed to draw an ellipse
+	/// with a border on a <see cref="Page"/>.
+	/// </summary>
+	public class Ellipse : CanvasItem
+	{
+		/// <summary>
+		/// Parameterless constructor used only by CreateRead, which fills the fields through Read.
+		/// </summary>
+		private Ellipse():base(CanvasType.Ellipse)
+		{}
+
+		internal Ellipse(float left,float top, float width, float height):base(CanvasType.Ellipse)
+		{
+			this.m_left = left;
+			this.m_top = top;
+			this.m_width = width;
+			this.m_height = height;
+		}
+
+		/// <summary>
+		/// Create a copy of this <see cref="CanvasItem"/>
+		/// </summary>
+		public override CanvasItem Clone()
+		{
+			return new Ellipse(this.m_left,this.m_top,this.m_width,this.m_height);
+		}
+
+		/// <summary>
+		/// Returns a string that represents the current object.
+		/// </summary>
+		public override string ToString()
+		{
+			return String.Format("Ellipse Left: {0:0.0000} Top: {1:0.0000} Width: {2:0.0000} Height: {3:0.0000}",m_left,m_top,m_width,m_height);
+		}
+
+		/// <summary>
+		/// Read a <see cref="Ellipse"/> object from a <see cref="BinaryReader"/>
+		/// </summary>
+		[EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+		public static Ellipse CreateRead(BinaryReader reader, Int16 fileVersion)
+		{
+			Ellipse e = new Ellipse();
+			e.Read(reader, fileVersion);
+			return e;
+		}
+
+		internal override void Read(BinaryReader reader,Int16 fileVersion)
+		{
+			// Files before version 3 hold twips after a 16-bit reserved field; later files hold
+			// inches as singles.
+			if (fileVersion < (Int16)3)
+			{
+				reader.ReadInt16();
+				this.m_left = (float) UnitConverter.TwipsToInchesX(reader.ReadInt32());
+				this.m_top = (float) UnitConverter.TwipsToInchesY(reader.ReadInt32());
+				this.m_width = (float) UnitConverter.TwipsToInchesX(reader.ReadInt32());
+				this.m_height = (float) UnitConverter.TwipsToInchesY(reader.ReadInt32());
+			}
+			else
+			{
+				this.m_left = reader.ReadSingle();
+				this.m_top = reader.ReadSingle();
+				this.m_width = reader.ReadSingle();
+				this.m_height = reader.ReadSingle();
+			}
+		}
+
+		internal override void Write(BinaryWriter writer, Int16 fileVersion)
+		{
+			base.Write (writer, fileVersion);
+
+			if( fileVersion < (Int16)3 )
+			{
+				short reserved = 0;
+				writer.Write(reserved);
+				writer.Write(UnitConverter.ToTwipsX(this.m_left));
+				writer.Write(UnitConverter.ToTwipsY(this.m_top));
+				writer.Write(UnitConverter.ToTwipsX(this.m_width));
+				writer.Write(UnitConverter.ToTwipsY(this.m_height));
+			}
+			else
+			{
+				writer.Write(this.m_left);
+				writer.Write(this.m_top);
+				writer.Write(this.m_width);
+				writer.Write(this.m_height);
+			}
+		}
+
+		internal override void Render(RenderContext context)
+		{
+			try
+			{
+				if (context.Printing)
+				{
+					// Printing uses hundredths of an inch; on screen the values are scaled by the
+					// device DPI.
+					bk.X = 100F * (context.origin.X+this.m_left);
+					bk.Y = 100F * (context.origin.Y+this.m_top);
+					bk.Width = 100F*(this.m_width);
+					bk.Height = 	100F*(this.m_height);
+				}
+				else
+				{
+					bk.X = context.Graphics.DpiX * (context.origin.X+this.m_left);
+					bk.Y = context.Graphics.DpiY * (context.origin.Y+this.m_top);
+					bk.Width = context.Graphics.DpiX * (this.m_width);
+					bk.Height = 	context.Graphics.DpiY * (this.m_height);
+				}
+
+				// The fill comes before the outline so the outline stays on top.
+				if (!context.BackStyleTransparent)
+					context.Graphics.FillEllipse(context.Brush,bk.X,bk.Y,bk.Width,bk.Height);
+
+				if (!context.PenStyleTransparent)
+				{
+					// An inset pen keeps the outline inside the bounds; Center is restored
+					// afterwards because the pen is shared by later items.
+					context.Pen.Alignment = PenAlignment.Inset;
+					context.Graphics.DrawEllipse(context.Pen,bk.X,bk.Y,bk.Width,bk.Height);
+					context.Pen.Alignment = PenAlignment.Center;
+				}
+			}
+			catch(OverflowException)
+			{
+			}
+		}
+
+		/// <summary>
+		/// Returns a <see cref="RectangleF"/> that represents the 
+		/// bounding box of the current ellipse item.
+		/// </summary>
+		[EditorBrowsableAttribute(EditorBrowsableState.Advanced)]
+		public RectangleF Bounds
+		{
+			get
+			{
+				return RectangleF.FromLTRB(this.m_left,this.m_top,this.m_left+this.m_width,this.m_top+this.m_height);
+			}
+		}
+		
+		private float m_left;
+		private float m_top;
+		private float m_width;
+		private float m_height;
+	}
+}

@@ -1,0 +1,276 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Imaging;
+using DataDynamics.ActiveReports;
+using System.Drawing.Drawing2D;
+using System.IO;
+
+namespace DataDynamics.ActiveReports.Document
+{
+	/// <summary>
+	/// JPEG picture placed in inches that shares its image with the document as a resource.
+	/// </summary>
+	public class JPEGImage : CanvasItem, IPageNumbered
+	{
+		private float m_left, m_top, m_width, m_height;
+		private Image m_image;
+		private int m_resourceId = -1;
+		private string strTitle = string.Empty;
+		private string strDesc = string.Empty;
+
+		internal JPEGImage() : base( CanvasType.JPEG )
+		{}
+
+		internal JPEGImage( int resourceId, Image image, float left, float top, float width, float height ) : base( CanvasType.JPEG )
+		{
+			m_resourceId = resourceId;
+			m_image = image;
+			m_left = left;
+			m_top = top;
+			m_width = width;
+			m_height = height;
+		}
+
+		/// <exclude/>
+		public override CanvasItem Clone()
+		{
+			// The clone keeps the same Image reference and resource id, so both items draw the
+			// same picture.
+			return new JPEGImage( m_resourceId, m_image, m_left, m_top, m_width, m_height );
+		}
+
+		public override string ToString()
+		{
+			return string.Format( "JPEGImage Left: {0:0.0000} Top: {1:0.0000} Width: {2:0.0000} Height: {3:0.0000}",
+				m_left, m_top, m_width, m_height );
+		}
+
+		/// <summary>
+		/// Binding gives each distinct image one shared resource and one reference per item using
+		/// it.
+		/// </summary>
+		internal void BindResource()
+		{
+			// An existing resource is looked up first so identical images are stored once.
+			ResourceItem imageResource = ReportDocument.Resources.FindImageResource( m_image, true );
+
+			if( imageResource == null )
+			{
+				imageResource = ReportDocument.Resources.CreateImageResource( m_image );
+
+				// Needs to be added to this documents resources
+				ReportDocument.AddResourceItem( imageResource );
+			}
+			else
+			{
+				// It exists, maked referenced.
+				ReportDocument.ReferencedResourceIds.Add( imageResource.ResourceId );
+			}
+
+			imageResource.AddReference();
+			// The item then points at the resource's image, so later lookups by id find the same
+			// object.
+			m_image = imageResource.Resource as Image;
+			m_resourceId = imageResource.ResourceId;
+		}
+
+		/// <exclude />
+		[EditorBrowsable( EditorBrowsableState.Never )]
+		public int Id
+		{
+			get { return m_resourceId; }
+			set { m_resourceId = value; }
+		}
+
+		/// <exclude />
+		[EditorBrowsable( EditorBrowsableState.Never )]
+		public string Desc
+		{
+			get { return this.strDesc; }
+			set { this.strDesc = value; }
+		}
+
+		/// <exclude />
+		[EditorBrowsable( EditorBrowsableState.Never )]
+		public string Title
+		{
+			get { return this.strTitle; }
+			set { this.strTitle = value; }
+		}
+
+		protected override void Dispose( bool disposing )
+		{
+			if( disposing )
+			{
+				// The image is released only when it is not attached to a shared resource.
+				if( !this.IsResourceAttached && this.m_image != null )
+				{
+					this.m_image = null;
+				}
+				base.Dispose( disposing );
+			}
+		}
+
+		/// <exclude/>
+		[EditorBrowsable( EditorBrowsableState.Never )]
+		public static JPEGImage CreateRead( BinaryReader reader, short fileVersion )
+		{
+			JPEGImage item = new JPEGImage();
+			item.Read( reader, fileVersion );
+			return item;
+		}
+
+		internal override void Read( BinaryReader reader, short fileVersion )
+		{
+			if( fileVersion < 3 )
+			{
+				m_left = UnitConverter.TwipsToInchesX( reader.ReadInt32() );
+				m_top = UnitConverter.TwipsToInchesY( reader.ReadInt32() );
+				m_width = UnitConverter.TwipsToInchesX( reader.ReadInt32() );
+				m_height = UnitConverter.TwipsToInchesY( reader.ReadInt32() );
+			}
+			else
+			{
+				m_left = reader.ReadSingle();
+				m_top = reader.ReadSingle();
+				m_width = reader.ReadSingle();
+				m_height = reader.ReadSingle();
+			}
+			// Before version 4 the JPEG bytes are stored inline after an Int32 length, and from
+			// version 4 only the resource id is stored.
+			if( fileVersion < 4 )
+			{
+				int len = reader.ReadInt32();
+				byte[] data = reader.ReadBytes( len );
+				Stream s = new MemoryStream( data );
+				if( s != null )
+				{
+					try
+					{
+						m_image = Image.FromStream( s );
+					}
+					finally
+					{
+						s = null;
+					}
+				}
+			}
+			else
+			{
+				m_resourceId = reader.ReadInt32();
+			}
+			// Title and description follow only in version 6 and later.
+			if( fileVersion > 5 )
+			{
+				this.strTitle = reader.ReadString();
+				this.strDesc = reader.ReadString();
+			}
+		}
+
+		internal override void Write( BinaryWriter writer, short fileVersion )
+		{
+			base.Write( writer, fileVersion );
+			// The field order here must mirror Read for every version.
+			if( fileVersion < 3 )
+			{
+				writer.Write( UnitConverter.ToTwipsX( m_left ) );
+				writer.Write( UnitConverter.ToTwipsY( m_top ) );
+				writer.Write( UnitConverter.ToTwipsX( m_width ) );
+				writer.Write( UnitConverter.ToTwipsY( m_height ) );
+			}
+			else
+			{
+				writer.Write( m_left );
+				writer.Write( m_top );
+				writer.Write( m_width );
+				writer.Write( m_height );
+			}
+			// For old versions the picture is saved as JPEG into memory and written with its
+			// length first.
+			if( fileVersion < 4 )
+			{
+				MemoryStream s = new MemoryStream();
+				if( s != null )
+				{
+					if( this.Image != null )
+					{
+						m_image.Save( s, ImageFormat.Jpeg );
+					}
+					// With no image the length is zero and no bytes follow.
+					int len = (int)s.Length;
+					writer.Write( len );
+					s.Position = 0;
+					writer.Write( s.GetBuffer(), 0, len );
+					s = null;
+				}
+			}
+			else
+			{
+				writer.Write( m_resourceId );
+			}
+			if( fileVersion > 5 )
+			{
+				writer.Write( this.strTitle );
+				writer.Write( this.strDesc );
+			}
+		}
+
+		internal override void Render( RenderContext context )
+		{
+			try
+			{
+				// When printing, inches are scaled to hundredths of an inch; on screen, inches are
+				// multiplied by the device DPI, so 2 inches at 96 DPI gives 192 pixels.
+				if( context.Printing )
+				{
+					m_imageRectangle.X = ( ( context.origin.X + m_left ) * 100.0f );
+					m_imageRectangle.Y = ( ( context.origin.Y + m_top ) * 100.0f );
+					m_imageRectangle.Width = ( m_width * 100.0f );
+					m_imageRectangle.Height = ( m_height * 100.0f );
+				}
+				else
+				{
+					m_imageRectangle.X = context.Graphics.DpiX * ( context.origin.X + m_left );
+					m_imageRectangle.Y = context.Graphics.DpiY * ( context.origin.Y + m_top );
+					m_imageRectangle.Width = context.Graphics.DpiX * m_width;
+					m_imageRectangle.Height = context.Graphics.DpiY * m_height;
+				}
+				if( this.Image != null )
+				{
+					context.Graphics.DrawImage( m_image, m_imageRectangle );
+				}
+			}
+			catch( ArgumentException )
+			{
+			}
+		}
+
+		/// <exclude/>
+		[EditorBrowsable( EditorBrowsableState.Never )]
+		public RectangleF Bounds
+		{
+			get { return RectangleF.FromLTRB( m_left, m_top, m_left + m_width, m_top + m_height ); }
+		}
+
+		/// <exclude/>
+		[EditorBrowsable( EditorBrowsableState.Never )]
+		public Image Image
+		{
+			// The image is loaded lazily from the document resources by id and cached on first
+			// access.
+			get
+			{
+				if( this.m_image == null )
+				{
+					ResourceItem imageResource = ReportDocument.Resources.FindImageResource( m_resourceId );
+					if( imageResource != null )
+					{
+						m_image = imageResource.Resource as Image;
+					}
+				}
+				return m_image;
+			}
+		}
+	}
+}
