@@ -159,6 +159,12 @@ namespace ChartData
             {
                 get { return false; }
             }
+
+            int IDataSeries.LastIndex => Count;
+
+            int IDataSeries.FirstIndex => BaseIndex;
+
+            bool IDataSeries.HasValues => HasGaps;
         }        
 		
 		private class IndexesProvider : IDataSeries
@@ -198,6 +204,12 @@ namespace ChartData
             {
                 get { return false; }
             }
+
+            int IDataSeries.LastIndex => Count;
+
+            int IDataSeries.FirstIndex => BaseIndex;
+
+            bool IDataSeries.HasValues => HasGaps;
         }
 		
 		#endregion

@@ -59,7 +59,7 @@ namespace ChartData
 
 				// In Count mode the reversal step is a percentage of the current level. With val =
 				// 200 and Thickness 5, the step is 10.
-				if(style.Mode == FrameStyle.Count)
+				if(style.Mode == Chart.Scrolling.BorderStyle3.ToggleMode.Percent)
 					step = val * style.Thickness / 100;
 
 				if (isUpswing)
@@ -132,7 +132,7 @@ namespace ChartData
 			double first = series[0];
 
 			double upShift = style.Thickness;
-			if(style.Mode == FrameStyle.Count)
+			if(style.Mode == Chart.Scrolling.BorderStyle3.ToggleMode.Percent)
 				upShift = first * style.Thickness / 100;
 			double downShift = upShift;
 

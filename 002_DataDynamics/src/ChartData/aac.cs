@@ -248,6 +248,13 @@ namespace ChartData
 
 		public bool IsReversed => provider.HasValues;
 
+		/// <summary>The values are dates.</summary>
+		public bool hjd => IsReversed;
+
+		public int hja => Count;
+
+		public double cwa(FrameStyle func) => Aggregate(func);
+
 		int IDataSeries.LastIndex => Count;
 
 		int IDataSeries.FirstIndex => Offset;
@@ -267,6 +274,8 @@ namespace ChartData
 	internal class StatisticsProviderCollection : System.Collections.CollectionBase
 	{
 		public int AddSeries(StatisticsDataProvider anObject) => List.Add(anObject);
+
+		public int Add(StatisticsDataProvider anObject) => AddSeries(anObject);
 
 		public void RemoveSeries(StatisticsDataProvider value) => List.Remove(value);
 

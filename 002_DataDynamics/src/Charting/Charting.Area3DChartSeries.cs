@@ -78,7 +78,7 @@ namespace Charting
 				{
 					// The anchor is the untrimmed first point of fillPath, not points[0].
 					PointF p1 = (PointF)fillPath[0];
-					bool horz = !device.IsPlaneSet(GraphicsPlane.X);
+					bool horz = !device.IsPlaneSet(GraphicsPlane.UnitX);
 					PointF p2 = points[horz ? (mode==0?count-1:0) : (mode==0?0:count-1)];
 
 					// Top or bottom
@@ -121,7 +121,7 @@ namespace Charting
 				Backdrop backdrop = seriesStyle.ChartBarStyleDefault.ChartBackdrop;
 				// A vertical gradient becomes a solid fill in its second colour. Other backdrops
 				// are fitted to the face rectangle.
-				if (backdrop.GraphicsBackdropStyle == BackdropStyle.Gradient && backdrop.Gradient == GradientStyle.Vertical)
+				if (backdrop.GraphicsBackdropStyle == BackdropStyle.Gradient && backdrop.Gradient == GradientType.Vertical)
 				{
 					backdrop = new Backdrop(backdrop.GraphicsColor2);
 				}
@@ -146,7 +146,7 @@ namespace Charting
 				RectangleF recZeroLine = new RectangleF(0,0,System.Math.Abs(p2.X-p1.X),_iBarD2Width*seriesStyle.Gap);
 
 				Backdrop backdrop = seriesStyle.ChartBarStyleDefault.ChartBackdrop;
-				if (backdrop.GraphicsBackdropStyle == BackdropStyle.Gradient && backdrop.Gradient == GradientStyle.Vertical)
+				if (backdrop.GraphicsBackdropStyle == BackdropStyle.Gradient && backdrop.Gradient == GradientType.Vertical)
 				{
 					backdrop = new Backdrop(backdrop.GraphicsColor2);
 				}
@@ -164,7 +164,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView) 
 		{
-			return base.CreateLegendItems(seriesView,ValueAxisScale.Rectangle);
+			return base.CreateLegendItemsFor(seriesView,ValueAxisScale.Rectangle);
 		}
 	}
 }

@@ -134,7 +134,7 @@ namespace Charting
 
 				// A horizontal centre gradient is replaced by its second colour alone on a side;
 				// other fills are stretched over the side rectangle.
-				if(fillBKD.GraphicsBackdropStyle == BackdropStyle.Gradient && ((ColorGradient)fillBKD.Gradient) == ColorGradient.HorizontalCenter )
+				if(fillBKD.GraphicsBackdropStyle == BackdropStyle.Gradient && fillBKD.Gradient == GradientType.HorizontalCenter )
 					fillBKD = new Backdrop( fillBKD.GraphicsColor2 );
 				else
 					fillBKD.FitToRectangle( rcBackdrop );
@@ -173,7 +173,7 @@ namespace Charting
 				
 				Backdrop fillBKD = seriesStyle.Fill.haa;
 				
-				if(fillBKD.GraphicsBackdropStyle == BackdropStyle.Gradient && ((ColorGradient)fillBKD.Gradient) == ColorGradient.HorizontalCenter )
+				if(fillBKD.GraphicsBackdropStyle == BackdropStyle.Gradient && fillBKD.Gradient == GradientType.HorizontalCenter )
 					fillBKD = new Backdrop( fillBKD.GraphicsColor2 );
 				else
 					fillBKD.FitToRectangle( rcBackdrop );

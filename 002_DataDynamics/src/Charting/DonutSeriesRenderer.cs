@@ -105,7 +105,7 @@ namespace Charting
 			// Sectors are drawn relative to the origin, so the plane is moved to the centre and
 			// back by the ring width in depth; the matrix scope restores the previous transform
 			// before leader lines are drawn.
-			using(GraphicsDevice.Matrix matrix = new GraphicsDevice.Matrix(device))
+			using(GraphicsDevice.DeviceScope matrix = new GraphicsDevice.DeviceScope(device))
 			{
 				// We need to perform global shift for doughnut
 				GraphicsPlane plane = device.GlobalPlane;

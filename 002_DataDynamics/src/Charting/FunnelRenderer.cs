@@ -4,7 +4,6 @@ using System.Drawing;
 
 using Chart.Scrolling;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using DataDynamics.ActiveReports.Chart.SharedLib;
 
 namespace Charting
 {

@@ -141,7 +141,7 @@ namespace Charting
 
 			// Drawing inside this scope ties the shapes to the series container for mouse
 			// tracking.
-			using(new ac.ChartUtil.RegisteredDrawScope(seriesView.Container, device, new MouseEntityProvider(-1, this.Layer.AxisX)))
+			using(new ac.ChartUtil.RegisteredDrawScope(seriesView.Container, device, new DataDynamics.ActiveReports.Chart.Graphics.DrawParameters(-1, this.Layer.AxisX)))
 			{
 				device.DrawCascadeShapes(shapes);
 			}

@@ -1,7 +1,6 @@
 using Chart.Scrolling;
 using ChartData;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using DataDynamics.ActiveReports.Chart.SharedLib;
 
 namespace Charting
 {
@@ -35,6 +34,20 @@ namespace Charting
 			this.seriesSettings = null;
 			this.drawState = null;
 			this.currentSeriesView = null;
+		}
+
+		protected override void DrawSeriesPoint(GraphicsDevice device, float x, int dataSetItem, out System.Drawing.PointF markerPoint)
+		{
+			// High and low come first; open and close follow when the series has four values.
+			int count = SeriesIndex(ScaleMode.hse);
+			double hi = seriesSettings[0][dataSetItem], low = seriesSettings[1][dataSetItem];
+			double open = count > 2 ? seriesSettings[2][dataSetItem] : hi;
+			double close = count > 3 ? seriesSettings[3][dataSetItem] : low;
+			CoreAxis axis = Layer.AxisY;
+			drawState.Ohlc = currentSeriesView.SeriesStyle as GridStyle;
+			drawState.SetOhlcValues(x, axis.ToWorldFromValue(hi), axis.ToWorldFromValue(low), axis.ToWorldFromValue(open), axis.ToWorldFromValue(close));
+			device.DrawShape(drawState);
+			markerPoint = new System.Drawing.PointF(x, axis.ToWorldFromValue(close));
 		}
 
 		public override int SeriesIndex(ScaleMode idx)

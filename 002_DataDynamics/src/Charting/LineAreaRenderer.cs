@@ -26,6 +26,8 @@ namespace Charting
 
 		protected float BarWidth { get { return this.barWidth; } }
 
+		protected float ElementWidth { get { return BarWidth; } }
+
 		public double Baseline { get { return this.baseline; } set { this.baseline = value; } }
 
 		protected bool RenderBackToFront { get { return this.renderBackToFront; } }
@@ -153,7 +155,7 @@ namespace Charting
 				if (sv.Container != null)
 				{
 					device.RegisteredDrawEnd(sv.Container,
-						 new DataDynamics.ActiveReports.Chart.Graphics.ql (
+						 new DataDynamics.ActiveReports.Chart.Graphics.DrawParameters (
 						 -1, this.Layer.AxisX));
 				}
 

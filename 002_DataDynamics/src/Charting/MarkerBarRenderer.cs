@@ -3,7 +3,6 @@ using System.Drawing;
 using Chart.Scrolling;
 using ChartRendering.Shapes;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using DataDynamics.ActiveReports.Chart.SharedLib;
 
 namespace Charting
 {

@@ -6,7 +6,6 @@ using Chart.Scrolling;
 using ChartRendering.Shapes;
 using DataDynamics.ActiveReports.Chart;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using DataDynamics.ActiveReports.Chart.SharedLib;
 
 namespace Charting
 {

@@ -102,7 +102,7 @@ namespace Charting
 			}
 
 			this.SortShapes(shapes, device);
-			using(new ac.ChartUtil.RegisteredDrawScope(seriesView.Container, device, new MouseEntityProvider(-1, this.Layer.AxisX)))
+			using(new ac.ChartUtil.RegisteredDrawScope(seriesView.Container, device, new DataDynamics.ActiveReports.Chart.Graphics.DrawParameters(-1, this.Layer.AxisX)))
 			{
 				device.DrawCascadeShapes(shapes);
 			}

@@ -97,6 +97,22 @@ namespace Charting
 			}
 		}
 
+		/// <summary>The layer the renderer draws.</summary>
+		protected SeriesLabelLayer ChartEnvironment
+		{
+			get { return Layer; }
+		}
+
+		protected void SetPointInfo(int seriesNo, int pointNo, PointF pos)
+		{
+			SetPoint(seriesNo, pointNo, pos);
+		}
+
+		protected LegendItemBase[] GetLegendItems(ChartSeries seriesView, ValueAxisScale legendMarkerShape)
+		{
+			return CreateLegendItemsFor(seriesView, legendMarkerShape);
+		}
+
 		protected void ClearPoints()
 		{
 			this.seriesPoints = null;

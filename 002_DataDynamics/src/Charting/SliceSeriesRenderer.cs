@@ -56,7 +56,7 @@ namespace Charting
 			// A Fill2 of 0 moves the centre right by the label width.
 			if(markerStyle != null && markerStyle.Fill2 == 0)
 				center.X += pieSize.Width;
-            using (GraphicsDevice.Matrix matrix = new GraphicsDevice.Matrix(device))
+            using (GraphicsDevice.DeviceScope matrix = new GraphicsDevice.DeviceScope(device))
             {
                 GraphicsPlane plane = device.GlobalPlane;
                 // The plane is shifted horizontally by half the context height before drawing.

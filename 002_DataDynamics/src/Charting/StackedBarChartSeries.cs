@@ -4,6 +4,7 @@ using System.Drawing;
 using ChartData;
 using Chart.Scrolling;
 using DataDynamics.ActiveReports.Chart.Graphics;
+using ChartRendering.Shapes;
 
 namespace Charting
 {

@@ -36,6 +36,33 @@ namespace Charting
 		public bool IsStacked100Pct{get{return this.mIsStacked100Pct;}}
 
 		/// <summary>
+		/// Builds data[series, point] for the visible points (empty points give 0) and draws it; in
+		/// 100% mode each point's values are scaled so their magnitudes add up to 100.
+		/// </summary>
+		protected override void DrawLayer(GraphicsDevice device)
+		{
+			System.Collections.ArrayList series = new System.Collections.ArrayList();
+			foreach (k.ChartSeries sv in GetFilteredSeriesColl())
+				series.Add(sv);
+			double[,] data = new double[series.Count, pointCount];
+			for (int i = 0; i < pointCount; i++)
+			{
+				double total = 0;
+				for (int s = 0; s < series.Count; s++)
+				{
+					ChartData.StatisticsDataProvider values = ((k.ChartSeries)series[s]).FirstPoint;
+					int index = firstPoint + i;
+					data[s, i] = index < values.Count && !values.IsEmpty(index) ? values[index] : 0;
+					total += Math.Abs(data[s, i]);
+				}
+				if (mIsStacked100Pct && total != 0)
+					for (int s = 0; s < series.Count; s++)
+						data[s, i] = data[s, i] * 100 / total;
+			}
+			DrawStacked(device, data);
+		}
+
+		/// <summary>
 		/// Positive values add to max and negative values to min across the filtered series, so the
 		/// range always includes 0. Series that are too short or empty at pointIndex are skipped.
 		/// </summary>

@@ -1,4 +1,3 @@
-using DataDynamics.ActiveReports.Chart.SharedLib;
 
 namespace Charting
 {

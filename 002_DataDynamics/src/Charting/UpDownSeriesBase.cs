@@ -7,7 +7,6 @@ using Chart.Scrolling;
 using DataDynamics.ActiveReports.Chart;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using DataDynamics.ActiveReports.Chart.Globalization;
-using DataDynamics.ActiveReports.Chart.SharedLib;
 
 namespace Charting
 {
@@ -102,7 +101,7 @@ namespace Charting
 		
 		protected virtual Color GetDefaultColor(UpDownSeriesBase.SwingDirection direction)
 		{
-			return (direction == UpDownSeriesBase.SwingDirection.Downward) ? Color.Coral : Color.Blue;
+			return (direction == UpDownSeriesBase.SwingDirection.Down) ? Color.Coral : Color.Blue;
 		}
 
 		/// <summary>
@@ -170,8 +169,9 @@ namespace Charting
 		
 		protected enum SwingDirection : int
 		{
-			Upward = 1,
-			Downward = 2,
+			Up = 1,
+			Down = 2,
+			Horizontal = 3,
 		}
 
 		internal interface IPositionedShape

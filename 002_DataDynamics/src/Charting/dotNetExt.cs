@@ -147,6 +147,12 @@ namespace Charting
 			);
 		}
 
+		public float GapWidth
+		{
+			get { return BarWidthPercent; }
+			set { BarWidthPercent = value; }
+		}
+
 		public float BarWidthPercent
 		{
 			get

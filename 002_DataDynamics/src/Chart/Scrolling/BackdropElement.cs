@@ -38,6 +38,10 @@ namespace Chart.Scrolling
 		}
 		private Backdrop backdrop = null;
 
+		public Backdrop OwnedBackdrop { get { return backdrop; } }
+		public Backdrop ChartBackdrop { get { return backdrop; } }
+		public Backdrop haa { get { return backdrop; } }
+
 		/// <summary>
 		/// Prepare backdrop fill.
 		/// </summary>

@@ -90,7 +90,7 @@ namespace Chart.Scrolling
 			// The border and shadow are taken off when deflating and added when inflating, so
 			// Prepare and SetBoundRect use the same rule in opposite directions.
 			int bFactor = (bDeflate) ? (-1) : 1;
-			if ((Line != null) && (Line.Style != PenStyle.None))
+			if ((Line != null) && (Line.Style != LineStyle.None))
 				if (Line.Weight > 0)
 				{
 					float nBorderWidth = Line.Weight * bFactor;
@@ -123,7 +123,7 @@ namespace Chart.Scrolling
 		/// <param name="device">Deives interface</param>
 		protected override void draw(GraphicsDevice device)
 		{
-			if ((Line != null) && (Line.Style != PenStyle.None) && (Line.Weight > 0))
+			if ((Line != null) && (Line.Style != LineStyle.None) && (Line.Weight > 0))
 			{
 				Line line = Line;
 				Backdrop backdrop = new Backdrop(System.Drawing.Color.Transparent);

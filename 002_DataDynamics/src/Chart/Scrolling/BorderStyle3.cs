@@ -11,7 +11,9 @@ namespace Chart.Scrolling
 		internal enum ToggleMode
 		{
 			Disabled,
-			Enabled
+			Enabled,
+			Absolute = Disabled,
+			Percent = Enabled
 		}
 
 		#endregion

@@ -233,6 +233,10 @@ namespace Chart.Scrolling
 			return new SizeF(10, 10);
 		}
 
+		float IMarkerMetrics.Width { get { return OffsetX; } }
+
+		float IMarkerMetrics.Height { get { return OffsetY; } }
+
 		/// <summary>
 		/// Get an axis zoom control line location.
 		/// </summary>

@@ -11,6 +11,21 @@ namespace Chart.Scrolling
 		protected LegendItemBase()
 		{}
 
+		private LabelTextStyle textStyle = new LabelTextStyle();
+
+		/// <summary>Font and colour of the item's text.</summary>
+		public LabelTextStyle TextStyle
+		{
+			get { return textStyle; }
+			set { textStyle = value ?? new LabelTextStyle(); }
+		}
+
+		/// <summary>The bounds the layout gave the item.</summary>
+		protected RectangleF AbsBounds
+		{
+			get { return bmy; }
+		}
+
 		public override float OffsetX
 		{ get { return 0; } }
 		
@@ -27,6 +42,12 @@ namespace Chart.Scrolling
 		private LabelAttributes info = null; 
 
 		protected Size markerSize = Size.Empty;
+
+		/// <summary>The marker sample is 1.6 rows wide and a row less 4 high.</summary>
+		protected void calcMarkerSize(int itemHeight)
+		{
+			markerSize = new Size((int)(itemHeight * 1.6f), Math.Max(2, itemHeight - 4));
+		}
 
 		public LegendItem2(ValueAxisScale markerStyle, BorderStyle2 seriesStyle, string text, LegendMarker marker)
 		{

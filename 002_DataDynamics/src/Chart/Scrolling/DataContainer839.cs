@@ -127,6 +127,12 @@ namespace Chart.Scrolling
 		/// <value>
 		/// The fill style.
 		/// </value>
+		/// <summary>Fill of the bar faces.</summary>
+		public BackdropElement ChartBarStyleDefault { get { return Fill; } }
+
+		/// <summary>Outline of the bar faces.</summary>
+		public DataDynamics.ActiveReports.Chart.Graphics.Line ChartFillStyle { get { return Border; } }
+
 		public BackdropElement Paint
 		{
 			get { return paint; }

@@ -65,6 +65,8 @@ namespace Chart.Scrolling
 		///		</p>
 		/// </summary>
 		public IndexLevel Anchor;
+
+		public IndexLevel Position { get { return Anchor; } }
 		
 		/// <summary>
 		///		<p>

@@ -10,6 +10,21 @@ namespace Chart.Scrolling
 		{
 		}
 
+		private LabelTextStyle textStyle = new LabelTextStyle();
+
+		/// <summary>Font and colour of the item texts.</summary>
+		public LabelTextStyle TextStyle
+		{
+			get { return textStyle; }
+			set { textStyle = value ?? new LabelTextStyle(); }
+		}
+
+		public LabelTextStyle LabelsFont
+		{
+			get { return TextStyle; }
+			set { TextStyle = value; }
+		}
+
 		public int ColumnCount
 		{
 			get { return distributeToColumns; }

@@ -10,7 +10,7 @@ namespace Chart.Scrolling
 	{
 		#region structures and enums
 
-		internal enum LegendAlignment{Near, Center, Far}
+		internal enum LegendAlignment{Near, Center, Far, Default}
 
 		internal enum LegendOrientation{Horizontal, Vertical}
 		#endregion
@@ -329,6 +329,40 @@ namespace Chart.Scrolling
 		public SizeF MinSize
 		{ 
 			get { return minSize; }
+		}
+
+		float IMarkerMetrics.Width { get { return StackedHeight; } }
+
+		float IMarkerMetrics.Height { get { return StackedWidth; } }
+
+		/// <summary>
+		/// Prepares the visible children and sums their sizes along the stacking direction (the
+		/// largest across it); children placed by margins take no space.
+		/// </summary>
+		public void caz(GraphicsDevice device)
+		{
+			float along = 0, across = 0;
+			foreach (ChartArea2 c in components)
+			{
+				if (!c.Visible)
+					continue;
+				c.Prepare(device);
+				CompositeElement component = c as CompositeElement;
+				if (component == null || HasCustomAlignment(c))
+					continue;
+				SizeF size = component.ContentSize;
+				if (layoutOrientation == LegendOrientation.Horizontal)
+				{
+					along += size.Height;
+					across = Math.Max(across, size.Width);
+				}
+				else
+				{
+					along += size.Width;
+					across = Math.Max(across, size.Height);
+				}
+			}
+			minSize = maxSize = layoutOrientation == LegendOrientation.Horizontal ? new SizeF(across, along) : new SizeF(along, across);
 		}
 
 		#endregion

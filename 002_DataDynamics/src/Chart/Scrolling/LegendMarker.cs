@@ -108,7 +108,9 @@ namespace Chart.Scrolling
 			TriangleDown,
 			Diamond,
 			Triangle,
-			Cross
+			Cross,
+			Line,
+			Area
 		}
 
 		private bool showMarker;

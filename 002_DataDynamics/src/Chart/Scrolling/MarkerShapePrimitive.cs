@@ -9,6 +9,13 @@ namespace Chart.Scrolling
 	{
 		private PointF chord;
 
+		public MarkerShapePrimitive(LegendMarker.MarkerShape shape, PointF center, float size)
+		{
+			this.shape = shape;
+			chord = center;
+			this.size = size;
+		}
+
 		public PointF Center
 		{
 			get { return chord; }

@@ -79,6 +79,10 @@ namespace Chart.Scrolling
 			get{ return bounds; }
 			set{ bounds=value;}
 		}
+
+		public RectangleF hbz { get { return bounds; } set { bounds = value; } }
+		public string Markers { get { return text ?? string.Empty; } }
+		public string hby { get { return Markers; } }
 		
 		#endregion // *** Public Properties ***
 

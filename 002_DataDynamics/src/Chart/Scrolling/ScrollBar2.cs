@@ -471,7 +471,7 @@ namespace Chart.Scrolling
 
 				device.RegisteredDrawStart();
 				DrawGlyph(device, nRectWork, ThumbGlyph.Grip);
-				ql snsr = new ql(-1, coordReverser);
+				DrawParameters snsr = new DrawParameters(-1, coordReverser);
 				device.RegisteredDrawEnd(thumbHandler, snsr);
 
 				// The area before the thumb pages backward when clicked; it is drawn only when

@@ -17,6 +17,9 @@ namespace Chart.Scrolling
 		private TextDrawCommand textCommand = null;
 		private bool flipped=false;
 		private IndexLevel alignment=IndexLevel.MiddleCenter;
+
+		/// <summary>Font and colour of the text.</summary>
+		public LabelTextStyle gyd = new LabelTextStyle();
 		
 		#endregion
 

@@ -119,6 +119,13 @@ namespace Chart.Scrolling
 			get{return this.series_;}
 			set{this.series_ = value;}
 		}
+
+		public Charting.SeriesRenderer ChartStyle { get { return Renderer; } }
+
+		public string FormatPoint(ChartSeries seriesView, int pointNo, string formatMask)
+		{
+			return FormatLabel(seriesView, pointNo, formatMask);
+		}
 		
 		#endregion // Public Properties
 
@@ -382,7 +389,7 @@ namespace Chart.Scrolling
 				for(int i = 0; i < sv.SeriesData.Length; i++)
 				{
 					val = sv.SeriesData[i][pointNo];
-					if(sv.SeriesData[i].gup)
+					if(sv.SeriesData[i].HasValues)
 					{
 						AddParameter(pars, pl, n++, @"DataBind"+i, DateTime.FromOADate(val));
 					}
@@ -485,6 +492,12 @@ namespace Chart.Scrolling
 		public int IndexOfLayer(SeriesLabelLayer layer)
 		{
 			return List.IndexOf(layer);
+		}
+
+		/// <summary>Sorts the layers from the back (lowest z order) to the front.</summary>
+		public void ForwardOrder()
+		{
+			InnerList.Sort(new SeriesLabelLayer.LayerZOrderComparer(true));
 		}
 
 		protected override void OnInsertComplete(int index, object value)
@@ -634,7 +647,7 @@ namespace Chart.Scrolling
 			rect.Height -= (mr.Right+mr.Bottom)*sign;
 		}
 
-		protected override void Draw(GraphicsDevice device)
+		protected override void draw(GraphicsDevice device)
 		{
 			this.dbHandler_.DrawBorder(this.bmy, device);
 		}
@@ -835,6 +848,10 @@ namespace Chart.Scrolling
 			set{seriesStyle = value;}
 		}
 
+		public StyleBase hbj { get { return seriesStyle; } }
+		public StyleBase Style { get { return seriesStyle; } }
+		public StyleBase BarStyle { get { return seriesStyle; } }
+
 		/// <summary>
 		///		<p>
 		///			Property that reruns <see langword="true"/>
@@ -985,6 +1002,12 @@ namespace Chart.Scrolling
 				styleProvider = value;
 			}
 		}
+
+		public IPointStyleProvider Rotation { set { StyleProvider = value; } }
+		public bool HasStyles { get { return HasStyleProvider; } }
+		public bool hbq { get { return HasStyleProvider; } }
+		public bool IsVisible { get { return HasStyleProvider; } }
+		public bool byw(int i) { return HasSeriesStyle(i); }
 
 		/// <summary>
 		///		<p>

@@ -114,7 +114,7 @@ namespace ChartRendering.Shapes
                 // With a transparent fill and depth sorting on, the faces that fld rejects are
                 // drawn first so they show through. The faces it accepts are then drawn over them
                 // in the second loop.
-                if (hasTransparency && device.hpz != DepthSorting.Off)
+                if (hasTransparency && device.hpz != ProjectionType.Identical)
                 {
                     for (int i = 0; i < planes.Length; i++)
                     {

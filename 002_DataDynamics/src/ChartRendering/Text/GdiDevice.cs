@@ -29,7 +29,7 @@ namespace ChartRendering.Text
 
 		private GraphicsPlane referencePoint = GraphicsPlane.ger;
 
-		private qk registeredHandler = null;
+		private HotSpotMap registeredHandler = null;
 
 		private ViewState viewState = default(ViewState);
 		
@@ -44,7 +44,7 @@ namespace ChartRendering.Text
 			graphics = canvas;
 		}
 
-		internal qk RegisteredHandler
+		internal HotSpotMap RegisteredHandler
 		{
 			get
 			{
@@ -66,7 +66,7 @@ namespace ChartRendering.Text
 			RegisteredDrawEnd(handler, null);
 		}
 
-		internal override void RegisteredDrawEnd(IMouseHandler handler, ql drawParams)
+		internal override void RegisteredDrawEnd(IMouseHandler handler, DrawParameters drawParams)
 		{
 			Region region;
 			RectangleF bounds;
@@ -353,7 +353,7 @@ namespace ChartRendering.Text
 
 			foreach (GraphicShape shape in collection)
 			{
-				qd sector = shape as qd;
+				AnnularSectorPrimitive sector = shape as AnnularSectorPrimitive;
 				if (sector != null)
 				{
 					sectors.Add(sector);
@@ -1571,7 +1571,7 @@ namespace ChartRendering.Text
 							continue;
 						}
 
-						qd sector = userData.Sector;
+						AnnularSectorPrimitive sector = userData.Sector;
 
 						// A sector with a mouse handler is drawn between RegisteredDrawStart and
 						// fkp, so only what is drawn for it is captured.
@@ -1677,7 +1677,7 @@ namespace ChartRendering.Text
 					prior2 = (prior2 + 1) % 2;
 				}
 
-				qd sector = userData.Sector;
+				AnnularSectorPrimitive sector = userData.Sector;
 
 				if (sector.MouseHandler != null)
 				{
@@ -1740,7 +1740,7 @@ namespace ChartRendering.Text
 				}
 			}
 
-			private void DrawCap(qd sector, FaceElement element)
+			private void DrawCap(AnnularSectorPrimitive sector, FaceElement element)
 			{
 				double phi;
 				if (element == FaceElement.TopFace)
@@ -1904,7 +1904,7 @@ namespace ChartRendering.Text
 				GraphicsPlane center = this.device.hqb;
 				GraphicsPlane centerAxisX = this.device.hqc;
 
-				foreach (qd sector in sectors)
+				foreach (AnnularSectorPrimitive sector in sectors)
 				{
 					if (sector.hta.IsInvisible)
 					{
@@ -2060,8 +2060,8 @@ namespace ChartRendering.Text
 
 				#region real data
 
-				private qd sector = null;
-				public qd Sector
+				private AnnularSectorPrimitive sector = null;
+				public AnnularSectorPrimitive Sector
 				{
 					get
 					{
@@ -2079,7 +2079,7 @@ namespace ChartRendering.Text
 
 				#endregion
 
-				public SectorFace(qd sector)
+				public SectorFace(AnnularSectorPrimitive sector)
 				{
 					this.sector = sector;
 				}

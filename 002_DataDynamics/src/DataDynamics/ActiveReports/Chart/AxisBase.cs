@@ -1,9 +1,7 @@
 using System;
 using DataDynamics.ActiveReports.Chart.Globalization;
 using System.ComponentModel;
-using DataDynamics.ActiveReports.Graphics;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using DataDynamics.ActiveReports.Chart.ChartConfigurators;
 using DataDynamics.ActiveReports.Chart.InternalC;
 using Chart.Scrolling;
 

@@ -13,6 +13,7 @@ namespace DataDynamics.ActiveReports.Chart
     {
         //this property tells the serializers that the collections
         //should be cleared
+        [ClearCollections]
         public bool ClearCollections {get {return true;}}
         public ClearCollectionsSerializationManager(IDesignerSerializationManager parentManager) : base(parentManager){}
 

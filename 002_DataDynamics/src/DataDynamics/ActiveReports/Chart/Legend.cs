@@ -425,7 +425,7 @@ namespace DataDynamics.ActiveReports.Chart
 
 		#region IChartAreaHost Members
 
-		DockType IChartAreaHost.Docking
+		DockType IChartAreaHost.DockType
 		{
 			get
 			{
@@ -447,7 +447,7 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 		}
 
-		ChartArea IChartAreaHost.DockArea
+		ChartArea IChartAreaHost.Area
 		{
 			get { return _dockArea; }
 		}

@@ -285,17 +285,17 @@ namespace DataDynamics.ActiveReports.Chart
             for (int i = 0; i < pointCount; i++)
             {
                 DataPoint p = points[i];
-                object[] args = new object[p.YValues.DoubleArray.Length];
+                object[] args = new object[p.YValues.Values.Length];
                 int j;
-                for (j = 0; j < p.YValues.DoubleArray.Length; j++)
+                for (j = 0; j < p.YValues.Values.Length; j++)
                 {
                     if (p.YValues.IsDateTime(j))
                     {
-                        args[j] = DateTime.FromOADate(p.YValues.DoubleArray[j]);
+                        args[j] = DateTime.FromOADate(p.YValues.Values[j]);
                     }
                     else
                     {
-                        args[j] = p.YValues.DoubleArray[j];
+                        args[j] = p.YValues.Values[j];
                     }
                 }
                 PointData d = new PointData(p.XValue, args);
@@ -1697,7 +1697,7 @@ namespace DataDynamics.ActiveReports.Chart
             // Renderers that support scaling take the Gap property as their scale.
             if ((layer.Renderer is IScalable) && HasProperty(Properties, CustomPropertyType.Gap))
             {
-                (layer.Renderer as IScalable).Scale = Convert.ToSingle(Properties[GetPropertyKey(CustomPropertyType.Gap)]);
+                (layer.Renderer as IScalable).GapWidth = Convert.ToSingle(Properties[GetPropertyKey(CustomPropertyType.Gap)]);
             }
             return layer;
         }

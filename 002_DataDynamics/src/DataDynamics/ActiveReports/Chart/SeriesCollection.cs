@@ -3,7 +3,7 @@ namespace DataDynamics.ActiveReports.Chart
 	/// <summary>
 	/// Contains the series for a given chart.
 	/// </summary>
-	[System.ComponentModel.Editor(typeof(ComponentlessCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
+	[System.ComponentModel.Editor(typeof(DataDynamics.ActiveReports.Chart.InternalC.ComponentlessCollectionEditor), typeof(System.Drawing.Design.UITypeEditor))]
 	[System.ComponentModel.TypeConverter(typeof(DataDynamics.ActiveReports.Chart.InternalC.StdCollectionTypeConverter))]
 	public sealed class SeriesCollection : System.Collections.CollectionBase, IGraphItem, System.ICloneable
 	{

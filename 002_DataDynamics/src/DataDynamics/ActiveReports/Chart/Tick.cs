@@ -196,7 +196,7 @@ namespace DataDynamics.ActiveReports.Chart
 		/// </summary>
 		[
 		System.ComponentModel.RefreshProperties ( System.ComponentModel.RefreshProperties.All ),
-		System.ComponentModel.TypeConverter( typeof(DoubleConverter) ),
+		System.ComponentModel.TypeConverter( typeof(System.ComponentModel.DoubleConverter) ),
 		System.ComponentModel.DefaultValue ( 1.0 ),
 		]
 		public double Step

@@ -423,7 +423,7 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 		}
 
-		DockType IChartAreaHost.Docking
+		DockType IChartAreaHost.DockType
 		{
 			get
 			{
@@ -431,7 +431,7 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 		}
 
-		ChartArea IChartAreaHost.DockArea
+		ChartArea IChartAreaHost.Area
 		{
 			get
 			{

@@ -267,6 +267,11 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 		/// every line is added and connected, so line endpoints attach to text bars that already
 		/// exist.
 		/// </summary>
+		internal ly.BackdropRenderer GetNativeHolder(int generation)
+		{
+			return ToCoreCollection(generation);
+		}
+
 		internal ly.BackdropRenderer ToCoreCollection(int generation)
 		{
 			if(this.Count==0)return null;

@@ -27,7 +27,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			return ctl;
 		}
 
-		void IItemPainter.Draw(Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot) 
+		void IItemPainter.Draw(System.Drawing.Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot) 
 		{
 			// Nothing is drawn until the button sits on a parent.
 			if (Parent == null) return;

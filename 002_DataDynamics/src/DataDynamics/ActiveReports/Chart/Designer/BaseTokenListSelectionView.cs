@@ -80,7 +80,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		/// Button preview: the current item's name on a window-coloured field, hatched when
 		/// disabled.
 		/// </summary>
-		void IItemPainter.Draw( Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot )
+		void IItemPainter.Draw( System.Drawing.Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot )
 		{
 			if( null == Parent )
 				return;
@@ -118,7 +118,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		#region IListItemPainter Members
 
-		void IListItemPainter.DrawItem( Graphics g, Rectangle bounds, int index, bool selected )
+		void IListItemPainter.DrawItem( System.Drawing.Graphics g, Rectangle bounds, int index, bool selected )
 		{
 			if( index < 0 )
 				return;

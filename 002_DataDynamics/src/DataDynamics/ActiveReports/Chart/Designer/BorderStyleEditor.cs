@@ -59,7 +59,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			return lb;
 		}
 
-		void IItemPainter.Draw( Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot )
+		void IItemPainter.Draw( System.Drawing.Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot )
 		{
 			if( null == Parent )
 				return;
@@ -100,7 +100,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 
-		void IListItemPainter.DrawItem( Graphics g, Rectangle bounds, int index, bool selected )
+		void IListItemPainter.DrawItem( System.Drawing.Graphics g, Rectangle bounds, int index, bool selected )
 		{
 			if( -1 == index )
 				return;

@@ -83,7 +83,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			return cp;
 		}
 
-		void IItemPainter.Draw( Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot )
+		void IItemPainter.Draw( System.Drawing.Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot )
 		{
 			if( null == Parent  )
 				return;

@@ -160,7 +160,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		/// <param name="hot"></param>
 		/// <param name="buttonRect"></param>
 		/// <param name="btn"></param>
-		private void DrawButton(Graphics g, bool hot, Rectangle buttonRect, ToolBarButton btn)
+		private void DrawButton(System.Drawing.Graphics g, bool hot, Rectangle buttonRect, ToolBarButton btn)
 		{
 			buttonRect.Width -= 1;
 			buttonRect.Height -= 1;
@@ -284,7 +284,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 
-		private void FillBackground(Graphics g, Gradients.ButtonColorSet colors, bool border, Rectangle rect)
+		private void FillBackground(System.Drawing.Graphics g, Gradients.ButtonColorSet colors, bool border, Rectangle rect)
 		{
 			// LinearGradientBrush cannot be built on an empty rectangle, so zero or negative sizes
 			// are skipped here.
@@ -320,7 +320,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 
-		private void DrawImage(Graphics g, int index, bool hot, bool pressed, bool enabled, Rectangle rect)
+		private void DrawImage(System.Drawing.Graphics g, int index, bool hot, bool pressed, bool enabled, Rectangle rect)
 		{
 			// An index of -1, a missing image list or an index past its end draws no image.
 			if (index > -1 && ImageList != null && ImageList.Images.Count > index)
@@ -348,7 +348,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 
-		private void DrawText(Graphics g, string text, bool pressed, bool enabled, Rectangle rect)
+		private void DrawText(System.Drawing.Graphics g, string text, bool pressed, bool enabled, Rectangle rect)
 		{
 			if (pressed)
 			{
@@ -384,7 +384,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 
-		private void DrawArrow(Graphics g, ToolBarButton btn, Rectangle rect)
+		private void DrawArrow(System.Drawing.Graphics g, ToolBarButton btn, Rectangle rect)
 		{
 			// The arrow width is forced to an odd number so the tip falls on a whole pixel. With
 			// the 12 px arrow rect: 12-6=6, which becomes 7, and the tip sits at x+3, 4 px below
@@ -409,7 +409,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		/// </summary>
 		/// <param name="g"></param>
 		/// <param name="btn"></param>
-		private void DrawSeparator(Graphics g, ToolBarButton btn)
+		private void DrawSeparator(System.Drawing.Graphics g, ToolBarButton btn)
 		{
 			using (Pen pen = new Pen(SystemColors.ControlDarkDark))
 			{

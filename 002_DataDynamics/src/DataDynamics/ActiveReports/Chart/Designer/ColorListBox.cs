@@ -78,7 +78,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		#region Private Methods
 
-		protected void DrawColorItem(Graphics g, Rectangle bounds, int index, bool selected) 
+		protected void DrawColorItem(System.Drawing.Graphics g, Rectangle bounds, int index, bool selected) 
 		{
 			if (index >= 0 && index < this.ColorItems.Count) 
 			{

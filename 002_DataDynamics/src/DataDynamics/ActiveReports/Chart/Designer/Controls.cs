@@ -71,7 +71,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			// get the contols's device context
 			IntPtr wDC = NativeMethods.GetWindowDC( this.Handle );
 			// wrap DC 
-			Graphics g = Graphics.FromHdc( wDC );
+			System.Drawing.Graphics g = Graphics.FromHdc( wDC );
 
 			switch( m.Msg )
 			{
@@ -118,7 +118,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			NativeMethods.ReleaseDC( m.HWnd, wDC );
 		}
 
-		private void PaintBorder( Control ctrl, Graphics g )
+		private void PaintBorder( Control ctrl, System.Drawing.Graphics g )
 		{
 			Rectangle rect = new Rectangle( 0, 0, ctrl.Width, ctrl.Height );
 			if( !ctrl.Focused || !ctrl.Enabled )
@@ -134,7 +134,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		}
 
 		/// <summary></summary>
-		public static void DrawDropDownButton( Control ctrl, Graphics g, bool isHot )
+		public static void DrawDropDownButton( Control ctrl, System.Drawing.Graphics g, bool isHot )
 		{
 			// The button width is computed once per process from the first DC's DPI and then
 			// shared. For example, at 96 DPI it is 1 + 18 = 19 px, and at 144 DPI it is 1 + 27 =
@@ -158,7 +158,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		}
 
 		/// <summary></summary>
-		private static void PaintRect( Graphics g, Gradients.ButtonColorSet colors, Rectangle rect )
+		private static void PaintRect( System.Drawing.Graphics g, Gradients.ButtonColorSet colors, Rectangle rect )
 		{
 			// Skips empty rectangles, because a LinearGradientBrush cannot be built over a
 			// zero-sized area.
@@ -176,7 +176,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		}
 
 		/// <summary></summary>
-		private static void PaintTriangle( Graphics g, Rectangle rect, bool enabled )
+		private static void PaintTriangle( System.Drawing.Graphics g, Rectangle rect, bool enabled )
 		{
 			// The arrow size is forced to be odd so the tip falls on a whole pixel. For example, a
 			// width of 15 gives 9, whose tip is at (9-1)/2 = 4 px across and (9+1)/2 = 5 px down.
@@ -280,7 +280,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			// get the contols's device context
 			IntPtr wDC = NativeMethods.GetWindowDC( this.Handle );
 			// wrap DC 
-			Graphics g = Graphics.FromHdc( wDC );
+			System.Drawing.Graphics g = Graphics.FromHdc( wDC );
 
 			switch( m.Msg )
 			{
@@ -323,7 +323,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			NativeMethods.ReleaseDC( m.HWnd, wDC );
 		}
 
-		private void PaintBorder( Control ctrl, Graphics g )
+		private void PaintBorder( Control ctrl, System.Drawing.Graphics g )
 		{
 			Rectangle rect = new Rectangle( Point.Empty, ctrl.Size );
 			ControlPaint.DrawBorder( g, rect, ( ctrl.Focused && ctrl.Enabled ) ? ChartColors.BorderColorHot : ChartColors.ColorDefault, ButtonBorderStyle.Solid );
@@ -389,7 +389,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		}
 
 		/// <summary></summary>
-		public static void DrawButtonBackground( Control ctrl, Graphics g, bool isHot )
+		public static void DrawButtonBackground( Control ctrl, System.Drawing.Graphics g, bool isHot )
 		{
 			Rectangle rect = new Rectangle( Point.Empty, ctrl.Size );
 			PaintRect( g, ctrl.Enabled ? isHot ? new Gradients.ButtonColorSet( ChartColors.ButtonBackColorHot1, ChartColors.ButtonBackColorHot2 ) :
@@ -397,7 +397,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		}
 
 		/// <summary></summary>
-		private static void PaintRect( Graphics g, Gradients.ButtonColorSet colors, Rectangle rect )
+		private static void PaintRect( System.Drawing.Graphics g, Gradients.ButtonColorSet colors, Rectangle rect )
 		{
 			if( rect.Width <= 0 || rect.Height <= 0 )
 			{
@@ -480,7 +480,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		#endregion
 
 		#region Event processing
-		private void PaintBorder( Control ctrl, Graphics g )
+		private void PaintBorder( Control ctrl, System.Drawing.Graphics g )
 		{
 			Rectangle rect = new Rectangle( 0, 0, ctrl.Width, ctrl.Height );
 			ControlPaint.DrawBorder( g, rect, ( ctrl.Focused && ctrl.Enabled ) ? ChartColors.BorderColorHot : ChartColors.ColorDefault, ButtonBorderStyle.Solid );
@@ -498,7 +498,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			// get the contols's device context
 			IntPtr wDC = NativeMethods.GetWindowDC( this.Handle );
 			// wrap DC 
-			Graphics g = Graphics.FromHdc( wDC );
+			System.Drawing.Graphics g = Graphics.FromHdc( wDC );
 
 			switch( m.Msg )
 			{

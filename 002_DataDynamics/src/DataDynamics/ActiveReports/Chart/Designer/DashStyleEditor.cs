@@ -55,7 +55,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
         /// <summary>
         /// Render dropdown thumb
         /// </summary>
-        void IItemPainter.Draw(Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot)
+        void IItemPainter.Draw(System.Drawing.Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot)
         {
             if (null == Parent)
                 return;
@@ -90,7 +90,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
         /// <summary>
         /// Draw list item
         /// </summary>
-        void IListItemPainter.DrawItem(Graphics g, Rectangle bounds, int index, bool selected)
+        void IListItemPainter.DrawItem(System.Drawing.Graphics g, Rectangle bounds, int index, bool selected)
         {
             if (-1 == index)
                 return;

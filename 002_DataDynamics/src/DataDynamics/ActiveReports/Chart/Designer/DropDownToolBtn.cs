@@ -65,7 +65,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		protected abstract Control createHostedControl();
 
-		protected void DoPaint(Graphics g, Rectangle bounds)
+		protected void DoPaint(System.Drawing.Graphics g, Rectangle bounds)
 		{
 			using (Brush brush = new HatchBrush(HatchStyle.Percent50, 
 			   SystemColors.ControlLight, Color.Transparent))

@@ -30,7 +30,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		protected override void WndProc(ref Message m)
 		{
 			IntPtr hDC = NativeMethods.GetWindowDC(Handle);
-			Graphics g = Graphics.FromHdc(hDC);
+			System.Drawing.Graphics g = Graphics.FromHdc(hDC);
 
 			switch(m.Msg)
 			{

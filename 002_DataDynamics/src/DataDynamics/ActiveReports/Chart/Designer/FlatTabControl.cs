@@ -144,7 +144,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 		#endregion
-		internal void PaintTabStrip(Graphics g)
+		internal void PaintTabStrip(System.Drawing.Graphics g)
 		{
 			// Stored so PaintTab can use the strip height as the text rectangle height.
 			top = this.DisplayRectangle.Top;
@@ -232,7 +232,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		/// <summary>Draws a tab page.</summary>
 		protected void PaintTab(
-			Graphics g,
+			System.Drawing.Graphics g,
 			int index,
 			Font font, 
 			Brush textBrush, 

@@ -66,7 +66,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			return lb;
 		}
 
-		void IItemPainter.Draw( Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot )
+		void IItemPainter.Draw( System.Drawing.Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot )
 		{
 			if( null == Parent )
 				return;
@@ -89,7 +89,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
                 FillHatchedBackground(g, bounds);
 		}
 
-		void IListItemPainter.DrawItem( Graphics g, Rectangle bounds, int index, bool selected )
+		void IListItemPainter.DrawItem( System.Drawing.Graphics g, Rectangle bounds, int index, bool selected )
 		{
 			if( index < 0 )
 				return;

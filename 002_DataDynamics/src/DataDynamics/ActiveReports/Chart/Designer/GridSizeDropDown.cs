@@ -241,9 +241,9 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				SolidBrush fill = new SolidBrush( gridColor );
 				SolidBrush txtColor = new SolidBrush( gridSelColor );
 				
-				Graphics dest = e.Graphics;
+				System.Drawing.Graphics dest = e.Graphics;
 				Bitmap buffer = new Bitmap( ClientRectangle.Width, ClientRectangle.Height );
-				Graphics g = Graphics.FromImage( buffer );
+				System.Drawing.Graphics g = Graphics.FromImage( buffer );
 
 				g.Clear( BackColor );
 				Rectangle Loc = new Rectangle( ClientRectangle.X, ClientRectangle.Y, 

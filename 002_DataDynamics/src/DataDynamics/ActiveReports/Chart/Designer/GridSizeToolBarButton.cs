@@ -56,7 +56,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
         /// <param name="enabled"></param>
         /// <param name="pressed"></param>
         /// <param name="hot"></param>
-        void IItemPainter.Draw(Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot)
+        void IItemPainter.Draw(System.Drawing.Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot)
         {
             // need to be on a toolbar...
             if(Parent == null)

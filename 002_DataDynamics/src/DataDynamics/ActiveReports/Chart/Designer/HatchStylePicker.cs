@@ -53,7 +53,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		/// <param name="enabled"></param>
 		/// <param name="pressed"></param>
 		/// <param name="hot"></param>
-		void IItemPainter.Draw(Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot)
+		void IItemPainter.Draw(System.Drawing.Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot)
 		{
             if(Parent == null)
                 return;
@@ -83,7 +83,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
         /// <param name="bounds"></param>
         /// <param name="index"></param>
         /// <param name="selected"></param>
-        void IListItemPainter.DrawItem(Graphics g, Rectangle bounds, int index, bool selected)
+        void IListItemPainter.DrawItem(System.Drawing.Graphics g, Rectangle bounds, int index, bool selected)
         {
             // get the parent...
             OwnerDrawListBox style	= hostedControl as OwnerDrawListBox;

@@ -118,7 +118,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			int maxWidth = 0;
 			try
 			{
-				using (Graphics graphics = this.CreateGraphics())
+				using (System.Drawing.Graphics graphics = this.CreateGraphics())
 				{
 					foreach (object item in Items)
 					{

@@ -128,7 +128,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				{
 					try
 					{
-						Graphics graphics=null;
+						System.Drawing.Graphics graphics=null;
 						try
 						{
 							graphics = CreateGraphics();

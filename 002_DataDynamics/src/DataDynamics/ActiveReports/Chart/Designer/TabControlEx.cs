@@ -114,7 +114,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		#region Paint
 
-		internal void DoPaint(Graphics g)
+		internal void DoPaint(System.Drawing.Graphics g)
 		{
 			// The top of the display rectangle is the height of the tab row; DrawTab uses it as
 			// the text box height.
@@ -160,7 +160,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 
-		protected void DrawTab(Graphics g, int index, Font font, Brush textBrush, 
+		protected void DrawTab(System.Drawing.Graphics g, int index, Font font, Brush textBrush, 
 			Pen blackPen, Pen whitePen) 
 		{
 			TabPage tabPage = this.TabPages[index];

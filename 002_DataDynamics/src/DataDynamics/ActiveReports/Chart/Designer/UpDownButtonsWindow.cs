@@ -109,7 +109,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			m_ctrButtons.Invalidate();
 		}
 
-		protected virtual void onPaint(Graphics g)
+		protected virtual void onPaint(System.Drawing.Graphics g)
 		{
 			// Capture is read at paint time; the pressed colours apply only to the part that is
 			// also hot.
@@ -157,7 +157,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				ChartColors.ScrollbarNormal2);
 		}
 
-		private static void DrawButtonBg(Graphics g, Gradients.ButtonColorSet colors, Rectangle rect)
+		private static void DrawButtonBg(System.Drawing.Graphics g, Gradients.ButtonColorSet colors, Rectangle rect)
 		{
 			// An empty rectangle would make LinearGradientBrush throw, so nothing is drawn.
 			if (rect.Width <= 0 || rect.Height <= 0)
@@ -183,7 +183,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		}
 
 		private static void DrawArrow(
-			Graphics g,
+			System.Drawing.Graphics g,
 			Rectangle rect,
 			bool enabled,
 			bool down)

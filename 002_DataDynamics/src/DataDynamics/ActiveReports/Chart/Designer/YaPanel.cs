@@ -376,7 +376,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				mCurrentHeaderHeight = 0;
 			else
 			{
-                using (Graphics g = Graphics.FromHwnd(IntPtr.Zero))
+                using (System.Drawing.Graphics g = Graphics.FromHwnd(IntPtr.Zero))
                 {
                     Size captionSize = g.MeasureString(Text, TitleFont).ToSize();
                     int height = captionSize.Height + 4;
@@ -498,7 +498,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				DrawTitle(e.Graphics, rect);
 		}
 
-		private void DrawTitle(Graphics g, Rectangle rect)
+		private void DrawTitle(System.Drawing.Graphics g, Rectangle rect)
 		{
 			// The title occupies the top of the area inside the border. Painting is skipped if it
 			// has no area.

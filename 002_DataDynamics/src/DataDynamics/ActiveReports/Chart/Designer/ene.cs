@@ -236,7 +236,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
             if (mdDisplaySize.Width <= 0 || mdDisplaySize.Height <= 0)
                 return;
 
-            Graphics g = e.Graphics;
+            System.Drawing.Graphics g = e.Graphics;
 
             Pen cellOutline			= new Pen(mclCellOutline);
             SolidBrush cellFill		= new SolidBrush(mclCellSelected);
@@ -245,7 +245,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
             // Drawn to an off-screen bitmap first and then copied in one step, so cells do not
             // flicker while dragging.
             Bitmap bm = new Bitmap(ClientRectangle.Width, ClientRectangle.Height);
-            Graphics memoryGraphic = Graphics.FromImage(bm);
+            System.Drawing.Graphics memoryGraphic = Graphics.FromImage(bm);
 
             memoryGraphic.Clear(BackColor);
 

@@ -260,7 +260,7 @@ namespace DataDynamics.ActiveReports.Chart.Exchange
 					obj = ((ArrayList)list).ToArray(itemType);
 				}
 			}
-			else if (objType == typeof(Image))
+			else if (objType == typeof(System.Drawing.Image))
 			{
 				XmlCDataSection cdataNode = node.FirstChild as XmlCDataSection;
 				if (cdataNode != null)
@@ -268,7 +268,7 @@ namespace DataDynamics.ActiveReports.Chart.Exchange
 					string cDataString = cdataNode.Value;
 					byte[] content = Convert.FromBase64String(cDataString);
 					MemoryStream stream = new MemoryStream(content);
-					Image image = new Bitmap(stream);
+					System.Drawing.Image image = new Bitmap(stream);
 					obj = image;
 				}
 				else
@@ -367,13 +367,18 @@ namespace DataDynamics.ActiveReports.Chart.Exchange
 			{
 				types.AddRange(baseType.Assembly.GetExportedTypes());
 			}
+			// The chart shares its assembly with report classes of the same short names, so a type
+			// in the namespace of the base type is preferred.
+			Type found = null;
 			foreach (Type type in types)
 			{
-				if (type.Name == name)
+				if (type.Name == name && (found == null || type.Namespace == baseType.Namespace))
 				{
-					return type;
+					found = type;
 				}
 			}
+			if (found != null)
+				return found;
 			throw new Exception("Can't find type for " + name);
 		}
 

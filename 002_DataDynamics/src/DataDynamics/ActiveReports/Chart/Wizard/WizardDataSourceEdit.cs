@@ -188,7 +188,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 			}
 			comboBoxDataSource.Items.Add( _none );
 			int width = 0;
-			using (Graphics g = comboBoxDataSource.CreateGraphics())
+			using (System.Drawing.Graphics g = comboBoxDataSource.CreateGraphics())
 			{
 				foreach (object s in comboBoxDataSource.Items)
 				{

@@ -1,0 +1,46 @@
+using System;
+using System.Drawing;
+using DataDynamics.ActiveReports.Chart.Graphics;
+
+namespace Chart.Scrolling
+{
+	internal sealed partial class PlotArea
+	{
+		public PlotArea()
+		{
+			layers = new LayerCollection(this);
+			decorations = new WallGridLineCollection();
+			projection = ProjectionType.Identical;
+			lightSource = new GraphicsPlane(10, 40, 20);
+			plotSize = new Bar(100, 100, 0);
+		}
+
+		/// <summary>
+		/// Fits the plot into the bounds: takes off the space the axes need, then sizes the 3D space
+		/// so that its projection fills what is left. Returns false when no room is left.
+		/// </summary>
+		private bool cho(GraphicsDevice device, RectangleF bounds)
+		{
+			RectangleF area = bounds;
+			AdjustBounds(device, ref area);
+			if (area.Width < 2 || area.Height < 2)
+				return false;
+			float width = area.Width, height = area.Height;
+			ChartRendering.Text.GdiDevice gdi = device as ChartRendering.Text.GdiDevice;
+			for (int i = 0; i < 3 && gdi != null; i++)
+			{
+				Bar size = new Bar(Math.Max(1, (int)width), Math.Max(1, (int)height), (int)(Math.Min(width, height) * depthRatio));
+				device.hps = size;
+				device.hpt = Rectangle.Ceiling(area);
+				RectangleF projected = GetProjectedBounds(gdi, size);
+				if (projected.Width <= 0 || projected.Height <= 0)
+					break;
+				width *= area.Width / projected.Width;
+				height *= area.Height / projected.Height;
+			}
+			plotSize = new Bar(Math.Max(1, (int)width), Math.Max(1, (int)height), (int)(Math.Min(width, height) * depthRatio));
+			plotBounds = area;
+			return true;
+		}
+	}
+}

@@ -1,0 +1,351 @@
+using System;
+using System.Drawing;
+using DataDynamics.ActiveReports.Chart.Graphics;
+
+namespace ChartRendering.Shapes
+{
+	/// <summary>
+	/// A rectangle, filled and outlined. With a chord point set, a line is also drawn across the
+	/// rectangle at the chord's height (legend line samples).
+	/// </summary>
+	internal sealed class BackdropItem2 : GraphicShape
+	{
+		private Line line;
+		internal Backdrop hsb;
+		private RectangleF bounds;
+		private PointF chord = PointF.Empty;
+
+		public BackdropItem2(Line line, Backdrop fill, RectangleF bounds)
+		{
+			this.line = line;
+			hsb = fill;
+			this.bounds = bounds;
+		}
+
+		public BackdropItem2(Line line, Backdrop fill, float x, float y, float width, float height)
+			: this(line, fill, new RectangleF(x, y, width, height))
+		{
+		}
+
+		public Backdrop Backdrop
+		{
+			get { return hsb; }
+			set { hsb = value; }
+		}
+
+		public PointF Chord
+		{
+			get { return chord; }
+			set { chord = value; }
+		}
+
+		public override float GetVerticalPosition()
+		{
+			return bounds.Top;
+		}
+
+		protected override void DrawInternal(GraphicsDevice device)
+		{
+			PointF[] corners = new PointF[] {
+				bounds.Location, new PointF(bounds.Right, bounds.Top),
+				new PointF(bounds.Right, bounds.Bottom), new PointF(bounds.Left, bounds.Bottom) };
+			Line outline = chord.IsEmpty ? line : null;
+			if (hsb != null)
+				device.DrawPolygon(outline, hsb, corners);
+			else if (outline != null)
+				device.fks(outline, corners, true);
+			if (!chord.IsEmpty && line != null)
+				device.fks(line, new PointF[] { new PointF(bounds.Left, chord.Y), new PointF(bounds.Right, chord.Y) }, false);
+		}
+	}
+
+	/// <summary>An open polyline.</summary>
+	internal sealed class LineDrawCommand : GraphicShape
+	{
+		internal Line hsc;
+		internal PointF[] hsd;
+
+		public LineDrawCommand()
+		{
+		}
+
+		public LineDrawCommand(PointF[] points)
+		{
+			hsd = points;
+		}
+
+		public LineDrawCommand(Line line, PointF[] points)
+		{
+			hsc = line;
+			hsd = points;
+		}
+
+		public LineDrawCommand(Line line, PointF start, PointF end) : this(line, new PointF[] { start, end })
+		{
+		}
+
+		public Line LineStyle { get { return hsc; } set { hsc = value; } }
+
+		public PointF[] Points { get { return hsd; } set { hsd = value; } }
+
+		protected override void DrawInternal(GraphicsDevice device)
+		{
+			if (hsc != null && hsd != null && hsd.Length > 1)
+				device.fks(hsc, hsd, false);
+		}
+	}
+
+	/// <summary>A text at an anchor point.</summary>
+	internal sealed class TextDrawCommand : GraphicShape
+	{
+		internal ChartTextStyle htj;
+		internal PointF htk;
+		internal string htl;
+		/// <summary>Outline and fill of the text's box.</summary>
+		internal Line htm;
+		internal Backdrop htn;
+
+		public TextDrawCommand(ChartTextStyle style, PointF anchorPoint, string text)
+		{
+			htj = style;
+			htk = anchorPoint;
+			htl = text;
+		}
+
+		protected override void DrawInternal(GraphicsDevice device)
+		{
+			device.DrawText(htj, htk, htl, htm, htn);
+		}
+	}
+
+	/// <summary>A ribbon of the given depth along a cardinal spline through the points (3D lines and areas).</summary>
+	internal sealed class CurveShape : GraphicShape
+	{
+		internal Line hrw;
+		internal Backdrop hrx;
+		private readonly float width;
+		private readonly float tension;
+		private PointF[] points;
+
+		public CurveShape(Line line, Backdrop fill, float width, float tension, PointF[] points)
+		{
+			hrw = line;
+			hrx = fill;
+			this.width = width;
+			this.tension = tension;
+			this.points = points;
+		}
+
+		public PointF[] Points { get { return points; } set { points = value; } }
+
+		protected override void DrawInternal(GraphicsDevice device)
+		{
+			if (points != null && points.Length > 1)
+				device.DrawSpline3d(hrw, hrx, width, tension, points);
+		}
+	}
+
+	/// <summary>A ribbon of the given depth along a polyline (3D line segments and area tops).</summary>
+	internal sealed class AreaPolygon : GraphicShape
+	{
+		public Line PenFill;
+		public Backdrop PenOutline;
+		public float StrokeWeight;
+		public float PenStroke;
+		private PointF[] points;
+
+		public AreaPolygon(Line line, Backdrop fill, float depth, float thickness, PointF[] points)
+		{
+			PenFill = line;
+			PenOutline = fill;
+			StrokeWeight = depth;
+			PenStroke = thickness;
+			this.points = points;
+		}
+
+		public PointF[] Points { get { return points; } set { points = value; } }
+
+		protected override void DrawInternal(GraphicsDevice device)
+		{
+			if (points != null && points.Length > 1)
+				device.DrawSpline3d(PenFill, PenOutline, StrokeWeight, 0f, points);
+		}
+	}
+
+	/// <summary>A flat pie or doughnut slice: outer radii x, y and inner radii radx, rady around the centre gradient.</summary>
+	internal sealed class SlicePrimitive : GraphicShape
+	{
+		private readonly Backdrop fill;
+		private readonly Line line;
+		public float radx, rady, x, y, startAngle, angle;
+		public PointF gradient;
+
+		public SlicePrimitive(Backdrop fill, Line line, int itemIndex, IMouseHandler handler) : base(itemIndex, handler)
+		{
+			this.fill = fill;
+			this.line = line;
+		}
+
+		protected override void DrawInternal(GraphicsDevice device)
+		{
+			if (x > 0 && y > 0)
+				device.fky(line, fill, gradient, radx, rady, x, y, startAngle, angle, false);
+		}
+	}
+
+	/// <summary>
+	/// A 3D doughnut sector: a ring sector of outer radii rx, ry (inner radii scaled by
+	/// gradientScale) extruded by its height along the plane normal. The device draws all sectors of
+	/// a collection together so their faces overlap correctly.
+	/// </summary>
+	internal sealed class AnnularSectorPrimitive : GraphicShape
+	{
+		internal Line hsz;
+		internal Backdrop hta;
+		internal PointF htd;
+		private readonly float radiusX, radiusY;
+		internal float htg;
+		internal float hth;
+		internal float hti;
+		public float gradientScale;
+
+		public AnnularSectorPrimitive(Line line, Backdrop fill, PointF center, float radiusX, float radiusY, float height, float startAngle, float sweepAngle)
+		{
+			hsz = line;
+			hta = fill;
+			htd = center;
+			this.radiusX = radiusX;
+			this.radiusY = radiusY;
+			htg = height;
+			hth = startAngle;
+			hti = sweepAngle;
+		}
+
+		/// <summary>Outer ellipse around the centre.</summary>
+		internal RectangleF hte
+		{
+			get { return new RectangleF(-radiusX, -radiusY, 2 * radiusX, 2 * radiusY); }
+		}
+
+		/// <summary>Inner ellipse (the hole), empty when there is none.</summary>
+		internal RectangleF htf
+		{
+			get
+			{
+				if (gradientScale <= 0)
+					return RectangleF.Empty;
+				float s = Math.Min(gradientScale, 0.99f);
+				return new RectangleF(-radiusX * s, -radiusY * s, 2 * radiusX * s, 2 * radiusY * s);
+			}
+		}
+
+		protected override void DrawInternal(GraphicsDevice device)
+		{
+			device.fkr(new GraphicShape[] { this });
+		}
+	}
+}
+
+namespace ChartRendering.Shapes
+{
+	/// <summary>
+	/// A prism or (cut) pyramid standing on the bottom of its bounds: a regular polygon of Sides
+	/// corners, BottomWidthPct of the bounds width across, turned by Angle (radians), shrinking to
+	/// RelativeWidth of that size at the top. Only the faces turned to the observer are drawn.
+	/// </summary>
+	internal sealed class Bar3DShape : GraphicShape
+	{
+		private readonly Line line;
+		private readonly Backdrop fill;
+		private readonly RectangleF bounds;
+		internal float hsl = 1f;
+		internal float hsi = 1f;
+		internal int hsk = 4;
+		internal float hsm = (float)(Math.PI / 4);
+
+		public Bar3DShape(Line line, Backdrop fill, RectangleF bounds)
+		{
+			this.line = line;
+			this.fill = fill;
+			this.bounds = bounds;
+		}
+
+		public float RelativeWidth { get { return hsl; } set { hsl = value; } }
+		public float TopRadius { get { return hsl; } set { hsl = value; } }
+		public float BottomWidthPct { get { return hsi; } set { hsi = value; } }
+		public float Scale { get { return hsi; } set { hsi = value; } }
+		public int Sides { get { return hsk; } set { hsk = value; } }
+		public int Pitch { get { return hsk; } set { hsk = value; } }
+		public float Angle { get { return hsm; } set { hsm = value; } }
+		public float BottomRadius { get { return hsm; } set { hsm = value; } }
+
+		public override float GetVerticalPosition()
+		{
+			return bounds.Bottom;
+		}
+
+		protected override void DrawInternal(GraphicsDevice device)
+		{
+			if (fill == null || hsk < 3)
+				return;
+			using (new GraphicsDevice.ok(device))
+			{
+				GraphicsPlane ax = device.hqb, ay = device.hqc, az = GraphicsPlane.Negate(device.hqd);
+				float r = Math.Abs(bounds.Width) / 2 * hsi;
+				float rt = r * Math.Max(0, hsl);
+				GraphicsPlane bottom = GraphicsPlane.Sum(device.hqa, GraphicsPlane.Sum(GraphicsPlane.Multiply(ax, bounds.X + bounds.Width / 2), GraphicsPlane.Multiply(ay, bounds.Y)));
+				GraphicsPlane top = GraphicsPlane.Sum(bottom, GraphicsPlane.Multiply(ay, bounds.Height));
+				GraphicsPlane[] b = new GraphicsPlane[hsk], t = new GraphicsPlane[hsk];
+				for (int k = 0; k < hsk; k++)
+				{
+					double a = hsm + 2 * Math.PI * k / hsk;
+					GraphicsPlane dir = GraphicsPlane.Sum(GraphicsPlane.Multiply(ax, (float)Math.Cos(a)), GraphicsPlane.Multiply(az, (float)Math.Sin(a)));
+					b[k] = GraphicsPlane.Sum(bottom, GraphicsPlane.Multiply(dir, r));
+					t[k] = GraphicsPlane.Sum(top, GraphicsPlane.Multiply(dir, rt));
+				}
+				GraphicsPlane up = GraphicsPlane.Multiply(ay, Math.Sign(bounds.Height == 0 ? 1 : bounds.Height));
+				DrawFace(device, b, GraphicsPlane.Negate(up));
+				for (int k = 0; k < hsk; k++)
+				{
+					int n = (k + 1) % hsk;
+					GraphicsPlane mid = GraphicsPlane.Multiply(GraphicsPlane.Sum(b[k], b[n]), 0.5f);
+					DrawFace(device, new GraphicsPlane[] { b[k], b[n], t[n], t[k] }, GraphicsPlane.Subtract(mid, bottom));
+				}
+				if (rt > 0)
+					DrawFace(device, t, up);
+			}
+		}
+
+		/// <summary>Draws a planar face if its outer side is turned to the observer.</summary>
+		private void DrawFace(GraphicsDevice device, GraphicsPlane[] corners, GraphicsPlane outward)
+		{
+			GraphicsPlane p0 = corners[0];
+			GraphicsPlane ex = GraphicsPlane.Subtract(corners[1], p0);
+			if (ex.Length == 0)
+				ex = GraphicsPlane.Subtract(corners[2], corners[1]);
+			if (ex.Length == 0)
+				return;
+			ex = GraphicsPlane.Normalize(ex, 1f);
+			GraphicsPlane ey = GraphicsPlane.Subtract(corners[corners.Length - 1], p0);
+			if (ey.Length == 0)
+				ey = GraphicsPlane.Subtract(corners[corners.Length - 2], p0);
+			ey = GraphicsPlane.Subtract(ey, GraphicsPlane.Multiply(ex, GraphicsPlane.ScalarProduct(ey, ex)));
+			if (ey.Length == 0)
+				return;
+			ey = GraphicsPlane.Normalize(ey, 1f);
+			if (GraphicsPlane.ScalarProduct(GraphicsPlane.VectorProduct(ex, ey), outward) < 0)
+				ey = GraphicsPlane.Negate(ey);
+			if (!device.fld(p0, ex, ey))
+				return;
+			PointF[] local = new PointF[corners.Length];
+			for (int i = 0; i < corners.Length; i++)
+			{
+				GraphicsPlane d = GraphicsPlane.Subtract(corners[i], p0);
+				local[i] = new PointF(GraphicsPlane.ScalarProduct(d, ex), GraphicsPlane.ScalarProduct(d, ey));
+			}
+			device.SetPlane(p0, ex, ey);
+			fill.FitToRectangle(local);
+			device.DrawPolygon(line, fill, local);
+		}
+	}
+}

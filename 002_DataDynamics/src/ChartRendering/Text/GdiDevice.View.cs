@@ -1,0 +1,156 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using DataDynamics.ActiveReports.Chart.Graphics;
+
+namespace ChartRendering.Text
+{
+	/// <summary>
+	/// The view of GdiDevice: the matrices that take the 3D space to the screen, the regions it
+	/// records for hit testing, brush transforms and lit sectors.
+	/// </summary>
+	internal sealed partial class GdiDevice
+	{
+		/// <summary>Where the regions drawn for mouse handlers are recorded (null: not recorded).</summary>
+		internal HotSpotMap HotSpots
+		{
+			get { return registeredHandler; }
+			set { registeredHandler = value; }
+		}
+
+		/// <summary>
+		/// Builds the view from the volume, the viewport and the view settings. The space is turned
+		/// about its centre (not for the Identical projection), sheared by the depth offsets (oblique
+		/// projection, not for Perspective) or seen in perspective, and its
+		/// centre is put on the centre of the viewport; one world unit is one pixel. In perspective the
+		/// observer stands 100/hpy times the space diagonal away.
+		/// </summary>
+		protected override void UpdateView()
+		{
+			Bar space = hps;
+			Rectangle view = hpt;
+			qm toCenter = qm.Translation(-space.Width / 2f, -space.Height / 2f, -space.Depth / 2f);
+			qm rotation = hpz == ProjectionType.Identical ? qm.Identity : qm.Rotation(hpu * Math.PI / 180, hpv * Math.PI / 180);
+			qm shear = hpz == ProjectionType.Perspective ? qm.Identity
+				: new qm(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, -hpw, -hpx, 1, 0, 0, 0, 0, 1 });
+			qm toScreen = new qm(new float[] { 1, 0, 0, 0, 0, -1, 0, 0, 0, 0, 1, 0,
+				view.X + view.Width / 2f, view.Y + view.Height / 2f, 0, 1 });
+
+			float size = (float)Math.Sqrt((double)space.Width * space.Width + (double)space.Height * space.Height + (double)space.Depth * space.Depth);
+			float distance = Math.Max(1f, size) * 100f / (hpy > 0 ? hpy : 50f);
+
+			ViewMatrix = qm.gby(toCenter, rotation);
+			qm projected = qm.gby(ViewMatrix, shear);
+			if (hpz == ProjectionType.Perspective)
+				ProjectionMatrix = qm.gby(ViewMatrix, new qm(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, -1f / distance, 0, 0, 0, 1 }));
+			else
+				ProjectionMatrix = projected;
+			CameraMatrix = qm.gby(projected, toScreen);
+
+			// The observer looks along the projection direction, from the viewer's side (+z).
+			GraphicsPlane eye = hpz == ProjectionType.Perspective
+				? new GraphicsPlane(0, 0, distance)
+				: GraphicsPlane.Multiply(GraphicsPlane.Normalize(new GraphicsPlane(hpw, hpx, 1), 1f), 100000f);
+			float[] r = rotation.Values;
+			// The inverse of a rotation is its transpose.
+			GraphicsPlane back = new GraphicsPlane(
+				eye.hus * r[0] + eye.hut * r[1] + eye.huu * r[2],
+				eye.hus * r[4] + eye.hut * r[5] + eye.huu * r[6],
+				eye.hus * r[8] + eye.hut * r[9] + eye.huu * r[10]);
+			ObserverPoint = GraphicsPlane.Sum(back, new GraphicsPlane(space.Width / 2f, space.Height / 2f, space.Depth / 2f));
+			if (PlaneMatrix == null)
+				PlaneMatrix = qm.Identity;
+			if (ScreenTransform == null)
+				ScreenTransform = new Matrix();
+		}
+
+		internal override PointF[] ToScreen(PointF[] points)
+		{
+			return TransformPoints(points);
+		}
+
+		/// <summary>Screen points of points already projected by ProjectionMatrix.</summary>
+		internal PointF[] fmq(GraphicsPlane[] projected)
+		{
+			Rectangle view = hpt;
+			PointF[] result = new PointF[projected.Length];
+			for (int i = 0; i < projected.Length; i++)
+				result[i] = new PointF(view.X + view.Width / 2f + projected[i].hus, view.Y + view.Height / 2f - projected[i].hut);
+			return result;
+		}
+
+		/// <summary>Screen points of points of the current plane.</summary>
+		internal object fmr(PointF[] points)
+		{
+			return TransformPoints(points);
+		}
+
+		/// <summary>The transform that takes a fill's bounds on the current plane to the screen.</summary>
+		internal Matrix fmt(Backdrop fillStyle)
+		{
+			RectangleF bounds = fillStyle.Bounds;
+			if (hpz != ProjectionType.Perspective || bounds.Width <= 0 || bounds.Height <= 0)
+				return ScreenTransform.Clone();
+			PointF[] corners = TransformPoints(new PointF[] {
+				bounds.Location, new PointF(bounds.Right, bounds.Top), new PointF(bounds.Left, bounds.Bottom) });
+			Matrix toBounds = new Matrix(bounds, corners);
+			return toBounds;
+		}
+
+		/// <summary>Lights the side of a cone: solid fills get the lit colour, others a shade over them.</summary>
+		private void fnd(Backdrop fillStyle, PolarPolygon polygon)
+		{
+			double middle = (polygon.StartAngle + polygon.EndAngle) / 2;
+			GraphicsPlane normal = GraphicsPlane.Normalize(GraphicsPlane.Sum(
+				GraphicsPlane.Multiply(hqb, (float)(Math.Cos(middle) / Math.Max(polygon.RadiusX, 0.001f))),
+				GraphicsPlane.Multiply(hqc, (float)(Math.Sin(middle) / Math.Max(polygon.RadiusY, 0.001f)))), 1f);
+			GraphicsPlane light = hqi ? hqh : GraphicsPlane.Normalize(GraphicsPlane.Subtract(hqg, hqa), 1f);
+			float power = LightingModel.ComputeLightPower(light, normal, hqf);
+			Backdrop shade = fillStyle.GraphicsBackdropStyle == BackdropStyle.Solid
+				? new Backdrop(LightingModel.ApplyLight(fillStyle.GraphicsColor1, power))
+				: new Backdrop(LightingModel.ShadeToColor(power));
+			DrawPolarPolygonShape(null, shade, polygon);
+		}
+
+		/// <summary>Draws a ring sector lit as one flat face.</summary>
+		private void DrawLitSector(Line lineStyle, Backdrop fillStyle, RingSector sector, SectorDrawer drawer, LightingModel lighting)
+		{
+			if (lighting == null || fillStyle == null)
+			{
+				drawer(lineStyle, fillStyle, sector);
+				return;
+			}
+			float power = hqi ? lighting.GetInfiniteLightPower() : lighting.GetFiniteLightPower(sector.center);
+			if (fillStyle.GraphicsBackdropStyle == BackdropStyle.Solid)
+			{
+				drawer(lineStyle, new Backdrop(LightingModel.ApplyLight(fillStyle.GraphicsColor1, power)), sector);
+				return;
+			}
+			drawer(null, fillStyle, sector);
+			drawer(lineStyle, new Backdrop(LightingModel.ShadeToColor(power)), sector);
+		}
+
+		private sealed partial class CurveRibbonRenderer
+		{
+			internal sealed partial class CurveSegment
+			{
+				public CurveSegment(CurveRibbonRenderer renderer, PointF first, PointF second)
+				{
+					this.renderer = renderer;
+					ArrayList points = new ArrayList();
+					points.Add(first);
+					points.Add(second);
+					vertices = points;
+					lastPoint = second;
+					centroid = new PointF((first.X + second.X) / 2, (first.Y + second.Y) / 2);
+					GraphicsPlane direction = GraphicsPlane.Sum(
+						GraphicsPlane.Multiply(renderer.axisX, second.X - first.X),
+						GraphicsPlane.Multiply(renderer.axisY, second.Y - first.Y));
+					orientation = renderer.device.fld(new GraphicsPlane(first.X, first.Y, renderer.origin.huu), renderer.axisZ, direction);
+					side = second.Y - first.Y >= 0 ? Side.Inner : Side.Outer;
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,460 @@
+using System;
+using System.Collections;
+using System.Drawing;
+
+namespace DataDynamics.ActiveReports.Chart.Graphics
+{
+	/// <summary>Whether the device draws for a printer.</summary>
+	internal enum PrintModeValues { None, Print }
+
+	/// <summary>
+	/// The abstract drawing device of the chart engine. It keeps the 3D view (the space volume, the
+	/// viewport it is projected into, rotation, offsets, projection type and lighting) and the
+	/// current drawing plane (an origin and two axes in world space); shapes are drawn in plane
+	/// coordinates and a concrete device (GdiDevice) maps them to the screen. Many members have a
+	/// short name beside the readable one; both are kept because callers use both.
+	/// </summary>
+	internal abstract class GraphicsDevice
+	{
+		#region Scopes
+
+		/// <summary>Saves the device state (plane, view, viewport) and restores it on Dispose.</summary>
+		internal class DeviceScope : IDisposable
+		{
+			private readonly GraphicsDevice device;
+			private readonly Stack state = new Stack();
+
+			public DeviceScope(GraphicsDevice device)
+			{
+				this.device = device;
+				device.SaveState(state);
+			}
+
+			public void Dispose()
+			{
+				device.Restore(state);
+			}
+		}
+
+		internal sealed class ok : DeviceScope
+		{
+			public ok(GraphicsDevice device) : base(device) { }
+		}
+
+		#endregion
+
+		#region State
+
+		private Bar volume = new Bar(100, 100, 100);
+		private Rectangle viewport = new Rectangle(0, 0, 100, 100);
+		private float angleX, angleY, offsetX, offsetY, viewDepth = 1000;
+		private ProjectionType projection = ProjectionType.Identical;
+		private float shading;
+		private bool infiniteLight;
+		private GraphicsPlane lightSource = new GraphicsPlane(10, 40, 20);
+		private bool swapAxes;
+		private bool maskFlag;
+		private bool viewChanged = true;
+		private GraphicsPlane origin = GraphicsPlane.ger;
+		private GraphicsPlane axisX = GraphicsPlane.UnitX;
+		private GraphicsPlane axisY = GraphicsPlane.UnitY;
+		private GraphicsPlane axisZ = GraphicsPlane.UnitZ;
+		private ColorFilter colorFilter;
+		private PrintModeValues printMode = PrintModeValues.None;
+		private Stack antiAliasState = new Stack();
+
+		private void SetView<T>(ref T field, T value)
+		{
+			field = value;
+			viewChanged = true;
+		}
+
+		/// <summary>Size of the 3D space (width, height, depth).</summary>
+		internal Bar hps { get { return volume; } set { SetView(ref volume, value); } }
+		internal Bar Volume { get { return hps; } set { hps = value; } }
+
+		/// <summary>Screen rectangle the space is projected into.</summary>
+		internal Rectangle hpt { get { return viewport; } set { SetView(ref viewport, value); } }
+		internal Rectangle Viewport { get { return hpt; } set { hpt = value; } }
+
+		/// <summary>Rotation about the x axis, in degrees.</summary>
+		internal float hpu { get { return angleX; } set { SetView(ref angleX, value); } }
+		/// <summary>Rotation about the y axis, in degrees.</summary>
+		internal float hpv { get { return angleY; } set { SetView(ref angleY, value); } }
+		/// <summary>Horizontal shift of the picture per unit of depth.</summary>
+		internal float hpw { get { return offsetX; } set { SetView(ref offsetX, value); } }
+		/// <summary>Vertical shift of the picture per unit of depth.</summary>
+		internal float hpx { get { return offsetY; } set { SetView(ref offsetY, value); } }
+		/// <summary>Distance of the observer in perspective projection.</summary>
+		internal float hpy { get { return viewDepth; } set { SetView(ref viewDepth, value); } }
+		internal ProjectionType hpz { get { return projection; } set { SetView(ref projection, value); } }
+
+		/// <summary>Share of directional light (0 switches lighting off).</summary>
+		internal float hqf { get { return shading; } set { shading = value; } }
+		/// <summary>Light comes from infinitely far (parallel rays).</summary>
+		internal bool hqi { get { return infiniteLight; } set { infiniteLight = value; } }
+		/// <summary>Position of the light source.</summary>
+		internal GraphicsPlane hqg { get { return lightSource; } set { lightSource = value; } }
+		/// <summary>Direction of the light, a unit vector toward the source.</summary>
+		internal GraphicsPlane hqh { get { return GraphicsPlane.Normalize(lightSource, 1f); } }
+		/// <summary>X and Y are swapped on the plot (horizontal bars).</summary>
+		internal bool hqe { get { return swapAxes; } set { swapAxes = value; } }
+		internal bool IsPermute { get { return hqe; } }
+		/// <summary>Drawing happens inside a series layer.</summary>
+		internal bool hqj { get { return maskFlag; } set { maskFlag = value; } }
+		/// <summary>A snapshot of the device state; setting a snapshot taken earlier restores that state.</summary>
+		internal object hql
+		{
+			get
+			{
+				Stack state = new Stack();
+				SaveState(state);
+				return state;
+			}
+			set
+			{
+				Stack state = value as Stack;
+				if (state != null && state.Count > 0)
+					Restore(state);
+			}
+		}
+
+		internal ColorFilter ColorFilter { get { return colorFilter; } set { colorFilter = value; } }
+		internal PrintModeValues PrintMode { get { return printMode; } set { printMode = value; } }
+
+		/// <summary>Smoothing of what is drawn next; true pushes full smoothing, false goes back.</summary>
+		internal bool AntiAlias
+		{
+			get { return antiAliasState.Count > 0 && (bool)antiAliasState.Peek(); }
+			set
+			{
+				if (value == AntiAlias)
+					return;
+				if (value)
+				{
+					PushAAMode(AntiAliasMode.Both);
+					antiAliasState.Push(true);
+				}
+				else
+				{
+					PopAAMode();
+					antiAliasState.Pop();
+				}
+			}
+		}
+
+		#endregion
+
+		#region Plane
+
+		/// <summary>Origin of the current plane in world space.</summary>
+		internal GraphicsPlane hqa { get { return origin; } }
+		/// <summary>X axis of the current plane.</summary>
+		internal GraphicsPlane hqb { get { return axisX; } }
+		/// <summary>Y axis of the current plane.</summary>
+		internal GraphicsPlane hqc { get { return axisY; } }
+		/// <summary>Unit normal of the current plane (toward the observer for a front plane).</summary>
+		internal GraphicsPlane hqd { get { return axisZ; } }
+
+		internal GraphicsPlane H { get { return hqa; } }
+		internal GraphicsPlane Current { get { return hqa; } }
+		internal GraphicsPlane Transform { get { return hqa; } }
+		internal GraphicsPlane GlobalPlane { get { return hqa; } }
+		internal GraphicsPlane V { get { return hqb; } }
+		internal GraphicsPlane CurrentRow { get { return hqb; } }
+		internal GraphicsPlane VectorX { get { return hqb; } }
+		internal GraphicsPlane LocalPlaneX { get { return hqb; } }
+		internal GraphicsPlane D { get { return hqc; } }
+		internal GraphicsPlane CurrentCol { get { return hqc; } }
+		internal GraphicsPlane VectorY { get { return hqc; } }
+		internal GraphicsPlane LocalPlaneY { get { return hqc; } }
+		internal GraphicsPlane I { get { return hqd; } }
+		internal GraphicsPlane VectorZ { get { return hqd; } }
+		internal GraphicsPlane LocalPlaneZ { get { return hqd; } }
+
+		/// <summary>
+		/// Makes the plane (origin, ortX, ortY) current; points are then given as (x, y) in it. Returns
+		/// whether the plane maps to the screen (false for a degenerate plane).
+		/// </summary>
+		public virtual bool SetPlane(GraphicsPlane origin, GraphicsPlane ortX, GraphicsPlane ortY)
+		{
+			if (viewChanged)
+			{
+				viewChanged = false;
+				UpdateView();
+			}
+			this.origin = origin;
+			axisX = ortX;
+			axisY = ortY;
+			axisZ = GraphicsPlane.Normalize(GraphicsPlane.VectorProduct(ortX, ortY), 1f);
+			return true;
+		}
+
+		/// <summary>Recomputes the projection after the view settings changed.</summary>
+		protected virtual void UpdateView()
+		{
+		}
+
+		internal virtual void SaveState(Stack state)
+		{
+			state.Push(new object[] { volume, viewport, angleX, angleY, offsetX, offsetY, viewDepth, projection,
+				shading, infiniteLight, lightSource, swapAxes, origin, axisX, axisY, axisZ, viewChanged });
+		}
+
+		internal virtual void Restore(Stack state)
+		{
+			object[] s = (object[])state.Pop();
+			volume = (Bar)s[0];
+			viewport = (Rectangle)s[1];
+			angleX = (float)s[2];
+			angleY = (float)s[3];
+			offsetX = (float)s[4];
+			offsetY = (float)s[5];
+			viewDepth = (float)s[6];
+			projection = (ProjectionType)s[7];
+			shading = (float)s[8];
+			infiniteLight = (bool)s[9];
+			lightSource = (GraphicsPlane)s[10];
+			swapAxes = (bool)s[11];
+			origin = (GraphicsPlane)s[12];
+			axisX = (GraphicsPlane)s[13];
+			axisY = (GraphicsPlane)s[14];
+			axisZ = (GraphicsPlane)s[15];
+			viewChanged = (bool)s[16];
+		}
+
+		/// <summary>Screen points of points of the current plane.</summary>
+		internal virtual PointF[] ToScreen(PointF[] points)
+		{
+			return points;
+		}
+
+		/// <summary>Position of the observer in world space.</summary>
+		internal GraphicsPlane flb()
+		{
+			if (viewChanged)
+			{
+				viewChanged = false;
+				UpdateView();
+			}
+			return GetObserverPointInternal();
+		}
+
+		internal GraphicsPlane GetEyeVector() { return flb(); }
+		internal GraphicsPlane GetCurrentPlane() { return flb(); }
+
+		/// <summary>Whether the plane through origin spanned by v1, v2 shows its front to the observer.</summary>
+		internal bool fld(GraphicsPlane origin, GraphicsPlane v1, GraphicsPlane v2)
+		{
+			return IsPlaneOrientedToObserverInternal(origin, v1, v2);
+		}
+
+		internal bool IsBackPlane(GraphicsPlane origin, GraphicsPlane v1, GraphicsPlane v2) { return fld(origin, v1, v2); }
+
+		/// <summary>Whether a plane with this normal, through the current origin, faces the observer.</summary>
+		internal bool flc(GraphicsPlane normal)
+		{
+			return IsVectorOrientedToObserverInternal(normal);
+		}
+
+		internal bool IsPlaneSet(GraphicsPlane normal) { return flc(normal); }
+
+		#endregion
+
+		#region Anti-aliasing
+
+		internal void fkl(AntiAliasMode mode) { PushAAMode(mode); }
+		internal void fkm(AntiAliasMode mode) { PopAAMode(); }
+		internal void PushAntiAliasMode(AntiAliasMode mode) { fkl(mode); }
+		internal void PopAntiAliasMode(AntiAliasMode mode) { fkm(mode); }
+
+		#endregion
+
+		#region Hit regions
+
+		internal void RegisteredItemDrawEnd(IMouseHandler handler, int itemIndex)
+		{
+			RegisteredDrawEnd(handler, new DrawParameters(itemIndex, null));
+		}
+
+		internal void fkp(IMouseHandler handler, int itemIndex) { RegisteredItemDrawEnd(handler, itemIndex); }
+		internal void AttachInteractionHandlerToRegisteredDrawing(IMouseHandler handler, int itemIndex) { RegisteredItemDrawEnd(handler, itemIndex); }
+
+		#endregion
+
+		#region Drawing
+
+		private Line Filter(Line line)
+		{
+			return line == null || colorFilter == null ? line : colorFilter.Apply(line);
+		}
+
+		private Backdrop Filter(Backdrop fill)
+		{
+			return fill == null || colorFilter == null ? fill : colorFilter.Apply(fill);
+		}
+
+		/// <summary>Draws one shape.</summary>
+		internal void fkq(GraphicShape shape)
+		{
+			if (shape != null)
+				shape.Draw(this);
+		}
+
+		internal void DrawShape(GraphicShape shape) { fkq(shape); }
+		internal void Draw(GraphicShape shape) { fkq(shape); }
+		internal void Path(GraphicShape shape) { fkq(shape); }
+		internal void FillElement3D(GraphicShape shape) { fkq(shape); }
+
+		/// <summary>Draws shapes in the order given (pie sectors are ordered together).</summary>
+		internal void fkr(ICollection shapes)
+		{
+			DrawInternal(shapes);
+		}
+
+		internal void DrawShapes(ICollection shapes) { fkr(shapes); }
+		internal void DrawCascadeShapes(ICollection shapes) { fkr(shapes); }
+
+		/// <summary>Strokes a polyline, closed or open.</summary>
+		internal void fks(Line line, PointF[] points, bool isClosed)
+		{
+			DrawPolylineInternal(Filter(line), points, isClosed, true);
+		}
+
+		internal void DrawLine(Line line, PointF[] points, bool isClosed) { fks(line, points, isClosed); }
+		internal void DrawPath(Line line, PointF[] points, bool isClosed) { fks(line, points, isClosed); }
+		internal void DrawPolyline(Line line, PointF[] points, bool isClosed) { fks(line, points, isClosed); }
+
+		internal void DrawPolyline(Line line, PointF[] points, bool isClosed, bool isCentered)
+		{
+			DrawPolylineInternal(Filter(line), points, isClosed, isCentered);
+		}
+
+		internal void DrawLines(Line line, PointF[] points, bool isClosed, bool isCentered) { DrawPolyline(line, points, isClosed, isCentered); }
+
+		/// <summary>Strokes a cardinal spline through the points.</summary>
+		internal void fkv(Line line, float tension, PointF[] points)
+		{
+			DrawCurveInternal(Filter(line), tension, points);
+		}
+
+		/// <summary>Fills a polygon.</summary>
+		internal void fkw(Backdrop fill, PointF[] polygon)
+		{
+			DrawPolygonInternal(null, Filter(fill), polygon);
+		}
+
+		internal void fkw(Backdrop fill, RectangleF bounds)
+		{
+			fkw(fill, new PointF[] { bounds.Location, new PointF(bounds.Right, bounds.Top), new PointF(bounds.Right, bounds.Bottom), new PointF(bounds.Left, bounds.Bottom) });
+		}
+
+		internal void DrawPolygon(Backdrop fill, PointF[] polygon) { fkw(fill, polygon); }
+		internal void DrawRectangle(Backdrop fill, PointF[] polygon) { fkw(fill, polygon); }
+		internal void FillPath(Backdrop fill, PointF[] polygon) { fkw(fill, polygon); }
+
+		internal void DrawPolygon(Line line, Backdrop fill, PointF[] polygon)
+		{
+			DrawPolygonInternal(Filter(line), Filter(fill), polygon);
+		}
+
+		/// <summary>Draws the side of a cylinder or cone standing on the plane (angles in radians).</summary>
+		internal void fkx(Line line, Backdrop fill, PointF center, RectangleF bounds, float height, float startAngle, float sweepAngle, float topRadiusFactor)
+		{
+			DrawPolarPolygonInternal(Filter(line), Filter(fill), center, bounds, height, startAngle, sweepAngle, topRadiusFactor);
+		}
+
+		/// <summary>Draws a ring sector, an ellipse when the inner radii are 0 and the sweep is 2π.</summary>
+		internal void fky(Line line, Backdrop fill, PointF center, float innerRx, float innerRy, float outerRx, float outerRy, float startAngle, float sweepAngle, bool isFlat)
+		{
+			DrawSectorInternal(Filter(line), Filter(fill), center, innerRx, innerRy, outerRx, outerRy, startAngle, sweepAngle);
+		}
+
+		internal void DrawEllipse(Line line, Backdrop fill, PointF center, float innerRx, float innerRy, float outerRx, float outerRy, float startAngle, float sweepAngle, bool isFlat)
+		{
+			fky(line, fill, center, innerRx, innerRy, outerRx, outerRy, startAngle, sweepAngle, isFlat);
+		}
+
+		internal void DrawEllipse(Line line, PointF center, float rx, float ry)
+		{
+			DrawEllipseInternal(Filter(line), center, rx, ry);
+		}
+
+		/// <summary>Draws a 3D ribbon of the given width along a spline.</summary>
+		internal void DrawSpline3d(Line line, Backdrop fill, float width, float tension, PointF[] points)
+		{
+			DrawSpline3dInternal(Filter(line), Filter(fill), width, tension, points);
+		}
+
+		internal void DrawText(ChartTextStyle style, PointF anchorPoint, string text, Line boundLine, Backdrop boundFill)
+		{
+			if (colorFilter != null && style != null)
+				style = colorFilter.Apply(style);
+			DrawTextInternal(style, anchorPoint, text, Filter(boundLine), Filter(boundFill));
+		}
+
+		#endregion
+
+		#region Implemented by a concrete device
+
+		internal abstract void RegisteredDrawStart();
+		internal abstract void RegisteredDrawEnd(IMouseHandler handler);
+		internal abstract void RegisteredDrawEnd(IMouseHandler handler, DrawParameters drawParams);
+		internal abstract TextMeasure MeasureText(ChartRendering.Shapes.TextDrawCommand text);
+		internal abstract void SetClip(RectangleF rect);
+		protected abstract void DrawTextInternal(ChartTextStyle textStyle, PointF anchorPoint, string textValue, Line boundStrokeStyle, Backdrop boundFillStyle);
+		protected abstract void PushAAMode(AntiAliasMode mode);
+		protected abstract void PopAAMode();
+		protected abstract GraphicsPlane GetObserverPointInternal();
+		protected abstract void DrawInternal(ICollection collection);
+		protected abstract void DrawPolylineInternal(Line style, PointF[] polyline, bool isClosed, bool isCentered);
+		protected abstract void DrawEllipseInternal(Line lineStyle, PointF center, float rx, float ry);
+		protected abstract void DrawCurveInternal(Line lineStyle, float tension, PointF[] pointData);
+		protected abstract void DrawPolygonInternal(Line lineStyle, Backdrop fillStyle, PointF[] polygon);
+		protected abstract void DrawPolarPolygonInternal(Line lineStyle, Backdrop fillStyle, PointF center, RectangleF bounds, float height, float startAngle, float sweepAngle, float topRadiusFactor);
+		protected abstract void DrawSectorInternal(Line lineStyle, Backdrop fillStyle, PointF center, float innerRx, float innerRy, float outerRx, float outerRy, float startAngle, float sweepAngle);
+		protected abstract void DrawSpline3dInternal(Line lineStyle, Backdrop fillStyle, float width, float tension, PointF[] pointData);
+		protected abstract bool IsVectorOrientedToObserverInternal(GraphicsPlane planeNormal);
+		protected abstract bool IsPlaneOrientedToObserverInternal(GraphicsPlane origin, GraphicsPlane v1, GraphicsPlane v2);
+
+		#endregion
+	}
+
+	/// <summary>Changes the colours of what a device draws (black-and-white mode).</summary>
+	internal abstract class ColorFilter
+	{
+		public abstract Color Apply(Color color);
+
+		public Line Apply(Line line)
+		{
+			Line result = (Line)line.Clone();
+			result.Color = Apply(line.Color);
+			return result;
+		}
+
+		public Backdrop Apply(Backdrop fill)
+		{
+			Backdrop result = (Backdrop)fill.Clone();
+			result.Color = Apply(fill.Color);
+			result.Color2 = Apply(fill.Color2);
+			return result;
+		}
+
+		public ChartTextStyle Apply(ChartTextStyle style)
+		{
+			ChartTextStyle result = style.Clone();
+			result.hun = Apply(style.hun);
+			return result;
+		}
+	}
+
+	/// <summary>Turns colours into greys of the same brightness, keeping alpha.</summary>
+	internal sealed class GrayScaleFilter : ColorFilter
+	{
+		public override Color Apply(Color color)
+		{
+			int grey = (int)(color.R * 0.299 + color.G * 0.587 + color.B * 0.114);
+			return Color.FromArgb(color.A, grey, grey, grey);
+		}
+	}
+}
