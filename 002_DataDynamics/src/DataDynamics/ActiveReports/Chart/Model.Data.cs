@@ -186,6 +186,11 @@ namespace DataDynamics.ActiveReports.Chart
 			return List.Add(point);
 		}
 
+		public void Remove(DataPoint point)
+		{
+			List.Remove(point);
+		}
+
 		/// <summary>Adds a point of the X value and Y values.</summary>
 		public int AddXY(object x, params double[] y)
 		{

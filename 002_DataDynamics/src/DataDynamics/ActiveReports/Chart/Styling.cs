@@ -39,6 +39,20 @@ namespace DataDynamics.ActiveReports.Chart.Styling
 			return ((ICloneable)style).Clone();
 		}
 
+		/// <summary>The names of the styles of a type: "(Default)" first, then the registered ones in order.</summary>
+		public static string[] GetNames(Type type)
+		{
+			ArrayList names = new ArrayList();
+			string prefix = type.FullName + "/";
+			lock (styles)
+				foreach (string key in styles.Keys)
+					if (key.StartsWith(prefix))
+						names.Add(key.Substring(prefix.Length));
+			names.Sort();
+			names.Insert(0, DefaultName);
+			return (string[])names.ToArray(typeof(string));
+		}
+
 		/// <summary>The name of the style the item has, or an empty string for an unnamed one.</summary>
 		public static string GetName(object value)
 		{
@@ -102,6 +116,87 @@ namespace DataDynamics.ActiveReports.Chart.Styling
 		public override UITypeEditorEditStyle GetEditStyle(ITypeDescriptorContext context)
 		{
 			return UITypeEditorEditStyle.None;
+		}
+	}
+
+	/// <summary>Lists the named styles of a type to pick one, and saves the edited item as a new named style.</summary>
+	internal class StyleEditorControl : System.Windows.Forms.UserControl
+	{
+		private System.Windows.Forms.ListBox list = new System.Windows.Forms.ListBox();
+		private System.Windows.Forms.TextBox nameBox = new System.Windows.Forms.TextBox();
+		private System.Windows.Forms.Button saveButton = new System.Windows.Forms.Button();
+		private Type type;
+		private object objectValue;
+		private string value = string.Empty;
+
+		public event EventHandler ValueChanged;
+
+		public StyleEditorControl()
+		{
+			Size = new System.Drawing.Size(200, 180);
+			list.SetBounds(4, 4, 192, 142);
+			list.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+			list.Click += new EventHandler(OnPick);
+			nameBox.SetBounds(4, 152, 126, 20);
+			nameBox.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+			saveButton.SetBounds(134, 151, 62, 22);
+			saveButton.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right;
+			saveButton.Text = "Save";
+			saveButton.Click += new EventHandler(OnSave);
+			Controls.AddRange(new System.Windows.Forms.Control[] { list, nameBox, saveButton });
+		}
+
+		/// <summary>The type whose styles are listed.</summary>
+		public Type Type
+		{
+			get { return type; }
+			set { type = value; FillList(); }
+		}
+
+		/// <summary>The item being edited, saved by the Save button.</summary>
+		public object ObjectValue
+		{
+			get { return objectValue; }
+			set { objectValue = value; }
+		}
+
+		/// <summary>The name of the chosen style.</summary>
+		public string Value
+		{
+			get { return value; }
+			set { this.value = value == null ? string.Empty : value; list.SelectedItem = this.value; }
+		}
+
+		/// <summary>The window that owns the dialogs this control opens.</summary>
+		public System.Windows.Forms.Control DialogsOwner;
+
+		private void FillList()
+		{
+			list.Items.Clear();
+			if (type != null)
+				list.Items.AddRange(StyleManager.GetNames(type));
+			list.SelectedItem = value;
+		}
+
+		private void OnPick(object sender, EventArgs e)
+		{
+			if (list.SelectedItem == null)
+				return;
+			value = (string)list.SelectedItem;
+			if (ValueChanged != null)
+				ValueChanged(this, EventArgs.Empty);
+		}
+
+		private void OnSave(object sender, EventArgs e)
+		{
+			string name = nameBox.Text.Trim();
+			if (name.Length == 0 || name == StyleManager.DefaultName || !(objectValue is ICloneable))
+				return;
+			StyleManager.Register(name, ((ICloneable)objectValue).Clone());
+			FillList();
+			Value = name;
+			if (ValueChanged != null)
+				ValueChanged(this, EventArgs.Empty);
 		}
 	}
 }

@@ -301,7 +301,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		#region IDesignerEditor Members
 
-		public CollectionEditor CollectionEditorTarget
+		public CollectionEditor Editor
 		{
 			set
 			{
@@ -309,7 +309,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 
-		public ChartDesignerForm DesignerForm
+		public ChartDesignerForm Form
 		{
 			set
 			{
@@ -317,7 +317,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 
-		public SharpGraph Chart2
+		public SharpGraph Chart
 		{
 			set
 			{
@@ -340,7 +340,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				}
 
 				//	设置外观属性编辑器属性。
-				this.objectPropertiesPane.SetObject(_graph);
+				this.objectPropertiesPane.SelectedObject = _graph;
 
 				//	显示调色板样式。
 				ShowPaletteStyle();

@@ -43,7 +43,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 			currentAxis.Title = titleBox.Text;
 			// The collection list is refreshed so the item shown there follows the new title.
-			collectionEditor.RefreshControls(currentAxis);
+			collectionEditor.ReplaceItem(currentAxis);
 		}
 
 		/// <summary>
@@ -114,7 +114,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			errorProvider.SetError(axisTypeOneRadio, String.Empty);
 			errorProvider.SetError(axisTypeTwoRadio, String.Empty);
 			AxisType type = (sender == axisTypeZeroRadio) ? AxisType.Logarithmic
-				: (sender == axisTypeOneRadio) ? AxisType.Linear : AxisType.Category;
+				: (sender == axisTypeOneRadio) ? AxisType.Numerical : AxisType.Categorical;
 			try
 			{
 				currentAxis.AxisType = type;
@@ -439,7 +439,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			return false;
 		}
 
-		public ChartDesignerForm DesignerForm
+		public ChartDesignerForm Form
 		{
 			set
 			{
@@ -447,7 +447,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 
-		public SharpGraph Chart3
+		public SharpGraph Chart
 		{
 			set
 			{
@@ -455,7 +455,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 
-		public CollectionEditor OwnerCollection
+		public CollectionEditor Editor
 		{
 			set
 			{

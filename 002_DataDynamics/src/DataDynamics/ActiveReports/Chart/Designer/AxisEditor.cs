@@ -198,13 +198,13 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			
 			if (axis == null)
 			{
-				lineStyleBar.Apply(null);
+				lineStyleBar.SetLine(null);
 				labelFontBar.SetFont(null);
 				return;
 			}
 
 			visibleCheck.Checked = axis.Visible;
-			(axis.AxisType == AxisType.Categorical ? axisTypeZeroRadio : axis.AxisType == AxisType.Numerical ? axisTypeOneRadio : axisTypeTwoRadio).Checked = true;
+			(axis.AxisType == AxisType.Logarithmic ? axisTypeZeroRadio : axis.AxisType == AxisType.Numerical ? axisTypeOneRadio : axisTypeTwoRadio).Checked = true;
 			arrowCombo.SelectedItem = new EditorHelpers.LocalizedItem(axis.Arrow, typeof(ArrowType));
 			labelsInsideCheck.Checked = axis.LabelsInside;
 			displayScaleCheck.Checked = axis.DisplayScale;
@@ -214,7 +214,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 			labelFontBar.SetFont(axis.LabelFont);
 			labelFormatBox.Text = axis.LabelFormat;
-			lineStyleBar.Apply(axis.Line);
+			lineStyleBar.SetLine(axis.Line);
 			labelsVisibleCheck.Checked = axis.LabelsVisible;
 			staggerLabelsCheck.Checked = axis.StaggerLabels;
 			smartLabelsCheck.Checked = axis.SmartLabels;

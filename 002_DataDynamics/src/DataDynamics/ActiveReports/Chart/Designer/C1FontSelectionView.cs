@@ -60,6 +60,14 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		}
 
 		#endregion
+
+		// The usual font sizes, in points
+		protected override void defineItems( OwnerDrawListBox lb )
+		{
+			int[] sizes = { 6, 7, 8, 9, 10, 11, 12, 14, 16, 18, 20, 22, 24, 26, 28, 36, 48, 72 };
+			foreach( int size in sizes )
+				AddItem2( lb, size.ToString(), size );
+		}
 	}
 
 	#endregion

@@ -123,8 +123,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			m_collectionEditor2.SelectionChange += new CollectionEditor.SelectionChangeHandler(collEditor2_SelectionChange);
 			m_collectionEditor1.ItemAdd +=new CollectionEditor.ItemAddHandler(collEditor1_ItemAdd);
 			m_collectionEditor2.ItemAdd += new CollectionEditor.ItemAddHandler(collEditor2_ItemAdd);
-			m_collectionEditor1.BeforeReorder +=new CollectionEditor.IndexCancelHandler(collEditor1_BeforeReorder);
-			m_collectionEditor1.BeforeDelete +=new CollectionEditor.IndexCancelHandler(collEditor1_BeforeDelete);
+			m_collectionEditor1.BeforeReorder +=new CollectionEditor.IndexValidateHandler(collEditor1_BeforeReorder);
+			m_collectionEditor1.BeforeDelete +=new CollectionEditor.IndexValidateHandler(collEditor1_BeforeDelete);
 
 			m_panelSubCol2.State = m_panelSubCol1.State = DesignerPage.ONLY_SHOW;
 			m_panelCollEditor.Visible = false;
@@ -138,9 +138,9 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			m_cpCallout = new GridSizeToolBarButton();
 			m_cpCallout.GridSize = new Size(2, 2);
 			m_cpCallout.Text = " ";
-			this.m_mainCollectionEditor.ToolBar.Buttons.Add(m_cpCallout);
+			this.m_mainCollectionEditor.CommandBar.Buttons.Add(m_cpCallout);
 			m_cpCallout.Visible = false;
-			this.m_mainCollectionEditor.ToolBar.MouseDown += new MouseEventHandler(OnGridLayout_MouseDown);
+			this.m_mainCollectionEditor.CommandBar.MouseDown += new MouseEventHandler(OnGridLayout_MouseDown);
 			m_cpCallout.GridSizeSelectedOK += new ItemEventHandler(OnCallout_GridSizeSelectedOK);
 		}
 
@@ -489,11 +489,11 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.m_mainCollectionEditor.Enabled = ((bool)(resources.GetObject("collectionEditor.Enabled")));
 			this.m_mainCollectionEditor.Font = ((System.Drawing.Font)(resources.GetObject("collectionEditor.Font")));
 			this.m_mainCollectionEditor.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("collectionEditor.ImeMode")));
-			this.m_mainCollectionEditor.Collection = null;
+			this.m_mainCollectionEditor.DataSource = null;
 			this.m_mainCollectionEditor.Location = ((System.Drawing.Point)(resources.GetObject("collectionEditor.Location")));
 			this.m_mainCollectionEditor.Name = "collectionEditor";
 			this.m_mainCollectionEditor.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("collectionEditor.RightToLeft")));
-			this.m_mainCollectionEditor.SelectedItem = null;
+			this.m_mainCollectionEditor.SelectedValue = null;
 			this.m_mainCollectionEditor.Size = ((System.Drawing.Size)(resources.GetObject("collectionEditor.Size")));
 			this.m_mainCollectionEditor.TabIndex = ((int)(resources.GetObject("collectionEditor.TabIndex")));
 			this.m_mainCollectionEditor.Visible = ((bool)(resources.GetObject("collectionEditor.Visible")));
@@ -567,11 +567,11 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.m_collectionEditor1.Enabled = ((bool)(resources.GetObject("subCollectionEditor1.Enabled")));
 			this.m_collectionEditor1.Font = ((System.Drawing.Font)(resources.GetObject("subCollectionEditor1.Font")));
 			this.m_collectionEditor1.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("subCollectionEditor1.ImeMode")));
-			this.m_collectionEditor1.Collection = null;
+			this.m_collectionEditor1.DataSource = null;
 			this.m_collectionEditor1.Location = ((System.Drawing.Point)(resources.GetObject("subCollectionEditor1.Location")));
 			this.m_collectionEditor1.Name = "subCollectionEditor1";
 			this.m_collectionEditor1.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("subCollectionEditor1.RightToLeft")));
-			this.m_collectionEditor1.SelectedItem = null;
+			this.m_collectionEditor1.SelectedValue = null;
 			this.m_collectionEditor1.Size = ((System.Drawing.Size)(resources.GetObject("subCollectionEditor1.Size")));
 			this.m_collectionEditor1.TabIndex = ((int)(resources.GetObject("subCollectionEditor1.TabIndex")));
 			this.m_collectionEditor1.Visible = ((bool)(resources.GetObject("subCollectionEditor1.Visible")));
@@ -645,11 +645,11 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.m_collectionEditor2.Enabled = ((bool)(resources.GetObject("subCollectionEditor2.Enabled")));
 			this.m_collectionEditor2.Font = ((System.Drawing.Font)(resources.GetObject("subCollectionEditor2.Font")));
 			this.m_collectionEditor2.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("subCollectionEditor2.ImeMode")));
-			this.m_collectionEditor2.Collection = null;
+			this.m_collectionEditor2.DataSource = null;
 			this.m_collectionEditor2.Location = ((System.Drawing.Point)(resources.GetObject("subCollectionEditor2.Location")));
 			this.m_collectionEditor2.Name = "subCollectionEditor2";
 			this.m_collectionEditor2.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("subCollectionEditor2.RightToLeft")));
-			this.m_collectionEditor2.SelectedItem = null;
+			this.m_collectionEditor2.SelectedValue = null;
 			this.m_collectionEditor2.Size = ((System.Drawing.Size)(resources.GetObject("subCollectionEditor2.Size")));
 			this.m_collectionEditor2.TabIndex = ((int)(resources.GetObject("subCollectionEditor2.TabIndex")));
 			this.m_collectionEditor2.Visible = ((bool)(resources.GetObject("subCollectionEditor2.Visible")));
@@ -978,8 +978,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			{
 				ChartArea chartArea = newSelection as ChartArea;
 
-				m_collectionEditor1.Collection = (chartArea == null) ? null : chartArea.Axes;
-				m_collectionEditor2.Collection = (chartArea == null) ? null : chartArea.WallRanges;
+				m_collectionEditor1.DataSource = (chartArea == null) ? null : chartArea.Axes;
+				m_collectionEditor2.DataSource = (chartArea == null) ? null : chartArea.WallRanges;
 
 				// If a sub editor such as an axis or wall range page currently fills the detail
 				// panel, selecting another area brings back the area page and its title.
@@ -998,8 +998,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			{
 				Legend legend = newSelection as Legend;
 
-				m_collectionEditor1.Collection = (legend == null) ? null : legend.LegendItems;
-				m_collectionEditor2.Collection = null;
+				m_collectionEditor1.DataSource = (legend == null) ? null : legend.LegendItems;
+				m_collectionEditor2.DataSource = null;
 
 				if (m_panelStepPage.Controls.Count > 0 && 
 					m_panelStepPage.Controls[0].GetType() != typeof(LegendsPage))
@@ -1013,7 +1013,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 			else
 			{
-				m_collectionEditor2.Collection = m_collectionEditor1.Collection = null;
+				m_collectionEditor2.DataSource = m_collectionEditor1.DataSource = null;
 			}
 		}
 
@@ -1055,7 +1055,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				Validate();
 			
 				// Save current selected item
-				m_stepPages[m_stepNo].SavedSelection = m_mainCollectionEditor.SelectedItem;
+				m_stepPages[m_stepNo].SavedSelection = m_mainCollectionEditor.SelectedValue;
 
 				// The outgoing page's handlers are detached before the new page's are attached.
 				// Otherwise two pages would react to the same add or selection in the main editor.
@@ -1088,13 +1088,13 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			{
 				m_panelSubCol1.Visible = true;
 				m_panelSubCol2.Visible = false;
-				m_collectionEditor2.Collection = null;
+				m_collectionEditor2.DataSource = null;
 				m_panelSubCol1.Text = Globalization.ResourceLoader.GetString("DesignerSubStep_Name_LegendItems");
 			}
 			else
 			{
 				m_panelSubCol2.Visible = m_panelSubCol1.Visible = false;
-				m_collectionEditor1.Collection = m_collectionEditor2.Collection = null;
+				m_collectionEditor1.DataSource = m_collectionEditor2.DataSource = null;
 			}
 			// if m_panelSubCol1 & 2 are both showed, show
 			m_panelSubCol1.Enabled = m_panelSubCol2.Enabled = false;
@@ -1138,7 +1138,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			collEditor.SelectionChange += new CollectionEditor.SelectionChangeHandler(pageOpr.OnSelectionChange);
 
 			// set collection
-			collEditor.Collection = (System.Collections.IList)
+			collEditor.DataSource = (System.Collections.IList)
 				((m_stepPages[m_stepNo].Type == typeof(ChartAreasPage)) ? m_graph.ChartAreas :
 				(m_stepPages[m_stepNo].Type == typeof(TitlesPage)) ? m_graph.Titles :
 				(m_stepPages[m_stepNo].Type == typeof(SeriesPage)) ? m_graph.Series :
@@ -1146,11 +1146,11 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 			// select last selected item
 			if (m_stepPages[m_stepNo].SavedSelection == null && 
-				collEditor.Collection != null && collEditor.Collection.Count > 0)
+				collEditor.DataSource != null && collEditor.DataSource.Count > 0)
 			{
-				m_stepPages[m_stepNo].SavedSelection = collEditor.Collection[0];
+				m_stepPages[m_stepNo].SavedSelection = collEditor.DataSource[0];
 			}
-			m_mainCollectionEditor.SelectedItem = m_stepPages[m_stepNo].SavedSelection;
+			m_mainCollectionEditor.SelectedValue = m_stepPages[m_stepNo].SavedSelection;
 			
 			EditorHelpers.ShowEditorControl( m_panelStepPage, m_stepPages[m_stepNo].Control);
 			SetTitle(m_stepPages[m_stepNo].Type);
@@ -1394,7 +1394,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 				// A new wall range is tied to the first axis of the selected area, when there is
 				// one.
-				ChartArea area = m_mainCollectionEditor.SelectedItem as ChartArea;
+				ChartArea area = m_mainCollectionEditor.SelectedValue as ChartArea;
 				if ( area != null)
 					range.PrimaryAxis = area.Axes[0] as Axis;
 

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using Image = System.Drawing.Image;
 	/// <summary>
 	/// A flat tool bar that paints its own gradient buttons, drop down arrows and separators.
 	/// </summary>
@@ -56,6 +57,18 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.Divider = false;
 
 			dpe(this);
+		}
+
+		/// <summary>Takes the tool bar colours from the designer's colour scheme.</summary>
+		private static void dpe(ChartToolBar bar)
+		{
+			backColor = bar.BackColor;
+			borderColor = ChartColors.BorderColorHot;
+			disabledArrowColor = SystemColors.GrayText;
+			normalColors = new Gradients.ButtonColorSet(ChartColors.ColorDefault, ChartColors.ButtonBackColor1);
+			disabledColors = new Gradients.ButtonColorSet(ChartColors.ColorDefault);
+			pressedColors = new Gradients.ButtonColorSet(ChartColors.ScrollbarPressed1, ChartColors.ScrollbarPressed2);
+			hotColors = new Gradients.ButtonColorSet(ChartColors.ButtonBackColorHot1, ChartColors.ButtonBackColorHot2);
 		}
 
 		private void InitializeComponent()

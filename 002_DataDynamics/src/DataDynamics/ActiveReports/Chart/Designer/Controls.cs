@@ -71,7 +71,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			// get the contols's device context
 			IntPtr wDC = NativeMethods.GetWindowDC( this.Handle );
 			// wrap DC 
-			System.Drawing.Graphics g = Graphics.FromHdc( wDC );
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromHdc( wDC );
 
 			switch( m.Msg )
 			{
@@ -280,7 +280,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			// get the contols's device context
 			IntPtr wDC = NativeMethods.GetWindowDC( this.Handle );
 			// wrap DC 
-			System.Drawing.Graphics g = Graphics.FromHdc( wDC );
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromHdc( wDC );
 
 			switch( m.Msg )
 			{
@@ -498,7 +498,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			// get the contols's device context
 			IntPtr wDC = NativeMethods.GetWindowDC( this.Handle );
 			// wrap DC 
-			System.Drawing.Graphics g = Graphics.FromHdc( wDC );
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromHdc( wDC );
 
 			switch( m.Msg )
 			{

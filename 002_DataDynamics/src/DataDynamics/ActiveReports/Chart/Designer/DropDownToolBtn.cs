@@ -54,8 +54,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				pt.Y += Rectangle.Height;
 				popup.Location = ((ToolBar)Parent).PointToScreen(pt);
 
-				popup.SetComponent(Component);
-				popup.Start(((ToolBar)Parent).TopLevelControl);
+				popup.HostControl(Component);
+				popup.ShowHost(((ToolBar)Parent).TopLevelControl);
 			}
 
 			// With NoCache set, the next Edit builds a fresh control through createHostedControl.

@@ -6,8 +6,6 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 	using System.Data;
 	using System.Windows.Forms;
 	
-	using DataDynamics.ActiveReports.Chart.Common;
-	using DataDynamics.ActiveReports.Chart.Design;
 	using DataDynamics.ActiveReports.Chart.Globalization;
 
 
@@ -30,7 +28,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		protected override void WndProc(ref Message m)
 		{
 			IntPtr hDC = NativeMethods.GetWindowDC(Handle);
-			System.Drawing.Graphics g = Graphics.FromHdc(hDC);
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromHdc(hDC);
 
 			switch(m.Msg)
 			{

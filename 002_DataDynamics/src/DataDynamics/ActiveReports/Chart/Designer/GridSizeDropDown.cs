@@ -243,7 +243,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				
 				System.Drawing.Graphics dest = e.Graphics;
 				Bitmap buffer = new Bitmap( ClientRectangle.Width, ClientRectangle.Height );
-				System.Drawing.Graphics g = Graphics.FromImage( buffer );
+				System.Drawing.Graphics g = System.Drawing.Graphics.FromImage( buffer );
 
 				g.Clear( BackColor );
 				Rectangle Loc = new Rectangle( ClientRectangle.X, ClientRectangle.Y, 

@@ -7,6 +7,7 @@ using System.ComponentModel;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using Image = System.Drawing.Image;
 	internal sealed class ImageListBox : ListBox
 	{
 		private Size m_itemImageSize = Size.Empty;
@@ -137,7 +138,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 						{
                             // Falls back to a 1x1 bitmap when CreateGraphics fails, such as before
                             // a handle exists.
-                            graphics = Graphics.FromImage(new System.Drawing.Bitmap(1,1));
+                            graphics = System.Drawing.Graphics.FromImage(new System.Drawing.Bitmap(1,1));
 						}
 
 						foreach(object obj in Items)

@@ -52,7 +52,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 		#region IDesignerEditor Members
-		public ChartDesignerForm ChartDesigner
+		public ChartDesignerForm Form
 		{
 			set
 			{
@@ -60,7 +60,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}
 
-		public SharpGraph Chart4 
+		public SharpGraph Chart
 		{
 			set
 			{
@@ -68,7 +68,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 		}	
 
-		public CollectionEditor Editor2
+		public CollectionEditor Editor
 		{
 			set
 			{
@@ -482,7 +482,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			m_selectedItem.Name = textBoxLegendItemName.Text;
 			// Name and text changes are reported to the collection editor. Editor2 must be set
 			// before the first edit reaches this point.
-			m_editorForm.OnModifyCollection( m_selectedItem );
+			m_editorForm.ReplaceItem( m_selectedItem );
 		}
 
 		private void textBoxLegendItemText_Validated(object sender, System.EventArgs e)
@@ -492,7 +492,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				return;
 			}
 			m_selectedItem.Text = textBoxLegendItemText.Text;
-			m_editorForm.OnModifyCollection( m_selectedItem );
+			m_editorForm.ReplaceItem( m_selectedItem );
 		}
 
 		private void comboBoxLegendItemShapeStyle_SelectedIndexChanged(object sender, System.EventArgs e)

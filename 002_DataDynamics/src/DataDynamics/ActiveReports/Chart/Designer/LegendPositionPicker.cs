@@ -127,9 +127,9 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			if (Picked != null)
 				Picked(this, null);
 
-			if (this.Parent is ChartFloatContainer)
+			if (this.Parent is IFormCloser)
 			{
-				((ChartFloatContainer)this.Parent).OnClose();
+				((IFormCloser)this.Parent).OnClose();
 			}
 		}
 	}

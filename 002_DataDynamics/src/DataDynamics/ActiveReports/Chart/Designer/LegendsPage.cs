@@ -1045,7 +1045,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		/// <summary>
 		/// Sets a reference to the collection editor.
 		/// </summary>
-		public CollectionEditor	Editor3
+		public CollectionEditor	Editor
 		{
 			set { _collectionEditor = value; }
 		}
@@ -1053,7 +1053,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		/// <summary>
 		/// Sets a reference to main designer form. 
 		/// </summary>
-		public ChartDesignerForm DesignerForm
+		public ChartDesignerForm Form
 		{
 			set {}
 		}
@@ -1061,7 +1061,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		/// <summary>
 		/// Sets a reference to diagram. 
 		/// </summary>
-		public SharpGraph Chart5
+		public SharpGraph Chart
 		{
 			set 
 			{ 
@@ -1182,7 +1182,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				return false;
 
 			if ( _collectionEditor!= null )
-				_collectionEditor.ObjectForSelect = parentCollection[length-1];
+				_collectionEditor.SelectedValue = parentCollection[length-1];
 			
 			// Now we can remove the "parent" object.
 			parentCollection.RemoveAt(--length);
@@ -1210,7 +1210,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			_selectedLegend.Name = (sender as TextBox).Text;
 
 			if ( _collectionEditor != null )
-				_collectionEditor.ChangeObjectName( _selectedLegend );
+				_collectionEditor.ReplaceItem( _selectedLegend );
 		}
 
 		private void OnComboBoxAlignment_SelectedIndexChanged(object sender, System.EventArgs e)

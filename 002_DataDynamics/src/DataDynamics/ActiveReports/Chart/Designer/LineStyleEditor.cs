@@ -10,6 +10,7 @@ using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using LineStyle = DataDynamics.ActiveReports.Chart.Graphics.LineStyle;
     using Graphics = System.Drawing.Graphics;
 
     /// <summary>

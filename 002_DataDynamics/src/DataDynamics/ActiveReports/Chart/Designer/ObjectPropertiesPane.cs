@@ -9,12 +9,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 	using System.Windows.Forms;
 	using System.Reflection;
 	
-	using DataDynamics.ActiveReports.Chart.Common;
-	using DataDynamics.ActiveReports.Chart.Design;
 	using DataDynamics.ActiveReports.Chart.Designer;
-	using DataDynamics.ActiveReports.Chart.Components;
-	using DataDynamics.ActiveReports.Chart.Components.Grid;
-	using DataDynamics.ActiveReports.Chart.Components.Axis;
 	using DataDynamics.ActiveReports.Chart.Graphics;
 	using DataDynamics.ActiveReports.Chart.Globalization;
 
@@ -280,7 +275,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				for(int j=0; config != null && j < config.PropertiesTypes.Length; j++)						
 				{
 					KeyValuePair kvp = config.PropertiesTypes[j];
-					PropertyDescriptor descriptor = series.Properties.GetProperties().Find(kvp.Key,false);
+					PropertyDescriptor descriptor = series.Properties.PropertyDescriptions.Find(kvp.Key,false);
 					Type type = descriptor != null ? descriptor.PropertyType : null;
 					Control editor = BuildEditor(type);
 					if(editor != null)

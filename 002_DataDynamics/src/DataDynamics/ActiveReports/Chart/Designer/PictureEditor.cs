@@ -8,6 +8,7 @@ using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using Image = System.Drawing.Image;
 	/// <summary>
 	/// The picture gadget manager
 	/// </summary>

@@ -65,7 +65,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			chartConfig = null;
 			selectedPoint = null;
 			valuePanels = null;
-			boundChartType = ChartType.undefined;
+			boundChartType = (ChartType)(-1);
 			updating = false;
 			selectedAnnotation = null;
 			annotationMenu = null;
@@ -302,7 +302,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.objectPropertiesPane.Location = ((System.Drawing.Point)(resources.GetObject("objectPropertiesPane.Location")));
 			this.objectPropertiesPane.Name = "objectPropertiesPane";
 			this.objectPropertiesPane.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("objectPropertiesPane.RightToLeft")));
-			this.objectPropertiesPane.TargetObject = null;
+			this.objectPropertiesPane.SelectedObject = null;
 			this.objectPropertiesPane.Size = ((System.Drawing.Size)(resources.GetObject("objectPropertiesPane.Size")));
 			this.objectPropertiesPane.TabIndex = ((int)(resources.GetObject("objectPropertiesPane.TabIndex")));
 			this.objectPropertiesPane.Visible = ((bool)(resources.GetObject("objectPropertiesPane.Visible")));
@@ -1262,11 +1262,11 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.errorProvider.SetIconAlignment(this.collEditorPoints, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("collEditorPoints.IconAlignment"))));
 			this.errorProvider.SetIconPadding(this.collEditorPoints, ((int)(resources.GetObject("collEditorPoints.IconPadding"))));
 			this.collEditorPoints.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("collEditorPoints.ImeMode")));
-			this.collEditorPoints.Items = null;
+			this.collEditorPoints.DataSource = null;
 			this.collEditorPoints.Location = ((System.Drawing.Point)(resources.GetObject("collEditorPoints.Location")));
 			this.collEditorPoints.Name = "collEditorPoints";
 			this.collEditorPoints.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("collEditorPoints.RightToLeft")));
-			this.collEditorPoints.SelectedItem = null;
+			this.collEditorPoints.SelectedValue = null;
 			this.collEditorPoints.Size = ((System.Drawing.Size)(resources.GetObject("collEditorPoints.Size")));
 			this.collEditorPoints.TabIndex = ((int)(resources.GetObject("collEditorPoints.TabIndex")));
 			this.collEditorPoints.Visible = ((bool)(resources.GetObject("collEditorPoints.Visible")));
@@ -1355,11 +1355,11 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.errorProvider.SetIconAlignment(this.collectionEditorAnnotations, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("collectionEditorAnnotations.IconAlignment"))));
 			this.errorProvider.SetIconPadding(this.collectionEditorAnnotations, ((int)(resources.GetObject("collectionEditorAnnotations.IconPadding"))));
 			this.collectionEditorAnnotations.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("collectionEditorAnnotations.ImeMode")));
-			this.collectionEditorAnnotations.Items = null;
+			this.collectionEditorAnnotations.DataSource = null;
 			this.collectionEditorAnnotations.Location = ((System.Drawing.Point)(resources.GetObject("collectionEditorAnnotations.Location")));
 			this.collectionEditorAnnotations.Name = "collectionEditorAnnotations";
 			this.collectionEditorAnnotations.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("collectionEditorAnnotations.RightToLeft")));
-			this.collectionEditorAnnotations.SelectedItem = null;
+			this.collectionEditorAnnotations.SelectedValue = null;
 			this.collectionEditorAnnotations.Size = ((System.Drawing.Size)(resources.GetObject("collectionEditorAnnotations.Size")));
 			this.collectionEditorAnnotations.TabIndex = ((int)(resources.GetObject("collectionEditorAnnotations.TabIndex")));
 			this.collectionEditorAnnotations.Visible = ((bool)(resources.GetObject("collectionEditorAnnotations.Visible")));
@@ -1473,14 +1473,14 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		}
 		#endregion
 
-		public CollectionEditor CollectionEditorHost
+		public CollectionEditor Editor
 		{
 			set{seriesEditor = value;}
 		}
 
-		public ChartDesignerForm DesignerForm{set{;}}
+		public ChartDesignerForm Form{set{;}}
 
-		public SharpGraph ChartSource
+		public SharpGraph Chart
 		{
 			set
 			{
@@ -1580,15 +1580,15 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 					boundChartType = series.Type;
 				}
 				DataMemberBinding.FillPanels( chartConfig, series, valuePanels );
-				objectPropertiesPane.TargetObject = series;
-				collectionEditorAnnotations.Items = series.Annotations;
+				objectPropertiesPane.SelectedObject = series;
+				collectionEditorAnnotations.DataSource = series.Annotations;
 			}
 			else
 			{
 				chartConfig = null;
 				selectedPoint = null;
-				collEditorPoints.Items = null;
-				collectionEditorAnnotations.Items = null;
+				collEditorPoints.DataSource = null;
+				collectionEditorAnnotations.DataSource = null;
 			}
 			updating = false;
 		}
@@ -1619,7 +1619,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 			
 			// Setting Items to null empties the point editor while the series is data-bound.
-			collEditorPoints.Items = ( !bound ) ? series.Points : null;
+			collEditorPoints.DataSource = ( !bound ) ? series.Points : null;
 		}
 
 		public void OnItemAddEvent(out object newItem)
@@ -1657,7 +1657,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			if ( parentCollection[ count - 1 ].GetType( ) != typeof(Series) )
 				return false;
 			if ( seriesEditor != null )
-				seriesEditor.SelectedItem = parentCollection[count - 1];
+				seriesEditor.SelectedValue = parentCollection[count - 1];
 			parentCollection.RemoveAt( --count );
 
 			CollectionEditor editor = null;
@@ -1677,7 +1677,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				parentCollection.RemoveAt( --count );
 			}
 			if ( count > 0 && editor != null )
-				editor.SelectedItem = parentCollection[count-1];
+				editor.SelectedValue = parentCollection[count-1];
 
 			return true;
 		}
@@ -1733,7 +1733,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				// config is read again and the panels and property pane are refreshed.
 				chartConfig = series.ChartConfig;
 				DataMemberBinding.FillPanels( chartConfig, series, valuePanels );
-				objectPropertiesPane.TargetObject = series;
+				objectPropertiesPane.SelectedObject = series;
 			}
 			catch ( System.Exception ex )
 			{
@@ -1748,7 +1748,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			series.Name = (sender as TextBox).Text;
 			if ( seriesEditor != null )
 			{
-				seriesEditor.RefreshItem( series );
+				seriesEditor.ReplaceItem( series );
 			}
 		}
 
@@ -1895,7 +1895,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 			// Resetting the target refreshes the pane after the custom-property dialog may have
 			// changed values.
-			objectPropertiesPane.TargetObject = series;
+			objectPropertiesPane.SelectedObject = series;
 		}
 
 		private void OnPointSelectionChange(object selectedItem)
@@ -1918,7 +1918,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			if ( e.ChangedItem.Label.IndexOf( "Value" ) >= 0 &&
 				selectedPoint != null )
 			{
-				collEditorPoints.RefreshItem( selectedPoint );
+				collEditorPoints.ReplaceItem( selectedPoint );
 			}
 		}
 		private void OnAnnotationSelectionChange(object selectedItem)
@@ -1963,7 +1963,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				}
 			}
 
-			Control addButton = collectionEditorAnnotations.AddButton;
+			Control addButton = collectionEditorAnnotations.CommandBarControl;
 			annotationMenu.Show( addButton, new System.Drawing.Point( 0, addButton.Height ) );
 
 			newItem = null;
@@ -1985,7 +1985,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		private void annotation_Change(object sender, EventArgs e)
 		{
-			collectionEditorAnnotations.RefreshItem( selectedAnnotation );
+			collectionEditorAnnotations.ReplaceItem( selectedAnnotation );
 		}
 
 		private static string AxisXPropertyName = "AxisX";

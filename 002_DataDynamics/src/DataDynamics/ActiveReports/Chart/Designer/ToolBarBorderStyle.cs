@@ -9,6 +9,7 @@ using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using LineStyle = DataDynamics.ActiveReports.Chart.Graphics.LineStyle;
 	/// <summary>
 	/// Border editor toolbar: a template drop-down followed by line style, line width, line colour,
 	/// shadow width and shadow colour buttons, all editing one Border held in labelBorder.
@@ -110,7 +111,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public object BorderValue
+		public object Value
 		{
 			get
 			{
@@ -128,7 +129,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			if (label != null && label.Line != null)
 			{
 				this.chooseLineStyleToolBtn.LineStyle = label.Line.Style;
-				this.chooseLineWeightToolBtn.LineWidth = label.Line.Weight;
+				this.chooseLineWeightToolBtn.LineWidth = (int)label.Line.Weight;
 				this.chooseLineColorToolBtn.SelectedColor = label.Line.Color;
 			}
             if (label != null)

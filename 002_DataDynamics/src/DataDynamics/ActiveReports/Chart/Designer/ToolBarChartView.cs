@@ -81,7 +81,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer {
 				// Turning the toggle on always selects Projection, so any other non-Identical type
 				// loaded by ShowChartArea is replaced on the first save.
 				ctl.Projection.ProjectionType = this.toolBarButton2.Pushed ? 
-					DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Projection : 
+					DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Orthogonal : 
 					DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Identical;
 
 				LightDirCtl lightDirCtrl = this.toolBarButton3.HostedControl as LightDirCtl;

@@ -9,6 +9,7 @@ using System.Data;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using Image = System.Drawing.Image;
     internal class ToolBarFillStyle : System.Windows.Forms.UserControl, IValueEditor
     {
         private ChartToolBar tbarFillStyle;
@@ -92,7 +93,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
             return;
         }
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden), Browsable(false)]
-        public object BackdropValue
+        public object Value
         {
             get { return m_Fill; }
             // Values that are not a Backdrop become null, which disables the toolbar.
@@ -111,7 +112,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
             this.chooseGradientType.GradientStyle = fill.Gradient;
             this.choosePicture.Picture = fill.Picture;
             this.choosePicturePut.PutStyle = fill.PictureAlignment;
-            this.chooseAlphaLevel.AlphaLevel = fill.Alpha;
+            this.chooseAlphaLevel.AlphaLevel = (byte)fill.Alpha;
             // Running this for the fill kind and both colours reapplies button visibility and
             // colour previews. It also writes the same values back to m_Fill.
             this.UpdateButtonStates(chooseFillStyle);

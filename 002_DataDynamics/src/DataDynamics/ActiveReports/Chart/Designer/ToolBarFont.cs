@@ -132,7 +132,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		[Browsable(false)]
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
-		public object EditedFont
+		public object Value
 		{
 			get
 			{

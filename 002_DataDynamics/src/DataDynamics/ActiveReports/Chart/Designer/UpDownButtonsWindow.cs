@@ -61,7 +61,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			{
 				case 0xf: //WM_PAINT
 					// The Graphics from FromHwnd is not disposed here.
-					onPaint(Graphics.FromHwnd(m.HWnd));
+					onPaint(System.Drawing.Graphics.FromHwnd(m.HWnd));
 					break;
 
 				case 512: //WM_MOUSEMOVE

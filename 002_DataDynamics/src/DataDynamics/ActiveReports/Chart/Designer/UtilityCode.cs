@@ -244,9 +244,9 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		public static string GetNextItemName (string namePrefix, CollectionEditor collectionEditor)
 		{
-			if( (collectionEditor != null ) && (collectionEditor.Collection != null) )
+			if( (collectionEditor != null ) && (collectionEditor.DataSource != null) )
 			{
-				return GenerateUniqueName(namePrefix, collectionEditor.Collection);
+				return GenerateUniqueName(namePrefix, collectionEditor.DataSource);
 			}
 
 			return namePrefix;

@@ -376,7 +376,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				mCurrentHeaderHeight = 0;
 			else
 			{
-                using (System.Drawing.Graphics g = Graphics.FromHwnd(IntPtr.Zero))
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(IntPtr.Zero))
                 {
                     Size captionSize = g.MeasureString(Text, TitleFont).ToSize();
                     int height = captionSize.Height + 4;

@@ -43,6 +43,18 @@ namespace DataDynamics.ActiveReports.Chart.Designer
         }
 
 		/// <summary>
+		///  Creates the drop-down for a button at the given screen rectangle; the grid opens
+		///  below and to the right of it unless ComputeOrigin finds no room there.
+		/// </summary>
+		public GridSizeDropDown(Rectangle initialPosition)
+		{
+			InitializeComponent();
+			mrInitalPosition = initialPosition;
+			mdScrollRight = true;
+			mdScrollDown = true;
+		}
+
+		/// <summary>
 		///  Inititializes the component
 		/// </summary>
 		private void InitializeComponent()
@@ -245,7 +257,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
             // Drawn to an off-screen bitmap first and then copied in one step, so cells do not
             // flicker while dragging.
             Bitmap bm = new Bitmap(ClientRectangle.Width, ClientRectangle.Height);
-            System.Drawing.Graphics memoryGraphic = Graphics.FromImage(bm);
+            System.Drawing.Graphics memoryGraphic = System.Drawing.Graphics.FromImage(bm);
 
             memoryGraphic.Clear(BackColor);
 

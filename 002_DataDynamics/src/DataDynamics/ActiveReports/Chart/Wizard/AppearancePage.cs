@@ -7,18 +7,16 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 	/// <summary>
 	/// Summary description for AppearancePage.
 	/// </summary>
-	internal class AppearancePage : DataDynamics.ActiveReports.Chart.Designer.AppearancePage , IWizardPage
+	internal class WizardAppearancePage : DataDynamics.ActiveReports.Chart.Designer.AppearancePage , IWizardPage
 	{
 		#region IWizardPage Members
 
-		WizardForm IWizardPage.WizardForm
+		WizardForm IWizardPage.Host
 		{
 			set
 			{
-				// VisualizeData runs before m_ChartPreview is replaced, so it still sees the
-				// previous preview. A null wizard clears the preview.
-				VisualizeData();
-				m_ChartPreview = value==null?null:value.PreviewControl;
+				// The page edits the wizard's preview chart; a null wizard clears it.
+				Chart = value==null?null:value.PreviewControl;
 			}
 		}
 		

@@ -5,19 +5,19 @@ using System.Windows.Forms;
 
 namespace DataDynamics.ActiveReports.Chart.Wizard
 {
-	internal class AxisEditorControl : System.Windows.Forms.UserControl
+	internal class WizardAxisEditorControl : System.Windows.Forms.UserControl
 	{
         #region CONTROLS
         private System.Windows.Forms.CheckBox checkBoxVisible;
         private System.Windows.Forms.Label lblLabelFormat;
-        private DataDynamics.ActiveReports.Chart.Designer.TextBoxF textBoxTitle;
+        private DataDynamics.ActiveReports.Chart.Designer.HoverTextBox textBoxTitle;
         private System.Windows.Forms.CheckBox checkBoxTickmarks;
         private System.Windows.Forms.CheckBox checkBoxGridlines;
         private System.Windows.Forms.CheckBox checkBoxAxisInside;
         private DataDynamics.ActiveReports.Chart.Designer.YaPanel panelTitle;
         private DataDynamics.ActiveReports.Chart.Designer.ToolBarFont toolBarFontTitle;
         private System.Windows.Forms.ErrorProvider errorProvider;
-        private DataDynamics.ActiveReports.Chart.Designer.ComboBoxF4 fcbLabelFormat;
+        private DataDynamics.ActiveReports.Chart.Designer.HoverComboBox fcbLabelFormat;
         private System.Windows.Forms.CheckBox checkBoxLabels;
         #endregion
         /// <summary>
@@ -28,7 +28,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
         private WizardForm _wizardForm = null;
         private bool _ignore = false;
 
-		public AxisEditorControl()
+		public WizardAxisEditorControl()
 		{
             InitializeComponent();
 
@@ -67,10 +67,10 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             this.lblLabelFormat = new System.Windows.Forms.Label();
             this.panelTitle = new DataDynamics.ActiveReports.Chart.Designer.YaPanel();
             this.panelTitle.SuspendLayout();
-            this.textBoxTitle = new DataDynamics.ActiveReports.Chart.Designer.TextBoxF();
+            this.textBoxTitle = new DataDynamics.ActiveReports.Chart.Designer.HoverTextBox();
             this.toolBarFontTitle = new DataDynamics.ActiveReports.Chart.Designer.ToolBarFont();
             this.errorProvider = new System.Windows.Forms.ErrorProvider();
-            this.fcbLabelFormat = new DataDynamics.ActiveReports.Chart.Designer.ComboBoxF4();
+            this.fcbLabelFormat = new DataDynamics.ActiveReports.Chart.Designer.HoverComboBox();
             this.checkBoxLabels = new System.Windows.Forms.CheckBox();
             this.SuspendLayout();
             // 
@@ -138,31 +138,31 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             // 
             this.panelTitle.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right))));
-            this.panelTitle.ColorEnd = System.Drawing.Color.FromArgb(89, 135, 214);
-            this.panelTitle.ColorLight = System.Drawing.Color.FromArgb(89, 135, 214);
-            this.panelTitle.ColorStart = System.Drawing.Color.FromArgb(3, 56, 147);
+            this.panelTitle.TitleEndColor = System.Drawing.Color.FromArgb(89, 135, 214);
+            this.panelTitle.BorderColor = System.Drawing.Color.FromArgb(89, 135, 214);
+            this.panelTitle.TitleStartColor = System.Drawing.Color.FromArgb(3, 56, 147);
             this.panelTitle.Controls.Add(this.toolBarFontTitle);
             this.panelTitle.Controls.Add(this.textBoxTitle);
-            this.panelTitle.FrameShape = System.Windows.Forms.BorderStyle.FixedSingle;
-            this.panelTitle.GradientDirection = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
+            this.panelTitle.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.panelTitle.TitleGradientMode = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
             this.panelTitle.Location = new System.Drawing.Point(4, 28);
             this.panelTitle.Name = "panelTitle";
-            this.panelTitle.PaintDirection = DataDynamics.ActiveReports.Chart.Designer.PaintDirection.Center;
+            this.panelTitle.State = DataDynamics.ActiveReports.Chart.Designer.DesignerPage.Expanded;
             this.panelTitle.Size = new System.Drawing.Size(304, 80);
-            this.panelTitle.SizeLight = 1;
+            this.panelTitle.BorderWidth = 1;
             this.panelTitle.TabIndex = 1;
             this.panelTitle.TabStop = false;
             this.panelTitle.Text = "Title";
-            this.panelTitle.TextColor = System.Drawing.Color.White;
-            this.panelTitle.TextFont = new System.Drawing.Font("Microsoft Sans Serif", 8F);
-            this.panelTitle.UseGradient = false;
+            this.panelTitle.TitleTextColor = System.Drawing.Color.White;
+            this.panelTitle.TitleFont = new System.Drawing.Font("Microsoft Sans Serif", 8F);
+            this.panelTitle.Expandable = false;
             // 
             // toolBarFontTitle
             // 
             this.toolBarFontTitle.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right))));
-            this.toolBarFontTitle.DefaultFont = null;
-            this.toolBarFontTitle.Divider = false;
+            this.toolBarFontTitle.Value = null;
+            this.toolBarFontTitle.StyleAvailable = false;
             this.toolBarFontTitle.Location = new System.Drawing.Point(4, 48);
             this.toolBarFontTitle.Name = "toolBarFontTitle";
             this.toolBarFontTitle.Size = new System.Drawing.Size(296, 28);

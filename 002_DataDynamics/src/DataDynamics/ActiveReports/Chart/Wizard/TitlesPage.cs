@@ -14,10 +14,10 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 {
 	[ToolboxItemAttribute(false)]
 	[ComVisibleAttribute(false)]
-	internal class TitlesPage : System.Windows.Forms.UserControl, IWizardPage
+	internal class WizardTitlesPage : System.Windows.Forms.UserControl, IWizardPage
 	{
         private Designer.ToolBarFont toolBarFontTitle;
-        private Designer.TextBoxEx textBoxTitle;
+        private Designer.HoverTextBox textBoxTitle;
         private Designer.YaPanel panelTitle;
 		private System.ComponentModel.Container components = null;
         private WizardForm m_wizardForm = null;
@@ -28,16 +28,16 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
         private Designer.CollectionEditor collectionEditor;
         private Designer.YaPanel yaPanelTitles;
         private Label labelGapH;
-        private Designer.ComboBoxEx comboBoxDockAlign;
+        private Designer.HoverComboBox comboBoxDockAlign;
         private Designer.YaPanel panelPosition;
         private CheckBox cbVisible;
         private Designer.YaPanel yaPanel1;
         private Label labelName;
-        private Designer.TextBoxEx textBoxName;
+        private Designer.HoverTextBox textBoxName;
         private Label labelDock;
         private Designer.ToolBarBorderStyle toolBarHeaderBorder;
 
-		public TitlesPage()
+		public WizardTitlesPage()
 		{
 			InitializeComponent();
             // Nothing is selected yet, so the editing panels start disabled until a title is
@@ -70,13 +70,13 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 		private void InitializeComponent()
 		{
             this.toolBarFontTitle = new DataDynamics.ActiveReports.Chart.Designer.ToolBarFont();
-            this.textBoxTitle = new DataDynamics.ActiveReports.Chart.Designer.TextBoxEx();
+            this.textBoxTitle = new DataDynamics.ActiveReports.Chart.Designer.HoverTextBox();
             this.panelTitle = new DataDynamics.ActiveReports.Chart.Designer.YaPanel();
             this.toolBarHeaderBorder = new DataDynamics.ActiveReports.Chart.Designer.ToolBarBorderStyle();
             this.labelTitle = new System.Windows.Forms.Label();
             this.labelTitleColor = new System.Windows.Forms.Label();
             this.toolBarHeaderBackdrop = new DataDynamics.ActiveReports.Chart.Designer.ToolBarFillStyle();
-            this.comboBoxDockAlign = new DataDynamics.ActiveReports.Chart.Designer.ComboBoxEx();
+            this.comboBoxDockAlign = new DataDynamics.ActiveReports.Chart.Designer.HoverComboBox();
             this.labelDock = new System.Windows.Forms.Label();
             this.labelGapH = new System.Windows.Forms.Label();
             this.collectionEditor = new DataDynamics.ActiveReports.Chart.Designer.CollectionEditor();
@@ -84,7 +84,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             this.yaPanel1 = new DataDynamics.ActiveReports.Chart.Designer.YaPanel();
             this.panelPosition = new DataDynamics.ActiveReports.Chart.Designer.YaPanel();
             this.labelName = new System.Windows.Forms.Label();
-            this.textBoxName = new DataDynamics.ActiveReports.Chart.Designer.TextBoxEx();
+            this.textBoxName = new DataDynamics.ActiveReports.Chart.Designer.HoverTextBox();
             this.cbVisible = new System.Windows.Forms.CheckBox();
             this.panelTitle.SuspendLayout();
             this.yaPanelTitles.SuspendLayout();
@@ -97,7 +97,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             this.toolBarFontTitle.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.toolBarFontTitle.Font = null;
-            this.toolBarFontTitle.FontSample = false;
+            this.toolBarFontTitle.StyleAvailable = false;
             this.toolBarFontTitle.Location = new System.Drawing.Point(4, 56);
             this.toolBarFontTitle.Name = "toolBarFontTitle";
             this.toolBarFontTitle.Size = new System.Drawing.Size(368, 24);
@@ -128,26 +128,26 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             this.panelTitle.Controls.Add(this.toolBarFontTitle);
             this.panelTitle.Controls.Add(this.textBoxTitle);
             this.panelTitle.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.panelTitle.GradientColor = System.Drawing.Color.FromArgb(((System.Byte)(3)), ((System.Byte)(56)), ((System.Byte)(147)));
-            this.panelTitle.DrawDirection = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
-            this.panelTitle.IsGrouped = false;
+            this.panelTitle.TitleEndColor = System.Drawing.Color.FromArgb(((System.Byte)(3)), ((System.Byte)(56)), ((System.Byte)(147)));
+            this.panelTitle.TitleGradientMode = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
+            this.panelTitle.Expandable = false;
             this.panelTitle.Location = new System.Drawing.Point(0, 160);
             this.panelTitle.Name = "panelTitle";
-            this.panelTitle.RoundedCorners = DataDynamics.ActiveReports.Chart.Designer.RoundedCorners.None;
+            this.panelTitle.State = DataDynamics.ActiveReports.Chart.Designer.DesignerPage.Expanded;
             this.panelTitle.Size = new System.Drawing.Size(376, 192);
-            this.panelTitle.TitleColor = System.Drawing.Color.FromArgb(((System.Byte)(89)), ((System.Byte)(135)), ((System.Byte)(214)));
+            this.panelTitle.TitleStartColor = System.Drawing.Color.FromArgb(((System.Byte)(89)), ((System.Byte)(135)), ((System.Byte)(214)));
             this.panelTitle.TabIndex = 1;
             this.panelTitle.TabStop = false;
             this.panelTitle.Text = "Title properties";
-            this.panelTitle.TitleFontColor = System.Drawing.Color.White;
+            this.panelTitle.TitleTextColor = System.Drawing.Color.White;
             this.panelTitle.TitleFont = new System.Drawing.Font("Tahoma", 8F);
             // 
             // toolBarHeaderBorder
             // 
             this.toolBarHeaderBorder.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.toolBarHeaderBorder.BorderStyles = null;
-            this.toolBarHeaderBorder.BorderThickness = false;
+            this.toolBarHeaderBorder.Value = null;
+            this.toolBarHeaderBorder.StyleAvailable = false;
             this.toolBarHeaderBorder.Location = new System.Drawing.Point(4, 152);
             this.toolBarHeaderBorder.Name = "toolBarHeaderBorder";
             this.toolBarHeaderBorder.Size = new System.Drawing.Size(368, 24);
@@ -173,8 +173,8 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             // 
             this.toolBarHeaderBackdrop.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.toolBarHeaderBackdrop.BrushStyles = null;
-            this.toolBarHeaderBackdrop.FillStyleChanged = false;
+            this.toolBarHeaderBackdrop.Value = null;
+            this.toolBarHeaderBackdrop.StyleChooserVisible = false;
             this.toolBarHeaderBackdrop.Location = new System.Drawing.Point(4, 104);
             this.toolBarHeaderBackdrop.Name = "toolBarHeaderBackdrop";
             this.toolBarHeaderBackdrop.Size = new System.Drawing.Size(368, 24);
@@ -210,14 +210,13 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             // 
             this.collectionEditor.BackColor = System.Drawing.SystemColors.Control;
             this.collectionEditor.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.collectionEditor.Items = null;
+            this.collectionEditor.DataSource = null;
             this.collectionEditor.Location = new System.Drawing.Point(1, 1);
             this.collectionEditor.Name = "collectionEditor";
-            this.collectionEditor.NewItemName = null;
             this.collectionEditor.Size = new System.Drawing.Size(226, 126);
             this.collectionEditor.TabIndex = 0;
-            this.collectionEditor.ItemAdd += new DataDynamics.ActiveReports.Chart.Designer.CollectionEditor.GetNewItemHandler(this.OnGetNewItem);
-            this.collectionEditor.SelectionChange += new DataDynamics.ActiveReports.Chart.Designer.CollectionEditor.OnSelectionChange(this.OnSeriesSelectionChange);
+            this.collectionEditor.ItemAdd += new DataDynamics.ActiveReports.Chart.Designer.CollectionEditor.ItemAddHandler(this.OnGetNewItem);
+            this.collectionEditor.SelectionChange += new DataDynamics.ActiveReports.Chart.Designer.CollectionEditor.SelectionChangeHandler(this.OnSeriesSelectionChange);
             // 
             // yaPanelTitles
             // 
@@ -228,19 +227,19 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             this.yaPanelTitles.Controls.Add(this.yaPanel1);
             this.yaPanelTitles.Controls.Add(this.panelPosition);
             this.yaPanelTitles.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.yaPanelTitles.GradientColor = System.Drawing.Color.FromArgb(((System.Byte)(3)), ((System.Byte)(56)), ((System.Byte)(147)));
-            this.yaPanelTitles.DrawDirection = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
+            this.yaPanelTitles.TitleEndColor = System.Drawing.Color.FromArgb(((System.Byte)(3)), ((System.Byte)(56)), ((System.Byte)(147)));
+            this.yaPanelTitles.TitleGradientMode = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
             this.yaPanelTitles.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-            this.yaPanelTitles.IsGrouped = false;
+            this.yaPanelTitles.Expandable = false;
             this.yaPanelTitles.Location = new System.Drawing.Point(0, 0);
             this.yaPanelTitles.Name = "yaPanelTitles";
-            this.yaPanelTitles.RoundedCorners = DataDynamics.ActiveReports.Chart.Designer.RoundedCorners.None;
+            this.yaPanelTitles.State = DataDynamics.ActiveReports.Chart.Designer.DesignerPage.Expanded;
             this.yaPanelTitles.Size = new System.Drawing.Size(376, 156);
-            this.yaPanelTitles.TitleColor = System.Drawing.Color.FromArgb(((System.Byte)(89)), ((System.Byte)(135)), ((System.Byte)(214)));
+            this.yaPanelTitles.TitleStartColor = System.Drawing.Color.FromArgb(((System.Byte)(89)), ((System.Byte)(135)), ((System.Byte)(214)));
             this.yaPanelTitles.TabIndex = 0;
             this.yaPanelTitles.TabStop = false;
             this.yaPanelTitles.Text = "Titles";
-            this.yaPanelTitles.TitleFontColor = System.Drawing.Color.White;
+            this.yaPanelTitles.TitleTextColor = System.Drawing.Color.White;
             this.yaPanelTitles.TitleFont = new System.Drawing.Font("Tahoma", 8F);
             // 
             // yaPanel1
@@ -253,18 +252,18 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             this.yaPanel1.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.yaPanel1.BorderWidth = 1;
             this.yaPanel1.Controls.Add(this.collectionEditor);
-            this.yaPanel1.GradientColor = System.Drawing.Color.FromArgb(((System.Byte)(3)), ((System.Byte)(56)), ((System.Byte)(147)));
-            this.yaPanel1.DrawDirection = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
+            this.yaPanel1.TitleEndColor = System.Drawing.Color.FromArgb(((System.Byte)(3)), ((System.Byte)(56)), ((System.Byte)(147)));
+            this.yaPanel1.TitleGradientMode = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
             this.yaPanel1.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-            this.yaPanel1.IsGrouped = false;
+            this.yaPanel1.Expandable = false;
             this.yaPanel1.Location = new System.Drawing.Point(4, 24);
             this.yaPanel1.Name = "yaPanel1";
-            this.yaPanel1.RoundedCorners = DataDynamics.ActiveReports.Chart.Designer.RoundedCorners.None;
+            this.yaPanel1.State = DataDynamics.ActiveReports.Chart.Designer.DesignerPage.Expanded;
             this.yaPanel1.Size = new System.Drawing.Size(228, 128);
-            this.yaPanel1.TitleColor = System.Drawing.Color.FromArgb(((System.Byte)(89)), ((System.Byte)(135)), ((System.Byte)(214)));
+            this.yaPanel1.TitleStartColor = System.Drawing.Color.FromArgb(((System.Byte)(89)), ((System.Byte)(135)), ((System.Byte)(214)));
             this.yaPanel1.TabIndex = 24;
             this.yaPanel1.TabStop = false;
-            this.yaPanel1.TitleFontColor = System.Drawing.Color.White;
+            this.yaPanel1.TitleTextColor = System.Drawing.Color.White;
             this.yaPanel1.TitleFont = new System.Drawing.Font("Tahoma", 8F);
             // 
             // panelPosition
@@ -279,18 +278,18 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             this.panelPosition.Controls.Add(this.cbVisible);
             this.panelPosition.Controls.Add(this.labelDock);
             this.panelPosition.Controls.Add(this.comboBoxDockAlign);
-            this.panelPosition.GradientColor = System.Drawing.Color.FromArgb(((System.Byte)(3)), ((System.Byte)(56)), ((System.Byte)(147)));
-            this.panelPosition.DrawDirection = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
+            this.panelPosition.TitleEndColor = System.Drawing.Color.FromArgb(((System.Byte)(3)), ((System.Byte)(56)), ((System.Byte)(147)));
+            this.panelPosition.TitleGradientMode = System.Drawing.Drawing2D.LinearGradientMode.Vertical;
             this.panelPosition.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
-            this.panelPosition.IsGrouped = false;
+            this.panelPosition.Expandable = false;
             this.panelPosition.Location = new System.Drawing.Point(240, 64);
             this.panelPosition.Name = "panelPosition";
-            this.panelPosition.RoundedCorners = DataDynamics.ActiveReports.Chart.Designer.RoundedCorners.None;
+            this.panelPosition.State = DataDynamics.ActiveReports.Chart.Designer.DesignerPage.Expanded;
             this.panelPosition.Size = new System.Drawing.Size(132, 88);
-            this.panelPosition.TitleColor = System.Drawing.Color.FromArgb(((System.Byte)(89)), ((System.Byte)(135)), ((System.Byte)(214)));
+            this.panelPosition.TitleStartColor = System.Drawing.Color.FromArgb(((System.Byte)(89)), ((System.Byte)(135)), ((System.Byte)(214)));
             this.panelPosition.TabIndex = 0;
             this.panelPosition.TabStop = false;
-            this.panelPosition.TitleFontColor = System.Drawing.Color.White;
+            this.panelPosition.TitleTextColor = System.Drawing.Color.White;
             this.panelPosition.TitleFont = new System.Drawing.Font("Tahoma", 8F);
             // 
             // labelName
@@ -340,14 +339,14 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 
         #region IWizardPage Members
 
-        public WizardForm WizardForm
+        public WizardForm Host
         {
             set 
             {
                 m_wizardForm = value;
                 // The collection editor holds the preview control's own Titles collection, so adds
                 // and removes apply to the chart directly.
-                collectionEditor.Items = m_wizardForm.PreviewControl.Titles;
+                collectionEditor.DataSource = m_wizardForm.PreviewControl.Titles;
             }
         }
 
@@ -362,7 +361,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
         {
             // The default name is one past the current count, so with two titles the next is
             // "Title3"; after a removal this can repeat a name already in use.
-            String defTitleName = String.Format("Title{0}", collectionEditor.Count + 1);
+            String defTitleName = String.Format("Title{0}", collectionEditor.ItemCount + 1);
             Title title = new Title();
             title.Name = defTitleName;
             title.Text = title.Name;
@@ -377,9 +376,9 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             if (m_title != null)
             {
                 textBoxTitle.Text = m_title.Text;
-                toolBarFontTitle.SelectedFont = m_title;
-                toolBarHeaderBackdrop.SelectedFillStyle = m_title.Backdrop;
-                toolBarHeaderBorder.SetFromBorder(m_title.Border);
+                toolBarFontTitle.Value = m_title;
+                toolBarHeaderBackdrop.Value = m_title.Backdrop;
+                toolBarHeaderBorder.Value = m_title.Border;
                 // Setting these controls raises their change handlers, which write the same values
                 // back onto m_title because it is assigned first.
                 comboBoxDockAlign.SelectedItem = m_title.Docking;
@@ -391,9 +390,9 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
             else
             {
                 textBoxTitle.Text = String.Empty;
-                toolBarFontTitle.SelectedFont = null;
-                toolBarHeaderBackdrop.SelectedFillStyle = null;
-                toolBarHeaderBorder.SetFromBorder(null);
+                toolBarFontTitle.Value = null;
+                toolBarHeaderBackdrop.Value = null;
+                toolBarHeaderBorder.Value = null;
                 comboBoxDockAlign.SelectedItem = null;
                 if (cbVisible != null)
                     cbVisible.Checked = false;
@@ -422,7 +421,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 
         private void OnTitleValidated(object sender, EventArgs e)
         {
-            collectionEditor.ListUpdate(m_title);
+            collectionEditor.ReplaceItem(m_title);
         }
 
         private void OnDockAlignSelectedIndexChanged(object sender, EventArgs e)
@@ -448,7 +447,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 
             // The name is applied only when the box loses focus and validates, not while typing.
             m_title.Name = (sender as TextBox).Text;
-            collectionEditor.ListUpdate(m_title);
+            collectionEditor.ReplaceItem(m_title);
         }
         #endregion
 

@@ -193,16 +193,16 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 			this.ResumeLayout(false); 
 		} 
 		 #endregion 
-		public WizardForm WizardHost  
+		public WizardForm Host  
 		{ 
 			// A null host, or a preview with no chart area, throws here; both editors always bind
 			// to the first chart area.
 			set 
 			{ 
-				axisEditorControlX.SetAxis(value.PreviewControl.ChartAreas[0].Axes[0],value); 
+				axisEditorControlX.Init(value.PreviewControl.ChartAreas[0].Axes[0],value); 
 				// The vertical editor takes axis index 2, not 1, so the two editors do not edit
 				// adjacent entries of Axes.
-				axisEditorControlY.SetAxis(value.PreviewControl.ChartAreas[0].Axes[2],value); 
+				axisEditorControlY.Init(value.PreviewControl.ChartAreas[0].Axes[2],value); 
 
 			} 
 		} 

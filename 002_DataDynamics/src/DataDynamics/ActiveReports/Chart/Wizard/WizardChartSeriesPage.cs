@@ -293,11 +293,11 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 			this.seriesColEdit.Enabled = ((bool)(resources.GetObject("seriesColEdit.Enabled")));
 			this.seriesColEdit.Font = ((System.Drawing.Font)(resources.GetObject("seriesColEdit.Font")));
 			this.seriesColEdit.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("seriesColEdit.ImeMode")));
-			this.seriesColEdit.Items = null;
+			this.seriesColEdit.DataSource = null;
 			this.seriesColEdit.Location = ((System.Drawing.Point)(resources.GetObject("seriesColEdit.Location")));
 			this.seriesColEdit.Name = "seriesColEdit";
 			this.seriesColEdit.RightToLeft = ((System.Windows.Forms.RightToLeft)(resources.GetObject("seriesColEdit.RightToLeft")));
-			this.seriesColEdit.SelectedElement = null;
+			this.seriesColEdit.SelectedValue = null;
 			this.seriesColEdit.Size = ((System.Drawing.Size)(resources.GetObject("seriesColEdit.Size")));
 			this.seriesColEdit.TabIndex = ((int)(resources.GetObject("seriesColEdit.TabIndex")));
 			this.toolTip1.SetToolTip(this.seriesColEdit, resources.GetString("seriesColEdit.ToolTip"));
@@ -1119,7 +1119,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 
 		}
 
-		public WizardForm Wizard
+		public WizardForm Host
 		{
 			set
 			{
@@ -1127,14 +1127,14 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 				{
 					SharpGraph chart = _owner.PreviewControl;
 					this.dsEdit.Wizard = value;
-					this.seriesColEdit.Items = chart.Series;
+					this.seriesColEdit.DataSource = chart.Series;
 					InitCurrentChartType(_owner.CurrentChartTypeDesc);
 					if(this.seriesColEdit.ItemCount > 0)
 					{
 						// Clearing first makes the next assignment a real change, so the selection
 						// handler runs even when item 0 was already selected.
-						this.seriesColEdit.SelectedElement = null;
-						this.seriesColEdit.SelectedElement = this.seriesColEdit.Items[0];
+						this.seriesColEdit.SelectedValue = null;
+						this.seriesColEdit.SelectedValue = this.seriesColEdit.DataSource[0];
 					}
 				}
 			}
@@ -1455,7 +1455,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 			if(_cs.Name!=this.textBoxSeriesName.Text)
 			{
 				_cs.Name= this.textBoxSeriesName.Text;
-				seriesColEdit.SynchronizeElementView(_cs);
+				seriesColEdit.ReplaceItem(_cs);
 			}
 		}
 
@@ -1500,7 +1500,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 				chart.ColorPalette :
 				ColorPalette.None;
 			ChartTypeConfig ctConfig = series.ChartConfig;
-			foreach(System.Collections.DictionaryEntry prop in ctConfig.PropertiesTypes)
+			foreach(KeyValuePair prop in ctConfig.PropertiesTypes)
 			{
 				// Line-typed properties named like CustomPropertyType.Line get a cycling colour
 				// and a weight of 2. Any other Line property gets black with a weight of 1.

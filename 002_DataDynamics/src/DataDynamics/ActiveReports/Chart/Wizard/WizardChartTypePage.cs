@@ -7,6 +7,7 @@ using DataDynamics.ActiveReports.Chart.Designer;
 
 namespace DataDynamics.ActiveReports.Chart.Wizard
 {
+	using Image = System.Drawing.Image;
 	internal class WizardChartTypePage : UserControl, IWizardPage
 	{
 		private System.Windows.Forms.Label label1;
@@ -479,7 +480,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
         /// Assumes the preview has at least one chart area. Only the first area drives the tab,
         /// swap-axes state and 3D toolbar.
         /// </summary>
-        public WizardForm OwnerWizard
+        public WizardForm Host
 		{
 			set
 			{
@@ -575,7 +576,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
                 chart.Series.Remove(s);
             }
             // Bar types use an XBar category axis on axis 0. All others use a linear one.
-            AxisType axisType = typeDesc.IsBar ? AxisType.XBar : AxisType.Linear;
+            AxisType axisType = typeDesc.IsBar ? AxisType.Categorical : AxisType.Numerical;
             area.Axes[0].AxisType = axisType;
             
             foreach( Series s in serieses )
@@ -601,7 +602,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
                 foreach (Series s in chart.Series)
                 {
                     if( s.ChartArea == area )
-                        s.ColorPalette = isBarChart ? chart.ColorPalette : ColorPalette.Auto;
+                        s.ColorPalette = isBarChart ? chart.ColorPalette : ColorPalette.None;
                 }
                 m_BarCharts = isBarChart;
             }

@@ -87,7 +87,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
                 Series s = new Series();
                 // A flat 2D projection gets a pie series and any other projection a pyramid
                 // series.
-                s.Type = (target.ChartAreas[0].Projection.ProjectionType == ProjectionType.Cartesian2D) ? ChartType.Pie : ChartType.Pyramid;
+                s.Type = (target.ChartAreas[0].Projection.ProjectionType == DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Identical) ? ChartType.Doughnut : ChartType.Pyramid;
                 s.Name = "Series 1";
                 s.Legend = target.Legends[0];
                 target.Series.Add(s);

@@ -791,7 +791,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 		}
 		#endregion
 
-		public WizardForm ActiveWizard
+		public WizardForm Host
 		{
 			set
 			{

@@ -57,7 +57,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer.PropertyEditors
             
 			fcbLabelFormat.Items.Clear();
 			fcbLabelFormat.Items.AddRange(EditorHelpers.GetNumberFormats());
-			// The panel starts disabled until a marker is assigned through EditedMarker.
+			// The panel starts disabled until a marker is assigned through Value.
 			this.Enabled=false;
 		}
 		#endregion
@@ -425,7 +425,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer.PropertyEditors
 		#endregion
 
 		#region IValueEditor Members
-		public object EditedMarker
+		public object Value
 		{
 			get
 			{
