@@ -59,7 +59,10 @@ namespace Charting
 					for (int s = 0; s < series.Count; s++)
 						data[s, i] = data[s, i] * 100 / total;
 			}
+			AllocatePoints(series.Count, pointCount);
 			DrawStacked(device, data);
+			DrawAllMarkers(device);
+			ClearPoints();
 		}
 
 		/// <summary>

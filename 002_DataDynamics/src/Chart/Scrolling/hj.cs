@@ -494,9 +494,10 @@ namespace Chart.Scrolling
 			return List.IndexOf(layer);
 		}
 
-		/// <summary>Sorts the layers from the back (lowest z order) to the front.</summary>
+		/// <summary>Gives layers without a z order their place, then sorts the layers from the back (lowest z order) to the front.</summary>
 		public void ForwardOrder()
 		{
+			SpreadUnsetZOrder();
 			InnerList.Sort(new SeriesLabelLayer.LayerZOrderComparer(true));
 		}
 

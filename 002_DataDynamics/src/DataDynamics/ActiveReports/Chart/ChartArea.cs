@@ -190,11 +190,12 @@ namespace DataDynamics.ActiveReports.Chart
 				area.XAxis = core[(int)StandardAxis.AxisX];
 				area.YAxis = core[(int)StandardAxis.AxisY];
 				area.ZAxis = core[(int)StandardAxis.AxisZ];
-				area.TopAxis = core[(int)StandardAxis.AxisX2];
-				area.RightAxis = core[(int)StandardAxis.AxisY2];
+				// The walls come first: setting the secondary axes hangs them on the walls.
 				area.FloorWall = wallXY.BuildCorePlane(area.XAxis, area.YAxis, generation);
 				area.SideWall = wallYZ.BuildCorePlane(area.YAxis, area.ZAxis, generation);
 				area.BackWall = wallXZ.BuildCorePlane(area.ZAxis, area.XAxis, generation);
+				area.TopAxis = core[(int)StandardAxis.AxisX2];
+				area.RightAxis = core[(int)StandardAxis.AxisY2];
 				area.Decorations = wallRanges.ToCoreCollection(generation);
 				area.Projection = projection.ProjectionType;
 				area.ViewAngleX = projection.VerticalRotation;

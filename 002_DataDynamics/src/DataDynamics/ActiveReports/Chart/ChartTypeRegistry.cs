@@ -713,6 +713,7 @@ namespace DataDynamics.ActiveReports.Chart
 				2,
 				typeof(DepthStyle),
 				new KeyValuePair[] {
+									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop), false),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Tension), typeof(float), new NumericRangeValidator(0,1,true), false),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line), false),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Width), typeof(float), new NumericRangeValidator(0,true), false),

@@ -379,11 +379,10 @@ namespace DataDynamics.ActiveReports.Chart
 			return List.IndexOf(axis);
 		}
 
-		/// <summary>Makes every axis compute its automatic range again.</summary>
+		/// <summary>An axis changed: the area that owns the collection rebuilds and scales its axes again.</summary>
 		internal void ForceMinMaxRecalculation()
 		{
-			foreach (AxisBase axis in List)
-				((IGraphItem)axis).IsDirty = true;
+			((IGraphItem)this).IsDirty = true;
 		}
 
 		internal Scrolling.AxisList ToCoreCollection(int generation)
@@ -407,7 +406,7 @@ namespace DataDynamics.ActiveReports.Chart
 			for (int i = 0; i < names.Length; i++)
 			{
 				Axis axis = new Axis();
-				axis.Name = names[i];
+				axis.SetNameInternal(names[i]);
 				axis.Direction = directions[i];
 				if (i == 0)
 					axis.AxisType = AxisType.Categorical;

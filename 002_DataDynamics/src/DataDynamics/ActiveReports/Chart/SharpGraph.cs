@@ -661,7 +661,7 @@ namespace DataDynamics.ActiveReports.Chart
 				// build special holder for 0 chart areas.
 
 				// Formula: (empty chart area) / chart area with message / (empty chart area)
-				chartAreasHolder.Layout=new ChartCore.LegendLayout(ChartCore.LegendLayout.LegendOrientation.Vertical);
+				chartAreasHolder.Layout=new ChartCore.LegendLayout(ChartCore.LegendLayout.LegendOrientation.Horizontal);
 				ChartCore.TextLabel charMessageArea=new ChartCore.TextLabel();
 				charMessageArea.Text=ResourceLoader.GetString("String_NoChartAreas");
 				charMessageArea.Flipped=false;
@@ -675,13 +675,13 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 
 			// filling cols.
-			chartAreasHolder.Layout=new ChartCore.LegendLayout(ChartCore.LegendLayout.LegendOrientation.Horizontal);
+			chartAreasHolder.Layout=new ChartCore.LegendLayout(ChartCore.LegendLayout.LegendOrientation.Vertical);
 			for(int col=0;col<GridLayout.Columns;col++)
 			{
 				ChartCore.CompositeElement chartAreaHolderCol=new ChartCore.ElasticSpace();
 				chartAreasHolder.Layout.SetAlignment(chartAreaHolderCol, ChartCore.LegendLayout.LegendAlignment.Default);
 				
-				chartAreaHolderCol.Layout=new ChartCore.LegendLayout(ChartCore.LegendLayout.LegendOrientation.Vertical);
+				chartAreaHolderCol.Layout=new ChartCore.LegendLayout(ChartCore.LegendLayout.LegendOrientation.Horizontal);
 
                 for (int row = 0; row < GridLayout.Rows; row++)
 				{
@@ -787,7 +787,7 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 
 			ChartCore.CompositeElement legendHolder=new ChartCore.CompositeElement();
-			legendHolder.Layout=new ChartCore.LegendLayout(isHorizontal?ChartCore.LegendLayout.LegendOrientation.Horizontal:ChartCore.LegendLayout.LegendOrientation.Vertical);
+			legendHolder.Layout=new ChartCore.LegendLayout(isHorizontal?ChartCore.LegendLayout.LegendOrientation.Vertical:ChartCore.LegendLayout.LegendOrientation.Horizontal);
 			// Elastic spacers before and after the legend push it toward the edge that Alignment
 			// names. Top alignments drop the leading spacer and bottom alignments drop the
 			// trailing one.
@@ -868,11 +868,11 @@ namespace DataDynamics.ActiveReports.Chart
 						continue;
 
 					// Top and bottom docking stack items vertically, left and right place them
-					// side by side. The variable name says horizontal, but it holds the
-					// orientation of the stack.
+					// side by side. A LegendLayout stacks Horizontal items top to bottom and
+					// places Vertical ones side by side.
 					ChartCore.LegendLayout.LegendOrientation layTypeHorizontal=(dockableItem.DockType==DockType.Top || 
 						dockableItem.DockType==DockType.Bottom)?
-						ChartCore.LegendLayout.LegendOrientation.Vertical:ChartCore.LegendLayout.LegendOrientation.Horizontal;
+						ChartCore.LegendLayout.LegendOrientation.Horizontal:ChartCore.LegendLayout.LegendOrientation.Vertical;
 
 					DrawCustomizableItem sharpItem=dockableItem as DrawCustomizableItem;
 					ChartCore.ChartArea2 iTitleOrLegend=(ChartCore.ChartArea2)sharpItem.GetCoreObject(m_GlobalCacheKey);
@@ -880,14 +880,14 @@ namespace DataDynamics.ActiveReports.Chart
 					if (iTitleOrLegend is ChartCore.TextLabel)
 					{
 						ChartCore.TextLabel titleLabel = iTitleOrLegend as ChartCore.TextLabel;
-						titleLabel.Flipped = layTypeHorizontal == ChartCore.LegendLayout.LegendOrientation.Horizontal;
+						titleLabel.Flipped = layTypeHorizontal == ChartCore.LegendLayout.LegendOrientation.Vertical;
 					}
 					else if ((dockableItem as Legend)!=null)
 					{
 						// optimize layout type for legend.
 						iTitleOrLegend=
 							CreateLegendRegion(dockableItem as Legend, iTitleOrLegend as ChartCore.CompositeElement, 
-							layTypeHorizontal==ChartCore.LegendLayout.LegendOrientation.Vertical);
+							layTypeHorizontal==ChartCore.LegendLayout.LegendOrientation.Horizontal);
 					}
 
 					// detect new layout.
