@@ -1179,7 +1179,8 @@ namespace Chart.Scrolling
 
 		public static bool IsWallVisible(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, PlotWall wall)
 		{
-			return device.fld(DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.ger, wall.FirstAxis.gzn, wall.SecondAxis.gzn);
+			// Swapped axes (hqe) mirror the plot, which turns every wall's orientation around.
+			return device.fld(DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.ger, wall.FirstAxis.gzn, wall.SecondAxis.gzn) ^ device.hqe;
 		}
 
 		#endregion Methods

@@ -235,7 +235,8 @@ namespace Chart.Scrolling
 		}
 
 		public virtual float ScaleFactor { get { return (float)multiplyer; } }
-		public float CategoryWidth { get { return ScaleFactor; } }
+		/// <summary>The world width the axis spans: all its categories together.</summary>
+		public float CategoryWidth { get { return gzg; } }
 
 		public virtual float ToWorldFromValue(double val)
 		{

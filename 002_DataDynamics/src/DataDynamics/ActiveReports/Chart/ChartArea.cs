@@ -145,21 +145,26 @@ namespace DataDynamics.ActiveReports.Chart
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]
 		public WallRangesCollection WallRanges { get { return wallRanges; } set { wallRanges = value; NotifyOnAnyPropertyChange(value); } }
 
-		/// <summary>Puts the X axes vertical and the Y axes horizontal (horizontal bars) or back.</summary>
+		/// <summary>
+		/// Puts the X axes vertical and the Y axes horizontal (horizontal bars) or back. The series
+		/// are built after the area, so the built area and its axes turn in place.
+		/// </summary>
 		internal void SetSwapAxes(bool swap)
 		{
-			if (axes.Count < 4)
-				return;
-			for (int i = 0; i < 4; i++)
-			{
-				bool isX = i < 2;
-				axes[i].Direction = isX ^ swap ? Scrolling.ShadeLevel.XAxis : Scrolling.ShadeLevel.ValueAxis;
-			}
-			if (swapped != swap)
-			{
-				swapped = swap;
-				((IGraphItem)this).IsDirty = true;
-			}
+			swapped = swap;
+			if (core != null)
+				ApplySwap(core);
+		}
+
+		private void ApplySwap(Scrolling.PlotArea area)
+		{
+			area.SwapAxes = swapped;
+			foreach (Scrolling.CoreAxis x in new Scrolling.CoreAxis[] { area.XAxis, area.TopAxis })
+				if (x != null)
+					x.gye = swapped ? Scrolling.ShadeLevel.ValueAxis : Scrolling.ShadeLevel.XAxis;
+			foreach (Scrolling.CoreAxis y in new Scrolling.CoreAxis[] { area.YAxis, area.RightAxis })
+				if (y != null)
+					y.gye = swapped ? Scrolling.ShadeLevel.XAxis : Scrolling.ShadeLevel.ValueAxis;
 		}
 
 		/// <summary>Whether a series of a 3D chart type is drawn in this area.</summary>
@@ -207,7 +212,7 @@ namespace DataDynamics.ActiveReports.Chart
 				area.Shading = light.Type == LightType.Ambient ? 0 : light.DirectionalRatio;
 				area.SmoothEdges = light.Type == LightType.InfiniteDirectional;
 				area.LightSource = new GraphicsPlane(light.Source.X, light.Source.Y, light.Source.Z);
-				area.SwapAxes = swapped;
+				ApplySwap(area);
 				if (((IMouseEnabled)this).NeedMouseHandling())
 					area.gww = this;
 				this.core = area;
