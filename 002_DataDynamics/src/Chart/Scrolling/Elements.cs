@@ -119,9 +119,9 @@ namespace ChartData
 
 	internal delegate void DrawEventHandler(object sender, DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device);
 
-	/// <summary>What a chart renderer draws.</summary>
+	/// <summary>What a chart renderer draws: the chart (recording its hot spots), the labels and tooltips, or both.</summary>
 	[System.Flags]
-	internal enum HitTestMode { Chart = 1, Labels = 2, HotSpots = 4, Tooltip = 8 }
+	internal enum HitTestMode { Chart = 1, HotSpots = 1, Labels = 2, Tooltip = 2 }
 
 	/// <summary>Draws and measures a border drawn by user code.</summary>
 	internal interface IBorderRenderer

@@ -1,0 +1,317 @@
+using System;
+using System.Collections;
+using System.Data;
+using System.Drawing;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using NUnit.Framework;
+using DataDynamics.ActiveReports.Chart;
+using DataDynamics.ActiveReports.Chart.Exchange;
+using Backdrop = DataDynamics.ActiveReports.Chart.Graphics.Backdrop;
+
+namespace Tests
+{
+	[TestFixture]
+	public class ChartTests
+	{
+		// The first colour of the Default palette (ControlTemplates "color-Default").
+		static readonly Color FirstPaletteColor = Color.FromArgb(65, 105, 225);
+
+		static SharpGraph ChartOf(ChartType type, params double[] values)
+		{
+			SharpGraph chart = new SharpGraph();
+			ChartArea area = new ChartArea();
+			chart.ChartAreas.Add(area);
+			Series series = new Series();
+			series.Type = type;
+			for (int i = 0; i < values.Length; i++)
+				series.Points.AddXY("P" + i, values[i]);
+			series.ChartArea = area;
+			chart.Series.Add(series);
+			return chart;
+		}
+
+		static bool IsColor(Color c, Color expected)
+		{
+			return Math.Abs(c.R - expected.R) < 8 && Math.Abs(c.G - expected.G) < 8 && Math.Abs(c.B - expected.B) < 8;
+		}
+
+		/// <summary>Column ranges (left, right, height in pixels) of the bars of one colour, scanning the row just above the X axis.</summary>
+		static ArrayList Bars(Bitmap bmp, Color color)
+		{
+			int baseline = -1;
+			for (int y = bmp.Height - 1; y >= 0 && baseline < 0; y--)
+				for (int x = 0; x < bmp.Width && baseline < 0; x++)
+					if (IsColor(bmp.GetPixel(x, y), color))
+						baseline = y;
+			ArrayList bars = new ArrayList();
+			if (baseline < 0)
+				return bars;
+			int start = -1;
+			for (int x = 0; x <= bmp.Width; x++)
+			{
+				bool inBar = x < bmp.Width && IsColor(bmp.GetPixel(x, baseline), color);
+				if (inBar && start < 0)
+					start = x;
+				else if (!inBar && start >= 0)
+				{
+					int mid = (start + x - 1) / 2, top = baseline;
+					while (top > 0 && IsColor(bmp.GetPixel(mid, top - 1), color))
+						top--;
+					bars.Add(new int[] { start, x - 1, baseline - top + 1 });
+					start = -1;
+				}
+			}
+			return bars;
+		}
+
+		static void Paint(SharpGraph chart, Bitmap bmp)
+		{
+			chart.Size = bmp.Size;
+			using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
+				typeof(Control).GetMethod("OnPaint", BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(chart, new object[] { new PaintEventArgs(g, new Rectangle(Point.Empty, bmp.Size)) });
+		}
+
+		[Test]
+		public void BarChartDrawsBarsAsHighAsTheirValues()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar2D, 10, 20, 40);
+			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 300))
+			{
+				ArrayList bars = Bars(bmp, FirstPaletteColor);
+				Assert.AreEqual(3, bars.Count);
+				int[] a = (int[])bars[0], b = (int[])bars[1], c = (int[])bars[2];
+				Assert.That(a[0], Is.LessThan(b[0]));
+				Assert.That(b[0], Is.LessThan(c[0]));
+				Assert.AreEqual(2.0 * a[2], b[2], 2);
+				Assert.AreEqual(4.0 * a[2], c[2], 3);
+				// equal widths, one per category
+				Assert.AreEqual(a[1] - a[0], c[1] - c[0], 1);
+			}
+		}
+
+		[Test]
+		public void DoughnutSectorsTakeTheirShareOfTheCircle()
+		{
+			SharpGraph chart = ChartOf(ChartType.Doughnut, 1, 1, 2);
+			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 400))
+			{
+				// the disk: the bounding box of the non-white pixels
+				int left = bmp.Width, right = 0, top = bmp.Height, bottom = 0;
+				for (int y = 0; y < bmp.Height; y++)
+					for (int x = 0; x < bmp.Width; x++)
+					{
+						Color p = bmp.GetPixel(x, y);
+						if (p.R < 240 || p.G < 240 || p.B < 240)
+						{
+							left = Math.Min(left, x); right = Math.Max(right, x);
+							top = Math.Min(top, y); bottom = Math.Max(bottom, y);
+						}
+					}
+				float cx = (left + right) / 2f, cy = (top + bottom) / 2f, r = (right - left) / 2f * 0.8f;
+				Hashtable counts = new Hashtable();
+				int samples = 720;
+				for (int i = 0; i < samples; i++)
+				{
+					double angle = i * 2 * Math.PI / samples;
+					Color p = bmp.GetPixel((int)(cx + r * Math.Cos(angle)), (int)(cy + r * Math.Sin(angle)));
+					counts[p.ToArgb()] = (counts[p.ToArgb()] == null ? 0 : (int)counts[p.ToArgb()]) + 1;
+				}
+				ArrayList shares = new ArrayList();
+				foreach (DictionaryEntry e in counts)
+					if ((int)e.Value > samples / 20)
+						shares.Add((int)e.Value);
+				shares.Sort();
+				Assert.AreEqual(3, shares.Count);
+				Assert.AreEqual(samples / 4, (int)shares[0], samples / 50);
+				Assert.AreEqual(samples / 4, (int)shares[1], samples / 50);
+				Assert.AreEqual(samples / 2, (int)shares[2], samples / 50);
+			}
+		}
+
+		[Test]
+		public void ChartSavedToXmlAndLoadedBackDrawsTheSame()
+		{
+			SharpGraph chart = ChartOf(ChartType.Line, 3, 9, 4, 7);
+			Legend legend = new Legend();
+			chart.Legends.Add(legend);
+			chart.Series[0].Legend = legend;
+			Title title = new Title();
+			title.Text = "Sales";
+			chart.Titles.Add(title);
+			chart.ColorPalette = ColorPalette.Iceburg;
+
+			XmlDocument doc = new XmlDocument();
+			XmlElement root = doc.CreateElement("SharpGraph");
+			doc.AppendChild(root);
+			chart.WriteXml(root);
+			SharpGraph copy = new SharpGraph();
+			copy.ReadXml(root);
+
+			Assert.AreEqual(ColorPalette.Iceburg, copy.ColorPalette);
+			Assert.AreSame(copy.ChartAreas[0], copy.Series[0].ChartArea);
+			Assert.AreSame(copy.Legends[0], copy.Series[0].Legend);
+			using (Bitmap a = GraphXmlHelper.RenderToBitmap(chart, 300, 200))
+			using (Bitmap b = GraphXmlHelper.RenderToBitmap(copy, 300, 200))
+				for (int y = 0; y < 200; y++)
+					for (int x = 0; x < 300; x++)
+						Assert.AreEqual(a.GetPixel(x, y), b.GetPixel(x, y), "pixel " + x + "," + y);
+		}
+
+		[Test]
+		public void QuickSaveAndQuickLoadKeepTheData()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar2D, 5, 8);
+			System.IO.MemoryStream stream = new System.IO.MemoryStream();
+			chart.QuickSave(new System.IO.BinaryWriter(stream));
+			stream.Position = 0;
+			SharpGraph copy = new SharpGraph();
+			copy.QuickLoad(new System.IO.BinaryReader(stream));
+			Assert.AreEqual(ChartType.Bar2D, copy.Series[0].Type);
+			Assert.AreEqual(2, copy.Series[0].Points.Count);
+			Assert.AreEqual(8.0, copy.Series[0].Points[1].YValues[0]);
+		}
+
+		[Test]
+		public void RenkoBricksFollowThePriceByBoxSize()
+		{
+			// From 10 with box 2: the rise to 15 adds bricks topping at 12 and 14; 13 is no move; a
+			// reversal must fall two boxes below the top (to 10 or less), so 9 adds one brick down
+			// to 10 and 9.5 adds nothing.
+			double[] prices = { 10, 11, 15, 13, 9, 9.5 };
+			Chart.Scrolling.GridStyle2 style = new Chart.Scrolling.GridStyle2();
+			style.Spacing = 2f;
+			ChartData.RenkoTransform renko = new ChartData.RenkoTransform(style, null, new PriceSeries(prices));
+			ChartData.IDataSeries bricks = renko.SeriesDataProvider;
+			double[] values = new double[bricks.LastIndex];
+			for (int i = 0; i < values.Length; i++)
+				values[i] = bricks[i];
+			Assert.AreEqual(new double[] { 10, 12, 14, 10 }, values);
+		}
+
+		sealed class PriceSeries : ChartData.IDataSeries
+		{
+			private readonly double[] prices;
+			public PriceSeries(double[] prices) { this.prices = prices; }
+			public double this[int index] { get { return prices[index]; } }
+			public bool IsEmpty(int index) { return false; }
+			public bool IsNull(int index) { return false; }
+			public int LastIndex { get { return prices.Length; } }
+			public int FirstIndex { get { return 0; } }
+			public bool HasValues { get { return false; } }
+		}
+
+		[Test]
+		public void SeriesBoundToADataTableDrawsItsRows()
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add("Month", typeof(string));
+			table.Columns.Add("Amount", typeof(double));
+			table.Rows.Add("Jan", 10.0);
+			table.Rows.Add("Feb", 30.0);
+			SharpGraph chart = ChartOf(ChartType.Bar2D);
+			chart.DataSource = table;
+			chart.Series[0].ValueMemberX = "Month";
+			chart.Series[0].ValueMembersY = "Amount";
+			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 300))
+			{
+				ArrayList bars = Bars(bmp, FirstPaletteColor);
+				Assert.AreEqual(2, bars.Count);
+				Assert.AreEqual(3.0 * ((int[])bars[0])[2], ((int[])bars[1])[2], 3);
+			}
+		}
+
+		[Test]
+		public void HitTestFindsTheSeriesAndPointUnderTheMouse()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar2D, 10, 20, 40);
+			using (Bitmap bmp = new Bitmap(400, 300))
+			{
+				Paint(chart, bmp);
+				int[] third = (int[])Bars(bmp, FirstPaletteColor)[2];
+				HitTest hit = chart.HitTest((third[0] + third[1]) / 2, bmp.Height - 40);
+				Assert.IsNotNull(hit);
+				Assert.AreSame(chart.Series[0], hit.Item);
+				Assert.AreEqual(2, hit.ItemCount);
+				Assert.IsNull(chart.HitTest(2, 2));
+			}
+		}
+
+		[Test]
+		public void BlackAndWhiteModeDrawsInGray()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar2D, 10, 20);
+			chart.DeviceMode = DeviceModes.BlackWhite;
+			using (Bitmap bmp = new Bitmap(300, 200))
+			{
+				using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
+					chart.DrawContent(g, new Rectangle(0, 0, 300, 200));
+				Assert.AreEqual(0, Bars(bmp, FirstPaletteColor).Count);
+				for (int y = 0; y < 200; y += 3)
+					for (int x = 0; x < 300; x += 3)
+					{
+						Color p = bmp.GetPixel(x, y);
+						if (p.A == 255)
+							Assert.IsTrue(p.R == p.G && p.G == p.B, "pixel " + x + "," + y + " is " + p);
+					}
+			}
+		}
+
+		[Test]
+		public void NewCommandLoadsTheDefaultTemplate()
+		{
+			using (Microsoft.Win32.RegistryKey key = SharpGraph.OpenSettingsRegistryKey(true))
+				key.SetValue("AutoRunWizard", 0);
+			SharpGraph chart = new SharpGraph();
+			chart.DoCommand(UICommand.New);
+			Assert.AreEqual(1, chart.ChartAreas.Count);
+			Assert.AreEqual(1, chart.Series.Count);
+			Assert.AreSame(chart.ChartAreas[0], chart.Series[0].ChartArea);
+			Assert.AreSame(chart.Legends[0], chart.Series[0].Legend);
+			chart.DoCommand(UICommand.Clear);
+			Assert.AreEqual(0, chart.Series.Count);
+		}
+
+		[Test]
+		public void EveryRegisteredChartTypeDraws()
+		{
+			foreach (ChartType type in Enum.GetValues(typeof(ChartType)))
+			{
+				SharpGraph chart = new SharpGraph();
+				ChartArea area = new ChartArea();
+				chart.ChartAreas.Add(area);
+				ChartTypeConfig config = ChartTypeRegistry.GetChartTypeConfig(type);
+				if (!config.IsCategorical)
+					area.Axes[0].AxisType = AxisType.Numerical;
+				Series series = new Series();
+				series.Type = type;
+				series.ChartArea = area;
+				chart.Series.Add(series);
+				for (int i = 0; i < 6; i++)
+				{
+					double[] y = new double[config.RequiredSeriesCount];
+					for (int j = 0; j < y.Length; j++)
+						y[j] = 20 + 3 * i - 2 * j + (i % 2) * 4;
+					series.Points.AddXY(config.IsCategorical ? (object)("P" + i) : (object)(i + 1.0), y);
+				}
+				chart.ChartAreas[0].Projection.ProjectionType = type.ToString().Contains("3D")
+					? DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Orthogonal
+					: DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Identical;
+				using (Bitmap bmp = new Bitmap(240, 180))
+				{
+					using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp))
+					{
+						ChartData.ChartRenderer renderer = new ChartData.ChartRenderer();
+						renderer.Device = new ChartRendering.Text.GdiDevice(new ChartRendering.Text.GdiChartGraphics(g));
+						renderer.Device.hps = new DataDynamics.ActiveReports.Chart.Graphics.Bar(240, 180, 100);
+						renderer.Device.hpt = new Rectangle(0, 0, 240, 180);
+						chart.PrepareCoreEngine(renderer);
+						Assert.DoesNotThrow(delegate { renderer.Render(new RectangleF(0, 0, 240, 180)); }, type.ToString());
+					}
+				}
+			}
+		}
+	}
+}
