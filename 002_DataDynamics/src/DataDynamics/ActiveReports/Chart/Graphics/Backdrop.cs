@@ -221,6 +221,22 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 			return clone;
 		}
 
+		/// <summary>Takes the settings of another backdrop, keeping this object (the chart holds on to it).</summary>
+		public void CopyFrom(Backdrop source)
+		{
+			if (source == null)
+				return;
+			style = source.style;
+			color = source.color;
+			color2 = source.color2;
+			alpha = source.alpha;
+			gradient = source.gradient;
+			pattern = source.pattern;
+			picture = source.picture;
+			pictureAlignment = source.pictureAlignment;
+			((IGraphItem)this).IsDirty = true;
+		}
+
 		public override bool Equals(object obj)
 		{
 			Backdrop b = obj as Backdrop;
