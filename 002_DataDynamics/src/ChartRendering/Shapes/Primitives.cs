@@ -325,14 +325,14 @@ namespace ChartRendering.Shapes
 				ex = GraphicsPlane.Subtract(corners[2], corners[1]);
 			if (ex.Length == 0)
 				return;
-			ex = GraphicsPlane.Normalize(ex, 1f);
+			ex = GraphicsPlane.Unit(ex);
 			GraphicsPlane ey = GraphicsPlane.Subtract(corners[corners.Length - 1], p0);
 			if (ey.Length == 0)
 				ey = GraphicsPlane.Subtract(corners[corners.Length - 2], p0);
 			ey = GraphicsPlane.Subtract(ey, GraphicsPlane.Multiply(ex, GraphicsPlane.ScalarProduct(ey, ex)));
 			if (ey.Length == 0)
 				return;
-			ey = GraphicsPlane.Normalize(ey, 1f);
+			ey = GraphicsPlane.Unit(ey);
 			if (GraphicsPlane.ScalarProduct(GraphicsPlane.VectorProduct(ex, ey), outward) < 0)
 				ey = GraphicsPlane.Negate(ey);
 			if (!device.fld(p0, ex, ey))

@@ -51,7 +51,7 @@ namespace ChartRendering.Text
 			// The observer looks along the projection direction, from the viewer's side (+z).
 			GraphicsPlane eye = hpz == ProjectionType.Perspective
 				? new GraphicsPlane(0, 0, distance)
-				: GraphicsPlane.Multiply(GraphicsPlane.Normalize(new GraphicsPlane(hpw, hpx, 1), 1f), 100000f);
+				: GraphicsPlane.Multiply(GraphicsPlane.Unit(new GraphicsPlane(hpw, hpx, 1)), 100000f);
 			float[] r = rotation.Values;
 			// The inverse of a rotation is its transpose.
 			GraphicsPlane back = new GraphicsPlane(
@@ -102,10 +102,10 @@ namespace ChartRendering.Text
 		private void fnd(Backdrop fillStyle, PolarPolygon polygon)
 		{
 			double middle = (polygon.StartAngle + polygon.EndAngle) / 2;
-			GraphicsPlane normal = GraphicsPlane.Normalize(GraphicsPlane.Sum(
+			GraphicsPlane normal = GraphicsPlane.Unit(GraphicsPlane.Sum(
 				GraphicsPlane.Multiply(hqb, (float)(Math.Cos(middle) / Math.Max(polygon.RadiusX, 0.001f))),
-				GraphicsPlane.Multiply(hqc, (float)(Math.Sin(middle) / Math.Max(polygon.RadiusY, 0.001f)))), 1f);
-			GraphicsPlane light = hqi ? hqh : GraphicsPlane.Normalize(GraphicsPlane.Subtract(hqg, hqa), 1f);
+				GraphicsPlane.Multiply(hqc, (float)(Math.Sin(middle) / Math.Max(polygon.RadiusY, 0.001f)))));
+			GraphicsPlane light = hqi ? hqh : GraphicsPlane.Unit(GraphicsPlane.Subtract(hqg, hqa));
 			float power = LightingModel.ComputeLightPower(light, normal, hqf);
 			Backdrop shade = fillStyle.GraphicsBackdropStyle == BackdropStyle.Solid
 				? new Backdrop(LightingModel.ApplyLight(fillStyle.GraphicsColor1, power))

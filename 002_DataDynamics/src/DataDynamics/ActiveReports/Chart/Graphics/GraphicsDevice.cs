@@ -96,7 +96,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		/// <summary>Position of the light source.</summary>
 		internal GraphicsPlane hqg { get { return lightSource; } set { lightSource = value; } }
 		/// <summary>Direction of the light, a unit vector toward the source.</summary>
-		internal GraphicsPlane hqh { get { return GraphicsPlane.Normalize(lightSource, 1f); } }
+		internal GraphicsPlane hqh { get { return GraphicsPlane.Unit(lightSource); } }
 		/// <summary>X and Y are swapped on the plot (horizontal bars).</summary>
 		internal bool hqe { get { return swapAxes; } set { swapAxes = value; } }
 		internal bool IsPermute { get { return hqe; } }
@@ -186,7 +186,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 			this.origin = origin;
 			axisX = ortX;
 			axisY = ortY;
-			axisZ = GraphicsPlane.Normalize(GraphicsPlane.VectorProduct(ortX, ortY), 1f);
+			axisZ = GraphicsPlane.Unit(GraphicsPlane.VectorProduct(ortX, ortY));
 			return true;
 		}
 

@@ -77,11 +77,16 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 			return new GraphicsPlane(a.hut * b.huu - a.huu * b.hut, a.huu * b.hus - a.hus * b.huu, a.hus * b.hut - a.hut * b.hus);
 		}
 
-		/// <summary>The vector scaled to the given length; a zero vector stays zero.</summary>
+		/// <summary>The unit vector of a vector whose length is given (callers have it already); a zero length leaves it.</summary>
 		public static GraphicsPlane Normalize(GraphicsPlane a, float length)
 		{
-			float l = a.huv;
-			return l == 0f ? a : Multiply(a, length / l);
+			return length == 0f ? a : Divide(a, length);
+		}
+
+		/// <summary>The unit vector of a.</summary>
+		public static GraphicsPlane Unit(GraphicsPlane a)
+		{
+			return Normalize(a, a.huv);
 		}
 
 		public static bool IsEqual(GraphicsPlane a, GraphicsPlane b)
