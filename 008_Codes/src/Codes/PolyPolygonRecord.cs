@@ -36,5 +36,10 @@ namespace Codes
                 this.Points[i].Y = (float)reader.ReadInt16(); // Y
             }
         }
+
+        public override void Render(RenderDevice renderDevice)
+        {
+            renderDevice.PolyPolygon(this.PolygonPointCounts, this.Points);
+        }
     }
 }

@@ -9,6 +9,13 @@ namespace Codes
 
         public Size CornerSize;			// rounding width // heigth
 
+        public RoundRectRecord(System.IO.BinaryReader reader, RecordType recordType, int recordSize)
+            : base(recordType, recordSize)
+        {
+            this.Bounds = BoundsRect.Read(reader);
+            this.CornerSize = ReadHelpers.ReadSize(reader);
+        }
+
         public override void Render(RenderDevice renderDevice)
         {
             renderDevice.RoundRectangle(this.Bounds.Left, this.Bounds.Top,

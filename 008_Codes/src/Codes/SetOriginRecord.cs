@@ -7,6 +7,12 @@ namespace Codes
     {
         private Point origin;
 
+        public SetOriginRecord(System.IO.BinaryReader reader, RecordType recordType, int recordSize)
+            : base(recordType, recordSize)
+        {
+            this.origin = new Point(reader.ReadInt32(), reader.ReadInt32());
+        }
+
         public override void Render(RenderDevice renderDevice)
         {
             switch (this.RecordType)

@@ -1,6 +1,6 @@
 using System;
 
-namespace DataDynamics.JaldaFen.PdfEngine
+namespace DataDynamics.ActiveReports.Export.Pdf
 {
 	/// <summary>
 	/// Values are distinct bits so modes can be OR-combined; None means no bit set.

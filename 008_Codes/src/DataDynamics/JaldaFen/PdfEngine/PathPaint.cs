@@ -103,10 +103,10 @@ namespace DataDynamics.JaldaFen.PdfEngine
 						context.strokeThickness = _strokeThickness;
 					}
 
-					if (context.strokeColor != _strokeColor)
+					if (context.currentPenColor != _strokeColor)
 					{
 						renderString.Append(PdfColorFormatter.RGBStrokeValues(_strokeColor));
-						context.strokeColor = _strokeColor;
+						context.currentPenColor = _strokeColor;
 					}
 				}
 

@@ -41,7 +41,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			_render = render;
 		}
 
-		public PdfEnginePage AddPage()
+		public PdfEnginePage CreatePage()
 		{
 			if ( _pageCollection == null )
 				_pageCollection = new ArrayList();
@@ -146,13 +146,13 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			}
 		}
 
-		internal bool UseTempFiles
+		internal bool OptimizeMemory
 		{
 			get { return useTempFiles;	}
 			set { useTempFiles = value;	}
 		}
 
-		internal string TempDirectory
+		internal string OptimizeMemoryLocation
 		{
 			get{ return tempDirectory;	}
 			set{ tempDirectory = value;}
@@ -186,12 +186,14 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			GraphicsContext pi = new GraphicsContext();
 			pi.writer = tmpwriter;
 			pi._graphics = Graphics.FromHwnd( System.IntPtr.Zero );
+			pi.Images = root.GetImageResources();
+			pi.Patterns = root.GetPatternTable();
 
 			for ( int i = 0; i < count; i++ ) 
 			{
 				PdfEnginePage page = (PdfEnginePage)_pageCollection[i];
-				if ( UseTempFiles )
-					page.PrepareLocationIndexTables();
+				if ( OptimizeMemory )
+					page.LoadContentStream();
 				// The page object's id is recorded before rendering so that the Kids array of the
 				// page tree can refer to it.
 				sizes.Add( tmpwriter.WobjPos() );
@@ -200,7 +202,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				pi.xoffset = _render.GetOffsetLeft();
 				pi.yoffset = _render.GetOffsetTop();
 
-				page.RenderPage( tmpwriter,
+				page.WritePage( tmpwriter,
 								 i == 0,
 								 documentPartSize,
 								 pi,
@@ -303,11 +305,11 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		/// Writes a page rendered data to the temporary file and releases the page's buffered data.
 		/// </summary>
 		/// <param name="psPage"></param>
-		internal void WritePageContent( PdfEnginePage psPage )
+		internal void Close( PdfEnginePage psPage )
 		{
 			if ( !useTempFiles )
 				return;
-			Stream psStream = psPage.GetPsStream();
+			Stream psStream = psPage.GetContentStream();
 			psStream.Position = 0;
 			long psStreamSize = psStream.Length;
 
@@ -323,9 +325,9 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					if ( ts.Size <= psStreamSize )
 					{
 						_streams.RemoveAt( i );
-						psPage.actualpsStreamSize = psStreamSize;
-						psPage.psStreamSize = ts.Size;
-						psPage.psStreamPosition = ts.Offset;
+						psPage.SourcePosition = psStreamSize;
+						psPage.SourceLength = ts.Size;
+						psPage.SourceOffset = ts.Offset;
 						_tempFile.Position = ts.Offset;
 						// The read buffer is static and shared by all writers, so access goes
 						// through a lock, and the buffer only ever grows to hold the largest page.
@@ -344,9 +346,9 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			}
 			else
 			{
-				psPage.actualpsStreamSize = psStreamSize;
-				psPage.psStreamSize = psStreamSize;
-				psPage.psStreamPosition = _current_stream_pos;
+				psPage.SourcePosition = psStreamSize;
+				psPage.SourceLength = psStreamSize;
+				psPage.SourceOffset = _current_stream_pos;
 				if ( _tempFile == null )
 					CreateTempFile();
 				_tempFile.Position = _current_stream_pos;
@@ -361,10 +363,10 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					_current_stream_pos = _tempFile.Length;
 				}
 			}
-			psPage.ReleaseBufPS();	// Removes temporary page stream data.
+			psPage.Reset();	// Removes temporary page stream data.
 		}
 
-		internal Stream TempFileStream
+		internal Stream Stream
 		{
 			get{ return _tempFile; }
 		}
@@ -376,7 +378,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		/// </summary>
 		private void CreateTempFile()
 		{
-			if ( TempDirectory == null || TempDirectory.ToLower() == string.Empty )
+			if ( OptimizeMemoryLocation == null || OptimizeMemoryLocation.ToLower() == string.Empty )
 			{
 				if ( _isoStore == null )
 				{
@@ -431,12 +433,12 @@ namespace DataDynamics.JaldaFen.PdfEngine
 						}
 						catch( Exception )
 						{
-							UseTempFiles = false;
+							OptimizeMemory = false;
 						}
 					}
 					catch ( Exception )
 					{
-						UseTempFiles = false;
+						OptimizeMemory = false;
 					}
 					finally
 					{
@@ -451,7 +453,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					if ( tmpDocumentCount == -1 )
 						tmpDocumentCount = 1;
 
-					string t = TempDirectory;
+					string t = OptimizeMemoryLocation;
 
 					// Checks is there such path or no. If not - creates it.
 					try
@@ -499,7 +501,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				{
 					// Unlike the isolated storage path, a failure in a chosen folder turns off
 					// temp files and the exception is thrown again to the caller.
-					UseTempFiles = false;
+					OptimizeMemory = false;
 					throw e;
 				}
 				finally

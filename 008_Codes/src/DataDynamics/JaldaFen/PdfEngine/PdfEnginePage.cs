@@ -35,6 +35,13 @@ namespace DataDynamics.JaldaFen.PdfEngine
             set { _rasterizeMetafiles = value; }
         }
 
+        public PdfEnginePage(RenderContext document)
+        {
+            _document = document;
+            temporaryElementCollection = new ArrayList();
+            coloredRegions = new ArrayList();
+        }
+
         internal long SourceOffset
         {
             get { return folderContentStart; }
@@ -56,7 +63,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
             {
                 bool dummyVaiable = true;
                 return folderContentStream != null ||
-                    _document.PageCache.IsEnabled == dummyVaiable;
+                    _document.PageCache.OptimizeMemory == dummyVaiable;
             }
         }
 
@@ -172,7 +179,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
         }
 
         private SizeF _pageSize;
-        public SizeF PageSize
+        public SizeF Size
         {
             get
             {
@@ -282,7 +289,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 						int AvailableFontCount = 0;
 						for (int fontPointer = 0; fontPointer < fontScriptIndex; fontPointer++)
 						{
-							AvailableFontCount += fontCatalog.GetFont(fontPointer).GetDescriptorCount();
+							AvailableFontCount += fontCatalog.GetPdf(fontPointer).GetDescriptorCount();
 						}
 						fontList_Str.AppendFormat("/F{0} {1} 0 R", fontScriptIndex + 1, 5 + AvailableFontCount);
 						usedFonts[fontScriptIndex] = true;
@@ -376,8 +383,8 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				}
 			}
 
-			int width = (int)(PageSize.Width * 72.0f);
-			int height = (int)(PageSize.Height * 72.0f);
+			int width = (int)(Size.Width * 72.0f);
+			int height = (int)(Size.Height * 72.0f);
 
 			string mediaBox = string.Format(System.Globalization.CultureInfo.InvariantCulture, 
 				"/MediaBox [0 0 {0} {1}]", width, height);

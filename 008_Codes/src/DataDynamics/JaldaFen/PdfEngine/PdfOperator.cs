@@ -361,14 +361,13 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			switch (elmType)
 			{
 				case PdfOperatorCode.Curve:
-					pdfItems.Add(PdfCurveItem.ReadCurve(reader));
+					pdfItems.Add(StrokedEllipse.Deserialize4(reader));
 					break;
 				case PdfOperatorCode.Line:
-					pdfItems.Add(PdfLineItem.ReadLine(reader));
+					pdfItems.Add(StrokedLine.Deserialize(reader));
 					break;
 				case PdfOperatorCode.Shape:
-					// Shape records are read back as line items.
-					pdfItems.Add(PdfLineItem.ReadLine(reader));
+					pdfItems.Add(FilledEllipse.Deserialize(reader));
 					break;
 				case PdfOperatorCode.FillRect:
 					pdfItems.Add(FillRectOperator.ReadFillRect(reader));
@@ -377,32 +376,32 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					pdfItems.Add(RoundedRectOperator.ReadRoundedRect(reader));
 					break;
 				case PdfOperatorCode.Image:
-					pdfItems.Add(PdfImageItem.ReadImage(reader));
+					pdfItems.Add(ImageDraw.Deserialize(reader));
 					break;
 				case PdfOperatorCode.Clip:
-					pdfItems.Add(PdfClipItem.ReadClip(reader));
+					pdfItems.Add(RoundedRectangle.Deserialize2(reader));
 					break;
 				case PdfOperatorCode.Link:
-					pdfItems.Add(PdfLinkItem.ReadLink(reader));
+					pdfItems.Add(LinkAnnotation.Deserialize(reader));
 					break;
 				case PdfOperatorCode.Page:
-					PdfPageItem pageItem = PdfPageItem.ReadPage(reader);
+					PathPaint pageItem = PathPaint.FromReader(reader);
 					// The page link is not stored in the stream and has to be set again after
 					// reading.
 					pageItem.Path.pdfPage = psPage;
 					pdfItems.Add(pageItem);
 					break;
 				case PdfOperatorCode.Stroke:
-					pdfItems.Add(PdfStrokeItem.ReadStroke(reader));
+					pdfItems.Add(StrokedRectangle.Deserialize(reader));
 					break;
 				case PdfOperatorCode.RestoreState:
 					pdfItems.Add(RestoreStateOperator.ReadRestoreState(reader));
 					break;
 				case PdfOperatorCode.FontSet:
-					pdfItems.Add(PdfFontSetItem.ReadFontSet(reader));
+					pdfItems.Add(Rotation.Deserialize(reader));
 					break;
 				case PdfOperatorCode.Dash:
-					pdfItems.Add(PdfDashItem.ReadDash(reader));
+					pdfItems.Add(MatrixTransform.Deserialize(reader));
 					break;
 				case PdfOperatorCode.SaveState:
 					pdfItems.Add(SaveStateOperator.ReadSaveState(reader));

@@ -3,20 +3,24 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 	/// <summary>
 	/// Specifies PDF versions.
 	/// </summary>
-	public enum PDFVersion
+	public enum PdfVersion
 	{
 		/// <summary>
 		/// PDF version 1.1.
 		/// </summary>
-		PDF11,
+		Pdf11,
 
 		/// <summary>
 		/// PDF version 1.2.
 		/// </summary>
-		PDF12,
+		Pdf12,
 		/// <summary>
 		/// PDF version 1.3.
 		/// </summary>
-		PDF13
+		Pdf13,
+		/// <summary>
+		/// The version written when none is chosen, PDF 1.3.
+		/// </summary>
+		Default = Pdf13
 	}
 }
