@@ -10,6 +10,7 @@ namespace Rtf
 	using App.Documents.Formatting;
 	using App.Rtf;
 	using DataDynamics.ActiveReports;
+	using Image = System.Drawing.Image;
 	
 	internal class RtfWriter
 	{

@@ -9,6 +9,7 @@ using System.Collections;
 using System.Text.RegularExpressions;
 using System.Collections.Specialized;
 using App.Documents.Formatting;
+using Image = System.Drawing.Image;
 using DataDynamics.ActiveReports;
 
 namespace App.Rtf

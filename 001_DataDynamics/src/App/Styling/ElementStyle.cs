@@ -928,6 +928,24 @@ namespace App.Styling
 			return false;
 		}
 
+		// IStyleBase, under the names its callers use
+		string IStyleBase.Text { get { return FontFamily2; } set { FontFamily2 = value; } }
+		float IStyleBase.Width { get { return FontSize; } set { FontSize = value; } }
+		Spacing IStyleBase.Alignment { get { return FontStyle; } set { FontStyle = value; } }
+		Scale IStyleBase.Shading { get { return FontWeight; } set { FontWeight = value; } }
+		Flags IStyleBase.Borders { get { return TextDecoration; } set { TextDecoration = value; } }
+		System.Drawing.Font IStyleBase.Font { get { return Font2; } set { Font2 = value; } }
+		System.Drawing.Color IStyleBase.ForeColor { get { return Color; } set { Color = value; } }
+		System.Drawing.Color IStyleBase.BackColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
+		Level IStyleBase.Quality { get { return Visibility; } set { Visibility = value; } }
+		Density IStyleBase.Pitch { get { return Position; } set { Position = value; } }
+		Direction IStyleBase.Orientation { get { return TextAlign; } set { TextAlign = value; } }
+		string IStyleBase.FontFamily { get { return CssText; } set { CssText = value; } }
+		IStyleBase IStyleBase.Parent { get { return ParentStyle; } set { ParentStyle = value; } }
+		StyleSheet IStyleBase.Sheet { get { return ParentStyleSheet; } }
+		string IStyleBase.Language { get { return ClassName; } set { ClassName = value; } }
+		StyleDeclaration IStyleBase.OwnerSection { get { return Declaration; } }
+		string IStyleBase.Caption { get { return FontName; } set { FontName = value; } }
 	}//END of class
 
 

@@ -613,7 +613,7 @@ namespace App.Styling
 				// Hashing and comparison ignore case, so "Font-Size" and "font-size" find the same
 				// entry.
 				sHashCSSValueLookup = new Hashtable(166, CaseInsensitiveHashCodeProvider.Default, CaseInsensitiveComparer.Default);
-				for (int i = 0; i < 166; i++) {
+				for (int i = 0; i < cssPropertyNames.Length; i++) {
 					// Each name maps to its array index as the ID, e.g. cssPropertyNames[21]
 					// ("font-size") maps to (Encoding2)21. Add throws on a duplicate key, so two
 					// names equal apart from case would fail here.
@@ -658,10 +658,10 @@ namespace App.Styling
 
 		public static string GetStringFromPropertyID(Encoding2 aProperty)
 		{
-			// Only IDs 0 through 165 map to names. -1 (cPropertyNone) and any other value give an
+			// Only IDs below the length of cssPropertyNames map to names. -1 (cPropertyNone) and any other value give an
 			// empty string.
 			if ((int)aProperty > -1
-				&& (int)aProperty < 166)
+				&& (int)aProperty < cssPropertyNames.Length)
 			{
 				return cssPropertyNames[(int) aProperty];
 			}

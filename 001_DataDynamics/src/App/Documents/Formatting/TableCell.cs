@@ -550,6 +550,8 @@ namespace App.Documents.Formatting
             }
         }
 
+        TableCellAttributes ITableCell.Attributes { get { return Attributes2; } set { Attributes2 = value; } }
+
         string ITableCell.Text
         {
             get
