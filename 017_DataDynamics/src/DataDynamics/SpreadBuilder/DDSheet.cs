@@ -450,6 +450,10 @@ namespace DataDynamics.SpreadBuilder
 
 			BiffWriterHelper.WriteBof(biffWriter, RecordOptions.Worksheet, biffVer);
 
+			// Must run before the INDEX record and WriteSheet: it adds blank cells, and rows, to
+			// the row collection that INDEX counts and WriteSheet then writes.
+			WriteMergedCellRanges();
+
 			try
 			{
 				IndexRecordWriter(biffWriter, biffVer);
@@ -484,10 +488,6 @@ namespace DataDynamics.SpreadBuilder
 			{
 				throw new SpreadBuilderException(String.Format(Localizer.ResourceStrings.GetString("SHEETCOLINFOERROR", "Error writing ColInfos records for sheet [{0}]"), this.Name), ex);
 			}
-
-			// Must run before WriteSheet: it adds blank cells to the row collection that
-			// WriteSheet then writes.
-			WriteMergedCellRanges();
 
 			// rows and cells
 			WriteSheet(biffWriter, biffVer, iaPatchXFIndex);
@@ -956,8 +956,8 @@ namespace DataDynamics.SpreadBuilder
 			for(;i < iUpper;i++)
 			{
 				string s = (string)m_alLinks[i];
-				// The record length counts the link as UTF-16 bytes, two per character, while the
-				// field below holds the character count.
+				// The record length and the byte count below count the link as UTF-16 bytes, two
+				// per character; the terminating null is counted in HyperlinkRecordSize.
 				int length = System.Text.Encoding.Unicode.GetByteCount(s);
 
 				binWriter.Write((ushort)440);
@@ -967,9 +967,8 @@ namespace DataDynamics.SpreadBuilder
 				binWriter.Write((ushort)((int)m_alLinkFirstColumns[i]));
 				binWriter.Write((ushort)((int)m_alLinkFirstColumns[i]));
 				binWriter.Write(BiffWriterHelper.HyperlinkGuid);
-				binWriter.Write((ushort)(s.Length));
-				binWriter.Write((ushort)(0x0001));
-				binWriter.Write(System.Text.Encoding.Unicode.GetBytes(s));
+				binWriter.Write((uint)(length + 2));
+				binWriter.Write(System.Text.Encoding.Unicode.GetBytes(s + '\0'));
 			}
 		}
 
@@ -1337,11 +1336,11 @@ namespace DataDynamics.SpreadBuilder
             ushort curIndex = (ushort)cell.XfIndex;
 
             XfRecord style = ParentSheets.OwnerBook.XFRecords.GetStyle(curIndex);
-            string currentFormat = ParentSheets.OwnerBook.BookFormats.GetFormatString(style.FormatIndex);
+            string currentFormat = ParentSheets.OwnerBook.formatTable.GetFormat(style.FormatIndex);
 
             if (sFormat.CompareTo(currentFormat) == 0) return;
 
-            ushort index = ParentSheets.OwnerBook.BookFormats.AddFormatString(sFormat);
+            ushort index = ParentSheets.OwnerBook.formatTable.GetFormatIndex(sFormat);
             XfRecord theXF = style.Clone();
             theXF.FormatIndex = index;
             cell.XfIndex = ParentSheets.OwnerBook.XFRecords.IndexOf(theXF);
@@ -1351,7 +1350,7 @@ namespace DataDynamics.SpreadBuilder
         {
             XfRecord theXF = ParentSheets.OwnerBook.XFRecords.GetStyle(CellHimselfXFIndex(row, col));
 
-            return ParentSheets.OwnerBook.BookFormats.GetFormatString(theXF.FormatIndex);
+            return ParentSheets.OwnerBook.formatTable.GetFormat(theXF.FormatIndex);
         }
 
         internal void SetWrapText(int row, int col, bool val)
@@ -1450,7 +1449,7 @@ namespace DataDynamics.SpreadBuilder
         public void Clear()
         {
             //Clear the Columns
-            m_pColInfos.Clear(null);
+            m_pColInfos.Clear();
 
             //Clears the rows and cells
             BiffRows.ClearRows();
@@ -1709,22 +1708,22 @@ namespace DataDynamics.SpreadBuilder
 
             if (li.StartAHStyle != LineArrowHeadStyles.AH_NONE)
             {
-                drawingObj.ArrowStyle.FArrowStart = true;
+                drawingObj.ArrowStyle.StartEnabled = true;
             }
-            drawingObj.ArrowStyle.StartArrowHeadStyle = (byte)li.StartAHStyle;
+            drawingObj.ArrowStyle.StartStyle = (byte)li.StartAHStyle;
 
             if (li.EndAHStyle != LineArrowHeadStyles.AH_NONE)
             {
-                drawingObj.ArrowStyle.FArrowEnd = true;
+                drawingObj.ArrowStyle.EndEnabled = true;
             }
-            drawingObj.ArrowStyle.EndArrowHeadStyle = (byte)li.EndAHStyle;
+            drawingObj.ArrowStyle.EndStyle = (byte)li.EndAHStyle;
 
             drawingObj.Extras.Attributes = attr1;
-            drawingObj.ArrowStyle.StartArrowWidth = (byte)li.StartAHWidth;
-            drawingObj.ArrowStyle.EndArrowWidth = (byte)li.EndAHWidth;
+            drawingObj.ArrowStyle.StartWidth = (byte)li.StartAHWidth;
+            drawingObj.ArrowStyle.EndWidth = (byte)li.EndAHWidth;
             drawingObj.Extras.Attributes |= (ushort)(((int)li.StartAHWidth) << 4);
-            drawingObj.ArrowStyle.StartArrowLength = (byte)li.StartAHLength;
-            drawingObj.ArrowStyle.EndArrowLength = (byte)li.EndAHLength;
+            drawingObj.ArrowStyle.StartLength = (byte)li.StartAHLength;
+            drawingObj.ArrowStyle.EndLength = (byte)li.EndAHLength;
             drawingObj.Extras.Attributes |= (ushort)(((int)li.StartAHLength) << 8);
         }
 
@@ -1758,7 +1757,7 @@ namespace DataDynamics.SpreadBuilder
                 {
                     // Each picture is tied to its entry in the book's blip store, which is
                     // 1-based.
-                    picture.WriteNameRecord((uint)(ParentSheets.OwnerBook.BlipStore.IndexOfStream(blipBytes) + 1));
+                    picture.WriteNameRecord((uint)(ParentSheets.OwnerBook.imageCollection.FindBlobIndex(blipBytes) + 1));
                 }
                 catch (Exception ex)
                 {

@@ -9,7 +9,8 @@ namespace DataDynamics.SpreadBuilder
 	/// </summary>
 	internal class RowCollection
 	{
-		internal Hashtable rows = new Hashtable();
+		// Sorted by row index: the sheet writes its rows in ascending order.
+		internal SortedList rows = new SortedList();
 		internal RowCollection(DDSheet ownerSheet) {OwnerSheet = ownerSheet;}
 
 		private DDSheet owner = null;
@@ -22,11 +23,11 @@ namespace DataDynamics.SpreadBuilder
 				return -1;
             
 			int lowestRow = int.MaxValue;
-			// The hashtable has no order, so the lowest index is found by scanning every row.
+			// The lowest index is found by scanning every row.
 			foreach(BiffRow row in rows.Values)
 			{
-				if(row.chb < lowestRow)
-					lowestRow = row.chb;
+				if(row.RowIndex < lowestRow)
+					lowestRow = row.RowIndex;
 			}
 			return lowestRow;
 		}
@@ -39,8 +40,8 @@ namespace DataDynamics.SpreadBuilder
 			int largestRow = int.MinValue;
 			foreach(BiffRow row in rows.Values)
 			{
-				if(row.chb > largestRow)
-					largestRow = row.chb;
+				if(row.RowIndex > largestRow)
+					largestRow = row.RowIndex;
 			}
 			return largestRow;
 		}

@@ -276,104 +276,11 @@ namespace DataDynamics.SpreadBuilder
 			// A workbook with no sheets is refused before any file is created.
 			if (Sheets.Count < 1)
 				throw new NoDDSheetsException();
-			IStorage storage = null;
-			UCOMIStream uis = null;
-			try
-			{
-				try
-				{
-					DocumentStream cs = null;
-					try
-					{  // capture any error trying to obtain a writable IStorage
-						try
-						{
-							// Create mode replaces an existing file. ShareExclusive keeps other
-							// openers out while writing.
-							storage = OleStorageFactory.CreateDocFile(filePath, StorageModes.Create | StorageModes.ReadWrite | StorageModes.ShareExclusive);
-
-						}
-						catch (Exception ex)
-						{  // perhaps this is a bad file path
-							storage = null;
-							throw new IOException(string.Format(Localizer.ResourceStrings.GetString("ERRORCREATINGFILE", "Unexpected Error creating file '{0}'."), filePath), ex);
-						}
-						// must double check the result even if no exception occurrs to determine genuine writeability.
-						if (storage == null)
-							throw new IOException(string.Format(Localizer.ResourceStrings.GetString("COULDNOTCREATEFILE", "Could not create file '{0}'.  Please ensure that the folder exists."), filePath));
-
-						// determine the name of the workbook stream
-						string sSectionName = "Workbook";
-						switch (BIFFVersion)
-						{
-							case BiffVersion.V8:
-								break;
-							case BiffVersion.V7:
-								sSectionName = "Book";
-								break;
-							default:
-								throw new VersionNotImplementedException(Localizer.ResourceStrings.GetString("BIFFVERSIONNOTYETIMPL", "Specified BIFF Version not yet implemented."));
-						}
-
-						// create the stream
-						try
-						{  // error is connected to creating the Workbook section of the compound file
-							uis = storage.CreateStream(sSectionName, StorageModes.Create | StorageModes.ReadWrite | StorageModes.ShareExclusive, 0, 0);
-						}
-						catch (Exception ex)
-						{
-							uis = null;
-							throw new IOException(Localizer.ResourceStrings.GetString("UNEXPECTEDERROR", "Unexpected error creating Workbook Stream."), ex);
-						}
-						// double-check the result
-						if (uis == null)
-							throw new IOException(Localizer.ResourceStrings.GetString("COULDNOTCREATEWORKBOOKSTREAM", "Workbook stream could not be created."));
-
-						cs = new DocumentStream(uis);
-					}
-					catch (Exception ex)
-					{
-						throw new IOException(Localizer.ResourceStrings.GetString("ERRORCREATINGFILE2", "Error creating File."), ex);
-					}
-					System.Text.Encoding wbEncoding = null;
-					BinaryWriter binWriter = null;
-					try
-					{
-						if (BiffVersion.V8 == this.FileVersion)
-							wbEncoding = System.Text.Encoding.Unicode;
-						else
-							wbEncoding = System.Text.Encoding.ASCII;
-						binWriter = new BinaryWriter(cs, wbEncoding);
-					}
-					catch (Exception ex)
-					{
-						throw new ApplicationException(Localizer.ResourceStrings.GetString("ERRORCREATINGBINARYWRITER", "Error creating BinaryWriter."), ex);
-					}
-					WBGlobals(binWriter);
-					// Commit writes the stream contents into the storage file. Commit errors are
-					// swallowed.
-					try { storage.Commit(CommitFlags.Default); }
-					catch (Exception) { }
-				}
-				catch (Exception x)
-				{  // unknown error, just actually throw it
-					throw x;
-				}
-			}
-			finally
-			{
-				uis = null;
-				try
-				{
-					// Releases the COM storage even when writing failed, so the file handle is
-					// freed.
-					if (storage != null)
-						Marshal.ReleaseComObject(storage);
-				}
-				catch (Exception x)
-				{
-					throw x;
-				}
-			}
+			// Written through the in-memory compound file of Save(Stream): the ole32 storage
+			// functions are not available everywhere. Create mode replaces an existing file and
+			// FileShare.None keeps other openers out while writing.
+			using (FileStream file = new FileStream(filePath, FileMode.Create, FileAccess.Write, FileShare.None))
+				Save(file);
 		}
 		#endregion Save(String)--Saves the Excel WorkBook to the file specified.
 		#endregion Methods
@@ -593,7 +500,7 @@ namespace DataDynamics.SpreadBuilder
 		/// Returns the 1-based position of psheet among sheets that have drawing objects. Sheets
 		/// without objects are not counted. Returns 1 when the sheet has none.
 		/// </summary>
-		internal int GetVisibleSheetIndex(DDSheet psheet)
+		internal int GetSheetIndex(DDSheet psheet)
 		{
 			int cShts, index, i;
 			DDSheet Sheet1;
@@ -733,7 +640,6 @@ namespace DataDynamics.SpreadBuilder
 			UInt16 recId = 0x3D;
 			// Nine 2-byte fields follow, 18 bytes in all.
 			UInt16 iRecLen = 18;
-			UInt16 Config = 0;
 			UInt16 HeightTwips = 0;
 			UInt16 WidthTwips = 0;
 			UInt16 WinWidthX = 11340;
@@ -745,7 +651,6 @@ namespace DataDynamics.SpreadBuilder
 			UInt16 tabRatio = 334;
 			binWriter.Write(recId);
 			binWriter.Write(iRecLen);
-			binWriter.Write(Config);
 			binWriter.Write(HeightTwips);
 			binWriter.Write(WidthTwips);
 			binWriter.Write(WinWidthX);
@@ -1021,6 +926,157 @@ namespace DataDynamics.SpreadBuilder
 			}
 			return 2;	//we should have caught it by now
 		}
+		/// <summary>
+		/// Writes the MSODRAWINGGROUP record: the drawing group with its shape id clusters (one
+		/// per sheet with objects, ids counted from dgid * 1024 as the sheets number them), the
+		/// store of the distinct pictures in the order the sheets refer to them, and the default
+		/// shape properties. Content beyond one record goes into CONTINUE records.
+		/// </summary>
+		private void WBGlobalsDrawingGroup(BinaryWriter binWriter)
+		{
+			int drawings = DrawObjSheetCount();
+			for (int i = 0; i < BitmapCount(); i++)
+				imageCollection.AddMetafile(Get_mso_bitmap(i));
+
+			MemoryStream blips = new MemoryStream();
+			BinaryWriter blipWriter = new BinaryWriter(blips);
+			DataDynamics.SpreadBuilder.Imaging.RecordHeader header = new DataDynamics.SpreadBuilder.Imaging.RecordHeader();
+			for (int i = 0; i < imageCollection.MetafileCount(); i++)
+			{
+				DataDynamics.SpreadBuilder.Imaging.PictureObject picture = imageCollection.GetMetafile(i);
+				byte[] uid = picture.GetHashedBytes();
+				byte[] data = picture.imageBytes;
+				bool emf = picture.BlipKind == DataDynamics.SpreadBuilder.Imaging.PictureKind.Emf;
+				int blipLength = 16 + (emf ? 34 : 1) + data.Length;
+				int references = 0;
+				for (int j = 0; j < BitmapCount(); j++)
+					if (imageCollection.FindBlobIndex(Get_mso_bitmap(j).GetHashedBytes()) == i) references++;
+
+				header.RecordVersion = 2;
+				header.RecordInstance = (ushort)picture.BlipKind;
+				header.RecordType = 0xF007;		// BSE
+				header.RecordLength = (uint)(36 + 8 + blipLength);
+				header.WriteRecordHeader(blipWriter);
+				blipWriter.Write((byte)picture.BlipKind);
+				blipWriter.Write((byte)picture.BlipKind);
+				blipWriter.Write(uid);
+				blipWriter.Write((ushort)0xFF);
+				blipWriter.Write(8 + blipLength);
+				blipWriter.Write(references);
+				blipWriter.Write(0);				// offset in a delay stream: none
+				blipWriter.Write(0);				// name length and unused bytes
+
+				header.RecordVersion = 0;
+				header.RecordInstance = (ushort)(emf ? DataDynamics.SpreadBuilder.Imaging.ImageDimension.Size980 : DataDynamics.SpreadBuilder.Imaging.ImageDimension.Size1760);
+				header.RecordType = (ushort)(0xF018 + (int)picture.BlipKind);
+				header.RecordLength = (uint)blipLength;
+				header.WriteRecordHeader(blipWriter);
+				blipWriter.Write(uid);
+				if (emf)
+				{
+					System.Drawing.Rectangle bounds = picture.SourceBounds;
+					blipWriter.Write(data.Length);
+					blipWriter.Write(bounds.Left);
+					blipWriter.Write(bounds.Top);
+					blipWriter.Write(bounds.Right);
+					blipWriter.Write(bounds.Bottom);
+					blipWriter.Write(bounds.Width * 9525);	// size in EMUs, at 96 dpi
+					blipWriter.Write(bounds.Height * 9525);
+					blipWriter.Write(data.Length);
+					blipWriter.Write((byte)0xFE);			// not compressed
+					blipWriter.Write((byte)0xFE);			// no filter
+				}
+				else
+				{
+					blipWriter.Write((byte)0xFF);
+				}
+				blipWriter.Write(data);
+			}
+			byte[] store = blips.ToArray();
+
+			MemoryStream group = new MemoryStream();
+			BinaryWriter groupWriter = new BinaryWriter(group);
+			int dggLength = 16 + 8 * drawings;
+			int storeLength = store.Length > 0 ? 8 + store.Length : 0;
+			header.RecordVersion = 15;
+			header.RecordInstance = 0;
+			header.RecordType = 0xF000;		// drawing group container
+			header.RecordLength = (uint)(8 + dggLength + storeLength + 8 + 18 + 8 + 16);
+			header.WriteRecordHeader(groupWriter);
+
+			header.RecordVersion = 0;
+			header.RecordType = 0xF006;		// drawing group: id clusters and counts
+			header.RecordLength = (uint)dggLength;
+			header.WriteRecordHeader(groupWriter);
+			groupWriter.Write((drawings << 10) + GetLastDgID() + 1);
+			groupWriter.Write(drawings + 1);
+			groupWriter.Write(DrawObjCount() + drawings);
+			groupWriter.Write(drawings);
+			for (int dgid = 1; dgid <= drawings; dgid++)
+			{
+				groupWriter.Write(dgid);
+				groupWriter.Write(GetDgDrwId(dgid) + 1);
+			}
+
+			if (store.Length > 0)
+			{
+				header.RecordVersion = 15;
+				header.RecordInstance = (ushort)imageCollection.MetafileCount();
+				header.RecordType = 0xF001;	// picture store
+				header.RecordLength = (uint)store.Length;
+				header.WriteRecordHeader(groupWriter);
+				groupWriter.Write(store);
+			}
+
+			header.RecordVersion = 3;
+			header.RecordInstance = 3;
+			header.RecordType = 0xF00B;		// default shape properties
+			header.RecordLength = 18;
+			header.WriteRecordHeader(groupWriter);
+			groupWriter.Write((ushort)0x00BF); groupWriter.Write(0x00080008);	// text fits the shape
+			groupWriter.Write((ushort)0x0181); groupWriter.Write(0x08000041);	// fill colour
+			groupWriter.Write((ushort)0x01C0); groupWriter.Write(0x08000040);	// line colour
+
+			header.RecordVersion = 0;
+			header.RecordInstance = 4;
+			header.RecordType = 0xF11E;		// colours of the split menus
+			header.RecordLength = 16;
+			header.WriteRecordHeader(groupWriter);
+			groupWriter.Write(0x0800000D);
+			groupWriter.Write(0x0800000C);
+			groupWriter.Write(0x08000017);
+			groupWriter.Write(0x100000F7);
+
+			byte[] bytes = group.ToArray();
+			ushort recordId = 0x00EB;		// MSODRAWINGGROUP
+			for (int offset = 0; offset < bytes.Length; offset += 8224)
+			{
+				int length = Math.Min(8224, bytes.Length - offset);
+				binWriter.Write(recordId);
+				binWriter.Write((ushort)length);
+				binWriter.Write(bytes, offset, length);
+				recordId = 0x003C;			// CONTINUE
+			}
+		}
+
+		/// <summary>
+		/// Returns the XF with the shrink-to-fit setting changed, added to the table when new.
+		/// </summary>
+		internal ushort SetXFShrinkToFit(ushort baseXF, bool flag)
+		{
+			DataDynamics.SpreadBuilder.Style.XfRecord xf = XFRecords.GetXF(baseXF);
+			if (xf.ShrinkToFit == flag)
+				return baseXF;
+			xf = xf.Clone();
+			xf.UsesAlignment = true;
+			xf.ShrinkToFit = flag;
+			return XFRecords.AddXF(xf);
+		}
+
+		internal bool GetXFShrinkToFit(ushort xfIndex)
+		{
+			return XFRecords.GetXF(xfIndex).ShrinkToFit;
+		}
 		#endregion WBGlobalsDrawingGroup
 
 		#region BookStringGen--Generates a string of theChar characters of length theCount
@@ -1108,7 +1164,7 @@ namespace DataDynamics.SpreadBuilder
 		/// <param name="propid"	>Specifies the indentifier of the Property you want to set.</param>
 		/// <param name="val"		>Specifies the value that'll be set for the XF Property.</param>
 		/// <returns></returns>
-		internal ushort SetXFProperty(ushort baseXF, DataDynamics.SpreadBuilder.Style.CellLockKind propid, short val)
+		internal ushort SetIndexedXF(ushort baseXF, DataDynamics.SpreadBuilder.Style.CellLockKind propid, short val)
 		{
 			DataDynamics.SpreadBuilder.Style.XfRecord xfOriginal, xfNew, xfDefault, xfParent;
 			//pull the original record out of the collection.
@@ -1198,7 +1254,7 @@ namespace DataDynamics.SpreadBuilder
 		/// <param name="xfIndex"	>Specifies the xf index you want to get a property for.</param>
 		/// <param name="propid"	>Specifies the indentifier of the Property value you want to retrieve.</param>
 		/// <returns>Returns the Property value associated with the specified XF index.</returns>
-		internal short GetXFProperty(ushort xfIndex, DataDynamics.SpreadBuilder.Style.CellLockKind propid)
+		internal short GetIndexedXFProp(ushort xfIndex, DataDynamics.SpreadBuilder.Style.CellLockKind propid)
 		{
 			DataDynamics.SpreadBuilder.Style.XfRecord theXFrec;
 
@@ -1447,7 +1503,7 @@ namespace DataDynamics.SpreadBuilder
 		/// </summary>
 		/// <param name="color">The color to add or refer to.</param>
 		/// <returns>The index to the color.</returns>
-		internal ushort FindOrAddColor(DataDynamics.SpreadBuilder.Style.ColorValue color)
+		internal ushort AcquireColor(DataDynamics.SpreadBuilder.Style.ColorValue color)
 		{
 			DataDynamics.SpreadBuilder.Style.ColorValue cy;
 			int i;
@@ -1468,7 +1524,7 @@ namespace DataDynamics.SpreadBuilder
 		/// </summary>
 		/// <param name="color"></param>
 		/// <returns></returns>
-		internal ushort FindNearestColor(DataDynamics.SpreadBuilder.Style.ColorValue color)
+		internal ushort AcquirePaletteIndex(DataDynamics.SpreadBuilder.Style.ColorValue color)
 		{
 			//First, see if its in our Cached list already.
 			int i;
@@ -1509,13 +1565,13 @@ namespace DataDynamics.SpreadBuilder
 		/// <summary>
 		/// Sets the background color of the XF (cell) record to the color given.
 		/// </summary>
-		internal ushort SetFillColor(ushort baseXF, DrawingColor color)
+		internal ushort SetXFForegroundColor(ushort baseXF, DrawingColor color)
 		{
 			//Get the XF from the Workbook.
 			DataDynamics.SpreadBuilder.Style.XfRecord xfOriginal = XFRecords.GetXF(baseXF);
 
 			//Get the pallette index of the color
-			ushort colorNum = FindNearestColor(DataDynamics.SpreadBuilder.Style.ColorValue.FromColor(color));
+			ushort colorNum = AcquirePaletteIndex(DataDynamics.SpreadBuilder.Style.ColorValue.FromColor(color));
 			DataDynamics.SpreadBuilder.Style.XfRecord xfDefault, xfNew;
 
 			//make a copy of the original
@@ -1554,7 +1610,7 @@ namespace DataDynamics.SpreadBuilder
 		/// <summary>
 		/// Gets the background color for the specified XF (cell) element.
 		/// </summary>
-		internal DrawingColor GetFillColor(ushort xfIndex)
+		internal DrawingColor GetXFForegroundColor(ushort xfIndex)
 		{
 			ushort colorIndex;
 
@@ -1577,7 +1633,7 @@ namespace DataDynamics.SpreadBuilder
 		/// <summary>
 		/// Sets the foreground color for the cell able.
 		/// </summary>
-		internal ushort SetFontColor(ushort baseXF, DataDynamics.SpreadBuilder.Style.ColorValue color)
+		internal ushort SetXFBackgroundColor(ushort baseXF, DataDynamics.SpreadBuilder.Style.ColorValue color)
 		{
 			//get the old original XF, so we know what we're replacing,
 			//then work from there.
@@ -1587,7 +1643,7 @@ namespace DataDynamics.SpreadBuilder
 			ushort fontIndex = GetFontIndex(baseXF);
 
 			//Query the Workbook for the palette index of the color.
-			ushort paletteIndex = FindOrAddColor(color);
+			ushort paletteIndex = AcquireColor(color);
 
 			//call characteristics on the Font with the old font
 			ushort newFontIndex = fontTable.SetFontColor(fontIndex, paletteIndex);
@@ -1611,7 +1667,7 @@ namespace DataDynamics.SpreadBuilder
 		/// <summary>
 		/// Gets the foreground color for the specified XF element.
 		/// </summary>
-		internal DrawingColor GetFontColor(ushort xfIndex)
+		internal DrawingColor GetXFBackgroundColor(ushort xfIndex)
 		{
 			//Get the Font Index first;
 			ushort fontIndex = GetFontIndex(xfIndex);
@@ -1662,7 +1718,7 @@ namespace DataDynamics.SpreadBuilder
 		/// <param name="baseXF">The XF to add the font to.</param>
 		/// <param name="face">The face name of the font.</param>
 		/// <returns>The new XF index.</returns>
-		internal ushort SetFontName(ushort baseXF, string face)
+		internal ushort SetXFIndexFontName(ushort baseXF, string face)
 		{
 			ushort fontIndex;
 			DataDynamics.SpreadBuilder.Style.XfRecord origXF = XFRecords.GetXF(baseXF);
@@ -1682,7 +1738,7 @@ namespace DataDynamics.SpreadBuilder
 		/// </summary>
 		/// <param name="baseXF">The XF to query the font name from.</param>
 		/// <returns>The face name.</returns>
-		internal string GetFontName(ushort baseXF)
+		internal string GetXFIndexFontName(ushort baseXF)
 		{
 			ushort fontIndex = GetFontIndex(baseXF);
 			DataDynamics.SpreadBuilder.Style.XfRecord t = XFRecords.GetXF(baseXF);
@@ -1695,7 +1751,7 @@ namespace DataDynamics.SpreadBuilder
 		/// <param name="baseXF">the XF to query and modify the font from</param>
 		/// <param name="flag">the bold setting either true or false</param>
 		/// <returns>the index of the newly added font in the XF index array</returns>
-		internal ushort SetFontBold(ushort baseXF, bool flag)
+		internal ushort SetXFIndexBold(ushort baseXF, bool flag)
 		{
 			ushort fontIndex;
 			DataDynamics.SpreadBuilder.Style.XfRecord xfOriginal;
@@ -1728,7 +1784,7 @@ namespace DataDynamics.SpreadBuilder
 		/// </summary>
 		/// <param name="baseXF">the XF to query the font from</param>
 		/// <returns>either true or false or the bold setting for the font based on the XF</returns>
-		internal bool IsFontBold(ushort baseXF)
+		internal bool GetXFIndexBold(ushort baseXF)
 		{
 			ushort fontIndex;
 
@@ -1743,7 +1799,7 @@ namespace DataDynamics.SpreadBuilder
 		/// <param name="baseXF">the XF to query the font from</param>
 		/// <param name="flag">the italic setting either true or false</param>
 		/// <returns>the index of the newly added font in the XF index array</returns>
-		internal ushort SetFontItalic(ushort baseXF, bool flag)
+		internal ushort SetXFIndexItalic(ushort baseXF, bool flag)
 		{
 			ushort fontIndex;
 
@@ -1763,7 +1819,7 @@ namespace DataDynamics.SpreadBuilder
 		/// </summary>
 		/// <param name="baseXF">the XF to query the font from</param>
 		/// <returns>either true or false or the italic setting for the font based on the XF</returns>
-		internal bool IsFontItalic(ushort baseXF)
+		internal bool GetXFIndexItalic(ushort baseXF)
 		{
 			ushort fontIndex;
 
@@ -1780,7 +1836,7 @@ namespace DataDynamics.SpreadBuilder
 		/// <param name="baseXF">the XF to query the font from</param>
 		/// <param name="val">the size of the font</param>
 		/// <returns>the index of the newly added font in the XF index array</returns>
-		internal ushort SetFontSize(ushort baseXF, double val)
+		internal ushort SetXFIndexFontSize(ushort baseXF, double val)
 		{
 			DataDynamics.SpreadBuilder.Style.XfRecord xfOriginal;
 
@@ -1796,7 +1852,7 @@ namespace DataDynamics.SpreadBuilder
 		/// </summary>
 		/// <param name="baseXF">the XF to query the font from</param>
 		/// <returns>the point size of the font</returns>
-		internal double GetFontSize(ushort baseXF)
+		internal double GetXFIndexFontSize(ushort baseXF)
 		{
 			ushort fontIndex = GetFontIndex(baseXF);
 			return fontTable.GetFontHeight(fontIndex);
@@ -1808,7 +1864,7 @@ namespace DataDynamics.SpreadBuilder
 		/// <param name="baseXF">the XF to query the font from</param>
 		/// <param name="style">the underlined setting either using single, double, singleAccounting or doubleAccounting</param>
 		/// <returns>the index of the newly added font in the XF index array</returns>
-		internal ushort SetFontUnderline(ushort baseXF, DataDynamics.SpreadBuilder.Style.FontUnderlineStyles style)
+		internal ushort SetXFIndexUnderline(ushort baseXF, DataDynamics.SpreadBuilder.Style.FontUnderlineStyles style)
 		{
 			ushort fontIndex;
 
@@ -1828,7 +1884,7 @@ namespace DataDynamics.SpreadBuilder
 		/// </summary>
 		/// <param name="baseXF">the XF to query the font from</param>
 		/// <returns>either true or false or the underline setting for the font based on the XF</returns>
-		internal DataDynamics.SpreadBuilder.Style.FontUnderlineStyles GetFontUnderline(ushort baseXF)
+		internal DataDynamics.SpreadBuilder.Style.FontUnderlineStyles GetXFIndexUnderline(ushort baseXF)
 		{
 			ushort fontIndex = GetFontIndex(baseXF);
 			DataDynamics.SpreadBuilder.Style.XfRecord xfOriginal;

@@ -195,6 +195,10 @@ namespace DataDynamics.SpreadBuilder
         Function89 = 89,
         Function224 = 224,
         Function354 = 354,
+        // Record identifiers the sheet and page writers use.
+        VerticalPageBreaks = 0x1A, VERTICALPAGEBREAKS = 0x1A, HorizontalPageBreaks = 0x1B, HORIZONTALPAGEBREAKS = 0x1B,
+        PageMargins_Left = 0x26, PageMargins_Right = 0x27, PageMargins_Top = 0x28, PageMargins_Bottom = 0x29,
+        CONTINUE = 0x3C, Obj = 0x5D, OBJ = 0x5D, IMDATA = 0x7F, MsoDrawing = 0xEC,
     }
     [Flags]
     internal enum CellAttributeFlags : ushort
@@ -217,6 +221,8 @@ namespace DataDynamics.SpreadBuilder
         Flag1024 = 0x400,
         MaskMid = 0xfbff,
         MaskHigh = 0xf800,
+        // WINDOW2 option bits.
+        ShowGridLines = 2, ShowHeaders = 4, ShowZeros = 0x10, DefaultGridColor = 0x20, ShowOutline = 0x80, Selected = 0x200, Active = 0x400,
     }
     internal enum BiffRecordKind
     {
@@ -225,6 +231,8 @@ namespace DataDynamics.SpreadBuilder
         KindTwo = 2,
         KindThree = 3,
         KindFour = 4,
+        // The cell borders.
+        Left = 0, Right = 1, Top = 2, Bottom = 3, Diagonal = 4,
     }
     internal enum RecordOptions : ushort
     {
@@ -234,6 +242,8 @@ namespace DataDynamics.SpreadBuilder
         Kind32 = 0x20,
         Kind64 = 0x40,
         Kind256 = 0x100,
+        // BOF substream types.
+        Workbook = 5, Worksheet = 0x10,
     }
     /// <summary>
     /// Offset and Length give the byte position of the range. Count is limited to ushort.

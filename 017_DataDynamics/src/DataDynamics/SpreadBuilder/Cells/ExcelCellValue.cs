@@ -112,7 +112,7 @@ namespace DataDynamics.SpreadBuilder.Cells
 			// Payload is row, column, XF (2 bytes each) plus an 8-byte double, which is 14 bytes;
 			// the return value covers the payload and leaves out the 4-byte header.
 			binWriter.Write( (ushort)14 );//Length
-			binWriter.Write( (ushort)Row.chb );//Row
+			binWriter.Write( (ushort)Row.RowIndex );//Row
 			binWriter.Write( (ushort)Column );//Column
 			binWriter.Write( iaPatchXFIndex[XfIndex] );//XF
 			binWriter.Write( NumberValue );//FPNumber
@@ -156,9 +156,9 @@ namespace DataDynamics.SpreadBuilder.Cells
 				if( StringIndex != -1 )
 				{
 					// Release the old string
-					OwnerWorkbook.SharedStrings.rh( stringIndex );
+					OwnerWorkbook.SharedStrings.ReleaseStringCode( stringIndex );
 				}
-				stringIndex = OwnerWorkbook.SharedStrings.rf( value );
+				stringIndex = OwnerWorkbook.SharedStrings.GetStringCode( value );
 			}
 			get
 			{
@@ -177,7 +177,7 @@ namespace DataDynamics.SpreadBuilder.Cells
 		{
 			get
 			{
-				return Row.cha.ParentSheets.OwnerBook;
+				return Row.Sheet.ParentSheets.OwnerBook;
 			}
 		}
 
@@ -189,14 +189,14 @@ namespace DataDynamics.SpreadBuilder.Cells
 				// Payload is row, column and XF (6 bytes) plus a 4-byte string table position.
 				ushort iRecordSize = ( 10 );
 				binWriter.Write( iRecordSize ); //Length
-				binWriter.Write( (ushort)Row.chb ); //Row
+				binWriter.Write( (ushort)Row.RowIndex ); //Row
 				binWriter.Write( (ushort)Column ); //Column
 				ushort iXF = iaPatchXFIndex[XfIndex];
 				binWriter.Write( iXF ); //XF
 
 				// The stored index is turned into the string's position in the shared table when
 				// the record is written.
-				int	iSSTPos = OwnerWorkbook.SharedStrings.ri( StringIndex );
+				int	iSSTPos = OwnerWorkbook.SharedStrings.NormalizeCode( StringIndex );
 				binWriter.Write( iSSTPos ); //the Index in the StringTable	
 				return iRecordSize;
 			}
@@ -216,7 +216,7 @@ namespace DataDynamics.SpreadBuilder.Cells
 				iRecordSize += (ushort)iBytesToWrite;
 
 				binWriter.Write( iRecordSize ); 	// Length
-				binWriter.Write( (ushort)Row.chb ); 	// Row
+				binWriter.Write( (ushort)Row.RowIndex ); 	// Row
 				binWriter.Write( (ushort)Column );	// Column
 				ushort iXF = iaPatchXFIndex[XfIndex];
 				binWriter.Write( iXF );	// XF
@@ -261,7 +261,7 @@ namespace DataDynamics.SpreadBuilder.Cells
 
 			binWriter.Write( (ushort)513 ); //Identifier
 			binWriter.Write( (ushort)6 ); //Length
-			binWriter.Write( (ushort)Row.chb ); //Row
+			binWriter.Write( (ushort)Row.RowIndex ); //Row
 			binWriter.Write( (ushort)Column ); //Column
 			binWriter.Write( iaPatchXFIndex[XfIndex] ); //XF
 
@@ -327,7 +327,7 @@ namespace DataDynamics.SpreadBuilder.Cells
 		{
 			binWriter.Write( (ushort)517 ); //Identifier
 			binWriter.Write( (ushort)8 ); //Length
-			binWriter.Write( (ushort)Row.chb ); //Row
+			binWriter.Write( (ushort)Row.RowIndex ); //Row
 			binWriter.Write( (ushort)Column ); //Column
 			binWriter.Write( iaPatchXFIndex[XfIndex] ); //XF
 			byte bvalue = 0;
@@ -427,7 +427,7 @@ namespace DataDynamics.SpreadBuilder.Cells
 				for( int i = index; i < index + numMergeAreas; i++ )
 				{
 					MergeArea curMergeArea = (MergeArea)mergeAreas[i];
-					curMergeArea.rb( biffWriter );
+					curMergeArea.Write( biffWriter );
 				}
 				index += numMergeAreas;
 			}

@@ -7,12 +7,12 @@ namespace DataDynamics.SpreadBuilder.Imaging
 		#region Fields.
 
 		public byte BlipVersion = 0;
-		public byte BlipInstance = 0;
-		public byte ReservedByteA = 0;
-		public byte ReservedByteB = 0;
-		public byte SignatureFlag = 0;
-		public byte Quality = 0;
-		public byte Compression = 0;
+		public byte FillColorIndex = 0;
+		public byte FilledImage = 0;
+		public byte AutoFill = 0;
+		public byte LineColorIndex = 0;
+		public byte LineStyle = 0;
+		public byte LineWeight = 0;
 		public short Opacity = 0;
 		public int CompressedSize = 0;
 		private ShapeFlags flags = new ShapeFlags();
@@ -24,11 +24,11 @@ namespace DataDynamics.SpreadBuilder.Imaging
 		public void WriteBlipHeader(BinaryWriter binWriter, BiffVersion biffVer)
 		{
 			binWriter.Write(BlipVersion);
-			binWriter.Write(BlipInstance);
+			binWriter.Write(FillColorIndex);
 			// These bytes are written as fixed values, not from the fields.
 			binWriter.Write((byte)1);
 			binWriter.Write((byte)1);
-			binWriter.Write(SignatureFlag);
+			binWriter.Write(LineColorIndex);
 
 			// write the flags.
 			binWriter.Write((byte)0);

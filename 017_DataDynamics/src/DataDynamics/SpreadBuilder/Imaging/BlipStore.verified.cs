@@ -22,6 +22,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
         /// </summary>
         Null = 5,
         Solid = 0,
+        lsNone = 5,
     }
     public enum ImageLineWeight : byte
     {
@@ -43,6 +44,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
         Filled = 2,
         None = 0,
         Open = 1,
+        AH_NONE = 0, AH_ARROWHEADS = 1,
     }
     public enum LineArrowHeadWidths
     {
@@ -94,6 +96,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
         Kind7 = 7,
         Kind32 = 0x20,
         Kind255 = 0xff,
+        Emf = 2, Png = 6,
     }
     internal enum ImageDimension
     {

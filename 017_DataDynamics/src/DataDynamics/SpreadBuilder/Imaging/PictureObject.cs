@@ -61,17 +61,17 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			BlipInfo = new BlipInfo();
 
 			ShapeInfo.ShapeKind = 8;
-			ShapeInfo.BooleanFlags.IsOpaque = true;
-			ShapeInfo.BooleanFlags.IsGrouped = true;
-			ShapeInfo.BooleanFlags.IsPrintable = true;
-			ShapeInfo.BooleanFlags.IsEditable = true;
+			ShapeInfo.Anchor.MoveWithCells = true;
+			ShapeInfo.Anchor.IsGrouped = true;
+			ShapeInfo.Anchor.IsPrintable = true;
+			ShapeInfo.Anchor.IsEditable = true;
 
-			BlipInfo.Quality = 255;
-			BlipInfo.Compression = 1;
+			BlipInfo.LineStyle = 255;
+			BlipInfo.LineWeight = 1;
 			BlipInfo.Opacity = 38;
 			BlipInfo.BlipVersion = 9;
-			BlipInfo.BlipInstance = 9;
-			BlipInfo.SignatureFlag = 8;
+			BlipInfo.FillColorIndex = 9;
+			BlipInfo.LineColorIndex = 8;
 			BlipInfo.CompressedSize = 8585244;
 
 			MemoryStream memWrite;
@@ -147,14 +147,14 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			// flags got written.
 			// now we write the RecordData.
 
-			binWriter.Write(ShapeInfo.Value1);
-			binWriter.Write(ShapeInfo.Value2);
-			binWriter.Write(ShapeInfo.Value3);
-			binWriter.Write(ShapeInfo.Value4);
-			binWriter.Write(ShapeInfo.Value5);
-			binWriter.Write(ShapeInfo.Value6);
-			binWriter.Write(ShapeInfo.Value7);
-			binWriter.Write(ShapeInfo.Value8);
+			binWriter.Write(ShapeInfo.colL);
+			binWriter.Write(ShapeInfo.dxL);
+			binWriter.Write(ShapeInfo.rwT);
+			binWriter.Write(ShapeInfo.dyT);
+			binWriter.Write(ShapeInfo.colR);
+			binWriter.Write(ShapeInfo.dxR);
+			binWriter.Write(ShapeInfo.rwB);
+			binWriter.Write(ShapeInfo.dyB);
 			binWriter.Write((ushort)0);	// Reserved2, MUST BE 0x0000
 
 			// write MSOFBTOPT opt.
@@ -261,13 +261,13 @@ namespace DataDynamics.SpreadBuilder.Imaging
 
 			// calculate a checksum of this data.
 			int width = imageBytes.Length >> 2;
-			Common.ChecksumCalculator checksum = new Common.ChecksumCalculator();
+			Checksums.Adler32Checksum checksum = new Checksums.Adler32Checksum();
 
 			// write the byte data to a block.
 			int pos = 0;
 			for(int i = 0; i < 4; i++)
 			{
-				long hash = checksum.bhw(0, imageBytes, pos, width);
+				long hash = checksum.Update(0, imageBytes, pos, width);
 				// The checksum is cut to 4 bytes, so the key is always 16 bytes.
 				binWriter.Write((int)hash);
 				pos += width;
@@ -349,7 +349,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			{
 				// The alt text block starts with that fixed prefix, then a 4-byte byte count, then
 				// the UTF-16 text with a null.
-				binWriter.Write(BiffWriterHelper.arn);
+				binWriter.Write(BiffWriterHelper.HyperlinkGuid);
 
 				PictureName = PictureName + '\0';
 				binWriter.Write(PictureName.Length * 2);

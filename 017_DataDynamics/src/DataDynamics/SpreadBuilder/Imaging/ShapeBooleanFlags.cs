@@ -7,8 +7,8 @@ namespace DataDynamics.SpreadBuilder.Imaging
 		#region	Members.
 
 		public bool	IsLocked = false;
-		public bool	IsTransparent = false;
-		public bool	IsOpaque = false;
+		public bool	SizeWithCells = false;
+		public bool	MoveWithCells = false;
 		public bool	IsGrouped = false;
 		public bool	IsSelectable = false;
 		public bool	IsVisible = false;
@@ -36,7 +36,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			{
 				flags &= 0xFFFE;
 			}
-			if (IsTransparent)
+			if (SizeWithCells)
 			{
 				flags |= 0x0002;
 			}
@@ -44,7 +44,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			{
 				flags &= 0xFFFD;
 			}
-			if (IsOpaque)
+			if (MoveWithCells)
 			{
 				flags |= 0x0004;
 			}

@@ -6,12 +6,12 @@ namespace DataDynamics.SpreadBuilder.Imaging
 	{
 		#region	Members.
 
-		public byte ExtraByteA = 0;
-		public byte ExtraByteB = 0;
-		public byte ExtraByteC = 0;
-		public byte ExtraByteD = 0;
-		public ushort ExtraWord = 0;
-		public byte ExtraByteE = 0;
+		public byte LineColorIndex = 0;
+		public byte Style = 0;
+		public byte Weight = 0;
+		public byte WeightAuto = 0;
+		public ushort Attributes = 0;
+		public byte DrawingType = 0;
 
 		#endregion	// Members.
 
@@ -23,12 +23,12 @@ namespace DataDynamics.SpreadBuilder.Imaging
 		/// <param name="binWriter"></param>
 		public void WriteExtras(BinaryWriter binWriter)
 		{
-			binWriter.Write(ExtraByteA);
-			binWriter.Write(ExtraByteB);
-			binWriter.Write(ExtraByteC);
-			binWriter.Write(ExtraByteD);
-			binWriter.Write(ExtraWord);
-			binWriter.Write(ExtraByteE);
+			binWriter.Write(LineColorIndex);
+			binWriter.Write(Style);
+			binWriter.Write(Weight);
+			binWriter.Write(WeightAuto);
+			binWriter.Write(Attributes);
+			binWriter.Write(DrawingType);
 			// A closing zero byte, so every block is 8 bytes.
 			binWriter.Write((byte)0);	// mustbe0
 		}

@@ -12,16 +12,16 @@ namespace DataDynamics.SpreadBuilder.Imaging
 		public uint	ObjectNumber;
 		public ushort	ShapeKind;
 		public ushort	ObjectId;
-		public ShapeBooleanFlags	BooleanFlags = new ShapeBooleanFlags();
+		public ShapeBooleanFlags	Anchor = new ShapeBooleanFlags();
 		
-		public ushort Value1 = 0;
-		public ushort Value2 = 0;
-		public ushort Value3 = 0;
-		public ushort Value4 = 0;
-		public ushort Value5 = 0;
-		public ushort Value6 = 0;
-		public ushort Value7 = 0;
-		public ushort Value8 = 0;
+		public ushort colL = 0;
+		public ushort dxL = 0;
+		public ushort rwT = 0;
+		public ushort dyT = 0;
+		public ushort colR = 0;
+		public ushort dxR = 0;
+		public ushort rwB = 0;
+		public ushort dyB = 0;
 		public ushort Value9 = 0;
 
 		#endregion	// Members.
@@ -35,17 +35,17 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			binWriter.Write((ushort)ShapeKind);
 			binWriter.Write((ushort)ObjectId);
 
-			BooleanFlags.WriteFlags(binWriter);
-			binWriter.Write((ushort)Value1);
-			binWriter.Write((ushort)Value2);
-			binWriter.Write((ushort)Value3);
-			binWriter.Write((ushort)Value4);
-			binWriter.Write((ushort)Value5);
-			binWriter.Write((ushort)Value6);
-			binWriter.Write((ushort)Value7);
-			binWriter.Write((ushort)Value8);
+			Anchor.WriteFlags(binWriter);
+			binWriter.Write((ushort)colL);
+			binWriter.Write((ushort)dxL);
+			binWriter.Write((ushort)rwT);
+			binWriter.Write((ushort)dyT);
+			binWriter.Write((ushort)colR);
+			binWriter.Write((ushort)dxR);
+			binWriter.Write((ushort)rwB);
+			binWriter.Write((ushort)dyB);
 			binWriter.Write((ushort)Value9);
-			// Closes the header with a zero word after Value1 to Value9.
+			// Closes the header with a zero word after the eight coordinates and Value9.
 			binWriter.Write((ushort)0);			// unused!
 		}
 		#endregion	// Write Methods.

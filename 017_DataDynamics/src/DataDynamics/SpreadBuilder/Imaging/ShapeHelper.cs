@@ -33,14 +33,14 @@ namespace DataDynamics.SpreadBuilder.Imaging
 		public static ushort GetPictureFlags(PictureObject pmeta)
 		{
 			// Transparent wins over opaque when both are set; neither flag gives 3.
-			if (pmeta.ShapeInfo.BooleanFlags.IsTransparent) return 0;
-			if (pmeta.ShapeInfo.BooleanFlags.IsOpaque) return 2;
+			if (pmeta.ShapeInfo.Anchor.SizeWithCells) return 0;
+			if (pmeta.ShapeInfo.Anchor.MoveWithCells) return 2;
 			return 3;
 		}
 		public static ushort GetLineFlags(ShapeOptions pline)
 		{
-			if (pline.Header.BooleanFlags.IsTransparent) return 0;
-			if (pline.Header.BooleanFlags.IsOpaque) return 2;
+			if (pline.Header.Anchor.SizeWithCells) return 0;
+			if (pline.Header.Anchor.MoveWithCells) return 2;
 			return 3;
 		}
 		#endregion	// Methods.

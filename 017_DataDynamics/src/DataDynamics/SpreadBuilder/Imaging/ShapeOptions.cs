@@ -120,7 +120,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			pd = new ShapeOption();
 			pd.PropertyId = 448;		
 			// Property 448 carries the line color.
-			pd.OptionValue = DataDynamics.SpreadBuilder.Style.ColorValue.ToColor(LineColor);
+			pd.OptionValue = DataDynamics.SpreadBuilder.Style.ColorValue.ToUInt(LineColor);
 			pd.WriteOption(binWriter);
 
 			// line width.

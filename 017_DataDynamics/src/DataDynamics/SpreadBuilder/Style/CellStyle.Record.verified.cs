@@ -150,6 +150,8 @@ namespace DataDynamics.SpreadBuilder.Style
         Unlocked = 0,
         Locked = 1,
         Hidden = 2,
+        // The XF properties that Workbook.SetXFProperty changes.
+        HorizontalAlignment = 0, VerticalAlignment = 1, Rotation = 2,
     }
     internal enum ColorIndexKind : ushort
     {

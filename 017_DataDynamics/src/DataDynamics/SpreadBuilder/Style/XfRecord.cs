@@ -228,6 +228,7 @@ namespace DataDynamics.SpreadBuilder.Style
 
 				ushort tmp;
 				tmp = (ushort)(value << 4);
+				ProtectionFlags &= 0x000F;
 				ProtectionFlags |= tmp;
 			}
 		}
@@ -249,6 +250,7 @@ namespace DataDynamics.SpreadBuilder.Style
 					throw new ArgumentOutOfRangeException("value", Localizer.ResourceStrings.GetStringDef("VALUEMUSTFIT3", "value must fit into 3 bits."));
 				}
 
+				AlignmentFlags &= 0xFFF8;
 				AlignmentFlags |= (ushort)value;
 			}
 		}
@@ -816,6 +818,7 @@ namespace DataDynamics.SpreadBuilder.Style
 				}
 
 				uint n = (uint)value << 26;
+				TopBottomDiagonalColors &= 0x03FFFFFFu;
 				TopBottomDiagonalColors |= n;
 			}
 		}
@@ -857,6 +860,7 @@ namespace DataDynamics.SpreadBuilder.Style
 
 				ushort n;
 				n = (ushort)(value << 7);
+				FillColors &= 0xC07F;
 				FillColors |= n;
 			}
 		}
