@@ -7,11 +7,11 @@ namespace App.Text
 	/// </summary>
 	internal class Iso2022JpEncoder
 {
-private static readonly byte EscapeByte;
-public static readonly string WebName;
-public static readonly string HeaderName;
-public static readonly int MaxBytesPerChar;
-public static readonly int CodePage;
+private static readonly byte EscapeByte = 0x1B;
+public static readonly string WebName = "iso-2022-jp";
+public static readonly string HeaderName = "iso-2022-jp";
+public static readonly int MaxBytesPerChar = 8;
+public static readonly int HtmlMaxBytesPerChar = 11;
 private static readonly ushort[] MapBlock01;
 private static readonly ushort[] MapBlock02;
 private static readonly ushort[] MapBlock03;
@@ -34,8 +34,9 @@ private static readonly ushort[] MapBlock19;
 private static readonly ushort[] MapBlock20;
 private static readonly ushort[] MapBlock21;
 private static readonly ushort[] MapBlock22;
-public static readonly UnicodeRange[] Jis0208Table;
-public static readonly UnicodeRange[] JisRomanTable;
+public static readonly UnicodeRange[] Jis0208Table = FrameworkCodePage.Ranges(51932, b => b.Length == 2 ? FrameworkCodePage.SevenBit(b) : -1);
+// The framework's ISO-2022-JP reads JIS-Roman as ASCII, so no char maps there.
+public static readonly UnicodeRange[] JisRomanTable = new UnicodeRange[0];
 /// <summary>
 /// Returns bytes written, or -1 when the output buffer fills or has fewer than 8 bytes left at an
 /// unmappable character. The up-front size check only ensures one byte per char, so escapes and

@@ -7,13 +7,13 @@ namespace App.Text
 	/// </summary>
 	internal class Iso2022KrEncoder
 {
-private static readonly byte EscapeByte;
-private static readonly byte ShiftInByte;
-private static readonly byte ShiftOutByte;
-public static readonly string WebName;
-public static readonly string HeaderName;
-public static readonly int MaxBytesPerChar;
-public static readonly int CodePage;
+private static readonly byte EscapeByte = 0x1B;
+private static readonly byte ShiftInByte = 0x0F;
+private static readonly byte ShiftOutByte = 0x0E;
+public static readonly string WebName = "iso-2022-kr";
+public static readonly string HeaderName = "iso-2022-kr";
+public static readonly int MaxBytesPerChar = 7;
+public static readonly int HtmlMaxBytesPerChar = 9;
 private static readonly ushort[] MapBlock01;
 private static readonly ushort[] MapBlock02;
 private static readonly ushort[] MapBlock03;
@@ -36,7 +36,7 @@ private static readonly ushort[] MapBlock19;
 private static readonly ushort[] MapBlock20;
 private static readonly ushort[] MapBlock21;
 private static readonly ushort[] MapBlock22;
-public static readonly UnicodeRange[] Ksc5601Table;
+public static readonly UnicodeRange[] Ksc5601Table = FrameworkCodePage.Ranges(949, b => FrameworkCodePage.SevenBit(b) < 0 ? -1 : FrameworkCodePage.Dbcs(b));
 /// <summary>
 /// Returns bytes written, or -1 when the output buffer fills. The up-front check only ensures one
 /// byte per char.

@@ -7,16 +7,16 @@ namespace App.Text
     /// </summary>
     internal class AsciiEncoder
     {
-        public static readonly string AsciiName;
-        public static readonly string AsciiWebName;
-        public static readonly int AsciiMaxByteCount;
-        public static readonly int AsciiMaxCharCount;
+        public static readonly string AsciiName = "koi8-r";
+        public static readonly string AsciiWebName = "koi8-r";
+        public static readonly int AsciiMaxByteCount = 1;
+        public static readonly int AsciiMaxCharCount = 8;
         private static readonly char[] MapChars0;
         private static readonly char[] MapChars1;
         private static readonly char[] MapChars2;
         private static readonly char[] MapChars3;
         private static readonly char[] MapChars4;
-        public static readonly CharRange[] AsciiCodePageTable;
+        public static readonly CharRange[] AsciiCodePageTable = FrameworkCodePage.SingleByte(20866);
         /// <summary>
         /// Returns the bytes written, including a zero byte if a null character stopped the text,
         /// or -1 if the buffer was too small.

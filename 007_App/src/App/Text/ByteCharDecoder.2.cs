@@ -7,7 +7,7 @@ namespace App.Text
 	/// <summary>
 	/// Holds no state and defines no members beyond a parameterless constructor.
 	/// </summary>
-	internal class ByteCharDecoder
+	internal partial class ByteCharDecoder
 	{
 		public ByteCharDecoder()
 		{

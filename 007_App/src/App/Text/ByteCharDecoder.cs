@@ -11,7 +11,7 @@ namespace App.Text
 
 		public static readonly int ErrorCode;
 
-		private static readonly Hashtable ByteMap;
+		private static readonly Hashtable ByteMap = FrameworkCodePage.Decoding(932);
 
 		public static int DecodeToChars(byte[] bytes, int byteIndex, int byteCount, char[] chars, int charIndex)
 		{

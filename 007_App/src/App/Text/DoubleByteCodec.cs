@@ -4,10 +4,10 @@ namespace App.Text {
     /// UnicodeRanges used for lookup.
     /// </summary>
     internal class DoubleByteCodec {
-        public static readonly string CodePageWebName;
-        public static readonly string CodePageIsoName;
-        public static readonly int MaxBytesPerChar;
-        public static readonly int HtmlMaxBytesPerChar;
+        public static readonly string CodePageWebName = "big5";
+        public static readonly string CodePageIsoName = "big5";
+        public static readonly int MaxBytesPerChar = 2;
+        public static readonly int HtmlMaxBytesPerChar = 8;
         public static readonly ushort[] MapTable01;
         public static readonly ushort[] MapTable02;
         public static readonly ushort[] MapTable03;
@@ -36,7 +36,7 @@ namespace App.Text {
         /// LookupRange scans these in order, so when ranges overlap the first one that contains the
         /// char wins.
         /// </summary>
-        public static UnicodeRange[] UnicodeRanges;
+        public static UnicodeRange[] UnicodeRanges = FrameworkCodePage.Ranges(950, FrameworkCodePage.Dbcs);
         /// <summary>
         /// Returns the number of bytes written, or -1 when the output fills before every char is
         /// consumed. The upfront check only guarantees one byte per char, so two-byte output can

@@ -7,10 +7,10 @@ namespace App.Text
     /// </summary>
     internal class DoubleByteEncoder
     {
-        public static readonly string DoubleByteName;
-        public static readonly string DoubleByteWebName;
-        public static readonly int DoubleByteMaxByteCount;
-        public static readonly int DoubleByteMaxCharCount;
+        public static readonly string DoubleByteName = "ks_c_5601-1987";
+        public static readonly string DoubleByteWebName = "ks_c_5601-1987";
+        public static readonly int DoubleByteMaxByteCount = 2;
+        public static readonly int DoubleByteMaxCharCount = 8;
         private static readonly ushort[] RangeData0;
         private static readonly ushort[] RangeData1;
         private static readonly ushort[] RangeData2;
@@ -33,7 +33,7 @@ namespace App.Text
         private static readonly ushort[] RangeData19;
         private static readonly ushort[] RangeData20;
         private static readonly ushort[] RangeData21;
-        public static readonly UnicodeRange[] DoubleByteTable;
+        public static readonly UnicodeRange[] DoubleByteTable = FrameworkCodePage.Ranges(949, FrameworkCodePage.Dbcs);
         /// <summary>
         /// Returns the bytes written, including a zero byte when a null character ends the text, or
         /// -1 when the output buffer ends first.

@@ -4,10 +4,10 @@ namespace App.Text {
     /// bytes led by 142 (0x8E).
     /// </summary>
     internal class ExtendedDbcsCodec {
-        public static readonly string ExtendedWebName;
-        public static readonly string ExtendedIsoName;
-        public static readonly int ExtendedMaxBytesPerChar;
-        public static readonly int ExtendedHtmlMaxBytesPerChar;
+        public static readonly string ExtendedWebName = "euc-jp";
+        public static readonly string ExtendedIsoName = "euc-jp";
+        public static readonly int ExtendedMaxBytesPerChar = 3;
+        public static readonly int ExtendedHtmlMaxBytesPerChar = 8;
         private static readonly ushort[] ExtendedTable01;
         private static readonly ushort[] ExtendedTable02;
         private static readonly ushort[] ExtendedTable03;
@@ -43,9 +43,9 @@ namespace App.Text {
         private static readonly ushort[] ExtendedTable33;
         private static readonly ushort[] ExtendedTable34;
         private static readonly ushort[] ExtendedTable35;
-        public static readonly UnicodeRange[] RangeSetA;
-        public static readonly UnicodeRange[] RangeSetB;
-        public static readonly UnicodeRange[] RangeSetC;
+        public static readonly UnicodeRange[] RangeSetA = FrameworkCodePage.Ranges(51932, b => b.Length == 2 && b[0] == 0x8E ? b[1] << 8 : -1);
+        public static readonly UnicodeRange[] RangeSetB = FrameworkCodePage.Ranges(51932, b => b.Length == 2 ? FrameworkCodePage.SevenBit(b) : -1);
+        public static readonly UnicodeRange[] RangeSetC = FrameworkCodePage.Ranges(51932, b => b.Length == 3 ? FrameworkCodePage.SevenBit(b) : -1);
         /// <summary>
         /// Tries B, then C, then A; the first hit wins. Chars below 128 are copied as-is.
         /// </summary>

@@ -11,7 +11,7 @@ namespace App.Text
 public static readonly string WebName;
 public static readonly string HeaderName;
 public static readonly int MaxBytesPerChar;
-private static readonly Hashtable CharTable;
+private static readonly Hashtable CharTable = FrameworkCodePage.Decoding(28591);
 /// <summary>
 /// Returns the number of bytes read; throws if chars runs out of room. Zero bytes returns -1, since
 /// the loop never runs.

@@ -6,10 +6,10 @@ namespace App.Text
 	/// </summary>
 	internal class Latin1Encoder
 {
-public static readonly string WebName;
-public static readonly string HeaderName;
-public static readonly int MaxBytesPerChar;
-public static readonly int CodePage;
+public static readonly string WebName = "iso-8859-1";
+public static readonly string HeaderName = "iso-8859-1";
+public static readonly int MaxBytesPerChar = 1;
+public static readonly int HtmlMaxBytesPerChar = 8;
 private static readonly char[] CharMap;
 /// <summary>
 /// Returns bytes written. Chars above U+00FF become the replacement byte; a NUL char is written and

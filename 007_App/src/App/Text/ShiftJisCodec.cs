@@ -9,10 +9,10 @@ namespace App.Text {
             Ascii,
             DoubleByte
         }
-        public static readonly string ShiftJisWebName;
-        public static readonly string ShiftJisIsoName;
-        public static readonly int ShiftJisMaxBytesPerChar;
-        public static readonly int ShiftJisHtmlMaxBytesPerChar;
+        public static readonly string ShiftJisWebName = "hz-gb-2312";
+        public static readonly string ShiftJisIsoName = "hz-gb-2312";
+        public static readonly int ShiftJisMaxBytesPerChar = 4;
+        public static readonly int ShiftJisHtmlMaxBytesPerChar = 10;
         private static ushort[] ShiftJisTable01;
         private static ushort[] ShiftJisTable02;
         private static ushort[] ShiftJisTable03;
@@ -43,7 +43,7 @@ namespace App.Text {
         private static ushort[] ShiftJisTable28;
         private static ushort[] ShiftJisTable29;
         private static ushort[] ShiftJisTable30;
-        public static readonly UnicodeRange[] KanaRanges;
+        public static readonly UnicodeRange[] KanaRanges = FrameworkCodePage.Ranges(936, FrameworkCodePage.SevenBit);
         /// <summary>
         /// Escape-based stream: "~{" enters double-byte mode, "~}" returns to ASCII, and a literal
         /// '~' is written as "~~".

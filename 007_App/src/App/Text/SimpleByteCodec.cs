@@ -4,15 +4,15 @@ namespace App.Text {
     /// Single-byte encoder driven by CharRange tables.
     /// </summary>
     internal class SimpleByteCodec {
-        public static readonly string SimpleWebName;
-        public static readonly string SimpleIsoName;
-        public static readonly int SimpleMaxBytesPerChar;
-        public static readonly int SimpleHtmlMaxBytesPerChar;
+        public static readonly string SimpleWebName = "ibm850";
+        public static readonly string SimpleIsoName = "ibm850";
+        public static readonly int SimpleMaxBytesPerChar = 1;
+        public static readonly int SimpleHtmlMaxBytesPerChar = 8;
         private static readonly char[] SimpleCharTable1;
         private static readonly char[] SimpleCharTable2;
         private static readonly char[] SimpleCharTable3;
         private static readonly char[] SimpleCharTable4;
-        public static readonly CharRange[] SimpleCharRanges;
+        public static readonly CharRange[] SimpleCharRanges = FrameworkCodePage.SingleByte(850);
         public static int GetBytesSimple(char[] chars, int charIndex, int charCount, byte[] bytes, int byteIndex) {
             if (chars == null || bytes == null) {
                 throw new System.ArgumentNullException(chars != null ? "bytes" : "chars");

@@ -7,14 +7,14 @@ namespace App.Text
     /// </summary>
     internal class SingleByteHtmlEncoder
     {
-        public static readonly string Name;
-        public static readonly string WebName;
-        public static readonly int MaxByteCount;
-        public static readonly int MaxCharCount;
+        public static readonly string Name = "iso-8859-5";
+        public static readonly string WebName = "iso-8859-5";
+        public static readonly int MaxByteCount = 1;
+        public static readonly int MaxCharCount = 8;
         private static readonly char[] MapChars0;
         private static readonly char[] MapChars1;
         private static readonly char[] MapChars2;
-        public static CharRange[] CodePageTable;
+        public static CharRange[] CodePageTable = FrameworkCodePage.SingleByte(28595);
         /// <summary>
         /// Returns the number of bytes written, including a trailing zero byte when a null
         /// character ends the text, or -1 when the byte buffer ran out before the input did.

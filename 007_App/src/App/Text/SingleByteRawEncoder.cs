@@ -6,13 +6,13 @@ namespace App.Text
     /// </summary>
     internal class SingleByteRawEncoder
     {
-        public static readonly string AltName;
-        public static readonly string AltWebName;
-        public static readonly int AltMaxByteCount;
-        public static readonly int AltMaxCharCount;
+        public static readonly string AltName = "iso-8859-6";
+        public static readonly string AltWebName = "iso-8859-6";
+        public static readonly int AltMaxByteCount = 1;
+        public static readonly int AltMaxCharCount = 8;
         private static readonly char[] MapChars0;
         private static readonly char[] MapChars1;
-        public static readonly CharRange[] AltCodePageTable;
+        public static readonly CharRange[] AltCodePageTable = FrameworkCodePage.SingleByte(28596);
         /// <summary>
         /// Returns the bytes written, counting the zero byte after a null character, or -1 if the
         /// buffer filled before the input was used up.

@@ -7,13 +7,13 @@ namespace App.Text
 	/// </summary>
 	internal class TableEncoder
 {
-public static readonly string WebName;
-public static readonly string HeaderName;
-public static readonly int MaxBytesPerChar;
-public static readonly int CodePage;
+public static readonly string WebName = "iso-8859-2";
+public static readonly string HeaderName = "iso-8859-2";
+public static readonly int MaxBytesPerChar = 1;
+public static readonly int HtmlMaxBytesPerChar = 8;
 private static readonly char[] PrimaryChars;
 private static readonly char[] SecondaryChars;
-private static readonly CharRange[] CharRanges;
+private static readonly CharRange[] CharRanges = FrameworkCodePage.SingleByte(28592);
 /// <summary>
 /// Returns bytes written; a NUL char is written and ends encoding. Each char writes exactly one
 /// byte, so the buffer check made up front is enough.

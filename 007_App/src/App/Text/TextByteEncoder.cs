@@ -8,10 +8,10 @@ namespace App.Text
 	/// </summary>
 	internal class TextByteEncoder
 	{
-		public static readonly string FallbackText;
-		public static readonly string DefaultText;
-		public static readonly int ByteLimit;
-		public static readonly int CharLimit;
+		public static readonly string FallbackText = "shift_jis";
+		public static readonly string DefaultText = "iso-2022-jp";
+		public static readonly int ByteLimit = 2;
+		public static readonly int CharLimit = 8;
 		private static readonly ushort[] Table0;
 		private static readonly ushort[] Table1;
 		private static readonly ushort[] Table2;
@@ -29,7 +29,7 @@ namespace App.Text
 		private static readonly ushort[] Table14;
 		private static readonly ushort[] Table15;
 		private static readonly ushort[] Table16;
-		public static readonly UnicodeRange[] CharMap;
+		public static readonly UnicodeRange[] CharMap = FrameworkCodePage.Ranges(932, FrameworkCodePage.Dbcs);
 		/// <summary>
 		/// Encodes a set of characters into the target byte array. Use for File encoding
 		/// </summary>

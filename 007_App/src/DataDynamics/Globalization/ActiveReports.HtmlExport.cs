@@ -8,7 +8,7 @@ namespace DataDynamics.Globalization
 		public static readonly string IsoName;
 		public static readonly int MaxBytesPerChar;
 
-		private static readonly System.Collections.Hashtable codeTable;
+		private static readonly System.Collections.Hashtable codeTable = App.Text.FrameworkCodePage.Decoding(932);
 		/// <summary>
 		/// Decodes bytes[byteIndex..byteIndex+byteCount) into chars from charIndex and returns the
 		/// number of chars written; it returns -1 when byteCount is zero.
