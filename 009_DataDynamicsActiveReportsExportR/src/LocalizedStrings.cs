@@ -39,7 +39,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			// Lock the static member to avoid multiple instantiation in the multithreaded environment
 			if (loader == null)
 			{
-				TraceLog.cp("Begin GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}])", System.Globalization.CultureInfo.CurrentUICulture, System.Globalization.CultureInfo.CurrentCulture);
+				App.Diagnostics.TraceLog.TraceFormat("Begin GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}])", System.Globalization.CultureInfo.CurrentUICulture, System.Globalization.CultureInfo.CurrentCulture);
 				string exceptionString = "<none>";
 				// Double-checked locking: the outer null test skips the lock once the loader
 				// exists, and the inner test stops a second thread that waited on the lock from
@@ -61,7 +61,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					}
 					finally
 					{
-						TraceLog.cp("End GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}], ExceptionString=[{2}])", System.Globalization.CultureInfo.CurrentUICulture, System.Globalization.CultureInfo.CurrentCulture, exceptionString);
+						App.Diagnostics.TraceLog.TraceFormat("End GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}], ExceptionString=[{2}])", System.Globalization.CultureInfo.CurrentUICulture, System.Globalization.CultureInfo.CurrentCulture, exceptionString);
 					}
 				}
 			}

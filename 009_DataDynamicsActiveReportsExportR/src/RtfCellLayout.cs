@@ -1,6 +1,3 @@
-using DataDynamics.ActiveReports.Document;
-using DataDynamics.ActiveReports.Rendering;
-
 namespace DataDynamics.ActiveReports.Export.Rtf
 {
 	/// <summary>

@@ -148,7 +148,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
             {
                 // The format and the screen Graphics are used only to measure text while the RTF
                 // is built, so both are released before any bytes reach the stream.
-                stringFormat = Canvas.TextFormats.CreateGdiCompatibleStringFormat(); 
+                stringFormat = global::App.Rendering.ClipHelper.CreateTextFormat(); 
                 // A zero window handle gives a screen device context, so text measurements use the
                 // screen DPI and no output device.
                 g = Graphics.FromHwnd(IntPtr.Zero);
@@ -223,7 +223,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			Hashtable index = new Hashtable();
 			// The index table is filled by the parser; an empty range string is passed by the
 			// overloads that take no range.
-			pages = d.PageRangeParser.ParsePageNumbers(pageRange, document, index);
+			pages = global::PageRanges.RangeParser.GetPagesMapped(pageRange, document, index);
             RtfHelper generator = new RtfHelper();
 			using (generator)
 			{
@@ -267,19 +267,19 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				}
 
 				// Add header with fonts, page size, etc.
-				generator.AppendHeader(fonts, pageWidth, pageHeight, isLandscape);
+				generator.WriteHeader(fonts, pageWidth, pageHeight, isLandscape);
 
 				// Pages are written after the header and before the footer, so the font table
 				// already holds every index the pages select.
 				ExportPages(pages, generator, referenceGraphics, stringFormat);
-			    generator.AppendFooter();
+			    generator.FlushPendingTables();
 
 				// The end-of-file offset is kept so image positions, measured inside the page
 				// content, can be moved to absolute byte positions when the images are merged.
-				contentOffset = generator.eofOffset;
+				contentOffset = generator.insertedLength;
 
 				// Get the generated rtf.
-				StringBuilder rtfContent = generator.GetStringBuilder();
+				StringBuilder rtfContent = generator.GetBuffer();
 
 				return rtfContent;
 			}
@@ -305,7 +305,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					ExportPage(i, lastPage, page, rtfGen, referenceGraphics, stringFormat);
 
 					if (!lastPage)
-						rtfGen.AppendNewPage();
+						rtfGen.StartParagraph();
 				}
 			}
 		}
@@ -506,7 +506,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 						// The measured width is in pixels at the reference DPI and is converted to
 						// twips so it can be compared with bounds.
-						baseObject.WidthSum = d.TextWidthConverter.ToTwips(size.Width, referenceGraphics.DpiX);
+						baseObject.WidthSum = global::App.Support.UnitConverter.PixelsToTwipsAtDpi(size.Width, referenceGraphics.DpiX);
 					}
 				}
 			}
@@ -514,7 +514,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 		private void RenderEvalPageObjectToRtf(Document.Page page, RtfHelper rtfGen, Graphics referenceGraphics, StringFormat stringFormat, ArrayList pageList)
 		{
-			Canvas.EvaluationTextStyle gw = new Canvas.EvaluationTextStyle(page);
+			global::App.Rendering.GraphicsState gw = new global::App.Rendering.GraphicsState(page);
 			string evalMsg = null;
 			RectangleF orgBounds = page.EvaluationBounds;
 			// Each message part is joined with a leading space, so the joined text starts with a
@@ -525,7 +525,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			}
 			float textHeight = 0;
 			int textHeightInTwips = 0;
-			string[] lines = Canvas.TextFormats.GetMultilineString(evalMsg, referenceGraphics, stringFormat, ref orgBounds, gw, out textHeight);
+			string[] lines = global::App.Rendering.ClipHelper.WrapTextLines(evalMsg, referenceGraphics, stringFormat, ref orgBounds, gw, out textHeight);
 			textHeightInTwips = RtfExport.InchesToTwips(textHeight);
 			// The height is computed before this check, but no object is added when the text
 			// yields no lines.
@@ -554,8 +554,8 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			pageObject.Bounds.Height = textHeightInTwips;
 			// The notice uses the last font in the table, which is the evaluation font added to
 			// the header list when the first page is an evaluation page.
-			pageObject.Level = (short)(rtfGen.fontInfoList.Count-1);
-            gw.FontSetIndex(pageObject.Level);
+			pageObject.Level = (short)(rtfGen.Fonts.Count-1);
+            gw.SelectFont(pageObject.Level);
 
 			// Text properties.
             pageObject.Font = gw.Font;
@@ -819,7 +819,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				fontHeightTwips = -1;
 
 				if (i != 0 && !smartNav)
-					rtfGen.AppendLineBreak();
+					rtfGen.WriteParagraphReset();
 
 				int spacing = rowPos - spanRow.Position;
 				// Extra spacing is added only when a row starts more than 30 twips below where the
@@ -827,7 +827,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				if (spacing < -30 && !smartNav)
 				{
 					// The row has just been drawn, -30 is the magic distance below it.
-					rtfGen.AppendLineSpacing(-(spacing + 30));
+					rtfGen.WriteSpaceBefore(-(spacing + 30));
 					rowPos -= spacing;
 				}
 
@@ -856,13 +856,13 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 									{
 										// First take care of an absolutely positioned left tab at the beginning of the line.
 										firstRowObject.IsHidden = true;
-										rtfGen.AppendAbsoluteTabLeft(firstRowObject.Bounds.Left);
+										rtfGen.WriteTabStop(firstRowObject.Bounds.Left);
 									}
 									break;
 								case TextAlignment.Right:
 									// Left or right absolute tab on object, horizontal alignment.
 									firstRowObject.IsHidden = true;
-									rtfGen.AppendAbsoluteTabRight(firstRowObject.Bounds.Right);
+									rtfGen.WriteRightTab(firstRowObject.Bounds.Right);
 									break;
 								case TextAlignment.Center:
 									// Left or right absolute tab on object, horizontal alignment.
@@ -870,7 +870,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 									// A centered object gets a center tab at the middle of its
 									// bounds; for example, bounds from 1000 to 3000 twips put the
 									// tab at 2000.
-									rtfGen.AppendAbsoluteTabCenter((firstRowObject.Bounds.Left + firstRowObject.Bounds.Right) / 2);
+									rtfGen.WriteCenterTab((firstRowObject.Bounds.Left + firstRowObject.Bounds.Right) / 2);
 									break;
 							}
 						}
@@ -880,7 +880,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 							{
 								// First take care of an absolutely positioned left tab at the beginning of the line.
 								firstRowObject.IsHidden = true;
-								rtfGen.AppendAbsoluteTabLeft(firstRowObject.Bounds.Left);
+								rtfGen.WriteTabStop(firstRowObject.Bounds.Left);
 							}
 						}
 					}
@@ -907,23 +907,23 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 												// twips, the tab is rounded up to a 90 twip step;
 												// for example, a left of 1000 gives a tab at 1080.
 												if (rowObject.Bounds.Left - prevRowObject.Bounds.Right < 40)
-													rtfGen.AppendAbsoluteTabLeft(((rowObject.Bounds.Left - 1) / 90 + 1) * 90); //Send a hint that we will need the next tab to be not default
+													rtfGen.WriteTabStop(((rowObject.Bounds.Left - 1) / 90 + 1) * 90); //Send a hint that we will need the next tab to be not default
 												else
-													rtfGen.AppendAbsoluteTabLeft(rowObject.Bounds.Left);
+													rtfGen.WriteTabStop(rowObject.Bounds.Left);
 											}
 											else
-												rtfGen.AppendAbsoluteTabLeft(rowObject.Bounds.Left);
+												rtfGen.WriteTabStop(rowObject.Bounds.Left);
 										}
 										break;
 									case TextAlignment.Right:
 										// Left or right absolute tab on object, horizontal alignment.
 										rowObject.IsHidden = true;
-										rtfGen.AppendAbsoluteTabRight(rowObject.Bounds.Right);
+										rtfGen.WriteRightTab(rowObject.Bounds.Right);
 										break;
 									case TextAlignment.Center:
 										// Left or right absolute tab on object, horizontal alignment.
 										rowObject.IsHidden = true;
-										rtfGen.AppendAbsoluteTabCenter((rowObject.Bounds.Left + rowObject.Bounds.Right) / 2);
+										rtfGen.WriteCenterTab((rowObject.Bounds.Left + rowObject.Bounds.Right) / 2);
 										break;
 								}
 							}
@@ -933,7 +933,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								{
 									// First take care of an absolutely positioned left tab at the beginning of the line.
 									rowObject.IsHidden = true;
-									rtfGen.AppendAbsoluteTabLeft(rowObject.Bounds.Left);
+									rtfGen.WriteTabStop(rowObject.Bounds.Left);
 								}
 								
 							}
@@ -975,11 +975,11 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								// used for the evaluation text, with no indent offset.
 								if (lastFontKey == -2)
 								{
-									lastFontKey = (short)(rtfGen.fontInfoList.Count-1);
+									lastFontKey = (short)(rtfGen.Fonts.Count-1);
 									l = 0;
 								}
 
-								rtfGen.SelectFont(lastFontKey + l);
+								rtfGen.SetFont(lastFontKey + l);
 
 								// Font size in points times 20 gives twips; for example, 10 point
 								// text is 200 twips.
@@ -992,8 +992,8 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								{
 									// Color table entries are one-based in the written control
 									// word, so the zero-based index gets one added.
-									rtfGen.InsertText( "{\\cf" + (rtfGen.GetColorInfo(item.ForeColor)+1) );
-									rtfGen.AppendTextForegroundColorChange();
+									rtfGen.WriteRaw( "{\\cf" + (rtfGen.GetColorIndex(item.ForeColor)+1) );
+									rtfGen.MarkPendingSpace();
 									bDisplaySaver =  true;
 								}
 								else
@@ -1005,18 +1005,18 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								bool tempTabOut;								
 								if (j == 0 && item.IsHidden)
 								{
-									rtfGen.AppendAbsoluteTabLeft(out tempTabOut);
-									rtfGen.AppendAbsoluteTabRight();
+									rtfGen.EndUnderline(out tempTabOut);
+									rtfGen.ClearPendingSpace();
 									//This bool to be used by the next object or item to leave a placeholder for this temp left tab
-									rtfGen.AppendTempLeftTab(tempTabOut);
+									rtfGen.SetUnderline(tempTabOut);
 								}
 
-								//Check if the text has a background color and embed it into this text if any
+								//Wrap the text in a hyperlink field if it has one
 								bool EmbedText = (item.Text != string.Empty && item.Text != null);
 
 								if (EmbedText)
 								{
-									rtfGen.AppendTextWithBackgroundColor(item.Text);
+									rtfGen.WriteHyperlinkStart(item.Text);
 								}
 
 								//Now get the text of this item and check for trailing spaces...
@@ -1036,25 +1036,25 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								{
 									if (text == null || text == string.Empty)
 									{
-										//take care of the situation when text background is defined
+										//take care of the situation when a hyperlink is defined
 										//but there is no text
 										text = " ";
 									}
 								}
 
-								rtfGen.AppendText(text);
+								rtfGen.WriteText(text);
 								
 								if (EmbedText)
 								{
-									// Three braces close the group opened for the background
-									// color.
-									rtfGen.InsertText("}}}");
+									// Three braces close the groups opened for the hyperlink
+									// field.
+									rtfGen.WriteRaw("}}}");
 								}
 
 								if (bDisplaySaver)
-									rtfGen.InsertText("}");
+									rtfGen.WriteRaw("}");
 								OutputShapeFooter(rtfGen);
-								rtfGen.AppendTextPop();
+								rtfGen.ResetState();
 							}
 							else
 							{
@@ -1067,7 +1067,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 									currInfo = indentOffset;
 									if (currInfo < 0)
 										currInfo = 0;
-									rtfGen.SelectFont(lastFontKey + currInfo);
+									rtfGen.SetFont(lastFontKey + currInfo);
 									fontHeight = (int)(item.Font.SizeInPoints*20);
 								}
 
@@ -1077,8 +1077,8 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								//Set The Color of the Text
 								if (!d.ColorUtil.AreEqual(item.ForeColor, Color.Black) && !d.ColorUtil.AreEqual(item.ForeColor, Color.Empty))
 								{
-									rtfGen.InsertText( "{\\cf" + (rtfGen.GetColorInfo(item.ForeColor)+1) );
-									rtfGen.AppendTextForegroundColorChange();
+									rtfGen.WriteRaw( "{\\cf" + (rtfGen.GetColorIndex(item.ForeColor)+1) );
+									rtfGen.MarkPendingSpace();
 									bDisplaySaver =  true;
 								}
 								else
@@ -1091,20 +1091,20 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								if (j == 0 && item.IsHidden)
 								{
 									bool tempTabOut;
-									rtfGen.AppendAbsoluteTabLeft(out tempTabOut);
+									rtfGen.EndUnderline(out tempTabOut);
 									if(!smartNav)
-										rtfGen.InsertText("\t");
-									rtfGen.AppendAbsoluteTabRight();
+										rtfGen.WriteRaw("\t");
+									rtfGen.ClearPendingSpace();
 									//This bool to be used by the next object or item to leave a placeholder for this temp left tab
-									rtfGen.AppendTempLeftTab(tempTabOut);
+									rtfGen.SetUnderline(tempTabOut);
 								}
 
-								//Check if the text has a background color and embed it into this text if any
+								//Wrap the text in a hyperlink field if it has one
 								bool EmbedText = (item.Text != string.Empty && item.Text != null);
 
 								if (EmbedText)
 								{
-									rtfGen.AppendTextWithBackgroundColor(item.Text);
+									rtfGen.WriteHyperlinkStart(item.Text);
 								}
 
 								//Now get the text of this item and check for trailing spaces...
@@ -1124,40 +1124,40 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								{
 									if (text == null || text == string.Empty)
 									{
-										//take care of the situation when text background is defined
+										//take care of the situation when a hyperlink is defined
 										//but there is no text
 										text = " ";
 									}
 								}
-								rtfGen.AppendText(text);
+								rtfGen.WriteText(text);
 									
 								if (EmbedText)
 								{
-									rtfGen.InsertText("}}}");
+									rtfGen.WriteRaw("}}}");
 								}
 
 								if (bDisplaySaver)
-									rtfGen.InsertText("}");
+									rtfGen.WriteRaw("}");
 							}
 						}
 						else if (item.Kind == RtfAlignment.Picture)
 						{
 							if (smartNav)
-								rtfGen.AppendLineSpacing(spanRow.Position);
+								rtfGen.WriteSpaceBefore(spanRow.Position);
 
 							if (j == 0 && item.IsHidden)
 							{
 								bool tempTabOut;
-								rtfGen.AppendAbsoluteTabLeft(out tempTabOut);
+								rtfGen.EndUnderline(out tempTabOut);
 								if (!smartNav)
-									rtfGen.InsertText("\t");
-								rtfGen.AppendAbsoluteTabRight();
-								rtfGen.AppendTempLeftTab(tempTabOut);
+									rtfGen.WriteRaw("\t");
+								rtfGen.ClearPendingSpace();
+								rtfGen.SetUnderline(tempTabOut);
 							}
 
 							if (item.Text != string.Empty && item.Text != null)
 							{
-								rtfGen.AppendTextWithBackgroundColor(item.Text);
+								rtfGen.WriteHyperlinkStart(item.Text);
 							}
 
 							if (item.Name != null && item.Index != -1)
@@ -1165,25 +1165,25 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								if (enableShapes)
 								{
 									pictureStore.ConvertImage(item.Name, item.Index, item.Bounds.Size);
-									rtfGen.InsertText(OutputShapeCustomText(rtfGen, item, 75));
+									rtfGen.WriteRaw(OutputShapeCustomText(rtfGen, item, 75));
 									// The picture position is the ASCII byte length of the RTF
 									// built so far, which is where the image data is later spliced
 									// in.
-									int pictlen = Encoding.ASCII.GetBytes(rtfGen.GetStringBuilder().ToString()).Length;
-									rtfGen.InsertText(GetShapeFooter());
+									int pictlen = Encoding.ASCII.GetBytes(rtfGen.GetBuffer().ToString()).Length;
+									rtfGen.WriteRaw(GetShapeFooter());
 									MergeImageInfo(pictlen, -1, item.Index, item.Bounds.Size);
 								}
 								else
 								{
 									pictureStore.ConvertImage(item.Name, item.Index, item.Bounds.Size);
-									int pictlen = Encoding.ASCII.GetBytes(rtfGen.GetStringBuilder().ToString()).Length;
+									int pictlen = Encoding.ASCII.GetBytes(rtfGen.GetBuffer().ToString()).Length;
 									MergeImageInfo(pictlen, -1, item.Index, item.Bounds.Size);
 								}
 							}
 
 							if (item.Text != string.Empty && item.Text != null)
 							{
-								rtfGen.InsertText("}}}");
+								rtfGen.WriteRaw("}}}");
 							}
 
 							// Picture rows count their full extent as the row height.
@@ -1204,10 +1204,10 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 							// absolute tab set up for it.
 							if (next.IsHidden)
 							{
-								rtfGen.AppendAbsoluteTabLeft(out tabReq);
-								rtfGen.AppendAbsoluteTabRight();
-								rtfGen.InsertText("\t");
-								rtfGen.AppendTempLeftTab(tabReq);
+								rtfGen.EndUnderline(out tabReq);
+								rtfGen.ClearPendingSpace();
+								rtfGen.WriteRaw("\t");
+								rtfGen.SetUnderline(tabReq);
 							}
 						}
 					}
@@ -1222,14 +1222,14 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					// Put a line break between rows.
 					if (!enableShapes)
 					{
-						rtfGen.AppendNextLine();
+						rtfGen.WriteParagraphBreak();
 					}
 				}
 				else
 				{
 					if (rowCount != 1 && remainRowCount > 1)
 					{
-						rtfGen.AppendNextLine();
+						rtfGen.WriteParagraphBreak();
 						remainRowCount--;
 					}
 				}
@@ -1238,7 +1238,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			// A page break follows every page except the last one, unless smart navigation is on.
 			if (!isLastPage && !smartNav)
 			{
-				rtfGen.AppendPageBreak();
+				rtfGen.WritePageBreak();
 			}
 		}
 
@@ -1293,9 +1293,9 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		/// <param name="page"></param>
 		private void DrawAdjustedLayoutSize(RtfHelper rtfGen, Document.Page page)
 		{
-			rtfGen.marginInfo.top = RtfExport.InchesToTwips(page.Margins.Top);
-			rtfGen.marginInfo.left = RtfExport.InchesToTwips(page.Margins.Left);
-			rtfGen.marginInfo.right = RtfExport.InchesToTwips(page.Margins.Right);
+			rtfGen.PageMargins.Top = RtfExport.InchesToTwips(page.Margins.Top);
+			rtfGen.PageMargins.Left = RtfExport.InchesToTwips(page.Margins.Left);
+			rtfGen.PageMargins.Right = RtfExport.InchesToTwips(page.Margins.Right);
 
 			// Need to check to see if a "ActiveReports Evaluation." text is on the page
 			// Need to avoid triggering the page break there
@@ -1315,9 +1315,9 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					}
 				}
 			}
-			rtfGen.marginInfo.bottom = RtfExport.InchesToTwips(minBottomMargin);
+			rtfGen.PageMargins.Bottom = RtfExport.InchesToTwips(minBottomMargin);
 
-			rtfGen.AppendRtfPageFormatting();
+			rtfGen.WritePageSetup();
 		}
 
 		private void AddImageIndex(Image sourceImage, out string hashValue, out int pictIndex)
@@ -1332,12 +1332,18 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			byte[] bytes = null;
 			using (gr)
 			{
-				MemoryStream ms = new MemoryStream();
 				// The image is stored as a dual EMF plus metafile; the forced collection
 				// afterwards releases the GDI+ objects used for that.
-				d.MetafileWriter.CreateMetafileFromImage(ms, sourceImage, EmfType.EmfPlusDual, gr);
+				MemoryStream ms = DataDynamics.SpreadBuilder.Imaging.MetafileConverter.CreateMetafileStream(sourceImage, EmfType.EmfPlusDual, gr);
 				ms.Flush();
 				bytes = ms.ToArray();
+				// Where GDI+ records no metafile (libgdiplus), the picture is stored as PNG.
+				if (bytes.Length == 0)
+				{
+					ms = new MemoryStream();
+					sourceImage.Save(ms, ImageFormat.Png);
+					bytes = ms.ToArray();
+				}
 				ms.Close();
 				((IDisposable)ms).Dispose();
 				ms = null;
@@ -1464,8 +1470,8 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 		private void OutputShapeHeader(RtfHelper rtfGen, PageObject pObject)
 		{
-			rtfGen.InsertText("{\\shp ");
-			rtfGen.InsertText("{\\shpinst");
+			rtfGen.WriteRaw("{\\shp ");
+			rtfGen.WriteRaw("{\\shpinst");
 			RtfCellPadding shapeBounds;
 			shapeBounds.Left = pObject.Bounds.Left;
 			shapeBounds.Top = pObject.Bounds.Top;
@@ -1518,23 +1524,23 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				case TextAlignment.Justify:
 					break;
 			}
-			rtfGen.InsertText(rtfGen.GetShapeProperties(shapeBounds, shapeProperties));
+			rtfGen.WriteRaw(rtfGen.BuildShapeProperties(shapeBounds, shapeProperties));
 
-			rtfGen.InsertText("{\\shptxt ");
-			rtfGen.InsertText(align);
+			rtfGen.WriteRaw("{\\shptxt ");
+			rtfGen.WriteRaw(align);
 		}
 
 		private void OutputShapeFooter(RtfHelper rtfGen)
 		{
-			rtfGen.InsertText(" }");
-			rtfGen.InsertText("}");
-			rtfGen.InsertText("}");
+			rtfGen.WriteRaw(" }");
+			rtfGen.WriteRaw("}");
+			rtfGen.WriteRaw("}");
 		}
 
 		private void OutputShapeCustomRect(RtfHelper rtfGen, PageObject pObject, int shapeType)
 		{
-			rtfGen.InsertText("{\\shp ");
-			rtfGen.InsertText("{\\shpinst");
+			rtfGen.WriteRaw("{\\shp ");
+			rtfGen.WriteRaw("{\\shpinst");
 			RtfCellPadding shapeBounds;
 			// The shape bounds are shifted by one inch in each field from the clip bounds.
 			shapeBounds.Left = pObject.ClipBounds.X - 1440;
@@ -1572,9 +1578,9 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			shapeProperties.SpacingLeft = 1;
 			shapeProperties.SpacingRight = pObject.ColumnIndex;
 
-			rtfGen.InsertText(rtfGen.GetShapeProperties(shapeBounds, shapeProperties));
-			rtfGen.InsertText("}");
-			rtfGen.InsertText("}");
+			rtfGen.WriteRaw(rtfGen.BuildShapeProperties(shapeBounds, shapeProperties));
+			rtfGen.WriteRaw("}");
+			rtfGen.WriteRaw("}");
 		}
 
 		private string OutputShapeCustomText(RtfHelper rtfGen, PageObject pObject, int shapeType)
@@ -1604,7 +1610,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			shapeProperties.SpacingLeft = 1;
 			shapeProperties.SpacingRight = pObject.ColumnIndex;
 
-			outputText.Append(rtfGen.GetShapeProperties(shapeBounds, shapeProperties));
+			outputText.Append(rtfGen.BuildShapeProperties(shapeBounds, shapeProperties));
 
 			return outputText.ToString();
 		}
@@ -1617,9 +1623,9 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 		private void OutputShapeFrame(RtfHelper rtfGen, PageObject pageObject)
 		{
-			string tempResult = rtfGen.GetShapeFrame(pageObject.ScaleX, pageObject.ScaleY);
+			string tempResult = rtfGen.BuildCharacterSpacing(pageObject.ScaleX, pageObject.ScaleY);
 			if (tempResult == null || tempResult.Length == 0) return;
-			rtfGen.InsertText(tempResult);
+			rtfGen.WriteRaw(tempResult);
 		}
 
 		void IDocumentExport.Export(Document.Document document, IOutputHtml outputHandler, string pageRange)

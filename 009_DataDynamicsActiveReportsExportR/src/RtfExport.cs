@@ -261,7 +261,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 			asciBuffer = new StringBuilder();
 
-			asciBuffer.Append("{\\pict\\emfblip");	//EMF format
+			asciBuffer.Append(data != null && data.Length > 0 && data[0] == 0x89 ? "{\\pict\\pngblip" : "{\\pict\\emfblip");	//EMF format, or PNG where no metafile was recorded
 			asciBuffer.Append(enterCode);
 			asciBuffer.Append("\\picw").Append(w);
 			asciBuffer.Append("\\pich").Append(h);
@@ -342,7 +342,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			StringBuilder asciBuffer;
 			asciBuffer = new StringBuilder(257);
 
-			asciBuffer.Append("{\\pict\\emfblip");	//EMF format
+			asciBuffer.Append(data != null && data.Length > 0 && data[0] == 0x89 ? "{\\pict\\pngblip" : "{\\pict\\emfblip");	//EMF format, or PNG where no metafile was recorded
 			asciBuffer.Append(enterCode);
 			asciBuffer.Append("\\picw").Append(w);
 			asciBuffer.Append("\\pich").Append(h);
@@ -602,7 +602,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		}
 
 		/// <summary>
-		/// Overlap of p's extent measured from this object's left edge, scaled by MathUtil.db with
+		/// Overlap of p's extent measured from this object's left edge, scaled by MultiplyThenDivideRounded with
 		/// 100 and the wider width, presumably as a percentage. Returns 0 when this object starts
 		/// beyond p's right edge.
 		/// </summary>
@@ -617,7 +617,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			}
 
 			int a = Math.Max(this.GetWidth(), p.GetWidth());
-			return MathUtil.db(b, 100, a);
+			return global::App.Support.RoundingHelper.MultiplyThenDivideRounded(b, 100, a);
 		}
 
 		public int GetWidth()

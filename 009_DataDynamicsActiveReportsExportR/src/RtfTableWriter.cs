@@ -135,28 +135,28 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				#region row define
 
 				string rowHead = RowDefinition(row, i);
-				helper.pd().Append(rowHead);
-				helper.ot();
-				helper.pl();
+				helper.GetBuffer().Append(rowHead);
+				helper.WriteParagraphReset();
+				helper.WriteInTable();
 
 				#endregion row define
 
 				#region Insert One row
 
 				WriteRowCells(row, i);
-				helper.ot();
-				helper.pl();
+				helper.WriteParagraphReset();
+				helper.WriteInTable();
 
 				#endregion Insert One row
 
 				// The row definition is written again in its own group ahead of \row, so the row
 				// properties stand at the row's end as well as at its start.
-				helper.pd().Append("{"+rowHead);
-				helper.pd().Append(RowEnd()+"}");
+				helper.GetBuffer().Append("{"+rowHead);
+				helper.GetBuffer().Append(RowEnd()+"}");
 			}
 
-			helper.ot();
-			helper.nz();
+			helper.WriteParagraphReset();
+			helper.WriteParagraphBreak();
 		}
 
 		/// <summary>
@@ -182,7 +182,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					ITableCell cell = sourceTable.Rows[temp].Cells[i];
 					if(cell == null)
 						return;
-					helper.ph("{\\cell}");
+					helper.WriteRaw("{\\cell}");
 					cell = null;
 				}
 				else
@@ -212,7 +212,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				// The font list length is taken once, at the first page cell, and every cell's
 				// fonts are appended after that point and trimmed back to it.
 				if(fontBaseIndex == -1)
-					fontBaseIndex = helper.vg.Count;
+					fontBaseIndex = helper.Fonts.Count;
 
 				RegisterFonts(new ArrayList(pageCell.Page.Fonts));
 
@@ -222,12 +222,12 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				StringFormat sFormat = null;
 				Graphics g = null;
 				// Insert Alignment.
-				helper.ph("{");
-				helper.ph(ParagraphAlignment(pageCell));
+				helper.WriteRaw("{");
+				helper.WriteRaw(ParagraphAlignment(pageCell));
 
 				try
 				{
-					sFormat = global::Canvas.TextFormats.dx();
+					sFormat = global::App.Rendering.ClipHelper.CreateTextFormat();
 					g = Graphics.FromHwnd(IntPtr.Zero);
 
 					PointF pagePoint = new PointF(pageCell.Page.Margins.Left, 
@@ -238,7 +238,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					pageCell.Page.Margins.Left = 0;
 					pageCell.Page.Margins.Top = 0;
 
-					helper.no();
+					helper.ResetState();
 					exporter.ExportPage(1, false, pageCell.Page, helper, g, sFormat);
 					// Fonts added for this cell are dropped again once its page is written, so the
 					// shared list does not grow with every cell.
@@ -258,7 +258,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				}
 
 				// Close cell.
-				helper.ph("\\cell }");
+				helper.WriteRaw("\\cell }");
 
 				#endregion Insert texts
 			}
@@ -278,22 +278,22 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
                 // The same font name maps to one font-table entry, while every Font object still
                 // gets its own slot in vg, pointed by nk at that entry.
-                string strName = helper.oh(curFont);
+                string strName = helper.BuildFontEntry(curFont);
                 int indexFound = -1;
 
-                if (!helper.nj.Contains(strName))
+                if (!helper.fontKeys.Contains(strName))
                 {
-                    helper.nj.Add(strName);
-                    indexFound = helper.vg.Add(curFont.Clone());
-                    helper.nk[indexFound] = helper.nj.IndexOf(strName);
+                    helper.fontKeys.Add(strName);
+                    indexFound = helper.Fonts.Add(curFont.Clone());
+                    helper.fontNumbers[indexFound] = helper.fontKeys.IndexOf(strName);
 
                     // Register font info in <FontTable>
-                    helper.oi(helper.nj.Count-1, curFont, true);
+                    helper.AddCellFont(helper.fontKeys.Count-1, curFont, true);
                 }
                 else
                 {
-                    indexFound = helper.vg.Add(curFont.Clone());
-                    helper.nk[indexFound] = helper.nj.IndexOf(strName);
+                    indexFound = helper.Fonts.Add(curFont.Clone());
+                    helper.fontNumbers[indexFound] = helper.fontKeys.IndexOf(strName);
                 }
 			}
 
@@ -304,9 +304,9 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		private void RemoveCellFonts()
 		{
 			int from = fontBaseIndex;
-			int to = helper.vg.Count;
+			int to = helper.Fonts.Count;
 
-			helper.vg.RemoveRange(from, to-from);
+			helper.Fonts.RemoveRange(from, to-from);
 		}
 
 		/// <param name="cell"></param>
@@ -459,9 +459,9 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			settingString.Append(@"\tpvpara\tphmrg");
 
 			// calculate the absolute vertical position in TWIPS
-			int posY = (int)((sourceTable.Bounds.Y * TwipsPerInch) - helper.nh.vl);
+			int posY = (int)((sourceTable.Bounds.Y * TwipsPerInch) - helper.PageMargins.Top);
 			// calculate the horizontal position in TWIPS
-			int posX = (int)(sourceTable.Bounds.X * TwipsPerInch - helper.nh.vk);
+			int posX = (int)(sourceTable.Bounds.X * TwipsPerInch - helper.PageMargins.Left);
 			settingString.Append(@"\tposy" + posY);
 			settingString.Append(@"\tposx" + posX);
 			return settingString.ToString();
@@ -653,7 +653,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			settingString.Append(BorderStyleKeyword(borderStyle));
 			settingString.Append(@"\brdrw" + borderWidth);
 			// The colour-table index is shifted up by one because RTF colour indexes start at 1.
-			int colorIndex = helper.ok(borderColor) + 1; // colorIndex must be 1 based
+			int colorIndex = helper.GetColorIndex(borderColor) + 1; // colorIndex must be 1 based
 			settingString.Append(@"\brdrcf" + colorIndex);
 			settingString.Append(" ");
 

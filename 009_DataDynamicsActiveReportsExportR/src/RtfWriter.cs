@@ -825,7 +825,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			byte[] data = null;
 			try
 			{
-                MemoryStream mfStream = d.MetafileWriter.GetMetafile(img, EmfType.EmfPlusDual, g);
+                MemoryStream mfStream = DataDynamics.SpreadBuilder.Imaging.MetafileConverter.CreateMetafileStream(img, EmfType.EmfPlusDual, g);
 				mfStream.Flush();
 				data = mfStream.ToArray();
 				mfStream.Close();

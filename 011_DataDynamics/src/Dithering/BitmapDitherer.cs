@@ -141,7 +141,7 @@ namespace Dithering
 
 						// write data - make sure it's on the right position
 						// and at the right bit
-						byte nCurrByte = (byte)(xx / 8);
+						int nCurrByte = xx / 8;
 						// Each byte holds 8 pixels with the leftmost in the high bit; xx = 9 sets
 						// bit 6 of byte 1. A byte offset is enough because rows have no sign
 						// adjustment here.

@@ -52,7 +52,7 @@ namespace DataDynamics.ActiveReports.Export.Tiff
 			{
 				// Checked once without the lock so later calls skip locking; the null test is
 				// repeated inside the lock so that only one instance is ever assigned.
-				c.k.au("Begin GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}])",
+				App.Diagnostics.TraceLog.TraceFormat("Begin GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}])",
 					new object[] { System.Globalization.CultureInfo.CurrentUICulture, System.Globalization.CultureInfo.CurrentCulture });
 				string error = "<none>";
 				try
@@ -78,7 +78,7 @@ namespace DataDynamics.ActiveReports.Export.Tiff
 				{
 					// Logs even when construction threw, so each uncached call leaves both a begin
 					// and an end entry.
-					c.k.au("End GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}], ExceptionString=[{2}])",
+					App.Diagnostics.TraceLog.TraceFormat("End GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}], ExceptionString=[{2}])",
 						new object[] { System.Globalization.CultureInfo.CurrentUICulture, System.Globalization.CultureInfo.CurrentCulture, error });
 				}
 			}
