@@ -354,7 +354,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			colorTableBuilder.Append('}');
 
 			_stringBuilder.Insert(RTF_HEADER, colorTableBuilder.ToString());
-			insertedLength = colorTableBuilder.ToString().Length;
+			insertedLength += colorTableBuilder.ToString().Length;
 		}
 
 		/// <summary>
@@ -810,7 +810,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		/// <summary> 
 		/// Inserts a picture with a goal size into RTF document.
 		/// </summary>
-		public void WriteImage(Image img, Size goalSizeInTwips)
+		public void WriteImage(System.Drawing.Image img, Size goalSizeInTwips)
 		{
 			if (img == null)
 			{
