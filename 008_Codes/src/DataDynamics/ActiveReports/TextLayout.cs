@@ -1023,6 +1023,60 @@ namespace DataDynamics.ActiveReports
 		/// combining marks counts as one element, so n elements give n - 1 gaps. For example, "abc"
 		/// with spacing 2 gives 4. Newlines are removed first and add nothing.
 		/// </summary>
+		/// <summary>
+		/// Lays the text out in the bounds (in inches) and draws each piece of each line on a PDF
+		/// page with the font index and colour of its run: lines aligned in the width (justified
+		/// ones spread by character spacing), the block aligned in the height, and the whole block
+		/// turned ShadowOffset degrees counterclockwise about the centre of the bounds, so that a
+		/// quarter turn starts the text at the bottom left corner.
+		/// </summary>
+		internal void SetRuns(TextContext cache, DataDynamics.JaldaFen.PdfEngine.PdfEnginePage page, RectangleF bounds)
+		{
+			double angle = ShadowOffset * Math.PI / 180;
+			float cos = (float)Math.Cos(angle), sin = (float)Math.Sin(angle);
+			bool across = Math.Abs(sin) > 0.7071f;
+			float width = across ? bounds.Height : bounds.Width, height = across ? bounds.Width : bounds.Height;
+			Layout(cache, width);
+			if (lineList == null)
+				return;
+			float unit = useDeviceUnits ? 100f : cache.DpiX;
+			float y = VerticalAlignment == VerticalTextAlignment.Bottom ? height - measuredSize.Height
+				: VerticalAlignment == VerticalTextAlignment.Middle ? (height - measuredSize.Height) / 2 : 0;
+			PointF center = new PointF(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
+			bool wasReversed = page.isFontOutlined;
+			page.isFontOutlined = isReversed;
+			for (int i = 0; i < lineList.Count; i++)
+			{
+				TextLine line = (TextLine)lineList[i];
+				float x = HorizontalAlignment == TextAlignment.Right ? width - line.Extent
+					: HorizontalAlignment == TextAlignment.Center ? (width - line.Extent) / 2 : 0;
+				float spacing = characterSpacing;
+				int chars = line.GetText().TrimEnd().Length;
+				if (!IsLastLineOfParagraph(i) && chars > 1 && width > line.Extent)
+					spacing += (width - line.Extent) / (chars - 1);
+				for (int j = 0; j < line.GetPieceCount(); j++)
+				{
+					TextLine.TextPiece piece = line.GetPiece(j);
+					string s = piece.Text.Replace("\t", "").TrimEnd('\r', '\n');
+					if (s.Length == 0)
+						continue;
+					System.Drawing.Font font = piece.Run.Font;
+					float ascent = font.SizeInPoints / 72f * font.FontFamily.GetCellAscent(font.Style) / font.FontFamily.GetEmHeight(font.Style);
+					float dx = x + piece.X / unit - width / 2, dy = y - height / 2;
+					// the page's y axis points down: along the text is (cos, -sin), down the lines is (sin, cos);
+					// the page puts the baseline one ascent below the given point, so the point is moved for the turn
+					float px = center.X + dx * cos + dy * sin + ascent * sin;
+					float py = center.Y - dx * sin + dy * cos + ascent * cos - ascent;
+					if (ShadowOffset == 0)
+						page.DrawString(piece.Run.FontIndex, s, px, py, piece.Run.Color, spacing);
+					else
+						page.DrawString(piece.Run.FontIndex, s, px, py, (int)(ShadowOffset * 10), piece.Run.Color);
+				}
+				y += line.Height;
+			}
+			page.isFontOutlined = wasReversed;
+		}
+
 		internal static float GetSpacingAdjustment(string text, float characterSpacing)
 		{
 			if ((text == null) ||

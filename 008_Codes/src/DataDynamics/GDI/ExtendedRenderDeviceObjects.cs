@@ -109,7 +109,7 @@ namespace DataDynamics.GDI
 
 		public void FillRectangle(int x, int y, int width, int height, Color color)
 		{
-			page.FillRectangle(color, context.TransformRectangle(new Rectangle(x, y, width, height)));
+			page.FillRect(color, context.TransformRectangle(new Rectangle(x, y, width, height)));
 		}
 
 		public void FillWithImage(int x, int y, int width, int height, Image image, Color color)

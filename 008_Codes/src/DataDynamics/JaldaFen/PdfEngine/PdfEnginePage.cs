@@ -29,7 +29,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
         internal bool isFontOutlined;
 
         bool _rasterizeMetafiles = false;
-        public bool RasterizeMetafiles
+        public bool IsPngConverted
         {
             get { return _rasterizeMetafiles; }
             set { _rasterizeMetafiles = value; }
@@ -836,28 +836,28 @@ namespace DataDynamics.JaldaFen.PdfEngine
             return Events.Deflater.Compress(bytes, 9);
         }
 
-		public void DrawRectangle(Color color, float x, float y, float width, float height,
+		public void DrawRect(Color color, float x, float y, float width, float height,
 			DashStyle style, float thickness)
 		{
 			temporaryElementCollection.Add(
 				new StrokedRectangle(color, x, y, width, height, style, thickness));
 		}
 		// define a rectangle on page but strokeColor and fillColor are same
-		public void DrawRectangle(Color color, RectangleF rectangle,
+		public void DrawRect(Color color, RectangleF rectangle,
 			DashStyle style, float thickness)
 		{
 			temporaryElementCollection.Add(
 				new StrokedRectangle(color, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height, style, thickness));
 		}
 		// define a rounded rectangle
-		public void DrawRoundedRectangle(Color color, float x, float y, float width, float height, float radius1, float radius2,
+		public void DrawRoundedRect(Color color, float x, float y, float width, float height, float radius1, float radius2,
 			DashStyle style, float thickness)
 		{
 			temporaryElementCollection.Add(
 				new RoundedRectangle(color, x, y, width, height, radius1, radius2, style, thickness));
 		}
 		// define a rounded rectangle
-		public void DrawRoundedRectangle(Color color, RectangleF rectangle, float radius1, float radius2,
+		public void DrawRoundedRect(Color color, RectangleF rectangle, float radius1, float radius2,
 			DashStyle style, float thickness)
 		{
 			temporaryElementCollection.Add(
@@ -878,7 +878,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				new StrokedEllipse(color, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height, style, thickness));
 		}
 		// define a filler rectangle
-		public void FillRectangle(Color color, float x, float y, float width, float height)
+		public void FillRect(Color color, float x, float y, float width, float height)
 		{
 			temporaryElementCollection.Add(
 				new FillRectOperator(color, x, y, width, height));
@@ -903,18 +903,18 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			temporaryElementCollection.Add(
 				new FillRectOperator(patternIndex, color, x, y, width, height));
 		}
-		public void FillRectangle(Color color, RectangleF rectangle)
+		public void FillRect(Color color, RectangleF rectangle)
 		{
-			FillRectangle(color, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
+			FillRect(color, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
 		}
 		// define a filler rounded rectangle
-		public void FillRoundedRectangle(Color color, float x, float y, float width, float height, float radius1, float radius2)
+		public void FillRoundedRect(Color color, float x, float y, float width, float height, float radius1, float radius2)
 		{
 			temporaryElementCollection.Add(
 				new RoundedRectOperator(color, x, y, width, height, radius1, radius2));
 		}
 		// define a filler rounded rectangle
-		public void FillRoundedRectangle(Color color, RectangleF rectangle, float radius1, float radius2)
+		public void FillRoundedRect(Color color, RectangleF rectangle, float radius1, float radius2)
 		{
 			temporaryElementCollection.Add(
 				new RoundedRectOperator(color, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height, radius1, radius2));
@@ -1001,7 +1001,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		/// </summary>
 		/// <param name="rectangle">The rectangular area that will serve as the hyper link.</param>
 		/// <param name="uri">The hyper link to render.</param>
-		public void AddLink(RectangleF rectangle, string uri)
+		public void DrawHyperLink(RectangleF rectangle, string uri)
 		{
 			temporaryElementCollection.Add(new LinkAnnotation(rectangle, uri));
 		}
@@ -1149,6 +1149,19 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		public void SaveState()
 		{
 			temporaryElementCollection.Add(new SaveStateOperator());
+		}
+
+		/// <summary>
+		/// Starts a block whose clipping and transformation end with <see cref="EndTransform"/>.
+		/// </summary>
+		public void BeginTransform()
+		{
+			SaveState();
+		}
+
+		public void EndTransform()
+		{
+			RestoreState();
 		}
 
 		/// <summary>
