@@ -31,10 +31,8 @@ namespace Codes
                 if (numBytesRegion < 0 || numBytesRegion > recordSize)
                     throw new InvalidDataException("Region data exceeds record size.");
                 byte[] rgn = reader.ReadBytes(numBytesRegion);
-				this.region = new Region();
-				RegionData rd = this.region.GetRegionData();
-
-				rd.Data = rgn;
+				// the region data starts with a 32 byte header whose last 16 bytes are the bounds
+				this.region = new Region(Rectangle.FromLTRB(BitConverter.ToInt32(rgn, 16), BitConverter.ToInt32(rgn, 20), BitConverter.ToInt32(rgn, 24), BitConverter.ToInt32(rgn, 28)));
             }
         }
 

@@ -21,7 +21,16 @@ namespace j
 		public static void EnumerateMetafileRecords(Metafile metafile, float width, float height, ExtendedRenderDevice device, object callbackData)
 		{
 			IntPtr hemf = metafile.GetHenhmetafile();
-			uint size = GetEnhMetaFileBits(hemf, 0, null);
+			uint size;
+			try
+			{
+				size = GetEnhMetaFileBits(hemf, 0, null);
+			}
+			catch (TypeLoadException)
+			{
+				// without GDI (Mono) a metafile gives no records back, and nothing is drawn
+				return;
+			}
 			byte[] bits = new byte[size];
 			GetEnhMetaFileBits(hemf, size, bits);
 			Play(bits, width, height, device);

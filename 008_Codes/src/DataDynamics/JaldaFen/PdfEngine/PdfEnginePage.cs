@@ -1140,6 +1140,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			finally
 			{
 				RestoreState();
+				ee.Dispose();
 			}
 		}
 
