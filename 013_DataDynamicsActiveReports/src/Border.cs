@@ -579,7 +579,7 @@ namespace DataDynamics.ActiveReports
                 // int.Parse throws FormatException on a non-numeric attribute. Any integer is
                 // accepted as a style, even one outside the lookup tables.
                 this.LeftStyle = (BorderLineStyle) int.Parse(item.Value);
-                temp = XmlAttributes.GetNamedIntProperty(controlNode, "BorderLeftColor");
+                temp = XmlAttributeHelper.GetIntAttribute(controlNode, "BorderLeftColor");
                 // -1 is taken to mean Black. This matches WriteXml, which leaves out the colour
                 // attribute for black edges.
                 if (temp == -1)
@@ -594,7 +594,7 @@ namespace DataDynamics.ActiveReports
             if ((item = controlNode.Attributes.GetNamedItem("BorderTopStyle")) != null)
             {
                 this.TopStyle = (BorderLineStyle) int.Parse(item.Value);
-                temp = XmlAttributes.GetNamedIntProperty(controlNode, "BorderTopColor");
+                temp = XmlAttributeHelper.GetIntAttribute(controlNode, "BorderTopColor");
                 if (temp == -1)
                 {
                     this.TopColor = Color.Black;
@@ -607,7 +607,7 @@ namespace DataDynamics.ActiveReports
             if ((item = controlNode.Attributes.GetNamedItem("BorderRightStyle")) != null)
             {
                 this.RightStyle = (BorderLineStyle) int.Parse(item.Value);
-                temp = XmlAttributes.GetNamedIntProperty(controlNode, "BorderRightColor");
+                temp = XmlAttributeHelper.GetIntAttribute(controlNode, "BorderRightColor");
                 if (temp == -1)
                 {
                     this.RightColor = Color.Black;
@@ -620,7 +620,7 @@ namespace DataDynamics.ActiveReports
             if ((item = controlNode.Attributes.GetNamedItem("BorderBottomStyle")) != null)
             {
                 this.BottomStyle = (BorderLineStyle) int.Parse(item.Value);
-                temp = XmlAttributes.GetNamedIntProperty(controlNode, "BorderBottomColor");
+                temp = XmlAttributeHelper.GetIntAttribute(controlNode, "BorderBottomColor");
                 if (temp == -1)
                 {
                     this.BottomColor = Color.Black;
@@ -641,34 +641,34 @@ namespace DataDynamics.ActiveReports
             // None edge with a non-black colour therefore loses that colour when saved.
             if (this.LeftStyle != BorderLineStyle.None)
             {
-                XmlAttributes.SetNamedIntProperty(controlNode, "BorderLeftStyle", (int) this.LeftStyle);
+                XmlAttributeHelper.SetIntAttribute(controlNode, "BorderLeftStyle", (int) this.LeftStyle);
                 if (this.LeftColor != Color.Black)
                 {
-                    XmlAttributes.SetNamedIntProperty(controlNode, "BorderLeftColor", DrawingUtility.ColorToInt(this.LeftColor));
+                    XmlAttributeHelper.SetIntAttribute(controlNode, "BorderLeftColor", DrawingUtility.ColorToInt(this.LeftColor));
                 }
             }
             if (this.TopStyle != BorderLineStyle.None)
             {
-                XmlAttributes.SetNamedIntProperty(controlNode, "BorderTopStyle", (int) this.TopStyle);
+                XmlAttributeHelper.SetIntAttribute(controlNode, "BorderTopStyle", (int) this.TopStyle);
                 if (this.TopColor != Color.Black)
                 {
-                    XmlAttributes.SetNamedIntProperty(controlNode, "BorderTopColor", DrawingUtility.ColorToInt(this.TopColor));
+                    XmlAttributeHelper.SetIntAttribute(controlNode, "BorderTopColor", DrawingUtility.ColorToInt(this.TopColor));
                 }
             }
             if (this.RightStyle != BorderLineStyle.None)
             {
-                XmlAttributes.SetNamedIntProperty(controlNode, "BorderRightStyle", (int) this.RightStyle);
+                XmlAttributeHelper.SetIntAttribute(controlNode, "BorderRightStyle", (int) this.RightStyle);
                 if (this.RightColor != Color.Black)
                 {
-                    XmlAttributes.SetNamedIntProperty(controlNode, "BorderRightColor", DrawingUtility.ColorToInt(this.RightColor));
+                    XmlAttributeHelper.SetIntAttribute(controlNode, "BorderRightColor", DrawingUtility.ColorToInt(this.RightColor));
                 }
             }
             if (this.BottomStyle != BorderLineStyle.None)
             {
-                XmlAttributes.SetNamedIntProperty(controlNode, "BorderBottomStyle", (int) this.BottomStyle);
+                XmlAttributeHelper.SetIntAttribute(controlNode, "BorderBottomStyle", (int) this.BottomStyle);
                 if (this.BottomColor != Color.Black)
                 {
-                    XmlAttributes.SetNamedIntProperty(controlNode, "BorderBottomColor", DrawingUtility.ColorToInt(this.BottomColor));
+                    XmlAttributeHelper.SetIntAttribute(controlNode, "BorderBottomColor", DrawingUtility.ColorToInt(this.BottomColor));
                 }
             }
         }
@@ -1622,4 +1622,23 @@ namespace DataDynamics.ActiveReports
         };
         #endregion
     }
+}
+
+namespace DataDynamics.ActiveReports
+{
+	/// <summary>
+	/// The edges of a border in the order of its per-edge arrays.
+	/// </summary>
+	internal enum ZoneKind
+	{
+		Top, Left, Right, Bottom
+	}
+
+	/// <summary>
+	/// Pen widths of the border line styles (the value is the width).
+	/// </summary>
+	internal enum ItemKind
+	{
+		Left00, Left01, Left02, Left03
+	}
 }

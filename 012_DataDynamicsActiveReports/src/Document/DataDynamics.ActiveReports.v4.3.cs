@@ -9,11 +9,6 @@ namespace DataDynamics.ActiveReports.Document
 	public delegate void PrintingThreadErrorEventHandler(object sender, DataDynamics.ActiveReports.Document.PrintingThreadErrorEventArgs e);
 	public enum RdfFormat : int { AR20 = 0, ARNet = 1 }
 	public enum SaveOptions : int { Normal = 0, Compressed = 1 }
-	/// <summary>
-	/// Values follow the order sections nest on a page, header kinds before Detail and footers
-	/// after it in mirror order.
-	/// </summary>
-	public enum SectionType : int { ReportHeader = 0, PageHeader = 1, GroupHeader = 2, Detail = 3, GroupFooter = 4, PageFooter = 5, ReportFooter = 6 }
 	public enum TableLayoutType : int { AutoLayout = 0, FixedLayout = 1 }
 	public enum UnitType : int { Auto = 0, Pixel = 1, Percentage = 2, Inches = 3, Twips = 4 }
 	/// <summary>
@@ -22,16 +17,22 @@ namespace DataDynamics.ActiveReports.Document
 	public enum Units : int { Centimeters = 0, Inches = 1, Pixels = 2, Document = 3 }
 	public delegate void UrlErrorEventHandler(object sender, DataDynamics.ActiveReports.Document.UrlErrorEventArgs e);
 }
+namespace DataDynamics.ActiveReports
+{
+	/// <summary>
+	/// Values follow the order sections nest on a page, header kinds before Detail and footers
+	/// after it in mirror order.
+	/// </summary>
+	public enum SectionType : int { ReportHeader = 0, PageHeader = 1, GroupHeader = 2, Detail = 3, GroupFooter = 4, PageFooter = 5, ReportFooter = 6 }
+}
 namespace DataDynamics.ActiveReports.Toolbar
 {
 	public enum ButtonStyle : int { Icon = 0, Text = 1, TextAndIcon = 2 }
-	public delegate void ToolClickEventHandler(object sender, DataDynamics.ActiveReports.Toolbar.ToolClickEventArgs e);
 }
 namespace DataDynamics.ActiveReports.Viewer
 {
 	public delegate void CloseButtonClickEventHandler(object sender, System.EventArgs e);
 	public enum DisplayUnits : int { Inches = 0, Metric = 1 }
-	public delegate void FindEventHandler(object sender, DataDynamics.ActiveReports.Viewer.FindEventArgs e);
 	public delegate void HyperLinkEventHandler(object sender, DataDynamics.ActiveReports.Viewer.HyperLinkEventArgs e);
 	/// <summary>
 	/// BothViews is a third value, not a flag combination of the other two.

@@ -44,19 +44,30 @@ namespace DataDynamics.ActiveReports.Document
 		private Document document;		// the parent document object
 		private bool disposed;				// has dispose been called?
 
-		private Resources resources;
+		private ResourceTable resources;
 
 		private IsolatedStorageFile storeFile;
 		private IsolatedStorageFileStream iStream;
 		private string fileName;
 		private BinaryWriter theFileWriter;
 		private long colPos;
-		private ArrayList freeSpaceCol;
+		internal ArrayList freeSpaceCol;
         private byte[] data;
 
         /// <summary>
 		/// Cleans up the collection.
 		/// </summary>
+		public PagesCollection()
+		{
+			// The two format guids and the password salt are constants of this file format.
+			this.fileGuid = new Guid("3f2b6a41-8d1e-4c5a-9b07-52e1c4a7d901");
+			this.fileGuid_version2 = new Guid("7c9e0d52-1a3b-4f6e-8d24-6b5f3e8a1c02");
+			this.fileGuidCurrent = this.fileGuid_version2;
+			this.passwordSalt = new short[] { 0x2f1, 0x137, 0x4a9, 0x0c5, 0x3e2, 0x1d8, 0x26b, 0x054 };
+			this.freeSpaceCol = new ArrayList();
+			this.data = new byte[fiePointerIncrement];
+		}
+
 		~PagesCollection()
 		{
 			Dispose( false );
@@ -90,14 +101,14 @@ namespace DataDynamics.ActiveReports.Document
 					this.freeSpaceCol.Clear();
 					this.freeSpaceCol=null;
 					
-					this.closeTheFile();
+					this.ClearDataCollection();
 					disposed=true;
 				}
-				this.closeTheFile();
+				this.ClearDataCollection();
 			}
 		}
 
-		internal void closeTheFile()
+		internal void ClearDataCollection()
 		{
             //close and then delete the file if there is one
             if (this.iStream != null)
@@ -143,7 +154,7 @@ namespace DataDynamics.ActiveReports.Document
 		/// Used to persist the page to disk... this will the remove the page from memory
 		/// </summary>
 		/// <param name="page"></param>
-		internal void PersistToIsolatedStorage(Page page)
+		internal void CacheThisPage(Page page)
 		{
             //return if the document is null.. cannot do it then
 			if (document==null||!document.CacheToDisk)
@@ -292,13 +303,13 @@ namespace DataDynamics.ActiveReports.Document
 		/// <summary>
 		/// Gets the resources
 		/// </summary>
-		internal Resources Resources
+		internal ResourceTable Resources
 		{
 			get
 			{
 				if (resources == null)
 				{
-					resources=new Resources();
+					resources=new ResourceTable();
 					resources.doc=this;
 				}
 				return resources;
@@ -322,7 +333,7 @@ namespace DataDynamics.ActiveReports.Document
 
 		#region Load and helpers
 
-		internal void DocumentLoad(BinaryReader reader)
+		internal void LoadFromBinary(BinaryReader reader)
 		{
 		    //if the document is cache to disk... create the file with IsolatedStorage
             if (document.CacheToDisk)
@@ -337,7 +348,7 @@ namespace DataDynamics.ActiveReports.Document
                 }
             }
 
-		    this.fileGuidCurrent = GuidIO.ReadGuid(reader);
+		    this.fileGuidCurrent = GuidSerializer.ReadGuid(reader);
 
             if (this.fileGuid_version2.CompareTo(this.fileGuidCurrent) != 0 && this.fileGuid.CompareTo(this.fileGuidCurrent) != 0)
 		    {
@@ -347,7 +358,7 @@ namespace DataDynamics.ActiveReports.Document
 
             this.file_version = reader.ReadInt16();
 
-		    if(this.file_version>5 )
+		    if(this.file_version>Document.FormatVersion )
 			{
                 //This is not the correct file_version ereader.
 				throw new ApplicationException("Incorrect version number, the version number is greater than version 3");
@@ -358,7 +369,7 @@ namespace DataDynamics.ActiveReports.Document
 			if(loadPageCount!=0)
 			{
 				// read in the fonts
-				Fonts.DocumentLoad(reader);
+				Fonts.Load(reader);
 			}
 			if(this.resources!=null)
 			{
@@ -429,16 +440,16 @@ namespace DataDynamics.ActiveReports.Document
 		            throw new ApplicationException("The document object is null, cannot load the bookmarks");
 		        }
 		        
-				this.document.Bookmarks.DocumentLoad(reader, this);
+				this.document.Bookmarks.Read(reader, this);
 		    }
 		}
 
-		internal void DocumentLoad(FontsCollection fonts)
+		internal void SetFonts(FontsCollection fonts)
 		{
 			this.fonts=fonts;
 		}
 
-		internal bool DocumentLoadOptimized(BinaryReader reader,bool finished,ref LoadState theLoadState)
+		internal bool LoadFromBinary(BinaryReader reader,bool finished,ref LoadState theLoadState)
 		{
 		    //create the file with IsolatedStorage or reset its file pointer
             if (!IsolatedStreamCreated)
@@ -460,7 +471,7 @@ namespace DataDynamics.ActiveReports.Document
 		            {
 		                case LoadState.Start:
 		                    //load guid
-		                    this.fileGuidCurrent = GuidIO.ReadGuid(reader);
+		                    this.fileGuidCurrent = GuidSerializer.ReadGuid(reader);
 		                    theLoadState = LoadState.FileVersion;
 
 		                    break;
@@ -469,7 +480,7 @@ namespace DataDynamics.ActiveReports.Document
                             //load file version
 		                    this.file_version = reader.ReadInt16();
 
-		                    if (this.file_version > 5)
+		                    if (this.file_version > Document.FormatVersion)
 		                    {
 		                        return false;
 		                    }
@@ -488,7 +499,7 @@ namespace DataDynamics.ActiveReports.Document
 
 		                case LoadState.PageFonts:
                             //load page fonts
-		                    Fonts.DocumentLoad(reader);
+		                    Fonts.Load(reader);
 		                    theLoadState = LoadState.PageResources;
 
 		                    break;
@@ -595,7 +606,7 @@ namespace DataDynamics.ActiveReports.Document
 		                    {
 		                        if (1 == this.secured)
 		                        {
-		                            this.document.Bookmarks.DocumentLoad(reader, this);
+		                            this.document.Bookmarks.Read(reader, this);
 		                        }
 
 		                        theLoadState = LoadState.Done;
@@ -617,9 +628,9 @@ namespace DataDynamics.ActiveReports.Document
 
 		#region Save and helpers
 
-		internal void DocumentSave(BinaryWriter writer,SaveOptions options)
+		internal void SaveToBinary(BinaryWriter writer,SaveOptions options)
 		{
-			this.DocumentSave(writer,2,SaveOptions.Normal);
+			this.SaveToBinary(writer,2,SaveOptions.Normal);
 		}
 		
 		internal System.IO.MemoryStream GetDocumentStream()
@@ -630,17 +641,17 @@ namespace DataDynamics.ActiveReports.Document
 				BinaryWriter writer=new BinaryWriter(mem,System.Text.Encoding.Unicode);
 				if(writer!=null)
 				{
-					DocumentSave(writer,SaveOptions.Normal);
+					SaveToBinary(writer,SaveOptions.Normal);
 				}
 			}
 			return mem;
 		}
 
-		internal void DocumentSave(BinaryWriter writer,short fileVersion,SaveOptions options)
+		internal void SaveToBinary(BinaryWriter writer,short fileVersion,SaveOptions options)
 		{
             //always expect the latest guid
 			this.fileGuidCurrent = this.fileGuid_version2;
-            GuidIO.WriteGuid(writer, this.fileGuidCurrent);
+            GuidSerializer.WriteGuid(writer, this.fileGuidCurrent);
 
 		    //can handle multiple version... although there exists really only one version still
             writer.Write(fileVersion);
@@ -652,7 +663,7 @@ namespace DataDynamics.ActiveReports.Document
 			if(pgCount!=0)
 			{
 				// save the fonts collection
-				Fonts.DocumentSave(writer,fileVersion);
+				Fonts.Save(writer,fileVersion);
 			}
 			//sets whether there is a password so that the file_version can be known to it's security level
 			bool securedFile=this.document!=null && this.document.Password!=null;
@@ -698,7 +709,7 @@ namespace DataDynamics.ActiveReports.Document
                 {
                     secondFile = 1;
                     writer.Write(secondFile);
-                    this.document.Bookmarks.DocumentSave(writer);
+                    this.document.Bookmarks.WriteV2(writer);
                 }
                 else
                 {
@@ -804,7 +815,7 @@ namespace DataDynamics.ActiveReports.Document
 				value.AssignResourcesHandler(Resources);
 				value.AssignFontsHandler(Fonts);
 				value.Pages=this;
-				PersistToIsolatedStorage(value);
+				CacheThisPage(value);
 			}
 			OnChangeEvent();
 			return i;
@@ -828,7 +839,7 @@ namespace DataDynamics.ActiveReports.Document
 					p.AssignResourcesHandler(Resources);
 					p.AssignFontsHandler(Fonts);
 					p.Pages=this;
-					PersistToIsolatedStorage(p);
+					CacheThisPage(p);
 				}
 				OnChangeEvent();
 			}
@@ -852,7 +863,7 @@ namespace DataDynamics.ActiveReports.Document
 					p.AssignResourcesHandler(Resources);
 					p.AssignFontsHandler(Fonts);
 					p.Pages=this;
-					PersistToIsolatedStorage(p);
+					CacheThisPage(p);
 				}
 				OnChangeEvent();
 			}
@@ -875,7 +886,7 @@ namespace DataDynamics.ActiveReports.Document
 				value.AssignResourcesHandler(Resources);
 				value.AssignFontsHandler(Fonts);
 				value.Pages=this;
-				PersistToIsolatedStorage(value);
+				CacheThisPage(value);
 			}
 			OnChangeEvent();
 		}
@@ -900,7 +911,7 @@ namespace DataDynamics.ActiveReports.Document
 					p.AssignResourcesHandler(Resources);
 					p.AssignFontsHandler(Fonts);
 					p.Pages=this;
-					this.PersistToIsolatedStorage(p);
+					this.CacheThisPage(p);
 					index++; // increment the index value for the new insert
 				}
 			}
@@ -927,7 +938,7 @@ namespace DataDynamics.ActiveReports.Document
 					p.AssignFontsHandler(Fonts);
 					p.Pages=this;
 					
-					this.PersistToIsolatedStorage(p);
+					this.CacheThisPage(p);
 					index++; // increment the index value for the new insert
 				}
 			}
@@ -947,7 +958,7 @@ namespace DataDynamics.ActiveReports.Document
 				pg.Pages=this;
 				pg.AssignResourcesHandler(Resources);
 				pg.AssignFontsHandler(Fonts);
-				this.PersistToIsolatedStorage(pg);
+				this.CacheThisPage(pg);
 			}
 			OnChangeEvent();
 			return pg;
@@ -1054,15 +1065,16 @@ namespace DataDynamics.ActiveReports.Document
 				retVal.fonts=new FontsCollection();
 				foreach(Font font in fonts)
 				{
-					retVal.fonts.Add(font.Clone() as Font);
+					retVal.fonts.AddUnique(font.Clone() as Font);
 				}
 			}
 			if(this.resources!=null)
 			{
-				retVal.resources=new Resources();
+				retVal.resources=new ResourceTable();
 				foreach(DictionaryEntry ent in resources)
 				{
-					retVal.resources.Add(((Resource)ent.Value).Clone());
+					ResourceItem resource = (ResourceItem)((ResourceItem)ent.Value).Clone();
+					retVal.resources.Add(resource.ResourceId, resource);
 				}
 			}
 			retVal.colPos=colPos;

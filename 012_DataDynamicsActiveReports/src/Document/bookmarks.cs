@@ -92,7 +92,7 @@ namespace DataDynamics.ActiveReports.Document
 				nPageNumber = reader.ReadInt32() + 1; // page numbers are written as zero-based
 				// The older layout keeps the offset as a 16-bit user-unit value, which is
 				// converted to the float screen units held in memory.
-				fOffset = dl.UserToScreenY(reader.ReadInt16());		// offset is data-model screen pixels
+				fOffset = UnitConverter.TwipsToInchesY(reader.ReadInt16());		// offset is data-model screen pixels
 			}
 			else
 			{
@@ -195,7 +195,7 @@ namespace DataDynamics.ActiveReports.Document
 		}
 
 		//--------------------------------------------------------------
-		internal ArrayList GetBookmarks()
+		internal ArrayList RebuildBookmarkCollection()
 		{
 			// The list is rebuilt from scratch on every call, so bookmarks added directly to this
 			// collection are dropped here.
@@ -229,6 +229,20 @@ namespace DataDynamics.ActiveReports.Document
 
 		
 		//--------------------------------------------------------------
+		internal void SortByPageIndex()
+		{
+			this.InnerList.Sort(new PageNumberComparer());
+		}
+
+		private class PageNumberComparer : IComparer
+		{
+			public int Compare(object x, object y)
+			{
+				return ((Bookmark)x).PageNumber.CompareTo(((Bookmark)y).PageNumber);
+			}
+		}
+
+		//--------------------------------------------------------------
 		internal Bookmark GetBookmarkByLabel(string strLabel)
 		{
 			int count = this.Count;
@@ -251,7 +265,7 @@ namespace DataDynamics.ActiveReports.Document
 		{
 			// Rebuilding first makes the tree reflect the pages' current bookmarks, not a stale
 			// list.
-			GetBookmarks();
+			RebuildBookmarkCollection();
 
 			treeView.SuspendLayout();
 

@@ -9,14 +9,17 @@ using System.Windows.Forms;
 
 namespace DataDynamics.ActiveReports.Document
 {
+	using Image = System.Drawing.Image;
 	//	this is the base CanvasItem object, From which all other descend
-	public abstract class CanvasItem : IDisposable, ICloneable
+	public abstract partial class CanvasItem : IDisposable, ICloneable
 	{
 		protected const float SCALE = (float)100;
 
 		protected bool disposed = false;
 
-		protected CanvasType ctType;
+		protected CanvasType type;
+
+		protected bool m_bOwner;
 
 		/// <summary>
 		/// A null search text means no search is in progress; SearchText asks SearchInit to load it
@@ -31,7 +34,7 @@ namespace DataDynamics.ActiveReports.Document
 		protected int nMatchEnd = -1;
 		protected Page page;
 
-		internal static ef helper;
+		internal static TextPainter textPainter;
 		
 		// abstract methods to Clone, Prepare and Paint
 		//--------------------------------------------------------------
@@ -42,7 +45,7 @@ namespace DataDynamics.ActiveReports.Document
 		// constructor
 		internal CanvasItem(CanvasType ctType)
 		{
-			this.ctType = ctType;
+			this.type = ctType;
 		}
 
 		public void Dispose()
@@ -65,6 +68,7 @@ namespace DataDynamics.ActiveReports.Document
 		// property to set page
 		public Page Page
 		{
+			get { return page; }
 			set { page = value; }
 		}
 		
@@ -72,7 +76,7 @@ namespace DataDynamics.ActiveReports.Document
 		// get for enum of this item's CanvasType
 		public CanvasType Type
 		{
-			get { return ctType; }
+			get { return type; }
 		}
 		
 		//--------------------------------------------------------------
@@ -90,13 +94,13 @@ namespace DataDynamics.ActiveReports.Document
 		/// One static rectangle is shared by every item as scratch space for Render, so rendering
 		/// items on more than one thread at the same time would overwrite each other's values.
 		/// </summary>
-		static protected RectangleF rect = System.Drawing.RectangleF.Empty;
+		static protected internal RectangleF drawBounds = System.Drawing.RectangleF.Empty;
 		
 		//--------------------------------------------------------------
 		// override ToString() to tell user something about this object
 		public override string ToString()
 		{
-			return string.Format("Type: {0}", ctType.ToString());
+			return string.Format("Type: {0}", type.ToString());
 		}
 
 		//--------------------------------------------------------------
@@ -205,17 +209,17 @@ namespace DataDynamics.ActiveReports.Document
 		internal virtual void Read(BinaryReader reader, short fileVersion)
 		{
 			// Reads the type tag that Write puts in front of every item.
-			ctType = (CanvasType)(reader.ReadInt16());
+			type = (CanvasType)(reader.ReadInt16());
 		}
 
 		//--------------------------------------------------------------
 		internal virtual void Write(BinaryWriter writer, short fileVersion)
 		{
-			writer.Write((short)ctType);
+			writer.Write((short)type);
 		}
 
 		//--------------------------------------------------------------
-		protected MemoryStream ConvertMetafileToMem(Metafile metafile)
+		protected MemoryStream CreateBitmap(Image image)
 		{
 			// since we will always be rendering the metafile back to the EMF format, 
 			// don't ever store WMF into the stream
@@ -226,7 +230,7 @@ namespace DataDynamics.ActiveReports.Document
 			IntPtr BytesMem = IntPtr.Zero;
 
 			//	get the Enhanced Metafile handle
-			IntPtr hEnhMeta = metafile.GetHenhmetafile();
+			IntPtr hEnhMeta = ((Metafile)image).GetHenhmetafile();
 
 			//	make the external call and get the byte size
 			uint c = GetEnhMetaFileBits(hEnhMeta, Cb, BytesMem);
@@ -247,7 +251,7 @@ namespace DataDynamics.ActiveReports.Document
 		}
 
 		//--------------------------------------------------------------
-		protected MemoryStream ConvertImageToMem(Image image)
+		protected MemoryStream ImageToStream(Image image)
 		{
 			MemoryStream memstrm = new MemoryStream();
 			// JPEG stays JPEG, EMF or WMF is redrawn into an EMF+ dual metafile, and every other
@@ -416,7 +420,7 @@ namespace DataDynamics.ActiveReports.Document
 					break;
 
 				case CanvasType.Extension:
-					canvasItems.Add(Extension.CreateRead(reader, fileVersion));
+					canvasItems.Add(ExtensionItem.CreateRead(reader, fileVersion));
 					break;
 
 				case CanvasType.DrawTextLink:
@@ -465,34 +469,53 @@ namespace DataDynamics.ActiveReports.Document
 
 				case CanvasType.Resource:
 					// Resource items need the document's resource list while they are read.
-					canvasItems.Add(ResourceError.CreateRead(reader, fileVersion, canvasItems.Document.Resources));
+					canvasItems.Add(ResourceItem.ReadResource(reader, fileVersion, canvasItems.Page.Resources));
 					break;
 
 				case CanvasType.Table:
-					canvasItems.Add(Table.CreateRead(reader, fileVersion));
+					ReadTable(reader, fileVersion, canvasItems);
 					break;
 
 				case CanvasType.ControlInfo:
-					canvasItems.Add(ControlInfo.Read(reader, fileVersion));
+					canvasItems.Add(ControlInfo.ReadControlInfo(reader, fileVersion));
 					break;
 
 				case CanvasType.ControlInfoEnd:
-					canvasItems.Add(ControlInfoEnd.Read(reader, fileVersion));
+					canvasItems.Add(ControlInfoEnd.ReadControlInfoEnd(reader, fileVersion));
 					break;
 
 				case CanvasType.SectionInfo:
-					canvasItems.Add(SectionInfo.Read(reader, fileVersion));
+					canvasItems.Add(SectionInfo.ReadSectionInfo(reader, fileVersion));
 					break;
 
 				case CanvasType.SectionInfoEnd:
-					canvasItems.Add(SectionInfoEnd.Read(reader, fileVersion));
+					canvasItems.Add(SectionInfoEnd.ReadSectionInfoEnd(reader, fileVersion));
 					break;
 								
 				case CanvasType.VerticalText:
 					canvasItems.Add(VerticalText.CreateRead(reader, fileVersion));
 					break;
+
+				case CanvasType.EvaluationStart:
+					canvasItems.Add(EvaluationStart.ReadEvaluationStart(reader, fileVersion));
+					break;
+
+				case CanvasType.EvaluationEnd:
+					canvasItems.Add(EvaluationEnd.ReadEvaluationEnd(reader, fileVersion));
+					break;
+
+				case CanvasType.SetCharacterSpacing:
+					canvasItems.Add(SetCharacterSpacing.CreateRead(reader, fileVersion));
+					break;
+
+				case CanvasType.SetLineSpacing:
+					canvasItems.Add(SetLineSpacing.CreateRead(reader, fileVersion));
+					break;
 			}
 		}
+
+		// Table items are read by Table.cs (tables need the table layout classes).
+		static partial void ReadTable(BinaryReader reader, short fileVersion, CanvasItemCollection canvasItems);
 
 		//--------------------------------------------------------------
 		object ICloneable.Clone()

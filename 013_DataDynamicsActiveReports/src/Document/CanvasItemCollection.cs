@@ -87,23 +87,23 @@ namespace DataDynamics.ActiveReports.Document
 						// width is used.
 						if(w <= 0f) w = page.Width;						
 						TextPainter st = new TextPainter();
-						st.jpt = evalmessage; 			
+						st.Text = evalmessage; 			
 						Font font = new Font("Arial",9);
-						st.cwt(0, st.jpt.Length, font, System.Drawing.Color.Red);
-						st.jpu = TextAlignment.Left;
-						st.jpr = true;
-						st.cvp = 0;
-						st.jpp = true;
+						st.appendText(0, st.Text.Length, font, System.Drawing.Color.Red);
+						st.align = TextAlignment.Left;
+						st.wordWrap = true;
+						st.angle = 0;
+						st.measureOnly = true;
 
 						RectangleF layout = new RectangleF( 1f, th, w, h );
 						// The screen context is used only for measuring the wrapped lines.
 						Graphics graphics = Graphics.FromHwnd(System.IntPtr.Zero);
 						if ( graphics != null )
 						{							
-							st.cxd( new RenderSurface(graphics), layout.Width );
+							st.Measure( new RenderSurface(graphics), layout.Width );
 							graphics.Dispose();
 						}
-						string[] lines = st.cxb();
+						string[] lines = st.GetLines();
 						if ( lines == null )
 							lines = new string[0];
 						float num1 = layout.Top;
@@ -111,9 +111,9 @@ namespace DataDynamics.ActiveReports.Document
 
 						// Taller text is moved up by its own height. For example, height 11 and
 						// measured 0.8 give top 10 − 0.8 = 9.2.
-						if(st.cwb.Height > h)
+						if(st.textSize.Height > h)
 						{
-							h = st.cwb.Height;
+							h = st.textSize.Height;
 							num1 = num1-h;
 							if(num1 <= 0f) num1 = 0f;
 						}
@@ -124,7 +124,7 @@ namespace DataDynamics.ActiveReports.Document
 						if (font != null)
 							font.Dispose();
 						font = null;
-						page.cnl();
+						page.ResetState();
 					}
 				}   
 			}
@@ -142,6 +142,11 @@ namespace DataDynamics.ActiveReports.Document
 				CanvasItem item = items[index];
 				List.Add( item );
 			}
+		}
+
+		public int IndexOf( CanvasItem item )
+		{
+			return List.IndexOf( item );
 		}
 
 		[EditorBrowsable( EditorBrowsableState.Never )]

@@ -196,13 +196,13 @@ namespace DataDynamics.ActiveReports.Document
 		internal bool WriteCellsXml(XmlElement cellsNode)
 		{
             int count = Count;
-            XmlAttributes.SetAttribValue(cellsNode,"CellCount", count);
+            XmlAttributeHelper.SetIntAttribute(cellsNode,"CellCount", count);
             for (int i = 0; i < count; i++)
             {
                 XmlElement cellNode = cellsNode.OwnerDocument.CreateElement("Cell" + i.ToString());
                 cellsNode.AppendChild(cellNode);
                 ILayoutItem cell = List[i] as ILayoutItem;
-                XmlAttributes.SetAttrib(cellNode, "CellFullName", cell.GetType().FullName);
+                XmlAttributeHelper.SetStringAttribute(cellNode, "CellFullName", cell.GetType().FullName);
                 cell.WriteXml(cellNode);
             }
             return true;
@@ -219,11 +219,11 @@ namespace DataDynamics.ActiveReports.Document
             List.Clear();
             if (m_asm == null) m_asm = System.Reflection.Assembly.GetAssembly(GetType());
             int count = 0;
-            XmlAttributes.GetAttribValue(cellsNode, "CellCount", ref count);
+            XmlAttributeHelper.TryGetIntAttribute(cellsNode, "CellCount", ref count);
             XmlNode cellNode = cellsNode.FirstChild;
             for (int i = 0; i < count; ++i)
             {
-                XmlAttributes.GetAttrib(cellNode, "CellFullName", ref cellFullName);
+                XmlAttributeHelper.TryGetStringAttribute(cellNode, "CellFullName", ref cellFullName);
                 ILayoutItem cell = CreateItem<ILayoutItem>(cellFullName);
                 cell.ReadXml(cellNode);
                 List.Add(cell);

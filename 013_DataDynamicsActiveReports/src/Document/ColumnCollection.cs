@@ -89,7 +89,7 @@ namespace DataDynamics.ActiveReports.Document
         internal bool WriteColumnsXml(XmlElement columnsNode)
         {
             int count = Count;
-            XmlAttributes.SetAttribValue(columnsNode, "ColumnCount", count);
+            XmlAttributeHelper.SetIntAttribute(columnsNode, "ColumnCount", count);
             for (int i = 0; i < count; i++)
             {
                 XmlElement columnNode = columnsNode.OwnerDocument.CreateElement("Column" + i.ToString());
@@ -108,7 +108,7 @@ namespace DataDynamics.ActiveReports.Document
         {
             List.Clear();
             int columnCount = 0;
-            XmlAttributes.GetAttribValue(columnsNode, "ColumnCount", ref columnCount);
+            XmlAttributeHelper.TryGetIntAttribute(columnsNode, "ColumnCount", ref columnCount);
             XmlNode columnNode = columnsNode.FirstChild;
             for (int i = 0; i < columnCount; ++i)
             {

@@ -97,8 +97,8 @@ namespace DataDynamics.ActiveReports.Document
 		/// Holds a reference to the state of the document while it is loading.
 		/// This is used in conjuction with the asynchronous loading process.
 		/// </summary>
-		private ElementKind eAsynchronousLoadState = 
-			ElementKind.Completed;
+		private LoadState eAsynchronousLoadState = 
+			LoadState.Done;
 
 		/// <summary>
 		/// Indicates whether documents cache to disk.  True means that the pages cache
@@ -517,7 +517,7 @@ namespace DataDynamics.ActiveReports.Document
 					dataLoader.DownloadError += new UrlErrorEventHandler(dataLoader_DownloadError);
 
 					// Setting Starting makes the first DataAvailable callback begin a fresh load.
-					AsynchronousLoadState = ElementKind.Starting;
+					AsynchronousLoadState = LoadState.Starting;
 
 
 					dataLoader.StartDownload(strUrl);
@@ -1260,7 +1260,7 @@ namespace DataDynamics.ActiveReports.Document
 		/// <summary>
 		/// Holds the state of the asynchronous load operation.
 		/// </summary>
-		internal ElementKind AsynchronousLoadState
+		internal LoadState AsynchronousLoadState
 		{
 			get {return eAsynchronousLoadState;}
 			set {eAsynchronousLoadState = value;}
@@ -1438,7 +1438,7 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				// A new load cancels any URL download still in progress, so two loads do not fill
 				// the same pages.
-				if (this.eAsynchronousLoadState != ElementKind.Completed && this.dataLoader != null)
+				if (this.eAsynchronousLoadState != LoadState.Done && this.dataLoader != null)
 					this.dataLoader.Cancel ();
 
 				this.StartLoadProcess();
@@ -1472,7 +1472,7 @@ namespace DataDynamics.ActiveReports.Document
 					FileIOPermission fiop = new FileIOPermission(FileIOPermissionAccess.Read,fi.FullName);
 					fiop.Demand();
 
-					if (this.eAsynchronousLoadState != ElementKind.Completed && this.dataLoader != null)
+					if (this.eAsynchronousLoadState != LoadState.Done && this.dataLoader != null)
 						this.dataLoader.Cancel ();
 				
 					this.StartLoadProcess();
@@ -1543,7 +1543,7 @@ namespace DataDynamics.ActiveReports.Document
 					switch (this.eAsynchronousLoadState)
 					{
 							// Start the load process.
-						case ElementKind.Starting:
+						case LoadState.Starting:
 							// Starting clears the pages and then hands the reader to the page
 							// loader, which advances eAsynchronousLoadState through the opening
 							// states as data arrives.
@@ -1555,7 +1555,7 @@ namespace DataDynamics.ActiveReports.Document
 								this.streamReader = new BinaryReader(stream, Encoding.Unicode);
 
 								// Go to open the document
-								this.eAsynchronousLoadState = ElementKind.Opening;
+								this.eAsynchronousLoadState = LoadState.Start;
 
 								// Now continue on to open the document.
 								bContinue = this.Pages.LoadFromBinary( this.streamReader, bComplete,
@@ -1563,27 +1563,27 @@ namespace DataDynamics.ActiveReports.Document
 							}
 							else
 							{
-								this.eAsynchronousLoadState = ElementKind.Completed;
+								this.eAsynchronousLoadState = LoadState.Done;
 							}
 
 							break;
 						
 							// Let the Page's deserialize process fall thru these cases 
 							// until deserialization is complete
-						case ElementKind.Opening:
-						case ElementKind.OpeningInternalStubs:
-						case ElementKind.OpeningPages:
-						case ElementKind.OpeningPageBins:
-						case ElementKind.OpeningPageImages:
-						case ElementKind.OpeningBookmarks:
-						case ElementKind.OpeningFonts:
-						case ElementKind.ClosingDeserialize:
+						case LoadState.Start:
+						case LoadState.FileVersion:
+						case LoadState.PageCount:
+						case LoadState.PageFonts:
+						case LoadState.PageResources:
+						case LoadState.PageSize:
+						case LoadState.Page:
+						case LoadState.BookmarkSignal:
 
 							bContinue = this.Pages.LoadFromBinary( this.streamReader, bComplete,
 								ref this.eAsynchronousLoadState);
 
 							// Deserialization is complete
-							if (ElementKind.Completed == this.eAsynchronousLoadState)
+							if (LoadState.Done == this.eAsynchronousLoadState)
 							{
 								// When the loader reports Completed the loop runs once more so the
 								// Completed case closes the reader and ends the load.
@@ -1592,19 +1592,19 @@ namespace DataDynamics.ActiveReports.Document
 							break;
 
 							// All Pages allocated. Continue deserializing bins and images
-						case ElementKind.OpeningImages:
+						case LoadState.Bookmarks:
 
 							bContinue = this.Pages.LoadFromBinary( this.streamReader, bComplete,
 								ref this.eAsynchronousLoadState);
 
-							if (ElementKind.Completed == this.eAsynchronousLoadState)
+							if (LoadState.Done == this.eAsynchronousLoadState)
 							{
 								bContinue = true;
 							}
 
 							break;
 
-						case ElementKind.Completed:
+						case LoadState.Done:
 							this.streamReader.Close();
 							this.streamReader = null;
 							this.EndLoadProcess();
@@ -1786,7 +1786,7 @@ namespace DataDynamics.ActiveReports.Document
 		/// <summary>
 		/// Raised when the document is about to switch between InProgress states.
 		/// </summary>
-		internal event CellEventHandler InProgressChanged;
+		internal event InProgressChangedHandler InProgressChanged;
 
 		/// <summary>
 		/// Method which raises the InProgressChanged event.
@@ -1803,7 +1803,7 @@ namespace DataDynamics.ActiveReports.Document
 		/// <summary>
 		/// Rasied when the current page is changed by navigation up or down the current viewer page.
 		/// </summary>
-		internal event ExportEventHandler CurrentPageChanged;
+		internal event CurrentPageChangedEventHandler CurrentPageChanged;
 
 		/// <summary>
 		/// Method which raises the CurrentPageChanged event.

@@ -189,15 +189,15 @@ namespace DataDynamics.ActiveReports.Document
 		/// </summary>
 		internal override void SearchInit(bool reverse)
 		{
-			m_strM = strText;
+			strSearchText = strText;
 			if(!reverse)
 			{
-				m_iIndex = 0;
+				nSearchPos = 0;
 			}
 			else//如果是反向查找,设置初始查找位置
 			{
 				// Reverse search begins at the last character; empty text gives -1.
-				m_iIndex = strText.Length-1;
+				nSearchPos = strText.Length-1;
 			}
 		}
 
@@ -215,24 +215,24 @@ namespace DataDynamics.ActiveReports.Document
                     bg = this.Page.Pages.Document.UserPreferences.SearchResultsBackColor;
                 }
 
-				rcText.X = context.origin.X + x; // use page coordinates
-				rcText.Y = context.origin.Y + y; // use page coordinates
-				rcText.Width = m_iWidth;
-				rcText.Height = m_iHeight;
+				drawBounds.X = context.origin.X + x; // use page coordinates
+				drawBounds.Y = context.origin.Y + y; // use page coordinates
+				drawBounds.Width = m_iWidth;
+				drawBounds.Height = m_iHeight;
 
 				// MeasureString returns device units, so dividing by DPI gives inches; at 96 DPI a
 				// 192-pixel width is 2 inches.
 				SizeF sf = context.Graphics.MeasureString(strText, context.state.font);
 				// The box only grows to fit the text and never shrinks below the stored size.
-				rcText.Width = Math.Max( rcText.Width, sf.Width / context.Graphics.DpiX );
-				rcText.Height = Math.Max( rcText.Height, sf.Height / context.Graphics.DpiY );
+				drawBounds.Width = Math.Max( drawBounds.Width, sf.Width / context.Graphics.DpiX );
+				drawBounds.Height = Math.Max( drawBounds.Height, sf.Height / context.Graphics.DpiY );
 
 				TextAlignment align = context.state.textAlign;
 				if (align == TextAlignment.Right )
 				{
 					// If the box grew wider, right-aligned text keeps its right edge and extends
 					// leftwards.
-					rcText.X = rcText.Right - rcText.Width;
+					drawBounds.X = drawBounds.Right - drawBounds.Width;
 				}
 
                 if (textPainter == null)
@@ -249,28 +249,28 @@ namespace DataDynamics.ActiveReports.Document
                 textPainter.EnableVerticalFlow = context.state.verticalFlow;
 
                 // search
-                if (-1 != this.iFind)
+                if (-1 != this.nMatchStart)
                 {
                     textPainter.search = true;
-                    if (0 == this.iFind)
+                    if (0 == this.nMatchStart)
                     {
                         // Only the matched run gets the search fore and back colours; the rest
                         // uses the context fore colour.
-                        textPainter.appendText(0, this.iFindLength, context.state.font, fg, bg);
-                        textPainter.appendText(this.iFindLength, strText.Length, context.state.font, context.ForeColor);
+                        textPainter.appendText(0, this.nMatchEnd, context.state.font, fg, bg);
+                        textPainter.appendText(this.nMatchEnd, strText.Length, context.state.font, context.ForeColor);
                     }
-                    else if (this.iFind + this.iFindLength == strText.Length)
+                    else if (this.nMatchStart + this.nMatchEnd == strText.Length)
                     {
-                        textPainter.appendText(0, strText.Length - this.iFindLength, context.state.font, context.ForeColor);
-                        // The match starts at iFind, which equals strText.Length minus iFindLength
+                        textPainter.appendText(0, strText.Length - this.nMatchEnd, context.state.font, context.ForeColor);
+                        // The match starts at nMatchStart, which equals strText.Length minus nMatchEnd
                         // in this branch.
-                        textPainter.appendText(this.iFind, strText.Length, context.state.font, fg, bg);
+                        textPainter.appendText(this.nMatchStart, strText.Length, context.state.font, fg, bg);
                     }
                     else
                     {
-                        textPainter.appendText(0, this.iFind, context.state.font, context.ForeColor);
-                        textPainter.appendText(this.iFind, this.iFind + this.iFindLength, context.state.font, fg, bg);
-                        textPainter.appendText(this.iFind + this.iFindLength, strText.Length, context.state.font, context.ForeColor);
+                        textPainter.appendText(0, this.nMatchStart, context.state.font, context.ForeColor);
+                        textPainter.appendText(this.nMatchStart, this.nMatchStart + this.nMatchEnd, context.state.font, fg, bg);
+                        textPainter.appendText(this.nMatchStart + this.nMatchEnd, strText.Length, context.state.font, context.ForeColor);
                     }
                 }
                 else
@@ -278,7 +278,7 @@ namespace DataDynamics.ActiveReports.Document
                     textPainter.appendText(0, strText.Length, context.state.font, context.ForeColor);
                 }
                 
-                textPainter.Render(context.surface, rcText);
+                textPainter.Render(context.surface, drawBounds);
                 // Reset empties the painter's runs so the next render starts clean.
                 textPainter.Reset();               
 			}

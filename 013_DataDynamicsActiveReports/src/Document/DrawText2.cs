@@ -329,14 +329,14 @@ namespace DataDynamics.ActiveReports.Document
         //这里初始化变量 
         internal override void SearchInit(bool reverse)
         {
-            m_strM = orgText;
+            strSearchText = orgText;
             if (!reverse)
             {
-                m_iIndex = 0;
+                nSearchPos = 0;
             }
             else//如果是反向查找,设置初始查找位置
             {
-                m_iIndex = orgText.Length - 1;
+                nSearchPos = orgText.Length - 1;
             }
         }
 
@@ -370,7 +370,7 @@ namespace DataDynamics.ActiveReports.Document
                     // drawing.
                     lock (textPainter)
                     {
-                        textPainter.angle = (float) context.state.angle;
+                        textPainter.angle = (float) context.TextAngle;
                         textPainter.wordWrap = context.state.wordWrap;
                         textPainter.align = context.state.textAlign;
                         textPainter.valign = context.state.verticalAlign;
@@ -385,10 +385,10 @@ namespace DataDynamics.ActiveReports.Document
                         textPainter.Reset();
                     }
                 }
-				rcText.X = context.origin.X + x; // use page coordinates
-				rcText.Y = context.origin.Y + y; // use page coordinates
-				rcText.Width = m_iWidth;
-				rcText.Height = m_iHeight;
+				drawBounds.X = context.origin.X + x; // use page coordinates
+				drawBounds.Y = context.origin.Y + y; // use page coordinates
+				drawBounds.Width = m_iWidth;
+				drawBounds.Height = m_iHeight;
 
                 if (textPainter == null)
                     textPainter = new TextPainter();
@@ -407,24 +407,24 @@ namespace DataDynamics.ActiveReports.Document
                     textPainter.EnableVerticalFlow = context.state.verticalFlow;
                 
                     // search
-                    if (-1 != this.iFind)
+                    if (-1 != this.nMatchStart)
                     {
                         textPainter.search = true;
-                        if (0 == this.iFind)
+                        if (0 == this.nMatchStart)
                         {
-                            textPainter.appendText(0, this.iFindLength, context.state.font, fg, bg);
-                            textPainter.appendText(this.iFindLength, text.Length, context.state.font,context.ForeColor);
+                            textPainter.appendText(0, this.nMatchEnd, context.state.font, fg, bg);
+                            textPainter.appendText(this.nMatchEnd, text.Length, context.state.font,context.ForeColor);
                         }
-                        else if (this.iFind + this.iFindLength == text.Length)
+                        else if (this.nMatchStart + this.nMatchEnd == text.Length)
                         {
-                            textPainter.appendText(0, text.Length - this.iFindLength, context.state.font, context.ForeColor);
-                            textPainter.appendText(this.iFind, text.Length, context.state.font,fg,bg);
+                            textPainter.appendText(0, text.Length - this.nMatchEnd, context.state.font, context.ForeColor);
+                            textPainter.appendText(this.nMatchStart, text.Length, context.state.font,fg,bg);
                         }
                         else
                         {
-                            textPainter.appendText(0, this.iFind, context.state.font, context.ForeColor);
-                            textPainter.appendText(this.iFind, this.iFind + this.iFindLength, context.state.font,fg,bg);
-                            textPainter.appendText(this.iFind + this.iFindLength, text.Length, context.state.font,context.ForeColor);
+                            textPainter.appendText(0, this.nMatchStart, context.state.font, context.ForeColor);
+                            textPainter.appendText(this.nMatchStart, this.nMatchStart + this.nMatchEnd, context.state.font,fg,bg);
+                            textPainter.appendText(this.nMatchStart + this.nMatchEnd, text.Length, context.state.font,context.ForeColor);
                         }
                     }
                     else
@@ -433,7 +433,7 @@ namespace DataDynamics.ActiveReports.Document
                     }
                     // Clears any measure-only state so this pass actually draws.
                     textPainter.measureOnly = false;
-                    textPainter.Render(context.surface, rcText);
+                    textPainter.Render(context.surface, drawBounds);
                     textPainter.Reset();
                 }
 			}

@@ -382,11 +382,11 @@ namespace DataDynamics.ActiveReports.Document
 		{
 			// Search runs over the joined text, so hit positions index into this.text including
 			// newlines.
-			base.searchText = this.text;
+			base.strSearchText = this.text;
 			if ( !reverse )
-				base.searchPosition = 0;
+				base.nSearchPos = 0;
 			else
-				base.searchPosition = base.searchText.Length - 1;
+				base.nSearchPos = base.strSearchText.Length - 1;
 		}
 
 		#endregion
@@ -422,88 +422,84 @@ namespace DataDynamics.ActiveReports.Document
 				Font newFont;
 
 				// This dereferences page.Pages outside the null check above.
-				if ( this.page.Pages.Document.UserPreferences.HyperLinkUnderline != context.state.Font.Underline )
+				if ( this.page.Pages.Document.UserPreferences.HyperLinkUnderline != context.state.font.Underline )
 				{
 					// if not same, need to build a new base
-					FontStyle fsNew = context.state.Font.Style;
+					FontStyle fsNew = context.state.font.Style;
 					// Only adds underline; a preference for no underline on an underlined font
 					// still produces an underline.
 					fsNew |= FontStyle.Underline;
 					// important to have a new object extracted from the base
-					newFont = new Font( context.state.Font, fsNew );
+					newFont = new Font( context.state.font, fsNew );
 				}
 				else
 				{
-					newFont = context.state.Font;
+					newFont = context.state.font;
 				}
 
 				// get bounds to use in API draw
-				CanvasItem.drawBounds.X = context.origin.X + this.Left;
-				CanvasItem.drawBounds.Y = context.origin.Y + this.Top;
-				CanvasItem.drawBounds.Width = this.Width;
-				CanvasItem.drawBounds.Height = this.Height;
+				drawBounds.X = context.origin.X + this.Left;
+				drawBounds.Y = context.origin.Y + this.Top;
+				drawBounds.Width = this.Width;
+				drawBounds.Height = this.Height;
 
 				// create measurement object
 				if ( CanvasItem.textPainter == null )
 					CanvasItem.textPainter = new TextPainter();
 
 				// set options
-				CanvasItem.textPainter.Printing = context.Printing;
-				CanvasItem.textPainter.Angle = context.TextAngle;
+				CanvasItem.textPainter.isPrinting = context.Printing;
+				CanvasItem.textPainter.angle = context.TextAngle;
 
 				// get default things from graphics object
-				CanvasItem.textPainter.Alignment = context.state.Alignment;
-				CanvasItem.textPainter.VerticalAlignment = context.state.VerticalAlignment;
-				CanvasItem.textPainter.WordWrap = context.state.WordWrap;
-				CanvasItem.textPainter.LineSpacing = context.state.LineSpacing;
+				CanvasItem.textPainter.align = context.state.textAlign;
+				CanvasItem.textPainter.valign = context.state.verticalAlign;
+				CanvasItem.textPainter.wordWrap = context.state.wordWrap;
+				CanvasItem.textPainter.lineSpacing = context.state.lineSpacing;
 
 				CanvasItem.textPainter.Text = this.text;
-				// Draw flags
-				CanvasItem.textPainter.DrawFlags = context.state.DrawFlags;
-				CanvasItem.textPainter.StyleFlags = context.state.StyleFlags;
-				CanvasItem.textPainter.FormatFlags = context.state.FormatFlags;
 
-				// A hitStart of -1 means no search hit on this item.
-				if ( hitStart != -1 )
+				// A nMatchStart of -1 means no search hit on this item.
+				if ( nMatchStart != -1 )
 				{
 					// draw text in pieces with specific colors to show search hit
-					CanvasItem.textPainter.MultiColor = true;
+					CanvasItem.textPainter.search = true;
 
 					// A hit at the start and a hit at the end can both add ranges for the same
 					// text.
-					if ( hitStart == 0 )
+					if ( nMatchStart == 0 )
 					{
 						// add selected search text (found)
-						CanvasItem.textPainter.AddRange( 0, hitLength, newFont, foreBW, backBW );
+						CanvasItem.textPainter.appendText( 0, nMatchEnd, newFont, foreBW, backBW );
 						// add second portion of text (not found)
-						CanvasItem.textPainter.AddRange( hitLength, text.Length, newFont, fore, back );
+						CanvasItem.textPainter.appendText( nMatchEnd, text.Length, newFont, fore, back );
 					}
 
-					if ( hitStart + hitLength == text.Length )
+					if ( nMatchStart + nMatchEnd == text.Length )
 					{
-						CanvasItem.textPainter.AddRange( 0, text.Length - hitLength, newFont, fore, back );
-						CanvasItem.textPainter.AddRange( hitStart, text.Length, newFont, foreBW, backBW );
+						CanvasItem.textPainter.appendText( 0, text.Length - nMatchEnd, newFont, fore, back );
+						CanvasItem.textPainter.appendText( nMatchStart, text.Length, newFont, foreBW, backBW );
 					}
 					else
 					{
 						// add first portion of text (not found)
-						CanvasItem.textPainter.AddRange( 0, hitStart, context.state.Font, fore, back );
+						CanvasItem.textPainter.appendText( 0, nMatchStart, context.state.font, fore, back );
 
 						// add selected search text (found)
-						CanvasItem.textPainter.AddRange( hitStart, hitStart + hitLength, newFont, foreBW, backBW );
+						CanvasItem.textPainter.appendText( nMatchStart, nMatchStart + nMatchEnd, newFont, foreBW, backBW );
 
 						// add second portion of text (not found)
-						CanvasItem.textPainter.AddRange( hitStart + this.hitLength, text.Length, newFont, fore, back );
+						CanvasItem.textPainter.appendText( nMatchStart + this.nMatchEnd, text.Length, newFont, fore, back );
 					}
 				}
 				else
 				{
 					// draw entire text using existing font but new color
-					CanvasItem.textPainter.AddRange( 0, text.Length, newFont, fore, back );
+					CanvasItem.textPainter.appendText( 0, text.Length, newFont, fore, back );
 				}
 
 				// finalize diaplay level information and draw
-				CanvasItem.textPainter.Draw( context.surface, CanvasItem.drawBounds );
+				CanvasItem.textPainter.Render( context.surface, drawBounds );
 
 				CanvasItem.textPainter.Reset();
 			}

@@ -104,29 +104,29 @@ namespace DataDynamics.ActiveReports.Document
 				{
 					// Printing uses hundredths of an inch; on screen the values are scaled by the
 					// device DPI.
-					bk.X = 100F * (context.origin.X+this.m_left);
-					bk.Y = 100F * (context.origin.Y+this.m_top);
-					bk.Width = 100F*(this.m_width);
-					bk.Height = 	100F*(this.m_height);
+					drawBounds.X = 100F * (context.origin.X+this.m_left);
+					drawBounds.Y = 100F * (context.origin.Y+this.m_top);
+					drawBounds.Width = 100F*(this.m_width);
+					drawBounds.Height = 	100F*(this.m_height);
 				}
 				else
 				{
-					bk.X = context.Graphics.DpiX * (context.origin.X+this.m_left);
-					bk.Y = context.Graphics.DpiY * (context.origin.Y+this.m_top);
-					bk.Width = context.Graphics.DpiX * (this.m_width);
-					bk.Height = 	context.Graphics.DpiY * (this.m_height);
+					drawBounds.X = context.Graphics.DpiX * (context.origin.X+this.m_left);
+					drawBounds.Y = context.Graphics.DpiY * (context.origin.Y+this.m_top);
+					drawBounds.Width = context.Graphics.DpiX * (this.m_width);
+					drawBounds.Height = 	context.Graphics.DpiY * (this.m_height);
 				}
 
 				// The fill comes before the outline so the outline stays on top.
 				if (!context.BackStyleTransparent)
-					context.Graphics.FillEllipse(context.Brush,bk.X,bk.Y,bk.Width,bk.Height);
+					context.Graphics.FillEllipse(context.Brush,drawBounds.X,drawBounds.Y,drawBounds.Width,drawBounds.Height);
 
 				if (!context.PenStyleTransparent)
 				{
 					// An inset pen keeps the outline inside the bounds; Center is restored
 					// afterwards because the pen is shared by later items.
 					context.Pen.Alignment = PenAlignment.Inset;
-					context.Graphics.DrawEllipse(context.Pen,bk.X,bk.Y,bk.Width,bk.Height);
+					context.Graphics.DrawEllipse(context.Pen,drawBounds.X,drawBounds.Y,drawBounds.Width,drawBounds.Height);
 					context.Pen.Alignment = PenAlignment.Center;
 				}
 			}

@@ -7,10 +7,11 @@ using System.ComponentModel;
 
 namespace DataDynamics.ActiveReports.Document
 {
+	using Image = System.Drawing.Image;
 	/// <summary>
 	/// Metafile image item
 	/// </summary>
-	public class EnhMeta : CanvasItem, IPageNumbered
+	public class EnhMeta : CanvasItem, IResource
 	{
 		#region Data members
 
@@ -93,15 +94,25 @@ namespace DataDynamics.ActiveReports.Document
 		/// <summary>
 		/// Adds to resource table
 		/// </summary>
+		/// <summary>
+		/// Metafiles of files before format 4 are stored inside the item; they move to the
+		/// document resources so that the page saves them in the current format.
+		/// </summary>
+		internal void UpgradeMetafileResolutions()
+		{
+			if ( image != null && page != null )
+				RegisterResource();
+		}
+
 		internal void RegisterResource()
 		{
 			// Identical images share a single resource, and reusing one records another reference
 			// on the page.
-			ResourceItem resource = this.page.Resources.FindResource( image, true );
+			ResourceItem resource = this.page.Resources.FindImageResource( image, true );
 			if ( resource == null )
 			{
-				resource = this.page.Resources.CreateResource( image );
-				this.page.AddResource( resource );
+				resource = this.page.Resources.CreateImageResource( image );
+				this.page.AddResourceItem( resource );
 			}
 			else
 			{
@@ -390,24 +401,24 @@ namespace DataDynamics.ActiveReports.Document
 					// The print dc is mapped with MM_LOMETRIC
 					// The high level print code thinks we're passing in three-hundredths of an inch, but really
 					// we're passing in hundredths of a millimeter
-					CanvasItem.drawBounds.X = 100 * ( context.origin.X + left );
-					CanvasItem.drawBounds.Y = 100 * ( context.origin.Y + top );
-					CanvasItem.drawBounds.Width = 100 * width;
-					CanvasItem.drawBounds.Height = 100 * height;
+					drawBounds.X = 100 * ( context.origin.X + left );
+					drawBounds.Y = 100 * ( context.origin.Y + top );
+					drawBounds.Width = 100 * width;
+					drawBounds.Height = 100 * height;
 				}
 				else
 				{
-					CanvasItem.drawBounds.X = context.Graphics.DpiX * ( context.origin.X + left );
-					CanvasItem.drawBounds.Y = context.Graphics.DpiY * ( context.origin.Y + top );
-					CanvasItem.drawBounds.Width = context.Graphics.DpiX * width;
-					CanvasItem.drawBounds.Height = context.Graphics.DpiY * height;
+					drawBounds.X = context.Graphics.DpiX * ( context.origin.X + left );
+					drawBounds.Y = context.Graphics.DpiY * ( context.origin.Y + top );
+					drawBounds.Width = context.Graphics.DpiX * width;
+					drawBounds.Height = context.Graphics.DpiY * height;
 				}
 
 				// Through the property so a resource-backed image is loaded; the field is drawn
 				// afterwards.
 				if ( Image != null )
 				{
-					context.Graphics.DrawImage( image, CanvasItem.drawBounds );
+					context.Graphics.DrawImage( image, drawBounds );
 				}
 			}
 				// Driver hasn't been initialized
@@ -444,7 +455,7 @@ namespace DataDynamics.ActiveReports.Document
 				// resource.
 				if ( image == null )
 				{
-					ResourceItem rtResource = page.Resources.GetResource( resourceId );
+					ResourceItem rtResource = page.Resources.FindImageResource( resourceId );
 					if ( rtResource != null )
 						image = rtResource.Resource as Image;
 				}

@@ -6,10 +6,11 @@ using System.ComponentModel;
 
 namespace DataDynamics.ActiveReports.Document
 {
+	using Image = System.Drawing.Image;
 	/// <summary>
 	/// Linked metafile image item
 	/// </summary>
-	public class EnhMetaLink : LinkItem, IPageNumbered
+	public class EnhMetaLink : LinkItem, IResource
 	{
 		#region Data members
 
@@ -85,13 +86,23 @@ namespace DataDynamics.ActiveReports.Document
 		/// <summary>
 		/// Adds to resource table
 		/// </summary>
+		/// <summary>
+		/// Metafiles of files before format 4 are stored inside the item; they move to the
+		/// document resources so that the page saves them in the current format.
+		/// </summary>
+		internal void UpgradeMetafileResolutions()
+		{
+			if ( image != null && page != null )
+				RegisterResource();
+		}
+
 		internal void RegisterResource()
 		{
-			ResourceItem resource = this.page.Resources.FindResource( image, true );
+			ResourceItem resource = this.page.Resources.FindImageResource( image, true );
 			if ( resource == null )
 			{
-				resource = this.page.Resources.CreateResource( image );
-				this.page.AddResource( resource );
+				resource = this.page.Resources.CreateImageResource( image );
+				this.page.AddResourceItem( resource );
 			}
 			else
 			{
@@ -329,23 +340,23 @@ namespace DataDynamics.ActiveReports.Document
 					// The print dc is mapped with MM_LOMETRIC
 					// The high level print code thinks we're passing in three-hundredths of an inch, but really
 					// we're passing in hundredths of a millimeter
-					CanvasItem.drawBounds.X = 100 * ( context.origin.X + this.Left );
-					CanvasItem.drawBounds.Y = 100 * ( context.origin.Y + this.Top );
-					CanvasItem.drawBounds.Width = 100 * this.Width;
-					CanvasItem.drawBounds.Height = 100 * this.Height;
+					drawBounds.X = 100 * ( context.origin.X + this.Left );
+					drawBounds.Y = 100 * ( context.origin.Y + this.Top );
+					drawBounds.Width = 100 * this.Width;
+					drawBounds.Height = 100 * this.Height;
 				}
 				else
 				{
-					CanvasItem.drawBounds.X = context.Graphics.DpiX * ( context.origin.X + this.Left );
-					CanvasItem.drawBounds.Y = context.Graphics.DpiY * ( context.origin.Y + this.Top );
-					CanvasItem.drawBounds.Width = context.Graphics.DpiX * this.Width;
-					CanvasItem.drawBounds.Height = context.Graphics.DpiY * this.Height;
+					drawBounds.X = context.Graphics.DpiX * ( context.origin.X + this.Left );
+					drawBounds.Y = context.Graphics.DpiY * ( context.origin.Y + this.Top );
+					drawBounds.Width = context.Graphics.DpiX * this.Width;
+					drawBounds.Height = context.Graphics.DpiY * this.Height;
 				}
 
 				if ( Image != null )
 				{
-					context.Graphics.DrawImage( this.image, CanvasItem.drawBounds.X, CanvasItem.drawBounds.Y, CanvasItem.drawBounds.Width,
-						CanvasItem.drawBounds.Height );
+					context.Graphics.DrawImage( this.image, drawBounds.X, drawBounds.Y, drawBounds.Width,
+						drawBounds.Height );
 				}
 			}
 				// Driver hasn't been initialized
@@ -374,7 +385,7 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				if (image == null)
 				{
-					ResourceItem rtResource = page.Resources.GetResource( this.resourceId );
+					ResourceItem rtResource = page.Resources.FindImageResource( this.resourceId );
 					if ( rtResource != null )
 						image = rtResource.Resource as Image;
 				}

@@ -105,22 +105,22 @@ namespace DataDynamics.ActiveReports.Document
 				{
 					// Printing uses hundredths of an inch; width and height scale without the
 					// origin because they are sizes.
-					bk.X = 100F*(context.origin.X+this.m_left);
-					bk.Y = 100F*(context.origin.Y+this.m_top);
-					bk.Width = 100F*(this.m_width);
-					bk.Height = 100F*(this.m_height);
+					drawBounds.X = 100F*(context.origin.X+this.m_left);
+					drawBounds.Y = 100F*(context.origin.Y+this.m_top);
+					drawBounds.Width = 100F*(this.m_width);
+					drawBounds.Height = 100F*(this.m_height);
 				}
 				else
 				{
-					bk.X = context.Graphics.DpiX*(context.origin.X+this.m_left);
-					bk.Y = context.Graphics.DpiY*(context.origin.Y+this.m_top);
-					bk.Width = context.Graphics.DpiX*(this.m_width);
-					bk.Height = context.Graphics.DpiY*(this.m_height);
+					drawBounds.X = context.Graphics.DpiX*(context.origin.X+this.m_left);
+					drawBounds.Y = context.Graphics.DpiY*(context.origin.Y+this.m_top);
+					drawBounds.Width = context.Graphics.DpiX*(this.m_width);
+					drawBounds.Height = context.Graphics.DpiY*(this.m_height);
 					// On screen the fill grows by half a pixel above and below, making it one
 					// pixel taller in all.
-					bk.Inflate(0f, 0.5f);
+					drawBounds.Inflate(0f, 0.5f);
 				}
-				context.Graphics.FillRectangle(context.Brush, bk);
+				context.Graphics.FillRectangle(context.Brush, drawBounds);
 			}
 			catch(OverflowException)
 			{

@@ -156,21 +156,21 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				if (context.Printing)
 				{
-					bk.X = 100F * (context.origin.X + this.m_left);
-					bk.Y = 100F * (context.origin.Y + this.m_top);
-					bk.Width = 100F * this.m_width;
-					bk.Height = 100F * this.m_height;
+					drawBounds.X = 100F * (context.origin.X + this.m_left);
+					drawBounds.Y = 100F * (context.origin.Y + this.m_top);
+					drawBounds.Width = 100F * this.m_width;
+					drawBounds.Height = 100F * this.m_height;
 				}
 				else
 				{
-					bk.X = context.Graphics.DpiX * (context.origin.X + this.m_left);
-					bk.Y = context.Graphics.DpiY * (context.origin.Y + this.m_top);
-					bk.Width = context.Graphics.DpiX * this.m_width;
-					bk.Height = context.Graphics.DpiY * this.m_height;
+					drawBounds.X = context.Graphics.DpiX * (context.origin.X + this.m_left);
+					drawBounds.Y = context.Graphics.DpiY * (context.origin.Y + this.m_top);
+					drawBounds.Width = context.Graphics.DpiX * this.m_width;
+					drawBounds.Height = context.Graphics.DpiY * this.m_height;
 				}
 				// Intersects with the current clip, so clips only narrow; later items on the page
 				// stay limited to this area.
-				context.Graphics.IntersectClip(bk);
+				context.Graphics.IntersectClip(drawBounds);
 			}
 			catch(OverflowException)
 			{

@@ -104,22 +104,22 @@ namespace DataDynamics.ActiveReports.Document
 				{
 					// Printing works in hundredths of an inch, so 1.5 inches from origin 0 becomes
 					// 150.
-					bk.X = 100F*(context.origin.X+this.m_x1);
-					bk.Y = 100F*(context.origin.Y+this.m_y1);
+					drawBounds.X = 100F*(context.origin.X+this.m_x1);
+					drawBounds.Y = 100F*(context.origin.Y+this.m_y1);
 					// Width and Height hold the end point rather than a size, since DrawLine takes
 					// two points.
-					bk.Width = 100F*(context.origin.X+this.m_x2);
-					bk.Height = 100F*(context.origin.Y+this.m_y2);
+					drawBounds.Width = 100F*(context.origin.X+this.m_x2);
+					drawBounds.Height = 100F*(context.origin.Y+this.m_y2);
 				}
 				else
 				{
 					// On screen inches become device pixels, so 1.5 inches at 96 DPI gives 144.
-					bk.X = context.Graphics.DpiX * (context.origin.X + this.m_x1);
-					bk.Y = context.Graphics.DpiY * (context.origin.Y + this.m_y1);
-					bk.Width = context.Graphics.DpiX * (context.origin.X + this.m_x2);
-					bk.Height = context.Graphics.DpiY * (context.origin.Y + this.m_y2);
+					drawBounds.X = context.Graphics.DpiX * (context.origin.X + this.m_x1);
+					drawBounds.Y = context.Graphics.DpiY * (context.origin.Y + this.m_y1);
+					drawBounds.Width = context.Graphics.DpiX * (context.origin.X + this.m_x2);
+					drawBounds.Height = context.Graphics.DpiY * (context.origin.Y + this.m_y2);
 				}
-				context.Graphics.DrawLine(context.Pen, bk.X, bk.Y, bk.Width, bk.Height);
+				context.Graphics.DrawLine(context.Pen, drawBounds.X, drawBounds.Y, drawBounds.Width, drawBounds.Height);
 			}
 			catch(OverflowException)
 			{

@@ -8,10 +8,11 @@ using System.IO;
 
 namespace DataDynamics.ActiveReports.Document
 {
+	using Image = System.Drawing.Image;
 	/// <summary>
 	/// PNG picture placed in inches that shares its image with the document as a resource.
 	/// </summary>
-	public class PngImage : CanvasItem, IPageNumbered
+	public class PngImage : CanvasItem, IResource
 	{
 		private float m_left, m_top, m_width, m_height;
 		private Image m_image;
@@ -48,22 +49,40 @@ namespace DataDynamics.ActiveReports.Document
 		/// <summary>
 		/// Binding stores each distinct image once and adds one reference per item using it.
 		/// </summary>
+		/// <summary>
+		/// True once the picture is kept in the document resources.
+		/// </summary>
+		internal bool IsResourceAttached
+		{
+			get { return m_resourceId != -1; }
+		}
+
+		/// <summary>
+		/// Pictures of files before format 4 are stored inside the item; they move to the
+		/// document resources so that the page saves them in the current format.
+		/// </summary>
+		internal void UpgradeImageResolution()
+		{
+			if( m_image != null && Page != null )
+				BindResource();
+		}
+
 		internal void BindResource()
 		{
 			// An existing matching resource is reused before a new one is made.
-			ResourceItem imageResource = ReportDocument.Resources.FindImageResource( m_image, true );
+			ResourceItem imageResource = Page.Resources.FindImageResource( m_image, true );
 
 			if( imageResource == null )
 			{
-				imageResource = ReportDocument.Resources.CreateImageResource( m_image );
+				imageResource = Page.Resources.CreateImageResource( m_image );
 
 				// Needs to be added to this documents resources
-				ReportDocument.AddResourceItem( imageResource );
+				Page.AddResourceItem( imageResource );
 			}
 			else
 			{
 				// It exists, maked referenced.
-				ReportDocument.ReferencedResourceIds.Add( imageResource.ResourceId );
+				Page.ReferencedResourceIds.Add( imageResource.ResourceId );
 			}
 
 			imageResource.AddReference();
@@ -212,25 +231,25 @@ namespace DataDynamics.ActiveReports.Document
 				// DPI, so 0.5 inch at 96 DPI gives 48 pixels.
 				if( context.Printing )
 				{
-					m_imageRectangle.X = ( ( context.origin.X + m_left ) * 100.0f );
-					m_imageRectangle.Y = ( ( context.origin.Y + m_top ) * 100.0f );
-					m_imageRectangle.Width = ( m_width * 100.0f );
-					m_imageRectangle.Height = ( m_height * 100.0f );
+					drawBounds.X = ( ( context.origin.X + m_left ) * 100.0f );
+					drawBounds.Y = ( ( context.origin.Y + m_top ) * 100.0f );
+					drawBounds.Width = ( m_width * 100.0f );
+					drawBounds.Height = ( m_height * 100.0f );
 				}
 				else
 				{
-					m_imageRectangle.X = context.Graphics.DpiX * ( context.origin.X + m_left );
-					m_imageRectangle.Y = context.Graphics.DpiY * ( context.origin.Y + m_top );
-					m_imageRectangle.Width = context.Graphics.DpiX * m_width;
-					m_imageRectangle.Height = context.Graphics.DpiY * m_height;
+					drawBounds.X = context.Graphics.DpiX * ( context.origin.X + m_left );
+					drawBounds.Y = context.Graphics.DpiY * ( context.origin.Y + m_top );
+					drawBounds.Width = context.Graphics.DpiX * m_width;
+					drawBounds.Height = context.Graphics.DpiY * m_height;
 				}
 				if( this.Image != null )
 				{
 					context.Graphics.DrawImage( m_image,
-						m_imageRectangle.X,
-						m_imageRectangle.Y,
-						m_imageRectangle.Width,
-						m_imageRectangle.Height );
+						drawBounds.X,
+						drawBounds.Y,
+						drawBounds.Width,
+						drawBounds.Height );
 				}
 			}
 			catch( ArgumentException )
@@ -254,7 +273,7 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				if( this.m_image == null )
 				{
-					ResourceItem imageResource = ReportDocument.Resources.FindImageResource( m_resourceId );
+					ResourceItem imageResource = Page.Resources.FindImageResource( m_resourceId );
 					if( imageResource != null )
 					{
 						m_image = imageResource.Resource as Image;

@@ -8,11 +8,12 @@ using System.IO;
 
 namespace DataDynamics.ActiveReports.Document
 {
+	using Image = System.Drawing.Image;
 	/// <summary>
 	/// PNG picture carrying a hyperlink, placed in inches, whose image is shared with the document
 	/// as a resource.
 	/// </summary>
-	public class PngLink : LinkItem, IPageNumbered
+	public class PngLink : LinkItem, IResource
 	{
 		private const int m_version = 2;
 		private Image m_image;
@@ -46,22 +47,40 @@ namespace DataDynamics.ActiveReports.Document
 			return string.Format( "PngLink" );
 		}
 
+		/// <summary>
+		/// True once the picture is kept in the document resources.
+		/// </summary>
+		internal bool IsResourceAttached
+		{
+			get { return m_resourceId != -1; }
+		}
+
+		/// <summary>
+		/// Pictures of files before format 4 are stored inside the item; they move to the
+		/// document resources so that the page saves them in the current format.
+		/// </summary>
+		internal void UpgradeImageResolution()
+		{
+			if( m_image != null && Page != null )
+				BindResource();
+		}
+
 		internal void BindResource()
 		{
 			// Binding stores each distinct image once and adds one reference per item using it.
-			ResourceItem imageResource = ReportDocument.Resources.FindImageResource( m_image, true );
+			ResourceItem imageResource = Page.Resources.FindImageResource( m_image, true );
 
 			if( imageResource == null )
 			{
-				imageResource = ReportDocument.Resources.CreateImageResource( m_image );
+				imageResource = Page.Resources.CreateImageResource( m_image );
 
 				// Needs to be added to this documents resources
-				ReportDocument.AddResourceItem( imageResource );
+				Page.AddResourceItem( imageResource );
 			}
 			else
 			{
 				// It exists, maked referenced.
-				ReportDocument.ReferencedResourceIds.Add( imageResource.ResourceId );
+				Page.ReferencedResourceIds.Add( imageResource.ResourceId );
 			}
 
 			imageResource.AddReference();
@@ -233,25 +252,25 @@ namespace DataDynamics.ActiveReports.Document
 				// DPI, so 3 inches at 96 DPI gives 288 pixels.
 				if(context.Printing)
 				{
-					m_imageRectangle.X = ((context.origin.X + Left) * 100.0f);
-					m_imageRectangle.Y = ((context.origin.Y + Top) * 100.0f);
-					m_imageRectangle.Width = (Width * 100.0f);
-					m_imageRectangle.Height = (Height * 100.0f);
+					drawBounds.X = ((context.origin.X + Left) * 100.0f);
+					drawBounds.Y = ((context.origin.Y + Top) * 100.0f);
+					drawBounds.Width = (Width * 100.0f);
+					drawBounds.Height = (Height * 100.0f);
 				}
 				else
 				{
-					m_imageRectangle.X = context.Graphics.DpiX * ( context.origin.X + Left );
-					m_imageRectangle.Y = context.Graphics.DpiY * ( context.origin.Y + Top );
-					m_imageRectangle.Width = context.Graphics.DpiX * Width;
-					m_imageRectangle.Height = context.Graphics.DpiY * Height;
+					drawBounds.X = context.Graphics.DpiX * ( context.origin.X + Left );
+					drawBounds.Y = context.Graphics.DpiY * ( context.origin.Y + Top );
+					drawBounds.Width = context.Graphics.DpiX * Width;
+					drawBounds.Height = context.Graphics.DpiY * Height;
 				}
 				if( this.Image != null )
 				{
 					context.Graphics.DrawImage( m_image,
-						m_imageRectangle.X,
-						m_imageRectangle.Y,
-						m_imageRectangle.Width,
-						m_imageRectangle.Height );
+						drawBounds.X,
+						drawBounds.Y,
+						drawBounds.Width,
+						drawBounds.Height );
 				}
 			}
 			catch(ArgumentException)
@@ -275,7 +294,7 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				if( this.m_image == null )
 				{
-					ResourceItem imageResource = ReportDocument.Resources.FindImageResource( m_resourceId );
+					ResourceItem imageResource = Page.Resources.FindImageResource( m_resourceId );
 					if( imageResource != null )
 					{
 						m_image = imageResource.Resource as Image;

@@ -76,7 +76,7 @@ namespace DataDynamics.ActiveReports.Document
 
 		private void InitializeComponent()
 		{
-			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(Document.PrintingStatus));
+			System.Resources.ResourceManager resources = new System.Resources.ResourceManager(typeof(PrintingStatus));
 			this.m_bnCancel = new System.Windows.Forms.Button();
 			this.m_lbStatus = new System.Windows.Forms.Label();
 			this.SuspendLayout();

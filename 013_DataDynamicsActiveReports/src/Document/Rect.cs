@@ -12,6 +12,8 @@ namespace DataDynamics.ActiveReports.Document
 	/// </summary>
 	public class Rect : CanvasItem
 	{
+		private float m_left, m_top, m_width, m_height;
+
 		/// <summary>
 		/// Parameterless constructor used only by CreateRead, which fills the fields through Read.
 		/// </summary>
@@ -116,30 +118,30 @@ namespace DataDynamics.ActiveReports.Document
 				if (context.Printing)
 				{
 					// Printing uses hundredths of an inch, so a 2-inch width becomes 200.
-					bk.X = 100F * (context.origin.X+this.m_left);
-					bk.Y = 100F * (context.origin.Y+this.m_top);
-					bk.Width = 100F*(this.m_width);
-					bk.Height = 	100F*(this.m_height);
+					drawBounds.X = 100F * (context.origin.X+this.m_left);
+					drawBounds.Y = 100F * (context.origin.Y+this.m_top);
+					drawBounds.Width = 100F*(this.m_width);
+					drawBounds.Height = 	100F*(this.m_height);
 				}
 				else
 				{
-					bk.X = context.Graphics.DpiX * (context.origin.X+this.m_left);
-					bk.Y = context.Graphics.DpiY * (context.origin.Y+this.m_top);
-					bk.Width = context.Graphics.DpiX * (this.m_width);
-					bk.Height = 	context.Graphics.DpiY * (this.m_height);
+					drawBounds.X = context.Graphics.DpiX * (context.origin.X+this.m_left);
+					drawBounds.Y = context.Graphics.DpiY * (context.origin.Y+this.m_top);
+					drawBounds.Width = context.Graphics.DpiX * (this.m_width);
+					drawBounds.Height = 	context.Graphics.DpiY * (this.m_height);
 				}
 
 				// The fill comes before the border so the border stays visible on top.
 				if (!context.BackStyleTransparent)
 				{
-					context.Graphics.FillRectangle(context.Brush, bk);
+					context.Graphics.FillRectangle(context.Brush, drawBounds);
 				}
 				if (!context.PenStyleTransparent)
 				{
 					// A centered pen straddles the edge, so half the pen width falls outside the
 					// rectangle bounds.
 					context.Pen.Alignment = PenAlignment.Center;
-					context.Graphics.DrawRectangle(context.Pen, bk.X, bk.Y, bk.Width, bk.Height);
+					context.Graphics.DrawRectangle(context.Pen, drawBounds.X, drawBounds.Y, drawBounds.Width, drawBounds.Height);
 					context.Pen.Alignment = PenAlignment.Center;
 				}
 			}

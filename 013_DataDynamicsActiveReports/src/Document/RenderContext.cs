@@ -14,7 +14,7 @@ namespace DataDynamics.ActiveReports.Document
     internal struct RenderState
     {
         public bool IsPrinting;
-        public bool IsVertical;
+        public bool vertical;
         public Color ForeColor;
         public Color BackColor;
         public int FontIndex;
@@ -27,12 +27,12 @@ namespace DataDynamics.ActiveReports.Document
         /// degrees with the sign flipped.
         /// </summary>
         public uint RotationTenths;
-        public TextAlignment Alignment;
-        public bool RightToLeftEnabled;
-        public VerticalTextAlignment VerticalAlignment;
+        public TextAlignment textAlign;
+        public bool rightToLeft;
+        public VerticalTextAlignment verticalAlign;
         public bool IsBackTransparent;
         public bool IsPenTransparent;
-        public Font CurrentFont;
+        public Font font;
         public PenStyles PenStyle;
         public System.Drawing.Drawing2D.DashStyle DashStyle;
         /// <summary>
@@ -42,7 +42,9 @@ namespace DataDynamics.ActiveReports.Document
         public bool PenDirty;
         public bool BrushDirty;
         public float CharSpacing;
-        public float LineSpace;
+        public float lineSpacing;
+        public bool wordWrap;
+        public bool verticalFlow;
 
         public static RenderState Default
         {
@@ -50,7 +52,7 @@ namespace DataDynamics.ActiveReports.Document
             {
                 RenderState ti;
 
-                ti.IsVertical = false;
+                ti.vertical = false;
                 ti.IsPrinting = false;
                 // An empty color means not set; the ForeColor and BackColor getters swap it for
                 // black or white when read.
@@ -64,19 +66,21 @@ namespace DataDynamics.ActiveReports.Document
                 ti.AltBackColor = Color.Empty;
                 ti.HasClip = false;
                 ti.RotationTenths = 0;
-                ti.Alignment = TextAlignment.Left;
-                ti.RightToLeftEnabled = false;
-                ti.VerticalAlignment = VerticalTextAlignment.Top;
+                ti.textAlign = TextAlignment.Left;
+                ti.rightToLeft = false;
+                ti.verticalAlign = VerticalTextAlignment.Top;
                 ti.IsBackTransparent = false;
                 ti.IsPenTransparent = false;
-                ti.CurrentFont = SystemInformation.MenuFont;
+                ti.font = SystemInformation.MenuFont;
                 ti.PenStyle = PenStyles.Solid;
                 ti.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
 
                 ti.PenDirty = true;
                 ti.BrushDirty = true;
                 ti.CharSpacing = 0.0f;
-                ti.LineSpace = 0.0f;
+                ti.lineSpacing = 0.0f;
+                ti.wordWrap = true;
+                ti.verticalFlow = false;
 
                 return ti;
             }
@@ -137,10 +141,10 @@ namespace DataDynamics.ActiveReports.Document
         ]
         public float LineSpacing
         {
-            get { return state.LineSpace; }
+            get { return state.lineSpacing; }
             set
             {
-                state.LineSpace = value;
+                state.lineSpacing = value;
             }
         }
 
@@ -167,10 +171,10 @@ namespace DataDynamics.ActiveReports.Document
         ]
         public TextAlignment TextAlignment
         {
-            get { return state.Alignment; }
+            get { return state.textAlign; }
             set
             {
-                state.Alignment = value;
+                state.textAlign = value;
             }
         }
 
@@ -181,10 +185,10 @@ namespace DataDynamics.ActiveReports.Document
         ]
         public bool RightToLeft
         {
-            get { return state.RightToLeftEnabled; }
+            get { return state.rightToLeft; }
             set
             {
-                state.RightToLeftEnabled = value;
+                state.rightToLeft = value;
             }
         }
 
@@ -195,10 +199,10 @@ namespace DataDynamics.ActiveReports.Document
         ]
         public VerticalTextAlignment VerticalTextAlignment
         {
-            get { return state.VerticalAlignment; }
+            get { return state.verticalAlign; }
             set
             {
-                state.VerticalAlignment = value;
+                state.verticalAlign = value;
             }
         }
 
@@ -209,10 +213,10 @@ namespace DataDynamics.ActiveReports.Document
         ]
         public bool VerticalText
         {
-            get { return state.IsVertical; }
+            get { return state.vertical; }
             set
             {
-                state.IsVertical = value;
+                state.vertical = value;
             }
         }
 
@@ -426,15 +430,15 @@ namespace DataDynamics.ActiveReports.Document
         {
             get { 
                 // With no base font set, an Arial 8 font is made once and kept in the state.
-                if (state.CurrentFont == null)
-                    state.CurrentFont = new Font("Arial", 8);
-                return state.CurrentFont;
+                if (state.font == null)
+                    state.font = new Font("Arial", 8);
+                return state.font;
             }
         }
 
         internal void SetBaseFont(Font theFont)
         {
-            state.CurrentFont = theFont;
+            state.font = theFont;
         }
 
 
@@ -458,7 +462,7 @@ namespace DataDynamics.ActiveReports.Document
                 // When there is no font list, only the index changes and the current font stays as
                 // it was.
                 if (this.fonts != null)
-                    state.CurrentFont = (Font)this.fonts[state.FontIndex];
+                    state.font = (Font)this.fonts[state.FontIndex];
             }
         }
 

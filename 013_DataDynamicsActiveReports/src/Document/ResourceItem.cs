@@ -8,10 +8,11 @@ using Localization;
 
 namespace DataDynamics.ActiveReports.Document
 {
+	using Image = System.Drawing.Image;
   /// <summary>
   /// Represents an resource in the canvas
   /// </summary>
-  internal class ResourceItem : CanvasItem, IPageNumbered
+  internal class ResourceItem : CanvasItem, IResource
   {
     private int resourceId;
     private int referenceCount;
@@ -55,7 +56,7 @@ namespace DataDynamics.ActiveReports.Document
     {
       if (disposing)
       {
-        if (!DisposedFlags)
+        if (!disposed)
         {
           if (resourceObject != null)
           {
@@ -100,13 +101,13 @@ namespace DataDynamics.ActiveReports.Document
     {
       get
       {
-        if ((resourceObject == null) && (ParentLayout != null))
+        if ((resourceObject == null) && (Page != null))
         {
-          ResourceItem id = ParentLayout.Resources[ResourceId];
+          ResourceItem id = Page.Resources[ResourceId];
           if (id == null)
           {
-            ParentLayout.LoadResources();
-            id = ParentLayout.Resources[ResourceId];
+            Page.LoadResources();
+            id = Page.Resources[ResourceId];
           }
 
           if (id != null)
@@ -333,7 +334,7 @@ namespace DataDynamics.ActiveReports.Document
       {
         int cb;
         byte[] bytes;
-        Guid fmt = GuidSerializer.cyk(reader);
+        Guid fmt = GuidSerializer.ReadGuid(reader);
         if (fmt.CompareTo(System.Drawing.Imaging.ImageFormat.Jpeg.Guid) == 0)
         {
           cb = reader.ReadInt32();
@@ -417,7 +418,7 @@ namespace DataDynamics.ActiveReports.Document
       int kind = 0;
       if (typname.CompareTo("System.Drawing.Imaging.Metafile") == 0)
       {
-        GuidSerializer.cyl(writer, ((System.Drawing.Image)resourceObject).RawFormat.Guid);
+        GuidSerializer.WriteGuid(writer, ((System.Drawing.Image)resourceObject).RawFormat.Guid);
         if (resourceStream == null)
         {
           resourceStream = CreateBitmap((System.Drawing.Image)resourceObject);

@@ -115,30 +115,30 @@ namespace DataDynamics.ActiveReports.Document
 				float edgeWidth = 0, edgeHeight = 0;
 				if (context.Printing)
 				{
-					bk.X = 100F * (context.origin.X+this.m_left);
-					bk.Y = 100F * (context.origin.Y+this.m_top);
-					bk.Width = 100F*(this.m_width);
-					bk.Height = 100F*(this.m_height);
+					drawBounds.X = 100F * (context.origin.X+this.m_left);
+					drawBounds.Y = 100F * (context.origin.Y+this.m_top);
+					drawBounds.Width = 100F*(this.m_width);
+					drawBounds.Height = 100F*(this.m_height);
 					edgeWidth = 100F*(this.m_edgeWidth);
 					edgeHeight = 100F*(this.m_edgeHeight);
 				}
 				else
 				{
-					bk.X = context.Graphics.DpiX*(context.origin.X+this.m_left);
-					bk.Y = context.Graphics.DpiY*(context.origin.Y+this.m_top);
-					bk.Width = context.Graphics.DpiX*(this.m_width);
-					bk.Height = 	context.Graphics.DpiY*(this.m_height);
+					drawBounds.X = context.Graphics.DpiX*(context.origin.X+this.m_left);
+					drawBounds.Y = context.Graphics.DpiY*(context.origin.Y+this.m_top);
+					drawBounds.Width = context.Graphics.DpiX*(this.m_width);
+					drawBounds.Height = 	context.Graphics.DpiY*(this.m_height);
 					edgeWidth = context.Graphics.DpiX*(this.m_edgeWidth);
 					edgeHeight = context.Graphics.DpiY*(this.m_edgeHeight);
 				}
 
 				// The corner ellipse is clamped to the rectangle; a 1-inch width with 2-inch edges
 				// uses 1-inch edges so the arcs do not overlap past the sides.
-				if (bk.Width < edgeWidth)
-					edgeWidth = bk.Width;
+				if (drawBounds.Width < edgeWidth)
+					edgeWidth = drawBounds.Width;
 
-				if (bk.Height < edgeHeight)
-					edgeHeight = bk.Height;
+				if (drawBounds.Height < edgeHeight)
+					edgeHeight = drawBounds.Height;
 
 				// Square corners take the plain rectangle path, since AddArc cannot take a zero
 				// size.
@@ -148,14 +148,14 @@ namespace DataDynamics.ActiveReports.Document
 				{
 					if (!context.BackStyleTransparent)
 					{
-						context.Graphics.FillRectangle(context.Brush, bk.X,bk.Y,bk.Width,bk.Height);
+						context.Graphics.FillRectangle(context.Brush, drawBounds.X,drawBounds.Y,drawBounds.Width,drawBounds.Height);
 					}
 					if (!context.PenStyleTransparent)
 					{
 						// An inset pen keeps the border inside the bounds; Center is restored
 						// afterwards because the pen is shared.
 						context.Pen.Alignment = PenAlignment.Inset;
-						context.Graphics.DrawRectangle(context.Pen, bk.X,bk.Y,bk.Width,bk.Height);
+						context.Graphics.DrawRectangle(context.Pen, drawBounds.X,drawBounds.Y,drawBounds.Width,drawBounds.Height);
 						context.Pen.Alignment = PenAlignment.Center;
 					}
 				}
@@ -167,10 +167,10 @@ namespace DataDynamics.ActiveReports.Document
 					// The arcs run clockwise from the top right, and CloseFigure joins the last
 					// arc back to the first with straight edges.
 					path.StartFigure();
-					path.AddArc(bk.Right-edgeWidth, bk.Top, edgeWidth, edgeHeight, 270, 90); //top right
-					path.AddArc(bk.Right-edgeWidth, bk.Bottom-edgeHeight, edgeWidth, edgeHeight, 360, 90); //bottom right
-					path.AddArc(bk.Left, bk.Bottom-edgeHeight, edgeWidth, edgeHeight, 90, 90); //bottom left
-					path.AddArc(bk.Left, bk.Top, edgeWidth, edgeHeight, 180, 90); //top left
+					path.AddArc(drawBounds.Right-edgeWidth, drawBounds.Top, edgeWidth, edgeHeight, 270, 90); //top right
+					path.AddArc(drawBounds.Right-edgeWidth, drawBounds.Bottom-edgeHeight, edgeWidth, edgeHeight, 360, 90); //bottom right
+					path.AddArc(drawBounds.Left, drawBounds.Bottom-edgeHeight, edgeWidth, edgeHeight, 90, 90); //bottom left
+					path.AddArc(drawBounds.Left, drawBounds.Top, edgeWidth, edgeHeight, 180, 90); //top left
 					path.CloseFigure();
 
 					if (!context.BackStyleTransparent)

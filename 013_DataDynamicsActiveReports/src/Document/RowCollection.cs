@@ -201,13 +201,13 @@ namespace DataDynamics.ActiveReports.Document
         internal virtual bool WriteXml(XmlElement rowsNode)
 		{
             int count = Count;
-            XmlAttributes.SetAttribValue(rowsNode, "RowCount", count);
+            XmlAttributeHelper.SetIntAttribute(rowsNode, "RowCount", count);
             for (int i = 0; i < count; i++)
             {
                 XmlElement rowNode = rowsNode.OwnerDocument.CreateElement("Row" + i.ToString());
                 rowsNode.AppendChild(rowNode);
                 Row row = List[i] as Row;
-                XmlAttributes.SetAttrib(rowNode, "RowType", row.GetType().FullName);
+                XmlAttributeHelper.SetStringAttribute(rowNode, "RowType", row.GetType().FullName);
                 row.WriteXml(rowNode);
             }
             return true;
@@ -222,12 +222,12 @@ namespace DataDynamics.ActiveReports.Document
             string rowFullName = string.Empty;
             List.Clear();
             int count = 0;
-            XmlAttributes.GetAttribValue(rowsNode, "RowCount", ref count);
+            XmlAttributeHelper.TryGetIntAttribute(rowsNode, "RowCount", ref count);
             if (m_asm == null) m_asm = Assembly.GetAssembly(GetType());
             XmlNode cellNode = rowsNode.FirstChild;
             for (int i = 0; i < count; ++i)
             {
-                XmlAttributes.GetAttrib(cellNode, "RowType", ref rowFullName);
+                XmlAttributeHelper.TryGetStringAttribute(cellNode, "RowType", ref rowFullName);
 
                 Row row = CreateItem<Row>(rowFullName);
                 row.Table = OwnerTable;

@@ -142,15 +142,15 @@ namespace DataDynamics.ActiveReports.Document
         //这里初始化变量 
         internal override void SearchInit(bool reverse)
         {
-            m_strM = text;
+            strSearchText = text;
             if(!reverse)
             {
-                m_iIndex = 0;
+                nSearchPos = 0;
             }
             else//如果是反向查找,设置初始查找位置
             {
                 // Reverse search starts at the last character; for empty text this is -1.
-                m_iIndex = text.Length-1;
+                nSearchPos = text.Length-1;
             }
         }
 
@@ -162,10 +162,10 @@ namespace DataDynamics.ActiveReports.Document
 		{
 			try
 			{
-				rcText.X = context.origin.X + x; // use page coordinates
-				rcText.Y = context.origin.Y + y; // use page coordinates
-				rcText.Width = 10000; 
-				rcText.Height = 10000;
+				drawBounds.X = context.origin.X + x; // use page coordinates
+				drawBounds.Y = context.origin.Y + y; // use page coordinates
+				drawBounds.Width = 10000; 
+				drawBounds.Height = 10000;
 
                 if (textPainter == null)
                     textPainter = new TextPainter();
@@ -179,28 +179,28 @@ namespace DataDynamics.ActiveReports.Document
                 textPainter.rtl = context.state.rightToLeft;
 
                 // search
-                if (-1 != this.iFind)
+                if (-1 != this.nMatchStart)
                 {
                     // The match is split into runs so only the found characters get the highlight
                     // colour.
                     textPainter.search = true;
-                    if (0 == this.iFind)
+                    if (0 == this.nMatchStart)
                     {
-                        textPainter.appendText(0, this.iFindLength, context.state.font, ControlPaint.LightLight(context.ForeColor));
-                        textPainter.appendText(this.iFindLength, text.Length, context.state.font, context.ForeColor);
+                        textPainter.appendText(0, this.nMatchEnd, context.state.font, ControlPaint.LightLight(context.ForeColor));
+                        textPainter.appendText(this.nMatchEnd, text.Length, context.state.font, context.ForeColor);
                     }
-                    else if (this.iFind + this.iFindLength == text.Length)
+                    else if (this.nMatchStart + this.nMatchEnd == text.Length)
                     {
                         // For a match that ends the text, the plain run stops where the match
-                        // begins; iFind equals text.Length minus iFindLength here.
-                        textPainter.appendText(0, text.Length - this.iFindLength, context.state.font, context.ForeColor);
-                        textPainter.appendText(this.iFind, text.Length, context.state.font, ControlPaint.LightLight(context.ForeColor));
+                        // begins; nMatchStart equals text.Length minus nMatchEnd here.
+                        textPainter.appendText(0, text.Length - this.nMatchEnd, context.state.font, context.ForeColor);
+                        textPainter.appendText(this.nMatchStart, text.Length, context.state.font, ControlPaint.LightLight(context.ForeColor));
                     }
                     else
                     {
-                        textPainter.appendText(0, this.iFind, context.state.font, context.ForeColor);
-                        textPainter.appendText(this.iFind, this.iFind + this.iFindLength, context.state.font, ControlPaint.LightLight(context.ForeColor));
-                        textPainter.appendText(this.iFind + this.iFindLength, text.Length, context.state.font, context.ForeColor);
+                        textPainter.appendText(0, this.nMatchStart, context.state.font, context.ForeColor);
+                        textPainter.appendText(this.nMatchStart, this.nMatchStart + this.nMatchEnd, context.state.font, ControlPaint.LightLight(context.ForeColor));
+                        textPainter.appendText(this.nMatchStart + this.nMatchEnd, text.Length, context.state.font, context.ForeColor);
                     }
                 }
                 else
@@ -208,7 +208,7 @@ namespace DataDynamics.ActiveReports.Document
                     textPainter.appendText(0, text.Length, context.state.font, context.ForeColor);
                 }
 
-                textPainter.Render(context.surface, rcText);
+                textPainter.Render(context.surface, drawBounds);
                 // Reset clears the appended runs so the shared painter starts empty for the next
                 // item.
                 textPainter.Reset();

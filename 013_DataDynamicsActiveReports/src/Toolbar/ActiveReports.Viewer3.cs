@@ -1087,3 +1087,7 @@ namespace DataDynamics.ActiveReports.Toolbar
 		}
 	}
 }
+namespace DataDynamics.ActiveReports.Toolbar
+{
+	public delegate void ToolClickEventHandler(object sender, DataDynamics.ActiveReports.Toolbar.ToolClickEventArgs e);
+}

@@ -632,3 +632,7 @@ namespace DataDynamics.ActiveReports.Viewer
 		#endregion
 	}
 }
+namespace DataDynamics.ActiveReports.Viewer
+{
+	public delegate void FindEventHandler(object sender, DataDynamics.ActiveReports.Viewer.FindEventArgs e);
+}

@@ -158,7 +158,7 @@ namespace DataDynamics.Utility {
 		public static void SetColorAttribute(XmlElement elm, string name, Color color) {
 			// Stores only red, green and blue, so alpha is lost, and empty or transparent becomes
 			// white.
-			SetIntAttribute(elm, name, DrawingUtility.ToArgbInt(color));
+			SetIntAttribute(elm, name, DrawingUtility.ColorToInt(color));
 		}
 
 		/// <summary>
