@@ -520,6 +520,21 @@ namespace GdiText
 			this.UnSetClip();
 		}
 		/// <summary>
+		/// Advance of each character of the text in the selected font, for ExtTextOut.
+		/// </summary>
+		private void GetKerning(string text, out int[] kerning)
+		{
+			int fit;
+			TextSize size;
+			int[] extents = new int[text.Length];
+			kerning = new int[text.Length];
+			if (text.Length == 0 || !GetTextExtentExPoint(this.hdc, text, text.Length, int.MaxValue, out fit, extents, out size))
+				return;
+			for (int i = 0; i < text.Length; i++)
+				kerning[i] = extents[i] - (i > 0 ? extents[i - 1] : 0);
+		}
+
+		/// <summary>
 		/// Определяет, является ли символ старшим суррогатом.
 		/// </summary>
 		/// <param name="ch">Символ.</param>
