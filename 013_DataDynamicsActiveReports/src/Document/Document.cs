@@ -1926,19 +1926,10 @@ namespace DataDynamics.ActiveReports.Document
 					(e.PageBounds.Width/100f)*e.Graphics.DpiX,
 					(e.PageBounds.Height/100f)*e.Graphics.DpiY);
 
-				// e.Graphics.VisibleClipBounds is clipped to e.MarginBounds. Got to get the real
-				// value by querying it from the dc.
-				IntPtr hDC = e.Graphics.GetHdc();
-
-				// PHYSICALOFFSETX
-				int hardMarginX = Document.GetDeviceCaps(hDC, 112);					
-				// PHYSICALOFFSETY
-				int hardMarginY = Document.GetDeviceCaps(hDC, 113);
-			
-				// The device context must be released before the Graphics object is used again for
-				// drawing.
-				e.Graphics.ReleaseHdc(hDC);
-				hDC = IntPtr.Zero;
+				// e.Graphics.VisibleClipBounds is clipped to e.MarginBounds, so the real offset is
+				// taken from the printer's hard margins (hundredths of an inch), in device units.
+				int hardMarginX = (int)(e.PageSettings.HardMarginX / 100f * e.Graphics.DpiX);
+				int hardMarginY = (int)(e.PageSettings.HardMarginY / 100f * e.Graphics.DpiY);
 
 				// Shift the bounds by the printer's hard margins so drawing starts at the physical
 				// page edge rather than at the printable origin, then convert back to inches.
