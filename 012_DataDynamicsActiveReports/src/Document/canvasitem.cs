@@ -152,11 +152,11 @@ namespace DataDynamics.ActiveReports.Document
 			}
 			if(reverse == false)
 			{
-				if(Library.WideCharHelper.StrStrIW(strSearch, strCompText, ref nEnd, ref nSearchPos))
+				if(TextSearch.FindForward(strSearch, strCompText, ref nEnd, ref nSearchPos))
 				{
 					if(matchWholeWord)
 					{
-						if(Library.WideCharHelper.PathMatchSpecW(strSearch, strCompText, nSearchPos))
+						if(TextSearch.IsWholeWordEnd(strSearch, strCompText, nSearchPos))
 						{
 							// Forward: nMatchEnd becomes the match length and nMatchStart the
 							// position where the match begins.
@@ -175,11 +175,11 @@ namespace DataDynamics.ActiveReports.Document
 			}
 			else	// search backwards
 			{
-				if(Library.WideCharHelper.StrRStrIW(strSearch, strCompText, ref nEnd, ref nSearchPos))
+				if(TextSearch.FindBackward(strSearch, strCompText, ref nEnd, ref nSearchPos))
 				{
 					if(matchWholeWord)
 					{
-						if(Library.WideCharHelper.PathMatchSpecRW(strSearch, strCompText, nSearchPos))
+						if(TextSearch.IsWholeWordStart(strSearch, strCompText, nSearchPos))
 						{
 							// For a whole-word reverse match the length is taken as the search
 							// string's length.

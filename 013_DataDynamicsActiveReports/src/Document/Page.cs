@@ -860,6 +860,7 @@ namespace DataDynamics.ActiveReports.Document
 		/// <summary>
 		/// Looks for the text from the current item on; a found item keeps the match so it is drawn
 		/// highlighted and the next call goes on from it. offset is set to the item's position.
+		/// When nothing more is found the page is ready to be searched again from its start.
 		/// </summary>
 		internal bool Search(string text, bool matchWholeWord, bool matchCase, bool reverse, ref float offset)
 		{
@@ -874,6 +875,8 @@ namespace DataDynamics.ActiveReports.Document
 				}
 				searchCanvasItemsIndex += reverse ? -1 : 1;
 			}
+			// Searched to the end: the next search of this page starts over.
+			searchCanvasItemsIndex = reverse ? items.Count - 1 : 0;
 			return false;
 		}
 

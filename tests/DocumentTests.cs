@@ -1,0 +1,317 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Drawing.Printing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using NUnit.Framework;
+using DataDynamics.ActiveReports;
+using DataDynamics.ActiveReports.Document;
+using Image = System.Drawing.Image;
+
+namespace Tests
+{
+	/// <summary>
+	/// The page document (parts 012 and 013): build, render, RDF save and load, find, bookmarks,
+	/// cache to disk, load from a URL, printing and evaluation pages.
+	/// </summary>
+	[TestFixture]
+	public class DocumentTests
+	{
+		private string dir;
+
+		[SetUp]
+		public void SetUp()
+		{
+			dir = Path.Combine(Path.GetTempPath(), "doctests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+		}
+
+		[TearDown]
+		public void TearDown()
+		{
+			Directory.Delete(dir, true);
+		}
+
+		private static Bitmap Picture(Color color)
+		{
+			Bitmap bmp = new Bitmap(16, 16);
+			using (Graphics g = Graphics.FromImage(bmp))
+				g.Clear(color);
+			return bmp;
+		}
+
+		private static Image Jpeg(Color color)
+		{
+			MemoryStream stream = new MemoryStream();
+			Picture(color).Save(stream, ImageFormat.Jpeg);
+			return Image.FromStream(stream);
+		}
+
+		/// <summary>
+		/// A small enhanced metafile: one polygon filled red.
+		/// </summary>
+		private static Metafile Emf()
+		{
+			MemoryStream ms = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(ms);
+			int[] records = {
+				1, 88, 0, 0, 99, 99, 0, 0, 2540, 2540, 0x464D4520, 0x10000, 0, 5, 2, 0, 0, 0, 1024, 768, 320, 240,
+				39, 24, 1, 0, 0x0000FF, 0,
+				37, 12, 1,
+				86, 44, 0, 0, 99, 99, 4 };
+			foreach (int v in records)
+				w.Write(v);
+			foreach (short v in new short[] { 0, 0, 99, 0, 99, 99, 0, 99 })
+				w.Write(v);
+			foreach (int v in new int[] { 14, 20, 0, 0, 20 })
+				w.Write(v);
+			byte[] bytes = ms.ToArray();
+			BitConverter.GetBytes(bytes.Length).CopyTo(bytes, 48);
+			return new Metafile(new MemoryStream(bytes));
+		}
+
+		/// <summary>
+		/// Two pages with text, a link, lines and shapes, fills, a border, a clip region,
+		/// pictures and a bookmark.
+		/// </summary>
+		private static Document BuildDocument()
+		{
+			Document doc = new Document("test");
+			Page page = new Page();
+			doc.Pages.Add(page);
+			page.Font = new Font("Arial", 12);
+			page.ForeColor = Color.Blue;
+			page.DrawText("Hello world", 1f, 1f, 3f, 0.5f);
+			page.DrawText(new string[] { "first line", "second line" }, 1f, 2f, 3f, 1f);
+			page.DrawText(new string[] { "a link" }, 1f, 3f, 3f, 0.5f, "http://localhost/");
+			page.PenWidth = 3;
+			page.ForeColor = Color.Red;
+			page.DrawLine(0.5f, 4f, 4f, 4f);
+			page.DrawRect(1f, 4.5f, 1f, 1f);
+			page.BackColor = Color.Green;
+			page.FillRect(3f, 4.5f, 1f, 1f);
+			page.DrawEllipse(5f, 4.5f, 1f, 1f);
+			page.DrawRoundRect(1f, 6f, 1f, 1f, 0.2f, 0.2f);
+			Border border = new Border();
+			border.Style = BorderLineStyle.Solid;
+			page.DrawBorder(border, 3f, 6f, 1f, 1f);
+			page.SaveClip();
+			page.IntersectClip(5f, 6f, 0.5f, 0.5f);
+			page.FillRect(5f, 6f, 1f, 1f);
+			page.RestoreClip();
+			page.DrawImage(Picture(Color.Magenta), 1f, 8f, 1f, 1f);
+			page.DrawImage(Picture(Color.Magenta), 3f, 8f, 1f, 1f, "http://localhost/png");
+			page.DrawImage(Jpeg(Color.Blue), 5f, 8f, 1f, 1f);
+			page.DrawImage(Jpeg(Color.Blue), 6.5f, 8f, 1f, 1f, "http://localhost/jpg");
+			Page page2 = new Page();
+			doc.Pages.Add(page2);
+			page2.DrawText("Second page text", 1f, 1f, 4f, 0.5f);
+			page2.AddBookmark("Chapter\\Section", 1f);
+			return doc;
+		}
+
+		private static Bitmap Render(Page page)
+		{
+			Bitmap bmp = new Bitmap(850, 1100);
+			bmp.SetResolution(100, 100);
+			using (Graphics g = Graphics.FromImage(bmp))
+			{
+				g.Clear(Color.White);
+				page.Draw(g, new RectangleF(0, 0, page.Width, page.Height));
+			}
+			return bmp;
+		}
+
+		private static void AssertSame(Document expected, Document actual)
+		{
+			Assert.AreEqual(expected.Pages.Count, actual.Pages.Count);
+			for (int i = 0; i < expected.Pages.Count; i++)
+				Assert.AreEqual(expected.Pages[i].ToString(), actual.Pages[i].ToString(), "page " + i);
+			Assert.IsTrue(expected.Compare(actual, new CompareOptions()).equal);
+		}
+
+		[Test]
+		public void RenderedPageHasInkWhereItsItemsAre()
+		{
+			Bitmap bmp = Render(BuildDocument().Pages[0]);
+			Assert.AreEqual(Color.FromArgb(0, 128, 0).ToArgb(), bmp.GetPixel(350, 500).ToArgb(), "fill");
+			Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(200, 400).ToArgb(), "line");
+			Assert.AreEqual(Color.Magenta.ToArgb(), bmp.GetPixel(150, 850).ToArgb(), "png picture");
+			Color jpeg = bmp.GetPixel(550, 850);
+			Assert.IsTrue(jpeg.B > 200 && jpeg.R < 60, "jpeg picture");
+			Assert.AreEqual(Color.FromArgb(0, 128, 0).ToArgb(), bmp.GetPixel(520, 620).ToArgb(), "inside the clip");
+			Assert.AreEqual(Color.White.ToArgb(), bmp.GetPixel(580, 680).ToArgb(), "outside the clip");
+			bool text = false;
+			for (int x = 100; x < 250 && !text; x++)
+				for (int y = 100; y < 125 && !text; y++)
+					text = bmp.GetPixel(x, y).B > 150 && bmp.GetPixel(x, y).R < 100;
+			Assert.IsTrue(text, "blue text");
+			Assert.AreEqual(Color.White.ToArgb(), bmp.GetPixel(700, 200).ToArgb(), "empty place");
+		}
+
+		[Test]
+		public void EnhancedMetafileIsDrawn()
+		{
+			Page page = new Page();
+			page.DrawImage(Emf(), 2f, 2f, 1f, 1f);
+			Assert.AreEqual(Color.Red.ToArgb(), Render(page).GetPixel(250, 250).ToArgb());
+		}
+
+		[Test]
+		public void SavedDocumentLoadsBackTheSame()
+		{
+			Document doc = BuildDocument();
+			string file = Path.Combine(dir, "doc.rdf");
+			doc.Save(file);
+			Document loaded = new Document();
+			loaded.Load(file);
+			AssertSame(doc, loaded);
+			Assert.AreEqual(Color.Magenta.ToArgb(), Render(loaded.Pages[0]).GetPixel(150, 850).ToArgb());
+
+			MemoryStream compressed = new MemoryStream();
+			doc.Save(compressed, RdfFormat.ARNet, SaveOptions.Compressed);
+			Document fromContent = new Document();
+			fromContent.Content = compressed.ToArray();
+			AssertSame(doc, fromContent);
+		}
+
+		[Test]
+		public void PasswordIsNeededToLoad()
+		{
+			Document doc = BuildDocument();
+			doc.Password = "secret";
+			byte[] content = doc.Content;
+			Document wrong = new Document();
+			wrong.Password = "other";
+			Assert.Throws<ApplicationException>(delegate { wrong.Content = content; });
+			Document right = new Document();
+			right.Password = "secret";
+			right.Content = content;
+			AssertSame(doc, right);
+		}
+
+		[Test]
+		public void FindReturnsPageAndHighlightsItem()
+		{
+			Document doc = BuildDocument();
+			int page = 0;
+			Assert.IsTrue(doc.Find("page TEXT", ref page), "found");
+			Assert.AreEqual(1, page);
+			Color hit = doc.UserPreferences.SearchResultsBackColor;
+			Bitmap bmp = Render(doc.Pages[1]);
+			bool highlighted = false;
+			for (int x = 100; x < 400 && !highlighted; x++)
+				highlighted = bmp.GetPixel(x, 110).ToArgb() == hit.ToArgb();
+			Assert.IsTrue(highlighted, "highlighted");
+
+			doc.ClearFindTextSelection();
+			Assert.AreNotEqual(hit.ToArgb(), Render(doc.Pages[1]).GetPixel(200, 105).ToArgb());
+
+			FindOptions options = new FindOptions();
+			options.MatchCase = true;
+			page = 0;
+			Assert.IsFalse(doc.FindWithOptions("page TEXT", options, ref page));
+			page = 0;
+			Assert.IsTrue(doc.FindWithOptions("second", options, ref page), "match case");
+			Assert.AreEqual(0, page);
+		}
+
+		[Test]
+		public void BookmarksFillTheTree()
+		{
+			TreeView tree = new TreeView();
+			tree.CreateControl();
+			Document doc = new Document();
+			doc.Content = BuildDocument().Content;
+			doc.Bookmarks.FillTree(tree);
+			Assert.AreEqual(1, tree.Nodes.Count);
+			Assert.AreEqual("Chapter", tree.Nodes[0].Text);
+			Assert.AreEqual("Section", tree.Nodes[0].Nodes[0].Text);
+			Assert.AreEqual(2, ((Bookmark)tree.Nodes[0].Nodes[0].Tag).PageNumber);
+		}
+
+		[Test]
+		public void PagesCachedToDiskComeBack()
+		{
+			Document source = BuildDocument();
+			string expected = source.Pages[0].ToString();
+			Document doc = new Document("cached");
+			doc.CacheToDisk = true;
+			Page page = source.Pages[0];
+			source.Pages.Remove(page);
+			doc.Pages.Add(page);
+			Assert.IsTrue(doc.CacheToDisk);
+			Assert.IsTrue(page.GenerateCanvasItems, "page is only on disk");
+			Assert.AreEqual(expected, page.ToString());
+			Assert.AreEqual(Color.Magenta.ToArgb(), Render(page).GetPixel(150, 850).ToArgb());
+		}
+
+		[Test]
+		public void LoadUrlLoadsInTheBackground()
+		{
+			Document doc = BuildDocument();
+			string file = Path.Combine(dir, "url.rdf");
+			doc.Save(file);
+			Document loaded = new Document();
+			ManualResetEvent done = new ManualResetEvent(false);
+			loaded.LoadCompleted += delegate { done.Set(); };
+			loaded.LoadUrl = new Uri(file).AbsoluteUri;
+			Assert.IsTrue(done.WaitOne(20000));
+			AssertSame(doc, loaded);
+		}
+
+		[Test]
+		public void WidePagePrintsInStrips()
+		{
+			Document doc = new Document();
+			Page page = new Page();
+			page.Width = 8.27f;
+			page.Height = 11.69f;
+			doc.Pages.Add(page);
+			Assert.IsNotNull(doc.Printer);
+			PageSettings settings = new PageSettings();
+			settings.PaperSize = new PaperSize("paper", 820, 1169);
+			Bitmap bmp = new Bitmap(1, 1);
+			PrintPageEventArgs e = new PrintPageEventArgs(Graphics.FromImage(bmp), new Rectangle(100, 100, 620, 969), new Rectangle(0, 0, 820, 1169), settings);
+			doc.OnPrintPage(new PrintDocument(), e);
+			Assert.AreEqual(2, doc.SplitPageCount);
+			Assert.IsTrue(e.HasMorePages);
+		}
+
+		[Test]
+		public void PrintsToThePrinter()
+		{
+			Assume.That(PrinterSettings.InstalledPrinters.Count > 0, "needs a printer (CUPS)");
+			Document doc = BuildDocument();
+			string file = Path.Combine(dir, "out.ps");
+			doc.Printer.PrinterSettings.PrintToFile = true;
+			doc.Printer.PrinterSettings.PrintFileName = file;
+			int printed = 0;
+			((ActiveReportPrintControllerWithStatusDialog)doc.Printer.PrintController).PrintingProgress += delegate { printed++; };
+			Assert.IsTrue(doc.Print(false, true, false));
+			Assert.GreaterOrEqual(printed, 2);
+			Assert.Greater(new FileInfo(file).Length, 0);
+		}
+
+		[Test]
+		public void ItemsCopiedFromAnEvaluationPageKeepTheNotice()
+		{
+			Page eval = new Page();
+			eval.DrawText("body", 1, 1, 2, 1);
+			eval.Copyright("Evaluation notice", 1, 10.5f, 6.5f, 0.25f);
+			Page copy = new Page();
+			copy.CanvasItems.Add(eval.CanvasItems[1]);
+			Assert.IsTrue(copy.IsEval);
+			Assert.AreEqual("Evaluation notice", string.Join("", copy.EvaluationMessage));
+
+			Document doc = new Document();
+			doc.Pages.Add(copy);
+			Document loaded = new Document();
+			loaded.Content = doc.Content;
+			Assert.IsTrue(loaded.Pages[0].IsEval);
+			Assert.AreEqual(copy.EvaluationBounds, loaded.Pages[0].EvaluationBounds);
+		}
+	}
+}
