@@ -29,6 +29,7 @@ namespace DataDynamics.ActiveReports.Document
 		private float width = 8.5f;
 		private float height = 11f;
 		private PageOrientation orientation = PageOrientation.Default;
+		private Units units = Units.Inches;
 		private Margins margins;
 		private PagesCollection pages;
 		private FontsCollection fonts;
@@ -81,6 +82,20 @@ namespace DataDynamics.ActiveReports.Document
 		{
 			get { return height; }
 			set { height = value; }
+		}
+
+		public SizeF Size
+		{
+			get { return new SizeF(width, height); }
+		}
+
+		/// <summary>
+		/// The unit the page's sizes and positions are given in.
+		/// </summary>
+		public Units Units
+		{
+			get { return units; }
+			set { units = value; }
 		}
 
 		public PageOrientation Orientation
