@@ -218,3 +218,15 @@ namespace DataDynamics.ActiveReports.Document
 		}
 	}
 }
+
+namespace DataDynamics.ActiveReports
+{
+	/// <summary>
+	/// What a table, row or cell is rendered into: the engine's page and control contexts, or
+	/// the document's RenderContext wrapped for a table canvas item (Table.cs calls it
+	/// RenderContext2). It has no members of its own; each renderer checks the kind it gets.
+	/// </summary>
+	internal interface RenderContext
+	{
+	}
+}

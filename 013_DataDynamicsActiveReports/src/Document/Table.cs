@@ -17,7 +17,7 @@ namespace DataDynamics.ActiveReports.Document
     }
   }
 
-  internal class RenderContextWrapper : RenderContext2
+  internal class RenderContextWrapper : DataDynamics.ActiveReports.RenderContext
   {
     internal RenderContext renderContext;
 
