@@ -246,6 +246,7 @@ namespace Tests
 			Assert.IsTrue(page.GenerateCanvasItems, "page is only on disk");
 			Assert.AreEqual(expected, page.ToString());
 			Assert.AreEqual(Color.Magenta.ToArgb(), Render(page).GetPixel(150, 850).ToArgb());
+			doc.Dispose();
 		}
 
 		[Test]
@@ -260,6 +261,7 @@ namespace Tests
 			loaded.LoadUrl = new Uri(file).AbsoluteUri;
 			Assert.IsTrue(done.WaitOne(20000));
 			AssertSame(doc, loaded);
+			loaded.Dispose();
 		}
 
 		[Test]
