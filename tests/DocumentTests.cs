@@ -155,8 +155,12 @@ namespace Tests
 		public void EnhancedMetafileIsDrawn()
 		{
 			Page page = new Page();
-			page.DrawImage(Emf(), 2f, 2f, 1f, 1f);
-			Assert.AreEqual(Color.Red.ToArgb(), Render(page).GetPixel(250, 250).ToArgb());
+			Metafile emf = Emf();
+			page.DrawImage(emf, 2f, 2f, 1f, 1f);
+			page.DrawImage(emf, 4f, 2f, 1f, 1f, "http://localhost/emf");
+			Bitmap bmp = Render(page);
+			Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(250, 250).ToArgb());
+			Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(450, 250).ToArgb());
 		}
 
 		[Test]
