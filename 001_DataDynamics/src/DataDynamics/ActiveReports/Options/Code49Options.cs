@@ -171,4 +171,25 @@ namespace DataDynamics.ActiveReports.Options
 			}
 		}
 	}
+
+	/// <summary>
+	/// Converts <see cref="Code49Options"/> to and from its string form ("Group=2").
+	/// </summary>
+	public class Code49Converter : TypeConverterBase
+	{
+		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+		{
+			if (value is string)
+				return new Code49Options((string)value);
+			return base.ConvertFrom(context, culture, value);
+		}
+
+		public override object CreateInstance(ITypeDescriptorContext context, System.Collections.IDictionary propertyValues)
+		{
+			Code49Options val = new Code49Options();
+			val.Grouping = (bool)propertyValues["Grouping"];
+			val.Group = (int)propertyValues["Group"];
+			return val;
+		}
+	}
 }

@@ -237,4 +237,27 @@ namespace DataDynamics.ActiveReports.Options
 			}
 		}
 	}
+
+	/// <summary>
+	/// Converts <see cref="PDF417Options"/> to and from its string form ("Col=4,Row=10,Err=2,Simple").
+	/// </summary>
+	public class PDF417Converter : TypeConverterBase
+	{
+		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+		{
+			if (value is string)
+				return new PDF417Options((string)value);
+			return base.ConvertFrom(context, culture, value);
+		}
+
+		public override object CreateInstance(ITypeDescriptorContext context, System.Collections.IDictionary propertyValues)
+		{
+			PDF417Options val = new PDF417Options();
+			val.Column = (int)propertyValues["Column"];
+			val.Row = (int)propertyValues["Row"];
+			val.ErrorLevel = (int)propertyValues["ErrorLevel"];
+			val.Type = (PDF417Type)propertyValues["Type"];
+			return val;
+		}
+	}
 }

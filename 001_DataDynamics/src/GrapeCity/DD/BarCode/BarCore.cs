@@ -136,6 +136,19 @@ namespace GrapeCity.DD.BarCode
                     EnsureConverted();
                     ComputeSize();
                 }
+                // libgdiplus (Mono) records nothing into a metafile, so there the symbol is drawn
+                // into a bitmap of the image size (at 96 dpi in millimetre mode).
+                if( Type.GetType( "Mono.Runtime" ) != null ) {
+                    int dpi = horizontalDpi != -1 ? horizontalDpi : 96;
+                    Size px = horizontalDpi != -1 ? imageSize : new Size( ScaleToDpi( imageSize.Width, dpi ) + 1, ScaleToDpi( imageSize.Height, dpi ) + 1 );
+                    bool turned = rotation == Rotation.Deg90 || rotation == Rotation.Deg270;
+                    Bitmap bmp = new Bitmap( Math.Max( 1, turned ? px.Height : px.Width ), Math.Max( 1, turned ? px.Width : px.Height ) );
+                    bmp.SetResolution( dpi, verticalDpi != -1 ? verticalDpi : dpi );
+                    using( Graphics bg = Graphics.FromImage( bmp ) ) {
+                        DrawBarcode( bg );
+                    }
+                    return bmp;
+                }
                 IntPtr hdc = m_impGraphics.GetHdc();
                 // The metafile takes its reference resolution from the screen DC, so the DC is
                 // released only after drawing ends.
