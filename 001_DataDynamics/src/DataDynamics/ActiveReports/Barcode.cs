@@ -64,6 +64,28 @@ namespace DataDynamics.ActiveReports
 			#endregion
 
 			/// <summary>
+			/// A new bar code starts with the defaults that WriteXml leaves out and ReadXml puts
+			/// back: Code 39 with checksum, auto size, centred caption off, black on transparent,
+			/// Courier New 8pt, default 2D options.
+			/// </summary>
+			public Barcode()
+			{
+				mDesignFont = new Font("Courier New", 8f, FontStyle.Regular, GraphicsUnit.Point, 1);
+				mFont = mDesignFont;
+				mBackColor = Color.Transparent;
+				mForeColor = Color.Black;
+				mBarCodeText = "";
+				mTextAlignment = StringAlignment.Center;
+				mBarCodeType = BarCodeStyle.Ansi39;
+				mDirection = BarCodeDirection.LeftToRight;
+				mChecksum = true;
+				mAutoSize = true;
+				mQRCode = new QRCodeOptions();
+				mPDF417 = new PDF417Options();
+				mCode49 = new Code49Options();
+			}
+
+			/// <summary>
 			/// Caption position.
 			/// </summary>
 			[Category("Behavior"), DefaultValue(typeof(BarCodeCaptionPosition), "None")]
