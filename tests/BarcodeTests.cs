@@ -116,10 +116,6 @@ namespace Tests
 		/// </summary>
 		private static Bitmap Draw2D(BarcodeWriter writer, string text)
 		{
-			if (typeof(BarcodeWriter).Assembly.GetType("GrapeCity.DD.BarCode.ModeEncoder") == null)
-			{
-				Assert.Ignore("The GrapeCity.DD.BarCode engine is not in the build (it needs Localization.ResourceStrings)");
-			}
 			SizeF size = writer.GetWidthHeight(text, SizeF.Empty);
 			Bitmap bitmap = new Bitmap((int)Math.Round(size.Width * 1016), (int)Math.Round(size.Height * 1016));
 			using (Graphics g = Graphics.FromImage(bitmap))

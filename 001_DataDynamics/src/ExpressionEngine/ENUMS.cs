@@ -1355,49 +1355,11 @@ namespace App.Styling
 }
 namespace NotifyModel
 {
-    /// <summary>
-    /// There is no zero member, so a zeroed field of this type matches no name.
-    /// </summary>
-    internal enum Unit
-    {
-        Item1 = 1,
-        Item2 = 2,
-        Item3 = 3,
-        Item4 = 4,
-    }
-}
-namespace NotifyModel
-{
-    internal enum Side
-    {
-        Item0 = 0,
-        Item1 = 1,
-        Item2 = 2,
-        Item3 = 3,
-        Item4 = 4,
-    }
-}
-namespace NotifyModel
-{
     internal enum Stretch2
     {
         Item1 = 1,
         Item2 = 2,
         Item3 = 3,
-    }
-}
-namespace NotifyModel
-{
-    /// <summary>
-    /// Each name carries its angle in degrees as its value, so the number can be used directly as
-    /// the angle.
-    /// </summary>
-    internal enum Rotation
-    {
-        Item0 = 0,
-        Item90 = 90,
-        Item180 = 180,
-        Item270 = 270,
     }
 }
 namespace NotifyModel

@@ -2,7 +2,6 @@ namespace NotifyModel
 {
 	/// <summary>
 	/// Measurement units of the bar code engine; one-based in the order of BarCodeBase.UnitNames.
-	/// (ExpressionEngine/ENUMS.cs holds placeholder copies of Unit, Side and Rotation.)
 	/// </summary>
 	internal enum Unit
 	{
