@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using DataDynamics.SpreadBuilder;
+using DataDynamics.SpreadBuilder.Imaging;
 using ExcelDataReader;
 using NUnit.Framework;
 
@@ -50,6 +53,57 @@ namespace Tests
 			Assert.AreEqual("Merged", rows[2][0]);
 			Assert.AreEqual(1, merges.Length);
 			Assert.AreEqual(new[] { 2, 0, 3, 2 }, new[] { merges[0].FromRow, merges[0].FromColumn, merges[0].ToRow, merges[0].ToColumn });
+		}
+
+		/// <summary>
+		/// Converts a file with LibreOffice (Debian's libreoffice-calc-nogui) and returns the
+		/// converted file's text; the test is skipped where LibreOffice is not installed.
+		/// </summary>
+		internal static string ConvertWithLibreOffice(string path, string format)
+		{
+			if (!File.Exists("/usr/bin/soffice"))
+				Assert.Ignore("LibreOffice (soffice) is not installed");
+			string outDir = Path.Combine(Path.GetTempPath(), "xlstests-" + Path.GetRandomFileName());
+			ProcessStartInfo start = new ProcessStartInfo("/usr/bin/soffice",
+				"-env:UserInstallation=file://" + outDir + "/profile --headless --convert-to " + format + " --outdir " + outDir + " " + path);
+			start.UseShellExecute = false;
+			start.RedirectStandardOutput = true;
+			start.RedirectStandardError = true;
+			using (Process soffice = Process.Start(start))
+			{
+				soffice.StandardOutput.ReadToEnd();
+				soffice.WaitForExit(120000);
+			}
+			string converted = Path.Combine(outDir, Path.GetFileNameWithoutExtension(path) + "." + format);
+			Assert.IsTrue(File.Exists(converted), "LibreOffice did not convert " + path);
+			return File.ReadAllText(converted);
+		}
+
+		[Test]
+		public void WorkbookBuiltInCodeKeepsPictureLinePageBreakAndSizes([Values(BiffVersion.V8, BiffVersion.V7)] BiffVersion version)
+		{
+			Workbook book = new Workbook();
+			book.FileVersion = version;
+			DDSheet sheet = book.Sheets.AddNew();
+			sheet.Cell(0, 0).SetValue("Picture");
+			Bitmap picture = new Bitmap(20, 10);
+			using (Graphics g = Graphics.FromImage(picture)) g.Clear(Color.Red);
+			sheet.AddImage(picture, new ImageInfo(), Color.Black, Color.White, 1, 0, 1, 0, 3, 0, 4, 0, null);
+			LineInfo line = new LineInfo();
+			line.colL = 1; line.rwT = 6; line.colR = 4; line.rwB = 8;
+			sheet.AddLine(line);
+			sheet.AddHorizontalPageBreak(5, 0, 255);
+			sheet.Rows(0).Height = 600;
+			sheet.Columns(0).Width = 5000;
+			string path = Path.Combine(Path.GetTempPath(), "built" + version + ".xls");
+			book.Save(path);
+
+			string flat = ConvertWithLibreOffice(path, "fods");
+			StringAssert.Contains("<draw:image", flat);
+			StringAssert.Contains("<draw:line", flat);
+			StringAssert.Contains("break-before=\"page\"", flat);
+			StringAssert.Contains("style:row-height=\"0.4165in\"", flat);	// 600 twips
+			StringAssert.Contains("style:column-width=\"1.5047in\"", flat);	// 5000/256 characters
 		}
 	}
 }

@@ -492,14 +492,13 @@ namespace DataDynamics.SpreadBuilder
 			// rows and cells
 			WriteSheet(biffWriter, biffVer, iaPatchXFIndex);
 
-			// Pictures are written here only for non-V8 files; V8 writes them through the Escher
-			// drawing records below.
+			// Pictures and lines are written here only for non-V8 files; V8 writes them through
+			// the Escher drawing records below.
 			if (BiffVersion.V8 != biffVer)
 			{
 				WriteMetafiles(biffVer, biffWriter, patchColor);
+				WriteColors(biffVer, biffWriter, patchColor);
 			}
-
-			WriteColors(biffVer, biffWriter, patchColor);
 
 			// Only V8 writes drawing objects: the first object goes inside the header written by
 			// WriteObjectsHeader and the rest one at a time, hence the loop starts at 1.
@@ -760,7 +759,8 @@ namespace DataDynamics.SpreadBuilder
 
 				try
 				{
-					curline.WriteShape(biffVer, binWriter, (uint)(p+1));
+					// Lines are numbered after the pictures, which WriteMetafiles numbers from 1.
+					curline.WriteShape(biffVer, binWriter, (uint)(images.Count + p + 1));
 				}
 				catch (Exception ex)
 				{

@@ -71,81 +71,41 @@ namespace DataDynamics.SpreadBuilder.Imaging
         }
 
         /// <summary>
-        /// Returns the picture as Windows metafile (WMF) bytes, converted from an enhanced metafile
-        /// recorded against the screen device context.
+        /// Returns the picture as Windows metafile (WMF) bytes: a metafile whose one drawing
+        /// record stretches the picture, as a 24-bit device independent bitmap, over its own size.
+        /// Written here rather than converted by gdi32, which is not available everywhere.
         /// </summary>
         public static byte[] GetMetafileBytes(Image image)
         {
-            Graphics aGraphics   = null;
-            IntPtr hdc           = IntPtr.Zero;
-            IntPtr img           = IntPtr.Zero;
-            Metafile mf          = null;
-            try
+            byte[] dib;
+            using (Bitmap bitmap = new Bitmap(image.Width, image.Height, PixelFormat.Format24bppRgb))
+            using (MemoryStream bmp = new MemoryStream())
             {
-                MemoryStream iStream = new MemoryStream();
-                aGraphics            = CreateScreenGraphics();
-                hdc                  = aGraphics.GetHdc();
-                mf                   = new Metafile(iStream, hdc, EmfType.EmfOnly);
-                Graphics g           = Graphics.FromImage(mf);
-                g.DrawImageUnscaled(image, 0, 0);
-                try
+                using (Graphics g = Graphics.FromImage(bitmap))
                 {
-                    g.Dispose();
+                    g.Clear(Color.White);
+                    g.DrawImage(image, 0, 0, image.Width, image.Height);
                 }
-                catch(Exception)
-                {
-                    // noop
-                }
-
-                // The first call with a zero buffer only asks for the size needed; the second call
-                // fills the buffer.
-                uint size         = 0;
-                IntPtr winMF      = mf.GetHenhmetafile();
-                // Mapping mode 6 is passed unchanged to both calls, so the size and the data are
-                // produced under the same mapping mode.
-                size              = (uint)GetWinMetaFileBitsExtern(winMF, 0, IntPtr.Zero, 6, hdc);
-
-                // A zero size means the conversion failed; uint can never be negative, so "<= 0"
-                // only catches zero.
-                if(size <= 0)
-                    throw new SpreadBuilderException(ResourceStrings.GetString("ERRORCONVERTIMAGETOMETAFILE", "Error converting image to specialized metafile."));
-
-                img          = Marshal.AllocHGlobal((int)size);
-                IntPtr temp  = GlobalLockExtern(img);
-                // The size is read again because the second call reports how many bytes it
-                // actually wrote, and only that many are copied out.
-                size         = (uint)GetWinMetaFileBitsExtern(winMF, size, temp, 6,hdc);
-                byte[] data  = new byte[size];
-                Marshal.Copy(temp, data, 0, (int)size);
-                return data;
+                bitmap.Save(bmp, ImageFormat.Bmp);
+                // The bitmap without its 14-byte file header, padded to whole 16-bit words.
+                dib = new byte[(bmp.Length - 14 + 1) & ~1];
+                Array.Copy(bmp.GetBuffer(), 14, dib, 0, bmp.Length - 14);
             }
-            finally
-            {
-                // Cleanup runs in every case, including the early throw, and each handle is
-                // checked because the failure may come before it was obtained.
-                try
-                {
-                    if (hdc != IntPtr.Zero)
-                        aGraphics.ReleaseHdc(hdc);
-
-                    if (aGraphics != null)
-                        aGraphics.Dispose();
-
-                    if (img != IntPtr.Zero)
-                    {
-                        GlobalUnlockExtern(img);
-                        Marshal.FreeHGlobal(img);
-                    }
-
-                    if (mf != null)
-                        mf.Dispose();
-                }
-                catch (Exception)
-                {
-                    // noop
-                }
-            }
-
+            int stretchWords = 14 + dib.Length / 2;
+            MemoryStream wmf = new MemoryStream();
+            BinaryWriter w = new BinaryWriter(wmf);
+            w.Write((ushort)1); w.Write((ushort)9); w.Write((ushort)0x0300);	// in memory, 9-word header
+            w.Write((uint)(9 + 5 + 5 + stretchWords + 3));						// size in words
+            w.Write((ushort)0); w.Write((uint)stretchWords); w.Write((ushort)0);	// objects, largest record
+            w.Write((uint)5); w.Write((ushort)0x020B); w.Write((short)0); w.Write((short)0);	// SETWINDOWORG
+            w.Write((uint)5); w.Write((ushort)0x020C); w.Write((short)image.Height); w.Write((short)image.Width);	// SETWINDOWEXT
+            w.Write((uint)stretchWords); w.Write((ushort)0x0F43);				// STRETCHDIB
+            w.Write((uint)0x00CC0020); w.Write((ushort)0);						// copy the source, RGB colours
+            w.Write((short)image.Height); w.Write((short)image.Width); w.Write((short)0); w.Write((short)0);
+            w.Write((short)image.Height); w.Write((short)image.Width); w.Write((short)0); w.Write((short)0);
+            w.Write(dib);
+            w.Write((uint)3); w.Write((ushort)0);								// EOF
+            return wmf.ToArray();
         }
 
         /// <summary>

@@ -25,6 +25,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 
 		internal ShapeOptions()
 		{
+			Header.ShapeKind = 1;	// a line object
 		}
 
 		#endregion	// Constructor.
