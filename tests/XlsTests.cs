@@ -105,5 +105,30 @@ namespace Tests
 			StringAssert.Contains("style:row-height=\"0.4165in\"", flat);	// 600 twips
 			StringAssert.Contains("style:column-width=\"1.5047in\"", flat);	// 5000/256 characters
 		}
+
+		[Test]
+		public void DocFileBuilderWritesACompoundFileWithItsStreams()
+		{
+			OleCompoundFiles.IDocFileContainer builder = new OleCompoundFiles.DocFileBuilder();
+			builder.CreateStream("Workbook").Write(new byte[] { 1, 2, 3 }, 0, 3);
+			byte[] big = new byte[5000];
+			big[4999] = 7;
+			OleCompoundFiles.DocumentStream second = builder.CreateStream("Second");
+			second.Write(big, 0, big.Length);
+			second.Close();
+			byte[] file = builder.GetDocFileBytes();
+
+			using (OpenMcdf.RootStorage root = OpenMcdf.RootStorage.Open(new MemoryStream(file)))
+			{
+				MemoryStream workbook = new MemoryStream();
+				root.OpenStream("Workbook").CopyTo(workbook);
+				Assert.AreEqual(new byte[] { 1, 2, 3 }, workbook.ToArray());
+				MemoryStream read = new MemoryStream();
+				root.OpenStream("Second").CopyTo(read);
+				Assert.AreEqual(big, read.ToArray());
+			}
+			// Taking the bytes ends the builder.
+			Assert.Throws<System.InvalidOperationException>(() => builder.CreateStream("Late"));
+		}
 	}
 }
