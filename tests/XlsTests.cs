@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using DataDynamics.SpreadBuilder;
 using DataDynamics.SpreadBuilder.Imaging;
+using DataDynamics.SpreadBuilder.Style;
 using ExcelDataReader;
 using NUnit.Framework;
 
@@ -129,6 +130,36 @@ namespace Tests
 			}
 			// Taking the bytes ends the builder.
 			Assert.Throws<System.InvalidOperationException>(() => builder.CreateStream("Late"));
+		}
+
+		[Test]
+		public void CellFormatPutsFontColoursBordersAlignmentAndMergeOnTheSheet()
+		{
+			Workbook book = new Workbook();
+			DDSheet sheet = book.Sheets.AddNew();
+			sheet.Cell(1, 1).SetValue("Styled");
+			CellFormat format = new CellFormat();
+			format.Bold = true;
+			format.Italic = true;
+			format.FontName = "Courier New";
+			format.FontSize = 14;
+			format.ForeColor = Color.Red;
+			format.BackColor = Color.Yellow;
+			format.HorzAlignment = HorzAlignments.Center;
+			format.VertAlignment = VertAlignments.Top;
+			format.TopBorderStyle = BorderLineStyle.Thin;
+			format.BottomBorderStyle = BorderLineStyle.Double;
+			format.BottomBorderColor = Color.Blue;
+			format.Draw(sheet, 1, 1, 1, 2, true);
+			string path = Path.Combine(Path.GetTempPath(), "cellformat.xls");
+			book.Save(path);
+
+			string flat = ConvertWithLibreOffice(path, "fods");
+			StringAssert.Contains("table:number-columns-spanned=\"3\" table:number-rows-spanned=\"2\"", flat);
+			foreach (string property in new[] { "fo:font-weight=\"bold\"", "fo:font-style=\"italic\"", "style:font-name=\"Courier New\"",
+				"fo:font-size=\"14pt\"", "fo:color=\"#ff0000\"", "fo:background-color=\"#ffff00\"", "fo:text-align=\"center\"",
+				"style:vertical-align=\"top\"", "fo:border-top=\"0.74pt solid #000000\"", "double-thin #0000ff" })
+				StringAssert.Contains(property, flat);
 		}
 	}
 }

@@ -36,9 +36,9 @@ namespace Layout
 			}
 			
 			ColumnBand x1 = (ColumnBand)x, y1 = (ColumnBand)y;
-			// Compares by ccl alone; bands with equal ccl compare as equal, and the order among
+			// Compares by Position alone; bands with equal Position compare as equal, and the order among
 			// them depends on the sort used.
-			float diff = x1.ccl - y1.ccl;
+			float diff = x1.Position - y1.Position;
 			if (diff < 0)
 			{
 				return   -1;
