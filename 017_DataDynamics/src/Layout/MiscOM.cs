@@ -298,7 +298,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 		{
 			if (instance == null)
 			{
-				Diagnostics2.DebugLog.bwy(
+				App.Diagnostics.TraceLog.TraceFormat(
 					"Begin GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}])",
 					new object[] { CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture });
 				string exceptionString = "<none>";
@@ -322,7 +322,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 					}
 					finally
 					{
-						Diagnostics2.DebugLog.bwy(
+						App.Diagnostics.TraceLog.TraceFormat(
 							"End GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}], ExceptionString=[{2}])",
 							new object[] { CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture, exceptionString });
 					}

@@ -239,7 +239,7 @@ namespace Layout
 						break;
 
 					default:
-						Diagnostics2.DebugLog.Fail("Unexpected CanvasItem:" + canvasItem.ToString());
+						App.Diagnostics.TraceLog.TraceMessage("Unexpected CanvasItem:" + canvasItem.ToString());
 						break;
 				}
 			}
@@ -619,7 +619,7 @@ namespace Layout
 					break;
 
 				default:
-					Diagnostics2.DebugLog.Fail("Unexpected CanvasItem type specified in ProcessImageItem.");
+					App.Diagnostics.TraceLog.TraceMessage("Unexpected CanvasItem type specified in ProcessImageItem.");
 					return;
 			}
 			ProcessImage(imageItem, imageBounds, link);

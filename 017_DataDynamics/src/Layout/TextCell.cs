@@ -134,7 +134,7 @@ namespace Layout
 
 			if (ok)
 			{
-				Diagnostics2.DebugLog.bwy("Formatted [{0}] into Number=[{1}] and Format=[{2}].", new Object[] { this.Text, d, myFormat });
+				App.Diagnostics.TraceLog.TraceFormat("Formatted [{0}] into Number=[{1}] and Format=[{2}].", new Object[] { this.Text, d, myFormat });
 				cell.SetValue(d);
 				cell.NumberFormat = myFormat;
 			}

@@ -5,9 +5,9 @@ using System.ComponentModel;
 using System.Drawing;
 using DataDynamics.ActiveReports.Export.Html;
 using p = DataDynamics.SpreadBuilder;
-using Diagnostics2;
+using DebugLog = App.Diagnostics.TraceLog;
 using Layout;
-using PageSelection;
+using PageRanges;
 using CanvasIteration;
 namespace DataDynamics.ActiveReports.Export.Xls 
 {
@@ -126,12 +126,12 @@ namespace DataDynamics.ActiveReports.Export.Xls
 			#endregion
 		
 			#region Write trace info
-			DebugLog.WriteLine("Begining export on [" + DateTime.Now.ToLongTimeString() + "], property settings follow:");
-			DebugLog.WriteLine("\tRemoveVerticalSpace:" + RemoveVerticalSpace);
-			DebugLog.WriteLine("\tMultiSheet:" + MultiSheet);
+			DebugLog.TraceMessage("Begining export on [" + DateTime.Now.ToLongTimeString() + "], property settings follow:");
+			DebugLog.TraceMessage("\tRemoveVerticalSpace:" + RemoveVerticalSpace);
+			DebugLog.TraceMessage("\tMultiSheet:" + MultiSheet);
 			if(document != null && document.Pages != null)
 			{
-				DebugLog.WriteLine("document.Pages.Count:" + document.Pages.Count);
+				DebugLog.TraceMessage("document.Pages.Count:" + document.Pages.Count);
 			}			
 			#endregion
 			
@@ -143,7 +143,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
             Hashtable markableColumnsForAll = new Hashtable();
             // markableColumnsForAll is only passed to the page range parser and is not read again
             // in this method.
-            ActiveReports.Document.Page[] pages = PageRangeParser.GetPages(pageRange, document, markableColumnsForAll);
+            ActiveReports.Document.Page[] pages = PageRangeParser.GetPagesMapped(pageRange, document, markableColumnsForAll);
             
             // A screen Graphics in inch units is used to measure page items; it is disposed in the
             // finally block, even if conversion throws.
@@ -210,9 +210,9 @@ namespace DataDynamics.ActiveReports.Export.Xls
 							sheet.PageSetup.Orientation = p.Printing.PagePrintOrientation.Portrait;
 						}
 					
-						DebugLog.WriteFormat("MultiSheet ColumnCount:[{0}], Initial Capacity:[{1}]", new object[] { markableColumns.Count, 50 });
+						DebugLog.TraceFormat("MultiSheet ColumnCount:[{0}], Initial Capacity:[{1}]", new object[] { markableColumns.Count, 50 });
 
-						DebugLog.WriteFormat("MultiSheet RowCount:[{0}], Initial Capacity:[{1}]", new object[] { markableRows.Count, 100 });
+						DebugLog.TraceFormat("MultiSheet RowCount:[{0}], Initial Capacity:[{1}]", new object[] { markableRows.Count, 100 });
 
 						Clean(curLayoutPage.columns, curLayoutPage.size.Width);
 						if(TweakDiagnostics.IsSet(XlsFlagOptions.StatisticsAfterClean, Tweak))
@@ -284,7 +284,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 					{
 						lLayoutPage[i2].columns = columns; // presave columns for each page
 					}
-					DebugLog.WriteFormat("SingleSheet ColumnCount:[{0}], Initial Capacity:[{1}]", new object[] { markableColumns.Count, 75 });
+					DebugLog.TraceFormat("SingleSheet ColumnCount:[{0}], Initial Capacity:[{1}]", new object[] { markableColumns.Count, 75 });
 					sheetRow = 0;
 					
 					for(int m =0; m < pages.Length; m++)
@@ -330,7 +330,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 					// remove last empty column on the right
 					if(column.width == 0 && column.pageItems.Count == 0)
 					{
-                        DebugLog.WriteLine("The last column is zero width and has zero PageItems in it, so it will be removed. ");						
+                        DebugLog.TraceMessage("The last column is zero width and has zero PageItems in it, so it will be removed. ");						
                         columns.RemoveAt(i);
 						continue;
 					}
