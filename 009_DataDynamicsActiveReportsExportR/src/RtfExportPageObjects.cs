@@ -17,7 +17,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		/// page margins. Tables are written to rtfGen here, ahead of the page's rows; they place
 		/// themselves on the page.
 		/// </summary>
-		internal ArrayList CaptureRtfPageObjects(Document.Page page, RtfHelper rtfGen, Graphics referenceGraphics, StringFormat stringFormat)
+		internal ArrayList CaptureRtfPageObjects(Page page, RtfHelper rtfGen, Graphics referenceGraphics, StringFormat stringFormat)
 		{
 			ArrayList pageObjects = new ArrayList();
 			GraphicsState state = new GraphicsState(page);
@@ -56,7 +56,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					case RoundRect r: AddShape(pageObjects, page, state, r.Bounds, 2); break;
 					case Ellipse e: AddShape(pageObjects, page, state, e.Bounds, 3); break;
 					case LineItem l: AddShape(pageObjects, page, state, RectangleF.FromLTRB(l.X1, l.Y1, l.X2, l.Y2), 20); break;
-					case Document.Table t: new RtfTableWriter(t, page, this, rtfGen, PointF.Empty).WriteRows(); break;
+					case Table t: new RtfTableWriter(t, page, this, rtfGen, PointF.Empty).WriteRows(); break;
 				}
 			}
 			return pageObjects;
@@ -65,7 +65,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		/// <summary>
 		/// Page inches to twips relative to the page margins.
 		/// </summary>
-		private static Rectangle ToMarginTwips(Document.Page page, RectangleF bounds)
+		private static Rectangle ToMarginTwips(Page page, RectangleF bounds)
 		{
 			bounds.Offset(-page.Margins.Left, -page.Margins.Top);
 			return RectInchesToTwips(bounds);
@@ -75,7 +75,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		/// One text object for the text that fits its box, at the box's vertical alignment when
 		/// it is one line.
 		/// </summary>
-		private void AddText(ArrayList pageObjects, Document.Page page, GraphicsState state, short fontIndex, string text, RectangleF bounds, string link, Graphics referenceGraphics, StringFormat stringFormat)
+		private void AddText(ArrayList pageObjects, Page page, GraphicsState state, short fontIndex, string text, RectangleF bounds, string link, Graphics referenceGraphics, StringFormat stringFormat)
 		{
 			if (text == null || text.Length == 0)
 				return;
@@ -107,7 +107,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			pageObjects.Add(pageObject);
 		}
 
-		private void AddPicture(ArrayList pageObjects, Document.Page page, System.Drawing.Image image, RectangleF bounds, string link)
+		private void AddPicture(ArrayList pageObjects, Page page, System.Drawing.Image image, RectangleF bounds, string link)
 		{
 			if (image == null)
 				return;
@@ -125,7 +125,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		/// left, top, right and bottom edges, which the shape writer moves back by one inch, and
 		/// the top is the row's paragraph.
 		/// </summary>
-		private void AddShape(ArrayList pageObjects, Document.Page page, GraphicsState state, RectangleF bounds, int shapeType)
+		private void AddShape(ArrayList pageObjects, Page page, GraphicsState state, RectangleF bounds, int shapeType)
 		{
 			if (!enableShapes)
 				return;
