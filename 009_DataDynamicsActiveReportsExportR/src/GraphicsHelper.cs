@@ -11,14 +11,17 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		public int Bottom;
 	}
 
+	/// <summary>
+	/// The kind of a page object.
+	/// </summary>
 	internal enum RtfAlignment
 	{
-		Left = 0,
-		Center = 1,
-		Right = 2,
+		Text = 0,
+		Picture = 1,
+		RoundRectangle = 2,
 		/// <summary>
-		/// Justify has no case of its own in ParagraphAlignment, so it comes out as left aligned
-		/// there.
+		/// No capture creates this kind; HasGapAfter measures the gap after it from its text
+		/// widths.
 		/// </summary>
 		Justify = 3
 	}

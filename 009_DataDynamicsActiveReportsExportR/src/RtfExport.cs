@@ -636,14 +636,14 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		}
 
 		/// <summary>
-		/// A gap is assumed unless the previous object is of kind kx and this one is left aligned.
+		/// A gap is assumed unless the previous object is of kind Justify and this one is left aligned.
 		/// In that case the blank space is estimated from the average width (WidthSum divided by
 		/// Count) with 150 as the reference. A Count of 0 is special-cased to avoid dividing by
 		/// zero.
 		/// </summary>
 		public bool HasGapAfter(PageObject pPrevious)
 		{
-			if (pPrevious.Kind != RtfAlignment.kx) 
+			if (pPrevious.Kind != RtfAlignment.Justify) 
 			{
 				return true;
 			}
