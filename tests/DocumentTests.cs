@@ -155,8 +155,12 @@ namespace Tests
 		public void EnhancedMetafileIsDrawn()
 		{
 			Page page = new Page();
-			page.DrawImage(Emf(), 2f, 2f, 1f, 1f);
-			Assert.AreEqual(Color.Red.ToArgb(), Render(page).GetPixel(250, 250).ToArgb());
+			Metafile emf = Emf();
+			page.DrawImage(emf, 2f, 2f, 1f, 1f);
+			page.DrawImage(emf, 4f, 2f, 1f, 1f, "http://localhost/emf");
+			Bitmap bmp = Render(page);
+			Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(250, 250).ToArgb());
+			Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(450, 250).ToArgb());
 		}
 
 		[Test]
@@ -246,6 +250,7 @@ namespace Tests
 			Assert.IsTrue(page.GenerateCanvasItems, "page is only on disk");
 			Assert.AreEqual(expected, page.ToString());
 			Assert.AreEqual(Color.Magenta.ToArgb(), Render(page).GetPixel(150, 850).ToArgb());
+			doc.Dispose();
 		}
 
 		[Test]
@@ -260,6 +265,7 @@ namespace Tests
 			loaded.LoadUrl = new Uri(file).AbsoluteUri;
 			Assert.IsTrue(done.WaitOne(20000));
 			AssertSame(doc, loaded);
+			loaded.Dispose();
 		}
 
 		[Test]
