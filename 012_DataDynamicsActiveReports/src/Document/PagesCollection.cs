@@ -202,6 +202,10 @@ namespace DataDynamics.ActiveReports.Document
                 if (this.iStream == null)
                 {
                     CreateIsolatedStorageFile();
+                    if (this.iStream == null)
+                    {
+                        return;
+                    }
                 }
                 this.iStream.Position = colPos;
                 if (data.Length < streamLength)
