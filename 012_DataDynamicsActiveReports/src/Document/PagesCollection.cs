@@ -231,7 +231,7 @@ namespace DataDynamics.ActiveReports.Document
 					SaveIsolatedStorageFileLock.WaitOne();
 					
 					storeFile = IsolatedStorageFile.GetStore(IsolatedStorageScope.User | IsolatedStorageScope.Assembly,null,null);
-					string searchTerm = String.Format("\\{0}*.tmp", document.Name);
+					string searchTerm = String.Format("{0}*.tmp", document.Name);
 					
 					string[] fileNames = storeFile.GetFileNames(searchTerm);
 					int len = fileNames.Length;
