@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using Image = System.Drawing.Image;
 
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Export.Xls;

@@ -4,6 +4,7 @@ using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Export.Xls;
 using System.Drawing;
+using Image = System.Drawing.Image;
 using System.Drawing.Drawing2D;
 using CanvasIteration;
 
