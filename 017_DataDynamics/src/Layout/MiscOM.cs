@@ -36,9 +36,9 @@ namespace Layout
 			}
 			
 			ColumnBand x1 = (ColumnBand)x, y1 = (ColumnBand)y;
-			// Compares by ccl alone; bands with equal ccl compare as equal, and the order among
+			// Compares by Position alone; bands with equal Position compare as equal, and the order among
 			// them depends on the sort used.
-			float diff = x1.ccl - y1.ccl;
+			float diff = x1.Position - y1.Position;
 			if (diff < 0)
 			{
 				return   -1;
@@ -298,7 +298,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 		{
 			if (instance == null)
 			{
-				Diagnostics2.DebugLog.bwy(
+				App.Diagnostics.TraceLog.TraceFormat(
 					"Begin GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}])",
 					new object[] { CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture });
 				string exceptionString = "<none>";
@@ -322,7 +322,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 					}
 					finally
 					{
-						Diagnostics2.DebugLog.bwy(
+						App.Diagnostics.TraceLog.TraceFormat(
 							"End GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}], ExceptionString=[{2}])",
 							new object[] { CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture, exceptionString });
 					}

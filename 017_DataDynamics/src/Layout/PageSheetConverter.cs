@@ -4,6 +4,7 @@ using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Export.Xls;
 using System.Drawing;
+using Image = System.Drawing.Image;
 using System.Drawing.Drawing2D;
 using CanvasIteration;
 
@@ -239,7 +240,7 @@ namespace Layout
 						break;
 
 					default:
-						Diagnostics2.DebugLog.Fail("Unexpected CanvasItem:" + canvasItem.ToString());
+						App.Diagnostics.TraceLog.TraceMessage("Unexpected CanvasItem:" + canvasItem.ToString());
 						break;
 				}
 			}
@@ -619,7 +620,7 @@ namespace Layout
 					break;
 
 				default:
-					Diagnostics2.DebugLog.Fail("Unexpected CanvasItem type specified in ProcessImageItem.");
+					App.Diagnostics.TraceLog.TraceMessage("Unexpected CanvasItem type specified in ProcessImageItem.");
 					return;
 			}
 			ProcessImage(imageItem, imageBounds, link);
