@@ -1,0 +1,236 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.IO;
+using DataDynamics.ActiveReports.Export.Pdf;
+using DataDynamics.JaldaFen.PdfEngine;
+using NUnit.Framework;
+
+namespace Tests
+{
+	/// <summary>
+	/// PDF files are read back with poppler-utils (pdftotext, pdfinfo, pdffonts, pdfimages, pdftohtml).
+	/// </summary>
+	[TestFixture]
+	public class PdfTests
+	{
+		private string dir;
+
+		[SetUp]
+		public void SetUp()
+		{
+			dir = Path.Combine(Path.GetTempPath(), "pdftests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+		}
+
+		[TearDown]
+		public void TearDown()
+		{
+			if (Environment.GetEnvironmentVariable("PDFTESTS_KEEP") == null) Directory.Delete(dir, true);
+		}
+
+		internal static string Run(string tool, string args)
+		{
+			ProcessStartInfo psi = new ProcessStartInfo(tool, args);
+			psi.UseShellExecute = false;
+			psi.RedirectStandardOutput = true;
+			psi.RedirectStandardError = true;
+			using (Process p = Process.Start(psi))
+			{
+				string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
+				p.WaitForExit();
+				return output;
+			}
+		}
+
+		/// <summary>An engine document as the PDF export sets it up.</summary>
+		private static DataDynamics.JaldaFen.PdfEngine.Document NewDocument(string neverEmbed)
+		{
+			DataDynamics.JaldaFen.PdfEngine.Document doc = new DataDynamics.JaldaFen.PdfEngine.Document();
+			doc.NeverEmbedFonts = neverEmbed;
+			doc.PageList.OptimizeMemory = false;
+			return doc;
+		}
+
+		private string Save(DataDynamics.JaldaFen.PdfEngine.Document doc, PdfEncryptor security)
+		{
+			string path = Path.Combine(dir, "out.pdf");
+			using (FileStream fs = new FileStream(path, FileMode.Create))
+			{
+				if (security == null)
+					doc.WriteDocument(fs);
+				else
+					doc.WriteDocument(fs, security);
+			}
+			doc.Dispose();
+			return path;
+		}
+
+		[Test]
+		public void EngineDocumentWritesPagesOfTextAndShapes()
+		{
+			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			int arial = doc.AddFont("Arial", FontStyle.Regular, 12, 0);
+			for (int i = 1; i <= 2; i++)
+			{
+				PdfEnginePage page = doc.PageList.CreatePage();
+				page.Size = new SizeF(8.5f, 11f);
+				page.DrawString(arial, "Page number " + i, 1, 1);
+				page.FillRect(Color.Red, 1, 2, 2, 1);
+				page.DrawLine(Color.Blue, 1, 4, 5, 4, DashStyle.Dash, 0.02f);
+			}
+			string path = Save(doc, null);
+			string info = Run("pdfinfo", path);
+			StringAssert.IsMatch(@"Pages:\s+2\n", info);
+			StringAssert.Contains("612 x 792 pts", info);
+			StringAssert.Contains("Page number 2", Run("pdftotext", "-f 2 -l 2 " + path + " -"));
+			StringAssert.DoesNotContain("Page number 2", Run("pdftotext", "-f 1 -l 1 " + path + " -"));
+		}
+		[Test]
+		public void FontsAreSubsetAndEmbeddedUnlessNeverEmbedded()
+		{
+			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			int dejaVu = doc.AddFont("DejaVu Sans", FontStyle.Bold, 14, 0);
+			int arial = doc.AddFont("Arial", FontStyle.Regular, 10, 0);
+			PdfEnginePage page = doc.PageList.CreatePage();
+			page.Size = new SizeF(8.5f, 11f);
+			page.DrawString(dejaVu, "Gr\u00f6\u00dfe \u03a9\u03bc\u03ad\u03b3\u03b1", 1, 1);
+			page.DrawString(arial, "plain text", 1, 2);
+			string path = Save(doc, null);
+			string fonts = Run("pdffonts", path);
+			StringAssert.IsMatch(@"[A-Z]{6}\+DejaVuSans-Bold\s+CID TrueType\s+Identity-H\s+yes\s+yes\s+yes", fonts);
+			StringAssert.IsMatch(@"Arial\s+TrueType\s+WinAnsi\s+no\s+no\s+no", fonts);
+			string text = Run("pdftotext", path + " -");
+			StringAssert.Contains("Gr\u00f6\u00dfe \u03a9\u03bc\u03ad\u03b3\u03b1", text);
+			StringAssert.Contains("plain text", text);
+		}
+
+		[TestCase(false, "40-bit RC4")]
+		[TestCase(true, "128-bit RC4")]
+		public void EncryptedDocumentAsksForThePassword(bool use128Bit, string algorithm)
+		{
+			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			doc.DocumentInfo.Title = "Secret title";
+			int arial = doc.AddFont("Arial", FontStyle.Regular, 12, 0);
+			PdfEnginePage page = doc.PageList.CreatePage();
+			page.Size = new SizeF(8.5f, 11f);
+			page.DrawString(arial, "classified", 1, 1);
+			PdfEncryptor security = new PdfEncryptor("owner", "user", (PdfEncryptionPermissions)PdfPermissions.AllowPrint);
+			security.Use128Bit = use128Bit;
+			string path = Save(doc, security);
+			StringAssert.Contains("Incorrect password", Run("pdfinfo", path));
+			string info = Run("pdfinfo", "-upw user " + path);
+			StringAssert.Contains("Secret title", info);
+			StringAssert.IsMatch(@"Encrypted:\s+yes \(print:yes copy:no change:no addNotes:no", info);
+			StringAssert.Contains("classified", Run("pdftotext", "-upw user " + path + " -"));
+			StringAssert.Contains("classified", Run("pdftotext", "-opw owner " + path + " -"));
+		}
+
+		[Test]
+		public void OutlineEntriesNestByBackslashAndPointAtTheirPages()
+		{
+			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			doc.AddFont("Arial", FontStyle.Regular, 12, 0);
+			for (int i = 0; i < 3; i++)
+				doc.PageList.CreatePage().Size = new SizeF(8.5f, 11f);
+			doc.Outlines.AddEntry("Chapter\\Section", 1, 2f);
+			doc.Outlines.AddEntry("Chapter\\Last", 2, 0f);
+			doc.Outlines.AddEntry("Appendix", 0, 0f);
+			string xml = Run("pdftohtml", "-xml -i -stdout -q " + Save(doc, null));
+			StringAssert.Contains("<item page=\"2\">Chapter</item>\n<outline>\n<item page=\"2\">Section</item>\n<item page=\"3\">Last</item>\n</outline>\n<item page=\"1\">Appendix</item>", xml);
+		}
+
+		[Test]
+		public void ImagesAreWrittenWithTheirPaletteOrAsJpegWithASoftMask()
+		{
+			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			doc.ImageQuality = 60;
+			PdfEnginePage page = doc.PageList.CreatePage();
+			page.Size = new SizeF(8.5f, 11f);
+			Bitmap argb = new Bitmap(20, 10);
+			argb.SetPixel(1, 1, Color.FromArgb(128, 255, 0, 0));
+			page.DrawImage(argb, new RectangleF(1, 1, 2, 1));
+			page.DrawImage(argb, new RectangleF(1, 3, 2, 1));
+			page.DrawImage(new Bitmap(16, 8, System.Drawing.Imaging.PixelFormat.Format1bppIndexed), new RectangleF(1, 5, 2, 1));
+			string list = Run("pdfimages", "-list " + Save(doc, null));
+			StringAssert.IsMatch(@"image\s+20\s+10\s+rgb\s+3\s+8\s+jpeg", list);
+			StringAssert.IsMatch(@"smask\s+20\s+10\s+gray\s+1\s+8", list);
+			StringAssert.IsMatch(@"image\s+16\s+8\s+index\s+1\s+1\s+image", list);
+			// the image drawn twice is stored once
+			System.Text.RegularExpressions.MatchCollection uses = System.Text.RegularExpressions.Regex.Matches(list, @"image\s+20\s+10.*?no\s+(\d+)");
+			Assert.AreEqual(2, uses.Count, list);
+			Assert.AreEqual(uses[0].Groups[1].Value, uses[1].Groups[1].Value, list);
+		}
+		/// <summary>An enhanced metafile of the given records, framed as 300 x 200 device units at 100 dpi.</summary>
+		private static byte[] Emf(params object[] records)
+		{
+			MemoryStream body = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(body);
+			for (int i = 0; i < records.Length; i += 2)
+			{
+				byte[] data = (byte[])records[i + 1];
+				w.Write((int)records[i]);
+				w.Write(8 + data.Length);
+				w.Write(data);
+			}
+			w.Write(14); w.Write(20); w.Write(0); w.Write(16); w.Write(20);
+			MemoryStream file = new MemoryStream();
+			BinaryWriter h = new BinaryWriter(file);
+			int[] header = { 1, 88, 0, 0, 299, 199, 0, 0, 7620, 5080, 0x464D4520, 0x10000, 88 + (int)body.Length, records.Length / 2 + 2, 8, 0, 0, 0, 1000, 1000, 254, 254 };
+			foreach (int v in header)
+				h.Write(v);
+			h.Write(body.ToArray());
+			return file.ToArray();
+		}
+
+		private static byte[] Ints(params int[] values)
+		{
+			MemoryStream ms = new MemoryStream();
+			BinaryWriter w = new BinaryWriter(ms);
+			foreach (int v in values)
+				w.Write(v);
+			return ms.ToArray();
+		}
+
+		[Test]
+		public void MetafileRecordsArePlayedAsVectorsOnThePage()
+		{
+			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			PdfEnginePage page = doc.PageList.CreatePage();
+			page.Size = new SizeF(8.5f, 11f);
+			MemoryStream text = new MemoryStream();
+			BinaryWriter t = new BinaryWriter(text);
+			foreach (int v in new int[] { 0, 0, 0, 0, 1, 0, 0, 20, 120, 8, 76, 0, 0, 0, 0, 0, 92 })
+				t.Write(v);
+			t.Write(System.Text.Encoding.Unicode.GetBytes("EMF text"));
+			t.Write(new byte[32]);
+			byte[] font = new byte[96];
+			Ints(0, -20, 0, 0, 0, 400).CopyTo(font, 0);
+			System.Text.Encoding.Unicode.GetBytes("Arial").CopyTo(font, 32);
+			byte[] emf = Emf(
+				39, Ints(1, 0, 0x0000FF, 0),                 // brush 1: red
+				37, Ints(1),
+				38, Ints(2, 0, 4, 0, 0xFF0000),              // pen 2: blue, 4 units
+				37, Ints(2),
+				43, Ints(100, 50, 200, 150),                 // rectangle
+				82, font,                                    // font 3
+				37, Ints(3),
+				84, text.ToArray());                         // text at 20, 120
+			DataDynamics.GDI.ExtendedRenderDevice device = new DataDynamics.GDI.ExtendedRenderDevice(page);
+			device.CurrentPosition2 = new PointF(1, 1);
+			j.MetafileRenderer.Play(emf, 3, 2, device);
+			device.Dispose();
+			string path = Save(doc, null);
+			StringAssert.Contains("EMF text", Run("pdftotext", path + " -"));
+			Run("pdftoppm", "-r 100 -png " + path + " " + Path.Combine(dir, "p"));
+			using (Bitmap png = new Bitmap(Path.Combine(dir, "p-1.png")))
+			{
+				// the frame is 3 x 2 inches from (1, 1): the rectangle spans x 2 to 3 and y 1.5 to 2.5 inches
+				Assert.AreEqual(Color.FromArgb(255, 0, 0), Color.FromArgb(png.GetPixel(250, 200).ToArgb()));
+				Assert.AreEqual(Color.FromArgb(0, 0, 255), Color.FromArgb(png.GetPixel(200, 200).ToArgb()));
+				Assert.AreEqual(Color.FromArgb(255, 255, 255), Color.FromArgb(png.GetPixel(350, 200).ToArgb()));
+			}
+		}
+	}
+}
