@@ -6,7 +6,10 @@ using System.Drawing.Imaging;
 using System.Linq;
 using System.Text.RegularExpressions;
 using App.Text;
+using App.Drawing;
+using DataDynamics.ActiveReports.Document;
 using MimeMessages;
+using PageRanges;
 using NUnit.Framework;
 
 namespace Tests
@@ -59,11 +62,13 @@ namespace Tests
 			string text = Encoding.ASCII.GetString(stream.ToArray());
 
 			string boundary = Regex.Match(text, "Content-Type: multipart/related;\r\n\tboundary=\"([^\"]+)\"").Groups[1].Value;
+			StringAssert.EndsWith("\r\n--" + boundary + "--\r\n", text);
 			string[] parts = text.Split(new[] { "--" + boundary + "\r\n" }, StringSplitOptions.None);
-			Assert.AreEqual(4, parts.Length, text);
+			Assert.AreEqual(3, parts.Length, text);
 			StringAssert.StartsWith("Content-Type: text/html\r\nContent-Transfer-Encoding: quoted-printable\r\nContent-ID: page1\r\n\r\n<p class=3D\"a\">x</p>", parts[1]);
 			StringAssert.StartsWith("Content-Type: image/png\r\nContent-Transfer-Encoding: base64\r\nContent-ID: img1\r\n\r\n", parts[2]);
 			string[] lines = parts[2].Substring(parts[2].IndexOf("\r\n\r\n") + 4).Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+			lines = lines.Take(lines.Length - 1).ToArray();
 			Assert.AreEqual(76, lines[0].Length);
 			Assert.AreEqual(image, Convert.FromBase64String(string.Concat(lines)));
 		}
@@ -99,6 +104,56 @@ namespace Tests
 			using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
 			{
 				Assert.AreEqual(expected, Imaging.ImageInspector.HasTransparency(image));
+			}
+		}
+
+		// Page numbers are 1-based; a reversed range counts up, numbers past the end are dropped,
+		// and a range that does not parse selects every page.
+		[TestCase("3,1-2", new[] { 2, 0, 1 })]
+		[TestCase("3-2", new[] { 1, 2 })]
+		[TestCase("2,9", new[] { 1 })]
+		[TestCase("1;2", new[] { 0, 1, 2 })]
+		[TestCase(null, new[] { 0, 1, 2 })]
+		public void PageRangeSelectsThosePages(string range, int[] expected)
+		{
+			Document document = new Document("pages");
+			for (int i = 0; i < 3; i++)
+				document.Pages.Add(new Page());
+			System.Collections.Hashtable map = new System.Collections.Hashtable();
+			Page[] pages = PageRangeParser.GetPagesMapped(range, document, map);
+			Assert.AreEqual(expected, pages.Select(p => document.Pages.IndexOf(p)).ToArray());
+			Assert.AreEqual(expected.Length, map.Count);
+		}
+
+		// A line crossing the clip keeps the part inside, whether both ends or one end lie outside.
+		[TestCase(0f, 0f, 4f, 4f, 1f, 1f, 3f, 3f)]
+		[TestCase(2f, 2f, 4f, 4f, 2f, 2f, 3f, 3f)]
+		public void ClippedLineEndsOnTheClipBorder(float x1, float y1, float x2, float y2, float cx1, float cy1, float cx2, float cy2)
+		{
+			LineItem clipped;
+			Assert.IsFalse(ClipGeometry.ClipLineItem(new RectangleF(1, 1, 2, 2), out clipped, new LineItem(x1, y1, x2, y2)));
+			float[] ends = { clipped.X1, clipped.Y1, clipped.X2, clipped.Y2 };
+			float[] expected = { cx1, cy1, cx2, cy2 };
+			if (ends[0] > ends[2])
+				ends = new[] { ends[2], ends[3], ends[0], ends[1] };
+			Assert.AreEqual(expected, ends.Select(v => (float)Math.Round(v, 3)).ToArray());
+		}
+
+		// Text is measured in inches, without a display too: the lines that fit the box are kept.
+		[Test]
+		public void TextLinesThatFitTheBoxAreKept()
+		{
+			Page page = new Page();
+			page.Font = new Font("Arial", 12);
+			page.DrawText("x", 0, 0, 1, 1);
+			DrawState state = new DrawState(page);
+			state.SetFont(0);
+			RectangleF box = new RectangleF(1, 1, 3, 0.25f);
+			float lineHeight;
+			using (Graphics g = ClipGeometry.CreateMeasureGraphics())
+			{
+				string[] lines = ClipGeometry.SplitTextIntoLines("Hello\nWorld", g, ClipGeometry.CreateGenericStringFormat(), ref box, state, out lineHeight);
+				Assert.AreEqual(new[] { "Hello" }, lines);
 			}
 		}
 

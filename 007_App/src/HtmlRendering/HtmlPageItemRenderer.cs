@@ -54,16 +54,16 @@ namespace HtmlRendering
 			float fontSize = f.SizeInPoints;
 			s = fontSize.ToString(numberFormat) + "pt";
 			Writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.FontSize, s);
-			Writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Color, System.Drawing.ColorTranslator.ToHtml(piText.StyleContext.ForeColor) );
+			Writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Color, System.Drawing.ColorTranslator.ToHtml(piText.StyleContext.LineColor) );
 			if (f.Bold) Writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.FontWeight, "bold");
 			if (f.Italic) Writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.FontStyle, "italic");
 			if (f.Underline) Writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.TextDecoration, "underline");
 
 			// Left is the default, so text-align is only written for other alignments.
-			if( piText.StyleContext.TextAlign != DataDynamics.ActiveReports.TextAlignment.Left )
+			if( piText.StyleContext.HorizontalAlignment != DataDynamics.ActiveReports.TextAlignment.Left )
 			{
 				// Alignment
-				switch(piText.StyleContext.TextAlign)
+				switch(piText.StyleContext.HorizontalAlignment)
 				{
 					case DataDynamics.ActiveReports.TextAlignment.Center:
 						s = "center" ;
@@ -79,10 +79,10 @@ namespace HtmlRendering
 			}
 
 			// vertical align
-			if( piText.StyleContext.VerticalTextAlign != DataDynamics.ActiveReports.VerticalTextAlignment.Bottom )
+			if( piText.StyleContext.VerticalAlignment != DataDynamics.ActiveReports.VerticalTextAlignment.Bottom )
 			{
 				// Alignment
-				switch(piText.StyleContext.VerticalTextAlign)
+				switch(piText.StyleContext.VerticalAlignment)
 				{
 					case DataDynamics.ActiveReports.VerticalTextAlignment.Middle:
 						s = "middle" ;
@@ -131,7 +131,7 @@ namespace HtmlRendering
 			bool isA = false;
 			if( piText.HasHyperlink )
 			{
-				BeginHyperlinkAnchor( piText, piText.Hyperlink, piText.StyleContext.ForeColor );
+				BeginHyperlinkAnchor( piText, piText.Hyperlink, piText.StyleContext.LineColor );
 				// When the hyperlink branch finds bookmarks on the item, isA is set and the
 				// separate bookmark anchors below are not written.
 				isA = (piText.Bookmarks.Count > 0);
@@ -216,9 +216,9 @@ namespace HtmlRendering
 					byte[] b = RenderContext.Images.GetImageData(imgKey);
 					Stream s = new MemoryStream(b);
 					if( checkTransparent)
-						v1 = RenderContext.HtmlOutputter.OutputHtmlData( new DataDynamics.ActiveReports.Export.Html.HtmlOutputInfoArgs( DataDynamics.ActiveReports.Export.Html.HtmlOutputKind.PngData, s ) );
+						v1 = RenderContext.HtmlOutputter.OutputHtmlData( new DataDynamics.ActiveReports.Export.Html.HtmlOutputInfoArgs( DataDynamics.ActiveReports.Export.Html.HtmlOutputKind.ImagePng, s ) );
 					else
-						v1 = RenderContext.HtmlOutputter.OutputHtmlData( new DataDynamics.ActiveReports.Export.Html.HtmlOutputInfoArgs( DataDynamics.ActiveReports.Export.Html.HtmlOutputKind.JpegData, s ) );
+						v1 = RenderContext.HtmlOutputter.OutputHtmlData( new DataDynamics.ActiveReports.Export.Html.HtmlOutputInfoArgs( DataDynamics.ActiveReports.Export.Html.HtmlOutputKind.ImageJpeg, s ) );
 					
 					RenderContext.Images.SetImageUrl(imgKey, v1);
 					s.Close();
@@ -240,7 +240,7 @@ namespace HtmlRendering
 			
 			// The display's DPI turns the inch bounds into the pixel width and height of the img.
 			// The 96 values are overwritten by the DPI read inside the using block.
-			Graphics g = Graphics.FromHwnd(System.IntPtr.Zero);
+			Graphics g = App.Drawing.ClipGeometry.CreateMeasureGraphics();
 			float ph = 96;
 			float pv = 96;
 			using( g )
@@ -262,7 +262,7 @@ namespace HtmlRendering
 		protected override void RenderPageItem( DataDynamics.ActiveReports.Export.BackgroundItem piBackColor )
 		{
 			ApplyPositionStyles(piBackColor);
-			Writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(piBackColor.StyleContext.BackColor) );
+			Writer.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.BackgroundColor, System.Drawing.ColorTranslator.ToHtml(piBackColor.StyleContext.FillColor) );
 
 			Writer.RenderBeginTag(System.Web.UI.HtmlTextWriterTag.Span);
 
@@ -341,13 +341,13 @@ namespace HtmlRendering
 			string align = "left";
 			switch( cell.Attributes.Align )
 			{
-				case DataDynamics.ActiveReports.Document.CellAlignmentTypes.Left:
+				case DataDynamics.ActiveReports.CellAlignmentTypes.Near:
 					align = "left";
 					break;
-				case DataDynamics.ActiveReports.Document.CellAlignmentTypes.Center:
+				case DataDynamics.ActiveReports.CellAlignmentTypes.Center:
 					align = "center";
 					break;
-				case DataDynamics.ActiveReports.Document.CellAlignmentTypes.Right:
+				case DataDynamics.ActiveReports.CellAlignmentTypes.Far:
 					align = "right";
 					break;
 				default:

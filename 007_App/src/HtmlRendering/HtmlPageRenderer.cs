@@ -11,6 +11,7 @@ namespace HtmlRendering
 	using System.IO;
     using System.Globalization;
     using Imaging;
+    using UnitConverter = Imaging.UnitConverter;
     using App.Drawing;
 	
 	
@@ -223,9 +224,9 @@ namespace HtmlRendering
                     byte[] ba = imageCache.GetImageData(imageId);
 					MemoryStream ms = new MemoryStream(ba);
 					if (useLossLess)
-						imageUrl = outputHtml.OutputHtmlData(new HtmlOutputInfoArgs(HtmlOutputKind.ImageLossLess, ms));
+						imageUrl = outputHtml.OutputHtmlData(new HtmlOutputInfoArgs(HtmlOutputKind.ImagePng, ms));
 					else 
-                        imageUrl = outputHtml.OutputHtmlData(new HtmlOutputInfoArgs(HtmlOutputKind.ImageLossy, ms));
+                        imageUrl = outputHtml.OutputHtmlData(new HtmlOutputInfoArgs(HtmlOutputKind.ImageJpeg, ms));
 					imageCache.SetImageUrl(imageId, imageUrl);
 					ms.Close();
 				}
@@ -324,13 +325,13 @@ namespace HtmlRendering
 				string align = "left";
 				switch (cell.Attributes.Align) 
 				{
-					case CellAlignmentTypes.Left:
+					case CellAlignmentTypes.Near:
 						align = "left";
 						break;
 					case CellAlignmentTypes.Center:
 						align = "center";
 						break;
-					case CellAlignmentTypes.Right:
+					case CellAlignmentTypes.Far:
 						align = "right";
 						break;
 					default:

@@ -250,15 +250,15 @@ namespace HtmlRendering
 			}
 			switch (value.Type)
 			{
-				case DataDynamics.ActiveReports.Document.UnitType.None:
+				case DataDynamics.ActiveReports.Document.UnitType.Auto:
 					return "0";
-				case DataDynamics.ActiveReports.Document.UnitType.Inch:
+				case DataDynamics.ActiveReports.Document.UnitType.Inches:
 					return value.Value.ToString(culture) + "in";
 				case DataDynamics.ActiveReports.Document.UnitType.Percentage:
 					return value.Value.ToString(culture) + "%";
 				case DataDynamics.ActiveReports.Document.UnitType.Pixel:
 					return value.Value.ToString(culture) + "px";
-				case DataDynamics.ActiveReports.Document.UnitType.Twip:
+				case DataDynamics.ActiveReports.Document.UnitType.Twips:
 					// 1440 twips make one inch, so 720 twips is written as "0.5in".
 					float inches = value.Value / 1440f;
 					return inches.ToString(culture) + "in";

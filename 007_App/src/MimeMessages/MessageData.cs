@@ -541,16 +541,14 @@ namespace MimeMessages
 			writer.WriteLine("This is a multi-part message in MIME format.");
 			writer.WriteLine();
 
-			// Each part is preceded by a separator line, but the last separator is written without
-			// the closing "--" suffix.
-			writer.WriteLine("--" + this.Boundary);
-
+			// Each part is preceded by a separator line; the message ends with the closing one.
 			foreach (MimePart messagePart in this.Parts)
 			{
+				writer.WriteLine("--" + this.Boundary);
 				messagePart.WriteTo(writer);
 				writer.WriteLine();
-				writer.WriteLine("--" + this.Boundary);
 			}
+			writer.WriteLine("--" + this.Boundary + "--");
 		}
 	}
 

@@ -15,7 +15,7 @@ namespace App.Drawing
 		private IList items;
 		private int position;
 		private int peekOffset = 0;
-		public CanvasItem CurrentItem
+		public CanvasItem Current
 		{
 			get
 			{

@@ -6,6 +6,8 @@ using System.Collections;
 using System.Collections.Specialized;
 using System.Drawing.Imaging;
 using Imaging;
+using Image = System.Drawing.Image;
+using UnitConverter = Imaging.UnitConverter;
 
 namespace App.Drawing
 {
@@ -473,7 +475,7 @@ namespace App.Drawing
 		/// <param name="characterSpacing">Character Spacing in Inches</param>
 		internal static SizeF MeasureStringWithSpacing(Graphics gRef, string text, Font font, SizeF size, StringFormat stringFormat, float characterSpacing, out int charactersFitted, out int linesFilled)
 		{
-			SizeF sizef = gRef.MeasureString(text, font, size, stringFormat, out charactersFitted, out linesFilled);
+			SizeF sizef = MeasureStringInInches(gRef, text, font, size, stringFormat, out charactersFitted, out linesFilled);
 			if (characterSpacing != 0)
 			{
 
@@ -492,7 +494,7 @@ namespace App.Drawing
 					while (allFittedText.Length > 0)
 					{
 
-						sizef = gRef.MeasureString(allFittedText, font, size, stringFormat);
+						sizef = MeasureStringInInches(gRef, allFittedText, font, size, stringFormat, out _, out _);
 						if (allFittedText.Length > 1)
 						{
 							sizef.Width += characterSpacing * (allFittedText.Length-1);

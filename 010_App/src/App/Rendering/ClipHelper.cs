@@ -8,6 +8,8 @@ using DataDynamics.ActiveReports.Document;
 using App.Support;
 using WinColor = System.Drawing.Color;
 using WinPoint = System.Drawing.Point;
+using Image = System.Drawing.Image;
+using UnitConverter = App.Support.UnitConverter;
 using WinFont = System.Drawing.Font;
 
 namespace App.Rendering
@@ -443,7 +445,7 @@ namespace App.Rendering
 		/// </summary>
 		internal static SizeF MeasureTextFit(Graphics gRef, string text,  WinFont font, SizeF size, StringFormat stringFormat, float characterSpacing, out int charactersFitted, out int linesFilled)
 		{
-			SizeF measure = gRef.MeasureString(text, font, size, stringFormat, out charactersFitted, out linesFilled);
+			SizeF measure = App.Drawing.ClipGeometry.MeasureStringInInches(gRef, text, font, size, stringFormat, out charactersFitted, out linesFilled);
 
 			if (characterSpacing != 0)
 			{
@@ -458,7 +460,7 @@ namespace App.Rendering
 
 					while (shorterString.Length > 0)
 					{
-						measure = gRef.MeasureString(shorterString, font, size, stringFormat);
+						measure = App.Drawing.ClipGeometry.MeasureStringInInches(gRef, shorterString, font, size, stringFormat, out _, out _);
 						
 						if (shorterString.Length > 1)
 							measure.Width += characterSpacing * (shorterString.Length - 1);

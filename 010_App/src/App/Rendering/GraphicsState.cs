@@ -49,7 +49,7 @@ namespace App.Rendering
 		private float reserved3;
 		private Border border = null;
 		internal string label = null;
-		internal DataDynamics.ActiveReports.Document.SectionType sectionType = DataDynamics.ActiveReports.Document.SectionType.Unknown;
+		internal DataDynamics.ActiveReports.SectionType sectionType = DataDynamics.ActiveReports.SectionType.Detail;
 		internal string tagText = null;
 		internal DataDynamics.ActiveReports.Document.ControlType controlType = DataDynamics.ActiveReports.Document.ControlType.None;
 		private Page page;
@@ -272,7 +272,7 @@ namespace App.Rendering
 						case PenStyles.DashDot:
 						case PenStyles.DashDotDot:
 						case PenStyles.Dot:
-						case PenStyles.None:
+						case PenStyles.Transparent:
 							hasDashPattern = false;
 							break;
 					}

@@ -618,7 +618,7 @@ namespace DataDynamics.ActiveReports.Export
 		/// </summary>
 		private void WrapText ()
 		{
-			System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHwnd(System.IntPtr.Zero);
+			System.Drawing.Graphics graphics = ClipGeometry.CreateMeasureGraphics();
 			System.Drawing.StringFormat format = ClipGeometry.CreateGenericStringFormat();
 			string[] lines;
 			float textHeight;

@@ -22,6 +22,8 @@ using PageRanges;
 #pragma warning disable
 namespace DataDynamics.ActiveReports.Export.Html
 {
+	using Image = System.Drawing.Image;
+	using UnitConverter = Imaging.UnitConverter;
 	public sealed class HtmlExport : Component, IDocumentExport
 	{
 		#region constructors
@@ -133,7 +135,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 					htmlWriter.Flush();
 
 					string mainHtml = outputHandler.OutputHtmlData(
-						new HtmlOutputInfoArgs(HtmlOutputKind.MainContent, htmlSW)
+						new HtmlOutputInfoArgs(HtmlOutputKind.HtmlPage, htmlSW)
 					);
 					if( mainHtmlPage == "" )
 						mainHtmlPage = mainHtml;
@@ -191,7 +193,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 				htmlWriter.Flush();
 
 				string mainHtml = outputHandler.OutputHtmlData(
-					new HtmlOutputInfoArgs(HtmlOutputKind.MainContent, htmlSW)
+					new HtmlOutputInfoArgs(HtmlOutputKind.HtmlPage, htmlSW)
 				);
 
 				mainHtmlPage = mainHtml;
@@ -228,7 +230,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 			float height = page.Height;
 			// Document units are converted to inches, truncated to whole units first. Margins are
 			// written as stored.
-			if( page.Units == Units.Document )
+			if( page.Units == Document.Units.Document )
 			{
 				width = UnitConverter.ToInches((int) width);
 				height = UnitConverter.ToInches((int) height);
@@ -329,7 +331,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 
 				float w = page.Width;
 				float h = page.Height;
-				if( page.Units == Units.Document )
+				if( page.Units == Document.Units.Document )
 				{
 					w = UnitConverter.ToInches((int) w);
 					h = UnitConverter.ToInches((int) h);
@@ -598,24 +600,24 @@ namespace DataDynamics.ActiveReports.Export.Html
 
 			while( en.MoveNext() )
 			{
-				ci = en.CurrentItem;
+				ci = en.Current;
 
 				// The enumerator is advanced to peek ahead before handling the current item. Keep
 				// this call in step with the enumerator, since later items are read from it.
 				en.PeekNext();
 				switch( ci.Type )
 				{
-					case CanvasType.Reset:
+					case CanvasType.ResetContext:
 						style.ResetState();
 						break;
 					case CanvasType.IntersectClip:
 						IntersectClip iclip = ci as IntersectClip;
 						style.SetClip(iclip.Rectangle);
 						break;
-					case CanvasType.ResetClip:
+					case CanvasType.PushClipRect:
 						style.SaveClip();
 						break;
-					case CanvasType.RestoreClip:
+					case CanvasType.PopClipRect:
 						style.RestoreClip();
 						break;
 					case CanvasType.SelectFont:
@@ -631,17 +633,17 @@ namespace DataDynamics.ActiveReports.Export.Html
 					case CanvasType.AlignCenter:
 						style.HorizontalAlignment = TextAlignment.Center;
 						break;
-					case CanvasType.AlignJustified:
-						style.HorizontalAlignment = TextAlignment.Justified;
+					case CanvasType.AlignJustify:
+						style.HorizontalAlignment = TextAlignment.Justify;
 						break;
 					case CanvasType.AlignTop:
-						style.VerticalAlignment = VerticalTextAlignment.Ascender;
+						style.VerticalAlignment = VerticalTextAlignment.Top;
 						break;
 					case CanvasType.AlignBottom:
-						style.VerticalAlignment = VerticalTextAlignment.Descender;
+						style.VerticalAlignment = VerticalTextAlignment.Bottom;
 						break;
 					case CanvasType.AlignMiddle:
-						style.VerticalAlignment = VerticalTextAlignment.Midline;
+						style.VerticalAlignment = VerticalTextAlignment.Middle;
 						break;
 					case CanvasType.PenWidth:
 						PenWidth pw = ci as PenWidth;
@@ -655,7 +657,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 						ForeColor fc = ci as ForeColor;
 						style.LineColor = fc.Color;
 						break;
-					case CanvasType.BgColor:
+					case CanvasType.BackColor:
 						BackColor bc = ci as BackColor;
 						style.FillColor = bc.Color;
 						break;
@@ -663,17 +665,17 @@ namespace DataDynamics.ActiveReports.Export.Html
 						TextAngle ta = ci as TextAngle;
 						style.LineOffset = ta.Angle;
 						break;
-					case CanvasType.TransparencyOn:
+					case CanvasType.BackStyleTransparent:
 						style.IsFilled = true;
 						break;
-					case CanvasType.TransparencyOff:
+					case CanvasType.BackStyleOpaque:
 						style.IsFilled = false;
 						break;
 					case CanvasType.SetCharacterSpacing:
 						SetCharacterSpacing sset = ci as SetCharacterSpacing;
 						float cs = sset.CharacterSpacing;
 
-						using( Graphics g = Graphics.FromHwnd(IntPtr.Zero) )
+						using( Graphics g = ClipGeometry.CreateMeasureGraphics() )
 						{
 							// Spacing is snapped down to whole device pixels at the screen DPI.
 							// For example, at 96 DPI a spacing of 0.1 becomes floor(9.6)/96 =
@@ -687,7 +689,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 						SetLineSpacing lset = ci as SetLineSpacing;
 						style.LineSpacing = lset.LineSpacing;
 						break;
-					case CanvasType.Line:
+					case CanvasType.LineItem:
 						LineItem li = ci as LineItem;
 						// Inside a check box, a line only marks the box as checked. The check
 						// image itself is emitted when the box's text item arrives.
@@ -795,7 +797,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 						if( pibi != null )
 							rv.Add(pibi);
 						break;
-					case CanvasType.JPEGImage:
+					case CanvasType.JPEG:
 						JPEGImage jimage = (JPEGImage) ci;
 						Image jimg = jimage.Image;
 						RectangleF jimgRects = jimage.Bounds;
@@ -829,7 +831,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 						if( jlpibi != null )
 							rv.Add(jlpibi);
 						break;
-					case CanvasType.PNGImage:
+					case CanvasType.PING:
 						PngImage pimage = (PngImage) ci;
 						Image pimg = pimage.Image;
 						RectangleF pimgRects = pimage.Bounds;
@@ -846,7 +848,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 						if( ppibi != null )
 							rv.Add(ppibi);
 						break;
-					case CanvasType.PNGLink:
+					case CanvasType.PINGLink:
 						PngLink plink = (PngLink) ci;
 						Image plimg = plink.Image;
 						RectangleF plimgRects = plink.Bounds;
@@ -1003,12 +1005,12 @@ namespace DataDynamics.ActiveReports.Export.Html
 						TableItem tableItem = new TableItem((Document.Table) ci, style);
 						rv.Add(tableItem);
 						break;
-					case CanvasType.Section:
+					case CanvasType.SectionInfo:
 						SectionInfo si = ci as SectionInfo;
 						if( si != null )
 							style.sectionType = si.SectionType;
 						break;
-					case CanvasType.EndSection:
+					case CanvasType.SectionInfoEnd:
 						style.sectionType = SectionType.None;
 						style.sectionName = null;
 						break;
@@ -1020,19 +1022,19 @@ namespace DataDynamics.ActiveReports.Export.Html
 							style.controlName = ctrl.Name;
 						}
 						break;
-					case CanvasType.EndControl:
+					case CanvasType.ControlInfoEnd:
 						style.controlType = ControlType.None;
 						style.controlName = null;
 						style.IsFlagged = false;
 						break;
-					case CanvasType.RTLStarted:
+					case CanvasType.RightToLeft:
 						RTL rtlStarted = ci as RTL;
 						if( rtlStarted != null )
 						{
 							style.IsFlagged = true;
 						}
 						break;
-					case CanvasType.RTLEnded:
+					case CanvasType.LeftToRight:
 						RTL rtlEnded = ci as RTL;
 						if( rtlEnded != null )
 						{
@@ -1198,7 +1200,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 
 			public CheckImageCache()
 			{
-				using( Graphics g = Graphics.FromHwnd(IntPtr.Zero) )
+				using( Graphics g = ClipGeometry.CreateMeasureGraphics() )
 				{
 					m_dpiX = g.DpiX;
 					m_dpiY = g.DpiY;

@@ -74,7 +74,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 					contentId = CreateContentId("png");
 					multiPartDoc.Parts.Add(new MimePart("image/png", "base64", contentId, buf));
 					return "cid:" + contentId;
-				case HtmlOutputKind.ImageJpg:
+				case HtmlOutputKind.ImageJpeg:
 					contentId = CreateContentId("jpg");
 					multiPartDoc.Parts.Add(new MimePart("image/jpeg", "base64", contentId, buf));
 					return "cid:" + contentId;
@@ -84,11 +84,11 @@ namespace DataDynamics.ActiveReports.Export.Html
 					// frameset insert goes ahead of it.
 					multiPartDoc.Parts.Insert(0, new MimePart("text/html", "quoted-printable", contentId, buf));
 					return "cid:" + contentId;
-				case HtmlOutputKind.BookmarksHtml:
+				case HtmlOutputKind.Bookmarks:
 					contentId = CreateContentId("html");
 					multiPartDoc.Parts.Add(new MimePart("text/html", "quoted-printable", contentId, buf));
 					return "cid:" + contentId;
-				case HtmlOutputKind.FramesetHtml:
+				case HtmlOutputKind.Frameset:
 					contentId = CreateContentId("framehtml");
 					multiPartDoc.Parts.Insert(0, new MimePart("text/html", "quoted-printable", contentId, buf));
 					return "cid:" + contentId;

@@ -3,13 +3,11 @@ using System.Collections;
 using System.Drawing;
 using System.Web.UI;
 
-using DataDynamics.ActiveReports.Rendering;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Export;
 using DataDynamics.ActiveReports.Export.Html;
-using DataDynamics.ActiveReports.Export.Image;
-using DataDynamics.ActiveReports.Export.Html.Resources;
 using DataDynamics.ActiveReports.Document;
+using Page = DataDynamics.ActiveReports.Document.Page;
 
 namespace DataDynamics.ActiveReports.Export.Html
 {

@@ -59,7 +59,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 			// get output filename
 			switch (outputKind)
 			{
-				case HtmlOutputKind.Image:
+				case HtmlOutputKind.ImagePng:
 					{
 						string imageExtension;
 						int counterImage;
@@ -99,13 +99,13 @@ namespace DataDynamics.ActiveReports.Export.Html
 					}
 					break;
 
-				case HtmlOutputKind.HtmlToc:
+				case HtmlOutputKind.Bookmarks:
 					// A negative postfix adds no number, so every table of contents goes to the
 					// same "name.toc.html" and a later one overwrites it.
 					uniqueFileName = this.GetUniqueFileName(".toc.html", -1, false);
 					break;
 
-				case HtmlOutputKind.HtmlFrame:
+				case HtmlOutputKind.Frameset:
 					uniqueFileName = this.GetUniqueFileName(".frame.html", -1, false);
 					break;
 

@@ -5,7 +5,7 @@ namespace DataDynamics.ActiveReports.Export.InternalC
 	/// <summary>
 	/// プリント スレッドエラー イベント ハンドラ デリゲートを定義します。
 	/// </summary>
-	public delegate void PrintingThreadErrorEventHandler(object sender, PrintingThreadErrorEventArgs e);
+	public delegate void PrintingThreadErrorEventHandler(object sender, DataDynamics.ActiveReports.Document.PrintingThreadErrorEventArgs e);
 
 	#endregion
 }

@@ -12,6 +12,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 	using App.Diagnostics;
 	using App.Rendering;
 	using App.Support;
+	using UnitConverter = App.Support.UnitConverter;
 
 	#region | Attribute Types |
 
@@ -95,7 +96,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 		internal static IList TranslateItems(CanvasItemTranslator.HandlerContext handlerContext)
 		{
 			GraphicsState _graphicsState = new GraphicsState(handlerContext.page);
-			ICanvasItemEnumerator cit = new CanvasItemEnumerator(handlerContext.page.CanvasItems);
+			App.Drawing.ICanvasItemCursor cit = new App.Drawing.CanvasItemEnumerator(handlerContext.page.CanvasItems);
 			short _primaryFontIndex = 0;
 
 			ArrayList _objArrayList = new ArrayList(handlerContext.page.CanvasItems.Count);
@@ -108,7 +109,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 
 				switch (iter.Type)
 				{
-					case CanvasType.ClipReset:
+					case CanvasType.ResetContext:
 						_graphicsState.Reset();
 						break;
 
@@ -117,13 +118,13 @@ namespace DataDynamics.ActiveReports.Export.Text
 						_graphicsState.IntersectClip(iClip.Rectangle);
 						break;
 
-					case CanvasType.RestoreState:
+					case CanvasType.PushClipRect:
 						// RestoreState saves and SaveState restores here; the pairing is reversed
 						// relative to the command names.
 						_graphicsState.SaveClip();
 						break;
 
-					case CanvasType.SaveState:
+					case CanvasType.PopClipRect:
 						_graphicsState.RestoreClip();
 						break;
 
@@ -133,40 +134,40 @@ namespace DataDynamics.ActiveReports.Export.Text
 						_graphicsState.SelectFont(_primaryFontIndex);
 						break;
 
-					case CanvasType.TextLeftAlign:
+					case CanvasType.AlignLeft:
 						_graphicsState.HorizontalAlignment = TextAlignment.Left;
 						break;
 
-					case CanvasType.TextRightAlign:
+					case CanvasType.AlignRight:
 						_graphicsState.HorizontalAlignment = TextAlignment.Right;
 						break;
 
-					case CanvasType.TextCenterAlign:
+					case CanvasType.AlignCenter:
 						_graphicsState.HorizontalAlignment = TextAlignment.Center;
 						break;
 			  
-					case CanvasType.TextJustify:
+					case CanvasType.AlignJustify:
 						_graphicsState.HorizontalAlignment = TextAlignment.Justify;
 						break;
 
-					case CanvasType.VerticalTextAlignTop:
+					case CanvasType.AlignTop:
 						_graphicsState.VerticalAlignment = VerticalTextAlignment.Top;
 						break;
 
-					case CanvasType.VerticalTextAlignBottom:
+					case CanvasType.AlignBottom:
 						_graphicsState.VerticalAlignment = VerticalTextAlignment.Bottom;
 						break;
 
-					case CanvasType.VerticalTextAlignCenter:
-						_graphicsState.VerticalAlignment = VerticalTextAlignment.Center;
+					case CanvasType.AlignMiddle:
+						_graphicsState.VerticalAlignment = VerticalTextAlignment.Middle;
 						break;
 
-					case CanvasType.ChangePenWidth:
+					case CanvasType.PenWidth:
 						PenWidth currentPenWidth = iter as PenWidth;
 						_graphicsState.PenWidth = currentPenWidth.PenThickness;
 						break;
 
-					case CanvasType.ChangePenStyle:
+					case CanvasType.PenStyle:
 						PenStyle currentPenStyle = (PenStyle) iter;
 						_graphicsState.PenStyle = currentPenStyle.Style;
 						break;
@@ -188,11 +189,11 @@ namespace DataDynamics.ActiveReports.Export.Text
 						_graphicsState.Indent = angle.Angle;
 						break;
 
-					case CanvasType.TextDecorationUnderline:
+					case CanvasType.BackStyleTransparent:
 						_graphicsState.UseSmoothing = true;
 						break;
 
-					case CanvasType.TextDecorationNone:
+					case CanvasType.BackStyleOpaque:
 						_graphicsState.UseSmoothing = false;
 						break;
 
@@ -330,7 +331,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 									case VerticalTextAlignment.Top:
 										y = r.Top;
 										break;
-									case VerticalTextAlignment.Center:
+									case VerticalTextAlignment.Middle:
 										// Centers the line in the box. Example: box height 600 and
 										// line height 200 give y = Top + 200.
 										y = r.Top + (r.Height - lineCount ) / 2;
@@ -408,7 +409,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 					}
 
 					// End Section
-					case CanvasType.EndSection:
+					case CanvasType.SectionInfoEnd:
 					{
 						// Section and control info are recorded in state but no text object reads
 						// them here.
@@ -430,7 +431,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 					}
 
 					// end draw control
-					case CanvasType.EndControl:
+					case CanvasType.ControlInfoEnd:
 					{
 						_graphicsState.controlType = ControlType.None;
 						_graphicsState.tagText = null;
@@ -439,7 +440,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 					}
 
 					//Start RTL
-					case CanvasType.RtlOn:
+					case CanvasType.RightToLeft:
 					{
 						RTL rtlOn = iter as RTL;
 						if (rtlOn != null)
@@ -450,7 +451,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 					}
 				
 					// End RTL
-					case CanvasType.RtlOff:
+					case CanvasType.LeftToRight:
 					{
 						RTL rtlOff = iter as RTL;
 						if (rtlOff != null)

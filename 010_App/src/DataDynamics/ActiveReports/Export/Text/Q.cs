@@ -7,12 +7,13 @@ using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.Text;
 
-using App.Paging;
+using PageRanges;
 using App.Rendering;
 using App.Support;
 
 using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Export.Html;
+using UnitConverter = App.Support.UnitConverter;
 
 namespace DataDynamics.ActiveReports.Export.Text {
 	public sealed class TextExport : Component, IDocumentExport {
@@ -139,7 +140,7 @@ namespace DataDynamics.ActiveReports.Export.Text {
 				stringFormat = CreateStringFormat();
 				// A screen device context supplies the DPI and measurement used to turn text sizes
 				// into twips.
-				referenceGraphics = Graphics.FromHwnd(IntPtr.Zero);
+				referenceGraphics = App.Drawing.ClipGeometry.CreateMeasureGraphics();
 				// The writer is only flushed and never disposed, so the caller's stream stays
 				// open. The file overload closes its own stream.
 				StreamWriter writer = new StreamWriter(outputStream, Encoding);
