@@ -23,7 +23,7 @@ namespace DataDynamics.ActiveReports
 	/// Values follow the order sections nest on a page, header kinds before Detail and footers
 	/// after it in mirror order.
 	/// </summary>
-	public enum SectionType : int { ReportHeader = 0, PageHeader = 1, GroupHeader = 2, Detail = 3, GroupFooter = 4, PageFooter = 5, ReportFooter = 6 }
+	public enum SectionType : int { None = -1, ReportHeader = 0, PageHeader = 1, GroupHeader = 2, Detail = 3, GroupFooter = 4, PageFooter = 5, ReportFooter = 6 }
 }
 namespace DataDynamics.ActiveReports.Toolbar
 {
