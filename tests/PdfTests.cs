@@ -3,12 +3,17 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.IO;
+using DataDynamics.ActiveReports;
+using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Export.Pdf;
 using DataDynamics.JaldaFen.PdfEngine;
 using NUnit.Framework;
 
 namespace Tests
 {
+	using PdfDocument = DataDynamics.JaldaFen.PdfEngine.Document;
+	using Document = DataDynamics.ActiveReports.Document.Document;
+
 	/// <summary>
 	/// PDF files are read back with poppler-utils (pdftotext, pdfinfo, pdffonts, pdfimages, pdftohtml).
 	/// </summary>
@@ -45,15 +50,15 @@ namespace Tests
 		}
 
 		/// <summary>An engine document as the PDF export sets it up.</summary>
-		private static DataDynamics.JaldaFen.PdfEngine.Document NewDocument(string neverEmbed)
+		private static PdfDocument NewDocument(string neverEmbed)
 		{
-			DataDynamics.JaldaFen.PdfEngine.Document doc = new DataDynamics.JaldaFen.PdfEngine.Document();
+			PdfDocument doc = new PdfDocument();
 			doc.NeverEmbedFonts = neverEmbed;
 			doc.PageList.OptimizeMemory = false;
 			return doc;
 		}
 
-		private string Save(DataDynamics.JaldaFen.PdfEngine.Document doc, PdfEncryptor security)
+		private string Save(PdfDocument doc, PdfEncryptor security)
 		{
 			string path = Path.Combine(dir, "out.pdf");
 			using (FileStream fs = new FileStream(path, FileMode.Create))
@@ -70,7 +75,7 @@ namespace Tests
 		[Test]
 		public void EngineDocumentWritesPagesOfTextAndShapes()
 		{
-			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			PdfDocument doc = NewDocument("Arial");
 			int arial = doc.AddFont("Arial", FontStyle.Regular, 12, 0);
 			for (int i = 1; i <= 2; i++)
 			{
@@ -90,7 +95,7 @@ namespace Tests
 		[Test]
 		public void FontsAreSubsetAndEmbeddedUnlessNeverEmbedded()
 		{
-			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			PdfDocument doc = NewDocument("Arial");
 			int dejaVu = doc.AddFont("DejaVu Sans", FontStyle.Bold, 14, 0);
 			int arial = doc.AddFont("Arial", FontStyle.Regular, 10, 0);
 			PdfEnginePage page = doc.PageList.CreatePage();
@@ -110,7 +115,7 @@ namespace Tests
 		[TestCase(true, "128-bit RC4")]
 		public void EncryptedDocumentAsksForThePassword(bool use128Bit, string algorithm)
 		{
-			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			PdfDocument doc = NewDocument("Arial");
 			doc.DocumentInfo.Title = "Secret title";
 			int arial = doc.AddFont("Arial", FontStyle.Regular, 12, 0);
 			PdfEnginePage page = doc.PageList.CreatePage();
@@ -130,7 +135,7 @@ namespace Tests
 		[Test]
 		public void OutlineEntriesNestByBackslashAndPointAtTheirPages()
 		{
-			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			PdfDocument doc = NewDocument("Arial");
 			doc.AddFont("Arial", FontStyle.Regular, 12, 0);
 			for (int i = 0; i < 3; i++)
 				doc.PageList.CreatePage().Size = new SizeF(8.5f, 11f);
@@ -144,7 +149,7 @@ namespace Tests
 		[Test]
 		public void ImagesAreWrittenWithTheirPaletteOrAsJpegWithASoftMask()
 		{
-			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			PdfDocument doc = NewDocument("Arial");
 			doc.ImageQuality = 60;
 			PdfEnginePage page = doc.PageList.CreatePage();
 			page.Size = new SizeF(8.5f, 11f);
@@ -196,7 +201,7 @@ namespace Tests
 		[Test]
 		public void MetafileRecordsArePlayedAsVectorsOnThePage()
 		{
-			DataDynamics.JaldaFen.PdfEngine.Document doc = NewDocument("Arial");
+			PdfDocument doc = NewDocument("Arial");
 			PdfEnginePage page = doc.PageList.CreatePage();
 			page.Size = new SizeF(8.5f, 11f);
 			MemoryStream text = new MemoryStream();
@@ -230,6 +235,91 @@ namespace Tests
 				Assert.AreEqual(Color.FromArgb(255, 0, 0), Color.FromArgb(png.GetPixel(250, 200).ToArgb()));
 				Assert.AreEqual(Color.FromArgb(0, 0, 255), Color.FromArgb(png.GetPixel(200, 200).ToArgb()));
 				Assert.AreEqual(Color.FromArgb(255, 255, 255), Color.FromArgb(png.GetPixel(350, 200).ToArgb()));
+			}
+		}
+		/// <summary>Two pages of a page document with each kind of item, a bookmark and a link.</summary>
+		private static Document ReportDocument()
+		{
+			Document doc = new Document("report");
+			Page page = new Page();
+			doc.Pages.Add(page);
+			page.Font = new Font("Arial", 12);
+			page.ForeColor = Color.Blue;
+			page.DrawText("Hello world", 1f, 1f, 3f, 0.5f);
+			page.TextAlignment = DataDynamics.ActiveReports.TextAlignment.Right;
+			page.DrawText(new string[] { "first line", "second line" }, 1f, 2f, 3f, 1f);
+			page.TextAlignment = DataDynamics.ActiveReports.TextAlignment.Left;
+			page.DrawText(new string[] { "a link" }, 1f, 3f, 3f, 0.5f, "http://localhost/");
+			page.PenWidth = 3;
+			page.ForeColor = Color.Red;
+			page.DrawLine(0.5f, 4f, 4f, 4f);
+			page.DrawRect(1f, 4.5f, 1f, 1f);
+			page.BackColor = Color.Green;
+			page.FillRect(3f, 4.5f, 1f, 1f);
+			page.DrawEllipse(5f, 4.5f, 1f, 1f);
+			page.DrawRoundRect(1f, 6f, 1f, 1f, 0.2f, 0.2f);
+			Border border = new Border();
+			border.Style = BorderLineStyle.Dash;
+			page.DrawBorder(border, 3f, 6f, 1f, 1f);
+			page.SaveClip();
+			page.IntersectClip(5f, 6f, 0.5f, 0.5f);
+			page.FillRect(5f, 6f, 1f, 1f);
+			page.RestoreClip();
+			Bitmap png = new Bitmap(10, 10);
+			using (Graphics g = Graphics.FromImage(png))
+				g.Clear(Color.Magenta);
+			page.DrawImage(png, 1f, 8f, 1f, 1f, "http://localhost/png");
+			page.Font = new Font("DejaVu Sans", 10);
+			page.TextAngle = 900;
+			page.DrawText("turned", 7f, 5f, 0.5f, 2f);
+			Page page2 = new Page();
+			doc.Pages.Add(page2);
+			page2.Font = new Font("Arial", 12);
+			page2.DrawText("Second page text", 1f, 1f, 4f, 0.5f);
+			page2.AddBookmark("Chapter\\Section", 1f);
+			return doc;
+		}
+
+		private string Export(PdfExport export, Document document, string pageRange)
+		{
+			string path = Path.Combine(dir, "report.pdf");
+			export.Export(document, path, pageRange);
+			return path;
+		}
+
+		[Test]
+		public void ExportWritesEveryItemKindOnItsPage()
+		{
+			string path = Export(new PdfExport(), ReportDocument(), null);
+			StringAssert.IsMatch(@"Pages:\s+2\n", Run("pdfinfo", path));
+			StringAssert.Contains("612 x 792 pts", Run("pdfinfo", path));
+			string first = Run("pdftotext", "-f 1 -l 1 " + path + " -");
+			foreach (string text in new string[] { "Hello world", "first line", "second line", "a link" })
+				StringAssert.Contains(text, first);
+			StringAssert.Contains("Second page text", Run("pdftotext", "-f 2 -l 2 " + path + " -"));
+			StringAssert.Contains("<item page=\"2\">Chapter</item>\n<outline>\n<item page=\"2\">Section</item>", Run("pdftohtml", "-xml -i -stdout -q " + path));
+			Run("pdftoppm", "-r 100 -f 1 -l 1 -png " + path + " " + Path.Combine(dir, "p"));
+			using (Bitmap bmp = new Bitmap(Path.Combine(dir, "p-1.png")))
+			{
+				Assert.AreEqual(Color.FromArgb(0, 128, 0).ToArgb(), bmp.GetPixel(350, 500).ToArgb(), "fill");
+				Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(200, 400).ToArgb(), "line");
+				Color picture = bmp.GetPixel(150, 850);
+				Assert.IsTrue(picture.R > 240 && picture.G < 16 && picture.B > 240, "picture " + picture);
+				Assert.AreEqual(Color.FromArgb(0, 128, 0).ToArgb(), bmp.GetPixel(520, 620).ToArgb(), "inside the clip");
+				Assert.AreEqual(Color.White.ToArgb(), bmp.GetPixel(580, 680).ToArgb(), "outside the clip");
+				// the turned text runs down its bounds (7, 5, 0.5 x 2 inches)
+				Rectangle ink = Rectangle.Empty;
+				for (int x = 690; x < 760; x++)
+					for (int y = 490; y < 710; y++)
+						if (bmp.GetPixel(x, y).G < 128)
+							ink = ink.IsEmpty ? new Rectangle(x, y, 1, 1) : Rectangle.Union(ink, new Rectangle(x, y, 1, 1));
+				Assert.IsTrue(ink.Height > 3 * ink.Width && ink.Top < 520, ink.ToString());
+				// the right aligned lines end at the right of their bounds (4 inches)
+				int right = 0;
+				for (int x = 300; x < 420; x++)
+					if (bmp.GetPixel(x, 212).B > 200 && bmp.GetPixel(x, 212).R < 100)
+						right = x;
+				Assert.IsTrue(right > 390 && right <= 400, "right aligned text ends at " + right);
 			}
 		}
 	}

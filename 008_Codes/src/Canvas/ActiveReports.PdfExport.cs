@@ -242,7 +242,7 @@ namespace Canvas
 							m_solidPen = false;
 							m_dashStyle = DashStyle.Solid;
 							return;
-						case DataDynamics.ActiveReports.Document.PenStyles.None:
+						case DataDynamics.ActiveReports.Document.PenStyles.Transparent:
 							// None only sets the flag and keeps the previous dash style; the flag
 							// is what Dashed returns.
 							m_solidPen = true;
@@ -341,9 +341,9 @@ namespace Canvas
 		private RectangleF m_clip = RectangleF.Empty;
 		private bool m_hasClip = false;
 		internal string contextTag = null;
-		internal DataDynamics.ActiveReports.Document.SectionType sectionType = DataDynamics.ActiveReports.Document.SectionType.Detail;
+		internal DataDynamics.ActiveReports.SectionType sectionType = DataDynamics.ActiveReports.SectionType.Detail;
 		internal string contextName = null;
-		internal DataDynamics.ActiveReports.Document.ControlType controlType = DataDynamics.ActiveReports.Document.ControlType.Unknown;
+		internal DataDynamics.ActiveReports.Document.ControlType controlType = DataDynamics.ActiveReports.Document.ControlType.None;
 
 		private float m_offsetX = 0f;
 		private float m_offsetY = 0f;

@@ -28,7 +28,10 @@ namespace j
 			}
 			catch (TypeLoadException)
 			{
-				// without GDI (Mono) a metafile gives no records back, and nothing is drawn
+				// without GDI (Mono) a metafile gives no records back: it is drawn as a picture of its bounds
+				Rectangle bounds = metafile.GetMetafileHeader().Bounds;
+				device.SetFrame(bounds, width, height);
+				device.DrawImage(device.Rasterize(metafile, width, height), bounds, Rectangle.Empty);
 				return;
 			}
 			byte[] bits = new byte[size];

@@ -551,7 +551,8 @@ namespace DataDynamics.ActiveReports
 				while (toBeLayedOut.Length != 0) 
 				{						
 					// the area which is True for rest of line
-					sizeF.Height = currentTextRun.Font.GetHeight(cache.Graphics) + 1f;
+					// rounded up, as a measured line can be up to a whole unit taller than the font's height
+					sizeF.Height = (float)Math.Ceiling(currentTextRun.Font.GetHeight(cache.Graphics)) + 1f;
 					if(useDeviceUnits)
 						sizeF.Width = docWidth * 100.0f - xStart;
 					else

@@ -39,6 +39,11 @@ namespace DataDynamics.GDI
 			context.ScaleY = frame.Height > 0 ? height / frame.Height : 1 / 96f;
 		}
 
+		internal Bitmap Rasterize(Image metafile, float width, float height)
+		{
+			return page.Document.Rasterize(metafile, width, height);
+		}
+
 		private GraphicsPath Transformed(GraphicsPath path)
 		{
 			if (path.PointCount == 0)

@@ -1063,8 +1063,9 @@ namespace DataDynamics.JaldaFen.PdfEngine
 
                     if (ms != null)
                     {
-                        image.Save(ms, ImageFormat.Png);
-                        _image = Image.FromStream(ms);
+                        // drawn into a bitmap (at the document's image resolution, else its own size),
+                        // since a metafile cannot be saved as PNG everywhere
+                        _image = _document.Rasterize(mf, width, height);
 
                         ms.Close();
 

@@ -26,6 +26,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		private readonly ImageResources images;
 		private readonly PatternTable patterns = new PatternTable();
 		private int imageQuality = 60;
+		private int imageDpi;
 
 		public RenderContext()
 		{
@@ -54,6 +55,22 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get { return imageQuality; }
 			set { imageQuality = value; }
+		}
+
+		/// <summary>The resolution metafiles are turned into images at; 0 keeps their own.</summary>
+		public int Image_DPI
+		{
+			get { return imageDpi; }
+			set { imageDpi = value; }
+		}
+
+		/// <summary>Draws a metafile into a bitmap for a page area of the given size in inches.</summary>
+		internal Bitmap Rasterize(Image metafile, float width, float height)
+		{
+			Bitmap bmp = imageDpi > 0 ? new Bitmap(Math.Max(1, (int)(width * imageDpi)), Math.Max(1, (int)(height * imageDpi))) : new Bitmap(metafile.Width, metafile.Height);
+			using (Graphics g = Graphics.FromImage(bmp))
+				g.DrawImage(metafile, 0, 0, bmp.Width, bmp.Height);
+			return bmp;
 		}
 
 		internal ImageResources GetImageResources()
@@ -90,7 +107,6 @@ namespace DataDynamics.JaldaFen.PdfEngine
 	/// <summary>A PDF document: pages are added through <see cref="PageList"/> and the file is written at the end.</summary>
 	internal class Document : RenderContext, IDisposable
 	{
-		private int imageDpi;
 
 		public string NeverEmbedFonts
 		{
@@ -102,13 +118,6 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get { return psSettings; }
 			set { psSettings = value; }
-		}
-
-		/// <summary>The resolution metafiles are turned into images at; 0 keeps their own.</summary>
-		public int Image_DPI
-		{
-			get { return imageDpi; }
-			set { imageDpi = value; }
 		}
 
 		public DocumentInfo DocumentInfo

@@ -10,13 +10,14 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 	using DataDynamics.ActiveReports.Document;
 	using System.Collections;
 	using Canvas;
+	using GraphicsState = Canvas.GraphicsState;
 	using Options;
 
 	#endregion
 	/// <summary>
 	/// Exports a report to visually perfect (PDF).
 	/// </summary>
-	public sealed class PdfExport : Component, IDocumentExport
+	public sealed partial class PdfExport : Component, IDocumentExport
 	{
 		#region Defaults
 
@@ -77,6 +78,18 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 		#endregion
 
 		#region constructor
+
+		/// <summary>
+		/// The dash and the width (in inches) of each border line style, as the viewer draws them:
+		/// its pen widths are screen pixels.
+		/// </summary>
+		static PdfExport()
+		{
+			BORDER_DASHES = Border.DashStyles;
+			BORDER_WIDTHS = new float[Border.PenWidths.Length];
+			for (int i = 0; i < BORDER_WIDTHS.Length; i++)
+				BORDER_WIDTHS[i] = (int)Border.PenWidths[i] / 96f;
+		}
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="PdfExport"/> class.
@@ -391,7 +404,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 			Hashtable pageNumbers = new Hashtable();
 			// Fills pageNumbers as a side effect. The bookmark loop below depends on that table
 			// being filled before it runs.
-			Page[] pageList = q.PageSelector.GetPageRange(pageRange, document, pageNumbers);
+			Page[] pageList = PageRanges.RangeParser.GetPagesMapped(pageRange, document, pageNumbers);
 
 			int count;
 			int i;
@@ -492,7 +505,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 
 			pdfPage.Size = page.Size;
 
-			CanvasItemBuffer buffer = new CanvasItemBuffer(page.CanvasItems);
+			App.Drawing.CanvasItemEnumerator buffer = new App.Drawing.CanvasItemEnumerator(page.CanvasItems);
 			RenderCanvasItems(buffer, pdfPage, PointF.Empty, graphics, outputContext);
 
 			if (page.IsEval)
@@ -554,7 +567,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 		/// Renders items with their own measuring Graphics and state, so rendering at an offset
 		/// leaves the caller's page state untouched.
 		/// </summary>
-		internal void ExportCanvasItems(CanvasItemBuffer canvasItems, DataDynamics.JaldaFen.PdfEngine.PdfEnginePage pdfPage, PointF offset)
+		internal void ExportCanvasItems(App.Drawing.CanvasItemEnumerator canvasItems, DataDynamics.JaldaFen.PdfEngine.PdfEnginePage pdfPage, PointF offset)
 		{
 			GraphicsState context = new GraphicsState();
 			Graphics gr = Graphics.FromHwnd(IntPtr.Zero);
@@ -567,7 +580,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 			}
 		}
 
-		internal void RenderCanvasItems(CanvasItemBuffer canvasItems, DataDynamics.JaldaFen.PdfEngine.PdfEnginePage pdfPage, PointF offset, Graphics graphics, GraphicsState outputContext)
+		internal void RenderCanvasItems(App.Drawing.CanvasItemEnumerator canvasItems, DataDynamics.JaldaFen.PdfEngine.PdfEnginePage pdfPage, PointF offset, Graphics graphics, GraphicsState outputContext)
 		{
 			if (canvasItems == null)
 				throw new ArgumentNullException("canvasItems");
@@ -589,7 +602,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 
 				switch (item.Type)
 				{
-					case CanvasType.RestoreGraphicsState:
+					case CanvasType.ResetContext:
 						{
 							outputContext.Reset();
 							break;
@@ -601,15 +614,15 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							IntersectClip clip = item as IntersectClip;
 							RectangleF r = clip.Rectangle;
 							r.Offset(offset.X, offset.Y);
-							pdfPage.IntersectClip(r);
+							pdfPage.SetClip(r);
 							break;
 						}
-					case CanvasType.BeginTransform:
+					case CanvasType.PushClipRect:
 						{
 							pdfPage.BeginTransform();
 							break;
 						}
-					case CanvasType.EndTransform:
+					case CanvasType.PopClipRect:
 						{
 							pdfPage.EndTransform();
 							break;
@@ -644,22 +657,22 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							outputContext.TextAlignment = TextAlignment.Center;
 							break;
 						}
-					case CanvasType.Justify:
+					case CanvasType.AlignJustify:
 						{
 							outputContext.TextAlignment = TextAlignment.Justify;
 							break;
 						}
-					case CanvasType.TextTop:
+					case CanvasType.AlignTop:
 						{
 							outputContext.VerticalAlignment = VerticalTextAlignment.Top;
 							break;
 						}
-					case CanvasType.TextBottom:
+					case CanvasType.AlignBottom:
 						{
 							outputContext.VerticalAlignment = VerticalTextAlignment.Bottom;
 							break;
 						}
-					case CanvasType.TextCenter:
+					case CanvasType.AlignMiddle:
 						{
 							outputContext.VerticalAlignment = VerticalTextAlignment.Middle;
 							break;
@@ -694,14 +707,14 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							outputContext.Spacing = textAngleOp.Angle;
 							break;
 						}
-					case CanvasType.SetTransparent:
+					case CanvasType.BackStyleTransparent:
 						{
 							// Transparent mode is stored in ClipEnabled. Shape cases read it to
 							// decide whether to skip the fill.
 							outputContext.ClipEnabled = true;
 							break;
 						}
-					case CanvasType.SetOpaque:
+					case CanvasType.BackStyleOpaque:
 						{
 							outputContext.ClipEnabled = false;
 							break;
@@ -728,7 +741,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							outputContext.OffsetY = spacingOp.LineSpacing;
 							break;
 						}
-					case CanvasType.StartSection:
+					case CanvasType.SectionInfo:
 						{
 							SectionInfo info = item as SectionInfo;
 							if (info != null)
@@ -740,13 +753,13 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							}
 							break;
 						}
-					case CanvasType.EndSection:
+					case CanvasType.SectionInfoEnd:
 						{
 							outputContext.sectionType = SectionType.None;
 							outputContext.contextTag = null;
 							break;
 						}
-					case CanvasType.StartControl:
+					case CanvasType.ControlInfo:
 						{
 							ControlInfo info = item as ControlInfo;
 							if (info != null)
@@ -756,13 +769,13 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							}
 							break;
 						}
-					case CanvasType.EndControl:
+					case CanvasType.ControlInfoEnd:
 						{
 							outputContext.controlType = ControlType.None;
 							outputContext.contextName = null;
 							break;
 						}
-					case CanvasType.Line:
+					case CanvasType.LineItem:
 						{
 							LineItem op = item as LineItem;
 							if (outputContext.PenStyle != PenStyles.Transparent)
@@ -865,7 +878,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							}
 							break;
 						}
-					case CanvasType.DrawBorder:
+					case CanvasType.Border:
 						{
 							BorderItem op = item as BorderItem;
 							RectangleF r = new RectangleF(op.Bounds.X, op.Bounds.Y, op.Bounds.Width, op.Bounds.Height);
@@ -875,7 +888,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							PdfExport.DrawBorder(pdfPage, outputContext, op.InternalBorder, r);
 							break;
 						}
-					case CanvasType.DrawEnhMetaLink:
+					case CanvasType.EnhMetaLink:
 						{
 							EnhMetaLink op = (EnhMetaLink)item;
 
@@ -887,7 +900,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							pdfPage.DrawHyperLink(r, op.Link);
 							break;
 						}
-					case CanvasType.DrawEnhMeta:
+					case CanvasType.EnhMeta:
 						{
 							EnhMeta op = (EnhMeta)item;
 							System.Drawing.Image img = op.Image;
@@ -896,7 +909,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							pdfPage.DrawImage(img, r);
 							break;
 						}
-					case CanvasType.DrawImageEx:
+					case CanvasType.JPEG:
 						{
 							JPEGImage op = (JPEGImage)item;
 							System.Drawing.Image img = op.Image;
@@ -905,7 +918,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							pdfPage.DrawImage(img, r);
 							break;
 						}
-					case CanvasType.DrawJPEGLink:
+					case CanvasType.JPEGLink:
 						{
 							JPEGLink op = (JPEGLink)item;
 							System.Drawing.Image img = op.Image;
@@ -915,7 +928,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							pdfPage.DrawHyperLink(r, op.Link);
 							break;
 						}
-					case CanvasType.DrawPNG:
+					case CanvasType.PING:
 						{
 							PngImage op = (PngImage)item;
 							System.Drawing.Image img = op.Image;
@@ -929,7 +942,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							}
 							break;
 						}
-					case CanvasType.DrawPNGLink:
+					case CanvasType.PINGLink:
 						{
 							PngLink op = (PngLink)item;
 							System.Drawing.Image img = op.Image;
@@ -967,21 +980,20 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							WriteText(pdfPage, outputContext, op.Text, r, outputContext.Spacing, outputContext.Dirty);
 							break;
 						}
-					case CanvasType.DrawTable:
+					case CanvasType.Table:
 						{
 							// Font indices inside a table are shifted past every font already in
 							// the dictionary. With 5 fonts loaded, a table SelectFont of 2 selects
 							// font 7. The offset goes back to -1 afterwards so later SelectFont
 							// items use their own indices.
 							fontIndexOffset = (short)m_Document.FontDictionary.Count;
-							TableRenderer handler = new TableRenderer(item as DataDynamics.ActiveReports.Document.Table, pdfPage, offset, this);
-							handler.Render();
+							RenderTable(item, pdfPage, offset);
 
 							fontIndexOffset = -1;
 
 							break;
 						}
-					case CanvasType.DrawRTL:
+					case CanvasType.RightToLeft:
 						{
 							RTL op = item as RTL;
 							if (op != null)
@@ -990,7 +1002,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 							}
 							break;
 						}
-					case CanvasType.EndRTL:
+					case CanvasType.LeftToRight:
 						{
 							RTL op = item as RTL;
 							if (op != null)
@@ -1003,6 +1015,9 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 			}
 			outputContext.Canvas.Dispose();
 		}
+
+		/// <summary>Draws a page table item: its cells' items and its border lines (PdfExport.Table.cs).</summary>
+		partial void RenderTable(CanvasItem item, DataDynamics.JaldaFen.PdfEngine.PdfEnginePage pdfPage, PointF offset);
 
 		private void WriteText(DataDynamics.JaldaFen.PdfEngine.PdfEnginePage page, GraphicsState context, string text, RectangleF bounds, int textAngle, bool bWordWrap)
 		{
@@ -1055,7 +1070,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 				BorderLineStyle blStyle = border.TopStyle;
 				// Double and groove borders get a second line on the rectangle pushed out by twice
 				// the line weight. With a weight of 0.5 the second line sits 1 unit outside.
-				if (blStyle == BorderLineStyle.Double || blStyle == BorderLineStyle.Groove)
+				if (blStyle == BorderLineStyle.Double || blStyle == BorderLineStyle.ThickDouble)
 				{
 					r2 = r;
 					outside = 2 * weight;
@@ -1080,7 +1095,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 				weight = (float)PdfExport.BORDER_WIDTHS[(int)border.LeftStyle];
 				page.DrawLine(bc, r.X, r.Y, r.X, r.Bottom, ds, weight);
 				BorderLineStyle blStyle = border.LeftStyle;
-				if (blStyle == BorderLineStyle.Double || blStyle == BorderLineStyle.Groove)
+				if (blStyle == BorderLineStyle.Double || blStyle == BorderLineStyle.ThickDouble)
 				{
 					r2 = r;
 					outside = 2 * weight;
@@ -1105,7 +1120,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 				weight = (float)PdfExport.BORDER_WIDTHS[(int)border.BottomStyle];
 				page.DrawLine(bc, r.X, r.Bottom, r.Right, r.Bottom, ds, weight);
 				BorderLineStyle blStyle = border.BottomStyle;
-				if (blStyle == BorderLineStyle.Double || blStyle == BorderLineStyle.Groove)
+				if (blStyle == BorderLineStyle.Double || blStyle == BorderLineStyle.ThickDouble)
 				{
 					r2 = r;
 					outside = 2 * weight;
@@ -1132,7 +1147,7 @@ namespace DataDynamics.ActiveReports.Export.Pdf
 				BorderLineStyle blStyle = border.RightStyle;
 				// The right side is drawn last, so returning here has the same effect as skipping
 				// its second line.
-				if (blStyle != BorderLineStyle.Double && blStyle != BorderLineStyle.Groove)
+				if (blStyle != BorderLineStyle.Double && blStyle != BorderLineStyle.ThickDouble)
 					return;
 				r2 = r;
 				outside = 2 * weight;
