@@ -237,7 +237,7 @@ namespace Tests
 				Assert.AreEqual(Color.FromArgb(255, 255, 255), Color.FromArgb(png.GetPixel(350, 200).ToArgb()));
 			}
 		}
-		/// <summary>Two pages of a page document with each kind of item, a bookmark and a link.</summary>
+		/// <summary>A page document: one item of each kind on a letter page, then a landscape page with a bookmark.</summary>
 		private static Document ReportDocument()
 		{
 			Document doc = new Document("report");
@@ -253,17 +253,17 @@ namespace Tests
 			page.PenWidth = 3;
 			page.ForeColor = Color.Red;
 			page.DrawLine(0.5f, 4f, 4f, 4f);
-			page.DrawRect(1f, 4.5f, 1f, 1f);
 			page.BackColor = Color.Green;
-			page.FillRect(3f, 4.5f, 1f, 1f);
-			page.DrawEllipse(5f, 4.5f, 1f, 1f);
-			page.DrawRoundRect(1f, 6f, 1f, 1f, 0.2f, 0.2f);
+			foreach (float x in new float[] { 1f, 3f, 5f })
+				page.FillRect(x, 4.5f, 1f, 1f);
+			page.DrawEllipse(1f, 6f, 1f, 1f);
+			page.DrawRoundRect(3f, 6f, 1f, 1f, 0.2f, 0.2f);
 			Border border = new Border();
-			border.Style = BorderLineStyle.Dash;
-			page.DrawBorder(border, 3f, 6f, 1f, 1f);
+			border.Style = BorderLineStyle.Double;
+			page.DrawBorder(border, 5f, 6f, 1f, 1f);
 			page.SaveClip();
-			page.IntersectClip(5f, 6f, 0.5f, 0.5f);
-			page.FillRect(5f, 6f, 1f, 1f);
+			page.IntersectClip(5f, 7.5f, 0.5f, 0.5f);
+			page.FillRect(5f, 7.5f, 1f, 1f);
 			page.RestoreClip();
 			Bitmap png = new Bitmap(10, 10);
 			using (Graphics g = Graphics.FromImage(png))
@@ -273,6 +273,8 @@ namespace Tests
 			page.TextAngle = 900;
 			page.DrawText("turned", 7f, 5f, 0.5f, 2f);
 			Page page2 = new Page();
+			page2.Width = 11f;
+			page2.Height = 8.5f;
 			doc.Pages.Add(page2);
 			page2.Font = new Font("Arial", 12);
 			page2.DrawText("Second page text", 1f, 1f, 4f, 0.5f);
@@ -291,22 +293,33 @@ namespace Tests
 		public void ExportWritesEveryItemKindOnItsPage()
 		{
 			string path = Export(new PdfExport(), ReportDocument(), null);
-			StringAssert.IsMatch(@"Pages:\s+2\n", Run("pdfinfo", path));
-			StringAssert.Contains("612 x 792 pts", Run("pdfinfo", path));
+			string info = Run("pdfinfo", "-f 1 -l 2 " + path);
+			StringAssert.IsMatch(@"Page\s+1 size:\s+612 x 792 pts", info);
+			StringAssert.IsMatch(@"Page\s+2 size:\s+792 x 612 pts", info);
 			string first = Run("pdftotext", "-f 1 -l 1 " + path + " -");
-			foreach (string text in new string[] { "Hello world", "first line", "second line", "a link" })
+			foreach (string text in new string[] { "Hello world", "first line", "second line", "a link", "turned" })
 				StringAssert.Contains(text, first);
 			StringAssert.Contains("Second page text", Run("pdftotext", "-f 2 -l 2 " + path + " -"));
 			StringAssert.Contains("<item page=\"2\">Chapter</item>\n<outline>\n<item page=\"2\">Section</item>", Run("pdftohtml", "-xml -i -stdout -q " + path));
+			string file = File.ReadAllText(path, System.Text.Encoding.GetEncoding(28591));
+			StringAssert.Contains("/Subtype /Link /A <</URI (http://localhost/) /S /URI>> /Rect [72 576 288 540]", file);
+			string fonts = Run("pdffonts", path);
+			StringAssert.IsMatch(@"\+DejaVuSans\s+CID TrueType\s+Identity-H\s+yes", fonts);
+			StringAssert.IsMatch(@"\s+TrueType\s+WinAnsi\s+no\s+no\s+no", fonts);
 			Run("pdftoppm", "-r 100 -f 1 -l 1 -png " + path + " " + Path.Combine(dir, "p"));
 			using (Bitmap bmp = new Bitmap(Path.Combine(dir, "p-1.png")))
 			{
 				Assert.AreEqual(Color.FromArgb(0, 128, 0).ToArgb(), bmp.GetPixel(350, 500).ToArgb(), "fill");
 				Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(200, 400).ToArgb(), "line");
+				Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(150, 600).ToArgb(), "ellipse outline");
 				Color picture = bmp.GetPixel(150, 850);
 				Assert.IsTrue(picture.R > 240 && picture.G < 16 && picture.B > 240, "picture " + picture);
-				Assert.AreEqual(Color.FromArgb(0, 128, 0).ToArgb(), bmp.GetPixel(520, 620).ToArgb(), "inside the clip");
-				Assert.AreEqual(Color.White.ToArgb(), bmp.GetPixel(580, 680).ToArgb(), "outside the clip");
+				Assert.AreEqual(Color.FromArgb(0, 128, 0).ToArgb(), bmp.GetPixel(520, 770).ToArgb(), "inside the clip");
+				Assert.AreEqual(Color.White.ToArgb(), bmp.GetPixel(580, 830).ToArgb(), "outside the clip");
+				// a double border draws a second line outside the first
+				Assert.AreEqual(Color.Black.ToArgb(), bmp.GetPixel(550, 600).ToArgb(), "border");
+				Assert.AreEqual(Color.White.ToArgb(), bmp.GetPixel(550, 598).ToArgb(), "between the border lines");
+				Assert.AreEqual(Color.Black.ToArgb(), bmp.GetPixel(550, 597).ToArgb(), "second border line");
 				// the turned text runs down its bounds (7, 5, 0.5 x 2 inches)
 				Rectangle ink = Rectangle.Empty;
 				for (int x = 690; x < 760; x++)
@@ -321,6 +334,115 @@ namespace Tests
 						right = x;
 				Assert.IsTrue(right > 390 && right <= 400, "right aligned text ends at " + right);
 			}
+		}
+		/// <summary>Pages "Page 1" to "Page n", each with a bookmark of the same name.</summary>
+		private static Document NumberedPages(int count)
+		{
+			Document doc = new Document("pages");
+			for (int i = 1; i <= count; i++)
+			{
+				Page page = new Page();
+				doc.Pages.Add(page);
+				page.Font = new Font("Arial", 12);
+				page.DrawText("Page " + i, 1f, 1f, 3f, 0.5f);
+				page.AddBookmark("Page " + i, 1f);
+			}
+			return doc;
+		}
+
+		[Test]
+		public void PageRangeExportsTheChosenPagesWithTheirBookmarks()
+		{
+			string path = Export(new PdfExport(), NumberedPages(5), "1,3-4");
+			StringAssert.IsMatch(@"Pages:\s+3\n", Run("pdfinfo", path));
+			StringAssert.Contains("Page 4", Run("pdftotext", "-f 3 -l 3 " + path + " -"));
+			string outline = Run("pdftohtml", "-xml -i -stdout -q " + path);
+			StringAssert.Contains("<item page=\"1\">Page 1</item>\n<item page=\"2\">Page 3</item>\n<item page=\"3\">Page 4</item>\n</outline>", outline);
+		}
+
+		[Test]
+		public void DocumentOptionsReachTheFile()
+		{
+			PdfExport export = new PdfExport();
+			export.Options.Title = "The title";
+			export.Options.Author = "The author";
+			export.Options.Subject = "The subject";
+			export.Options.Keywords = "some keywords";
+			export.Options.Application = "The application";
+			export.Options.CenterWindow = export.Options.DisplayTitle = export.Options.FitWindow = true;
+			export.Options.HideMenubar = export.Options.HideToolbar = export.Options.HideWindowUI = true;
+			export.Options.DisplayMode = DataDynamics.ActiveReports.Export.Pdf.DisplayMode.Outlines;
+			export.Version = PdfVersion.Pdf12;
+			export.ExportBookmarks = false;
+			string path = Export(export, NumberedPages(2), null);
+			string info = Run("pdfinfo", path);
+			foreach (string line in new string[] { @"Title:\s+The title", @"Subject:\s+The subject", @"Keywords:\s+some keywords", @"Author:\s+The author", @"Creator:\s+The application", @"PDF version:\s+1.2" })
+				StringAssert.IsMatch(line, info);
+			string file = File.ReadAllText(path, System.Text.Encoding.GetEncoding(28591));
+			StringAssert.Contains("/PageMode /UseOutlines", file);
+			StringAssert.Contains("<< /HideToolbar true /HideMenubar true /HideWindowUI true /FitWindow true /CenterWindow true /DisplayDocTitle true >>", file);
+			StringAssert.DoesNotContain("<outline>", Run("pdftohtml", "-xml -i -stdout -q " + path));
+		}
+
+		[Test]
+		public void SecurityEncryptsTheExport()
+		{
+			PdfExport export = new PdfExport();
+			export.Security.Encrypt = true;
+			export.Security.UserPassword = "user";
+			export.Security.OwnerPassword = "owner";
+			export.Security.Permissions = PdfPermissions.AllowPrint | PdfPermissions.AllowCopy;
+			export.Security.Use128Bit = true;
+			string path = Export(export, NumberedPages(1), null);
+			StringAssert.Contains("Incorrect password", Run("pdfinfo", path));
+			StringAssert.IsMatch(@"Encrypted:\s+yes \(print:yes copy:yes change:no addNotes:no algorithm:RC4\)", Run("pdfinfo", "-upw user " + path));
+			StringAssert.Contains("Page 1", Run("pdftotext", "-upw user " + path + " -"));
+		}
+
+		/// <summary>A one colour enhanced metafile of 100 x 100 device units.</summary>
+		private static System.Drawing.Imaging.Metafile RedMetafile()
+		{
+			byte[] emf = Emf(39, Ints(1, 0, 0x0000FF, 0), 37, Ints(1), 43, Ints(0, 0, 100, 100));
+			BitConverter.GetBytes(0).CopyTo(emf, 8);
+			BitConverter.GetBytes(0).CopyTo(emf, 12);
+			BitConverter.GetBytes(99).CopyTo(emf, 16);
+			BitConverter.GetBytes(99).CopyTo(emf, 20);
+			return new System.Drawing.Imaging.Metafile(new MemoryStream(emf));
+		}
+
+		[TestCase(ImageQuality.Lowest, 0, false)]
+		[TestCase(ImageQuality.Highest, 200, true)]
+		public void ImagesFollowQualityResolutionAndMetafileConversion(ImageQuality quality, int resolution, bool convert)
+		{
+			Document doc = new Document("images");
+			Page page = new Page();
+			doc.Pages.Add(page);
+			Bitmap photo = new Bitmap(64, 64);
+			for (int x = 0; x < 64; x++)
+				for (int y = 0; y < 64; y++)
+					photo.SetPixel(x, y, Color.FromArgb(x * 4, y * 4, (x * y) % 256));
+			page.DrawImage(photo, 1f, 1f, 2f, 2f);
+			page.DrawImage(RedMetafile(), 1f, 4f, 1f, 1f);
+			PdfExport export = new PdfExport();
+			export.ImageQuality = quality;
+			export.ImageResolution = resolution;
+			export.ConvertMetaToPng = convert;
+			string list = Run("pdfimages", "-list " + Export(export, doc, null));
+			System.Text.RegularExpressions.Match jpeg = System.Text.RegularExpressions.Regex.Match(list, @"image\s+64\s+64\s+rgb\s+3\s+8\s+jpeg.*?(\d+)B");
+			Assert.IsTrue(jpeg.Success, list);
+			Assert.IsTrue(quality == ImageQuality.Lowest ? int.Parse(jpeg.Groups[1].Value) < 2000 : int.Parse(jpeg.Groups[1].Value) > 4000, list);
+			// the metafile is drawn into a picture at the image resolution, else at its own size
+			StringAssert.IsMatch(resolution > 0 ? @"image\s+200\s+200\s+rgb" : @"image\s+\d+\s+\d+\s+rgb", list);
+		}
+
+		[Test]
+		public void EvaluationPageShowsTheEvaluationText()
+		{
+			Document doc = NumberedPages(1);
+			doc.Pages[0].Copyright("Evaluation copy", 1f, 9f, 6f, 0.5f);
+			string path = Export(new PdfExport(), doc, null);
+			// the page's own text item stamps the notice, and the evaluation message is drawn over it
+			Assert.AreEqual(2, System.Text.RegularExpressions.Regex.Matches(Run("pdftotext", "-bbox " + path + " -"), ">Evaluation</word>").Count);
 		}
 	}
 }
