@@ -444,5 +444,27 @@ namespace Tests
 			// the page's own text item stamps the notice, and the evaluation message is drawn over it
 			Assert.AreEqual(2, System.Text.RegularExpressions.Regex.Matches(Run("pdftotext", "-bbox " + path + " -"), ">Evaluation</word>").Count);
 		}
+		[TestCase(true)]
+		[TestCase(false)]
+		public void DocumentCachedToDiskExportsPagesThroughTheTemporaryFile(bool inFolder)
+		{
+			Document doc = ReportDocument();
+			doc.CacheToDisk = true;
+			if (inFolder)
+				doc.CacheToDiskLocation = Path.Combine(dir, "cache");
+			string path = Export(new PdfExport(), doc, null);
+			doc.Dispose();
+			string first = Run("pdftotext", "-f 1 -l 1 " + path + " -");
+			foreach (string text in new string[] { "Hello world", "first line", "a link", "turned" })
+				StringAssert.Contains(text, first);
+			Run("pdftoppm", "-r 100 -f 1 -l 1 -png " + path + " " + Path.Combine(dir, "p"));
+			using (Bitmap bmp = new Bitmap(Path.Combine(dir, "p-1.png")))
+			{
+				Assert.AreEqual(Color.FromArgb(0, 128, 0).ToArgb(), bmp.GetPixel(350, 500).ToArgb(), "fill");
+				Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(150, 600).ToArgb(), "ellipse outline");
+				Assert.AreEqual(Color.White.ToArgb(), bmp.GetPixel(580, 830).ToArgb(), "outside the clip");
+			}
+			Assert.AreEqual(0, Directory.GetFiles(dir, "*.tmp", SearchOption.AllDirectories).Length, "temporary file left behind");
+		}
 	}
 }

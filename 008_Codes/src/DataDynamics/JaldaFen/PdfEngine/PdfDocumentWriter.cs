@@ -391,7 +391,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 																	IsolatedStorageScope.Assembly,
 																	null, null );			
 						string prefix = 
-							string.Format( @"\{0}*.tmp", tempName );
+							string.Format( "{0}*.tmp", tempName );
 
 						string[] s = _isoStore.GetFileNames( prefix );
 
@@ -473,7 +473,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 
 					// Generates temp file name:					
 					_tempFileName = 
-						string.Format( @"{0}\{1}{2}.tmp", t, tempName, tmpDocumentCount );
+						Path.Combine( t, tempName + tmpDocumentCount + ".tmp" );
 
 					// The counter is increased until the name does not match any existing file in
 					// the folder.
@@ -481,7 +481,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					{
 						tmpDocumentCount++;
 						_tempFileName = 
-							string.Format( @"{0}\{1}{2}.tmp", t, tempName, tmpDocumentCount );
+							Path.Combine( t, tempName + tmpDocumentCount + ".tmp" );
 					}
 
 					if ( _tempFiles == null )
