@@ -269,6 +269,10 @@ namespace Tests
 			using (Graphics g = Graphics.FromImage(png))
 				g.Clear(Color.Magenta);
 			page.DrawImage(png, 1f, 8f, 1f, 1f, "http://localhost/png");
+			page.WordWrap = true;
+			page.Font = new Font("Arial", 12, FontStyle.Underline);
+			page.DrawText("wrapped words in a narrow box", 6.5f, 1f, 1.2f, 1f);
+			page.WordWrap = false;
 			page.Font = new Font("DejaVu Sans", 10);
 			page.TextAngle = 900;
 			page.DrawText("turned", 7f, 5f, 0.5f, 2f);
@@ -299,6 +303,7 @@ namespace Tests
 			string first = Run("pdftotext", "-f 1 -l 1 " + path + " -");
 			foreach (string text in new string[] { "Hello world", "first line", "second line", "a link", "turned" })
 				StringAssert.Contains(text, first);
+			StringAssert.IsMatch(@"wrapped words\s*\n\s*in a narrow box", first);
 			StringAssert.Contains("Second page text", Run("pdftotext", "-f 2 -l 2 " + path + " -"));
 			StringAssert.Contains("<item page=\"2\">Chapter</item>\n<outline>\n<item page=\"2\">Section</item>", Run("pdftohtml", "-xml -i -stdout -q " + path));
 			string file = File.ReadAllText(path, System.Text.Encoding.GetEncoding(28591));
@@ -327,6 +332,12 @@ namespace Tests
 						if (bmp.GetPixel(x, y).G < 128)
 							ink = ink.IsEmpty ? new Rectangle(x, y, 1, 1) : Rectangle.Union(ink, new Rectangle(x, y, 1, 1));
 				Assert.IsTrue(ink.Height > 3 * ink.Width && ink.Top < 520, ink.ToString());
+				// the underline is a long horizontal run under the first wrapped line
+				int longest = 0;
+				for (int y = 100; y < 130; y++)
+					for (int x = 650, run = 0; x < 780; x++)
+						longest = Math.Max(longest, run = bmp.GetPixel(x, y).G < 128 ? run + 1 : 0);
+				Assert.Greater(longest, 60, "underline");
 				// the right aligned lines end at the right of their bounds (4 inches)
 				int right = 0;
 				for (int x = 300; x < 420; x++)
