@@ -1385,8 +1385,11 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 			// Image size is converted to twips through its DPI; for example, 300 pixels at 150 DPI
 			// becomes 2880 twips.
-			imgInfo.PixelWidth = (int)(sourceImage.Width / sourceImage.HorizontalResolution * 1440f);
-			imgInfo.PixelHeight = (int)(sourceImage.Height / sourceImage.VerticalResolution * 1440f);
+			// libgdiplus gives a new bitmap a resolution of 0; it is taken at 96 DPI then.
+			float dpiX = sourceImage.HorizontalResolution > 0 ? sourceImage.HorizontalResolution : 96f;
+			float dpiY = sourceImage.VerticalResolution > 0 ? sourceImage.VerticalResolution : 96f;
+			imgInfo.PixelWidth = (int)(sourceImage.Width / dpiX * 1440f);
+			imgInfo.PixelHeight = (int)(sourceImage.Height / dpiY * 1440f);
 
 			int pictIdx = pictureStore.Add(imgInfo);
 

@@ -266,8 +266,9 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			asciBuffer.Append("\\picw").Append(w);
 			asciBuffer.Append("\\pich").Append(h);
 
-			asciBuffer.Append("\\picwgoal").Append(picwgoal);
-			asciBuffer.Append("\\pichgoal").Append(pichgoal);
+			// The goal is the picture's own size; the scale below brings it to the placed size.
+			asciBuffer.Append("\\picwgoal").Append(w);
+			asciBuffer.Append("\\pichgoal").Append(h);
 
 			// Scale percentages are truncated toward zero, for example a goal of 1440 over a width
 			// of 1000 gives 144. A width or height of 0 with a different goal makes the float
@@ -347,8 +348,8 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			asciBuffer.Append("\\picw").Append(w);
 			asciBuffer.Append("\\pich").Append(h);
 
-			asciBuffer.Append("\\picwgoal").Append(picwgoal);
-			asciBuffer.Append("\\pichgoal").Append(pichgoal);
+			asciBuffer.Append("\\picwgoal").Append(w);
+			asciBuffer.Append("\\pichgoal").Append(h);
 
 			if (w != picwgoal) 
 			{
