@@ -56,11 +56,16 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					case RoundRect r: AddShape(pageObjects, page, state, r.Bounds, 2); break;
 					case Ellipse e: AddShape(pageObjects, page, state, e.Bounds, 3); break;
 					case LineItem l: AddShape(pageObjects, page, state, RectangleF.FromLTRB(l.X1, l.Y1, l.X2, l.Y2), 20); break;
-					case Table t: new RtfTableWriter(t, page, this, rtfGen, PointF.Empty).WriteRows(); break;
+					default: WriteTable(item, page, rtfGen); break;
 				}
 			}
 			return pageObjects;
 		}
+
+		/// <summary>
+		/// Writes the item to rtfGen when it is a table (RtfExportTables.cs).
+		/// </summary>
+		partial void WriteTable(CanvasItem item, Page page, RtfHelper rtfGen);
 
 		/// <summary>
 		/// Page inches to twips relative to the page margins.
