@@ -1,5 +1,8 @@
 using System.Collections;
 using System.Drawing;
+using System.IO;
+using System.Text;
+using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Export.Rtf;
 using NUnit.Framework;
 
@@ -8,6 +11,62 @@ namespace Tests
 	[TestFixture]
 	public class RtfExportTests
 	{
+		[Test]
+		public void EnableShapesWritesLinesAndRectanglesAsShapes()
+		{
+			Document document = new Document();
+			Page page = new Page();
+			page.Font = new Font("Arial", 10);
+			page.DrawText("Boxed", 1.1f, 1.1f, 1, 0.3f);
+			page.PenWidth = 2;
+			page.DrawRect(1, 1, 2, 1);
+			page.DrawLine(1, 2.5f, 4, 2.5f);
+			document.Pages.Add(page);
+			RtfExport export = new RtfExport();
+			export.EnableShapes = true;
+			MemoryStream ms = new MemoryStream();
+			export.Export(document, ms);
+			string rtf = Encoding.ASCII.GetString(ms.ToArray());
+			StringAssert.Contains("{\\sn shapeType}{\\sv 1}", rtf);
+			StringAssert.Contains("{\\sn shapeType}{\\sv 20}", rtf);
+			StringAssert.Contains("Boxed", rtf);
+		}
+
+		[Test]
+		public void ExportWritesTheTextLinksPicturesAndPageBreaks()
+		{
+			Document document = new Document();
+			for (int i = 0; i < 2; i++)
+			{
+				Page page = new Page();
+				page.Font = new Font("Arial", 12, FontStyle.Bold);
+				page.ForeColor = Color.Blue;
+				page.DrawText("Hello page " + (i + 1), 1, 1, 3, 0.5f);
+				page.DrawText(new string[] { "See {this}" }, 1, 2, 3, 0.5f, "http://example.org/a");
+				Bitmap bmp = new Bitmap(40, 20); using (Graphics bg = Graphics.FromImage(bmp)) bg.Clear(Color.Green);
+				page.DrawImage(bmp, 2, 3, 1, 0.5f);
+				page.DrawText("Right", 5, 3, 1, 0.3f);
+				document.Pages.Add(page);
+			}
+			MemoryStream ms = new MemoryStream();
+			new RtfExport().Export(document, ms);
+			string rtf = Encoding.ASCII.GetString(ms.ToArray());
+			StringAssert.StartsWith("{\\rtf1", rtf);
+			StringAssert.EndsWith("}", rtf);
+			StringAssert.Contains("Hello page 1", rtf);
+			StringAssert.Contains("Hello page 2", rtf);
+			StringAssert.Contains("\\page", rtf);
+			StringAssert.Contains("HYPERLINK \"http://example.org/a\"", rtf);
+			StringAssert.Contains("See \\{this\\}", rtf);
+			StringAssert.Contains("\\red0\\green0\\blue255;", rtf);
+			// "Right" stands 4 inches past the left margin: a tab stop at 5760 twips.
+			StringAssert.Contains("\\tx5760", rtf);
+			// The picture is placed one inch wide: its goal width scaled by picscalex.
+			System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(rtf, @"\\picwgoal(\d+)\\pichgoal\d+\\picscalex(\d+)");
+			Assert.IsTrue(m.Success);
+			Assert.AreEqual(1440, int.Parse(m.Groups[1].Value) * int.Parse(m.Groups[2].Value) / 100, 20);
+		}
+
 		[Test]
 		public void HeaderSharesFontEntriesAndPutsTheColorTableBeforeTheText()
 		{
