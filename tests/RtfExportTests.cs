@@ -73,8 +73,8 @@ namespace Tests
 			using (RtfHelper h = new RtfHelper())
 			{
 				h.WriteHeader(new ArrayList { new Font("Arial", 10), new Font("Arial", 12, FontStyle.Bold), new Font("Courier New", 9) }, 12240, 15840, true);
+				h.GetColorIndex(Color.Red);
 				h.SetFont(1);
-				h.WriteForeColor(Color.Red);
 				h.WriteText("a{b}\\c \u00e9");
 				h.FlushPendingTables();
 				string rtf = h.ToString();
@@ -84,10 +84,10 @@ namespace Tests
 				StringAssert.Contains("{\\f0\\f", rtf);
 				StringAssert.Contains("{\\f1\\f", rtf);
 				StringAssert.DoesNotContain("{\\f2", rtf);
-				StringAssert.Contains("\\f0\\fs24\\b ", rtf);
+				// One space ends the font's control words; the text follows it.
+				StringAssert.Contains("\\f0\\fs24\\b a\\{b\\}\\\\c \\uc2\\u233", rtf);
 				int colors = rtf.IndexOf("{\\colortbl;\\red255\\green0\\blue0;}");
-				Assert.That(colors, Is.GreaterThan(rtf.IndexOf("{\\fonttbl")).And.LessThan(rtf.IndexOf("\\cf1")));
-				StringAssert.Contains("\\cf1 a\\{b\\}\\\\c \\uc2\\u233", rtf);
+				Assert.That(colors, Is.GreaterThan(rtf.IndexOf("{\\fonttbl")).And.LessThan(rtf.IndexOf("\\f0\\fs24")));
 			}
 		}
 

@@ -937,8 +937,6 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				throw new ArgumentOutOfRangeException("fontIndex", fontIndex, "Index out of range.");
 			}
 
-			MarkPendingSpace();
-
 			_currentFontIndex = fontIndex;
 			int rtfFontIndex = (int)this.fontNumbers[fontIndex];
 
