@@ -68,6 +68,24 @@ namespace Tests
 		}
 
 		[Test]
+		public void EvaluationPagesCarryTheNoticeOnceInRed()
+		{
+			Document document = new Document();
+			Page page = new Page();
+			page.Font = new Font("Arial", 14);
+			page.DrawText("Report page", 1, 1, 4, 0.4f);
+			page.Copyright("Evaluation notice", 1, 10, 6, 0.3f);
+			document.Pages.Add(page);
+			MemoryStream ms = new MemoryStream();
+			new RtfExport().Export(document, ms);
+			string rtf = Encoding.ASCII.GetString(ms.ToArray());
+			StringAssert.Contains("\\fs28 Report page", rtf);
+			StringAssert.Contains("\\red255\\green0\\blue0;", rtf);
+			Assert.AreEqual(1, System.Text.RegularExpressions.Regex.Matches(rtf, "Evaluation notice").Count);
+			StringAssert.Contains("{\\cf1  Evaluation notice}", rtf);
+		}
+
+		[Test]
 		public void HeaderSharesFontEntriesAndPutsTheColorTableBeforeTheText()
 		{
 			using (RtfHelper h = new RtfHelper())

@@ -22,9 +22,13 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			ArrayList pageObjects = new ArrayList();
 			GraphicsState state = new GraphicsState(page);
 			short fontIndex = 0;
+			// The evaluation notice drawn on the page is left out; ExportPage writes its own.
+			bool inEvaluation = false;
 
 			foreach (CanvasItem item in page.CanvasItems)
 			{
+				if (item.Type == CanvasType.EvaluationStart || item.Type == CanvasType.EvaluationEnd)
+					inEvaluation = item.Type == CanvasType.EvaluationStart;
 				switch (item.Type)
 				{
 					case CanvasType.AlignLeft: state.HorizontalAlignment = TextAlignment.Left; continue;
@@ -35,6 +39,8 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					case CanvasType.AlignMiddle: state.VerticalAlignment = VerticalTextAlignment.Middle; continue;
 					case CanvasType.AlignBottom: state.VerticalAlignment = VerticalTextAlignment.Bottom; continue;
 				}
+				if (inEvaluation)
+					continue;
 				switch (item)
 				{
 					case SelectFont f: fontIndex = f.FontIndex; state.SelectFont(fontIndex); break;

@@ -937,6 +937,8 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				throw new ArgumentOutOfRangeException("fontIndex", fontIndex, "Index out of range.");
 			}
 
+			MarkPendingSpace();
+
 			_currentFontIndex = fontIndex;
 			int rtfFontIndex = (int)this.fontNumbers[fontIndex];
 
@@ -994,8 +996,10 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				_strikeout = f.Strikeout;
 			}
 
-			// The trailing space ends the last control word; RTF readers drop it.
+			// The trailing space ends the last control word; RTF readers drop it. No other space
+			// is pending then.
 			this._stringBuilder.Append(" ");
+			ClearPendingSpace();
 		}
 
 		/// <summary> 
