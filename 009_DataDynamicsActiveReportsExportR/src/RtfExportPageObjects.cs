@@ -22,9 +22,13 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			ArrayList pageObjects = new ArrayList();
 			GraphicsState state = new GraphicsState(page);
 			short fontIndex = 0;
+			// The evaluation notice drawn on the page is left out; ExportPage writes its own.
+			bool inEvaluation = false;
 
 			foreach (CanvasItem item in page.CanvasItems)
 			{
+				if (item.Type == CanvasType.EvaluationStart || item.Type == CanvasType.EvaluationEnd)
+					inEvaluation = item.Type == CanvasType.EvaluationStart;
 				switch (item.Type)
 				{
 					case CanvasType.AlignLeft: state.HorizontalAlignment = TextAlignment.Left; continue;
@@ -35,6 +39,8 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					case CanvasType.AlignMiddle: state.VerticalAlignment = VerticalTextAlignment.Middle; continue;
 					case CanvasType.AlignBottom: state.VerticalAlignment = VerticalTextAlignment.Bottom; continue;
 				}
+				if (inEvaluation)
+					continue;
 				switch (item)
 				{
 					case SelectFont f: fontIndex = f.FontIndex; state.SelectFont(fontIndex); break;
@@ -56,11 +62,16 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					case RoundRect r: AddShape(pageObjects, page, state, r.Bounds, 2); break;
 					case Ellipse e: AddShape(pageObjects, page, state, e.Bounds, 3); break;
 					case LineItem l: AddShape(pageObjects, page, state, RectangleF.FromLTRB(l.X1, l.Y1, l.X2, l.Y2), 20); break;
-					case Table t: new RtfTableWriter(t, page, this, rtfGen, PointF.Empty).WriteRows(); break;
+					default: WriteTable(item, page, rtfGen); break;
 				}
 			}
 			return pageObjects;
 		}
+
+		/// <summary>
+		/// Writes the item to rtfGen when it is a table (RtfExportTables.cs).
+		/// </summary>
+		partial void WriteTable(CanvasItem item, Page page, RtfHelper rtfGen);
 
 		/// <summary>
 		/// Page inches to twips relative to the page margins.
