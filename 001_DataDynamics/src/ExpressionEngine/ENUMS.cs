@@ -3,8 +3,8 @@ using System;
 namespace ExpressionEngine
 {
     /// <summary>
-    /// Numeric codes whose meaning is fixed only by the code that reads them; the values run 0 to
-    /// 37 with no gaps.
+    /// The instructions of ScriptEvaluator's stack machine: operators (0-24) and the operand,
+    /// member and call instructions its Emit methods add (25-34).
     /// </summary>
     internal enum ElementKind
     {
@@ -33,16 +33,16 @@ namespace ExpressionEngine
         Negate = 22,
         Indirection = 23,
         This = 24,
-        Item25 = 25,
-        Item26 = 26,
-        Item27 = 27,
-        Item28 = 28,
-        Item29 = 29,
-        Item30 = 30,
-        Item31 = 31,
-        Item32 = 32,
-        Item33 = 33,
-        Item34 = 34,
+        Constant = 25,
+        Convert = 26,
+        TypeReference = 27,
+        TypeArgument = 28,
+        TypeLiteral = 29,
+        Identifier = 30,
+        MemberAccess = 31,
+        MethodCall = 32,
+        ArrayElement = 33,
+        New = 34,
         Item35 = 35,
         Item36 = 36,
         Item37 = 37,
@@ -996,6 +996,7 @@ namespace App.Styling
         Italic = 1,
         Oblique = 2,
         Inherit = 3,
+        NotSet = Inherit,
     }
 }
 namespace App.Styling
@@ -1187,10 +1188,7 @@ namespace App.Styling
         Font_Size = FontSize,
         Font_Style = FontStyle,
         Font_Weight = FontWeight,
-        Text_Align = TextAlign,
         Text_Decoration = TextDecoration,
-        Vertical_Align = VerticalAlign,
-        White_Space = WhiteSpace,
     }
 }
 
@@ -1206,6 +1204,9 @@ namespace App.Styling
         Center = Pre,
         Right = Nowrap,
         None = Inherit,
+        NoWrap = Nowrap,
+        Wrap = Normal,
+        HyphenWrap = Normal,
     }
 }
 namespace App.Styling
@@ -1230,10 +1231,10 @@ namespace App.Styling
         Ident = 51,
         ColorString = 80,
         UnknownParcel = 81,
-        Keyword = 82,
+        Item82 = 82,
         Item83 = 83,
         Percent = 90,
-        Integer = 91,
+        Float = 91,
         Inch = 100,
         Foot = 101,
         Mile = 102,
@@ -1260,6 +1261,8 @@ namespace App.Styling
         Millisecond = 3001,
         ExplicitValueInherit = Undefined,
         Points = Point,
+        Keyword = Ident,
+        Integer = Number,
     }
 }
 namespace App.Styling
@@ -1275,6 +1278,8 @@ namespace App.Styling
         Justify = 4,
         Inherit = 5,
         baseline = Left,
+        NotSet = Inherit,
+        Default = Inherit,
     }
 }
 namespace App.Styling
@@ -1295,6 +1300,7 @@ namespace App.Styling
         TextBottom = 17,
         Inherit = 0,
         normal = Baseline,
+        NotSet = Inherit,
     }
 }
 namespace App.Styling
@@ -1324,6 +1330,7 @@ namespace App.Styling
         Item7 = 7,
         Item3 = 3,
         Line_Through = LineThrough,
+        NotSet = Inherit,
     }
 }
 namespace App.Styling
@@ -1351,6 +1358,7 @@ namespace App.Styling
         bolder = Bolder,
         lighter = Lighter,
         normal = Normal,
+        NotSet = Inherit,
     }
 }
 namespace NotifyModel

@@ -16,64 +16,64 @@ namespace ExpressionEngine
         /// </summary>
         public enum Token
         { 
-            QuestionMark,
-            Colon,
-            OrElse,
-            Or,
-            Xor,
-            And,
-            AndAlso,
-            Equal,
-            NotEqual,
-            LessThan,
-            LessThanOrEqual,
-            GreaterThan,
-            GreaterThanOrEqual,
-            Is,
-            As,
-            LeftShift,
-            RightShift,
-            Plus,
-            Minus,
-            Multiply,
-            Divide,
-            Modulo,
-            OpenParen,
-            CloseParen,
-            OpenBracket,
-            CloseBracket,
-            BitwiseNot,
-            Dot,
-            Not,
-            True,
-            False,
-            Null,
-            IntegerLiteral,
-            RealLiteral,
-            StringLiteral,
-            CharLiteral,
-            Identifier,
-            SizeOf,
-            TypeOf,
-            This,
-            New,
-            Void,
-            Comma,
-            Bool,
-            Byte,
-            Char,
+            CONDITIONAL,
+            COLON,
+            LOGOR,
+            BITWISEOR,
+            BITWISEXOR,
+            BITWISEAND,
+            LOGAND,
+            EQUAL,
+            NOTEQUAL,
+            LESSTHAN,
+            LESSTHAN_OR_EQUAL,
+            GREATERTHAN,
+            GREATERTHAN_OR_EQUAL,
+            IS_KEYWORD,
+            AS_KEYWORD,
+            LEFT_SHIFT,
+            RIGHT_SHIFT,
+            PLUS,
+            MINUS,
+            STAR,
+            SLASH,
+            MOD,
+            LEFTPAREN,
+            RIGHTPAREN,
+            LEFTBRACKET,
+            RIGHTBRACKET,
+            BITWISENOT,
+            DOT,
+            BANG,
+            TRUE_KEYWORD,
+            FALSE_KEYWORD,
+            NOTHING_KEYWORD,
+            NUMBERSINGLE,
+            NUMBERDOUBLE,
+            StringValue,
+            Character,
+            IDENTIFIER,
+            Size_Of,
+            Type_Of,
+            THIS_KEYWORD,
+            NEW_KEYWORD,
+            VOID,
+            COMMA,
+            BOOL,
+            BYTE,
+            CHAR,
             Decimal,
-            Double,
-            Float,
-            Int,
-            Long,
-            Object,
-            SByte,
-            Short,
-            String,
-            UInt,
-            ULong,
-            UShort,
+            DOUBLE,
+            FLOAT,
+            INT,
+            LONG,
+            OBJECT,
+            SBYTE,
+            SHORT,
+            STRING,
+            UINT,
+            ULONG,
+            USHORT,
             EndOfInput,
             Error,
         }
@@ -194,29 +194,29 @@ namespace ExpressionEngine
                 //one or two character conditional or conditional operators
                 case '?':					//conditional
                     position++;
-                    return Token.QuestionMark;
+                    return Token.CONDITIONAL;
                 case ':':					//conditional
                     position++;
-                    return Token.Colon;
+                    return Token.COLON;
                 case '|':					//or
                     if (position != lastIndex && expressionText[position+1] == '|')
                     {
                         position+=2;
-                        return Token.OrElse;
+                        return Token.LOGOR;
                     }
                     position++;
-                    return Token.Or;
+                    return Token.BITWISEOR;
                 case '^':					//xor
                     position++;
-                    return Token.Xor;
+                    return Token.BITWISEXOR;
                 case '&':					//and
                     if (position != lastIndex && expressionText[position+1] == '&')
                     {
                         position+=2;
-                        return Token.AndAlso;
+                        return Token.LOGAND;
                     }
                     position++;
-                    return Token.And;
+                    return Token.BITWISEAND;
                 // A single '=' and '==' both give Equal, so assignment is never produced as a
                 // token.
                 case '=':					//equo.
@@ -224,71 +224,71 @@ namespace ExpressionEngine
                         position+=2;
                     else
                         position++;
-                    return Token.Equal;
+                    return Token.EQUAL;
                 case '!':					//not equo.
                     if (position != lastIndex && expressionText[position+1] == '=')
                     {
                         position+=2;
-                        return Token.NotEqual;
+                        return Token.NOTEQUAL;
                     }
                     position++;
-                    return Token.Not;
+                    return Token.BANG;
                 case '<':					//less than or less than equo.
                     if (position != lastIndex && expressionText[position+1] == '=')
                     {
                         position+=2;
-                        return Token.LessThanOrEqual;
+                        return Token.LESSTHAN_OR_EQUAL;
                     }
                     else if (position != lastIndex && expressionText[position+1] == '<')
                     {
                         position+=2;
-                        return Token.LeftShift;
+                        return Token.LEFT_SHIFT;
                     }
                     position++;
-                    return Token.LessThan;
+                    return Token.LESSTHAN;
                 case '>':					//greater than or greater than equo.
                     if (position != lastIndex && expressionText[position+1] == '=')
                     {
                         position+=2;
-                        return Token.GreaterThanOrEqual;
+                        return Token.GREATERTHAN_OR_EQUAL;
                     }
                     else if (position != lastIndex && expressionText[position+1] == '>')
                     {
                         position+=2;
-                        return Token.RightShift;
+                        return Token.RIGHT_SHIFT;
                     }
                     position++;
-                    return Token.GreaterThan;
+                    return Token.GREATERTHAN;
                 case '+':
                     position++;
-                    return Token.Plus;
+                    return Token.PLUS;
                 case '-':
                     position++;
-                    return Token.Minus;
+                    return Token.MINUS;
                 case '*':
                     position++;
-                    return Token.Multiply;
+                    return Token.STAR;
                 case '/':
                     position++;
-                    return Token.Divide;
+                    return Token.SLASH;
                 case '%':
                     position++;
-                    return Token.Modulo;
+                    return Token.MOD;
                 case '(':
                     position++;
-                    return Token.OpenParen;
+                    return Token.LEFTPAREN;
                 case ')':
                     position++;
-                    return Token.CloseParen;
+                    return Token.RIGHTPAREN;
                 case '[':
                     position++;
-                    return Token.OpenBracket;
+                    return Token.LEFTBRACKET;
                 case ']':
                     position++;
-                    return Token.CloseBracket;
+                    return Token.RIGHTBRACKET;
                 case '~':
                     position++;
-                    return Token.BitwiseNot;
+                    return Token.BITWISENOT;
                 case '.':
                     // A dot followed by a digit starts a real number such as ".25"; otherwise it
                     // is member access.
@@ -297,10 +297,10 @@ namespace ExpressionEngine
                         return ScanNumber();
                     }
                     position++;
-                    return Token.Dot;								
+                    return Token.DOT;								
                 case ',':
                     position++;
-                    return Token.Comma;
+                    return Token.COMMA;
 				
                 //string and character definitions
                 case '\"':
@@ -373,7 +373,7 @@ namespace ExpressionEngine
                         {
                             tokenText = stringToken.ToString();
                             position++;
-                            return Token.StringLiteral;
+                            return Token.StringValue;
                         }
                         else
                             stringToken.Append(expressionText[position]);
@@ -407,7 +407,7 @@ namespace ExpressionEngine
                     // This skips the @, both quotes and the contents. For @"ab" the length is 2,
                     // so the position moves by 5.
                     position += (3+literalLength);
-                    return Token.StringLiteral;
+                    return Token.StringValue;
 				
                 case '\'':
                     position++;
@@ -495,7 +495,7 @@ namespace ExpressionEngine
                         return Token.Error;
                     }
                     position ++;
-                    return Token.CharLiteral;
+                    return Token.Character;
                 case '0':
                 case '1':
                 case '2':
@@ -533,7 +533,7 @@ namespace ExpressionEngine
                             if (position != lastIndex && expressionText[position+1] == 's')
                             {
                                 position+=2;
-                                return Token.As;
+                                return Token.AS_KEYWORD;
                             }
                             break;
                         case 'b':
@@ -543,12 +543,12 @@ namespace ExpressionEngine
                                 if (match == "bool")
                                 {
                                     position+=4;
-                                    return Token.Bool;
+                                    return Token.BOOL;
                                 }
                                 if (match == "byte")
                                 {
                                     position+=4;
-                                    return Token.Byte;
+                                    return Token.BYTE;
                                 }
                             }
                             break;
@@ -558,7 +558,7 @@ namespace ExpressionEngine
                                 if (expressionText.Substring( position, 4 ) == "char")
                                 {
                                     position+=4;
-                                    return Token.Char;
+                                    return Token.CHAR;
                                 }
                             }
                             break;
@@ -566,7 +566,7 @@ namespace ExpressionEngine
                             if( len >= 6 && expressionText.Substring( position, 6 ) == "double")
                             {
                                 position+=6;
-                                return Token.Double;
+                                return Token.DOUBLE;
                             }
                             if( len >= 7 && expressionText.Substring( position, 7 ) == "decimal")
                             {
@@ -581,12 +581,12 @@ namespace ExpressionEngine
                                 if (match == "false")
                                 {
                                     position+=5;
-                                    return Token.False;
+                                    return Token.FALSE_KEYWORD;
                                 }
                                 if (match == "float")
                                 {
                                     position+=5;
-                                    return Token.Float;
+                                    return Token.FLOAT;
                                 }
                             }
                             break;
@@ -596,38 +596,38 @@ namespace ExpressionEngine
                             if (len >=2 && expressionText[position+1] == 's')
                             {
                                 position+=2;
-                                return Token.Is;
+                                return Token.IS_KEYWORD;
                             }
                             if (len>=3 && expressionText[position+1] == 'n' && expressionText[position+2] == 't')
                             {
                                 position+=3;
-                                return Token.Int;
+                                return Token.INT;
                             }
                             break;
                         case 'l':
                             if (len >= 4 && expressionText.Substring( position, 4 ) == "long")
                             {
                                 position+=4;
-                                return Token.Long;
+                                return Token.LONG;
                             }
                             break;
                         case 'n':
                             if (len>=3 && expressionText[position+1] == 'e' && expressionText[position+2] == 'w')
                             {
                                 position+=3;
-                                return Token.New;
+                                return Token.NEW_KEYWORD;
                             }
                             if (len>=4 && expressionText.Substring( position, 4 ) == "null")
                             {
                                 position+=4;
-                                return Token.Null;
+                                return Token.NOTHING_KEYWORD;
                             }
                             break;
                         case 'o':
                             if (len>=6 && expressionText.Substring( position, 6 ) == "object")
                             {
                                 position+=6;
-                                return Token.Object;
+                                return Token.OBJECT;
                             }
                             break;
                         case 's':
@@ -642,28 +642,28 @@ namespace ExpressionEngine
                                         if (len>=5 && expressionText.Substring( position, 5 ) == "sbyte")
                                         {
                                             position+=5;
-                                            return Token.SByte;
+                                            return Token.SBYTE;
                                         }
                                         break;
                                     case 'h':
                                         if (len>=5 && expressionText.Substring( position, 5 ) == "short")
                                         {
                                             position+=5;
-                                            return Token.Short;
+                                            return Token.SHORT;
                                         }
                                         break;
                                     case 'i':
                                         if (len>=6 && expressionText.Substring( position, 6 ) == "sizeof")
                                         {
                                             position+=6;
-                                            return Token.SizeOf;
+                                            return Token.Size_Of;
                                         }
                                         break;
                                     case 't':
                                         if (len>=6 && expressionText.Substring( position, 6 ) == "string")
                                         {
                                             position+=6;
-                                            return Token.String;
+                                            return Token.STRING;
                                         }
                                         break;
                                 }
@@ -678,21 +678,21 @@ namespace ExpressionEngine
                                         if (len>=4 && expressionText.Substring( position, 4 ) == "this")
                                         {
                                             position+=4;
-                                            return Token.This;
+                                            return Token.THIS_KEYWORD;
                                         }
                                         break;
                                     case 'r':
                                         if (len>=4 && expressionText.Substring( position, 4 ) == "true")
                                         {
                                             position+=4;
-                                            return Token.True;
+                                            return Token.TRUE_KEYWORD;
                                         }
                                         break;
                                     case 'y':
                                         if (len>=6 && expressionText.Substring( position, 6 ) == "typeof")
                                         {
                                             position+=6;
-                                            return Token.TypeOf;
+                                            return Token.Type_Of;
                                         }
                                         break;
                                 }
@@ -707,21 +707,21 @@ namespace ExpressionEngine
                                         if (len>=4 && expressionText.Substring( position, 4 ) == "uint")
                                         {
                                             position+=4;
-                                            return Token.UInt;
+                                            return Token.UINT;
                                         }
                                         break;
                                     case 'l':
                                         if (len>=5 && expressionText.Substring( position, 5 ) == "ulong")
                                         {
                                             position+=5;
-                                            return Token.ULong;
+                                            return Token.ULONG;
                                         }
                                         break;
                                     case 's':
                                         if (len>=6 && expressionText.Substring( position, 6 ) == "ushort")
                                         {
                                             position+=6;
-                                            return Token.UShort;
+                                            return Token.USHORT;
                                         }
                                         break;
                                 }
@@ -731,7 +731,7 @@ namespace ExpressionEngine
                             if (len>=4 && expressionText.Substring( position, 4 ) == "void")
                             {
                                 position+=4;
-                                return Token.Void;
+                                return Token.VOID;
                             }
                             break;
                     }
@@ -850,7 +850,7 @@ namespace ExpressionEngine
             }
             //exit while loop and store identifier
             tokenText = stringToken.ToString();
-            return Token.Identifier;
+            return Token.IDENTIFIER;
         }
 
         /// <summary>
@@ -990,7 +990,7 @@ namespace ExpressionEngine
                             position+=2;
                             numbertext = integerPart==null?"":integerPart;
                             tokenValue = (ulong)UInt32.Parse( numbertext );
-                            return Token.IntegerLiteral;
+                            return Token.NUMBERSINGLE;
                         }
                     }
                     position ++;	
@@ -1006,7 +1006,7 @@ namespace ExpressionEngine
                     {
                         tokenValue = (uint)ulResult;
                     }
-                    return Token.IntegerLiteral;
+                    return Token.NUMBERSINGLE;
                 case 'l':   //int , long
                 case 'L':
                     if( hasFloat )
@@ -1022,7 +1022,7 @@ namespace ExpressionEngine
                             position+=2;
                             numbertext = integerPart==null?"":integerPart;
                             tokenValue = (ulong)UInt32.Parse( numbertext );
-                            return Token.IntegerLiteral;
+                            return Token.NUMBERSINGLE;
                         }
                     }
                     position ++;
@@ -1031,7 +1031,7 @@ namespace ExpressionEngine
                     // overflow exception here rather than returning an Error token.
                     ulong lResult = UInt32.Parse( numbertext );
                     tokenValue = lResult;
-                    return Token.IntegerLiteral;
+                    return Token.NUMBERSINGLE;
                 case 'F':	//float
                 case 'f':
                     // If an 'f' only follows the number, as in "1*F", parsing still succeeds.
@@ -1049,7 +1049,7 @@ namespace ExpressionEngine
                     {
                         tokenValue = Single.Parse( numbertext, CultureInfo.InvariantCulture );
                         position++;
-                        return Token.RealLiteral;
+                        return Token.NUMBERDOUBLE;
                     }
                     // might fail here if F is part of form like this: 1*F
 					catch(Exception) 
@@ -1073,7 +1073,7 @@ namespace ExpressionEngine
                         // with the suffix already consumed.
                         position++;	
                         tokenValue = Double.Parse( numbertext, CultureInfo.InvariantCulture );
-                        return Token.RealLiteral;
+                        return Token.NUMBERDOUBLE;
                     }
                     catch(Exception) 
                     {
@@ -1096,7 +1096,7 @@ namespace ExpressionEngine
                     {
                         position++;	
                         tokenValue = Decimal.Parse(numbertext, CultureInfo.InvariantCulture);
-                        return Token.RealLiteral;
+                        return Token.NUMBERDOUBLE;
                     }
                     catch(Exception) 
                     {
@@ -1117,14 +1117,14 @@ namespace ExpressionEngine
                             numbertext += exponentPart;
                         }
                         tokenValue = Double.Parse(numbertext, CultureInfo.InvariantCulture);			
-                        return Token.RealLiteral;
+                        return Token.NUMBERDOUBLE;
                     }
                     // Integers without a suffix take the narrowest of int, long and ulong that
                     // parses. 2147483648 becomes a long, and 9223372036854775808 becomes a ulong.
                     try
                     {
                         tokenValue = int.Parse( integerPart );
-                        return Token.IntegerLiteral;
+                        return Token.NUMBERSINGLE;
                     }
                     catch(Exception) 
                     {
@@ -1132,14 +1132,14 @@ namespace ExpressionEngine
                         try
                         {
                             tokenValue = Int64.Parse( integerPart );
-                            return Token.IntegerLiteral;
+                            return Token.NUMBERSINGLE;
                         }
                         catch(Exception) 
                         {
                             try
                             {
                                 tokenValue = UInt64.Parse( integerPart );
-                                return Token.IntegerLiteral;
+                                return Token.NUMBERSINGLE;
                             }
                             catch(Exception) 
                             {
@@ -1210,7 +1210,7 @@ namespace ExpressionEngine
                 else
                     byResult = (byte)(((byte)value_p[0] << 4) + (byte)value_p[1]);
                 tokenValue = byResult;
-                return Token.IntegerLiteral;
+                return Token.NUMBERSINGLE;
             }
             else if( vp <= 4 )
             {
@@ -1228,7 +1228,7 @@ namespace ExpressionEngine
                         shResult = (short)(((ushort)shResult << 4) + (ushort)value_p[i]);
                     }
                     tokenValue = shResult;
-                    return Token.IntegerLiteral;
+                    return Token.NUMBERSINGLE;
                 }
                 else
                 {
@@ -1240,7 +1240,7 @@ namespace ExpressionEngine
                         iResult = (iResult << 4) + value_p[i];
                     }
                     tokenValue = iResult;
-                    return Token.IntegerLiteral;
+                    return Token.NUMBERSINGLE;
                 }
             }
             else if( vp <= 8 )
@@ -1255,7 +1255,7 @@ namespace ExpressionEngine
                         iResult = (iResult << 4) + value_p[i];
                     }
                     tokenValue = iResult;
-                    return Token.IntegerLiteral;
+                    return Token.NUMBERSINGLE;
                 }
                 else
                 {
@@ -1265,7 +1265,7 @@ namespace ExpressionEngine
                         uiResult = (uint)((uiResult << 4) + value_p[i]);
                     }
                     tokenValue = uiResult;
-                    return Token.IntegerLiteral;
+                    return Token.NUMBERSINGLE;
                 }
             }
             else

@@ -111,7 +111,7 @@ namespace App.Styling
 				{
 					// This is true when the value is absent (None) or marked inherit, so "Has"
 					// means the value comes from elsewhere, not that it is set here.
-					return (ErrorCode.None == declarationData.Font.azy.Kind) || (ErrorCode.ExplicitValueInherit == declarationData.Font.azy.Kind);
+					return (ErrorCode.None == declarationData.Font.FontFamily.Kind) || (ErrorCode.ExplicitValueInherit == declarationData.Font.FontFamily.Kind);
 				}
 
 				if(parentStyle != null)
@@ -132,9 +132,9 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					if((ErrorCode.None != declarationData.Font.azy.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.azy.Kind))
+					if((ErrorCode.None != declarationData.Font.FontFamily.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.FontFamily.Kind))
 					{
-						return CssConverter.ToFontFamilyName(declarationData.Font.azy);
+						return CssConverter.ToFontFamilyName(declarationData.Font.FontFamily);
 					}
 				}
 
@@ -169,9 +169,9 @@ namespace App.Styling
 				{
 					// This reads the Content store, not Font, yet the setter writes
 					// Encoding2.Language; the getter and setter go through different accessors.
-					if((ErrorCode.None != declarationData.Content.bai.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Content.bai.Kind))
+					if((ErrorCode.None != declarationData.Content.Extension5.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Content.Extension5.Kind))
 					{
-						return declarationData.Content.bai.GetStringValue();
+						return declarationData.Content.Extension5.GetStringValue();
 					}
 				}
 
@@ -203,7 +203,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Font.bac.Kind) || (ErrorCode.ExplicitValueInherit == declarationData.Font.bac.Kind));
+					return ((ErrorCode.None == declarationData.Font.FontSize.Kind) || (ErrorCode.ExplicitValueInherit == declarationData.Font.FontSize.Kind));
 				}
 
 				return parentStyle != null;
@@ -214,7 +214,7 @@ namespace App.Styling
 				// resetting Kind rather than removing the property.
 				if(value == true && declarationData != null)
 				{
-					declarationData.Font.bac.Kind = ErrorCode.None;
+					declarationData.Font.FontSize.Kind = ErrorCode.None;
 				}
 			}
 		}
@@ -229,10 +229,10 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					if((ErrorCode.None != declarationData.Font.bac.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.bac.Kind))
+					if((ErrorCode.None != declarationData.Font.FontSize.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.FontSize.Kind))
 					{
 						// The parent is passed in so relative sizes can be resolved against it.
-						return CssConverter.ToFontSizePoints(declarationData.Font.bac, parentStyle);
+						return CssConverter.ToFontSizePoints(declarationData.Font.FontSize, parentStyle);
 					}
 
 					// Unlike the other properties, this checks the parent directly and not through
@@ -276,8 +276,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Font.azz.Kind) 
-						|| (ErrorCode.ExplicitValueInherit == declarationData.Font.azz.Kind));
+					return ((ErrorCode.None == declarationData.Font.FontStyle.Kind) 
+						|| (ErrorCode.ExplicitValueInherit == declarationData.Font.FontStyle.Kind));
 				}
 				else if (parentStyle != null)
 				{
@@ -299,8 +299,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Font.bab.Kind) 
-						|| (ErrorCode.ExplicitValueInherit == declarationData.Font.bab.Kind));
+					return ((ErrorCode.None == declarationData.Font.FontWeight.Kind) 
+						|| (ErrorCode.ExplicitValueInherit == declarationData.Font.FontWeight.Kind));
 				}
 				else if (parentStyle != null)
 				{
@@ -321,8 +321,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Border.azd.Kind)
-						|| (ErrorCode.ExplicitValueInherit == declarationData.Border.azd.Kind));
+					return ((ErrorCode.None == declarationData.Border.TextDecoration.Kind)
+						|| (ErrorCode.ExplicitValueInherit == declarationData.Border.TextDecoration.Kind));
 				}
 				else if (parentStyle != null)
 				{
@@ -344,9 +344,9 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					if((ErrorCode.None != declarationData.Font.azz.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.azz.Kind))
+					if((ErrorCode.None != declarationData.Font.FontStyle.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.FontStyle.Kind))
 					{
-						return CssConverter.ToFontStyle(declarationData.Font.azz);
+						return CssConverter.ToFontStyle(declarationData.Font.FontStyle);
 					}
 
 					// Both branches fall back the same way; Normal is the default when nothing is
@@ -386,10 +386,10 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					if((ErrorCode.None != declarationData.Font.bab.Kind)
-						&& (ErrorCode.ExplicitValueInherit != declarationData.Font.bab.Kind))
+					if((ErrorCode.None != declarationData.Font.FontWeight.Kind)
+						&& (ErrorCode.ExplicitValueInherit != declarationData.Font.FontWeight.Kind))
 					{
-						return CssConverter.ToFontWeight(declarationData.Font.bab);
+						return CssConverter.ToFontWeight(declarationData.Font.FontWeight);
 					}
 					else if(day())
 					{
@@ -424,9 +424,9 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					if((ErrorCode.None != declarationData.Border.azd.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Border.azd.Kind))
+					if((ErrorCode.None != declarationData.Border.TextDecoration.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Border.TextDecoration.Kind))
 					{
-						return CssConverter.ToTextDecoration(declarationData.Border.azd);
+						return CssConverter.ToTextDecoration(declarationData.Border.TextDecoration);
 					}
 					else if(day())
 					{
@@ -564,8 +564,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Background.azo.Kind) 
-						|| (ErrorCode.ExplicitValueInherit == declarationData.Background.azo.Kind));
+					return ((ErrorCode.None == declarationData.Background.BackgroundColor.Kind) 
+						|| (ErrorCode.ExplicitValueInherit == declarationData.Background.BackgroundColor.Kind));
 				}
 				else if (parentStyle != null)
 				{
@@ -585,7 +585,7 @@ namespace App.Styling
 			{
 				// The datastore is dereferenced before the null check below, so a null declaration
 				// throws here.
-				CssValue oCurrentColorDatum = declarationData.Background.azo;
+				CssValue oCurrentColorDatum = declarationData.Background.BackgroundColor;
 				if(declarationData != null)
 				{
 					bool boolTest = false;
@@ -631,7 +631,7 @@ namespace App.Styling
 				// the parent or to Transparent.
 				if(value == System.Drawing.Color.Transparent)
 				{
-					declarationData.Background.azo.Kind = ErrorCode.None;
+					declarationData.Background.BackgroundColor.Kind = ErrorCode.None;
 					return;
 				}
 						
@@ -651,8 +651,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Background.azn.Kind) 
-						|| (ErrorCode.ExplicitValueInherit == declarationData.Background.azn.Kind));
+					return ((ErrorCode.None == declarationData.Background.Color.Kind) 
+						|| (ErrorCode.ExplicitValueInherit == declarationData.Background.Color.Kind));
 				}
 				else if (parentStyle != null)
 				{
@@ -673,7 +673,7 @@ namespace App.Styling
 			{
 				// As in BackgroundColor, the datastore is dereferenced before it is checked for
 				// null.
-				CssValue oCurrentBackColorDatum = declarationData.Background.azn;
+				CssValue oCurrentBackColorDatum = declarationData.Background.Color;
 				if(declarationData != null)
 				{
 					bool boolTest = (ErrorCode.None == oCurrentBackColorDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentBackColorDatum.Kind);
@@ -721,7 +721,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					CssValue oCurrentVertAlignDatum = declarationData.Border.azg;
+					CssValue oCurrentVertAlignDatum = declarationData.Border.TextAlign;
 					return (ErrorCode.ExplicitValueInherit == oCurrentVertAlignDatum.Kind) || (ErrorCode.None == oCurrentVertAlignDatum.Kind);
 				}
 				else if (parentStyle != null)
@@ -750,7 +750,7 @@ namespace App.Styling
 					return Level.baseline;
 				}
 				
-				CssValue oCurrentVertAlignDatum = declarationData.Border.azg;
+				CssValue oCurrentVertAlignDatum = declarationData.Border.TextAlign;
 				bool boolTest = (ErrorCode.ExplicitValueInherit == oCurrentVertAlignDatum.Kind) || (ErrorCode.None == oCurrentVertAlignDatum.Kind);
 				if(!boolTest)
 				{
@@ -770,7 +770,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.Vertical_Align, CssConverter.FromHorizontalAlign(value));
+				declarationData.SetProperty(Encoding2.TextAlign, CssConverter.FromHorizontalAlign(value));
 			}
 		}
 
@@ -784,7 +784,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					CssValue oCurrentWhiteSpaceDatum = declarationData.Border.aze;
+					CssValue oCurrentWhiteSpaceDatum = declarationData.Border.VerticalAlign;
 					return (ErrorCode.None == oCurrentWhiteSpaceDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
 				}
 				else if (parentStyle != null)
@@ -810,11 +810,11 @@ namespace App.Styling
 					return parentStyle.Pitch;
 				}
 
-				CssValue oCurrentWhiteSpaceDatum = declarationData.Border.aze;
+				CssValue oCurrentWhiteSpaceDatum = declarationData.Border.VerticalAlign;
 				bool boolTest = (ErrorCode.None == oCurrentWhiteSpaceDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
 				if(!boolTest)
 				{
-					return CssConverter.ToVerticalAlign(declarationData.Border.aze);
+					return CssConverter.ToVerticalAlign(declarationData.Border.VerticalAlign);
 				}
 				if(day())
 				{
@@ -828,7 +828,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.White_Space,CssConverter.FromVerticalAlign(value));
+				declarationData.SetProperty(Encoding2.VerticalAlign,CssConverter.FromVerticalAlign(value));
 			}
 		}
 
@@ -845,7 +845,7 @@ namespace App.Styling
 					return parentStyle.Orientation;
 				}
 
-				CssValue oCurrentTextAlignDatum = declarationData.Border.azl;
+				CssValue oCurrentTextAlignDatum = declarationData.Border.WhiteSpace;
 				bool boolTest = (ErrorCode.None == oCurrentTextAlignDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentTextAlignDatum.Kind);
 				if(!boolTest)
 				{
@@ -887,7 +887,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.Text_Align,CssConverter.FromWhiteSpace(value));
+				declarationData.SetProperty(Encoding2.WhiteSpace,CssConverter.FromWhiteSpace(value));
 			}
 		}
 

@@ -131,7 +131,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Text_Align, ref modData)) 
+				if(fetchStyleDatum(Encoding2.WhiteSpace, ref modData)) 
 				{
 					return (Direction)modData.Index;
 				}
@@ -143,7 +143,7 @@ namespace App.Styling
 			}
 			set
 			{
-				addStyleDatum(Encoding2.Text_Align, (int)value);
+				addStyleDatum(Encoding2.WhiteSpace, (int)value);
 			}
 		}
 		
@@ -152,7 +152,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.White_Space, ref modData)) 
+				if(fetchStyleDatum(Encoding2.VerticalAlign, ref modData)) 
 				{
 					return (Density)modData.Index;
 				}
@@ -164,7 +164,7 @@ namespace App.Styling
 			}
 			set
 			{
-				addStyleDatum(Encoding2.White_Space, (int)value);
+				addStyleDatum(Encoding2.VerticalAlign, (int)value);
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Vertical_Align, ref modData)) 
+				if(fetchStyleDatum(Encoding2.TextAlign, ref modData)) 
 				{
 					return (Level)modData.Index;
 				}
@@ -207,7 +207,7 @@ namespace App.Styling
 			}
 			set
 			{
-				addStyleDatum(Encoding2.Vertical_Align, (int)value);
+				addStyleDatum(Encoding2.TextAlign, (int)value);
 			}
 		}
 		
@@ -497,16 +497,16 @@ namespace App.Styling
 						case Encoding2.Font_Weight:
 							declarationData.SetProperty(property,CssConverter.FromFontWeight((Scale)modData.Index));
 							break;
-						case Encoding2.Text_Align:
+						case Encoding2.WhiteSpace:
 							declarationData.SetProperty(property,CssConverter.FromWhiteSpace((Direction)modData.Index));
 							break;
 						case Encoding2.Text_Decoration:
 							declarationData.SetProperty(property,CssConverter.FromTextDecoration((Flags)modData.Index));
 							break;
-						case Encoding2.Vertical_Align:
+						case Encoding2.TextAlign:
 							declarationData.SetProperty(property,CssConverter.FromHorizontalAlign((Level)modData.Index));
 							break;
-						case Encoding2.White_Space:
+						case Encoding2.VerticalAlign:
 							declarationData.SetProperty(property,CssConverter.FromVerticalAlign((Density)modData.Index));
 							break;
 						case Encoding2.Language:
@@ -572,16 +572,16 @@ namespace App.Styling
 						case Encoding2.Language:
 							addStyleDatum(eDatum, declarationData.GetProperty(eDatum).GetStringValue());
 							break;
-						case Encoding2.Text_Align:
+						case Encoding2.WhiteSpace:
 							addStyleDatum(eDatum, (int)CssConverter.ToWhiteSpace(declarationData.GetProperty(eDatum)));
 							break;
 						case Encoding2.Text_Decoration:
 							addStyleDatum(eDatum, (int)CssConverter.ToTextDecoration(declarationData.GetProperty(eDatum)));
 							break;
-						case Encoding2.Vertical_Align:
+						case Encoding2.TextAlign:
 							addStyleDatum(eDatum, (int)CssConverter.ToHorizontalAlign(declarationData.GetProperty(eDatum)));
 							break;
-						case Encoding2.White_Space:
+						case Encoding2.VerticalAlign:
 							addStyleDatum(eDatum, (int)CssConverter.ToVerticalAlign(declarationData.GetProperty(eDatum)));
 							break;
 					}

@@ -1,16 +1,17 @@
 using System;
 using System.Collections;
+using System.Text.RegularExpressions;
 
 namespace App.Styling
 {
 	/// <summary>
 	/// Static tables and lookups shared by all callers. The name lookup exists only between matched
-	/// IncRef and DecRef calls.
+	/// Initialize and DecRef calls.
 	/// </summary>
 	internal class StyleHelper
 	{
 		/// <summary>
-		/// The same value GetPropertyIDFromString returns for an unknown name, or when no table is
+		/// The same value GetPropertyId returns for an unknown name, or when no table is
 		/// built.
 		/// </summary>
 		public const int cPropertyNone = -1;
@@ -420,7 +421,7 @@ namespace App.Styling
 		// Reference count property hash table.
 		private static Hashtable sHashCSSValueLookup;
 		/// <summary>
-		/// Counts IncRef calls not yet matched by DecRef. The hashtable is built when the count
+		/// Counts Initialize calls not yet matched by DecRef. The hashtable is built when the count
 		/// goes from 0 to 1 and dropped when it returns to 0.
 		/// </summary>
 		private static int sHashTablesRefCount;
@@ -603,9 +604,11 @@ namespace App.Styling
 		public static int[] Table57;
 
 		/// <summary>
-		/// Increment the reference count and build the lookup table on first use
+		/// Increment the reference count and build the lookup table on first use. The names are
+		/// the CSS spellings of the Encoding2 members (see GetPropertyName), the ids StyleDeclaration
+		/// stores under.
 		/// </summary>
-		public static void IncRef()
+		public static void Initialize()
 		{
 			// Post-increment: only the caller that moves the count from 0 builds the table, and
 			// later callers reuse it.
@@ -613,11 +616,8 @@ namespace App.Styling
 				// Hashing and comparison ignore case, so "Font-Size" and "font-size" find the same
 				// entry.
 				sHashCSSValueLookup = new Hashtable(166, CaseInsensitiveHashCodeProvider.Default, CaseInsensitiveComparer.Default);
-				for (int i = 0; i < cssPropertyNames.Length; i++) {
-					// Each name maps to its array index as the ID, e.g. cssPropertyNames[21]
-					// ("font-size") maps to (Encoding2)21. Add throws on a duplicate key, so two
-					// names equal apart from case would fail here.
-					sHashCSSValueLookup.Add(cssPropertyNames[i], (Encoding2)i);
+				for (int i = 0; i < (int)Encoding2.Count; i++) {
+					sHashCSSValueLookup[GetPropertyName((Encoding2)i)] = (Encoding2)i;
 				}
 			}
 		}
@@ -627,12 +627,12 @@ namespace App.Styling
 		/// </summary>
 		public static void DecRef ( )
 		{
-			// Calls must pair with IncRef. The table is released only when the count lands exactly
+			// Calls must pair with Initialize. The table is released only when the count lands exactly
 			// on zero.
 			sHashTablesRefCount --;
 			if (sHashTablesRefCount == 0 && sHashCSSValueLookup != null) {
-				// From here on, lookups by name return -1 until the next IncRef rebuilds the
-				// table. GetStringFromPropertyID still works because it reads the array.
+				// From here on, lookups by name return -1 until the next Initialize rebuilds the
+				// table. GetPropertyName still works because it reads the enum.
 				sHashCSSValueLookup = null;
 			}
 		}
@@ -642,9 +642,9 @@ namespace App.Styling
 		/// </summary>
 		/// <param name="aProperty">The property name's string value.</param>
 		/// <returns>the property id</returns>
-		public static Encoding2 GetPropertyIDFromString(string aProperty)
+		public static Encoding2 GetPropertyId(string aProperty)
 		{
-			// Without a prior IncRef every name, known or not, yields -1.
+			// Without a prior Initialize every name, known or not, yields -1.
 			if (sHashCSSValueLookup != null) {
 				// Hashtable's indexer returns null for a missing key and throws
 				// ArgumentNullException for a null key.
@@ -656,26 +656,84 @@ namespace App.Styling
 			return (Encoding2)(-1);
 		}
 
-		public static string GetStringFromPropertyID(Encoding2 aProperty)
+		/// <summary>
+		/// The CSS name of a property id: its Encoding2 member name hyphenated and in lower case,
+		/// e.g. FontSize gives "font-size". -1 and Count give an empty string.
+		/// </summary>
+		public static string GetPropertyName(Encoding2 aProperty)
 		{
-			// Only IDs below the length of cssPropertyNames map to names. -1 (cPropertyNone) and any other value give an
-			// empty string.
-			if ((int)aProperty > -1
-				&& (int)aProperty < cssPropertyNames.Length)
+			if ((int)aProperty > -1 && aProperty < Encoding2.Count)
 			{
-				return cssPropertyNames[(int) aProperty];
+				string name = Enum.GetName(typeof(Encoding2), aProperty).Replace("_", "");
+				return Regex.Replace(name, "(?<!^)([A-Z])", "-$1").ToLowerInvariant();
 			}
-			else
+			return String.Empty;
+		}
+
+		/// <summary>
+		/// The keywords each property stores as an Ident value, with the numbers the CssConverter
+		/// From/To methods use for them.
+		/// </summary>
+		private static readonly Hashtable keywordValues = BuildKeywordValues(
+			Encoding2.FontStyle, "italic=1 oblique=2",
+			Encoding2.FontVariant, "small-caps=1",
+			Encoding2.FontWeight, "bold=700 bolder=1 lighter=-1",
+			Encoding2.FontSize, "xx-small=0 x-small=1 small=2 medium=3 large=4 x-large=5 xx-large=6 larger=7 smaller=8",
+			Encoding2.TextAlign, "left=1 right=2 center=3 justify=4",
+			Encoding2.VerticalAlign, "baseline=10 sub=11 super=12 top=13 text-top=14 middle=15 bottom=16 text-bottom=17",
+			Encoding2.TextDecoration, "none=0 underline=1 overline=2 line-through=4 blink=8",
+			Encoding2.WhiteSpace, "pre=1 nowrap=2");
+
+		private static Hashtable BuildKeywordValues(params object[] data)
+		{
+			Hashtable result = new Hashtable();
+			for (int i = 0; i < data.Length; i += 2)
 			{
-				return String.Empty;
+				Hashtable keywords = new Hashtable(CaseInsensitiveHashCodeProvider.Default, CaseInsensitiveComparer.Default);
+				foreach (string pair in ((string)data[i + 1]).Split(' '))
+				{
+					string[] parts = pair.Split('=');
+					keywords[parts[0]] = int.Parse(parts[1]);
+				}
+				result[data[i]] = keywords;
 			}
-		}//end GetStringFromPropertyID
+			return result;
+		}
+
+		/// <summary>
+		/// The number stored for a keyword of aProperty, or false when the property has no such
+		/// keyword.
+		/// </summary>
+		public static bool TryGetKeywordValue(Encoding2 aProperty, string aKeyword, out int aValue)
+		{
+			Hashtable keywords = (Hashtable)keywordValues[aProperty];
+			object value = keywords == null ? null : keywords[aKeyword];
+			aValue = value == null ? 0 : (int)value;
+			return value != null;
+		}
+
+		/// <summary>
+		/// The keyword written for an Ident value of aProperty, or an empty string.
+		/// </summary>
+		public static string GetKeywordName(Encoding2 aProperty, int aValue)
+		{
+			Hashtable keywords = (Hashtable)keywordValues[aProperty];
+			if (keywords != null)
+			{
+				foreach (DictionaryEntry entry in keywords)
+				{
+					if ((int)entry.Value == aValue)
+						return (string)entry.Key;
+				}
+			}
+			return String.Empty;
+		}
 
 		/// <summary>
 		/// Finds the keyword whose value in cpageType equals aPropValue. When no pair matches, aStr
 		/// is left unchanged and false is returned.
 		/// </summary>
-		public static bool GetPropertyAsString(int aPropValue, ref string aStr)
+		public static bool TryGetColorName(int aPropValue, ref string aStr)
 		{
 			bool isSuccess = false;
 			int keywordID = -1;
@@ -683,7 +741,7 @@ namespace App.Styling
 			if (keywordID >= 0)
 			{
 				// A StyleInitializer reference is held just for the keyword name lookup.
-				StyleInitializer.AddReference();
+				StyleInitializer.Initialize();
 				aStr = StyleInitializer.GetKeywordName((GlyphCode)keywordID);
 				StyleInitializer.ReleaseReference();
 				isSuccess = true;

@@ -3,253 +3,253 @@ using System.Collections;
 namespace App.Styling
 {
     /// <summary>
-    /// Three values cleared together by ReleaseTriple. As with every group here, a new field must
+    /// Three values cleared together by Reset. As with every group here, a new field must
     /// be added both to the copy constructor and to the release method, or it is neither copied nor
     /// cleared.
     /// </summary>
     internal struct OutlineProperties
     {
-        public CssValue PrimaryHandle; 
-        public CssValue SecondaryHandle; 
-        public CssValue TertiaryHandle; 
+        public CssValue ListStyleImage; 
+        public CssValue ListStylePosition; 
+        public CssValue ListStyleType; 
         public OutlineProperties(OutlineProperties aCopy)
         {
-            this.PrimaryHandle = aCopy.PrimaryHandle;
-            this.SecondaryHandle = aCopy.SecondaryHandle;
-            this.TertiaryHandle = aCopy.TertiaryHandle;
+            this.ListStyleImage = aCopy.ListStyleImage;
+            this.ListStylePosition = aCopy.ListStylePosition;
+            this.ListStyleType = aCopy.ListStyleType;
         }
 
-        public void ReleaseTriple()
+        public void Reset()
         {
-            this.PrimaryHandle.Reset();
-            this.SecondaryHandle.Reset();
-            this.TertiaryHandle.Reset();
+            this.ListStyleImage.Reset();
+            this.ListStylePosition.Reset();
+            this.ListStyleType.Reset();
         }
     }
 
 
 
     /// <summary>
-    /// Mixes three kinds of nested node with one plain value. ReleaseMixed clears the handles
-    /// inside every node but leaves each node's Tag in place.
+    /// Mixes three kinds of nested node with one plain value. Reset clears the values
+    /// inside every node but leaves each node's Next link in place.
     /// </summary>
     internal struct ShadowProperties
     {
-        public ValueNode PairTaggedHandle; 
-        public LayerNode FirstObjectPair; 
-        public LayerNode SecondObjectPair; 
-        public CssValue SingleHandle; 
-        public ShadowNode HandlePairWithTag; 
+        public ValueNode Content; 
+        public LayerNode CounterIncrement; 
+        public LayerNode CounterReset; 
+        public CssValue MarkerOffset; 
+        public ShadowNode Quotes; 
         public ShadowProperties(ShadowProperties aCopy)
         {
-            this.PairTaggedHandle = aCopy.PairTaggedHandle;
-            this.FirstObjectPair = aCopy.FirstObjectPair;
-            this.SecondObjectPair = aCopy.SecondObjectPair;
-            this.SingleHandle = aCopy.SingleHandle;
-            this.HandlePairWithTag = aCopy.HandlePairWithTag;
+            this.Content = aCopy.Content;
+            this.CounterIncrement = aCopy.CounterIncrement;
+            this.CounterReset = aCopy.CounterReset;
+            this.MarkerOffset = aCopy.MarkerOffset;
+            this.Quotes = aCopy.Quotes;
         }
 
-        public void ReleaseMixed()
+        public void Reset()
         {
-            this.PairTaggedHandle.ReleasePairWithObject();
-            this.FirstObjectPair.ReleaseObjectPair();
-            this.SecondObjectPair.ReleaseObjectPair();
-            this.SingleHandle.Reset();
-            this.HandlePairWithTag.ReleasePair();
+            this.Content.ReleasePairWithObject();
+            this.CounterIncrement.ReleaseObjectPair();
+            this.CounterReset.ReleaseObjectPair();
+            this.MarkerOffset.Reset();
+            this.Quotes.ReleasePair();
         }
     }
 
 
 
     /// <summary>
-    /// ReleaseOctet clears more than the eight plain handles: the four values in QuadHandle and
-    /// TrailingHandle are reset too, 13 values in all.
+    /// Reset clears more than the eight plain values: the four values in Offsets and
+    /// ZIndex are reset too, 13 values in all.
     /// </summary>
     internal struct SizeProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public CssValue HandleFour; 
-        public CssValue HandleFive; 
-        public CssValue HandleSix; 
-        public CssValue HandleSeven; 
-        public CssValue HandleEight; 
-        public FourSideGroup QuadHandle; 
-        public CssValue TrailingHandle; 
+        public CssValue BoxSizing; 
+        public CssValue Height; 
+        public CssValue MaxHeight; 
+        public CssValue MaxWidth; 
+        public CssValue MinHeight; 
+        public CssValue MinWidth; 
+        public CssValue Position; 
+        public CssValue Width; 
+        public FourSideGroup Offsets; 
+        public CssValue ZIndex; 
         public SizeProperties(SizeProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.HandleFour = aCopy.HandleFour;
-            this.HandleFive = aCopy.HandleFive;
-            this.HandleSix = aCopy.HandleSix;
-            this.HandleSeven = aCopy.HandleSeven;
-            this.HandleEight = aCopy.HandleEight;
-            this.QuadHandle = aCopy.QuadHandle;
-            this.TrailingHandle = aCopy.TrailingHandle;
+            this.BoxSizing = aCopy.BoxSizing;
+            this.Height = aCopy.Height;
+            this.MaxHeight = aCopy.MaxHeight;
+            this.MaxWidth = aCopy.MaxWidth;
+            this.MinHeight = aCopy.MinHeight;
+            this.MinWidth = aCopy.MinWidth;
+            this.Position = aCopy.Position;
+            this.Width = aCopy.Width;
+            this.Offsets = aCopy.Offsets;
+            this.ZIndex = aCopy.ZIndex;
         }
 
-        public void ReleaseOctet()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
-            this.HandleFive.Reset();
-            this.HandleSix.Reset();
-            this.HandleSeven.Reset();
-            this.HandleEight.Reset();
-            this.QuadHandle.ReleaseQuad();
-            this.TrailingHandle.Reset();
+            this.BoxSizing.Reset();
+            this.Height.Reset();
+            this.MaxHeight.Reset();
+            this.MaxWidth.Reset();
+            this.MinHeight.Reset();
+            this.MinWidth.Reset();
+            this.Position.Reset();
+            this.Width.Reset();
+            this.Offsets.ReleaseQuad();
+            this.ZIndex.Reset();
         }
     }
 
 
 
     /// <summary>
-    /// Seven four-value groups and four single values. ReleaseGrouped clears all 32 of them (7 × 4
+    /// Seven four-value groups and four single values. Reset clears all 32 of them (7 × 4
     /// + 4).
     /// </summary>
     internal struct EdgeProperties
     {
-        public FourSideGroup FirstQuad; 
-        public FourSideGroup SecondQuad; 
-        public FourSideGroup ThirdQuad; 
-        public FourSideGroup FourthQuad; 
-        public FourSideGroup FifthQuad; 
-        public FourSideGroup SixthQuad; 
-        public CssValue FirstHandle; 
-        public CssValue SecondHandle; 
-        public CssValue ThirdHandle; 
-        public FourSideGroup SeventhQuad; 
-        public CssValue FourthHandle; 
+        public FourSideGroup BorderColor; 
+        public FourSideGroup BorderRadius; 
+        public FourSideGroup BorderStyle; 
+        public FourSideGroup BorderWidth; 
+        public FourSideGroup Margin; 
+        public FourSideGroup OutlineRadius; 
+        public CssValue OutlineColor; 
+        public CssValue OutlineOffset; 
+        public CssValue OutlineStyle; 
+        public FourSideGroup Padding; 
+        public CssValue OutlineWidth; 
         public EdgeProperties(EdgeProperties aCopy)
         {
-            this.FirstQuad = aCopy.FirstQuad;
-            this.SecondQuad = aCopy.SecondQuad;
-            this.ThirdQuad = aCopy.ThirdQuad;
-            this.FourthQuad = aCopy.FourthQuad;
-            this.FifthQuad = aCopy.FifthQuad;
-            this.SixthQuad = aCopy.SixthQuad;
-            this.FirstHandle = aCopy.FirstHandle;
-            this.SecondHandle = aCopy.SecondHandle;
-            this.ThirdHandle = aCopy.ThirdHandle;
-            this.SeventhQuad = aCopy.SeventhQuad;
-            this.FourthHandle = aCopy.FourthHandle;
+            this.BorderColor = aCopy.BorderColor;
+            this.BorderRadius = aCopy.BorderRadius;
+            this.BorderStyle = aCopy.BorderStyle;
+            this.BorderWidth = aCopy.BorderWidth;
+            this.Margin = aCopy.Margin;
+            this.OutlineRadius = aCopy.OutlineRadius;
+            this.OutlineColor = aCopy.OutlineColor;
+            this.OutlineOffset = aCopy.OutlineOffset;
+            this.OutlineStyle = aCopy.OutlineStyle;
+            this.Padding = aCopy.Padding;
+            this.OutlineWidth = aCopy.OutlineWidth;
         }
 
 
-        public void ReleaseGrouped()
+        public void Reset()
         {
-            this.FirstQuad.ReleaseQuad();
-            this.SecondQuad.ReleaseQuad();
-            this.ThirdQuad.ReleaseQuad();
-            this.FourthQuad.ReleaseQuad();
-            this.FifthQuad.ReleaseQuad();
-            this.SixthQuad.ReleaseQuad();
-            this.FirstHandle.Reset();
-            this.SecondHandle.Reset();
-            this.ThirdHandle.Reset();
-            this.SeventhQuad.ReleaseQuad();
-            this.FourthHandle.Reset();
+            this.BorderColor.ReleaseQuad();
+            this.BorderRadius.ReleaseQuad();
+            this.BorderStyle.ReleaseQuad();
+            this.BorderWidth.ReleaseQuad();
+            this.Margin.ReleaseQuad();
+            this.OutlineRadius.ReleaseQuad();
+            this.OutlineColor.Reset();
+            this.OutlineOffset.Reset();
+            this.OutlineStyle.Reset();
+            this.Padding.ReleaseQuad();
+            this.OutlineWidth.Reset();
         }
     }
 
 
 
     /// <summary>
-    /// ReleaseExtended clears 14 values, the ten single handles plus the four inside QuintetTagged,
-    /// and keeps QuintetTagged.Tag.
+    /// Reset clears 14 values, the ten single values plus the four inside TextShadow,
+    /// and keeps TextShadow.Next.
     /// </summary>
     internal struct BorderProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public CssValue HandleFour; 
-        public CssValue HandleFive; 
-        public CssValue HandleSix; 
-        public CssValue HandleSeven; 
-        public BorderLink QuintetTagged; 
-        public CssValue HandleEight; 
-        public CssValue HandleNine; 
-        public CssValue HandleTen; 
+        public CssValue LetterSpacing; 
+        public CssValue LineHeight; 
+        public CssValue TextAlign; 
+        public CssValue TextDecoration; 
+        public CssValue TextIndent; 
+        public CssValue TextTransform; 
+        public CssValue UnicodeBidi; 
+        public BorderLink TextShadow; 
+        public CssValue VerticalAlign; 
+        public CssValue WhiteSpace; 
+        public CssValue WordSpacing; 
         public BorderProperties(BorderProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.HandleFour = aCopy.HandleFour;
-            this.HandleFive = aCopy.HandleFive;
-            this.HandleSix = aCopy.HandleSix;
-            this.HandleSeven = aCopy.HandleSeven;
-            this.QuintetTagged = aCopy.QuintetTagged;
-            this.HandleEight = aCopy.HandleEight;
-            this.HandleNine = aCopy.HandleNine;
-            this.HandleTen = aCopy.HandleTen;
+            this.LetterSpacing = aCopy.LetterSpacing;
+            this.LineHeight = aCopy.LineHeight;
+            this.TextAlign = aCopy.TextAlign;
+            this.TextDecoration = aCopy.TextDecoration;
+            this.TextIndent = aCopy.TextIndent;
+            this.TextTransform = aCopy.TextTransform;
+            this.UnicodeBidi = aCopy.UnicodeBidi;
+            this.TextShadow = aCopy.TextShadow;
+            this.VerticalAlign = aCopy.VerticalAlign;
+            this.WhiteSpace = aCopy.WhiteSpace;
+            this.WordSpacing = aCopy.WordSpacing;
         }
 
-        public void ReleaseExtended()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
-            this.HandleFive.Reset();
-            this.HandleSix.Reset();
-            this.HandleSeven.Reset();
-            this.QuintetTagged.ReleaseQuintet();
-            this.HandleEight.Reset();
-            this.HandleNine.Reset();
-            this.HandleTen.Reset();
+            this.LetterSpacing.Reset();
+            this.LineHeight.Reset();
+            this.TextAlign.Reset();
+            this.TextDecoration.Reset();
+            this.TextIndent.Reset();
+            this.TextTransform.Reset();
+            this.UnicodeBidi.Reset();
+            this.TextShadow.ReleaseQuintet();
+            this.VerticalAlign.Reset();
+            this.WhiteSpace.Reset();
+            this.WordSpacing.Reset();
         }
     }
 
     /// <summary>
-    /// ReleaseWide clears ten values: eight handles, PairWithObject.Handle and TrailingHandle.
-    /// PairWithObject.Tag is kept.
+    /// Reset clears ten values: eight values, Cursor.Value and TrailingHandle.
+    /// Cursor.Next is kept.
     /// </summary>
     internal struct BackgroundProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public CssValue HandleFour; 
-        public CssValue HandleFive; 
-        public CssValue HandleSix; 
-        public CssValue HandleSeven; 
-        public CssValue HandleEight; 
-        public ValueNode PairWithObject; 
+        public CssValue BackgroundAttachment; 
+        public CssValue BackgroundColor; 
+        public CssValue BackgroundImage; 
+        public CssValue BackgroundRepeat; 
+        public CssValue BackgroundXPosition; 
+        public CssValue BackgroundYPosition; 
+        public CssValue Color; 
+        public CssValue Opacity; 
+        public ValueNode Cursor; 
         public CssValue TrailingHandle; 
 
         public BackgroundProperties(BackgroundProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.HandleFour = aCopy.HandleFour;
-            this.HandleFive = aCopy.HandleFive;
-            this.HandleSix = aCopy.HandleSix;
-            this.HandleSeven = aCopy.HandleSeven;
-            this.HandleEight = aCopy.HandleEight;
-            this.PairWithObject = aCopy.PairWithObject;
+            this.BackgroundAttachment = aCopy.BackgroundAttachment;
+            this.BackgroundColor = aCopy.BackgroundColor;
+            this.BackgroundImage = aCopy.BackgroundImage;
+            this.BackgroundRepeat = aCopy.BackgroundRepeat;
+            this.BackgroundXPosition = aCopy.BackgroundXPosition;
+            this.BackgroundYPosition = aCopy.BackgroundYPosition;
+            this.Color = aCopy.Color;
+            this.Opacity = aCopy.Opacity;
+            this.Cursor = aCopy.Cursor;
             this.TrailingHandle = aCopy.TrailingHandle;
         }
 
-        public void ReleaseWide()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
-            this.HandleFive.Reset();
-            this.HandleSix.Reset();
-            this.HandleSeven.Reset();
-            this.HandleEight.Reset();
+            this.BackgroundAttachment.Reset();
+            this.BackgroundColor.Reset();
+            this.BackgroundImage.Reset();
+            this.BackgroundRepeat.Reset();
+            this.BackgroundXPosition.Reset();
+            this.BackgroundYPosition.Reset();
+            this.Color.Reset();
+            this.Opacity.Reset();
 
-            this.PairWithObject.ReleasePairWithObject();
+            this.Cursor.ReleasePairWithObject();
             this.TrailingHandle.Reset();
         }
     }
@@ -258,33 +258,33 @@ namespace App.Styling
 
     internal struct FontProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public CssValue HandleFour; 
-        public CssValue HandleFive; 
-        public CssValue HandleSix; 
-        public CssValue HandleSeven; 
+        public CssValue FontFamily; 
+        public CssValue FontSize; 
+        public CssValue FontSizeAdjust; 
+        public CssValue FontStretch; 
+        public CssValue FontStyle; 
+        public CssValue FontVariant; 
+        public CssValue FontWeight; 
         public FontProperties(FontProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.HandleFour = aCopy.HandleFour;
-            this.HandleFive = aCopy.HandleFive;
-            this.HandleSix = aCopy.HandleSix;
-            this.HandleSeven = aCopy.HandleSeven;
+            this.FontFamily = aCopy.FontFamily;
+            this.FontSize = aCopy.FontSize;
+            this.FontSizeAdjust = aCopy.FontSizeAdjust;
+            this.FontStretch = aCopy.FontStretch;
+            this.FontStyle = aCopy.FontStyle;
+            this.FontVariant = aCopy.FontVariant;
+            this.FontWeight = aCopy.FontWeight;
         }
 
-        public void ReleaseSeptet()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
-            this.HandleFive.Reset();
-            this.HandleSix.Reset();
-            this.HandleSeven.Reset();
+            this.FontFamily.Reset();
+            this.FontSize.Reset();
+            this.FontSizeAdjust.Reset();
+            this.FontStretch.Reset();
+            this.FontStyle.Reset();
+            this.FontVariant.Reset();
+            this.FontWeight.Reset();
         }
     }
 
@@ -292,21 +292,21 @@ namespace App.Styling
 
     internal struct ContentProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
+        public CssValue Extension5; 
+        public CssValue Extension6; 
+        public CssValue Extension7; 
         public ContentProperties(ContentProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
+            this.Extension5 = aCopy.Extension5;
+            this.Extension6 = aCopy.Extension6;
+            this.Extension7 = aCopy.Extension7;
         }
 
-        public void ReleaseVector()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
+            this.Extension5.Reset();
+            this.Extension6.Reset();
+            this.Extension7.Reset();
         }
     }
 
@@ -314,21 +314,21 @@ namespace App.Styling
 
     internal struct TableProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
+        public CssValue Marks; 
+        public CssValue SizeHeight; 
+        public CssValue SizeWidth; 
         public TableProperties(TableProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
+            this.Marks = aCopy.Marks;
+            this.SizeHeight = aCopy.SizeHeight;
+            this.SizeWidth = aCopy.SizeWidth;
         }
 
-        public void ReleaseTrio()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
+            this.Marks.Reset();
+            this.SizeHeight.Reset();
+            this.SizeWidth.Reset();
         }
     }
 
@@ -336,72 +336,72 @@ namespace App.Styling
 
     /// <summary>
     /// Nineteen values handled one by one with no loop, so each new field needs its own line in
-    /// both the constructor and ReleaseNineteen.
+    /// both the constructor and Reset.
     /// </summary>
     internal struct TextDecorationProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public CssValue HandleFour; 
-        public CssValue HandleFive; 
-        public CssValue HandleSix; 
-        public CssValue HandleSeven; 
-        public CssValue HandleEight; 
-        public CssValue HandleNine; 
-        public CssValue HandleTen; 
-        public CssValue HandleEleven; 
-        public CssValue HandleTwelve; 
-        public CssValue HandleThirteen; 
-        public CssValue HandleFourteen; 
-        public CssValue HandleFifteen; 
-        public CssValue HandleSixteen; 
-        public CssValue HandleSeventeen; 
-        public CssValue HandleEighteen; 
-        public CssValue HandleNineteen; 
+        public CssValue Azimuth; 
+        public CssValue CueAfter; 
+        public CssValue CueBefore; 
+        public CssValue Elevation; 
+        public CssValue PauseAfter; 
+        public CssValue PauseBefore; 
+        public CssValue Pitch; 
+        public CssValue PitchRange; 
+        public CssValue PlayDuring; 
+        public CssValue PlayDuringMode; 
+        public CssValue Richness; 
+        public CssValue Speak; 
+        public CssValue SpeakHeader; 
+        public CssValue SpeakNumeral; 
+        public CssValue SpeakPunctuation; 
+        public CssValue SpeechRate; 
+        public CssValue Stress; 
+        public CssValue VoiceFamily; 
+        public CssValue Volume; 
         public TextDecorationProperties(TextDecorationProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.HandleFour = aCopy.HandleFour;
-            this.HandleFive = aCopy.HandleFive;
-            this.HandleSix = aCopy.HandleSix;
-            this.HandleSeven = aCopy.HandleSeven;
-            this.HandleEight = aCopy.HandleEight;
-            this.HandleNine = aCopy.HandleNine;
-            this.HandleTen = aCopy.HandleTen;
-            this.HandleEleven = aCopy.HandleEleven;
-            this.HandleTwelve = aCopy.HandleTwelve;
-            this.HandleThirteen = aCopy.HandleThirteen;
-            this.HandleFourteen = aCopy.HandleFourteen;
-            this.HandleFifteen = aCopy.HandleFifteen;
-            this.HandleSixteen = aCopy.HandleSixteen;
-            this.HandleSeventeen = aCopy.HandleSeventeen;
-            this.HandleEighteen = aCopy.HandleEighteen;
-            this.HandleNineteen = aCopy.HandleNineteen;
+            this.Azimuth = aCopy.Azimuth;
+            this.CueAfter = aCopy.CueAfter;
+            this.CueBefore = aCopy.CueBefore;
+            this.Elevation = aCopy.Elevation;
+            this.PauseAfter = aCopy.PauseAfter;
+            this.PauseBefore = aCopy.PauseBefore;
+            this.Pitch = aCopy.Pitch;
+            this.PitchRange = aCopy.PitchRange;
+            this.PlayDuring = aCopy.PlayDuring;
+            this.PlayDuringMode = aCopy.PlayDuringMode;
+            this.Richness = aCopy.Richness;
+            this.Speak = aCopy.Speak;
+            this.SpeakHeader = aCopy.SpeakHeader;
+            this.SpeakNumeral = aCopy.SpeakNumeral;
+            this.SpeakPunctuation = aCopy.SpeakPunctuation;
+            this.SpeechRate = aCopy.SpeechRate;
+            this.Stress = aCopy.Stress;
+            this.VoiceFamily = aCopy.VoiceFamily;
+            this.Volume = aCopy.Volume;
         }
-        public void ReleaseNineteen()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
-            this.HandleFive.Reset();
-            this.HandleSix.Reset();
-            this.HandleSeven.Reset();
-            this.HandleEight.Reset();
-            this.HandleNine.Reset();
-            this.HandleTen.Reset();
-            this.HandleEleven.Reset();
-            this.HandleTwelve.Reset();
-            this.HandleThirteen.Reset();
-            this.HandleFourteen.Reset();
-            this.HandleFifteen.Reset();
-            this.HandleSixteen.Reset();
-            this.HandleSeventeen.Reset();
-            this.HandleEighteen.Reset();
-            this.HandleNineteen.Reset();
+            this.Azimuth.Reset();
+            this.CueAfter.Reset();
+            this.CueBefore.Reset();
+            this.Elevation.Reset();
+            this.PauseAfter.Reset();
+            this.PauseBefore.Reset();
+            this.Pitch.Reset();
+            this.PitchRange.Reset();
+            this.PlayDuring.Reset();
+            this.PlayDuringMode.Reset();
+            this.Richness.Reset();
+            this.Speak.Reset();
+            this.SpeakHeader.Reset();
+            this.SpeakNumeral.Reset();
+            this.SpeakPunctuation.Reset();
+            this.SpeechRate.Reset();
+            this.Stress.Reset();
+            this.VoiceFamily.Reset();
+            this.Volume.Reset();
         }
     }
 
@@ -409,29 +409,29 @@ namespace App.Styling
 
     internal struct TextProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public CssValue HandleFour; 
-        public CssValue HandleFive; 
-        public CssValue HandleSix; 
+        public CssValue Orphans; 
+        public CssValue Page; 
+        public CssValue PageBreakAfter; 
+        public CssValue PageBreakBefore; 
+        public CssValue PageBreakInside; 
+        public CssValue Widows; 
         public TextProperties(TextProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.HandleFour = aCopy.HandleFour;
-            this.HandleFive = aCopy.HandleFive;
-            this.HandleSix = aCopy.HandleSix;
+            this.Orphans = aCopy.Orphans;
+            this.Page = aCopy.Page;
+            this.PageBreakAfter = aCopy.PageBreakAfter;
+            this.PageBreakBefore = aCopy.PageBreakBefore;
+            this.PageBreakInside = aCopy.PageBreakInside;
+            this.Widows = aCopy.Widows;
         }
-        public void ReleaseSextet()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
-            this.HandleFive.Reset();
-            this.HandleSix.Reset();
+            this.Orphans.Reset();
+            this.Page.Reset();
+            this.PageBreakAfter.Reset();
+            this.PageBreakBefore.Reset();
+            this.PageBreakInside.Reset();
+            this.Widows.Reset();
         }
     }
 
@@ -439,30 +439,30 @@ namespace App.Styling
 
     internal struct LayoutProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public CssValue HandleFour; 
-        public CssValue HandleFive; 
-        public CssValue HandleSix; 
+        public CssValue BorderCollapse; 
+        public CssValue BorderXSpacing; 
+        public CssValue BorderYSpacing; 
+        public CssValue CaptionSide; 
+        public CssValue EmptyCells; 
+        public CssValue TableLayout; 
         public LayoutProperties(LayoutProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.HandleFour = aCopy.HandleFour;
-            this.HandleFive = aCopy.HandleFive;
-            this.HandleSix = aCopy.HandleSix;
+            this.BorderCollapse = aCopy.BorderCollapse;
+            this.BorderXSpacing = aCopy.BorderXSpacing;
+            this.BorderYSpacing = aCopy.BorderYSpacing;
+            this.CaptionSide = aCopy.CaptionSide;
+            this.EmptyCells = aCopy.EmptyCells;
+            this.TableLayout = aCopy.TableLayout;
         }
 
-        public void ReleaseSecondSextet()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
-            this.HandleFive.Reset();
-            this.HandleSix.Reset();
+            this.BorderCollapse.Reset();
+            this.BorderXSpacing.Reset();
+            this.BorderYSpacing.Reset();
+            this.CaptionSide.Reset();
+            this.EmptyCells.Reset();
+            this.TableLayout.Reset();
         }
     }
 
@@ -470,186 +470,186 @@ namespace App.Styling
 
     internal struct CursorProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public CssValue HandleFour; 
+        public CssValue Extension1; 
+        public CssValue Extension2; 
+        public CssValue Extension3; 
+        public CssValue Extension4; 
         public CursorProperties(CursorProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.HandleFour = aCopy.HandleFour;
+            this.Extension1 = aCopy.Extension1;
+            this.Extension2 = aCopy.Extension2;
+            this.Extension3 = aCopy.Extension3;
+            this.Extension4 = aCopy.Extension4;
         }
-        public void ReleaseQuartet()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
+            this.Extension1.Reset();
+            this.Extension2.Reset();
+            this.Extension3.Reset();
+            this.Extension4.Reset();
         }
     }
 
 
 
     /// <summary>
-    /// ReleaseMixedSeptet clears ten values: the six single handles and the four inside QuadHandle.
+    /// Reset clears ten values: the six single values and the four inside Clip.
     /// </summary>
     internal struct ClipProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public CssValue HandleFour; 
-        public FourSideGroup QuadHandle; 
-        public CssValue HandleFive; 
-        public CssValue HandleSix; 
+        public CssValue Clear; 
+        public CssValue Direction; 
+        public CssValue Display; 
+        public CssValue Float; 
+        public FourSideGroup Clip; 
+        public CssValue Overflow; 
+        public CssValue Visibility; 
         public ClipProperties(ClipProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.HandleFour = aCopy.HandleFour;
-            this.QuadHandle = aCopy.QuadHandle;
-            this.HandleFive = aCopy.HandleFive;
-            this.HandleSix = aCopy.HandleSix;
+            this.Clear = aCopy.Clear;
+            this.Direction = aCopy.Direction;
+            this.Display = aCopy.Display;
+            this.Float = aCopy.Float;
+            this.Clip = aCopy.Clip;
+            this.Overflow = aCopy.Overflow;
+            this.Visibility = aCopy.Visibility;
         }
 
 
-        public void ReleaseMixedSeptet()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
-            this.QuadHandle.ReleaseQuad();
-            this.HandleFive.Reset();
-            this.HandleSix.Reset();
+            this.Clear.Reset();
+            this.Direction.Reset();
+            this.Display.Reset();
+            this.Float.Reset();
+            this.Clip.ReleaseQuad();
+            this.Overflow.Reset();
+            this.Visibility.Reset();
         }
     }
 
 
 
     /// <summary>
-    /// ReleaseTagged resets HandleFour before PairWithObject, although HandleFour is declared after
-    /// it. Seven values are cleared in all, and PairWithObject.Tag is kept.
+    /// Reset resets UserInput before Icon, although UserInput is declared after
+    /// it. Seven values are cleared in all, and Icon.Next is kept.
     /// </summary>
     internal struct ImageProperties
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public ValueNode PairWithObject; 
-        public CssValue HandleFour; 
-        public CssValue HandleFive; 
-        public CssValue HandleSix; 
+        public CssValue Binding; 
+        public CssValue Resize; 
+        public CssValue UserFocus; 
+        public ValueNode Icon; 
+        public CssValue UserInput; 
+        public CssValue UserModify; 
+        public CssValue UserSelect; 
         public ImageProperties(ImageProperties aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.PairWithObject = aCopy.PairWithObject;
-            this.HandleFour = aCopy.HandleFour;
-            this.HandleFive = aCopy.HandleFive;
-            this.HandleSix = aCopy.HandleSix;
+            this.Binding = aCopy.Binding;
+            this.Resize = aCopy.Resize;
+            this.UserFocus = aCopy.UserFocus;
+            this.Icon = aCopy.Icon;
+            this.UserInput = aCopy.UserInput;
+            this.UserModify = aCopy.UserModify;
+            this.UserSelect = aCopy.UserSelect;
         }
 
-        public void ReleaseTagged()
+        public void Reset()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
+            this.Binding.Reset();
+            this.Resize.Reset();
+            this.UserFocus.Reset();
+            this.UserInput.Reset();
 
-            this.PairWithObject.ReleasePairWithObject();
-            this.HandleFive.Reset();
-            this.HandleSix.Reset();
+            this.Icon.ReleasePairWithObject();
+            this.UserModify.Reset();
+            this.UserSelect.Reset();
         }
     }
 
 
 
     /// <summary>
-    /// Has no copy constructor. ReleasePair resets both handles and never touches Tag.
+    /// Has no copy constructor. ReleasePair resets Open and Close and never touches Next.
     /// </summary>
     internal struct ShadowNode
     {
-        public CssValue FirstHandle; 
-        public CssValue SecondHandle; 
-        public object Tag; 
+        public CssValue Open; 
+        public CssValue Close; 
+        public object Next; 
         public void ReleasePair()
         {
-            this.FirstHandle.Reset();
-            this.SecondHandle.Reset();
+            this.Open.Reset();
+            this.Close.Reset();
         }
     }
 
 
 
     /// <summary>
-    /// The copy constructor carries Tag along, but ReleaseObjectPair leaves it as it is.
+    /// The copy constructor carries Next along, but ReleaseObjectPair leaves it as it is.
     /// </summary>
     internal struct LayerNode
     {
-        public object Tag; 
-        public CssValue FirstHandle; 
-        public CssValue SecondHandle; 
+        public object Next; 
+        public CssValue Name; 
+        public CssValue Amount; 
         public LayerNode(LayerNode aCopy)
         {
-            this.FirstHandle = aCopy.FirstHandle;
-            this.SecondHandle = aCopy.SecondHandle;
-            this.Tag = aCopy.Tag;
+            this.Name = aCopy.Name;
+            this.Amount = aCopy.Amount;
+            this.Next = aCopy.Next;
         }
 
         public void ReleaseObjectPair()
         {
-            this.FirstHandle.Reset();
-            this.SecondHandle.Reset();
+            this.Name.Reset();
+            this.Amount.Reset();
         }
     }
 
 
 
     /// <summary>
-    /// ReleaseQuintet resets only the four handles. Tag, the fifth member, is kept.
+    /// ReleaseQuintet resets only the four values. Next, the fifth member, is kept.
     /// </summary>
     internal struct BorderLink
     {
-        public object Tag; 
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public CssValue HandleFour; 
+        public object Next; 
+        public CssValue Color; 
+        public CssValue XOffset; 
+        public CssValue YOffset; 
+        public CssValue Radius; 
         public BorderLink(BorderLink aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.HandleFour = aCopy.HandleFour;
-            this.Tag = aCopy.Tag;
+            this.Color = aCopy.Color;
+            this.XOffset = aCopy.XOffset;
+            this.YOffset = aCopy.YOffset;
+            this.Radius = aCopy.Radius;
+            this.Next = aCopy.Next;
         }
 
         public void ReleaseQuintet()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
+            this.Color.Reset();
+            this.XOffset.Reset();
+            this.YOffset.Reset();
+            this.Radius.Reset();
         }
     }
 
 
 
     /// <summary>
-    /// ReleasePairWithObject resets Handle alone, and Tag is kept.
+    /// ReleasePairWithObject resets Value alone, and Next is kept.
     /// </summary>
     internal struct ValueNode
     {
-        public CssValue Handle; 
-        public object Tag; 
+        public CssValue Value; 
+        public object Next; 
         public void ReleasePairWithObject()
         {
-            this.Handle.Reset();
+            this.Value.Reset();
         }
     }
 
@@ -661,23 +661,23 @@ namespace App.Styling
     /// </summary>
     internal struct FourSideGroup
     {
-        public CssValue HandleOne; 
-        public CssValue HandleTwo; 
-        public CssValue HandleThree; 
-        public CssValue HandleFour; 
+        public CssValue Top; 
+        public CssValue Right; 
+        public CssValue Bottom; 
+        public CssValue Left; 
         public FourSideGroup(FourSideGroup aCopy)
         {
-            this.HandleOne = aCopy.HandleOne;
-            this.HandleTwo = aCopy.HandleTwo;
-            this.HandleThree = aCopy.HandleThree;
-            this.HandleFour = aCopy.HandleFour;
+            this.Top = aCopy.Top;
+            this.Right = aCopy.Right;
+            this.Bottom = aCopy.Bottom;
+            this.Left = aCopy.Left;
         }
         public void ReleaseQuad()
         {
-            this.HandleOne.Reset();
-            this.HandleTwo.Reset();
-            this.HandleThree.Reset();
-            this.HandleFour.Reset();
+            this.Top.Reset();
+            this.Right.Reset();
+            this.Bottom.Reset();
+            this.Left.Reset();
         }
     }
 
@@ -687,7 +687,7 @@ namespace App.Styling
 
 
     /// <summary>
-    /// Shared keyword table, built on the first AddReference and dropped on the last
+    /// Shared keyword table, built on the first Initialize and dropped on the last
     /// ReleaseReference. All state is static, so every user in the process shares one count and one
     /// table.
     /// </summary>
@@ -741,12 +741,12 @@ namespace App.Styling
     "xx-large", "xx-small"
   };
         /// <summary>
-        /// Null until the first AddReference. LookupKeyword checks for null, so a lookup with no
+        /// Null until the first Initialize. LookupKeyword checks for null, so a lookup with no
         /// reference held returns -1 instead of failing.
         /// </summary>
         private static Hashtable keywordTable = (Hashtable)null;
         private static int referenceCount = 0;
-        public static void AddReference()
+        public static void Initialize()
         {
             // Post-increment means only the call that moves the count from 0 to 1 builds the
             // table. Later calls just add to the count.
@@ -755,7 +755,7 @@ namespace App.Styling
             // The hash provider and the comparer both ignore case, and they must agree, or a key
             // that hashes one way but compares another is never found. Hashtable.Add throws
             // ArgumentException on a duplicate key, so two names that differ only in case would
-            // make the first AddReference fail. 306 is only the starting capacity.
+            // make the first Initialize fail. 306 is only the starting capacity.
             StyleInitializer.keywordTable = new Hashtable(306, CaseInsensitiveHashCodeProvider.Default, new CaseInsensitiveComparer());
             // Starting at -1 with a pre-increment walks indexes 0 through 305. The bound 306 must
             // equal keywordNames.Length: a longer array leaves names out of the table, and a
@@ -767,12 +767,12 @@ namespace App.Styling
 
         public static void ReleaseReference()
         {
-            // Each call is meant to match an earlier AddReference. The table is dropped only when
+            // Each call is meant to match an earlier Initialize. The table is dropped only when
             // the count falls back to exactly zero, so lookups keep working while any holder
             // remains.
             if (--StyleInitializer.referenceCount != 0 || StyleInitializer.keywordTable == null)
                 return;
-            // From here on LookupKeyword answers -1 for every word until AddReference runs again.
+            // From here on LookupKeyword answers -1 for every word until Initialize runs again.
             // GetKeywordName keeps working because it reads the array, not the table.
             StyleInitializer.keywordTable = (Hashtable)null;
         }
