@@ -74,5 +74,39 @@ namespace Tests
 			StringAssert.Contains("text-align: right", style.FontFamily);
 			StringAssert.Contains("ddo-char-set: 0", style.FontFamily);
 		}
+	
+		private static string RunScript(ae.EventScriptHost.ScriptLanguage language, string code)
+		{
+			System.Windows.Forms.Label label = new System.Windows.Forms.Label();
+			ae.EventScriptHost host = new ae.EventScriptHost();
+			host.AddCode(code);
+			host.AddThisObject(label);
+			host.AddObject("lbl", label.GetType(), label);
+			host.Language = language;
+			host.InvokeEvent("Detail_Format");
+			host.Dispose();
+			return label.Text;
+		}
+
+		[Test]
+		public void CSharpScriptChangesAControlInASectionEvent()
+		{
+			Assert.AreEqual("C# 3", RunScript(ae.EventScriptHost.ScriptLanguage.CSharp,
+				"public void Detail_Format() { lbl.Text = \"C# \" + (1 + 2); }"));
+		}
+
+		[Test]
+		public void VisualBasicScriptChangesAControlInASectionEvent()
+		{
+			Assert.AreEqual("VB 3", RunScript(ae.EventScriptHost.ScriptLanguage.VBNet,
+				"Public Sub Detail_Format()\r\n lbl.Text = \"VB \" & (1 + 2)\r\nEnd Sub"));
+		}
+
+		[Test]
+		public void ScriptCompileErrorNamesTheScriptLine()
+		{
+			DataDynamics.ActiveReports.ReportException e = Assert.Throws<DataDynamics.ActiveReports.ReportException>(delegate { RunScript(ae.EventScriptHost.ScriptLanguage.CSharp, "public void Detail_Format() {\r\n lbl.Nothing = 1; }"); });
+			StringAssert.Contains("line 2", e.Message);
+		}
 	}
 }

@@ -1,4 +1,4 @@
-namespace ReportScripting
+namespace ae
 {
 	using System;
 	using System.Text;
@@ -15,8 +15,8 @@ namespace ReportScripting
 	{
 		public enum ScriptLanguage
 		{
-            Disabled,
-            Enabled
+            VBNet,
+            CSharp
 		}
 
 		public delegate object ValueRequestHandler(string name);
@@ -54,7 +54,7 @@ namespace ReportScripting
         }
 
 		#region Dispose implementation
-		public void Close()
+		public void Dispose()
 		{
 			Dispose(true);
 			GC.SuppressFinalize(this);			
@@ -80,7 +80,7 @@ namespace ReportScripting
 
 		#endregion
 
-		public void SetExternalReferences(ArrayList externalReferences)
+		public void AddReferences(ArrayList externalReferences)
 		{
 			scriptData.ExternalReferences = externalReferences;
 		}
@@ -126,7 +126,7 @@ namespace ReportScripting
            
 			if(scriptData.ItemTable==null)
 				scriptData.ItemTable = new Hashtable();
-            // Only fetched items reject duplicates. AddItem and AddTypedItem replace the table
+            // Only fetched items reject duplicates. AddItem and AddObject replace the table
             // entry, while the earlier item stays in ScriptItems.
             if (scriptData.ItemTable[Name] != null) // duplicate name
                 throw new ArgumentException("Duplicate script item name");
@@ -160,7 +160,7 @@ namespace ReportScripting
 			scriptData.ItemTable[Name] = item;
 		}
       
-        public void AddTypedItem(string Name, Type type, object Value)
+        public void AddObject(string Name, Type type, object Value)
         {
            
           if(scriptData.ItemTable==null)
@@ -178,7 +178,7 @@ namespace ReportScripting
           scriptData.ItemTable[Name] = item;
         }
         
-        public void AppendCode(string code)
+        public void AddCode(string code)
 		{
 			if(scriptData.Code==null)
 			{
@@ -193,7 +193,7 @@ namespace ReportScripting
 		/// <summary>
 		/// Changing the mode forces InitializeScript on the next evaluation or call.
 		/// </summary>
-		public ScriptLanguage Mode
+		public ScriptLanguage Language
 		{
 			get
 			{
@@ -248,7 +248,7 @@ namespace ReportScripting
             return retval;
 		}
 
-        public object CallMethod(string methodName)
+        public object InvokeEvent(string methodName)
         {
             return CallMethodWithArgs(methodName,null);
         }
@@ -256,13 +256,13 @@ namespace ReportScripting
         public object CallMethodWithArgs(string methodName, object[] parameters)
         {
             bool bSuccess;
-            return TryCallMethod(methodName,parameters,out bSuccess);
+            return Eval(methodName,parameters,out bSuccess);
         }
         
         /// <summary>
         /// The host type name is part of the cache key. A null host stores an empty name.
         /// </summary>
-        public void SetHostObject(object obj)
+        public void AddThisObject(object obj)
         {
             scriptData.HostObject = obj;
             if(obj==null)
@@ -278,7 +278,7 @@ namespace ReportScripting
 		/// Returns null with bSuccess false when no public method of that name exists. An exception
 		/// thrown by the method is swallowed and also reports false with a null result.
 		/// </summary>
-		public object TryCallMethod(string methodName, object[] parameters,out bool bSuccess)
+		public object Eval(string methodName, object[] parameters,out bool bSuccess)
 		{
 			bSuccess = false;
 			if(isScriptInitialized==false)
@@ -409,18 +409,17 @@ namespace ReportScripting
             int startNamedItems =0;
             
 			tempStr = new StringBuilder();
-			tempStr.Append("namespace DataDynamics.ActiveReports {\r\n");
-			tempStr.Append("class ReportScript\r\n");
-			tempStr.Append("{\r\n");
+			bool vb = scriptData.Mode == ScriptLanguage.VBNet;
+			// The VB.NET text keeps the C# line layout (three header lines, four lines an
+			// expression, one a field), so compile errors map back the same way.
+			tempStr.Append(vb ? "Namespace DataDynamics.ActiveReports\r\nPublic Class ReportScript\r\n\r\n" : "namespace DataDynamics.ActiveReports {\r\nclass ReportScript\r\n{\r\n");
 
             int cookedExprCount = scriptData.Expressions == null ? 0 : scriptData.Expressions.Count;
             int counter=0;
             for(counter=0;counter<cookedExprCount;counter++)
             {
-				tempStr.AppendFormat("public object {0}()\r\n",((string)scriptData.ExpressionNames[counter]));
-				tempStr.Append("{\r\n");
-				tempStr.AppendFormat("\treturn {0};\r\n",((string)scriptData.Expressions[counter]));
-				tempStr.Append("}\r\n");
+				tempStr.AppendFormat(vb ? "Public Function {0}() As Object\r\n\r\n\tReturn {1}\r\nEnd Function\r\n" : "public object {0}()\r\n{{\r\n\treturn {1};\r\n}}\r\n",
+					(string)scriptData.ExpressionNames[counter], (string)scriptData.Expressions[counter]);
 			}
             int noOfLines = cookedExprCount*4+4;
             cookedExprCount = scriptData.ScriptItems==null ? 0 : scriptData.ScriptItems.Count;
@@ -429,18 +428,15 @@ namespace ReportScripting
                 ScriptItem item = (ScriptItem)scriptData.ScriptItems[(counter)];
 
                 // When ItemType is set it is used in place of TypeName.
-                tempStr.AppendFormat("public {0} {1};\r\n",item.ItemType != null ? item.ItemType.ToString() : item.TypeName,item.Name);
+                string typeName = item.ItemType != null ? item.ItemType.ToString().Replace('+', '.') : item.TypeName;
+                tempStr.AppendFormat(vb ? "Public {1} As {0}\r\n" : "public {0} {1};\r\n", typeName, item.Name);
             }
             startNamedItems = noOfLines + (scriptData.ScriptItems == null ? 0 : scriptData.ScriptItems.Count);
 
             tempStr.Append(scriptData.Code);
-			tempStr.Append("}\r\n");
-			tempStr.Append("}\r\n");
+			tempStr.Append(vb ? "\r\nEnd Class\r\nEnd Namespace\r\n" : "}\r\n}\r\n");
 
             string code = tempStr.ToString();
-			CSharpCodeProvider csharpCodeProvider = new CSharpCodeProvider();
-
-			System.CodeDom.Compiler.ICodeCompiler compiler = csharpCodeProvider.CreateCompiler();
 			System.CodeDom.Compiler.CompilerParameters parameters =new System.CodeDom.Compiler.CompilerParameters();
 			parameters.GenerateInMemory = true;
 
@@ -505,11 +501,11 @@ namespace ReportScripting
             }
 		
 			// Add references to any assemblies that contain object that created
-			// via AddTypedItem(), because the user may have assigned 
+			// via AddObject(), because the user may have assigned 
 			//    a value that is derived from a type not in the assemblies
 			//    we have already identified
 			int itemCount = scriptData.ScriptItems==null ? 0 : scriptData.ScriptItems.Count;
-			// Types given through AddTypedItem may live in assemblies not found above, and the
+			// Types given through AddObject may live in assemblies not found above, and the
 			// generated fields need them referenced.
 			for (int i = 0; i < itemCount; i++)
 			{
@@ -523,8 +519,8 @@ namespace ReportScripting
 					parameters.ReferencedAssemblies.Add(loc);
 				}
 			}
-            CompilerResults retResult =compiler.CompileAssemblyFromSource(parameters,code);
-            if (retResult != null && retResult.Errors != null && retResult.Errors.Count > 0)
+            CompilerResults retResult = vb ? VisualBasicCompiler.Compile(parameters, code) : new CSharpCodeProvider().CompileAssemblyFromSource(parameters, code);
+            if (retResult != null && retResult.Errors != null && retResult.Errors.HasErrors)
             {
                 StringBuilder msg = new StringBuilder();
                 
@@ -532,7 +528,7 @@ namespace ReportScripting
                 for(int i=0;i<errorCount;i++)
                 {
                     CompilerError error = retResult.Errors[i];
-                    if(error != null)
+                    if(error != null && !error.IsWarning)
                     {
                         // Field lines are tested first, then expression lines, then user code. An
                         // error on a field line maps to the item added at that position.
@@ -795,7 +791,7 @@ namespace ReportScripting
             
             private Hashtable itemsHashTable = null;
             
-            private ScriptLanguage language = ScriptLanguage.Enabled;
+            private ScriptLanguage language = ScriptLanguage.CSharp;
 		}
     }
 }
