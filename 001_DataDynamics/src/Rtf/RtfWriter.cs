@@ -140,7 +140,7 @@ namespace Rtf
 					WriteIndent(1);
 					Write("{\\f"+String.Format(CultureInfo.InvariantCulture, "{0}", idx));
 					string familyKeyword=null;
-					switch(font.hfv) 
+					switch(font.m_family) 
 					{
 						case 0:
 							familyKeyword = "\\fnil";
@@ -169,20 +169,20 @@ namespace Rtf
 					}
 					if (familyKeyword != null)
 						Write(familyKeyword);
-					Write("\\fcharset" + font.hfx.ToString(CultureInfo.InvariantCulture));
+					Write("\\fcharset" + font.m_charset.ToString(CultureInfo.InvariantCulture));
 					Write(" ");
-					if (font.hfx == 0x80)
+					if (font.m_charset == 0x80)
 					{
-						int nameLength = font.hft.Length;
+						int nameLength = font.m_name.Length;
 						for (int j = 0; j < nameLength; j++) 
 						{
-							char ch = font.hft[j];
+							char ch = font.m_name[j];
 							WriteEncodedChar(ch, 0x3a4);
 						}
 					}
 					else 
 					{
-						Write(font.hft);
+						Write(font.m_name);
 					}
 					Write(";}");
 					WriteLineBreak();
@@ -237,7 +237,7 @@ namespace Rtf
 					Write("\\s" + formation.Id.ToString(CultureInfo.InvariantCulture));
 				}
 				ParaFormat paragraphProperties = formation.ParagraphProps;
-				byte alignment = paragraphProperties.hhn;
+				byte alignment = paragraphProperties.m_alignment;
 				switch (alignment)
 				{
 					case 0:
@@ -267,25 +267,25 @@ namespace Rtf
 					Write(@"\aspnum");
 					endsWithWord = true;
 				}
-				if (paragraphProperties.hhm != 0)
+				if (paragraphProperties.m_firstLineIndent != 0)
 				{
 					Write(@"\fi");
-					Write(paragraphProperties.hhm.ToString(CultureInfo.InvariantCulture));
+					Write(paragraphProperties.m_firstLineIndent.ToString(CultureInfo.InvariantCulture));
 					endsWithWord = false;
 				}
 				Write(@"\li");
-				Write(paragraphProperties.hhk.ToString(CultureInfo.InvariantCulture));
+				Write(paragraphProperties.m_leftIndent.ToString(CultureInfo.InvariantCulture));
 				endsWithWord = false;
 				Write(@"\ri");
-				Write(paragraphProperties.hhl.ToString(CultureInfo.InvariantCulture));
+				Write(paragraphProperties.m_rightIndent.ToString(CultureInfo.InvariantCulture));
 				endsWithWord = false;
-				if (paragraphProperties.hia != null && paragraphProperties.hia.Count != 0) 
+				if (paragraphProperties.m_tabPositions != null && paragraphProperties.m_tabPositions.Count != 0) 
 				{
 					int i;
-					for(i = 0;i < paragraphProperties.hia.Count;i++) 
+					for(i = 0;i < paragraphProperties.m_tabPositions.Count;i++) 
 					{
-						byte tabStyle = (byte)paragraphProperties.hib[i];
-						short tabPos = (short)paragraphProperties.hia[i];
+						byte tabStyle = (byte)paragraphProperties.m_tabKinds[i];
+						short tabPos = (short)paragraphProperties.m_tabPositions[i];
 						if ((int)tabStyle == 1)
 						{
 							Write(@"\tqc\tx" + tabPos.ToString(CultureInfo.InvariantCulture));
@@ -314,15 +314,15 @@ namespace Rtf
 					}
 					endsWithWord = false;
 				}
-				if (paragraphProperties.hhp != 0)
+				if (paragraphProperties.m_spaceAfter != 0)
 				{
 					Write(@"\sa");
-					Write(paragraphProperties.hhp.ToString(CultureInfo.InvariantCulture));
+					Write(paragraphProperties.m_spaceAfter.ToString(CultureInfo.InvariantCulture));
 				}
-				if (paragraphProperties.hho != 0)
+				if (paragraphProperties.m_spaceBefore != 0)
 				{
 					Write(@"\sb");
-					Write(paragraphProperties.hho.ToString(CultureInfo.InvariantCulture));
+					Write(paragraphProperties.m_spaceBefore.ToString(CultureInfo.InvariantCulture));
 				}
 				if (paragraphProperties.hhj == 1)
 				{
@@ -334,34 +334,34 @@ namespace Rtf
 					Write(@"\nowidctlpar");
 					endsWithWord = true;
 				}
-				if (paragraphProperties.hhr != 0)
+				if (paragraphProperties.m_language != 0)
 				{
 					Write(@"\lang");
-					Write(paragraphProperties.hhr.ToString(CultureInfo.InvariantCulture));
+					Write(paragraphProperties.m_language.ToString(CultureInfo.InvariantCulture));
 					endsWithWord = false;
 				}
-				if (paragraphProperties.hhs.hgs != 0)
+				if (paragraphProperties.m_lineSpacing.m_iSpacing != 0)
 				{
 					Write(@"\sl");
-					Write(paragraphProperties.hhs.hgs.ToString(CultureInfo.InvariantCulture));
+					Write(paragraphProperties.m_lineSpacing.m_iSpacing.ToString(CultureInfo.InvariantCulture));
 					endsWithWord = false;
-					if (paragraphProperties.hhs.hgt)
+					if (paragraphProperties.m_lineSpacing.m_type)
 					{
 						Write(@"\slmult");
 						endsWithWord = true;
 					}
 				}
-				if (paragraphProperties.hhv)
+				if (paragraphProperties.m_widowControl)
 				{
 					Write(@"\nocwrap");
 					endsWithWord = true;
 				}
-				if (paragraphProperties.hhw)
+				if (paragraphProperties.m_keepTogether)
 				{
 					Write(@"\nowwrap");
 					endsWithWord = true;
 				}
-				if (paragraphProperties.hhx)
+				if (paragraphProperties.m_keepWithNext)
 				{
 					Write(@"\nooverflow");
 					endsWithWord = true;
@@ -389,9 +389,9 @@ namespace Rtf
 						break;
 				}
 				endsWithWord = true;
-				if (paragraphProperties.hhy == rtlFlag != document.kte)
+				if (paragraphProperties.m_rtl == rtlFlag != document.kte)
 				{
-					if (paragraphProperties.hhy)
+					if (paragraphProperties.m_rtl)
 					{
 						Write(@"\rtlpar");
 					}
@@ -401,67 +401,67 @@ namespace Rtf
 					}
 					endsWithWord = true;
 				}
-				CharFormat defaultPropForStyleDiffID = paragraphProperties.hhz;
-				if (defaultPropForStyleDiffID.hgc != 0)
+				CharFormat defaultPropForStyleDiffID = paragraphProperties.CharProps;
+				if (defaultPropForStyleDiffID.m_highlightIndex != 0)
 				{
 					Write(@"\cb");
-					Write(defaultPropForStyleDiffID.hgc.ToString(CultureInfo.InvariantCulture));
+					Write(defaultPropForStyleDiffID.m_highlightIndex.ToString(CultureInfo.InvariantCulture));
 					endsWithWord = false;
 				}
-				if (defaultPropForStyleDiffID.hfy)
+				if (defaultPropForStyleDiffID.m_bold)
 				{
 					Write(@"\b");
 					endsWithWord = true;
 				}
-				if (defaultPropForStyleDiffID.hga)
+				if (defaultPropForStyleDiffID.m_allCaps)
 				{
 					Write(@"\caps");
 					endsWithWord = true;
 				}
-				if (defaultPropForStyleDiffID.hgd)
+				if (defaultPropForStyleDiffID.m_hidden)
 				{
 					Write(@"\v");
 					endsWithWord = true;
 				}
-				if (defaultPropForStyleDiffID.hfz)
+				if (defaultPropForStyleDiffID.m_italic)
 				{
 					Write(@"\i");
 					endsWithWord = true;
 				}
-				if (defaultPropForStyleDiffID.hgf)
+				if (defaultPropForStyleDiffID.m_protected)
 				{
 					Write(@"\protect");
 					endsWithWord = true;
 				}
-				if (defaultPropForStyleDiffID.hgg)
+				if (defaultPropForStyleDiffID.m_strikeout)
 				{
 					Write(@"\strike");
 					endsWithWord = true;
 				}
-				Write(@"\fs" + defaultPropForStyleDiffID.hgk.ToString(CultureInfo.InvariantCulture));
+				Write(@"\fs" + defaultPropForStyleDiffID.m_fontSize.ToString(CultureInfo.InvariantCulture));
 				endsWithWord = false;
-				Write(@"\f" + defaultPropForStyleDiffID.hgl.ToString(CultureInfo.InvariantCulture));
+				Write(@"\f" + defaultPropForStyleDiffID.m_fontTableIndex.ToString(CultureInfo.InvariantCulture));
 				endsWithWord = false;
-				if (defaultPropForStyleDiffID.hgh != 0)
+				if (defaultPropForStyleDiffID.m_vertAdjustment != 0)
 				{
-					if (defaultPropForStyleDiffID.hgh == 1)
+					if (defaultPropForStyleDiffID.m_vertAdjustment == 1)
 					{
 						Write(@"\super");
 					}
-					else if (defaultPropForStyleDiffID.hgh == 2)
+					else if (defaultPropForStyleDiffID.m_vertAdjustment == 2)
 					{
 						Write(@"\sub");
 					}
 					endsWithWord = true;
 				}
-				if (defaultPropForStyleDiffID.hgb != 0)
+				if (defaultPropForStyleDiffID.m_color != 0)
 				{
-					Write(String.Format(@"\cf{0}", defaultPropForStyleDiffID.hgb.ToString(CultureInfo.InvariantCulture)));
+					Write(String.Format(@"\cf{0}", defaultPropForStyleDiffID.m_color.ToString(CultureInfo.InvariantCulture)));
 					endsWithWord = false;
 				}
-				if (defaultPropForStyleDiffID.hgj != 0)
+				if (defaultPropForStyleDiffID.m_underline != 0)
 				{
-					switch (defaultPropForStyleDiffID.hgj)
+					switch (defaultPropForStyleDiffID.m_underline)
 					{
 						case 0:
 							Write(@"\ulnone");
@@ -499,17 +499,17 @@ namespace Rtf
 					}
 					endsWithWord = true;
 				}
-				if (defaultPropForStyleDiffID.hgi != 0)
+				if (defaultPropForStyleDiffID.m_verticalOffset != 0)
 				{
-					if (defaultPropForStyleDiffID.hgi > 0)
+					if (defaultPropForStyleDiffID.m_verticalOffset > 0)
 					{
 						Write(@"\up");
-						Write(defaultPropForStyleDiffID.hgi.ToString(CultureInfo.InvariantCulture));
+						Write(defaultPropForStyleDiffID.m_verticalOffset.ToString(CultureInfo.InvariantCulture));
 					}
 					else
 					{
 						Write(@"\dn");
-						fontAlignment =(byte)-defaultPropForStyleDiffID.hgi;
+						fontAlignment =(byte)-defaultPropForStyleDiffID.m_verticalOffset;
 						Write(fontAlignment.ToString(CultureInfo.InvariantCulture));
 					}
 				}
@@ -573,7 +573,7 @@ namespace Rtf
 						}
 						WriteLineBreak();
 						RichTextDocument.RunFormat charDiff = rtr.GetRun(j);
-						int codePage =document.GetCodePage( charDiff.CharFormat.hgl );
+						int codePage =document.GetCodePage( charDiff.CharFormat.m_fontTableIndex );
 						WriteRunFormat(charDiff, ref wasFields);
 						WriteLineBreak();
 						int length = str.Length;
@@ -712,46 +712,46 @@ namespace Rtf
 
 		private void WriteParagraphCharFormat(RichTextDocument.ParagraphInfo paraDiff, ref bool canPostFix)
 		{
-			CharFormat charprop = paraDiff.Format.hhz;
-			if (charprop.hfy)
+			CharFormat charprop = paraDiff.Format.CharProps;
+			if (charprop.m_bold)
 				Write(@"\b");
-			if (charprop.hfz)
+			if (charprop.m_italic)
 				Write(@"\i");
-			if (charprop.hgc != 0)
+			if (charprop.m_highlightIndex != 0)
 			{
 				Write(@"\cb");
-				Write(charprop.hgc.ToString(CultureInfo.InvariantCulture));
+				Write(charprop.m_highlightIndex.ToString(CultureInfo.InvariantCulture));
 			}
-			if (charprop.hga)
+			if (charprop.m_allCaps)
 				Write(@"\caps");
-			if (charprop.hgd)
+			if (charprop.m_hidden)
 				Write(@"\v");
-			if (charprop.hgf)
+			if (charprop.m_protected)
 				Write(@"\protect");
-			if (charprop.hge)
+			if (charprop.m_deleted)
 				Write(@"\deleted");
-			if (charprop.hgg)
+			if (charprop.m_strikeout)
 				Write(@"\strike");
 
-			if (charprop.hgh != 0)
+			if (charprop.m_vertAdjustment != 0)
 			{
-				if (charprop.hgh == 1)
+				if (charprop.m_vertAdjustment == 1)
 				{
 					Write(@"\super");
 				}
-				else if (charprop.hgh == 2)
+				else if (charprop.m_vertAdjustment == 2)
 				{
 					Write(@"\sub");
 				}
 			}
-			if (charprop.hgb != 0)
+			if (charprop.m_color != 0)
 			{
 				Write(@"\cf");
-				Write(charprop.hgb.ToString(CultureInfo.InvariantCulture));
+				Write(charprop.m_color.ToString(CultureInfo.InvariantCulture));
 			}
-			if (charprop.hgj != 0)
+			if (charprop.m_underline != 0)
 			{
-				switch (charprop.hgj)
+				switch (charprop.m_underline)
 				{
 					case 1:
 						Write(@"\ul");
@@ -785,21 +785,21 @@ namespace Rtf
 						break;
 				}
 			}
-			if (charprop.hgi != 0)
+			if (charprop.m_verticalOffset != 0)
 			{
-				if (charprop.hgi > 0)
+				if (charprop.m_verticalOffset > 0)
 				{
 					Write(@"\up");
-					Write(charprop.hgi.ToString(CultureInfo.InvariantCulture));
+					Write(charprop.m_verticalOffset.ToString(CultureInfo.InvariantCulture));
 				}
 				else
 				{
 					Write(@"\dn");
-					Write((-charprop.hgi).ToString(CultureInfo.InvariantCulture));
+					Write((-charprop.m_verticalOffset).ToString(CultureInfo.InvariantCulture));
 				}
 			}
-			Write("\\f" + charprop.hgl.ToString(CultureInfo.InvariantCulture));
-			Write("\\fs" + charprop.hgk.ToString(CultureInfo.InvariantCulture));
+			Write("\\f" + charprop.m_fontTableIndex.ToString(CultureInfo.InvariantCulture));
+			Write("\\fs" + charprop.m_fontSize.ToString(CultureInfo.InvariantCulture));
 			canPostFix=false;
 		}
 
@@ -809,12 +809,12 @@ namespace Rtf
 			if (charDiff.HasFlagBit64())
 			{
 				Write(@"\cb");
-				Write(charprop.hgc.ToString(CultureInfo.InvariantCulture));
+				Write(charprop.m_highlightIndex.ToString(CultureInfo.InvariantCulture));
 				canPostFix = false;
 			}
 			if (charDiff.HasFlagBit1())
 			{
-				if (charprop.hfy)
+				if (charprop.m_bold)
 				{
 					Write(@"\b");
 					canPostFix = true;
@@ -837,7 +837,7 @@ namespace Rtf
 			}
 			if (charDiff.HasFlagBit4())
 			{
-				if (charprop.hfz)
+				if (charprop.m_italic)
 				{
 					Write(@"\i");
 				}
@@ -859,7 +859,7 @@ namespace Rtf
 			}
 			if (charDiff.HasFlagBit8())
 			{
-				if (charprop.hgg)
+				if (charprop.m_strikeout)
 				{
 					Write(@"\strike");
 				}
@@ -871,16 +871,16 @@ namespace Rtf
 			}
 			if (charDiff.HasFlagBit256())
 			{
-				Write(@"\fs" + charprop.hgk.ToString(CultureInfo.InvariantCulture));
+				Write(@"\fs" + charprop.m_fontSize.ToString(CultureInfo.InvariantCulture));
 				canPostFix = false;
 			}
 			if (charDiff.HasFlagBit8192())
 			{
-				if (charprop.hgh == 1)
+				if (charprop.m_vertAdjustment == 1)
 				{
 					Write(@"\super");
 				}
-				else if (charprop.hgh == 2)
+				else if (charprop.m_vertAdjustment == 2)
 				{
 					Write(@"\sub");
 				}
@@ -893,12 +893,12 @@ namespace Rtf
 			if (charDiff.HasFlagBit32())
 			{
 				Write(@"\cf");
-				Write(charprop.hgb.ToString(CultureInfo.InvariantCulture));
+				Write(charprop.m_color.ToString(CultureInfo.InvariantCulture));
 				canPostFix = false;
 			}
 			if (charDiff.HasFlagBit16())
 			{
-				switch (charprop.hgj)
+				switch (charprop.m_underline)
 				{
 					case 0:
 						Write(@"\ulnone");
@@ -938,25 +938,25 @@ namespace Rtf
 			}
 			if (charDiff.HasFlagBit512())
 			{
-				if (charprop.hgi >= 0)
+				if (charprop.m_verticalOffset >= 0)
 				{
 					Write(@"\up");
-					Write(charprop.hgi.ToString(CultureInfo.InvariantCulture));
+					Write(charprop.m_verticalOffset.ToString(CultureInfo.InvariantCulture));
 				}
 				else
 				{
 					Write(@"\dn");
-					Write((-charprop.hgi).ToString(CultureInfo.InvariantCulture));
+					Write((-charprop.m_verticalOffset).ToString(CultureInfo.InvariantCulture));
 				}
 			}
-			Write(@"\f" + charprop.hgl.ToString(CultureInfo.InvariantCulture));
+			Write(@"\f" + charprop.m_fontTableIndex.ToString(CultureInfo.InvariantCulture));
 			canPostFix = false;
 		}
 
 		private void WriteParagraphFormat(RichTextDocument.ParagraphInfo paraDiff, ref bool canPostFix)
 		{
 			ParaFormat newPara = paraDiff.Format;
-			Write(@"\s" + document.kth[paraDiff.Format.hhi].Id.ToString(CultureInfo.InvariantCulture));
+			Write(@"\s" + document.kth[paraDiff.Format.m_styleIndex].Id.ToString(CultureInfo.InvariantCulture));
 			canPostFix = false;
 			if (newPara.hht != 0)
 			{
@@ -968,21 +968,21 @@ namespace Rtf
 				Write(@"\aspnum");
 				canPostFix = true;
 			}
-			if (newPara.hhm != 0)
+			if (newPara.m_firstLineIndent != 0)
 			{
-				Write(@"\fi" + newPara.hhm.ToString(CultureInfo.InvariantCulture));
+				Write(@"\fi" + newPara.m_firstLineIndent.ToString(CultureInfo.InvariantCulture));
 				canPostFix = false;
 			}
-			Write(@"\li" + newPara.hhk.ToString(CultureInfo.InvariantCulture));
+			Write(@"\li" + newPara.m_leftIndent.ToString(CultureInfo.InvariantCulture));
 			canPostFix = false;
-			Write(@"\ri" + newPara.hhl.ToString(CultureInfo.InvariantCulture));
+			Write(@"\ri" + newPara.m_rightIndent.ToString(CultureInfo.InvariantCulture));
 			canPostFix = false;
-			if (paraDiff.HasFlagBit512() && newPara.hia != null && newPara.hia.Count != 0)
+			if (paraDiff.HasFlagBit512() && newPara.m_tabPositions != null && newPara.m_tabPositions.Count != 0)
 			{
-				for(int i = 0; i < newPara.hia.Count; i++)
+				for(int i = 0; i < newPara.m_tabPositions.Count; i++)
 				{
-					byte tabStyle = (byte)newPara.hib[i];
-					short tabPos = (short)newPara.hia[i];
+					byte tabStyle = (byte)newPara.m_tabKinds[i];
+					short tabPos = (short)newPara.m_tabPositions[i];
 					switch (tabStyle)
 					{
 						case 0:
@@ -1007,17 +1007,17 @@ namespace Rtf
 				}
 				canPostFix = false;
 			}
-			if (newPara.hhp != 0)
+			if (newPara.m_spaceAfter != 0)
 			{
 				Write(@"\sa");
-				Write(newPara.hhp.ToString(CultureInfo.InvariantCulture));
+				Write(newPara.m_spaceAfter.ToString(CultureInfo.InvariantCulture));
 			}
-			if (newPara.hho != 0)
+			if (newPara.m_spaceBefore != 0)
 			{
 				Write(@"\sb");
-				Write(newPara.hho.ToString(CultureInfo.InvariantCulture));
+				Write(newPara.m_spaceBefore.ToString(CultureInfo.InvariantCulture));
 			}
-			switch (newPara.hhn)
+			switch (newPara.m_alignment)
 			{
 				case 1:
 					Write(@"\qc");
@@ -1047,18 +1047,18 @@ namespace Rtf
 				Write(@"\nowidctlpar");
 				canPostFix = true;
 			}
-			if (newPara.hhr != 0)
+			if (newPara.m_language != 0)
 			{
 				Write(@"\lang");
-				Write(newPara.hhr.ToString(CultureInfo.InvariantCulture));
+				Write(newPara.m_language.ToString(CultureInfo.InvariantCulture));
 				canPostFix = false;
 			}
-			if (newPara.hhs.hgs != 0)
+			if (newPara.m_lineSpacing.m_iSpacing != 0)
 			{
 				Write(@"\sl");
-				Write(newPara.hhs.hgs.ToString(CultureInfo.InvariantCulture));
+				Write(newPara.m_lineSpacing.m_iSpacing.ToString(CultureInfo.InvariantCulture));
 				canPostFix = false;
-				if (newPara.hhs.hgt)
+				if (newPara.m_lineSpacing.m_type)
 				{
 					Write(@"\slmult");
 					canPostFix = true;
@@ -1103,7 +1103,7 @@ namespace Rtf
 			canPostFix = true;
 			if (paraDiff.HasFlagBit16())
 			{
-				if (newPara.hhy)
+				if (newPara.m_rtl)
 				{
 					Write(@"\rtlpar");
 				}
@@ -1356,7 +1356,7 @@ namespace Rtf
 			{
 				if (table.IsHtmlTable)
 				{
-					float margin = tableCell.Margins.kxp + tableCell.Margins.kxr;
+					float margin = tableCell.Margins.Left + tableCell.Margins.Right;
 					if (margin <= 0f)
 					{
 						margin = 0f;

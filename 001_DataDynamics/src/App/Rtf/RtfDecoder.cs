@@ -308,18 +308,18 @@ public RtfDecoder()
 }
 private void resetCharFormat()
 {
-this.charFormat.hgp();
+this.charFormat.Reset();
 if (styles != null && styles.Count != 0)
 {
 int index = currentStyle;
 StyleEntry style = (StyleEntry) this.styles[index];
-style.styleParaFormat.hhz.hgq(this.charFormat);
+style.styleParaFormat.CharProps.CopyFrom(this.charFormat);
 }
 markCharFormatChanged();
 }
 private void resetParaFormat()
 {
-this.paraFormat.hic();
+this.paraFormat.Reset();
 markParaFormatChanged();
 }
 private void resetSection()
@@ -439,13 +439,13 @@ return LineStyle2.Ok;
 }
 // A plain byte is decoded through the code page of the current font's charset, unless it completes
 // a double-byte pair. Charsets 1 and 2 are left as they are.
-if (!leadByteSeen && this.charFormat.hgl < fonts.Count)
+if (!leadByteSeen && this.charFormat.m_fontTableIndex < fonts.Count)
 {
-fontItem = (FontEntry) this.fonts[(int) this.charFormat.hgl];
-if (fontItem.hfx != 1 && fontItem.hfx != 2)
+fontItem = (FontEntry) this.fonts[(int) this.charFormat.m_fontTableIndex];
+if (fontItem.m_charset != 1 && fontItem.m_charset != 2)
 {
 int codePage;
-codePage = charsetToCodePage(fontItem.hfx);
+codePage = charsetToCodePage(fontItem.m_charset);
 encoding = Encoding.GetEncoding(codePage);
 ch = encoding.GetChars(new byte[] {
 ((byte) ch)
@@ -501,11 +501,11 @@ fontName = text.ToString().Trim();
 nameEnd = fontName.IndexOf('(');
 if (nameEnd != -1)
 {
-currentFont.hft = fontName.Substring(0, nameEnd).Trim();
+currentFont.m_name = fontName.Substring(0, nameEnd).Trim();
 }
 else
 {
-currentFont.hft = fontName;
+currentFont.m_name = fontName;
 }
 text.Remove(0, text.Length);
 }
@@ -531,8 +531,8 @@ return LineStyle2.Ok;
 private LineStyle2 pushGroup()
 {
 GroupState rs = new GroupState();
-charFormat.hgq(rs.savedCharFormat);
-paraFormat.hid(rs.savedParaFormat);
+charFormat.CopyFrom(rs.savedCharFormat);
+paraFormat.CopyFrom(rs.savedParaFormat);
 rs.savedFormat = scanInfo;
 rs.savedDestination = destination;
 rs.savedSkipState = inputState;
@@ -554,8 +554,8 @@ GroupState rs = (GroupState) groups.Pop();
 // Restoring copies the saved formats back into the live objects instead of replacing them. Both
 // dirty flags are then set so that the writer receives the restored formatting before the next
 // character.
-rs.savedCharFormat.hgq(charFormat);
-rs.savedParaFormat.hid(paraFormat);
+rs.savedCharFormat.CopyFrom(charFormat);
+rs.savedParaFormat.CopyFrom(paraFormat);
 scanInfo = rs.savedFormat;
 markCharFormatChanged();
 markParaFormatChanged();
@@ -1026,7 +1026,7 @@ chArray[0] = this.leadByte;
 chArray[1] = (byte) tempChar;
 int languageCode = 0;
 int rawlcid;
-rawlcid = this.paraFormat.hhr;
+rawlcid = this.paraFormat.m_language;
 switch (rawlcid)
 {
 case 1041:
@@ -1044,7 +1044,7 @@ return parseChar(convertedChar[0]);
 else
 {
 // A possible lead byte is held back, and nothing is written until its trail byte arrives.
-if (isLeadByte(this.paraFormat.hhr, tempChar))
+if (isLeadByte(this.paraFormat.m_language, tempChar))
 {
 leadByte = (byte) tempChar;
 leadByteSeen = true;
@@ -1197,7 +1197,7 @@ return applyPropertyTo(paraFormat, charFormat, iprop, val);
 }
 private LineStyle2 applyStyleProperty(SymbolCode iprop, int val)
 {
-return applyPropertyTo(currentStyleEntry.styleParaFormat, currentStyleEntry.styleParaFormat.hhz, iprop, val);
+return applyPropertyTo(currentStyleEntry.styleParaFormat, currentStyleEntry.styleParaFormat.CharProps, iprop, val);
 }
 private LineStyle2 applyPropertyTo(ParaFormat pap, CharFormat chp, SymbolCode iprop, int val)
 {
@@ -1213,29 +1213,29 @@ case SymbolCode.Bold:
 // value, 0 included, turns it off.
 if (val == 1)
 {
-chp.hfy = !chp.hfy;
+chp.m_bold = !chp.m_bold;
 }
 else
 {
-chp.hfy = false;
+chp.m_bold = false;
 }
 markCharFormatChanged();
 break;
 case SymbolCode.Italic:
 if (val == 1)
 {
-chp.hfz = !chp.hfz;
+chp.m_italic = !chp.m_italic;
 }
 else
 {
-chp.hfz = false;
+chp.m_italic = false;
 }
 markCharFormatChanged();
 break;
 case SymbolCode.ForeColor:
 if (0 == val)
 {
-chp.hgb = 0;
+chp.m_color = 0;
 }
 else
 {
@@ -1245,14 +1245,14 @@ if (!colorMap.ContainsKey((short) val))
 {
 return LineStyle2.UnknownColorIndex;
 }
-chp.hgb = (short) colorMap[(short) val];
+chp.m_color = (short) colorMap[(short) val];
 }
 markCharFormatChanged();
 break;
 case SymbolCode.BackColor:
 if (0 == val)
 {
-chp.hgc = 0;
+chp.m_highlightIndex = 0;
 }
 else
 {
@@ -1260,51 +1260,51 @@ if (!colorMap.ContainsKey((short) val))
 {
 return LineStyle2.UnknownColorIndex;
 }
-chp.hgc = (short) colorMap[(short) val];
+chp.m_highlightIndex = (short) colorMap[(short) val];
 }
 markCharFormatChanged();
 break;
 case SymbolCode.Strike:
-chp.hgd = !chp.hgd;
+chp.m_hidden = !chp.m_hidden;
 markCharFormatChanged();
 break;
 case SymbolCode.Outline:
-chp.hge = !chp.hge;
+chp.m_deleted = !chp.m_deleted;
 markCharFormatChanged();
 break;
 case SymbolCode.Shadow:
-chp.hgf = !chp.hgf;
+chp.m_protected = !chp.m_protected;
 markCharFormatChanged();
 break;
 case SymbolCode.Underline:
 if (val == 1)
 {
-chp.hgg = !chp.hgg;
+chp.m_strikeout = !chp.m_strikeout;
 }
 else
 {
-chp.hgg = false;
+chp.m_strikeout = false;
 }
 markCharFormatChanged();
 break;
 case SymbolCode.Superscript:
-chp.hgh = 2;
+chp.m_vertAdjustment = 2;
 markCharFormatChanged();
 break;
 case SymbolCode.Subscript:
-chp.hgh = 1;
+chp.m_vertAdjustment = 1;
 markCharFormatChanged();
 break;
 case SymbolCode.NoSuperSub:
-chp.hgh = 0;
+chp.m_vertAdjustment = 0;
 markCharFormatChanged();
 break;
 case SymbolCode.Up:
-chp.hgi = val / 2;
+chp.m_verticalOffset = val / 2;
 markCharFormatChanged();
 break;
 case SymbolCode.Down:
-chp.hgi = -val;
+chp.m_verticalOffset = -val;
 markCharFormatChanged();
 break;
 case SymbolCode.UnicodeCount:
@@ -1327,7 +1327,7 @@ unicodeSkipped = 0;
 skippingUnicode = true;
 break;
 case SymbolCode.FontSize:
-chp.hgj = ((short) val);
+chp.m_underline = ((short) val);
 markCharFormatChanged();
 break;
 case SymbolCode.FontNumber:
@@ -1342,7 +1342,7 @@ if (!fontMap.ContainsKey(val.ToString()))
 {
 return LineStyle2.UnknownFontIndex;
 }
-chp.hgl = System.Convert.ToInt16(fontMap[val.ToString()]);
+chp.m_fontTableIndex = System.Convert.ToInt16(fontMap[val.ToString()]);
 markCharFormatChanged();
 break;
 case SymbolCode.Language:
@@ -1350,30 +1350,30 @@ if (val == 0)
 {
 System.Console.WriteLine("");
 }
-chp.hgk = ((short) val);
+chp.m_fontSize = ((short) val);
 markCharFormatChanged();
 break;
 case SymbolCode.Caps:
 if (val == 2)
 {
-chp.hga = !chp.hga;
+chp.m_allCaps = !chp.m_allCaps;
 }
 else
 {
-chp.hga = (val == 0 ? (false) : (true));
+chp.m_allCaps = (val == 0 ? (false) : (true));
 }
 markCharFormatChanged();
 break;
 case SymbolCode.Style:
 if (styleMap[val] != null)
 {
-pap.hhi = ((int) styleMap[val]);
+pap.m_styleIndex = ((int) styleMap[val]);
 }
 else
 {
-pap.hhi = 0;
+pap.m_styleIndex = 0;
 }
-pap.hhz.hgq(chp);
+pap.CharProps.CopyFrom(chp);
 markCharFormatChanged();
 markParaFormatChanged();
 break;
@@ -1381,19 +1381,19 @@ case SymbolCode.CharDefault:
 resetCharFormat();
 break;
 case SymbolCode.LeftIndent:
-pap.hhk = val;
+pap.m_leftIndent = val;
 markParaFormatChanged();
 break;
 case SymbolCode.RightIndent:
-pap.hhl = val;
+pap.m_rightIndent = val;
 markParaFormatChanged();
 break;
 case SymbolCode.FirstLineIndent:
-pap.hhm = val;
+pap.m_firstLineIndent = val;
 markParaFormatChanged();
 break;
 case SymbolCode.RightToLeft:
-pap.hhy = (val == 0) ? (false) : (true);
+pap.m_rtl = (val == 0) ? (false) : (true);
 markParaFormatChanged();
 break;
 case SymbolCode.Alignment:
@@ -1406,7 +1406,7 @@ if (val == 3)
 {
 val = 0;
 }
-pap.hhn = (byte) val;
+pap.m_alignment = (byte) val;
 markParaFormatChanged();
 break;
 case SymbolCode.WidowControl:
@@ -1426,44 +1426,44 @@ case SymbolCode.NoHyphenate:
 pap.hhu = 1;
 break;
 case SymbolCode.PageBreakBefore:
-pap.hhx = val == 0;
+pap.m_keepWithNext = val == 0;
 markParaFormatChanged();
 break;
 case SymbolCode.KeepWithNext:
-pap.hhv = val == 0;
+pap.m_widowControl = val == 0;
 markParaFormatChanged();
 break;
 case SymbolCode.KeepTogether:
-pap.hhw = val == 0;
+pap.m_keepTogether = val == 0;
 markParaFormatChanged();
 break;
 case SymbolCode.ShadingPercent:
 pap.hhq = val;
 break;
 case SymbolCode.SpaceBefore:
-pap.hho = val;
+pap.m_spaceBefore = val;
 markParaFormatChanged();
 break;
 case SymbolCode.SpaceAfter:
-pap.hhp = val;
+pap.m_spaceAfter = val;
 markParaFormatChanged();
 break;
 case SymbolCode.LineSpacing:
-pap.hhs.hgs = val;
+pap.m_lineSpacing.m_iSpacing = val;
 markParaFormatChanged();
 break;
 case SymbolCode.LineSpacingMultiple:
-pap.hhs.hgt = (val == 0 ? false : true);
+pap.m_lineSpacing.m_type = (val == 0 ? false : true);
 markParaFormatChanged();
 break;
 case SymbolCode.ParaLanguage:
-pap.hhr = val;
+pap.m_language = val;
 // Paragraph language 1037 makes the paragraph right-to-left, and any other language clears the
-// group flag. Note that pap.hhy itself is not cleared.
-if (pap.hhr == 1037)
+// group flag. Note that pap.m_rtl itself is not cleared.
+if (pap.m_language == 1037)
 {
 rightToLeft = true;
-pap.hhy = true;
+pap.m_rtl = true;
 }
 else
 {
@@ -1485,18 +1485,18 @@ if (iprop == SymbolCode.TabBar)
 {
 tabKind = 4;
 }
-if (pap.hia == null)
+if (pap.m_tabPositions == null)
 {
-pap.hia = new ArrayList();
+pap.m_tabPositions = new ArrayList();
 }
-if (pap.hib == null)
+if (pap.m_tabKinds == null)
 {
-pap.hib = new ArrayList();
+pap.m_tabKinds = new ArrayList();
 }
-pap.hia.Add(System.Convert.ToInt16(val));
+pap.m_tabPositions.Add(System.Convert.ToInt16(val));
 // Each tab stop packs its kind into the low 3 bits and its leader above them. For example, a bar
 // tab (4) with leader 2 gives 4 | 16 = 20. Both values then reset for the next stop.
-pap.hib.Add(System.Convert.ToByte(tabKind | (tabLeader << 3)));
+pap.m_tabKinds.Add(System.Convert.ToByte(tabKind | (tabLeader << 3)));
 tabKind = 0;
 tabLeader = 0;
 markParaFormatChanged();
@@ -1602,7 +1602,7 @@ break;
 case SymbolCode.CellEnd:
 if (cell != null)
 {
-cell.Format.hdk = pap.hhn;
+cell.Format.hdk = pap.m_alignment;
 if (pendingShading != -1)
 {
 // Shading stored with pendingShading is applied when the cell ends. The cell is then handed to the
@@ -2035,16 +2035,16 @@ switch (cellBorderSide)
 {
 case BorderSide.Top:
 // Border widths are in twips and are stored in inches, so 20 becomes about 0.0139.
-cell.Margins.kxo = (float) borderWidth / 1440f;
+cell.Margins.Top = (float) borderWidth / 1440f;
 break;
 case BorderSide.Left:
-cell.Margins.kxp = (float) borderWidth / 1440f;
+cell.Margins.Left = (float) borderWidth / 1440f;
 break;
 case BorderSide.Bottom:
-cell.Margins.kxq = (float) borderWidth / 1440f;
+cell.Margins.Bottom = (float) borderWidth / 1440f;
 break;
 case BorderSide.Right:
-cell.Margins.kxr = (float) borderWidth / 1440f;
+cell.Margins.Right = (float) borderWidth / 1440f;
 break;
 case BorderSide.None:
 break;
@@ -2054,16 +2054,16 @@ switch (rowBorderSide)
 case BorderSide.None:
 break;
 case BorderSide.Top:
-rowStyle.Layout.kxo = (float) borderWidth / 1440f;
+rowStyle.Layout.Top = (float) borderWidth / 1440f;
 break;
 case BorderSide.Left:
-rowStyle.Layout.kxp = (float) borderWidth / 1440f;
+rowStyle.Layout.Left = (float) borderWidth / 1440f;
 break;
 case BorderSide.Bottom:
-rowStyle.Layout.kxq = (float) borderWidth / 1440f;
+rowStyle.Layout.Bottom = (float) borderWidth / 1440f;
 break;
 case BorderSide.Right:
-rowStyle.Layout.kxr = (float) borderWidth / 1440f;
+rowStyle.Layout.Right = (float) borderWidth / 1440f;
 break;
 }
 break;
@@ -2300,8 +2300,8 @@ currentStyle = i;
 }
 if (styles.Count != 0)
 {
-((StyleEntry) this.styles[currentStyle]).styleParaFormat.hid(paraFormat);
-((StyleEntry) this.styles[currentStyle]).styleParaFormat.hhz.hgq(charFormat);
+((StyleEntry) this.styles[currentStyle]).styleParaFormat.CopyFrom(paraFormat);
+((StyleEntry) this.styles[currentStyle]).styleParaFormat.CharProps.CopyFrom(charFormat);
 }
 }
 private void mergeFonts()
@@ -2322,8 +2322,8 @@ if (iStyle == -1)
 {
 iStyle = i;
 }
-fontMap.Add(item.hfu.ToString(), iStyle.ToString());
-fontIndexMap.Add(item.hfu, i);
+fontMap.Add(item.m_number.ToString(), iStyle.ToString());
+fontIndexMap.Add(item.m_number, i);
 }
 }
 private void mergeColors()
@@ -2529,7 +2529,7 @@ switch (szKeyword)
 {
 case "f":
 FontEntry fontItem = new FontEntry();
-fontItem.hfu = param;
+fontItem.m_number = param;
 fontIndex = fonts.Count;
 fonts.Add(fontItem);
 currentFont = fontItem;
@@ -2540,77 +2540,77 @@ if (currentFont == null)
 {
 return LineStyle2.MissingFont;
 }
-currentFont.hfv = 0;
+currentFont.m_family = 0;
 break;
 case "froman":
 if (currentFont == null)
 {
 return LineStyle2.MissingFont;
 }
-currentFont.hfv = 1;
+currentFont.m_family = 1;
 break;
 case "fswiss":
 if (currentFont == null)
 {
 return LineStyle2.MissingFont;
 }
-currentFont.hfv = 2;
+currentFont.m_family = 2;
 break;
 case "fmodern":
 if (currentFont == null)
 {
 return LineStyle2.MissingFont;
 }
-currentFont.hfv = 3;
+currentFont.m_family = 3;
 break;
 case "fscript":
 if (currentFont == null)
 {
 return LineStyle2.MissingFont;
 }
-currentFont.hfv = 4;
+currentFont.m_family = 4;
 break;
 case "fdecor":
 if (currentFont == null)
 {
 return LineStyle2.MissingFont;
 }
-currentFont.hfv = 5;
+currentFont.m_family = 5;
 break;
 case "ftech":
 if (currentFont == null)
 {
 return LineStyle2.MissingFont;
 }
-currentFont.hfv = 6;
+currentFont.m_family = 6;
 break;
 case "fbidi":
 if (currentFont == null)
 {
 return LineStyle2.MissingFont;
 }
-currentFont.hfv = 7;
+currentFont.m_family = 7;
 break;
 case "fcharset":
 if (currentFont == null)
 {
 return LineStyle2.MissingFont;
 }
-currentFont.hfx = param;
+currentFont.m_charset = param;
 break;
 case "charset":
 if (currentFont == null)
 {
 return LineStyle2.MissingFont;
 }
-currentFont.hfx = param;
+currentFont.m_charset = param;
 break;
 case "fprq":
 if (currentFont == null)
 {
 return LineStyle2.MissingFont;
 }
-currentFont.hfw = param;
+currentFont.m_pitch = param;
 break;
 default:
 System.Console.WriteLine("Unknown font table control word [{0}]", szKeyword);
@@ -2801,12 +2801,12 @@ private LineStyle2 readTrailByte(out char ch, out int codePage)
 char c0, c1;
 codePage = 1;
 ch = '\0';
-FontEntry font = (FontEntry) fonts[(int) charFormat.hgl];
-if (font.hfx != 128 && font.hfx != 129)
+FontEntry font = (FontEntry) fonts[(int) charFormat.m_fontTableIndex];
+if (font.m_charset != 128 && font.m_charset != 129)
 {
 return LineStyle2.Ok;
 }
-codePage = charsetToCodePage(font.hfx);
+codePage = charsetToCodePage(font.m_charset);
 if (isEndOfInput())
 {
 return LineStyle2.InvalidCharCode;

@@ -375,23 +375,23 @@ namespace App.Rtf
 				int colorIndex = 0;
 				writer.ExternalMergeColor(Color.Black, out colorIndex);
 				colorTable[Color.Black] = colorIndex;
-				charFormat.hgb = (short)colorIndex;
-				colorIndexStack.Add((int)charFormat.hgb);
+				charFormat.m_color = (short)colorIndex;
+				colorIndexStack.Add((int)charFormat.m_color);
 				int fontIndex = 0;
 				FontEntry fontEntry = new FontEntry();
-				fontEntry.hft = "Times New Roman";
+				fontEntry.m_name = "Times New Roman";
 				writer.ExternalMergeFont(fontEntry, out fontIndex);
-				fontTable[fontEntry.hft] = fontIndex;
-				charFormat.hgl = (short)fontIndex;
-				fontIndexStack.Add((int)charFormat.hgl);
-				charFormat.hgk = (short)GetFontHalfPoints(3);
-				fontSizeStack.Add(charFormat.hgk);
-				paraFormat.hho = 0;
-				paraFormat.hhp = 0;
-				paraFormat.hia = new ArrayList();
-				paraFormat.hib = new ArrayList();
-				paraFormat.hia.Add((short)360);
-				paraFormat.hib.Add((byte)0);
+				fontTable[fontEntry.m_name] = fontIndex;
+				charFormat.m_fontTableIndex = (short)fontIndex;
+				fontIndexStack.Add((int)charFormat.m_fontTableIndex);
+				charFormat.m_fontSize = (short)GetFontHalfPoints(3);
+				fontSizeStack.Add(charFormat.m_fontSize);
+				paraFormat.m_spaceBefore = 0;
+				paraFormat.m_spaceAfter = 0;
+				paraFormat.m_tabPositions = new ArrayList();
+				paraFormat.m_tabKinds = new ArrayList();
+				paraFormat.m_tabPositions.Add((short)360);
+				paraFormat.m_tabKinds.Add((byte)0);
 				bool isChpDirty = false;
 				bool isParDirty = false;
 				foreach (XmlNode childNode in document.DocumentElement.ChildNodes)
@@ -475,13 +475,13 @@ namespace App.Rtf
 					string innerText = node.InnerText.ToString();
 					if (boldStack.Count >= 1)
 					{
-						charFormat.hfy = (bool)boldStack[boldStack.Count - 1];
+						charFormat.m_bold = (bool)boldStack[boldStack.Count - 1];
 						isChpDirty = true;
 					}
 					if (unorderedListLevel + orderedListLevel > 0 && !inListItem)
 					{
 						indent = (int)ConvertToTwips(".25in".ToString(), 3);
-						paraFormat.hhk += indent;
+						paraFormat.m_leftIndent += indent;
 						writer.ExternalEndParagraph();
 					}
 					if (!isChpDirty && !isParDirty)
@@ -534,8 +534,8 @@ namespace App.Rtf
 							else
 							{
 								LogMessage("string in pre tag:3 " + line);
-								paraFormat.hhp = 0;
-								paraFormat.hho = 0;
+								paraFormat.m_spaceAfter = 0;
+								paraFormat.m_spaceBefore = 0;
 								writer.SyncParaFormat(paraFormat);
 								((RichTextDocument)writer).InsertText(line);
 							}
@@ -568,7 +568,7 @@ namespace App.Rtf
 							if (colorTable.ContainsKey(textColor))
 							{
 								int colorIndex = (int)colorTable[textColor];
-								charFormat.hgb = (short)colorIndex;
+								charFormat.m_color = (short)colorIndex;
 								colorIndexStack.Add(colorIndex);
 							}
 							else if (textColor != Color.Empty)
@@ -578,7 +578,7 @@ namespace App.Rtf
 								colorTable.Clear();
 								colorIndexStack.Clear();
 								colorTable[textColor] = colorIndex;
-								charFormat.hgb = (short)colorIndex;
+								charFormat.m_color = (short)colorIndex;
 								colorIndexStack.Add(colorIndex);
 							}
 							isChpDirty = true;
@@ -605,12 +605,12 @@ namespace App.Rtf
 						if (attributeName == "face")
 						{
 							LogMessage("font face: " + fontAttribute.Value);
-							fontEntry.hft = fontAttribute.Value;
+							fontEntry.m_name = fontAttribute.Value;
 							int fontIndex;
-							if (fontTable.Contains(fontEntry.hft))
+							if (fontTable.Contains(fontEntry.m_name))
 							{
-								fontIndex = (int)fontTable[fontEntry.hft];
-								charFormat.hgl = (short)fontIndex;
+								fontIndex = (int)fontTable[fontEntry.m_name];
+								charFormat.m_fontTableIndex = (short)fontIndex;
 								fontIndexStack.Add(fontIndex);
 								isChpDirty = true;
 							}
@@ -618,8 +618,8 @@ namespace App.Rtf
 							{
 								fontIndex = 0;
 								writer.ExternalMergeFont(fontEntry, out fontIndex);
-								fontTable[fontEntry.hft] = fontIndex;
-								charFormat.hgl = (short)fontIndex;
+								fontTable[fontEntry.m_name] = fontIndex;
+								charFormat.m_fontTableIndex = (short)fontIndex;
 								fontIndexStack.Add(fontIndex);
 								isChpDirty = true;
 							}
@@ -627,8 +627,8 @@ namespace App.Rtf
 						else if (attributeName == "size")
 						{
 							LogMessage("font size: " + fontAttribute.Value);
-							charFormat.hgk = (short)ConvertFontSize(fontAttribute.Value, 3, charFormat);
-							fontSizeStack.Add(charFormat.hgk);
+							charFormat.m_fontSize = (short)ConvertFontSize(fontAttribute.Value, 3, charFormat);
+							fontSizeStack.Add(charFormat.m_fontSize);
 						}
 						else if (attributeName == "color")
 						{
@@ -637,7 +637,7 @@ namespace App.Rtf
 						else if (attributeName == "style")
 						{
 							ApplyStyleAttribute(fontAttribute, 3, paraFormat, charFormat, fontEntry, out isChpDirty, out isParDirty, "font");
-							fontStyleIndentStack.Add(paraFormat.hhk);
+							fontStyleIndentStack.Add(paraFormat.m_leftIndent);
 							isParDirty = true;
 						}
 					}
@@ -650,24 +650,24 @@ namespace App.Rtf
 					break;
 
 				case 9:
-					charFormat.hfy = true;
+					charFormat.m_bold = true;
 					isChpDirty = true;
-					boldStack.Add(charFormat.hfy);
+					boldStack.Add(charFormat.m_bold);
 					break;
 
 				case 10:
-					charFormat.hfy = true;
+					charFormat.m_bold = true;
 					isChpDirty = true;
-					boldStack.Add(charFormat.hfy);
+					boldStack.Add(charFormat.m_bold);
 					break;
 
 				case 11:
-					charFormat.hfz = true;
+					charFormat.m_italic = true;
 					isChpDirty = true;
 					break;
 
 				case 12:
-					charFormat.hfz = true;
+					charFormat.m_italic = true;
 					isChpDirty = true;
 					break;
 
@@ -680,23 +680,23 @@ namespace App.Rtf
 					}
 					if (currentSize != -1)
 					{
-						charFormat.hgk = (short)GetLargerFontSize((int)currentSize);
-						fontSizeStack.Add(charFormat.hgk);
+						charFormat.m_fontSize = (short)GetLargerFontSize((int)currentSize);
+						fontSizeStack.Add(charFormat.m_fontSize);
 					}
 					else
 					{
-						charFormat.hgk = (short)GetFontHalfPoints(4);
+						charFormat.m_fontSize = (short)GetFontHalfPoints(4);
 					}
 					isChpDirty = true;
 					break;
 				}
 				case 15:
-					charFormat.hgk = (short)GetFontHalfPoints(2);
+					charFormat.m_fontSize = (short)GetFontHalfPoints(2);
 					isChpDirty = true;
 					break;
 
 				case 16:
-					charFormat.hgj = 1;
+					charFormat.m_underline = 1;
 					isChpDirty = true;
 					break;
 
@@ -704,10 +704,10 @@ namespace App.Rtf
 					writer.SyncParaFormat(paraFormat);
 					writer.SyncCharFormat(charFormat);
 					writer.ExternalEndParagraph();
-					charFormat.hgk = (short)GetFontHalfPoints(6);
-					fontSizeStack.Add(charFormat.hgk);
-					charFormat.hfy = true;
-					boldStack.Add(charFormat.hfy);
+					charFormat.m_fontSize = (short)GetFontHalfPoints(6);
+					fontSizeStack.Add(charFormat.m_fontSize);
+					charFormat.m_bold = true;
+					boldStack.Add(charFormat.m_bold);
 					isChpDirty = true;
 					break;
 
@@ -715,10 +715,10 @@ namespace App.Rtf
 					writer.SyncParaFormat(paraFormat);
 					writer.SyncCharFormat(charFormat);
 					writer.ExternalEndParagraph();
-					charFormat.hgk = (short)GetFontHalfPoints(5);
-					fontSizeStack.Add(charFormat.hgk);
-					charFormat.hfy = true;
-					boldStack.Add(charFormat.hfy);
+					charFormat.m_fontSize = (short)GetFontHalfPoints(5);
+					fontSizeStack.Add(charFormat.m_fontSize);
+					charFormat.m_bold = true;
+					boldStack.Add(charFormat.m_bold);
 					isChpDirty = true;
 					break;
 
@@ -726,10 +726,10 @@ namespace App.Rtf
 					writer.SyncParaFormat(paraFormat);
 					writer.SyncCharFormat(charFormat);
 					writer.ExternalEndParagraph();
-					charFormat.hgk = (short)GetFontHalfPoints(4);
-					fontSizeStack.Add(charFormat.hgk);
-					charFormat.hfy = true;
-					boldStack.Add(charFormat.hfy);
+					charFormat.m_fontSize = (short)GetFontHalfPoints(4);
+					fontSizeStack.Add(charFormat.m_fontSize);
+					charFormat.m_bold = true;
+					boldStack.Add(charFormat.m_bold);
 					isChpDirty = true;
 					break;
 
@@ -737,10 +737,10 @@ namespace App.Rtf
 					writer.SyncParaFormat(paraFormat);
 					writer.SyncCharFormat(charFormat);
 					writer.ExternalEndParagraph();
-					charFormat.hgk = (short)GetFontHalfPoints(3);
-					fontSizeStack.Add(charFormat.hgk);
-					charFormat.hfy = true;
-					boldStack.Add(charFormat.hfy);
+					charFormat.m_fontSize = (short)GetFontHalfPoints(3);
+					fontSizeStack.Add(charFormat.m_fontSize);
+					charFormat.m_bold = true;
+					boldStack.Add(charFormat.m_bold);
 					isChpDirty = true;
 					break;
 
@@ -748,10 +748,10 @@ namespace App.Rtf
 					writer.SyncParaFormat(paraFormat);
 					writer.SyncCharFormat(charFormat);
 					writer.ExternalEndParagraph();
-					charFormat.hgk = (short)GetFontHalfPoints(2);
-					fontSizeStack.Add(charFormat.hgk);
-					charFormat.hfy = true;
-					boldStack.Add(charFormat.hfy);
+					charFormat.m_fontSize = (short)GetFontHalfPoints(2);
+					fontSizeStack.Add(charFormat.m_fontSize);
+					charFormat.m_bold = true;
+					boldStack.Add(charFormat.m_bold);
 					isChpDirty = true;
 					break;
 
@@ -759,10 +759,10 @@ namespace App.Rtf
 					writer.SyncParaFormat(paraFormat);
 					writer.SyncCharFormat(charFormat);
 					writer.ExternalEndParagraph();
-					charFormat.hgk = (short)GetFontHalfPoints(1);
-					fontSizeStack.Add(charFormat.hgk);
-					charFormat.hfy = true;
-					boldStack.Add(charFormat.hfy);
+					charFormat.m_fontSize = (short)GetFontHalfPoints(1);
+					fontSizeStack.Add(charFormat.m_fontSize);
+					charFormat.m_bold = true;
+					boldStack.Add(charFormat.m_bold);
 					isChpDirty = true;
 					break;
 
@@ -770,10 +770,10 @@ namespace App.Rtf
 					writer.SyncParaFormat(paraFormat);
 					writer.SyncCharFormat(charFormat);
 					writer.ExternalEndParagraph();
-					charFormat.hgk = (short)GetFontHalfPoints(1);
-					fontSizeStack.Add(charFormat.hgk);
-					charFormat.hfy = true;
-					boldStack.Add(charFormat.hfy);
+					charFormat.m_fontSize = (short)GetFontHalfPoints(1);
+					fontSizeStack.Add(charFormat.m_fontSize);
+					charFormat.m_bold = true;
+					boldStack.Add(charFormat.m_bold);
 					isChpDirty = true;
 					break;
 
@@ -783,9 +783,9 @@ namespace App.Rtf
 					LogMessage(string.Concat(new object[]
 					{
 						"paragraph start1: before: ",
-						paraFormat.hho,
+						paraFormat.m_spaceBefore,
 						" after: ",
-						paraFormat.hhp
+						paraFormat.m_spaceAfter
 					}));
 					writer.SyncParaFormat(paraFormat);
 					writer.SyncCharFormat(charFormat);
@@ -805,23 +805,23 @@ namespace App.Rtf
 							else
 							{
 								string alignValue = paragraphAttribute.Value.ToLower(CultureInfo.InvariantCulture).Trim();
-								paraFormat.hhn = (byte)ParseAlignment(alignValue);
-								LogMessage("paragraph: paraFormat.jc: " + paraFormat.hhn);
+								paraFormat.m_alignment = (byte)ParseAlignment(alignValue);
+								LogMessage("paragraph: paraFormat.jc: " + paraFormat.m_alignment);
 							}
 						}
 					}
 					if (spaceBeforeStack.Count < 1)
 					{
-						paraFormat.hho = (int)defaultParagraphSpacing;
+						paraFormat.m_spaceBefore = (int)defaultParagraphSpacing;
 					}
 					if (spaceAfterStack.Count < 1)
 					{
-						paraFormat.hhp = (int)defaultParagraphSpacing;
+						paraFormat.m_spaceAfter = (int)defaultParagraphSpacing;
 					}
 					if (inPre)
 					{
-						paraFormat.hho = 0;
-						paraFormat.hhp = 0;
+						paraFormat.m_spaceBefore = 0;
+						paraFormat.m_spaceAfter = 0;
 					}
 					if (node.NextSibling != null && node.NextSibling.Name == "p")
 					{
@@ -846,17 +846,17 @@ namespace App.Rtf
 					LogMessage(string.Concat(new object[]
 					{
 						"paragraph start2: after: ",
-						paraFormat.hho,
+						paraFormat.m_spaceBefore,
 						" after: ",
-						paraFormat.hhp
+						paraFormat.m_spaceAfter
 					}));
 					break;
 				}
 				case 26:
-					paraFormat.hho = 0;
-					paraFormat.hhp = 0;
+					paraFormat.m_spaceBefore = 0;
+					paraFormat.m_spaceAfter = 0;
 					writer.ExternalEndParagraph();
-					paraFormat.hhn = 1;
+					paraFormat.m_alignment = 1;
 					isParDirty = true;
 					isChpDirty = true;
 					break;
@@ -910,7 +910,7 @@ namespace App.Rtf
 								else
 								{
 									string alignValue = imageAttribute.Value.ToLower(CultureInfo.InvariantCulture).Trim();
-									paraFormat.hhn = (byte)ParseAlignment(alignValue);
+									paraFormat.m_alignment = (byte)ParseAlignment(alignValue);
 									isParDirty = true;
 								}
 							}
@@ -941,12 +941,12 @@ namespace App.Rtf
 					break;
 				}
 				case 28:
-					charFormat.hgh = 1;
+					charFormat.m_vertAdjustment = 1;
 					isChpDirty = true;
 					break;
 
 				case 29:
-					charFormat.hgh = 2;
+					charFormat.m_vertAdjustment = 2;
 					isChpDirty = true;
 					break;
 
@@ -956,27 +956,27 @@ namespace App.Rtf
 					writer.SyncCharFormat(charFormat);
 					writer.ExternalEndParagraph();
 					FontEntry preFont = new FontEntry();
-					preFont.hft = "Courier New";
+					preFont.m_name = "Courier New";
 					int preFontIndex = 0;
 					writer.ExternalMergeFont(preFont, out preFontIndex);
-					charFormat.hgl = (short)preFontIndex;
-					fontIndexStack.Add((int)charFormat.hgl);
+					charFormat.m_fontTableIndex = (short)preFontIndex;
+					fontIndexStack.Add((int)charFormat.m_fontTableIndex);
 					if (fontSizeStack.Count > 1)
 					{
-						charFormat.hgk = (short)ConvertFontSize((2).ToString(CultureInfo.InvariantCulture), 2, charFormat);
-						fontSizeStack.Add(charFormat.hgk);
+						charFormat.m_fontSize = (short)ConvertFontSize((2).ToString(CultureInfo.InvariantCulture), 2, charFormat);
+						fontSizeStack.Add(charFormat.m_fontSize);
 					}
 					else
 					{
-						charFormat.hgk = (short)ConvertFontSize((2).ToString(CultureInfo.InvariantCulture), 2, charFormat);
-						fontSizeStack.Add(charFormat.hgk);
+						charFormat.m_fontSize = (short)ConvertFontSize((2).ToString(CultureInfo.InvariantCulture), 2, charFormat);
+						fontSizeStack.Add(charFormat.m_fontSize);
 					}
 					isChpDirty = true;
 					isParDirty = true;
 					break;
 				}
 				case 31:
-					charFormat.hgg = true;
+					charFormat.m_strikeout = true;
 					isChpDirty = true;
 					break;
 
@@ -985,7 +985,7 @@ namespace App.Rtf
 					inListItem = true;
 					SetParagraphSpacing(ref paraFormat, 0);
 					writer.ExternalEndParagraph();
-					int savedFontIndex = (int)charFormat.hgl;
+					int savedFontIndex = (int)charFormat.m_fontTableIndex;
 					int bulletType = -1;
 					int itemValue = -1;
 					foreach (XmlAttribute itemAttribute in node.Attributes)
@@ -1020,7 +1020,7 @@ namespace App.Rtf
 						{
 							char bulletChar;
 							int bulletFont = GetBulletFont(bulletType, out bulletChar);
-							charFormat.hgl = (short)bulletFont;
+							charFormat.m_fontTableIndex = (short)bulletFont;
 							writer.SyncCharFormat(charFormat);
 							((RichTextDocument)writer).ExternalInsertChar(bulletChar);
 							((RichTextDocument)writer).ExternalInsertChar('\t');
@@ -1094,13 +1094,13 @@ namespace App.Rtf
 						{
 							char bulletChar;
 							int bulletFont = GetBulletFont(bulletType, out bulletChar);
-							charFormat.hgl = (short)bulletFont;
+							charFormat.m_fontTableIndex = (short)bulletFont;
 							writer.SyncCharFormat(charFormat);
 							((RichTextDocument)writer).ExternalInsertChar(bulletChar);
 							((RichTextDocument)writer).ExternalInsertChar('\t');
 						}
 					}
-					charFormat.hgl = (short)savedFontIndex;
+					charFormat.m_fontTableIndex = (short)savedFontIndex;
 					isParDirty = true;
 					isChpDirty = true;
 					break;
@@ -1115,13 +1115,13 @@ namespace App.Rtf
 					}
 					unorderedListLevel++;
 					tabPosition = NextTabPosition(listTabWidth, tabPosition);
-					if (!paraFormat.hia.Contains((short)tabPosition))
+					if (!paraFormat.m_tabPositions.Contains((short)tabPosition))
 					{
-						paraFormat.hia.Add((short)tabPosition);
-						paraFormat.hib.Add((byte)0);
+						paraFormat.m_tabPositions.Add((short)tabPosition);
+						paraFormat.m_tabKinds.Add((byte)0);
 					}
 					indent = (int)ConvertToTwips(listTabWidth.ToString(CultureInfo.InvariantCulture) + "in", 3);
-					paraFormat.hhk = (orderedListLevel + unorderedListLevel) * indent;
+					paraFormat.m_leftIndent = (orderedListLevel + unorderedListLevel) * indent;
 					isChpDirty = true;
 					isParDirty = true;
 					break;
@@ -1199,13 +1199,13 @@ namespace App.Rtf
 					}
 					orderedItemCount = 0;
 					tabPosition = NextTabPosition(listTabWidth, tabPosition);
-					if (!paraFormat.hia.Contains((short)tabPosition))
+					if (!paraFormat.m_tabPositions.Contains((short)tabPosition))
 					{
-						paraFormat.hia.Add((short)tabPosition);
-						paraFormat.hib.Add((byte)0);
+						paraFormat.m_tabPositions.Add((short)tabPosition);
+						paraFormat.m_tabKinds.Add((byte)0);
 					}
 					indent = (int)ConvertToTwips(listTabWidth.ToString(CultureInfo.InvariantCulture) + "in", 3);
-					paraFormat.hhk = (unorderedListLevel + orderedListLevel) * indent;
+					paraFormat.m_leftIndent = (unorderedListLevel + orderedListLevel) * indent;
 					isChpDirty = true;
 					isParDirty = true;
 					break;
@@ -1506,18 +1506,18 @@ namespace App.Rtf
 				{
 					bold = false;
 				}
-				charFormat.hfy = bold;
+				charFormat.m_bold = bold;
 				return;
 			}
 			if (tagName == "i")
 			{
-				charFormat.hfz = false;
+				charFormat.m_italic = false;
 				return;
 			}
 			if (tagName == "center")
 			{
 				writer.ExternalEndParagraph();
-				paraFormat.hhn = 0;
+				paraFormat.m_alignment = 0;
 				writer.SyncParaFormat(paraFormat);
 				return;
 			}
@@ -1526,67 +1526,67 @@ namespace App.Rtf
 				LogMessage(string.Concat(new object[]
 				{
 					"paragraph end1: before: ",
-					paraFormat.hho,
+					paraFormat.m_spaceBefore,
 					" after: ",
-					paraFormat.hhp
+					paraFormat.m_spaceAfter
 				}));
 				if (fontSizeStack.Count > 1 && !inPre)
 				{
 					fontSizeStack.RemoveAt(fontSizeStack.Count - 1);
-					charFormat.hgk = (short)fontSizeStack[fontSizeStack.Count - 1];
+					charFormat.m_fontSize = (short)fontSizeStack[fontSizeStack.Count - 1];
 				}
 				if (textIndentStack.Count > 0)
 				{
 					textIndentStack.RemoveAt(textIndentStack.Count - 1);
 					if (textIndentStack.Count > 0)
 					{
-						paraFormat.hhm = (int)textIndentStack[textIndentStack.Count - 1];
+						paraFormat.m_firstLineIndent = (int)textIndentStack[textIndentStack.Count - 1];
 					}
 					else
 					{
-						paraFormat.hhm = 0;
+						paraFormat.m_firstLineIndent = 0;
 					}
 				}
-				paraFormat.hhn = 0;
+				paraFormat.m_alignment = 0;
 				writer.ExternalEndParagraph();
 				if (spaceBeforeStack.Count >= 1)
 				{
 					spaceBeforeStack.RemoveAt(spaceBeforeStack.Count - 1);
-					paraFormat.hho = 0;
+					paraFormat.m_spaceBefore = 0;
 				}
 				else
 				{
-					paraFormat.hho = (int)defaultParagraphSpacing;
+					paraFormat.m_spaceBefore = (int)defaultParagraphSpacing;
 				}
 				if (spaceAfterStack.Count >= 1)
 				{
 					spaceAfterStack.RemoveAt(spaceAfterStack.Count - 1);
-					paraFormat.hhp = 0;
+					paraFormat.m_spaceAfter = 0;
 				}
 				else
 				{
-					paraFormat.hhp = (int)defaultParagraphSpacing;
+					paraFormat.m_spaceAfter = (int)defaultParagraphSpacing;
 				}
-				paraFormat.hhs.hgw(0);
-				paraFormat.hhk = 0;
-				paraFormat.hhl = 0;
+				paraFormat.m_lineSpacing.hgw(0);
+				paraFormat.m_leftIndent = 0;
+				paraFormat.m_rightIndent = 0;
 				if (inPre)
 				{
-					paraFormat.hhp = 0;
-					paraFormat.hho = 0;
+					paraFormat.m_spaceAfter = 0;
+					paraFormat.m_spaceBefore = 0;
 				}
 				if (currentTable == null)
 				{
-					paraFormat.hhp = 0;
-					paraFormat.hho = 0;
+					paraFormat.m_spaceAfter = 0;
+					paraFormat.m_spaceBefore = 0;
 				}
 				writer.SyncParaFormat(paraFormat);
 				LogMessage(string.Concat(new object[]
 				{
 					"paragraph end2: before: ",
-					paraFormat.hho,
+					paraFormat.m_spaceBefore,
 					" after: ",
-					paraFormat.hhp
+					paraFormat.m_spaceAfter
 				}));
 				return;
 			}
@@ -1596,12 +1596,12 @@ namespace App.Rtf
 			}
 			if (tagName == "u")
 			{
-				charFormat.hgj = 0;
+				charFormat.m_underline = 0;
 				return;
 			}
 			if (tagName == "hr")
 			{
-				charFormat.hgj = 0;
+				charFormat.m_underline = 0;
 				return;
 			}
 			if (tagName == "h1" || tagName == "h2" || tagName == "h3" || tagName == "h4" || tagName == "h5" || tagName == "h6" || tagName == "h7")
@@ -1614,16 +1614,16 @@ namespace App.Rtf
 					{
 						bold = (bool)boldStack[boldStack.Count - 1];
 					}
-					charFormat.hfy = bold;
+					charFormat.m_bold = bold;
 				}
 				else
 				{
-					charFormat.hfy = false;
+					charFormat.m_bold = false;
 				}
 				if (fontSizeStack.Count > 1)
 				{
 					fontSizeStack.RemoveAt(fontSizeStack.Count - 1);
-					charFormat.hgk = (short)fontSizeStack[fontSizeStack.Count - 1];
+					charFormat.m_fontSize = (short)fontSizeStack[fontSizeStack.Count - 1];
 				}
 				writer.SyncCharFormat(charFormat);
 				if (node.NextSibling != null)
@@ -1649,18 +1649,18 @@ namespace App.Rtf
 					{
 						colorIndexStack.RemoveAt(colorIndexStack.Count - 1);
 						int colorIndex = (int)colorIndexStack[colorIndexStack.Count - 1];
-						charFormat.hgb = (short)colorIndex;
+						charFormat.m_color = (short)colorIndex;
 					}
-					if ((int)charFormat.hgl > 0)
+					if ((int)charFormat.m_fontTableIndex > 0)
 					{
 						fontIndexStack.RemoveAt(fontIndexStack.Count - 1);
 						int fontIndex = (int)fontIndexStack[fontIndexStack.Count - 1];
-						charFormat.hgl = (short)fontIndex;
+						charFormat.m_fontTableIndex = (short)fontIndex;
 					}
 					if (fontSizeStack.Count > 1)
 					{
 						fontSizeStack.RemoveAt(fontSizeStack.Count - 1);
-						charFormat.hgk = (short)fontSizeStack[fontSizeStack.Count - 1];
+						charFormat.m_fontSize = (short)fontSizeStack[fontSizeStack.Count - 1];
 					}
 					if (fontStyleIndentStack.Count > 1)
 					{
@@ -1677,14 +1677,14 @@ namespace App.Rtf
 						fontSizeStack.RemoveAt(fontSizeStack.Count - 1);
 						if (fontSizeStack.Count >= 1)
 						{
-							charFormat.hgk = (short)fontSizeStack[fontSizeStack.Count - 1];
+							charFormat.m_fontSize = (short)fontSizeStack[fontSizeStack.Count - 1];
 							return;
 						}
 						return;
 					}
 					else
 					{
-						charFormat.hgk = (short)GetFontHalfPoints(2);
+						charFormat.m_fontSize = (short)GetFontHalfPoints(2);
 						return;
 					}
 				}
@@ -1692,7 +1692,7 @@ namespace App.Rtf
 				{
 					if (tagName == "small")
 					{
-						charFormat.hgk = (short)GetFontHalfPoints(3);
+						charFormat.m_fontSize = (short)GetFontHalfPoints(3);
 						return;
 					}
 					if (tagName == "body")
@@ -1701,9 +1701,9 @@ namespace App.Rtf
 					}
 					if (tagName == "img")
 					{
-						if (paraFormat.hhn != 0)
+						if (paraFormat.m_alignment != 0)
 						{
-							paraFormat.hhn = (byte)ParseAlignment("left");
+							paraFormat.m_alignment = (byte)ParseAlignment("left");
 							writer.SyncParaFormat(paraFormat);
 							return;
 						}
@@ -1715,22 +1715,22 @@ namespace App.Rtf
 						{
 							inPre = false;
 							writer.ExternalEndParagraph();
-							paraFormat.hhp = (int)defaultParagraphSpacing;
-							paraFormat.hho = (int)defaultParagraphSpacing;
+							paraFormat.m_spaceAfter = (int)defaultParagraphSpacing;
+							paraFormat.m_spaceBefore = (int)defaultParagraphSpacing;
 							writer.SyncParaFormat(paraFormat);
-							if ((int)charFormat.hgl > 0)
+							if ((int)charFormat.m_fontTableIndex > 0)
 							{
 								fontIndexStack.RemoveAt(fontIndexStack.Count - 1);
 								if (fontIndexStack.Count > 0)
 								{
 									int fontIndex = (int)fontIndexStack[fontIndexStack.Count - 1];
-									charFormat.hgl = (short)fontIndex;
+									charFormat.m_fontTableIndex = (short)fontIndex;
 								}
 							}
 							if (fontSizeStack.Count > 1)
 							{
 								fontSizeStack.RemoveAt(fontSizeStack.Count - 1);
-								charFormat.hgk = (short)fontSizeStack[fontSizeStack.Count - 1];
+								charFormat.m_fontSize = (short)fontSizeStack[fontSizeStack.Count - 1];
 							}
 							writer.SyncCharFormat(charFormat);
 							return;
@@ -1745,32 +1745,32 @@ namespace App.Rtf
 								{
 									bold = (bool)boldStack[boldStack.Count - 1];
 								}
-								charFormat.hfy = bold;
+								charFormat.m_bold = bold;
 								return;
 							}
-							charFormat.hfy = false;
+							charFormat.m_bold = false;
 							return;
 						}
 						else
 						{
 							if (tagName == "em")
 							{
-								charFormat.hfz = false;
+								charFormat.m_italic = false;
 								return;
 							}
 							if (tagName == "sub")
 							{
-								charFormat.hgh = 0;
+								charFormat.m_vertAdjustment = 0;
 								return;
 							}
 							if (tagName == "sup")
 							{
-								charFormat.hgh = 0;
+								charFormat.m_vertAdjustment = 0;
 								return;
 							}
 							if (tagName == "strike")
 							{
-								charFormat.hgg = false;
+								charFormat.m_strikeout = false;
 								return;
 							}
 							if (tagName == "li")
@@ -1789,13 +1789,13 @@ namespace App.Rtf
 								if (unorderedListLevel + orderedListLevel > 0)
 								{
 									indent = (int)ConvertToTwips(listTabWidth.ToString(CultureInfo.InvariantCulture) + "in", 3);
-									paraFormat.hhk = (unorderedListLevel + orderedListLevel) * indent;
+									paraFormat.m_leftIndent = (unorderedListLevel + orderedListLevel) * indent;
 								}
 								if (unorderedListLevel + orderedListLevel <= 0)
 								{
 									SetParagraphSpacing(ref paraFormat, -1);
 									writer.ExternalEndParagraph();
-									paraFormat.hhk = (unorderedListLevel + orderedListLevel) * indent;
+									paraFormat.m_leftIndent = (unorderedListLevel + orderedListLevel) * indent;
 									writer.SyncParaFormat(paraFormat);
 									tabPosition = (int)listTabWidth;
 									return;
@@ -1827,12 +1827,12 @@ namespace App.Rtf
 								if (unorderedListLevel + orderedListLevel > 0)
 								{
 									indent = (int)ConvertToTwips(listTabWidth.ToString(CultureInfo.InvariantCulture) + "in", 3);
-									paraFormat.hhk = (unorderedListLevel + orderedListLevel) * indent;
+									paraFormat.m_leftIndent = (unorderedListLevel + orderedListLevel) * indent;
 								}
 								if (unorderedListLevel + orderedListLevel <= 0)
 								{
 									SetParagraphSpacing(ref paraFormat, -1);
-									paraFormat.hhk = (unorderedListLevel + orderedListLevel) * indent;
+									paraFormat.m_leftIndent = (unorderedListLevel + orderedListLevel) * indent;
 									writer.ExternalEndParagraph();
 									tabPosition = (int)listTabWidth;
 									return;
@@ -1876,11 +1876,11 @@ namespace App.Rtf
 										if (fontSizeStack.Count > 1)
 										{
 											fontSizeStack.RemoveAt(fontSizeStack.Count - 1);
-											charFormat.hgk = (short)fontSizeStack[fontSizeStack.Count - 1];
+											charFormat.m_fontSize = (short)fontSizeStack[fontSizeStack.Count - 1];
 											writer.SyncCharFormat(charFormat);
 											return;
 										}
-										charFormat.hgk = 24;
+										charFormat.m_fontSize = 24;
 										writer.SyncCharFormat(charFormat);
 										return;
 									}
@@ -1894,7 +1894,7 @@ namespace App.Rtf
 									if (unorderedListLevel + orderedListLevel > 0 && !inListItem)
 									{
 										indent = (int)ConvertToTwips(".25in".ToString(), 3);
-										paraFormat.hhk -= indent;
+										paraFormat.m_leftIndent -= indent;
 									}
 									if (node.PreviousSibling != null && node.PreviousSibling.Name == "li" && inListItem)
 									{
@@ -1958,18 +1958,18 @@ namespace App.Rtf
 							switch (property)
 							{
 							case CssProperty.TextAlign:
-								paraFormat.hhn = (byte)ParseAlignment(propertyValue);
+								paraFormat.m_alignment = (byte)ParseAlignment(propertyValue);
 								isParDirty = true;
 								break;
 
 							case CssProperty.LineHeight:
 							{
 								int lineHeight = ConvertLineHeight(propertyValue, BASE_FONT_SIZE, charFormat);
-								paraFormat.hhs.hgs = lineHeight;
-								paraFormat.hho = lineHeight / 2;
-								spaceBeforeStack.Add(paraFormat.hho);
-								paraFormat.hhp = lineHeight / 2;
-								spaceAfterStack.Add(paraFormat.hhp);
+								paraFormat.m_lineSpacing.m_iSpacing = lineHeight;
+								paraFormat.m_spaceBefore = lineHeight / 2;
+								spaceBeforeStack.Add(paraFormat.m_spaceBefore);
+								paraFormat.m_spaceAfter = lineHeight / 2;
+								spaceAfterStack.Add(paraFormat.m_spaceAfter);
 								isParDirty = true;
 								break;
 							}
@@ -1978,8 +1978,8 @@ namespace App.Rtf
 								int textIndent = (int)ConvertToTwips(propertyValue, BASE_FONT_SIZE);
 								if (fontStyleIndentStack.Count < 1)
 								{
-									paraFormat.hhm = textIndent;
-									textIndentStack.Add(paraFormat.hhm);
+									paraFormat.m_firstLineIndent = textIndent;
+									textIndentStack.Add(paraFormat.m_firstLineIndent);
 									isParDirty = true;
 								}
 								break;
@@ -2000,12 +2000,12 @@ namespace App.Rtf
 								{
 									fontEntry = new FontEntry();
 								}
-								fontEntry.hft = fontName;
+								fontEntry.m_name = fontName;
 								int fontIndex = 0;
-								if (fontTable.Contains(fontEntry.hft))
+								if (fontTable.Contains(fontEntry.m_name))
 								{
-									fontIndex = (int)fontTable[fontEntry.hft];
-									charFormat.hgl = (short)fontIndex;
+									fontIndex = (int)fontTable[fontEntry.m_name];
+									charFormat.m_fontTableIndex = (short)fontIndex;
 									fontIndexStack.Add(fontIndex);
 									isChpDirty = true;
 								}
@@ -2013,8 +2013,8 @@ namespace App.Rtf
 								{
 									fontIndex = 0;
 									writer.ExternalMergeFont(fontEntry, out fontIndex);
-									fontTable[fontEntry.hft] = fontIndex;
-									charFormat.hgl = (short)fontIndex;
+									fontTable[fontEntry.m_name] = fontIndex;
+									charFormat.m_fontTableIndex = (short)fontIndex;
 									fontIndexStack.Add(fontIndex);
 									isChpDirty = true;
 								}
@@ -2025,8 +2025,8 @@ namespace App.Rtf
 								float fontSize = ConvertToTwips(propertyValue, BASE_FONT_SIZE);
 								fontSize *= 0.75f;
 								fontSize /= 7.5f;
-								charFormat.hgk = (short)fontSize;
-								fontSizeStack.Add(charFormat.hgk);
+								charFormat.m_fontSize = (short)fontSize;
+								fontSizeStack.Add(charFormat.m_fontSize);
 								isChpDirty = true;
 								break;
 							}
@@ -2121,21 +2121,21 @@ namespace App.Rtf
 			{
 				currentCell.Attributes2.Width.Value = width;
 				currentCell.Attributes2.Width.Type = UnitType.Inches;
-				if (borderWidth.kxo > 0f)
+				if (borderWidth.Top > 0f)
 				{
-					currentCell.Margins.kxo = borderWidth.kxo;
+					currentCell.Margins.Top = borderWidth.Top;
 				}
-				if (borderWidth.kxp > 0f)
+				if (borderWidth.Left > 0f)
 				{
-					currentCell.Margins.kxp = borderWidth.kxp;
+					currentCell.Margins.Left = borderWidth.Left;
 				}
-				if (borderWidth.kxq > 0f)
+				if (borderWidth.Bottom > 0f)
 				{
-					currentCell.Margins.kxq = borderWidth.kxq;
+					currentCell.Margins.Bottom = borderWidth.Bottom;
 				}
-				if (borderWidth.kxr > 0f)
+				if (borderWidth.Right > 0f)
 				{
-					currentCell.Margins.kxr = borderWidth.kxr;
+					currentCell.Margins.Right = borderWidth.Right;
 				}
 				if (border.TopColor != Color.Empty)
 				{
@@ -2182,21 +2182,21 @@ namespace App.Rtf
 				currentTable.TableWidth.Type = UnitType.Inches;
 				currentTable.kvd.kzq.Value = height;
 				currentTable.kvd.kzq.Type = UnitType.Inches;
-				if (borderWidth.kxo > 0f)
+				if (borderWidth.Top > 0f)
 				{
-					currentTable.LayoutSettingsProperty.kxo = borderWidth.kxo;
+					currentTable.LayoutSettingsProperty.Top = borderWidth.Top;
 				}
-				if (borderWidth.kxp > 0f)
+				if (borderWidth.Left > 0f)
 				{
-					currentTable.LayoutSettingsProperty.kxp = borderWidth.kxp;
+					currentTable.LayoutSettingsProperty.Left = borderWidth.Left;
 				}
-				if (borderWidth.kxq > 0f)
+				if (borderWidth.Bottom > 0f)
 				{
-					currentTable.LayoutSettingsProperty.kxq = borderWidth.kxq;
+					currentTable.LayoutSettingsProperty.Bottom = borderWidth.Bottom;
 				}
-				if (borderWidth.kxr > 0f)
+				if (borderWidth.Right > 0f)
 				{
-					currentTable.LayoutSettingsProperty.kxr = borderWidth.kxr;
+					currentTable.LayoutSettingsProperty.Right = borderWidth.Right;
 				}
 				if (border.TopColor != Color.Empty)
 				{
@@ -2274,10 +2274,10 @@ namespace App.Rtf
 						}
 						else
 						{
-							borderWidth.kxo = width / 1440f;
-							borderWidth.kxr = width / 1440f;
-							borderWidth.kxq = width / 1440f;
-							borderWidth.kxp = width / 1440f;
+							borderWidth.Top = width / 1440f;
+							borderWidth.Right = width / 1440f;
+							borderWidth.Bottom = width / 1440f;
+							borderWidth.Left = width / 1440f;
 						}
 						break;
 
@@ -2289,8 +2289,8 @@ namespace App.Rtf
 						}
 						else
 						{
-							borderWidth.kxr = width;
-							borderWidth.kxp = width;
+							borderWidth.Right = width;
+							borderWidth.Left = width;
 						}
 						break;
 
@@ -2301,7 +2301,7 @@ namespace App.Rtf
 						}
 						else
 						{
-							borderWidth.kxq = width;
+							borderWidth.Bottom = width;
 						}
 						break;
 
@@ -2312,7 +2312,7 @@ namespace App.Rtf
 						}
 						else
 						{
-							borderWidth.kxp = width;
+							borderWidth.Left = width;
 						}
 						break;
 					}
@@ -2326,7 +2326,7 @@ namespace App.Rtf
 					border.TopStyle = borderLineStyle;
 					return;
 				}
-				borderWidth.kxo = width / 1440f;
+				borderWidth.Top = width / 1440f;
 				return;
 			}
 			else if (eBorder == CssProperty.BorderRightWidth)
@@ -2337,7 +2337,7 @@ namespace App.Rtf
 					border.RightStyle = borderLineStyle;
 					return;
 				}
-				borderWidth.kxr = width / 1440f;
+				borderWidth.Right = width / 1440f;
 				return;
 			}
 			else if (eBorder == CssProperty.BorderBottomWidth)
@@ -2347,7 +2347,7 @@ namespace App.Rtf
 					border.BottomStyle = borderLineStyle;
 					return;
 				}
-				borderWidth.kxq = width / 1440f;
+				borderWidth.Bottom = width / 1440f;
 				return;
 			}
 			else if (eBorder == CssProperty.BorderLeftWidth)
@@ -2357,7 +2357,7 @@ namespace App.Rtf
 					border.LeftStyle = borderLineStyle;
 					return;
 				}
-				borderWidth.kxp = width / 1440f;
+				borderWidth.Left = width / 1440f;
 				return;
 			}
 			else
@@ -2412,15 +2412,15 @@ namespace App.Rtf
 			int margin = (int)ConvertToTwips(attVal, 3);
 			if (eMargins == CssProperty.MarginTop)
 			{
-				paraFormat.hho = margin;
-				spaceBeforeStack.Add(paraFormat.hho);
+				paraFormat.m_spaceBefore = margin;
+				spaceBeforeStack.Add(paraFormat.m_spaceBefore);
 				isParDirty = true;
 				return;
 			}
 			if (eMargins == CssProperty.MarginBottom)
 			{
-				paraFormat.hhp = margin;
-				spaceAfterStack.Add(paraFormat.hhp);
+				paraFormat.m_spaceAfter = margin;
+				spaceAfterStack.Add(paraFormat.m_spaceAfter);
 				isParDirty = true;
 				return;
 			}
@@ -2436,16 +2436,16 @@ namespace App.Rtf
 				}
 				else
 				{
-					paraFormat.hhk = margin;
-					leftIndentStack.Add(paraFormat.hhk);
+					paraFormat.m_leftIndent = margin;
+					leftIndentStack.Add(paraFormat.m_leftIndent);
 					isParDirty = true;
 				}
 				return;
 			}
 			if (eMargins == CssProperty.MarginRight)
 			{
-				paraFormat.hhl = margin;
-				rightIndentStack.Add(paraFormat.hhl);
+				paraFormat.m_rightIndent = margin;
+				rightIndentStack.Add(paraFormat.m_rightIndent);
 				isParDirty = true;
 				return;
 			}
@@ -2458,31 +2458,31 @@ namespace App.Rtf
 					switch (i + 1)
 					{
 					case 1:
-						paraFormat.hho = margin;
-						spaceBeforeStack.Add(paraFormat.hho);
-						paraFormat.hhl = margin;
-						rightIndentStack.Add(paraFormat.hhl);
-						paraFormat.hhp = margin;
-						spaceAfterStack.Add(paraFormat.hhp);
-						paraFormat.hhk = margin;
-						leftIndentStack.Add(paraFormat.hhk);
+						paraFormat.m_spaceBefore = margin;
+						spaceBeforeStack.Add(paraFormat.m_spaceBefore);
+						paraFormat.m_rightIndent = margin;
+						rightIndentStack.Add(paraFormat.m_rightIndent);
+						paraFormat.m_spaceAfter = margin;
+						spaceAfterStack.Add(paraFormat.m_spaceAfter);
+						paraFormat.m_leftIndent = margin;
+						leftIndentStack.Add(paraFormat.m_leftIndent);
 						break;
 
 					case 2:
-						paraFormat.hhl = margin;
-						rightIndentStack.Add(paraFormat.hhl);
-						paraFormat.hhk = margin;
-						leftIndentStack.Add(paraFormat.hhk);
+						paraFormat.m_rightIndent = margin;
+						rightIndentStack.Add(paraFormat.m_rightIndent);
+						paraFormat.m_leftIndent = margin;
+						leftIndentStack.Add(paraFormat.m_leftIndent);
 						break;
 
 					case 3:
-						paraFormat.hhp = margin;
-						spaceAfterStack.Add(paraFormat.hhp);
+						paraFormat.m_spaceAfter = margin;
+						spaceAfterStack.Add(paraFormat.m_spaceAfter);
 						break;
 
 					case 4:
-						paraFormat.hhk = margin;
-						leftIndentStack.Add(paraFormat.hhk);
+						paraFormat.m_leftIndent = margin;
+						leftIndentStack.Add(paraFormat.m_leftIndent);
 						break;
 					}
 				}
@@ -2587,14 +2587,14 @@ namespace App.Rtf
 			if (colorTable.ContainsKey(color))
 			{
 				colorIndex = (int)colorTable[color];
-				charFormat.hgb = (short)colorIndex;
+				charFormat.m_color = (short)colorIndex;
 			}
 			else if (color != Color.Empty)
 			{
 				colorIndex = 0;
 				writer.ExternalMergeColor(color, out colorIndex);
 				colorTable[color] = colorIndex;
-				charFormat.hgb = (short)colorIndex;
+				charFormat.m_color = (short)colorIndex;
 				colorIndexStack.Add(colorIndex);
 			}
 			isChpDirty = true;
@@ -3037,12 +3037,12 @@ namespace App.Rtf
 		{
 			if (value == 0)
 			{
-				paraFormat.hho = 0;
-				paraFormat.hhp = 0;
+				paraFormat.m_spaceBefore = 0;
+				paraFormat.m_spaceAfter = 0;
 				return;
 			}
-			paraFormat.hho = (int)defaultParagraphSpacing;
-			paraFormat.hhp = (int)defaultParagraphSpacing;
+			paraFormat.m_spaceBefore = (int)defaultParagraphSpacing;
+			paraFormat.m_spaceAfter = (int)defaultParagraphSpacing;
 		}
 
 		private int GetBulletFont(int currentIndex, out char outChar)
@@ -3057,40 +3057,40 @@ namespace App.Rtf
 					{
 						if (currentIndex > 2)
 						{
-							fontEntry.hft = "Wingdings";
+							fontEntry.m_name = "Wingdings";
 							outChar = '§';
 						}
 						else
 						{
-							fontEntry.hft = "Symbol";
+							fontEntry.m_name = "Symbol";
 							outChar = '·';
 						}
 					}
 					else
 					{
-						fontEntry.hft = "Wingdings";
+						fontEntry.m_name = "Wingdings";
 						outChar = '§';
 					}
 				}
 				else
 				{
-					fontEntry.hft = "Courier New";
+					fontEntry.m_name = "Courier New";
 					outChar = 'o';
 				}
 			}
 			else
 			{
-				fontEntry.hft = "Symbol";
+				fontEntry.m_name = "Symbol";
 				outChar = '·';
 			}
-			if (fontTable.Contains(fontEntry.hft))
+			if (fontTable.Contains(fontEntry.m_name))
 			{
-				fontIndex = (int)fontTable[fontEntry.hft];
+				fontIndex = (int)fontTable[fontEntry.m_name];
 			}
 			else
 			{
 				writer.ExternalMergeFont(fontEntry, out fontIndex);
-				fontTable[fontEntry.hft] = fontIndex;
+				fontTable[fontEntry.m_name] = fontIndex;
 			}
 			return fontIndex;
 		}
@@ -3265,22 +3265,22 @@ namespace App.Rtf
 				borderSize = int.Parse(borderWidthString, CultureInfo.InvariantCulture);
 				borderWidthString += "px";
 				float thickness = ConvertToTwips(borderWidthString, 3) / 1440f;
-				margins.het(thickness);
+				margins.SetAll(thickness);
 			}
 			catch (ArgumentNullException)
 			{
 				borderSize = 1;
-				margins.het(0.1f);
+				margins.SetAll(0.1f);
 			}
 			catch (FormatException)
 			{
 				borderSize = 1;
-				margins.het(0.1f);
+				margins.SetAll(0.1f);
 			}
 			catch (OverflowException)
 			{
 				borderSize = 1;
-				margins.het(0.1f);
+				margins.SetAll(0.1f);
 			}
 			BorderLineStyle borderLineStyle = BorderLineStyle.Solid;
 			switch (borderSize)
@@ -3724,23 +3724,23 @@ namespace App.Rtf
 					switch (attribute)
 					{
 					case CssProperty.BorderTop:
-						borderWidth.kxo = width;
+						borderWidth.Top = width;
 						break;
 
 					case CssProperty.BorderRight:
-						borderWidth.kxr = width;
+						borderWidth.Right = width;
 						break;
 
 					case CssProperty.BorderBottom:
-						borderWidth.kxq = width;
+						borderWidth.Bottom = width;
 						break;
 
 					case CssProperty.BorderLeft:
-						borderWidth.kxp = width;
+						borderWidth.Left = width;
 						break;
 
 					case CssProperty.Border:
-						borderWidth.het(width);
+						borderWidth.SetAll(width);
 						break;
 					}
 				}

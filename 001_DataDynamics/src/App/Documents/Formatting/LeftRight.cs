@@ -300,7 +300,7 @@ namespace App.Documents.Formatting
 
             int nDestCount = destTabPos == null ? 0 : destTabPos.Count;
             // hia and hib are read as parallel lists of equal length; only hia's count is checked.
-            int nPappTabCount = pBase.hia==null ? 0 : pBase.hia.Count;
+            int nPappTabCount = pBase.m_tabPositions==null ? 0 : pBase.m_tabPositions.Count;
 
             for (n = 0; n < nPappTabCount; n++)
             {
@@ -308,9 +308,9 @@ namespace App.Documents.Formatting
                 for (tempInt = 0; tempInt < nDestCount; tempInt++)
                 {
                     if (((short)destTabPos[tempInt] ==
-                        (short)pBase.hia[n]) &&
+                        (short)pBase.m_tabPositions[n]) &&
                         ((byte)destTabDesc[tempInt] ==
-                        (byte)pBase.hib[n]))
+                        (byte)pBase.m_tabKinds[n]))
                     {
                         bExistsFlag = true;
                         break;
@@ -320,7 +320,7 @@ namespace App.Documents.Formatting
                 if (bExistsFlag == true)
                     continue;
 
-                buf[nSrcTab] = (short)pBase.hia[n];
+                buf[nSrcTab] = (short)pBase.m_tabPositions[n];
                 // Every deletion gets a second short that is always 0.
                 dbuf[nSrcTab] = 0;
                 ++nSrcTab;
@@ -334,9 +334,9 @@ namespace App.Documents.Formatting
                 for (tempInt = 0; tempInt < nPappTabCount; tempInt++)
                 {
                     if (((short)destTabPos[n] ==
-                        (short)pBase.hia[tempInt]) &&
+                        (short)pBase.m_tabPositions[tempInt]) &&
                         ((byte)destTabDesc[n] ==
-                        (byte)pBase.hib[tempInt]))
+                        (byte)pBase.m_tabKinds[tempInt]))
                     {
                         bExistsFlag = true;
                         break;
@@ -591,50 +591,50 @@ namespace App.Documents.Formatting
                 switch (sprm)
                 {
                     case 2048:
-                        targetObject.hge = (buffer[pos + 2] == 1) ? true : false;
+                        targetObject.m_deleted = (buffer[pos + 2] == 1) ? true : false;
                         break;
                     case 2101: // FBold
-                        targetObject.hfy = (buffer[pos + 2] == 1) ? true : false;
+                        targetObject.m_bold = (buffer[pos + 2] == 1) ? true : false;
                         break;
                     case 2102: // FItalic
-                        targetObject.hfz = (buffer[pos + 2] == 1) ? true : false;
+                        targetObject.m_italic = (buffer[pos + 2] == 1) ? true : false;
                         break;
                     case 2103: // FStrike
-                        targetObject.hgg = (buffer[pos + 2] == 1) ? true : false;
+                        targetObject.m_strikeout = (buffer[pos + 2] == 1) ? true : false;
                         break;
                     case 2108:
-                        targetObject.hgd = (buffer[pos + 2] == 1) ? true: false;
+                        targetObject.m_hidden = (buffer[pos + 2] == 1) ? true: false;
                         break;
                     case 2133:
-                        targetObject.hgm = buffer[pos + 2];
+                        targetObject.m_pictureRun = buffer[pos + 2];
                         break;
                     case 2176:
-                        targetObject.hgf = (buffer[pos + 2] == 1) ? true : false;
+                        targetObject.m_protected = (buffer[pos + 2] == 1) ? true : false;
                         break;
                     case 2177:
-                        targetObject.hga = (buffer[pos + 2] == 1) ? true : false;
+                        targetObject.m_allCaps = (buffer[pos + 2] == 1) ? true : false;
                         break;
 
                     case 10814:
-                        targetObject.hgj = buffer[pos + 2];
+                        targetObject.m_underline = buffer[pos + 2];
                         break;
                     case 10824:
-                        targetObject.hgh = buffer[pos + 2];
+                        targetObject.m_vertAdjustment = buffer[pos + 2];
                         break;
                     case 18498:
-                        targetObject.hgb = ReadInt16(pos + 2);
+                        targetObject.m_color = ReadInt16(pos + 2);
                         break;
                     case 18499:
-                        targetObject.hgk = ReadInt16(pos + 2);
+                        targetObject.m_fontSize = ReadInt16(pos + 2);
                         break;
                     case 18501:
-                        targetObject.hgi = ReadInt16(pos + 2);
+                        targetObject.m_verticalOffset = ReadInt16(pos + 2);
                         break;
                     case 18956:
-                        targetObject.hgc = ReadInt16(pos + 2);
+                        targetObject.m_highlightIndex = ReadInt16(pos + 2);
                         break;
                     case 19023:
-                        targetObject.hgl = ReadInt16(pos + 2);
+                        targetObject.m_fontTableIndex = ReadInt16(pos + 2);
                         break;
                 }
 
@@ -671,45 +671,45 @@ namespace App.Documents.Formatting
                             // bits are the value.
                             int fontType = ReadInt32(pos + 2);
                             short fontCode = (short)((fontType >> 16) & 0xffff);
-                            targetObject.hhs.hgt = ((fontType & 0x00000001) != 0) ? true : false;
-                            targetObject.hhs.hgs = fontCode;
+                            targetObject.m_lineSpacing.m_type = ((fontType & 0x00000001) != 0) ? true : false;
+                            targetObject.m_lineSpacing.m_iSpacing = fontCode;
                             } break;
 
                     // 2 byte
                     case 33807:
-                        targetObject.hhk = ReadInt16(pos + 2);
+                        targetObject.m_leftIndent = ReadInt16(pos + 2);
                         break;
                     case 33806:
-                        targetObject.hhl = ReadInt16(pos + 2);
+                        targetObject.m_rightIndent = ReadInt16(pos + 2);
                         break;
                     case 33809:
-                        targetObject.hhm = ReadInt16(pos + 2);
+                        targetObject.m_firstLineIndent = ReadInt16(pos + 2);
                         break;
                     case 42003:
-                        targetObject.hho = ReadInt16(pos + 2);
+                        targetObject.m_spaceBefore = ReadInt16(pos + 2);
                         break;
                     case 42004:
-                        targetObject.hhp = ReadInt16(pos + 2);
+                        targetObject.m_spaceAfter = ReadInt16(pos + 2);
                         break;
                     case 33859:
-                        targetObject.hhr = ReadInt16(pos + 2);
+                        targetObject.m_language = ReadInt16(pos + 2);
                         break;
 
                     // 1 byte
                     case 9219:
-                        targetObject.hhn = buffer[pos + 2];
+                        targetObject.m_alignment = buffer[pos + 2];
                         break;
                     case 9268:
-                        targetObject.hhw = (buffer[pos + 2] == 0) ? false : true;
+                        targetObject.m_keepTogether = (buffer[pos + 2] == 0) ? false : true;
                         break;
                     case 9269:
-                        targetObject.hhx = (buffer[pos + 2] == 0) ? false : true;
+                        targetObject.m_keepWithNext = (buffer[pos + 2] == 0) ? false : true;
                         break;
                     case 9281:
-                        targetObject.hhy = (buffer[pos + 2] == 0) ? false : true;
+                        targetObject.m_rtl = (buffer[pos + 2] == 0) ? false : true;
                         break;
                     case 9344:
-                        targetObject.hhv = (buffer[pos + 2] == 0) ? false : true;
+                        targetObject.m_widowControl = (buffer[pos + 2] == 0) ? false : true;
                         break;
 
                     // sprmPChgTabs
@@ -991,7 +991,7 @@ namespace App.Documents.Formatting
         /// </summary>
         public void SetLineSpacing(LineSpacing ls)
         {
-            int32 fontCode = (ls.hgt ? 1 : 0) + (ls.hgs << 16);
+            int32 fontCode = (ls.m_type ? 1 : 0) + (ls.m_iSpacing << 16);
             SetIntSprm(25618, fontCode);
         }
 
@@ -1297,18 +1297,18 @@ namespace App.Documents.Formatting
 
             if (cDel != 0)
             {
-                if (pap.hia != null)
+                if (pap.m_tabPositions != null)
                 {
-                    for (i = 0; i < pap.hia.Count; i++)
+                    for (i = 0; i < pap.m_tabPositions.Count; i++)
                     {
                         for (int n = 0; n < cDel; n++)
                         {
-                            if (pDel[n] == (short16)pap.hia[i])
+                            if (pDel[n] == (short16)pap.m_tabPositions[i])
                             {
                                 // hia and hib are parallel, so both lose the same index to keep
                                 // positions and types paired.
-                                pap.hia.RemoveAt(i);
-                                pap.hib.RemoveAt(i);
+                                pap.m_tabPositions.RemoveAt(i);
+                                pap.m_tabKinds.RemoveAt(i);
                             }
                         } // end_of_for
                     } // end_of_for
@@ -1321,16 +1321,16 @@ namespace App.Documents.Formatting
             {
                 // Either list may still be null here even when the other exists, so each is
                 // created on its own.
-                if (pap.hia == null)
-                    pap.hia = new System.Collections.ArrayList();
+                if (pap.m_tabPositions == null)
+                    pap.m_tabPositions = new System.Collections.ArrayList();
 
-                if (pap.hib == null)
-                    pap.hib = new System.Collections.ArrayList();
+                if (pap.m_tabKinds == null)
+                    pap.m_tabKinds = new System.Collections.ArrayList();
 
                 for (i = 0; i < cAdd; i++)
                 {
-                    pap.hia.Add(pAdd[i]);
-                    pap.hib.Add(pAdd2[i]);
+                    pap.m_tabPositions.Add(pAdd[i]);
+                    pap.m_tabKinds.Add(pAdd2[i]);
                 }
             } // end_of_if
 

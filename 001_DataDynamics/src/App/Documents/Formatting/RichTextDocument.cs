@@ -78,12 +78,12 @@ namespace App.Documents.Formatting
 		private void InternalInitDocStructs()
 		{
 			this.m_Sect = new DocumentProperties();
-			this.m_Sect.hif = 12240;
-			this.m_Sect.hig = 15840;
-			this.m_Sect.hih = 1800;
-			this.m_Sect.hij = 1800;
-			this.m_Sect.hii = 1440;
-			this.m_Sect.hik = 1440;
+			this.m_Sect.m_pageWidth = 12240;
+			this.m_Sect.m_pageHeight = 15840;
+			this.m_Sect.m_marginLeft = 1800;
+			this.m_Sect.m_marginRight = 1800;
+			this.m_Sect.m_marginTop = 1440;
+			this.m_Sect.m_marginBottom = 1440;
 			// Section measurements are in twips, 1440 per inch.
 			this.m_Sect.hio = 720; // converted from 0.5 inch to 720twips
 			this.m_Sect.hip = false;
@@ -104,7 +104,7 @@ namespace App.Documents.Formatting
 			this.m_Styles.AddDefaultStyle();
 
 			this.m_CharFmt = new CharFormat();
-			this.m_Styles[0].ParagraphProps.hhz.hgq(this.m_CharFmt);
+			this.m_Styles[0].ParagraphProps.CharProps.CopyFrom(this.m_CharFmt);
 
 			this.m_arGenericFontEntry = new ArrayList();
 			this.m_arColors = new ArrayList();
@@ -209,7 +209,7 @@ namespace App.Documents.Formatting
 				{
 					return this.textCache;
 				}
-				if (this.m_bufDoc.kxs == 0)
+				if (this.m_bufDoc.m_cpNumChars == 0)
 				{
 					return "";
 				}
@@ -257,46 +257,46 @@ namespace App.Documents.Formatting
 		public void SyncCharFormat(CharFormat charFormat)
 		{
 			// No need to sync
-			if (charFormat.hgr(this.m_CharFmt) == 0)
+			if (charFormat.CompareTo(this.m_CharFmt) == 0)
 				return;
 
 			this.m_FmtChar.ClearData();
-			if (charFormat.hgc != this.m_CharFmt.hgc)
-				this.m_FmtChar.SetCharHighlight(charFormat.hgc);
-			if (charFormat.hfy != this.m_CharFmt.hfy)
-				this.m_FmtChar.SetCharBold(charFormat.hfy);
-			if (charFormat.hga != this.m_CharFmt.hga)
-				this.m_FmtChar.SetCharRevisionMarkFlag(charFormat.hga);
-			if (charFormat.hgd != this.m_CharFmt.hgd)
-				this.m_FmtChar.SetCharHiddenFlag(charFormat.hgd);
-			if (charFormat.hfz != this.m_CharFmt.hfz)
-				this.m_FmtChar.SetCharItalic(charFormat.hfz);
-			if (charFormat.hgf != this.m_CharFmt.hgf)
-				this.m_FmtChar.SetCharEmbossFlag(charFormat.hgf);
-			if (charFormat.hge != this.m_CharFmt.hge)
-				this.m_FmtChar.SetCharDoubleStrike(charFormat.hge);
-			if (charFormat.hgg != this.m_CharFmt.hgg)
-				this.m_FmtChar.SetCharStrike(charFormat.hgg);
-			if (charFormat.hgk != this.m_CharFmt.hgk)
-				this.m_FmtChar.SetCharFontSize(charFormat.hgk);
-			if (charFormat.hgm != this.m_CharFmt.hgm)
-				this.m_FmtChar.SetCharSpecialFlag(charFormat.hgm != 0);
-			if (charFormat.hgl != this.m_CharFmt.hgl)
-				this.m_FmtChar.SetCharFontIndex(charFormat.hgl);
-			if (charFormat.hgh != this.m_CharFmt.hgh)
-				this.m_FmtChar.SetCharSpacingCode((byte)charFormat.hgh);
-			if (charFormat.hgb != this.m_CharFmt.hgb)
-				this.m_FmtChar.SetCharColor(charFormat.hgb);
-			if (charFormat.hgj != this.m_CharFmt.hgj)
-				this.m_FmtChar.SetCharUnderline((byte)charFormat.hgj);
-			if (charFormat.hgi != this.m_CharFmt.hgi)
-				this.m_FmtChar.SetCharVerticalPosition((short)charFormat.hgi);
+			if (charFormat.m_highlightIndex != this.m_CharFmt.m_highlightIndex)
+				this.m_FmtChar.SetCharHighlight(charFormat.m_highlightIndex);
+			if (charFormat.m_bold != this.m_CharFmt.m_bold)
+				this.m_FmtChar.SetCharBold(charFormat.m_bold);
+			if (charFormat.m_allCaps != this.m_CharFmt.m_allCaps)
+				this.m_FmtChar.SetCharRevisionMarkFlag(charFormat.m_allCaps);
+			if (charFormat.m_hidden != this.m_CharFmt.m_hidden)
+				this.m_FmtChar.SetCharHiddenFlag(charFormat.m_hidden);
+			if (charFormat.m_italic != this.m_CharFmt.m_italic)
+				this.m_FmtChar.SetCharItalic(charFormat.m_italic);
+			if (charFormat.m_protected != this.m_CharFmt.m_protected)
+				this.m_FmtChar.SetCharEmbossFlag(charFormat.m_protected);
+			if (charFormat.m_deleted != this.m_CharFmt.m_deleted)
+				this.m_FmtChar.SetCharDoubleStrike(charFormat.m_deleted);
+			if (charFormat.m_strikeout != this.m_CharFmt.m_strikeout)
+				this.m_FmtChar.SetCharStrike(charFormat.m_strikeout);
+			if (charFormat.m_fontSize != this.m_CharFmt.m_fontSize)
+				this.m_FmtChar.SetCharFontSize(charFormat.m_fontSize);
+			if (charFormat.m_pictureRun != this.m_CharFmt.m_pictureRun)
+				this.m_FmtChar.SetCharSpecialFlag(charFormat.m_pictureRun != 0);
+			if (charFormat.m_fontTableIndex != this.m_CharFmt.m_fontTableIndex)
+				this.m_FmtChar.SetCharFontIndex(charFormat.m_fontTableIndex);
+			if (charFormat.m_vertAdjustment != this.m_CharFmt.m_vertAdjustment)
+				this.m_FmtChar.SetCharSpacingCode((byte)charFormat.m_vertAdjustment);
+			if (charFormat.m_color != this.m_CharFmt.m_color)
+				this.m_FmtChar.SetCharColor(charFormat.m_color);
+			if (charFormat.m_underline != this.m_CharFmt.m_underline)
+				this.m_FmtChar.SetCharUnderline((byte)charFormat.m_underline);
+			if (charFormat.m_verticalOffset != this.m_CharFmt.m_verticalOffset)
+				this.m_FmtChar.SetCharVerticalPosition((short)charFormat.m_verticalOffset);
 
 			// The pending flag is set only when at least one property differs, and only then does
 			// the current format take the new values.
 			this.m_bFmtModified = this.m_FmtChar.DataLength != 0;
 			if (this.m_bFmtModified)
-				charFormat.hgq(this.m_CharFmt);
+				charFormat.CopyFrom(this.m_CharFmt);
 		}
 
 		// ***********************************************************************
@@ -305,76 +305,76 @@ namespace App.Documents.Formatting
 			ParaFormat curFmtPara;
 			Style2 mPara;
 			FormattingRunList.FormattingRun curParaInfo = this.m_bufFmtPara.FindRun(this.m_iPos);
-			curParaInfo.StyleIndex = paragraphFormat.hhi;
+			curParaInfo.StyleIndex = paragraphFormat.m_styleIndex;
 			mPara = this.m_Styles[curParaInfo.StyleIndex];
 			curFmtPara = mPara.ParagraphProps;
 			ModifierList FmtPara = new ModifierList();
 			bool bModified = false;
 
-			if (paragraphFormat.hhk != curFmtPara.hhk)
+			if (paragraphFormat.m_leftIndent != curFmtPara.m_leftIndent)
 			{
-				FmtPara.SetParaRightIndent((short)paragraphFormat.hhk);
+				FmtPara.SetParaRightIndent((short)paragraphFormat.m_leftIndent);
 				bModified = true;
 			}
-			if (paragraphFormat.hhl != curFmtPara.hhl)
+			if (paragraphFormat.m_rightIndent != curFmtPara.m_rightIndent)
 			{
-				FmtPara.SetParaLeftIndent((short)paragraphFormat.hhl);
+				FmtPara.SetParaLeftIndent((short)paragraphFormat.m_rightIndent);
 				bModified = true;
 			}
-			if (paragraphFormat.hhm != curFmtPara.hhm)
+			if (paragraphFormat.m_firstLineIndent != curFmtPara.m_firstLineIndent)
 			{
-				FmtPara.SetParaFirstLine((short)paragraphFormat.hhm);
-				bModified = true;
-			}
-
-			if (paragraphFormat.hhp != curFmtPara.hhp)
-			{
-				FmtPara.SetParaSpaceAfter((ushort)paragraphFormat.hhp);
-				bModified = true;
-			}
-			if (paragraphFormat.hho != curFmtPara.hho)
-			{
-				FmtPara.SetParaSpaceBefore((ushort)paragraphFormat.hho);
+				FmtPara.SetParaFirstLine((short)paragraphFormat.m_firstLineIndent);
 				bModified = true;
 			}
 
-			if (paragraphFormat.hhn != curFmtPara.hhn)
+			if (paragraphFormat.m_spaceAfter != curFmtPara.m_spaceAfter)
 			{
-				FmtPara.SetParaJustification(paragraphFormat.hhn);
+				FmtPara.SetParaSpaceAfter((ushort)paragraphFormat.m_spaceAfter);
 				bModified = true;
 			}
-			if (paragraphFormat.hhv != curFmtPara.hhv)
+			if (paragraphFormat.m_spaceBefore != curFmtPara.m_spaceBefore)
+			{
+				FmtPara.SetParaSpaceBefore((ushort)paragraphFormat.m_spaceBefore);
+				bModified = true;
+			}
+
+			if (paragraphFormat.m_alignment != curFmtPara.m_alignment)
+			{
+				FmtPara.SetParaJustification(paragraphFormat.m_alignment);
+				bModified = true;
+			}
+			if (paragraphFormat.m_widowControl != curFmtPara.m_widowControl)
 			{
 				// The stored widow-control and keep-lines flags are inverted relative to the
 				// paragraph format.
-				FmtPara.SetParaWidowControl(!paragraphFormat.hhv);
+				FmtPara.SetParaWidowControl(!paragraphFormat.m_widowControl);
 				bModified = true;
 			}
-			if (paragraphFormat.hhw != curFmtPara.hhw)
+			if (paragraphFormat.m_keepTogether != curFmtPara.m_keepTogether)
 			{
-				FmtPara.SetParaKeepLines(!paragraphFormat.hhw);
+				FmtPara.SetParaKeepLines(!paragraphFormat.m_keepTogether);
 				bModified = true;
 			}
-			if (paragraphFormat.hhx != curFmtPara.hhx)
+			if (paragraphFormat.m_keepWithNext != curFmtPara.m_keepWithNext)
 			{
-				FmtPara.SetParaKeepNext(paragraphFormat.hhx);
-				bModified = true;
-			}
-
-			if (paragraphFormat.hhs != curFmtPara.hhs)
-			{
-				FmtPara.SetLineSpacing(paragraphFormat.hhs);
+				FmtPara.SetParaKeepNext(paragraphFormat.m_keepWithNext);
 				bModified = true;
 			}
 
-			if (paragraphFormat.hhy != curFmtPara.hhy)
+			if (paragraphFormat.m_lineSpacing != curFmtPara.m_lineSpacing)
 			{
-				FmtPara.SetParaRightToLeft(paragraphFormat.hhy);
+				FmtPara.SetLineSpacing(paragraphFormat.m_lineSpacing);
 				bModified = true;
 			}
-			if (paragraphFormat.hhr != curFmtPara.hhr)
+
+			if (paragraphFormat.m_rtl != curFmtPara.m_rtl)
 			{
-				FmtPara.SetParaLanguage((short)paragraphFormat.hhr);
+				FmtPara.SetParaRightToLeft(paragraphFormat.m_rtl);
+				bModified = true;
+			}
+			if (paragraphFormat.m_language != curFmtPara.m_language)
+			{
+				FmtPara.SetParaLanguage((short)paragraphFormat.m_language);
 				bModified = true;
 			}
 
@@ -386,19 +386,19 @@ namespace App.Documents.Formatting
 			bool bTabModified = false;
 			// Tab stops count as changed when exactly one side has none, the counts differ, or any
 			// entry differs after casting to byte.
-			if (paragraphFormat.hib != null || curFmtPara.hib != null)
+			if (paragraphFormat.m_tabKinds != null || curFmtPara.m_tabKinds != null)
 			{
-				if (paragraphFormat.hib == null ||
-					curFmtPara.hib == null ||
-					paragraphFormat.hib.Count != curFmtPara.hib.Count)
+				if (paragraphFormat.m_tabKinds == null ||
+					curFmtPara.m_tabKinds == null ||
+					paragraphFormat.m_tabKinds.Count != curFmtPara.m_tabKinds.Count)
 				{
 					bTabModified = true;
 				}
 				else
 				{
-					for (int i = 0; i < paragraphFormat.hib.Count; i++)
+					for (int i = 0; i < paragraphFormat.m_tabKinds.Count; i++)
 					{
-						if ((byte)curFmtPara.hib[i] != (byte)paragraphFormat.hib[i])
+						if ((byte)curFmtPara.m_tabKinds[i] != (byte)paragraphFormat.m_tabKinds[i])
 						{
 							bTabModified = true;
 							break;
@@ -411,8 +411,8 @@ namespace App.Documents.Formatting
 			{
 				this.m_bufFmtPara.EmitTabChanges(curFmtPara,
 					this.m_iPos,
-					paragraphFormat.hia,
-					paragraphFormat.hib);
+					paragraphFormat.m_tabPositions,
+					paragraphFormat.m_tabKinds);
 			}
 		}
 
@@ -424,38 +424,38 @@ namespace App.Documents.Formatting
 			FormattingRunList.FormattingRun pFP = this.m_bufFmtPara.FindRun(pos);
 			// Modifiers are written as differences from the paragraph style's character format, so
 			// a run holds only what differs from its paragraph.
-			CharFormat c = this.m_Styles[pFP.StyleIndex].ParagraphProps.hhz; // Character should follow para
+			CharFormat c = this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps; // Character should follow para
 
-			if (this.m_CharFmt.hgc != c.hgc)
-				mods.SetCharHighlight(this.m_CharFmt.hgc);
-			if (this.m_CharFmt.hfy != c.hfy)
-				mods.SetCharBold(this.m_CharFmt.hfy);
-			if (this.m_CharFmt.hga != c.hga)
-				mods.SetCharRevisionMarkFlag(this.m_CharFmt.hga);
-			if (this.m_CharFmt.hgd != c.hgd)
-				mods.SetCharHiddenFlag(this.m_CharFmt.hgd);
-			if (this.m_CharFmt.hfz != c.hfz)
-				mods.SetCharItalic(this.m_CharFmt.hfz);
-			if (this.m_CharFmt.hgf != c.hgf)
-				mods.SetCharEmbossFlag(this.m_CharFmt.hgf);
-			if (this.m_CharFmt.hge != c.hge)
-				mods.SetCharDoubleStrike(this.m_CharFmt.hge);
-			if (this.m_CharFmt.hgg != c.hgg)
-				mods.SetCharStrike(this.m_CharFmt.hgg);
-			if (this.m_CharFmt.hgk != c.hgk)
-				mods.SetCharFontSize(this.m_CharFmt.hgk);
-			if (this.m_CharFmt.hgm != c.hgm)
-				mods.SetCharSpecialFlag(this.m_CharFmt.hgm != 0);
-			if (this.m_CharFmt.hgl != c.hgl)
-				mods.SetCharFontIndex(this.m_CharFmt.hgl);
-			if (this.m_CharFmt.hgh != c.hgh)
-				mods.SetCharSpacingCode((byte)this.m_CharFmt.hgh);
-			if (this.m_CharFmt.hgb != c.hgb)
-				mods.SetCharColor(this.m_CharFmt.hgb);
-			if (this.m_CharFmt.hgj != c.hgj)
-				mods.SetCharUnderline((byte)this.m_CharFmt.hgj);
-			if (this.m_CharFmt.hgi != c.hgi)
-				mods.SetCharVerticalPosition((short)this.m_CharFmt.hgi);
+			if (this.m_CharFmt.m_highlightIndex != c.m_highlightIndex)
+				mods.SetCharHighlight(this.m_CharFmt.m_highlightIndex);
+			if (this.m_CharFmt.m_bold != c.m_bold)
+				mods.SetCharBold(this.m_CharFmt.m_bold);
+			if (this.m_CharFmt.m_allCaps != c.m_allCaps)
+				mods.SetCharRevisionMarkFlag(this.m_CharFmt.m_allCaps);
+			if (this.m_CharFmt.m_hidden != c.m_hidden)
+				mods.SetCharHiddenFlag(this.m_CharFmt.m_hidden);
+			if (this.m_CharFmt.m_italic != c.m_italic)
+				mods.SetCharItalic(this.m_CharFmt.m_italic);
+			if (this.m_CharFmt.m_protected != c.m_protected)
+				mods.SetCharEmbossFlag(this.m_CharFmt.m_protected);
+			if (this.m_CharFmt.m_deleted != c.m_deleted)
+				mods.SetCharDoubleStrike(this.m_CharFmt.m_deleted);
+			if (this.m_CharFmt.m_strikeout != c.m_strikeout)
+				mods.SetCharStrike(this.m_CharFmt.m_strikeout);
+			if (this.m_CharFmt.m_fontSize != c.m_fontSize)
+				mods.SetCharFontSize(this.m_CharFmt.m_fontSize);
+			if (this.m_CharFmt.m_pictureRun != c.m_pictureRun)
+				mods.SetCharSpecialFlag(this.m_CharFmt.m_pictureRun != 0);
+			if (this.m_CharFmt.m_fontTableIndex != c.m_fontTableIndex)
+				mods.SetCharFontIndex(this.m_CharFmt.m_fontTableIndex);
+			if (this.m_CharFmt.m_vertAdjustment != c.m_vertAdjustment)
+				mods.SetCharSpacingCode((byte)this.m_CharFmt.m_vertAdjustment);
+			if (this.m_CharFmt.m_color != c.m_color)
+				mods.SetCharColor(this.m_CharFmt.m_color);
+			if (this.m_CharFmt.m_underline != c.m_underline)
+				mods.SetCharUnderline((byte)this.m_CharFmt.m_underline);
+			if (this.m_CharFmt.m_verticalOffset != c.m_verticalOffset)
+				mods.SetCharVerticalPosition((short)this.m_CharFmt.m_verticalOffset);
 		}
 
 		// ***********************************************************************
@@ -465,11 +465,11 @@ namespace App.Documents.Formatting
 		{
 			get
 			{
-				if (this.m_bufDoc.kxs == 0)
+				if (this.m_bufDoc.m_cpNumChars == 0)
 				{
 					return "";
 				}
-				return this.m_bufDoc.hfj(0, (int)this.m_bufDoc.kxs);
+				return this.m_bufDoc.getText(0, (int)this.m_bufDoc.m_cpNumChars);
 			}
 			set
 			{
@@ -482,15 +482,15 @@ namespace App.Documents.Formatting
 				// Append Char Format of Style 0
 				int iCharFormatIndex;
 				FontEntry _FontEntry = new FontEntry();
-				_FontEntry.hft = "Arial";
-				_FontEntry.hfx = 0;	// Font Character set
-				_FontEntry.hfv = 0;
-				_FontEntry.hfu = 0;	// Font family
-				_FontEntry.hfw = 0;
+				_FontEntry.m_name = "Arial";
+				_FontEntry.m_charset = 0;	// Font Character set
+				_FontEntry.m_family = 0;
+				_FontEntry.m_number = 0;	// Font family
+				_FontEntry.m_pitch = 0;
 				this.ExternalMergeFont(_FontEntry, out iCharFormatIndex);
 
 				this.SyncParaFormat(this.m_Styles[0].ParagraphProps);
-				this.SyncCharFormat(this.m_Styles[0].ParagraphProps.hhz);
+				this.SyncCharFormat(this.m_Styles[0].ParagraphProps.CharProps);
 
 				// Either "\r" or "\n" ends a paragraph; an "\n" directly following a consumed "\r"
 				// is dropped, so "\r\n" produces one break, not two.
@@ -532,7 +532,7 @@ namespace App.Documents.Formatting
 		{
 			m_bLayoutDirty = true;
 
-			this.m_bufDoc.hfk(pos, ch);
+			this.m_bufDoc.Insert(pos, ch);
 			this.m_bufFmtPara.ShiftRunsAfter(pos, 1);
 			this.m_PictCache.ShiftPositions(pos, 1);
 
@@ -549,7 +549,7 @@ namespace App.Documents.Formatting
 			{
 				// The character has already been inserted, so pos equal to the new length minus
 				// one means it was appended at the end.
-				if (pos == this.m_bufDoc.kxs - 1)
+				if (pos == this.m_bufDoc.m_cpNumChars - 1)
 				{
 					// inserting at end
 					if (this.m_FmtChar.DataLength != 0)
@@ -590,7 +590,7 @@ namespace App.Documents.Formatting
 			m_bLayoutDirty = true;
 
 			int i;
-			long ptrLimit = this.m_bufDoc.kxs;
+			long ptrLimit = this.m_bufDoc.m_cpNumChars;
 
 			// Deletion stops at the end of the text, and len is trimmed to the count actually
 			// removed so that the format, picture and field lists shift by the same amount.
@@ -598,7 +598,7 @@ namespace App.Documents.Formatting
 			{
 				if (pos + i >= ptrLimit)
 					break;
-				this.m_bufDoc.hfp(pos);
+				this.m_bufDoc.RemoveAt(pos);
 			}
 			len = i;
 
@@ -638,7 +638,7 @@ namespace App.Documents.Formatting
 			int len = s.Length;
 			m_bLayoutDirty = true;
 
-			this.m_bufDoc.hfm(InsertPos, s);
+			this.m_bufDoc.Insert(InsertPos, s);
 			this.m_bufFmtPara.ShiftRunsAfter(InsertPos, len);
 			this.m_PictCache.ShiftPositions(InsertPos, len);
 
@@ -666,7 +666,7 @@ namespace App.Documents.Formatting
 		{
 			m_bLayoutDirty = true;
 
-			this.m_bufDoc.hfk(this.m_iPos, '\r');
+			this.m_bufDoc.Insert(this.m_iPos, '\r');
 			this.m_bufFmtPara.ShiftRunsAfter(this.m_iPos, 1);
 			this.m_PictCache.ShiftPositions(this.m_iPos, 1);
 
@@ -756,7 +756,7 @@ namespace App.Documents.Formatting
 			destIndex = idx;
 			// 'consolidate' the CP, BP index
 			if (idx == 0)
-				this.m_Styles[0].ParagraphProps.hhz.hgq(this.m_CharFmt);
+				this.m_Styles[0].ParagraphProps.CharProps.CopyFrom(this.m_CharFmt);
 		}
 
 		// ***********************************************************************
@@ -799,25 +799,25 @@ namespace App.Documents.Formatting
 		// ***********************************************************************
 		public void SetLeftMargin(int val)
 		{
-			this.m_Sect.hih = val;
+			this.m_Sect.m_marginLeft = val;
 		}
 
 		// ***********************************************************************
 		public void SetRightMargin(int val)
 		{
-			this.m_Sect.hij = val;
+			this.m_Sect.m_marginRight = val;
 		}
 
 		// ***********************************************************************
 		public void SetPaperWidth(int val)
 		{
-			this.m_Sect.hif = val;
+			this.m_Sect.m_pageWidth = val;
 		}
 
 		// ***********************************************************************
 		public void SetPaperHeight(int val)
 		{
-			this.m_Sect.hig = val;
+			this.m_Sect.m_pageHeight = val;
 		}
 
 		// ***********************************************************************
@@ -825,7 +825,7 @@ namespace App.Documents.Formatting
 		{
 			// A picture occupies one placeholder character of value 0, flagged as special in the
 			// character runs, with the image stored in the picture cache at the same position.
-			this.m_bufDoc.hfk(this.m_iPos, (char)0);
+			this.m_bufDoc.Insert(this.m_iPos, (char)0);
 			this.m_bufFmtChar.ShiftForInsert(this.m_iPos, 1);
 			this.m_bufFmtPara.ShiftRunsAfter(this.m_iPos, 1);
 			this.m_PictCache.ShiftPositions(this.m_iPos, 1);
@@ -861,25 +861,25 @@ namespace App.Documents.Formatting
 		// ***********************************************************************
 		public int GetLength()
 		{
-			return (int)this.m_bufDoc.kxs;
+			return (int)this.m_bufDoc.m_cpNumChars;
 		}
 
 		// ***********************************************************************
 		public string GetText(int start, int len)
 		{
-			if (start > this.m_bufDoc.kxs)
+			if (start > this.m_bufDoc.m_cpNumChars)
 			{
 				return string.Empty;
 			}
-			if (start + len > this.m_bufDoc.kxs)
+			if (start + len > this.m_bufDoc.m_cpNumChars)
 			{
-				len = (int)(this.m_bufDoc.kxs - start);
+				len = (int)(this.m_bufDoc.m_cpNumChars - start);
 			}
 			if (len == 0)
 			{
 				return string.Empty;
 			}
-			return this.m_bufDoc.hfj(start, len);
+			return this.m_bufDoc.getText(start, len);
 		}
 
 		// ***********************************************************************
@@ -946,7 +946,7 @@ namespace App.Documents.Formatting
 			if (pTRun == null)
 			{
 				result.Runs[0] = new RunFormat();
-				result.Runs[0].CharFormat = this.m_Styles[pFP.StyleIndex].ParagraphProps.hhz;
+				result.Runs[0].CharFormat = this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps;
 				result.Runs[0].Flags = 0;
 				result.Starts[0] = cpInsertPos;
 				result.Lengths[0] = cpLen;
@@ -963,7 +963,7 @@ namespace App.Documents.Formatting
 				if (pTRun2.Modifiers == null)
 				{
 					result.Runs[i].Flags = 0;
-					result.Runs[i].CharFormat = this.m_Styles[pFP.StyleIndex].ParagraphProps.hhz;
+					result.Runs[i].CharFormat = this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps;
 				}
 				else
 				{
@@ -971,7 +971,7 @@ namespace App.Documents.Formatting
 
 					CharFormat charFormat = new CharFormat();
 					result.Runs[i].CharFormat = charFormat;
-					this.m_Styles[pFP.StyleIndex].ParagraphProps.hhz.hgq(charFormat);
+					this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps.CopyFrom(charFormat);
 					pTRun2.Modifiers.ApplyToCharacter(charFormat);
 				}
 
@@ -998,7 +998,7 @@ namespace App.Documents.Formatting
 					if (pTRun2.Modifiers == null)
 					{
 						result.Runs[i].Flags = 0;
-						result.Runs[i].CharFormat = this.m_Styles[pFP.StyleIndex].ParagraphProps.hhz;
+						result.Runs[i].CharFormat = this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps;
 					}
 					else
 					{
@@ -1006,7 +1006,7 @@ namespace App.Documents.Formatting
 
 						CharFormat charFormat = new CharFormat();
 						result.Runs[i].CharFormat = charFormat;
-						this.m_Styles[pFP.StyleIndex].ParagraphProps.hhz.hgq(charFormat);
+						this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps.CopyFrom(charFormat);
 						pTRun2.Modifiers.ApplyToCharacter(charFormat);
 					}
 
@@ -1034,7 +1034,7 @@ namespace App.Documents.Formatting
 		// ***********************************************************************
 		public string GetAllText()
 		{
-			return this.m_bufDoc.hfj(0, (int)this.m_bufDoc.kxs);
+			return this.m_bufDoc.getText(0, (int)this.m_bufDoc.m_cpNumChars);
 		}
 
 		// Layout Management ***************************************************
@@ -1364,14 +1364,14 @@ namespace App.Documents.Formatting
 				return;
 
 			this.m_arrFields = new ArrayList();
-			long lTextLen = this.m_bufDoc.kxs;
+			long lTextLen = this.m_bufDoc.m_cpNumChars;
 
 			// Scans for "[!" markers and records each up to the next ']' as a merge field; the
 			// loop stops one short of the end because a start marker needs two characters. A "[!"
 			// with no closing ']' before the end of the text is skipped, not recorded.
 			for (int i = 0; i < (lTextLen - 1); i++)
 			{
-				int fs = this.m_bufDoc.hfg('[', i);
+				int fs = this.m_bufDoc.IndexOf('[', i);
 				if (fs == -1) // no more fields left in doc
 				{
 					return;
@@ -1379,14 +1379,14 @@ namespace App.Documents.Formatting
 				// Jumps the scan straight to the found '[', so the loop increment resumes the
 				// search one character later and a lone '[' is passed over.
 				i = fs;
-				if ((this.m_bufDoc.hff(i) == '[') && (this.m_bufDoc.hff(i + 1) == '!'))
+				if ((this.m_bufDoc.getTextAtPos(i) == '[') && (this.m_bufDoc.getTextAtPos(i + 1) == '!'))
 				{
 					// we found a field start marker
 					// now we need to look for its end, and capture it in between
 					int j;
 					for (j = (i + 2); j < lTextLen; j++)
 					{
-						if (this.m_bufDoc.hff(j) == ']')
+						if (this.m_bufDoc.getTextAtPos(j) == ']')
 							break;
 					}
 					if (j != lTextLen)
@@ -1395,7 +1395,7 @@ namespace App.Documents.Formatting
 						rtlf.Owner = this;
 						// The name excludes the "[!" prefix and the closing ']'. Example:
 						// "[!Name]" at 10 gives name "Name", Start 10, Length 7.
-						rtlf.FieldName = this.m_bufDoc.hfj(i + 2, j - i - 2);
+						rtlf.FieldName = this.m_bufDoc.getText(i + 2, j - i - 2);
 						rtlf.Start = i;
 						rtlf.Length = (j - i) + 1;
 						m_arrFields.Add(rtlf);
@@ -1517,7 +1517,7 @@ namespace App.Documents.Formatting
 					}
 					// Overwrites in place, so the buffer length must already equal the new length;
 					// this is why the insert or delete comes first.
-					this.m_bufDoc.hfo(pos, replaceString);
+					this.m_bufDoc.Overwrite(pos, replaceString);
 					curField.Length = newlength;
 					curField.Dirty = true;
 					curField.ValueLength = newlength;
@@ -1545,7 +1545,7 @@ namespace App.Documents.Formatting
 			cnt = characterSet.Length;
 			for (i = 0; i < cnt; i++)
 			{
-				int pos = this.m_bufDoc.hfg(characterSet[i], start);
+				int pos = this.m_bufDoc.IndexOf(characterSet[i], start);
 				if (first == -1)
 					first = pos;
 				else if (pos != -1 && pos < first)
@@ -1558,13 +1558,13 @@ namespace App.Documents.Formatting
 		// ***********************************************************************
 		public int FindString(string str, int start)
 		{
-			return this.m_bufDoc.hfi(str, start);
+			return this.m_bufDoc.IndexOf(str, start);
 		}
 
 		// ***********************************************************************
 		public int FindStringWith(string str, int start, FindOptions2 findOptions)
 		{
-			return this.m_bufDoc.hfh(str, start, findOptions);
+			return this.m_bufDoc.Find(str, start, findOptions);
 		}
 
 		// ***********************************************************************
@@ -1602,7 +1602,7 @@ namespace App.Documents.Formatting
 				for (int i = 0; i < iFontCount; i++)
 				{
 					FontEntry curFontEntry = (FontEntry)this.m_arGenericFontEntry[i];
-					if (curFontEntry.hfx == charSet && curFontEntry.hft == fontName)
+					if (curFontEntry.m_charset == charSet && curFontEntry.m_name == fontName)
 					{
 						return i;
 					}
@@ -1616,13 +1616,13 @@ namespace App.Documents.Formatting
 		{
 			textRun = this.m_bufFmtChar.FindRunAt(cp);
 			FormattingRunList.FormattingRun pFP = this.m_bufFmtPara.FindRun(cp);
-			CharFormat mspFp = this.m_Styles[pFP.StyleIndex].ParagraphProps.hhz;
+			CharFormat mspFp = this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps;
 
 			if ((textRun == null) || (cp < textRun.RangeStart))
 			{
 				//Char fmt has not been available
 				charFormat = new CharFormat();
-				mspFp.hgq(charFormat);
+				mspFp.CopyFrom(charFormat);
 			}
 			else
 			{
@@ -1639,7 +1639,7 @@ namespace App.Documents.Formatting
 
 			//Char fmt has not been available, use default one
 			paraFormat = new ParaFormat();
-			mspFP.hid(paraFormat);
+			mspFP.CopyFrom(paraFormat);
 
 			if ((textRun != null) && (textRun.Modifiers != null) && (cp >= textRun.RangeStart))
 				textRun.Modifiers.ApplyToParagraph(paraFormat);
@@ -1654,24 +1654,24 @@ namespace App.Documents.Formatting
 			this.InternalGetTextRunFmt(cp, len, out textRun, out charFormat);
 
 			// A font index outside the font table gives null instead of a font.
-			if (charFormat.hgl < 0 || charFormat.hgl >= this.m_arGenericFontEntry.Count)
+			if (charFormat.m_fontTableIndex < 0 || charFormat.m_fontTableIndex >= this.m_arGenericFontEntry.Count)
 				return null;
 
-			FontEntry lgEntry = this.m_arGenericFontEntry[charFormat.hgl] as FontEntry;
+			FontEntry lgEntry = this.m_arGenericFontEntry[charFormat.m_fontTableIndex] as FontEntry;
 
 			FontStyle fs = FontStyle.Regular;
 
-			if (charFormat.hfy)
+			if (charFormat.m_bold)
 				fs |= FontStyle.Bold;
-			if (charFormat.hfz)
+			if (charFormat.m_italic)
 				fs |= FontStyle.Italic;
-			if (charFormat.hgj != 0)
+			if (charFormat.m_underline != 0)
 				fs |= FontStyle.Underline;
-			if (charFormat.hgg)
+			if (charFormat.m_strikeout)
 				fs |= FontStyle.Strikeout;
 
 			// Font sizes are stored in half-points, so 24 gives a 12-point font.
-			return new Font(lgEntry.hft, charFormat.hgk / 2.0f, fs);
+			return new Font(lgEntry.m_name, charFormat.m_fontSize / 2.0f, fs);
 		}
 
 		// ***********************************************************************
@@ -1685,10 +1685,10 @@ namespace App.Documents.Formatting
 			if (iGenFontIndex == -1)
 			{
 				FontEntry fontEntry = new FontEntry();
-				fontEntry.hfx = font.GdiCharSet;
-				fontEntry.hfv = 0;
-				fontEntry.hft = font.Name;
-				fontEntry.hfw = 0;
+				fontEntry.m_charset = font.GdiCharSet;
+				fontEntry.m_family = 0;
+				fontEntry.m_name = font.Name;
+				fontEntry.m_pitch = 0;
 				this.ExternalMergeFont(fontEntry, out iGenFontIndex);
 			}
 
@@ -1719,11 +1719,11 @@ namespace App.Documents.Formatting
 			{
 				case IndentType.Left:
 					// Indents are stored in twips, 1440 per inch, so 720 returns 0.5.
-					return ltmqp.hhk / 1440.0f;
+					return ltmqp.m_leftIndent / 1440.0f;
 				case IndentType.Right:
-					return ltmqp.hhl / 1440.0f;
+					return ltmqp.m_rightIndent / 1440.0f;
 				case IndentType.FirstLine:
-					return ltmqp.hhm / 1440.0f;
+					return ltmqp.m_firstLineIndent / 1440.0f;
 			}
 			return 0.0f;
 		}
@@ -1772,7 +1772,7 @@ namespace App.Documents.Formatting
 			CharFormat ltmqp;
 			InternalGetTextRunFmt(cp, len, out ltmp, out ltmqp);
 
-			short sIndex = ltmqp.hgb;
+			short sIndex = ltmqp.m_color;
 			if (sIndex >= 0 && sIndex < m_arColors.Count)
 			{
 				return m_arColors[sIndex];
@@ -1832,7 +1832,7 @@ namespace App.Documents.Formatting
 			CharFormat ltmqp;
 			InternalGetTextRunFmt(cp, len, out ltmp, out ltmqp);
 
-			return ltmqp.hgi / 72.0f;
+			return ltmqp.m_verticalOffset / 72.0f;
 		}
 
 		// ***********************************************************************
@@ -1856,7 +1856,7 @@ namespace App.Documents.Formatting
 			CharFormat ltmqp;
 			InternalGetTextRunFmt(cp, len, out ltmp, out ltmqp);
 
-			return ltmqp.hgf;
+			return ltmqp.m_protected;
 		}
 
 		// ***********************************************************************
@@ -1866,7 +1866,7 @@ namespace App.Documents.Formatting
 			CharFormat ltmqp;
 			InternalGetTextRunFmt(cp, len, out ltmp, out ltmqp);
 
-			short sIndex = ltmqp.hgc;
+			short sIndex = ltmqp.m_highlightIndex;
 			if (sIndex >= 0 && sIndex < m_arColors.Count)
 			{
 				return m_arColors[sIndex];
@@ -1906,8 +1906,8 @@ namespace App.Documents.Formatting
 			ModifierEntry charFmtSpan;
 			CharFormat charFmt;
 			this.InternalGetTextRunFmt(cp, len, out charFmtSpan, out charFmt);
-			FontEntry fontEntry = (FontEntry)this.m_arGenericFontEntry[charFmt.hgl];
-			return fontEntry.hft;
+			FontEntry fontEntry = (FontEntry)this.m_arGenericFontEntry[charFmt.m_fontTableIndex];
+			return fontEntry.m_name;
 		}
 
 		// ***********************************************************************
@@ -1915,13 +1915,13 @@ namespace App.Documents.Formatting
 		{
 			ModifierEntry pTRun = this.m_bufFmtChar.FindRunAt(cp);
 			FormattingRunList.FormattingRun pFP = this.m_bufFmtPara.FindRun(cp);
-			CharFormat mspFp = this.m_Styles[pFP.StyleIndex].ParagraphProps.hhz;
+			CharFormat mspFp = this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps;
 			//Char fmt has not been available, use default one
 			CharFormat charFormat;
 			if ((pTRun == null) || (cp < pTRun.RangeStart))
 			{
 				charFormat = new CharFormat();
-				mspFp.hgq(charFormat);
+				mspFp.CopyFrom(charFormat);
 			}
 			else
 			{
@@ -1932,14 +1932,14 @@ namespace App.Documents.Formatting
 			if (symbolIndex == -1)
 			{
 				FontEntry symbolFont = new FontEntry();
-				symbolFont.hfx = 2;
-				symbolFont.hfv = 0;
-				symbolFont.hft = "Symbol";
-				symbolFont.hfw = 0;
+				symbolFont.m_charset = 2;
+				symbolFont.m_family = 0;
+				symbolFont.m_name = "Symbol";
+				symbolFont.m_pitch = 0;
 				symbolIndex = this.m_arGenericFontEntry.Add(symbolFont);
 			}
 
-			charFormat.hgl = (short)symbolIndex;
+			charFormat.m_fontTableIndex = (short)symbolIndex;
 
 			this.SyncCharFormat(charFormat);
 			int fcmod;
@@ -1998,10 +1998,10 @@ namespace App.Documents.Formatting
 
 			// Character sets 1 and 2 fall back to code page 932, as do a missing font table and an
 			// index past its end.
-			if (fontEntry.hfx != 1 &&
-				fontEntry.hfx != 2)
+			if (fontEntry.m_charset != 1 &&
+				fontEntry.m_charset != 2)
 			{
-				int lcid = App.Rtf.RtfDecoder.charsetToCodePage(fontEntry.hfx);
+				int lcid = App.Rtf.RtfDecoder.charsetToCodePage(fontEntry.m_charset);
 				return lcid;
 			}
 
@@ -2284,7 +2284,7 @@ namespace App.Documents.Formatting
 				Format = new ParaFormat();
 				// The style's paragraph format is copied first and the paragraph's own modifiers
 				// are applied over it.
-				doc.m_Styles[styleIndex].ParagraphProps.hid(Format);
+				doc.m_Styles[styleIndex].ParagraphProps.CopyFrom(Format);
 
 				if (list != null)
 				{
@@ -2294,7 +2294,7 @@ namespace App.Documents.Formatting
 				else
 					flags = 0;
 
-				Format.hhi = styleIndex;
+				Format.m_styleIndex = styleIndex;
 			}
 
 			// External APIs *****************************************************
@@ -2460,7 +2460,7 @@ namespace App.Documents.Formatting
 			// External APIs *****************************************************
 			public string GetRunText(int textRunIndex)
 			{
-				return Document.m_bufDoc.hfj(Starts[textRunIndex], Lengths[textRunIndex]);
+				return Document.m_bufDoc.getText(Starts[textRunIndex], Lengths[textRunIndex]);
 			}
 			// External APIs *****************************************************
 			public PictureCollection.PictureEntry GetRunPicture(int textRunIndex, out Size pictSize)

@@ -147,7 +147,7 @@ namespace App.Documents.Formatting
 									rowTop += table.m_cellSpace;
 									rowTop += currRow.Spacing.Top.Value;
 									rowTop += currRow.Inset.Top.Value;
-									rowTop += currRow.Layout.m_topPadding;
+									rowTop += currRow.Layout.Top;
 
 									totalOffset += rowTop;
 
@@ -198,7 +198,7 @@ namespace App.Documents.Formatting
 									rowHeight += table.m_cellSpace;
 									rowHeight += currRow.Spacing.Bottom.Value;
 									rowHeight += currRow.Inset.Bottom.Value;
-									rowHeight += currRow.Layout.m_bottomPadding;
+									rowHeight += currRow.Layout.Bottom;
 								}
 
 								if (pos < totalOffset + rowHeight)

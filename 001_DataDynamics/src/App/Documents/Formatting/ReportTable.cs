@@ -1,0 +1,6 @@
+namespace App.Documents.Formatting
+{
+	internal class ReportTable
+	{
+	}
+}
