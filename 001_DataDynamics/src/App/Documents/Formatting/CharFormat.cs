@@ -27,9 +27,6 @@ namespace App.Documents.Formatting
 		/// <summary>Non-zero when the run holds a picture or another special character.</summary>
 		public int m_pictureRun;
 
-		public bool Bold { get { return m_bold; } set { m_bold = value; } }
-		public bool Italic { get { return m_italic; } set { m_italic = value; } }
-		public bool Hidden { get { return m_hidden; } set { m_hidden = value; } }
 
 		/// <summary>Back to the plain defaults (RTF \plain).</summary>
 		public void Reset()
@@ -39,10 +36,10 @@ namespace App.Documents.Formatting
 
 		public void CopyFrom(CharFormat source)
 		{
-			source.copyPropertiesTo(this);
+			source.CopyTo(this);
 		}
 
-		public void copyPropertiesTo(CharFormat target)
+		public void CopyTo(CharFormat target)
 		{
 			target.m_bold = m_bold;
 			target.m_italic = m_italic;

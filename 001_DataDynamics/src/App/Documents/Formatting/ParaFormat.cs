@@ -31,19 +31,7 @@ namespace App.Documents.Formatting
 		public CharFormat CharProps = new CharFormat();
 		public ArrayList m_tabPositions;
 		public ArrayList m_tabKinds;
-		public object Borders;
 
-		public int Alignment { get { return m_alignment; } set { m_alignment = value; } }
-		public int LeftIndent { get { return m_leftIndent; } set { m_leftIndent = value; } }
-		public int RightIndent { get { return m_rightIndent; } set { m_rightIndent = value; } }
-		public int FirstIndent { get { return m_firstLineIndent; } set { m_firstLineIndent = value; } }
-		public int SpaceBefore { get { return m_spaceBefore; } set { m_spaceBefore = value; } }
-		public int SpaceAfter { get { return m_spaceAfter; } set { m_spaceAfter = value; } }
-		public bool KeepTogether { get { return m_keepTogether; } set { m_keepTogether = value; } }
-		public bool KeepWithNext { get { return m_keepWithNext; } set { m_keepWithNext = value; } }
-		public bool PageBreakBefore { get { return m_pageBreakBefore; } set { m_pageBreakBefore = value; } }
-		public LineSpacing LineSpacing { get { return m_lineSpacing; } set { m_lineSpacing = value; } }
-		public ArrayList Tabs { get { return m_tabPositions; } set { m_tabPositions = value; m_tabKinds = value == null ? null : new ArrayList(); } }
 
 		/// <summary>Back to the defaults (RTF \pard).</summary>
 		public void Reset()
@@ -77,7 +65,6 @@ namespace App.Documents.Formatting
 			CharProps.CopyFrom(source.CharProps);
 			m_tabPositions = source.m_tabPositions == null ? null : new ArrayList(source.m_tabPositions);
 			m_tabKinds = source.m_tabKinds == null ? null : new ArrayList(source.m_tabKinds);
-			Borders = source.Borders;
 		}
 
 		/// <summary>

@@ -374,7 +374,7 @@ namespace App.Documents.Formatting
 					else
 					{
 						paraProp = new ParaFormat();
-						m_styleSheet[currParaRun.StyleIndex].m_paragProp.copyPropertiesTo(paraProp);
+						m_styleSheet[currParaRun.StyleIndex].m_paragProp.CopyTo(paraProp);
 						currParaRun.Modifiers.concatPropertiesTo(paraProp);
 					}
 
@@ -386,7 +386,7 @@ namespace App.Documents.Formatting
 					{
 						// it is not a text
 						charProp = new CharFormat();
-						styleCharProp.copyPropertiesTo(charProp);
+						styleCharProp.CopyTo(charProp);
 					}
 					else
 					{

@@ -1,6 +1,0 @@
-namespace App.Documents.Formatting
-{
-	internal class ReportTable
-	{
-	}
-}
