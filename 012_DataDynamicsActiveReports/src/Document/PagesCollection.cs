@@ -202,6 +202,10 @@ namespace DataDynamics.ActiveReports.Document
                 if (this.iStream == null)
                 {
                     CreateIsolatedStorageFile();
+                    if (this.iStream == null)
+                    {
+                        return;
+                    }
                 }
                 this.iStream.Position = colPos;
                 if (data.Length < streamLength)
@@ -227,7 +231,7 @@ namespace DataDynamics.ActiveReports.Document
 					SaveIsolatedStorageFileLock.WaitOne();
 					
 					storeFile = IsolatedStorageFile.GetStore(IsolatedStorageScope.User | IsolatedStorageScope.Assembly,null,null);
-					string searchTerm = String.Format("\\{0}*.tmp", document.Name);
+					string searchTerm = String.Format("{0}*.tmp", document.Name);
 					
 					string[] fileNames = storeFile.GetFileNames(searchTerm);
 					int len = fileNames.Length;
