@@ -243,7 +243,7 @@ namespace DataDynamics.ActiveReports.Document
 		}
 
 		//--------------------------------------------------------------
-		internal Bookmark GetBookmarkByLabel(string strLabel)
+		internal Bookmark GetByLabel(string strLabel)
 		{
 			int count = this.Count;
 			for(int i = 0; i < count; i++)

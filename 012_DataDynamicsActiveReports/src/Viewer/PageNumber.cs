@@ -16,15 +16,15 @@ namespace DataDynamics.ActiveReports.Viewer
 
 		[Category("Events")]
 		[Description("Raised when a return Key is entered")]
-		internal event PageNumberEventHandler Return; 	
+		internal event PageNumberReturnEventHandler Return; 	
 
 		[Category("Events")]
 		[Description("Raised when the wheel moves pr up key is pressed")]
-		internal event PageNextEventHandler NextPage; 	
+		internal event PageNumberNextPageEventHandler NextPage; 	
 
 		[Category("Events")]
 		[Description("Raised when the wheel moves pr down key is pressed")]
-		internal event PagePrevEventHandler PrevPage; 	
+		internal event PageNumberPrevPageEventHandler PrevPage; 	
 
 
 		public PageNumber() : base()
@@ -41,7 +41,7 @@ namespace DataDynamics.ActiveReports.Viewer
 				return null;
 		}
 
-		internal void DoEscape()
+		internal void ResetFromEditState()
 		{
 			this.Text = PrevText;
 		}

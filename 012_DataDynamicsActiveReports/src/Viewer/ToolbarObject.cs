@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using DataDynamics.ActiveReports.Toolbar;
 using DataDynamics.ActiveReports.Document;
-using DataDynamics.ActiveReports.Interfaces.Document;
 
 namespace DataDynamics.ActiveReports.Viewer
 {

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Toolbar;
-using DataDynamics.ActiveReports.Interfaces.Document;
 using DataDynamics.ActiveReports.Services;
 
 #pragma warning disable 108
@@ -51,8 +50,6 @@ namespace DataDynamics.ActiveReports.Viewer
                 this.m_toc.Control.listbox.SelectedIndexChanged += new EventHandler(OnTableOfContentsSelectedIndexChanged);
                 this.m_toc.Control.tree.Click += new EventHandler(TableOfContentsControlClick);
 				this.m_toc.Control.CloseButtonClick += new CloseButtonClickEventHandler(OnTocCloseButton_Click);
-				this.m_reportViewer.Control.HyperLink += new HyperLinkEventHandler(OnHyperLinkPress);
-				this.m_reportViewer.Control.ZoomChanged += new ZoomChangedEventHandler(OnZoomChanged);
 				// Key events from the inner page view are re-raised on this control, so host
 				// handlers on the Viewer see keys typed into the pages.
 				this.m_reportViewer.Control.KeyDown += new KeyEventHandler(OnViewerKeyDown);
@@ -101,8 +98,6 @@ namespace DataDynamics.ActiveReports.Viewer
 				}
 				if (this.m_reportViewer != null)
 				{
-                    this.m_reportViewer.Control.HyperLink -= new HyperLinkEventHandler(OnHyperLinkPress);
-					this.m_reportViewer.Control.ZoomChanged -= new ZoomChangedEventHandler(OnZoomChanged);
                     this.m_reportViewer.Control.KeyDown -= new KeyEventHandler(OnViewerKeyDown);
                     this.m_reportViewer.Control.KeyPress -= new KeyPressEventHandler(OnViewerKeyPress);
                     this.m_reportViewer.Control.KeyUp -= new KeyEventHandler(OnViewerKeyUp);
@@ -334,6 +329,19 @@ namespace DataDynamics.ActiveReports.Viewer
             }
         }
 
+		private int m_tabTitleLength = 25;
+
+		/// <summary>
+		/// Gets or sets the number of characters after which the title of a tab opened from a link
+		/// is cut.
+		/// </summary>
+		[Category("Viewer"), DefaultValue(25)]
+		public int TabTitleLength
+		{
+			get { return m_tabTitleLength; }
+			set { m_tabTitleLength = value; }
+		}
+
 		[Browsable(false)]
 		internal Splitter Splitter
 		{
@@ -364,17 +372,17 @@ namespace DataDynamics.ActiveReports.Viewer
 		/// These forwarders re-raise inner events with this Viewer as sender, so hosts never see
 		/// the child controls.
 		/// </summary>
-		internal void OnFind(object sender, FindEventArgs e)
+		internal void OnFindEventHandler(object sender, FindEventArgs e)
 		{
             if (m_Find != null) m_Find(this, e);
 		}
 
-		internal void OnHyperLinkPress(object sender, HyperLinkEventArgs e)
+		internal void OnHyperLinkEventHandler(object sender, HyperLinkEventArgs e)
 		{
             if (m_HyperLink != null) m_HyperLink(this, e);
 		}
 
-		internal void OnZoomChanged(object sender, ZoomChangedEventArgs e)
+		internal void OnZoomChangedEventHandler(object sender, ZoomChangedEventArgs e)
 		{
 			if (zoomChanged != null)
 				zoomChanged(this, e);

@@ -98,7 +98,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			}
 		}
 
-		internal void SetupItems()
+		internal void m_UpdateZoomValues()
 		{
 			Items.Clear();
 			this.Items.Add(Strings.Zoom10);

@@ -565,6 +565,22 @@ namespace DataDynamics.ActiveReports.Document
 		}
 
 		/// <summary>
+		/// Stops a load from a URL that is still running and ends the load; wait blocks until the
+		/// download has stopped.
+		/// </summary>
+		internal void StopLoad(bool wait)
+		{
+			if (dataLoader != null)
+			{
+				dataLoader.Cancel();
+				if (wait)
+					dataLoader.WaitForCompletion();
+			}
+			if (inProgress)
+				EndLoadProcess();
+		}
+
+		/// <summary>
 		/// Gets or sets the user preferences which provide color and other defaults.
 		/// </summary>
 		internal DataDynamics.ActiveReports.Viewer.UserPreferences UserPreferences
@@ -1786,7 +1802,7 @@ namespace DataDynamics.ActiveReports.Document
 		/// <summary>
 		/// Raised when the document is about to switch between InProgress states.
 		/// </summary>
-		internal event InProgressChangedHandler InProgressChanged;
+		internal event CellEventHandler InProgressChanged;
 
 		/// <summary>
 		/// Method which raises the InProgressChanged event.
@@ -1803,7 +1819,7 @@ namespace DataDynamics.ActiveReports.Document
 		/// <summary>
 		/// Rasied when the current page is changed by navigation up or down the current viewer page.
 		/// </summary>
-		internal event CurrentPageChangedEventHandler CurrentPageChanged;
+		internal event ExportEventHandler CurrentPageChanged;
 
 		/// <summary>
 		/// Method which raises the CurrentPageChanged event.

@@ -6,8 +6,8 @@ namespace DataDynamics.ActiveReports.Document
 	public delegate void ChangedEventHandler(object sender, EventArgs e);
 	public delegate void LoadCompletedEventHandler(object sender, EventArgs e);
 	internal delegate void ContentEventHandler(object sender, StreamEventArgs e);
-	internal delegate void InProgressChangedHandler(object sender, InProgressEventArgs e);
-	internal delegate void CurrentPageChangedEventHandler(object sender, CurrentPageEventArgs e);
+	internal delegate void CellEventHandler(object sender, InProgressEventArgs e);
+	internal delegate void ExportEventHandler(object sender, CurrentPageEventArgs e);
 
 	internal class InProgressEventArgs : EventArgs
 	{
@@ -21,6 +21,11 @@ namespace DataDynamics.ActiveReports.Document
 		public bool InProgress
 		{
 			get { return inProgress; }
+		}
+
+		public bool IsLoaded
+		{
+			get { return !inProgress; }
 		}
 	}
 

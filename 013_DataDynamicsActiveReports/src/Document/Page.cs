@@ -37,6 +37,7 @@ namespace DataDynamics.ActiveReports.Document
 		private ArrayList referencedResourceIds = new ArrayList();
 		private ArrayList containedResourceIds = new ArrayList();
 		private ArrayList bookmarks = new ArrayList();
+		private DataDynamics.ActiveReports.Viewer.Annotations.AnnotationCollection annotations;
 		private bool compress;
 		private bool isEval;
 		private string[] evaluationMessage;
@@ -165,6 +166,56 @@ namespace DataDynamics.ActiveReports.Document
 				if (generateCanvasItems)
 					LoadFromCache();
 				return canvasItems;
+			}
+		}
+
+		/// <summary>
+		/// The notes a reader put on the page in the viewer; they are drawn over the page and saved
+		/// with it.
+		/// </summary>
+		public DataDynamics.ActiveReports.Viewer.Annotations.AnnotationCollection Annotations
+		{
+			get
+			{
+				if (annotations == null)
+					annotations = new DataDynamics.ActiveReports.Viewer.Annotations.AnnotationCollection();
+				return annotations;
+			}
+		}
+
+		/// <summary>
+		/// The page's link items with their areas, for finding the link under a point.
+		/// </summary>
+		internal LinkRegistry GetLinks()
+		{
+			LinkRegistry links = new LinkRegistry();
+			foreach (CanvasItem item in CanvasItems)
+			{
+				LinkItem link = item as LinkItem;
+				if (link != null && !string.IsNullOrEmpty(link.Link))
+					links.AddItem(link, link.Rectangle);
+			}
+			return links;
+		}
+
+		/// <summary>
+		/// The page's text, one item a line, for accessibility clients.
+		/// </summary>
+		internal string NarratorText
+		{
+			get
+			{
+				StringBuilder text = new StringBuilder();
+				foreach (CanvasItem item in CanvasItems)
+				{
+					if (item is DrawText)
+						text.AppendLine(((DrawText)item).Text);
+					else if (item is DrawText2)
+						text.AppendLine(((DrawText2)item).Text);
+					else if (item is DrawTextLink)
+						text.AppendLine(((DrawTextLink)item).Text);
+				}
+				return text.ToString();
 			}
 		}
 
@@ -733,6 +784,7 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				WriteItems(pageWriter, fileVersion);
 			}
+			Annotations.SaveAnnotations(pageWriter, fileVersion);
 			pageWriter.Flush();
 			writer.Write((uint)stream.Length);
 			writer.Write(stream.GetBuffer(), 0, (int)stream.Length);
@@ -765,6 +817,7 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				ReadItems(reader, fileVersion);
 			}
+			Annotations.LoadAnnotations(reader, fileVersion);
 		}
 
 		private void WriteItems(BinaryWriter writer, short fileVersion)
@@ -825,6 +878,11 @@ namespace DataDynamics.ActiveReports.Document
 			Draw(graphics, bounds, 1f, 1f, false);
 		}
 
+		public void Draw(Graphics graphics, RectangleF bounds, float scaleX, float scaleY)
+		{
+			Draw(graphics, bounds, scaleX, scaleY, false);
+		}
+
 		/// <summary>
 		/// Plays the canvas items back on the graphics; bounds give the place of the page in inches.
 		/// When printing, the graphics are in hundredths of an inch, else in device pixels.
@@ -843,6 +901,8 @@ namespace DataDynamics.ActiveReports.Document
 					graphics.ScaleTransform(scaleX, scaleY);
 				foreach (CanvasItem item in CanvasItems)
 					item.Render(context);
+				if (annotations != null)
+					annotations.RenderAll(graphics, context.origin, printing, isEval);
 			}
 			finally
 			{

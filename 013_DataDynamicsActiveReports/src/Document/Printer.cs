@@ -59,6 +59,12 @@ namespace DataDynamics.ActiveReports.Document
 			get { return PrinterSettings.PrintToFile; }
 		}
 
+		public PaperSize PaperSize
+		{
+			get { return DefaultPageSettings.PaperSize; }
+			set { DefaultPageSettings.PaperSize = value; }
+		}
+
 		public bool Landscape
 		{
 			get { return DefaultPageSettings.Landscape; }

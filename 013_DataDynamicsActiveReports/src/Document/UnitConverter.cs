@@ -133,6 +133,15 @@ namespace DataDynamics.ActiveReports.Document
             return ptReturn;
         }
 
+        /// <summary>
+        /// Inches to the units a page is drawn in: hundredths of an inch when printing, else the
+        /// graphics' pixels.
+        /// </summary>
+        public static PointF ScalePointToDpiForPrinting(Graphics graphics, PointF ptIn, bool printing)
+        {
+            return printing ? new PointF(ptIn.X * 100f, ptIn.Y * 100f) : new PointF(ptIn.X * graphics.DpiX, ptIn.Y * graphics.DpiY);
+        }
+
         public static float ScaleHorizontal(float fx)
         {
             if (UnitConverter.mXDpi == -1)

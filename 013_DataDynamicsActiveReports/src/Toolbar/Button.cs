@@ -52,8 +52,8 @@ namespace DataDynamics.ActiveReports.Toolbar
 				currentStyle=value;
 				// Style changes what is measured, so the caption metrics are refreshed before the
 				// follow-up call.
-				ahy();
-				ahr();
+				MeasureCaption();
+				Relayout();
 			}
 		}
 
@@ -73,12 +73,12 @@ namespace DataDynamics.ActiveReports.Toolbar
 			switch(currentStyle)
 			{
 				case ButtonStyle.Text:
-					ahy();
+					MeasureCaption();
 					szTemp.Width=Math.Max(CaptionWidth,szTemp.Width);
 					szTemp.Height=Math.Max(CaptionHeight,szTemp.Height);
 					break;
 				case ButtonStyle.TextAndIcon:
-					ahy();
+					MeasureCaption();
 					// Icon and text sit side by side, so the widths add. A 40-pixel caption gives
 					// 60, then 64 after the padding below.
 					szTemp.Width+=this.CaptionWidth;
@@ -104,7 +104,7 @@ namespace DataDynamics.ActiveReports.Toolbar
 		{
 			Rectangle rcBounds=new Rectangle(Location,Size);
 
-			ahw(theGraphics,rcBounds);
+			DrawBackground(theGraphics,rcBounds);
 
 			// Text is centred vertically within this inset area, not the full bounds.
 			rcBounds.Inflate(-2,-2);
@@ -114,8 +114,8 @@ namespace DataDynamics.ActiveReports.Toolbar
 			ptDraw.Y+=1;
 			// A style value of 0 is treated as an icon style here. The icon is drawn only when the
 			// owner has an image list and an index is set.
-			bool bIcon=(null!=agy
-				&& null!=agy.Images)
+			bool bIcon=(null!=Owner
+				&& null!=Owner.Images)
 				&& -1!=ImageIndex
 				&& ((currentStyle==0)
 				|| (currentStyle==ButtonStyle.TextAndIcon));
@@ -125,7 +125,7 @@ namespace DataDynamics.ActiveReports.Toolbar
 			{
 				ptDraw.X+=2;
 				ptDraw.Y+=2;
-				ahx(theGraphics,ptDraw);
+				DrawIcon(theGraphics,ptDraw);
 			}
 
 			bool bText= (null!=Caption
@@ -139,11 +139,11 @@ namespace DataDynamics.ActiveReports.Toolbar
 			if (bText)
 			{
 				if (bIcon)
-					ptDraw.X=ptDraw.X+agy.Images.ImageSize.Width;
+					ptDraw.X=ptDraw.X+Owner.Images.ImageSize.Width;
 				ptDraw.Y=rcBounds.Top
 					+(rcBounds.Height-CaptionHeight)/2;
 
-				Brush brushText=new SolidBrush(this.Enabled? agy.ForeColor: SystemColors.GrayText);
+				Brush brushText=new SolidBrush(this.Enabled? Owner.ForeColor: SystemColors.GrayText);
 
 				// A pressed button shifts its caption one pixel down-right to look pushed in.
 				if (Pressed)
@@ -156,7 +156,7 @@ namespace DataDynamics.ActiveReports.Toolbar
 				// not as a literal character.
 				sfDraw.HotkeyPrefix=System.Drawing.Text.HotkeyPrefix.Show;
 				theGraphics.DrawString(Caption,
-					agy.Font,
+					Owner.Font,
 					brushText,
 					ptDraw,
 					sfDraw);

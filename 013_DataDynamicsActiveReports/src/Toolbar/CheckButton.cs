@@ -29,7 +29,7 @@ namespace DataDynamics.ActiveReports.Toolbar
 			set
 			{
 				cstCheckState=value;
-				aia();
+				Invalidate();
 			}
 		}
 
@@ -54,15 +54,15 @@ namespace DataDynamics.ActiveReports.Toolbar
 					ControlPaint.DrawButton(theGraphics, rcBounds, ButtonState.Flat);
 					// The inset keeps the fill from covering the frame just drawn.
 					rcBounds.Inflate(-1,-1);
-					if (null!=agy.ActiveTool&&this==agy.ActiveTool)
+					if (null!=Owner.ActiveTool&&this==Owner.ActiveTool)
 					{
-						Brush b = new SolidBrush(agy.Pressed);
+						Brush b = new SolidBrush(Owner.Pressed);
 						theGraphics.FillRectangle(b,rcBounds);
 						b.Dispose();
 					}
-					else if (agy.ColorTheme == ColorTheme.SystemTheme)
+					else if (Owner.ColorTheme == ColorTheme.SystemTheme)
 					{
-						Brush b = new SolidBrush(agy.Pressed);
+						Brush b = new SolidBrush(Owner.Pressed);
 						theGraphics.FillRectangle(b,rcBounds);
 						b.Dispose();
 					}
@@ -71,11 +71,11 @@ namespace DataDynamics.ActiveReports.Toolbar
 				// An unchecked button is painted only while it is the active tool. Otherwise the
 				// background is left as the toolbar drew it.
 				case CheckState.Unchecked:
-					if (null!=agy.ActiveTool&& this==agy.ActiveTool)
+					if (null!=Owner.ActiveTool&& this==Owner.ActiveTool)
 					{
 						ControlPaint.DrawButton (theGraphics,rcBounds,ButtonState.Flat);
 						rcBounds.Inflate(-1,-1);
-						Brush b = new SolidBrush(agy.Selected);
+						Brush b = new SolidBrush(Owner.Selected);
 						theGraphics.FillRectangle(b,rcBounds);
 						b.Dispose();
 					}
@@ -84,8 +84,8 @@ namespace DataDynamics.ActiveReports.Toolbar
 
 			// These conditions are the same tests Button.Draw uses, so both classes agree on what
 			// is shown.
-			bool bIcon=(null!=agy
-				&& null!=agy.Images)
+			bool bIcon=(null!=Owner
+				&& null!=Owner.Images)
 				&& -1!=ImageIndex
 				&& ((currentStyle==0)
 				|| (currentStyle==ButtonStyle.TextAndIcon));
@@ -104,10 +104,10 @@ namespace DataDynamics.ActiveReports.Toolbar
 				{
 					case CheckState.Checked:
 						// A checked icon is drawn straight from the image list, bypassing ahx.
-						agy.Images.Draw(theGraphics,ptDraw,ImageIndex);
+						Owner.Images.Draw(theGraphics,ptDraw,ImageIndex);
 						break;
 					case CheckState.Unchecked:
-						ahx(theGraphics,ptDraw);
+						DrawIcon(theGraphics,ptDraw);
 						break;
 				}
 			}
@@ -119,13 +119,13 @@ namespace DataDynamics.ActiveReports.Toolbar
 			if (bText)
 			{
 				if (bIcon)
-					ptDraw.X=ptDraw.X+agy.Images.ImageSize.Width;
+					ptDraw.X=ptDraw.X+Owner.Images.ImageSize.Width;
 				// Centring uses the bounds after any inset from the background step, which is 1
 				// pixel when a frame was drawn and 0 otherwise.
 				ptDraw.Y=rcBounds.Top
 					+(rcBounds.Height-CaptionHeight)/2;
 
-				Brush brushText=new SolidBrush(this.Enabled? agy.ForeColor: SystemColors.GrayText);
+				Brush brushText=new SolidBrush(this.Enabled? Owner.ForeColor: SystemColors.GrayText);
 
 				if (Pressed)
 				{
@@ -135,7 +135,7 @@ namespace DataDynamics.ActiveReports.Toolbar
 				StringFormat sfDraw=new StringFormat();
 				sfDraw.HotkeyPrefix=System.Drawing.Text.HotkeyPrefix.Show;
 				theGraphics.DrawString(Caption,
-					agy.Font,
+					Owner.Font,
 					brushText,
 					ptDraw,
 					sfDraw);

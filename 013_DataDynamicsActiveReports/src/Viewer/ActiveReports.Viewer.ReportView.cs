@@ -524,12 +524,12 @@ namespace DataDynamics.ActiveReports.Viewer
 
 		public void PreviousPage()
 		{
-			pageView.NextPage();
+			pageView.PreviousPage();
 		}
 
 		public void NextPage()
 		{
-			pageView.PreviousPage();
+			pageView.NextPage();
 		}
 
 		private void OnHorizontalScrollValueChanged(object sender, EventArgs e)

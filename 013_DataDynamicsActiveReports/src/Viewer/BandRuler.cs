@@ -36,7 +36,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 		#region Properties
 
-		public Units Unit
+		public Units VerticalUnits
 		{
 			get
 			{
@@ -95,7 +95,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			return total;
 		}
 
-        public float Margin1
+        public float TopSpan
 		{
 			get
 			{
@@ -107,7 +107,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			}
 		}
 
-        public float Margin2
+        public float BottomSpan
 		{
 			get
 			{
@@ -119,7 +119,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			}
 		}
 
-        public float TopMargin
+        public float LeadingOffset
 		{
 			get
 			{
@@ -131,7 +131,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			}
 		}
 
-        public float BottomMargin
+        public float TrailingOffset
 		{
 			get
 			{

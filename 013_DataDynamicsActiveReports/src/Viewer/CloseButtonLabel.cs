@@ -21,6 +21,7 @@ namespace DataDynamics.ActiveReports.Viewer
 		internal enum ButtonState2
 		{
 			Normal = 0,
+			None = Normal,
 			Hovered,
 			Pressed
 		}

@@ -471,12 +471,12 @@ namespace DataDynamics.ActiveReports.Viewer
 			// Find reads and updates m_PageNumber by reference, so each search resumes from the
 			// page the last one stopped on. m_PageNumber is zero-based, which is why CurrentPage
 			// is set to m_PageNumber + 1.
-			DataDynamics.ActiveReports.Document.PaintMode retCode = m_reportViewer.ReportDocument.Find( m_cbFind.Text, options, ref m_PageNumber, ref top );
+			DataDynamics.ActiveReports.Document.PaintMode retCode = m_reportViewer.ReportDocument.SearchPages( m_cbFind.Text, options, ref m_PageNumber, ref top );
 
 			switch( retCode )
 			{
 					// beginning-of-document
-				case DataDynamics.ActiveReports.Document.PaintMode.drBeginningOfDocument:
+				case DataDynamics.ActiveReports.Document.PaintMode.AtStart:
 					m_reportViewer.CurrentPage = m_PageNumber + 1;
 					strError = Localization.LocalizedStrings.GetStringOrDefault("ErrorBeginningOfPages", "Beginning of pages");
 					m_epTextNotFound.SetError(m_lbError, strError);
@@ -484,44 +484,44 @@ namespace DataDynamics.ActiveReports.Viewer
 					// Only the view that has focus is redrawn, so the highlight shows where the
 					// user is looking.
 					if( m_reportViewer.SecondReportView.ContainsFocus )
-						m_reportViewer.SecondReportView.m_DrawingSurface.Invalidate();
+						m_reportViewer.SecondReportView.PageView.Invalidate();
 					else
-						m_reportViewer.FirstReportView.m_DrawingSurface.Invalidate();
+						m_reportViewer.FirstReportView.PageView.Invalidate();
 
 					if( null != m_onFind )
-						m_onFind.Invoke( this, new FindEventArgs( retCode == DataDynamics.ActiveReports.Document.PaintMode.drSuccess, m_PageNumber + 1 ));
+						m_onFind.Invoke( this, new FindEventArgs( retCode == DataDynamics.ActiveReports.Document.PaintMode.Found, m_PageNumber + 1 ));
 					break;
 
 					// end-of-document
-				case DataDynamics.ActiveReports.Document.PaintMode.drEndOfDocument:
+				case DataDynamics.ActiveReports.Document.PaintMode.AtEnd:
 					m_reportViewer.CurrentPage = m_PageNumber + 1;
 					strError = Localization.LocalizedStrings.GetStringOrDefault("ErrorEndOfPages", "End of pages");
 					m_epTextNotFound.SetError(m_lbError, strError);
 					m_lbError.Text = strError;
 					if( m_reportViewer.SecondReportView.ContainsFocus )
-						m_reportViewer.SecondReportView.m_DrawingSurface.Invalidate();
+						m_reportViewer.SecondReportView.PageView.Invalidate();
 					else
-						m_reportViewer.FirstReportView.m_DrawingSurface.Invalidate();
+						m_reportViewer.FirstReportView.PageView.Invalidate();
 
 					if( null != m_onFind )
-						m_onFind.Invoke( this, new FindEventArgs( retCode == DataDynamics.ActiveReports.Document.PaintMode.drSuccess, m_PageNumber + 1 ));
+						m_onFind.Invoke( this, new FindEventArgs( retCode == DataDynamics.ActiveReports.Document.PaintMode.Found, m_PageNumber + 1 ));
 					break;
 
 					// found
-				case DataDynamics.ActiveReports.Document.PaintMode.drSuccess:
+				case DataDynamics.ActiveReports.Document.PaintMode.Found:
 					m_reportViewer.CurrentPage = m_PageNumber + 1;
 					m_epTextNotFound.SetError(m_lbError, "");
 					m_lbError.Text = "";
 
-					if( ReportViewerControl.DisplayMode.Print == m_reportViewer.ViewMode )
+					if( ViewType.Normal == m_reportViewer.ViewMode )
 					{
 						// The match's top is scaled by the zoom factor, and the page's top margin
 						// is taken off before the result is converted to a scroll offset.
 						m_reportViewer.PageOffset = (int)DataDynamics.ActiveReports.Document.UnitConverter.ScaleVertical((int)(top * m_reportViewer.ZoomFactor) - m_reportViewer.ReportDocument.Pages[m_PageNumber].Margins.Top);
 						if( m_reportViewer.SecondReportView.ContainsFocus )
-							m_reportViewer.SecondReportView.m_DrawingSurface.Invalidate();
+							m_reportViewer.SecondReportView.PageView.Invalidate();
 						else
-							m_reportViewer.FirstReportView.m_DrawingSurface.Invalidate();
+							m_reportViewer.FirstReportView.PageView.Invalidate();
 					}
 					else
 					{
@@ -532,7 +532,7 @@ namespace DataDynamics.ActiveReports.Viewer
 					}					
 
 					if( null != m_onFind )
-						m_onFind.Invoke( this, new FindEventArgs( retCode == DataDynamics.ActiveReports.Document.PaintMode.drSuccess, m_PageNumber ));
+						m_onFind.Invoke( this, new FindEventArgs( retCode == DataDynamics.ActiveReports.Document.PaintMode.Found, m_PageNumber ));
 					break;
 			}
 

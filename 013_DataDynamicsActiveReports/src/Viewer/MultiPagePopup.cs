@@ -10,6 +10,8 @@ using DataDynamics.ActiveReports.Toolbar;
 
 namespace DataDynamics.ActiveReports.Viewer
 {
+	using Image = System.Drawing.Image;
+
 	#region class MultiPagePopup
 
 	/// <summary>
@@ -70,6 +72,25 @@ namespace DataDynamics.ActiveReports.Viewer
 
 		private int m_constraint_across = 300;
 		private int m_constraint_down = 200;
+		/// <summary>
+		/// Opens the grid below the tool button; the largest grid fits the page view's size.
+		/// </summary>
+		public override void ShowPopup(Control parent, FlatToolButton tool, Rectangle toolButton, Point pt)
+		{
+			m_Parent = parent;
+			m_Tool = tool;
+			ResetGrid();
+			m_max_across = Math.Max(m_icons_across, m_constraint_across / 23);
+			m_max_down = Math.Max(m_icons_down, m_constraint_down / 23);
+			click = false;
+			m_Hover = ViewerSide.Mouse;
+			Size = new Size(m_icons_across * 23 + 4, m_icons_down * 23 + 24);
+			Location = parent.PointToScreen(pt);
+			Show();
+			m_ParentTrackRect = RectangleToClient(parent.RectangleToScreen(toolButton));
+			Capture = true;
+		}
+
 		public void ResetGrid()
 		{
 			m_item_across = 2;
@@ -414,7 +435,7 @@ namespace DataDynamics.ActiveReports.Viewer
 					// Only a release over the grid passes the choice to the toolbar. Any other
 					// release just closes the popup.
 					if(m_Hover == ViewerSide.Grid)
-						((Toolbar.Toolbar)m_Parent).agu(m_Tool);
+						((Toolbar.Toolbar)m_Parent).DoTool(m_Tool);
 
 					click=false;
 					((Toolbar.Toolbar)m_Parent).ActiveTool = null;

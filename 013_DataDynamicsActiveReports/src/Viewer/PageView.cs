@@ -13,7 +13,7 @@ using System.Drawing.Design;
 using System.Security.Permissions;
 using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Viewer.Annotations;
-using DataDynamics.ActiveReports.Viewer.Annotations.AnnotationDesigner;
+using static DataDynamics.ActiveReports.Viewer.Annotations.AnnotationDesigner;
 namespace DataDynamics.ActiveReports.Viewer
 {
 	/// <summary>
@@ -167,7 +167,7 @@ namespace DataDynamics.ActiveReports.Viewer
 										( (Toolbar.FlatToolButton)tool ).Popup as MultiPagePopup;
 								}
 
-								this.thumbnails	= v.TableOfContents.Control.kpd;
+								this.thumbnails	= v.TableOfContents.Control.ThumbnailView;
 
 								tool = toolbar.Tools.ToolById(13);
 
@@ -264,7 +264,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 					Viewer v	= HostViewer.HostViewer as Viewer;
 					if (v != null)
-						this.thumbnails	= v.TableOfContents.Control.kpd;
+						this.thumbnails	= v.TableOfContents.Control.ThumbnailView;
 				}
 			}
 		}
@@ -429,7 +429,7 @@ namespace DataDynamics.ActiveReports.Viewer
 				}
 
 				if (this.toolbar != null)
-					this.toolbar.jgc(this.DisplayPageNumber, cnt, this.History.Position,
+					this.toolbar.UpdateForPageChange(this.DisplayPageNumber, cnt, this.History.Position,
 						this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress, 
 						this.multiPage ? ViewerMode.Facing : ViewerMode.Normal);
 
@@ -683,7 +683,7 @@ namespace DataDynamics.ActiveReports.Viewer
 					{
 						this.HostViewer.RaiseZoomChanged(this.zoom);
 						if (this.toolbar != null)
-							this.toolbar.jgb(this.zoom, this.zoomMode, this.multiPage ?
+							this.toolbar.UpdateZooms(this.zoom, this.zoomMode, this.multiPage ?
 								ViewerMode.Facing : ViewerMode.Normal);
 					}
 
@@ -770,7 +770,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 			// Update the page count and current page
 			if (this.toolbar != null)
-				this.toolbar.jgc(this.DisplayPageNumber, pageCount, this.History.Position,
+				this.toolbar.UpdateForPageChange(this.DisplayPageNumber, pageCount, this.History.Position,
 					this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress,
 					this.multiPage ? ViewerMode.Facing : ViewerMode.Normal);
 
@@ -784,7 +784,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			if (this.HostViewer == null)
 				return;
 
-			HostViewer.HostViewer.jcu(e);
+			HostViewer.HostViewer.OnToolbarClick(e);
 		}
 
 		protected override void OnDoubleClick(EventArgs e)
@@ -794,7 +794,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			if (this.HostViewer == null)
 				return;
 
-			HostViewer.HostViewer.jcv(e);
+			HostViewer.HostViewer.OnToolbarDoubleClick(e);
 
 			if ( !this.multiPage )
 			{
@@ -829,7 +829,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			pt = this.HostViewer.HostViewer.PointToClient(pt);
 
 			MouseEventArgs mea = new MouseEventArgs(e.Button, e.Clicks, pt.X, pt.Y, e.Delta);
-			HostViewer.HostViewer.jct(this, mea);
+			HostViewer.HostViewer.OnToolbarMouseUp(this, mea);
 
 			if ( MouseButtons.Left == e.Button )
 			{
@@ -860,7 +860,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			pt = this.HostViewer.HostViewer.PointToClient(pt);
 
 			MouseEventArgs mea = new MouseEventArgs(e.Button, e.Clicks, pt.X, pt.Y, e.Delta);
-			HostViewer.HostViewer.jcs(this, mea);
+			HostViewer.HostViewer.OnToolbarMouseMove(this, mea);
 
 			if (this.Capture)
 			{
@@ -1042,7 +1042,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			pt = this.PointToScreen(pt);
 			pt = this.HostViewer.HostViewer.PointToClient(pt);
 			MouseEventArgs mea = new MouseEventArgs(e.Button, e.Clicks, pt.X, pt.Y, e.Delta);
-			HostViewer.HostViewer.jcr(this, mea);
+			HostViewer.HostViewer.OnToolbarMouseDown(this, mea);
 
 			switch(e.Button)
 			{
@@ -1113,7 +1113,7 @@ namespace DataDynamics.ActiveReports.Viewer
 							this.NotifyPageChanged(this.pages[this.pageIndex - this.firstCachedPage]);
 
 							if (this.toolbar != null)
-								this.toolbar.jgc(this.DisplayPageNumber, this.HostViewer.ReportDocument.Pages.Count, this.History.Position,
+								this.toolbar.UpdateForPageChange(this.DisplayPageNumber, this.HostViewer.ReportDocument.Pages.Count, this.History.Position,
 									this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress,
 									this.multiPage ? ViewerMode.Facing : ViewerMode.Normal);
 
@@ -1131,7 +1131,7 @@ namespace DataDynamics.ActiveReports.Viewer
 								this.selectedAnnotation = null;
 								// The hit test also fills hitTestPoint, which the later drag uses
 								// to know what part of the note was grabbed.
-								this.selectedAnnotation = this.pages[0].Annotations.yg(input.X, input.Y, this.zoom, ref this.hitTestPoint);
+								this.selectedAnnotation = this.pages[0].Annotations.HitTest(input.X, input.Y, this.zoom, ref this.hitTestPoint);
 								if (null != this.selectedAnnotation)
 								{
 									this.pages[0].Annotations.SelectionService.SetSelectedComponents(new
@@ -1378,7 +1378,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 				// Notify event handlers
 				if (this.toolbar != null)
-					this.toolbar.jgc(this.DisplayPageNumber, totpg, this.History.Position,
+					this.toolbar.UpdateForPageChange(this.DisplayPageNumber, totpg, this.History.Position,
 						this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress,
 						this.multiPage ? ViewerMode.Facing : ViewerMode.Normal);
 
@@ -1528,7 +1528,7 @@ namespace DataDynamics.ActiveReports.Viewer
 								ViewerMode.Facing : ViewerMode.Normal;
 							break;
 					}
-					this.toolbar.jgc(this.DisplayPageNumber, totpg, this.History.Position,
+					this.toolbar.UpdateForPageChange(this.DisplayPageNumber, totpg, this.History.Position,
 						this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress,
 						vt);
 				}
@@ -1608,7 +1608,7 @@ namespace DataDynamics.ActiveReports.Viewer
 						}
 
 						if (this.toolbar != null)
-							this.toolbar.jgc(this.DisplayPageNumber, totpg, this.History.Position,
+							this.toolbar.UpdateForPageChange(this.DisplayPageNumber, totpg, this.History.Position,
 								this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress,
 								this.multiPage ? ViewerMode.Facing : ViewerMode.Normal);
 
@@ -1716,7 +1716,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 			// Notify event handlers
 			if ( this.toolbar != null )
-				this.toolbar.jgc(this.DisplayPageNumber, totpg, this.History.Position,
+				this.toolbar.UpdateForPageChange(this.DisplayPageNumber, totpg, this.History.Position,
 					this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress,
 					this.multiPage ? ViewerMode.Facing : ViewerMode.Normal);
 
@@ -1840,7 +1840,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			if (null == pg)
 				return false;
 
-			LinkRegistry ui	= pg.cnr();
+			LinkRegistry ui	= pg.GetLinks();
 			if (ui != null)
 			{
 				Point ptMargins	= new Point(((PageViewerHost)this.Parent).HorizontalScrollBar.Value,
@@ -1934,7 +1934,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 					// Notify event handlers
 					if ( this.toolbar != null )
-						this.toolbar.jgc(this.DisplayPageNumber, totpg, this.History.Position,
+						this.toolbar.UpdateForPageChange(this.DisplayPageNumber, totpg, this.History.Position,
 							this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress,
 							this.multiPage ? ViewerMode.Facing : ViewerMode.Normal);
 
@@ -2011,7 +2011,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 				// Notify event handlers
 				if ( this.toolbar != null )
-					this.toolbar.jgc(this.DisplayPageNumber, totpg, this.History.Position,
+					this.toolbar.UpdateForPageChange(this.DisplayPageNumber, totpg, this.History.Position,
 						this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress,
 						this.multiPage ? ViewerMode.Facing : ViewerMode.Normal);
 
@@ -2071,7 +2071,7 @@ namespace DataDynamics.ActiveReports.Viewer
 				int cnt	= this.HostViewer.ReportDocument.Pages.Count;
 
 				if (this.toolbar != null)
-					this.toolbar.jgc(this.DisplayPageNumber, cnt, this.History.Position,
+					this.toolbar.UpdateForPageChange(this.DisplayPageNumber, cnt, this.History.Position,
 						this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress,
 						this.multiPage ? ViewerMode.Facing : ViewerMode.Normal);
 
@@ -2128,7 +2128,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 			// Notify event handlers
 			if ( this.toolbar != null )
-				this.toolbar.jgc(this.DisplayPageNumber, totpg, this.History.Position,
+				this.toolbar.UpdateForPageChange(this.DisplayPageNumber, totpg, this.History.Position,
 					this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress,
 					this.multiPage ? ViewerMode.Facing : ViewerMode.Normal);
 
@@ -2186,7 +2186,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 			// Notify event handlers
 			if ( this.toolbar != null )
-				this.toolbar.jgc(this.DisplayPageNumber, totpg, this.History.Position,
+				this.toolbar.UpdateForPageChange(this.DisplayPageNumber, totpg, this.History.Position,
 					this.History.Count, this.zoom, this.zoomMode, !this.HostViewer.InProgress,
 					this.multiPage ? ViewerMode.Facing : ViewerMode.Normal);
 
@@ -2240,10 +2240,10 @@ namespace DataDynamics.ActiveReports.Viewer
 				pt.X	= UnitConverter.UnscaleX(pt.X);
 				pt.Y	= UnitConverter.UnscaleY(pt.Y);
 
-				Annotation annotation	= this.pages[0].Annotations.yg(pt.X, pt.Y, this.zoom, ref this.hitTestPoint);
+				Annotation annotation	= this.pages[0].Annotations.HitTest(pt.X, pt.Y, this.zoom, ref this.hitTestPoint);
 				if (null != annotation)
 				{
-					this.Cursor = annotation.Designer.vi(this.hitTestPoint);
+					this.Cursor = annotation.Designer.GetCursor(this.hitTestPoint);
 					g0	= true;
 				}
 			}

@@ -19,7 +19,7 @@ namespace DataDynamics.ActiveReports.Viewer
 		private const int FollowTolerance = 60;//pixels
 		
 		private static readonly float[]	m_Zooms = new float[10] {
-			0.25f, 0.50f, 0.75f, 1.00f, 1.25f, 1.50f, 2.00f, -1.0f, -1.0f, -2.0f};
+			0.10f, 0.25f, 0.50f, 0.75f, 1.00f, 2.00f, 4.00f, 8.00f, -1.0f, -2.0f};
 		
 		private ViewerToolbar				m_Toolbar;
 		private BackgroundRefresher			m_PageRenderer;
@@ -187,15 +187,15 @@ namespace DataDynamics.ActiveReports.Viewer
 				}
 				if(m_PageNumber != null)
 				{
-					m_PageNumber.Return -= new ToolbarEventHandler(OnLinkPageNumberChanged);
-					m_PageNumber.NextPage -= new StatusEventHandler(OnNextPageButtonClicked);
-					m_PageNumber.PrevPage -= new OutlineEventHandler(OnPrevPageButtonClicked);
+					m_PageNumber.Return -= new PageNumberReturnEventHandler(OnLinkPageNumberChanged);
+					m_PageNumber.NextPage -= new PageNumberNextPageEventHandler(OnNextPageButtonClicked);
+					m_PageNumber.PrevPage -= new PageNumberPrevPageEventHandler(OnPrevPageButtonClicked);
 					m_PageNumber = null;
 				}
 				if(m_ZoomCombo != null)
 				{
 					m_ZoomCombo.SelectedIndexChanged -= new System.EventHandler(OnZoomComboSelectedIndexChanged);
-					m_ZoomCombo.ComboEditReturn -= new PageSelectEventHandler(OnComboEditReturn);
+					m_ZoomCombo.ComboEditReturn -= new ComboEditEventHandler(OnComboEditReturn);
 					m_ZoomCombo = null;
 				}
 
@@ -1618,9 +1618,9 @@ namespace DataDynamics.ActiveReports.Viewer
  					m_PageNumber = (PageNumber)((PlaceHolder)toolPgNum).Control;
 					if(m_PageNumber != null)
 					{
-						m_PageNumber.Return += new ToolbarEventHandler(OnLinkPageNumberChanged);
-						m_PageNumber.NextPage += new StatusEventHandler(OnNextPageButtonClicked);
-						m_PageNumber.PrevPage += new OutlineEventHandler(OnPrevPageButtonClicked);
+						m_PageNumber.Return += new PageNumberReturnEventHandler(OnLinkPageNumberChanged);
+						m_PageNumber.NextPage += new PageNumberNextPageEventHandler(OnNextPageButtonClicked);
+						m_PageNumber.PrevPage += new PageNumberPrevPageEventHandler(OnPrevPageButtonClicked);
 					}
 				}
 
@@ -1631,7 +1631,7 @@ namespace DataDynamics.ActiveReports.Viewer
 					if(m_ZoomCombo != null)
 					{
 						m_ZoomCombo.SelectedIndexChanged += new System.EventHandler(OnZoomComboSelectedIndexChanged);
-						m_ZoomCombo.ComboEditReturn += new PageSelectEventHandler(OnComboEditReturn);
+						m_ZoomCombo.ComboEditReturn += new ComboEditEventHandler(OnComboEditReturn);
 					}
 				}
 				if(m_viewer.Document!=null)
@@ -1903,32 +1903,6 @@ namespace DataDynamics.ActiveReports.Viewer
 			{
 				if(m_TargetView == TargetView.SecondView)
 				{
-					m_SecondReportView.NextPage();
-				}
-				else
-				{
-					m_FirstReportView.NextPage();
-				}
-			}
-			else
-			{
-				if(m_TargetView == TargetView.SecondView)
-				{
-					reportViewControl2.NextPage();
-				}
-				else
-				{
-					reportViewControl1.NextPage();
-				}
-			}
-		}
-
-		private void OnNextPageButtonClicked(object sender, System.EventArgs e)
-		{
-			if(m_eViewType == ViewType.Normal)
-			{
-				if(m_TargetView == TargetView.SecondView)
-				{
 					m_SecondReportView.PreviousPage();
 				}
 				else
@@ -1945,6 +1919,32 @@ namespace DataDynamics.ActiveReports.Viewer
 				else
 				{
 					reportViewControl1.PreviousPage();
+				}
+			}
+		}
+
+		private void OnNextPageButtonClicked(object sender, System.EventArgs e)
+		{
+			if(m_eViewType == ViewType.Normal)
+			{
+				if(m_TargetView == TargetView.SecondView)
+				{
+					m_SecondReportView.NextPage();
+				}
+				else
+				{
+					m_FirstReportView.NextPage();
+				}
+			}
+			else
+			{
+				if(m_TargetView == TargetView.SecondView)
+				{
+					reportViewControl2.NextPage();
+				}
+				else
+				{
+					reportViewControl1.NextPage();
 				}
 			}
 		}
@@ -2001,7 +2001,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			}//if:array members exist
 		}//OnLinkPageNumberChanged
 
-		private void OnComboEditReturn(object sender, ZoomComboReturnEventArgs e)
+		private void OnComboEditReturn(object sender, ComboEditReturnArgs e)
 		{
 			if(m_eViewType == ViewType.Normal)
 			{

@@ -6,8 +6,6 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using DataDynamics.ActiveReports.DataSources;
 using DataDynamics.ActiveReports.Toolbar;
-using DataDynamics.ActiveReports.Toolbar.Design;
-using DataDynamics.ActiveReports.Viewer.Design;
 
 namespace DataDynamics.ActiveReports.Viewer
 {

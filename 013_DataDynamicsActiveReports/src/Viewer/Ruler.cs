@@ -86,7 +86,8 @@ namespace DataDynamics.ActiveReports.Viewer
         protected int SelectedBandIndex = -1;
 
         protected float HighlightOffset = 0f;  
-        protected float HighlightHeight = 0f;  
+        protected float HighlightHeight = 0f;
+        protected float HighlightWidth = 0f;
         protected float DefaultBandSize = 0f;  
         protected float Zoom = 1f;
 

@@ -339,7 +339,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
         #region Properties
         #region Public_Properties
-        public bool ShowToolbar
+        public bool AllowSplitter
         {
             set { activeView.AllowSplit = value; }
             get { return activeView.AllowSplit; }
@@ -372,7 +372,7 @@ namespace DataDynamics.ActiveReports.Viewer
             get { return activeView.ShowPageBorder; }
         }
         
-        public float ZoomFactor
+        public float Zoom
         {
             set { activeView.ZoomFactor = value; }
             get { return activeView.ZoomFactor; }
@@ -396,7 +396,7 @@ namespace DataDynamics.ActiveReports.Viewer
             get { return activeView.Target; }
         }
         
-        public int PageSpacing
+        public int PageNumber
         {
             set { activeView.CurrentPage = value; }
             get { return activeView.CurrentPage; }
@@ -463,13 +463,13 @@ namespace DataDynamics.ActiveReports.Viewer
             get { return activeView.SplitActive; }
         }
 
-        public int ZoomLevel
+        public int MultiplePageRows
         {
             set { activeView.ScrollY = value; }
             get { return activeView.ScrollY; }
         }
 
-        public int ScrollOffset
+        public int MultiplePageCols
         {
             set { activeView.ScrollX = value; }
             get { return activeView.ScrollX; }
@@ -478,7 +478,7 @@ namespace DataDynamics.ActiveReports.Viewer
         /// <summary>
         /// Gets or sets the current display unit for page length.
         /// </summary>
-        public DisplayUnits MeasurementUnits
+        public DisplayUnits DisplayUnits
         {
             get { return activeView.Units; }
             set
@@ -501,7 +501,7 @@ namespace DataDynamics.ActiveReports.Viewer
         /// Gets or sets the page offset of the active view.
         /// </summary>
         /// <value>The page offset of the active view.</value>
-        internal int PageOffset
+        internal int VScrollPos
         {
             get { return activeView.PageOffset; }
             set
@@ -510,9 +510,20 @@ namespace DataDynamics.ActiveReports.Viewer
             }
         }
 
-        internal int ScrollPosition
+        internal int Page
         {
             set { activeView.JumpPage = value; }
+        }
+
+        internal int HScrollPos
+        {
+            get { return activeView.FirstReportView.HorizontalScrollBar.Value; }
+            set { activeView.FirstReportView.HorizontalScrollBar.Value = value; }
+        }
+
+        internal Viewer Viewer
+        {
+            set { mainView.HostViewer = value; }
         }
 
         internal ViewerToolbar Toolbar
@@ -603,7 +614,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
         #region Methods
         #region Internal_Methods
-        internal void RefreshView()
+        internal void ShowFindDialog()
         {
             if (activeView == null)
                 return;

@@ -120,12 +120,12 @@ namespace DataDynamics.ActiveReports.Viewer
 
 		#region Internal Properties
 
-		internal global::System.Windows.Forms.TreeView TocTreeView
+		internal global::System.Windows.Forms.TreeView tree
 		{
 			get { return tocTree; }
 		}
 
-        internal global::System.Windows.Forms.TabControl TabContainer
+        internal global::System.Windows.Forms.TabControl listbox
         {
             get { return tab; }
         }
@@ -199,7 +199,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 		#region Internal Properties
 
-        internal Document CurrentDocument
+        internal Document Document
 		{
 			set
 			{
@@ -255,7 +255,7 @@ namespace DataDynamics.ActiveReports.Viewer
             }
         }
 
-        internal void ClearNodes()
+        internal void ClearTOC()
         {
             if (tocTree == null)
                 return;
@@ -474,7 +474,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
         #region Internal Properties
 
-        internal System.Windows.Forms.Splitter ResizeSplitter
+        internal System.Windows.Forms.Splitter Splitter
         {
             get { return splitter; }
             set { splitter = value; }
@@ -485,7 +485,7 @@ namespace DataDynamics.ActiveReports.Viewer
             get { return thumbnail; }
         }
 
-        internal int SelectedTabIndex
+        internal int SelectedTab
         {
             get { return tab.SelectedIndex; }
             set { tab.SelectedIndex = value; }

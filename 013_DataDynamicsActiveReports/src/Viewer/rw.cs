@@ -146,7 +146,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			{
 				if(Capture == false) 
 				{
-					continuousView.igx();
+					continuousView.UpdateCursor();
 					DestroyHandle();
 					Hide();
 					return;

@@ -4,6 +4,7 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.IO;
 using System.Drawing.Design;
+using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Document.Drawing;
 
 namespace DataDynamics.ActiveReports.Viewer.Annotations
