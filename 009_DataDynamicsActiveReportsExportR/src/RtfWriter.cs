@@ -996,8 +996,10 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				_strikeout = f.Strikeout;
 			}
 
-			// The trailing space ends the last control word; RTF readers drop it.
+			// The trailing space ends the last control word; RTF readers drop it. No other space
+			// is pending then.
 			this._stringBuilder.Append(" ");
+			ClearPendingSpace();
 		}
 
 		/// <summary> 
