@@ -108,6 +108,27 @@ namespace Tests
 			StringAssert.IsMatch(@"Arial\s+TrueType\s+WinAnsi\s+no\s+no\s+no", fonts);
 			string text = Run("pdftotext", path + " -");
 			StringAssert.Contains("Gr\u00f6\u00dfe \u03a9\u03bc\u03ad\u03b3\u03b1", text);
+			// the subset is a well-formed TrueType file: every table, and every cmap subtable, lies inside its bounds
+			byte[] pdf = File.ReadAllBytes(path);
+			System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(System.Text.Encoding.GetEncoding(28591).GetString(pdf), @"/Length (\d+) /Filter /FlateDecode /Length1 (\d+) >>\r\nstream\r\n");
+			MemoryStream font = new MemoryStream();
+			using (System.IO.Compression.DeflateStream z = new System.IO.Compression.DeflateStream(new MemoryStream(pdf, m.Index + m.Length + 2, int.Parse(m.Groups[1].Value) - 2), System.IO.Compression.CompressionMode.Decompress))
+				z.CopyTo(font);
+			byte[] ttf = font.ToArray();
+			Func<int, int> u16 = at => ttf[at] << 8 | ttf[at + 1];
+			Func<int, int> u32 = at => u16(at) << 16 | u16(at + 2);
+			Assert.AreEqual(int.Parse(m.Groups[2].Value), ttf.Length);
+			for (int i = 0; i < u16(4); i++)
+			{
+				int offset = u32(12 + 16 * i + 8), length = u32(12 + 16 * i + 12);
+				Assert.LessOrEqual(offset + length, ttf.Length);
+				if (u32(12 + 16 * i) == 0x636D6170)
+					for (int k = 0; k < u16(offset + 2); k++)
+					{
+						int sub = u32(offset + 4 + 8 * k + 4);
+						Assert.LessOrEqual(sub + u16(offset + sub + 2), length, "cmap subtable " + k);
+					}
+			}
 			StringAssert.Contains("plain text", text);
 		}
 

@@ -884,10 +884,9 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					aa.TableRecord cmapRecord = f1TableDir[cmapColumn];
 					uint tableStart = (uint)newFont.Position;
 					int byteEncodingSize = 256;
-					// The total is header, records, the Windows subtable and the 256 byte
-					// Macintosh glyph array; the 6 byte format 0 header comes from the 262 step
-					// above.
-					uint cmapTableLen = (uint)(4 + 8 * subtableCount + pdfFontFile2Cmap.cbf + byteEncodingSize);
+					// The total is header, records, the Windows subtable and the Macintosh format 0
+					// subtable: its 6 byte header and 256 byte glyph array.
+					uint cmapTableLen = (uint)(4 + 8 * subtableCount + pdfFontFile2Cmap.cbf + 6 + byteEncodingSize);
 
 					tableBreakDown.caq(cmapRecord.cae, cmapRecord.caf, tableStart, cmapTableLen);
 
