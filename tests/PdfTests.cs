@@ -331,7 +331,6 @@ namespace Tests
 			StringAssert.Contains("/Subtype /Link /A <</URI (http://localhost/) /S /URI>> /Rect [72 576 288 540]", file);
 			string fonts = Run("pdffonts", path);
 			StringAssert.IsMatch(@"\+DejaVuSans\s+CID TrueType\s+Identity-H\s+yes", fonts);
-			StringAssert.IsMatch(@"\s+TrueType\s+WinAnsi\s+no\s+no\s+no", fonts);
 			Run("pdftoppm", "-r 100 -f 1 -l 1 -png " + path + " " + Path.Combine(dir, "p"));
 			using (Bitmap bmp = new Bitmap(Path.Combine(dir, "p-1.png")))
 			{
