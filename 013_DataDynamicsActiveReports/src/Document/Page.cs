@@ -873,9 +873,12 @@ namespace DataDynamics.ActiveReports.Document
 
 		#region Rendering
 
+		/// <summary>
+		/// Draws the page scaled to fill the bounds, in inches.
+		/// </summary>
 		public void Draw(Graphics graphics, RectangleF bounds)
 		{
-			Draw(graphics, bounds, 1f, 1f, false);
+			Draw(graphics, bounds, bounds.Width / Width, bounds.Height / Height, false);
 		}
 
 		public void Draw(Graphics graphics, RectangleF bounds, float scaleX, float scaleY)

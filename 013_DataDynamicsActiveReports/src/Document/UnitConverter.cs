@@ -260,10 +260,8 @@ namespace DataDynamics.ActiveReports.Document
             {
                 if (mRTFExportAssembly == null)
                 {
-                    // The export assembly is loaded with the same version number as the running
-                    // assembly, so both have to ship together.
-                    string name = string.Format("ActiveReports.RTFExport, Version={0}, culture=neutral, PublicKeyToken=CC4967777C49A3FF", System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
-                    mRTFExportAssembly = Assembly.Load(name);
+                    // The exporters are built into this same assembly.
+                    mRTFExportAssembly = typeof(UnitConverter).Assembly;
                 }
                 return mRTFExportAssembly;
             }
@@ -281,8 +279,7 @@ namespace DataDynamics.ActiveReports.Document
             {
                 if (mTextExportAssembly == null)
                 {
-                    string name = string.Format("ActiveReports.TextExport, Version={0}, culture=neutral, PublicKeyToken=CC4967777C49A3FF", System.Reflection.Assembly.GetExecutingAssembly().GetName().Version.ToString());
-                    mTextExportAssembly = Assembly.Load(name);
+                    mTextExportAssembly = typeof(UnitConverter).Assembly;
                 }
                 return mTextExportAssembly;
             }

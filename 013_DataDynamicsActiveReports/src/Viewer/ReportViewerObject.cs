@@ -12,6 +12,11 @@ namespace DataDynamics.ActiveReports.Viewer
 	{
 		private TabbedPageView m_view = new TabbedPageView();
 
+		public ReportViewerObject()
+		{
+			m_view.Dock = System.Windows.Forms.DockStyle.Fill;
+		}
+
 		public void Dispose()
 		{
 			if (m_view != null)

@@ -34,30 +34,30 @@ namespace DataDynamics.ActiveReports.Viewer
 			pageNumber.SetPage(-1, 0, true);
 
 			Tools.AddRange(new Tool[] {
-				NewButton(new CheckButton(), IconId.ShowToc, 0, null, "TableOfContentTooltip", "Table Of Contents"),
+				NewButton(new CheckButton(), IconId.ShowToc, 0, "Contents", "TableOfContentTooltip", "Table Of Contents"),
 				NewSeparator(0),
-				NewButton(new Button(), IconId.Print, 1, ViewerResources.GetString("PrintCaption", "&Print..."), "PrintTooltip", "Print"),
+				NewButton(new Button(), IconId.Print, 1, "&Print...", "PrintTooltip", "Print"),
 				NewSeparator(3),
-				NewButton(new Button(), IconId.Copy, 2, null, "CopyTooltip", "Copy"),
+				NewButton(new Button(), IconId.Copy, 2, "Copy", "CopyTooltip", "Copy"),
 				NewSeparator(5),
-				NewButton(new Button(), IconId.Find, 3, null, "FindTooltip", "Find"),
+				NewButton(new Button(), IconId.Find, 3, "Find", "FindTooltip", "Find"),
 				NewSeparator(7),
-				NewButton(new Button(), IconId.SinglePage, 4, null, "SinglePageTooltip", "Single Page View"),
-				NewButton(new FlatToolButton() { Popup = new MultiPagePopup() }, IconId.MultiplePage, 5, null, "MultiplePageTooltip", "Multiple Page View"),
-				NewButton(new Button(), IconId.ContinuousScroll, 6, null, "ContinuousScrollTooltip", "Continuous Scroll"),
+				NewButton(new Button(), IconId.SinglePage, 4, "Single Page", "SinglePageTooltip", "Single Page View"),
+				NewButton(new FlatToolButton() { Popup = new MultiPagePopup() }, IconId.MultiplePage, 5, "Multiple Pages", "MultiplePageTooltip", "Multiple Page View"),
+				NewButton(new Button(), IconId.ContinuousScroll, 6, "Continuous", "ContinuousScrollTooltip", "Continuous Scroll"),
 				NewSeparator(10),
-				NewButton(new Button(), IconId.ZoomOut, 7, null, "ZoomOutTooltip", "Zoom Out"),
-				NewButton(new Button(), IconId.ZoomIn, 8, null, "ZoomInTooltip", "Zoom In"),
+				NewButton(new Button(), IconId.ZoomOut, 7, "Zoom Out", "ZoomOutTooltip", "Zoom Out"),
+				NewButton(new Button(), IconId.ZoomIn, 8, "Zoom In", "ZoomInTooltip", "Zoom In"),
 				NewPlaceHolder(IconId.Zoom, "ZoomComboTooltip", "Zoom Combo"),
 				NewSeparator(14),
-				NewButton(new Button(), IconId.GotoPrevPage, 9, null, "PrevPageTooltip", "Previous Page"),
-				NewButton(new Button(), IconId.GotoNextPage, 10, null, "NextPageTooltip", "Next Page"),
+				NewButton(new Button(), IconId.GotoPrevPage, 9, "Previous", "PrevPageTooltip", "Previous Page"),
+				NewButton(new Button(), IconId.GotoNextPage, 10, "Next", "NextPageTooltip", "Next Page"),
 				NewPlaceHolder(IconId.CurrentPageNumber, "CurrentPageNumberTooltip", "Current page number"),
 				NewSeparator(18),
-				NewButton(new Button(), IconId.ViewBackward, 11, ViewerResources.GetString("BackwardCaption", "&Backward"), "BackwardTooltip", "Backward"),
-				NewButton(new Button(), IconId.ViewForward, 12, ViewerResources.GetString("ForwardCaption", "&Forward"), "ForwardTooltip", "Forward"),
+				NewButton(new Button(), IconId.ViewBackward, 11, "&Backward", "BackwardTooltip", "Backward"),
+				NewButton(new Button(), IconId.ViewForward, 12, "&Forward", "ForwardTooltip", "Forward"),
 				NewSeparator(21),
-				NewButton(new FlatToolButton() { Popup = new AnnotationsToolboxService() }, IconId.Annotations, 13, null, "AnnotationsTooltip", "Annotations")
+				NewButton(new FlatToolButton() { Popup = new AnnotationsToolboxService() }, IconId.Annotations, 13, "Annotations", "AnnotationsTooltip", "Annotations")
 			});
 			((PlaceHolder)Tools.ToolById((int)IconId.Zoom)).Control = zoomCombo;
 			((PlaceHolder)Tools.ToolById((int)IconId.CurrentPageNumber)).Control = pageNumber;
@@ -67,8 +67,8 @@ namespace DataDynamics.ActiveReports.Viewer
 		{
 			button.Id = (int)id;
 			button.ImageIndex = image;
-			button.ButtonStyle = caption == null ? ButtonStyle.Icon : ButtonStyle.TextAndIcon;
-			button.Caption = caption;
+			button.ButtonStyle = ButtonStyle.Text;
+			button.Caption = ViewerResources.GetString(tipName.Replace("Tooltip", "Caption"), caption);
 			button.ToolTip = ViewerResources.GetString(tipName, tip);
 			return button;
 		}

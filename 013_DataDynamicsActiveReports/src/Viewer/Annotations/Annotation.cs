@@ -52,7 +52,7 @@ namespace DataDynamics.ActiveReports.Viewer.Annotations
 	/// <summary>
 	/// A note a reader puts on a page in the viewer. Bounds are in inches from the page's top left.
 	/// </summary>
-	[ToolboxItem(true), DesignTimeVisible(false)]
+	[ToolboxItem(true), DesignTimeVisible(false), ToolboxBitmap(typeof(Annotation), "Annotation.png")]
 	public abstract class Annotation : Component
 	{
 		private RectangleF bounds = new RectangleF(0f, 0f, 1.5f, 0.75f);
