@@ -9,6 +9,7 @@ using NUnit.Framework;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using Image = System.Drawing.Image;
+using PageSettings = System.Drawing.Printing.PageSettings;
 
 namespace Tests
 {

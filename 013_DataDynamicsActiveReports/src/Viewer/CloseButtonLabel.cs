@@ -5,7 +5,7 @@ using System.Drawing.Drawing2D;
 
 namespace DataDynamics.ActiveReports.Viewer
 {
-	internal class CloseButtonLabel : Label
+	internal class CloseButtonLabel : System.Windows.Forms.Label
 	{
 		#region Types
 		internal enum ButtonDimension

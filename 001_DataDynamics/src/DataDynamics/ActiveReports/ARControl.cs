@@ -15,7 +15,7 @@ using ResourceStrings = Localization.ResourceStrings;
 
 namespace DataDynamics.ActiveReports
 {
-	[ToolboxItem(false), DesignerAttribute(typeof(DataDynamics.ActiveReports.Design.ReportControlDesigner))]
+	[ToolboxItem(false), DesignerAttribute("DataDynamics.ActiveReports.Design.ReportControlDesigner, Core")]
 	[TypeConverter(typeof(ExpandableObjectConverter))]
 	public class ARControl : IComponent,IDisposable,ISite,IServiceProvider, DataDynamics.ActiveReports.Design.IPersistControl,IControlLayout
 	{
@@ -25,9 +25,9 @@ namespace DataDynamics.ActiveReports
 		internal float BorderCompensationY;
 		/// <summary>
 		/// Called before every layout, cut, draw and render pass. It starts each axis at 1 and adds
-		/// extra per side by line style: 0.25 for dashed and dotted styles, 0.5 for double,
-		/// hairline and sparse styles, 0.75 for thick. For example, a dashed left and a thick right
-		/// border give X = 1 + 0.25 + 0.75 = 2.0. Other styles add nothing.
+		/// extra per side by line style: 0.25 for dashed and dotted styles, 0.5 for double
+		/// and the thick solid, dashed and dotted styles, 0.75 for thick double and extra thick. For
+		/// example, a dashed left and an extra thick right border give X = 1 + 0.25 + 0.75 = 2.0. Other styles add nothing.
 		/// </summary>
 		void IControlLayout.CompensateForBorder()
 		{
@@ -35,22 +35,21 @@ namespace DataDynamics.ActiveReports
 			switch(Border.LeftStyle)
 			{
 				case BorderLineStyle.Dot :
-				case BorderLineStyle.LargeDash :
 				case BorderLineStyle.Dash :
-				case BorderLineStyle.DotDash :
+				case BorderLineStyle.DashDot :
 				case BorderLineStyle.DashDotDot :
-				case BorderLineStyle.DashSmallGap :
 					BorderCompensationX+=0.25f;
 					break;
 				case BorderLineStyle.Double :
-				case BorderLineStyle.Hairline :
-				case BorderLineStyle.SparseDot :
-				case BorderLineStyle.SparseDashDot :
-				case BorderLineStyle.SparseDashDotDot :
-				case BorderLineStyle.SparseDash :
+				case BorderLineStyle.ThickSolid :
+				case BorderLineStyle.ThickDash :
+				case BorderLineStyle.ThickDot :
+				case BorderLineStyle.ThickDashDot :
+				case BorderLineStyle.ThickDashDotDot :
 					BorderCompensationX+=0.5f;
 					break;
-				case BorderLineStyle.Thick :
+				case BorderLineStyle.ThickDouble :
+				case BorderLineStyle.ExtraThickSolid :
 					BorderCompensationX+=0.75f;
 					break;
 				default :			break;
@@ -58,22 +57,21 @@ namespace DataDynamics.ActiveReports
 			switch(Border.RightStyle)
 			{
 				case BorderLineStyle.Dot :
-				case BorderLineStyle.LargeDash :
 				case BorderLineStyle.Dash :
-				case BorderLineStyle.DotDash :
+				case BorderLineStyle.DashDot :
 				case BorderLineStyle.DashDotDot :
-				case BorderLineStyle.DashSmallGap :
 					BorderCompensationX+=0.25f;
 					break;
 				case BorderLineStyle.Double :
-				case BorderLineStyle.Hairline :
-				case BorderLineStyle.SparseDot :
-				case BorderLineStyle.SparseDashDot :
-				case BorderLineStyle.SparseDashDotDot :
-				case BorderLineStyle.SparseDash :
+				case BorderLineStyle.ThickSolid :
+				case BorderLineStyle.ThickDash :
+				case BorderLineStyle.ThickDot :
+				case BorderLineStyle.ThickDashDot :
+				case BorderLineStyle.ThickDashDotDot :
 					BorderCompensationX+=0.5f;
 					break;
-				case BorderLineStyle.Thick :
+				case BorderLineStyle.ThickDouble :
+				case BorderLineStyle.ExtraThickSolid :
 					BorderCompensationX+=0.75f;
 					break;
 				default :			break;
@@ -81,22 +79,21 @@ namespace DataDynamics.ActiveReports
 			switch(Border.TopStyle)
 			{
 				case BorderLineStyle.Dot :
-				case BorderLineStyle.LargeDash :
 				case BorderLineStyle.Dash :
-				case BorderLineStyle.DotDash :
+				case BorderLineStyle.DashDot :
 				case BorderLineStyle.DashDotDot :
-				case BorderLineStyle.DashSmallGap :
 					BorderCompensationY+=0.25f;
 					break;
 				case BorderLineStyle.Double :
-				case BorderLineStyle.Hairline :
-				case BorderLineStyle.SparseDot :
-				case BorderLineStyle.SparseDashDot :
-				case BorderLineStyle.SparseDashDotDot :
-				case BorderLineStyle.SparseDash :
+				case BorderLineStyle.ThickSolid :
+				case BorderLineStyle.ThickDash :
+				case BorderLineStyle.ThickDot :
+				case BorderLineStyle.ThickDashDot :
+				case BorderLineStyle.ThickDashDotDot :
 					BorderCompensationY+=0.5f;
 					break;
-				case BorderLineStyle.Thick :
+				case BorderLineStyle.ThickDouble :
+				case BorderLineStyle.ExtraThickSolid :
 					BorderCompensationY+=0.75f;
 					break;
 				default :			break;
@@ -104,22 +101,21 @@ namespace DataDynamics.ActiveReports
 			switch(Border.BottomStyle)
 			{
 				case BorderLineStyle.Dot :
-				case BorderLineStyle.LargeDash :
 				case BorderLineStyle.Dash :
-				case BorderLineStyle.DotDash :
+				case BorderLineStyle.DashDot :
 				case BorderLineStyle.DashDotDot :
-				case BorderLineStyle.DashSmallGap :
 					BorderCompensationY+=0.25f;
 					break;
 				case BorderLineStyle.Double :
-				case BorderLineStyle.Hairline :
-				case BorderLineStyle.SparseDot :
-				case BorderLineStyle.SparseDashDot :
-				case BorderLineStyle.SparseDashDotDot :
-				case BorderLineStyle.SparseDash :
+				case BorderLineStyle.ThickSolid :
+				case BorderLineStyle.ThickDash :
+				case BorderLineStyle.ThickDot :
+				case BorderLineStyle.ThickDashDot :
+				case BorderLineStyle.ThickDashDotDot :
 					BorderCompensationY+=0.5f;
 					break;
-				case BorderLineStyle.Thick :
+				case BorderLineStyle.ThickDouble :
+				case BorderLineStyle.ExtraThickSolid :
 					BorderCompensationY+=0.75f;
 					break;
 				default :			break;
@@ -885,7 +881,7 @@ namespace DataDynamics.ActiveReports
 			switch(vAlign)
 			{
                 case Styling.Density.Middle:
-                    return VerticalTextAlignment.Center;
+                    return VerticalTextAlignment.Middle;
                 case Styling.Density.Bottom:
                     return VerticalTextAlignment.Bottom;
 				// Top is the fallback for any vertical level other than Middle or Bottom.
@@ -898,7 +894,7 @@ namespace DataDynamics.ActiveReports
 		{
 			switch(align)
 			{
-                case VerticalTextAlignment.Center:
+                case VerticalTextAlignment.Middle:
                     return Styling.Density.Middle;
 				case VerticalTextAlignment.Bottom:	
 					return Styling.Density.Bottom;

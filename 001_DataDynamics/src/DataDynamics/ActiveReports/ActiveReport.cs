@@ -91,7 +91,7 @@ namespace DataDynamics.ActiveReports
 			ValidateLicense();
 			m_sections.Changed				+= new System.EventHandler(OnSectionCollectionChanged);
 			PageLimit						= 0;
-			DataBinding						= new ConnectionStringCipher(this);
+			DataBinding						= new DataCursor(this);
 			device							= new SectionBindingManager(this);
 			m_pageSettings					= new PageSettings();
 			Localization.LocalizationSettings.Resources = Localization.ResourceStrings.Resources;
@@ -383,7 +383,7 @@ namespace DataDynamics.ActiveReports
 				{
 					m_layout.HasStarted = true;
 					RaiseDataInitialize();
-					m_layout.AwaitingNewPage = DataBinding.ReadFirstRecord();
+					m_layout.AwaitingNewPage = DataBinding.MoveNext();
 					m_layout.UseCachedState = true;
 				}
 				return v;
@@ -842,7 +842,7 @@ namespace DataDynamics.ActiveReports
 			this.WriteDataSourcesToRPX(layoutDoc);
 
 			this.WriteScript( layoutDoc, layoutDoc.DocumentElement, m_scriptPreamble );
-			m_pageSettings.WriteXml(layoutDoc);
+			m_pageSettings.SaveToXml(layoutDoc);
 
 			this.WriteWatermarkToRPX(layoutDoc);
 
@@ -1075,7 +1075,7 @@ namespace DataDynamics.ActiveReports
 			System.IO.MemoryStream _memoryStream = new System.IO.MemoryStream();
 			if (m_watermark.ImageData != null && m_watermark.ImageData.Value != null)
 			{
-				m_watermark.ImageData.Save(_memoryStream);
+				m_watermark.ImageData.SaveTo(_memoryStream);
 			}
 
 			// The stream is rewound before hex encoding. With no image data, an empty CDATA is
@@ -1119,7 +1119,7 @@ namespace DataDynamics.ActiveReports
 			Stream stream	= ReportFormatHelper.HexDecoder.DecodeHexToStream(img);
 			if (m_watermark == null)
 				m_watermark = new Picture();
-			m_watermark.Image		= DataDynamics.ActiveReports.Image.Load(stream, true).Value;
+			m_watermark.Image		= DataDynamics.ActiveReports.Image.FromStreamChecked(stream, true).Value;
 			stream.Close();
 			((IDisposable)stream).Dispose();
 		}
@@ -1218,7 +1218,7 @@ namespace DataDynamics.ActiveReports
 			// Clearing the source closes any open source before buffering stops.
 			this.DataSource			= null;	// stop the buffer and release the rs
 
-			if ( DataBinding != null ) DataBinding.StopBuffering();
+			if ( DataBinding != null ) DataBinding.Close2();
 
 			bool bStyleSheetLoaded	= false;
 			for (i = 0; i < rootNode.ChildNodes.Count; i++)
@@ -1243,7 +1243,7 @@ namespace DataDynamics.ActiveReports
 						m_scriptPreamble = LoadScript(docNode);
 						continue;
 					case "PageSettings":
-						m_pageSettings.ReadXml(docNode);
+						m_pageSettings.LoadFromXml(docNode);
 						continue;
 					case "Watermark3":
 							LoadWatermark(docNode);
@@ -1785,7 +1785,7 @@ namespace DataDynamics.ActiveReports
 				DataBinding.DataMember = null;
 
 			this.DataSource	= null;
-			DataBinding.StopBuffering();
+			DataBinding.Close2();
 			
 			if (node.ChildNodes.Count == 0)
 			{
@@ -1800,21 +1800,21 @@ namespace DataDynamics.ActiveReports
 				DataDynamics.ActiveReports.DataSources.OleDBDataSource odbcDS = new DataDynamics.ActiveReports.DataSources.OleDBDataSource();
 				odbcDS.LoadFromXml(n);
 				this.DataSource = odbcDS;
-				DataBinding.StopBuffering();
+				DataBinding.Close2();
 			}
 			else if(n.Name == "XmlDataSource")
 			{
 				DataDynamics.ActiveReports.DataSources.XMLDataSource xmlDS = new DataDynamics.ActiveReports.DataSources.XMLDataSource();
 				xmlDS.ReadLayout(n);
 				this.DataSource = xmlDS;
-				DataBinding.StopBuffering();
+				DataBinding.Close2();
 			}
 			else if(n.Name == "SqlDbDataSource")
 			{
 				DataDynamics.ActiveReports.DataSources.SqlDBDataSource sqlDS = new DataDynamics.ActiveReports.DataSources.SqlDBDataSource();
 				sqlDS.LoadFromXml(n);
 				this.DataSource = sqlDS;
-				DataBinding.StopBuffering();
+				DataBinding.Close2();
 			}
 		}
 
@@ -1919,7 +1919,7 @@ namespace DataDynamics.ActiveReports
 			{
 				if (DataBinding.DataSource != value)
 				{
-					DataBinding.CloseDataSource();
+					DataBinding.Close2();
 					DataBinding.DataSource = value;
 					IsDirty = true;
 					if (DataSourceChanged != null)
@@ -2026,13 +2026,13 @@ namespace DataDynamics.ActiveReports
 
 			if( DataBinding != null )
 			{
-				DataBinding.StopBuffering();
+				DataBinding.Close2();
 			}
 
 			// The document's pages are cleared and its printer is reinitialized, so the next Run
 			// starts from an empty document.
 			Document.Pages.Clear();
-			Document.Printer.Reinitialize();
+			Document.ResetPrinter();
 		}
 
 
@@ -2155,7 +2155,7 @@ namespace DataDynamics.ActiveReports
 						m_nLastImportedPage = 0;
 						return;
 					}
-					DataBinding.StopBuffering();
+					DataBinding.Close2();
 					SetSectionsLocked(false);
 					MarkCompleted();
 					Document.InProgress	= false;
@@ -2163,7 +2163,7 @@ namespace DataDynamics.ActiveReports
 				}
 			}
 			Document.InProgress	= false;
-			DataBinding.StopBuffering();
+			DataBinding.Close2();
 			SetSectionsLocked(false);
 			MarkCompleted();
 		}
@@ -2204,6 +2204,42 @@ namespace DataDynamics.ActiveReports
 		private void MarkCompleted()
 		{
 			CurrentState = ReportState.Completed;
+		}
+
+		/// <summary>
+		/// The run starts (or the orientation changed): the page size in inches comes from the
+		/// printer's paper, or from the page settings when there is no valid printer, turned for
+		/// landscape; the page bounds and the printable area inside the margins follow from it.
+		/// </summary>
+		internal void DrivePagesInit()
+		{
+			float width = m_pageSettings.PaperWidth;
+			float height = m_pageSettings.PaperHeight;
+			bool landscape = m_pageSettings.Orientation == DataDynamics.ActiveReports.Document.PageOrientation.Landscape;
+			try
+			{
+				if (Document.Printer.PrinterSettings.IsValid)
+				{
+					PaperSize paper = Document.Printer.DefaultPageSettings.PaperSize;
+					width = paper.Width / 100f;
+					height = paper.Height / 100f;
+				}
+				landscape = Document.Printer.Landscape;
+			}
+			catch (Exception)
+			{
+			}
+			if (landscape)
+			{
+				float w = width;
+				width = height;
+				height = w;
+			}
+			PageSize = new SizeF(width, height);
+			m_pageBounds = new RectangleF(0, 0, width, height);
+			Document.Margins m = GetPageMargins();
+			PageMargins = RectangleF.FromLTRB(m.Left, m.Top, width - m.Right, height - m.Bottom);
+			m_bRunning = true;
 		}
 
 		internal Document.Margins GetPageMargins()
@@ -2328,7 +2364,7 @@ namespace DataDynamics.ActiveReports
 			// Any retval of 3 stops the run without FinishReport, so ReportEnd is not raised on
 			// this path.
 			Document.InProgress	= false;
-			DataBinding.StopBuffering();
+			DataBinding.Close2();
 			SetSectionsLocked(false);
 			MarkCompleted();
 		}
@@ -2351,7 +2387,7 @@ namespace DataDynamics.ActiveReports
 		private void Exit()
 		{
 			SetSectionsLocked(false);
-			DataBinding.StopBuffering();
+			DataBinding.Close2();
 			m_detail	= null;
 			Document.InProgress	= false;
 			
@@ -2405,7 +2441,7 @@ namespace DataDynamics.ActiveReports
 					}
 
 					bool bFound = false;
-					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PaperSizes;
+					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PrinterSettings.PaperSizes;
 					int count = paperSizes.Count;
 					for (int i = 0; i < count; i++)
 					{
@@ -2421,7 +2457,7 @@ namespace DataDynamics.ActiveReports
 							}
 							else
 							{
-								Document.Printer.PaperSize = paperSize;
+								Document.Printer.DefaultPageSettings.PaperSize = paperSize;
 							}
 							// If this code created a custom size, the page settings keep their
 							// width and height. Otherwise they take the printer form's size,
@@ -2439,12 +2475,12 @@ namespace DataDynamics.ActiveReports
 						if (bNoPrinter)
 							Document.Printer.PaperKind = customSize.Kind;
 						else
-							Document.Printer.PaperSize = customSize;
+							Document.Printer.DefaultPageSettings.PaperSize = customSize;
 					}
 				}
 				else
 				{
-					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PaperSizes;
+					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PrinterSettings.PaperSizes;
 					int count = paperSizes.Count;
 					int k = 0;
 					for (; k < count; k++)
@@ -3187,7 +3223,7 @@ namespace DataDynamics.ActiveReports
 		internal string							Code;
 		internal string							ExpressionError;
 		internal string							ScriptLanguageName;
-		internal ConnectionStringCipher			DataBinding;
+		internal DataCursor			DataBinding;
 		internal SectionBindingManager			device;
 		private bool							m_bRunning;
 		internal bool							IsCancelled;

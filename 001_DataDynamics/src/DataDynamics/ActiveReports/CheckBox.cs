@@ -45,6 +45,11 @@ namespace DataDynamics.ActiveReports
 		/// </summary>
 		private OverrideStyle m_Attributes = null;
 
+		public CheckBox()
+		{
+			m_Attributes = StyleRepository.Manager.CreateInstance("Normal");
+		}
+
 		/// <summary>
 		/// gets or sets the text associated with the <see cref="CheckBox"/>.
 		/// </summary>
@@ -290,7 +295,7 @@ namespace DataDynamics.ActiveReports
 
 		#region internals
 
-		void IControlLayout.SetStyleSheet( StyleSheet sheet )
+		void IControlLayout.SetStyleSheet( App.Styling.StyleSheet sheet )
 		{
 			m_Attributes.ApplyParentStyleSheet(sheet);
 		}

@@ -12,9 +12,9 @@ namespace DataDynamics.ActiveReports
 		private EventHandler m_changedHandler;
 		private Section m_Parent = null;
 		private bool m_DisposeCalled = false;
-		internal bool isReportRunning = false;
+		internal bool isLocked = false;
 		private ISite m_ParentSite = null;
-		internal App.Styling.StyleSheet owner = null;
+		internal App.Styling.StyleSheet Styles = null;
 		#endregion
 
 		#region Constructors
@@ -103,7 +103,7 @@ namespace DataDynamics.ActiveReports
 		/// </summary>
 		private void CheckingReportRunningState()
 		{
-			if(isReportRunning)
+			if(isLocked)
 				throw new ReportException(Localization.ResourceStrings.GetLocalizedString("ControlsException1","Controls can't be added or removed after report starts running. Please modify your ControlCollection in the ReportStart event" ));
 		}
 
@@ -184,7 +184,7 @@ namespace DataDynamics.ActiveReports
 				if ((oTextProperty != null) && (oTextProperty.GetValue(control).ToString().Length == 0))
 					oTextProperty.SetValue(control, control.Name);
 			}
-			control.ApplyStyleSheet( owner );
+			control.ApplyStyleSheet( Styles );
 		}
 
 		/// <summary>

@@ -68,6 +68,17 @@ namespace DataDynamics.ActiveReports
         private Hashtable m_imageCache = new Hashtable();
         private object m_control;
 
+        /// <summary>
+        /// A custom control that shows a new instance of type; with a null type the control is
+        /// named later by its layout (ReadXml).
+        /// </summary>
+        public CustomControl(Type type)
+        {
+            m_controlType = type;
+            if (type != null)
+                CreateUserControl(type);
+        }
+
         #region Properties
 
         [Category("Data")]
@@ -230,13 +241,13 @@ namespace DataDynamics.ActiveReports
                     ctl.Visible = true;
 
                     ctl.Location = new Point(0, 0);
-                    ctl.Size = new Size((int)(this.Size.Width * ActiveReport.ScaleOffsets.isc), (int)(this.Size.Height * ActiveReport.ScaleOffsets.isd));
+                    ctl.Size = new Size((int)(this.Size.Width * ActiveReport.ScaleOffsets.Horizontal), (int)(this.Size.Height * ActiveReport.ScaleOffsets.Vertical));
 
                     //in order to get the Paint events of the control - 
                     //it should be added to a container form
                     ctl.Parent = m_form;
                     ctl.Location = new Point(0, 0);
-                    ctl.Size = new Size((int)(this.Size.Width * ActiveReport.ScaleOffsets.isc), (int)(this.Size.Height * ActiveReport.ScaleOffsets.isd));
+                    ctl.Size = new Size((int)(this.Size.Width * ActiveReport.ScaleOffsets.Horizontal), (int)(this.Size.Height * ActiveReport.ScaleOffsets.Vertical));
                 }
                 if (m_control is IComponent)
                 {
@@ -256,7 +267,7 @@ namespace DataDynamics.ActiveReports
             if (m_control != null)
             {
                 if (m_control is Control)
-                    ((Control)m_control).Size = new Size((int)(this.Size.Width * ActiveReport.ScaleOffsets.isc), (int)(this.Size.Height * ActiveReport.ScaleOffsets.isd));
+                    ((Control)m_control).Size = new Size((int)(this.Size.Width * ActiveReport.ScaleOffsets.Horizontal), (int)(this.Size.Height * ActiveReport.ScaleOffsets.Vertical));
                 else if (m_isModelControl)
                     ((ARControl)m_control).Size = Size;
             }
@@ -275,7 +286,7 @@ namespace DataDynamics.ActiveReports
                     Graphics graphics = cache.Graphics;
                     GraphicsState gState = graphics.Save();
 
-                    Size newSize = new Size((int)(this.Size.Width * ActiveReport.ScaleOffsets.isc), (int)(this.Size.Height * ActiveReport.ScaleOffsets.isd));
+                    Size newSize = new Size((int)(this.Size.Width * ActiveReport.ScaleOffsets.Horizontal), (int)(this.Size.Height * ActiveReport.ScaleOffsets.Vertical));
                     Rectangle tmpRect = new Rectangle(0, 0, newSize.Width, newSize.Height);
 
                     IntPtr ptr = graphics.GetHdc();
@@ -310,7 +321,7 @@ namespace DataDynamics.ActiveReports
 
                     metaGraphics.Dispose();
 
-                    tmpRect = new Rectangle((int)((offsetP.X + this.Location.X) * ActiveReport.ScaleOffsets.isc), (int)((this.Location.Y + offsetP.Y) * ActiveReport.ScaleOffsets.isd),
+                    tmpRect = new Rectangle((int)((offsetP.X + this.Location.X) * ActiveReport.ScaleOffsets.Horizontal), (int)((this.Location.Y + offsetP.Y) * ActiveReport.ScaleOffsets.Vertical),
                         tmpRect.Width, tmpRect.Height);
 
                     graphics.DrawImage(metafile, tmpRect);
@@ -504,7 +515,7 @@ namespace DataDynamics.ActiveReports
             InternalC.GraphicsCache cache, Document.Page page,
             PointF pageOffset, float startPos, float endPos)
         {
-            Size newSize = new Size((int)(this.Size.Width * ActiveReport.ScaleOffsets.isc), (int)(this.Size.Height * ActiveReport.ScaleOffsets.isd));
+            Size newSize = new Size((int)(this.Size.Width * ActiveReport.ScaleOffsets.Horizontal), (int)(this.Size.Height * ActiveReport.ScaleOffsets.Vertical));
             Rectangle tmpRect = new Rectangle(0, 0, newSize.Width, newSize.Height);
             page.ControlInfoBegin(ControlType.Custom, this.Name, tmpRect);
 
@@ -520,7 +531,7 @@ namespace DataDynamics.ActiveReports
             Graphics gfx = Graphics.FromHwnd(IntPtr.Zero);
             GraphicsState gState = gfx.Save();
 
-            Image pngImage = null;
+            System.Drawing.Image pngImage = null;
 
             switch (m_imageType)
             {

@@ -10,7 +10,7 @@ namespace DataDynamics.ActiveReports
 	/// </summary>
 	public class Field: IDisposable
 	{
-		private ConnectionStringCipher dataLayer;
+		private DataCursor dataLayer;
 		private bool disposed = false;//Boolean flagging if disposing of resources has been completed
 		internal int dataIndex;
 		private object fieldValue;
@@ -18,7 +18,7 @@ namespace DataDynamics.ActiveReports
 		internal string name;
 		private object tag = null;
 		internal bool valueLoaded = false;
-		internal Field( ConnectionStringCipher dataLayer, string Name )
+		internal Field( DataCursor dataLayer, string Name )
 		{
 			name = Name;
 			this.dataLayer = dataLayer;
@@ -61,7 +61,7 @@ namespace DataDynamics.ActiveReports
 					// An index of -1 means the field is not bound to a column, so the value stays
 					// whatever was assigned, or null.
 					if ( dataIndex != -1 ) 
-						fieldValue = dataLayer.GetValue( dataIndex );
+						fieldValue = dataLayer.GetCurrentValue( dataIndex );
 					valueLoaded = true;
 				}
 				return fieldValue;
@@ -117,11 +117,11 @@ namespace DataDynamics.ActiveReports
 			Dispose(false);
 		}
 
-		private ConnectionStringCipher dataLayer = null;
+		private DataCursor dataLayer = null;
 		private bool disposed = false;
 		
 		
-		internal FieldCollection( ConnectionStringCipher dataLayer )
+		internal FieldCollection( DataCursor dataLayer )
 		{
 			this.dataLayer = dataLayer;
 		}

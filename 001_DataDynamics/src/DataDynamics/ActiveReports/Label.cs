@@ -592,7 +592,7 @@ namespace DataDynamics.ActiveReports
 
 		#region IControlLayout
 
-		void IControlLayout.SetStyleSheet(StyleSheet sheet)
+		void IControlLayout.SetStyleSheet(App.Styling.StyleSheet sheet)
 		{
 			// The parent sheet is applied to this label's own style; m_style is set in the
 			// constructor.

@@ -134,7 +134,7 @@ namespace DataDynamics.ActiveReports {
 								int index = owner.groupFooterStart + 1 - ( owner.groupCount - j - 1 );
 								if( index >= 0 && index <= owner.Sections.Count ) {
 									GroupHeader grphdr = ((object) owner.Sections[index]) as GroupHeader;
-									if( (grphdr != null && grphdr.Visible && grphdr.Height != 0) || !owner.report.ioo.dfd(owner.groupHeaderStart + j) ) {
+									if( (grphdr != null && grphdr.Visible && grphdr.Height != 0) || !owner.report.device.HasSectionChanged(owner.groupHeaderStart + j) ) {
 										bVisible = true;
 										break;
 									}
@@ -170,7 +170,7 @@ namespace DataDynamics.ActiveReports {
 							currentGroupHeaders[ section.groupLevel ] = _piece;
 						}
 						if( owner.groupStartPages != null && ! _piece.IsRepeatCopy && _piece.StartOffset == 0 ) {
-							owner.groupStartPages[_piece.SourceSection.groupLevel] = owner.report.iqt();
+							owner.groupStartPages[_piece.SourceSection.groupLevel] = owner.report.GetPageIndex();
 						}
 					}
 					if( _piece.SourceSection.HasSubReports() ) {
@@ -308,7 +308,7 @@ namespace DataDynamics.ActiveReports {
 								section.ApplyState(piece.savedState);
 								restored = true;
 							}
-							owner.report.iqz(section);
+							owner.report.SetCurrentSection(section);
 							if (section.isGrouped) {
 								owner.CreateSummaryState( false , piece, lop );
 							} else {
@@ -360,6 +360,23 @@ namespace DataDynamics.ActiveReports {
 			EndStateTracking();
 			ResetResumeIndex();
 			return multiPageSection;
+		}
+		/// <summary>
+		/// A page starts: its pieces go to newPage, inside the margins left, top, right and bottom
+		/// (inches). A changed printable area lays the pieces out again.
+		/// </summary>
+		internal void jvt(Document.Page newPage, float left, float top, float right, float bottom) {
+			if (RectangleF.FromLTRB(left, top, right, bottom) != printableArea) {
+				state.NeedsRelayout = true;
+			}
+			jvu(newPage, left, top, right, bottom);
+		}
+		/// <summary>
+		/// The laid-out pieces are placed on newPage inside the given margins (inches).
+		/// </summary>
+		internal void jvu(Document.Page newPage, float left, float top, float right, float bottom) {
+			page = newPage;
+			printableArea = RectangleF.FromLTRB(left, top, right, bottom);
 		}
 		internal System.Drawing.RectangleF GetPrintableArea() {
 			return printableArea;
@@ -790,7 +807,7 @@ namespace DataDynamics.ActiveReports {
 									owner.CreateSummaryState(false, piece, b);
 								}
 								else if ((piece.Flags & 1) != 0) {
-									owner.report.iqz(section);
+									owner.report.SetCurrentSection(section);
 									if (piece.StartOffset == 0) {
 										owner.PrintSection(section, b);
 									}
@@ -884,7 +901,7 @@ namespace DataDynamics.ActiveReports {
 									}
 									else if ((piece.Flags & 1) != 0)
 									{
-										owner.report.iqz(section);
+										owner.report.SetCurrentSection(section);
 										if (piece.StartOffset == 0)
 										{
 											owner.PrintSection(section, c);

@@ -66,6 +66,18 @@ namespace DataDynamics.ActiveReports
 		}
 
 		/// <summary>
+		/// The bounding box from the two endpoints, with the slant and direction that
+		/// InternalLocationChanged uses to give the endpoints back.
+		/// </summary>
+		private void recalcLocationSize()
+		{
+			lineSlant = x1 > x2 ? 1 : 0;
+			lineDirection = y1 > y2 ? 1 : 0;
+			controlLocation = new PointF(Math.Min(x1, x2), Math.Min(y1, y2));
+			controlSize = new SizeF(Math.Abs(x2 - x1), Math.Abs(y2 - y1));
+		}
+
+		/// <summary>
 		/// A size change rebuilds the endpoints through the location path.
 		/// </summary>
 		internal override void InternalSizeChanged()
@@ -198,9 +210,9 @@ namespace DataDynamics.ActiveReports
 			// pen.
 			Pen p = new Pen(lineColor,lineWeight*cache.DpiY/144f)	;
 
-			if (this.LineStyle !=  LineStyle.None) 
+			if (this.LineStyle !=  LineStyle.Transparent) 
 			{
-				// LineStyle values are offset by one from DashStyle because None takes the first
+				// LineStyle values are offset by one from DashStyle because Transparent takes the first
 				// slot.
 				p.DashStyle = (System.Drawing.Drawing2D.DashStyle)(this.LineStyle - 1);
 				cache.Graphics.DrawLine(p, bounds.X, bounds.Y, bounds.Width, bounds.Height);
@@ -220,10 +232,10 @@ namespace DataDynamics.ActiveReports
 			info.Height = pageOffset.Y + y2;
 			page.ControlInfoBegin(ControlType.ARLine, Name, info);
 
-			if (this.LineStyle !=  LineStyle.None) 
+			if (this.LineStyle !=  LineStyle.Transparent) 
 			{
 				page.ForeColor = LineColor;
-                page.PenStyle = LineStyle;
+                page.PenStyle = (PenStyles)LineStyle;
                 // The weight is truncated to a whole number for page output, so 1.5 becomes 1.
                 page.PenWidth = (short)lineWeight;
 				page.DrawLine(pageOffset.X + X1, pageOffset.Y + Y1, pageOffset.X + X2 ,pageOffset.Y + Y2);

@@ -257,7 +257,7 @@ namespace DataDynamics.ActiveReports
 			byte[] bytes = this.Value as byte[];
 			if (bytes != null)
 			{
-				char[] charData = ReportFormatHelper.HexDecoder.itw(bytes);
+				char[] charData = ReportFormatHelper.HexDecoder.EncodeToChars(bytes);
 				controlNode.InnerText = new string(charData);
 			}
 			return true;

@@ -146,16 +146,16 @@ namespace DataDynamics.ActiveReports
         [System.ComponentModel.Editor(typeof(System.Drawing.Design.ImageEditor), typeof(UITypeEditor))]
 		public System.Drawing.Image Image
 		{
-			get { return DDImage.Value; }
+			get { return ImageData.Value; }
 			set
 			{
-			    DDImage = new Image(value);
+			    ImageData = new Image(value);
 			}
 		}
 		/// <summary>
 		/// The image that will be displayed in the image control.
 		/// </summary>
-		internal Image DDImage
+		internal Image ImageData
 		{
 			get
 			{
@@ -192,8 +192,8 @@ namespace DataDynamics.ActiveReports
         /// </summary>
         public void ResetImage()
         {
-            // This bypasses the DDImage setter, so importImage and isValueSet keep their values.
-            // The next DDImage read creates a new empty Image.
+            // This bypasses the ImageData setter, so importImage and isValueSet keep their values.
+            // The next ImageData read creates a new empty Image.
             imageObject = null;
             RaiseViewChanged();
             MarkDirty(true);
@@ -233,15 +233,15 @@ namespace DataDynamics.ActiveReports
 
 			if (pictAlignment != DataDynamics.ActiveReports.PictureAlignment.Center)
 				ReportFormatHelper.AppendIntAttribute( controlNode, "PictureAlignment", (int) pictAlignment );
-			// Reading DDImage creates an empty Image when none exists, so this test always passes
+			// Reading ImageData creates an empty Image when none exists, so this test always passes
 			// and leaves imageObject set. The Value check is what decides whether bytes are
 			// written.
-			if(DDImage != null && DDImage.Value != null)
+			if(ImageData != null && ImageData.Value != null)
 			{
 				MemoryStream memStr = new MemoryStream();
 				imageObject.SaveTo(memStr);
 				memStr.Seek(0L, SeekOrigin.Begin);
-                char[] buffer = ReportFormatHelper.HexDecoder.EncodeStreamToHex(memStr, -1L);
+                char[] buffer = ReportFormatHelper.HexDecoder.EncodeToChars(memStr, -1L);
 				controlNode.InnerText = new string(buffer);
 				memStr.Dispose();
 				memStr.Close();
@@ -760,7 +760,7 @@ namespace DataDynamics.ActiveReports
                 rectF = new RectangleF(controlLocation, controlSize);
 				rectF.Offset(pageOffset);
 				page.ForeColor = lineColor;
-				page.PenStyle = lineStyle;
+				page.PenStyle = (PenStyles)lineStyle;
 				// The page pen width is a short, so the weight is truncated: 1.5 draws as 1.
 				page.PenWidth = (short) lineWeight;
 				rectF.Inflate(-halfLineWeight, -halfLineWeight);
@@ -776,7 +776,7 @@ namespace DataDynamics.ActiveReports
 			// Null or DBNull clears the image. Assigning null leaves isValueSet as it was.
 			if( val == null || val is DBNull )
 			{
-				this.DDImage = null;
+				this.ImageData = null;
 				return;
 			}
 			// Arrays are read as raw bytes, first as an ordinary image stream and then in the
@@ -788,8 +788,8 @@ namespace DataDynamics.ActiveReports
 				try
 				{
 					MemoryStream buffer = new MemoryStream(arr);
-                    DDImage = DataDynamics.ActiveReports.Image.FromStream(buffer, true);
-				    if (DDImage != null)
+                    ImageData = DataDynamics.ActiveReports.Image.FromStream(buffer, true);
+				    if (ImageData != null)
 				    {
                         // This must come after the assignment, because the setter has just set
                         // isValueSet. Clearing it lets Dispose release the image decoded from
@@ -802,7 +802,7 @@ namespace DataDynamics.ActiveReports
 					// Don't throw an exception here; try the picture stream format instead.
 					try
 					{
-                        this.DDImage = new Image(ImageFromBytes(arr));
+                        this.ImageData = new Image(ImageFromBytes(arr));
 					}
 					catch(Exception lastExc)
 					{
@@ -814,7 +814,7 @@ namespace DataDynamics.ActiveReports
 			}
 			else if (val is System.Drawing.Image)
 			{
-                DDImage = new Image(val as System.Drawing.Image);
+                ImageData = new Image(val as System.Drawing.Image);
                 // Cleared after the assignment for the same reason, so the bound image is disposed
                 // with the control.
                 isValueSet = false;
@@ -824,6 +824,22 @@ namespace DataDynamics.ActiveReports
         /// This loads the picture-stream decoder by reflection. It returns null instead of throwing
         /// when the interop assembly or type cannot be found, or when the result is not an Image.
         /// </summary>
+        /// <summary>
+        /// Writes the 14-byte bitmap file header that a DIB needs to load as a .bmp: "BM", the
+        /// file size (unknown here, 0) and the offset of the pixels behind a 40-byte info header
+        /// without a colour table. The size in twips is not part of the header.
+        /// </summary>
+        private static void AddBitmapHeader(Stream stream, int widthTwips, int heightTwips)
+        {
+            BinaryWriter writer = new BinaryWriter(stream);
+            writer.Write((byte)'B');
+            writer.Write((byte)'M');
+            writer.Write(0);
+            writer.Write(0);
+            writer.Write(14 + 40);
+            writer.Flush();
+        }
+
         internal static System.Drawing.Image ImageFromBytes(byte[] val)
         {
             try

@@ -657,6 +657,28 @@ namespace DataDynamics.ActiveReports
                 memstream.Seek(0, System.IO.SeekOrigin.Begin);
                 return memstream;
             }
+            /// <summary>
+            /// Writes bytes as two hex digits each, the form the Decode methods read back. A
+            /// count of -1 takes the stream to its end.
+            /// </summary>
+            public static char[] EncodeToChars(System.IO.Stream stream, long count)
+            {
+                System.Text.StringBuilder sb = new System.Text.StringBuilder();
+                int b;
+                while (count-- != 0 && (b = stream.ReadByte()) != -1)
+                    sb.Append(b.ToString("X2"));
+                return sb.ToString().ToCharArray();
+            }
+            public static char[] EncodeToChars(byte[] data)
+            {
+                return EncodeToChars(new System.IO.MemoryStream(data), -1L);
+            }
+            /// <summary>The first count characters of an ASCII text (-1: all of it) as hex.</summary>
+            public static char[] EncodeAsciiToHex(string text, int count)
+            {
+                byte[] data = System.Text.Encoding.ASCII.GetBytes(count < 0 ? text : text.Substring(0, count));
+                return EncodeToChars(data);
+            }
         }
     }
 }

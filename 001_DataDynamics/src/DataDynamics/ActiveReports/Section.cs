@@ -475,7 +475,7 @@ namespace DataDynamics.ActiveReports
 
 		internal App.Styling.StyleSheet StyleSheet
 		{
-			set { m_controls.StyleSheet = value; }
+			set { m_controls.Styles = value; }
 		}
 
 		#endregion
@@ -495,7 +495,7 @@ namespace DataDynamics.ActiveReports
 				if (sectionName != value)
 				{
 					if ( ParentSite != null && !m_controls.ValidateControlName( value ) )
-						throw new ReportException(string.Format(ag.ResourceStrings.GetString("SectionException1", "Invalid Section Name: \"{0}\""),value));
+						throw new ReportException(string.Format(Localization.ResourceStrings.GetString("SectionException1", "Invalid Section Name: \"{0}\""),value));
 					
 					string old = sectionName;
 					sectionName = value;
@@ -1820,6 +1820,42 @@ namespace DataDynamics.ActiveReports
 			}
 		}
 
+		/// <summary>
+		/// A subreport's shown height changes by delta: the controls below it move with it, and
+		/// docHeight becomes at least the section height that holds the changed content.
+		/// </summary>
+		private void AdjustSpanLineHeight(SubReport subReport, float delta, ref float docHeight)
+		{
+			RectangleF bounds = subReport.GetBounds();
+			float gap = Math.Max(0f, height - ContentBottom(null));
+			MoveControlsBelow(subReport, bounds.Bottom, delta);
+			docHeight = Math.Max(docHeight, Math.Max(ContentBottom(subReport), bounds.Bottom + delta) + gap);
+		}
+
+		/// <summary>Moves the controls that start at or below y, other than control, down by delta.</summary>
+		internal void MoveControlsBelow(ARControl control, float y, float delta)
+		{
+			for (int i = 0; i < m_controls.Count; i++)
+			{
+				ARControl other = m_controls[i];
+				if (other != control && other.Top >= y)
+					other.Location = new PointF(other.Location.X, other.Location.Y + delta);
+			}
+		}
+
+		/// <summary>The lowest bottom of the visible controls other than except.</summary>
+		internal float ContentBottom(ARControl except)
+		{
+			float bottom = 0f;
+			for (int i = 0; i < m_controls.Count; i++)
+			{
+				ARControl control = m_controls[i];
+				if (control != except && control.Visible)
+					bottom = Math.Max(bottom, control.GetBounds().Bottom);
+			}
+			return bottom;
+		}
+
 		internal void AnchorLinesToHeight(float height)
 		{
 			int cnt = this.Controls.Count;
@@ -2138,7 +2174,7 @@ namespace DataDynamics.ActiveReports
 						{
 							if(report.ExpressionErrorMessage == null || report.ExpressionErrorMessage.Length == 0)
 							{
-								throw new ReportScriptException(string.Format(ag.ResourceStrings.GetString("SectionException2", "Control Script failed for control {0} , Source={1}"),control.Name,control.DataField));
+								throw new ReportScriptException(string.Format(Localization.ResourceStrings.GetString("SectionException2", "Control Script failed for control {0} , Source={1}"),control.Name,control.DataField));
 							}
 						}
 					}
@@ -2146,7 +2182,7 @@ namespace DataDynamics.ActiveReports
 					{
 						if(report.ExpressionErrorMessage == null || report.ExpressionErrorMessage.Length == 0)
 						{
-							string msg = string.Format(ag.ResourceStrings.GetString("SectionException2", "Control Script failed for control {0} , Source={1}"),control.Name,control.DataField);
+							string msg = string.Format(Localization.ResourceStrings.GetString("SectionException2", "Control Script failed for control {0} , Source={1}"),control.Name,control.DataField);
 							throw new ReportScriptException(msg+
 								string.Format(", Additional Information: {0}" ,e.Message.ToString()));
 						}
@@ -2173,7 +2209,7 @@ namespace DataDynamics.ActiveReports
 					{
 						if(report.ExpressionErrorMessage == null || report.ExpressionErrorMessage.Length == 0)
 						{
-							throw new ReportScriptException(string.Format(ag.ResourceStrings.GetString("SectionException3", "Section DataField Script failed for section {0} , Source={1}"),sectionName,dataField));
+							throw new ReportScriptException(string.Format(Localization.ResourceStrings.GetString("SectionException3", "Section DataField Script failed for section {0} , Source={1}"),sectionName,dataField));
 						}
 					}
 				}
@@ -2181,7 +2217,7 @@ namespace DataDynamics.ActiveReports
 				{
 					if(report.ExpressionErrorMessage == null || report.ExpressionErrorMessage.Length == 0)
 					{
-						throw new ReportScriptException(string.Format(ag.ResourceStrings.GetString("SectionException3", "Section DataField Script failed for section {0} , Source={1}"),sectionName,dataField),e);
+						throw new ReportScriptException(string.Format(Localization.ResourceStrings.GetString("SectionException3", "Section DataField Script failed for section {0} , Source={1}"),sectionName,dataField),e);
 					}
 				}
 				_datafieldexpression = expression;
@@ -2234,7 +2270,7 @@ namespace DataDynamics.ActiveReports
 					{
 						if(report.ExpressionErrorMessage == null || report.ExpressionErrorMessage.Length == 0)
 						{
-							aicontrol.SetDefaultBoundValue(string.Format(ag.ResourceStrings.GetString("SectionException2", "Control Script failed for control {0} , Source={1}"),(aicontrol as ARControl).Name,(aicontrol as ARControl).DataField));
+							aicontrol.SetDefaultBoundValue(string.Format(Localization.ResourceStrings.GetString("SectionException2", "Control Script failed for control {0} , Source={1}"),(aicontrol as ARControl).Name,(aicontrol as ARControl).DataField));
 						}
 						else
 						{

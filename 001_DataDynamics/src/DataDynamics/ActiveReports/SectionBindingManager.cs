@@ -82,7 +82,7 @@ namespace DataDynamics.ActiveReports
             Section section;
             ARControl control;
             TextBox tb;
-            FieldCollection fields = report.DataBinding.krj;
+            FieldCollection fields = report.DataBinding.Fields;
             for (int index = 0, scount = report.Sections.Count; index < scount; index++)
             {
                 SectionBinding cache = new SectionBinding();
@@ -96,7 +96,7 @@ namespace DataDynamics.ActiveReports
                 if (section.dataField != null && section.dataField.Length != 0)
                 {
                     // FindIndex returns -1 for a name that is not in the collection.
-                    // UpdateSectionValue then falls back to an expression or to dgw lookup.
+                    // UpdateSectionValue then falls back to an expression or to GetFieldValue lookup.
                     cache.dataFieldIndex = fields.FindIndex(section.dataField);
                 }
 
@@ -111,9 +111,9 @@ namespace DataDynamics.ActiveReports
                     if (control.DataField != null && control.DataField.Length != 0)
                     {
                         int fieldIndex = fields.FindIndex(control.DataField);
-                        // A control is kept even with index -1 when kri is set. In that mode
-                        // ApplySectionData reads its value through dgw by name, not by index.
-                        if (fieldIndex != -1 || report.DataBinding.kri)
+                        // A control is kept even with index -1 when IsXmlSource is set. In that mode
+                        // ApplySectionData reads its value through GetFieldValue by name, not by index.
+                        if (fieldIndex != -1 || report.DataBinding.IsXmlSource)
                         {
                             controlCache.Add(control);
                             fieldCache.Add(fieldIndex);
@@ -124,7 +124,7 @@ namespace DataDynamics.ActiveReports
                                 if (tb.DistinctField != null && tb.DistinctField.Length != 0)
                                 {
                                     // The distinct index can be -1 even when DistinctField is set,
-                                    // if that name is not in the collection. With kri set,
+                                    // if that name is not in the collection. With IsXmlSource set,
                                     // ApplySectionData then looks it up by name.
                                     distinctFieldCache.Add(fields.FindIndex(tb.DistinctField));
                                 }
@@ -139,7 +139,7 @@ namespace DataDynamics.ActiveReports
                             }
 
                         }
-                        else if (fieldIndex == -1 && !report.DataBinding.kri && report.DataBinding.krg is IList && !report.DataBinding.krk)
+                        else if (fieldIndex == -1 && !report.DataBinding.IsXmlSource && report.DataBinding.DataSource is IList && !report.DataBinding.HasNoListSource)
                         {
                             controlCache.Add(control);
                             fieldIndex = fields.Add(control.DataField);
@@ -206,7 +206,7 @@ namespace DataDynamics.ActiveReports
             {
                 return;
             }
-            FieldCollection fs = report.DataBinding.krj;
+            FieldCollection fs = report.DataBinding.Fields;
 
             ARControl control;
             int count = cache.Controls.Length;
@@ -241,7 +241,7 @@ namespace DataDynamics.ActiveReports
                     }
                     else if (sr.Report != null)
                     {
-                        sr.Report.DataSource = report.DataBinding.dgw(sr.DataField);
+                        sr.Report.DataSource = report.DataBinding.GetFieldValue(sr.DataField);
                     }
                 }
             }
@@ -337,7 +337,7 @@ namespace DataDynamics.ActiveReports
                 return;
             }
             ARControl control;
-            FieldCollection fs = report.DataBinding.krj;
+            FieldCollection fs = report.DataBinding.Fields;
             int count = cache.Controls.Length;
             for (int index = 0; index < count; index++)
             {
@@ -364,7 +364,7 @@ namespace DataDynamics.ActiveReports
                     }
                     else if (sr.Report != null)
                     {
-                        sr.Report.DataSource = report.DataBinding.dgw(sr.DataField);
+                        sr.Report.DataSource = report.DataBinding.GetFieldValue(sr.DataField);
                     }
                 }
                 else if (control is ChartControl)
@@ -403,7 +403,7 @@ namespace DataDynamics.ActiveReports
                     }
                     else if (cache.valueIndexes[index] != -1)
                     {
-                        if (report.DataBinding.krg is IList && !report.DataBinding.krk)
+                        if (report.DataBinding.DataSource is IList && !report.DataBinding.HasNoListSource)
                         {
                             Field f = fs[cache.valueIndexes[index]];
                             Object value = null;
@@ -425,7 +425,7 @@ namespace DataDynamics.ActiveReports
                                 }
                                 else
                                 {
-                                    value = report.DataBinding.dgu(f.Name, f.dataIndex);
+                                    value = report.DataBinding.GetListValue(f.Name, f.dataIndex);
                                     f.Value = value;
                                 }
                                 ((IControlLayout)control).SetDefaultBoundValue(value);
@@ -440,21 +440,21 @@ namespace DataDynamics.ActiveReports
                             ((IControlLayout)control).SetDefaultBoundValue(fs[cache.valueIndexes[index]].Value);
                         }
                     }
-                    else if (report.DataBinding.kri)
+                    else if (report.DataBinding.IsXmlSource)
                     {
-                        ((IControlLayout)control).SetDefaultBoundValue(report.DataBinding.dgw(control.DataField));
+                        ((IControlLayout)control).SetDefaultBoundValue(report.DataBinding.GetFieldValue(control.DataField));
                     }
 
                     if (cache.distinctIndexes[index] != -1)
                     {
                         ((IControlLayout)control).SetDistinctValue(fs[cache.distinctIndexes[index]].Value);
                     }
-                    else if (report.DataBinding.kri)
+                    else if (report.DataBinding.IsXmlSource)
                     {
                         TextBox tb = control as TextBox;
                         if (tb != null && tb.DistinctField != null && tb.DistinctField.Length != 0)
                         {
-                            ((IControlLayout)control).SetDistinctValue(report.DataBinding.dgw(tb.DistinctField));
+                            ((IControlLayout)control).SetDistinctValue(report.DataBinding.GetFieldValue(tb.DistinctField));
                         }
                     }
                 }
@@ -473,15 +473,15 @@ namespace DataDynamics.ActiveReports
             object value = null;
             if (sectionCache.dataFieldIndex != -1)
             {
-                value = report.DataBinding.krj[sectionCache.dataFieldIndex].Value;
+                value = report.DataBinding.Fields[sectionCache.dataFieldIndex].Value;
                 // A null value from an added IList field is resolved through dgu once and then
                 // cached in the field.
                 if (value == null)
                 {
-                    Field f = report.DataBinding.krj[sectionCache.dataFieldIndex];
-                    if (f != null && f.dataIndex == -1 && report.DataBinding.krg is IList && !report.DataBinding.krk)
+                    Field f = report.DataBinding.Fields[sectionCache.dataFieldIndex];
+                    if (f != null && f.dataIndex == -1 && report.DataBinding.DataSource is IList && !report.DataBinding.HasNoListSource)
                     {
-                        value = report.DataBinding.dgu(f.Name, f.dataIndex);
+                        value = report.DataBinding.GetListValue(f.Name, f.dataIndex);
                         f.Value = value;
                     }
                 }
@@ -490,9 +490,9 @@ namespace DataDynamics.ActiveReports
             {
                 value = section.EvaluateDataField();
             }
-            else if (report.DataBinding.kri && section.dataField != null && section.dataField.Length != 0)
+            else if (report.DataBinding.IsXmlSource && section.dataField != null && section.dataField.Length != 0)
             {
-                value = report.DataBinding.dgw(section.dataField);
+                value = report.DataBinding.GetFieldValue(section.dataField);
             }
             else
             {
@@ -579,13 +579,13 @@ namespace DataDynamics.ActiveReports
                 return;
             }
 
-            pv.SummaryTotal total;
+            TotalsManager.SummaryBinding total;
             ARControl targetControl;
-            FieldCollection fs = report.DataBinding.krj;
+            FieldCollection fs = report.DataBinding.Fields;
             int pTotals = totals.Count;
             for (int i = 0; i < pTotals; i++)
             {
-                total = (pv.SummaryTotal)totals[i];
+                total = (TotalsManager.SummaryBinding)totals[i];
                 targetControl = total.jtt;
 
                 // Each total names its owning section by index (jsx). Its target control is looked
@@ -611,9 +611,9 @@ namespace DataDynamics.ActiveReports
                             {
                                 value = fs[total.jsy.DataField].Value;
                             }
-                            else if (report.DataBinding.kri)
+                            else if (report.DataBinding.IsXmlSource)
                             {
-                                value = report.DataBinding.dgw(total.jsy.DataField);
+                                value = report.DataBinding.GetFieldValue(total.jsy.DataField);
                             }
                         }
                         // DBNull is skipped unless juf() allows it. A value that cannot be
@@ -672,9 +672,9 @@ namespace DataDynamics.ActiveReports
                                 {
                                     distVal = fs[total.jsy.DistinctField].Value;
                                 }
-                                else if (report.DataBinding.kri)
+                                else if (report.DataBinding.IsXmlSource)
                                 {
-                                    distVal = report.DataBinding.dgw(total.jsy.DistinctField);
+                                    distVal = report.DataBinding.GetFieldValue(total.jsy.DistinctField);
                                 }
 
                                 // Page totals, and grand totals not scoped to All when computed in
@@ -682,7 +682,7 @@ namespace DataDynamics.ActiveReports
                                 // the running bucket (jtz/jtw).
                                 if (total.jug() == SummaryType.PageTotal
                                     || (total.jug() == SummaryType.GrandTotal
-                                    && total.juh() != SummaryScope.All
+                                    && total.juh() != SummaryRunning.All
                                     && section.Type == SectionType.PageFooter))
                                 {
                                     // A null distinct value is keyed as "", so it groups together
@@ -698,7 +698,7 @@ namespace DataDynamics.ActiveReports
                             {
                                 if (total.jug() == SummaryType.PageTotal
                                     || (total.jug() == SummaryType.GrandTotal
-                                    && total.juh() != SummaryScope.All
+                                    && total.juh() != SummaryRunning.All
                                     && section.Type == SectionType.PageFooter))
                                 {
                                     total.jty(dValue);
@@ -733,21 +733,21 @@ namespace DataDynamics.ActiveReports
             {
                 return;
             }
-            FieldCollection fs = report.DataBinding.krj;
+            FieldCollection fs = report.DataBinding.Fields;
             int pTotals = totals.Count;
             for (int i = 0; i < pTotals; i++)
             {
-                pv.SummaryTotal total;
-                total = (pv.SummaryTotal)totals[i];
+                TotalsManager.SummaryBinding total;
+                total = (TotalsManager.SummaryBinding)totals[i];
                 ARControl targetControl = total.jtt;
                 Object value = null;
                 if (fs.Contains(total.jsy.DataField))
                 {
                     value = fs[total.jsy.DataField].Value;
                 }
-                else if (report.DataBinding.kri)
+                else if (report.DataBinding.IsXmlSource)
                 {
-                    value = report.DataBinding.dgw(total.jsy.DataField);
+                    value = report.DataBinding.GetFieldValue(total.jsy.DataField);
                 }
                 if (value != DBNull.Value)
                 {
@@ -770,13 +770,13 @@ namespace DataDynamics.ActiveReports
                         {
                             distVal = fs[total.jsy.DistinctField].Value;
                         }
-                        else if (report.DataBinding.kri)
+                        else if (report.DataBinding.IsXmlSource)
                         {
-                            distVal = report.DataBinding.dgw(total.jsy.DistinctField);
+                            distVal = report.DataBinding.GetFieldValue(total.jsy.DistinctField);
                         }
                         if (total.jug() == SummaryType.PageTotal
                             || (total.jug() == SummaryType.GrandTotal
-                            && total.juh() != SummaryScope.All
+                            && total.juh() != SummaryRunning.All
                                 && section.Type == SectionType.PageFooter))
                         {
                             total.jue(dValue, distVal == null ? "" : distVal.ToString());
@@ -790,7 +790,7 @@ namespace DataDynamics.ActiveReports
                     {
                         if (total.jug() == SummaryType.PageTotal
                              || (total.jug() == SummaryType.GrandTotal
-                             && total.juh() != SummaryScope.All
+                             && total.juh() != SummaryRunning.All
                                  && section.Type == SectionType.PageFooter))
                         {
                             total.juc(dValue);

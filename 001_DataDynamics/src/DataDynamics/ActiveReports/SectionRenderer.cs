@@ -172,8 +172,8 @@ namespace DataDynamics.ActiveReports
 		{
 			// The X and Y scaling comes from the screen's DPI.
 			Graphics g = Graphics.FromHwnd(IntPtr.Zero);
-			ActiveReport.ScaleOffsets.isc = g.DpiX;
-			ActiveReport.ScaleOffsets.isd = g.DpiY;
+			ActiveReport.ScaleOffsets.Horizontal = g.DpiX;
+			ActiveReport.ScaleOffsets.Vertical = g.DpiY;
 			g.Dispose();
 		}
 
@@ -338,7 +338,7 @@ namespace DataDynamics.ActiveReports
 
 			bool fCheck;
 			if ( !UseCachedState )
-				fCheck = report.DataBinding.dgy();
+				fCheck = report.DataBinding.MoveNext();
 			else
 				fCheck = AwaitingNewPage;
 
@@ -372,9 +372,9 @@ namespace DataDynamics.ActiveReports
 				// and has its device state reset.
 				Section section		= baseSections [groupHeaderStart + count];
 				section.groupLevel = count;
-				report.device.dfb ( groupHeaderStart + count );
-				report.device.dfc ( groupHeaderStart + count );
-				report.device.dfa ( section );
+				report.device.UpdateSectionValue ( groupHeaderStart + count );
+				report.device.CommitSectionValue ( groupHeaderStart + count );
+				report.device.ApplySectionData ( section );
 			}
 			
 			// This assumes the order headers, detail, footers. With groupCount = 2 the footers sit
@@ -388,7 +388,7 @@ namespace DataDynamics.ActiveReports
 			{
 				// set up with detail info 
 				Section section		= baseSections[detailIndex];
-				report.device.dfa ( section );
+				report.device.ApplySectionData ( section );
 			}
 
 			// enumState drives BuildPage. 1 sets up the page sections, 2 handles the report
@@ -408,7 +408,7 @@ namespace DataDynamics.ActiveReports
 		void IReportEngine.SE_Shutdown()
 		{
 			groupStartPages = null;
-			report.DataBinding.dgt();
+			report.DataBinding.Close2();
 			report.SetSectionsLocked ( false );
 		}
 		
@@ -540,6 +540,69 @@ namespace DataDynamics.ActiveReports
 				}
 				
 				index += baseSections [ i ].Controls.Count;
+			}
+		}
+
+		/// <summary>Keeps each section's height and its controls' bounds (a line's two endpoints)
+		/// as designed, for RestoreSection to put back before each section prints.</summary>
+		void StoreOriginalLayout()
+		{
+			int count = baseSections.Count, total = 0;
+			for (int i = 0; i < count; i++)
+				total += baseSections[i].Controls.Count;
+			originalHeights = new float[count];
+			originalBounds = new System.Drawing.RectangleF[total];
+			int index = 0;
+			for (int i = 0; i < count; i++)
+			{
+				originalHeights[i] = baseSections[i].Height;
+				ControlCollection controls = baseSections[i].Controls;
+				for (int j = 0; j < controls.Count; j++, index++)
+				{
+					Line line = controls[j] as Line;
+					originalBounds[index] = line != null ? new System.Drawing.RectangleF(line.X1, line.Y1, line.X2, line.Y2) : controls[j].GetBounds();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Fits the growable controls of section sectionIndex to their content (CanGrow, CanShrink),
+		/// moving the controls below each one by its change, then fits the section to its content
+		/// as far as its own CanGrow and CanShrink allow.
+		/// </summary>
+		void GrowSection(DataDynamics.ActiveReports.InternalC.GraphicsCache cache, int sectionIndex)
+		{
+			Section section = Sections[sectionIndex];
+			float gap = System.Math.Max(0f, section.Height - section.ContentBottom(null));
+			System.Collections.ArrayList growable = new System.Collections.ArrayList();
+			ControlCollection controls = section.Controls;
+			for (int i = 0; i < controls.Count; i++)
+			{
+				if (controls[i].Visible && controls[i].CanFlexSize())
+					growable.Add(controls[i]);
+			}
+			growable.Sort(new ControlTopComparer());
+			foreach (ARControl control in growable)
+			{
+				System.Drawing.RectangleF bounds = control.GetBounds();
+				System.Drawing.SizeF size = bounds.Size;
+				if (control.TryFlexSize(cache, ref size) && size.Height != bounds.Height)
+				{
+					control.Size = new System.Drawing.SizeF(bounds.Width, size.Height);
+					section.MoveControlsBelow(control, bounds.Bottom, size.Height - bounds.Height);
+				}
+			}
+			float bottom = section.ContentBottom(null) + gap;
+			if ((bottom > section.Height && section.CanGrow) || (bottom < section.Height && section.CanShrink))
+				section.Height = bottom;
+			section.AnchorLinesToBottom();
+		}
+
+		class ControlTopComparer : System.Collections.IComparer
+		{
+			public int Compare(object a, object b)
+			{
+				return ((ARControl)a).Top.CompareTo(((ARControl)b).Top);
 			}
 		}
 
@@ -764,7 +827,7 @@ namespace DataDynamics.ActiveReports
 		void PrepareDevice()
 		{
 			// Override when input is streaming
-			report.device.dex();
+			report.device.BuildBindings();
 		}
 
 		internal void PrintSection(Section section, LayoutEngine.RenderContext data)
@@ -852,8 +915,8 @@ namespace DataDynamics.ActiveReports
 						// Set up page & column header/footer sections...
 						if(PageHeaderSection != null)
 						{
-							report.device.dfa ( PageHeaderSection );
-							report.device.dfa(PageFooterSection);
+							report.device.ApplySectionData ( PageHeaderSection );
+							report.device.ApplySectionData(PageFooterSection);
 							pageHeaderFields = new FieldValueLoader();
 							pageHeaderFields.BuildFields ( PageHeaderSection );
 							pageHeaderFields.FetchValues ( report );
@@ -870,7 +933,7 @@ namespace DataDynamics.ActiveReports
 				default:
 				{
 					if(PageFooterSection != null)
-						report.device.dez ( PageFooterSection , pageFooterFields );
+						report.device.ApplyCacheToSection ( PageFooterSection , pageFooterFields );
 					break;
 				}
 			}
@@ -956,7 +1019,7 @@ namespace DataDynamics.ActiveReports
 							else
 							{
 								ReportHeaderSection.ResetIdentities();
-								report.device.dfa ( ReportHeaderSection  );
+								report.device.ApplySectionData ( ReportHeaderSection  );
 
 								RenderSection(ReportHeaderSection);
 								ReportHeaderSection.isLocked = true;
@@ -993,7 +1056,7 @@ namespace DataDynamics.ActiveReports
 						if(PageHeaderSection != null)
 						{
 							pageHeaderFields.FetchValues(report);
-							report.device.dez(PageHeaderSection,pageHeaderFields);
+							report.device.ApplyCacheToSection(PageHeaderSection,pageHeaderFields);
 						}
 					}
 
@@ -1023,7 +1086,7 @@ namespace DataDynamics.ActiveReports
 								{
 									if ( type != SectionType.GroupFooter && type != SectionType.PageHeader )
 									{
-										report.device.dfa(section);
+										report.device.ApplySectionData(section);
 									}
 
 									if ( type == SectionType.Detail )
@@ -1032,7 +1095,7 @@ namespace DataDynamics.ActiveReports
 										// for now and the next section (the footers) is processed
 										// first.
 										for ( dpos = 0 ; dpos < groupCount ; dpos++ )
-											if ( report.device.dfd ( groupHeaderStart + dpos ) )
+											if ( report.device.HasSectionChanged ( groupHeaderStart + dpos ) )
 												break;
 
 										if ( dpos != groupCount )
@@ -1040,8 +1103,8 @@ namespace DataDynamics.ActiveReports
 											currentSectionIndex = currentSectionIndex + 1;
 											continue;
 										}
-										else if(!report.DataBinding.dgg)
-											report.device.dfe(section, totals.jsk);
+										else if(!report.DataBinding.IsFinished)
+											report.device.ComputeTotals(section, totals.jsk);
 
 										Sections . isInitialized = false;
 									}
@@ -1050,12 +1113,12 @@ namespace DataDynamics.ActiveReports
 
 									section . isRepeated = false;
 									if ( type != SectionType.GroupFooter )
-										report.device.dey(section);
+										report.device.BindSubReports(section);
 
 									RenderSection(section);
 
 									if ( type != SectionType.GroupFooter )
-										report.device.dey(section);
+										report.device.BindSubReports(section);
 
 									section.isLocked = true;
 
@@ -1064,15 +1127,15 @@ namespace DataDynamics.ActiveReports
 										int gpos;
 										for ( gpos = 0 ; gpos < groupCount ; gpos++ )
 										{
-											if ( report.device.dfd ( groupHeaderStart + gpos ) )
+											if ( report.device.HasSectionChanged ( groupHeaderStart + gpos ) )
 												break;
 										}
 
 										if ( gpos != groupCount )
 										{
-											if(!report.DataBinding.dgg)
+											if(!report.DataBinding.IsFinished)
 											{
-												report.device.dff(section, totals.jsk);
+												report.device.ComputeDistinctTotals(section, totals.jsk);
 												section.isPrinting = true;
 											}
 
@@ -1089,16 +1152,16 @@ namespace DataDynamics.ActiveReports
 									if(section.isPrinting)
 									{
 										section.isPrinting = false;
-										report.device.dfe(section, totals.jsk);
+										report.device.ComputeTotals(section, totals.jsk);
 									}
 								}
 								#endregion
 
 								#region if detail
-								// When the data source is at its end (krh), the detail is not
+								// When the data source is at its end (AtEnd), the detail is not
 								// emitted. The footers get their values and enumeration moves on
 								// to them.
-								if(type == SectionType.Detail && report.DataBinding.krh && !Sections.isInitialized)
+								if(type == SectionType.Detail && report.DataBinding.AtEnd && !Sections.isInitialized)
 								{
 									if(groupCount == 0)
 										break;
@@ -1106,8 +1169,8 @@ namespace DataDynamics.ActiveReports
 									for(dpos = 0 ; dpos < groupCount; dpos++)
 									{
 										section = Sections[groupFooterStart + dpos];
-										report.device.dfa(section);
-										report.device.dey(section);
+										report.device.ApplySectionData(section);
+										report.device.BindSubReports(section);
 										section.ApplyScriptValues(report);
 									}
 
@@ -1141,7 +1204,7 @@ namespace DataDynamics.ActiveReports
 									{
 										case SectionType.GroupHeader:
 										{
-											report.device.dfc(currentSectionIndex);
+											report.device.CommitSectionValue(currentSectionIndex);
 											currentSectionIndex = currentSectionIndex+1;
 											break;
 										}
@@ -1151,8 +1214,8 @@ namespace DataDynamics.ActiveReports
 											for(dpos = 0 ; dpos < groupCount; dpos++)
 											{
 												Section s = (Section)Sections[groupFooterStart+dpos];
-												report.device.dfa(s);
-												report.device.dey(s);
+												report.device.ApplySectionData(s);
+												report.device.BindSubReports(s);
 												s.ApplyScriptValues(report);
 											}
 
@@ -1165,7 +1228,7 @@ namespace DataDynamics.ActiveReports
 											// Are we to check for keep together?
 											if ( (report.LayoutActionValue & 4) != 0)
 											{
-												bool lok = report.DataBinding.dgy();
+												bool lok = report.DataBinding.MoveNext();
 												if(!lok)
 												{
 													if(Sections.isInitialized)
@@ -1183,7 +1246,7 @@ namespace DataDynamics.ActiveReports
 												else
 												{
 													for(dpos = 0 ; dpos < groupCount ; dpos++)
-														report.device.dfb(groupHeaderStart + dpos);
+														report.device.UpdateSectionValue(groupHeaderStart + dpos);
 												}
 											}
 											break;
@@ -1199,7 +1262,7 @@ namespace DataDynamics.ActiveReports
 											// The last footer at the end of data completes the
 											// detail part, and enumeration moves on to the report
 											// footer.
-											if ( currentSectionIndex - groupFooterStart == groupCount - 1 && report.DataBinding.krh && !Sections.isInitialized)
+											if ( currentSectionIndex - groupFooterStart == groupCount - 1 && report.DataBinding.AtEnd && !Sections.isInitialized)
 											{
 												fLastDetailCompleted = true;
 												enumState = 4;
@@ -1220,7 +1283,7 @@ namespace DataDynamics.ActiveReports
 											// back to this level's header.
 											for(fpos = 0 ; fpos < ((groupCount-(currentSectionIndex-detailIndex-1))-1) ; fpos++ )
 											{
-												if(report.device.dfd(groupHeaderStart+fpos))
+												if(report.device.HasSectionChanged(groupHeaderStart+fpos))
 													break;
 											}
 
@@ -1229,7 +1292,7 @@ namespace DataDynamics.ActiveReports
 												// check for change at next record
 												currentSectionIndex = currentSectionIndex+1;
 											}
-											else if(report.DataBinding.krh && Sections.isInitialized == false)
+											else if(report.DataBinding.AtEnd && Sections.isInitialized == false)
 												currentSectionIndex = currentSectionIndex + 1;
 											else 
 												currentSectionIndex = groupHeaderStart + gindx;
@@ -1245,7 +1308,7 @@ namespace DataDynamics.ActiveReports
 							}
 
 							// With no groups, the end of data alone completes the details.
-							if(report.DataBinding.krh && !Sections.isInitialized)
+							if(report.DataBinding.AtEnd && !Sections.isInitialized)
 							{
 								if ( fLastDetailCompleted || groupCount == 0 )
 								{
@@ -1273,7 +1336,7 @@ namespace DataDynamics.ActiveReports
 							else
 							{
 								ReportFooterSection.ResetIdentities();
-								report.device.dfa ( ReportFooterSection );
+								report.device.ApplySectionData ( ReportFooterSection );
 								totals.jss( reportFooterIndex );
 								RenderSection(ReportFooterSection);
 
@@ -1327,7 +1390,7 @@ namespace DataDynamics.ActiveReports
 
 									if(IsRendering())
 									{
-										report.DataBinding.dgt();
+										report.DataBinding.Close2();
 										report.SetSectionsLocked ( false );
 									}
 
@@ -1375,7 +1438,7 @@ namespace DataDynamics.ActiveReports
 				// one used last. (-1) stands for portrait.
 				PageWidthValue = report.PrintWidth;
 
-				report.ird();
+				report.DrivePagesInit();
 
 				RectangleF rect			= report.PageMargins;
 				// The width reaches at least the right margin or the left margin plus the print
@@ -1446,8 +1509,8 @@ namespace DataDynamics.ActiveReports
 					{
 						// Set up begin public page header
 						PageHeaderSection.ResetIdentities();
-						if(!report.DataBinding.krh)
-							report.device.dfa ( PageHeaderSection );
+						if(!report.DataBinding.AtEnd)
+							report.device.ApplySectionData ( PageHeaderSection );
 						totals.jss(pageHeaderIndex);
 						RenderSection(PageHeaderSection);
 						if ( bAllowGrowth )
@@ -1549,8 +1612,8 @@ namespace DataDynamics.ActiveReports
 					// Each jcn on the target page is paired with a jco in DrawSummaryState. Inside
 					// a subreport, the parent report's page builder holds the page, not this
 					// report's.
-					if(IsRendering()) ((ActiveReport)parentReport).PageBuilder.jcn(pRegion.TargetPage);
-					else report.PageBuilder.jcn(pRegion.TargetPage);
+					if(IsRendering()) ((ActiveReport)parentReport).PageBuilder.Hold(pRegion.TargetPage);
+					else report.PageBuilder.Hold(pRegion.TargetPage);
 
 					return pRec;
 				}
@@ -1638,9 +1701,9 @@ namespace DataDynamics.ActiveReports
 			if ( !bTemp )
 			{
 				if(IsRendering())
-					((ActiveReport)parentReport).PageBuilder.jcn(pRegion.TargetPage);
+					((ActiveReport)parentReport).PageBuilder.Hold(pRegion.TargetPage);
 				else
-					report.PageBuilder.jcn(pRegion.TargetPage);
+					report.PageBuilder.Hold(pRegion.TargetPage);
 			}
 
 			// The record stays in summaryStates until every pending flag and mask is clear
@@ -1964,9 +2027,9 @@ namespace DataDynamics.ActiveReports
 			}
 
 			if(IsRendering())
-				((ActiveReport)parentReport).PageBuilder.jco(ptr.Region.TargetPage);
+				((ActiveReport)parentReport).PageBuilder.Release(ptr.Region.TargetPage);
 			else
-				report.PageBuilder.jco(ptr.Region.TargetPage);
+				report.PageBuilder.Release(ptr.Region.TargetPage);
 		}
 
 		// Page total summary functions
@@ -2077,7 +2140,7 @@ namespace DataDynamics.ActiveReports
 			ApplyTotals(totalArray, type, -1);
 		}
 
-		void ApplyTotals(System.Collections.ArrayList totalArray, SummaryType type, int gIndex)
+		internal void ApplyTotals(System.Collections.ArrayList totalArray, SummaryType type, int gIndex)
 		{
 			if(totalArray == null)
 				return;
@@ -2611,7 +2674,7 @@ namespace DataDynamics.ActiveReports
 			public int SectionIndex;
 			public bool Reserved;
 			public bool LastPagePass;
-			public ConnectionStringCipher Binding;
+			public DataCursor Binding;
 			public ArrayList Pieces;
 			public ArrayList Buffers;
 

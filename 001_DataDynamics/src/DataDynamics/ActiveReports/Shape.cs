@@ -142,7 +142,7 @@ namespace DataDynamics.ActiveReports
 				case ShapeType.Rectangle:
 					page.BackColor = (BackColor);
 					page.ForeColor = (LineColor);
-					page.PenStyle = (LineStyle);
+					page.PenStyle = (PenStyles)LineStyle;
 					page.PenWidth = (short)LineWeight;
 					RectangleF inside = RectangleF.Empty;
 					inside.Location = Location;
@@ -158,7 +158,7 @@ namespace DataDynamics.ActiveReports
 				case ShapeType.RoundRect:
 					page.BackColor = (BackColor);
 					page.ForeColor = (LineColor);
-					page.PenStyle = (LineStyle);
+					page.PenStyle = (PenStyles)LineStyle;
 					page.PenWidth = (short)LineWeight;
 					float arc = 0.12f * Math.Min(controlSize.Width, controlSize.Height);
 					page.DrawRoundRect(Location.X + pageOffset.X, Location.Y + pageOffset.Y, 
@@ -167,7 +167,7 @@ namespace DataDynamics.ActiveReports
 				case ShapeType.Ellipse:
 					page.BackColor = (BackColor);
 					page.ForeColor = (LineColor);
-					page.PenStyle = (LineStyle);
+					page.PenStyle = (PenStyles)LineStyle;
 					page.PenWidth = (short)LineWeight;
 					page.DrawEllipse(Location.X + pageOffset.X, Location.Y + pageOffset.Y, 
 						controlSize.Width, controlSize.Height);
@@ -331,8 +331,7 @@ namespace DataDynamics.ActiveReports
 			}
 			// LineWeight
 			this.lineWeight = 1;
-            // LineWeight is written as an attribute but read here as a child node value.
-            XmlAttributeReader.GetChildNodeSingleValue(controlNode, "LineWeight", ref this.lineWeight);
+            XmlAttributeReader.ReadFloatAttribute(controlNode, "LineWeight", ref this.lineWeight);
 			// Shape
 			shape = ShapeType.Rectangle;
             if (XmlAttributeReader.GetAttributeInt(controlNode, "Shape", ref newValue))

@@ -158,21 +158,21 @@ namespace DataDynamics.ActiveReports
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (rule.HasTextDecoration)
 					return null;
-				return ((this._rule.Borders & Flags.Underline)!=0) ? true : false ;
+				return ((this._rule.Borders & App.Styling.Flags.Underline)!=0) ? true : false ;
 			}
 			set
 			{
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (value == null)
-					rule.TextDecoration = Flags.NotSet;
+					rule.TextDecoration = App.Styling.Flags.NotSet;
 				else
 				{
 					// Setting underline keeps any line-through already present, because both share
 					// one decoration value.
-					Flags newStyle =this._rule.Borders;
-					Flags tmp = (bool)value? Flags.Underline :Flags.None;
-					if ((newStyle & Flags.LineThrough) != 0)
-						tmp |= Flags.LineThrough;
+					App.Styling.Flags newStyle =this._rule.Borders;
+					App.Styling.Flags tmp = (bool)value? App.Styling.Flags.Underline :App.Styling.Flags.None;
+					if ((newStyle & App.Styling.Flags.LineThrough) != 0)
+						tmp |= App.Styling.Flags.LineThrough;
 					rule.TextDecoration = tmp;
 				}
 			}
@@ -191,20 +191,20 @@ namespace DataDynamics.ActiveReports
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (rule.HasTextDecoration)
 					return null;
-				return ((this._rule.Borders & Flags.LineThrough)!=0) ? true : false ;
+				return ((this._rule.Borders & App.Styling.Flags.LineThrough)!=0) ? true : false ;
 			}
 			set
 			{
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (value == null)
-					rule.TextDecoration = Flags.NotSet;
+					rule.TextDecoration = App.Styling.Flags.NotSet;
 				else
 				{
 					// Setting strikethrough keeps any underline already present.
-					Flags newStyle =this._rule.Borders;
-					Flags tmp = (bool)value? Flags.LineThrough : Flags.None;
-					if ((newStyle & Flags.Underline) != 0)
-						tmp |= Flags.Underline;
+					App.Styling.Flags newStyle =this._rule.Borders;
+					App.Styling.Flags tmp = (bool)value? App.Styling.Flags.LineThrough : App.Styling.Flags.None;
+					if ((newStyle & App.Styling.Flags.Underline) != 0)
+						tmp |= App.Styling.Flags.Underline;
 					rule.TextDecoration = tmp;
 				}
 			}
@@ -262,7 +262,7 @@ namespace DataDynamics.ActiveReports
 					case Level.Center:
 						return TextAlignment.Center;
 					case Level.Justify:
-						return TextAlignment.Justified;
+						return TextAlignment.Justify;
 					default:
 						return TextAlignment.Left;
 				}
@@ -287,7 +287,7 @@ namespace DataDynamics.ActiveReports
 					case TextAlignment.Center:
 						_rule.Quality = Level.Center;
 						break;
-					case TextAlignment.Justified:
+					case TextAlignment.Justify:
 						_rule.Quality = Level.Justify;
 						break;
 				}

@@ -322,6 +322,51 @@ namespace DataDynamics.ActiveReports
         }
 
         /// <summary>
+        /// The first count laid-out lines joined back into their paragraphs, for justified output
+        /// where the page wraps each paragraph itself.
+        /// </summary>
+        public string[] GetUnWrappedText(int count)
+        {
+            string[] wrapped = GetLines();
+            ArrayList paragraphs = new ArrayList();
+            for (int i = 0; wrapped != null && i < count && i < wrapped.Length; i++)
+            {
+                string text = wrapped[i] == null ? "" : wrapped[i];
+                if (((TextLine)lines[i]).StartsParagraph || paragraphs.Count == 0)
+                    paragraphs.Add(text);
+                else
+                    paragraphs[paragraphs.Count - 1] = (string)paragraphs[paragraphs.Count - 1] + text;
+            }
+            return (string[])paragraphs.ToArray(typeof(string));
+        }
+        /// <summary>
+        /// Draws the text into rect (inches) on the cache's Graphics, which draws in pixels, laying
+        /// it out again if needed.
+        /// </summary>
+        public void Draw(GraphicsCache cache, RectangleF rect)
+        {
+            GetLayoutSize(cache, rect.Width);
+            if (lines == null || !Visible)
+                return;
+            float y = rect.Y;
+            if (VerticalAlignment == VerticalTextAlignment.Middle)
+                y += (rect.Height - size.Height) / 2;
+            else if (VerticalAlignment == VerticalTextAlignment.Bottom)
+                y += rect.Height - size.Height;
+            float unitsX = useDocumentUnits ? multF : cache.DpiX;
+            for (int i = 0; i < lines.Count; i++)
+            {
+                TextLine line = (TextLine)lines[i];
+                for (int j = 0; j < line.GetSegmentCount(); j++)
+                {
+                    TextLine.TextSegment segment = line.GetSegment(j);
+                    using (Brush brush = new SolidBrush(segment.Run.Color))
+                        cache.Graphics.DrawString(segment.Text, segment.Run.Font, brush, (rect.X + segment.X / unitsX) * cache.DpiX, y * cache.DpiY, cache.StringFormat);
+                }
+                y += line.Height;
+            }
+        }
+        /// <summary>
         /// Calculates the size of the text formatted with the specified parameters.
         /// </summary>
         /// <param name="cache">Graphics object to use for formatting</param>

@@ -68,6 +68,17 @@ namespace DataDynamics.ActiveReports
 		private object value;
 		#endregion
 
+		/// <summary>
+		/// A new TextBox has the defaults ReadXml gives a layout without the attributes, on the
+		/// "Normal" style.
+		/// </summary>
+		public TextBox()
+		{
+			fMultiline = true;
+			canGrow = true;
+			sheetItem = StyleRepository.Manager.CreateInstance("Normal");
+		}
+
 		#region Properties 
 		[
         DefaultValue(""),
@@ -689,7 +700,7 @@ namespace DataDynamics.ActiveReports
 				this.value = null;
 		}
 
-        void IControlLayout.SetStyleSheet(StyleSheet sheet)
+        void IControlLayout.SetStyleSheet(App.Styling.StyleSheet sheet)
 		{
 			sheetItem.ApplyParentStyleSheet(sheet);
 		}
@@ -909,7 +920,7 @@ namespace DataDynamics.ActiveReports
 
 			te.LayoutValid = false;
 
-			te.Paint(cache,rect);
+			te.Draw(cache,rect);
 		}
 
 		/// <summary>
@@ -1096,7 +1107,7 @@ namespace DataDynamics.ActiveReports
 				{
 					string[] ss = new string[n];
 					if (page.TextAlignment == TextAlignment.Justify)
-						lines = te.Slice(n);
+						lines = te.GetUnWrappedText(n);
 					Array.Copy(lines, first, ss, 0, n);
 					rect.Offset(0, startPos);
 					lines = ss;
@@ -1106,7 +1117,7 @@ namespace DataDynamics.ActiveReports
 				rect.Height -= startPos;
 			}
 			else if (page.TextAlignment == TextAlignment.Justify)
-				lines = te.Slice(lines.Length);
+				lines = te.GetUnWrappedText(lines.Length);
 			page.VerticalTextAlignment = VerticalAlignment;
             page.RightToLeft = rtl;
             page.WordWrap = WordWrap;

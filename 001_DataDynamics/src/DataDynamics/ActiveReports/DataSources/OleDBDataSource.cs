@@ -58,7 +58,7 @@ namespace DataDynamics.ActiveReports.DataSources
             // connection string is then written in plain text under "Connect".
             try
             {
-                connectE = ConnectionStringCipher.Encrypt(this.ConnectionString);
+                connectE = DataCursor.Encrypt(this.ConnectionString);
             }
             catch (Exception)
             {
@@ -103,7 +103,7 @@ namespace DataDynamics.ActiveReports.DataSources
                 if (a != null)
                 {
                     // Decryption errors are not caught here and propagate to the caller.
-                    this.ConnectionString = ConnectionStringCipher.Decrypt(a.Value);
+                    this.ConnectionString = DataCursor.Decrypt(a.Value);
                 }
             }
             a = node.Attributes["SQL"];

@@ -54,7 +54,7 @@ namespace DataDynamics.ActiveReports.DataSources
             // string in plain text.
             try
             {
-                connectE = ConnectionStringCipher.Encrypt(this.ConnectionString);
+                connectE = DataCursor.Encrypt(this.ConnectionString);
             }
             catch (Exception)
             {
@@ -99,7 +99,7 @@ namespace DataDynamics.ActiveReports.DataSources
                 if (a != null)
                 {
                     // Unlike saving, a decryption failure is not caught and aborts the load.
-                    this.ConnectionString = ConnectionStringCipher.Decrypt(a.Value);
+                    this.ConnectionString = DataCursor.Decrypt(a.Value);
                 }
             }
 			a = node.Attributes["SQL"];

@@ -1,0 +1,306 @@
+using System;
+using System.Collections;
+using System.IO;
+using DataDynamics.ActiveReports.Document;
+
+namespace DataDynamics.ActiveReports
+{
+	/// <summary>
+	/// The summaries of a report run: one SummaryBinding per TextBox whose SummaryType is set.
+	/// SectionBindingManager adds each record to the bindings in jsk; SectionRenderer resolves the
+	/// bindings that a section holds in its pendingItems (totals, page counts) once their group,
+	/// page or document is complete, and this class gives running summaries their value when
+	/// their section is rendered and resets group and page totals when these end.
+	/// </summary>
+	internal class TotalsManager
+	{
+		private ActiveReport report;
+		private SectionRenderer owner;
+		private ArrayList all = new ArrayList();
+
+		/// <summary>The bindings that take the records' values (all but page counts).</summary>
+		internal ArrayList jsk = new ArrayList();
+
+		internal TotalsManager(ActiveReport report, SectionRenderer owner)
+		{
+			this.report = report;
+			this.owner = owner;
+		}
+
+		/// <summary>One summary TextBox and what it has added up so far.</summary>
+		internal class SummaryBinding
+		{
+			/// <summary>The control that shows the value, its TextBox, its section's index and its group level (-1: none).</summary>
+			internal ARControl jtt;
+			internal TextBox jsy;
+			internal int jsx;
+			internal int jtb = -1;
+			/// <summary>Sum, count, sum of squares, minimum and maximum of the values.</summary>
+			internal double jtg, jth, jtf, jti, jtk;
+			/// <summary>Sum, count and sum of squares over the first value of each distinct key.</summary>
+			internal double jtn, jto, jtm;
+			/// <summary>Set when the values are taken per page (reset by jsq).</summary>
+			internal bool pageScoped;
+			private Hashtable keys = new Hashtable();
+
+			internal SummaryBinding(TextBox textBox, int sectionIndex, int groupIndex)
+			{
+				jtt = textBox;
+				jsy = textBox;
+				jsx = sectionIndex;
+				jtb = groupIndex;
+			}
+
+			internal SummaryType jug()
+			{
+				return jsy.SummaryType;
+			}
+
+			internal SummaryRunning juh()
+			{
+				return jsy.SummaryRunning;
+			}
+
+			/// <summary>Count functions count every record, DBNull values included.</summary>
+			internal bool juf()
+			{
+				return jsy.SummaryFunc == SummaryFunc.Count || jsy.SummaryFunc == SummaryFunc.DCount;
+			}
+
+			/// <summary>Adds a value to this page's total.</summary>
+			internal void jty(double value)
+			{
+				pageScoped = true;
+				Add(value);
+			}
+
+			/// <summary>Adds a value to the total.</summary>
+			internal void jtw(double value)
+			{
+				Add(value);
+			}
+
+			/// <summary>Adds a value with its distinct key to this page's total.</summary>
+			internal void jud(double value, string key)
+			{
+				pageScoped = true;
+				AddDistinct(value, key);
+			}
+
+			/// <summary>Adds a value with its distinct key to the total.</summary>
+			internal void jtz(double value, string key)
+			{
+				AddDistinct(value, key);
+			}
+
+			internal void juc(double value)
+			{
+				jty(value);
+			}
+
+			internal void jtx(double value)
+			{
+				jtw(value);
+			}
+
+			internal void jue(double value, string key)
+			{
+				jud(value, key);
+			}
+
+			internal void jua(double value, string key)
+			{
+				jtz(value, key);
+			}
+
+			private void Add(double value)
+			{
+				if (jth == 0 || value < jti)
+					jti = value;
+				if (jth == 0 || value > jtk)
+					jtk = value;
+				jtg += value;
+				jtf += value * value;
+				jth++;
+			}
+
+			private void AddDistinct(double value, string key)
+			{
+				Add(value);
+				if (keys.ContainsKey(key))
+					return;
+				keys.Add(key, null);
+				jtn += value;
+				jtm += value * value;
+				jto++;
+			}
+
+			internal void Reset()
+			{
+				jtg = jth = jtf = jti = jtk = jtn = jto = jtm = 0;
+				keys.Clear();
+			}
+
+			internal void Write(BinaryWriter writer)
+			{
+				foreach (double d in new double[] { jtg, jth, jtf, jti, jtk, jtn, jto, jtm })
+					writer.Write(d);
+				writer.Write(keys.Count);
+				foreach (string key in keys.Keys)
+					writer.Write(key);
+			}
+
+			internal void Read(BinaryReader reader)
+			{
+				jtg = reader.ReadDouble(); jth = reader.ReadDouble(); jtf = reader.ReadDouble(); jti = reader.ReadDouble();
+				jtk = reader.ReadDouble(); jtn = reader.ReadDouble(); jto = reader.ReadDouble(); jtm = reader.ReadDouble();
+				keys.Clear();
+				for (int i = reader.ReadInt32(); i > 0; i--)
+					keys[reader.ReadString()] = null;
+			}
+		}
+
+		/// <summary>
+		/// Start of a run: a binding for every summary TextBox. Totals and page counts wait in their
+		/// section's pendingItems until SectionRenderer resolves them; running summaries are given
+		/// their value when their section renders (jss).
+		/// </summary>
+		internal void jsm()
+		{
+			jsl();
+			SectionCollection sections = report.Sections;
+			ArrayList headers = new ArrayList();
+			ArrayList footers = new ArrayList();
+			for (int i = 0; i < sections.Count; i++)
+			{
+				if (sections[i].Type == SectionType.GroupHeader)
+					headers.Add(sections[i]);
+				else if (sections[i].Type == SectionType.GroupFooter)
+					footers.Add(sections[i]);
+			}
+			for (int i = 0; i < sections.Count; i++)
+			{
+				Section section = sections[i];
+				section.pendingItems = new ArrayList();
+				for (int j = 0; j < section.Controls.Count; j++)
+				{
+					TextBox tb = section.Controls[j] as TextBox;
+					if (tb == null || tb.SummaryType == SummaryType.None)
+						continue;
+					int group = -1;
+					for (int h = 0; h < headers.Count; h++)
+					{
+						if (tb.SummaryGroup != null && string.Compare(((Section)headers[h]).Name, tb.SummaryGroup, true) == 0)
+							group = h;
+					}
+					if (group == -1 && section.Type == SectionType.GroupHeader)
+						group = headers.IndexOf(section);
+					else if (group == -1 && section.Type == SectionType.GroupFooter)
+						group = footers.Count - 1 - footers.IndexOf(section);
+					SummaryBinding binding = new SummaryBinding(tb, i, group);
+					all.Add(binding);
+					if (tb.SummaryType != SummaryType.PageCount)
+						jsk.Add(binding);
+					if (tb.SummaryType == SummaryType.PageCount || tb.SummaryRunning == SummaryRunning.None)
+						section.pendingItems.Add(binding);
+				}
+				section.hasPendingBreak = section.pendingItems.Count != 0;
+			}
+		}
+
+		/// <summary>End of a run: the bindings are dropped.</summary>
+		internal void jsl()
+		{
+			for (int i = 0; i < all.Count; i++)
+			{
+				Section section = report.Sections[((SummaryBinding)all[i]).jsx];
+				section.pendingItems = null;
+				section.hasPendingBreak = false;
+			}
+			all.Clear();
+			jsk.Clear();
+		}
+
+		/// <summary>Before section sectionIndex renders: its running summaries show their value so far.</summary>
+		internal void jss(int sectionIndex)
+		{
+			ArrayList one = new ArrayList(1);
+			for (int i = 0; i < jsk.Count; i++)
+			{
+				SummaryBinding binding = (SummaryBinding)jsk[i];
+				if (binding.jsx != sectionIndex || binding.juh() == SummaryRunning.None)
+					continue;
+				one.Clear();
+				one.Add(binding);
+				owner.ApplyTotals(one, binding.jug(), binding.jtb);
+			}
+		}
+
+		/// <summary>
+		/// A piece of section sectionIndex goes onto its page. Its controls' values travel in the
+		/// piece's saved state, so nothing is applied here.
+		/// </summary>
+		internal void jsu(int sectionIndex)
+		{
+		}
+
+		/// <summary>
+		/// A group break was found after detail sectionIndex rendered; the record's values were
+		/// already added by ComputeDistinctTotals, so the totals need no change.
+		/// </summary>
+		internal void jst(int sectionIndex, int groupIndex)
+		{
+		}
+
+		/// <summary>The page footer is next; the page holds detailCount details. The page totals are complete.</summary>
+		internal void jsv(int detailCount)
+		{
+		}
+
+		/// <summary>Group groupIndex ended: its totals start again, except those running over all groups.</summary>
+		internal void jsr(int groupIndex)
+		{
+			for (int i = 0; i < jsk.Count; i++)
+			{
+				SummaryBinding binding = (SummaryBinding)jsk[i];
+				if (binding.jtb == groupIndex && binding.jug() == SummaryType.SubTotal && binding.juh() != SummaryRunning.All)
+					binding.Reset();
+			}
+		}
+
+		/// <summary>A page ended: the page totals start again.</summary>
+		internal void jsq()
+		{
+			for (int i = 0; i < jsk.Count; i++)
+			{
+				SummaryBinding binding = (SummaryBinding)jsk[i];
+				if (binding.pageScoped)
+					binding.Reset();
+			}
+		}
+
+		/// <summary>The totals list is emptied before a saved one is put back.</summary>
+		internal void jsw()
+		{
+			jsk.Clear();
+		}
+
+		/// <summary>Saves the totals of section sectionIndex.</summary>
+		internal void jsn(BinaryWriter writer, int sectionIndex)
+		{
+			ArrayList list = report.Sections[sectionIndex].pendingItems;
+			writer.Write(list == null ? 0 : list.Count);
+			for (int i = 0; list != null && i < list.Count; i++)
+				((SummaryBinding)list[i]).Write(writer);
+		}
+
+		/// <summary>Restores the totals of section sectionIndex saved by jsn.</summary>
+		internal void jso(BinaryReader reader, int sectionIndex)
+		{
+			ArrayList list = report.Sections[sectionIndex].pendingItems;
+			int count = reader.ReadInt32();
+			for (int i = 0; i < count; i++)
+				((SummaryBinding)list[i]).Read(reader);
+		}
+	}
+}
