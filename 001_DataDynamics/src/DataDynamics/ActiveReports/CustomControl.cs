@@ -200,10 +200,8 @@ namespace DataDynamics.ActiveReports
                     code.Append("{\r\n");
                     code.Append("bool prevVal=this.GetStyle(ControlStyles.DoubleBuffer);\r\n");
                     code.Append("this.SetStyle(ControlStyles.DoubleBuffer,false);\r\n");
-                    code.Append("System.IntPtr hdc=e.Graphics.GetHdc();\r\n");
-                    code.Append("System.Windows.Forms.Message msg=System.Windows.Forms.Message.Create(this.Handle,0xF,hdc,System.IntPtr.Zero);\r\n");
-                    code.Append("this.WndProc(ref msg);\r\n");
-                    code.Append("e.Graphics.ReleaseHdc(hdc);\r\n");
+                    code.Append("this.OnPaintBackground(e);\r\n");
+                    code.Append("this.OnPaint(e);\r\n");
                     code.Append("this.SetStyle(ControlStyles.DoubleBuffer,prevVal);\r\n");
                     code.Append("}\r\n");
                     code.Append("}\r\n");

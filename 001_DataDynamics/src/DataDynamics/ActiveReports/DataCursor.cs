@@ -233,6 +233,10 @@ namespace DataDynamics.ActiveReports
 			//clear state
 			if (opened)
 				return;
+			// Close2 lets go of a table, view, rows or reader after a run; a source still held
+			// as dataobject is taken up again, so the next run reads it from the start.
+			if (dataobject != null && reader == null && dataview == null && datatable == null && datarows == null)
+				DataSource = dataobject;
 			Reader = false;
 			set_dataView = false;
 			dataTable = false;

@@ -32,6 +32,15 @@ namespace DataDynamics.ActiveReports
 		internal Image			imageObject		= null;
 		private Stream			imgStream		= null;
 		private bool			isValueSet		= false;
+
+		/// <summary>A new picture has the defaults ReadXml gives a layout without the attributes.</summary>
+		public Picture()
+		{
+			backColor = Color.Transparent;
+			lineColor = Color.Black;
+			lineWeight = 1f;
+			pictAlignment = PictureAlignment.Center;
+		}
 		#endregion
 
 		#region properties
@@ -238,11 +247,15 @@ namespace DataDynamics.ActiveReports
 			// written.
 			if(ImageData != null && ImageData.Value != null)
 			{
+				// Written the way ReadXml reads the current format: the signature "0D0D0004", then
+				// the image record without its magic number, as hex.
 				MemoryStream memStr = new MemoryStream();
-				imageObject.SaveTo(memStr);
+				BinaryWriter writer = new BinaryWriter(memStr);
+				imageObject.WriteTo(writer, false);
+				writer.Flush();
 				memStr.Seek(0L, SeekOrigin.Begin);
                 char[] buffer = ReportFormatHelper.HexDecoder.EncodeToChars(memStr, -1L);
-				controlNode.InnerText = new string(buffer);
+				controlNode.InnerText = "0D0D0004" + new string(buffer);
 				memStr.Dispose();
 				memStr.Close();
 			}

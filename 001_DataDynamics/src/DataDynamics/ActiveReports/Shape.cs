@@ -35,6 +35,16 @@ namespace DataDynamics.ActiveReports
         private float lineWeight;
         private ShapeType shape;
 		#endregion
+
+		/// <summary>A new shape has the defaults ReadXml gives a layout without the attributes.</summary>
+		public Shape()
+		{
+			backColor = Color.Transparent;
+			lineStyle = LineStyle.Solid;
+			lineColor = Color.Black;
+			lineWeight = 1f;
+			shape = ShapeType.Rectangle;
+		}
 		#region private methods
         /// <summary>
         /// Draws a path with four lines and quarter arcs of radius edgeWidth clockwise from the top

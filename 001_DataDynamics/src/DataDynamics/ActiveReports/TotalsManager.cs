@@ -252,7 +252,7 @@ namespace DataDynamics.ActiveReports
 		{
 		}
 
-		/// <summary>The page footer is next; the page holds detailCount details. The page totals are complete.</summary>
+		/// <summary>The page footer is next; the page holds detailCount details.</summary>
 		internal void jsv(int detailCount)
 		{
 		}

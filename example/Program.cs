@@ -1,0 +1,105 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using DataDynamics.ActiveReports;
+using DataDynamics.ActiveReports.Document;
+using DataDynamics.ActiveReports.Export;
+
+namespace Example
+{
+	/// <summary>
+	/// The start: runs a report layout and shows or exports its document.
+	///   preview layout.rpx            runs the layout and shows it in the preview window
+	///   view file.rdf                 shows a saved document in the viewer
+	///   export layout.rpx out.ext     runs the layout and saves it by extension
+	///                                 (rdf, pdf, rtf, xls, htm, mht, txt, tif)
+	/// </summary>
+	internal static class Program
+	{
+		[STAThread]
+		private static int Main(string[] args)
+		{
+			if (args.Length < 2 || (args[0] == "export" && args.Length < 3))
+			{
+				Console.Error.WriteLine("usage: Example preview layout.rpx | view file.rdf | export layout.rpx out.ext");
+				return 2;
+			}
+			switch (args[0])
+			{
+				case "preview":
+					ActiveReport report = Run(args[1]);
+					report.Show();
+					Application.Run(Application.OpenForms[0]);
+					return 0;
+				case "view":
+					return View(args[1]);
+				case "export":
+					return Export(Run(args[1]).Document, args[2]);
+			}
+			Console.Error.WriteLine("unknown command: " + args[0]);
+			return 2;
+		}
+
+		private static ActiveReport Run(string layout)
+		{
+			ActiveReport report = new ActiveReport();
+			report.LoadLayout(layout);
+			report.Run();
+			return report;
+		}
+
+		/// <summary>The viewer control is looked up by name, so the start builds before the viewer does.</summary>
+		private static int View(string file)
+		{
+			Type viewerType = Type.GetType("DataDynamics.ActiveReports.Viewer.Viewer, Core");
+			if (viewerType == null)
+			{
+				Console.Error.WriteLine("the viewer is not in the build yet");
+				return 1;
+			}
+			Document document = new Document();
+			document.Load(file);
+			Control viewer = (Control)Activator.CreateInstance(viewerType);
+			viewer.Dock = DockStyle.Fill;
+			viewerType.GetProperty("Document").SetValue(viewer, document, null);
+			Form form = new Form();
+			form.Text = Path.GetFileName(file);
+			form.Size = new System.Drawing.Size(800, 600);
+			form.Controls.Add(viewer);
+			Application.Run(form);
+			return 0;
+		}
+
+		private static int Export(Document document, string output)
+		{
+			string ext = Path.GetExtension(output).TrimStart('.').ToLowerInvariant();
+			if (ext == "rdf")
+			{
+				document.Save(output);
+				return 0;
+			}
+			string name;
+			switch (ext)
+			{
+				case "pdf": name = "Pdf.PdfExport"; break;
+				case "rtf": name = "Rtf.RtfExport"; break;
+				case "xls": name = "Xls.XlsExport"; break;
+				case "htm": case "html": case "mht": name = "Html.HtmlExport"; break;
+				case "txt": name = "Text.TextExport"; break;
+				case "tif": case "tiff": name = "Tiff.TiffExport"; break;
+				default:
+					Console.Error.WriteLine("no exporter for ." + ext);
+					return 2;
+			}
+			// Exporters are looked up by name: each comes online when its part is in the build.
+			Type type = Type.GetType("DataDynamics.ActiveReports.Export." + name + ", Core");
+			if (type == null)
+			{
+				Console.Error.WriteLine("the ." + ext + " exporter is not in the build yet");
+				return 1;
+			}
+			((IDocumentExport)Activator.CreateInstance(type)).Export(document, output);
+			return 0;
+		}
+	}
+}

@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
+using DataDynamics.ActiveReports;
+using DataDynamics.ActiveReports.DataSources;
+using DataDynamics.ActiveReports.Document;
+using NUnit.Framework;
+
+namespace Tests
+{
+	[TestFixture]
+	public class EngineTests
+	{
+		private static string Data(string name)
+		{
+			return Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "data", "engine", name);
+		}
+
+		/// <summary>The texts drawn on a page, in drawing order.</summary>
+		private static List<string> Texts(Page page)
+		{
+			List<string> texts = new List<string>();
+			foreach (Match m in Regex.Matches(page.ToString(), @"^DrawText\d? .* Text: (.*?)\r?$", RegexOptions.Multiline))
+				texts.Add(m.Groups[1].Value);
+			return texts;
+		}
+
+		private static TextBox Box(string name, string field, float left, float top)
+		{
+			TextBox box = new TextBox();
+			box.Name = name;
+			box.DataField = field;
+			box.Location = new System.Drawing.PointF(left, top);
+			box.Size = new System.Drawing.SizeF(1.5f, 0.25f);
+			return box;
+		}
+
+		/// <summary>Orders grouped by category, each group with the sum of its prices, under a page header.</summary>
+		private static ActiveReport OrdersReport()
+		{
+			ActiveReport report = new ActiveReport();
+			report.Sections.Add(SectionType.PageHeader, "PageHeader");
+			Section header = report.Sections.Add(SectionType.GroupHeader, "CategoryHeader");
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			report.Sections.Add(SectionType.GroupFooter, "CategoryFooter");
+			report.Sections.Add(SectionType.PageFooter, "PageFooter");
+			((GroupHeader)header).DataField = "Category";
+			Label title = new Label();
+			title.Name = "Title";
+			title.Text = "Orders";
+			title.Size = new System.Drawing.SizeF(2f, 0.3f);
+			report.Sections["PageHeader"].Controls.Add(title);
+			header.Controls.Add(Box("Category", "Category", 0, 0));
+			detail.Controls.Add(Box("Product", "Product", 0.5f, 0));
+			TextBox price = Box("Price", "Price", 2.5f, 0);
+			price.OutputFormat = "0.00";
+			detail.Controls.Add(price);
+			TextBox total = Box("Total", "Price", 2.5f, 0);
+			total.SummaryType = SummaryType.SubTotal;
+			total.SummaryFunc = SummaryFunc.Sum;
+			total.SummaryGroup = "CategoryHeader";
+			total.OutputFormat = "0.00";
+			report.Sections["CategoryFooter"].Controls.Add(total);
+			foreach (Section s in new[] { header, detail, report.Sections["CategoryFooter"] })
+				s.Height = 0.3f;
+			XMLDataSource source = new XMLDataSource();
+			source.FileURL = Data("orders.xml");
+			source.RecordsetPattern = "//order";
+			report.DataSource = source;
+			return report;
+		}
+
+		[Test]
+		public void GroupedXmlReportPrintsGroupTotalsUnderThePageHeader()
+		{
+			ActiveReport report = OrdersReport();
+			report.Run();
+			Assert.AreEqual(1, report.Document.Pages.Count);
+			List<string> texts = Texts(report.Document.Pages[0]);
+			CollectionAssert.IsSubsetOf(new[] { "Orders", "Fruit", "Apple", "1.50", "Pear", "2.25", "3.75", "Vegetable", "Leek", "Onion", "Carrot", "4.75" }, texts);
+			Assert.Less(texts.IndexOf("Pear"), texts.IndexOf("3.75"));
+			Assert.Less(texts.IndexOf("3.75"), texts.IndexOf("Vegetable"));
+		}
+
+		private static string Dump(ActiveReport report)
+		{
+			List<string> pages = new List<string>();
+			foreach (Page page in report.Document.Pages)
+				pages.Add(page.ToString());
+			return string.Join("\n--\n", pages);
+		}
+
+		[Test]
+		public void LayoutSavedAndLoadedRunsToTheSameDocument()
+		{
+			ActiveReport report = OrdersReport();
+			ControlCollection header = report.Sections["PageHeader"].Controls;
+			Line line = new Line();
+			line.Name = "Rule";
+			line.X1 = 0; line.Y1 = 0.4f; line.X2 = 6; line.Y2 = 0.4f;
+			header.Add(line);
+			Shape shape = new Shape();
+			shape.Name = "Frame";
+			shape.Location = new System.Drawing.PointF(5, 0);
+			shape.Size = new System.Drawing.SizeF(1, 0.3f);
+			header.Add(shape);
+			Picture picture = new Picture();
+			picture.Name = "Logo";
+			picture.Image = new System.Drawing.Bitmap(8, 8);
+			picture.Location = new System.Drawing.PointF(4, 0);
+			picture.Size = new System.Drawing.SizeF(0.5f, 0.3f);
+			header.Add(picture);
+			MemoryStream layout = new MemoryStream();
+			report.SaveLayout(layout);
+			report.Run();
+
+			ActiveReport loaded = new ActiveReport();
+			layout.Position = 0;
+			loaded.LoadLayout(layout);
+			Assert.AreEqual("Category", ((GroupHeader)loaded.Sections["CategoryHeader"]).DataField);
+			loaded.Run();
+			StringAssert.Contains("PngImage", Dump(report));
+			Assert.AreEqual(Dump(report), Dump(loaded));
+		}
+
+		[Test]
+		public void RunningTotalsAndPageNumbersFollowThePages()
+		{
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("N", typeof(int));
+			for (int i = 1; i <= 60; i++)
+				table.Rows.Add(i);
+			ActiveReport report = new ActiveReport();
+			report.Sections.Add(SectionType.PageHeader, "PageHeader").Height = 0.3f;
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			report.Sections.Add(SectionType.PageFooter, "PageFooter").Height = 0.3f;
+			detail.Height = 0.3f;
+			detail.Controls.Add(Box("N", "N", 0, 0));
+			TextBox running = Box("Running", "N", 2, 0);
+			running.SummaryType = SummaryType.GrandTotal;
+			running.SummaryRunning = SummaryRunning.All;
+			detail.Controls.Add(running);
+			TextBox pages = Box("Pages", null, 0, 0);
+			pages.SummaryType = SummaryType.PageCount;
+			report.Sections["PageHeader"].Controls.Add(pages);
+			TextBox page = Box("Page", null, 0, 0);
+			page.SummaryType = SummaryType.PageCount;
+			page.SummaryRunning = SummaryRunning.All;
+			page.OutputFormat = "'Page '0";
+			report.Sections["PageFooter"].Controls.Add(page);
+			report.DataSource = table;
+			report.Run();
+			int count = report.Document.Pages.Count;
+			Assert.Greater(count, 1);
+			for (int i = 0; i < count; i++)
+			{
+				List<string> texts = Texts(report.Document.Pages[i]);
+				CollectionAssert.Contains(texts, "Page " + (i + 1));
+				CollectionAssert.Contains(texts, count.ToString());
+			}
+			CollectionAssert.Contains(Texts(report.Document.Pages[count - 1]), "1830");
+
+			report.Restart();
+			report.Run();
+			Assert.AreEqual(count, report.Document.Pages.Count, "a restarted report reads its table again");
+		}
+
+		[Test]
+		public void UnboundReportTakesItsRowsFromFetchData()
+		{
+			ActiveReport report = new ActiveReport();
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			detail.Height = 0.3f;
+			detail.Controls.Add(Box("Number", "Number", 0, 0));
+			int row = 0;
+			report.DataInitialize += delegate { report.Fields.Add("Number"); };
+			report.FetchData += delegate (object sender, ActiveReport.FetchEventArgs e)
+			{
+				row++;
+				e.EOF = row > 3;
+				if (!e.EOF)
+					report.Fields["Number"].Value = "row " + row;
+			};
+			report.Run();
+			List<string> texts = Texts(report.Document.Pages[0]);
+			CollectionAssert.IsSubsetOf(new[] { "row 1", "row 2", "row 3" }, texts);
+			CollectionAssert.DoesNotContain(texts, "row 4");
+		}
+
+		[Test]
+		public void ParameterValueIsWrittenIntoTheQuery()
+		{
+			ActiveReport report = new ActiveReport();
+			SqlDBDataSource source = new SqlDBDataSource();
+			source.SQL = "SELECT * FROM Orders WHERE Category = '<%Category|Which category?|Fruit%>' AND Price > <%MinPrice%>";
+			report.DataSource = source;
+			Assert.AreEqual(2, report.Parameters.Count);
+			Assert.AreEqual("Which category?", report.Parameters["Category"].Prompt);
+			report.Parameters["MinPrice"].Value = "1";
+			Assert.AreEqual("SELECT * FROM Orders WHERE Category = 'Fruit' AND Price > 1", ParamQuery.Build(report, source.SQL, false));
+		}
+	}
+}
