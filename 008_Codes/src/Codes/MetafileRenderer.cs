@@ -21,7 +21,19 @@ namespace j
 		public static void EnumerateMetafileRecords(Metafile metafile, float width, float height, ExtendedRenderDevice device, object callbackData)
 		{
 			IntPtr hemf = metafile.GetHenhmetafile();
-			uint size = GetEnhMetaFileBits(hemf, 0, null);
+			uint size;
+			try
+			{
+				size = GetEnhMetaFileBits(hemf, 0, null);
+			}
+			catch (TypeLoadException)
+			{
+				// without GDI (Mono) a metafile gives no records back: it is drawn as a picture of its bounds
+				Rectangle bounds = metafile.GetMetafileHeader().Bounds;
+				device.SetFrame(bounds, width, height);
+				device.DrawImage(device.Rasterize(metafile, width, height), bounds, Rectangle.Empty);
+				return;
+			}
 			byte[] bits = new byte[size];
 			GetEnhMetaFileBits(hemf, size, bits);
 			Play(bits, width, height, device);

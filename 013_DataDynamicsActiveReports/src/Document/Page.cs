@@ -29,6 +29,7 @@ namespace DataDynamics.ActiveReports.Document
 		private float width = 8.5f;
 		private float height = 11f;
 		private PageOrientation orientation = PageOrientation.Default;
+		private Units units = Units.Inches;
 		private Margins margins;
 		private PagesCollection pages;
 		private FontsCollection fonts;
@@ -36,6 +37,7 @@ namespace DataDynamics.ActiveReports.Document
 		private ArrayList referencedResourceIds = new ArrayList();
 		private ArrayList containedResourceIds = new ArrayList();
 		private ArrayList bookmarks = new ArrayList();
+		private DataDynamics.ActiveReports.Viewer.Annotations.AnnotationCollection annotations;
 		private bool compress;
 		private bool isEval;
 		private string[] evaluationMessage;
@@ -81,6 +83,20 @@ namespace DataDynamics.ActiveReports.Document
 		{
 			get { return height; }
 			set { height = value; }
+		}
+
+		public SizeF Size
+		{
+			get { return new SizeF(width, height); }
+		}
+
+		/// <summary>
+		/// The unit the page's sizes and positions are given in.
+		/// </summary>
+		public Units Units
+		{
+			get { return units; }
+			set { units = value; }
 		}
 
 		public PageOrientation Orientation
@@ -150,6 +166,56 @@ namespace DataDynamics.ActiveReports.Document
 				if (generateCanvasItems)
 					LoadFromCache();
 				return canvasItems;
+			}
+		}
+
+		/// <summary>
+		/// The notes a reader put on the page in the viewer; they are drawn over the page and saved
+		/// with it.
+		/// </summary>
+		public DataDynamics.ActiveReports.Viewer.Annotations.AnnotationCollection Annotations
+		{
+			get
+			{
+				if (annotations == null)
+					annotations = new DataDynamics.ActiveReports.Viewer.Annotations.AnnotationCollection();
+				return annotations;
+			}
+		}
+
+		/// <summary>
+		/// The page's link items with their areas, for finding the link under a point.
+		/// </summary>
+		internal LinkRegistry GetLinks()
+		{
+			LinkRegistry links = new LinkRegistry();
+			foreach (CanvasItem item in CanvasItems)
+			{
+				LinkItem link = item as LinkItem;
+				if (link != null && !string.IsNullOrEmpty(link.Link))
+					links.AddItem(link, link.Rectangle);
+			}
+			return links;
+		}
+
+		/// <summary>
+		/// The page's text, one item a line, for accessibility clients.
+		/// </summary>
+		internal string NarratorText
+		{
+			get
+			{
+				StringBuilder text = new StringBuilder();
+				foreach (CanvasItem item in CanvasItems)
+				{
+					if (item is DrawText)
+						text.AppendLine(((DrawText)item).Text);
+					else if (item is DrawText2)
+						text.AppendLine(((DrawText2)item).Text);
+					else if (item is DrawTextLink)
+						text.AppendLine(((DrawTextLink)item).Text);
+				}
+				return text.ToString();
 			}
 		}
 
@@ -718,6 +784,7 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				WriteItems(pageWriter, fileVersion);
 			}
+			Annotations.SaveAnnotations(pageWriter, fileVersion);
 			pageWriter.Flush();
 			writer.Write((uint)stream.Length);
 			writer.Write(stream.GetBuffer(), 0, (int)stream.Length);
@@ -750,6 +817,7 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				ReadItems(reader, fileVersion);
 			}
+			Annotations.LoadAnnotations(reader, fileVersion);
 		}
 
 		private void WriteItems(BinaryWriter writer, short fileVersion)
@@ -805,9 +873,17 @@ namespace DataDynamics.ActiveReports.Document
 
 		#region Rendering
 
+		/// <summary>
+		/// Draws the page scaled to fill the bounds, in inches.
+		/// </summary>
 		public void Draw(Graphics graphics, RectangleF bounds)
 		{
-			Draw(graphics, bounds, 1f, 1f, false);
+			Draw(graphics, bounds, bounds.Width / Width, bounds.Height / Height, false);
+		}
+
+		public void Draw(Graphics graphics, RectangleF bounds, float scaleX, float scaleY)
+		{
+			Draw(graphics, bounds, scaleX, scaleY, false);
 		}
 
 		/// <summary>
@@ -828,6 +904,8 @@ namespace DataDynamics.ActiveReports.Document
 					graphics.ScaleTransform(scaleX, scaleY);
 				foreach (CanvasItem item in CanvasItems)
 					item.Render(context);
+				if (annotations != null)
+					annotations.RenderAll(graphics, context.origin, printing, isEval);
 			}
 			finally
 			{

@@ -39,6 +39,11 @@ namespace DataDynamics.GDI
 			context.ScaleY = frame.Height > 0 ? height / frame.Height : 1 / 96f;
 		}
 
+		internal Bitmap Rasterize(Image metafile, float width, float height)
+		{
+			return page.Document.Rasterize(metafile, width, height);
+		}
+
 		private GraphicsPath Transformed(GraphicsPath path)
 		{
 			if (path.PointCount == 0)
@@ -109,7 +114,7 @@ namespace DataDynamics.GDI
 
 		public void FillRectangle(int x, int y, int width, int height, Color color)
 		{
-			page.FillRectangle(color, context.TransformRectangle(new Rectangle(x, y, width, height)));
+			page.FillRect(color, context.TransformRectangle(new Rectangle(x, y, width, height)));
 		}
 
 		public void FillWithImage(int x, int y, int width, int height, Image image, Color color)

@@ -147,7 +147,7 @@ namespace App.Documents.Formatting
 									rowTop += table.m_cellSpace;
 									rowTop += currRow.Spacing.Top.Value;
 									rowTop += currRow.Inset.Top.Value;
-									rowTop += currRow.Layout.m_topPadding;
+									rowTop += currRow.Layout.Top;
 
 									totalOffset += rowTop;
 
@@ -198,7 +198,7 @@ namespace App.Documents.Formatting
 									rowHeight += table.m_cellSpace;
 									rowHeight += currRow.Spacing.Bottom.Value;
 									rowHeight += currRow.Inset.Bottom.Value;
-									rowHeight += currRow.Layout.m_bottomPadding;
+									rowHeight += currRow.Layout.Bottom;
 								}
 
 								if (pos < totalOffset + rowHeight)
@@ -374,7 +374,7 @@ namespace App.Documents.Formatting
 					else
 					{
 						paraProp = new ParaFormat();
-						m_styleSheet[currParaRun.StyleIndex].m_paragProp.copyPropertiesTo(paraProp);
+						m_styleSheet[currParaRun.StyleIndex].m_paragProp.CopyTo(paraProp);
 						currParaRun.Modifiers.concatPropertiesTo(paraProp);
 					}
 
@@ -386,7 +386,7 @@ namespace App.Documents.Formatting
 					{
 						// it is not a text
 						charProp = new CharFormat();
-						styleCharProp.copyPropertiesTo(charProp);
+						styleCharProp.CopyTo(charProp);
 					}
 					else
 					{

@@ -54,8 +54,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				pt.Y += Rectangle.Height;
 				popup.Location = ((ToolBar)Parent).PointToScreen(pt);
 
-				popup.SetComponent(Component);
-				popup.Start(((ToolBar)Parent).TopLevelControl);
+				popup.HostControl(Component);
+				popup.ShowHost(((ToolBar)Parent).TopLevelControl);
 			}
 
 			// With NoCache set, the next Edit builds a fresh control through createHostedControl.
@@ -65,7 +65,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		protected abstract Control createHostedControl();
 
-		protected void DoPaint(Graphics g, Rectangle bounds)
+		protected void DoPaint(System.Drawing.Graphics g, Rectangle bounds)
 		{
 			using (Brush brush = new HatchBrush(HatchStyle.Percent50, 
 			   SystemColors.ControlLight, Color.Transparent))

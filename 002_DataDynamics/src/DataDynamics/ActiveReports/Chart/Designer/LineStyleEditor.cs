@@ -10,6 +10,7 @@ using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using LineStyle = DataDynamics.ActiveReports.Chart.Graphics.LineStyle;
     using Graphics = System.Drawing.Graphics;
 
     /// <summary>
@@ -63,7 +64,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
             return lb;
         }
 
-        void IItemPainter.Draw(Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot)
+        void IItemPainter.Draw(System.Drawing.Graphics g, Rectangle bounds, bool enabled, bool pressed, bool hot)
         {
             if (null == Parent)
                 return;
@@ -97,7 +98,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
         }
 
 
-        void IListItemPainter.DrawItem(Graphics g, Rectangle bounds, int index, bool selected)
+        void IListItemPainter.DrawItem(System.Drawing.Graphics g, Rectangle bounds, int index, bool selected)
         {
             if (-1 == index)
                 return;
