@@ -2686,7 +2686,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 							PointF cx	= PointF.Empty;
 							System.ComponentModel.IComponent[] _ar =
-								item.CreateComponents();
+								CreateComponents(item);
 							foreach(System.ComponentModel.IComponent _cur in _ar)
 							{
 								Annotation _curAnnot =

@@ -421,11 +421,16 @@ namespace DataDynamics.ActiveReports.Viewer.Annotations
 				pen.DashStyle = DashStyle.Dot;
 				graphics.DrawRectangle(pen, rect.X, rect.Y, rect.Width, rect.Height);
 			}
-			foreach (PointF corner in new PointF[] { rect.Location, new PointF(rect.Right, rect.Top), new PointF(rect.Left, rect.Bottom), new PointF(rect.Right, rect.Bottom) })
+			// A pen of its own: libgdiplus changes a shared pen that draws under a scale transform.
+			using (Pen black = new Pen(Color.Black))
+			using (Brush fill = new SolidBrush(notPrimary ? Color.White : SystemColors.Highlight))
 			{
-				RectangleF grip = new RectangleF(corner.X - 3f, corner.Y - 3f, 6f, 6f);
-				graphics.FillRectangle(notPrimary ? Brushes.White : SystemBrushes.Highlight, grip);
-				graphics.DrawRectangle(Pens.Black, grip.X, grip.Y, grip.Width, grip.Height);
+				foreach (PointF corner in new PointF[] { rect.Location, new PointF(rect.Right, rect.Top), new PointF(rect.Left, rect.Bottom), new PointF(rect.Right, rect.Bottom) })
+				{
+					RectangleF grip = new RectangleF(corner.X - 3f, corner.Y - 3f, 6f, 6f);
+					graphics.FillRectangle(fill, grip);
+					graphics.DrawRectangle(black, grip.X, grip.Y, grip.Width, grip.Height);
+				}
 			}
 		}
 	}
