@@ -261,13 +261,14 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 			asciBuffer = new StringBuilder();
 
-			asciBuffer.Append("{\\pict\\emfblip");	//EMF format
+			asciBuffer.Append(data != null && data.Length > 0 && data[0] == 0x89 ? "{\\pict\\pngblip" : "{\\pict\\emfblip");	//EMF format, or PNG where no metafile was recorded
 			asciBuffer.Append(enterCode);
 			asciBuffer.Append("\\picw").Append(w);
 			asciBuffer.Append("\\pich").Append(h);
 
-			asciBuffer.Append("\\picwgoal").Append(picwgoal);
-			asciBuffer.Append("\\pichgoal").Append(pichgoal);
+			// The goal is the picture's own size; the scale below brings it to the placed size.
+			asciBuffer.Append("\\picwgoal").Append(w);
+			asciBuffer.Append("\\pichgoal").Append(h);
 
 			// Scale percentages are truncated toward zero, for example a goal of 1440 over a width
 			// of 1000 gives 144. A width or height of 0 with a different goal makes the float
@@ -342,13 +343,13 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			StringBuilder asciBuffer;
 			asciBuffer = new StringBuilder(257);
 
-			asciBuffer.Append("{\\pict\\emfblip");	//EMF format
+			asciBuffer.Append(data != null && data.Length > 0 && data[0] == 0x89 ? "{\\pict\\pngblip" : "{\\pict\\emfblip");	//EMF format, or PNG where no metafile was recorded
 			asciBuffer.Append(enterCode);
 			asciBuffer.Append("\\picw").Append(w);
 			asciBuffer.Append("\\pich").Append(h);
 
-			asciBuffer.Append("\\picwgoal").Append(picwgoal);
-			asciBuffer.Append("\\pichgoal").Append(pichgoal);
+			asciBuffer.Append("\\picwgoal").Append(w);
+			asciBuffer.Append("\\pichgoal").Append(h);
 
 			if (w != picwgoal) 
 			{
@@ -602,7 +603,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		}
 
 		/// <summary>
-		/// Overlap of p's extent measured from this object's left edge, scaled by MathUtil.db with
+		/// Overlap of p's extent measured from this object's left edge, scaled by MultiplyThenDivideRounded with
 		/// 100 and the wider width, presumably as a percentage. Returns 0 when this object starts
 		/// beyond p's right edge.
 		/// </summary>
@@ -617,7 +618,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			}
 
 			int a = Math.Max(this.GetWidth(), p.GetWidth());
-			return MathUtil.db(b, 100, a);
+			return global::App.Support.RoundingHelper.MultiplyThenDivideRounded(b, 100, a);
 		}
 
 		public int GetWidth()
@@ -636,14 +637,14 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		}
 
 		/// <summary>
-		/// A gap is assumed unless the previous object is of kind kx and this one is left aligned.
+		/// A gap is assumed unless the previous object is of kind Justify and this one is left aligned.
 		/// In that case the blank space is estimated from the average width (WidthSum divided by
 		/// Count) with 150 as the reference. A Count of 0 is special-cased to avoid dividing by
 		/// zero.
 		/// </summary>
 		public bool HasGapAfter(PageObject pPrevious)
 		{
-			if (pPrevious.Kind != RtfAlignment.kx) 
+			if (pPrevious.Kind != RtfAlignment.Justify) 
 			{
 				return true;
 			}

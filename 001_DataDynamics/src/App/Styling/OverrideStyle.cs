@@ -131,7 +131,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Text_Align, ref modData)) 
+				if(fetchStyleDatum(Encoding2.WhiteSpace, ref modData)) 
 				{
 					return (Direction)modData.Index;
 				}
@@ -143,7 +143,7 @@ namespace App.Styling
 			}
 			set
 			{
-				addStyleDatum(Encoding2.Text_Align, (int)value);
+				addStyleDatum(Encoding2.WhiteSpace, (int)value);
 			}
 		}
 		
@@ -152,7 +152,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.White_Space, ref modData)) 
+				if(fetchStyleDatum(Encoding2.VerticalAlign, ref modData)) 
 				{
 					return (Density)modData.Index;
 				}
@@ -164,7 +164,7 @@ namespace App.Styling
 			}
 			set
 			{
-				addStyleDatum(Encoding2.White_Space, (int)value);
+				addStyleDatum(Encoding2.VerticalAlign, (int)value);
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Vertical_Align, ref modData)) 
+				if(fetchStyleDatum(Encoding2.TextAlign, ref modData)) 
 				{
 					return (Level)modData.Index;
 				}
@@ -207,7 +207,7 @@ namespace App.Styling
 			}
 			set
 			{
-				addStyleDatum(Encoding2.Vertical_Align, (int)value);
+				addStyleDatum(Encoding2.TextAlign, (int)value);
 			}
 		}
 		
@@ -497,16 +497,16 @@ namespace App.Styling
 						case Encoding2.Font_Weight:
 							declarationData.SetProperty(property,CssConverter.FromFontWeight((Scale)modData.Index));
 							break;
-						case Encoding2.Text_Align:
+						case Encoding2.WhiteSpace:
 							declarationData.SetProperty(property,CssConverter.FromWhiteSpace((Direction)modData.Index));
 							break;
 						case Encoding2.Text_Decoration:
 							declarationData.SetProperty(property,CssConverter.FromTextDecoration((Flags)modData.Index));
 							break;
-						case Encoding2.Vertical_Align:
+						case Encoding2.TextAlign:
 							declarationData.SetProperty(property,CssConverter.FromHorizontalAlign((Level)modData.Index));
 							break;
-						case Encoding2.White_Space:
+						case Encoding2.VerticalAlign:
 							declarationData.SetProperty(property,CssConverter.FromVerticalAlign((Density)modData.Index));
 							break;
 						case Encoding2.Language:
@@ -572,16 +572,16 @@ namespace App.Styling
 						case Encoding2.Language:
 							addStyleDatum(eDatum, declarationData.GetProperty(eDatum).GetStringValue());
 							break;
-						case Encoding2.Text_Align:
+						case Encoding2.WhiteSpace:
 							addStyleDatum(eDatum, (int)CssConverter.ToWhiteSpace(declarationData.GetProperty(eDatum)));
 							break;
 						case Encoding2.Text_Decoration:
 							addStyleDatum(eDatum, (int)CssConverter.ToTextDecoration(declarationData.GetProperty(eDatum)));
 							break;
-						case Encoding2.Vertical_Align:
+						case Encoding2.TextAlign:
 							addStyleDatum(eDatum, (int)CssConverter.ToHorizontalAlign(declarationData.GetProperty(eDatum)));
 							break;
-						case Encoding2.White_Space:
+						case Encoding2.VerticalAlign:
 							addStyleDatum(eDatum, (int)CssConverter.ToVerticalAlign(declarationData.GetProperty(eDatum)));
 							break;
 					}
@@ -691,5 +691,23 @@ namespace App.Styling
 			}
 		}
 
+		// IStyleBase, under the names its callers use
+		string IStyleBase.Text { get { return FontFamily3; } set { FontFamily3 = value; } }
+		float IStyleBase.Width { get { return FontSize; } set { FontSize = value; } }
+		Spacing IStyleBase.Alignment { get { return FontStyle; } set { FontStyle = value; } }
+		Scale IStyleBase.Shading { get { return FontWeight; } set { FontWeight = value; } }
+		Flags IStyleBase.Borders { get { return TextDecoration; } set { TextDecoration = value; } }
+		System.Drawing.Font IStyleBase.Font { get { return Font3; } set { Font3 = value; } }
+		System.Drawing.Color IStyleBase.ForeColor { get { return Color; } set { Color = value; } }
+		System.Drawing.Color IStyleBase.BackColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
+		Level IStyleBase.Quality { get { return Visibility; } set { Visibility = value; } }
+		Density IStyleBase.Pitch { get { return Position; } set { Position = value; } }
+		Direction IStyleBase.Orientation { get { return TextAlign; } set { TextAlign = value; } }
+		string IStyleBase.FontFamily { get { return CssText; } set { CssText = value; } }
+		IStyleBase IStyleBase.Parent { get { return ParentStyle; } set { ParentStyle = value; } }
+		StyleSheet IStyleBase.Sheet { get { return ParentStyleSheet; } }
+		string IStyleBase.Language { get { return StyleName; } set { StyleName = value; } }
+		StyleDeclaration IStyleBase.OwnerSection { get { return Declaration; } }
+		string IStyleBase.Caption { get { return FontName; } set { FontName = value; } }
 	}
 }

@@ -25,6 +25,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 
 		internal ShapeOptions()
 		{
+			Header.ShapeKind = 1;	// a line object
 		}
 
 		#endregion	// Constructor.
@@ -120,7 +121,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			pd = new ShapeOption();
 			pd.PropertyId = 448;		
 			// Property 448 carries the line color.
-			pd.OptionValue = DataDynamics.SpreadBuilder.Style.ColorValue.ToColor(LineColor);
+			pd.OptionValue = DataDynamics.SpreadBuilder.Style.ColorValue.ToUInt(LineColor);
 			pd.WriteOption(binWriter);
 
 			// line width.
