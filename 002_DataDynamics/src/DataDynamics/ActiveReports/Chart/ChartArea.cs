@@ -192,6 +192,9 @@ namespace DataDynamics.ActiveReports.Chart
 				Scrolling.CoreAxis[] core = new Scrolling.CoreAxis[5];
 				for (int i = 0; i < 5; i++)
 					core[i] = (Scrolling.CoreAxis)axes[i].GetCoreObject(generation);
+				// Custom axes hang themselves on their parent axis when they are built.
+				for (int i = 5; i < axes.Count; i++)
+					axes[i].GetCoreObject(generation);
 				area.XAxis = core[(int)StandardAxis.AxisX];
 				area.YAxis = core[(int)StandardAxis.AxisY];
 				area.ZAxis = core[(int)StandardAxis.AxisZ];
