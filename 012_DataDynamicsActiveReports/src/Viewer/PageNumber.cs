@@ -8,7 +8,7 @@ namespace DataDynamics.ActiveReports.Viewer
 	/// Page box that shows "current/total", with "+" while the page count is still growing.
 	/// </summary>
 	[ToolboxItem(false)]
-	public class PageNumber : TextBox
+	public class PageNumber : System.Windows.Forms.TextBox
 	{
 		private Control PrevFocus = null;
 		private string PrevText;

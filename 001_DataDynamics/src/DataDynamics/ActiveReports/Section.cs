@@ -1918,7 +1918,7 @@ namespace DataDynamics.ActiveReports
 				BeforePrint(this,new System.EventArgs());
             if (scriptHost != null)
             {
-                scriptHost.ExecuteEvent(string.Format("{0}_BeforePrint", this.Name));
+                scriptHost.InvokeEvent(string.Format("{0}_BeforePrint", this.Name));
             }
         }
 		internal void RaiseAfterPrint(ActiveReport report)
@@ -1927,7 +1927,7 @@ namespace DataDynamics.ActiveReports
 				AfterPrint(this,new System.EventArgs());
             if (scriptHost != null)
             {
-                scriptHost.ExecuteEvent(string.Format("{0}_AfterPrint", this.Name));
+                scriptHost.InvokeEvent(string.Format("{0}_AfterPrint", this.Name));
             }
         }
 		
@@ -1944,7 +1944,7 @@ namespace DataDynamics.ActiveReports
 			RaiseFormat();
             if (scriptHost != null)
             {
-                scriptHost.ExecuteEvent(string.Format("{0}_Format", this.Name));
+                scriptHost.InvokeEvent(string.Format("{0}_Format", this.Name));
             }
             
             ResetSubReportStates();
