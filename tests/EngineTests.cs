@@ -167,6 +167,36 @@ namespace Tests
 		}
 
 		[Test]
+		public void SummaryFunctionsCountDistinctKeysOnce()
+		{
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("Category");
+			table.Columns.Add("Price", typeof(double));
+			table.Rows.Add("a", 1.0);
+			table.Rows.Add("b", 2.0);
+			table.Rows.Add("a", 3.0);
+			table.Rows.Add("c", 4.0);
+			ActiveReport report = new ActiveReport();
+			report.Sections.Add(SectionType.ReportHeader, "ReportHeader");
+			report.Sections.Add(SectionType.Detail, "Detail").Height = 0.3f;
+			Section footer = report.Sections.Add(SectionType.ReportFooter, "ReportFooter");
+			footer.Height = 3;
+			SummaryFunc[] functions = { SummaryFunc.Sum, SummaryFunc.Avg, SummaryFunc.Count, SummaryFunc.Min, SummaryFunc.Max, SummaryFunc.StdDev, SummaryFunc.DCount, SummaryFunc.DSum };
+			for (int i = 0; i < functions.Length; i++)
+			{
+				TextBox total = Box(functions[i].ToString(), "Price", 0, i * 0.3f);
+				total.SummaryType = SummaryType.GrandTotal;
+				total.SummaryFunc = functions[i];
+				total.DistinctField = "Category";
+				total.OutputFormat = functions[i] + "=0.###";
+				footer.Controls.Add(total);
+			}
+			report.DataSource = table;
+			report.Run();
+			CollectionAssert.IsSubsetOf(new[] { "Sum=10", "Avg=2.5", "Count=4", "Min=1", "Max=4", "StdDev=1.291", "DCount=3", "DSum=7" }, Texts(report.Document.Pages[0]));
+		}
+
+		[Test]
 		public void UnboundReportTakesItsRowsFromFetchData()
 		{
 			ActiveReport report = new ActiveReport();

@@ -1,3 +1,5 @@
+// The other parts name the report class ActiveReport3: it is this class.
+global using ActiveReport3 = DataDynamics.ActiveReports.ActiveReport;
 using System;
 using System.Xml;
 using System.Drawing;
