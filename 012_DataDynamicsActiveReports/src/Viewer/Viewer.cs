@@ -62,6 +62,7 @@ namespace DataDynamics.ActiveReports.Viewer
 				// button state is synced to it in Viewer_Load.
 				this.m_toc.Control.Visible = false;
 				this.m_toc.Control.ViewerControl = this.ReportViewer.Control;
+				this.m_toc.Control.ThumbnailReportViewer = this.m_reportViewer;
 				ResumeLayout();
             }
             catch (System.Security.SecurityException)

@@ -74,8 +74,8 @@ namespace DataDynamics.ActiveReports.Viewer
 					m_bSuppress = true;
 					this.Text = sText;
 					m_bSuppress = false;
-					m_sComboText = sText;
 				}
+				m_sComboText = sText;
 			}
 			else
 			{
@@ -92,8 +92,8 @@ namespace DataDynamics.ActiveReports.Viewer
 					m_bSuppress = true;
 					this.Text = sText;
 					m_bSuppress = false;
-					m_sComboText = sText;
 				}
+				m_sComboText = sText;
 
 			}
 		}

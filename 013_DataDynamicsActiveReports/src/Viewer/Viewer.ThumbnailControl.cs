@@ -433,7 +433,6 @@ namespace DataDynamics.ActiveReports.Viewer
 				this.Invalidate();
                 // The viewer's page numbers start at 1, while thumbnail indexes start at 0.
                 m_parentControl.Control.Page = index + 1;
-                m_parentControl.Control.Zoom = 0;
 			}
             // Focus is taken on every click so the scroll keys below reach this control.
             Focus();
