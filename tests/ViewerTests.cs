@@ -221,7 +221,9 @@ namespace Tests
 			Click(IconId.SinglePage);
 			Assert.AreEqual(ViewType.Normal, View.ViewMode);
 
-			View.BeginSplit(200);
+			foreach (Control control in View.FirstReportView.Controls)
+				if (control is SplitterBar)
+					((SplitterBar)control).RaiseSplit(200);
 			Pump();
 			Assert.IsTrue(View.SplitActive);
 			Assert.IsTrue(View.SecondReportView.Visible);
@@ -301,8 +303,17 @@ namespace Tests
 			Assert.AreEqual(2, viewer.ReportViewer.Control.Tabs.Count, "the linked page opens in a tab of its own");
 			Assert.AreEqual(1, viewer.ReportViewer.Control.SelectedIndex);
 
+			newTab = false;
+			ReportViewerControl pageTab = View;
+			pageTab.HandleHyperLink(MouseButtons.Left, "Home", "http://localhost/");
+			Pump();
+			Assert.AreEqual(3, viewer.ReportViewer.Control.Tabs.Count, "a web link opens a web tab");
+			Assert.IsInstanceOf<WebViewer>(viewer.ReportViewer.Control.Tabs[2].Controls[0]);
+
+			ReportViewerControl main = (ReportViewerControl)viewer.ReportViewer.Control.Tabs[0].Controls[0];
 			viewer.HyperLink += delegate(object sender, HyperLinkEventArgs e) { e.Handled = true; };
-			Assert.AreEqual("mailto:someone@localhost", View.ProcessHyperLink(MouseButtons.Left, null, "mailto:someone@localhost", true));
+			main.HandleHyperLink(MouseButtons.Left, null, "toc://Chapter 5");
+			Assert.AreEqual(3, main.CurrentPage, "a link the host handled is left alone");
 		}
 
 		[Test]
