@@ -259,19 +259,126 @@ namespace Tests
 			}
 		}
 
+		static object Field(object o, string name)
+		{
+			for (Type t = o.GetType(); t != null; t = t.BaseType)
+			{
+				FieldInfo f = t.GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
+				if (f != null)
+					return f.GetValue(o);
+			}
+			throw new MissingFieldException(o.GetType().Name, name);
+		}
+
+		static T Find<T>(Control root) where T : Control
+		{
+			if (root is T)
+				return (T)root;
+			foreach (Control c in root.Controls)
+			{
+				T found = Find<T>(c);
+				if (found != null)
+					return found;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Runs open, which shows a modal dialog, and hands the dialog of type T to drive once it
+		/// is up, as a user would work it. A message box (an error report) is closed and fails the test.
+		/// </summary>
+		static void DriveDialog<T>(MethodInvoker open, Action<T> drive) where T : Form
+		{
+			string failure = null;
+			bool seen = false;
+			Timer timer = new Timer();
+			timer.Interval = 300;
+			timer.Tick += delegate
+			{
+				foreach (Form f in new ArrayList(Application.OpenForms))
+				{
+					if (f.GetType().Name == "MessageBoxForm")
+					{
+						failure = failure ?? "message box: " + f.Text;
+						f.Close();
+					}
+					else if (f is T && !seen)
+					{
+						seen = true;
+						try
+						{
+							drive((T)f);
+						}
+						catch (Exception ex)
+						{
+							failure = ex.ToString();
+							f.Close();
+						}
+					}
+				}
+			};
+			timer.Start();
+			try
+			{
+				open();
+			}
+			finally
+			{
+				timer.Dispose();
+			}
+			Assert.IsNull(failure, failure);
+			Assert.IsTrue(seen, typeof(T).Name + " did not open");
+		}
+
 		[Test]
-		public void NewCommandLoadsTheDefaultTemplate()
+		public void NewCommandRunsTheWizardOnTheDefaultTemplate()
 		{
 			using (Microsoft.Win32.RegistryKey key = SharpGraph.OpenSettingsRegistryKey(true))
-				key.SetValue("AutoRunWizard", 0);
+				key.DeleteValue("AutoRunWizard", false);
 			SharpGraph chart = new SharpGraph();
-			chart.DoCommand(UICommand.New);
+			DriveDialog<DataDynamics.ActiveReports.Chart.Wizard.WizardForm>(delegate { chart.DoCommand(UICommand.New); }, delegate (DataDynamics.ActiveReports.Chart.Wizard.WizardForm wizard)
+			{
+				// pick Candle on the chart type page, walk through every page, then Finish
+				Control typePage = ((Control)Field(wizard, "panelStepForm")).Controls[0];
+				ListBox types = (ListBox)Field(typePage, "listBoxChartType");
+				foreach (DataDynamics.ActiveReports.Chart.Designer.ImageListItem item in types.Items)
+					if (((DataDynamics.ActiveReports.Chart.Wizard.ChartTypeDescriptor)item.Value).ChartType == ChartType.Candle)
+						types.SelectedItem = item;
+				for (int step = 1; step < 6; step++)
+				{
+					((Button)Field(wizard, "buttonNext")).PerformClick();
+					Assert.IsNotNull(((Control)Field(wizard, "panelStepForm")).Controls[0], "step " + step);
+				}
+				((Button)Field(wizard, "buttonFinish")).PerformClick();
+			});
 			Assert.AreEqual(1, chart.ChartAreas.Count);
 			Assert.AreEqual(1, chart.Series.Count);
 			Assert.AreSame(chart.ChartAreas[0], chart.Series[0].ChartArea);
 			Assert.AreSame(chart.Legends[0], chart.Series[0].Legend);
+			Assert.AreEqual(ChartType.Candle, chart.Series[0].Type);
 			chart.DoCommand(UICommand.Clear);
 			Assert.AreEqual(0, chart.Series.Count);
+		}
+
+		[Test]
+		public void CustomizeMenuOpensTheDesignerOnTheItemAndAppliesItsEdits()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar2D, 10, 20);
+			chart.Series[0].Name = "Sales";
+			chart.UIOptions |= UIOptions.ContextCustomize;
+			ContextMenu menu = ContextMenuBuilder.CreateContextMenu(chart, chart.Series[0]);
+			DriveDialog<DataDynamics.ActiveReports.Chart.Designer.ChartDesignerForm>(delegate { menu.MenuItems[0].PerformClick(); }, delegate (DataDynamics.ActiveReports.Chart.Designer.ChartDesignerForm designer)
+			{
+				DataDynamics.ActiveReports.Chart.Designer.SeriesPage page = Find<DataDynamics.ActiveReports.Chart.Designer.SeriesPage>(designer);
+				Assert.IsNotNull(page, "the series page shows the clicked series");
+				TextBox name = (TextBox)Field(page, "textBoxSeriesName");
+				Assert.AreEqual("Sales", name.Text);
+				name.Text = "Revenue";
+				// leaving the box validates it
+				typeof(Control).GetMethod("OnValidated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(name, new object[] { EventArgs.Empty });
+				((Button)Field(designer, "m_buttonFinish")).PerformClick();
+			});
+			Assert.AreEqual("Revenue", chart.Series[0].Name);
 		}
 
 		[Test]

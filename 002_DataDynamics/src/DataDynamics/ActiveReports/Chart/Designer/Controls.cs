@@ -68,10 +68,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				return;
 			}
 
-			// get the contols's device context
-			IntPtr wDC = NativeMethods.GetWindowDC( this.Handle );
-			// wrap DC 
-			System.Drawing.Graphics g = System.Drawing.Graphics.FromHdc( wDC );
+			// the control's own drawing surface (managed: user32's GetWindowDC is not there under Mono)
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd( this.Handle );
 
 			switch( m.Msg )
 			{
@@ -104,7 +102,11 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 					// paint the non-client area
 					{
 						// Send fake 'erase background' message to avoid control flicker
-						NativeMethods.SendMessage( base.Handle, NativeMethods.WmEraseBkgnd, wDC, IntPtr.Zero );
+						// (sent to this window's own WndProc; user32's SendMessage is not there under Mono)
+						IntPtr wDC = g.GetHdc();
+						Message erase = Message.Create( base.Handle, NativeMethods.WmEraseBkgnd, wDC, IntPtr.Zero );
+						base.WndProc( ref erase );
+						g.ReleaseHdc( wDC );
 						PaintBorder( this, g );
 						m.Result = ( IntPtr )1;
 					}
@@ -115,7 +117,6 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 			// clean up
 			g.Dispose();
-			NativeMethods.ReleaseDC( m.HWnd, wDC );
 		}
 
 		private void PaintBorder( Control ctrl, System.Drawing.Graphics g )
@@ -277,10 +278,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		/// <summary></summary>
 		protected override void WndProc( ref Message m )
 		{
-			// get the contols's device context
-			IntPtr wDC = NativeMethods.GetWindowDC( this.Handle );
-			// wrap DC 
-			System.Drawing.Graphics g = System.Drawing.Graphics.FromHdc( wDC );
+			// the control's own drawing surface (managed: user32's GetWindowDC is not there under Mono)
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd( this.Handle );
 
 			switch( m.Msg )
 			{
@@ -320,7 +319,6 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 			// clean up
 			g.Dispose();
-			NativeMethods.ReleaseDC( m.HWnd, wDC );
 		}
 
 		private void PaintBorder( Control ctrl, System.Drawing.Graphics g )
@@ -495,10 +493,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				return;
 			}
 
-			// get the contols's device context
-			IntPtr wDC = NativeMethods.GetWindowDC( this.Handle );
-			// wrap DC 
-			System.Drawing.Graphics g = System.Drawing.Graphics.FromHdc( wDC );
+			// the control's own drawing surface (managed: user32's GetWindowDC is not there under Mono)
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd( this.Handle );
 
 			switch( m.Msg )
 			{
@@ -548,7 +544,6 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 			// clean up
 			g.Dispose();
-			NativeMethods.ReleaseDC( m.HWnd, wDC );
 		}
 
 		/// <summary></summary>

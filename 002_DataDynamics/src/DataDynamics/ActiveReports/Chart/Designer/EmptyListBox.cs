@@ -27,8 +27,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		protected override void WndProc(ref Message m)
 		{
-			IntPtr hDC = NativeMethods.GetWindowDC(Handle);
-			System.Drawing.Graphics g = System.Drawing.Graphics.FromHdc(hDC);
+			// the control's own drawing surface (managed: user32's GetWindowDC is not there under Mono)
+			System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(Handle);
 
 			switch(m.Msg)
 			{
@@ -61,7 +61,6 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			}
 
 			g.Dispose();
-			NativeMethods.ReleaseDC(m.HWnd, hDC);
 		}
 
 		#endregion

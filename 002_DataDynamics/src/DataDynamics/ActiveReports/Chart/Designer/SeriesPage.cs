@@ -267,10 +267,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.tabPageGeneral.Controls.Add(this.buttonCustomProps);
 			this.tabPageGeneral.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("tabPageGeneral.Dock")));
 			this.tabPageGeneral.Enabled = ((bool)(resources.GetObject("tabPageGeneral.Enabled")));
-			this.errorProvider.SetError(this.tabPageGeneral, resources.GetString("tabPageGeneral.Error"));
+			// (no error icon on the tab pages: Mono's ErrorProvider puts its icon beside the control, which a TabControl refuses)
 			this.tabPageGeneral.Font = ((System.Drawing.Font)(resources.GetObject("tabPageGeneral.Font")));
-			this.errorProvider.SetIconAlignment(this.tabPageGeneral, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("tabPageGeneral.IconAlignment"))));
-			this.errorProvider.SetIconPadding(this.tabPageGeneral, ((int)(resources.GetObject("tabPageGeneral.IconPadding"))));
 			this.tabPageGeneral.ImageIndex = ((int)(resources.GetObject("tabPageGeneral.ImageIndex")));
 			this.tabPageGeneral.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("tabPageGeneral.ImeMode")));
 			this.tabPageGeneral.Location = ((System.Drawing.Point)(resources.GetObject("tabPageGeneral.Location")));
@@ -1127,10 +1125,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.tabPagePoints.Controls.Add(this.yaPanel1);
 			this.tabPagePoints.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("tabPagePoints.Dock")));
 			this.tabPagePoints.Enabled = ((bool)(resources.GetObject("tabPagePoints.Enabled")));
-			this.errorProvider.SetError(this.tabPagePoints, resources.GetString("tabPagePoints.Error"));
 			this.tabPagePoints.Font = ((System.Drawing.Font)(resources.GetObject("tabPagePoints.Font")));
-			this.errorProvider.SetIconAlignment(this.tabPagePoints, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("tabPagePoints.IconAlignment"))));
-			this.errorProvider.SetIconPadding(this.tabPagePoints, ((int)(resources.GetObject("tabPagePoints.IconPadding"))));
 			this.tabPagePoints.ImageIndex = ((int)(resources.GetObject("tabPagePoints.ImageIndex")));
 			this.tabPagePoints.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("tabPagePoints.ImeMode")));
 			this.tabPagePoints.Location = ((System.Drawing.Point)(resources.GetObject("tabPagePoints.Location")));
@@ -1285,10 +1280,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.tabPageAnno.Controls.Add(this.panelAnnoProperties);
 			this.tabPageAnno.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("tabPageAnno.Dock")));
 			this.tabPageAnno.Enabled = ((bool)(resources.GetObject("tabPageAnno.Enabled")));
-			this.errorProvider.SetError(this.tabPageAnno, resources.GetString("tabPageAnno.Error"));
 			this.tabPageAnno.Font = ((System.Drawing.Font)(resources.GetObject("tabPageAnno.Font")));
-			this.errorProvider.SetIconAlignment(this.tabPageAnno, ((System.Windows.Forms.ErrorIconAlignment)(resources.GetObject("tabPageAnno.IconAlignment"))));
-			this.errorProvider.SetIconPadding(this.tabPageAnno, ((int)(resources.GetObject("tabPageAnno.IconPadding"))));
 			this.tabPageAnno.ImageIndex = ((int)(resources.GetObject("tabPageAnno.ImageIndex")));
 			this.tabPageAnno.ImeMode = ((System.Windows.Forms.ImeMode)(resources.GetObject("tabPageAnno.ImeMode")));
 			this.tabPageAnno.Location = ((System.Drawing.Point)(resources.GetObject("tabPageAnno.Location")));

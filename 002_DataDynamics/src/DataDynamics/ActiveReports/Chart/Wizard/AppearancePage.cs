@@ -9,6 +9,12 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 	/// </summary>
 	internal class WizardAppearancePage : DataDynamics.ActiveReports.Chart.Designer.AppearancePage , IWizardPage
 	{
+		public WizardAppearancePage()
+		{
+			// The wizard shows its own preview beside the page, so the page keeps only its tabs.
+			Collapse();
+		}
+
 		#region IWizardPage Members
 
 		WizardForm IWizardPage.Host

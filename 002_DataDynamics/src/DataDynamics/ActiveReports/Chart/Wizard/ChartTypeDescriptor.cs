@@ -73,8 +73,8 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 		/// <summary>The index of the type's image in Images.</summary>
 		public int ListDisplayString { get { return imageIndex; } }
 
-		/// <summary>Bar-like types, which take a categorical X axis.</summary>
-		public bool IsBar { get { return category == ChartTypeGroup.Bar; } }
+		/// <summary>Bar-like types, which take a categorical X axis (the wizard gives them one; Series.AxisX requires it).</summary>
+		public bool IsBar { get { return AxisKind; } }
 
 		public bool IsNone()
 		{

@@ -1062,9 +1062,8 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
         public void Init(SharpGraph control, IDesignerHost designerHost, params object[] extraParameters)
         {
             this.ControlToConfigure = control;
-            // The first extra parameter is taken as the designer host for the pages; Init with no
-            // extra parameters throws on this index.
-            this.m_CurrentStepDesigner = extraParameters[0] as IDesignerHost;
+            // The first extra parameter, if given, is taken as the designer host for the pages.
+            this.m_CurrentStepDesigner = (extraParameters.Length > 0) ? extraParameters[0] as IDesignerHost : null;
             // The wizard edits a copy in the preview chart; the target stays unchanged until
             // Finish copies the preview back, so Cancel discards all edits.
             Designer.EditorHelpers.CopyGraph(this.ControlToConfigure, this.PreviewControl);

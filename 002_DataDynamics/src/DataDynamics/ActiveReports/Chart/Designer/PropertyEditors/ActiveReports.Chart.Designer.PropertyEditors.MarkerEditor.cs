@@ -370,7 +370,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer.PropertyEditors
 
 		private void nudMarkerShapeSize_Validated(object sender, System.EventArgs e)
 		{
-			if(m_isInit) return;
+			// (as in fcbLabelFormat_Validating: Mono validates the disabled panel too)
+			if(m_isInit || m_marker == null) return;
 			// This handler is also wired to ValueChanged, so the size is written on every spin as
 			// well as on leaving the box.
 			m_marker.Size=(int)nudMarkerShapeSize.Value;			
@@ -401,7 +402,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer.PropertyEditors
 		}
 		private void fcbLabelFormat_Validating(object sender, CancelEventArgs e)
 		{
-			if(m_isInit) return;
+			// Without a marker the panel is disabled; Mono's Form.Close still validates it.
+			if(m_isInit || m_marker == null) return;
 			try
 			{
 				// The typed text is used here rather than the selected item, so a custom format
