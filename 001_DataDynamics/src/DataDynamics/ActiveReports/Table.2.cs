@@ -20,8 +20,8 @@ namespace DataDynamics.ActiveReports {
 			set {
 				if (mIsOnFirstPage != value) {
 					mIsOnFirstPage = value;
-					if (mPropertyChanged != null)
-						mPropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("RepeatOnNewPage"));
+					if (ExternalPropertyChanged != null)
+						ExternalPropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("RepeatOnNewPage"));
 				}
 			}
 		}
@@ -68,7 +68,7 @@ namespace DataDynamics.ActiveReports {
 		}
 
 		internal override bool WriteXml(XmlElement rowNode) {
-			mText.WriteXml(rowNode);
+			Style.WriteXml(rowNode);
 			// Written as "1" or "0"; the reader also accepts "true" and "false", so either form
 			// loads.
 			XmlAttributeHelper.SetBoolAttribute(rowNode, "RepeatOnNewPage", mIsOnFirstPage);
@@ -76,18 +76,18 @@ namespace DataDynamics.ActiveReports {
 			// child, because ReadXml takes FirstChild as the cells node.
 			XmlElement cellsNode = rowNode.OwnerDocument.CreateElement("Cells");
 			rowNode.AppendChild(cellsNode);
-			mCells.WriteXml(cellsNode);
+			Cells.WriteXml(cellsNode);
 			return true;
 		}
 
 		internal override bool ReadXml(XmlNode rowNode) {
-			mText.ReadXml(rowNode);
+			Style.ReadXml(rowNode);
 			// If the attribute is absent the field keeps its current value, false on a new row.
 			XmlAttributeHelper.TryGetBoolAttribute(rowNode, "RepeatOnNewPage", ref mIsOnFirstPage);
 			// Relies on the Cells element being the first child, as WriteXml produces; any other
 			// child placed before it would be read as the cells.
 			XmlNode cellsNode = rowNode.FirstChild;
-			mCells.ReadXml(cellsNode);
+			Cells.ReadXml(cellsNode);
 			return true;
 		}
 
@@ -96,13 +96,13 @@ namespace DataDynamics.ActiveReports {
 		#region ICloneable
 		public override TableRow ShallowClone() {
 			RepeatRow copy = new RepeatRow();
-			copy.mIsNew = true;
-			copy.mParent = this.mParent;
-			copy.mCells = mCells.ShallowClone();
-			copy.mText = this.mText;
-			// The copy shares mText with this row, so changes to the text show in both; Clone
+			copy.isClone = true;
+			copy.OwnerTable = this.OwnerTable;
+			copy.Cells = Cells.ShallowClone();
+			copy.Style = this.Style;
+			// The copy shares Style with this row, so changes to the text show in both; Clone
 			// copies the text instead.
-			copy.mIsShallowCopy = true;
+			copy.SharesChildren = true;
 			// Goes through the property, so listeners on the new copy, if any, get a change event
 			// when the flag is true.
 			copy.RepeatOnNewPage = this.mIsOnFirstPage;
@@ -111,12 +111,12 @@ namespace DataDynamics.ActiveReports {
 
 		public override TableRow Clone() {
 			RepeatRow copy = new RepeatRow();
-			copy.mIsNew = true;
-			copy.mParent = this.mParent;
-			copy.mCells = mCells.Clone();
-			// A null mText stays null in the copy.
-			if (mText != null)
-				copy.mText = this.mText.Clone();
+			copy.isClone = true;
+			copy.OwnerTable = this.OwnerTable;
+			copy.Cells = Cells.Clone();
+			// A null Style stays null in the copy.
+			if (Style != null)
+				copy.Style = this.Style.DeepClone();
 			copy.mIsOnFirstPage = this.mIsOnFirstPage;
 			return copy;
 		}
@@ -143,8 +143,8 @@ namespace DataDynamics.ActiveReports {
 			set {
 				if (mIsOnFirstPage != value) {
 					mIsOnFirstPage = value;
-					if (mPropertyChanged != null)
-						mPropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("RepeatOnNewPage"));
+					if (ExternalPropertyChanged != null)
+						ExternalPropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs("RepeatOnNewPage"));
 				}
 			}
 		}
@@ -188,20 +188,20 @@ namespace DataDynamics.ActiveReports {
 		internal override bool WriteXml(XmlElement rowNode) {
 			// The order here must match ReadXml: row text and flag as attributes, then Cells as
 			// the first child element.
-			mText.WriteXml(rowNode);
+			Style.WriteXml(rowNode);
 			XmlAttributeHelper.SetBoolAttribute(rowNode, "RepeatOnNewPage", mIsOnFirstPage);
 			XmlElement cellsNode = rowNode.OwnerDocument.CreateElement("Cells");
 			rowNode.AppendChild(cellsNode);
-			mCells.WriteXml(cellsNode);
+			Cells.WriteXml(cellsNode);
 			return true;
 		}
 
 		internal override bool ReadXml(XmlNode rowNode) {
-			mText.ReadXml(rowNode);
+			Style.ReadXml(rowNode);
 			XmlAttributeHelper.TryGetBoolAttribute(rowNode, "RepeatOnNewPage", ref mIsOnFirstPage);
 			// Assumes Cells is the first child, as WriteXml writes it.
 			XmlNode cellsNode = rowNode.FirstChild;
-			mCells.ReadXml(cellsNode);
+			Cells.ReadXml(cellsNode);
 			return true;
 		}
 
@@ -209,23 +209,23 @@ namespace DataDynamics.ActiveReports {
 		#region ICloneable
 		public override TableRow ShallowClone() {
 			RepeatRowAlt copy = new RepeatRowAlt();
-			copy.mIsNew = true;
-			copy.mParent = this.mParent;
-			copy.mCells = mCells.ShallowClone();
-			copy.mText = this.mText;
+			copy.isClone = true;
+			copy.OwnerTable = this.OwnerTable;
+			copy.Cells = Cells.ShallowClone();
+			copy.Style = this.Style;
 
-			copy.mIsShallowCopy = true;
+			copy.SharesChildren = true;
 			copy.RepeatOnNewPage = this.mIsOnFirstPage;
 			return copy;
 		}
 
 		public override TableRow Clone() {
 			RepeatRowAlt copy = new RepeatRowAlt();
-			copy.mIsNew = true;
-			copy.mParent = this.mParent;
-			copy.mCells = mCells.Clone();
-			if (mText != null)
-				copy.mText = this.mText.Clone();
+			copy.isClone = true;
+			copy.OwnerTable = this.OwnerTable;
+			copy.Cells = Cells.Clone();
+			if (Style != null)
+				copy.Style = this.Style.DeepClone();
 			copy.mIsOnFirstPage = this.mIsOnFirstPage;
 			return copy;
 		}

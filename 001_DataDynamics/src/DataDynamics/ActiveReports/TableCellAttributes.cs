@@ -79,7 +79,7 @@ namespace DataDynamics.ActiveReports
 		private int colSpan = 1;
 		private int rowSpan = 1;
 		private Border border = null;
-		private ReportSite site;
+		private ISite site;
 		private NumericUnit width = new NumericUnit();
 		private NumericUnit height = new NumericUnit();
 		private bool noWrap = false;
@@ -120,7 +120,7 @@ namespace DataDynamics.ActiveReports
 			padding.propertyChanged +=new PropertyChangedEventHandler(padding_PropertyChanged);
 		}
 
-		internal ReportSite Site
+		internal ISite Site
 		{
 			// if site = null, can not update.
 			get { return this.site; }
@@ -141,7 +141,7 @@ namespace DataDynamics.ActiveReports
 					// Listeners are told only when notification is not suppressed, a handler is
 					// attached, a site is set and the report is not in design mode. Setting the
 					// same value again raises nothing.
-					if( SuppressNotify == false && this.PropertyChangedHandler != null  && this.site != null && this.site.Report.design != true )
+					if( SuppressNotify == false && this.PropertyChangedHandler != null  && this.site != null && !this.site.DesignMode )
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("cellAlign"));
 
 				}
@@ -159,7 +159,7 @@ namespace DataDynamics.ActiveReports
 				if(this.vertAlign != value)
 				{
 				    this.vertAlign = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("cellVAlign"));
 
 				}
@@ -178,7 +178,7 @@ namespace DataDynamics.ActiveReports
 				{
 				    this.colSpan = value;
 					// The SuppressNotify flag is not checked in this setter.
-					if(this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("colSpan"));
 
 				}
@@ -196,7 +196,7 @@ namespace DataDynamics.ActiveReports
 				if(this.rowSpan != value)
 				{
 				    this.rowSpan = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("rowSpan"));
 
 				}
@@ -217,7 +217,7 @@ namespace DataDynamics.ActiveReports
 				if((object)this.padding != (object)value)
 				{
 				    this.padding = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Padding"));
 
 				}
@@ -235,7 +235,7 @@ namespace DataDynamics.ActiveReports
 				if(this.noWrap != value)
 				{
 				    this.noWrap = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("nowrap"));
 
 				}
@@ -253,7 +253,7 @@ namespace DataDynamics.ActiveReports
 				if((object)this.width != (object)value)
 				{
 				    this.width = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Width"));
 
 				}
@@ -271,7 +271,7 @@ namespace DataDynamics.ActiveReports
 				if((object)this.height != (object)value)
 				{
 				    this.height = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Height"));
 
 				}
@@ -309,7 +309,7 @@ namespace DataDynamics.ActiveReports
 					if(this.border != null)
 						this.border.PropertyChanged +=new PropertyChangedEventHandler(border_PropertyChanged);
 
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Border"));
 
 				}
@@ -329,7 +329,7 @@ namespace DataDynamics.ActiveReports
 				if((object)this.font != (object)value)
 				{
 				    this.font = value;
-					if( SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if( SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Font"));
 
 				}
@@ -353,7 +353,7 @@ namespace DataDynamics.ActiveReports
 				{
 					this.backColor = value;
 
-					if( SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if( SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("BackColor"));
 				}
 			}
@@ -372,7 +372,7 @@ namespace DataDynamics.ActiveReports
 				if(this.foreColor != value)
 				{
 				    this.foreColor = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("ForeColor"));
 
 				}
@@ -628,9 +628,9 @@ namespace DataDynamics.ActiveReports
 			if(noWrap)
 				writer.AddAttribute("nowrap", noWrap.ToString());
 			// Sizes still at the default type add no attribute.
-			if(width.Type != NumericType.Default)
+			if(width.Type != UnitType.Auto)
 				writer.AddAttribute("Width", width.ToString());
-			if(height.Type != NumericType.Default)
+			if(height.Type != UnitType.Auto)
 				writer.AddAttribute("Height", height.ToString());
 		}
 
