@@ -202,10 +202,17 @@ namespace Tests
 		[Test]
 		public void ShowsManyPagesOrOneScrollingColumnOrASplitView()
 		{
-			viewer.ReportViewer.MultiplePageCols = 3;
-			viewer.ReportViewer.MultiplePageRows = 2;
-			Click(IconId.MultiplePage);
+			Tool multi = viewer.Toolbar.Tools.ToolById((int)IconId.MultiplePage);
+			Invoke(viewer.Toolbar.Control, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, multi.Location.X + 3, multi.Location.Y + 3, 0));
+			MultiPagePopup popup = (MultiPagePopup)((FlatToolButton)multi).Popup;
+			Assert.IsTrue(popup.Visible, "the grid opens below its button");
+			Point cell = new Point(2 + 23 * 2 + 10, 2 + 23 + 10);
+			Invoke(popup, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, cell.X, cell.Y, 0));
+			Invoke(popup, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, cell.X, cell.Y, 0));
+			Assert.IsFalse(popup.Visible);
 			Assert.IsTrue(View.FitWholePage, "multi-page grid");
+			Assert.AreEqual(3, viewer.ReportViewer.MultiplePageCols);
+			Assert.AreEqual(2, viewer.ReportViewer.MultiplePageRows);
 			SizeF origin, scroll;
 			bool hit;
 			Assert.AreEqual(1, PageView.HitTestPage(new Point(PageView.Width / 2, PageView.Height / 4), out origin, out scroll, out hit), "the second page sits in the middle of the first row");
@@ -361,8 +368,16 @@ namespace Tests
 			viewer.Toolbar.Tools.Add(mine);
 			Pump();
 			Assert.IsTrue(mine.Size.Width > 0 && viewer.Toolbar.Control.ClientRectangle.Contains(new Rectangle(mine.Location, mine.Size)), "laid out on the toolbar");
-			Click((IconId)100);
-			Assert.AreSame(mine, clicked);
+			Point at = new Point(mine.Location.X + 3, mine.Location.Y + 3);
+			Invoke(viewer.Toolbar.Control, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
+			Control overlay = null;
+			foreach (Control control in viewer.Toolbar.Control.Controls)
+				if (control is ToolbarOverlay)
+					overlay = control;
+			Assert.IsTrue(overlay.Capture, "a pressed tool takes the mouse");
+			at = overlay.PointToClient(viewer.Toolbar.Control.PointToScreen(at));
+			Invoke(overlay, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, at.X, at.Y, 0));
+			Assert.AreSame(mine, clicked, "released on the tool it was pressed on");
 			Assert.Throws<ArgumentException>(delegate { viewer.Toolbar.Tools.Add(new Button() { Id = 100 }); });
 			viewer.Toolbar.Tools.Remove(mine);
 			Assert.IsNull(viewer.Toolbar.Tools.ToolById(100));
