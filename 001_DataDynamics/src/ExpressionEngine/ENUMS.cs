@@ -565,42 +565,30 @@ namespace App.Rtf
 namespace App.Documents.Formatting
 {
     /// <summary>
-    /// Plain holder for layout values, with no checks, so every field starts at zero, false or an
-    /// empty rectangle until it is set.
+    /// The row settings an RTF table row definition (\\trowd ...) gives: values in twips, units as
+    /// the RTF width-unit codes.
     /// </summary>
     internal class LayoutInfo
     {
-        internal int BorderTop;
-        internal int BorderLeft;
-        internal int BorderRight;
-        internal byte BorderTopStyle;
-        internal int BorderBottom;
-        internal byte BorderBottomStyle;
-        internal int BorderLeftWidth;
-        internal byte BorderRightStyle;
-        internal int Padding;
-        internal byte PaddingStyle;
-        internal bool IsVisible;
-        internal bool CanGrow;
-        internal bool CanShrink;
-        internal bool KeepTogether;
-        internal System.Drawing.Rectangle ContentBounds;
-        internal System.Drawing.Rectangle ClipBounds;
-        internal bool IsFixed;
-        internal float Weight;
-        internal int Rows;
-        internal int Columns;
-        internal int SpanRows;
-        internal int SpanColumns;
-        internal int Index;
-        internal int Count;
-
-        internal enum Mode
-        {
-            Item0 = 0,
-            Item1 = 1,
-            Item2 = 2,
-        }
+        internal int RowGap;
+        internal int RowHeight;
+        internal int RowWidth;
+        internal byte RowWidthUnit;
+        internal int WidthBefore;
+        internal byte WidthBeforeUnit;
+        internal int WidthAfter;
+        internal byte WidthAfterUnit;
+        internal short RowLeft;
+        internal byte RowAlignment;
+        internal bool IsHeader;
+        internal bool AutoFit;
+        internal int RowIndex;
+        internal int PaddingTop;
+        internal int PaddingLeft;
+        internal int PaddingBottom;
+        internal int PaddingRight;
+        internal int PaddingTopUnit;
+        internal int PaddingLeftUnit;
     }
 }
 namespace App.Styling

@@ -122,7 +122,7 @@ namespace Rtf
 			Write("");
 			WriteLineBreak();
 			int idx, fontCount;
-			fontCount = document.ktc;
+			fontCount = document.NumFonts;
 			int colorCount;
 			if (fontCount == 0) 
 			{
@@ -189,7 +189,7 @@ namespace Rtf
 				}
 				Write("}");
 				WriteLineBreak();
-				colorCount = document.ktd;
+				colorCount = document.NumColors;
 				if (colorCount != 0) 
 				{
 					Write("{\\colortbl");
@@ -223,8 +223,8 @@ namespace Rtf
 			Write("{\\stylesheet");
 			WriteLineBreak();
 			int idx;
-			StyleSheet styleDiffs = document.kth;
-			int styleCount = document.kth.Count;
+			App.Documents.Formatting.StyleSheet styleDiffs = document.Styles;
+			int styleCount = document.Styles.Count;
 			for(idx = 0;idx < styleCount;idx++) 
 			{
 				Style2 formation;
@@ -389,7 +389,7 @@ namespace Rtf
 						break;
 				}
 				endsWithWord = true;
-				if (paragraphProperties.m_rtl == rtlFlag != document.kte)
+				if (paragraphProperties.m_rtl == rtlFlag != document.RightToLeft)
 				{
 					if (paragraphProperties.m_rtl)
 					{
@@ -539,7 +539,7 @@ namespace Rtf
 			TableCell cell = null;			
 			int curRowIdx = 0;			
 			int curCellIdx = 0;
-			int count = document.ktg;
+			int count = document.NumStyles;
 
 			for(int i = 0; i < count; i++)
 			{
@@ -593,9 +593,9 @@ namespace Rtf
 									continue;
 
 								case '\x0002':
-									if (table == null || curRowIdx < 0 || curRowIdx >= table.kve.Count)
+									if (table == null || curRowIdx < 0 || curRowIdx >= table.Rows.Count)
 										continue;
-									row = (BoxStyle)table.kve[curRowIdx];
+									row = (BoxStyle)table.Rows[curRowIdx];
 									if (row == null)
 										continue;
 									Write(GetRowDefinition(table, row, curRowIdx));
@@ -604,9 +604,9 @@ namespace Rtf
 									continue;
 
 								case '\x0003':
-									if (row == null || curCellIdx < 0 || curCellIdx >= row.kwb.Count)
+									if (row == null || curCellIdx < 0 || curCellIdx >= row.Cells.Count)
 										continue;
-									cell = (TableCell)row.kwb[curCellIdx];
+									cell = (TableCell)row.Cells[curCellIdx];
 									if (cell == null)
 										continue;
 									continue;
@@ -614,18 +614,18 @@ namespace Rtf
 								case '\x0004':
 									if (cell == null)
 										continue;
-									if (cell.Format.hdk == 1)
+									if (cell.Format.m_alignment == 1)
 										Write(@"\qc");
-									else if (cell.Format.hdk == 2)
+									else if (cell.Format.m_alignment == 2)
 										Write(@"\qr");
 									WriteCellEnd();
 									curCellIdx++;
 									continue;
 
 								case '\x0005':
-									if (table == null || curRowIdx < 0 || curRowIdx >= table.kve.Count)
+									if (table == null || curRowIdx < 0 || curRowIdx >= table.Rows.Count)
 										continue;
-									row = (BoxStyle)table.kve[curRowIdx];
+									row = (BoxStyle)table.Rows[curRowIdx];
 									if (row == null)
 										continue;
 									Write("}");
@@ -664,11 +664,11 @@ namespace Rtf
 									{
 										if (cell == null) 
 											continue;
-										int pictIdx = document.ktf.IndexOf(cell.ColumnStart + k);
+										int pictIdx = document.PictCache.IndexOf(cell.ColumnStart + k);
 										if (pictIdx == -1)
 											pictItem = rtr.GetRunPicture(j, out goalSizeInTwips);
 										else
-											pictItem = document.ktf.GetEntry(pictIdx);
+											pictItem = document.PictCache.GetEntry(pictIdx);
 										if (pictItem == null) 
 											continue;
 										WritePicture(pictItem, goalSizeInTwips);
@@ -956,7 +956,7 @@ namespace Rtf
 		private void WriteParagraphFormat(RichTextDocument.ParagraphInfo paraDiff, ref bool canPostFix)
 		{
 			ParaFormat newPara = paraDiff.Format;
-			Write(@"\s" + document.kth[paraDiff.Format.m_styleIndex].Id.ToString(CultureInfo.InvariantCulture));
+			Write(@"\s" + document.Styles[paraDiff.Format.m_styleIndex].Id.ToString(CultureInfo.InvariantCulture));
 			canPostFix = false;
 			if (newPara.hht != 0)
 			{
@@ -1064,12 +1064,12 @@ namespace Rtf
 					canPostFix = true;
 				}
 			}
-			if (paraDiff.esl())
+			if (paraDiff.HasReservedFlag1())
 			{
 				Write(@"\nocwrap");
 				canPostFix = true;
 			}
-			if (paraDiff.esm())
+			if (paraDiff.HasReservedFlag2())
 			{
 				Write(@"\nowwrap");
 				canPostFix = true;
@@ -1139,9 +1139,13 @@ namespace Rtf
 		{
 			if (img == null)
 				throw new ArgumentNullException("img");
-			byte[] imagebits = q.ln.hjm(img, 8);
-			if (imagebits == null)
-				throw new ApplicationException("Error getting metafile image to bytes.");
+			// No metafile bits can be had under Mono's GDI+: every picture goes as PNG.
+			byte[] imagebits;
+			using (MemoryStream ms = new MemoryStream())
+			{
+				img.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
+				imagebits = ms.ToArray();
+			}
 			Write(@"{\pict");
 			Write(@"\picscalex" + pictInfo.Position);
 			Write(@"\picscaley" + pictInfo.TotalSize);
@@ -1150,7 +1154,7 @@ namespace Rtf
 			Write(@"\picwgoal" + pictInfo.DataLength);
 			Write(@"\pichgoal" + pictInfo.DataOffset);
 			Write(@"\wmetaFile" + pictInfo.Columns);
-			Write(@"\emfblip");
+			Write(@"\pngblip");
 			Write("\r\n");
 			WriteHexData(imagebits);
 			Write(@"}");
@@ -1180,14 +1184,14 @@ namespace Rtf
 
 		private string GetRowDefinition(ReportTable table, BoxStyle row, int rowIndex)
 		{
-			if (!row.kvv)
+			if (!row.DesignVisible)
 				return " ";
 			StringBuilder builder = new StringBuilder();
 			builder.Append(GetRowProperties(table, row));
-			int cellCount = row.kwb.Count;
+			int cellCount = row.Cells.Count;
 			for (int i = 0; i < cellCount; i++)
 			{
-				TableCell cell = (TableCell)row.kwb[i];
+				TableCell cell = (TableCell)row.Cells[i];
 				bool drawTrans = !((ITableCell)cell).IsVisible;
 				if (drawTrans)
 				{
@@ -1196,7 +1200,7 @@ namespace Rtf
 					{
 						break;
 					}
-					ITableCell spanCell = table.kve[spanRow].kwb[i];
+					ITableCell spanCell = table.Rows[spanRow].Cells[i];
 					if (spanCell == null)
 					{
 						break;
@@ -1233,9 +1237,9 @@ namespace Rtf
 			}
 			int twipsBottom = (int)(row.Inset.Bottom.Value * 1440f);
 			halfPadding = (twipsLeft + twipsRight) / 2;
-			builder.Append(@"\trgaph" + row.Content.hcf);
+			builder.Append(@"\trgaph" + row.Content.RowLeft);
 			builder.Append(@"\trkeep");
-			rowHeight = (int)(row.kvw * 1440f);
+			rowHeight = (int)(row.Height * 1440f);
 			
 			if (rowHeight > minRowHeight)
 			{
@@ -1243,11 +1247,11 @@ namespace Rtf
 			}
 			builder.Append(@"\trftsWidth" + 3);
 			builder.Append(@"\tableWidthUnit" + 3);
-			builder.Append(@"\tableWidthValue" + ((int)(table.TableWidth.Value * 1440f)));
-			builder.Append(GetBorder(BorderSide.Top, row.kwa, false));
-			builder.Append(GetBorder(BorderSide.Left, row.kwa, false));
-			builder.Append(GetBorder(BorderSide.Bottom, row.kwa, false));
-			builder.Append(GetBorder(BorderSide.Right, row.kwa, false));
+			builder.Append(@"\tableWidthValue" + ((int)(table.Format.Width.Value * 1440f)));
+			builder.Append(GetBorder(BorderSide.Top, row.RowBorder, false));
+			builder.Append(GetBorder(BorderSide.Left, row.RowBorder, false));
+			builder.Append(GetBorder(BorderSide.Bottom, row.RowBorder, false));
+			builder.Append(GetBorder(BorderSide.Right, row.RowBorder, false));
 
 			builder.Append(@"\trpaddl" + twipsLeft);
 			builder.Append(@"\trpaddt" + twipsTop);
@@ -1263,7 +1267,7 @@ namespace Rtf
 				builder.Append(@"\trpaddfb" + 3);
 			}
 			builder.Append(@"\trpaddfr" + 3);
-			if (table.kvd.kzl.Value != 0f)
+			if (table.Format.CellSpacing.Value != 0f)
 			{
 				builder.Append(@"\trspdt" + ((int)(row.Spacing.Top.Value * 1440f)));
 				builder.Append(@"\trspdl" + ((int)(row.Spacing.Left.Value * 1440f)));
@@ -1372,12 +1376,12 @@ namespace Rtf
 				}
 				else
 				{
-					cellRight = tableCell.Format.hda;
+					cellRight = tableCell.Format.CellRight;
 				}
 			}
 			else
 			{
-				cellRight = tableCell.Format.hda;
+				cellRight = tableCell.Format.CellRight;
 			}
 			builder.Append(@"\cellx" + cellRight);
 			return builder.ToString();
@@ -1520,7 +1524,7 @@ namespace Rtf
 
 		private void BuildSpanMap(ReportTable table)
 		{
-			int rowCount = table.kve.Count;
+			int rowCount = table.Rows.Count;
 			if (rowCount <= 0)
 			{
 				return;
@@ -1533,18 +1537,18 @@ namespace Rtf
 			int maxColCount = 0;
 			for (int idx=0; idx < rowCount; idx++)
 			{
-				if (maxColCount < table.kve[idx].kwb.Count)
-					maxColCount = table.kve[idx].kwb.Count;
+				if (maxColCount < table.Rows[idx].Cells.Count)
+					maxColCount = table.Rows[idx].Cells.Count;
 			}
 			spanMap = new int[rowCount, maxColCount];
-			rowCount = table.kve.Count;
+			rowCount = table.Rows.Count;
 			for (int idx=0; idx < rowCount; idx++)
 			{
-				TableRow newRow = table.kve[idx];
-				int count = newRow.kwb.Count;
+				TableRow newRow = table.Rows[idx];
+				int count = newRow.Cells.Count;
 				for (colIndex = 0; colIndex < count; colIndex++)
 				{
-					ITableCell cell = newRow.kwb[colIndex];
+					ITableCell cell = newRow.Cells[colIndex];
 					if (cell.Attributes.RowSpan > 1)
 					{
 						for (int i = 1; i < cell.Attributes.RowSpan; i++)
@@ -1562,7 +1566,7 @@ namespace Rtf
 
 		private int FindColorIndex(Color color)
 		{
-			int colorCount = document.ktd;
+			int colorCount = document.NumColors;
 			for (int i = 0; i < colorCount; i++)
 			{
 				Color entry = document.GetColor(i);

@@ -4,6 +4,8 @@ using System.Windows.Forms;
 
 namespace DataDynamics.ActiveReports.Design
 {
+    using CheckBox = System.Windows.Forms.CheckBox;
+    using Label = System.Windows.Forms.Label;
     /// <summary>
     /// Asks the user to confirm a delete.
     /// </summary>

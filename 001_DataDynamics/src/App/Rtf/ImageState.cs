@@ -26,8 +26,8 @@ namespace App.Rtf
 		public System.Drawing.Rectangle Bounds;
 		public int Length;
 		public int Offset;
-		public int DataLength = -1;
-		public int DataOffset = -1;
+		public long DataLength = -1;
+		public long DataOffset = -1;
 		public int Position = 100;
 		public int TotalSize = 100;
 		public int Columns;

@@ -1438,7 +1438,7 @@ pap.m_keepTogether = val == 0;
 markParaFormatChanged();
 break;
 case SymbolCode.ShadingPercent:
-pap.hhq = val;
+pap.hhq = (byte)val;
 break;
 case SymbolCode.SpaceBefore:
 pap.m_spaceBefore = val;
@@ -1602,7 +1602,7 @@ break;
 case SymbolCode.CellEnd:
 if (cell != null)
 {
-cell.Format.hdk = pap.m_alignment;
+cell.Format.m_alignment = pap.m_alignment;
 if (pendingShading != -1)
 {
 // Shading stored with pendingShading is applied when the cell ends. The cell is then handed to the
@@ -1610,7 +1610,7 @@ if (pendingShading != -1)
 cell.BackColor = getColor(pendingShading);
 pendingShading = -1;
 }
-((RichTextDocument) writer).epw(cell, cellIndex);
+((RichTextDocument) writer).ExternalSetCellValignment(cell, cellIndex);
 }
 writer.ExternalTableCellEnd();
 // Cells are counted up as each cell right edge is defined and counted down as each cell ends, so
@@ -1622,10 +1622,10 @@ case SymbolCode.RowAutoFit:
 switch ((int) val)
 {
 case 0:
-rowStyle.Content.hck = false;
+rowStyle.Content.AutoFit = false;
 break;
 case 1:
-rowStyle.Content.hck = true;
+rowStyle.Content.AutoFit = true;
 break;
 }
 break;
@@ -1795,22 +1795,22 @@ break;
 }
 break;
 case SymbolCode.RowLeft:
-rowStyle.Content.hcf = (short) val;
+rowStyle.Content.RowLeft = (short) val;
 break;
 case SymbolCode.RowGap:
-rowStyle.Content.hbx = val;
+rowStyle.Content.RowGap = val;
 break;
 case SymbolCode.CellMerge:
-cell.Format.hdd = true;
+cell.Format.IsMerged = true;
 break;
 case SymbolCode.CellMergeFirst:
-cell.Format.hdc = true;
+cell.Format.IsMergeFirst = true;
 break;
 case SymbolCode.CellRight:
 openTable();
 if (rowStarted)
 {
-cell.Format.hda = val;
+cell.Format.CellRight = val;
 // The width of a cell is its right edge minus the previous cell's right edge. For example, edges
 // at 2880 and 5760 give widths of 2880 twips each.
 unitValue.Value = val - lastCellRight;
@@ -1826,50 +1826,50 @@ cell = new TableCell();
 break;
 case SymbolCode.CellWidth:
 unitValue.Value = (float) val;
-cell.Format.hcz.Value = (float) unitValue.Value;
+cell.Format.m_cellWidth.Value = (float) unitValue.Value;
 cell.Attributes2.Width.Value = (float) unitValue.Value;
 break;
 case SymbolCode.CellWidthUnit:
 switch ((int) val)
 {
 case 0:
-cell.Format.hcz.Type = DataDynamics.ActiveReports.UnitType.Auto;
+cell.Format.m_cellWidth.Type = DataDynamics.ActiveReports.UnitType.Auto;
 break;
 case 1:
-cell.Format.hcz.Type = DataDynamics.ActiveReports.UnitType.Auto;
+cell.Format.m_cellWidth.Type = DataDynamics.ActiveReports.UnitType.Auto;
 break;
 case 2:
-cell.Format.hcz.Type = DataDynamics.ActiveReports.UnitType.Twips;
+cell.Format.m_cellWidth.Type = DataDynamics.ActiveReports.UnitType.Twips;
 break;
 case 3:
-cell.Format.hcz.Type = DataDynamics.ActiveReports.UnitType.Twips;
+cell.Format.m_cellWidth.Type = DataDynamics.ActiveReports.UnitType.Twips;
 break;
 default:
-cell.Format.hcz.Type = DataDynamics.ActiveReports.UnitType.Auto;
+cell.Format.m_cellWidth.Type = DataDynamics.ActiveReports.UnitType.Auto;
 break;
 }
-cell.Attributes2.Width.Type = cell.Format.hcz.Type;
-unitValue.Type = cell.Format.hcz.Type;
+cell.Attributes2.Width.Type = cell.Format.m_cellWidth.Type;
+unitValue.Type = cell.Format.m_cellWidth.Type;
 break;
 case SymbolCode.RowHeight:
-rowStyle.Content.hby = val;
+rowStyle.Content.RowHeight = val;
 break;
 case SymbolCode.RowAlignment:
 switch ((int) val)
 {
 case 0:
-rowStyle.Content.hcg = (byte) 0;
+rowStyle.Content.RowAlignment = (byte) 0;
 break;
 case 2:
-rowStyle.Content.hcg = (byte) 1;
+rowStyle.Content.RowAlignment = (byte) 1;
 break;
 case 1:
-rowStyle.Content.hcg = (byte) 2;
+rowStyle.Content.RowAlignment = (byte) 2;
 break;
 }
 break;
 case SymbolCode.RowHeader:
-rowStyle.Content.hci = true;
+rowStyle.Content.IsHeader = true;
 break;
 case SymbolCode.CellBorderSide:
 // Cell and row border side selectors cancel each other, so the style, width and colour keywords
@@ -1922,13 +1922,13 @@ case 0:
 borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Solid;
 break;
 case 1:
-borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Dashed;
+borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Dash;
 break;
 case 2:
 borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Solid;
 break;
 case 3:
-borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Groove;
+borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Solid;
 break;
 case 4:
 borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Double;
@@ -1943,13 +1943,13 @@ case 7:
 borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Dash;
 break;
 case 8:
-borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Ridge;
+borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Solid;
 break;
 case 9:
-borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Inset;
+borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Solid;
 break;
 case 10:
-borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Outset;
+borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Solid;
 break;
 case 11:
 borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Solid;
@@ -1991,7 +1991,7 @@ case 24:
 borderStyle = DataDynamics.ActiveReports.BorderLineStyle.Solid;
 break;
 default:
-borderStyle = DataDynamics.ActiveReports.BorderLineStyle.NotDefined;
+borderStyle = DataDynamics.ActiveReports.BorderLineStyle.None;
 break;
 }
 switch (cellBorderSide)
@@ -2016,16 +2016,16 @@ switch (rowBorderSide)
 case BorderSide.None:
 break;
 case BorderSide.Top:
-rowStyle.kwa.TopStyle = borderStyle;
+rowStyle.RowBorder.TopStyle = borderStyle;
 break;
 case BorderSide.Left:
-rowStyle.kwa.LeftStyle = borderStyle;
+rowStyle.RowBorder.LeftStyle = borderStyle;
 break;
 case BorderSide.Bottom:
-rowStyle.kwa.BottomStyle = borderStyle;
+rowStyle.RowBorder.BottomStyle = borderStyle;
 break;
 case BorderSide.Right:
-rowStyle.kwa.RightStyle = borderStyle;
+rowStyle.RowBorder.RightStyle = borderStyle;
 break;
 }
 break;
@@ -2070,31 +2070,31 @@ break;
 case SymbolCode.CellTextFlow:
 if (cell != null)
 {
-cell.Format.hdb = val;
+cell.Format.TextFlow = val;
 }
 break;
 case SymbolCode.CellVerticalMergeFirst:
 if (cell != null)
 {
-cell.Format.hde = true;
+cell.Format.IsVertMergeFirst = true;
 }
 break;
 case SymbolCode.CellVerticalMerge:
 if (cell != null)
 {
-cell.Format.hdf = true;
+cell.Format.IsVertMerged = true;
 }
 break;
 case SymbolCode.CellFitText:
 if (cell != null)
 {
-cell.Format.hdg = true;
+cell.Format.FitText = true;
 }
 break;
 case SymbolCode.CellNoWrap:
 if (cell != null)
 {
-cell.Format.hdh = true;
+cell.Format.NoWrap = true;
 }
 break;
 case SymbolCode.BorderColor:
@@ -2121,16 +2121,16 @@ switch (rowBorderSide)
 case BorderSide.None:
 break;
 case BorderSide.Top:
-rowStyle.kwa.TopColor = borderColor;
+rowStyle.RowBorder.TopColor = borderColor;
 break;
 case BorderSide.Left:
-rowStyle.kwa.LeftColor = borderColor;
+rowStyle.RowBorder.LeftColor = borderColor;
 break;
 case BorderSide.Bottom:
-rowStyle.kwa.BottomColor = borderColor;
+rowStyle.RowBorder.BottomColor = borderColor;
 break;
 case BorderSide.Right:
-rowStyle.kwa.RightColor = borderColor;
+rowStyle.RowBorder.RightColor = borderColor;
 break;
 }
 break;
@@ -2167,43 +2167,43 @@ break;
 }
 break;
 case SymbolCode.RowIndex:
-rowStyle.Content.hco = val;
+rowStyle.Content.RowIndex = val;
 break;
 case SymbolCode.RowWidth:
-rowStyle.Content.hbz = val;
+rowStyle.Content.RowWidth = val;
 break;
 case SymbolCode.RowWidthUnit:
-rowStyle.Content.hca = (byte) val;
+rowStyle.Content.RowWidthUnit = (byte) val;
 break;
 case SymbolCode.RowWidthBefore:
-rowStyle.Content.hcb = val;
+rowStyle.Content.WidthBefore = val;
 break;
 case SymbolCode.RowWidthBeforeUnit:
-rowStyle.Content.hcc = (byte) val;
+rowStyle.Content.WidthBeforeUnit = (byte) val;
 break;
 case SymbolCode.RowWidthAfter:
-rowStyle.Content.hcd = val;
+rowStyle.Content.WidthAfter = val;
 break;
 case SymbolCode.RowWidthAfterUnit:
-rowStyle.Content.hce = (byte) val;
+rowStyle.Content.WidthAfterUnit = (byte) val;
 break;
 case SymbolCode.RowPaddingTop:
-rowStyle.Content.hcp = val;
+rowStyle.Content.PaddingTop = val;
 break;
 case SymbolCode.RowPaddingLeft:
-rowStyle.Content.hcq = val;
+rowStyle.Content.PaddingLeft = val;
 break;
 case SymbolCode.RowPaddingBottom:
-rowStyle.Content.hcs = val;
+rowStyle.Content.PaddingBottom = val;
 break;
 case SymbolCode.RowPaddingRight:
-rowStyle.Content.hct = val;
+rowStyle.Content.PaddingRight = val;
 break;
 case SymbolCode.RowPaddingTopUnit:
-rowStyle.Content.hcr = val;
+rowStyle.Content.PaddingTopUnit = val;
 break;
 case SymbolCode.RowPaddingLeftUnit:
-rowStyle.Content.hcu = val;
+rowStyle.Content.PaddingLeftUnit = val;
 break;
 case SymbolCode.CellShading:
 if (cell != null)

@@ -1259,14 +1259,14 @@ namespace App.Rtf
 													{
 														tableHeight /= 1440f;
 													}
-													currentTable.kvd.kzq.Value = tableHeight;
+													currentTable.Format.Height.Value = tableHeight;
 													if (tableHeight == 0f)
 													{
-														currentTable.kvd.kzq.Type = UnitType.Auto;
+														currentTable.Format.Height.Type = UnitType.Auto;
 													}
 													else
 													{
-														currentTable.kvd.kzq.Type = UnitType.Inches;
+														currentTable.Format.Height.Type = UnitType.Inches;
 													}
 												}
 											}
@@ -1281,23 +1281,23 @@ namespace App.Rtf
 											currentTable.paddingNeedsApply = true;
 											cellPaddingSet = true;
 											float cellPadding = 2f * ConvertToTwips(tableAttribute.Value, 3) / 1440f;
-											currentTable.kvd.kzm.Value = cellPadding;
+											currentTable.Format.CellPadding.Value = cellPadding;
 										}
 									}
 									else
 									{
 										cellSpacingSet = true;
 										float cellSpacing = ConvertToTwips(tableAttribute.Value, 3) / 1440f;
-										currentTable.kvd.kzl.Value = cellSpacing;
+										currentTable.Format.CellSpacing.Value = cellSpacing;
 									}
 								}
 								else
 								{
 									float tableWidth = ConvertToTwips(tableAttribute.Value, 3) / 1440f;
-									currentTable.kvd.kzp.Value = tableWidth;
-									currentTable.kvd.kzp.Type = UnitType.Inches;
-									currentTable.TableWidth.Value = tableWidth;
-									currentTable.TableWidth.Type = UnitType.Inches;
+									currentTable.Format.Width.Value = tableWidth;
+									currentTable.Format.Width.Type = UnitType.Inches;
+									currentTable.Format.Width.Value = tableWidth;
+									currentTable.Format.Width.Type = UnitType.Inches;
 								}
 							}
 							else
@@ -1445,19 +1445,19 @@ namespace App.Rtf
 											if (alignValue == "center")
 											{
 												currentCell.Attributes2.Align = CellAlignmentTypes.Center;
-												currentCell.Format.hdk = 1;
+												currentCell.Format.m_alignment = 1;
 											}
 										}
 										else
 										{
 											currentCell.Attributes2.Align = CellAlignmentTypes.Far;
-											currentCell.Format.hdk = 2;
+											currentCell.Format.m_alignment = 2;
 										}
 									}
 									else
 									{
 										currentCell.Attributes2.Align = CellAlignmentTypes.Near;
-										currentCell.Format.hdk = 0;
+										currentCell.Format.m_alignment = 0;
 									}
 								}
 							}
@@ -1465,7 +1465,7 @@ namespace App.Rtf
 						if (tagName == "th")
 						{
 							currentCell.Attributes2.Align = CellAlignmentTypes.Center;
-							currentCell.Format.hdk = 1;
+							currentCell.Format.m_alignment = 1;
 						}
 						writer.ExternalInsertTableCell(currentCell);
 					}
@@ -1567,7 +1567,7 @@ namespace App.Rtf
 				{
 					paraFormat.m_spaceAfter = (int)defaultParagraphSpacing;
 				}
-				paraFormat.m_lineSpacing.hgw(0);
+				paraFormat.m_lineSpacing.SetFixed(0);
 				paraFormat.m_leftIndent = 0;
 				paraFormat.m_rightIndent = 0;
 				if (inPre)
@@ -2102,12 +2102,12 @@ namespace App.Rtf
 										{
 											if (propertyValue == "auto")
 											{
-												currentTable.kvc = SplitMode.Auto;
+												currentTable.LayoutMode = SplitMode.Auto;
 											}
 										}
 										else
 										{
-											currentTable.kvc = SplitMode.Fixed;
+											currentTable.LayoutMode = SplitMode.Fixed;
 										}
 									}
 								}
@@ -2176,12 +2176,12 @@ namespace App.Rtf
 			}
 			else if ("table" == tagName && currentTable != null && currentCell == null)
 			{
-				currentTable.kvd.kzp.Value = width;
-				currentTable.kvd.kzp.Type = UnitType.Inches;
-				currentTable.TableWidth.Value = pageWidth;
-				currentTable.TableWidth.Type = UnitType.Inches;
-				currentTable.kvd.kzq.Value = height;
-				currentTable.kvd.kzq.Type = UnitType.Inches;
+				currentTable.Format.Width.Value = width;
+				currentTable.Format.Width.Type = UnitType.Inches;
+				currentTable.Format.Width.Value = pageWidth;
+				currentTable.Format.Width.Type = UnitType.Inches;
+				currentTable.Format.Height.Value = height;
+				currentTable.Format.Height.Type = UnitType.Inches;
 				if (borderWidth.Top > 0f)
 				{
 					currentTable.LayoutSettingsProperty.Top = borderWidth.Top;
@@ -2200,52 +2200,52 @@ namespace App.Rtf
 				}
 				if (border.TopColor != Color.Empty)
 				{
-					currentTable.kvb.TopColor = border.TopColor;
+					currentTable.OuterBorder.TopColor = border.TopColor;
 				}
 				if (border.RightColor != Color.Empty)
 				{
-					currentTable.kvb.RightColor = border.RightColor;
+					currentTable.OuterBorder.RightColor = border.RightColor;
 				}
 				if (border.BottomColor != Color.Empty)
 				{
-					currentTable.kvb.BottomColor = border.BottomColor;
+					currentTable.OuterBorder.BottomColor = border.BottomColor;
 				}
 				if (border.LeftColor != Color.Empty)
 				{
-					currentTable.kvb.LeftColor = border.LeftColor;
+					currentTable.OuterBorder.LeftColor = border.LeftColor;
 				}
 				if (border.TopStyle != BorderLineStyle.None)
 				{
-					currentTable.kvb.TopStyle = border.TopStyle;
+					currentTable.OuterBorder.TopStyle = border.TopStyle;
 				}
 				if (border.LeftStyle != BorderLineStyle.None)
 				{
-					currentTable.kvb.LeftStyle = border.LeftStyle;
+					currentTable.OuterBorder.LeftStyle = border.LeftStyle;
 				}
 				if (border.BottomStyle != BorderLineStyle.None)
 				{
-					currentTable.kvb.BottomStyle = border.BottomStyle;
+					currentTable.OuterBorder.BottomStyle = border.BottomStyle;
 				}
 				if (border.RightStyle != BorderLineStyle.None)
 				{
-					currentTable.kvb.RightStyle = border.RightStyle;
+					currentTable.OuterBorder.RightStyle = border.RightStyle;
 				}
 				if (cellPaddingSet)
 				{
-					padding.Value = currentTable.kvd.kzm.Value;
+					padding.Value = currentTable.Format.CellPadding.Value;
 				}
-				currentTable.kvd.kzm.Top.Value = padding.Top.Value;
-				currentTable.kvd.kzm.Right.Value = padding.Right.Value;
-				currentTable.kvd.kzm.Bottom.Value = padding.Bottom.Value;
-				currentTable.kvd.kzm.Left.Value = padding.Left.Value;
+				currentTable.Format.CellPadding.Top.Value = padding.Top.Value;
+				currentTable.Format.CellPadding.Right.Value = padding.Right.Value;
+				currentTable.Format.CellPadding.Bottom.Value = padding.Bottom.Value;
+				currentTable.Format.CellPadding.Left.Value = padding.Left.Value;
 				if (cellSpacingSet)
 				{
-					spacing.Value = currentTable.kvd.kzl.Value;
+					spacing.Value = currentTable.Format.CellSpacing.Value;
 				}
-				currentTable.kvd.kzl.Top.Value = spacing.Top.Value;
-				currentTable.kvd.kzl.Right.Value = spacing.Right.Value;
-				currentTable.kvd.kzl.Bottom.Value = spacing.Bottom.Value;
-				currentTable.kvd.kzl.Left.Value = spacing.Left.Value;
+				currentTable.Format.CellSpacing.Top.Value = spacing.Top.Value;
+				currentTable.Format.CellSpacing.Right.Value = spacing.Right.Value;
+				currentTable.Format.CellSpacing.Bottom.Value = spacing.Bottom.Value;
+				currentTable.Format.CellSpacing.Left.Value = spacing.Left.Value;
 			}
 			borderWidth = null;
 			border = null;
@@ -2430,7 +2430,7 @@ namespace App.Rtf
 				{
 					if (currentTable != null)
 					{
-						currentTable.kub = new PointF(currentTable.kub.X + (float)margin / 1440f, currentTable.kub.Y);
+						currentTable.Origin = new PointF(currentTable.Origin.X + (float)margin / 1440f, currentTable.Origin.Y);
 						return;
 					}
 				}
@@ -3346,14 +3346,14 @@ namespace App.Rtf
 			else if (currentTable != null)
 			{
 				currentTable.LayoutSettingsProperty = margins;
-				currentTable.kvb.TopStyle = borderLineStyle;
-				currentTable.kvb.LeftStyle = borderLineStyle;
-				currentTable.kvb.BottomStyle = borderLineStyle;
-				currentTable.kvb.RightStyle = borderLineStyle;
-				currentTable.kvb.TopColor = SystemColors.Control;
-				currentTable.kvb.LeftColor = SystemColors.Control;
-				currentTable.kvb.BottomColor = SystemColors.Control;
-				currentTable.kvb.RightColor = SystemColors.Control;
+				currentTable.OuterBorder.TopStyle = borderLineStyle;
+				currentTable.OuterBorder.LeftStyle = borderLineStyle;
+				currentTable.OuterBorder.BottomStyle = borderLineStyle;
+				currentTable.OuterBorder.RightStyle = borderLineStyle;
+				currentTable.OuterBorder.TopColor = SystemColors.Control;
+				currentTable.OuterBorder.LeftColor = SystemColors.Control;
+				currentTable.OuterBorder.BottomColor = SystemColors.Control;
+				currentTable.OuterBorder.RightColor = SystemColors.Control;
 			}
 		}
 

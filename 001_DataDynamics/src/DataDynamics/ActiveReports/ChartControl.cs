@@ -651,10 +651,10 @@ namespace DataDynamics.ActiveReports
 		/// <summary>
 		/// background image property
 		/// </summary>
-		[Category("Appearance"), DefaultValue(typeof(Image), "(Default)"), RefreshProperties(RefreshProperties.All)]
+		[Category("Appearance"), DefaultValue(typeof(System.Drawing.Image), "(Default)"), RefreshProperties(RefreshProperties.All)]
 		[Description("Chart background image")]
 		[Browsable(false)]
-		internal Image BackgroundImage
+		internal System.Drawing.Image BackgroundImage
 		{
 			get { return chartGraph.BackgroundImage; }
 			set
@@ -1321,7 +1321,7 @@ namespace DataDynamics.ActiveReports
 			float width = (float)controlSize.Width * dpix;
 			float height = (float)controlSize.Height * dpiy;
 
-			Image image = null;
+			System.Drawing.Image image = null;
 
 			RectangleF rectF = RectangleF.Empty;
 			rectF.Width = width;

@@ -37,7 +37,7 @@ namespace DataDynamics.ActiveReports
 			for( int i = 0; i < List.Count; i++ )
 			{
 				ColumnElement obj = List[i] as ColumnElement;
-				obj.WriteTo(writer, fileVersion);
+				obj.SaveState(writer, fileVersion);
 			}
 		}
 
@@ -50,14 +50,14 @@ namespace DataDynamics.ActiveReports
 			for( int i = 0; i < count; i ++ )
 			{
 				ColumnElement column = new ColumnElement();
-				column.Layout = Owner;
-				column.ReadFrom (reader,fileVersion);
+				column.Table = Owner;
+				column.LoadState (reader,fileVersion);
 				List.Add(column);
 			}
 
 			// Listeners get a single "All" notice after the whole list is rebuilt. The notice is
 			// held back while the owner is serializing, and when there is no owner.
-			if( ChangeHandler != null && Owner != null && Owner.IsSerializing == false )
+			if( ChangeHandler != null && Owner != null && Owner.IsLayoutSuspended == false )
 			{
 				ChangeHandler(this, new PropertyChangedEventArgs("All"));
 			}
@@ -75,7 +75,7 @@ namespace DataDynamics.ActiveReports
 				XmlElement columnNode = columnsNode.OwnerDocument.CreateElement( "Column" + i.ToString() );
 				columnsNode.AppendChild(columnNode);
 				ColumnElement column = List[i] as ColumnElement;
-                column.Save(columnNode);
+                column.WriteXmlElement(columnNode);
 			}
 		
 			return true;
@@ -95,13 +95,13 @@ namespace DataDynamics.ActiveReports
 			for( int i = 0; i < columnsCount; i ++ )
 			{
 				ColumnElement column = new ColumnElement();
-				column.Layout = Owner;
-				column.Load(columnNode);
+				column.Table = Owner;
+				column.ReadXmlNode(columnNode);
 				List.Add(column);
                 columnNode=columnNode.NextSibling;
 			}
 		
-			if( ChangeHandler != null && Owner != null && Owner.IsSerializing == false )
+			if( ChangeHandler != null && Owner != null && Owner.IsLayoutSuspended == false )
 			{
 				ChangeHandler(this, new PropertyChangedEventArgs("All"));
 			}
@@ -148,7 +148,7 @@ namespace DataDynamics.ActiveReports
 			int index = -1;
 			lock( List.SyncRoot )
 			{
-				value.Layout = Owner;
+				value.Table = Owner;
 				index = List.Add(value);
 			}
 
@@ -161,7 +161,7 @@ namespace DataDynamics.ActiveReports
 			{
 				foreach( ColumnElement column in rows )
 				{
-					column.Layout = Owner;
+					column.Table = Owner;
 					List.Add(column);
 				}
 			}
@@ -171,15 +171,15 @@ namespace DataDynamics.ActiveReports
 		{
 			lock( List.SyncRoot )
 			{
-				// BeginUpdate and EndUpdate bracket the loop, so the table can batch the
+				// SuspendLayout and EndLayoutSuspend bracket the loop, so the table can batch the
 				// per-column OnColumnAdded calls. This path needs a non-null Owner.
-				Owner.BeginUpdate();
+				Owner.SuspendLayout();
 				foreach( ColumnElement column in columns )
 				{
-					column.Layout = Owner;
+					column.Table = Owner;
 					List.Add(column);
 				}
-				Owner.EndUpdate();
+				Owner.EndLayoutSuspend();
 			}
 		}
 
@@ -195,7 +195,7 @@ namespace DataDynamics.ActiveReports
 		{
 			lock( List.SyncRoot )
 			{
-				Owner.BeginUpdate();
+				Owner.SuspendLayout();
 				foreach( ColumnElement column in rows )
 				{
 					// The index is advanced after each insert, so the added columns keep their
@@ -203,7 +203,7 @@ namespace DataDynamics.ActiveReports
 					List.Insert(index, column);
 					index ++;
 				}
-				Owner.EndUpdate();
+				Owner.EndLayoutSuspend();
 			}
 		}
 
@@ -211,23 +211,23 @@ namespace DataDynamics.ActiveReports
 		{
 			lock( List.SyncRoot )
 			{
-				Owner.BeginUpdate();
+				Owner.SuspendLayout();
 				foreach( ColumnElement column in rows )
 				{
 					List.Insert(index, column);
 					index ++;
 				}
-				Owner.EndUpdate();
+				Owner.EndLayoutSuspend();
 			}
 		}
 
 		protected override void OnInsertComplete(int index,object value)
 		{
 			ColumnElement column = (ColumnElement)value;
-			column.Layout = Owner;
-			column.eventPropertyChanged += new PropertyChangedEventHandler(column_eventPropertyChanged);
+			column.Table = Owner;
+			column.ChangeHandler += new PropertyChangedEventHandler(column_eventPropertyChanged);
 
-			if( Owner != null && Owner.IsDeserializing == false )
+			if( Owner != null && Owner.suppressEvents == false )
 			{
 				Owner.OnColumnAdded(column);
 			}
@@ -243,9 +243,9 @@ namespace DataDynamics.ActiveReports
 			ColumnElement column = (ColumnElement)value;
 			// A new delegate over the same target and method matches the one added on insert, so
 			// the column's handler is detached.
-			column.eventPropertyChanged -= new PropertyChangedEventHandler(column_eventPropertyChanged);
+			column.ChangeHandler -= new PropertyChangedEventHandler(column_eventPropertyChanged);
 
-			if( Owner != null && Owner.IsDeserializing == false )
+			if( Owner != null && Owner.suppressEvents == false )
 			{
 				Owner.OnColumnRemoved(column);
 			}
@@ -261,7 +261,7 @@ namespace DataDynamics.ActiveReports
 			// OnClear runs before the items are dropped, so the list is still readable here.
 			// Per-column "Remove" notices are not raised; OnClearComplete sends one "Clear"
 			// instead.
-			if( Owner != null && Owner.IsDeserializing == false )
+			if( Owner != null && Owner.suppressEvents == false )
 			{
 				foreach( ColumnElement column in this.List )
 				{
@@ -308,7 +308,7 @@ namespace DataDynamics.ActiveReports
 		{
 			// Column property changes are forwarded as if they came from the column itself. They
 			// are dropped while the owner is serializing.
-			if( ChangeHandler != null && Owner != null && Owner.IsSerializing == false )
+			if( ChangeHandler != null && Owner != null && Owner.IsLayoutSuspended == false )
 			{
 				ChangeHandler(sender, e);
 			}
@@ -325,7 +325,7 @@ namespace DataDynamics.ActiveReports
 			columns.Owner = Owner;
 			foreach( ColumnElement column in List )
 			{
-				columns.Add(column.Clone() as ColumnElement);
+				columns.Add(column.DeepCopy() as ColumnElement);
 			}
 
 			return columns;

@@ -18,14 +18,6 @@ namespace DataDynamics.ActiveReports
         }
     }
 
-    /// <summary>
-    /// What a table, row or cell renders into: PageRenderContext (a page), ControlRenderContext (a
-    /// design surface), GraphicsRenderContext (a Graphics) or HtmlRenderContext (an HTML writer).
-    /// </summary>
-    internal interface RenderContext
-    {
-    }
-
     internal delegate void PageEventHandler(object sender, PageEventArgs e);
 
     internal delegate void ChangeHandler(object sender, System.EventArgs e);

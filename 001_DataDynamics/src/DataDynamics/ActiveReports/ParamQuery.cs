@@ -11,7 +11,14 @@ namespace DataDynamics.ActiveReports
 	{
 		internal static string Build(ActiveReport report, string sql, bool designTime)
 		{
-			Parameters parameters = report.Parameters;
+			return Build(report, report.Parameters, sql, designTime);
+		}
+
+		/// <summary>
+		/// The same with a control's own parameter list (a chart's query).
+		/// </summary>
+		internal static string Build(ActiveReport report, Parameters parameters, string sql, bool designTime)
+		{
 			if (parameters.ParseResult == Parameters.ParseResultCode.MissingCloseParam)
 				throw new ReportDataException(Localization.ResourceStrings.GetString("ARException8", "Invalid query parameters. Expecting matching '%>'"));
 			if (parameters.ParseResult == Parameters.ParseResultCode.MissingParamName)

@@ -374,7 +374,7 @@ namespace DataDynamics.ActiveReports
                         ChartControl cc = control as ChartControl;
                         if (cc != null)
                         {
-                            cc.ajz();
+                            cc.RefreshData();
                         }
                     }
                 }

@@ -1,11 +1,13 @@
 namespace DataDynamics.ActiveReports
 {
     /// <summary>
-    /// Two values, 0 and 1; a zeroed field of this type holds Item0.
+    /// How a table lays out its columns: Auto from the cell contents, Fixed from the given widths,
+    /// Fit to a width the rich-text layout gives it (FitColumnWidths).
     /// </summary>
     internal enum SplitMode
     {
-        Item0 = 0,
-        Item1 = 1,
+        Auto = 0,
+        Fixed = 1,
+        Fit = 2,
     }
 }

@@ -439,7 +439,7 @@ namespace DataDynamics.ActiveReports
         #region Public methods and Properties
 
         [Category("Data")]
-        public string Caption { get { return this.Format.kzk; } set { this.Format.kzk = value; } }
+        public string Caption { get { return this.Format.Summary; } set { this.Format.Summary = value; } }
 
         /// <summary>
         /// A value of -1 switches the width to Auto and leaves the stored value as it was, so the
@@ -448,16 +448,16 @@ namespace DataDynamics.ActiveReports
         [Category("Data")]
         public float Width
         {
-            get { return Format.kzm.Value; }
+            get { return Format.Width.Value; }
             set
             {
                 if (-1f == value)
                 {
-                    Format.kzm.Type = UnitType.Auto;
+                    Format.Width.Type = UnitType.Auto;
                     return;
                 }
-                Format.kzm.Value = value;
-                Format.kzm.Type = UnitType.Inches;
+                Format.Width.Value = value;
+                Format.Width.Type = UnitType.Inches;
             }
         }
 
@@ -470,31 +470,31 @@ namespace DataDynamics.ActiveReports
         [Category("Data")]
         public float Height
         {
-            get { return Format.kzl.Value; }
+            get { return Format.Height.Value; }
             set
             {
                 if (-1f == value)
                 {
-                    Format.kzl.Type = UnitType.Auto;
+                    Format.Height.Type = UnitType.Auto;
                     return;
                 }
-                Format.kzl.Value = value;
-                Format.kzl.Type = UnitType.Inches;
+                Format.Height.Value = value;
+                Format.Height.Type = UnitType.Inches;
             }
         }
 
         [Category("Appearance")]
         public Border InnerBorder
         {
-            get { return Format.kzo; }
-            set { Format.kzo = value; }
+            get { return Format.Rules; }
+            set { Format.Rules = value; }
         }
 
         [Category("Appearance")]
         public Border OuterBorder
         {
-            get { return Format.kzn; }
-            set { Format.kzn = value; }
+            get { return Format.Border; }
+            set { Format.Border = value; }
         }
 
         public SplitMode LayoutMode
@@ -515,7 +515,7 @@ namespace DataDynamics.ActiveReports
                 if (m_format == null)
                 {
                     m_format = new TableAttributes(this);
-                    m_format.hqu += new PropertyChangedEventHandler(OnPartChanged);
+                    m_format.PropertyChanged += new PropertyChangedEventHandler(OnPartChanged);
                 }
                 return m_format;
             }
@@ -523,12 +523,12 @@ namespace DataDynamics.ActiveReports
             {
                 if (m_format != null)
                 {
-                    m_format.hqu -= new PropertyChangedEventHandler(OnPartChanged);
+                    m_format.PropertyChanged -= new PropertyChangedEventHandler(OnPartChanged);
                 }
                 m_format = value;
                 if (m_format != null)
                 {
-                    m_format.hqu += new PropertyChangedEventHandler(OnPartChanged);
+                    m_format.PropertyChanged += new PropertyChangedEventHandler(OnPartChanged);
                 }
             }
         }
@@ -823,7 +823,7 @@ namespace DataDynamics.ActiveReports
         /// </summary>
         internal bool Save(BinaryWriter writer, short fileVersion)
         {
-            m_format.hrk(writer, fileVersion);
+            m_format.Save(writer, fileVersion);
             m_columns.WriteColumns(writer, fileVersion);
             m_rows.Save(writer, fileVersion);
             return true;
@@ -834,7 +834,7 @@ namespace DataDynamics.ActiveReports
             // Suspends layout while reading so that each change raised during the load does not
             // relayout; ResumeLayout(true) then runs one layout if any was requested.
             SuspendLayout();
-            m_format.hrl(reader, fileVersion);
+            m_format.Load(reader, fileVersion);
             m_columns.ReadColumns(reader, fileVersion);
             m_rows.Load(reader, fileVersion);
 
@@ -847,7 +847,7 @@ namespace DataDynamics.ActiveReports
             // Quick persistence always uses version 4 for the format and columns, so QuickLoad
             // must use the same number.
             short fileVersion = 4;
-            m_format.hrk(writer, fileVersion);
+            m_format.Save(writer, fileVersion);
             m_columns.WriteColumns(writer, fileVersion);
             ((IQuickPersist)m_rows).QuickSave(writer);
         }
@@ -856,7 +856,7 @@ namespace DataDynamics.ActiveReports
         {
             SuspendLayout();
             short fileVersion = 4;
-            m_format.hrl(reader, fileVersion);
+            m_format.Load(reader, fileVersion);
             m_columns.ReadColumns(reader, fileVersion);
             ((IQuickPersist)m_rows).QuickLoad(reader);
 
@@ -865,7 +865,7 @@ namespace DataDynamics.ActiveReports
 
         internal bool SaveXml(XmlElement controlNode)
         {
-            m_format.hrm(controlNode);
+            m_format.GridLayoutToXml(controlNode);
             // The rows go into a child element named Rows, written after the format.
             XmlElement rows = controlNode.OwnerDocument.CreateElement("Rows");
             controlNode.AppendChild(rows);
@@ -875,7 +875,7 @@ namespace DataDynamics.ActiveReports
 
         internal bool LoadXml(XmlNode controlNode)
         {
-            Format.hrn(controlNode);
+            Format.GridLayoutFromXml(controlNode);
             // The rows are read from the first child of the node, so that child must be the Rows
             // element written by SaveXml.
             XmlNode rows = controlNode.FirstChild;
@@ -893,7 +893,7 @@ namespace DataDynamics.ActiveReports
         {
             foreach (TableRow row in Rows)
             {
-                if (row.Cells.hkr(cell))
+                if (row.Cells.Contains(cell))
                 {
                     return row;
                 }
@@ -913,7 +913,7 @@ namespace DataDynamics.ActiveReports
             for (int i = 0; i < n; i++)
             {
                 row = m_rows[i];
-                if (row.Cells.hkr(cell))
+                if (row.Cells.Contains(cell))
                 {
                     return i;
                 }
@@ -1029,9 +1029,9 @@ namespace DataDynamics.ActiveReports
             // Suppressed events skip the border copy, the layout and the forwarded notification.
             if (!suppressEvents)
             {
-                // A change to the inner border kzo is copied, by property name through reflection,
-                // to each row's Style.lan. The matching property must exist on that type.
-                if (sender == (object)m_format.kzo)
+                // A change to the inner border (Rules) is copied, by property name through reflection,
+                // to each row's Style.Border. The matching property must exist on that type.
+                if (sender == (object)m_format.Rules)
                 {
                     // Suspending keeps each row update from running its own layout.
                     // EndLayoutSuspend then lowers the count without a layout, so only the single
@@ -1041,7 +1041,7 @@ namespace DataDynamics.ActiveReports
                     object value = pd.GetValue(sender);
                     foreach (TableRow row in Rows)
                     {
-                        pd.SetValue(row.Style.lan, value);
+                        pd.SetValue(row.Style.Border, value);
                     }
                     EndLayoutSuspend();
                 }
@@ -1116,12 +1116,12 @@ namespace DataDynamics.ActiveReports
                     totalRowHeight = 0;
                     if (c.Attributes.Padding.SameAsWholeTable)
                     {
-                        availWidth = item.Top - m_layout.MarginWidth - c.Attributes.hsd;
+                        availWidth = item.Top - m_layout.MarginWidth - c.Attributes.HorizontalInset;
                     }
                     else
                     {
-                        c.Attributes.Padding.hpx(graphics, m_layout.TableWidth);
-                        availWidth = item.Top - (c.Attributes.Padding.CalculatedLeft + c.Attributes.Padding.CalculatedRight) - c.Attributes.hsd;
+                        c.Attributes.Padding.CalculateUnits(graphics, m_layout.TableWidth);
+                        availWidth = item.Top - (c.Attributes.Padding.CalculatedLeft + c.Attributes.Padding.CalculatedRight) - c.Attributes.HorizontalInset;
                     }
 
                     th = item.CalculateHeight(graphics, availWidth);
@@ -1134,12 +1134,12 @@ namespace DataDynamics.ActiveReports
                         th += m_layout.MarginHeight;
                     }
 
-                    th += c.Attributes.hse;
+                    th += c.Attributes.VerticalInset;
 
                     // A fixed cell height is a minimum; content that is taller wins.
                     if (UnitType.Auto != c.Attributes.Height.Type)
                     {
-                        totalRowHeight = Math.Max(c.Attributes.Height.hrx(graphics, m_availableHeight), th);
+                        totalRowHeight = Math.Max(c.Attributes.Height.GetHeight(graphics, m_availableHeight), th);
                     }
                     else
                     {
@@ -1156,9 +1156,9 @@ namespace DataDynamics.ActiveReports
                 {
                     row = m_layout.VisibleRows[i] as TableRow;
                     // A fixed row height is also a minimum over the cell demands.
-                    if (UnitType.Auto != row.Style.lam.Type)
+                    if (UnitType.Auto != row.Style.Height.Type)
                     {
-                        maxHeight = Math.Max(row.Style.lam.hrx(graphics, m_availableHeight), maxHeight);
+                        maxHeight = Math.Max(row.Style.Height.GetHeight(graphics, m_availableHeight), maxHeight);
                     }
                 }
 
@@ -1218,7 +1218,7 @@ namespace DataDynamics.ActiveReports
                     if (!c.IsVisible)
                         continue;
 
-                    c.Attributes.hsu(m_layout.DpiX, m_layout.DpiY);
+                    c.Attributes.UpdateInsets(m_layout.DpiX, m_layout.DpiY);
 
                     // The row slot just past the cell; the cell covers slots rl up to iRowLast -
                     // 1.
@@ -1532,7 +1532,7 @@ namespace DataDynamics.ActiveReports
         /// <summary>
         /// Builds merged segments along interior lines. The first and last lines of each direction
         /// are skipped, and the function does nothing unless Height is zero or below and the inner
-        /// border kzo meets the style condition tested in each loop.
+        /// border (Rules) meets the style condition tested in each loop.
         /// </summary>
         private void BuildInnerBorderLines()
         {
@@ -1551,7 +1551,7 @@ namespace DataDynamics.ActiveReports
             for (lineStart = 0; lineStart < lineEnd; ++lineStart)
             {
                 VerticalLine v = m_verticalLines[lineStart];
-                if (lineStart != 0 && lineStart != iLast && Height <= 0f && BorderLineStyle.None == m_format.kzo.RightStyle && BorderLineStyle.None == m_format.kzo.LeftStyle)
+                if (lineStart != 0 && lineStart != iLast && Height <= 0f && BorderLineStyle.None == m_format.Rules.RightStyle && BorderLineStyle.None == m_format.Rules.LeftStyle)
                 {
                     b = null;
                     point = v.Bounds.Location;
@@ -1566,9 +1566,9 @@ namespace DataDynamics.ActiveReports
                         {
                             b = new BorderLine();
                             b.StartPoint = point;
-                            b.Thickness = cell.Attributes.hsa;
-                            b.Color = m_format.kzo.RightColor;
-                            b.Style = m_format.kzo.PenStyle(2);
+                            b.Thickness = cell.Attributes.RightInset;
+                            b.Color = m_format.Rules.RightColor;
+                            b.Style = m_format.Rules.PenStyle(2);
                         }
 
                         // Edges are compared at two decimals, so positions that differ only by
@@ -1596,9 +1596,9 @@ namespace DataDynamics.ActiveReports
                             {
                                 b = new BorderLine();
                                 b.StartPoint = point;
-                                b.Thickness = cell.Attributes.hsb;
-                                b.Color = m_format.kzo.TopColor;
-                                b.Style = m_format.kzo.PenStyle(0);
+                                b.Thickness = cell.Attributes.TopInset;
+                                b.Color = m_format.Rules.TopColor;
+                                b.Style = m_format.Rules.PenStyle(0);
                             }
 
                             point.Y = cell.ContentBounds.Bottom;
@@ -1615,7 +1615,7 @@ namespace DataDynamics.ActiveReports
             {
                 LayoutLine lHor = m_horizontalLines[lineStart];
 
-                if (lineStart != 0 && lineStart != iLast && Height <= 0f && BorderLineStyle.None == m_format.kzo.TopStyle && BorderLineStyle.None == m_format.kzo.BottomStyle)
+                if (lineStart != 0 && lineStart != iLast && Height <= 0f && BorderLineStyle.None == m_format.Rules.TopStyle && BorderLineStyle.None == m_format.Rules.BottomStyle)
                 {
                     b = null;
                     point = lHor.Bounds.Location;
@@ -1630,9 +1630,9 @@ namespace DataDynamics.ActiveReports
                         {
                             b = new BorderLine();
                             b.StartPoint = point;
-                            b.Thickness = cell.Attributes.hsb;
-                            b.Color = m_format.kzo.TopColor;
-                            b.Style = m_format.kzo.PenStyle(0);
+                            b.Thickness = cell.Attributes.TopInset;
+                            b.Color = m_format.Rules.TopColor;
+                            b.Style = m_format.Rules.PenStyle(0);
                         }
 
                         if (Math.Round(xLast, 2) == Math.Round(cell.ContentBounds.Left, 2))
@@ -1656,9 +1656,9 @@ namespace DataDynamics.ActiveReports
                             {
                                 b = new BorderLine();
                                 b.StartPoint = point;
-                                b.Thickness = cell.Attributes.hsb;
-                                b.Color = m_format.kzo.TopColor;
-                                b.Style = m_format.kzo.PenStyle(0);
+                                b.Thickness = cell.Attributes.TopInset;
+                                b.Color = m_format.Rules.TopColor;
+                                b.Style = m_format.Rules.PenStyle(0);
                             }
 
                             point.X = cell.ContentBounds.Right;
@@ -1698,7 +1698,7 @@ namespace DataDynamics.ActiveReports
                     // Outer edges are drawn only with HasOuterBorder set and a style other than
                     // None. They use table Bounds, so they include Origin, while the interior runs
                     // use table coordinates.
-                    if (m_format.kzn.LeftStyle != BorderLineStyle.None && m_hasOuterBorder)
+                    if (m_format.Border.LeftStyle != BorderLineStyle.None && m_hasOuterBorder)
                     {
                         line = new BorderLine();
 
@@ -1710,15 +1710,15 @@ namespace DataDynamics.ActiveReports
                         line.EndPoint = point;
 
                         line.Thickness = m_layout.BorderLeft;
-                        line.Color = m_format.kzn.LeftColor;
-                        line.Style = m_format.kzn.PenStyle(1);
+                        line.Color = m_format.Border.LeftColor;
+                        line.Style = m_format.Border.PenStyle(1);
 
                         m_borderLines.Add(line);
                     }
                 }
                 else if (lineStart == last)
                 {
-                    if (m_format.kzn.RightStyle != BorderLineStyle.None && m_hasOuterBorder)
+                    if (m_format.Border.RightStyle != BorderLineStyle.None && m_hasOuterBorder)
                     {
                         line = new BorderLine();
 
@@ -1730,8 +1730,8 @@ namespace DataDynamics.ActiveReports
                         line.EndPoint = point;
 
                         line.Thickness = m_layout.BorderRight;
-                        line.Color = m_format.kzn.RightColor;
-                        line.Style = m_format.kzn.PenStyle(2);
+                        line.Color = m_format.Border.RightColor;
+                        line.Style = m_format.Border.PenStyle(2);
 
                         m_borderLines.Add(line);
                     }
@@ -1886,7 +1886,7 @@ namespace DataDynamics.ActiveReports
 
                 if (lineStart == 0)
                 {
-                    if (m_format.kzn.TopStyle != BorderLineStyle.None && m_hasOuterBorder)
+                    if (m_format.Border.TopStyle != BorderLineStyle.None && m_hasOuterBorder)
                     {
                         line = new BorderLine();
 
@@ -1898,15 +1898,15 @@ namespace DataDynamics.ActiveReports
                         line.EndPoint = point;
 
                         line.Thickness = m_layout.BorderTop;
-                        line.Style = m_format.kzn.PenStyle(0);
-                        line.Color = m_format.kzn.TopColor;
+                        line.Style = m_format.Border.PenStyle(0);
+                        line.Color = m_format.Border.TopColor;
 
                         m_borderLines.Add(line);
                     }
                 }
                 else if (lineStart == last)
                 {
-                    if (m_format.kzn.BottomStyle != BorderLineStyle.None && m_hasOuterBorder)
+                    if (m_format.Border.BottomStyle != BorderLineStyle.None && m_hasOuterBorder)
                     {
                         line = new BorderLine();
 
@@ -1918,8 +1918,8 @@ namespace DataDynamics.ActiveReports
                         line.EndPoint = point;
 
                         line.Thickness = m_layout.BorderBottom;
-                        line.Style = m_format.kzn.PenStyle(1);
-                        line.Color = m_format.kzn.BottomColor;
+                        line.Style = m_format.Border.PenStyle(1);
+                        line.Color = m_format.Border.BottomColor;
 
                         m_borderLines.Add(line);
                     }
@@ -2388,12 +2388,12 @@ namespace DataDynamics.ActiveReports
                         if (!cell.IsVisible)
                             continue;
 
-                        minWidth = c.CalculateMinWidth(m_graphics, false) + cell.Attributes.hsd;
-                        maxWidth = c.CalculateMaxWidth(m_graphics, false) + cell.Attributes.hsd;
+                        minWidth = c.CalculateMinWidth(m_graphics, false) + cell.Attributes.HorizontalInset;
+                        maxWidth = c.CalculateMaxWidth(m_graphics, false) + cell.Attributes.HorizontalInset;
 
                         if (!cell.Attributes.Padding.SameAsWholeTable)
                         {
-                            cell.Attributes.Padding.hpx(m_graphics, m_availableWidth);
+                            cell.Attributes.Padding.CalculateUnits(m_graphics, m_availableWidth);
                             offset = cell.Attributes.Padding.CalculatedLeft + cell.Attributes.Padding.CalculatedRight;
                             minWidth += offset;
                             maxWidth += offset;
@@ -2404,12 +2404,12 @@ namespace DataDynamics.ActiveReports
                             maxWidth += m_layout.MarginWidth;
                         }
 
-                        minWidth += cell.Attributes.hsd;
-                        maxWidth += cell.Attributes.hsd;
+                        minWidth += cell.Attributes.HorizontalInset;
+                        maxWidth += cell.Attributes.HorizontalInset;
 
                         if (UnitType.Auto != cell.Attributes.Width.Type)
                         {
-                            widthIn = cell.Attributes.Width.hrw(m_graphics, m_availableWidth);
+                            widthIn = cell.Attributes.Width.GetWidth(m_graphics, m_availableWidth);
                             cellMin = Math.Max(minWidth, widthIn);
                             cellMax = Math.Max(maxWidth, widthIn);
                         }
@@ -2452,9 +2452,9 @@ namespace DataDynamics.ActiveReports
                     preWid = 0;
 
                     // A fixed column width is a lower bound on the column minimum only.
-                    if (columnElement != null && UnitType.Auto != columnElement.Style.kzz.Type)
+                    if (columnElement != null && UnitType.Auto != columnElement.Style.Width.Type)
                     {
-                        maxWid = columnElement.Style.kzz.hrw(m_graphics, m_availableWidth);
+                        maxWid = columnElement.Style.Width.GetWidth(m_graphics, m_availableWidth);
                     }
 
                     foreach (ILayoutItem c in col)
@@ -2554,7 +2554,7 @@ namespace DataDynamics.ActiveReports
                 // A fixed table width shares its surplus over the minimum total equally. For
                 // example, width 6, minimums 1, 1 and 2, and offKW 0.5 give 0.5 each: 1.5, 1.5 and
                 // 2.5. A table narrower than the minimums keeps the minimums.
-                if (UnitType.Auto != m_format.kzp.Type)
+                if (UnitType.Auto != m_format.Width.Type)
                 {
                     // width is forced
                     if (m_layout.TableWidth > spWid + offKW)
@@ -2663,13 +2663,13 @@ namespace DataDynamics.ActiveReports
                 // shared out below.
                 float hmarkPosition = CalculateRowHeights(m_graphics);
 
-                if (UnitType.Auto == Format.kzq.Type)
+                if (UnitType.Auto == Format.Height.Type)
                 {
                     m_layout.TableHeight = m_layout.RowsTotalHeight;
                 }
                 else
                 {
-                    widthIn = Format.kzq.hrx(m_graphics, m_availableHeight);
+                    widthIn = Format.Height.GetHeight(m_graphics, m_availableHeight);
                     // The extra height is shared equally over the visible rows. For example,
                     // height 5, total 4 and padding 0.2 over three rows adds 0.4 to each.
                     if (widthIn > m_layout.RowsTotalHeight)
@@ -2816,9 +2816,9 @@ namespace DataDynamics.ActiveReports
                     }
                     // A column with a fixed style width keeps it as both minimum and maximum, and
                     // counts in iHeader and preLen.
-                    if (columnElement != null && UnitType.Auto != columnElement.Style.kzz.Type)
+                    if (columnElement != null && UnitType.Auto != columnElement.Style.Width.Type)
                     {
-                        col.MaxWidth = col.MinWidth = columnElement.Style.kzz.hrw(m_graphics, m_availableWidth);
+                        col.MaxWidth = col.MinWidth = columnElement.Style.Width.GetWidth(m_graphics, m_availableWidth);
                         iHeader++;
                         preLen += col.MaxWidth;
                     }
@@ -2837,7 +2837,7 @@ namespace DataDynamics.ActiveReports
                             if (cellIn.IsVisible && ptr >= item.RowIndex && ptr < item.RowIndex + cellIn.Attributes.ColSpan &&
                                 UnitType.Auto != cellIn.Attributes.Width.Type)
                             {
-                                col.MaxWidth = col.MinWidth = cellIn.Attributes.Width.hrw(m_graphics, m_availableWidth) / cellIn.Attributes.ColSpan;
+                                col.MaxWidth = col.MinWidth = cellIn.Attributes.Width.GetWidth(m_graphics, m_availableWidth) / cellIn.Attributes.ColSpan;
                                 iHeader++;
                                 preLen += col.MaxWidth;
 
@@ -2996,7 +2996,7 @@ namespace DataDynamics.ActiveReports
                 float rowSp = 0;
                 // With an Auto height, the table height is the rows plus their padding. A fixed
                 // height larger than that shares the excess equally over the visible rows.
-                if (UnitType.Auto == Format.kzq.Type)
+                if (UnitType.Auto == Format.Height.Type)
                 {
                     m_layout.TableHeight = m_layout.RowsTotalHeight + rowClc;
                 }
@@ -3140,19 +3140,19 @@ namespace DataDynamics.ActiveReports
 
                 // An Auto width or height falls back to the available size, which is -1 until the
                 // caller sets it.
-                TableWidth = table.m_format.kzp.hrw(graphics, table.m_availableWidth);
-                if (table.m_format.kzp.Type == UnitType.Auto)
+                TableWidth = table.m_format.Width.GetWidth(graphics, table.m_availableWidth);
+                if (table.m_format.Width.Type == UnitType.Auto)
                 {
                     TableWidth = table.m_availableWidth;
                 }
 
-                TableHeight = table.m_format.kzq.hrw(graphics, table.m_availableHeight);
-                if (table.m_format.kzq.Type == UnitType.Auto)
+                TableHeight = table.m_format.Height.GetWidth(graphics, table.m_availableHeight);
+                if (table.m_format.Height.Type == UnitType.Auto)
                 {
                     TableHeight = table.m_availableHeight;
                 }
 
-                Border.BorderMargins borderMargins = table.Format.kzn.Margins;
+                Border.BorderMargins borderMargins = table.Format.Border.Margins;
                 // Outer border margins are divided by DPI. For example, 3 at 96 DPI gives 0.03125
                 // in.
                 BorderLeft = borderMargins.Left / DpiX;
@@ -3164,17 +3164,17 @@ namespace DataDynamics.ActiveReports
 
                 // All four margins and all four paddings are resolved against the available width,
                 // the vertical ones included.
-                MarginLeft = table.m_format.kzm.Left.hrw(graphics, table.m_availableWidth);
-                MarginTop = table.m_format.kzm.Top.hrw(graphics, table.m_availableWidth);
-                MarginRight = table.m_format.kzm.Right.hrw(graphics, table.m_availableWidth);
-                MarginBottom = table.m_format.kzm.Bottom.hrw(graphics, table.m_availableWidth);
+                MarginLeft = table.m_format.CellPadding.Left.GetWidth(graphics, table.m_availableWidth);
+                MarginTop = table.m_format.CellPadding.Top.GetWidth(graphics, table.m_availableWidth);
+                MarginRight = table.m_format.CellPadding.Right.GetWidth(graphics, table.m_availableWidth);
+                MarginBottom = table.m_format.CellPadding.Bottom.GetWidth(graphics, table.m_availableWidth);
                 MarginWidth = MarginLeft + MarginRight;
                 MarginHeight = MarginTop + MarginBottom;
 
-                PaddingLeft = table.m_format.kzl.Left.hrw(graphics, table.m_availableWidth);
-                PaddingTop = table.m_format.kzl.Top.hrw(graphics, table.m_availableWidth);
-                PaddingRight = table.m_format.kzl.Right.hrw(graphics, table.m_availableWidth);
-                PaddingBottom = table.m_format.kzl.Bottom.hrw(graphics, table.m_availableWidth);
+                PaddingLeft = table.m_format.CellSpacing.Left.GetWidth(graphics, table.m_availableWidth);
+                PaddingTop = table.m_format.CellSpacing.Top.GetWidth(graphics, table.m_availableWidth);
+                PaddingRight = table.m_format.CellSpacing.Right.GetWidth(graphics, table.m_availableWidth);
+                PaddingBottom = table.m_format.CellSpacing.Bottom.GetWidth(graphics, table.m_availableWidth);
                 PaddingWidth = PaddingLeft + PaddingRight;
                 PaddingHeight = PaddingTop + PaddingBottom;
             }

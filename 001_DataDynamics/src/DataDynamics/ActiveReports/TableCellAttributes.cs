@@ -11,6 +11,7 @@ using System.Xml;
 
 namespace DataDynamics.ActiveReports
 {
+	using ReportSite = ActiveReport.SiteWrapper;
 	/// <summary>
 	/// Layout and appearance attributes of a table cell.
 	/// </summary>
@@ -628,9 +629,9 @@ namespace DataDynamics.ActiveReports
 			if(noWrap)
 				writer.AddAttribute("nowrap", noWrap.ToString());
 			// Sizes still at the default type add no attribute.
-			if(width.Type != NumericType.Default)
+			if(width.Type != UnitType.Auto)
 				writer.AddAttribute("Width", width.ToString());
-			if(height.Type != NumericType.Default)
+			if(height.Type != UnitType.Auto)
 				writer.AddAttribute("Height", height.ToString());
 		}
 

@@ -512,14 +512,14 @@ namespace DataDynamics.ActiveReports
 						// Each cell's own change handling is muted while the row pushes the value
 						// in. The finally block clears the flag even when SetValue throws, so the
 						// cell is never left muted.
-						cell.Attributes.ignorePropertyChanged = true;
+						cell.Attributes.SuppressNotify = true;
 						try
 						{
 							prop.SetValue(cell.Attributes.Border, propertyValue);
 						}
 						finally
 						{
-							cell.Attributes.ignorePropertyChanged = false;
+							cell.Attributes.SuppressNotify = false;
 						}
 					}
 				}

@@ -60,6 +60,10 @@ namespace DataDynamics.ActiveReports
 			get{return mm_tableCell;}
 		}
 
+		ITableCell ICellHost.Cell { get { return mm_tableCell; } }
+
+		Table ICellHost.Grid { get { return CurrentTable; } }
+
 		#endregion
 		
 		protected bool disposed = false;

@@ -25,9 +25,9 @@ namespace App.Documents.Formatting
 			spacing = new SpacingEdges();
 
 			
-			this.kvv=true;
+			this.DesignVisible=true;
 			
-			this.kwd.lan = new Border();
+			this.Style.Border = new Border();
 			// Inset and spacing start at zero, so a new row adds no offset until a caller sets
 			// them.
 			inset.Value = 0;
@@ -97,14 +97,22 @@ namespace App.Documents.Formatting
 		/// <summary>
 		/// Returns the total number of the visible cells
 		/// </summary>
+		/// <summary>
+		/// The first row of its table: the one that places the table.
+		/// </summary>
+		internal bool IsFirstRow
+		{
+			get { return this.Table != null && this.Table.Rows.Count > 0 && this.Table.Rows[0] == this; }
+		}
+
 		internal int CountVisibleItems()
 		{
-			int lnCount = this.kwb.Count;
+			int lnCount = this.Cells.Count;
 			int lnRetval = 0;
 			
 			// Each cell is read through ITableCell, and only cells reporting IsVisible are
 			// counted. A row with no cells returns 0.
-			foreach (TableCell lvItem in this.kwb)
+			foreach (TableCell lvItem in this.Cells)
 			{ 
 				if(((ITableCell)lvItem).IsVisible)
 					lnRetval++;

@@ -11,8 +11,8 @@ namespace App.Documents.Formatting
 		public bool m_bold;
 		public bool m_italic;
 		public bool m_allCaps;
-		public int m_color;
-		public int m_highlightIndex;
+		public short m_color;
+		public short m_highlightIndex;
 		public bool m_hidden;
 		public bool m_deleted;
 		public bool m_protected;
@@ -22,8 +22,8 @@ namespace App.Documents.Formatting
 		public int m_verticalOffset;
 		/// <summary>0 none, else the underline style code.</summary>
 		public int m_underline;
-		public int m_fontSize = 24;
-		public int m_fontTableIndex;
+		public short m_fontSize = 24;
+		public short m_fontTableIndex;
 		/// <summary>Non-zero when the run holds a picture or another special character.</summary>
 		public int m_pictureRun;
 

@@ -15,6 +15,16 @@ namespace App.Documents.Formatting
 			m_type = true;
 		}
 
+		/// <summary>
+		/// A fixed line height in twips: above zero at least that, below zero exactly its absolute
+		/// value; zero is the height of the line's text.
+		/// </summary>
+		public void SetFixed(int twips)
+		{
+			m_iSpacing = twips;
+			m_type = false;
+		}
+
 		public override bool Equals(object obj)
 		{
 			LineSpacing other = obj as LineSpacing;

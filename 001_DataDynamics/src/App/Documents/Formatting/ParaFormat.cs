@@ -14,10 +14,10 @@ namespace App.Documents.Formatting
 		public int m_leftIndent;
 		public int m_rightIndent;
 		public int m_firstLineIndent;
-		public int m_alignment;
+		public byte m_alignment;
 		public int m_spaceBefore;
 		public int m_spaceAfter;
-		public int hhq;
+		public byte hhq;
 		public int m_language;
 		public LineSpacing m_lineSpacing = new LineSpacing();
 		public int hht;

@@ -168,8 +168,8 @@ namespace App.Documents.Formatting
 		{
 			App.Rtf.RtfWriter it = null;
 			it = new App.Rtf.RtfWriter(stream, encoding);
-			it.ewb(this, this.m_docWidth);
-			this.m_strFontName = it.ktk;
+			it.RenderTo(this, this.m_docWidth);
+			this.m_strFontName = it.CleanedMarkup;
 			this.InternalCheckLayout(this.m_docWidth);
 			this.textCache = null;
 			this.ParseFields();
@@ -182,11 +182,11 @@ namespace App.Documents.Formatting
 
 			App.Rtf.RtfWriter _TextParser = null;
 			_TextParser = new App.Rtf.RtfWriter(_FileStream, null);
-			_TextParser.evy = fileName;
-			_TextParser.ewb(this, this.m_docWidth);
+			_TextParser.BasePath = fileName;
+			_TextParser.RenderTo(this, this.m_docWidth);
 			_FileStream.Close();
 
-			this.m_strFontName = _TextParser.ktk;
+			this.m_strFontName = _TextParser.CleanedMarkup;
 
 			this.InternalCheckLayout(this.m_docWidth);
 			this.textCache = null;
@@ -242,8 +242,8 @@ namespace App.Documents.Formatting
 			set
 			{
 				App.Rtf.RtfWriter _TextParser = new App.Rtf.RtfWriter(value);
-				_TextParser.ewb(this, this.m_docWidth);
-				this.m_strFontName = _TextParser.ktk;
+				_TextParser.RenderTo(this, this.m_docWidth);
+				this.m_strFontName = _TextParser.CleanedMarkup;
 				this.InternalCheckLayout(this.m_docWidth);
 				this.textCache = null;
 				this.ParseFields();
@@ -1038,13 +1038,21 @@ namespace App.Documents.Formatting
 		}
 
 		// Layout Management ***************************************************
+		/// <summary>
+		/// True for a right-to-left document.
+		/// </summary>
+		internal bool RightToLeft
+		{
+			get { return this.m_Sect.hip; }
+		}
+
 		public StyleSheet Styles
 		{
 			get { return this.m_Styles; }
 		}
 
 		// ***********************************************************************
-		public bool UseWidowCtrl
+		public bool WordWrap
 		{
 			get { return this.m_bUseWidowCtrl; }
 			set
@@ -1075,7 +1083,7 @@ namespace App.Documents.Formatting
 				this.m_PictCache,
 				this.m_arColors,
 				this.m_Tables);
-			this.m_Layout.ComputeLayoutHeight(width, this.UseWidowCtrl);
+			this.m_Layout.ComputeLayoutHeight(width, this.WordWrap);
 
 			// Tables that do not fit the width are narrowed, then the whole text is laid out again
 			// so line positions match the new row widths.
@@ -1092,7 +1100,7 @@ namespace App.Documents.Formatting
 					this.m_PictCache,
 					this.m_arColors,
 					this.m_Tables);
-				this.m_Layout.ComputeLayoutHeight(width, this.UseWidowCtrl);
+				this.m_Layout.ComputeLayoutHeight(width, this.WordWrap);
 			}
 		}
 
@@ -1111,7 +1119,7 @@ namespace App.Documents.Formatting
 			m_HoldPageBreak = true;
 			this.InternalCheckLayout(width);
 			RectangleF rect = new RectangleF(Location.X, Location.Y, width, 100);
-			this.m_Layout.fzo(g, rect, startPosY, endPosY);
+			this.m_Layout.Draw(g, rect, startPosY, endPosY);
 		}
 
 		private void InternalCheckLayout(float docWidth)
@@ -1155,7 +1163,7 @@ namespace App.Documents.Formatting
 		public void ExternalTableStart()
 		{
 			m_TableFormat = new ReportTable();
-			m_TableFormat.gqm();
+			m_TableFormat.SuspendLayout();
 			m_TableFormat.CurrentPage = m_iPos;
 			m_Tables.AddTable(m_TableFormat);
 			this.ExternalInsertChar(TableStartMark);
@@ -1164,7 +1172,7 @@ namespace App.Documents.Formatting
 		// ***********************************************************************
 		public void ExternalTableStart(ReportTable table)
 		{
-			table.gqm();
+			table.SuspendLayout();
 			table.CurrentPage = m_iPos;
 			m_Tables.AddTable(table);
 			m_TableFormat = m_Tables[m_Tables.Count - 1];
@@ -1179,7 +1187,7 @@ namespace App.Documents.Formatting
 
 			if (m_TableFormat.IsHtmlTable)
 			{
-				m_curRowIdx = m_TableFormat.kve.hmm(tableRow);
+				m_curRowIdx = m_TableFormat.Rows.Add(tableRow);
 				this.ExternalInsertChar(RowStartMark);
 				return;
 			}
@@ -1193,11 +1201,11 @@ namespace App.Documents.Formatting
 					tableRow = m_TableFormat.CloneRow(m_curRowIdx);
 				// A row built here copies the previous row's cells when one exists, so the cell
 				// index starts at the last copied cell and counts down in ExternalTableCellEnd.
-				m_curCellIdx = tableRow.kwb.Count - 1;
-				m_curRowIdx = m_TableFormat.kve.hmm(tableRow);
+				m_curCellIdx = tableRow.Cells.Count - 1;
+				m_curRowIdx = m_TableFormat.Rows.Add(tableRow);
 			}
 			else
-				m_curRowIdx = m_TableFormat.kve.hmm(tableRow);
+				m_curRowIdx = m_TableFormat.Rows.Add(tableRow);
 
 			this.ExternalInsertChar(RowStartMark);
 			this.ExternalInsertChar(CellStartMark);
@@ -1221,17 +1229,17 @@ namespace App.Documents.Formatting
 				tableCell.Content = this;
 				if (m_rowCellStart != -1)
 					tableCell.ColumnStart = m_rowCellStart;
-				tableCell.Row = m_TableFormat.kve[m_curRowIdx];
-				m_curCellIdx = m_TableFormat.kve[m_curRowIdx].kwb.hku(tableCell);
+				tableCell.Row = (BoxStyle)m_TableFormat.Rows[m_curRowIdx];
+				m_curCellIdx = m_TableFormat.Rows[m_curRowIdx].Cells.Add(tableCell);
 
-				if (tableCell.Format.hdg)
-					m_TableFormat.RowSpanInfos.gwq(new ReportTable.CellPosition(m_curRowIdx, m_curCellIdx));
+				if (tableCell.Format.FitText)
+					m_TableFormat.RowSpanInfos.Add(new ReportTable.CellPosition(m_curRowIdx, m_curCellIdx));
 			}
 			else
 			{
 				tableCell.Content = this;
-				tableCell.Row = m_TableFormat.kve[m_curRowIdx];
-				m_TableFormat.kve[m_curRowIdx].kwb.hku(tableCell);
+				tableCell.Row = (BoxStyle)m_TableFormat.Rows[m_curRowIdx];
+				m_TableFormat.Rows[m_curRowIdx].Cells.Add(tableCell);
 				this.ExternalInsertChar(CellStartMark);
 				m_rowCellStart = m_iPos;
 				tableCell.ColumnStart = m_iPos;
@@ -1247,7 +1255,7 @@ namespace App.Documents.Formatting
 
 			if (!m_TableFormat.IsHtmlTable)
 			{
-				int ncells = m_TableFormat.kve[m_curRowIdx].kwb.Count;
+				int ncells = m_TableFormat.Rows[m_curRowIdx].Cells.Count;
 				int tmpCurIdx = m_curCellIdx;
 
 				if (tmpCurIdx < 0)
@@ -1260,7 +1268,7 @@ namespace App.Documents.Formatting
 				// Put the pending start pos into the last complete cell's end tag.
 				if (ncells > 0)
 				{
-					m_rowCellEnd = ((TableCell)m_TableFormat.kve[m_curRowIdx].kwb[ncells - 1]).ColumnEnd;
+					m_rowCellEnd = ((TableCell)m_TableFormat.Rows[m_curRowIdx].Cells[ncells - 1]).ColumnEnd;
 					// The next cell starts two past the previous cell's end, skipping its end mark
 					// and the following start mark.
 					m_rowCellEnd = m_rowCellEnd + 1 + 1;
@@ -1269,9 +1277,9 @@ namespace App.Documents.Formatting
 					m_rowCellEnd = m_rowCellStart;
 
 				// Get the new cell in question
-				if (ncells < 0 || ncells > m_TableFormat.kve[m_curRowIdx].kwb.Count)
+				if (ncells < 0 || ncells > m_TableFormat.Rows[m_curRowIdx].Cells.Count)
 					return;
-				TableCell tableCell = (TableCell)(m_TableFormat.kve[m_curRowIdx].kwb[ncells]);
+				TableCell tableCell = (TableCell)(m_TableFormat.Rows[m_curRowIdx].Cells[ncells]);
 				tableCell.ColumnStart = m_rowCellEnd;
 				tableCell.ColumnEnd = m_iPos;
 				m_curCellIdx--;
@@ -1286,8 +1294,8 @@ namespace App.Documents.Formatting
 			}
 			else
 			{
-				int ncells = m_TableFormat.kve[m_curRowIdx].kwb.Count;
-				TableCell tableCell = (TableCell)(m_TableFormat.kve[m_curRowIdx].kwb[ncells - 1]);
+				int ncells = m_TableFormat.Rows[m_curRowIdx].Cells.Count;
+				TableCell tableCell = (TableCell)(m_TableFormat.Rows[m_curRowIdx].Cells[ncells - 1]);
 				tableCell.ColumnEnd = m_iPos;
 				this.ExternalInsertChar(CellEndMark);
 			}
@@ -1304,7 +1312,7 @@ namespace App.Documents.Formatting
 			this.ExternalInsertChar(TableEndMark);
 			this.ExternalEndParagraph();
 
-			m_TableFormat.gqn();
+			m_TableFormat.EndLayoutSuspend();
 		}
 
 		// ***********************************************************************
@@ -1313,7 +1321,7 @@ namespace App.Documents.Formatting
 			if (cell == null)
 				return;
 
-			int ncells = m_TableFormat.kve[m_curRowIdx].kwb.Count;
+			int ncells = m_TableFormat.Rows[m_curRowIdx].Cells.Count;
 			int tmpCurIdx = this.m_curCellIdx;
 
 			if (tmpCurIdx < 0)
@@ -1327,9 +1335,9 @@ namespace App.Documents.Formatting
 
 			try
 			{
-				((TableCell)m_TableFormat.kve[m_curRowIdx].kwb[tmpCurIdx]).Format.hdk = cell.Format.hdk;
+				((TableCell)m_TableFormat.Rows[m_curRowIdx].Cells[tmpCurIdx]).Format.m_alignment = cell.Format.m_alignment;
 				DataDynamics.ActiveReports.CellAlignmentTypes textAlign = DataDynamics.ActiveReports.CellAlignmentTypes.Near;
-				switch (cell.Format.hdk)
+				switch (cell.Format.m_alignment)
 				{
 					case 0:
 						textAlign = DataDynamics.ActiveReports.CellAlignmentTypes.Near;
@@ -1344,7 +1352,7 @@ namespace App.Documents.Formatting
 						textAlign = DataDynamics.ActiveReports.CellAlignmentTypes.Near;
 						break;
 				}
-				((TableCell)m_TableFormat.kve[m_curRowIdx].kwb[tmpCurIdx]).Attributes2.Align = textAlign;
+				((TableCell)m_TableFormat.Rows[m_curRowIdx].Cells[tmpCurIdx]).Attributes2.Align = textAlign;
 			}
 			catch (Exception)
 			{
@@ -1722,7 +1730,7 @@ namespace App.Documents.Formatting
 					return ltmqp.m_leftIndent / 1440.0f;
 				case IndentType.Right:
 					return ltmqp.m_rightIndent / 1440.0f;
-				case IndentType.FirstLine:
+				case IndentType.First:
 					return ltmqp.m_firstLineIndent / 1440.0f;
 			}
 			return 0.0f;
@@ -1749,7 +1757,7 @@ namespace App.Documents.Formatting
 				case IndentType.Right:
 					ltmqp.SetParaLeftIndent(si);
 					break;
-				case IndentType.FirstLine:
+				case IndentType.First:
 					ltmqp.SetParaFirstLine(si);
 					break;
 			}
@@ -2529,7 +2537,7 @@ namespace App.Documents.Formatting
 		{
 			Left,
 			Right,
-			FirstLine,
+			First,
 		}
 	}
 }

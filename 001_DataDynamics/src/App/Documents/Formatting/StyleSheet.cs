@@ -37,36 +37,29 @@ namespace App.Documents.Formatting
 			sepStyle.OutlineLevel = 0;
 			sepStyle.Name = "Normal";
 			sepStyle.Kind = Style2.StyleKind.Character;
-			sepStyle.ParagraphProps.RightIndent = 0;
-			sepStyle.ParagraphProps.LeftIndent = 0;
-			sepStyle.ParagraphProps.FirstIndent = 0;
-			sepStyle.ParagraphProps.SpaceAfter = 0;
-			sepStyle.ParagraphProps.Alignment = 0;
-			sepStyle.ParagraphProps.SpaceBefore = 0;
-			sepStyle.ParagraphProps.KeepTogether = false;
-			sepStyle.ParagraphProps.KeepWithNext = false;
-			sepStyle.ParagraphProps.PageBreakBefore = false;
-			sepStyle.ParagraphProps.Tabs = null;
-			sepStyle.ParagraphProps.Borders = null;
-			sepStyle.ParagraphProps.LineSpacing.SetMultiple(1);
+			sepStyle.ParagraphProps.m_rightIndent = 0;
+			sepStyle.ParagraphProps.m_leftIndent = 0;
+			sepStyle.ParagraphProps.m_firstLineIndent = 0;
+			sepStyle.ParagraphProps.m_spaceAfter = 0;
+			sepStyle.ParagraphProps.m_alignment = 0;
+			sepStyle.ParagraphProps.m_spaceBefore = 0;
+			sepStyle.ParagraphProps.m_keepTogether = false;
+			sepStyle.ParagraphProps.m_keepWithNext = false;
+			sepStyle.ParagraphProps.m_pageBreakBefore = false;
+			sepStyle.ParagraphProps.m_tabPositions = null;
+			sepStyle.ParagraphProps.m_lineSpacing.SetMultiple(1);
 
-			sepStyle.ParagraphProps.CharProps.Bold = false;
-			sepStyle.ParagraphProps.CharProps.Italic = false;
-			sepStyle.ParagraphProps.CharProps.Hidden = false;
-			sepStyle.ParagraphProps.CharProps.Strikeout = false;
-			sepStyle.ParagraphProps.CharProps.Superscript = false;
-			sepStyle.ParagraphProps.CharProps.Subscript = false;
-			sepStyle.ParagraphProps.CharProps.Offset = (short)0;
-			sepStyle.ParagraphProps.CharProps.Spacing = (short)0;
-			sepStyle.ParagraphProps.CharProps.Underline = false;
-			sepStyle.ParagraphProps.CharProps.FontSize = 20;
-			sepStyle.ParagraphProps.CharProps.ForeColorIndex = 0;
-			sepStyle.ParagraphProps.CharProps.BackColorIndex = 0;
-			sepStyle.ParagraphProps.CharProps.Scaling = 0;
-			sepStyle.ParagraphProps.CharProps.Kerning = 0;
-			sepStyle.ParagraphProps.CharProps.FontName = null;
-			sepStyle.ParagraphProps.CharProps.LinkTarget = null;
-			sepStyle.ParagraphProps.CharProps.FontIndex = 0;
+			sepStyle.ParagraphProps.CharProps.m_bold = false;
+			sepStyle.ParagraphProps.CharProps.m_italic = false;
+			sepStyle.ParagraphProps.CharProps.m_hidden = false;
+			sepStyle.ParagraphProps.CharProps.m_strikeout = false;
+			sepStyle.ParagraphProps.CharProps.m_vertAdjustment = 0; // neither superscript nor subscript
+			sepStyle.ParagraphProps.CharProps.m_verticalOffset = 0;
+			sepStyle.ParagraphProps.CharProps.m_underline = 0;
+			sepStyle.ParagraphProps.CharProps.m_fontSize = 20;
+			sepStyle.ParagraphProps.CharProps.m_color = 0;
+			sepStyle.ParagraphProps.CharProps.m_highlightIndex = 0;
+			sepStyle.ParagraphProps.CharProps.m_fontTableIndex = 0;
 
 			return sepStyle;
 		}

@@ -894,9 +894,9 @@ namespace App.Documents.Formatting
                     else
                     {
                         float x = segmentRect.X;
-                        if (this.Content != null && this.Content.Pictures != null)
+                        if (this.Content != null && this.Content.PictCache != null)
                         {
-                            this.Content.Pictures.DrawPicture(g, segment.PictureIndex, x, segmentRect.Y);
+                            this.Content.PictCache.Draw(g, segment.PictureIndex, x, segmentRect.Y);
                         }
                     }
                 }
@@ -1057,14 +1057,14 @@ namespace App.Documents.Formatting
                         else if (line.Justification == 1)
                         {
                             float shift = (area.Width - line.TextWidth) / 2f;
-                            if (this.Content != null && this.Content.Pictures != null)
+                            if (this.Content != null && this.Content.PictCache != null)
                             {
-                                this.Content.Pictures.DrawPicture(page, segment.PictureIndex, segmentRect.Left + shift, segmentRect.Y);
+                                this.Content.PictCache.DrawToPage(page, segment.PictureIndex, segmentRect.Left + shift, segmentRect.Y);
                             }
                         }
-                        else if (this.Content != null && this.Content.Pictures != null)
+                        else if (this.Content != null && this.Content.PictCache != null)
                         {
-                            this.Content.Pictures.DrawPicture(page, segment.PictureIndex, segmentRect.Left, segmentRect.Y);
+                            this.Content.PictCache.DrawToPage(page, segment.PictureIndex, segmentRect.Left, segmentRect.Y);
                         }
                     }
                     segmentRect.Y += line.Height;
@@ -1140,70 +1140,42 @@ namespace App.Documents.Formatting
         }
     }
 
+    /// <summary>
+    /// The cell settings an RTF cell definition gives (\\cellx, \\clwWidth, merges, alignment).
+    /// </summary>
     internal class CellSettings : System.ICloneable
     {
         internal byte Mode;
 
-        /// <summary>
-        /// Copies every field. Spacing is a reference, so it is shared unless NumericUnit is a
-        /// value type.
-        /// </summary>
         public object Clone()
         {
-            CellSettings settings = new CellSettings();
-            settings.Kind = Kind;
-            settings.Spacing = Spacing;
-            settings.Span = Span;
-            settings.Gap = Gap;
-            settings.IsWrapped = IsWrapped;
-            settings.IsBold = IsBold;
-            settings.IsItalic = IsItalic;
-            settings.IsUnderlined = IsUnderlined;
-            settings.IsNoWrap = IsNoWrap;
-            settings.IsAutoSize = IsAutoSize;
-            settings.Priority = Priority;
-            settings.Depth = Depth;
-            settings.Mode = Mode;
-            return settings;
+            return this.MemberwiseClone();
         }
 
-        internal int Kind = 0;
+        /// <summary>Right edge of the cell in twips (\\cellx).</summary>
+        internal int CellRight;
 
-        internal DataDynamics.ActiveReports.NumericUnit Spacing = new DataDynamics.ActiveReports.NumericUnit();
+        internal int TextFlow;
 
-        internal int Span = 0;
+        internal bool IsMergeFirst;
 
-        internal int Gap = 0;
+        internal bool IsMerged;
 
-        internal bool IsWrapped = false;
+        internal bool IsVertMergeFirst;
 
-        internal bool IsBold = false;
+        internal bool IsVertMerged;
 
-        internal bool IsItalic = false;
+        internal bool FitText;
 
-        internal bool IsUnderlined = false;
+        internal bool NoWrap;
 
-        internal bool IsNoWrap = false;
+        /// <summary>0 left, 1 centre, 2 right.</summary>
+        internal byte m_alignment;
 
-        internal bool IsAutoSize = false;
-
-        internal int Priority = 0;
-
-        internal int Depth = 0;
+        internal DataDynamics.ActiveReports.NumericUnit m_cellWidth = new DataDynamics.ActiveReports.NumericUnit();
 
         public CellSettings()
         {
-        }
-
-        /// <summary>
-        /// Single-bit values so that the flags can be combined.
-        /// </summary>
-        internal enum CellFlags
-        {
-            FlagWrap = 1,
-            FlagBold = 2,
-            FlagItalic = 4,
-            FlagUnderline = 8,
         }
     }
 

@@ -61,7 +61,7 @@ namespace App.Documents.Formatting
 				return;
             System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(System.IntPtr.Zero);
             DataDynamics.ActiveReports.InternalC.GraphicsCache gc = new DataDynamics.ActiveReports.InternalC.GraphicsCache(g);
-            System.Drawing.RectangleF bounds = new System.Drawing.RectangleF(table.Location.X + tableOffSet.X, table.Location.Y + tableOffSet.Y, docWidth, endPos);
+            System.Drawing.RectangleF bounds = new System.Drawing.RectangleF(table.Origin.X + tableOffSet.X, table.Origin.Y + tableOffSet.Y, docWidth, endPos);
             DataDynamics.ActiveReports.PageRenderContext iRenderObject;
             iRenderObject.Cache = gc;
             iRenderObject.Page = page;
@@ -119,10 +119,10 @@ namespace App.Documents.Formatting
 					{
 						if(!table.hasPendingLayout)
 							break;
-						table.SplitMode = DataDynamics.ActiveReports.SplitMode.Fit;
+						table.LayoutMode = DataDynamics.ActiveReports.SplitMode.Fit;
 						float tableWidth = availableWidth;
-						tableWidth -= table.LayoutSettingsProperty.BorderWidthLeft
-							+ table.LayoutSettingsProperty.BorderWidthRight;
+						tableWidth -= table.LayoutSettingsProperty.Left
+							+ table.LayoutSettingsProperty.Right;
 						tableWidth -= table.MarginLeft + table.MarginRight;
 						if(!table.IsHtmlTable)
 							table.FitColumnWidths(tableWidth);

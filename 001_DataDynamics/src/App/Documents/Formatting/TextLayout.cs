@@ -3,6 +3,7 @@ namespace App.Documents.Formatting
 	using System;
 	using System.Collections;
 	using System.Drawing;
+	using FormattingRun = FormattingRunList.FormattingRun;
 
 	internal class TextLayout
 	{
@@ -120,15 +121,15 @@ namespace App.Documents.Formatting
 
 						if (table != null)
 						{
-							int count = table.m_rows.Count;
+							int count = table.Rows.Count;
 							float rowHeight = 0;
 
 							for (int row = 0; row < count; row++)
 							{
-								BoxStyle currRow = (BoxStyle)table.m_rows[row];
+								BoxStyle currRow = (BoxStyle)table.Rows[row];
 								// Only header rows are walked here; other rows are skipped without
 								// adding their height.
-								if (!currRow.m_bIsHeaderRow)
+								if (!currRow.Content.IsHeader)
 									continue;
 
 								bool bFoundLine = false;
@@ -143,7 +144,7 @@ namespace App.Documents.Formatting
 										break;
 
 									float rowTop = 0;
-									rowTop += cell.Attributes2.m_spaceBefore;
+									rowTop += cell.Attributes2.TopInset;
 									rowTop += table.m_cellSpace;
 									rowTop += currRow.Spacing.Top.Value;
 									rowTop += currRow.Inset.Top.Value;
@@ -369,18 +370,18 @@ namespace App.Documents.Formatting
 					// the cell alignment override further down writes into it.
 					if (currParaRun.Modifiers == null)
 					{
-						paraProp = m_styleSheet[currParaRun.StyleIndex].m_paragProp;
+						paraProp = m_styleSheet[currParaRun.StyleIndex].ParagraphProps;
 					}
 					else
 					{
 						paraProp = new ParaFormat();
-						m_styleSheet[currParaRun.StyleIndex].m_paragProp.CopyTo(paraProp);
-						currParaRun.Modifiers.concatPropertiesTo(paraProp);
+						paraProp.CopyFrom(m_styleSheet[currParaRun.StyleIndex].ParagraphProps);
+						currParaRun.Modifiers.ApplyToParagraph(paraProp);
 					}
 
 					// Character properties start from the style, not from the modified paragraph
 					// copy.
-					styleCharProp = m_styleSheet[currParaRun.StyleIndex].m_paragProp.m_charProp;
+					styleCharProp = m_styleSheet[currParaRun.StyleIndex].ParagraphProps.CharProps;
 
 					if (textRun == null || formatCharIndex < textRun.RangeStart)
 					{
@@ -645,7 +646,7 @@ namespace App.Documents.Formatting
 						// Emptying cachedString ends the inner loop; the table height is added to
 						// the total directly.
 						cachedString = "";
-						stripeTotalHeight += table.m_size.Height;
+						stripeTotalHeight += table.Size.Height;
 					}
 					else if (charProp.m_pictureRun != 0 && cachedString[0] == '\0')
 					{
@@ -1291,7 +1292,7 @@ namespace App.Documents.Formatting
 					if (docWidth == 0)
 					{
 						// no width given: take it from the cell format
-						docWidth = currCell.ToInches(null, currCell.Format.m_cellWidth, DataDynamics.ActiveReports.UnitType.Inches);
+						docWidth = currCell.ToInches(null, currCell.Format.m_cellWidth.Value, currCell.Format.m_cellWidth.Type);
 					}
 
 					// Clearing the piece makes MeasureText start a fresh first line for this cell
@@ -1313,7 +1314,7 @@ namespace App.Documents.Formatting
 					if (!m_bNestedInTable)
 					{
 						currCell.UpdateLayout(piecesize,
-							((BoxStyle)table.m_rows[row]).Content.m_cellSpace);
+							((BoxStyle)table.Rows[row]).Content.RowHeight);
 					}
 
 					// Stays null when the cell was measured without generating stripes, because
@@ -1472,6 +1473,17 @@ namespace App.Documents.Formatting
 		/// past endPos. The 1e-05 tolerance stops a stripe that starts exactly at endPos from being
 		/// drawn.
 		/// </summary>
+		/// <summary>
+		/// Draws the laid-out lines on a graphics (the design surface): they are drawn into a page
+		/// at rect's place, and the page is played back on the graphics.
+		/// </summary>
+		public void Draw(Graphics g, RectangleF rect, float startPos, float endPos)
+		{
+			DataDynamics.ActiveReports.Document.Page page = new DataDynamics.ActiveReports.Document.Page();
+			DrawLines(page, rect.Location, rect.Width, startPos, endPos);
+			page.Draw(g, new RectangleF(0f, 0f, 1f, 1f), 1f, 1f);
+		}
+
 		public void DrawLines(DataDynamics.ActiveReports.Document.Page page, PointF pageOffset,
 			float docWidth, float startPos, float endPos)
 		{

@@ -9,6 +9,7 @@ using Chart.Scrolling;
 
 namespace DataDynamics.ActiveReports.Chart
 {
+	using Line = DataDynamics.ActiveReports.Chart.Graphics.Line;
 	internal sealed class ChartTypeRegistry
 	{
 		/// <summary>

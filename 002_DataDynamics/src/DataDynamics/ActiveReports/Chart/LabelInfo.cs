@@ -11,6 +11,7 @@ using System.Security.Permissions;
 
 namespace DataDynamics.ActiveReports.Chart
 {
+	using Line = DataDynamics.ActiveReports.Chart.Graphics.Line;
 	/// <summary>
 	/// Contains label information.
 	/// </summary>

@@ -6,6 +6,7 @@ using System.ComponentModel.Design.Serialization;
 using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace DataDynamics.ActiveReports.Chart {
+    using Line = DataDynamics.ActiveReports.Chart.Graphics.Line;
     /// <summary>
     /// Describes visual representation of one of the points in the <see cref="SharpGraph"/> control.
     /// </summary>

@@ -202,6 +202,24 @@ namespace DataDynamics.ActiveReports.Chart
 		{
 			return Add(new DataPoint(null, y));
 		}
+
+		/// <summary>Replaces the points by the values of xMember in xSource and of the comma separated yMembers in ySource.</summary>
+		public void DataBindXY(object xSource, string xMember, object ySource, string yMembers)
+		{
+			ArrayList providersX, providersY = new ArrayList();
+			BindingUtil.GetDataProviders(xMember, xSource, null, yMembers, ySource, out providersX, providersY);
+			Clear();
+			int count = providersY.Count == 0 ? 0 : int.MaxValue;
+			foreach (DataProvider provider in providersY)
+				count = Math.Min(count, provider.Count);
+			for (int i = 0; i < count; i++)
+			{
+				double[] y = new double[providersY.Count];
+				for (int j = 0; j < y.Length; j++)
+					y[j] = Convert.ToDouble(((DataProvider)providersY[j])[i], CultureInfo.InvariantCulture);
+				AddXY(providersX.Count > 0 ? ((DataProvider)providersX[0])[i] : null, y);
+			}
+		}
 	}
 
 	/// <summary>A custom property a chart type knows: its name, its type and how its values are checked.</summary>

@@ -10,6 +10,7 @@ using Scrolling = global::Chart.Scrolling;
 
 namespace DataDynamics.ActiveReports.Chart
 {
+	using Line = DataDynamics.ActiveReports.Chart.Graphics.Line;
 	#region Interfaces
 
 	/// <summary>A part of the chart's object tree: it knows its parents and tells them when it changes.</summary>

@@ -5,6 +5,8 @@ using System.Windows.Forms;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using CheckBox = System.Windows.Forms.CheckBox;
+	using Label = System.Windows.Forms.Label;
 	/// <summary>The axis editor's controls: four tabs (general, labels, title, placement of a custom axis).</summary>
 	internal partial class AxisEditor
 	{

@@ -8,6 +8,8 @@ using System.Text;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using CheckBox = System.Windows.Forms.CheckBox;
+	using Label = System.Windows.Forms.Label;
 	internal partial class AxisEditor : System.Windows.Forms.UserControl, IDesignerEditor
 	{
 		#region Constants

@@ -10,6 +10,7 @@ using DataDynamics.ActiveReports.Chart;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using Line = DataDynamics.ActiveReports.Chart.Graphics.Line;
 	/// <summary>
 	/// Step by step designer form for a chart's areas, titles, series, legends and appearance.
 	/// </summary>

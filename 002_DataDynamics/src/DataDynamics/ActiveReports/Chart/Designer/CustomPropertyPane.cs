@@ -7,6 +7,8 @@ using System.ComponentModel;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using CheckBox = System.Windows.Forms.CheckBox;
+	using Label = System.Windows.Forms.Label;
 	#region CustomPropertyPane
 
 	/// <summary>

@@ -15,6 +15,7 @@ using DataDynamics.ActiveReports.Chart.Globalization;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using Label = System.Windows.Forms.Label;
 	/// <summary>
 	/// Helper methods for choosers.
 	/// </summary>

@@ -1,5 +1,6 @@
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using Line = DataDynamics.ActiveReports.Chart.Graphics.Line;
 	using System;
 	using System.Collections;
 	using System.ComponentModel;

@@ -4,6 +4,8 @@ using System.Collections;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using CheckBox = System.Windows.Forms.CheckBox;
+	using Label = System.Windows.Forms.Label;
 	/// <summary>
 	/// Legend editor page.
 	/// </summary>

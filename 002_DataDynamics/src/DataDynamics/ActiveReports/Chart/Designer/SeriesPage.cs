@@ -9,6 +9,8 @@ using DataDynamics.ActiveReports.Chart.Annotations;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using CheckBox = System.Windows.Forms.CheckBox;
+	using Label = System.Windows.Forms.Label;
 	internal class SeriesPage : System.Windows.Forms.UserControl, IDesignerEditor
 	{
 		private System.Windows.Forms.Panel panelBind4;

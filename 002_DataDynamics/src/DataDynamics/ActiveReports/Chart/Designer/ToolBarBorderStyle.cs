@@ -9,6 +9,8 @@ using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using Label = System.Windows.Forms.Label;
+	using Line = DataDynamics.ActiveReports.Chart.Graphics.Line;
 	using LineStyle = DataDynamics.ActiveReports.Chart.Graphics.LineStyle;
 	/// <summary>
 	/// Border editor toolbar: a template drop-down followed by line style, line width, line colour,

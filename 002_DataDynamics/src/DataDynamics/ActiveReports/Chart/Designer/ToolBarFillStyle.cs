@@ -9,6 +9,7 @@ using System.Data;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using Label = System.Windows.Forms.Label;
 	using Image = System.Drawing.Image;
     internal class ToolBarFillStyle : System.Windows.Forms.UserControl, IValueEditor
     {

@@ -17,6 +17,7 @@ using Microsoft.Win32;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using Label = System.Windows.Forms.Label;
 	/// <summary>
 	/// Toolbar that edits a FontInfo in place and, for titles, their alignment through reflection.
 	/// </summary>

@@ -12,6 +12,8 @@ using System.Runtime.InteropServices;
 
 namespace DataDynamics.ActiveReports.Chart.Wizard
 {
+	using CheckBox = System.Windows.Forms.CheckBox;
+	using Label = System.Windows.Forms.Label;
 	[ToolboxItemAttribute(false)]
 	[ComVisibleAttribute(false)]
 	internal class WizardTitlesPage : System.Windows.Forms.UserControl, IWizardPage

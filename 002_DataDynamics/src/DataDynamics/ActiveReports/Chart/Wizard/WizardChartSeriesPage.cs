@@ -9,6 +9,7 @@ using System.Data;
 
 namespace DataDynamics.ActiveReports.Chart.Wizard
 {
+	using Label = System.Windows.Forms.Label;
 	internal class WizardChartSeriesPage : UserControl, IWizardPage
 	{
 		#region Controls

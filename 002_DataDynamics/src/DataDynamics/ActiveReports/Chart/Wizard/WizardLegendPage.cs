@@ -10,6 +10,8 @@ using DataDynamics.ActiveReports.Chart.Designer;
 
 namespace DataDynamics.ActiveReports.Chart.Wizard
 {
+	using CheckBox = System.Windows.Forms.CheckBox;
+	using Label = System.Windows.Forms.Label;
 	/// <summary>
 	/// Wizard page that edits the legend of the wizard's preview chart directly, with no apply
 	/// step.
