@@ -11,6 +11,7 @@ using System.Xml;
 
 namespace DataDynamics.ActiveReports
 {
+	using ReportSite = ActiveReport.SiteWrapper;
 	/// <summary>
 	/// Layout and appearance attributes of a table cell.
 	/// </summary>

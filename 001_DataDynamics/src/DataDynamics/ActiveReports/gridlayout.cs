@@ -60,15 +60,9 @@ namespace DataDynamics.ActiveReports
 			get{return mm_tableCell;}
 		}
 
-		ITableCell ICellHost.Cell
-		{
-			get { return mm_tableCell; }
-		}
+		ITableCell ICellHost.Cell { get { return mm_tableCell; } }
 
-		Table ICellHost.Grid
-		{
-			get { return CurrentTable; }
-		}
+		Table ICellHost.Grid { get { return CurrentTable; } }
 
 		#endregion
 		
