@@ -113,7 +113,7 @@ namespace Tests
 			return doc;
 		}
 
-		private static Bitmap Render(Page page)
+		internal static Bitmap Render(Page page)
 		{
 			Bitmap bmp = new Bitmap(850, 1100);
 			bmp.SetResolution(100, 100);

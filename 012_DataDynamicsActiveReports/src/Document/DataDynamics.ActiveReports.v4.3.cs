@@ -10,7 +10,6 @@ namespace DataDynamics.ActiveReports.Document
 	public enum RdfFormat : int { AR20 = 0, ARNet = 1 }
 	public enum SaveOptions : int { Normal = 0, Compressed = 1 }
 	public enum TableLayoutType : int { AutoLayout = 0, FixedLayout = 1 }
-	public enum UnitType : int { Auto = 0, Pixel = 1, Percentage = 2, Inches = 3, Twips = 4 }
 	/// <summary>
 	/// Pixels is 2 and Document is 3 here, the reverse of Viewer.Units.
 	/// </summary>

@@ -11,7 +11,7 @@ namespace DataDynamics.ActiveReports.Document
 	/// <summary>
 	/// Represents table cell on page
 	/// </summary>
-	public class PageCell : ITableCell, IDisposable, ILayoutCell, IComparable
+	public class PageCell : ITableCell, IDisposable, ILayoutItem, IComparable
 	{
 		#region Variables
 		/// <summary>
@@ -24,7 +24,7 @@ namespace DataDynamics.ActiveReports.Document
 		/// </summary>
 		private Page		_page = null;
  
-		LayoutRow			_row;
+		ICellHost			_container;
 
 		#region Calculated layout data
 
@@ -70,7 +70,7 @@ namespace DataDynamics.ActiveReports.Document
 		{
 			// The handler forwards attribute changes as this cell's own PropertyChanged; Dispose
 			// detaches it again.
-			_attributes.PropertyChanged +=new PropertyChangedEventHandler(attributes_PropertyChanged);
+			_attributes.PropertyChangedHandler +=new PropertyChangedEventHandler(attributes_PropertyChanged);
 		}
 		#endregion
 
@@ -107,7 +107,7 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				if (_attributes != null)
 				{
-					_attributes.PropertyChanged -= new PropertyChangedEventHandler (attributes_PropertyChanged);
+					_attributes.PropertyChangedHandler -= new PropertyChangedEventHandler (attributes_PropertyChanged);
 					_attributes.Dispose();
 				}
 				disposed = true;
@@ -307,84 +307,94 @@ namespace DataDynamics.ActiveReports.Document
 		/// <summary>
 		/// Copies values of all cell's properties and creates a new cell 
 		/// </summary>
-		public ITableCell Clone()
+		ITableCell ITableCell.Clone()
 		{
 			PageCell clone			 = new PageCell();
 			// Only the attributes are copied. Page content, bounds and layout data start fresh in
 			// the clone.
 			if (_attributes!=null)
-				clone._attributes	 = _attributes.Copy();
+				clone._attributes	 = _attributes.CloneDeep();
 			return clone;
 		}
 		#endregion
 
-		#region ILayoutCell Members
-		ILayoutRow ILayoutCell.Row
+		string ITableCell.Text
 		{
-			get { return _row; }
+			get{ return _tagName; }
+		}
+
+		RectangleF ITableCell.ContentBounds
+		{
+			get{ return _bounds; }
+		}
+
+		#region ILayoutItem Members
+		ICellHost ILayoutItem.Container
+		{
+			get { return _container; }
 			set 
 			{
-				_row = (value as LayoutRow);
-				// The attributes use the row as their site. A value that is not a LayoutRow ends
-				// up as null in both places.
-				_attributes.Site = _row;
+				_container = value;
+				// The attributes use the cell's host as their site. A host that is not a site
+				// ends up as null there.
+				_attributes.Site = value as ISite;
 			}
 		}
-		bool ITableCell.Visible
+		bool ITableCell.IsVisible
 		{
 			set{ _visible = value; }
 			get{ return _visible; }
 		}
 
-		int ILayoutCell.Column
+		int ILayoutItem.RowIndex
 		{
 			get{ return _column; }
 			set{ _column = value; }
 		}
-		int ILayoutCell.RowIndex
+		int ILayoutItem.ColumnIndex
 		{
 			get{ return _rowIndex; }
 			set{ _rowIndex = value; }
 		}
 
-		SizeF ILayoutCell.CalculatedSize
+		SizeF ILayoutItem.Size
 		{
 			get{ return _calculatedSize; }
 			set{ _calculatedSize = value; }
 		}
-		float ILayoutCell.CalculatedWidth
+		float ILayoutItem.Top
 		{
 			get{ return _calculatedWidth; }
 			set{ _calculatedWidth = value; }
 		}
-		float ILayoutCell.CalculatedHeight
+		float ILayoutItem.Left
 		{
 			get{ return _calculatedHeight; }
 			set{ _calculatedHeight = value; }
 		}
 
-		float ILayoutCell.MinWidth
+		float ILayoutItem.Width
 		{
 			get{ return _minWidth; }
 			set{ _minWidth = value; }
 		}
-		float ILayoutCell.MaxWidth
+		float ILayoutItem.Height
 		{
 			get{ return _maxWidth; }
 			set{ _maxWidth = value; }
 		}
-		float ILayoutCell.Height
+		float ILayoutItem.Right
 		{
 			get{ return _height; }
 		}
 
-		RectangleF ILayoutCell.Bounds
+		RectangleF ILayoutItem.Bounds
 		{
 			get{ return _bounds; }
 			set{ _bounds = value; }
 		}
 
-		void ILayoutCell.ResetLayoutData()
+		void ILayoutItem.ResetLayoutData()
 		{
 			_bounds				= RectangleF.Empty;
 			_column				= -1;
@@ -400,9 +410,9 @@ namespace DataDynamics.ActiveReports.Document
 
 		int IComparable.CompareTo(object obj)
 		{
-			// Orders cells by layout column. The argument must be an ILayoutCell or the cast
-			// throws.
-			int result = _column - ((ILayoutCell)obj).Column;
+			// Orders cells by layout column, which ILayoutItem.RowIndex holds. The argument must be
+			// an ILayoutItem or the cast throws.
+			int result = _column - ((ILayoutItem)obj).RowIndex;
 			
 			return result;
 		}
@@ -411,53 +421,53 @@ namespace DataDynamics.ActiveReports.Document
 		/// Minimum and maximum width are both the page's constrained width minus padding and
 		/// horizontal border, so the cell reports a fixed width.
 		/// </summary>
-		float ILayoutCell.CalculateMinWidth(Graphics graphics, bool noWrap)
+		float ILayoutItem.CalculateMinWidth(Graphics graphics, bool noWrap)
 		{
 			_minWidth			 = 0;
 			RectangleF bounds    = Page.GetSizeConstraints();
 			_minWidth			 = bounds.Width;
-			// Table-wide padding comes from the row's Section, so this path needs the cell to be
-			// attached to a row.
+			// Table-wide padding comes from the cell's table, so this path needs the cell to be
+			// attached to a table.
 			if (Attributes.Padding.SameAsWholeTable)
-				_minWidth -= _row.Section.CellPaddingLeft + _row.Section.CellPaddingRight;
+				_minWidth -= _container.Grid.MarginLeft + _container.Grid.MarginRight;
 			else
 				_minWidth -= Attributes.Padding.CalculatedLeft + Attributes.Padding.CalculatedRight;
 			
-			_minWidth -= Attributes._calculatedHBorder;
+			_minWidth -= Attributes.HorizontalInset;
 			
 			return _minWidth;
 		}
-		float ILayoutCell.CalculateMaxWidth(Graphics graphics, bool noWrap)
+		float ILayoutItem.CalculateMaxWidth(Graphics graphics, bool noWrap)
 		{
 			_maxWidth			 = 0;
 			RectangleF bounds     = Page.GetSizeConstraints();
 			_maxWidth			 = bounds.Width;
 			if (Attributes.Padding.SameAsWholeTable)
-				_maxWidth -= _row.Section.CellPaddingLeft + _row.Section.CellPaddingRight;
+				_maxWidth -= _container.Grid.MarginLeft + _container.Grid.MarginRight;
 			else
 				_maxWidth -= Attributes.Padding.CalculatedLeft + Attributes.Padding.CalculatedRight;
 			
-			_maxWidth -= Attributes._calculatedHBorder;
+			_maxWidth -= Attributes.HorizontalInset;
 			
 			return _maxWidth;
 		}
-		float ILayoutCell.CalculateHeight(Graphics graphics, float width)
+		float ILayoutItem.CalculateHeight(Graphics graphics, float width)
 		{
 			_height				 = 0;
 		
 			RectangleF bounds     = Page.GetSizeConstraints();
 			_height				 = bounds.Height;
 			if (Attributes.Padding.SameAsWholeTable)
-				_height -= _row.Section.CellPaddingTop + _row.Section.CellPaddingBottom;
+				_height -= _container.Grid.MarginTop + _container.Grid.MarginBottom;
 			else
 				_height -= Attributes.Padding.CalculatedTop + Attributes.Padding.CalculatedBottom;
 			
-			_height -= Attributes._calculatedVBorder;
+			_height -= Attributes.VerticalInset;
 
 			return _height;
 		}
 
-		void ILayoutCell.Save(BinaryWriter writer, short fileVersion)
+		void ILayoutItem.Save(BinaryWriter writer, short fileVersion)
 		{
 			((ITableCell)this).Attributes.Save(writer ,fileVersion);
 			writer.Write(_bounds.X);
@@ -471,7 +481,7 @@ namespace DataDynamics.ActiveReports.Document
 			writer.Write(cc);
 
 			//save fonts
-			Page.Fonts.Write (writer, fileVersion);
+			Page.Fonts.Save (writer, fileVersion);
 			// Below version 3 the page is stored as one length-prefixed blob. From version 3 on,
 			// each canvas item is written separately.
 			if(fileVersion < 3 )
@@ -493,7 +503,7 @@ namespace DataDynamics.ActiveReports.Document
 			
 		}
 
-		void ILayoutCell.Load(BinaryReader reader, short fileVersion)
+		void ILayoutItem.Load(BinaryReader reader, short fileVersion)
 		{
 			((ITableCell)this).Attributes.Load(reader , fileVersion);
 			_bounds.X		= reader.ReadSingle();
@@ -506,58 +516,58 @@ namespace DataDynamics.ActiveReports.Document
 			Page.CanvasItems.Clear();
 			int cc			= reader.ReadInt32();
 			//load fonts
-			Page.Fonts.Read (reader);
+			Page.Fonts.Load (reader);
 			if(fileVersion < 3 )
 			{
 				int len		= reader.ReadInt32();
-				_page.Initialize(reader, len);
+				_page.Initialize(reader, len, fileVersion);
 			}
 			else
 			{
 				for(int i=0; i<cc; i++)
 				{
-					CanvasItem.Create(reader, fileVersion, _page.CanvasItems);
+					CanvasItem.Read(reader, fileVersion, _page.CanvasItems);
 				}
 			}
 		}
-		bool ILayoutCell.ReadXml(XmlNode cellNode)
+		bool ILayoutItem.ReadXml(XmlNode cellNode)
 		{
 			// Always reports false, whatever Read does.
 			bool ret = false;
 
-			_attributes.Read(cellNode);
+			_attributes.LoadFromXml(cellNode);
 
 			return ret;
 		}
 
-		bool ILayoutCell.WriteXml(XmlElement cellNode)
+		bool ILayoutItem.WriteXml(XmlElement cellNode)
 		{
-			_attributes.Write(cellNode);
+			_attributes.SaveToXml(cellNode);
 			return true;
 		}
 
-		void ILayoutCell.Render(IRenderContext c)
+		void ILayoutItem.Render(DataDynamics.ActiveReports.RenderContext c)
 		{
-			// A table renderer on the section takes over drawing when CellRender returns true.
-			if(_row != null && _row.Section != null && _row.Section.TableRender != null )
+			// A table renderer on the table takes over drawing when CellRender returns true.
+			if(_container != null && _container.Grid != null && _container.Grid.Renderer != null )
 			{
-				bool ret = _row.Section.TableRender.CellRender(this, c);
+				bool ret = _container.Grid.Renderer.CellRender(this, c);
 				if(ret)
 					return;
 			}
 
 			// Without a renderer, page content is only drawn on page contexts, and only when a
 			// page was ever created.
-			if(c is IPageRenderContext)
+			if(c is RenderContextWrapper)
 			{
 				if(_page == null)
 					return;
-				IPageRenderContext context	= c as IPageRenderContext;
-				_page.RenderCanvas( context.Graphics);
+				RenderContextWrapper context	= c as RenderContextWrapper;
+				_page.RenderCanvas( context.Context);
 			}
 		}
 
-		ILayoutCell ILayoutCell.ShallowClone()
+		ILayoutItem ILayoutItem.ShallowClone()
 		{
 			PageCell clone	= new PageCell();
 			// The attributes object is shared, not copied, so a change through either cell affects
@@ -609,9 +619,9 @@ namespace DataDynamics.ActiveReports.Document
 			// The span is shrunk before new cells are inserted, so this cell and each new sibling
 			// carry the same rounded-up span.
 			this.Attributes.ColSpan	= newSpanCount;
-			// Requires the cell to sit in a row whose Section can locate it, otherwise parentRow
+			// Requires the cell to sit in a row of a table that can locate it, otherwise parentRow
 			// is null and the next call throws.
-			Row parentRow		= _row.Section.SearchCellParentRow(this);
+			TableRow parentRow		= _container.Grid.FindRowOfCell(this);
 			int cellIndex		= parentRow.Cells.IndexOf(this);
 			// Inserts splitColumnIntoColumns - 1 cells right after this one; a count of zero makes
 			// the division above throw.
@@ -630,27 +640,27 @@ namespace DataDynamics.ActiveReports.Document
 			if(remainingColsToMergeIntoFirstRightCell != 0)
 			{
 				ArrayList	overlappedSellsOfRightTopRow	= new ArrayList();
-				GridRow		row;
-				ILayoutCell	cellInfo;
+				LayoutRow		row;
+				ILayoutItem	cellInfo;
 				// Rightmost grid column reached by the shrunk span; cells starting past it are
 				// outside the affected band.
 				int colSpan			= this._column + this.Attributes.ColSpan;
-				GridRowCollection	gridRows	= _row.Section.GridRows;
+				LayoutRowCollection	gridRows	= _container.Grid.RowSlots;
 				// Rows above this cell: the first cell found in the affected column range absorbs
 				// the surplus columns, keeping the rows above aligned with the widened split.
 				if(this._rowIndex > 0)
 				{
 					for(int i=0; i<this._rowIndex; i++)
 					{
-						row = _row.Section.GridRows[i];
+						row = _container.Grid.RowSlots[i];
 						for(int j=0, len = row.Count; j<len; j++)
 						{
-							cellInfo = row[j] as ILayoutCell;
-							if(cellInfo.Column >= this._column)
+							cellInfo = row[j] as ILayoutItem;
+							if(cellInfo.RowIndex >= this._column)
 							{
-								// Cells in a GridRow are taken to be ordered by column, so the
+								// Cells in a LayoutRow are taken to be ordered by column, so the
 								// scan stops at the first cell beyond the band.
-								if(cellInfo.Column > colSpan)
+								if(cellInfo.RowIndex > colSpan)
 									break;
 								else if(!overlappedSellsOfRightTopRow.Contains(cellInfo))
 									overlappedSellsOfRightTopRow.Add(cellInfo);
@@ -669,13 +679,13 @@ namespace DataDynamics.ActiveReports.Document
 					
 					for(int i=(gridRows.Count), j=this._rowIndex + this.Attributes.RowSpan; j<i; j++)
 					{
-						row = _row.Section.GridRows[j];
+						row = _container.Grid.RowSlots[j];
 						for(int k=0, len = row.Count; k<len; k++)
 						{
-							cellInfo = row[k] as ILayoutCell;
-							if(cellInfo.Column >= this._column)
+							cellInfo = row[k] as ILayoutItem;
+							if(cellInfo.RowIndex >= this._column)
 							{
-								if(cellInfo.Column > colSpan)
+								if(cellInfo.RowIndex > colSpan)
 									break;
 								else if(!overlappedSellsOfRightTopRow.Contains(cellInfo))
 									overlappedSellsOfRightTopRow.Add(cellInfo);
@@ -691,7 +701,7 @@ namespace DataDynamics.ActiveReports.Document
 
 			// Layout data such as _column and _rowIndex are stale after the cell collection
 			// changes; Parse rebuilds them.
-			_row.Section.Parse();
+			_container.Grid.PerformLayout();
 		}
 
 		/// <summary>
@@ -714,17 +724,17 @@ namespace DataDynamics.ActiveReports.Document
 			// ColSpan happens to equal newSpanCount times the split count.
 			remainingRowsToMergeIntoLastCell = (newRowsForSplit - this.Attributes.ColSpan);
 			bottomCellsToMerge = splitRowIntoRows - 1;	
-			// Index in Section.Rows, which can differ from _rowIndex in the layout grid.
-			int rowIndex		= _row.Section.SearchCellRowIndex(this);
+			// Index in the table's Rows, which can differ from _rowIndex in the layout grid.
+			int rowIndex		= _container.Grid.IndexOfRowWithCell(this);
 			// One new Row per extra part, each holding a single new cell with the rounded-up row
 			// span.
 			for( int i=rowIndex  +1; i< rowIndex  + bottomCellsToMerge + 1; i++)
 			{
 				Row newRow		= new Row();
-				if(i < _row.Section.Rows.Count)
-					_row.Section.Rows.Insert(i, newRow);
+				if(i < _container.Grid.Rows.Count)
+					_container.Grid.Rows.Insert(i, newRow);
 				else
-					_row.Section.Rows.Add( newRow );
+					_container.Grid.Rows.Add( newRow );
 				PageCell newCell = new PageCell();
 				newCell.Attributes.RowSpan = newSpanCount;
 				newRow.Cells.Add( newCell );
@@ -732,13 +742,13 @@ namespace DataDynamics.ActiveReports.Document
 
 			if(remainingRowsToMergeIntoLastCell != 0)
 			{
-				ILayoutCell cellInfo;
+				ILayoutItem cellInfo;
 				// Every other cell in this cell's grid row is lengthened by the surplus so the row
 				// stays level with the taller split.
-				GridRow row = _row.Section.GridRows[this._rowIndex];
+				LayoutRow row = _container.Grid.RowSlots[this._rowIndex];
 				for(int i=0, len = (row).Count; i<len; i++)
 				{
-					cellInfo = row[i] as ILayoutCell;
+					cellInfo = row[i] as ILayoutItem;
 					if((cellInfo as PageCell) != this)
 					{
 						(cellInfo as ITableCell).Attributes.RowSpan += remainingRowsToMergeIntoLastCell;
@@ -747,7 +757,7 @@ namespace DataDynamics.ActiveReports.Document
 
 			}
 
-			_row.Section.Parse();
+			_container.Grid.PerformLayout();
 		}
 
 		/// <summary>
@@ -757,11 +767,11 @@ namespace DataDynamics.ActiveReports.Document
 		{
 			// The cell is removed only when its parent row can be found; otherwise nothing changes
 			// and no re-parse happens.
-			Row oCell		= _row.Section.SearchCellParentRow(this);
+			TableRow oCell		= _container.Grid.FindRowOfCell(this);
 			if(oCell != null)
 			{
 				oCell.Cells.Remove( this );
-				_row.Section.Parse();
+				_container.Grid.PerformLayout();
 			}
 		}
 

@@ -561,6 +561,20 @@ namespace DataDynamics.ActiveReports.Document
 			AddItem(new ClipRect(CanvasType.PopClipRect));
 		}
 
+		/// <summary>
+		/// Adds a table at the bounds, in inches, and returns it to be filled with rows, cells and
+		/// columns.
+		/// </summary>
+		public PageTable DrawTable(RectangleF bounds)
+		{
+			Table table = new Table();
+			table.Bounds = bounds;
+			AddItem(table);
+			PageTable pageTable = new PageTable(table);
+			pageTable.Bounds = bounds;
+			return pageTable;
+		}
+
 		public void ControlInfoBegin(ControlType type, string name, RectangleF bounds)
 		{
 			AddItem(new ControlInfo(type, name, bounds));
@@ -820,6 +834,26 @@ namespace DataDynamics.ActiveReports.Document
 			Annotations.LoadAnnotations(reader, fileVersion);
 		}
 
+		/// <summary>
+		/// The items alone, as a table cell of the older formats keeps them.
+		/// </summary>
+		internal MemoryStream GetStream(short fileVersion)
+		{
+			MemoryStream stream = new MemoryStream();
+			BinaryWriter writer = new BinaryWriter(stream, Encoding.Unicode);
+			WriteItems(writer, fileVersion);
+			writer.Flush();
+			return stream;
+		}
+
+		/// <summary>
+		/// Reads the length bytes of items that GetStream gave.
+		/// </summary>
+		internal void Initialize(BinaryReader reader, int length, short fileVersion)
+		{
+			ReadItems(new BinaryReader(new MemoryStream(reader.ReadBytes(length)), Encoding.Unicode), fileVersion);
+		}
+
 		private void WriteItems(BinaryWriter writer, short fileVersion)
 		{
 			ArrayList items = new ArrayList();
@@ -911,6 +945,45 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				graphics.Restore(saved);
 			}
+		}
+
+		/// <summary>
+		/// Plays the items of a table cell's page back in the table's context, with the cell
+		/// page's own fonts.
+		/// </summary>
+		internal void RenderCanvas(RenderContext context)
+		{
+			IList fonts = context.fonts;
+			context.fonts = Fonts;
+			try
+			{
+				foreach (CanvasItem item in CanvasItems)
+					item.Render(context);
+			}
+			finally
+			{
+				context.fonts = fonts;
+			}
+		}
+
+		/// <summary>
+		/// The place the drawn items take, in inches: the union of the bounds of the items that
+		/// have bounds. A table cell's page is sized by it.
+		/// </summary>
+		internal RectangleF GetSizeConstraints()
+		{
+			RectangleF result = RectangleF.Empty;
+			bool found = false;
+			foreach (CanvasItem item in CanvasItems)
+			{
+				System.Reflection.PropertyInfo property = item.GetType().GetProperty("Bounds", typeof(RectangleF));
+				if (property == null)
+					continue;
+				RectangleF bounds = (RectangleF)property.GetValue(item, null);
+				result = found ? RectangleF.Union(result, bounds) : bounds;
+				found = true;
+			}
+			return result;
 		}
 
 		#endregion

@@ -102,21 +102,21 @@ namespace DataDynamics.ActiveReports.Document
         /// <summary>
         /// For internal use.
         /// </summary>
-        public TableAttributes Attributes { 
+        internal TableAttributes Attributes { 
             get{return m_table.Attributes;}
         }
 
         /// <summary>
         /// Use this collection to get access to table's rows
         /// </summary>
-        public RowCollection Rows { 
+        internal RowCollection Rows { 
             get{return m_table.Rows;}
         }
 
          /// <summary>
         /// Use this collection to get access to columns in the table.
         /// </summary>
-        public ColumnCollection Columns { 
+        internal ColumnCollection Columns { 
             get{return m_table.BaseTable.Columns;}
         }
 
@@ -141,7 +141,7 @@ namespace DataDynamics.ActiveReports.Document
         /// </summary>
         public void SuspendLayout()
         {
-            m_table.BaseTable.suspendLayout();
+            m_table.BaseTable.SuspendLayout();
         }
 
         /// <summary>
@@ -151,8 +151,8 @@ namespace DataDynamics.ActiveReports.Document
         {
             // Resuming also runs a layout right away, so changes made while layout was suspended
             // take effect.
-            m_table.BaseTable.resumeLayout();
-            m_table.BaseTable.performLayout();
+            m_table.BaseTable.EndLayoutSuspend();
+            m_table.BaseTable.PerformLayout();
         }
 
         /// <summary>
@@ -160,7 +160,7 @@ namespace DataDynamics.ActiveReports.Document
         /// </summary>
         public void PerformLayout()
         {
-            m_table.BaseTable.performLayout();
+            m_table.BaseTable.PerformLayout();
         }
 	}
 }

@@ -6,6 +6,7 @@ using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using System.Collections;
 using System.Security.Permissions;
+using ReportTable = DataDynamics.ActiveReports.Table;
 
 namespace DataDynamics.ActiveReports.Document
 {
@@ -46,9 +47,9 @@ namespace DataDynamics.ActiveReports.Document
     /// </summary>
     internal Table() : base(CanvasType.Table)
     {
-      baseTable.aku = true;
-      baseTable.jlj = true;
-      baseTable.jlp = TableLayoutType.FixedLayout;
+      baseTable.suppressEvents = true;
+      baseTable.HasOuterBorder = true;
+      baseTable.LayoutMode = SplitMode.Fixed;
     }
     #endregion
 
@@ -94,8 +95,8 @@ namespace DataDynamics.ActiveReports.Document
       get { return bounds; }
       set
       {
-        baseTable.jld = value.Width;
-        baseTable.jle = value.Height;
+        baseTable.AvailableWidth = value.Width;
+        baseTable.AvailableHeight = value.Height;
         bounds = value;
       }
     }
@@ -106,24 +107,24 @@ namespace DataDynamics.ActiveReports.Document
     [System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]
     public ArrayList BorderLines
     {
-      get { return baseTable.jlu; }
-      set { baseTable.jlu = value; }
+      get { return baseTable.BorderLines; }
+      set { baseTable.BorderLines = value; }
     }
 
     /// <summary>
     /// Represents the columns in the table, but does not contain the cells in those columns.  
     /// </summary>
-    internal ColumnLayout LayoutColumns
+    internal LayoutColumnCollection LayoutColumns
     {
-      get { return baseTable.jlh; }
+      get { return baseTable.CellSlots; }
     }
 
     /// <summary>
     /// Represents the rows in the table, but does not contain the cells in those rows.  
     /// </summary>
-    internal RowLayout LayoutRows
+    internal LayoutRowCollection LayoutRows
     {
-      get { return baseTable.jli; }
+      get { return baseTable.RowSlots; }
     }
     internal ReportTable BaseTable { get { return baseTable; } }
 
@@ -131,15 +132,15 @@ namespace DataDynamics.ActiveReports.Document
     /// Returns a collection of Row objects.  
     /// </summary>
     [System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]
-    public RowCollection Rows
+    internal RowCollection Rows
     {
-      get { return baseTable.jlr; }
+      get { return baseTable.Rows; }
     }
 
     [System.ComponentModel.EditorBrowsable(EditorBrowsableState.Never)]
-    public TableAttributes Attributes
+    internal TableAttributes Attributes
     {
-      get { return baseTable.jlq; }
+      get { return baseTable.Format; }
     }
 
     #endregion
@@ -163,7 +164,7 @@ namespace DataDynamics.ActiveReports.Document
     {
       if (fileVersion < 3)
         reader.ReadInt32();
-      Attributes.aus(reader, fileVersion);
+      Attributes.Load(reader, fileVersion);
       Rows.Load(reader, fileVersion);
 
       if (fileVersion < 3)
@@ -182,13 +183,13 @@ namespace DataDynamics.ActiveReports.Document
         bounds.Height = reader.ReadSingle();
       }
 
-      baseTable.jlu.Clear();
+      baseTable.BorderLines.Clear();
       int count = reader.ReadInt32();
       for (int i = 0; i < count; i++)
       {
         BorderLine bline = new BorderLine();
         bline.ReadFrom(reader, fileVersion);
-        baseTable.jlu.Add(bline);
+        baseTable.BorderLines.Add(bline);
       }
     }
 
@@ -205,7 +206,7 @@ namespace DataDynamics.ActiveReports.Document
         writer.Write(size);
       }
 
-      Attributes.aur(writer, fileVersion);
+      Attributes.Save(writer, fileVersion);
       Rows.Save(writer, fileVersion);
 
       if (fileVersion < 3)
@@ -223,12 +224,12 @@ namespace DataDynamics.ActiveReports.Document
         writer.Write(bounds.Height);
 
       }
-      int cnt = baseTable.jlu.Count;
+      int cnt = baseTable.BorderLines.Count;
       writer.Write(cnt);
       BorderLine blineIn;
       for (int i = 0; i < cnt; i++)
       {
-        blineIn = baseTable.jlu[i] as BorderLine;
+        blineIn = baseTable.BorderLines[i] as BorderLine;
         blineIn.WriteTo(writer, fileVersion);
       }
 
@@ -247,8 +248,8 @@ namespace DataDynamics.ActiveReports.Document
     {
       RenderContextWrapper render = new RenderContextWrapper(context);
 
-      RowCollection rows = baseTable.jlr;
-      Row row;
+      RowCollection rows = baseTable.Rows;
+      TableRow row;
       int rowsCount = rows.Count;
       try
       {
@@ -260,7 +261,7 @@ namespace DataDynamics.ActiveReports.Document
         for (int i = 0; i < rowsCount; i++)
         {
           row = rows[i];
-          row.azm(render);
+          row.RenderRow(render);
         }
         context.state = savedState;
 
@@ -285,7 +286,7 @@ namespace DataDynamics.ActiveReports.Document
           g.SmoothingMode = SmoothingMode.HighQuality;
 
           BorderLine bline;
-          ArrayList arrlst = baseTable.jlu;
+          ArrayList arrlst = baseTable.BorderLines;
           rowsCount = arrlst.Count;
           for (int i = 0; i < rowsCount; i++)
           {

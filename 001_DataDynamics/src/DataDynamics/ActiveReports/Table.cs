@@ -26,7 +26,11 @@ namespace DataDynamics.ActiveReports
         /// </summary>
         private const float MinColumnWidth = 0.25f;
 
-        private IRenderer m_renderer;
+        /// <summary>
+        /// Draws the table into page documents (PageRenderContext) and on the design surface
+        /// (ControlRenderContext); other contexts fall back to Render's own drawing.
+        /// </summary>
+        private IRenderer m_renderer = new TableRenderer();
         private Graphics m_graphics;
         private TableAttributes m_format;
         /// <summary>
@@ -1031,7 +1035,7 @@ namespace DataDynamics.ActiveReports
             {
                 // A change to the inner border (Rules) is copied, by property name through reflection,
                 // to each row's Style.Border. The matching property must exist on that type.
-                if (sender == (object)m_format.Rules)
+                if (sender == (object)Format.Rules)
                 {
                     // Suspending keeps each row update from running its own layout.
                     // EndLayoutSuspend then lowers the count without a layout, so only the single

@@ -19,7 +19,7 @@ namespace DataDynamics.ActiveReports
 				// The clip is saved here and restored only at the end of this branch, so every row
 				// and cell drawn in between is clipped to the table border.
 				its_ctx.Page.SaveClip();
-				RectangleF clip = table.kvb.InflateInches(its_ctx.Cache.Graphics, layoutBounds);
+				RectangleF clip = table.OuterBorder.InflateInches(its_ctx.Cache.Graphics, layoutBounds);
 				its_ctx.Page.IntersectClip(clip);
 				// Fill only when a real color is set and the bounds have height; a zero-height
 				// table draws no background.
@@ -32,47 +32,47 @@ namespace DataDynamics.ActiveReports
 				// Layout stays suspended while rows and columns are added and resumes once the
 				// whole model is built.
 				pageTable.SuspendLayout();
-				pageTable.Attributes.Width.Type = table.kvd.kzp.Type;
-				pageTable.Attributes.Width.Value = table.kvd.kzp.Value;
-				pageTable.Attributes.Height.Type = table.kvd.kzq.Type;
-				pageTable.Attributes.Height.Value = table.kvd.kzq.Value;
-				pageTable.CellPadding = table.kuy;
-				pageTable.CellSpacing = table.kuz;
-				pageTable.Summary = table.kux;
-				pageTable.Border = table.kvb;
-				pageTable.Rules = table.kva;
+				pageTable.Attributes.Width.Type = table.Format.Width.Type;
+				pageTable.Attributes.Width.Value = table.Format.Width.Value;
+				pageTable.Attributes.Height.Type = table.Format.Height.Type;
+				pageTable.Attributes.Height.Value = table.Format.Height.Value;
+				pageTable.CellPadding = table.Format.CellPadding.Value;
+				pageTable.CellSpacing = table.Format.CellSpacing.Value;
+				pageTable.Summary = table.Caption;
+				pageTable.Border = table.OuterBorder;
+				pageTable.Rules = table.InnerBorder;
 				Row tableRow;
-				RowCollection rows = table.kve;
+				RowCollection rows = table.Rows;
 				{
 					int rowCount = rows.Count;
 					for (int ij = 0; ij < rowCount; ij++)
 					{
 						TableRow rowElement = rows[ij];
 						tableRow = new Row();
-						tableRow.Height = rowElement.kvw;
+						tableRow.Height = rowElement.Height;
 						pageTable.Rows.Add(tableRow);
 						// Each row's render reads CurrentRow to find the Row it fills, so it must
-						// be set before gyq is called.
+						// be set before RenderRow is called.
 						its_ctx.CurrentRow = tableRow;
-						rowElement.gyq(its_ctx);
-						// When kvq is set on a row, the rows after it are left out of the page
+						rowElement.RenderRow(its_ctx);
+						// When IsCollapsed is set on a row (the last row that fits), the rows after it are left out of the page
 						// table, but that row is already added and rendered.
-						if (rowElement.kvq)
+						if (rowElement.IsCollapsed)
 						{
 							break;
 						}
 					}
 				}
 				{
-					Column tableColumn;
+					ColumnElement tableColumn;
 					// Columns are added after all rows, so rows and cells are built before any
 					// column widths exist on the page table.
-					for (int ij = 0; ij < table.kvf.Count; ij++)
+					for (int ij = 0; ij < table.Columns.Count; ij++)
 					{
-						ColumnElement columnElement = table.kvf[ij];
-						tableColumn = new Column();
-						tableColumn.Attributes.Width.Type = columnElement.lal.kzz.Type;
-						tableColumn.Attributes.Width.Value = columnElement.lal.kzz.Value;
+						ColumnElement columnElement = table.Columns[ij];
+						tableColumn = new ColumnElement();
+						tableColumn.Style.Width.Type = columnElement.Style.Width.Type;
+						tableColumn.Style.Width.Value = columnElement.Style.Width.Value;
 						pageTable.Columns.Add(tableColumn);
 					}
 				}
@@ -82,13 +82,13 @@ namespace DataDynamics.ActiveReports
 			}
 			else if (context is ControlRenderContext)
 			{
-				RowCollection rows = table.kve;
+				RowCollection rows = table.Rows;
 				{
 					int rowCount = rows.Count;
 					for (int ij = 0; ij < rowCount; ij++)
 					{
 						TableRow rowElement = rows[ij];
-						rowElement.gyq(context);
+						rowElement.RenderRow(context);
 					}
 				}
 				PointF pointBegOrg = new PointF(0,0);
@@ -107,10 +107,10 @@ namespace DataDynamics.ActiveReports
 				graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.HighQuality;
 				{
 					BorderLine border;
-					int borderCount = table.kvh.Count;
+					int borderCount = table.BorderLines.Count;
 					for (int ij = 0; ij < borderCount; ij++)
 					{
-						border = table.kvh[ij] as BorderLine;
+						border = table.BorderLines[ij] as BorderLine;
 						// Border points are multiplied by the device DPI, so they are in inches;
 						// at 96 DPI a start X of 1.5 becomes 144 pixels, plus the offset.
 						pointBegOrg.X = (border.StartPoint.X) * pixelsUnit_X;
@@ -146,7 +146,7 @@ namespace DataDynamics.ActiveReports
 				// this row.
 				tableRow = (Row)its_ctx.CurrentRow;
 				ILayoutItem item;
-				CellCollection cells = row.kwb;
+				CellCollection cells = row.Cells;
 				for (int ij = 0; ij < cells.Count; ij++)
 				{
 					item = cells[ij] as ILayoutItem;
@@ -176,7 +176,7 @@ namespace DataDynamics.ActiveReports
 			}
 			else if(context is ControlRenderContext)
 			{
-				CellCollection cells = row.kwb;
+				CellCollection cells = row.Cells;
 				{
 					// On the design surface every cell is rendered, whether or not it is visible.
 					for (int ij = 0; ij < cells.Count; ij++)
