@@ -100,6 +100,7 @@ namespace Tests
 			Assert.AreEqual(1f, last.Bounds.Width, 0.02f);
 			Assert.AreEqual(0.5f, last.Bounds.Height, 0.02f);
 			AssertDrawnInPlace(DocumentTests.Render(page));
+			AssertDrawnInPlace(DocumentTests.Render((Page)page.Clone()));
 		}
 
 		[Test]

@@ -66,6 +66,8 @@ namespace DataDynamics.ActiveReports.Document
 
       ms.Position = 0;
       BinaryReader reader = new BinaryReader(ms, Encoding.Unicode);
+      // Write puts the item's type tag first; Read takes only what follows it.
+      reader.ReadInt16();
       output.Read(reader, 8);
 
       return output;
