@@ -35,6 +35,14 @@ namespace App.Drawing
 		{
 			position++;
 			peekOffset = 0;
+			// The page's own copy of the evaluation notice is skipped: each exporter draws the
+			// page's EvaluationMessage itself.
+			if(position < items.Count && ((CanvasItem)items[position]).Type == CanvasType.EvaluationStart)
+			{
+				while(position < items.Count && ((CanvasItem)items[position]).Type != CanvasType.EvaluationEnd)
+					position++;
+				position++;
+			}
 			if(position < items.Count)
 				return true;
 			return false;
