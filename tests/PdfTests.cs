@@ -472,8 +472,8 @@ namespace Tests
 			Document doc = NumberedPages(1);
 			doc.Pages[0].Copyright("Evaluation copy", 1f, 9f, 6f, 0.5f);
 			string path = Export(new PdfExport(), doc, null);
-			// the page's own text item stamps the notice, and the evaluation message is drawn over it
-			Assert.AreEqual(2, System.Text.RegularExpressions.Regex.Matches(Run("pdftotext", "-bbox " + path + " -"), ">Evaluation</word>").Count);
+			// the exporter draws the evaluation message once; the page's own copy of the notice is skipped
+			Assert.AreEqual(1, System.Text.RegularExpressions.Regex.Matches(Run("pdftotext", "-bbox " + path + " -"), ">Evaluation</word>").Count);
 		}
 		[TestCase(true)]
 		[TestCase(false)]
