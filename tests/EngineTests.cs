@@ -18,7 +18,7 @@ namespace Tests
 		}
 
 		/// <summary>The texts drawn on a page, in drawing order.</summary>
-		private static List<string> Texts(Page page)
+		internal static List<string> Texts(Page page)
 		{
 			List<string> texts = new List<string>();
 			foreach (Match m in Regex.Matches(page.ToString(), @"^DrawText\d? .* Text: (.*?)\r?$", RegexOptions.Multiline))
@@ -81,6 +81,22 @@ namespace Tests
 			CollectionAssert.IsSubsetOf(new[] { "Orders", "Fruit", "Apple", "1.50", "Pear", "2.25", "3.75", "Vegetable", "Leek", "Onion", "Carrot", "4.75" }, texts);
 			Assert.Less(texts.IndexOf("Pear"), texts.IndexOf("3.75"));
 			Assert.Less(texts.IndexOf("3.75"), texts.IndexOf("Vegetable"));
+		}
+
+		[Test]
+		public void ControlsDrawInTheColoursOfTheirStyle()
+		{
+			ActiveReport report = OrdersReport();
+			((Label)report.Sections["PageHeader"].Controls["Title"]).Style = "color: Red; background-color: Yellow";
+			report.Run();
+			string page = report.Document.Pages[0].ToString();
+			string title = page.Substring(page.IndexOf("Name: Title"), page.IndexOf("Text: Orders") - page.IndexOf("Name: Title"));
+			StringAssert.Contains("ForeColor Color: Color [A=255, R=255, G=0, B=0]", title);
+			StringAssert.Contains("BackColor Color: Color [A=255, R=255, G=255, B=0]", title);
+			// The text boxes take the Normal style: black text, no background.
+			string box = page.Substring(page.IndexOf("Name: Product"), page.IndexOf("Text: Apple") - page.IndexOf("Name: Product"));
+			StringAssert.Contains("ForeColor Color: Color [A=255, R=0, G=0, B=0]", box);
+			StringAssert.DoesNotContain("BackColor", box);
 		}
 
 		private static string Dump(ActiveReport report)

@@ -1,5 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using DataDynamics.ActiveReports;
 using App.Styling;
 using ExpressionEngine;
 using NUnit.Framework;
@@ -23,16 +26,73 @@ namespace Tests
 			return evaluator;
 		}
 
+		/// <summary>A report of two order lines (Price, Qty) with one control in its detail.</summary>
+		private static ActiveReport OrderLines(ARControl control)
+		{
+			ActiveReport report = new ActiveReport();
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			control.Name = "Amount";
+			control.Size = new System.Drawing.SizeF(4f, 0.5f);
+			detail.Controls.Add(control);
+			detail.Height = 0.6f;
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("Name");
+			table.Columns.Add("Price", typeof(decimal));
+			table.Columns.Add("Qty", typeof(int));
+			table.Rows.Add("Alice", 2.5m, 4);
+			table.Rows.Add("Bob", 1.5m, 3);
+			report.DataSource = table;
+			return report;
+		}
+
+		/// <summary>The font index and text of each text drawn on the report's first page.</summary>
+		private static List<string> Runs(ActiveReport report)
+		{
+			report.Run();
+			List<string> runs = new List<string>();
+			string font = "";
+			foreach (string line in report.Document.Pages[0].ToString().Split('\n'))
+			{
+				Match m = Regex.Match(line, @"^SelectFont FontIndex: (\d+)|^DrawText\d? .* Text: (.*?)\r?$");
+				if (m.Groups[1].Success)
+					font = m.Groups[1].Value;
+				else if (m.Groups[2].Success)
+					runs.Add(font + ":" + m.Groups[2].Value);
+			}
+			return runs;
+		}
+
 		[Test]
 		public void CalculatedFieldIsEvaluatedForEachRecord()
 		{
-			Hashtable fields = new Hashtable();
-			fields["Price"] = 2.5m;
-			fields["Qty"] = 4;
-			ExpressionEvaluator evaluator = Compile("Price*Qty", fields);
-			Assert.AreEqual(10m, evaluator.GetResult());
-			fields["Qty"] = 6;
-			Assert.AreEqual(15m, evaluator.GetResult());
+			TextBox amount = new TextBox();
+			amount.DataField = "=Price*Qty";
+			CollectionAssert.IsSubsetOf(new[] { "0:10.0", "0:4.5" }, Runs(OrderLines(amount)));
+		}
+
+		[Test]
+		public void RtfFieldIsMergedWithEachRecordsValue()
+		{
+			RichTextBox letter = new RichTextBox();
+			letter.AutoReplaceFields = true;
+			letter.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(
+				@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Dear {\b [!Name]}, thank you.\par}")), RichTextType.Rtf);
+			List<string> runs = Runs(OrderLines(letter));
+			// The bold group gets a font of its own; the text after the group is plain again.
+			CollectionAssert.IsSubsetOf(new[] { "0:Dear ", "1:Alice", "0:, thank you.", "1:Bob" }, runs);
+			Assert.IsFalse(runs.Exists(delegate(string run) { return run.Contains("[!Name]"); }));
+		}
+
+		[Test]
+		public void HtmlWithBoldTextAndAListIsDrawn()
+		{
+			RichTextBox html = new RichTextBox();
+			html.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(
+				"<html><body><p>Hello <b>bold</b> text</p><ul><li>One</li><li>Two</li></ul></body></html>")), RichTextType.Html);
+			List<string> runs = Runs(OrderLines(html));
+			CollectionAssert.IsSubsetOf(new[] { "0:Hello", "1:bold", "0:text", "0:One", "0:Two" }, runs);
+			// Each list item starts with a bullet in a symbol font.
+			Assert.AreEqual(runs.IndexOf("0:One") - 1, runs.FindIndex(delegate(string run) { return run.StartsWith("2:\u00b7"); }));
 		}
 
 		[Test]
@@ -67,45 +127,43 @@ namespace Tests
 			Assert.AreEqual(Scale.Bold, style.Shading);
 			Assert.AreEqual(Spacing.Italic, style.Alignment);
 			Assert.AreEqual(App.Styling.Flags.Underline | App.Styling.Flags.LineThrough, style.Borders);
-			Assert.AreEqual(System.Drawing.Color.FromArgb(255, 0, 0).ToArgb(), style.ForeColor.ToArgb());
-			Assert.AreEqual(System.Drawing.Color.FromArgb(0, 0, 255).ToArgb(), style.BackColor.ToArgb());
+			Assert.AreEqual(System.Drawing.Color.FromArgb(255, 0, 0).ToArgb(), style.BackColor.ToArgb(), "the interface's BackColor is the text colour");
+			Assert.AreEqual(System.Drawing.Color.FromArgb(0, 0, 255).ToArgb(), style.ForeColor.ToArgb(), "and its ForeColor the background");
 			Assert.AreEqual(Level.Right, style.Quality);
 			Assert.AreEqual(Density.Middle, style.Pitch);
 			StringAssert.Contains("text-align: right", style.FontFamily);
 			StringAssert.Contains("ddo-char-set: 0", style.FontFamily);
 		}
 	
-		private static string RunScript(ae.EventScriptHost.ScriptLanguage language, string code)
+		private static List<string> RunScript(string language, string code)
 		{
-			System.Windows.Forms.Label label = new System.Windows.Forms.Label();
-			ae.EventScriptHost host = new ae.EventScriptHost();
-			host.AddCode(code);
-			host.AddThisObject(label);
-			host.AddObject("lbl", label.GetType(), label);
-			host.Language = language;
-			host.InvokeEvent("Detail_Format");
-			host.Dispose();
-			return label.Text;
+			TextBox amount = new TextBox();
+			amount.DataField = "Price";
+			ActiveReport report = OrderLines(amount);
+			report.AddNamedItem("amount", amount);
+			report.ScriptLanguage = language;
+			report.Script = code;
+			return Runs(report);
 		}
 
 		[Test]
 		public void CSharpScriptChangesAControlInASectionEvent()
 		{
-			Assert.AreEqual("C# 3", RunScript(ae.EventScriptHost.ScriptLanguage.CSharp,
-				"public void Detail_Format() { lbl.Text = \"C# \" + (1 + 2); }"));
+			CollectionAssert.IsSubsetOf(new[] { "0:C# 2.5", "0:C# 1.5" }, RunScript("C#",
+				"public void Detail_Format() { amount.Text = \"C# \" + amount.Text; }"));
 		}
 
 		[Test]
 		public void VisualBasicScriptChangesAControlInASectionEvent()
 		{
-			Assert.AreEqual("VB 3", RunScript(ae.EventScriptHost.ScriptLanguage.VBNet,
-				"Public Sub Detail_Format()\r\n lbl.Text = \"VB \" & (1 + 2)\r\nEnd Sub"));
+			CollectionAssert.IsSubsetOf(new[] { "0:VB 2.5", "0:VB 1.5" }, RunScript("VB.NET",
+				"Public Sub Detail_Format()\r\n amount.Text = \"VB \" & amount.Text\r\nEnd Sub"));
 		}
 
 		[Test]
 		public void ScriptCompileErrorNamesTheScriptLine()
 		{
-			DataDynamics.ActiveReports.ReportException e = Assert.Throws<DataDynamics.ActiveReports.ReportException>(delegate { RunScript(ae.EventScriptHost.ScriptLanguage.CSharp, "public void Detail_Format() {\r\n lbl.Nothing = 1; }"); });
+			ReportException e = Assert.Throws<ReportException>(delegate { RunScript("C#", "public void Detail_Format() {\r\n amount.Nothing = 1; }"); });
 			StringAssert.Contains("line 2", e.Message);
 		}
 	}

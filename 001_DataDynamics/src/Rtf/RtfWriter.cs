@@ -119,7 +119,8 @@ namespace Rtf
 
 		private void WriteTables()
 		{
-			Write("");
+			// The font table group; the font loop below closes it.
+			Write(@"{\fonttbl");
 			WriteLineBreak();
 			int idx, fontCount;
 			fontCount = document.NumFonts;
@@ -1117,7 +1118,8 @@ namespace Rtf
 
 		private void WriteDocumentStart()
 		{
-			Write("");
+			// The RTF header that WriteDocumentEnd's brace closes.
+			Write(@"{\rtf1\ansi\deff0");
 			WriteLineBreak();
 		}
 

@@ -313,7 +313,7 @@ if (styles != null && styles.Count != 0)
 {
 int index = currentStyle;
 StyleEntry style = (StyleEntry) this.styles[index];
-style.styleParaFormat.CharProps.CopyFrom(this.charFormat);
+style.styleParaFormat.CharProps.CopyTo(this.charFormat);
 }
 markCharFormatChanged();
 }
@@ -531,8 +531,8 @@ return LineStyle2.Ok;
 private LineStyle2 pushGroup()
 {
 GroupState rs = new GroupState();
-charFormat.CopyFrom(rs.savedCharFormat);
-paraFormat.CopyFrom(rs.savedParaFormat);
+charFormat.CopyTo(rs.savedCharFormat);
+paraFormat.CopyTo(rs.savedParaFormat);
 rs.savedFormat = scanInfo;
 rs.savedDestination = destination;
 rs.savedSkipState = inputState;
@@ -554,8 +554,8 @@ GroupState rs = (GroupState) groups.Pop();
 // Restoring copies the saved formats back into the live objects instead of replacing them. Both
 // dirty flags are then set so that the writer receives the restored formatting before the next
 // character.
-rs.savedCharFormat.CopyFrom(charFormat);
-rs.savedParaFormat.CopyFrom(paraFormat);
+rs.savedCharFormat.CopyTo(charFormat);
+rs.savedParaFormat.CopyTo(paraFormat);
 scanInfo = rs.savedFormat;
 markCharFormatChanged();
 markParaFormatChanged();
@@ -1373,7 +1373,7 @@ else
 {
 pap.m_styleIndex = 0;
 }
-pap.CharProps.CopyFrom(chp);
+pap.CharProps.CopyTo(chp);
 markCharFormatChanged();
 markParaFormatChanged();
 break;
@@ -2300,8 +2300,8 @@ currentStyle = i;
 }
 if (styles.Count != 0)
 {
-((StyleEntry) this.styles[currentStyle]).styleParaFormat.CopyFrom(paraFormat);
-((StyleEntry) this.styles[currentStyle]).styleParaFormat.CharProps.CopyFrom(charFormat);
+((StyleEntry) this.styles[currentStyle]).styleParaFormat.CopyTo(paraFormat);
+((StyleEntry) this.styles[currentStyle]).styleParaFormat.CharProps.CopyTo(charFormat);
 }
 }
 private void mergeFonts()

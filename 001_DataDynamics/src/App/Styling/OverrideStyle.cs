@@ -698,8 +698,10 @@ namespace App.Styling
 		Scale IStyleBase.Shading { get { return FontWeight; } set { FontWeight = value; } }
 		Flags IStyleBase.Borders { get { return TextDecoration; } set { TextDecoration = value; } }
 		System.Drawing.Font IStyleBase.Font { get { return Font3; } set { Font3 = value; } }
-		System.Drawing.Color IStyleBase.ForeColor { get { return Color; } set { Color = value; } }
-		System.Drawing.Color IStyleBase.BackColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
+		// The interface names the colours the other way round: its ForeColor is the background (BackgroundColor
+		// inherits a parent's ForeColor, and Style.BackColor sets it) and its BackColor the text colour.
+		System.Drawing.Color IStyleBase.ForeColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
+		System.Drawing.Color IStyleBase.BackColor { get { return Color; } set { Color = value; } }
 		Level IStyleBase.Quality { get { return Visibility; } set { Visibility = value; } }
 		Density IStyleBase.Pitch { get { return Position; } set { Position = value; } }
 		Direction IStyleBase.Orientation { get { return TextAlign; } set { TextAlign = value; } }

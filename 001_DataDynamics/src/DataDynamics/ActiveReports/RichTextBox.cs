@@ -100,6 +100,16 @@ namespace DataDynamics.ActiveReports
         Hashtable cacheStore = new Hashtable();
         int cacheKeyPrev;
 
+		/// <summary>
+		/// An empty rich text box with a transparent background.
+		/// </summary>
+		public RichTextBox()
+		{
+			fBkColor = Color.Transparent;
+			fForeColor = Color.Black;
+			RichText = new RichTextDocument();
+		}
+
 
 		/// <summary>
 		/// Gets or sets the background color of the RichTextBox control.

@@ -71,6 +71,11 @@ namespace App.Documents.Formatting
 		/// The first tab stop right of x (inches): a set stop, else the next default stop every
 		/// half inch. leftIndent (twips) is where default stops are counted from.
 		/// </summary>
+		public void CopyTo(ParaFormat target)
+		{
+			target.CopyFrom(this);
+		}
+
 		public bool getNextTabPosition(float x, int leftIndent, out float tabStopX, out byte tabKind)
 		{
 			if (m_tabPositions != null)

@@ -104,7 +104,7 @@ namespace App.Documents.Formatting
 			this.m_Styles.AddDefaultStyle();
 
 			this.m_CharFmt = new CharFormat();
-			this.m_Styles[0].ParagraphProps.CharProps.CopyFrom(this.m_CharFmt);
+			this.m_Styles[0].ParagraphProps.CharProps.CopyTo(this.m_CharFmt);
 
 			this.m_arGenericFontEntry = new ArrayList();
 			this.m_arColors = new ArrayList();
@@ -296,7 +296,7 @@ namespace App.Documents.Formatting
 			// the current format take the new values.
 			this.m_bFmtModified = this.m_FmtChar.DataLength != 0;
 			if (this.m_bFmtModified)
-				charFormat.CopyFrom(this.m_CharFmt);
+				charFormat.CopyTo(this.m_CharFmt);
 		}
 
 		// ***********************************************************************
@@ -756,7 +756,7 @@ namespace App.Documents.Formatting
 			destIndex = idx;
 			// 'consolidate' the CP, BP index
 			if (idx == 0)
-				this.m_Styles[0].ParagraphProps.CharProps.CopyFrom(this.m_CharFmt);
+				this.m_Styles[0].ParagraphProps.CharProps.CopyTo(this.m_CharFmt);
 		}
 
 		// ***********************************************************************
@@ -971,7 +971,7 @@ namespace App.Documents.Formatting
 
 					CharFormat charFormat = new CharFormat();
 					result.Runs[i].CharFormat = charFormat;
-					this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps.CopyFrom(charFormat);
+					this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps.CopyTo(charFormat);
 					pTRun2.Modifiers.ApplyToCharacter(charFormat);
 				}
 
@@ -1006,7 +1006,7 @@ namespace App.Documents.Formatting
 
 						CharFormat charFormat = new CharFormat();
 						result.Runs[i].CharFormat = charFormat;
-						this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps.CopyFrom(charFormat);
+						this.m_Styles[pFP.StyleIndex].ParagraphProps.CharProps.CopyTo(charFormat);
 						pTRun2.Modifiers.ApplyToCharacter(charFormat);
 					}
 
@@ -1630,7 +1630,7 @@ namespace App.Documents.Formatting
 			{
 				//Char fmt has not been available
 				charFormat = new CharFormat();
-				mspFp.CopyFrom(charFormat);
+				mspFp.CopyTo(charFormat);
 			}
 			else
 			{
@@ -1647,7 +1647,7 @@ namespace App.Documents.Formatting
 
 			//Char fmt has not been available, use default one
 			paraFormat = new ParaFormat();
-			mspFP.CopyFrom(paraFormat);
+			mspFP.CopyTo(paraFormat);
 
 			if ((textRun != null) && (textRun.Modifiers != null) && (cp >= textRun.RangeStart))
 				textRun.Modifiers.ApplyToParagraph(paraFormat);
@@ -1929,7 +1929,7 @@ namespace App.Documents.Formatting
 			if ((pTRun == null) || (cp < pTRun.RangeStart))
 			{
 				charFormat = new CharFormat();
-				mspFp.CopyFrom(charFormat);
+				mspFp.CopyTo(charFormat);
 			}
 			else
 			{
@@ -2292,7 +2292,7 @@ namespace App.Documents.Formatting
 				Format = new ParaFormat();
 				// The style's paragraph format is copied first and the paragraph's own modifiers
 				// are applied over it.
-				doc.m_Styles[styleIndex].ParagraphProps.CopyFrom(Format);
+				doc.m_Styles[styleIndex].ParagraphProps.CopyTo(Format);
 
 				if (list != null)
 				{
