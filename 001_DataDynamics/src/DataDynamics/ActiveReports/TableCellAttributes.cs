@@ -80,7 +80,7 @@ namespace DataDynamics.ActiveReports
 		private int colSpan = 1;
 		private int rowSpan = 1;
 		private Border border = null;
-		private ReportSite site;
+		private ISite site;
 		private NumericUnit width = new NumericUnit();
 		private NumericUnit height = new NumericUnit();
 		private bool noWrap = false;
@@ -121,7 +121,7 @@ namespace DataDynamics.ActiveReports
 			padding.propertyChanged +=new PropertyChangedEventHandler(padding_PropertyChanged);
 		}
 
-		internal ReportSite Site
+		internal ISite Site
 		{
 			// if site = null, can not update.
 			get { return this.site; }
@@ -142,7 +142,7 @@ namespace DataDynamics.ActiveReports
 					// Listeners are told only when notification is not suppressed, a handler is
 					// attached, a site is set and the report is not in design mode. Setting the
 					// same value again raises nothing.
-					if( SuppressNotify == false && this.PropertyChangedHandler != null  && this.site != null && this.site.Report.design != true )
+					if( SuppressNotify == false && this.PropertyChangedHandler != null  && this.site != null && !this.site.DesignMode )
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("cellAlign"));
 
 				}
@@ -160,7 +160,7 @@ namespace DataDynamics.ActiveReports
 				if(this.vertAlign != value)
 				{
 				    this.vertAlign = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("cellVAlign"));
 
 				}
@@ -179,7 +179,7 @@ namespace DataDynamics.ActiveReports
 				{
 				    this.colSpan = value;
 					// The SuppressNotify flag is not checked in this setter.
-					if(this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("colSpan"));
 
 				}
@@ -197,7 +197,7 @@ namespace DataDynamics.ActiveReports
 				if(this.rowSpan != value)
 				{
 				    this.rowSpan = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("rowSpan"));
 
 				}
@@ -218,7 +218,7 @@ namespace DataDynamics.ActiveReports
 				if((object)this.padding != (object)value)
 				{
 				    this.padding = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Padding"));
 
 				}
@@ -236,7 +236,7 @@ namespace DataDynamics.ActiveReports
 				if(this.noWrap != value)
 				{
 				    this.noWrap = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("nowrap"));
 
 				}
@@ -254,7 +254,7 @@ namespace DataDynamics.ActiveReports
 				if((object)this.width != (object)value)
 				{
 				    this.width = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Width"));
 
 				}
@@ -272,7 +272,7 @@ namespace DataDynamics.ActiveReports
 				if((object)this.height != (object)value)
 				{
 				    this.height = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Height"));
 
 				}
@@ -310,7 +310,7 @@ namespace DataDynamics.ActiveReports
 					if(this.border != null)
 						this.border.PropertyChanged +=new PropertyChangedEventHandler(border_PropertyChanged);
 
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Border"));
 
 				}
@@ -330,7 +330,7 @@ namespace DataDynamics.ActiveReports
 				if((object)this.font != (object)value)
 				{
 				    this.font = value;
-					if( SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if( SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Font"));
 
 				}
@@ -354,7 +354,7 @@ namespace DataDynamics.ActiveReports
 				{
 					this.backColor = value;
 
-					if( SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if( SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("BackColor"));
 				}
 			}
@@ -373,7 +373,7 @@ namespace DataDynamics.ActiveReports
 				if(this.foreColor != value)
 				{
 				    this.foreColor = value;
-					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && this.site.Report.design != true)
+					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("ForeColor"));
 
 				}
