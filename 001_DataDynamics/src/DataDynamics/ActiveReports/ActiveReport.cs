@@ -238,11 +238,6 @@ namespace DataDynamics.ActiveReports
 
 		#region Implementation of IComponent
 
-		/// <summary>
-		/// True while a designer hosts the report (its site is in design mode).
-		/// </summary>
-		internal bool design { get { return m_site != null && m_site.DesignMode; } }
-
 		ISite IComponent.Site
 		{
 			get { return m_site; }

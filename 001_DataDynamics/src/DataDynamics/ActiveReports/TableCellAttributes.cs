@@ -11,7 +11,6 @@ using System.Xml;
 
 namespace DataDynamics.ActiveReports
 {
-	using ReportSite = ActiveReport.SiteWrapper;
 	/// <summary>
 	/// Layout and appearance attributes of a table cell.
 	/// </summary>
