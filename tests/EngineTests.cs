@@ -234,6 +234,117 @@ namespace Tests
 			CollectionAssert.DoesNotContain(texts, "row 4");
 		}
 
+		/// <summary>A detail of one text box bound to N over rows 1..count.</summary>
+		private static ActiveReport Numbers(object source)
+		{
+			ActiveReport report = new ActiveReport();
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			detail.Height = 0.3f;
+			detail.Controls.Add(Box("N", "N", 0, 0));
+			report.DataSource = source;
+			return report;
+		}
+
+		private static System.Data.DataTable NumberTable(int count)
+		{
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("N", typeof(int));
+			for (int i = 1; i <= count; i++)
+				table.Rows.Add(i);
+			return table;
+		}
+
+		public class Number
+		{
+			public int N { get; set; }
+		}
+
+		[Test]
+		public void EveryKindOfDataSourceGivesItsRows()
+		{
+			System.Data.DataTable table = NumberTable(3);
+			object[] sources = { new System.Data.DataView(table), table.CreateDataReader(), table.Select("N > 1"), new List<Number> { new Number { N = 2 }, new Number { N = 3 } } };
+			for (int i = 0; i < sources.Length; i++)
+			{
+				ActiveReport report = Numbers(sources[i]);
+				report.Run();
+				string[] expected = i < 2 ? new[] { "1", "2", "3" } : new[] { "2", "3" };
+				Assert.AreEqual(expected, Texts(report.Document.Pages[0]).GetRange(0, expected.Length).ToArray(), sources[i].GetType().Name);
+			}
+		}
+
+		[Test]
+		public void StopKeepsTheFinishedPagesAndCancelKeepsNone()
+		{
+			ActiveReport full = Numbers(NumberTable(100));
+			full.Run();
+			ActiveReport stopped = Numbers(NumberTable(100));
+			int row = 0;
+			stopped.Sections["Detail"].Format += delegate { if (++row == 70) stopped.Stop(); };
+			stopped.Run();
+			Assert.That(stopped.Document.Pages.Count, Is.GreaterThan(0).And.LessThan(full.Document.Pages.Count));
+			ActiveReport cancelled = Numbers(NumberTable(100));
+			row = 0;
+			cancelled.Sections["Detail"].Format += delegate { if (++row == 70) cancelled.Cancel(); };
+			cancelled.Run();
+			Assert.AreEqual(0, cancelled.Document.Pages.Count);
+		}
+
+		[Test]
+		public void SubReportPrintsItsRowsInEachDetail()
+		{
+			ActiveReport inner = Numbers(null);
+			inner.DataSource = NumberTable(2);
+			SubReport sub = new SubReport();
+			sub.Name = "Sub";
+			sub.Report = inner;
+			sub.Location = new System.Drawing.PointF(2, 0);
+			sub.Size = new System.Drawing.SizeF(2, 0.3f);
+			ActiveReport outer = new ActiveReport();
+			Section detail = outer.Sections.Add(SectionType.Detail, "Detail");
+			detail.Height = 0.3f;
+			detail.Controls.Add(Box("Name", "Name", 0, 0));
+			detail.Controls.Add(sub);
+			System.Data.DataTable names = new System.Data.DataTable();
+			names.Columns.Add("Name");
+			names.Rows.Add("first");
+			names.Rows.Add("second");
+			outer.DataSource = names;
+			outer.Run();
+			Assert.AreEqual(new[] { "first", "1", "2", "second", "1", "2" }, Texts(outer.Document.Pages[0]).GetRange(0, 6).ToArray());
+		}
+
+		[Test]
+		public void ControlsPaintedByWindowsFormsAreDrawnAsPictures()
+		{
+			ActiveReport report = Numbers(NumberTable(1));
+			CustomControl custom = new CustomControl(typeof(System.Windows.Forms.Button));
+			custom.Name = "Button";
+			custom.Location = new System.Drawing.PointF(2, 0);
+			custom.Size = new System.Drawing.SizeF(1, 0.25f);
+			report.Sections["Detail"].Controls.Add(custom);
+			OleObject ole = new OleObject();
+			ole.Name = "Ole";
+			ole.Location = new System.Drawing.PointF(3.5f, 0);
+			ole.Size = new System.Drawing.SizeF(1, 0.25f);
+			report.Sections["Detail"].Controls.Add(ole);
+			report.Run();
+			string page = report.Document.Pages[0].ToString();
+			StringAssert.IsMatch(@"Name: Button\r?\nPngImage", page);
+			StringAssert.IsMatch(@"Name: Ole\r?\nPngImage", page);
+		}
+
+		[Test]
+		public void BookmarksMakeTheTableOfContents()
+		{
+			ActiveReport report = Numbers(NumberTable(3));
+			report.Sections["Detail"].Format += delegate { report.Sections["Detail"].AddBookmark("Row " + report.Fields["N"].Value); };
+			report.Run();
+			Assert.AreEqual(3, report.Document.Bookmarks.Count);
+			Assert.AreEqual("Row 2", report.Document.Bookmarks[1].Label);
+			Assert.AreEqual(1, report.Document.Bookmarks[1].PageNumber);
+		}
+
 		[Test]
 		public void ParameterValueIsWrittenIntoTheQuery()
 		{

@@ -534,6 +534,9 @@ namespace DataDynamics.ActiveReports
             switch (m_imageType)
             {
                 case ImageTypes.Metafile:
+                    // Mono's GDI+ records no metafiles: there the control is drawn into a bitmap.
+                    if (Type.GetType("Mono.Runtime") != null)
+                        goto case ImageTypes.PNG;
                     IntPtr ptr = gfx.GetHdc();
                     pngImage = new Metafile(ptr, tmpRect, MetafileFrameUnit.Pixel);
                     gfx.ReleaseHdc(ptr);

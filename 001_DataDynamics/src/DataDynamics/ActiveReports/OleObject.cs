@@ -655,9 +655,16 @@ namespace DataDynamics.ActiveReports
 			float devY = g.DpiY;
 			float pixelWidth = this.controlSize.Width * devX;
 			float pixelHeight = this.controlSize.Height * devY;
-			IntPtr dc = g.GetHdc();
-			Metafile mf = new Metafile(dc, new RectangleF(0, 0, pixelWidth, pixelHeight), MetafileFrameUnit.Pixel);
-			g.ReleaseHdc(dc);
+			// Mono's GDI+ records no metafiles: there the object is drawn into a bitmap.
+			System.Drawing.Image mf;
+			if (Type.GetType("Mono.Runtime") != null)
+				mf = new Bitmap((int)pixelWidth + 1, (int)pixelHeight + 1);
+			else
+			{
+				IntPtr dc = g.GetHdc();
+				mf = new Metafile(dc, new RectangleF(0, 0, pixelWidth, pixelHeight), MetafileFrameUnit.Pixel);
+				g.ReleaseHdc(dc);
+			}
 
 			if (backColor != Color.Empty && backColor != Color.Transparent)
 			{
