@@ -117,7 +117,7 @@ namespace Layout
                 //*************************************************
                 if (isMergingAllowed || ColumnSpan == 0)
                 {
-                    switch (_style.TextAlign)
+                    switch (_style.TextAlignment)
                     {
                         case TextAlignment.Center:
                             xlcell.HorzAlignment = HorzAlignments.Center;
@@ -145,7 +145,7 @@ namespace Layout
                 // VertAlignments: Bottom | Center | Distributed | Justify | Top
                 //*********************************************************
                 // VertAlignment=Bottom
-                switch (_style.VerticalAlign)
+                switch (_style.VerticalTextAlignment)
                 {
                     case VerticalTextAlignment.Middle:
                         xlcell.VertAlignment = VertAlignments.Center;

@@ -13,11 +13,11 @@ namespace Layout
 	{
 		#region Private fields
 		
-		private ArrayList _rows;
-		private ArrayList _columns;
-		private SizeF _size;
-		private Margins _margins;
-		private bool _appendPageBreak;
+		internal ArrayList rows;
+		internal ArrayList columns;
+		internal SizeF size;
+		internal Margins region;
+		internal bool morePages;
 		private bool _disposed = false;
 		
 		#endregion
@@ -48,11 +48,11 @@ namespace Layout
 		{
 			// The lists are kept by reference, not copied; null means the page has no row or
 			// column layout.
-			_rows = layoutRows;
-			_columns = layoutColumns;
-			_size = size;
-			_margins = margins;
-			_appendPageBreak = appendPageBreak;
+			rows = layoutRows;
+			columns = layoutColumns;
+			size = size;
+			region = margins;
+			morePages = appendPageBreak;
 			_disposed = false;
 		}
 		
@@ -64,14 +64,14 @@ namespace Layout
         /// </summary>
         [Conditional("DEBUG")]
 		public void CheckOrder() {
-			if(_rows != null) {
+			if(rows != null) {
 				RowLayout r1, r2;
 				bool aa_invalid = false;
 				// Only neighbours are compared and equal positions pass; with fewer than two
 				// entries the loop body never runs.
-				for(int i = 0; i < _rows.Count - 1; i++) {
-					r1 = (RowLayout)_rows[i];
-					r2 = (RowLayout)_rows[i + 1];
+				for(int i = 0; i < rows.Count - 1; i++) {
+					r1 = (RowLayout)rows[i];
+					r2 = (RowLayout)rows[i + 1];
 					
 					if(r1.Position > r2.Position) {
 						aa_invalid = true;
@@ -80,12 +80,12 @@ namespace Layout
 				}
 			}
 			
-			if(_columns != null) {
+			if(columns != null) {
 				ColumnBand c1, c2;
 				bool aa_invalid = false;
-				for(int i = 0; i < _columns.Count - 1; i++) {
-					c1 = (ColumnBand)_columns[i];
-					c2 = (ColumnBand)_columns[i + 1];
+				for(int i = 0; i < columns.Count - 1; i++) {
+					c1 = (ColumnBand)columns[i];
+					c2 = (ColumnBand)columns[i + 1];
 
 					if(c1.Position > c2.Position) {
 						aa_invalid = true;
@@ -100,8 +100,8 @@ namespace Layout
 		/// </summary>
 		public ArrayList LayoutRows
 		{
-			get { return _rows; }
-			set { _rows = value; }
+			get { return rows; }
+			set { rows = value; }
 		}
 		
 		/// <summary>
@@ -109,8 +109,8 @@ namespace Layout
 		/// </summary>
 		public ArrayList LayoutColumns
 		{
-			get { return _columns; }
-			set { _columns = value; }
+			get { return columns; }
+			set { columns = value; }
 		}
 		
 		/// <summary>
@@ -118,7 +118,7 @@ namespace Layout
 		/// </summary>
 		public SizeF PageSize
 		{
-			get { return _size; }
+			get { return size; }
 		}
 		
 		/// <summary>
@@ -126,7 +126,7 @@ namespace Layout
 		/// </summary>
 		public Margins PageMargins
 		{
-			get { return _margins; }
+			get { return region; }
 		}
 		
 		/// <summary>
@@ -135,7 +135,7 @@ namespace Layout
 		/// </summary>
 		public bool AppendPageBreak
 		{
-			get { return _appendPageBreak; }
+			get { return morePages; }
 		}
 		
 		/// <summary>
@@ -175,9 +175,9 @@ namespace Layout
 			
 			// Cell data is freed only on an explicit Dispose. From the finalizer the rows are
 			// other managed objects that may already have been finalized, so they are left alone.
-			if (disposing && _rows != null)
+			if (disposing && rows != null)
 			{
-				foreach (RowLayout row in _rows)
+				foreach (RowLayout row in rows)
 				{
 					row.Cells.Dispose(true);
 				}

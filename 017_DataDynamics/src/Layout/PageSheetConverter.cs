@@ -5,8 +5,10 @@ using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Export.Xls;
 using System.Drawing;
 using Image = System.Drawing.Image;
+using Table = DataDynamics.ActiveReports.Document.Table;
 using System.Drawing.Drawing2D;
 using CanvasIteration;
+using App.Drawing;
 
 namespace Layout
 {
@@ -113,11 +115,11 @@ namespace Layout
 			_pageItems = new PageItemCollection();
 			CanvasItem canvasItem;
 			CanvasItemEnumerator ce = new CanvasItemEnumerator(_page.CanvasItems);
-			_sf = DrawingUtil.GetStringFormat();
+			_sf = ClipGeometry.CreateGenericStringFormat();
 			_context = new StyleContext(_page);
 			while (ce.MoveNext())
 			{
-				canvasItem = ce.CurrentItem;
+				canvasItem = ce.Current;
 
 				// Reset for each item so that a border found for one item never carries over to
 				// the next.
@@ -132,30 +134,28 @@ namespace Layout
 					case CanvasType.AlignLeft:
 					case CanvasType.AlignRight:
 					case CanvasType.AlignCenter:
-					case CanvasType.AlignVBottom:
-					case CanvasType.AlignVCenter:
-					case CanvasType.AlignVTop:
+					case CanvasType.AlignBottom:
+					case CanvasType.AlignMiddle:
+					case CanvasType.AlignTop:
 					case CanvasType.AlignJustify:
 					case CanvasType.PenWidth:
 					case CanvasType.PenStyle:
 					case CanvasType.TextAngle:
-					case CanvasType.Anchor:
-					case CanvasType.EndAnchor:
-					case CanvasType.Save:
-					case CanvasType.Restore:
+					case CanvasType.BackStyleTransparent:
+					case CanvasType.BackStyleOpaque:
+					case CanvasType.PushClipRect:
+					case CanvasType.PopClipRect:
 					case CanvasType.IntersectClip:
-					case CanvasType.TransformReset:
-					case CanvasType.TransformRotate:
-					case CanvasType.TransformScale:
-					case CanvasType.EndRTL:
-					case CanvasType.RTL:
+					case CanvasType.ResetContext:
+					case CanvasType.LeftToRight:
+					case CanvasType.RightToLeft:
 						ProcessPageContext(canvasItem);
 						break;
 
 					case CanvasType.SectionInfo:
-					case CanvasType.EndSectionInfo:
+					case CanvasType.SectionInfoEnd:
 					case CanvasType.ControlInfo:
-					case CanvasType.EndControlInfo:
+					case CanvasType.ControlInfoEnd:
 						ProcessActiveReports(canvasItem);
 						break;
 
@@ -170,7 +170,7 @@ namespace Layout
 						ProcessBorders((BorderItem)canvasItem);
 						break;
 
-					case CanvasType.Line:
+					case CanvasType.LineItem:
 						ProcessLines((LineItem)canvasItem);
 						break;
 
@@ -182,10 +182,10 @@ namespace Layout
 
 					case CanvasType.EnhMeta:
 					case CanvasType.EnhMetaLink:
-					case CanvasType.JPEGImage:
+					case CanvasType.JPEG:
 					case CanvasType.JPEGLink:
-					case CanvasType.PngImage:
-					case CanvasType.PngLink:
+					case CanvasType.PING:
+					case CanvasType.PINGLink:
 						ProcessImageItem(canvasItem);
 						break;
 
@@ -195,7 +195,7 @@ namespace Layout
 						// An item fully outside the clip rectangle is dropped. Otherwise adjBounds
 						// is shrunk to the visible part, and the unclipped bounds are kept for
 						// later matching.
-						if (_context.ClipRectSet && !DrawingUtil.GetIntersectedRectangle(ref adjBounds, _context.ClipRect))
+						if (_context.ClipRectSet && !ClipGeometry.ClipRectangle(ref adjBounds, _context.ClipRect))
 						{
 							//Don't add anything; we are outside the clip region.
 							break;
@@ -214,7 +214,7 @@ namespace Layout
 						RectangleF adjustedBounds = r.Bounds;
 						// A plain Rect counts as a fill only when a colour is set and the item is
 						// not inside an Anchor block.
-						if ((_context.ClipRectSet && !DrawingUtil.GetIntersectedRectangle(ref adjustedBounds, _context.ClipRect)) || //Completely clipped.
+						if ((_context.ClipRectSet && !ClipGeometry.ClipRectangle(ref adjustedBounds, _context.ClipRect)) || //Completely clipped.
 							(_context.BackColor == Color.Transparent) || _context.NoFilling) //Area was transparent, or is not filling.
 						{
 							//Don't add anything; we are outside the clip region.
@@ -234,9 +234,6 @@ namespace Layout
 							_outSideTableItem = true;
 						}
 						ProcessTable((Table)canvasItem);
-						break;
-
-					case CanvasType.ToC:
 						break;
 
 					default:
@@ -259,7 +256,7 @@ namespace Layout
 		{
 			switch (canvasItem.Type)
 			{
-				case CanvasType.TransformReset:
+				case CanvasType.ResetContext:
 					_context.Reset();
 					break;
 
@@ -268,11 +265,11 @@ namespace Layout
 					_context.IntersectClip(cClip.Rectangle);
 					break;
 
-				case CanvasType.Save:
+				case CanvasType.PushClipRect:
 					_context.SaveState();
 					break;
 
-				case CanvasType.Restore:
+				case CanvasType.PopClipRect:
 					_context.RestoreState();
 					break;
 
@@ -297,15 +294,15 @@ namespace Layout
 					_context.TextAlignment = TextAlignment.Justify;
 					break;
 
-				case CanvasType.AlignVBottom:
+				case CanvasType.AlignBottom:
 					_context.VerticalTextAlignment = VerticalTextAlignment.Bottom;
 					break;
 
-				case CanvasType.AlignVTop:
+				case CanvasType.AlignTop:
 					_context.VerticalTextAlignment = VerticalTextAlignment.Top;
 					break;
 
-				case CanvasType.AlignVCenter:
+				case CanvasType.AlignMiddle:
 					_context.VerticalTextAlignment = VerticalTextAlignment.Middle;
 					break;
 
@@ -334,22 +331,22 @@ namespace Layout
 					_context.TextAngle = ta.Angle;
 					break;
 
-				case CanvasType.Anchor:
+				case CanvasType.BackStyleTransparent:
 					// Fills drawn between Anchor and EndAnchor are ignored by the Rect case.
 					_context.NoFilling = true;
 					break;
 
-				case CanvasType.EndAnchor:
+				case CanvasType.BackStyleOpaque:
 					_context.NoFilling = false;
 					break;
 
-				case CanvasType.RTL:
+				case CanvasType.RightToLeft:
 					RTL rtl = canvasItem as RTL;
 					if (rtl != null)
 						_context.IsRightToLeft = true;
 					break;
 
-				case CanvasType.EndRTL:
+				case CanvasType.LeftToRight:
 					RTL endRtl = canvasItem as RTL;
 					if (endRtl != null)
 						_context.IsRightToLeft = false;
@@ -376,7 +373,7 @@ namespace Layout
 				return;
 			if (_context.ClipRectSet)
 			{
-				DrawingUtil.GetIntersectedRectangle(border, _context.ClipRect);
+				ClipGeometry.ClipBorderItem(border, _context.ClipRect);
 			}
 			Color backColor = Color.Empty;
 			if (_pageItems.LastAdded is SpacerElement)
@@ -412,7 +409,7 @@ namespace Layout
 			if (_context.ClipRectSet)
 			{
 				LineItem aux;
-				if (DrawingUtil.ClipLine(_context.ClipRect, out aux, tLineCanvasItem))
+				if (ClipGeometry.ClipLineItem(_context.ClipRect, out aux, tLineCanvasItem))
 					return;
 
 				tLineCanvasItem = aux;
@@ -476,7 +473,7 @@ namespace Layout
 				ri = (SpacerElement)_pageItems.LastAdded;
 				RectangleF tempBounds = actualBounds;
 				tempBounds.Inflate(F_noWidthNum, F_noWidthNum);
-				if (DrawingUtil.Contains(tempBounds, ri.OriginalBounds))
+				if (tempBounds.Contains(ri.OriginalBounds))
 				{
 					backColor = ri.StyleContext.BackColor;
 					pageItems.RemoveItem(ri);
@@ -489,7 +486,7 @@ namespace Layout
 			{
 				float heightOfOneLine = float.MinValue;
 				RectangleF tempActualBounds = actualBounds;
-				string[] processedLines = DrawingUtil.ProcessMultilineHTMLString(itemText, _referenceGraphics, _sf, ref tempActualBounds, _context, out heightOfOneLine);
+				string[] processedLines = ClipGeometry.SplitTextIntoLines(itemText, _referenceGraphics, _sf, ref tempActualBounds, _context.ToDrawState(), out heightOfOneLine);
 				if (processedLines == null)
 				{
 					return;
@@ -591,7 +588,7 @@ namespace Layout
 					link = string.Empty;
 					break;
 
-				case CanvasType.JPEGImage:
+				case CanvasType.JPEG:
 					JPEGImage jpeg = (JPEGImage)canvasItem;
 					imageItem = jpeg.Image;
 					imageBounds = jpeg.Bounds;
@@ -605,14 +602,14 @@ namespace Layout
 					link = jpgLink.Link;
 					break;
 
-				case CanvasType.PngImage:
+				case CanvasType.PING:
 					PngImage png = (PngImage)canvasItem;
 					imageItem = png.Image;
 					imageBounds = png.Bounds;
 					link = string.Empty;
 					break;
 
-				case CanvasType.PngLink:
+				case CanvasType.PINGLink:
 					PngLink pngLink = (PngLink)canvasItem;
 					imageItem = pngLink.Image;
 					imageBounds = pngLink.Bounds;
@@ -639,7 +636,7 @@ namespace Layout
 			// if clipping, try to clip the image and add the image.
 			if (_context.ClipRectSet)
 			{
-				if (DrawingUtil.GetIntersectedImage(ref image, ref bounds, _context.ClipRect))
+				if (ClipGeometry.ClipImage(ref image, ref bounds, _context.ClipRect))
 				{
 					shaperObject = new ImageItem(bounds, _context, image, hyperlink);
 				}
@@ -699,7 +696,7 @@ namespace Layout
 			TextAlignment textAlignment = TextAlignment.Left;
 			switch (cell.Attributes.Align)
 			{
-				case CellAlignmentTypes.Left:
+				case CellAlignmentTypes.Near:
 					textAlignment = TextAlignment.Left;
 					break;
 
@@ -707,7 +704,7 @@ namespace Layout
 					textAlignment = TextAlignment.Center;
 					break;
 
-				case CellAlignmentTypes.Right:
+				case CellAlignmentTypes.Far:
 					textAlignment = TextAlignment.Right;
 					break;
 
@@ -783,7 +780,7 @@ namespace Layout
 					_context.SectionType = sectionInfo.SectionType;
 					return;
 
-				case CanvasType.EndSectionInfo:
+				case CanvasType.SectionInfoEnd:
 					_context.SectionType = SectionType.None;
 					_context.LastControlInfo = null;
 					return;
@@ -796,7 +793,7 @@ namespace Layout
 					_context.ControlName = controlInfo.Name;
 					return;
 
-				case CanvasType.EndControlInfo:
+				case CanvasType.ControlInfoEnd:
 					break;
 
 				default:

@@ -49,7 +49,7 @@ namespace Layout
 					float maxWidth;
 					// May shrink or move bounds, so the adjusted rectangle is copied back; a null
 					// result leaves the cell text empty.
-					string[] words = CanvasIteration.DrawingUtil.gy( Text, referenceGraphics, strFormat, ref bounds, styleContext
+					string[] words = App.Drawing.ClipGeometry.SplitTextIntoLines( Text, referenceGraphics, strFormat, ref bounds, styleContext.ToDrawState()
                         , out maxWidth);
 					this.bounds = bounds;
 					if(words == null)
@@ -98,7 +98,7 @@ namespace Layout
 			}
 			else
 			{
-                int iStartAlignToCol = styleContext.cbw == TextAlignment.Right ? xlEndCol : xlStartCol;
+                int iStartAlignToCol = styleContext.TextAlignment == TextAlignment.Right ? xlEndCol : xlStartCol;
 				int startCol = iStartAlignToCol;
 				int row = xlStartRow;
 				cell = sheet.Cell( row, startCol );
@@ -161,23 +161,23 @@ namespace Layout
 			}
 			if( hasFillColor )
 			{
-				cell.TextFormat.cby = fillColor;
-				cell.TextFormat.ccc = false;
+				cell.TextFormat.BackColor = fillColor;
+				cell.TextFormat.IsTransparent = false;
 			}
 			else if( cs != null )
 			{
 				// A transparent background here lets the background from the earlier style show
 				// through.
-				if( styleContext.ccc || styleContext.cby == Color.Transparent )
+				if( styleContext.IsTransparent || styleContext.BackColor == Color.Transparent )
 				{
-					cell.TextFormat.cby = cs.cby;
-					cell.TextFormat.ccc = cs.ccc;
+					cell.TextFormat.BackColor = cs.BackColor;
+					cell.TextFormat.IsTransparent = cs.IsTransparent;
 				}
 			}
 			else
 			{
-				cell.TextFormat.cby = Color.Transparent;
-				cell.TextFormat.ccc = true;
+				cell.TextFormat.BackColor = Color.Transparent;
+				cell.TextFormat.IsTransparent = true;
 			}
 			if ((object)Border != null )
 			{

@@ -844,7 +844,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 		#region [static] Bit Field Methods
 		/// <summary> Checks to see if the tweak has a bit field
 		/// </summary>
-		internal static bool CheckTweak(XlsFlagOptions tweakToCheck, XlsFlagOptions tweakValue)
+		internal static bool IsSuppressed(XlsFlagOptions tweakToCheck, XlsFlagOptions tweakValue)
 		{
 			// This is true when the two values share any bit, not only when every bit of
 			// tweakValue is set.
@@ -853,7 +853,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 
 		/// <summary> Checks to see if the tweak has a bit field as an int
 		/// </summary>
-		internal static bool CheckTweak(XlsFlagOptions tweakToCheck, int tweakValue)
+		internal static bool IsSet(XlsFlagOptions tweakToCheck, int tweakValue)
 		{
 			return ((int)tweakToCheck & tweakValue) != 0;
 		}
@@ -867,7 +867,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 		/// The bitmap extent is taken from the last row and the last column, so the lists are
 		/// expected to be in position order. Empty lists show nothing.
 		/// </summary>
-		public static void DisplayStruct(ArrayList rows, ArrayList columns)
+		public static void TraceLayout(ArrayList rows, ArrayList columns)
 		{
 			System.Collections.IList p=new ArrayList();
 			if (rows.Count<1 || columns.Count<1)
@@ -948,7 +948,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 		/// The bitmap extent is the largest right and bottom edge among the items. The items in the
 		/// list are drawn, and also hit-tested from the Tag.
 		/// </summary>
-		public static void DisplayPage(System.Collections.IList pageItems, string caption)
+		public static void TraceItems(System.Collections.IList pageItems, string caption)
 		{
 			float bHeight=0.0f;
 			float bWidth=0.0f;
@@ -1049,7 +1049,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 		/// per item in that column. Column names come from the 256-entry table, so the column count
 		/// must not exceed it.
 		/// </summary>
-		public static void DisplayDefaultStruc(ArrayList cols, 
+		public static void TraceColumnStatistics(ArrayList cols, 
 			DataDynamics.SpreadBuilder.DDSheet destSheet, string sheetName)
 		{
 			int rowIndex = 0;

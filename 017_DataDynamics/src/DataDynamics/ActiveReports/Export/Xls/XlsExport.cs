@@ -11,6 +11,11 @@ using PageRanges;
 using CanvasIteration;
 namespace DataDynamics.ActiveReports.Export.Xls 
 {
+	// 007's DataDynamics.ActiveReports.Export has page items under the same names; this job uses 017's.
+	using PageItemCollection = Layout.PageItemCollection;
+	using TopLeftComparer = Layout.TopLeftComparer;
+	using LeftComparer = Layout.LeftComparer;
+	using LeftFirstComparer = Layout.LeftFirstComparer;
 	/// <summary>
 	/// Using this object, reports can be exported to Excel spreadsheets.
 	/// </summary>

@@ -9,12 +9,12 @@ namespace DataDynamics.ActiveReports.Export.Xls
 	[Flags]
 	internal enum XlsFlagOptions
 	{
-		Flag1		= 0x0001	,
-		Flag4		= 0x0004	,
-		Flag8		= 0x0008	,
-		Flag16		= 0x0010	,
-		Flag32		= 0x0020	,
-		Flag64		= 0x0040	,
+		ExportAllPages		= 0x0001	,
+		StatisticsAfterClean		= 0x0004	,
+		AdaptOverlaps		= 0x0008	,
+		NoCollapsing		= 0x0010	,
+		TraceLayout		= 0x0020	,
+		BackgroundColor		= 0x0040	,
 		Flag128		= 0x0080	,
 	
 	}

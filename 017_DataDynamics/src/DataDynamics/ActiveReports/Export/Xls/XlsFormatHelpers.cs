@@ -5,6 +5,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 {
 	using DataDynamics.ActiveReports.Document;
 	using CanvasIteration;
+	using App.Drawing;
 	using Common;
 	using DataDynamics.SpreadBuilder;
 
@@ -109,7 +110,7 @@ namespace DataDynamics.ActiveReports.Export.Xls
 					return DataDynamics.ActiveReports.BorderLineStyle.DashDot;
 				case ActiveReports.Document.PenStyles.DashDotDot: 
 					return DataDynamics.ActiveReports.BorderLineStyle.DashDotDot;
-				case ActiveReports.Document.PenStyles.None:
+				case ActiveReports.Document.PenStyles.Transparent:
 					return DataDynamics.ActiveReports.BorderLineStyle.None;
 				// Any pen style not listed, including Solid, maps to a solid border.
 				default:
