@@ -127,18 +127,26 @@ namespace Tests
 		}
 
 		[Test]
-		public void RichTextTableIsDrawnIntoThePageAsAPageTable()
+		public void RichTextTableOfAReportIsDrawnIntoThePageAsAPageTable()
 		{
-			App.Documents.Formatting.RichTextDocument rich = new App.Documents.Formatting.RichTextDocument();
+			ActiveReport report = new ActiveReport();
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			RichTextBox box = new RichTextBox();
+			box.Name = "Rich";
+			box.Location = new PointF(0.5f, 0.5f);
+			box.Size = new SizeF(5f, 2f);
+			detail.Controls.Add(box);
+			detail.Height = 2.5f;
 			string cells = @"\cellx1440\cellx2880\intbl ";
-			rich.LoadStream(new MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Before\par"
-				+ @"\trowd" + cells + @"Alpha\cell Beta\cell\row\trowd" + cells + @"Gamma\cell Delta\cell\row\pard After\par}")));
-			Page page = new Page();
-			rich.DrawPage(page, new PointF(0.5f, 0.5f), 5f, 0f, 3f);
+			box.RTF = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Before\par\trowd" + cells + @"Alpha\cell Beta\cell\row\trowd"
+				+ cells + @"Gamma\cell Delta\cell\row\pard After\par}";
+			report.Run();
+			Page page = report.Document.Pages[0];
 
 			PageTableItem table = TableOf(page);
 			Assert.IsNotNull(table, page.ToString());
-			Assert.AreEqual(0.5f, table.Bounds.X, 0.01f);
+			// The default left margin of 1 in plus the box's left of 0.5 in.
+			Assert.AreEqual(1.5f, table.Bounds.X, 0.02f);
 			Assert.AreEqual(2, table.Rows.Count);
 			int i = 0;
 			foreach (TableRow row in table.Rows)
