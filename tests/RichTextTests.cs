@@ -95,6 +95,39 @@ namespace Tests
 			Assert.AreEqual(runs.IndexOf("0:One") - 1, runs.FindIndex(delegate(string run) { return run.StartsWith("2:\u00b7"); }));
 		}
 
+		/// <summary>Where each text of the report's first page is drawn (left, top), by its text.</summary>
+		private static Dictionary<string, System.Drawing.PointF> Places(RichTextBox box)
+		{
+			ActiveReport report = OrderLines(box);
+			((System.Data.DataTable)report.DataSource).Rows.RemoveAt(1);
+			report.Run();
+			Dictionary<string, System.Drawing.PointF> places = new Dictionary<string, System.Drawing.PointF>();
+			foreach (Match m in Regex.Matches(report.Document.Pages[0].ToString(), @"^DrawText\d? Left: ([\d.]+) Top: ([\d.]+) .* Text: (.*?)\r?$", RegexOptions.Multiline))
+				places[m.Groups[3].Value] = new System.Drawing.PointF(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture));
+			return places;
+		}
+
+		[Test]
+		public void TablesOfRtfAndHtmlPutTheirCellsInRowsAndColumns()
+		{
+			RichTextBox rtf = new RichTextBox();
+			rtf.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Before\par"
+				+ @"\trowd\cellx2000\cellx4000\intbl A1\cell B1\cell\row\trowd\cellx2000\cellx4000\intbl A2\cell B2\cell\row\pard After\par}")), RichTextType.Rtf);
+			RichTextBox html = new RichTextBox();
+			html.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(
+				"<html><body><p>Before</p><table border=1><tr><td>A1</td><td>B1</td></tr><tr><td>A2</td><td>B2</td></tr></table><p>After</p></body></html>")), RichTextType.Html);
+			foreach (RichTextBox box in new[] { rtf, html })
+			{
+				Dictionary<string, System.Drawing.PointF> at = Places(box);
+				Assert.AreEqual(at["A1"].Y, at["B1"].Y, "one row");
+				Assert.Greater(at["B1"].X, at["A1"].X + 0.15f);
+				Assert.AreEqual(at["A1"].X, at["A2"].X, "one column");
+				Assert.Greater(at["A2"].Y, at["A1"].Y);
+				Assert.Less(at["Before"].Y, at["A1"].Y);
+				Assert.Greater(at["After"].Y, at["A2"].Y);
+			}
+		}
+
 		[Test]
 		public void ExpressionOperatorsFollowPrecedenceAndTypes()
 		{

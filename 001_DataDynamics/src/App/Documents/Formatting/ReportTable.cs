@@ -39,6 +39,8 @@ namespace App.Documents.Formatting
 		internal ReportTable(bool isHtmlTable)
 		{
 			IsHtmlTable = isHtmlTable;
+			// The layout reads the attributes directly, so they exist before the first row comes.
+			Format = new TableAttributes(this);
 		}
 
 		internal class CellPosition
@@ -107,19 +109,29 @@ namespace App.Documents.Formatting
 			spansResolved = true;
 		}
 
-		/// <summary>An HTML cellpadding goes to every cell that has none of its own.</summary>
+		/// <summary>
+		/// An RTF cell starts with a negative padding (not set): it takes its row's padding
+		/// (\trpadd, twips). An HTML cellpadding goes to every cell that has none of its own.
+		/// </summary>
 		internal void ApplyCellPadding()
 		{
-			if (!paddingNeedsApply)
-				return;
-			float padding = Format.CellPadding.Value;
-			foreach (TableRow row in Rows)
+			foreach (BoxStyle row in Rows)
 				foreach (TableCell cell in row.Cells)
-					if (cell.Attributes2.Padding.Value == 0f)
+				{
+					CellPadding padding = cell.Attributes2.Padding;
+					if (padding.Value < 0f)
 					{
-						cell.Attributes2.Padding.Value = padding;
-						cell.Attributes2.Padding.Type = UnitType.Inches;
+						padding.Left.Value = row.Content.PaddingLeft / 1440f;
+						padding.Top.Value = row.Content.PaddingTop / 1440f;
+						padding.Right.Value = row.Content.PaddingRight / 1440f;
+						padding.Bottom.Value = row.Content.PaddingBottom / 1440f;
 					}
+					else if (paddingNeedsApply && padding.Value == 0f)
+						padding.Value = Format.CellPadding.Value;
+					else
+						continue;
+					padding.Type = UnitType.Inches;
+				}
 			paddingNeedsApply = false;
 		}
 
@@ -204,11 +216,14 @@ namespace App.Documents.Formatting
 			ClearRowFlags();
 		}
 
-		/// <summary>Lays the measured cells out into rows and columns.</summary>
+		/// <summary>
+		/// Lays the measured cells out into rows and columns; a table fitted to the page (Fit) is
+		/// laid out from its cells within the width it was given.
+		/// </summary>
 		internal void CommitLayout()
 		{
 			if (LayoutMode == SplitMode.Fit)
-				PerformFixedLayout();
+				PerformAutoLayout();
 			else
 				PerformLayout();
 		}

@@ -1078,7 +1078,15 @@ namespace App.Documents.Formatting
         /// </summary>
         public void RenderPage(PageRenderContext ctx)
         {
-            DataDynamics.ActiveReports.Document.Page page = (DataDynamics.ActiveReports.Document.Page)ctx.CurrentRow;
+            DataDynamics.ActiveReports.Document.Page page = ctx.CurrentRow as DataDynamics.ActiveReports.Document.Page;
+            RectangleF tableBounds = this._bounds;
+            if (page == null)
+            {
+                // No page table holds the cell (a rich-text table): it is drawn straight on the
+                // page, moved to the table's place there.
+                page = ctx.Page;
+                this._bounds.Offset(ctx.Bounds.Location);
+            }
             float endPos = ctx.EndPos;
             this.GetInnerRect(ctx.Cache.Graphics);
             RectangleF inner = this._innerRect;
@@ -1087,6 +1095,7 @@ namespace App.Documents.Formatting
             // Margins in inches are scaled by 144 to get the page's border units, so 0.5 in
             // becomes 72.
             page.DrawBorder(this.Attributes2.Border, borderRect, this._margins.Top * 144f, this._margins.Left * 144f, this._margins.Bottom * 144f, this._margins.Right * 144f);
+            this._bounds = tableBounds;
         }
 
         /// <summary>

@@ -1247,6 +1247,7 @@ namespace App.Documents.Formatting
 			TableCell currCell = null;
 			int column = -1;
 			int row = -1;
+			float tableWidth = docWidth;
 			// Skips the table start mark itself, so scanning begins at the first structural mark
 			// inside the table.
 			startFormatPos++;
@@ -1285,15 +1286,18 @@ namespace App.Documents.Formatting
 
 					PointF cellOrigin = origin;
 					cellOrigin.X = 0;
-					// The cell width replaces docWidth for this cell and for every later cell in
-					// the table, since docWidth is reassigned here.
-					docWidth = currCell.GetContentWidth(docWidth, table.suppressLayout);
+					// Each cell is measured at its own width; a cell with none (an HTML cell without a
+					// width) is measured at the width the table may take, and the table's layout then
+					// gives it the width its text needs.
+					docWidth = currCell.GetContentWidth(tableWidth, table.suppressLayout);
 
 					if (docWidth == 0)
 					{
 						// no width given: take it from the cell format
 						docWidth = currCell.ToInches(null, currCell.Format.m_cellWidth.Value, currCell.Format.m_cellWidth.Type);
 					}
+					if (docWidth == 0)
+						docWidth = tableWidth;
 
 					// Clearing the piece makes MeasureText start a fresh first line for this cell
 					// and collect its lines into a new list.
