@@ -141,6 +141,17 @@ namespace Tests
 		}
 
 		[Test]
+		public void LayoutWithoutStyleAttributesLoads()
+		{
+			string xml = "<?xml version=\"1.0\"?><ActiveReportsLayout Version=\"3\" PrintWidth=\"9360\"><Sections><Section Type=\"Detail\" Name=\"Detail\" Height=\"432\">"
+				+ "<Control Type=\"AR.CheckBox\" Name=\"Agreed\" Left=\"0\" Top=\"0\" Width=\"1440\" Height=\"288\" Caption=\"Agreed\" /></Section></Sections></ActiveReportsLayout>";
+			ActiveReport report = new ActiveReport();
+			report.LoadLayout(new MemoryStream(System.Text.Encoding.Unicode.GetBytes(xml)));
+			report.Run();
+			CollectionAssert.Contains(Texts(report.Document.Pages[0]), "Agreed");
+		}
+
+		[Test]
 		public void RunningTotalsAndPageNumbersFollowThePages()
 		{
 			System.Data.DataTable table = new System.Data.DataTable();

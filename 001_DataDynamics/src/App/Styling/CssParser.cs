@@ -20,7 +20,8 @@ namespace App.Styling
 		/// </summary>
 		public void bte(string cssText, StyleDeclaration aDeclaration)
 		{
-			foreach (string declaration in Split(cssText, ';'))
+			// A control read from a layout without a Style attribute passes null: no declarations.
+			foreach (string declaration in Split(cssText ?? "", ';'))
 			{
 				int colon = declaration.IndexOf(':');
 				if (colon <= 0)
