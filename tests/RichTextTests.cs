@@ -133,8 +133,6 @@ namespace Tests
 				StringAssert.Contains("Text: A1", a1.Page.ToString());
 				StringAssert.Contains("Text: B1", b1.Page.ToString());
 				StringAssert.Contains("Text: A2", a2.Page.ToString());
-				if (box == html)
-					continue; // an HTML table's cell bounds are not right yet (its fitted width comes out negative)
 				Assert.AreEqual(a1.Bounds.Y, b1.Bounds.Y, "one row");
 				Assert.Greater(b1.Bounds.X, a1.Bounds.X + 0.15f);
 				Assert.AreEqual(a1.Bounds.X, a2.Bounds.X, "one column");

@@ -189,11 +189,12 @@ namespace App.Documents.Formatting
 			}
 		}
 
-		/// <summary>An HTML table wider than the page takes the page width and lays out again.</summary>
+		/// <summary>
+		/// An HTML table wider than the page is laid out again within the page width; its own
+		/// width stays as it was, so a later layout at another width fits it anew.
+		/// </summary>
 		internal void DistributeColumnWidths(float tableWidth)
 		{
-			Format.Width.Value = tableWidth;
-			Format.Width.Type = UnitType.Inches;
 			AvailableWidth = tableWidth;
 		}
 
