@@ -75,12 +75,20 @@ namespace Tests
 		{
 			RichTextBox letter = new RichTextBox();
 			letter.AutoReplaceFields = true;
-			letter.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(
-				@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Dear {\b [!Name]}, thank you.\par}")), RichTextType.Rtf);
-			List<string> runs = Runs(OrderLines(letter));
+			letter.RTF = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Dear {\b [!Name]}, thank you.\par}";
+			ActiveReport report = OrderLines(letter);
+			List<string> runs = Runs(report);
 			// The bold group gets a font of its own; the text after the group is plain again.
 			CollectionAssert.IsSubsetOf(new[] { "0:Dear ", "1:Alice", "0:, thank you.", "1:Bob" }, runs);
 			Assert.IsFalse(runs.Exists(delegate(string run) { return run.Contains("[!Name]"); }));
+			// the same from its saved layout
+			System.IO.MemoryStream layout = new System.IO.MemoryStream();
+			report.SaveLayout(layout);
+			ActiveReport loaded = new ActiveReport();
+			layout.Position = 0;
+			loaded.LoadLayout(layout);
+			loaded.DataSource = report.DataSource;
+			CollectionAssert.AreEqual(runs, Runs(loaded));
 		}
 
 		[Test]
@@ -108,6 +116,46 @@ namespace Tests
 			return places;
 		}
 
+		/// <summary>Where the first text of a page-table cell is drawn.</summary>
+		private static System.Drawing.PointF TextAt(DataDynamics.ActiveReports.Document.PageCell cell)
+		{
+			Match m = Regex.Match(cell.Page.ToString(), @"DrawText\d? Left: ([\d.]+) Top: ([\d.]+)");
+			return new System.Drawing.PointF(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		private static List<DataDynamics.ActiveReports.Document.Table> Tables(DataDynamics.ActiveReports.Document.Page page)
+		{
+			List<DataDynamics.ActiveReports.Document.Table> tables = new List<DataDynamics.ActiveReports.Document.Table>();
+			foreach (DataDynamics.ActiveReports.Document.CanvasItem item in page.CanvasItems)
+				if (item is DataDynamics.ActiveReports.Document.Table)
+					tables.Add((DataDynamics.ActiveReports.Document.Table)item);
+			return tables;
+		}
+
+		[Test]
+		public void RtfTableIsMergedWithEachRecordsValue()
+		{
+			// From the second record on the box re-reads the RTF its writer made of the first, which
+			// sets some cell paddings (\clpad) and leaves the others to the row.
+			RichTextBox letter = new RichTextBox();
+			letter.AutoReplaceFields = true;
+			letter.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Before\par"
+				+ @"\trowd\cellx2000\cellx4000\intbl [!Name]\cell B1\cell\row\trowd\cellx2000\cellx4000\intbl A2\cell B2\cell\row\pard After\par}")), RichTextType.Rtf);
+			ActiveReport report = OrderLines(letter);
+			report.Run();
+			List<DataDynamics.ActiveReports.Document.Table> tables = Tables(report.Document.Pages[0]);
+			Assert.AreEqual(2, tables.Count);
+			string[] names = { "Alice", "Bob" };
+			for (int i = 0; i < 2; i++)
+			{
+				DataDynamics.ActiveReports.Document.PageCell a1 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[0].Cells[0];
+				DataDynamics.ActiveReports.Document.PageCell a2 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[1].Cells[0];
+				StringAssert.Contains("Text: " + names[i], a1.Page.ToString());
+				Assert.Greater(TextAt(a2).Y, TextAt(a1).Y + 0.1f, names[i]);
+				Assert.AreEqual(tables[0].Bounds.Height, tables[i].Bounds.Height, 0.001f);
+			}
+		}
+
 		[Test]
 		public void TablesOfRtfAndHtmlPutTheirCellsInRowsAndColumns()
 		{
@@ -122,10 +170,7 @@ namespace Tests
 				DataDynamics.ActiveReports.Document.Page page;
 				Dictionary<string, System.Drawing.PointF> at = Places(box, out page);
 				// the table is drawn into the page as a page table, its cells in table coordinates
-				DataDynamics.ActiveReports.Document.Table table = null;
-				foreach (DataDynamics.ActiveReports.Document.CanvasItem item in page.CanvasItems)
-					if (item is DataDynamics.ActiveReports.Document.Table)
-						table = (DataDynamics.ActiveReports.Document.Table)item;
+				DataDynamics.ActiveReports.Document.Table table = Tables(page)[0];
 				Assert.AreEqual(2, table.Rows.Count);
 				DataDynamics.ActiveReports.Document.PageCell a1 = (DataDynamics.ActiveReports.Document.PageCell)table.Rows[0].Cells[0];
 				DataDynamics.ActiveReports.Document.PageCell b1 = (DataDynamics.ActiveReports.Document.PageCell)table.Rows[0].Cells[1];
@@ -133,6 +178,9 @@ namespace Tests
 				StringAssert.Contains("Text: A1", a1.Page.ToString());
 				StringAssert.Contains("Text: B1", b1.Page.ToString());
 				StringAssert.Contains("Text: A2", a2.Page.ToString());
+				// each cell's text lies where the page table put the cell (both in table coordinates)
+				Assert.AreEqual(b1.Bounds.X, TextAt(b1).X, 0.02f);
+				Assert.AreEqual(a2.Bounds.Y, TextAt(a2).Y, 0.02f);
 				Assert.AreEqual(a1.Bounds.Y, b1.Bounds.Y, "one row");
 				Assert.Greater(b1.Bounds.X, a1.Bounds.X + 0.15f);
 				Assert.AreEqual(a1.Bounds.X, a2.Bounds.X, "one column");

@@ -711,8 +711,9 @@ namespace DataDynamics.ActiveReports
 				else
 				{
 					// Clears the old content first, so the new RTF replaces it instead of merging
-					// with it.
+					// with it; its fields are found as when it is loaded.
 					RichText.Reset();
+					RichText.IsModified = true;
 					RichText.Text = value;
 					RaiseViewChanged();
 					MarkDirty(true);
@@ -1094,6 +1095,7 @@ namespace DataDynamics.ActiveReports
 				// written by WriteXml.
 				for (int i = 0; i < stm.Length; i++) cArray[i] = (char) bArray[i];
 				RichText.Reset();
+				RichText.IsModified = true;
 				RichText.Text = new String(cArray);
 			}
 			return true;

@@ -28,7 +28,7 @@ namespace DataDynamics.ActiveReports
 					its_ctx.Page.BackColor = its_ctx.BackColor;
 					its_ctx.Page.FillRect(layoutBounds);
 				}
-				PageTable pageTable = its_ctx.Page.DrawTable(layoutBounds);
+				PageTable pageTable = its_ctx.Page.DrawTable(new RectangleF(layoutBounds.Location, table.Size));
 				// Layout stays suspended while rows and columns are added and resumes once the
 				// whole model is built.
 				pageTable.SuspendLayout();
@@ -161,9 +161,11 @@ namespace DataDynamics.ActiveReports
 						pageCell.Attributes.VAlign = cell.Attributes.VAlign;
 						pageCell.Attributes.ColSpan = cell.Attributes.ColSpan;
 						pageCell.Attributes.RowSpan = cell.Attributes.RowSpan;
-						pageCell.Attributes.Width.Type = cell.Attributes.Width.Type;
-						pageCell.Attributes.Width.Value = cell.Attributes.Width.Value;pageCell.Attributes.Height.Type = cell.Attributes.Height.Type;
-						pageCell.Attributes.Height.Value = cell.Attributes.Height.Value;
+						// The page cell keeps the size the table's layout gave the cell.
+						pageCell.Attributes.Width.Type = UnitType.Inches;
+						pageCell.Attributes.Width.Value = cell.ContentBounds.Width;
+						pageCell.Attributes.Height.Type = UnitType.Inches;
+						pageCell.Attributes.Height.Value = cell.ContentBounds.Height;
 						pageCell.Attributes.Border = cell.Attributes.Border;
 						pageCell.Bounds = cell.ContentBounds;
 						// CurrentRow is changed to the cell's page before the cell renders; the

@@ -110,8 +110,9 @@ namespace App.Documents.Formatting
 		}
 
 		/// <summary>
-		/// An RTF cell starts with a negative padding (not set): it takes its row's padding
-		/// (\trpadd, twips). An HTML cellpadding goes to every cell that has none of its own.
+		/// An RTF cell starts with a negative padding (not set): each side that its \clpad keywords
+		/// did not set takes its row's padding (\trpadd, twips). An HTML cellpadding goes to every
+		/// cell that has none of its own.
 		/// </summary>
 		internal void ApplyCellPadding()
 		{
@@ -119,12 +120,12 @@ namespace App.Documents.Formatting
 				foreach (TableCell cell in row.Cells)
 				{
 					CellPadding padding = cell.Attributes2.Padding;
-					if (padding.Value < 0f)
+					if (padding.Left.Value < 0f || padding.Top.Value < 0f || padding.Right.Value < 0f || padding.Bottom.Value < 0f)
 					{
-						padding.Left.Value = row.Content.PaddingLeft / 1440f;
-						padding.Top.Value = row.Content.PaddingTop / 1440f;
-						padding.Right.Value = row.Content.PaddingRight / 1440f;
-						padding.Bottom.Value = row.Content.PaddingBottom / 1440f;
+						padding.Left.Value = padding.Left.Value < 0f ? row.Content.PaddingLeft / 1440f : padding.Left.Value;
+						padding.Top.Value = padding.Top.Value < 0f ? row.Content.PaddingTop / 1440f : padding.Top.Value;
+						padding.Right.Value = padding.Right.Value < 0f ? row.Content.PaddingRight / 1440f : padding.Right.Value;
+						padding.Bottom.Value = padding.Bottom.Value < 0f ? row.Content.PaddingBottom / 1440f : padding.Bottom.Value;
 					}
 					else if (paddingNeedsApply && padding.Value == 0f)
 						padding.Value = Format.CellPadding.Value;
