@@ -191,6 +191,25 @@ namespace Tests
 		}
 
 		[Test]
+		public void RtfCellsMergeVerticallyAndKeepTheirBorders()
+		{
+			RichTextBox rtf = new RichTextBox();
+			rtf.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 "
+				+ @"\trowd\clvmgf\clbrdrt\brdrs\clbrdrl\brdrs\clbrdrb\brdrs\clbrdrr\brdrs\cellx2000\cellx4000\intbl A1\cell B1\cell\row"
+				+ @"\trowd\clvmrg\cellx2000\cellx4000\intbl\cell B2\cell\row\pard After\par}")), RichTextType.Rtf);
+			DataDynamics.ActiveReports.Document.Page page;
+			Places(rtf, out page);
+			DataDynamics.ActiveReports.Document.Table table = Tables(page)[0];
+			DataDynamics.ActiveReports.Document.PageCell a1 = (DataDynamics.ActiveReports.Document.PageCell)table.Rows[0].Cells[0];
+			DataDynamics.ActiveReports.Document.PageCell b1 = (DataDynamics.ActiveReports.Document.PageCell)table.Rows[0].Cells[1];
+			// A1 spans both rows; the cell it covers is left out of the second row
+			Assert.AreEqual(1, table.Rows[1].Cells.Count);
+			Assert.Greater(a1.Bounds.Height, 1.9f * b1.Bounds.Height);
+			StringAssert.Contains("Border Styles, Left Solid Top Solid Right Solid Bottom Solid", a1.Page.ToString());
+			StringAssert.Contains("Border Styles, Left None Top None Right None Bottom None", b1.Page.ToString());
+		}
+
+		[Test]
 		public void ExpressionOperatorsFollowPrecedenceAndTypes()
 		{
 			Hashtable fields = new Hashtable();

@@ -147,13 +147,23 @@ namespace App.Documents.Formatting
 			bordersNeedApply = false;
 		}
 
-		/// <summary>Rows without a border of their own take the table's border.</summary>
+		/// <summary>
+		/// Rows without a border of their own take the table's border (a row passes it on to its
+		/// cells); a table without a border leaves its rows and the cells' own borders as they are.
+		/// </summary>
 		internal void CopyBordersToRows()
 		{
+			if (HasNoBorder(OuterBorder))
+				return;
 			foreach (TableRow row in Rows)
-				if (row.RowBorder.TopStyle == BorderLineStyle.None && row.RowBorder.LeftStyle == BorderLineStyle.None
-					&& row.RowBorder.BottomStyle == BorderLineStyle.None && row.RowBorder.RightStyle == BorderLineStyle.None)
+				if (HasNoBorder(row.RowBorder))
 					CopyBorder(OuterBorder, row.RowBorder);
+		}
+
+		private static bool HasNoBorder(Border border)
+		{
+			return border.TopStyle == BorderLineStyle.None && border.LeftStyle == BorderLineStyle.None
+				&& border.BottomStyle == BorderLineStyle.None && border.RightStyle == BorderLineStyle.None;
 		}
 
 		private static void CopyBorder(Border from, Border to)

@@ -1232,7 +1232,7 @@ namespace App.Documents.Formatting
 				tableCell.Row = (BoxStyle)m_TableFormat.Rows[m_curRowIdx];
 				m_curCellIdx = m_TableFormat.Rows[m_curRowIdx].Cells.Add(tableCell);
 
-				if (tableCell.Format.FitText)
+				if (tableCell.Format.IsVertMergeFirst)
 					m_TableFormat.RowSpanInfos.Add(new ReportTable.CellPosition(m_curRowIdx, m_curCellIdx));
 			}
 			else
