@@ -97,10 +97,14 @@ namespace Tests
 			RichTextBox html = new RichTextBox();
 			html.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(
 				"<html><body><p>Hello <b>bold</b> text</p><ul><li>One</li><li>Two</li></ul></body></html>")), RichTextType.Html);
-			List<string> runs = Runs(OrderLines(html));
+			ActiveReport report = OrderLines(html);
+			List<string> runs = Runs(report);
 			CollectionAssert.IsSubsetOf(new[] { "0:Hello", "1:bold", "0:text", "0:One", "0:Two" }, runs);
-			// Each list item starts with a bullet in a symbol font.
+			// Each list item starts with a bullet in a symbol font, on the item's line.
 			Assert.AreEqual(runs.IndexOf("0:One") - 1, runs.FindIndex(delegate(string run) { return run.StartsWith("2:\u00b7"); }));
+			Match bullet = Regex.Match(report.Document.Pages[0].ToString(), @"Top: ([\d.]+) Width: ([\d.]+) .* Text: \u00b7.*\n(?:.*\n)*?.*Top: ([\d.]+) .* Text: One");
+			Assert.Greater(double.Parse(bullet.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 0.03);
+			Assert.AreEqual(double.Parse(bullet.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), double.Parse(bullet.Groups[3].Value, System.Globalization.CultureInfo.InvariantCulture), 0.1);
 		}
 
 		/// <summary>Where each text of the report's first page is drawn (left, top), by its text.</summary>

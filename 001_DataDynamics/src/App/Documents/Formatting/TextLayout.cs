@@ -525,7 +525,9 @@ namespace App.Documents.Formatting
 					// Available width in pixels: the document width minus the current x and the
 					// right indent, in inches, times DPI.
 					currLineSize.Width = (docWidth - currX - paraProp.m_rightIndent / 1440f) * g.DpiX;
-					currLineSize.Height = currFont.Height;
+					// Room for one whole line (LineLimit) and not two: libgdiplus lays a line out
+					// higher than Font.Height for some fonts (Symbol), which would fit nothing.
+					currLineSize.Height = currFont.Height * 1.5f;
 
 					// A clone is taken so that changing the flags does not alter the shared
 					// GenericTypographic instance.
