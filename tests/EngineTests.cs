@@ -167,7 +167,12 @@ namespace Tests
 			TextBox running = Box("Running", "N", 2, 0);
 			running.SummaryType = SummaryType.GrandTotal;
 			running.SummaryRunning = SummaryRunning.All;
+			running.OutputFormat = "'Run '0";
 			detail.Controls.Add(running);
+			TextBox pageSum = Box("PageSum", "N", 2, 0);
+			pageSum.SummaryType = SummaryType.PageTotal;
+			pageSum.OutputFormat = "'Sum '0";
+			report.Sections["PageFooter"].Controls.Add(pageSum);
 			TextBox pages = Box("Pages", null, 0, 0);
 			pages.SummaryType = SummaryType.PageCount;
 			report.Sections["PageHeader"].Controls.Add(pages);
@@ -180,13 +185,18 @@ namespace Tests
 			report.Run();
 			int count = report.Document.Pages.Count;
 			Assert.Greater(count, 1);
+			int before = 0;
 			for (int i = 0; i < count; i++)
 			{
 				List<string> texts = Texts(report.Document.Pages[i]);
 				CollectionAssert.Contains(texts, "Page " + (i + 1));
 				CollectionAssert.Contains(texts, count.ToString());
+				// the page total adds up the records printed on the page, the last one that moved on too
+				int last = int.Parse(texts.FindLast(delegate(string text) { return text.StartsWith("Run "); }).Substring(4));
+				CollectionAssert.Contains(texts, "Sum " + (last - before));
+				before = last;
 			}
-			CollectionAssert.Contains(Texts(report.Document.Pages[count - 1]), "1830");
+			Assert.AreEqual(1830, before);
 
 			report.Restart();
 			report.Run();

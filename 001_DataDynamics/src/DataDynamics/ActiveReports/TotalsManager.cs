@@ -41,6 +41,11 @@ namespace DataDynamics.ActiveReports
 			internal double jtn, jto, jtm;
 			/// <summary>Set when the values are taken per page (reset by jsq).</summary>
 			internal bool pageScoped;
+			/// <summary>
+			/// This page's values in order (value, distinct key or null), and those of records that
+			/// moved on to the next page.
+			/// </summary>
+			internal ArrayList pageValues = new ArrayList(), carried = new ArrayList();
 			private Hashtable keys = new Hashtable();
 
 			internal SummaryBinding(TextBox textBox, int sectionIndex, int groupIndex)
@@ -70,8 +75,25 @@ namespace DataDynamics.ActiveReports
 			/// <summary>Adds a value to this page's total.</summary>
 			internal void jty(double value)
 			{
+				AddToPage(new DictionaryEntry(value, null));
+			}
+
+			private void AddToPage(DictionaryEntry entry)
+			{
 				pageScoped = true;
-				Add(value);
+				pageValues.Add(entry);
+				if (entry.Value == null)
+					Add((double)entry.Key);
+				else
+					AddDistinct((double)entry.Key, (string)entry.Value);
+			}
+
+			/// <summary>The page total starts again from values.</summary>
+			internal void RestartPage(ArrayList values)
+			{
+				Reset();
+				foreach (DictionaryEntry entry in values)
+					AddToPage(entry);
 			}
 
 			/// <summary>Adds a value to the total.</summary>
@@ -83,8 +105,7 @@ namespace DataDynamics.ActiveReports
 			/// <summary>Adds a value with its distinct key to this page's total.</summary>
 			internal void jud(double value, string key)
 			{
-				pageScoped = true;
-				AddDistinct(value, key);
+				AddToPage(new DictionaryEntry(value, key));
 			}
 
 			/// <summary>Adds a value with its distinct key to the total.</summary>
@@ -139,6 +160,7 @@ namespace DataDynamics.ActiveReports
 			{
 				jtg = jth = jtf = jti = jtk = jtn = jto = jtm = 0;
 				keys.Clear();
+				pageValues = new ArrayList();
 			}
 
 			internal void Write(BinaryWriter writer)
@@ -252,9 +274,22 @@ namespace DataDynamics.ActiveReports
 		{
 		}
 
-		/// <summary>The page footer is next; the page holds detailCount details.</summary>
+		/// <summary>
+		/// The page footer is next; the page holds detailCount details. A page total keeps the
+		/// values of those; the records taken after them moved on to the next page, and so do
+		/// their values.
+		/// </summary>
 		internal void jsv(int detailCount)
 		{
+			for (int i = 0; i < jsk.Count; i++)
+			{
+				SummaryBinding binding = (SummaryBinding)jsk[i];
+				int count = binding.pageValues.Count;
+				if (!binding.pageScoped || count <= detailCount)
+					continue;
+				binding.carried = binding.pageValues.GetRange(detailCount, count - detailCount);
+				binding.RestartPage(binding.pageValues.GetRange(0, detailCount));
+			}
 		}
 
 		/// <summary>Group groupIndex ended: its totals start again, except those running over all groups.</summary>
@@ -268,14 +303,17 @@ namespace DataDynamics.ActiveReports
 			}
 		}
 
-		/// <summary>A page ended: the page totals start again.</summary>
+		/// <summary>A page ended: the page totals start again, from the records that moved on.</summary>
 		internal void jsq()
 		{
 			for (int i = 0; i < jsk.Count; i++)
 			{
 				SummaryBinding binding = (SummaryBinding)jsk[i];
-				if (binding.pageScoped)
-					binding.Reset();
+				if (!binding.pageScoped)
+					continue;
+				ArrayList carried = binding.carried;
+				binding.carried = new ArrayList();
+				binding.RestartPage(carried);
 			}
 		}
 
