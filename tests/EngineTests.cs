@@ -304,11 +304,17 @@ namespace Tests
 			stopped.Sections["Detail"].Format += delegate { if (++row == 70) stopped.Stop(); };
 			stopped.Run();
 			Assert.That(stopped.Document.Pages.Count, Is.GreaterThan(0).And.LessThan(full.Document.Pages.Count));
-			ActiveReport cancelled = Numbers(NumberTable(100));
-			row = 0;
-			cancelled.Sections["Detail"].Format += delegate { if (++row == 70) cancelled.Cancel(); };
-			cancelled.Run();
-			Assert.AreEqual(0, cancelled.Document.Pages.Count);
+			foreach (bool atPageEnd in new[] { false, true })
+			{
+				ActiveReport cancelled = Numbers(NumberTable(100));
+				row = 0;
+				if (atPageEnd)
+					cancelled.PageEnd += delegate { if (++row == 2) cancelled.Cancel(); };
+				else
+					cancelled.Sections["Detail"].Format += delegate { if (++row == 70) cancelled.Cancel(); };
+				cancelled.Run();
+				Assert.AreEqual(0, cancelled.Document.Pages.Count, atPageEnd ? "cancelled at a page's end" : "cancelled in a section event");
+			}
 		}
 
 		[Test]

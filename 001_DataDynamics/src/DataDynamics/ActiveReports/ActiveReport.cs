@@ -2325,9 +2325,10 @@ namespace DataDynamics.ActiveReports
 
 			if(retval != 3)
 			{
-				// A page is kept only if it is the first page or the renderer asked for a new one.
-				// Otherwise the Page object built here is dropped.
-				if(m_pageNumber == 0 || m_layout.PageRequested)
+				// A page is kept only if it is the first page or the renderer asked for a new one,
+				// and the run was not cancelled while the page was made (PageEnd). Otherwise the
+				// Page object built here is dropped.
+				if((m_pageNumber == 0 || m_layout.PageRequested) && !IsCancelled)
 				{
 					float py					= p.Height - 0.5f;
 					lock( s_licenseLock )
