@@ -98,7 +98,12 @@ namespace Example
 				Console.Error.WriteLine("the ." + ext + " exporter is not in the build yet");
 				return 1;
 			}
-			((IDocumentExport)Activator.CreateInstance(type)).Export(document, output);
+			object exporter = Activator.CreateInstance(type);
+			if (ext == "mht") // one MIME stream: the exporter's Stream overload
+				using (Stream stream = File.Create(output))
+					type.GetMethod("Export", new[] { typeof(Document), typeof(Stream) }).Invoke(exporter, new object[] { document, stream });
+			else
+				((IDocumentExport)exporter).Export(document, output);
 			return 0;
 		}
 	}

@@ -9,7 +9,7 @@ namespace HtmlRendering
 
 	internal class HtmlPageItemRenderer : PageItemRenderer
 	{
-		protected DataDynamics.ActiveReports.Document.ITableCell currentCell = null;
+		protected DataDynamics.ActiveReports.Document.PageCell currentCell = null;
 
 		public HtmlPageItemRenderer( DataDynamics.ActiveReports.Export.Html.HtmlRenderContext renderContext ) : base(renderContext)
 		{
@@ -311,7 +311,7 @@ namespace HtmlRendering
 			Writer.RenderEndTag();
 		}
 
-		private void RenderTableCell( DataDynamics.ActiveReports.Document.ITableCell cell )
+		private void RenderTableCell( DataDynamics.ActiveReports.Document.PageCell cell )
 		{
 			// colspan and rowspan are written only for spans above 1, the HTML default.
 			if( cell.Attributes.ColSpan > 1 )

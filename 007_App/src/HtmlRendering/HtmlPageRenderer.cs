@@ -13,6 +13,8 @@ namespace HtmlRendering
     using Imaging;
     using UnitConverter = Imaging.UnitConverter;
     using App.Drawing;
+    using HtmlRenderContext = DataDynamics.ActiveReports.Export.Html.HtmlRenderContext;
+    using Table = DataDynamics.ActiveReports.Document.Table;
 	
 	
 	internal class HtmlPageRenderer : PageItemRenderer
@@ -85,11 +87,8 @@ namespace HtmlRendering
             float start = 0;
 
 			
-            // Without margins, vertical gaps are measured from the top margin. The first gap is
-            // therefore the distance from the margin to the first span.
-            if (!RenderContext.IncludePageMargins)
-                start = RenderContext.CurrentPage.Margins.Top;
-            
+            // The first gap is the distance from the top edge (the items were already shifted by
+            // the margins when those are excluded) to the first span.
             for (int i = 0; i < vcount; i++) 
             {
                 previous = (VerticalSpan)verticalSpans[i];
@@ -289,7 +288,7 @@ namespace HtmlRendering
 		/// Renders a cell of a report element table
 		/// </summary>
 		/// <param name="cell">The cell</param>
-		private void RenderCell(ITableCell cell) 
+		private void RenderCell(PageCell cell) 
 		{
             try 
 			{
@@ -504,12 +503,10 @@ namespace HtmlRendering
 			rows.Sort( new RowInfoComparer());
 			columns.Sort( new PositionedRangeComparer() );
 
-            // A leading column is added at the page's left edge, or at the left margin when
-            // margins are excluded, so that the first item's left offset becomes a real column.
-            if (RenderContext.IncludePageMargins)
-                columns.Insert(0, new PositionedRange(0, 0));
-            else
-                columns.Insert(0, new PositionedRange(RenderContext.CurrentPage.Margins.Left, 0)); 
+            // A leading column is added at the left edge (the items were already shifted by the
+            // margins when those are excluded), so that the first item's left offset becomes a
+            // real column.
+            columns.Insert(0, new PositionedRange(0, 0));
 
 
 			for (int i = 0; i < rows.Count; i++ )

@@ -239,7 +239,7 @@ namespace HtmlRendering
 			}
 		}
 		
-		protected static string FormatUnit (DataDynamics.ActiveReports.Document.NumericUnit value)
+		protected static string FormatUnit (DataDynamics.ActiveReports.NumericUnit value)
 		{
 			System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.InvariantCulture;
 			// A null value or a value without units is written as "0", which CSS accepts without a
@@ -250,15 +250,15 @@ namespace HtmlRendering
 			}
 			switch (value.Type)
 			{
-				case DataDynamics.ActiveReports.Document.UnitType.Auto:
+				case DataDynamics.ActiveReports.UnitType.Auto:
 					return "0";
-				case DataDynamics.ActiveReports.Document.UnitType.Inches:
+				case DataDynamics.ActiveReports.UnitType.Inches:
 					return value.Value.ToString(culture) + "in";
-				case DataDynamics.ActiveReports.Document.UnitType.Percentage:
+				case DataDynamics.ActiveReports.UnitType.Percentage:
 					return value.Value.ToString(culture) + "%";
-				case DataDynamics.ActiveReports.Document.UnitType.Pixel:
+				case DataDynamics.ActiveReports.UnitType.Pixel:
 					return value.Value.ToString(culture) + "px";
-				case DataDynamics.ActiveReports.Document.UnitType.Twips:
+				case DataDynamics.ActiveReports.UnitType.Twips:
 					// 1440 twips make one inch, so 720 twips is written as "0.5in".
 					float inches = value.Value / 1440f;
 					return inches.ToString(culture) + "in";

@@ -16,10 +16,11 @@ namespace DataDynamics.ActiveReports.Export.Html
 	{
 		
 		
-		#region Fields (2) 
+		#region Fields (3) 
 
 		private System.IO.Stream targetStream;
 		private MimeMessage multiPartDoc;
+		private int pageParts;
 
 		#endregion Fields 
 
@@ -80,9 +81,9 @@ namespace DataDynamics.ActiveReports.Export.Html
 					return "cid:" + contentId;
 				case HtmlOutputKind.HtmlPage:
 					contentId = CreateContentId("html");
-					// Inserted at the front so the page part comes first in the message; a later
-					// frameset insert goes ahead of it.
-					multiPartDoc.Parts.Insert(0, new MimePart("text/html", "quoted-printable", contentId, buf));
+					// Pages go to the front, in their order, so the first page part comes first in
+					// the message; a later frameset insert goes ahead of them.
+					multiPartDoc.Parts.Insert(pageParts++, new MimePart("text/html", "quoted-printable", contentId, buf));
 					return "cid:" + contentId;
 				case HtmlOutputKind.Bookmarks:
 					contentId = CreateContentId("html");

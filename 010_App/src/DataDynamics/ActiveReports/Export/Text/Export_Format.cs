@@ -13,6 +13,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 	using App.Rendering;
 	using App.Support;
 	using UnitConverter = App.Support.UnitConverter;
+	using Table = DataDynamics.ActiveReports.Document.Table;
 
 	#region | Attribute Types |
 
