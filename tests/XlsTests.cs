@@ -1,10 +1,15 @@
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
+using System.Data;
 using System.IO;
+using DataDynamics.ActiveReports;
+using DataDynamics.ActiveReports.Document;
+using DataDynamics.ActiveReports.Export.Xls;
 using DataDynamics.SpreadBuilder;
 using DataDynamics.SpreadBuilder.Imaging;
 using DataDynamics.SpreadBuilder.Style;
+using BorderLineStyle = DataDynamics.SpreadBuilder.Style.BorderLineStyle;
 using ExcelDataReader;
 using NUnit.Framework;
 
@@ -16,19 +21,195 @@ namespace Tests
 		/// <summary>Reads the first sheet of a saved workbook back: its name, rows of values and merges.</summary>
 		private static List<object[]> ReadBack(byte[] xls, out string name, out CellRange[] merges)
 		{
-			List<object[]> rows = new List<object[]>();
+			List<List<object[]>> sheets = ReadSheets(xls, out name, out merges);
+			return sheets[0];
+		}
+
+		/// <summary>Every sheet's rows of values; name and merges are the first sheet's.</summary>
+		private static List<List<object[]>> ReadSheets(byte[] xls, out string name, out CellRange[] merges)
+		{
+			List<List<object[]>> sheets = new List<List<object[]>>();
 			using (IExcelDataReader reader = ExcelReaderFactory.CreateBinaryReader(new MemoryStream(xls)))
 			{
 				name = reader.Name;
 				merges = reader.MergeCells;
-				while (reader.Read())
+				do
 				{
-					object[] row = new object[reader.FieldCount];
-					for (int i = 0; i < row.Length; i++) row[i] = reader.GetValue(i);
-					rows.Add(row);
-				}
+					List<object[]> rows = new List<object[]>();
+					while (reader.Read())
+					{
+						object[] row = new object[reader.FieldCount];
+						for (int i = 0; i < row.Length; i++) row[i] = reader.GetValue(i);
+						rows.Add(row);
+					}
+					sheets.Add(rows);
+				} while (reader.NextResult());
 			}
-			return rows;
+			return sheets;
+		}
+
+		/// <summary>
+		/// Runs a report with an "Orders" title over two columns in the page header and one order a
+		/// page (product and its price as 0.00 under a bottom border, and a red picture).
+		/// </summary>
+		private static Document OrdersDocument()
+		{
+			ActiveReport report = new ActiveReport();
+			report.Sections.Add(SectionType.PageHeader, "PageHeader");
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			report.Sections.Add(SectionType.PageFooter, "PageFooter");
+			((Detail)detail).NewPage = NewPage.After;
+			detail.Height = 0.5f;
+			Label title = new Label();
+			title.Name = "Title";
+			title.Text = "Orders";
+			title.Font = new Font("Arial", 12, FontStyle.Bold);
+			title.Size = new SizeF(3f, 0.3f);
+			report.Sections["PageHeader"].Controls.Add(title);
+			TextBox product = new TextBox();
+			product.Name = "Product";
+			product.DataField = "Product";
+			product.Size = new SizeF(1.5f, 0.25f);
+			detail.Controls.Add(product);
+			TextBox price = new TextBox();
+			price.Name = "Price";
+			price.DataField = "Price";
+			price.OutputFormat = "0.00";
+			price.Location = new PointF(2f, 0);
+			price.Size = new SizeF(1f, 0.25f);
+			price.Border.BottomStyle = DataDynamics.ActiveReports.BorderLineStyle.Solid;
+			detail.Controls.Add(price);
+			Picture picture = new Picture();
+			Bitmap red = new Bitmap(20, 10);
+			using (Graphics g = Graphics.FromImage(red)) g.Clear(Color.Red);
+			red.SetResolution(96, 96);
+			picture.Name = "Picture";
+			picture.Image = red;
+			picture.Location = new PointF(3.5f, 0);
+			picture.Size = new SizeF(0.5f, 0.25f);
+			detail.Controls.Add(picture);
+			DataTable orders = new DataTable();
+			orders.Columns.Add("Product");
+			orders.Columns.Add("Price", typeof(double));
+			orders.Rows.Add("Apple", 1.5);
+			orders.Rows.Add("Pear", 2.25);
+			orders.Rows.Add("Leek", 3.0);
+			report.DataSource = orders;
+			report.Run();
+			return report.Document;
+		}
+
+		private static byte[] Export(XlsExport export, Document document, string pageRange)
+		{
+			MemoryStream stream = new MemoryStream();
+			export.Export(document, stream, pageRange);
+			return stream.ToArray();
+		}
+
+		/// <summary>The row holding a cell with this text, or null.</summary>
+		private static object[] RowWith(List<object[]> rows, object value)
+		{
+			foreach (object[] row in rows)
+				if (System.Array.IndexOf(row, value) >= 0) return row;
+			return null;
+		}
+
+		[Test]
+		public void ReportExportsToOneSheetWithItsTextsNumbersAndEvaluationNotice([Values(FileFormat.Xls97Plus, FileFormat.Xls95)] FileFormat format)
+		{
+			Document document = OrdersDocument();
+			Assert.AreEqual(3, document.Pages.Count);
+			XlsExport export = new XlsExport();
+			export.FileFormat = format;
+			string name;
+			CellRange[] merges;
+			List<List<object[]>> sheets = ReadSheets(Export(export, document, ""), out name, out merges);
+
+			Assert.AreEqual(1, sheets.Count);
+			List<object[]> rows = sheets[0];
+			Assert.AreEqual("Orders", rows[0][0]);
+			foreach (object[] order in new[] { new object[] { "Apple", 1.5 }, new object[] { "Pear", 2.25 }, new object[] { "Leek", 3.0 } })
+			{
+				object[] row = RowWith(rows, order[0]);
+				Assert.IsNotNull(row, order[0] + " is not on the sheet");
+				Assert.Contains(order[1], row, "the price is a number in the product's row");
+			}
+			// Every page of an unlicensed run carries the evaluation notice, and so does the sheet.
+			Assert.IsTrue(document.Pages[0].IsEval);
+			Assert.IsNotNull(RowWith(rows, string.Join("\r\n", document.Pages[0].EvaluationMessage)));
+		}
+
+		[Test]
+		public void MultiSheetPutsEachPageOfTheRangeOnItsOwnSheet()
+		{
+			XlsExport export = new XlsExport();
+			export.MultiSheet = true;
+			string name;
+			CellRange[] merges;
+			List<List<object[]>> sheets = ReadSheets(Export(export, OrdersDocument(), "2-3"), out name, out merges);
+
+			Assert.AreEqual(2, sheets.Count);
+			Assert.IsNull(RowWith(sheets[0], "Apple"));
+			Assert.IsNotNull(RowWith(sheets[0], "Pear"));
+			Assert.IsNull(RowWith(sheets[0], "Leek"));
+			Assert.IsNotNull(RowWith(sheets[1], "Leek"));
+		}
+
+		[Test]
+		public void UseCellMergingMergesTheTitleOverTheColumnsItSpans()
+		{
+			Document document = OrdersDocument();
+			XlsExport export = new XlsExport();
+			string name;
+			CellRange[] merges;
+			ReadBack(Export(export, document, "1"), out name, out merges);
+			Assert.IsNull(merges);
+
+			export.UseCellMerging = true;
+			List<object[]> rows = ReadBack(Export(export, document, "1"), out name, out merges);
+			Assert.AreEqual("Orders", rows[0][0]);
+			CellRange title = System.Array.Find(merges, m => m.FromRow == 0 && m.FromColumn == 0);
+			Assert.IsNotNull(title, "the title is merged");
+			Assert.Greater(title.ToColumn, 0);
+		}
+
+		[Test]
+		public void PageTableCellsLandInTheirOwnRowsAndColumns()
+		{
+			ActiveReport report = new ActiveReport();
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			RichTextBox box = new RichTextBox();
+			box.Name = "Rich";
+			box.Size = new SizeF(5f, 2f);
+			detail.Controls.Add(box);
+			string cells = @"\cellx1440\cellx2880\intbl ";
+			box.RTF = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Before\par\trowd" + cells + @"Alpha\cell Beta\cell\row\trowd"
+				+ cells + @"Gamma\cell Delta\cell\row\pard After\par}";
+			report.Run();
+			string name;
+			CellRange[] merges;
+			List<object[]> rows = ReadBack(Export(new XlsExport(), report.Document, ""), out name, out merges);
+
+			int first = rows.IndexOf(RowWith(rows, "Alpha"));
+			Assert.Greater(first, rows.IndexOf(RowWith(rows, "Before")));
+			Assert.AreEqual(first + 1, rows.IndexOf(RowWith(rows, "Gamma")));
+			Assert.AreEqual(System.Array.IndexOf(rows[first], "Alpha"), System.Array.IndexOf(rows[first + 1], "Gamma"));
+			int beta = System.Array.IndexOf(rows[first], "Beta");
+			Assert.Greater(beta, System.Array.IndexOf(rows[first], "Alpha"));
+			Assert.AreEqual("Delta", rows[first + 1][beta]);
+		}
+
+		[Test]
+		public void ExportedFileKeepsFontBorderAndPicture()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "orders-export.xls");
+			File.Delete(path);
+			new XlsExport().Export(OrdersDocument(), path, "1");
+
+			string flat = ConvertWithLibreOffice(path, "fods");
+			StringAssert.Contains("fo:font-weight=\"bold\"", flat);
+			StringAssert.Contains("fo:border-bottom=\"0.74pt solid #000000\"", flat);
+			StringAssert.Contains("<draw:image", flat);
 		}
 
 		[Test]
