@@ -156,6 +156,22 @@ namespace Tests
 		}
 
 		[Test]
+		public void RemoveVerticalSpaceDropsTheBlankRowsBetweenTexts()
+		{
+			Document document = OrdersDocument();
+			XlsExport export = new XlsExport();
+			string name;
+			CellRange[] merges;
+			List<object[]> rows = ReadBack(Export(export, document, "1"), out name, out merges);
+			Assert.Greater(rows.IndexOf(RowWith(rows, "Apple")), 2);
+
+			export.RemoveVerticalSpace = true;
+			rows = ReadBack(Export(export, document, "1"), out name, out merges);
+			Assert.AreEqual("Orders", rows[0][0]);
+			Assert.AreEqual(1, rows.IndexOf(RowWith(rows, "Apple")));
+		}
+
+		[Test]
 		public void UseCellMergingMergesTheTitleOverTheColumnsItSpans()
 		{
 			Document document = OrdersDocument();
