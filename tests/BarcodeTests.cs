@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
+using System.IO;
 using System.Text;
+using DataDynamics.ActiveReports;
 using NUnit.Framework;
 using QRCodeSegments;
 
@@ -85,6 +87,10 @@ namespace Tests
 			Assert.Throws<BarcodeWriter.WriterDataException>(() => Writer(BarcodeWriter.WriterStyle.EAN_13).Encode("4006381333932"));
 			// The control measures through GetWidthHeight, which gives no size for bad data.
 			Assert.AreEqual(SizeF.Empty, Writer(BarcodeWriter.WriterStyle.EAN_8).GetWidthHeight("12345", new SizeF(1, 1)));
+			// A report run stops with the control's data error carrying the writer's text.
+			Barcode.BarCodeDataException run = Assert.Throws<Barcode.BarCodeDataException>(() => RunLayout("<Section Type=\"Detail\" Name=\"Detail\" Height=\"720\">"
+				+ "<Control Type=\"AR.Barcode\" Name=\"Bad\" Left=\"0\" Top=\"0\" Width=\"2880\" Height=\"720\" BarStyle=\"16\" Text=\"12345\" /></Section>"));
+			Assert.AreEqual("EAN_13 needs 12 digits, or 13 with its check digit", run.Message);
 		}
 
 		[Test]
@@ -190,6 +196,48 @@ namespace Tests
 			{
 				// Truncated: no right indicator, a one-module stop bar.
 				Assert.AreEqual((17 * 5 + 1 + 4) * 10, bitmap.Width);
+			}
+		}
+
+		private static ActiveReport RunLayout(string sections)
+		{
+			ActiveReport report = new ActiveReport();
+			report.LoadLayout(new MemoryStream(Encoding.Unicode.GetBytes("<?xml version=\"1.0\"?><ActiveReportsLayout Version=\"3\" PrintWidth=\"9360\"><Sections>"
+				+ sections + "</Sections></ActiveReportsLayout>")));
+			report.Run();
+			return report;
+		}
+
+		[Test]
+		public void ReportRunDrawsTheSymbolsOnThePage()
+		{
+			// Two linear codes one below the other, 6 inches wide at the page's 1 inch margins, and on
+			// a new page a QR code: each draws its own modules, the second linear one on white too.
+			string ean = "<Control Type=\"AR.Barcode\" Name=\"Ean{0}\" Left=\"0\" Top=\"{1}\" Width=\"8640\" Height=\"720\" BarStyle=\"15\" Text=\"1234567\" CaptionPos=\"2\" />";
+			ActiveReport report = RunLayout("<Section Type=\"ReportHeader\" Name=\"Linear\" Height=\"2160\">" + string.Format(ean, 1, 0) + string.Format(ean, 2, 1440) + "</Section>"
+				+ "<Section Type=\"Detail\" Name=\"Detail\" Height=\"0\" /><Section Type=\"ReportFooter\" Name=\"Matrix\" Height=\"2880\" NewPage=\"1\">"
+				+ "<Control Type=\"AR.Barcode\" Name=\"QR\" Left=\"0\" Top=\"0\" Width=\"2880\" Height=\"2880\" BarStyle=\"24\" Text=\"HELLO QR\" QRCode=\"Err=M,Ver=2\" /></Section>");
+			// A transparent back colour fills nothing (the PDF export fills in the last colour).
+			StringAssert.DoesNotContain("Width: 6.0000 Height: 0.5", report.Document.Pages[0].ToString());
+			string modules = Modules(Writer(BarcodeWriter.WriterStyle.EAN_8), "1234567");
+			using (Bitmap page = DocumentTests.Render(report.Document.Pages[0]))
+			{
+				foreach (int top in new[] { 100, 200 })
+				{
+					for (int i = 0; i < modules.Length; i++)
+					{
+						int x = 100 + (int)((7 + i + 0.5f) * 600 / (modules.Length + 14));
+						Assert.AreEqual(modules[i] == '1', page.GetPixel(x, top + 20).R < 128, "row " + top + " module " + i);
+					}
+				}
+			}
+			// Version 2 is 25 modules in a quiet zone of 4, drawn with the sample banner below at
+			// the top left of the 2 inch square: 490 by 330 engine pixels scaled to 200 high.
+			float module = 10 * 200f / 490;
+			using (Bitmap page = DocumentTests.Render(report.Document.Pages[1]))
+			{
+				Assert.Greater(page.GetPixel(100 + (int)(2 * module), 100 + (int)(2 * module)).R, 128, "quiet zone");
+				Assert.Less(page.GetPixel(100 + (int)(7.5f * module), 100 + (int)(7.5f * module)).R, 128, "finder");
 			}
 		}
 	}

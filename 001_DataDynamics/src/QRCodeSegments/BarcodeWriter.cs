@@ -124,10 +124,14 @@ namespace QRCodeSegments
 
 		/// <summary>
 		/// Width of a linear symbol in modules, quiet zones included; one module is 0.012 inch at
-		/// a Wide of 1.
+		/// a Wide of 1; 0 for a stacked or matrix symbol, which is scaled into its bounds.
 		/// </summary>
 		public float GetMultiplier(RectangleF bounds, string text)
 		{
+			if (!IsLinear)
+			{
+				return 0;
+			}
 			float modules;
 			Bars(text, out modules);
 			return modules;

@@ -393,7 +393,9 @@ namespace DataDynamics.ActiveReports
 				mBarCodeType = (BarCodeStyle) binReader.ReadInt16();
 				mChecksum = binReader.ReadBoolean();
 				mBarCodeText = binReader.ReadString();
-				mBackColor = Color.FromArgb(binReader.ReadInt32());
+				// Transparent goes back to the named colour that Render and the writer test for.
+				int back = binReader.ReadInt32();
+				mBackColor = back == Color.Transparent.ToArgb() ? Color.Transparent : Color.FromArgb(back);
 				mForeColor = Color.FromArgb(binReader.ReadInt32());
 				mCaptionPosition = (BarCodeCaptionPosition) binReader.ReadInt16();
 			}
