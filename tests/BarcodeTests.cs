@@ -199,6 +199,60 @@ namespace Tests
 			}
 		}
 
+		/// <summary>
+		/// An EAN-8 symbol's modules along a row of pixels, 600 pixels wide with its 7 quiet modules a side.
+		/// </summary>
+		private static void AssertEan8(Bitmap bitmap, int left, int y, string modules)
+		{
+			for (int i = 0; i < modules.Length; i++)
+			{
+				int x = left + (int)((7 + i + 0.5f) * 600 / (modules.Length + 14));
+				Assert.AreEqual(modules[i] == '1', bitmap.GetPixel(x, y).R < 128, "row " + y + " module " + i);
+			}
+		}
+
+		/// <summary>
+		/// The designer's surface: 100 pixels an inch.
+		/// </summary>
+		private class Site : DataDynamics.ActiveReports.Design.IARControlSite
+		{
+			public Size ToDevice(SizeF size) { return Size.Round(ToDeviceF(size)); }
+			public SizeF ToDeviceF(SizeF size) { return new SizeF(size.Width * 100, size.Height * 100); }
+			public Rectangle ToDevice(RectangleF r) { return Rectangle.Round(ToDeviceF(r)); }
+			public RectangleF ToDeviceF(RectangleF r) { return new RectangleF(r.X * 100, r.Y * 100, r.Width * 100, r.Height * 100); }
+			public short GetModifier(string name) { return 0; }
+			public void SetModifier(string name, short val) { }
+			public object LoadDTAssembly(string fullName, string assemblyName, string version, string publicKey) { return null; }
+		}
+
+		[Test]
+		public void DesignerDrawsTheSymbolAndItsCaption()
+		{
+			Barcode barcode = new Barcode();
+			barcode.Style = BarCodeStyle.EAN_8;
+			barcode.CaptionPosition = BarCodeCaptionPosition.Below;
+			barcode.AutoSize = false;
+			barcode.Size = new SizeF(6, 0.5f);
+			barcode.Text = "1234567";
+			using (Bitmap bitmap = new Bitmap(600, 50))
+			using (Graphics g = Graphics.FromImage(bitmap))
+			{
+				g.Clear(Color.White);
+				barcode.Draw(new Site(), new DataDynamics.ActiveReports.InternalC.GraphicsCache(g), PointF.Empty);
+				AssertEan8(bitmap, 0, 10, Modules(Writer(BarcodeWriter.WriterStyle.EAN_8), "1234567"));
+				// The caption band under the bars holds the text.
+				int ink = 0;
+				for (int x = 250; x < 350; x++)
+				{
+					for (int y = 50 - barcode.Font.Height; y < 50; y++)
+					{
+						ink += bitmap.GetPixel(x, y).R < 128 ? 1 : 0;
+					}
+				}
+				Assert.Greater(ink, 20, "caption");
+			}
+		}
+
 		private static ActiveReport RunLayout(string sections)
 		{
 			ActiveReport report = new ActiveReport();
@@ -222,14 +276,8 @@ namespace Tests
 			string modules = Modules(Writer(BarcodeWriter.WriterStyle.EAN_8), "1234567");
 			using (Bitmap page = DocumentTests.Render(report.Document.Pages[0]))
 			{
-				foreach (int top in new[] { 100, 200 })
-				{
-					for (int i = 0; i < modules.Length; i++)
-					{
-						int x = 100 + (int)((7 + i + 0.5f) * 600 / (modules.Length + 14));
-						Assert.AreEqual(modules[i] == '1', page.GetPixel(x, top + 20).R < 128, "row " + top + " module " + i);
-					}
-				}
+				AssertEan8(page, 100, 120, modules);
+				AssertEan8(page, 100, 220, modules);
 			}
 			// Version 2 is 25 modules in a quiet zone of 4, drawn with the sample banner below at
 			// the top left of the 2 inch square: 490 by 330 engine pixels scaled to 200 high.
