@@ -366,6 +366,61 @@ namespace Tests
 				Assert.IsTrue(right > 390 && right <= 400, "right aligned text ends at " + right);
 			}
 		}
+		/// <summary>
+		/// Runs tests/data/export/table.rpx: a rich text at (0.5, 0.5) in whose RTF holds "Before", a table
+		/// of two rows of two one-inch cells (Alpha Beta, Gamma Delta) and "After"; the rich text draws
+		/// the table into the page as a page table.
+		/// </summary>
+		internal static Document TableDocument()
+		{
+			ActiveReport report = new ActiveReport();
+			report.LoadLayout(Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "data", "export", "table.rpx"));
+			report.Run();
+			return report.Document;
+		}
+
+		internal static DataDynamics.ActiveReports.Document.Table TableOf(Page page)
+		{
+			foreach (CanvasItem item in page.CanvasItems)
+				if (item is DataDynamics.ActiveReports.Document.Table)
+					return (DataDynamics.ActiveReports.Document.Table)item;
+			return null;
+		}
+
+		[Test]
+		public void TableCellsAreDrawnInTheirRowsAndColumnsWithTheTableLines()
+		{
+			Document document = TableDocument();
+			DataDynamics.ActiveReports.Document.Table table = TableOf(document.Pages[0]);
+			RectangleF bounds = table.Bounds;
+			// a red rule along the table's bottom, in table coordinates
+			table.BorderLines.Add(new BorderLine(DashStyle.Solid, 0.03f, Color.Red, new PointF(0f, bounds.Height), new PointF(2f, bounds.Height)));
+			string path = Export(new PdfExport(), document, null);
+			string words = Run("pdftotext", "-bbox " + path + " -");
+			PointF[] at = new PointF[6];
+			string[] names = { "Before", "Alpha", "Beta", "Gamma", "Delta", "After" };
+			for (int i = 0; i < names.Length; i++)
+			{
+				System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(words, "xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\"[^>]*>" + names[i] + "<");
+				Assert.IsTrue(m.Success, names[i] + " in " + words);
+				at[i] = new PointF(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture));
+			}
+			// the first column at the table's left (1.5 in), the second one inch further; the rows one under the other
+			Assert.AreEqual(bounds.X * 72, at[1].X, 3f);
+			Assert.AreEqual(at[1].X + 72, at[2].X, 3f);
+			Assert.AreEqual(at[1].X, at[3].X, 1f);
+			Assert.AreEqual(at[2].X, at[4].X, 1f);
+			Assert.AreEqual(at[1].Y, at[2].Y, 1f);
+			Assert.AreEqual(at[3].Y, at[4].Y, 1f);
+			Assert.IsTrue(at[0].Y < at[1].Y && at[1].Y < at[3].Y && at[3].Y < at[5].Y, words);
+			Run("pdftoppm", "-r 100 -f 1 -l 1 -png " + path + " " + Path.Combine(dir, "t"));
+			bool red = false;
+			using (Bitmap bmp = new Bitmap(Path.Combine(dir, "t-1.png")))
+				for (int y = (int)(bounds.Bottom * 100) - 4; y < bounds.Bottom * 100 + 4; y++)
+					red |= bmp.GetPixel((int)(bounds.X * 100) + 100, y).ToArgb() == Color.Red.ToArgb();
+			Assert.IsTrue(red, "table line");
+		}
+
 		/// <summary>Pages "Page 1" to "Page n", each with a bookmark of the same name.</summary>
 		private static Document NumberedPages(int count)
 		{

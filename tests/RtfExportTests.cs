@@ -68,6 +68,21 @@ namespace Tests
 		}
 
 		[Test]
+		public void TableIsWrittenAsRowsOfCellsThatAWordProcessorReads()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "rtftable-" + System.Guid.NewGuid().ToString("N") + ".rtf");
+			new RtfExport().Export(PdfTests.TableDocument(), path);
+			// one page: no page break, none inside the cells either
+			StringAssert.DoesNotContain("\\page", File.ReadAllText(path));
+			string html = XlsTests.ConvertWithLibreOffice(path, "html");
+			File.Delete(path);
+			System.Text.RegularExpressions.MatchCollection rows = System.Text.RegularExpressions.Regex.Matches(html, "<tr[^>]*>(.*?)</tr>", System.Text.RegularExpressions.RegexOptions.Singleline);
+			Assert.AreEqual(2, rows.Count, html);
+			StringAssert.IsMatch("(?s)<td[^>]*>.*Alpha.*</td>\\s*<td[^>]*>.*Beta.*</td>", rows[0].Groups[1].Value);
+			StringAssert.IsMatch("(?s)<td[^>]*>.*Gamma.*</td>\\s*<td[^>]*>.*Delta.*</td>", rows[1].Groups[1].Value);
+		}
+
+		[Test]
 		public void EvaluationPagesCarryTheNoticeOnceInRed()
 		{
 			Document document = new Document();

@@ -4,7 +4,6 @@ using System.Text;
 using System.Drawing;
 using Reports = DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
-using DataDynamics.ActiveReports.Rendering;
 #pragma warning disable 1634, 1691
 
 namespace DataDynamics.ActiveReports.Export.Rtf
@@ -97,7 +96,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 			for(i = 0; i < rowCount; i++)
 			{
-				Row row = sourceTable.Rows[i];
+				Row row = (Row)sourceTable.Rows[i];
 				int cellCount = row.Cells.Count;
 
 				for(j = 0; j < cellCount; j++)
@@ -125,7 +124,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 			for(int i = 0; i < count; i++)
 			{
-				Row row = sourceTable.Rows[i];
+				Row row = (Row)sourceTable.Rows[i];
 				int cellCount = row.Cells.Count;
 
 				// A row with no cells writes nothing, not even the \trowd/\row pair.
@@ -202,7 +201,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		/// </summary>
 		private void WriteCell(ITableCell cell, int rowIndex, int cellIndex)
 		{
-			RectangleF absBounds = cell.Bounds;
+			RectangleF absBounds = cell.ContentBounds;
 			absBounds.Offset(sourceTable.Bounds.Location);
 
 			PageCell pageCell = cell as PageCell;
@@ -239,7 +238,8 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					pageCell.Page.Margins.Top = 0;
 
 					helper.ResetState();
-					exporter.ExportPage(1, false, pageCell.Page, helper, g, sFormat);
+					// Written as a last page: a cell's page ends with no page break.
+					exporter.ExportPage(1, true, pageCell.Page, helper, g, sFormat);
 					// Fonts added for this cell are dropped again once its page is written, so the
 					// shared list does not grow with every cell.
 					RemoveCellFonts();
@@ -317,7 +317,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 			switch(cell.Attributes.Align)
 			{
-				case CellAlignmentTypes.Left:		// -> 0
+				case CellAlignmentTypes.Near:		// -> 0
 				{
 					settingString += "l";
 					break;
@@ -329,7 +329,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					break;
 				}
 
-				case CellAlignmentTypes.Right:		// -> 2
+				case CellAlignmentTypes.Far:		// -> 2
 				{
 					settingString += "r";
 					break;
@@ -363,7 +363,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			for(int i = 0; i < cellCount; i++)
 			{
 				cell = row.Cells[i];
-				bool isFakeCell = (! cell.Visible);
+				bool isFakeCell = (! cell.IsVisible);
 
 				if(isFakeCell)
 				{
@@ -505,13 +505,13 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			// pageCell is null when the cell is not a PageCell, and this line then throws.
 			switch(pageCell.Attributes.VAlign)
 			{
-				case CellAlignmentTypes.Top:      //0
+				case CellAlignmentTypes.Near:      //0
 					settingString.Append("t");
 					break;
 				case CellAlignmentTypes.Center:   //1
 					settingString.Append("c");
 					break;
-				case CellAlignmentTypes.Bottom:   //2
+				case CellAlignmentTypes.Far:   //2
 					settingString.Append("b");
 					break;
 				default:
@@ -552,10 +552,10 @@ namespace DataDynamics.ActiveReports.Export.Rtf
                 settingString.Append(@"\clpadfb" + 3);
             settingString.Append(@"\clpadfr" + 3);
 			settingString.Append(@"\clftsWidth" + 3);
-			settingString.Append(@"\clwWidth" + (int) (cell.Bounds.Width * TwipsPerInch) );	// set cell.Bounds.Width to TWIPS
+			settingString.Append(@"\clwWidth" + (int) (cell.ContentBounds.Width * TwipsPerInch) );	// set cell.ContentBounds.Width to TWIPS
 			// \cellx takes the running right edge, e.g. widths 1 in and 2 in give 1440 and 4320;
 			// RowDefinition resets the total after each row.
-			cellRight += (int) (cell.Bounds.Width * TwipsPerInch);
+			cellRight += (int) (cell.ContentBounds.Width * TwipsPerInch);
 			settingString.Append(@"\cellx" + cellRight);
 			return settingString.ToString();
 		}
@@ -605,7 +605,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				settingString.Append("\\trbrdr");
 
 			int borderWidth = 0;
-			BorderLineStyle borderStyle = BorderLineStyle.NoBorder;
+			BorderLineStyle borderStyle = BorderLineStyle.None;
 			Color borderColor = Color.Black;
 
 			// The margins are taken at 96 dpi on both axes before each side is halved into twips
@@ -644,7 +644,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			}
 
 			// A side with no border gets only the style keyword, with no width or colour.
-			if(borderStyle == BorderLineStyle.NoBorder)
+			if(borderStyle == BorderLineStyle.None)
 			{
 				settingString.Append(BorderStyleKeyword(borderStyle));
 				return settingString.ToString();
@@ -669,32 +669,20 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		{
 			switch (borderLineStyle)
 			{
-				case BorderLineStyle.NoBorder:
+				case BorderLineStyle.None:
 					return @"\brdrtbl";
 				case BorderLineStyle.Solid:
 					return @"\brdrs";
-				case BorderLineStyle.UltraWideDot:
-					return @"\brdrs";
-				case BorderLineStyle.ShortDash:
-					return @"\brdrdashsm";
 				case BorderLineStyle.Dash:
 					return @"\brdrdashd";
-				case BorderLineStyle.LongDash:
-					return @"\brdrdashdd";
-				case BorderLineStyle.UltraWideDash:
-					return @"\brdrs";
 				case BorderLineStyle.DashDot:
 					return @"\brdrdash";
 				case BorderLineStyle.DashDotDot:
 					return @"\brdrs";
 				case BorderLineStyle.Dot:
 					return @"\brdrdot";
-				case BorderLineStyle.RoundDot:
-					return @"\brdrs";
 				case BorderLineStyle.Double:
 					return @"\brdrdb";
-				case BorderLineStyle.TripleDot:
-					return @"\brdrth";
 				default:
 					return @"\brdrs";
 			}
