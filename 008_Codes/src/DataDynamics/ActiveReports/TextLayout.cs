@@ -742,7 +742,7 @@ namespace DataDynamics.ActiveReports
 						for (; j != 0; j--)
 						{
 							char ch = toBeLayedOut[i];
-							if (q.ie.cfa(ch))
+							if (InternalC.CharEscapeRules.NeedsEscaping(ch))
 							{
 								if (i == 0)
 								{
@@ -759,14 +759,14 @@ namespace DataDynamics.ActiveReports
 
 								if ((prevCh < 'A' || prevCh >= 352) && (prevCh < '\'' || prevCh > '9'))
 								{
-									if (!q.ie.cfb(prevCh))
+									if (!InternalC.CharEscapeRules.IsDelimiter(prevCh))
 									{
 										continue;
 									}
 									break;
 								}
 
-								if ((ch < 'A' || ch >= 352) && (ch < '\'' || ch > '9') && q.ie.cfb(ch))
+								if ((ch < 'A' || ch >= 352) && (ch < '\'' || ch > '9') && InternalC.CharEscapeRules.IsDelimiter(ch))
 								{
 									break;
 								}
