@@ -198,6 +198,14 @@ namespace Tests
 		}
 
 		[Test]
+		public void CopiedPageReachesTheClipboardAsTextAndRtf()
+		{
+			BuildDocument().CopyPagesToClipboard(0, 1);
+			StringAssert.Contains("Hello world", Clipboard.GetText());
+			StringAssert.StartsWith(@"{\rtf", (string)Clipboard.GetData(DataFormats.Rtf));
+		}
+
+		[Test]
 		public void FindReturnsPageAndHighlightsItem()
 		{
 			Document doc = BuildDocument();

@@ -1357,6 +1357,16 @@ namespace DataDynamics.ActiveReports.Document
 			return null;
 		}
 
+		/// <summary>
+		/// The exported bytes as a string, the form every clipboard takes for text and RTF.
+		/// </summary>
+		private static string ClipboardText(MemoryStream stm)
+		{
+			if (stm == null)
+				return null;
+			return new StreamReader(new MemoryStream(stm.ToArray())).ReadToEnd();
+		}
+
 		internal void CopyPagesToClipboard( int firstPageIndex, int count )
 		{
 			lock (this)
@@ -1365,12 +1375,12 @@ namespace DataDynamics.ActiveReports.Document
 
 				MemoryStream stm = this.FormatClipboardData(UnitConverter.RtfExportAssembly, "DataDynamics.ActiveReports.Export.Rtf.RtfExport",
 					firstPageIndex, count);
-				data.SetData(DataFormats.Rtf, false, stm);
+				data.SetData(DataFormats.Rtf, false, ClipboardText(stm));
 				
 				// Also as text
 				stm = this.FormatClipboardData(UnitConverter.TextExportAssembly, "DataDynamics.ActiveReports.Export.Text.TextExport",
 					firstPageIndex, count);
-				data.SetData(DataFormats.Text, false, stm);
+				data.SetData(DataFormats.Text, false, ClipboardText(stm));
 				
 				try
 				{
