@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Data;
+using System.Globalization;
 using System.IO;
+using System.Text.RegularExpressions;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using DataDynamics.ActiveReports.Export.Xls;
@@ -50,7 +52,7 @@ namespace Tests
 
 		/// <summary>
 		/// Runs a report with an "Orders" title over two columns in the page header and one order a
-		/// page (product and its price as 0.00 under a bottom border, and a red picture).
+		/// page (product and its price as 0.00 under a bottom border, a red picture and a rule).
 		/// </summary>
 		private static Document OrdersDocument()
 		{
@@ -88,6 +90,10 @@ namespace Tests
 			picture.Location = new PointF(3.5f, 0);
 			picture.Size = new SizeF(0.5f, 0.25f);
 			detail.Controls.Add(picture);
+			Line line = new Line();
+			line.Name = "Rule";
+			line.X1 = 0; line.Y1 = 0.4f; line.X2 = 3f; line.Y2 = 0.4f;
+			detail.Controls.Add(line);
 			DataTable orders = new DataTable();
 			orders.Columns.Add("Product");
 			orders.Columns.Add("Price", typeof(double));
@@ -216,7 +222,7 @@ namespace Tests
 		}
 
 		[Test]
-		public void ExportedFileKeepsFontBorderAndPicture()
+		public void ExportedFileKeepsFontBorderPictureLineAndColumnWidth()
 		{
 			string path = Path.Combine(Path.GetTempPath(), "orders-export.xls");
 			File.Delete(path);
@@ -226,6 +232,10 @@ namespace Tests
 			StringAssert.Contains("fo:font-weight=\"bold\"", flat);
 			StringAssert.Contains("fo:border-bottom=\"0.74pt solid #000000\"", flat);
 			StringAssert.Contains("<draw:image", flat);
+			StringAssert.Contains("<draw:line", flat);
+			// The product column is 1.5 inches wide in the report, and so is column A.
+			Match columnA = Regex.Match(flat, "style:column-width=\"([0-9.]+)in\"");
+			Assert.AreEqual(1.5, double.Parse(columnA.Groups[1].Value, CultureInfo.InvariantCulture), 0.15);
 		}
 
 		[Test]

@@ -399,7 +399,7 @@ namespace Layout
 		}
 
 		/// <summary>
-		/// Lines are only checked against the clip state here; no layout item is produced for them.
+		/// A line is clipped to the clip state and handed on as a LineElement.
 		/// </summary>
 		private void ProcessLines(LineItem lineCanvasItem)
 		{
@@ -414,6 +414,7 @@ namespace Layout
 
 				tLineCanvasItem = aux;
 			}
+			_pageItems.AddItem(new LineElement(tLineCanvasItem, _context));
 		}
 
 		private void ProcessDrawString(CanvasItem canvasItem)

@@ -143,24 +143,15 @@ namespace DataDynamics.ActiveReports.Export.Xls
 			        new Font( DataDynamics.SpreadBuilder.Workbook.DefaultFontName,
 			                  DataDynamics.SpreadBuilder.Workbook.DefaultFontSizeInPoints,
 			                  System.Drawing.GraphicsUnit.Point );
-			    // Uses a screen Graphics from the null window handle, so the DPI read here is that
-			    // of the current display.
+			    // Uses a screen Graphics from the null window handle. libgdiplus measures in pixels
+			    // whatever the page unit, so the width is measured in pixels and converted to inches.
 			    Graphics gr = Graphics.FromHwnd( System.IntPtr.Zero );
-			    float dpiX = gr.DpiX;
-			    // Page unit is set to inches before measuring, so size.Width is in inches and not
-			    // pixels.
-			    gr.PageUnit = System.Drawing.GraphicsUnit.Inch;
-				SizeF size = gr.MeasureString( "01234567", font );
-			    //round the number up to make it a multiple of 8
-			    int integer = ( int )( System.Math.Ceiling( size.Width / 8 ) * 8 );
+			    gr.PageUnit = System.Drawing.GraphicsUnit.Pixel;
+			    float inches = gr.MeasureString( "01234567", font ).Width / gr.DpiX;
 			    font.Dispose();
 			    gr.Dispose();
-				// A result of exactly 16 gives t = 0 and a division by zero, which makes the
-				// factor infinite.
-				float t =  integer / (float)8;
-				t -= 2;
-				// Example: at 96 DPI with integer = 80, t = 10 - 2 = 8, so the factor is 12.
-				charWidthFactor = dpiX / t;
+				// Characters per inch: eight digits 0.58 inch wide give about 13.7.
+				charWidthFactor = 8 / inches;
 			}
 		}
 
