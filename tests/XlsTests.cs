@@ -93,6 +93,7 @@ namespace Tests
 			Line line = new Line();
 			line.Name = "Rule";
 			line.X1 = 0; line.Y1 = 0.4f; line.X2 = 3f; line.Y2 = 0.4f;
+			line.LineWeight = 4;	// 1/144 inch: 2 points
 			detail.Controls.Add(line);
 			DataTable orders = new DataTable();
 			orders.Columns.Add("Product");
@@ -232,7 +233,8 @@ namespace Tests
 			StringAssert.Contains("fo:font-weight=\"bold\"", flat);
 			StringAssert.Contains("fo:border-bottom=\"0.74pt solid #000000\"", flat);
 			StringAssert.Contains("<draw:image", flat);
-			StringAssert.Contains("<draw:line", flat);
+			AssertLineRunsAsDrawn(flat);
+			StringAssert.Contains("svg:stroke-width=\"0.028in\"", flat);	// 2 points
 			// The product column is 1.5 inches wide in the report, and so is column A.
 			Match columnA = Regex.Match(flat, "style:column-width=\"([0-9.]+)in\"");
 			Assert.AreEqual(1.5, double.Parse(columnA.Groups[1].Value, CultureInfo.InvariantCulture), 0.15);
@@ -287,6 +289,21 @@ namespace Tests
 			return File.ReadAllText(converted);
 		}
 
+		/// <summary>
+		/// The sheet's line starts at its upper left end, as it is drawn (a line of the default
+		/// direction, UpperLeftToLowerRight), not flipped to start at the other end.
+		/// </summary>
+		private static void AssertLineRunsAsDrawn(string flat)
+		{
+			Match line = Regex.Match(flat, "<draw:line [^>]*svg:x1=\"([-0-9.]+)in\" svg:y1=\"([-0-9.]+)in\" svg:x2=\"([-0-9.]+)in\" svg:y2=\"([-0-9.]+)in\"");
+			Assert.IsTrue(line.Success, "no line in the sheet");
+			double[] ends = new double[4];
+			for (int i = 0; i < 4; i++)
+				ends[i] = double.Parse(line.Groups[i + 1].Value, CultureInfo.InvariantCulture);
+			Assert.Less(ends[0], ends[2], "the line starts at its right end");
+			Assert.LessOrEqual(ends[1], ends[3], "the line starts at its lower end");
+		}
+
 		[Test]
 		public void WorkbookBuiltInCodeKeepsPictureLinePageBreakAndSizes([Values(BiffVersion.V8, BiffVersion.V7)] BiffVersion version)
 		{
@@ -308,7 +325,7 @@ namespace Tests
 
 			string flat = ConvertWithLibreOffice(path, "fods");
 			StringAssert.Contains("<draw:image", flat);
-			StringAssert.Contains("<draw:line", flat);
+			AssertLineRunsAsDrawn(flat);
 			StringAssert.Contains("break-before=\"page\"", flat);
 			StringAssert.Contains("style:row-height=\"0.4165in\"", flat);	// 600 twips
 			StringAssert.Contains("style:column-width=\"1.5047in\"", flat);	// 5000/256 characters

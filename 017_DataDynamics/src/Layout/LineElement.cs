@@ -29,6 +29,7 @@ namespace Layout
 			line.rwB = (short)xlEndRow; line.dyB = bounds.Height == 0 ? line.dyT : (short)0x3f2;
 			line.iQu = rising ? ObjectDirection.LowerLeftToUpperRight : ObjectDirection.UpperLeftToLowerRight;
 			line.Color = styleContext.ForeColor;
+			line.Weight = styleContext.PenWidth / 2;	// the pen is in 1/144 inch (half points), as Line draws it; 0 is a hairline
 			sheet.AddLine(line);
 		}
 

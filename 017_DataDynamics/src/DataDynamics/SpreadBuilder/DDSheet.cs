@@ -650,8 +650,8 @@ namespace DataDynamics.SpreadBuilder
 			flags.LockAdjustHandles = true;
 			if (picture == null)
 			{
-				flags.LockGrouping = ShapeHelper.IsDefaultBlipFlag(shape.Extras.DrawingType);
-				flags.LockSelection = ShapeHelper.IsBasicFlag(shape.Extras.DrawingType);
+				flags.LockGrouping = ShapeHelper.StartsRight(shape.Extras.DrawingType);
+				flags.LockSelection = ShapeHelper.StartsBottom(shape.Extras.DrawingType);
 			}
 			flags.WriteFlags(binWriter);
 
@@ -1888,8 +1888,8 @@ namespace DataDynamics.SpreadBuilder
             flags.LockAdjustHandles = true;
             if (picture == null)
             {
-                flags.LockGrouping = ShapeHelper.IsDefaultBlipFlag(shape.Extras.DrawingType);
-                flags.LockSelection = ShapeHelper.IsBasicFlag(shape.Extras.DrawingType);
+                flags.LockGrouping = ShapeHelper.StartsRight(shape.Extras.DrawingType);
+                flags.LockSelection = ShapeHelper.StartsBottom(shape.Extras.DrawingType);
             }
             flags.WriteFlags(binWriter);
 

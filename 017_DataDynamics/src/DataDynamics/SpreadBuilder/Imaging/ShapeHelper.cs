@@ -14,20 +14,17 @@ namespace DataDynamics.SpreadBuilder.Imaging
 		#region	Methods.
 
 		/// <summary>
-		/// Only flag values 1 and 2 count as non-default; every other value, including 0, returns
-		/// true.
+		/// Whether a line of this direction (an ObjectDirection) starts on the right, i.e. its shape
+		/// is flipped horizontally (fFlipH): UpperRightToLowerLeft and LowerRightToUpperLeft.
 		/// </summary>
-		public static bool IsDefaultBlipFlag(byte flag)
+		public static bool StartsRight(byte direction)
 		{
-			if (flag == 2) return false;
-			if (flag == 1) return false;
-			return true;
+			return direction == 1 || direction == 2;
 		}
-		public static bool IsBasicFlag(byte flag)
+		/// <summary>Whether it starts at the bottom (fFlipV): LowerRightToUpperLeft and LowerLeftToUpperRight.</summary>
+		public static bool StartsBottom(byte direction)
 		{
-			// True for 0 and 1 only.
-			if (flag > 1) return false;
-			return true;
+			return direction >= 2;
 		}
 
 		public static ushort GetPictureFlags(PictureObject pmeta)
