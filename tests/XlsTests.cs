@@ -89,6 +89,7 @@ namespace Tests
 			picture.Image = red;
 			picture.Location = new PointF(3.5f, 0);
 			picture.Size = new SizeF(0.5f, 0.25f);
+			picture.SizeMode = SizeModes.Stretch;
 			detail.Controls.Add(picture);
 			Line line = new Line();
 			line.Name = "Rule";
@@ -233,6 +234,10 @@ namespace Tests
 			StringAssert.Contains("fo:font-weight=\"bold\"", flat);
 			StringAssert.Contains("fo:border-bottom=\"0.74pt solid #000000\"", flat);
 			StringAssert.Contains("<draw:image", flat);
+			// The stretched picture keeps the control's 0.5 x 0.25 inches.
+			Match frame = Regex.Match(flat, "<draw:frame [^>]*svg:width=\"([0-9.]+)in\" svg:height=\"([0-9.]+)in\"");
+			Assert.AreEqual(0.5, double.Parse(frame.Groups[1].Value, CultureInfo.InvariantCulture), 0.05);
+			Assert.AreEqual(0.25, double.Parse(frame.Groups[2].Value, CultureInfo.InvariantCulture), 0.05);
 			AssertLineRunsAsDrawn(flat);
 			StringAssert.Contains("svg:stroke-width=\"0.028in\"", flat);	// 2 points
 			// The product column is 1.5 inches wide in the report, and so is column A.

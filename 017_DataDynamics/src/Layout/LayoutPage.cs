@@ -50,7 +50,7 @@ namespace Layout
 			// column layout.
 			rows = layoutRows;
 			columns = layoutColumns;
-			size = size;
+			this.size = size;
 			region = margins;
 			morePages = appendPageBreak;
 			_disposed = false;
