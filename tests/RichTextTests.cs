@@ -92,6 +92,18 @@ namespace Tests
 		}
 
 		[Test]
+		public void PlainTextWithAnInsertedFieldIsMergedWithEachRecordsValue()
+		{
+			RichTextBox letter = new RichTextBox();
+			letter.AutoReplaceFields = true;
+			letter.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes("Dear \r\n{as ever}")), RichTextType.Text);
+			letter.SelectionStart = 5;
+			letter.InsertField("Name");
+			// the second record reads the RTF that the first one's text and field were written to
+			CollectionAssert.AreEqual(new[] { "0:Dear Alice", "0:{as ever}", "0:Dear Bob", "0:{as ever}" }, Runs(OrderLines(letter)).GetRange(0, 4));
+		}
+
+		[Test]
 		public void HtmlWithBoldTextAndAListIsDrawn()
 		{
 			RichTextBox html = new RichTextBox();

@@ -47,9 +47,13 @@ namespace Rtf
 			prettyPrint = false;
 		}
 
+		/// <summary>
+		/// Lines break before 255 characters, but not before a number: that is the parameter of
+		/// the control word written before it (\sl then 240), which a line break would end.
+		/// </summary>
 		private void Write(string str)
 		{
-			if (lineLength + str.Length > 255 && lineLength != 0) 
+			if (lineLength + str.Length > 255 && lineLength != 0 && str.Length != 0 && !char.IsDigit(str[0]) && str[0] != '-') 
 			{
 				output.Append("\r\n");
 				lineLength = 0;
@@ -1597,6 +1601,9 @@ namespace Rtf
 			int code = (int) ch;
 			if (ch < '\x0100')
 			{
+				// RTF's own characters in the text are escaped
+				if (ch == '\\' || ch == '{' || ch == '}')
+					WriteChar('\\');
 				WriteChar(ch);
 			}
 			else if (ch >= '\x0100')

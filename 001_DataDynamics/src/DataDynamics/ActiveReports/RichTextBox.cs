@@ -711,9 +711,8 @@ namespace DataDynamics.ActiveReports
 				else
 				{
 					// Clears the old content first, so the new RTF replaces it instead of merging
-					// with it; its fields are found as when it is loaded.
+					// with it.
 					RichText.Reset();
-					RichText.IsModified = true;
 					RichText.Text = value;
 					RaiseViewChanged();
 					MarkDirty(true);
@@ -815,6 +814,8 @@ namespace DataDynamics.ActiveReports
 				RichText.IsModified = true;
 				if (type == RichTextType.Html)
 					RichText.LoadRtfStream(stream, encoding);
+				else if (type == RichTextType.Text)
+					RichText.PlainText = new StreamReader(stream, encoding ?? Encoding.UTF8).ReadToEnd();
 				else
 					RichText.LoadStream(stream);
 
@@ -1095,7 +1096,6 @@ namespace DataDynamics.ActiveReports
 				// written by WriteXml.
 				for (int i = 0; i < stm.Length; i++) cArray[i] = (char) bArray[i];
 				RichText.Reset();
-				RichText.IsModified = true;
 				RichText.Text = new String(cArray);
 			}
 			return true;
@@ -1110,6 +1110,10 @@ namespace DataDynamics.ActiveReports
 			if(updateCounter == 0)
 			{
 				updateSource = RichText.Text;
+				// The first record prints this document: its fields are found as in the fresh
+				// documents of the later records, however its text was given.
+				RichText.IsModified = true;
+				RichText.ParseFields();
 			}
 			else
 			{

@@ -637,6 +637,7 @@ namespace App.Documents.Formatting
 		{
 			int len = s.Length;
 			m_bLayoutDirty = true;
+			this.textCache = null;
 
 			this.m_bufDoc.Insert(InsertPos, s);
 			this.m_bufFmtPara.ShiftRunsAfter(InsertPos, len);
@@ -1501,6 +1502,8 @@ namespace App.Documents.Formatting
 				return;
 			}
 
+			// A merged value is no edit of the text: the RTF it was given (with its fields) stays.
+			string source = this.Text;
 			int iRtlFieldCount = (this.m_arrFields == null) ? 0 : this.m_arrFields.Count;
 			for (int i = 0; i < iRtlFieldCount; i++)
 			{
@@ -1535,6 +1538,7 @@ namespace App.Documents.Formatting
 					this.m_Tables.ShiftContent(pos, delta);
 				}
 			}
+			this.textCache = source;
 		}
 
 		// ***********************************************************************
