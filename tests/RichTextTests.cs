@@ -152,23 +152,31 @@ namespace Tests
 		public void RtfTableIsMergedWithEachRecordsValue()
 		{
 			// From the second record on the box re-reads the RTF its writer made of the first, which
-			// sets some cell paddings (\clpad) and leaves the others to the row.
-			RichTextBox letter = new RichTextBox();
-			letter.AutoReplaceFields = true;
-			letter.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Before\par"
-				+ @"\trowd\cellx2000\cellx4000\intbl [!Name]\cell B1\cell\row\trowd\cellx2000\cellx4000\intbl A2\cell B2\cell\row\pard After\par}")), RichTextType.Rtf);
-			ActiveReport report = OrderLines(letter);
-			report.Run();
-			List<DataDynamics.ActiveReports.Document.Table> tables = Tables(report.Document.Pages[0]);
-			Assert.AreEqual(2, tables.Count);
-			string[] names = { "Alice", "Bob" };
-			for (int i = 0; i < 2; i++)
+			// sets some cell paddings (\clpad) and leaves the others to the row; a table may also end the text.
+			foreach (string end in new[] { @"\pard After\par}", "}" })
 			{
-				DataDynamics.ActiveReports.Document.PageCell a1 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[0].Cells[0];
-				DataDynamics.ActiveReports.Document.PageCell a2 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[1].Cells[0];
-				StringAssert.Contains("Text: " + names[i], a1.Page.ToString());
-				Assert.Greater(TextAt(a2).Y, TextAt(a1).Y + 0.1f, names[i]);
-				Assert.AreEqual(tables[0].Bounds.Height, tables[i].Bounds.Height, 0.001f);
+				RichTextBox letter = new RichTextBox();
+				letter.AutoReplaceFields = true;
+				letter.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Before\par"
+					+ @"\trowd\cellx2000\cellx4000\intbl [!Name]\cell B1\cell\row\trowd\cellx2000\cellx4000\intbl A2\cell B2\cell\row" + end)), RichTextType.Rtf);
+				ActiveReport report = OrderLines(letter);
+				report.Run();
+				List<DataDynamics.ActiveReports.Document.Table> tables = Tables(report.Document.Pages[0]);
+				Assert.AreEqual(2, tables.Count, end);
+				string[] names = { "Alice", "Bob" };
+				MatchCollection after = Regex.Matches(report.Document.Pages[0].ToString(), @"Top: ([\d.]+) .* Text: After");
+				for (int i = 0; i < 2; i++)
+				{
+					// the text after the table follows it as closely in each record
+					if (after.Count > 0)
+						Assert.AreEqual(float.Parse(after[0].Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) - tables[0].Bounds.Y,
+							float.Parse(after[i].Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) - tables[i].Bounds.Y, 0.01f);
+					DataDynamics.ActiveReports.Document.PageCell a1 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[0].Cells[0];
+					DataDynamics.ActiveReports.Document.PageCell a2 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[1].Cells[0];
+					StringAssert.Contains("Text: " + names[i], a1.Page.ToString());
+					Assert.Greater(TextAt(a2).Y, TextAt(a1).Y + 0.1f, names[i]);
+					Assert.AreEqual(tables[0].Bounds.Height, tables[i].Bounds.Height, 0.001f);
+				}
 			}
 		}
 

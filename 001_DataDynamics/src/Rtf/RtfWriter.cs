@@ -646,9 +646,14 @@ namespace Rtf
 								case '\x0006':
 									if (tableStack.Count == 2)
 										tableStack.Pop();
-									Write("{");
-									Write(@"\par");
-									Write("}");
+									// The next paragraph's text ends the table when it is read again;
+									// a paragraph mark here would add an empty line after the table.
+									if (i == count - 1)
+									{
+										Write("{");
+										Write(@"\par");
+										Write("}");
+									}
 									inTable = false;
 									curRowIdx = 0;
 									curCellIdx = 0;

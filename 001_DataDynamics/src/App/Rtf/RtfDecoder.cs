@@ -805,6 +805,8 @@ break;
 }
 }
 }
+// A table that ends the text is closed like one that a paragraph follows.
+closeTable();
 if (checkBraces)
 {
 if (groupDepth < 0)
