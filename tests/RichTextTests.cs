@@ -67,7 +67,16 @@ namespace Tests
 		{
 			TextBox amount = new TextBox();
 			amount.DataField = "=Price*Qty";
-			CollectionAssert.IsSubsetOf(new[] { "0:10.0", "0:4.5" }, Runs(OrderLines(amount)));
+			ActiveReport report = OrderLines(amount);
+			// a summary of it adds up its value in each record
+			TextBox total = new TextBox();
+			total.Name = "Total";
+			total.DataField = "=Price*Qty";
+			total.SummaryType = SummaryType.GrandTotal;
+			total.Size = amount.Size;
+			report.Sections.InsertReportHF();
+			report.Sections[2].Controls.Add(total);
+			CollectionAssert.IsSubsetOf(new[] { "0:10.0", "0:4.5", "0:14.5" }, Runs(report));
 		}
 
 		[Test]

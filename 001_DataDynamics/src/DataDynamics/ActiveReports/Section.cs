@@ -2238,6 +2238,14 @@ namespace DataDynamics.ActiveReports
 			return false;
 		}
 
+		/// <summary>The value of a control's "=" data field for the current record (null if it fails).</summary>
+		internal object EvaluateControl(ARControl control)
+		{
+			int i = _controlscriptcontrols == null ? -1 : _controlscriptcontrols.IndexOf(control);
+			try { return i == -1 ? null : ((ExpressionEngine.ExpressionEvaluator)_controlscripts[i]).GetResult(); }
+			catch (Exception) { return null; }
+		}
+
 		internal object EvaluateDataField()
 		{
 			if (_datafieldexpression == null)

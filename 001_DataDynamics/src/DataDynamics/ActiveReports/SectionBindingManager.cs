@@ -591,7 +591,7 @@ namespace DataDynamics.ActiveReports
                 // Each total names its owning section by index (jsx). Its target control is looked
                 // up there to find the distinct index.
                 SectionBinding cache = (SectionBinding)bindingsBySection[report.Sections[total.jsx]];
-                if (cache != null && cache.Controls.Length != 0)
+                if (cache != null && (cache.Controls.Length != 0 || ("" + total.jsy.DataField).StartsWith("=")))
                 {
                     int sumID = -1;
                     for (int j = 0; j < cache.Controls.Length; j++)
@@ -610,6 +610,10 @@ namespace DataDynamics.ActiveReports
                             if (fs.Contains(total.jsy.DataField))
                             {
                                 value = fs[total.jsy.DataField].Value;
+                            }
+                            else if (total.jsy.DataField.StartsWith("="))
+                            {
+                                value = report.Sections[total.jsx].EvaluateControl(targetControl);
                             }
                             else if (report.DataBinding.IsXmlSource)
                             {
@@ -744,6 +748,10 @@ namespace DataDynamics.ActiveReports
                 if (fs.Contains(total.jsy.DataField))
                 {
                     value = fs[total.jsy.DataField].Value;
+                }
+                else if (("" + total.jsy.DataField).StartsWith("="))
+                {
+                    value = report.Sections[total.jsx].EvaluateControl(targetControl);
                 }
                 else if (report.DataBinding.IsXmlSource)
                 {
