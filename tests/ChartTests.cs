@@ -299,7 +299,7 @@ namespace Tests
 				{
 					if (f.GetType().Name == "MessageBoxForm")
 					{
-						failure = failure ?? "message box: " + f.Text;
+						failure = failure ?? "message box: " + f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(f);
 						f.Close();
 					}
 					else if (f is T && !seen)

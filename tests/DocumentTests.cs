@@ -113,7 +113,7 @@ namespace Tests
 			return doc;
 		}
 
-		private static Bitmap Render(Page page)
+		internal static Bitmap Render(Page page)
 		{
 			Bitmap bmp = new Bitmap(850, 1100);
 			bmp.SetResolution(100, 100);
@@ -195,6 +195,14 @@ namespace Tests
 			right.Password = "secret";
 			right.Content = content;
 			AssertSame(doc, right);
+		}
+
+		[Test]
+		public void CopiedPageReachesTheClipboardAsTextAndRtf()
+		{
+			BuildDocument().CopyPagesToClipboard(0, 1);
+			StringAssert.Contains("Hello world", Clipboard.GetText());
+			StringAssert.StartsWith(@"{\rtf", (string)Clipboard.GetData(DataFormats.Rtf));
 		}
 
 		[Test]

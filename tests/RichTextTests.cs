@@ -1,5 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using DataDynamics.ActiveReports;
 using App.Styling;
 using ExpressionEngine;
 using NUnit.Framework;
@@ -23,16 +26,220 @@ namespace Tests
 			return evaluator;
 		}
 
+		/// <summary>A report of two order lines (Price, Qty) with one control in its detail.</summary>
+		private static ActiveReport OrderLines(ARControl control)
+		{
+			ActiveReport report = new ActiveReport();
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			control.Name = "Amount";
+			control.Size = new System.Drawing.SizeF(4f, 0.5f);
+			detail.Controls.Add(control);
+			detail.Height = 0.6f;
+			System.Data.DataTable table = new System.Data.DataTable();
+			table.Columns.Add("Name");
+			table.Columns.Add("Price", typeof(decimal));
+			table.Columns.Add("Qty", typeof(int));
+			table.Rows.Add("Alice", 2.5m, 4);
+			table.Rows.Add("Bob", 1.5m, 3);
+			report.DataSource = table;
+			return report;
+		}
+
+		/// <summary>The font index and text of each text drawn on the report's first page.</summary>
+		private static List<string> Runs(ActiveReport report)
+		{
+			report.Run();
+			List<string> runs = new List<string>();
+			string font = "";
+			foreach (string line in report.Document.Pages[0].ToString().Split('\n'))
+			{
+				Match m = Regex.Match(line, @"^SelectFont FontIndex: (\d+)|^DrawText\d? .* Text: (.*?)\r?$");
+				if (m.Groups[1].Success)
+					font = m.Groups[1].Value;
+				else if (m.Groups[2].Success)
+					runs.Add(font + ":" + m.Groups[2].Value);
+			}
+			return runs;
+		}
+
 		[Test]
 		public void CalculatedFieldIsEvaluatedForEachRecord()
 		{
-			Hashtable fields = new Hashtable();
-			fields["Price"] = 2.5m;
-			fields["Qty"] = 4;
-			ExpressionEvaluator evaluator = Compile("Price*Qty", fields);
-			Assert.AreEqual(10m, evaluator.GetResult());
-			fields["Qty"] = 6;
-			Assert.AreEqual(15m, evaluator.GetResult());
+			TextBox amount = new TextBox();
+			amount.DataField = "=Price*Qty";
+			ActiveReport report = OrderLines(amount);
+			// a summary of it adds up its value in each record
+			TextBox total = new TextBox();
+			total.Name = "Total";
+			total.DataField = "=Price*Qty";
+			total.SummaryType = SummaryType.GrandTotal;
+			total.Size = amount.Size;
+			report.Sections.InsertReportHF();
+			report.Sections[2].Controls.Add(total);
+			CollectionAssert.IsSubsetOf(new[] { "0:10.0", "0:4.5", "0:14.5" }, Runs(report));
+		}
+
+		[Test]
+		public void RtfFieldIsMergedWithEachRecordsValue()
+		{
+			RichTextBox letter = new RichTextBox();
+			letter.AutoReplaceFields = true;
+			letter.RTF = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Dear {\b [!Name]}, thank you.\par}";
+			ActiveReport report = OrderLines(letter);
+			List<string> runs = Runs(report);
+			// The bold group gets a font of its own; the text after the group is plain again.
+			CollectionAssert.IsSubsetOf(new[] { "0:Dear ", "1:Alice", "0:, thank you.", "1:Bob" }, runs);
+			Assert.IsFalse(runs.Exists(delegate(string run) { return run.Contains("[!Name]"); }));
+			// the same from its saved layout
+			System.IO.MemoryStream layout = new System.IO.MemoryStream();
+			report.SaveLayout(layout);
+			ActiveReport loaded = new ActiveReport();
+			layout.Position = 0;
+			loaded.LoadLayout(layout);
+			loaded.DataSource = report.DataSource;
+			CollectionAssert.AreEqual(runs, Runs(loaded));
+		}
+
+		[Test]
+		public void PlainTextWithAnInsertedFieldIsMergedWithEachRecordsValue()
+		{
+			RichTextBox letter = new RichTextBox();
+			letter.AutoReplaceFields = true;
+			letter.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes("Dear \r\n{as ever}")), RichTextType.Text);
+			letter.SelectionStart = 5;
+			letter.InsertField("Name");
+			// the second record reads the RTF that the first one's text and field were written to
+			CollectionAssert.AreEqual(new[] { "0:Dear Alice", "0:{as ever}", "0:Dear Bob", "0:{as ever}" }, Runs(OrderLines(letter)).GetRange(0, 4));
+		}
+
+		[Test]
+		public void HtmlWithBoldTextAndAListIsDrawn()
+		{
+			RichTextBox html = new RichTextBox();
+			html.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(
+				"<html><body><p>Hello <b>bold</b> text</p><ul><li>One</li><li>Two</li></ul></body></html>")), RichTextType.Html);
+			ActiveReport report = OrderLines(html);
+			List<string> runs = Runs(report);
+			CollectionAssert.IsSubsetOf(new[] { "0:Hello", "1:bold", "0:text", "0:One", "0:Two" }, runs);
+			// Each list item starts with a bullet in a symbol font, on the item's line.
+			Assert.AreEqual(runs.IndexOf("0:One") - 1, runs.FindIndex(delegate(string run) { return run.StartsWith("2:\u00b7"); }));
+			Match bullet = Regex.Match(report.Document.Pages[0].ToString(), @"Top: ([\d.]+) Width: ([\d.]+) .* Text: \u00b7.*\n(?:.*\n)*?.*Top: ([\d.]+) .* Text: One");
+			Assert.Greater(double.Parse(bullet.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 0.03);
+			Assert.AreEqual(double.Parse(bullet.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), double.Parse(bullet.Groups[3].Value, System.Globalization.CultureInfo.InvariantCulture), 0.1);
+		}
+
+		/// <summary>Where each text of the report's first page is drawn (left, top), by its text.</summary>
+		private static Dictionary<string, System.Drawing.PointF> Places(RichTextBox box, out DataDynamics.ActiveReports.Document.Page page)
+		{
+			ActiveReport report = OrderLines(box);
+			((System.Data.DataTable)report.DataSource).Rows.RemoveAt(1);
+			report.Run();
+			page = report.Document.Pages[0];
+			Dictionary<string, System.Drawing.PointF> places = new Dictionary<string, System.Drawing.PointF>();
+			foreach (Match m in Regex.Matches(report.Document.Pages[0].ToString(), @"^DrawText\d? Left: ([\d.]+) Top: ([\d.]+) .* Text: (.*?)\r?$", RegexOptions.Multiline))
+				places[m.Groups[3].Value] = new System.Drawing.PointF(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture));
+			return places;
+		}
+
+		/// <summary>Where the first text of a page-table cell is drawn.</summary>
+		private static System.Drawing.PointF TextAt(DataDynamics.ActiveReports.Document.PageCell cell)
+		{
+			Match m = Regex.Match(cell.Page.ToString(), @"DrawText\d? Left: ([\d.]+) Top: ([\d.]+)");
+			return new System.Drawing.PointF(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture));
+		}
+
+		private static List<DataDynamics.ActiveReports.Document.Table> Tables(DataDynamics.ActiveReports.Document.Page page)
+		{
+			List<DataDynamics.ActiveReports.Document.Table> tables = new List<DataDynamics.ActiveReports.Document.Table>();
+			foreach (DataDynamics.ActiveReports.Document.CanvasItem item in page.CanvasItems)
+				if (item is DataDynamics.ActiveReports.Document.Table)
+					tables.Add((DataDynamics.ActiveReports.Document.Table)item);
+			return tables;
+		}
+
+		[Test]
+		public void RtfTableIsMergedWithEachRecordsValue()
+		{
+			// From the second record on the box re-reads the RTF its writer made of the first, which
+			// sets some cell paddings (\clpad) and leaves the others to the row; a table may also end the text.
+			foreach (string end in new[] { @"\pard After\par}", "}" })
+			{
+				RichTextBox letter = new RichTextBox();
+				letter.AutoReplaceFields = true;
+				letter.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Before\par"
+					+ @"\trowd\cellx2000\cellx4000\intbl [!Name]\cell B1\cell\row\trowd\cellx2000\cellx4000\intbl A2\cell B2\cell\row" + end)), RichTextType.Rtf);
+				ActiveReport report = OrderLines(letter);
+				report.Run();
+				List<DataDynamics.ActiveReports.Document.Table> tables = Tables(report.Document.Pages[0]);
+				Assert.AreEqual(2, tables.Count, end);
+				string[] names = { "Alice", "Bob" };
+				MatchCollection after = Regex.Matches(report.Document.Pages[0].ToString(), @"Top: ([\d.]+) .* Text: After");
+				for (int i = 0; i < 2; i++)
+				{
+					// the text after the table follows it as closely in each record
+					if (after.Count > 0)
+						Assert.AreEqual(float.Parse(after[0].Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) - tables[0].Bounds.Y,
+							float.Parse(after[i].Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) - tables[i].Bounds.Y, 0.01f);
+					DataDynamics.ActiveReports.Document.PageCell a1 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[0].Cells[0];
+					DataDynamics.ActiveReports.Document.PageCell a2 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[1].Cells[0];
+					StringAssert.Contains("Text: " + names[i], a1.Page.ToString());
+					Assert.Greater(TextAt(a2).Y, TextAt(a1).Y + 0.1f, names[i]);
+					Assert.AreEqual(tables[0].Bounds.Height, tables[i].Bounds.Height, 0.001f);
+				}
+			}
+		}
+
+		[Test]
+		public void TablesOfRtfAndHtmlPutTheirCellsInRowsAndColumns()
+		{
+			RichTextBox rtf = new RichTextBox();
+			rtf.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Before\par"
+				+ @"\trowd\cellx2000\cellx4000\intbl A1\cell B1\cell\row\trowd\cellx2000\cellx4000\intbl A2\cell B2\cell\row\pard After\par}")), RichTextType.Rtf);
+			RichTextBox html = new RichTextBox();
+			html.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(
+				"<html><body><p>Before</p><table border=1><tr><td>A1</td><td>B1</td></tr><tr><td>A2</td><td>B2</td></tr></table><p>After</p></body></html>")), RichTextType.Html);
+			foreach (RichTextBox box in new[] { rtf, html })
+			{
+				DataDynamics.ActiveReports.Document.Page page;
+				Dictionary<string, System.Drawing.PointF> at = Places(box, out page);
+				// the table is drawn into the page as a page table, its cells in table coordinates
+				DataDynamics.ActiveReports.Document.Table table = Tables(page)[0];
+				Assert.AreEqual(2, table.Rows.Count);
+				DataDynamics.ActiveReports.Document.PageCell a1 = (DataDynamics.ActiveReports.Document.PageCell)table.Rows[0].Cells[0];
+				DataDynamics.ActiveReports.Document.PageCell b1 = (DataDynamics.ActiveReports.Document.PageCell)table.Rows[0].Cells[1];
+				DataDynamics.ActiveReports.Document.PageCell a2 = (DataDynamics.ActiveReports.Document.PageCell)table.Rows[1].Cells[0];
+				StringAssert.Contains("Text: A1", a1.Page.ToString());
+				StringAssert.Contains("Text: B1", b1.Page.ToString());
+				StringAssert.Contains("Text: A2", a2.Page.ToString());
+				// each cell's text lies where the page table put the cell (both in table coordinates)
+				Assert.AreEqual(b1.Bounds.X, TextAt(b1).X, 0.02f);
+				Assert.AreEqual(a2.Bounds.Y, TextAt(a2).Y, 0.02f);
+				Assert.AreEqual(a1.Bounds.Y, b1.Bounds.Y, "one row");
+				Assert.Greater(b1.Bounds.X, a1.Bounds.X + 0.15f);
+				Assert.AreEqual(a1.Bounds.X, a2.Bounds.X, "one column");
+				Assert.Greater(a2.Bounds.Y, a1.Bounds.Y);
+				Assert.Less(at["Before"].Y, table.Bounds.Y);
+				Assert.Greater(at["After"].Y, table.Bounds.Y + a2.Bounds.Y);
+			}
+		}
+
+		[Test]
+		public void RtfCellsMergeVerticallyAndKeepTheirBorders()
+		{
+			RichTextBox rtf = new RichTextBox();
+			rtf.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 "
+				+ @"\trowd\clvmgf\clbrdrt\brdrs\clbrdrl\brdrs\clbrdrb\brdrs\clbrdrr\brdrs\cellx2000\cellx4000\intbl A1\cell B1\cell\row"
+				+ @"\trowd\clvmrg\cellx2000\cellx4000\intbl\cell B2\cell\row\pard After\par}")), RichTextType.Rtf);
+			DataDynamics.ActiveReports.Document.Page page;
+			Places(rtf, out page);
+			DataDynamics.ActiveReports.Document.Table table = Tables(page)[0];
+			DataDynamics.ActiveReports.Document.PageCell a1 = (DataDynamics.ActiveReports.Document.PageCell)table.Rows[0].Cells[0];
+			DataDynamics.ActiveReports.Document.PageCell b1 = (DataDynamics.ActiveReports.Document.PageCell)table.Rows[0].Cells[1];
+			// A1 spans both rows; the cell it covers is left out of the second row
+			Assert.AreEqual(1, table.Rows[1].Cells.Count);
+			Assert.Greater(a1.Bounds.Height, 1.9f * b1.Bounds.Height);
+			StringAssert.Contains("Border Styles, Left Solid Top Solid Right Solid Bottom Solid", a1.Page.ToString());
+			StringAssert.Contains("Border Styles, Left None Top None Right None Bottom None", b1.Page.ToString());
 		}
 
 		[Test]
@@ -67,45 +274,43 @@ namespace Tests
 			Assert.AreEqual(Scale.Bold, style.Shading);
 			Assert.AreEqual(Spacing.Italic, style.Alignment);
 			Assert.AreEqual(App.Styling.Flags.Underline | App.Styling.Flags.LineThrough, style.Borders);
-			Assert.AreEqual(System.Drawing.Color.FromArgb(255, 0, 0).ToArgb(), style.ForeColor.ToArgb());
-			Assert.AreEqual(System.Drawing.Color.FromArgb(0, 0, 255).ToArgb(), style.BackColor.ToArgb());
+			Assert.AreEqual(System.Drawing.Color.FromArgb(255, 0, 0).ToArgb(), style.BackColor.ToArgb(), "the interface's BackColor is the text colour");
+			Assert.AreEqual(System.Drawing.Color.FromArgb(0, 0, 255).ToArgb(), style.ForeColor.ToArgb(), "and its ForeColor the background");
 			Assert.AreEqual(Level.Right, style.Quality);
 			Assert.AreEqual(Density.Middle, style.Pitch);
 			StringAssert.Contains("text-align: right", style.FontFamily);
 			StringAssert.Contains("ddo-char-set: 0", style.FontFamily);
 		}
 	
-		private static string RunScript(ae.EventScriptHost.ScriptLanguage language, string code)
+		private static List<string> RunScript(string language, string code)
 		{
-			System.Windows.Forms.Label label = new System.Windows.Forms.Label();
-			ae.EventScriptHost host = new ae.EventScriptHost();
-			host.AddCode(code);
-			host.AddThisObject(label);
-			host.AddObject("lbl", label.GetType(), label);
-			host.Language = language;
-			host.InvokeEvent("Detail_Format");
-			host.Dispose();
-			return label.Text;
+			TextBox amount = new TextBox();
+			amount.DataField = "Price";
+			ActiveReport report = OrderLines(amount);
+			report.AddNamedItem("amount", amount);
+			report.ScriptLanguage = language;
+			report.Script = code;
+			return Runs(report);
 		}
 
 		[Test]
 		public void CSharpScriptChangesAControlInASectionEvent()
 		{
-			Assert.AreEqual("C# 3", RunScript(ae.EventScriptHost.ScriptLanguage.CSharp,
-				"public void Detail_Format() { lbl.Text = \"C# \" + (1 + 2); }"));
+			CollectionAssert.IsSubsetOf(new[] { "0:C# 2.5", "0:C# 1.5" }, RunScript("C#",
+				"public void Detail_Format() { amount.Text = \"C# \" + amount.Text; }"));
 		}
 
 		[Test]
 		public void VisualBasicScriptChangesAControlInASectionEvent()
 		{
-			Assert.AreEqual("VB 3", RunScript(ae.EventScriptHost.ScriptLanguage.VBNet,
-				"Public Sub Detail_Format()\r\n lbl.Text = \"VB \" & (1 + 2)\r\nEnd Sub"));
+			CollectionAssert.IsSubsetOf(new[] { "0:VB 2.5", "0:VB 1.5" }, RunScript("VB.NET",
+				"Public Sub Detail_Format()\r\n amount.Text = \"VB \" & amount.Text\r\nEnd Sub"));
 		}
 
 		[Test]
 		public void ScriptCompileErrorNamesTheScriptLine()
 		{
-			DataDynamics.ActiveReports.ReportException e = Assert.Throws<DataDynamics.ActiveReports.ReportException>(delegate { RunScript(ae.EventScriptHost.ScriptLanguage.CSharp, "public void Detail_Format() {\r\n lbl.Nothing = 1; }"); });
+			ReportException e = Assert.Throws<ReportException>(delegate { RunScript("C#", "public void Detail_Format() {\r\n amount.Nothing = 1; }"); });
 			StringAssert.Contains("line 2", e.Message);
 		}
 	}

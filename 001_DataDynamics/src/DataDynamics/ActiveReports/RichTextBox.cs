@@ -100,6 +100,16 @@ namespace DataDynamics.ActiveReports
         Hashtable cacheStore = new Hashtable();
         int cacheKeyPrev;
 
+		/// <summary>
+		/// An empty rich text box with a transparent background.
+		/// </summary>
+		public RichTextBox()
+		{
+			fBkColor = Color.Transparent;
+			fForeColor = Color.Black;
+			RichText = new RichTextDocument();
+		}
+
 
 		/// <summary>
 		/// Gets or sets the background color of the RichTextBox control.
@@ -804,6 +814,8 @@ namespace DataDynamics.ActiveReports
 				RichText.IsModified = true;
 				if (type == RichTextType.Html)
 					RichText.LoadRtfStream(stream, encoding);
+				else if (type == RichTextType.Text)
+					RichText.PlainText = new StreamReader(stream, encoding ?? Encoding.UTF8).ReadToEnd();
 				else
 					RichText.LoadStream(stream);
 
@@ -1098,6 +1110,10 @@ namespace DataDynamics.ActiveReports
 			if(updateCounter == 0)
 			{
 				updateSource = RichText.Text;
+				// The first record prints this document: its fields are found as in the fresh
+				// documents of the later records, however its text was given.
+				RichText.IsModified = true;
+				RichText.ParseFields();
 			}
 			else
 			{

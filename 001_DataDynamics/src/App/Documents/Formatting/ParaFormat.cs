@@ -14,10 +14,10 @@ namespace App.Documents.Formatting
 		public int m_leftIndent;
 		public int m_rightIndent;
 		public int m_firstLineIndent;
-		public int m_alignment;
+		public byte m_alignment;
 		public int m_spaceBefore;
 		public int m_spaceAfter;
-		public int hhq;
+		public byte hhq;
 		public int m_language;
 		public LineSpacing m_lineSpacing = new LineSpacing();
 		public int hht;
@@ -71,6 +71,11 @@ namespace App.Documents.Formatting
 		/// The first tab stop right of x (inches): a set stop, else the next default stop every
 		/// half inch. leftIndent (twips) is where default stops are counted from.
 		/// </summary>
+		public void CopyTo(ParaFormat target)
+		{
+			target.CopyFrom(this);
+		}
+
 		public bool getNextTabPosition(float x, int leftIndent, out float tabStopX, out byte tabKind)
 		{
 			if (m_tabPositions != null)

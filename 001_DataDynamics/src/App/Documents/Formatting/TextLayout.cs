@@ -3,6 +3,7 @@ namespace App.Documents.Formatting
 	using System;
 	using System.Collections;
 	using System.Drawing;
+	using FormattingRun = FormattingRunList.FormattingRun;
 
 	internal class TextLayout
 	{
@@ -120,15 +121,15 @@ namespace App.Documents.Formatting
 
 						if (table != null)
 						{
-							int count = table.m_rows.Count;
+							int count = table.Rows.Count;
 							float rowHeight = 0;
 
 							for (int row = 0; row < count; row++)
 							{
-								BoxStyle currRow = (BoxStyle)table.m_rows[row];
+								BoxStyle currRow = (BoxStyle)table.Rows[row];
 								// Only header rows are walked here; other rows are skipped without
 								// adding their height.
-								if (!currRow.m_bIsHeaderRow)
+								if (!currRow.Content.IsHeader)
 									continue;
 
 								bool bFoundLine = false;
@@ -143,7 +144,7 @@ namespace App.Documents.Formatting
 										break;
 
 									float rowTop = 0;
-									rowTop += cell.Attributes2.m_spaceBefore;
+									rowTop += cell.Attributes2.TopInset;
 									rowTop += table.m_cellSpace;
 									rowTop += currRow.Spacing.Top.Value;
 									rowTop += currRow.Inset.Top.Value;
@@ -369,18 +370,18 @@ namespace App.Documents.Formatting
 					// the cell alignment override further down writes into it.
 					if (currParaRun.Modifiers == null)
 					{
-						paraProp = m_styleSheet[currParaRun.StyleIndex].m_paragProp;
+						paraProp = m_styleSheet[currParaRun.StyleIndex].ParagraphProps;
 					}
 					else
 					{
 						paraProp = new ParaFormat();
-						m_styleSheet[currParaRun.StyleIndex].m_paragProp.CopyTo(paraProp);
-						currParaRun.Modifiers.concatPropertiesTo(paraProp);
+						paraProp.CopyFrom(m_styleSheet[currParaRun.StyleIndex].ParagraphProps);
+						currParaRun.Modifiers.ApplyToParagraph(paraProp);
 					}
 
 					// Character properties start from the style, not from the modified paragraph
 					// copy.
-					styleCharProp = m_styleSheet[currParaRun.StyleIndex].m_paragProp.m_charProp;
+					styleCharProp = m_styleSheet[currParaRun.StyleIndex].ParagraphProps.CharProps;
 
 					if (textRun == null || formatCharIndex < textRun.RangeStart)
 					{
@@ -524,7 +525,9 @@ namespace App.Documents.Formatting
 					// Available width in pixels: the document width minus the current x and the
 					// right indent, in inches, times DPI.
 					currLineSize.Width = (docWidth - currX - paraProp.m_rightIndent / 1440f) * g.DpiX;
-					currLineSize.Height = currFont.Height;
+					// Room for one whole line (LineLimit) and not two: libgdiplus lays a line out
+					// higher than Font.Height for some fonts (Symbol), which would fit nothing.
+					currLineSize.Height = currFont.Height * 1.5f;
 
 					// A clone is taken so that changing the flags does not alter the shared
 					// GenericTypographic instance.
@@ -645,7 +648,7 @@ namespace App.Documents.Formatting
 						// Emptying cachedString ends the inner loop; the table height is added to
 						// the total directly.
 						cachedString = "";
-						stripeTotalHeight += table.m_size.Height;
+						stripeTotalHeight += table.Size.Height;
 					}
 					else if (charProp.m_pictureRun != 0 && cachedString[0] == '\0')
 					{
@@ -1246,6 +1249,7 @@ namespace App.Documents.Formatting
 			TableCell currCell = null;
 			int column = -1;
 			int row = -1;
+			float tableWidth = docWidth;
 			// Skips the table start mark itself, so scanning begins at the first structural mark
 			// inside the table.
 			startFormatPos++;
@@ -1284,15 +1288,18 @@ namespace App.Documents.Formatting
 
 					PointF cellOrigin = origin;
 					cellOrigin.X = 0;
-					// The cell width replaces docWidth for this cell and for every later cell in
-					// the table, since docWidth is reassigned here.
-					docWidth = currCell.GetContentWidth(docWidth, table.suppressLayout);
+					// Each cell is measured at its own width; a cell with none (an HTML cell without a
+					// width) is measured at the width the table may take, and the table's layout then
+					// gives it the width its text needs.
+					docWidth = currCell.GetContentWidth(tableWidth, table.suppressLayout);
 
 					if (docWidth == 0)
 					{
 						// no width given: take it from the cell format
-						docWidth = currCell.ToInches(null, currCell.Format.m_cellWidth, DataDynamics.ActiveReports.UnitType.Inches);
+						docWidth = currCell.ToInches(null, currCell.Format.m_cellWidth.Value, currCell.Format.m_cellWidth.Type);
 					}
+					if (docWidth == 0)
+						docWidth = tableWidth;
 
 					// Clearing the piece makes MeasureText start a fresh first line for this cell
 					// and collect its lines into a new list.
@@ -1313,7 +1320,7 @@ namespace App.Documents.Formatting
 					if (!m_bNestedInTable)
 					{
 						currCell.UpdateLayout(piecesize,
-							((BoxStyle)table.m_rows[row]).Content.m_cellSpace);
+							((BoxStyle)table.Rows[row]).Content.RowHeight);
 					}
 
 					// Stays null when the cell was measured without generating stripes, because
@@ -1472,6 +1479,17 @@ namespace App.Documents.Formatting
 		/// past endPos. The 1e-05 tolerance stops a stripe that starts exactly at endPos from being
 		/// drawn.
 		/// </summary>
+		/// <summary>
+		/// Draws the laid-out lines on a graphics (the design surface): they are drawn into a page
+		/// at rect's place, and the page is played back on the graphics.
+		/// </summary>
+		public void Draw(Graphics g, RectangleF rect, float startPos, float endPos)
+		{
+			DataDynamics.ActiveReports.Document.Page page = new DataDynamics.ActiveReports.Document.Page();
+			DrawLines(page, rect.Location, rect.Width, startPos, endPos);
+			page.Draw(g, new RectangleF(0f, 0f, 1f, 1f), 1f, 1f);
+		}
+
 		public void DrawLines(DataDynamics.ActiveReports.Document.Page page, PointF pageOffset,
 			float docWidth, float startPos, float endPos)
 		{

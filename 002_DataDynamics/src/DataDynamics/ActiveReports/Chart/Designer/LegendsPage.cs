@@ -4,6 +4,9 @@ using System.Collections;
 
 namespace DataDynamics.ActiveReports.Chart.Designer
 {
+	using CheckBox = System.Windows.Forms.CheckBox;
+	using Label = System.Windows.Forms.Label;
+	using TextBox = System.Windows.Forms.TextBox;
 	/// <summary>
 	/// Legend editor page.
 	/// </summary>
