@@ -91,13 +91,19 @@ namespace Tests
 			CollectionAssert.IsSubsetOf(new[] { "0:Dear ", "1:Alice", "0:, thank you.", "1:Bob" }, runs);
 			Assert.IsFalse(runs.Exists(delegate(string run) { return run.Contains("[!Name]"); }));
 			// the same from its saved layout
+			CollectionAssert.AreEqual(runs, Runs(Reloaded(report)));
+		}
+
+		/// <summary>The report saved to a layout and loaded again, on the same data.</summary>
+		private static ActiveReport Reloaded(ActiveReport report)
+		{
 			System.IO.MemoryStream layout = new System.IO.MemoryStream();
 			report.SaveLayout(layout);
 			ActiveReport loaded = new ActiveReport();
 			layout.Position = 0;
 			loaded.LoadLayout(layout);
 			loaded.DataSource = report.DataSource;
-			CollectionAssert.AreEqual(runs, Runs(loaded));
+			return loaded;
 		}
 
 		[Test]
@@ -117,12 +123,18 @@ namespace Tests
 		{
 			RichTextBox html = new RichTextBox();
 			html.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(
-				"<html><body><p>Hello <b>bold</b> text</p><ul><li>One</li><li>Two</li></ul></body></html>")), RichTextType.Html);
+				"<html><body><p>Hello <b>bold</b> text <i>it</i>, <u>un</u></p><ul><li>One</li><li>Two</li></ul></body></html>")), RichTextType.Html);
 			ActiveReport report = OrderLines(html);
 			List<string> runs = Runs(report);
-			CollectionAssert.IsSubsetOf(new[] { "0:Hello", "1:bold", "0:text", "0:One", "0:Two" }, runs);
+			// the spaces between the runs stay, and each run has its own style only
+			CollectionAssert.IsSubsetOf(new[] { "0:Hello", "1: bold", "0: text", "0:One", "0:Two" }, runs);
+			DataDynamics.ActiveReports.Document.FontsCollection fonts = report.Document.Pages[0].Fonts;
+			Assert.AreEqual(System.Drawing.FontStyle.Italic, fonts[int.Parse(runs.Find(delegate(string run) { return run.EndsWith(": it"); }).Split(':')[0])].Style);
+			Assert.AreEqual(System.Drawing.FontStyle.Underline, fonts[int.Parse(runs.Find(delegate(string run) { return run.EndsWith(": un"); }).Split(':')[0])].Style);
+			// its layout holds it as RTF
+			CollectionAssert.AreEqual(runs, Runs(Reloaded(report)));
 			// Each list item starts with a bullet in a symbol font, on the item's line.
-			Assert.AreEqual(runs.IndexOf("0:One") - 1, runs.FindIndex(delegate(string run) { return run.StartsWith("2:\u00b7"); }));
+			Assert.AreEqual(runs.IndexOf("0:One") - 1, runs.FindIndex(delegate(string run) { return run.Contains(":\u00b7"); }));
 			Match bullet = Regex.Match(report.Document.Pages[0].ToString(), @"Top: ([\d.]+) Width: ([\d.]+) .* Text: \u00b7.*\n(?:.*\n)*?.*Top: ([\d.]+) .* Text: One");
 			Assert.Greater(double.Parse(bullet.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 0.03);
 			Assert.AreEqual(double.Parse(bullet.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), double.Parse(bullet.Groups[3].Value, System.Globalization.CultureInfo.InvariantCulture), 0.1);

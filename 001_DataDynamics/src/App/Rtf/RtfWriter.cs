@@ -464,6 +464,9 @@ namespace App.Rtf
 			object tagIndex;
 			if (tagName != null && (tagIndex = LookupTables.ColorTable[tagName]) != null)
 			{
+				// The first text of a line (br, headings, p, li) takes no space from the text before.
+				if ((int)tagIndex == 8 || (int)tagIndex >= 18 && (int)tagIndex <= 25 || (int)tagIndex == 32)
+					previousTextStack.Clear();
 				switch ((int)tagIndex)
 				{
 				case 0:
@@ -3778,7 +3781,7 @@ namespace App.Rtf
 		private string NormalizeWhitespace(string iString)
 		{
 			string previousText = null;
-			string normalized = RtfWriter.WhitespaceRegex.Replace(iString.Trim(), " ");
+			string normalized = RtfWriter.WhitespaceRegex.Replace(iString, " ");
 			string original = normalized;
 			if (this.previousTextStack.Count == 1)
 			{

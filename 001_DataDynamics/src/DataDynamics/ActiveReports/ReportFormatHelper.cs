@@ -673,10 +673,10 @@ namespace DataDynamics.ActiveReports
             {
                 return EncodeToChars(new System.IO.MemoryStream(data), -1L);
             }
-            /// <summary>The first count characters of an ASCII text (-1: all of it) as hex.</summary>
+            /// <summary>The first count characters of a text (-1: all of it) as hex, one byte a character as the reader widens them.</summary>
             public static char[] EncodeAsciiToHex(string text, int count)
             {
-                byte[] data = System.Text.Encoding.ASCII.GetBytes(count < 0 ? text : text.Substring(0, count));
+                byte[] data = System.Text.Encoding.GetEncoding(28591).GetBytes(count < 0 ? text : text.Substring(0, count));
                 return EncodeToChars(data);
             }
         }

@@ -260,7 +260,9 @@ namespace App.Documents.Formatting
 			if (charFormat.CompareTo(this.m_CharFmt) == 0)
 				return;
 
-			this.m_FmtChar.ClearData();
+			// Changes synced before but not yet taken by an insert stay pending.
+			if (!this.m_bFmtModified)
+				this.m_FmtChar.ClearData();
 			if (charFormat.m_highlightIndex != this.m_CharFmt.m_highlightIndex)
 				this.m_FmtChar.SetCharHighlight(charFormat.m_highlightIndex);
 			if (charFormat.m_bold != this.m_CharFmt.m_bold)
@@ -919,7 +921,7 @@ namespace App.Documents.Formatting
 				while (pTRun2 != null && pTRun2.RangeStart + pTRun2.RangeEnd - 1 < off + cpLen)
 				{
 					totalCount++;
-					pTRun2 = this.m_bufFmtChar.FindRunAt(pTRun2.RangeStart + pTRun2.RangeEnd + 1);
+					pTRun2 = this.m_bufFmtChar.FindRunAt(pTRun2.RangeStart + pTRun2.RangeEnd);
 				}
 
 				if (pTRun2 != null)
@@ -986,7 +988,7 @@ namespace App.Documents.Formatting
 
 				cpInsertPos = pTRun2.RangeStart + pTRun2.RangeEnd;
 				i++;
-				pTRun2 = this.m_bufFmtChar.FindRunAt(pTRun2.RangeStart + pTRun2.RangeEnd + 1);
+				pTRun2 = this.m_bufFmtChar.FindRunAt(pTRun2.RangeStart + pTRun2.RangeEnd);
 			}
 
 			if (pTRun2 != null)
