@@ -173,9 +173,10 @@ namespace Tests
 			pageSum.SummaryType = SummaryType.PageTotal;
 			pageSum.OutputFormat = "'Sum '0";
 			report.Sections["PageFooter"].Controls.Add(pageSum);
-			TextBox pages = Box("Pages", null, 0, 0);
+			// the page count beside the page number, in the section that prints it
+			TextBox pages = Box("Pages", null, 4, 0);
 			pages.SummaryType = SummaryType.PageCount;
-			report.Sections["PageHeader"].Controls.Add(pages);
+			report.Sections["PageFooter"].Controls.Add(pages);
 			TextBox page = Box("Page", null, 0, 0);
 			page.SummaryType = SummaryType.PageCount;
 			page.SummaryRunning = SummaryRunning.All;

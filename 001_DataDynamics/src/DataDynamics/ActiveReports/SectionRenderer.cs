@@ -2165,12 +2165,12 @@ namespace DataDynamics.ActiveReports
 
 					if(ppTotal.jug() == SummaryType.PageCount)
 					{
-						if(ppTotal.jtb != -1)
+						if(ppTotal.jtb != -1 || ppTotal.juh() != SummaryRunning.None)
 							continue;
 
 						// A whole-report page count takes the current page index as its value.
-						// Group page counts (jtb != -1) are skipped here and filled by
-						// UpdatePageCounts instead.
+						// Group and running page counts (the page number) are skipped here and
+						// filled by UpdatePageCounts instead.
 						total = report.GetPageIndex ();
 					}
 					else
