@@ -152,16 +152,26 @@ namespace Tests
 			Assert.AreEqual(Color.White.ToArgb(), bmp.GetPixel(700, 200).ToArgb(), "empty place");
 		}
 
+		/// <summary>
+		/// Two metafiles on a page are drawn, and drawn again after a save and load (under Mono the
+		/// document keeps a PNG picture of each).
+		/// </summary>
 		[Test]
 		public void EnhancedMetafileIsDrawn()
 		{
+			Document doc = new Document();
 			Page page = new Page();
-			Metafile emf = Emf();
-			page.DrawImage(emf, 2f, 2f, 1f, 1f);
-			page.DrawImage(emf, 4f, 2f, 1f, 1f, "http://localhost/emf");
-			Bitmap bmp = Render(page);
-			Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(250, 250).ToArgb());
-			Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(450, 250).ToArgb());
+			doc.Pages.Add(page);
+			page.DrawImage(Emf(), 2f, 2f, 1f, 1f);
+			page.DrawImage(Emf(), 4f, 2f, 1f, 1f, "http://localhost/emf");
+			Document loaded = new Document();
+			loaded.Content = doc.Content;
+			foreach (Page drawn in new Page[] { page, loaded.Pages[0] })
+			{
+				Bitmap bmp = Render(drawn);
+				Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(250, 250).ToArgb());
+				Assert.AreEqual(Color.Red.ToArgb(), bmp.GetPixel(450, 250).ToArgb());
+			}
 		}
 
 		[Test]
@@ -174,6 +184,9 @@ namespace Tests
 			loaded.Load(file);
 			AssertSame(doc, loaded);
 			Assert.AreEqual(Color.Magenta.ToArgb(), Render(loaded.Pages[0]).GetPixel(150, 850).ToArgb());
+			foreach (CanvasItem item in loaded.Pages[0].CanvasItems)
+				if (item is DrawTextLink)
+					Assert.AreEqual("a link", ((DrawTextLink)item).Title, "a loaded link's title is its text");
 
 			MemoryStream compressed = new MemoryStream();
 			doc.Save(compressed, RdfFormat.ARNet, SaveOptions.Compressed);
@@ -243,6 +256,12 @@ namespace Tests
 			Assert.AreEqual("Chapter", tree.Nodes[0].Text);
 			Assert.AreEqual("Section", tree.Nodes[0].Nodes[0].Text);
 			Assert.AreEqual(2, ((Bookmark)tree.Nodes[0].Nodes[0].Tag).PageNumber);
+
+			MemoryStream older = new MemoryStream();
+			BuildDocument().Save(older, RdfFormat.AR20);
+			older.Position = 0;
+			doc.Load(older);
+			Assert.AreEqual(1f, doc.Bookmarks[0].Offset, "the older format keeps the offset");
 		}
 
 		[Test]
@@ -275,6 +294,13 @@ namespace Tests
 			Assert.IsTrue(done.WaitOne(20000));
 			AssertSame(doc, loaded);
 			loaded.Dispose();
+
+			new Document().Save(file);
+			Document empty = new Document();
+			ManualResetEvent emptyDone = new ManualResetEvent(false);
+			empty.LoadCompleted += delegate { emptyDone.Set(); };
+			empty.LoadUrl = new Uri(file).AbsoluteUri;
+			Assert.IsTrue(emptyDone.WaitOne(20000), "a document with no pages loads");
 		}
 
 		[Test]

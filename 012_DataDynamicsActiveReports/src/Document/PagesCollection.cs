@@ -497,7 +497,9 @@ namespace DataDynamics.ActiveReports.Document
                             //load page count
 		                    this.pagesToLoad = reader.ReadUInt32();
 		                    this.pagesLoaded = 0;
-		                    theLoadState = LoadState.PageFonts;
+		                    // A document with no pages has no fonts and goes from its security
+		                    // flag straight to the bookmarks, as the file loader reads it.
+		                    theLoadState = this.pagesToLoad == 0 ? LoadState.PageResources : LoadState.PageFonts;
 
 		                    break;
 
@@ -550,7 +552,7 @@ namespace DataDynamics.ActiveReports.Document
 		                        }
 		                    }
 
-		                    theLoadState = LoadState.PageSize;
+		                    theLoadState = this.pagesToLoad == 0 ? LoadState.BookmarkSignal : LoadState.PageSize;
 
 		                    break;
 

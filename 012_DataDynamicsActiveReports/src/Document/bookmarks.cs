@@ -125,10 +125,8 @@ namespace DataDynamics.ActiveReports.Document
 				
 				// This mirrors Read, which adds one back, so page 1 is stored as 0.
 				writer.Write(nPageNumber - 1);	// page numbers are written as zero-based
-				// The float offset is truncated to a ushort here, so fractions are lost and
-				// negative or very large values do not keep their value.
-				len = (ushort)(fOffset); // offset is data-model screen pixels
-				writer.Write(len);
+				// The offset in inches is kept as 16-bit twips, as Read expects.
+				writer.Write((short)UnitConverter.ToTwipsY(fOffset));
 			}
 			else
 			{

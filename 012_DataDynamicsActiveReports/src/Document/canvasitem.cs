@@ -34,6 +34,7 @@ namespace DataDynamics.ActiveReports.Document
 		protected int nMatchEnd = -1;
 		protected Page page;
 
+		[ThreadStatic]
 		internal static TextPainter textPainter;
 		
 		// abstract methods to Clone, Prepare and Paint
@@ -91,9 +92,10 @@ namespace DataDynamics.ActiveReports.Document
 		}
 		
 		/// <summary>
-		/// One static rectangle is shared by every item as scratch space for Render, so rendering
-		/// items on more than one thread at the same time would overwrite each other's values.
+		/// One static rectangle per thread is shared by every item as scratch space for Render
+		/// (a page prints on its own thread while the viewer paints it).
 		/// </summary>
+		[ThreadStatic]
 		static protected internal RectangleF drawBounds = System.Drawing.RectangleF.Empty;
 		
 		//--------------------------------------------------------------
@@ -233,7 +235,21 @@ namespace DataDynamics.ActiveReports.Document
 			IntPtr hEnhMeta = ((Metafile)image).GetHenhmetafile();
 
 			//	make the external call and get the byte size
-			uint c = GetEnhMetaFileBits(hEnhMeta, Cb, BytesMem);
+			uint c;
+			try
+			{
+				c = GetEnhMetaFileBits(hEnhMeta, Cb, BytesMem);
+			}
+			catch (TypeLoadException)
+			{
+				// No gdi32 (Mono): the metafile's bits cannot be had, so a PNG picture of it is kept.
+				Bitmap picture = new Bitmap(image.Width, image.Height);
+				using (Graphics g = Graphics.FromImage(picture))
+					g.DrawImage(image, 0, 0, image.Width, image.Height);
+				MemoryStream png = new MemoryStream();
+				picture.Save(png, ImageFormat.Png);
+				return png;
+			}
 			uint err = (uint)Marshal.GetLastWin32Error();	// this is just so I can see the error in Debug
 
 			//	allocate exactly what is needed

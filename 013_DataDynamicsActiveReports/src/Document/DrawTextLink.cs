@@ -269,6 +269,10 @@ namespace DataDynamics.ActiveReports.Document
 
 				this.LinkTarget = reader.ReadString();
 			}
+			// The file keeps no title or description: they come from the text, as the constructor
+			// makes them.
+			this.TitleText = this.text;
+			this.DescText = this.text.Split( '\n' )[ 0 ];
 		}
 
 		/// <summary>

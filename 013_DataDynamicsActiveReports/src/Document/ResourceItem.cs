@@ -418,11 +418,13 @@ namespace DataDynamics.ActiveReports.Document
       int kind = 0;
       if (typname.CompareTo("System.Drawing.Imaging.Metafile") == 0)
       {
-        GuidSerializer.WriteGuid(writer, ((System.Drawing.Image)resourceObject).RawFormat.Guid);
         if (resourceStream == null)
         {
           resourceStream = CreateBitmap((System.Drawing.Image)resourceObject);
         }
+        // A metafile kept as a PNG picture (see CreateBitmap) is marked as PNG.
+        bool png = resourceStream != null && resourceStream.Length > 0 && resourceStream.GetBuffer()[0] == 0x89;
+        GuidSerializer.WriteGuid(writer, png ? System.Drawing.Imaging.ImageFormat.Png.Guid : ((System.Drawing.Image)resourceObject).RawFormat.Guid);
 
         if (resourceStream != null)
         {
