@@ -423,7 +423,7 @@ namespace DataDynamics.ActiveReports.Document
           resourceStream = CreateBitmap((System.Drawing.Image)resourceObject);
         }
         // A metafile kept as a PNG picture (see CreateBitmap) is marked as PNG.
-        bool png = resourceStream != null && resourceStream.Length > 0 && resourceStream.GetBuffer()[0] == 0x89;
+        bool png = resourceStream != null && resourceStream.Length > 0 && resourceStream.ToArray()[0] == 0x89;
         GuidSerializer.WriteGuid(writer, png ? System.Drawing.Imaging.ImageFormat.Png.Guid : ((System.Drawing.Image)resourceObject).RawFormat.Guid);
 
         if (resourceStream != null)
