@@ -67,7 +67,16 @@ namespace Tests
 		{
 			TextBox amount = new TextBox();
 			amount.DataField = "=Price*Qty";
-			CollectionAssert.IsSubsetOf(new[] { "0:10.0", "0:4.5" }, Runs(OrderLines(amount)));
+			ActiveReport report = OrderLines(amount);
+			// a summary of it adds up its value in each record
+			TextBox total = new TextBox();
+			total.Name = "Total";
+			total.DataField = "=Price*Qty";
+			total.SummaryType = SummaryType.GrandTotal;
+			total.Size = amount.Size;
+			report.Sections.InsertReportHF();
+			report.Sections[2].Controls.Add(total);
+			CollectionAssert.IsSubsetOf(new[] { "0:10.0", "0:4.5", "0:14.5" }, Runs(report));
 		}
 
 		[Test]
@@ -82,13 +91,19 @@ namespace Tests
 			CollectionAssert.IsSubsetOf(new[] { "0:Dear ", "1:Alice", "0:, thank you.", "1:Bob" }, runs);
 			Assert.IsFalse(runs.Exists(delegate(string run) { return run.Contains("[!Name]"); }));
 			// the same from its saved layout
+			CollectionAssert.AreEqual(runs, Runs(Reloaded(report)));
+		}
+
+		/// <summary>The report saved to a layout and loaded again, on the same data.</summary>
+		private static ActiveReport Reloaded(ActiveReport report)
+		{
 			System.IO.MemoryStream layout = new System.IO.MemoryStream();
 			report.SaveLayout(layout);
 			ActiveReport loaded = new ActiveReport();
 			layout.Position = 0;
 			loaded.LoadLayout(layout);
 			loaded.DataSource = report.DataSource;
-			CollectionAssert.AreEqual(runs, Runs(loaded));
+			return loaded;
 		}
 
 		[Test]
@@ -108,12 +123,18 @@ namespace Tests
 		{
 			RichTextBox html = new RichTextBox();
 			html.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(
-				"<html><body><p>Hello <b>bold</b> text</p><ul><li>One</li><li>Two</li></ul></body></html>")), RichTextType.Html);
+				"<html><body><p>Hello <b>bold</b> text <i>it</i>, <u>un</u></p><ul><li>One</li><li>Two</li></ul></body></html>")), RichTextType.Html);
 			ActiveReport report = OrderLines(html);
 			List<string> runs = Runs(report);
-			CollectionAssert.IsSubsetOf(new[] { "0:Hello", "1:bold", "0:text", "0:One", "0:Two" }, runs);
+			// the spaces between the runs stay, and each run has its own style only
+			CollectionAssert.IsSubsetOf(new[] { "0:Hello", "1: bold", "0: text", "0:One", "0:Two" }, runs);
+			DataDynamics.ActiveReports.Document.FontsCollection fonts = report.Document.Pages[0].Fonts;
+			Assert.AreEqual(System.Drawing.FontStyle.Italic, fonts[int.Parse(runs.Find(delegate(string run) { return run.EndsWith(": it"); }).Split(':')[0])].Style);
+			Assert.AreEqual(System.Drawing.FontStyle.Underline, fonts[int.Parse(runs.Find(delegate(string run) { return run.EndsWith(": un"); }).Split(':')[0])].Style);
+			// its layout holds it as RTF
+			CollectionAssert.AreEqual(runs, Runs(Reloaded(report)));
 			// Each list item starts with a bullet in a symbol font, on the item's line.
-			Assert.AreEqual(runs.IndexOf("0:One") - 1, runs.FindIndex(delegate(string run) { return run.StartsWith("2:\u00b7"); }));
+			Assert.AreEqual(runs.IndexOf("0:One") - 1, runs.FindIndex(delegate(string run) { return run.Contains(":\u00b7"); }));
 			Match bullet = Regex.Match(report.Document.Pages[0].ToString(), @"Top: ([\d.]+) Width: ([\d.]+) .* Text: \u00b7.*\n(?:.*\n)*?.*Top: ([\d.]+) .* Text: One");
 			Assert.Greater(double.Parse(bullet.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture), 0.03);
 			Assert.AreEqual(double.Parse(bullet.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), double.Parse(bullet.Groups[3].Value, System.Globalization.CultureInfo.InvariantCulture), 0.1);
@@ -152,23 +173,31 @@ namespace Tests
 		public void RtfTableIsMergedWithEachRecordsValue()
 		{
 			// From the second record on the box re-reads the RTF its writer made of the first, which
-			// sets some cell paddings (\clpad) and leaves the others to the row.
-			RichTextBox letter = new RichTextBox();
-			letter.AutoReplaceFields = true;
-			letter.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Before\par"
-				+ @"\trowd\cellx2000\cellx4000\intbl [!Name]\cell B1\cell\row\trowd\cellx2000\cellx4000\intbl A2\cell B2\cell\row\pard After\par}")), RichTextType.Rtf);
-			ActiveReport report = OrderLines(letter);
-			report.Run();
-			List<DataDynamics.ActiveReports.Document.Table> tables = Tables(report.Document.Pages[0]);
-			Assert.AreEqual(2, tables.Count);
-			string[] names = { "Alice", "Bob" };
-			for (int i = 0; i < 2; i++)
+			// sets some cell paddings (\clpad) and leaves the others to the row; a table may also end the text.
+			foreach (string end in new[] { @"\pard After\par}", "}" })
 			{
-				DataDynamics.ActiveReports.Document.PageCell a1 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[0].Cells[0];
-				DataDynamics.ActiveReports.Document.PageCell a2 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[1].Cells[0];
-				StringAssert.Contains("Text: " + names[i], a1.Page.ToString());
-				Assert.Greater(TextAt(a2).Y, TextAt(a1).Y + 0.1f, names[i]);
-				Assert.AreEqual(tables[0].Bounds.Height, tables[i].Bounds.Height, 0.001f);
+				RichTextBox letter = new RichTextBox();
+				letter.AutoReplaceFields = true;
+				letter.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Before\par"
+					+ @"\trowd\cellx2000\cellx4000\intbl [!Name]\cell B1\cell\row\trowd\cellx2000\cellx4000\intbl A2\cell B2\cell\row" + end)), RichTextType.Rtf);
+				ActiveReport report = OrderLines(letter);
+				report.Run();
+				List<DataDynamics.ActiveReports.Document.Table> tables = Tables(report.Document.Pages[0]);
+				Assert.AreEqual(2, tables.Count, end);
+				string[] names = { "Alice", "Bob" };
+				MatchCollection after = Regex.Matches(report.Document.Pages[0].ToString(), @"Top: ([\d.]+) .* Text: After");
+				for (int i = 0; i < 2; i++)
+				{
+					// the text after the table follows it as closely in each record
+					if (after.Count > 0)
+						Assert.AreEqual(float.Parse(after[0].Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) - tables[0].Bounds.Y,
+							float.Parse(after[i].Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) - tables[i].Bounds.Y, 0.01f);
+					DataDynamics.ActiveReports.Document.PageCell a1 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[0].Cells[0];
+					DataDynamics.ActiveReports.Document.PageCell a2 = (DataDynamics.ActiveReports.Document.PageCell)tables[i].Rows[1].Cells[0];
+					StringAssert.Contains("Text: " + names[i], a1.Page.ToString());
+					Assert.Greater(TextAt(a2).Y, TextAt(a1).Y + 0.1f, names[i]);
+					Assert.AreEqual(tables[0].Bounds.Height, tables[i].Bounds.Height, 0.001f);
+				}
 			}
 		}
 

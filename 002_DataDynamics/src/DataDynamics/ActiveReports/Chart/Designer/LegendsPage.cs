@@ -6,6 +6,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 {
 	using CheckBox = System.Windows.Forms.CheckBox;
 	using Label = System.Windows.Forms.Label;
+	using TextBox = System.Windows.Forms.TextBox;
 	/// <summary>
 	/// Legend editor page.
 	/// </summary>

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 
 namespace DataDynamics.ActiveReports.Chart.Wizard
 {
+	using CheckBox = System.Windows.Forms.CheckBox;
 	internal class WizardAxisEditorControl : System.Windows.Forms.UserControl
 	{
         #region CONTROLS
