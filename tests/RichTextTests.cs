@@ -123,7 +123,7 @@ namespace Tests
 		{
 			RichTextBox html = new RichTextBox();
 			html.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(
-				"<html><body><p>Hello <b>bold</b> text <i>it</i>, <u>un</u></p><ul><li>One</li><li>Two</li></ul></body></html>")), RichTextType.Html);
+				"<html><body><p>Hello <b>bold</b> text <i>it</i>, <u>un</u></p><ul><li>One</li><li>Two</li></ul><p style=\"color: red; font-family: Courier New\">red</p><p>plain</p></body></html>")), RichTextType.Html);
 			ActiveReport report = OrderLines(html);
 			List<string> runs = Runs(report);
 			// the spaces between the runs stay, and each run has its own style only
@@ -131,6 +131,9 @@ namespace Tests
 			DataDynamics.ActiveReports.Document.FontsCollection fonts = report.Document.Pages[0].Fonts;
 			Assert.AreEqual(System.Drawing.FontStyle.Italic, fonts[int.Parse(runs.Find(delegate(string run) { return run.EndsWith(": it"); }).Split(':')[0])].Style);
 			Assert.AreEqual(System.Drawing.FontStyle.Underline, fonts[int.Parse(runs.Find(delegate(string run) { return run.EndsWith(": un"); }).Split(':')[0])].Style);
+			// a paragraph's style colours its own text only
+			StringAssert.IsMatch(@"R=255, G=0, B=0\]\r?\n(?:(?!ForeColor|DrawText).*\n)*DrawText.* Text: red", report.Document.Pages[0].ToString());
+			StringAssert.IsMatch(@"R=0, G=0, B=0\]\r?\n(?:(?!ForeColor|DrawText).*\n)*DrawText.* Text: plain", report.Document.Pages[0].ToString());
 			// its layout holds it as RTF
 			CollectionAssert.AreEqual(runs, Runs(Reloaded(report)));
 			// Each list item starts with a bullet in a symbol font, on the item's line.

@@ -460,6 +460,7 @@ namespace App.Rtf
 				return;
 			}
 			string tagName = node.Name.ToLower(CultureInfo.InvariantCulture).Trim();
+			int colors = colorIndexStack.Count, fonts = fontIndexStack.Count;
 			string attributeName;
 			object tagIndex;
 			if (tagName != null && (tagIndex = LookupTables.ColorTable[tagName]) != null)
@@ -1526,6 +1527,17 @@ namespace App.Rtf
 			}
 			if (tagName == "p")
 			{
+				// The colour and font of the paragraph's own style end with it.
+				if (colors > 0 && colorIndexStack.Count > colors)
+				{
+					colorIndexStack.RemoveRange(colors, colorIndexStack.Count - colors);
+					charFormat.m_color = (short)(int)colorIndexStack[colors - 1];
+				}
+				if (fonts > 0 && fontIndexStack.Count > fonts)
+				{
+					fontIndexStack.RemoveRange(fonts, fontIndexStack.Count - fonts);
+					charFormat.m_fontTableIndex = (short)(int)fontIndexStack[fonts - 1];
+				}
 				LogMessage(string.Concat(new object[]
 				{
 					"paragraph end1: before: ",
@@ -2023,6 +2035,10 @@ namespace App.Rtf
 								}
 								break;
 							}
+							case CssProperty.Color:
+								ApplyColor(property, propertyValue, ref charFormat, ref isChpDirty, ref paraFormat, ref isParDirty);
+								break;
+
 							case CssProperty.FontSize:
 							{
 								float fontSize = ConvertToTwips(propertyValue, BASE_FONT_SIZE);
@@ -2591,6 +2607,7 @@ namespace App.Rtf
 			{
 				colorIndex = (int)colorTable[color];
 				charFormat.m_color = (short)colorIndex;
+				colorIndexStack.Add(colorIndex);
 			}
 			else if (color != Color.Empty)
 			{
