@@ -14,6 +14,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 {
 	using CheckBox = System.Windows.Forms.CheckBox;
 	using Label = System.Windows.Forms.Label;
+	using TextBox = System.Windows.Forms.TextBox;
 	[ToolboxItemAttribute(false)]
 	[ComVisibleAttribute(false)]
 	internal class WizardTitlesPage : System.Windows.Forms.UserControl, IWizardPage

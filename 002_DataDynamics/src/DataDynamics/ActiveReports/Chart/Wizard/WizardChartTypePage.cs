@@ -8,6 +8,7 @@ using DataDynamics.ActiveReports.Chart.Designer;
 namespace DataDynamics.ActiveReports.Chart.Wizard
 {
 	using Image = System.Drawing.Image;
+	using CheckBox = System.Windows.Forms.CheckBox;
 	internal class WizardChartTypePage : UserControl, IWizardPage
 	{
 		private System.Windows.Forms.Label label1;
