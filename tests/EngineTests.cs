@@ -363,6 +363,15 @@ namespace Tests
 		}
 
 		[Test]
+		public void WatermarkIsDrawnAtItsImagesSize()
+		{
+			ActiveReport report = Numbers(NumberTable(1));
+			report.Watermark = new System.Drawing.Bitmap(96, 48);
+			report.Run();
+			StringAssert.IsMatch(@"PngImage Left: [\d.]+ Top: [\d.]+ Width: 1\.0000 Height: 0\.5000", report.Document.Pages[0].ToString());
+		}
+
+		[Test]
 		public void BookmarksMakeTheTableOfContents()
 		{
 			ActiveReport report = Numbers(NumberTable(3));

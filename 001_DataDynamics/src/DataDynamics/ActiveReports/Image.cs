@@ -166,7 +166,8 @@ namespace DataDynamics.ActiveReports
 			{
 				if (m_Image == null)
 					return 0;
-				return m_Image.HorizontalResolution;
+				// A bitmap made in memory has no resolution under Mono; GDI+ gives it the screen's 96 dpi.
+				return m_Image.HorizontalResolution == 0 ? 96 : m_Image.HorizontalResolution;
 			}
 		}
 
@@ -176,7 +177,8 @@ namespace DataDynamics.ActiveReports
 			{
 				if (m_Image == null)
 					return 0;
-				return m_Image.VerticalResolution;
+				// A bitmap made in memory has no resolution under Mono; GDI+ gives it the screen's 96 dpi.
+				return m_Image.VerticalResolution == 0 ? 96 : m_Image.VerticalResolution;
 			}
 		}
 
