@@ -9,6 +9,7 @@ using NUnit.Framework;
 using DataDynamics.ActiveReports.Chart;
 using DataDynamics.ActiveReports.Chart.Exchange;
 using Backdrop = DataDynamics.ActiveReports.Chart.Graphics.Backdrop;
+using AR = DataDynamics.ActiveReports;
 
 namespace Tests
 {
@@ -90,6 +91,60 @@ namespace Tests
 				// equal widths, one per category
 				Assert.AreEqual(a[1] - a[0], c[1] - c[0], 1);
 			}
+		}
+
+		/// <summary>The bars of the first palette colour on the page drawn at 100 dpi, each as [left, right, height].</summary>
+		static ArrayList PageBars(AR.ActiveReport report)
+		{
+			report.Run();
+			Assert.AreEqual(1, report.Document.Pages.Count);
+			using (Bitmap bmp = DocumentTests.Render(report.Document.Pages[0]))
+				return Bars(bmp, FirstPaletteColor);
+		}
+
+		[Test]
+		public void ReportWithAChartControlPrintsTheChartOnItsPage()
+		{
+			DataTable table = new DataTable();
+			table.Columns.Add("Month");
+			table.Columns.Add("Sales", typeof(double));
+			table.Rows.Add("Jan", 10.0);
+			table.Rows.Add("Feb", 20.0);
+			AR.ActiveReport report = new AR.ActiveReport();
+			AR.Section detail = report.Sections.Add(AR.SectionType.Detail, "Detail");
+			detail.Height = 3;
+			AR.ChartControl chart = new AR.ChartControl();
+			chart.CreateGraph();
+			chart.Name = "Chart";
+			chart.Location = new PointF(0.5f, 0.2f);
+			chart.Size = new SizeF(4f, 2.5f);
+			ChartArea area = new ChartArea();
+			chart.ChartAreas.Add(area);
+			Series series = new Series();
+			series.Type = ChartType.Bar2D;
+			series.ValueMemberX = "Month";
+			series.ValueMembersY = "Sales";
+			series.ChartArea = area;
+			chart.Series.Add(series);
+			chart.DataSource = table;
+			detail.Controls.Add(chart);
+			System.IO.MemoryStream layout = new System.IO.MemoryStream();
+			report.SaveLayout(layout);
+
+			// two bars in the chart's place on the page (the left margin is 1 inch): 100 dpi
+			ArrayList bars = PageBars(report);
+			Assert.AreEqual(2, bars.Count);
+			int[] jan = (int[])bars[0], feb = (int[])bars[1];
+			Assert.That(jan[0], Is.GreaterThan(150));
+			Assert.That(feb[1], Is.LessThan(550));
+			Assert.AreEqual(2.0 * jan[2], feb[2], 2);
+
+			// the layout loaded back, its chart given the table as a report's code does, prints the same
+			AR.ActiveReport loaded = new AR.ActiveReport();
+			layout.Position = 0;
+			loaded.LoadLayout(layout);
+			((AR.ChartControl)loaded.Sections["Detail"].Controls["Chart"]).DataSource = table;
+			Assert.AreEqual(bars, PageBars(loaded));
 		}
 
 		[Test]

@@ -1332,6 +1332,9 @@ namespace DataDynamics.ActiveReports
 			{
 				case ImageTypes.Metafile:
 				{
+					// Mono's GDI+ records no metafiles: there the chart is drawn into a bitmap.
+					if (Type.GetType("Mono.Runtime") != null)
+						goto case ImageTypes.PNG;
 					IntPtr hdc = graphics.GetHdc();
 					image = new System.Drawing.Imaging.Metafile(hdc, rectF, System.Drawing.Imaging.MetafileFrameUnit.Pixel, System.Drawing.Imaging.EmfType.EmfPlusOnly);
 					graphics.ReleaseHdc(hdc);

@@ -221,6 +221,9 @@ namespace DataDynamics.ActiveReports.Chart
 					return new SeriesReferenceDataProvider(referenced, column);
 				}
 			}
+			// Without a data source (a report's chart binds its series itself) a member has no values yet.
+			if (dataSource == null)
+				return new AdoDataProvider(new ArrayList(), null);
 			IList rows = GetRows(dataSource);
 			if (rows == null)
 				throw new ArgumentException(Globalization.ResourceLoader.GetString("Exception_Invalid_ValueMember"), member);
