@@ -145,6 +145,8 @@ namespace Tests
 			loaded.LoadLayout(layout);
 			((AR.ChartControl)loaded.Sections["Detail"].Controls["Chart"]).DataSource = table;
 			Assert.AreEqual(bars, PageBars(loaded));
+			chart.ExecuteAction(AR.ChartControl.UIAction.Clear);
+			Assert.AreEqual(0, chart.Series.Count);
 		}
 
 		[Test]

@@ -68,8 +68,8 @@ namespace DataDynamics.ActiveReports.Chart
 	[Flags]
 	public enum DeviceModes { None = 0, Normal = 0, BlackWhite = 1, BlackAndWhite = 1 }
 
-	/// <summary>Commands of SharpGraph.DoCommand.</summary>
-	public enum UICommand { New, Clear, OpenXml, SaveXml, RefreshData, Designer, Wizard }
+	/// <summary>Commands of SharpGraph.DoCommand (ChartControl.UIAction casts to it: OpenXml 2, SaveXml 3, Customize 6, Wizard 7, Clear 8).</summary>
+	public enum UICommand { New, OpenXml = 2, SaveXml = 3, RefreshData = 4, Designer = 6, Wizard = 7, Clear = 8 }
 
 	public delegate void CustomDrawEventHandler(object sender, CustomDrawEventArgs e);
 
