@@ -319,6 +319,18 @@ namespace Tests
 		}
 
 		[Test]
+		public void CustomPaperSizeGivesThePagesItsSize()
+		{
+			ActiveReport report = Numbers(NumberTable(3));
+			report.PageSettings.PaperKind = System.Drawing.Printing.PaperKind.Custom;
+			report.PageSettings.PaperWidth = 5f;
+			report.PageSettings.PaperHeight = 7f;
+			report.Run();
+			Assert.AreEqual(5f, report.Document.Pages[0].Width, 0.01f);
+			Assert.AreEqual(7f, report.Document.Pages[0].Height, 0.01f);
+		}
+
+		[Test]
 		public void SubReportPrintsItsRowsInEachDetail()
 		{
 			ActiveReport inner = Numbers(null);

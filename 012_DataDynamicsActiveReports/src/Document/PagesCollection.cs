@@ -1341,7 +1341,7 @@ namespace DataDynamics.ActiveReports.Document
                     }
                     #endregion
                 }
-                else
+                else if (System.Environment.OSVersion.Platform == PlatformID.Win32Windows)
                 {
                     #region other windows environments
                     DEVMODE pDevMode = new DEVMODE();
