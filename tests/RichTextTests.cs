@@ -27,7 +27,7 @@ namespace Tests
 		}
 
 		/// <summary>A report of two order lines (Price, Qty) with one control in its detail.</summary>
-		private static ActiveReport OrderLines(ARControl control)
+		private static ActiveReport OrderLines(ARControl control, object data = null)
 		{
 			ActiveReport report = new ActiveReport();
 			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
@@ -41,7 +41,7 @@ namespace Tests
 			table.Columns.Add("Qty", typeof(int));
 			table.Rows.Add("Alice", 2.5m, 4);
 			table.Rows.Add("Bob", 1.5m, 3);
-			report.DataSource = table;
+			report.DataSource = data ?? table;
 			return report;
 		}
 
@@ -77,6 +77,18 @@ namespace Tests
 			report.Sections.InsertReportHF();
 			report.Sections[2].Controls.Add(total);
 			CollectionAssert.IsSubsetOf(new[] { "0:10.0", "0:4.5", "0:14.5" }, Runs(report));
+		}
+
+		[Test]
+		public void CalculatedFieldReadsXmlFields()
+		{
+			TextBox amount = new TextBox();
+			amount.DataField = "=Price*Qty";
+			DataDynamics.ActiveReports.DataSources.XMLDataSource source = new DataDynamics.ActiveReports.DataSources.XMLDataSource();
+			source.RecordsetPattern = "//line";
+			source.LoadXML("<lines><line><Price>2.5</Price><Qty>4</Qty></line><line><Price>1.5</Price><Qty>3</Qty></line></lines>");
+			ActiveReport report = OrderLines(amount, source);
+			CollectionAssert.IsSubsetOf(new[] { "0:10", "0:4.5" }, Runs(report));
 		}
 
 		[Test]

@@ -1,6 +1,7 @@
 namespace ExpressionEngine {
     using System;
     using System.Collections;
+    using System.Globalization;
     using System.Reflection;
 
     /// <summary>
@@ -212,6 +213,8 @@ namespace ExpressionEngine {
         private static object Arithmetic(ElementKind kind, object left, object right) {
             if (right == null)
                 return null;
+            left = Number(left);
+            right = Number(right);
             if (!IsNumeric(left) || !IsNumeric(right))
                 throw new InvalidOperationException(string.Format("{0} {1} {2}", left.GetType(), kind, right.GetType()));
             // Both operands are brought to their common type; the operator then works as C# does
@@ -231,6 +234,12 @@ namespace ExpressionEngine {
                 case ElementKind.RightShift: return a >> (int)Convert.ToInt32(right);
             }
             throw new InvalidOperationException(kind.ToString());
+        }
+
+        /// <summary>A numeric text (XML data gives every field as text) counts as a double, as a TextBox formats it.</summary>
+        private static object Number(object v) {
+            double d;
+            return v is string && double.TryParse((string)v, NumberStyles.Float, CultureInfo.CurrentCulture, out d) ? d : v;
         }
 
         private static bool AreEqual(object left, object right) {

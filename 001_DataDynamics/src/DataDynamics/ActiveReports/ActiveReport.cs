@@ -420,7 +420,7 @@ namespace DataDynamics.ActiveReports
 		{
 			FieldCollection fieldSrc = Fields;
 			if(fieldSrc == null || !fieldSrc.Contains(name) )
-				return false;
+				return DataBinding.IsXmlSource && DataBinding.GetFieldValue(name) != null;
 
 			return true;
 		}
@@ -433,6 +433,12 @@ namespace DataDynamics.ActiveReports
 
 			if(fieldSrc == null)
 				return;
+			// An XML field outside the collection is read by name, as bound controls read it.
+			if(!fieldSrc.Contains(name) && DataBinding.IsXmlSource)
+			{
+				result = DataBinding.GetFieldValue(name);
+				return;
+			}
 
 			// The indexer result is used directly. DBNull is turned into null so callers test only
 			// for null.

@@ -113,7 +113,8 @@ namespace DataDynamics.ActiveReports
                         int fieldIndex = fields.FindIndex(control.DataField);
                         // A control is kept even with index -1 when IsXmlSource is set. In that mode
                         // ApplySectionData reads its value through GetFieldValue by name, not by index.
-                        if (fieldIndex != -1 || report.DataBinding.IsXmlSource)
+                        // An "=" expression is no XML name: the section evaluates it.
+                        if (fieldIndex != -1 || (report.DataBinding.IsXmlSource && !control.DataField.StartsWith("=")))
                         {
                             controlCache.Add(control);
                             fieldCache.Add(fieldIndex);
