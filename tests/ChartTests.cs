@@ -93,6 +93,46 @@ namespace Tests
 			}
 		}
 
+		[Test]
+		public void RotatedBar3DKeepsItsBarsUprightAndUncovered()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar3D, 40, 40, 40, 40);
+			chart.ChartAreas[0].Projection.ProjectionType = DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Orthogonal;
+			chart.ChartAreas[0].Projection.HorizontalRotation = 30;
+			chart.ChartAreas[0].Projection.VerticalRotation = 20;
+			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 300))
+			{
+				// Column ranges holding bar pixels: four boxes of one size, none hidden behind a wall.
+				ArrayList bars = new ArrayList();
+				for (int x = 0, start = -1; x <= bmp.Width; x++)
+				{
+					bool hit = false;
+					for (int y = 0; y < bmp.Height && x < bmp.Width && !hit; y++)
+						hit = IsColor(bmp.GetPixel(x, y), FirstPaletteColor);
+					if (hit && start < 0)
+						start = x;
+					else if (!hit && start >= 0)
+					{
+						bars.Add(new int[] { start, x - 1 });
+						start = -1;
+					}
+				}
+				Assert.AreEqual(4, bars.Count);
+				int left = ((int[])bars[0])[0], width = ((int[])bars[0])[1] - left;
+				foreach (int[] bar in bars)
+					Assert.AreEqual(width, bar[1] - bar[0], 2);
+				// The first bar's left edge stays upright (the depth offsets lean it a little).
+				int top = 0, bottom = bmp.Height - 1;
+				while (!IsColor(bmp.GetPixel(left + 2, top), FirstPaletteColor)) top++;
+				while (!IsColor(bmp.GetPixel(left + 2, bottom), FirstPaletteColor)) bottom--;
+				int[] edge = new int[2];
+				for (int i = 0; i < 2; i++)
+					while (!IsColor(bmp.GetPixel(edge[i], top + (bottom - top) * (1 + 2 * i) / 4), FirstPaletteColor))
+						edge[i]++;
+				Assert.AreEqual(edge[0], edge[1], 3);
+			}
+		}
+
 		/// <summary>The bars of the first palette colour on the page drawn at 100 dpi, each as [left, right, height].</summary>
 		static ArrayList PageBars(AR.ActiveReport report)
 		{

@@ -34,13 +34,17 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 			return new qm(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, x, y, z, 1 });
 		}
 
-		/// <summary>Rotation about the x axis by a and then about the y axis by b (radians).</summary>
+		/// <summary>
+		/// Rotation about the y axis by b and then about the x axis by a (radians), so vertical lines
+		/// stay vertical; a positive b turns the front to the left and a positive a turns it down
+		/// (Projection.IsFacingViewer).
+		/// </summary>
 		public static qm Rotation(double a, double b)
 		{
 			float ca = (float)Math.Cos(a), sa = (float)Math.Sin(a), cb = (float)Math.Cos(b), sb = (float)Math.Sin(b);
 			qm rx = new qm(new float[] { 1, 0, 0, 0, 0, ca, sa, 0, 0, -sa, ca, 0, 0, 0, 0, 1 });
-			qm ry = new qm(new float[] { cb, 0, -sb, 0, 0, 1, 0, 0, sb, 0, cb, 0, 0, 0, 0, 1 });
-			return gby(rx, ry);
+			qm ry = new qm(new float[] { cb, 0, sb, 0, 0, 1, 0, 0, -sb, 0, cb, 0, 0, 0, 0, 1 });
+			return gby(ry, rx);
 		}
 
 		/// <summary>The product a·b (a applied first).</summary>
