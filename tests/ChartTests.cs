@@ -133,6 +133,19 @@ namespace Tests
 			}
 		}
 
+		[Test]
+		public void CustomAxisGetsRoomBesideItsParent()
+		{
+			SharpGraph plain = ChartOf(ChartType.Bar2D, 10, 20, 40), custom = ChartOf(ChartType.Bar2D, 10, 20, 40);
+			CustomAxis axis = new CustomAxis();
+			axis.Parent = (Axis)custom.ChartAreas[0].Axes[(int)StandardAxis.AxisY];
+			axis.MajorTick.Step = 10;
+			custom.ChartAreas[0].Axes.Add(axis);
+			using (Bitmap a = GraphXmlHelper.RenderToBitmap(plain, 400, 300))
+			using (Bitmap b = GraphXmlHelper.RenderToBitmap(custom, 400, 300))
+				Assert.That(((int[])Bars(b, FirstPaletteColor)[0])[0], Is.GreaterThan(((int[])Bars(a, FirstPaletteColor)[0])[0] + 10));
+		}
+
 		/// <summary>The bars of the first palette colour on the page drawn at 100 dpi, each as [left, right, height].</summary>
 		static ArrayList PageBars(AR.ActiveReport report)
 		{

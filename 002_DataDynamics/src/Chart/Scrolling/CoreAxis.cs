@@ -104,8 +104,10 @@ namespace Chart.Scrolling
 		public int gzk = 6;
 		/// <summary>Labels are put on the far side (used for the layout of the paired axis).</summary>
 		public bool gzm;
-		/// <summary>Space the axis needs across its direction, and beyond its ends.</summary>
+		/// <summary>Space the axis needs across its direction (its custom axes' lanes included), and beyond its ends.</summary>
 		public float boh;
+		/// <summary>Space of the axis's own ticks, labels and title; a custom axis's distance from its parent's line.</summary>
+		private float ownSpace, lane;
 		public AxisMargins boi;
 		public bool gyk, gyl;
 		public double gzf = double.NaN, gzc = double.NaN;
@@ -372,6 +374,17 @@ namespace Chart.Scrolling
 				boi.gxy = boi.gxz = along / 2;
 			else
 				boi.gya = boi.gyb = along / 2;
+			// Each custom axis gets its range now (the walls draw its grid lines before the axes
+			// draw) and a lane of its own beyond this axis's labels.
+			ownSpace = boh;
+			if (customAxes != null)
+				foreach (CoreAxis custom in customAxes)
+				{
+					custom.Place(device, this);
+					custom.lane = boh;
+					if (custom.bmx)
+						boh += custom.boh;
+				}
 		}
 
 		/// <summary>The text anchor that puts a text on the side of its point the plane's +y points to on screen.</summary>
@@ -416,20 +429,25 @@ namespace Chart.Scrolling
 				}
 				if (customAxes != null)
 					foreach (CoreAxis custom in customAxes)
-						custom.DrawAlong(device, this);
+						custom.DrawAlong(device);
 			}
 		}
 
-		/// <summary>Draws a custom axis over the part of its parent's range it is placed on.</summary>
-		private void DrawAlong(GraphicsDevice device, CoreAxis parent)
+		/// <summary>Puts a custom axis over the part of its parent's range it is placed on.</summary>
+		private void Place(GraphicsDevice device, CoreAxis parent)
 		{
 			double start = double.IsNaN(gzc) ? parent.gyi : gzc;
 			double end = double.IsNaN(gzf) ? parent.gyj : start + gzf;
 			bow(parent.ToWorldFromValue(start), parent.ToWorldFromValue(end));
 			Prepare(device);
+		}
+
+		/// <summary>Draws a custom axis in its lane beside its parent.</summary>
+		private void DrawAlong(GraphicsDevice device)
+		{
 			using (new GraphicsDevice.ok(device))
 			{
-				device.SetPlane(GraphicsPlane.Sum(device.hqa, GraphicsPlane.Multiply(device.hqc, parent.boh)), device.hqb, device.hqc);
+				device.SetPlane(GraphicsPlane.Sum(device.hqa, GraphicsPlane.Multiply(device.hqc, lane)), device.hqb, device.hqc);
 				bmz(device);
 			}
 		}
@@ -479,7 +497,7 @@ namespace Chart.Scrolling
 			string title = getAxisTitle();
 			if (title == null || title.Length == 0)
 				return;
-			float extent = boh - Measure(device, gyq, title).Height - 2;
+			float extent = ownSpace - Measure(device, gyq, title).Height - 2;
 			PointF titlePoint = new PointF((lowestWorldCoord + highestWorldCoord) / 2, Math.Max(offset, extent) + 2);
 			if (IsHorizontal)
 				DrawText(device, gyq, titlePoint, title, 0);
