@@ -146,6 +146,18 @@ namespace Tests
 				Assert.That(((int[])Bars(b, FirstPaletteColor)[0])[0], Is.GreaterThan(((int[])Bars(a, FirstPaletteColor)[0])[0] + 10));
 		}
 
+		[Test]
+		public void StackedBar100PctFillsAnAxisOfZeroToHundred()
+		{
+			SharpGraph auto = ChartOf(ChartType.StackedBar100Pct, 1, 2, 3), fixedAxis = ChartOf(ChartType.StackedBar100Pct, 1, 2, 3);
+			Axis y = (Axis)fixedAxis.ChartAreas[0].Axes[(int)StandardAxis.AxisY];
+			y.Min = 0;
+			y.Max = 100;
+			using (Bitmap a = GraphXmlHelper.RenderToBitmap(auto, 400, 300))
+			using (Bitmap b = GraphXmlHelper.RenderToBitmap(fixedAxis, 400, 300))
+				Assert.AreEqual(((int[])Bars(b, FirstPaletteColor)[0])[2], ((int[])Bars(a, FirstPaletteColor)[0])[2], 1);
+		}
+
 		/// <summary>The bars of the first palette colour on the page drawn at 100 dpi, each as [left, right, height].</summary>
 		static ArrayList PageBars(AR.ActiveReport report)
 		{

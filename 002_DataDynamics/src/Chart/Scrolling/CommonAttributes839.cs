@@ -667,6 +667,7 @@ namespace Chart.Scrolling
 					System.Collections.Hashtable max = new System.Collections.Hashtable(this.Series.Count);
 					bool regularBase = false;
 					double minY = 0, maxY = 0;
+					bool stack100 = false;
 					foreach (SeriesLabelLayer plotBase in Series)
 					{
 						if ((plotBase.Renderer is Charting.PieSeriesRenderer) || (plotBase.Renderer is Charting.SliceSeriesRenderer))
@@ -709,16 +710,18 @@ namespace Chart.Scrolling
 							data.Values[i].GetRange(out mins, out maxs);
 						}
 						// Stacked series add negative minimums and positive maximums, so the range
-						// covers the whole stack height.
+						// covers the whole stack height; a 100% stack draws percentages, so it spans 100.
 						if (plotBase.Renderer is Charting.StackedSeries)
 						{
+							bool pct = ((Charting.StackedSeries)plotBase.Renderer).IsStacked100Pct;
+							stack100 |= pct;
 							if (mins < 0)
 							{
-								min[plotBase] = (double)min[plotBase] + mins;
+								min[plotBase] = pct ? -100.0 : (double)min[plotBase] + mins;
 							}
 							if (maxs > 0)
 							{
-								max[plotBase] = (double)max[plotBase] + maxs;
+								max[plotBase] = pct ? 100.0 : (double)max[plotBase] + maxs;
 							}
 						}
 						else
@@ -749,8 +752,8 @@ namespace Chart.Scrolling
 						minB = maxB = 0;
 					}
 					// Adds 1% headroom on each side; a minimum of exactly 0 is kept so baselines
-					// stay at zero. Example: 0..200 becomes 0..202.
-					double delt = System.Math.Abs(maxB - minB) * 0.01;
+					// stay at zero. Example: 0..200 becomes 0..202. A 100% stack fills the plot.
+					double delt = stack100 ? 0 : System.Math.Abs(maxB - minB) * 0.01;
 					if (minB != 0)
 					{
 						minB -= delt;
