@@ -158,6 +158,26 @@ namespace Tests
 				Assert.AreEqual(((int[])Bars(b, FirstPaletteColor)[0])[2], ((int[])Bars(a, FirstPaletteColor)[0])[2], 1);
 		}
 
+		[Test]
+		public void Pyramid3DStandsInTheMiddleOfTheChart()
+		{
+			SharpGraph chart = ChartOf(ChartType.Pyramid3D, 10, 15, 20, 25);
+			chart.ChartAreas[0].Projection.ProjectionType = DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Orthogonal;
+			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 300))
+			{
+				int left = bmp.Width, right = -1;
+				for (int x = 0; x < bmp.Width; x++)
+					for (int y = 0; y < bmp.Height; y++)
+						if (IsColor(bmp.GetPixel(x, y), FirstPaletteColor))
+						{
+							left = Math.Min(left, x);
+							right = x;
+						}
+				Assert.AreEqual(bmp.Width / 2, (left + right) / 2, 10);
+				Assert.That(right, Is.LessThan(bmp.Width - 10));
+			}
+		}
+
 		/// <summary>The bars of the first palette colour on the page drawn at 100 dpi, each as [left, right, height].</summary>
 		static ArrayList PageBars(AR.ActiveReport report)
 		{

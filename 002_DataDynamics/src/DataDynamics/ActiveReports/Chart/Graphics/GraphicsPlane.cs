@@ -29,7 +29,8 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		public static readonly GraphicsPlane gev = UnitZ;
 
 		public float X { get { return hus; } set { hus = value; } }
-		public float x { get { return hus; } set { hus = value; } }
+		/// <summary>Depth alias (SliceSeriesRenderer moves its plane to half the plot depth through it).</summary>
+		public float x { get { return huu; } set { huu = value; } }
 		public float Y { get { return hut; } set { hut = value; } }
 		public float Z { get { return huu; } set { huu = value; } }
 		/// <summary>Depth of a plane origin; moving it shifts the plane along z.</summary>
