@@ -178,6 +178,32 @@ namespace Tests
 			}
 		}
 
+		[Test]
+		public void RotatedPerspectiveViewStaysInsideThePlotMargin()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar3D, 10, 20, 30, 40);
+			chart.ChartAreas[0].Projection.ProjectionType = DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Perspective;
+			chart.ChartAreas[0].Projection.HorizontalRotation = 30;
+			chart.ChartAreas[0].Projection.VerticalRotation = 20;
+			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 300))
+			{
+				// The area keeps 12 pixels free on each side; walls, axes and labels are drawn dark.
+				int top = bmp.Height, bottom = -1;
+				for (int x = 0; x < bmp.Width; x++)
+					for (int y = 0; y < bmp.Height; y++)
+					{
+						Color c = bmp.GetPixel(x, y);
+						if (c.R + c.G + c.B < 300)
+						{
+							top = Math.Min(top, y);
+							bottom = Math.Max(bottom, y);
+						}
+					}
+				Assert.That(top, Is.GreaterThanOrEqualTo(12));
+				Assert.That(bottom, Is.LessThan(bmp.Height - 12));
+			}
+		}
+
 		/// <summary>The bars of the first palette colour on the page drawn at 100 dpi, each as [left, right, height].</summary>
 		static ArrayList PageBars(AR.ActiveReport report)
 		{

@@ -17,7 +17,7 @@ namespace Chart.Scrolling
 
 		/// <summary>
 		/// Fits the plot into the bounds: takes off the space the axes need, then sizes the 3D space
-		/// so that its projection fills what is left. Returns false when no room is left.
+		/// so that its projection fills what is left, centred on it. Returns false when no room is left.
 		/// </summary>
 		private bool cho(GraphicsDevice device, RectangleF bounds)
 		{
@@ -40,6 +40,15 @@ namespace Chart.Scrolling
 			}
 			plotSize = new Bar(Math.Max(1, (int)width), Math.Max(1, (int)height), (int)(Math.Min(width, height) * depthRatio));
 			plotBounds = area;
+			if (gdi != null)
+			{
+				// A perspective view is not symmetric about the space's centre: the projection is
+				// moved so that its bounds stand in the middle of the area.
+				device.hps = plotSize;
+				device.hpt = Rectangle.Ceiling(area);
+				RectangleF projected = GetProjectedBounds(gdi, plotSize);
+				plotBounds.Offset(area.X + area.Width / 2 - projected.X - projected.Width / 2, area.Y + area.Height / 2 - projected.Y - projected.Height / 2);
+			}
 			return true;
 		}
 	}
