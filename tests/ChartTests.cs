@@ -67,6 +67,30 @@ namespace Tests
 			return bars;
 		}
 
+		static SharpGraph Viewed(SharpGraph chart, DataDynamics.ActiveReports.Chart.Graphics.ProjectionType projection, float horizontal, float vertical)
+		{
+			chart.ChartAreas[0].Projection.ProjectionType = projection;
+			chart.ChartAreas[0].Projection.HorizontalRotation = horizontal;
+			chart.ChartAreas[0].Projection.VerticalRotation = vertical;
+			return chart;
+		}
+
+		/// <summary>The bounds of the pixels that match.</summary>
+		static Rectangle Extent(Bitmap bmp, Predicate<Color> match)
+		{
+			int left = bmp.Width, right = -1, top = bmp.Height, bottom = -1;
+			for (int x = 0; x < bmp.Width; x++)
+				for (int y = 0; y < bmp.Height; y++)
+					if (match(bmp.GetPixel(x, y)))
+					{
+						left = Math.Min(left, x);
+						right = x;
+						top = Math.Min(top, y);
+						bottom = Math.Max(bottom, y);
+					}
+			return Rectangle.FromLTRB(left, top, right + 1, bottom + 1);
+		}
+
 		static void Paint(SharpGraph chart, Bitmap bmp)
 		{
 			chart.Size = bmp.Size;
@@ -96,10 +120,7 @@ namespace Tests
 		[Test]
 		public void RotatedBar3DKeepsItsBarsUprightAndUncovered()
 		{
-			SharpGraph chart = ChartOf(ChartType.Bar3D, 40, 40, 40, 40);
-			chart.ChartAreas[0].Projection.ProjectionType = DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Orthogonal;
-			chart.ChartAreas[0].Projection.HorizontalRotation = 30;
-			chart.ChartAreas[0].Projection.VerticalRotation = 20;
+			SharpGraph chart = Viewed(ChartOf(ChartType.Bar3D, 40, 40, 40, 40), DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Orthogonal, 30, 20);
 			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 300))
 			{
 				// Column ranges holding bar pixels: four boxes of one size, none hidden behind a wall.
@@ -161,46 +182,25 @@ namespace Tests
 		[Test]
 		public void Pyramid3DStandsInTheMiddleOfTheChart()
 		{
-			SharpGraph chart = ChartOf(ChartType.Pyramid3D, 10, 15, 20, 25);
-			chart.ChartAreas[0].Projection.ProjectionType = DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Orthogonal;
+			SharpGraph chart = Viewed(ChartOf(ChartType.Pyramid3D, 10, 15, 20, 25), DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Orthogonal, 0, 0);
 			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 300))
 			{
-				int left = bmp.Width, right = -1;
-				for (int x = 0; x < bmp.Width; x++)
-					for (int y = 0; y < bmp.Height; y++)
-						if (IsColor(bmp.GetPixel(x, y), FirstPaletteColor))
-						{
-							left = Math.Min(left, x);
-							right = x;
-						}
-				Assert.AreEqual(bmp.Width / 2, (left + right) / 2, 10);
-				Assert.That(right, Is.LessThan(bmp.Width - 10));
+				Rectangle pyramid = Extent(bmp, delegate(Color c) { return IsColor(c, FirstPaletteColor); });
+				Assert.AreEqual(bmp.Width / 2, (pyramid.Left + pyramid.Right) / 2, 10);
+				Assert.That(pyramid.Right, Is.LessThan(bmp.Width - 10));
 			}
 		}
 
 		[Test]
 		public void RotatedPerspectiveViewStaysInsideThePlotMargin()
 		{
-			SharpGraph chart = ChartOf(ChartType.Bar3D, 10, 20, 30, 40);
-			chart.ChartAreas[0].Projection.ProjectionType = DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Perspective;
-			chart.ChartAreas[0].Projection.HorizontalRotation = 30;
-			chart.ChartAreas[0].Projection.VerticalRotation = 20;
+			SharpGraph chart = Viewed(ChartOf(ChartType.Bar3D, 10, 20, 30, 40), DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Perspective, 30, 20);
 			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 300))
 			{
 				// The area keeps 12 pixels free on each side; walls, axes and labels are drawn dark.
-				int top = bmp.Height, bottom = -1;
-				for (int x = 0; x < bmp.Width; x++)
-					for (int y = 0; y < bmp.Height; y++)
-					{
-						Color c = bmp.GetPixel(x, y);
-						if (c.R + c.G + c.B < 300)
-						{
-							top = Math.Min(top, y);
-							bottom = Math.Max(bottom, y);
-						}
-					}
-				Assert.That(top, Is.GreaterThanOrEqualTo(12));
-				Assert.That(bottom, Is.LessThan(bmp.Height - 12));
+				Rectangle drawn = Extent(bmp, delegate(Color c) { return c.R + c.G + c.B < 300; });
+				Assert.That(drawn.Top, Is.GreaterThanOrEqualTo(12));
+				Assert.That(drawn.Bottom, Is.LessThanOrEqualTo(bmp.Height - 12));
 			}
 		}
 
