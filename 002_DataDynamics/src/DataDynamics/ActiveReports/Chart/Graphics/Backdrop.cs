@@ -185,15 +185,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 
 		internal void FitToRectangle(PointF[] points)
 		{
-			float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
-			foreach (PointF p in points)
-			{
-				minX = Math.Min(minX, p.X);
-				minY = Math.Min(minY, p.Y);
-				maxX = Math.Max(maxX, p.X);
-				maxY = Math.Max(maxY, p.Y);
-			}
-			bounds = RectangleF.FromLTRB(minX, minY, maxX, maxY);
+			bounds = GraphicsMath.fzo(points);
 		}
 
 		internal void SetBoundRect(RectangleF rect)
