@@ -27,7 +27,7 @@ namespace GrapeCity.ActiveReports
             // sequence throws from the foreach.
             if (oneOfConstraint == null)
                 throw new ArgumentException("Expected non-empty collection", "values");
-            return ((ConstraintExpressionBase)changeInterfaceParameter).Append(oneOfConstraint);
+            return changeInterfaceParameter.Append(oneOfConstraint);
         }
 
     }
