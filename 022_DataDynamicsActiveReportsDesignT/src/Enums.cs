@@ -49,4 +49,40 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		Bottom
 	}
 
+	/// <summary>
+	/// Whether a toolbox button stays pressed (Check) after a click
+	/// </summary>
+	public enum ButtonStyle
+	{
+		Normal,
+		Check
+	}
+
+	/// <summary>
+	/// How the tool area of the list bar is filled
+	/// </summary>
+	public enum BackgroundStyle
+	{
+		Normal,
+		GradientVertical,
+		GradientHorizontal,
+		Picture
+	}
+
+	/// <summary>
+	/// The look of the list bar
+	/// </summary>
+	public enum GroupListbarStyle
+	{
+		Normal
+	}
+
+	/// <summary>
+	/// The type tag written before each tool when a group is saved
+	/// </summary>
+	public enum ToolType
+	{
+		Button,
+		LinkButton
+	}
 }

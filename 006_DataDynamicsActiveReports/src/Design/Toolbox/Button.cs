@@ -19,7 +19,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		/// Filled by CalcSize from the parent's small or large image list. It stays null until
 		/// then, and whenever the image id is out of range.
 		/// </summary>
-		private Image image;
+		private System.Drawing.Image image;
 
 		private ImageAlignment align = ImageAlignment.Left;
 		private StringAlignment btnAlignment = StringAlignment.Near;
@@ -91,7 +91,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 
 		#region Property Internals
 
-		internal Image Image
+		internal System.Drawing.Image Image
 		{
 			get
 			{
@@ -279,7 +279,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 				if (toggle != value)
 				{
 					toggle = value;
-					this.EnsureVisible();
+					this.InvalidateBounds();
 				}
 			}
 		}

@@ -12,7 +12,7 @@ using Microsoft.Win32;
 
 namespace DataDynamics.ActiveReports.Design.Toolbox
 {
-	internal class EditCaption : TextBox
+	internal class EditCaption : System.Windows.Forms.TextBox
 	{
 		private Group m_group;
 		private Tool m_tool;
@@ -266,7 +266,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 
 		/// <summary>
 		/// Only the text and tools are restored here. The visible-tool list is left null and is
-		/// rebuilt on demand by VisibleTools or CalcVisibleTools.
+		/// rebuilt on demand by VisibleTools or CalcChilds.
 		/// </summary>
 		protected Group(SerializationInfo info, StreamingContext context)
 		{
@@ -435,7 +435,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 				return m_selectedTool;
 			}
 
-			// Assigning a Button also checks it. SetSelectedTool changes only the reference and
+			// Assigning a Button also checks it. Check changes only the reference and
 			// leaves the Checked state alone.
 			set
 			{
@@ -445,7 +445,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			}
 		}
 
-		internal void SetSelectedTool(Tool tool)
+		internal void Check(Tool tool)
 		{
 			m_selectedTool = tool;
 		}
@@ -556,7 +556,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		/// This needs an attached control, since it suspends that control's layout while it
 		/// rebuilds the list. Tools that are not visible are left out.
 		/// </summary>
-		internal void CalcVisibleTools()
+		internal void CalcChilds()
 		{
 			m_control.SuspendLayout();
 
@@ -612,7 +612,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		/// <summary>
 		/// Only check-style buttons are reset. Other tools keep their pressed and hover state.
 		/// </summary>
-		internal void UnPressTools()
+		internal void ClearChecks()
 		{
 			SelectedTool = null;
 
@@ -625,6 +625,16 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 				btn.Pressed = false;
 				btn.Hover = false;
 			}
+		}
+
+		/// <summary>
+		/// The header's size: the client width less the border, and the font's line height with
+		/// 4 px above and below. It is kept as Size, which the list bar lays the headers out by.
+		/// </summary>
+		internal SizeF CalcSize(Graphics graphics, Rectangle rcClient)
+		{
+			m_size = new SizeF(rcClient.Width - 2, Font.GetHeight(graphics) + 8);
+			return m_size;
 		}
 
 		/// <summary>
@@ -695,7 +705,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		/// The tab is skipped when it lies outside the clip. The hover border is drawn only while
 		/// the tab is not pressed.
 		/// </summary>
-		internal void DrawTab(Graphics theGraphics, PointF ptLocation)
+		internal void PaintGroupList(Graphics theGraphics, PointF ptLocation)
 		{
 			RectangleF rcTab = Bounds;
 
@@ -748,9 +758,9 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 
 		/// <summary>
 		/// The range is inclusive at both ends and indexes VisibleTools, not Tools. If
-		/// CalcVisibleTools has never run, nothing is drawn.
+		/// CalcChilds has never run, nothing is drawn.
 		/// </summary>
-		internal void DrawTools(Graphics graphics, int nFirstTool, int nLastTool)
+		internal void PaintTools(Graphics graphics, int nFirstTool, int nLastTool)
 		{
 			try
 			{
@@ -812,7 +822,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			writer.Write(serializeFont);
 
 			if (serializeFont)
-				SerializeFont.Serialize(writer, m_font);
+				SerializeFont.Write(writer, m_font);
 
 			//Write Tools
 			writer.Write(Tools.Count);
@@ -862,7 +872,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			bool deserializeFont = reader.ReadBoolean();
 
 			if (deserializeFont)
-				m_font = SerializeFont.Deserialize(reader);
+				m_font = SerializeFont.Read(reader);
 
 			//Read Tools
 			int count = reader.ReadInt32();

@@ -28,7 +28,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		private System.Windows.Forms.ImageList	_largeImages;
         private EditCaption _editCaption;
 		private Brush	_brushBackground;
-		private bool	_regenerateBackground;
+		private bool	_regenerateBackground = true;
 		private Brush	_brushForeColor;
 		private bool	_regenerateForeColor;
 		private BackgroundStyle	_backgroundStyle;
@@ -720,6 +720,15 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		#endregion
 	
 		#region Private Member
+		/// <summary>
+		/// Sets up the scroll timers and wires the scroll buttons to scroll the tools.
+		/// </summary>
+		public GroupListbar()
+		{
+			InitializeComponent();
+			TopLeftScrollButton.ButtonClick += new ButtonClickEventHandler(buttonUp_ButtonClick);
+			BottomRightScrollButton.ButtonClick += new ButtonClickEventHandler(buttonDown_ButtonClick);
+		}
 		private void InitializeComponent()
 		{
 			this.components = new System.ComponentModel.Container();
@@ -1413,6 +1422,9 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			_groupsHeight = 0;
 			SizeF controlSize = SizeF.Empty;
 			_nextGroup = null;
+			// Until a group is chosen the first one is open, as the Selected getter picks it.
+			if (_selected == null && Groups.Count > 0)
+				_selected = Groups[0];
 				
 			Graphics graphics = this.CreateGraphics();
 				
@@ -1782,7 +1794,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			writer.Write(groupsCount);
 			foreach (Group g in _groups)
 			{
-				g.Save(writer);
+				g.Serialize(writer);
 			}
 		}
 		/// <summary>
@@ -1808,7 +1820,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			for (int i = 0; i < cGroups; i++)
 			{
 				g = new Group();
-				g.Load(reader);
+				g.Deserialize(reader);
 				_groups.Add(g);
 			}
 			// The first group is set through the field, which skips the Selected setter's

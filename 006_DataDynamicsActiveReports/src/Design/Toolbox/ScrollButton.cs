@@ -44,7 +44,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 				buttonClick(this,EventArgs.Empty);
 			}
 		}
-		public ScrollDirection ScrollDirection
+		public ScrollDirection Direction
 		{
 			get
 			{

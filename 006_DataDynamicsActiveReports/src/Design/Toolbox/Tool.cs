@@ -529,8 +529,8 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		/// </summary>
 		public void Edit()
 		{
-			listControl.EditCaption.Attach(this);
-			listControl.EditCaption.BeginEdit();
+			listControl.EditCaption.SetTool(this);
+			listControl.EditCaption.Edit();
 		}
 		#endregion
 	}

@@ -25,17 +25,27 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		
 		#region .ctr
 		/// <summary>
-		/// Initializes a new instance of <c>Toolbox</c>.
+		/// Initializes a new instance of <c>Toolbox</c> holding the report controls the designer
+		/// places, one check button each, in one group (as the viewer's annotation toolbox holds its
+		/// tools). Controls without toolbox art get a blank image; their captions show the names.
 		/// </summary>
 		public Toolbox()
-		{			
+		{
+			foreach (Type type in new Type[] { typeof(Label), typeof(TextBox), typeof(CheckBox), typeof(Picture), typeof(Line),
+				typeof(Shape), typeof(RichTextBox), typeof(Barcode), typeof(SubReport), typeof(PageBreak), typeof(OleObject), typeof(ChartControl) })
+			{
+				ToolboxItem item = new ToolboxItem(type);
+				if (item.Bitmap == null)
+					item.Bitmap = new Bitmap(16, 16);
+				AddToolboxItem(item, "Report Controls");
+			}
 		}
 
 		/// <summary>
 		/// Initializes a new instance of <c>Toolbox</c>.
 		/// </summary>
 		/// <param name="designSurface"><see cref="Control"/>As design surface for mouse pointer.</param>
-		internal Toolbox(Control designSurface)
+		internal Toolbox(Control designSurface) : this()
 		{
 			this.control = designSurface;
 		}
