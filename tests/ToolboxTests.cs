@@ -31,7 +31,7 @@ namespace Tests
 
 				Tool clicked = null;
 				toolbox.ToolClick += (s, e) => clicked = e.Tool;
-				Tool textBox = toolbox.Selected.Tools["TextBox"];
+				Tool textBox = toolbox.Groups[0].Tools["TextBox"];
 				Point p = Point.Round(textBox.HitTestBounds.Location + new SizeF(4, 4));
 				Mouse(toolbox, "OnMouseDown", p);
 				Mouse(toolbox, "OnMouseUp", p);
