@@ -1248,6 +1248,7 @@ namespace DataDynamics.ActiveReports.Document
             : base(name, width, height)
         {
             this.rawKind = kind;
+            RawKind = (int)kind; // PaperSize.Kind answers the same kind
         }
         /// <summary>
         /// Creates new instance of DDPaperSize with the specified 

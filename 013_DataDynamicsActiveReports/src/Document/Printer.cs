@@ -59,28 +59,62 @@ namespace DataDynamics.ActiveReports.Document
 			get { return PrinterSettings.PrintToFile; }
 		}
 
+		// With no valid printer the printer keeps its own paper and orientation, chosen from the
+		// standard paper kinds; printing still needs a real printer.
+		private PaperSize paper = new DDPaperSize(PaperKind.Letter, "Letter", 850, 1100);
+		private bool landscape;
+		private PrinterSettings.PaperSizeCollection standardSizes;
+
+		private bool NoPrinter
+		{
+			get { return !PrinterSettings.IsValid; }
+		}
+
+		/// <summary>
+		/// The printer's paper sizes; with no printer, the standard kinds as DDPaperSize.
+		/// </summary>
+		public PrinterSettings.PaperSizeCollection PaperSizes
+		{
+			get
+			{
+				if (!NoPrinter)
+					return PrinterSettings.PaperSizes;
+				if (standardSizes == null)
+				{
+					standardSizes = new PrinterSettings.PaperSizeCollection(new PaperSize[0]);
+					foreach (PaperKind kind in Enum.GetValues(typeof(PaperKind)))
+					{
+						System.Drawing.SizeF size = DataDynamics.ActiveReports.PageSettings.GetSizeOfPaperKind(kind);
+						if (size.Width > 0)
+							standardSizes.Add(new DDPaperSize(kind, kind.ToString(), (int)Math.Round(size.Width * 100), (int)Math.Round(size.Height * 100)));
+					}
+				}
+				return standardSizes;
+			}
+		}
+
 		public PaperSize PaperSize
 		{
-			get { return DefaultPageSettings.PaperSize; }
-			set { DefaultPageSettings.PaperSize = value; }
+			get { return NoPrinter ? paper : DefaultPageSettings.PaperSize; }
+			set { if (NoPrinter) paper = value; else DefaultPageSettings.PaperSize = value; }
 		}
 
 		public bool Landscape
 		{
-			get { return DefaultPageSettings.Landscape; }
-			set { DefaultPageSettings.Landscape = value; }
+			get { return NoPrinter ? landscape : DefaultPageSettings.Landscape; }
+			set { if (NoPrinter) landscape = value; else DefaultPageSettings.Landscape = value; }
 		}
 
 		public PaperKind PaperKind
 		{
-			get { return DefaultPageSettings.PaperSize.Kind; }
+			get { return PaperSize.Kind; }
 			set
 			{
-				foreach (PaperSize size in PrinterSettings.PaperSizes)
+				foreach (PaperSize size in PaperSizes)
 				{
 					if (size.Kind == value)
 					{
-						DefaultPageSettings.PaperSize = size;
+						PaperSize = size;
 						return;
 					}
 				}

@@ -2450,7 +2450,7 @@ namespace DataDynamics.ActiveReports
 					}
 
 					bool bFound = false;
-					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PrinterSettings.PaperSizes;
+					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PaperSizes;
 					int count = paperSizes.Count;
 					for (int i = 0; i < count; i++)
 					{
@@ -2489,7 +2489,7 @@ namespace DataDynamics.ActiveReports
 				}
 				else
 				{
-					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PrinterSettings.PaperSizes;
+					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PaperSizes;
 					int count = paperSizes.Count;
 					int k = 0;
 					for (; k < count; k++)

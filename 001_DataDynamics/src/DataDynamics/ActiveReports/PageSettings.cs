@@ -215,7 +215,7 @@ namespace DataDynamics.ActiveReports
 		/// <remarks>
 		/// This function returns <strong>width</strong> and <strong>height</strong>
 		/// </remarks>
-		private SizeF GetSizeOfPaperKind(System.Drawing.Printing.PaperKind paperKind) 
+		internal static SizeF GetSizeOfPaperKind(System.Drawing.Printing.PaperKind paperKind) 
 		{
 			//initialize m_paperSize if this is the first time the function is called.
 			//better to create a list only once than to rebuild every time.
