@@ -1,4 +1,5 @@
 using System.Drawing.Printing;
+using System.IO;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using NUnit.Framework;
@@ -33,6 +34,20 @@ namespace Tests
 			Assert.AreEqual(14f, page.Width, 0.01f);
 			Assert.AreEqual(8.5f, page.Height, 0.01f);
 			Assert.AreEqual(PaperKind.Legal, report.Document.Printer.PaperKind);
+		}
+
+		[Test]
+		public void VisualBasicLayoutLoadedFromItsFileRunsItsScript()
+		{
+			ActiveReport report = OneLabel();
+			report.ScriptLanguage = "VB.NET";
+			report.Script = "Public Sub Detail_Format()\r\n CType(rpt.Sections(\"Detail\").Controls(\"Box\"), Label).Text = \"VB \" & (1 + 2)\r\nEnd Sub";
+			string file = Path.Combine(Path.GetTempPath(), "vb-layout.rpx");
+			report.SaveLayout(file);
+			ActiveReport loaded = new ActiveReport();
+			loaded.LoadLayout(file);
+			loaded.Run();
+			CollectionAssert.Contains(EngineTests.Texts(loaded.Document.Pages[0]), "VB 3");
 		}
 	}
 }

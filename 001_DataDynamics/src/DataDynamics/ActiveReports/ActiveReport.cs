@@ -1189,9 +1189,11 @@ namespace DataDynamics.ActiveReports
 				m_document.Name		= docNode.InnerXml;
 			}
 
-			// The script language is always reset to C# on load. The layout's ScriptLang attribute
-			// is not read back.
+			// The script language is the layout's ScriptLang attribute, C# when it is absent.
 			ScriptLanguageName		= RptScriptLanguage;
+			docNode					= attributes.GetNamedItem("ScriptLang");
+			if (docNode != null)
+				ScriptLanguageName	= docNode.InnerXml;
 
 			m_userData				= null;
 			docNode					= attributes.GetNamedItem("UserData");
