@@ -1,5 +1,7 @@
+using System;
 using System.Drawing.Printing;
 using System.IO;
+using System.Threading;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using NUnit.Framework;
@@ -48,6 +50,25 @@ namespace Tests
 			loaded.LoadLayout(file);
 			loaded.Run();
 			CollectionAssert.Contains(EngineTests.Texts(loaded.Document.Pages[0]), "VB 3");
+		}
+
+		[Test]
+		public void UrlLoadWithAWrongPasswordReportsTheError()
+		{
+			ActiveReport report = OneLabel();
+			report.Run();
+			report.Document.Password = "secret";
+			string file = Path.Combine(Path.GetTempPath(), "protected-url.rdf");
+			report.Document.Save(file);
+			Document loaded = new Document();
+			loaded.Password = "other";
+			Exception error = null;
+			ManualResetEvent done = new ManualResetEvent(false);
+			loaded.DownloadError += delegate(object sender, UrlErrorEventArgs e) { error = e.Exception; };
+			loaded.LoadCompleted += delegate { done.Set(); };
+			loaded.LoadUrl = new Uri(file).AbsoluteUri;
+			Assert.IsTrue(done.WaitOne(20000));
+			StringAssert.Contains("passwords do not match", error.Message);
 		}
 	}
 }

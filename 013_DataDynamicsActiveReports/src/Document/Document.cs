@@ -1642,10 +1642,12 @@ namespace DataDynamics.ActiveReports.Document
 					}
 				}		
 			}
-			catch
+			catch (Exception e)
 			{
-				// Any failure during an asynchronous load still ends the load so listeners are
-				// told it is over.
+				// A failure during an asynchronous load (a wrong password, a damaged file) is
+				// reported through DownloadError, and still ends the load so listeners are told
+				// it is over.
+				this.dataLoader_DownloadError(this, new UrlErrorEventArgs(e));
 				this.EndLoadProcess();
 			}
 
