@@ -427,7 +427,7 @@ namespace Tests
 			}
 		}
 
-		static object Field(object o, string name)
+		internal static object Field(object o, string name)
 		{
 			for (Type t = o.GetType(); t != null; t = t.BaseType)
 			{
@@ -438,7 +438,7 @@ namespace Tests
 			throw new MissingFieldException(o.GetType().Name, name);
 		}
 
-		static T Find<T>(Control root) where T : Control
+		internal static T Find<T>(Control root) where T : Control
 		{
 			if (root is T)
 				return (T)root;
@@ -455,7 +455,7 @@ namespace Tests
 		/// Runs open, which shows a modal dialog, and hands the dialog of type T to drive once it
 		/// is up, as a user would work it. A message box (an error report) is closed and fails the test.
 		/// </summary>
-		static void DriveDialog<T>(MethodInvoker open, Action<T> drive) where T : Form
+		internal static void DriveDialog<T>(MethodInvoker open, Action<T> drive) where T : Form
 		{
 			string failure = null;
 			bool seen = false;

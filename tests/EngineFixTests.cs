@@ -2,6 +2,10 @@ using System;
 using System.Drawing.Printing;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
+using DataDynamics.ActiveReports.Chart;
+using DataDynamics.ActiveReports.Chart.Designer;
+using Label = DataDynamics.ActiveReports.Label;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Document;
 using NUnit.Framework;
@@ -69,6 +73,43 @@ namespace Tests
 			loaded.LoadUrl = new Uri(file).AbsoluteUri;
 			Assert.IsTrue(done.WaitOne(20000));
 			StringAssert.Contains("passwords do not match", error.Message);
+		}
+
+		[Test]
+		public void ChartDesignerTypeChangeSettlesAndReachesTheChart()
+		{
+			SharpGraph chart = new SharpGraph();
+			chart.ChartAreas.Add(new ChartArea());
+			Series series = new Series();
+			series.Type = ChartType.Bar2D;
+			series.Points.AddXY("a", 10.0);
+			series.ChartArea = chart.ChartAreas[0];
+			chart.Series.Add(series);
+			chart.UIOptions |= UIOptions.ContextCustomize;
+			ContextMenu menu = ContextMenuBuilder.CreateContextMenu(chart, series);
+			int resizes = -1;
+			ChartTests.DriveDialog<ChartDesignerForm>(delegate { menu.MenuItems[0].PerformClick(); }, delegate (ChartDesignerForm designer)
+			{
+				// a designer tall enough to show the series' properties; the next type in the list, then leave the list
+				designer.Size = new System.Drawing.Size(1000, 1000);
+				SeriesPage page = ChartTests.Find<SeriesPage>(designer);
+				ComboBox types = (ComboBox)ChartTests.Field(page, "comboBoxChartType");
+				types.Focus();
+				types.SelectedIndex++;
+				((Control)ChartTests.Field(page, "textBoxSeriesName")).Focus();
+				Control bar = (Control)ChartTests.Field(ChartTests.Find<ToolBarLineStyle>(page), "toolBar");
+				bar.SizeChanged += delegate { resizes++; };
+				System.Windows.Forms.Timer later = new System.Windows.Forms.Timer();
+				later.Interval = 1500;
+				later.Tick += delegate { later.Dispose(); resizes++; ((Button)ChartTests.Field(designer, "m_buttonFinish")).PerformClick(); };
+				later.Start();
+			});
+			Assert.That(resizes, Is.InRange(0, 4), "the series' line style bar settles");
+			Assert.AreEqual(ChartType.Bar3D, chart.Series[0].Type);
+			System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+			xml.AppendChild(xml.CreateElement("Chart"));
+			DataDynamics.ActiveReports.Chart.Exchange.Persistence.ToXml(chart, xml.DocumentElement, true);
+			StringAssert.Contains("Bar3D", xml.OuterXml);
 		}
 	}
 }
