@@ -111,5 +111,17 @@ namespace Tests
 			DataDynamics.ActiveReports.Chart.Exchange.Persistence.ToXml(chart, xml.DocumentElement, true);
 			StringAssert.Contains("Bar3D", xml.OuterXml);
 		}
+
+		[Test]
+		public void ChartWizardTypeListFitsItsPane()
+		{
+			SharpGraph chart = new SharpGraph();
+			ChartTests.DriveDialog<DataDynamics.ActiveReports.Chart.Wizard.WizardForm>(delegate { chart.DoCommand(UICommand.Wizard); }, delegate (DataDynamics.ActiveReports.Chart.Wizard.WizardForm wizard)
+			{
+				Control types = (Control)ChartTests.Field(((Control)ChartTests.Field(wizard, "panelStepForm")).Controls[0], "listBoxChartType");
+				Assert.LessOrEqual(types.Right, types.Parent.ClientSize.Width);
+				wizard.Close();
+			});
+		}
 	}
 }
