@@ -1645,8 +1645,9 @@ namespace DataDynamics.ActiveReports.Document
 			catch (Exception e)
 			{
 				// A failure during an asynchronous load (a wrong password, a damaged file) is
-				// reported through DownloadError, and still ends the load so listeners are told
-				// it is over.
+				// reported through DownloadError, the load takes no more of the download, and it
+				// still ends so listeners are told it is over.
+				this.dataLoader.DataAvailable -= new ContentEventHandler(dataLoader_DataAvailable);
 				this.dataLoader_DownloadError(this, new UrlErrorEventArgs(e));
 				this.EndLoadProcess();
 			}
