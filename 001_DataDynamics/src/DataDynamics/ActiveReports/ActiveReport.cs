@@ -1189,9 +1189,11 @@ namespace DataDynamics.ActiveReports
 				m_document.Name		= docNode.InnerXml;
 			}
 
-			// The script language is always reset to C# on load. The layout's ScriptLang attribute
-			// is not read back.
+			// The script language is the layout's ScriptLang attribute, C# when it is absent.
 			ScriptLanguageName		= RptScriptLanguage;
+			docNode					= attributes.GetNamedItem("ScriptLang");
+			if (docNode != null)
+				ScriptLanguageName	= docNode.InnerXml;
 
 			m_userData				= null;
 			docNode					= attributes.GetNamedItem("UserData");
@@ -2450,7 +2452,7 @@ namespace DataDynamics.ActiveReports
 					}
 
 					bool bFound = false;
-					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PrinterSettings.PaperSizes;
+					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PaperSizes;
 					int count = paperSizes.Count;
 					for (int i = 0; i < count; i++)
 					{
@@ -2489,7 +2491,7 @@ namespace DataDynamics.ActiveReports
 				}
 				else
 				{
-					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PrinterSettings.PaperSizes;
+					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PaperSizes;
 					int count = paperSizes.Count;
 					int k = 0;
 					for (; k < count; k++)
