@@ -40,7 +40,7 @@ namespace App.Styling
 			}
 		}
 
-		private void CreateDefaultStyles()
+		internal void CreateDefaultStyles()
 		{
 			// Headings take Normal as parent, so Normal must be added first and keep that name.
 			ElementStyle normal = this.AddStyle("Normal", "");

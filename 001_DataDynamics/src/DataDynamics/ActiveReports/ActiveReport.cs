@@ -1207,8 +1207,10 @@ namespace DataDynamics.ActiveReports
 				m_bShowUserParams	= false;
 			}
 
-			// Styles
+			// Styles: the default sheet until a StyleSheet element replaces it, so the controls of a
+			// layout without one take its Normal style as they load.
 			Styles.Clear();
+			Styles.CreateDefaultStyles();
 
 			m_scriptPreamble		= string.Empty; 
 			m_pageSettings			= null;
@@ -1228,7 +1230,6 @@ namespace DataDynamics.ActiveReports
 
 			if ( DataBinding != null ) DataBinding.Close2();
 
-			bool bStyleSheetLoaded	= false;
 			for (i = 0; i < rootNode.ChildNodes.Count; i++)
 			{
 				docNode				= rootNode.ChildNodes[i];
@@ -1239,7 +1240,6 @@ namespace DataDynamics.ActiveReports
 					case "StyleSheet":
 						{
 							LoadStyles( docNode );
-							bStyleSheetLoaded	= true;
 						}
 						continue;
 					case "Sections":
@@ -1263,13 +1263,6 @@ namespace DataDynamics.ActiveReports
 						continue;
 				}
 
-			}
-
-			// With no StyleSheet element, the sheet cleared above is replaced with the default
-			// one.
-			if (!bStyleSheetLoaded)
-			{
-				Styles = new App.Styling.StyleSheet(true);
 			}
 		}
 
