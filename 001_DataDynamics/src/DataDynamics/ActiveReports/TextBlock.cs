@@ -440,9 +440,10 @@ namespace DataDynamics.ActiveReports
                 {
                     // measure text line and get number of symbols fit into given width
                     bBox.Width = docWidth * (useDocumentUnits ? multF : cache.DpiX) - x;
-                    // Box height is one line plus a pixel, so with LineLimit MeasureString reports
-                    // only the characters that fit on one line.
-                    bBox.Height = drun.Font.GetHeight(cache.Graphics) + 1;
+                    // Box height is one and a half lines, so with LineLimit MeasureString reports
+                    // only the characters that fit on one line (libgdiplus lays some fonts' lines
+                    // out taller than GetHeight, and one line plus a pixel fitted none of them).
+                    bBox.Height = drun.Font.GetHeight(cache.Graphics) * 1.5f;
 
                     StringFormat fmt = cache.StringFormat;
                     fmt.FormatFlags = StringFormatFlags.LineLimit;
