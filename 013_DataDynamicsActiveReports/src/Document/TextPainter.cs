@@ -169,6 +169,9 @@ namespace DataDynamics.ActiveReports.Document
 				}
 				using (StringFormat format = CreateFormat())
 				{
+					// A line a little taller than its box still draws, as PDF and print draw it
+					// (with LineLimit GDI+ drops it).
+					format.FormatFlags &= ~StringFormatFlags.LineLimit;
 					Font font = BaseFont;
 					if (runs.Count == 1 && ((Run)runs[0]).start == 0 && ((Run)runs[0]).end == Text.Length)
 					{
