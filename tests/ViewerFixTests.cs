@@ -125,5 +125,19 @@ namespace Tests
 			Assert.Greater(dark[0], 20, "Acme is drawn");
 			Assert.Greater(dark[1], 20, "Leeds is drawn");
 		}
+
+		[Test]
+		public void TheMultiplePagesButtonOpensTheGridAndShowsThePagesChosen()
+		{
+			Show(8);
+			ToolPopupForm popup = ClickPopup(IconId.MultiplePage);
+			Assert.IsTrue(popup.Visible, "the grid stays open after the click that opened it");
+			Point cell = popup.PointToScreen(new Point(2 + 23 * 2 + 10, 2 + 23 + 10));
+			Xdotool("mousemove " + cell.X + " " + cell.Y + " sleep 0.2 click 1");
+			Assert.IsFalse(popup.Visible);
+			Assert.IsTrue(View.FitWholePage);
+			Assert.AreEqual(3, viewer.ReportViewer.MultiplePageCols);
+			Assert.AreEqual(2, viewer.ReportViewer.MultiplePageRows);
+		}
 	}
 }

@@ -419,14 +419,16 @@ namespace DataDynamics.ActiveReports.Viewer
 			switch (e.Button)
 			{
 				case MouseButtons.Left:
-					// ignore movments over the deactivate area.
-					if (m_ParentTrackRect.Contains(e.X, e.Y) == true)
+					// ignore movments over the deactivate area. A release outside the popup is taken
+					// where the pointer is: the release of the press that opened the popup comes in
+					// the toolbar's coordinates (Mono hands the capture over with the button down).
+					Point pt = ClientRectangle.Contains(e.X, e.Y) ? new Point(e.X, e.Y) : PointToClient(MousePosition);
+					if (m_ParentTrackRect.Contains(pt) == true)
 					{
 						return;
 					}
 
 
-					Point pt = new Point(e.X, e.Y);
 					m_Hover = GetPosition(pt, ClientRectangle, click);
 					Capture = false;
 					Hide();
