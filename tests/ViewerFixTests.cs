@@ -139,5 +139,22 @@ namespace Tests
 			Assert.AreEqual(3, viewer.ReportViewer.MultiplePageCols);
 			Assert.AreEqual(2, viewer.ReportViewer.MultiplePageRows);
 		}
+
+		[Test]
+		public void AnAnnotationIsDraggedFromTheToolbarOntoThePage()
+		{
+			Show(1);
+			Toolbar tools = (Toolbar)ClickPopup(IconId.Annotations).Controls[0];
+			Tool circle = tools.Tools[1];
+			StringAssert.Contains("Circle", circle.Caption);
+			Assert.Greater(circle.Size.Width, 40, "blank art: the tool shows its name");
+			Point from = OnTool(tools, circle);
+			PageView pageView = View.FirstReportView.PageView;
+			Point to = pageView.PointToScreen(new Point(pageView.Width / 2, pageView.Height / 2));
+			Xdotool("mousemove " + from.X + " " + from.Y + " mousedown 1 sleep 0.2 mousemove " + (from.X + 20) + " " + (from.Y + 20)
+				+ " sleep 0.2 mousemove " + to.X + " " + to.Y + " sleep 0.2 mousemove " + (to.X + 1) + " " + to.Y + " sleep 0.2 mouseup 1");
+			Assert.AreEqual(1, viewer.Document.Pages[0].Annotations.Count);
+			Assert.IsInstanceOf<AnnotationCircle>(viewer.Document.Pages[0].Annotations[0]);
+		}
 	}
 }

@@ -30,6 +30,20 @@ namespace DataDynamics.ActiveReports.Viewer
 
 		#region Methods (Protected)
 
+		/// <summary>
+		/// A press on a tool starts tracking it: leaving a drag-sized box about the press drags
+		/// the tool.
+		/// </summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			ActiveTool = GetToolFromPoint(e.X, e.Y);
+			if (ActiveTool == null || e.Button != MouseButtons.Left)
+				return;
+			ActiveTool.Pressed = true;
+			Size drag = SystemInformation.DragSize;
+			rectTracker = new Rectangle(e.X - drag.Width / 2, e.Y - drag.Height / 2, drag.Width, drag.Height);
+		}
+
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
@@ -53,6 +67,7 @@ namespace DataDynamics.ActiveReports.Viewer
 						// The active tool's tag is dragged as a toolbox item; after a completed
 						// copy the popup is hidden.
 						DragDropEffects dde = this.DoDragDrop(tool, DragDropEffects.Copy);
+						OnMouseUp(e); // the drag took the release
 						if(dde == DragDropEffects.Copy)
 						{
 							if ( this._annotationsPopup != null )
@@ -69,6 +84,8 @@ namespace DataDynamics.ActiveReports.Viewer
 		protected override void OnMouseUp(MouseEventArgs e)
 		{			
 			rectTracker = Rectangle.Empty;
+			if (ActiveTool != null)
+				ActiveTool.Pressed = false;
 		}
 
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)

@@ -83,6 +83,15 @@ namespace DataDynamics.ActiveReports.Viewer
 			// ShowPopup places the window at pt in parent coordinates, converted to screen
 			// coordinates. The bounds are set after Show, so the manual position and size apply.
 			Rectangle rc = new Rectangle(pt.X, pt.Y, 81, 56);
+			// Tools that show their names are wider than icons: they stand in one column.
+			Size column = new Size(0, 4);
+			foreach (Toolbar.Tool t in m_Toolbar.Tools)
+			{
+				Size size = t.CalcSize();
+				column = new Size(Math.Max(column.Width, size.Width + 5), column.Height + size.Height + 1);
+			}
+			if (column.Width > rc.Width)
+				rc.Size = column;
 
 			rc = theParent.RectangleToScreen(rc);
 			StartPosition = FormStartPosition.Manual;
@@ -175,8 +184,13 @@ namespace DataDynamics.ActiveReports.Viewer
 		public void AddToolboxItem(ToolboxItem toolboxItem, string category)
 		{
 			Toolbar.CheckButton cb = new DataDynamics.ActiveReports.Toolbar.CheckButton();
-			cb.ButtonStyle = DataDynamics.ActiveReports.Toolbar.ButtonStyle.Icon;
-			m_imglst.Images.Add(toolboxItem.Bitmap);
+			// Art of one colour throughout is a blank placeholder: the button shows its name.
+			Bitmap art = toolboxItem.Bitmap;
+			bool blank = true;
+			for (int i = 0; blank && i < art.Width * art.Height; i++)
+				blank = art.GetPixel(i % art.Width, i / art.Width) == art.GetPixel(0, 0);
+			cb.ButtonStyle = blank ? DataDynamics.ActiveReports.Toolbar.ButtonStyle.Text : DataDynamics.ActiveReports.Toolbar.ButtonStyle.Icon;
+			m_imglst.Images.Add(art);
 			cb.ImageIndex = m_imglst.Images.Count - 1;
 			cb.ToolTip = cb.Caption = Localization.LocalizedStrings.GetDescriptionOrDefault(toolboxItem.TypeName, toolboxItem.DisplayName);
 			cb.Id = m_Toolbar.Tools.Count;
