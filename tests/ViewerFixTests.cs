@@ -156,5 +156,25 @@ namespace Tests
 			Assert.AreEqual(1, viewer.Document.Pages[0].Annotations.Count);
 			Assert.IsInstanceOf<AnnotationCircle>(viewer.Document.Pages[0].Annotations[0]);
 		}
+
+		[Test]
+		public void SwitchingViewModesKeepsThePageAndTheWheelScrolls()
+		{
+			Show(5);
+			viewer.ReportViewer.CurrentPage = 3;
+			Pump();
+			viewer.Toolbar.Control.DoTool(viewer.Toolbar.Tools.ToolById((int)IconId.ContinuousScroll));
+			Pump();
+			Assert.AreEqual(3, viewer.ReportViewer.CurrentPage);
+			ContinuousScrollReportViewControl continuous = View.FirstContinuousView;
+			int top = continuous.AutoScrollPosition.Y;
+			Point middle = continuous.PointToScreen(new Point(100, 100));
+			Xdotool("mousemove " + middle.X + " " + middle.Y + " click 5");
+			Assert.Less(continuous.AutoScrollPosition.Y, top, "the wheel scrolls the continuous view");
+			int page = viewer.ReportViewer.CurrentPage;
+			viewer.Toolbar.Control.DoTool(viewer.Toolbar.Tools.ToolById((int)IconId.SinglePage));
+			Pump();
+			Assert.AreEqual(page, viewer.ReportViewer.CurrentPage);
+		}
 	}
 }

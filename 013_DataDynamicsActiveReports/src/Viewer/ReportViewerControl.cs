@@ -324,6 +324,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			{
 				if (m_eViewType != value)
 				{
+					int page = CurrentPage;
 					m_eViewType = value;
 					this.SuspendLayout();
 					switch (m_eViewType)
@@ -397,6 +398,11 @@ namespace DataDynamics.ActiveReports.Viewer
 					}
 					UpdateToolbar(m_eViewType);
 					this.ResumeLayout(true);
+					// The page shown stays across the switch, and the view shown takes the focus
+					// (and so the mouse wheel).
+					if (page > 0)
+						CurrentPage = page;
+					(m_eViewType == ViewType.ContinuousScroll ? (Control)reportViewControl1 : m_FirstReportView.PageView).Focus();
 					this.Invalidate();
 				}
 			}
