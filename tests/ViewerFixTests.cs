@@ -176,5 +176,17 @@ namespace Tests
 			Pump();
 			Assert.AreEqual(page, viewer.ReportViewer.CurrentPage);
 		}
+
+		[Test]
+		public void AWebTabLeavesTheReportViewerPropertiesReadable()
+		{
+			Show(2);
+			View.HandleHyperLink(MouseButtons.Left, "Home", "http://localhost/");
+			Pump();
+			Assert.IsInstanceOf<WebViewer>(viewer.ReportViewer.Control.Tabs[viewer.ReportViewer.Control.SelectedIndex].Controls[0]);
+			Assert.AreEqual(0, viewer.ReportViewer.CurrentPage);
+			Assert.AreEqual(1f, viewer.ReportViewer.Zoom);
+			viewer.ReportViewer.Zoom = 2f;
+		}
 	}
 }

@@ -372,10 +372,11 @@ namespace DataDynamics.ActiveReports.Viewer
             get { return activeView.ShowPageBorder; }
         }
         
+        // A web tab holds no report view: it reads as 100% and page 0, and a set is ignored.
         public float Zoom
         {
-            set { activeView.ZoomFactor = value; }
-            get { return activeView.ZoomFactor; }
+            set { if (activeView != null) activeView.ZoomFactor = value; }
+            get { return activeView == null ? 1f : activeView.ZoomFactor; }
         }
 
         public ViewType ViewMode
@@ -398,8 +399,8 @@ namespace DataDynamics.ActiveReports.Viewer
         
         public int PageNumber
         {
-            set { activeView.CurrentPage = value; }
-            get { return activeView.CurrentPage; }
+            set { if (activeView != null) activeView.CurrentPage = value; }
+            get { return activeView == null ? 0 : activeView.CurrentPage; }
         }
 
         public bool ShowPageBorders
