@@ -1,0 +1,11 @@
+// IDE stand-in: the text of a document open in a code view (EnvDTE.TextDocument); the file on disk
+// is its text, so there is nothing to keep apart from it.
+namespace Ide
+{
+	public class TextDocument : IdeObject<EnvDTE.TextDocument>
+	{
+		public Document Parent { get; }
+
+		internal TextDocument(Document parent) { Parent = parent; }
+	}
+}
