@@ -1,7 +1,10 @@
 // IDE stand-in: the designer host (IDesignerHost) of a designer view, with the IDE designer
 // loader's part: the root component is a new instance of the class the item's code file derives
 // from; a root with LoadLayout(string)/SaveLayout(string) (a report) is read from and saved to the
-// layout file beside the code file (Name.rpx), which the class loads as its resource. Components
+// layout file beside the code file (Name.rpx), which the class loads as its resource; a new item's
+// layout is first saved as the new root leaves it (a report loads that as a detail with page header
+// and footer). The base
+// class is looked up in the loaded assemblies and those they reference. Components
 // are sited in design mode; the services are the host, the project item (EnvDTE.ProjectItem), the
 // IDE (EnvDTE.DTE) and IUIService.
 using System;
@@ -9,6 +12,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms.Design;
 
@@ -36,8 +40,13 @@ namespace Ide
 			Type root = GetType(baseName) ?? throw new InvalidOperationException("The designer cannot load " + item.Name + ": base class " + baseName + " not found");
 			Loading = true;
 			RootComponent = CreateComponent(root, name);
-			if (File.Exists(LayoutFile) && root.GetMethod("LoadLayout", new[] { typeof(string) }) != null)
-				root.GetMethod("LoadLayout", new[] { typeof(string) }).Invoke(RootComponent, new object[] { LayoutFile });
+			MethodInfo load = root.GetMethod("LoadLayout", new[] { typeof(string) });
+			if (load != null)
+			{
+				if (!File.Exists(LayoutFile))
+					Save();
+				load.Invoke(RootComponent, new object[] { LayoutFile });
+			}
 			Loading = false;
 			LoadComplete?.Invoke(this, EventArgs.Empty);
 		}
@@ -87,9 +96,19 @@ namespace Ide
 
 		public IDesigner GetDesigner(IComponent component) { return null; }
 
+		/// <summary>A type of the loaded assemblies or of the assemblies they reference.</summary>
 		public Type GetType(string typeName)
 		{
-			return Type.GetType(typeName) ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).FirstOrDefault(t => t != null);
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+				foreach (AssemblyName name in assembly.GetReferencedAssemblies().Prepend(assembly.GetName()))
+					try
+					{
+						Type type = Assembly.Load(name).GetType(typeName);
+						if (type != null)
+							return type;
+					}
+					catch (IOException) { }
+			return null;
 		}
 
 		public void AddService(Type serviceType, object serviceInstance) { services.AddService(serviceType, serviceInstance); }

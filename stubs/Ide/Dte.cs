@@ -31,6 +31,16 @@ namespace Ide
 			ItemOperations = new ItemOperations(this);
 		}
 
+		/// <summary>The windows open on project items.</summary>
+		public readonly List<Window> Windows = new List<Window>();
+
+		/// <summary>Closes the IDE; the user answers Yes to saving the open documents.</summary>
+		public void Quit()
+		{
+			foreach (Window window in Windows.ToArray())
+				window.Close(vsSaveChanges.vsSaveChangesYes);
+		}
+
 		public object ActiveSolutionProjects
 		{
 			get { return new object[] { Solution.Projects[0].Com }; }

@@ -30,7 +30,7 @@ namespace Ide
 		/// <summary>The folder item, or the project for its top items.</summary>
 		public object Parent { get { return parent != null ? (object)parent.Com : project.Com; } }
 
-		internal List<ProjectItem> List
+		public List<ProjectItem> List
 		{
 			get
 			{

@@ -14,7 +14,7 @@ namespace Ide
 
 		internal References(Project project) { this.project = project; }
 
-		internal List<Reference> List
+		public List<Reference> List
 		{
 			get
 			{

@@ -17,6 +17,7 @@ namespace Ide
 			Document = new Document(this);
 			if (designer)
 				Host = new DesignerHost(item);
+			item.DTE.Windows.Add(this);
 		}
 
 		public object Object { get { return Host; } }
@@ -30,6 +31,7 @@ namespace Ide
 				Host.Save();
 			if (ProjectItem.Window == this)
 				ProjectItem.Window = null;
+			ProjectItem.DTE.Windows.Remove(this);
 		}
 	}
 }
