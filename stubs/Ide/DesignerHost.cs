@@ -4,8 +4,9 @@
 // layout file beside the code file (Name.rpx), which the class loads as its resource; a new item's
 // layout is first saved as the new root leaves it (a report loads that as a detail with page header
 // and footer). The base
-// class is looked up in the loaded assemblies and those they reference. Components
-// are sited in design mode; the services are the host, the project item (EnvDTE.ProjectItem), the
+// class is looked up in the loaded assemblies and those they reference. Components are sited in
+// design mode, but for one that is its own site (the engine's controls, sited by their section),
+// which only takes its name; the services are the host, the project item (EnvDTE.ProjectItem), the
 // IDE (EnvDTE.DTE) and IUIService.
 using System;
 using System.ComponentModel;
@@ -81,7 +82,10 @@ namespace Ide
 		public IComponent CreateComponent(Type componentClass, string name)
 		{
 			IComponent component = (IComponent)Activator.CreateInstance(componentClass);
-			Add(component, name);
+			if (component.Site != null)
+				component.Site.Name = name;
+			else
+				Add(component, name);
 			return component;
 		}
 
