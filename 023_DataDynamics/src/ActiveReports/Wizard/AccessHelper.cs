@@ -19,8 +19,9 @@ namespace DataDynamics.ActiveReports.Wizard
 			try 
 			{
 				// IgnoreCase lets "count" and "Count" both bind, so callers need not match the
-				// exposed member's casing.
-				return obj.GetType().InvokeMember(propName, BindingFlags.GetProperty | BindingFlags.IgnoreCase,
+				// exposed member's casing. Instance | Public let a managed object bind as well as a
+				// COM object, which binds through IDispatch either way.
+				return obj.GetType().InvokeMember(propName, BindingFlags.GetProperty | BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public,
 					null, obj, null, CultureInfo.InvariantCulture);
 			}
 			catch(Exception e) 
@@ -45,7 +46,7 @@ namespace DataDynamics.ActiveReports.Wizard
 		{
 			try 
 			{
-				obj.GetType().InvokeMember(propName, BindingFlags.SetProperty | BindingFlags.IgnoreCase,
+				obj.GetType().InvokeMember(propName, BindingFlags.SetProperty | BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public,
 					null,obj, new object[] {val});
 			} 
 			catch(Exception e) 
@@ -69,7 +70,7 @@ namespace DataDynamics.ActiveReports.Wizard
 		{
 			try 
 			{
-				return obj.GetType().InvokeMember(methodName, BindingFlags.InvokeMethod | BindingFlags.IgnoreCase,
+				return obj.GetType().InvokeMember(methodName, BindingFlags.InvokeMethod | BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public,
 					null, obj, parameters, CultureInfo.InvariantCulture);
 			}
 			catch(Exception e) 
@@ -93,7 +94,7 @@ namespace DataDynamics.ActiveReports.Wizard
 		{
 			try 
 			{
-				obj.GetType().InvokeMember(methodName, BindingFlags.InvokeMethod | BindingFlags.IgnoreCase,
+				obj.GetType().InvokeMember(methodName, BindingFlags.InvokeMethod | BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public,
 					null, obj, null, CultureInfo.InvariantCulture);
 			}
 			catch(Exception e) 
@@ -118,7 +119,7 @@ namespace DataDynamics.ActiveReports.Wizard
 		{
 			try 
 			{
-				return obj.GetType().InvokeMember(propName, BindingFlags.GetProperty | BindingFlags.IgnoreCase,
+				return obj.GetType().InvokeMember(propName, BindingFlags.GetProperty | BindingFlags.IgnoreCase | BindingFlags.Instance | BindingFlags.Public,
 					null, obj, args, CultureInfo.InvariantCulture);
 			}
 			catch(Exception e) 

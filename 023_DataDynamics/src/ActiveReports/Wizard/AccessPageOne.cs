@@ -231,7 +231,7 @@ namespace DataDynamics.ActiveReports.Wizard
 			{
 				System.Reflection.Assembly thisExe = 
 					System.Reflection.Assembly.GetExecutingAssembly();
-				return Image.FromStream(thisExe.GetManifestResourceStream("DataDynamics.ActiveReports.ItemWizard.NewItemAccessWizard.Resources.ImportAccessReport.ico"));
+				return System.Drawing.Image.FromStream(thisExe.GetManifestResourceStream("DataDynamics.ActiveReports.ItemWizard.NewItemAccessWizard.Resources.ImportAccessReport.ico"));
 			}
 		} 
 

@@ -14,7 +14,6 @@ using DataDynamics.ActiveReports.Design;
 
 using VSLangProj;
 using DataDynamics.ActiveReports;
-using DataDynamics.ActiveReports.Data;
 using DataDynamics.Globalization;
 using EnvDTE;
 
@@ -336,7 +335,7 @@ namespace DataDynamics.ActiveReports.Wizard
 				System.Reflection.Assembly assem = System.Reflection.Assembly.GetExecutingAssembly();
   
 				// Returns the ICO file as an Image.
-				return Image.FromStream(assem.GetManifestResourceStream("DataDynamics.ActiveReports.ItemWizard.NewItemAccessWizard.Resources.ImportAccessReport.ico"));
+				return System.Drawing.Image.FromStream(assem.GetManifestResourceStream("DataDynamics.ActiveReports.ItemWizard.NewItemAccessWizard.Resources.ImportAccessReport.ico"));
 			}
 		}
 
@@ -428,7 +427,7 @@ namespace DataDynamics.ActiveReports.Wizard
 		/// </summary>
 		private Stream LoadLocalizedResource(string name)
 		{
-			CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
+			CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentUICulture;
 			Assembly executingAssembly = Assembly.GetExecutingAssembly();
 			Assembly localizedAssembly = null;
 			Stream assemblyItem = null;

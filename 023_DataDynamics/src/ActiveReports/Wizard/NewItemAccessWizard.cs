@@ -51,7 +51,7 @@ namespace DataDynamics.ActiveReports.Wizard
 		/// <returns>true if Access is installed, false otherwise</returns>
 		private bool AccessInstalled()
 		{
-			RegistryKey LMachine = Registry.LocalMachine;
+			RegistryKey LMachine = Microsoft.Win32.Registry.LocalMachine;
 			
 			// Test versions 8.0 - 12.0 of Access's registry subkey
 			for(int i=8; i<13; i++)

@@ -50,7 +50,7 @@ namespace DataDynamics.ActiveReports.Wizard
 		
 
         public void Execute(
-            object Application, int hwndOwner, ref object[] contextParams,
+            object Application, IntPtr hwndOwner, ref object[] contextParams,
             ref object[] customParams, ref wizardResult retval)
         {
             application = Application as DTE;
@@ -218,7 +218,7 @@ namespace DataDynamics.ActiveReports.Wizard
         /// </summary>
         private Stream LoadLocalizedResource(string name)
         {
-            CultureInfo uiCulture = Thread.CurrentThread.CurrentUICulture;
+            CultureInfo uiCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
             Assembly exe = Assembly.GetExecutingAssembly();
             Assembly resourceAssembly = null;
             Stream s = null;

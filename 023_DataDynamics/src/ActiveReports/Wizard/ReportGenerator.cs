@@ -879,8 +879,6 @@ namespace DataDynamics.ActiveReports.Wizard
 			SubReport sb = designer.CreateComponent(typeof(SubReport), accessSubReport.Name.Replace(" ", "").Replace(".", "")) as SubReport;
 			MapBorder(accessSubReport.BorderStyle, accessSubReport.BorderWidth, accessSubReport.SpecialEffect, accessSubReport.BorderColor, sb);
 
-			sb.Height = accessSubReport.Height / 1440;
-			sb.Width = accessSubReport.Width / 1440;
 
 			sb.Location = new PointF( (accessSubReport.Left / 1440), (accessSubReport.Top / 1440) );
 			sb.Size = new SizeF( (accessSubReport.Width / 1440), (accessSubReport.Height / 1440) );
@@ -1286,7 +1284,7 @@ namespace DataDynamics.ActiveReports.Wizard
 				{
 					AccessHelper.ClearSelection(accessImage.Parent);
 					accessImage.InSelection = true;
-					AccessHelper.CallMethod(accessImage.Application, "RunCommand", (int)MSAccess.WindowCommandValues.Copy);
+					AccessHelper.CallMethod(accessImage.Application, "RunCommand", new object[] {(int)MSAccess.WindowCommandValues.Copy});
 					System.Windows.Forms.IDataObject retrievedObject = System.Windows.Forms.Clipboard.GetDataObject();
 					if(retrievedObject.GetDataPresent(System.Windows.Forms.DataFormats.Bitmap))
 					{

@@ -1,0 +1,73 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using DataDynamics.ActiveReports;
+using DataDynamics.ActiveReports.Wizard;
+using EnvDTE;
+using NUnit.Framework;
+
+namespace Tests
+{
+	[TestFixture]
+	public class WizardTests
+	{
+		private string folder;
+
+		[SetUp]
+		public void MakeProject()
+		{
+			folder = Path.Combine(Path.GetTempPath(), "WizardTests", Guid.NewGuid().ToString("N"), "Shop");
+			Directory.CreateDirectory(folder);
+			Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Data Dynamics\ActiveReports for .Net 3.0").SetValue("InstallPath", "/opt/ar");
+		}
+
+		[Test]
+		public void NewItemWizardWritesTheReportClassFromItsTemplateAndAddsTheReferences()
+		{
+			Ide.Dte ide = new Ide.Dte(folder);
+			Ide.Project project = ide.Solution.Projects[0];
+
+			wizardResult result = ide.ItemOperations.RunWizard(new NewItemWizard(), project.ProjectItems, folder, "Sales.cs");
+
+			Assert.AreEqual(wizardResult.wizardResultSuccess, result);
+			string code = File.ReadAllText(Path.Combine(folder, "Sales.cs"));
+			StringAssert.Contains("namespace Shop", code);
+			StringAssert.Contains("public class Sales : DataDynamics.ActiveReports.ActiveReport", code);
+			StringAssert.Contains("this.LoadLayout(this.GetType(), \"Shop.Sales.rpx\");", code);
+			CollectionAssert.AreEqual(new[] { "/opt/ar/ActiveReports3.dll", "/opt/ar/ActiveReports.Viewer3.dll" }, project.VsProject.References.List.Select(r => r.Path));
+		}
+
+		[Test]
+		public void AccessReportConvertsToALayoutWithItsSectionsAndControlsThatRuns()
+		{
+			File.WriteAllText(Path.Combine(folder, "SalesByCountry.cs"), "namespace Shop { public class SalesByCountry : DataDynamics.ActiveReports.ActiveReport { } }");
+			Ide.Dte ide = new Ide.Dte(folder);
+			EnvDTE.Window window = ide.Solution.Projects[0].ProjectItems.Item("SalesByCountry.cs").Com.Open(Constants.vsViewKindDesigner);
+			string database = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "..", "example", "ide", "Sales.mdb");
+
+			new ReportGenerator((System.ComponentModel.Design.IDesignerHost)window.Object, "Sales By Country", new FileInfo(database)).ConvertReport();
+			window.Close(vsSaveChanges.vsSaveChangesYes);
+
+			ActiveReport report = new ActiveReport();
+			report.LoadLayout(Path.Combine(folder, "SalesByCountry.rpx"));
+			Assert.AreEqual(new[] { "PageHeader: Label", "GroupHeader1: Shape TextBox Picture", "Detail: TextBox TextBox", "GroupFooter1: TextBox SubReport PageBreak", "PageFooter: " },
+				report.Sections.Cast<Section>().Select(s => s.Name + ": " + string.Join(" ", s.Controls.Cast<ARControl>().Select(c => c.GetType().Name))));
+			TextBox total = (TextBox)report.Sections["GroupFooter1"].Controls["CountryTotal"];
+			Assert.AreEqual(SummaryFunc.Sum, total.SummaryFunc);
+			Assert.AreEqual(SummaryRunning.Group, total.SummaryRunning);
+			Assert.AreEqual(1f, ((TextBox)report.Sections["Detail"].Controls["ExtendedPrice"]).Size.Width, 0.001);
+			Assert.AreEqual(8.27f, report.PageSettings.PaperWidth, 0.01);
+
+			DataTable rows = new DataTable();
+			rows.Columns.Add("Country");
+			rows.Columns.Add("ProductName");
+			rows.Columns.Add("ExtendedPrice", typeof(decimal));
+			rows.Rows.Add("Chile", "Tea", 4.5m);
+			report.Sections["GroupFooter1"].Controls.Remove(report.Sections["GroupFooter1"].Controls["Customers"]);
+			report.DataSource = rows;
+			report.Run();
+			Assert.AreEqual(1, report.Document.Pages.Count);
+		}
+	}
+}
