@@ -4,7 +4,8 @@
 // runs the plain class's member of the same name (a property X is its get_X/set_X); a member no
 // part calls is not served and throws NotImplementedException naming it. A plain IDE object that a
 // member gives back where the interface wants an interface goes out as its Com view. Like a COM
-// object, the view casts to any interface related to its own (EnvDTE.DTE and EnvDTE._DTE).
+// object, the view casts to any interface related to its own (EnvDTE.DTE and EnvDTE._DTE). The
+// classes are partial: a part that calls more members adds them in a file of its own.
 using System;
 using System.Reflection;
 using System.Runtime.Remoting;

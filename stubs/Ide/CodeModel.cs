@@ -1,7 +1,7 @@
 // IDE stand-in: a project's code model (EnvDTE.CodeModel), giving its language.
 namespace Ide
 {
-	public class CodeModel : IdeObject<EnvDTE.CodeModel>
+	public partial class CodeModel : IdeObject<EnvDTE.CodeModel>
 	{
 		public string Language { get; }
 

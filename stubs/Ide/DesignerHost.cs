@@ -19,7 +19,7 @@ using System.Windows.Forms.Design;
 
 namespace Ide
 {
-	public class DesignerHost : Container, IDesignerHost
+	public partial class DesignerHost : Container, IDesignerHost
 	{
 		private readonly ServiceContainer services = new ServiceContainer();
 		private readonly ProjectItem item;

@@ -4,7 +4,7 @@ using EnvDTE;
 
 namespace Ide
 {
-	public class Document : IdeObject<EnvDTE.Document>
+	public partial class Document : IdeObject<EnvDTE.Document>
 	{
 		private readonly Window window;
 

@@ -32,12 +32,12 @@ namespace Ide
 		}
 
 		/// <summary>The windows open on project items.</summary>
-		public readonly List<Window> Windows = new List<Window>();
+		public readonly List<Window> OpenWindows = new List<Window>();
 
 		/// <summary>Closes the IDE; the user answers Yes to saving the open documents.</summary>
 		public void Quit()
 		{
-			foreach (Window window in Windows.ToArray())
+			foreach (Window window in OpenWindows.ToArray())
 				window.Close(vsSaveChanges.vsSaveChangesYes);
 		}
 

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Ide
 {
-	public class ProjectList : IdeObject<EnvDTE.Projects>
+	public partial class ProjectList : IdeObject<EnvDTE.Projects>
 	{
 		private readonly Solution solution;
 

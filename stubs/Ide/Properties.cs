@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace Ide
 {
-	public class Properties : IdeObject<EnvDTE.Properties>
+	public partial class Properties : IdeObject<EnvDTE.Properties>
 	{
 		private readonly Property[] items;
 

@@ -1,7 +1,7 @@
 // IDE stand-in: one named property of a project or project item (EnvDTE.Property).
 namespace Ide
 {
-	public class Property : IdeObject<EnvDTE.Property>
+	public partial class Property : IdeObject<EnvDTE.Property>
 	{
 		public string Name { get; }
 		public object Value { get; set; }

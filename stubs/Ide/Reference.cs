@@ -1,7 +1,7 @@
 // IDE stand-in: one assembly reference of a project (VSLangProj.Reference).
 namespace Ide
 {
-	public class Reference : IdeObject<VSLangProj.Reference>
+	public partial class Reference : IdeObject<VSLangProj.Reference>
 	{
 		private readonly Project project;
 		private readonly string include;

@@ -8,7 +8,7 @@ using System.Xml.Linq;
 
 namespace Ide
 {
-	public class References : IdeObject<VSLangProj.References>
+	public partial class References : IdeObject<VSLangProj.References>
 	{
 		private readonly Project project;
 

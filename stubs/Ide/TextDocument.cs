@@ -2,7 +2,7 @@
 // is its text, so there is nothing to keep apart from it.
 namespace Ide
 {
-	public class TextDocument : IdeObject<EnvDTE.TextDocument>
+	public partial class TextDocument : IdeObject<EnvDTE.TextDocument>
 	{
 		public Document Parent { get; }
 

@@ -7,7 +7,7 @@ using System.Windows.Forms.Design;
 
 namespace Ide
 {
-	public class UIService : IUIService
+	public partial class UIService : IUIService
 	{
 		private readonly Dte dte;
 

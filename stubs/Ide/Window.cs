@@ -5,7 +5,7 @@ using EnvDTE;
 
 namespace Ide
 {
-	public class Window : IdeObject<EnvDTE.Window>
+	public partial class Window : IdeObject<EnvDTE.Window>
 	{
 		public ProjectItem ProjectItem { get; }
 		public Document Document { get; }
@@ -17,7 +17,7 @@ namespace Ide
 			Document = new Document(this);
 			if (designer)
 				Host = new DesignerHost(item);
-			item.DTE.Windows.Add(this);
+			item.DTE.OpenWindows.Add(this);
 		}
 
 		public object Object { get { return Host; } }
@@ -31,7 +31,7 @@ namespace Ide
 				Host.Save();
 			if (ProjectItem.Window == this)
 				ProjectItem.Window = null;
-			ProjectItem.DTE.Windows.Remove(this);
+			ProjectItem.DTE.OpenWindows.Remove(this);
 		}
 	}
 }
