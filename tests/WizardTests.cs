@@ -20,8 +20,9 @@ namespace Tests
 			folder = Path.Combine(Path.GetTempPath(), "WizardTests", Guid.NewGuid().ToString("N"), "Shop");
 			Directory.CreateDirectory(folder);
 			Microsoft.Win32.Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Data Dynamics\ActiveReports for .Net 3.0").SetValue("InstallPath", "/opt/ar");
-			// the setting naming the Access stand-in, as an IDE host's config gives it (Mono has no COM class lookup)
-			System.Configuration.ConfigurationManager.AppSettings["Access.Application"] = "Access.Application, Access";
+			// the setting naming the Access stand-in (App.config), given again where the HTML export's System.Web took over the configuration
+			if (System.Configuration.ConfigurationManager.AppSettings["Access.Application"] == null)
+				System.Configuration.ConfigurationManager.AppSettings["Access.Application"] = "Access.Application, Access";
 		}
 
 		[Test]
