@@ -23,7 +23,7 @@ namespace DataDynamics.ActiveReports.Converter
     public class ARReportConverter : IDisposable
     {
 
-        private EnvDTE._DTE					dte;
+        private EnvDTE.DTE					dte;
         private IUIService			uiService;
         private ServiceContainer	svc;
         private RpxForm				rpxForm;

@@ -1,0 +1,76 @@
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using DataDynamics.ActiveReports;
+using DataDynamics.ActiveReports.Converter;
+using DataDynamics.ActiveReports.DataSources;
+using DataDynamics.ActiveReports.Document;
+using NUnit.Framework;
+
+namespace Tests
+{
+	[TestFixture]
+	public class ConverterTests
+	{
+		private string dir;
+
+		[SetUp]
+		public void CopyLayouts()
+		{
+			dir = Path.Combine(Path.GetTempPath(), "converter-" + TestContext.CurrentContext.Test.Name);
+			Directory.CreateDirectory(dir);
+			string data = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "data");
+			foreach (string file in Directory.GetFiles(Path.Combine(data, "converter")))
+				File.Copy(file, Path.Combine(dir, Path.GetFileName(file)), true);
+			File.Copy(Path.Combine(data, "engine", "orders.xml"), Path.Combine(dir, "orders.xml"), true);
+		}
+
+		private string Pages(string layout)
+		{
+			ActiveReport report = new ActiveReport();
+			report.LoadLayout(Path.Combine(dir, layout));
+			XMLDataSource source = report.DataSource as XMLDataSource;
+			if (source != null)
+				source.FileURL = Path.Combine(dir, source.FileURL);
+			report.Run();
+			List<string> pages = new List<string>();
+			foreach (Page page in report.Document.Pages)
+				pages.Add(page.ToString());
+			return string.Join("\n--\n", pages);
+		}
+
+		private ArrayList Convert(params string[] files)
+		{
+			ArrayList reports = new ArrayList();
+			foreach (string file in files)
+				reports.Add(Report.GetReport(Path.Combine(dir, file), null, "7.1", null, null));
+			ARReportConverter.Convert(reports);
+			return reports;
+		}
+
+		[Test]
+		public void OlderLayoutConvertsAndRunsToTheSamePages()
+		{
+			File.WriteAllText(Path.Combine(dir, "old-orders.cs"), "public class Orders : DataDynamics.ActiveReports.ActiveReport {}");
+			string before = Pages("old-orders.rpx");
+			StringAssert.Contains("Fruit", before);
+			Assert.IsNull(((Report)Convert("old-orders.rpx")[0]).Error);
+			StringAssert.Contains("Version=\"3\"", File.ReadAllText(Path.Combine(dir, "old-orders.rpx")));
+			StringAssert.Contains("CodeFile=\"old-orders.cs\"", File.ReadAllText(Path.Combine(dir, "old-orders.rpx")));
+			Assert.AreEqual("public class Orders : DataDynamics.ActiveReports.ActiveReport3 {}", File.ReadAllText(Path.Combine(dir, "old-orders.cs")));
+			Assert.AreEqual(before, Pages("old-orders.rpx"));
+		}
+
+		[Test]
+		public void FileThatIsNoLayoutKeepsItsErrorAndTheOthersConvert()
+		{
+			string xml = File.ReadAllText(Path.Combine(dir, "orders.xml"));
+			ArrayList reports = Convert("notes.txt", "orders.xml", "old-letter.rpx");
+			StringAssert.Contains("XmlException", ((Report)reports[0]).Error);
+			StringAssert.Contains("is not a report layout", ((Report)reports[1]).Error);
+			Assert.AreEqual(xml, File.ReadAllText(Path.Combine(dir, "orders.xml")), "a file that is no layout is left as it was");
+			Assert.IsNull(((Report)reports[2]).Error);
+			StringAssert.Contains("Version=\"3\"", File.ReadAllText(Path.Combine(dir, "old-letter.rpx")));
+		}
+	}
+}
