@@ -5,7 +5,9 @@ using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Converter;
 using DataDynamics.ActiveReports.DataSources;
 using DataDynamics.ActiveReports.Document;
+using Microsoft.Win32;
 using NUnit.Framework;
+using System.Windows.Forms;
 
 namespace Tests
 {
@@ -13,13 +15,14 @@ namespace Tests
 	public class ConverterTests
 	{
 		private string dir;
+		private string data;
 
 		[SetUp]
 		public void CopyLayouts()
 		{
 			dir = Path.Combine(Path.GetTempPath(), "converter-" + TestContext.CurrentContext.Test.Name);
 			Directory.CreateDirectory(dir);
-			string data = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "data");
+			data = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "data");
 			foreach (string file in Directory.GetFiles(Path.Combine(data, "converter")))
 				File.Copy(file, Path.Combine(dir, Path.GetFileName(file)), true);
 			File.Copy(Path.Combine(data, "engine", "orders.xml"), Path.Combine(dir, "orders.xml"), true);
@@ -71,6 +74,38 @@ namespace Tests
 			Assert.AreEqual(xml, File.ReadAllText(Path.Combine(dir, "orders.xml")), "a file that is no layout is left as it was");
 			Assert.IsNull(((Report)reports[2]).Error);
 			StringAssert.Contains("Version=\"3\"", File.ReadAllText(Path.Combine(dir, "old-letter.rpx")));
+		}
+
+		[Test]
+		public void ConvertingAnIdeProjectUpdatesItsReferencesAndWebConfig()
+		{
+			string web = Path.Combine(dir, "web");
+			Directory.CreateDirectory(web);
+			foreach (string file in Directory.GetFiles(Path.Combine(data, "converter", "web")))
+				File.Copy(file, Path.Combine(web, Path.GetFileName(file)), true);
+			File.Copy(Path.Combine(dir, "old-letter.rpx"), Path.Combine(web, "Letter.rpx"), true);
+			// the product's install folder, which the installer registers
+			RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Data Dynamics\ActiveReports for .Net 3.0");
+			if (key.GetValue("InstallPath") == null)
+				key.SetValue("InstallPath", TestContext.CurrentContext.TestDirectory);
+			Ide.Dte dte = new Ide.Dte(web) { SuppressUI = true };
+			// the user's click on the converter's Convert button
+			Timer click = new Timer { Interval = 100 };
+			click.Tick += delegate
+			{
+				foreach (Form form in Application.OpenForms)
+					if (form.Modal && form.AcceptButton != null) { click.Stop(); form.AcceptButton.PerformClick(); return; }
+			};
+			click.Start();
+			new ARReportConverter(dte.Com, dte.UIService).RunConverter();
+
+			string project = File.ReadAllText(Path.Combine(web, "Web.vbproj"));
+			StringAssert.Contains(Path.Combine((string)key.GetValue("InstallPath"), "ActiveReports3.dll"), project);
+			StringAssert.DoesNotContain("ActiveReports.dll", project);
+			StringAssert.Contains("\"ActiveReports3,Version=", File.ReadAllText(Path.Combine(web, "web.config")));
+			StringAssert.Contains("\"ActiveReports.Viewer3,Version=", File.ReadAllText(Path.Combine(web, "web.config")));
+			StringAssert.Contains("Version=\"3\"", File.ReadAllText(Path.Combine(web, "Letter.rpx")));
+			StringAssert.Contains("Inherits DataDynamics.ActiveReports.ActiveReport3", File.ReadAllText(Path.Combine(web, "Letter.vb")));
 		}
 	}
 }

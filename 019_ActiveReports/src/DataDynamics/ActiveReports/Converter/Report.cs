@@ -63,7 +63,7 @@ namespace DataDynamics.ActiveReports.Converter
 				codeFile = layoutItem.get_FileNames(0);
 			else if (item != null && item.Collection != null && item.Collection.Parent is ProjectItem)
 				codeFile = ((ProjectItem)item.Collection.Parent).get_FileNames(0);
-			Convert(codeFile != null ? codeFile : FindCodeFile());
+			Convert(codeFile != null && File.Exists(codeFile) ? codeFile : FindCodeFile());
 		}
 
 		/// <summary>Converts a layout file outside the IDE; its code-behind is a file beside it.</summary>
@@ -96,7 +96,7 @@ namespace DataDynamics.ActiveReports.Converter
 				report.LoadLayout(rpxFileName);
 				report.SaveLayout(rpxFileName);
 			}
-			if (codeFile == null || !File.Exists(codeFile))
+			if (codeFile == null)
 				return;
 
 			XmlDocument layout = new XmlDocument();
