@@ -19,7 +19,7 @@ namespace IdeHost
 		{
 			if (args.Length < 2)
 			{
-				Console.Error.WriteLine("usage: IdeHost command project-folder ... (commands: new, access, noaccess)");
+				Console.Error.WriteLine("usage: IdeHost command project-folder ... (commands: new, access, noaccess, convert, convert-project)");
 				return 2;
 			}
 			Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Data Dynamics\ActiveReports for .Net 3.0").SetValue("InstallPath", AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));

@@ -19,6 +19,8 @@ namespace Ide
 		{
 			DTE = dte;
 			path = Path.GetFullPath(path);
+			if (!Path.HasExtension(path))
+				Directory.CreateDirectory(path);
 			if (Directory.Exists(path))
 				path = Directory.GetFiles(path, "*.??proj").FirstOrDefault() ?? Path.Combine(path, Path.GetFileName(path) + ".csproj");
 			FullName = path;
