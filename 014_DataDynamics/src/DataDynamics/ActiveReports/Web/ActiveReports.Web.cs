@@ -82,7 +82,6 @@ namespace ResultCodes
         Stopped = 4
     }
 
-    internal delegate int ResponseHandler(object sender, ah eventArgs);
 }
 
 namespace DataDynamics.ActiveReports.Web
@@ -214,7 +213,7 @@ namespace DataDynamics.ActiveReports.Web
                 System.Type lockType;
                 string key = "Begin GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}])";
                 object[] objArray1 = new object[] { CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture };
-                DiagnosticLog.vj(key, objArray1);
+                DiagnosticLog.Verbose(key, objArray1);
                 string exceptionString = "<none>";
                 // The lock object is typeof(LocalizedStrings), so any other code that locks on
                 // this Type serializes with loader creation.
@@ -245,7 +244,7 @@ namespace DataDynamics.ActiveReports.Web
                     System.Threading.Monitor.Exit(lockType);
                     string str2 = "End GetLoader (loader==null, CurrentUICulture:[{0}], CurrentCulture:[{1}], ExceptionString=[{2}])";
                     objArray1 = new object[] { CultureInfo.CurrentUICulture, CultureInfo.CurrentCulture, exceptionString };
-                    DiagnosticLog.vj(str2, objArray1);
+                    DiagnosticLog.Verbose(str2, objArray1);
                 }
             }
             return instance;

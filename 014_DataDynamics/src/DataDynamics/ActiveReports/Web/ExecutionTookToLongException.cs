@@ -2,12 +2,12 @@ using System;
 
 namespace DataDynamics.ActiveReports.Web
 {
-	public class ExecutionTookToLongException : ApplicationException
+	public class ExecutionTookTooLongException : ApplicationException
 	{
 		/// <summary>
 		/// Default message is looked up by resource key, not hard-coded.
 		/// </summary>
-		public ExecutionTookToLongException()
-			: base(ExceptionMessages.GetString("ExecutionTookToLongException_DefaultMessage")) { }
+		public ExecutionTookTooLongException()
+			: base(LocalizedStrings.GetString("ExecutionTookToLongException_DefaultMessage")) { }
 	}
 }

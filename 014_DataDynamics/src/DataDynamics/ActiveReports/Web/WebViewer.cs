@@ -12,10 +12,11 @@ using System.Security.Principal;
 using System.Text;
 using System.Reflection;
 using System.Resources;
-using a;
 
 namespace DataDynamics.ActiveReports.Web
 {
+	using UnitType = System.Web.UI.WebControls.UnitType;
+
 	/// <summary>
 	/// A web control for viewing ActiveReports.
 	/// </summary>

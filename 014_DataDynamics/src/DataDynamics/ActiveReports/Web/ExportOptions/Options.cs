@@ -363,8 +363,8 @@ namespace DataDynamics.ActiveReports.Web.Handlers
                         // is logged under its own message.
                         case OutputFormat.Html: SendHTMLResponse(report.Document, context ); break;
                         case OutputFormat.Pdf:  SendPDFResponse( report.Document, context ); break;
-                        case OutputFormat.Rdf2: SendRdfResponse( report.Document, context, RdfFormat.Legacy); break;
-                        case OutputFormat.Rdf3: SendRdfResponse( report.Document, context, RdfFormat.Default); break;
+                        case OutputFormat.Rdf2: SendRdfResponse( report.Document, context, Document.RdfFormat.AR20); break;
+                        case OutputFormat.Rdf3: SendRdfResponse( report.Document, context, Document.RdfFormat.ARNet); break;
                         default: DiagnosticLog.Write("Unknown output format requested."); break;
                     }
                 }
@@ -470,8 +470,8 @@ namespace DataDynamics.ActiveReports.Web.Handlers
 					{
 						case OutputFormat.Html: SendHTMLResponse(report.Document, context ); break;
 						case OutputFormat.Pdf:  SendPDFResponse( report.Document, context ); break;
-						case OutputFormat.Rdf2: SendRdfResponse( report.Document, context, RdfFormat.Legacy); break;
-						case OutputFormat.Rdf3: SendRdfResponse( report.Document, context, RdfFormat.Default); break;
+						case OutputFormat.Rdf2: SendRdfResponse( report.Document, context, Document.RdfFormat.AR20); break;
+						case OutputFormat.Rdf3: SendRdfResponse( report.Document, context, Document.RdfFormat.ARNet); break;
 						default: DiagnosticLog.Write("Unknown output format requested."); break;
 					}
 				}
