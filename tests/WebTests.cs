@@ -190,3 +190,86 @@ namespace Tests
 		}
 	}
 }
+
+namespace Tests
+{
+	using System.ComponentModel;
+	using System.ComponentModel.Design;
+	using System.IO;
+	using DataDynamics.ActiveReports.Web;
+	using DataDynamics.ActiveReports.Web.Design;
+	using NUnit.Framework;
+
+	/// <summary>
+	/// Part 015 as the IDE runs it: the stand-in IDE (stubs/Ide) opens the designer view of a web
+	/// page of a project folder, the page gets a WebViewer and its designer.
+	/// </summary>
+	[TestFixture]
+	public class WebDesignTests
+	{
+		private string project;
+		private Ide.DesignerHost host;
+		private WebViewer viewer;
+
+		[SetUp]
+		public void OpenPage()
+		{
+			project = Path.Combine(Path.GetTempPath(), "webproject" + System.Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(project);
+			File.WriteAllText(Path.Combine(project, "web.config"), "<configuration><system.web /></configuration>");
+			File.WriteAllText(Path.Combine(project, "Default.aspx.cs"), "public partial class _Default : System.Web.UI.Page { }");
+			File.Copy(Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "..", "web", "Orders.cs"), Path.Combine(project, "Orders.cs"));
+			Ide.Dte ide = new Ide.Dte(project);
+			host = ide.Solution.Projects[0].ProjectItems.Item("Default.aspx.cs").Open(EnvDTE.Constants.vsViewKindDesigner).Host;
+			viewer = (WebViewer)host.CreateComponent(typeof(WebViewer), "viewer");
+			viewer.ID = "viewer"; // the page's markup names the control
+		}
+
+		[TearDown]
+		public void Close()
+		{
+			Directory.Delete(project, true);
+		}
+
+		[Test]
+		public void DesignerAddsTheHandlersToWebConfigAndShowsTheViewerType()
+		{
+			// the designer and converter come from WebViewer's attributes, as the IDE finds them
+			WebViewerDesigner designer = (WebViewerDesigner)TypeDescriptor.CreateDesigner(viewer, typeof(IDesigner));
+			designer.Initialize(viewer);
+			string config = File.ReadAllText(Path.Combine(project, "web.config"));
+			StringAssert.Contains("path=\"*.rpx\" type=\"DataDynamics.ActiveReports.Web.Handlers.RpxHandler, Core", config);
+			StringAssert.Contains("path=\"*.ArCacheItem\"", config);
+			viewer.ViewerType = ViewerType.AcrobatReader;
+			StringAssert.Contains("WebViewer</span> - viewer", designer.GetDesignTimeHtml());
+			StringAssert.Contains("browser's PDF viewer", designer.GetDesignTimeHtml());
+		}
+
+		[Test]
+		public void ReportNameConverterListsTheProjectsReportClasses()
+		{
+			host.AddService(typeof(ITypeResolutionService), new Ide.TypeResolutionService(host));
+			PropertyDescriptor reportName = TypeDescriptor.GetProperties(viewer)["ReportName"];
+			Assert.IsInstanceOf<WebReportObjectConverter>(reportName.Converter);
+			Assert.AreEqual(new[] { "WebReports.Orders" }, reportName.Converter.GetStandardValues(new Context(viewer, reportName)));
+		}
+
+		private class Context : ITypeDescriptorContext
+		{
+			private readonly IComponent component;
+
+			public Context(IComponent component, PropertyDescriptor property)
+			{
+				this.component = component;
+				PropertyDescriptor = property;
+			}
+
+			public IContainer Container { get { return component.Site.Container; } }
+			public object Instance { get { return component; } }
+			public PropertyDescriptor PropertyDescriptor { get; }
+			public void OnComponentChanged() { }
+			public bool OnComponentChanging() { return true; }
+			public object GetService(System.Type service) { return component.Site.GetService(service); }
+		}
+	}
+}

@@ -177,10 +177,9 @@ namespace DataDynamics.ActiveReports.Web.Design
 				false
 			};
 
-			// When the assembly can't be found, nothing is changed, because the type strings need
-			// its full name, for example "ActiveReports.Web, Version=..., Culture=neutral,
-			// PublicKeyToken=...".
-			Assembly ar = Assembly.LoadWithPartialName( "ActiveReports.Web" );
+			// The type strings need the full name of the assembly that holds the handlers, in this
+			// build the engine's: "Core, Version=..., Culture=neutral, PublicKeyToken=null".
+			Assembly ar = typeof( WebViewer ).Assembly;
 			if ( ar == null )
 			{
 				Trace.WriteLine( "WebConfigEditor: Could not load ActiveReports.Web Assembly." );
@@ -442,7 +441,7 @@ namespace DataDynamics.ActiveReports.Web.Design
 				return;
 			}
 
-			System.IntPtr hwnd = new System.IntPtr( project.DTE.MainWindow.HWnd );
+			System.IntPtr hwnd = new System.IntPtr( (long) project.DTE.MainWindow.HWnd );
 			System.Windows.Forms.IWin32Window window = Control.FromHandle( hwnd );
 			MessageBox.Show( window, message, "ActiveReports.Web.Design", MessageBoxButtons.OK, MessageBoxIcon.Error );
 		}

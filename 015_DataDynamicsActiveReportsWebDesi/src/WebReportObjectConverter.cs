@@ -59,7 +59,7 @@ namespace DataDynamics.ActiveReports.Web.Design
 
 			EnvDTE.Project containingProject = projectItem.ContainingProject;
 
-			string reportType = "DataDynamics.ActiveReports.ActiveReport3";
+			string reportType = typeof( ActiveReport ).FullName;
 
 			// seenList is static and shared, so it is cleared per query. Concurrent queries would
 			// interfere with each other.

@@ -76,7 +76,7 @@ namespace DataDynamics.ActiveReports.Web.Design
 
 				switch ( _webViewer.ViewerType )
 				{
-					case ViewerType.AcrobatViewer:
+					case ViewerType.AcrobatReader:
 						sb2.Append( "<br>" ).Append( WebDesignStrings.GetString( WebDesignStrings.HintAcrobatViewerKey ) );
 						break;
 					case ViewerType.ActiveXViewer:
