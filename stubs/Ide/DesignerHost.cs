@@ -32,6 +32,7 @@ namespace Ide
 			services.AddService(typeof(EnvDTE.ProjectItem), item.Com);
 			services.AddService(typeof(EnvDTE.DTE), item.DTE.Com);
 			services.AddService(typeof(IUIService), item.DTE.UIService);
+			services.AddService(typeof(ITypeResolutionService), new TypeResolutionService(this));
 			string code = File.ReadAllText(item.Path);
 			Match type = Regex.Match(code, @"class\s+(\w+)\s*:\s*([\w.]+)|Class\s+(\w+)\s+Inherits\s+([\w.]+)");
 			string name = type.Groups[1].Success ? type.Groups[1].Value : type.Groups[3].Value;
