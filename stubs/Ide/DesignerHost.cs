@@ -104,6 +104,8 @@ namespace Ide
 		/// <summary>A type of the loaded assemblies or of the assemblies they reference.</summary>
 		public Type GetType(string typeName)
 		{
+			if (Type.GetType(typeName) is Type named)
+				return named;
 			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
 				foreach (AssemblyName name in assembly.GetReferencedAssemblies().Prepend(assembly.GetName()))
 					try
