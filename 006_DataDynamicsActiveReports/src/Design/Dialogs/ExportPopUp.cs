@@ -159,6 +159,9 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
         #region Methods
         internal bool IsAssemblyAvailable(string asmName)
         {
+            if (BuiltInExporterAssembly(asmName) != null)
+                return true;
+
             // The add-on's version must equal this assembly's own version. An installed add-on
             // from another build counts as unavailable and its format is not listed.
             string fullName = string.Format("ActiveReports.{0}, Version={1}, culture=neutral, PublicKeyToken=CC4967777C49A3FF", asmName, Assembly.GetExecutingAssembly().GetName().Version.ToString());
@@ -178,13 +181,26 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
         }
 
         /// <summary>
+        /// The exporters are built into this assembly: it is the one whose types are created when it
+        /// holds the format's exporter (DataDynamics.ActiveReports.Export.Pdf.PdfExport for "PdfExport").
+        /// </summary>
+        private static Assembly BuiltInExporterAssembly(string asmName)
+        {
+            Assembly asm = Assembly.GetExecutingAssembly();
+            string typeName = "DataDynamics.ActiveReports.Export." + asmName.Substring(0, asmName.Length - "Export".Length) + "." + asmName;
+            return asm.GetType(typeName) != null ? asm : null;
+        }
+
+        /// <summary>
         /// Same name format as IsAssemblyAvailable. This one turns a load failure into a
         /// FileLoadException instead of returning a flag.
         /// </summary>
         internal Assembly LoadExporterAssembly(string asmName)
         {
             string fullName = string.Format("ActiveReports.{0}, Version={1}, culture=neutral, PublicKeyToken=CC4967777C49A3FF", asmName, Assembly.GetExecutingAssembly().GetName().Version.ToString());
-            Assembly asm = null;
+            Assembly asm = BuiltInExporterAssembly(asmName);
+            if (asm != null)
+                return asm;
 
             try
             {
