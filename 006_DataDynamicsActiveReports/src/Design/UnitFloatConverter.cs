@@ -9,9 +9,9 @@ namespace DataDynamics.ActiveReports.Design
 	/// Converts a float held in inches to and from text in the user's ruler units, so metric users
 	/// read and type centimetres.
 	/// </summary>
-	internal class UnitFloatConverter : TypeConverter
+	internal class FloatTypeConverter : TypeConverter
 	{
-		public UnitFloatConverter()
+		public FloatTypeConverter()
 		{
 		}
 
