@@ -1,0 +1,127 @@
+using System;
+using System.Drawing.Printing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using DataDynamics.ActiveReports.Chart;
+using DataDynamics.ActiveReports.Chart.Designer;
+using Label = DataDynamics.ActiveReports.Label;
+using DataDynamics.ActiveReports;
+using DataDynamics.ActiveReports.Document;
+using NUnit.Framework;
+
+namespace Tests
+{
+	[TestFixture]
+	public class EngineFixTests
+	{
+		private static ActiveReport OneLabel()
+		{
+			ActiveReport report = new ActiveReport();
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			Label label = new Label();
+			label.Name = "Box";
+			label.Text = "text";
+			label.Size = new System.Drawing.SizeF(2f, 0.3f);
+			detail.Controls.Add(label);
+			return report;
+		}
+
+		[Test]
+		public void ReportWithNoPrinterGetsTheLayoutsPaperAndOrientation()
+		{
+			ActiveReport report = OneLabel();
+			report.Document.Printer.PrinterName = "";
+			report.PageSettings.PaperKind = PaperKind.Legal;
+			report.PageSettings.Orientation = PageOrientation.Landscape;
+			report.Run();
+			Page page = report.Document.Pages[0];
+			Assert.AreEqual(PageOrientation.Landscape, page.Orientation);
+			Assert.AreEqual(14f, page.Width, 0.01f);
+			Assert.AreEqual(8.5f, page.Height, 0.01f);
+			Assert.AreEqual(PaperKind.Legal, report.Document.Printer.PaperKind);
+		}
+
+		[Test]
+		public void VisualBasicLayoutLoadedFromItsFileRunsItsScript()
+		{
+			ActiveReport report = OneLabel();
+			report.ScriptLanguage = "VB.NET";
+			report.Script = "Public Sub Detail_Format()\r\n CType(rpt.Sections(\"Detail\").Controls(\"Box\"), Label).Text = \"VB \" & (1 + 2)\r\nEnd Sub";
+			string file = Path.Combine(Path.GetTempPath(), "vb-layout.rpx");
+			report.SaveLayout(file);
+			ActiveReport loaded = new ActiveReport();
+			loaded.LoadLayout(file);
+			loaded.Run();
+			CollectionAssert.Contains(EngineTests.Texts(loaded.Document.Pages[0]), "VB 3");
+		}
+
+		[Test]
+		public void UrlLoadWithAWrongPasswordReportsTheError()
+		{
+			ActiveReport report = OneLabel();
+			report.Run();
+			report.Document.Password = "secret";
+			string file = Path.Combine(Path.GetTempPath(), "protected-url.rdf");
+			report.Document.Save(file);
+			Document loaded = new Document();
+			loaded.Password = "other";
+			Exception error = null;
+			ManualResetEvent done = new ManualResetEvent(false);
+			loaded.DownloadError += delegate(object sender, UrlErrorEventArgs e) { error = e.Exception; };
+			loaded.LoadCompleted += delegate { done.Set(); };
+			loaded.LoadUrl = new Uri(file).AbsoluteUri;
+			Assert.IsTrue(done.WaitOne(20000));
+			StringAssert.Contains("passwords do not match", error.Message);
+		}
+
+		[Test]
+		public void ChartDesignerTypeChangeSettlesAndReachesTheChart()
+		{
+			SharpGraph chart = new SharpGraph();
+			chart.ChartAreas.Add(new ChartArea());
+			Series series = new Series();
+			series.Type = ChartType.Bar2D;
+			series.Points.AddXY("a", 10.0);
+			series.ChartArea = chart.ChartAreas[0];
+			chart.Series.Add(series);
+			chart.UIOptions |= UIOptions.ContextCustomize;
+			ContextMenu menu = ContextMenuBuilder.CreateContextMenu(chart, series);
+			int resizes = -1;
+			ChartTests.DriveDialog<ChartDesignerForm>(delegate { menu.MenuItems[0].PerformClick(); }, delegate (ChartDesignerForm designer)
+			{
+				// a designer tall enough to show the series' properties; the next type in the list, then leave the list
+				designer.Size = new System.Drawing.Size(1000, 1000);
+				SeriesPage page = ChartTests.Find<SeriesPage>(designer);
+				ComboBox types = (ComboBox)ChartTests.Field(page, "comboBoxChartType");
+				types.Focus();
+				types.SelectedIndex++;
+				((Control)ChartTests.Field(page, "textBoxSeriesName")).Focus();
+				Control bar = (Control)ChartTests.Field(ChartTests.Find<ToolBarLineStyle>(page), "toolBar");
+				bar.SizeChanged += delegate { resizes++; };
+				System.Windows.Forms.Timer later = new System.Windows.Forms.Timer();
+				later.Interval = 1500;
+				later.Tick += delegate { later.Dispose(); resizes++; ((Button)ChartTests.Field(designer, "m_buttonFinish")).PerformClick(); };
+				later.Start();
+			});
+			Assert.That(resizes, Is.InRange(0, 4), "the series' line style bar settles");
+			Assert.AreEqual(ChartType.Bar3D, chart.Series[0].Type);
+			System.Xml.XmlDocument xml = new System.Xml.XmlDocument();
+			xml.AppendChild(xml.CreateElement("Chart"));
+			DataDynamics.ActiveReports.Chart.Exchange.Persistence.ToXml(chart, xml.DocumentElement, true);
+			StringAssert.Contains("Bar3D", xml.OuterXml);
+		}
+
+		[Test]
+		public void ChartWizardTypeListFitsItsPane()
+		{
+			SharpGraph chart = new SharpGraph();
+			ChartTests.DriveDialog<DataDynamics.ActiveReports.Chart.Wizard.WizardForm>(delegate { chart.DoCommand(UICommand.Wizard); }, delegate (DataDynamics.ActiveReports.Chart.Wizard.WizardForm wizard)
+			{
+				Control types = (Control)ChartTests.Field(((Control)ChartTests.Field(wizard, "panelStepForm")).Controls[0], "listBoxChartType");
+				Assert.LessOrEqual(types.Right, types.Parent.ClientSize.Width);
+				wizard.Close();
+			});
+		}
+	}
+}
