@@ -8,7 +8,7 @@ namespace DataDynamics.ActiveReports.Design
 	/// <summary>
 	/// Rich text box used to edit report content; it also carries a zoom factor.
 	/// </summary>
-	internal class DDRichTextBox : RichTextBox
+	internal class DDRichTextBox : System.Windows.Forms.RichTextBox
 	{
 		#region constructors
 

@@ -20,7 +20,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true); 
 		}
 
-		private Image image;  
+		private System.Drawing.Image image;  
 		private System.ComponentModel.Container components = null;
 
 		protected override void Dispose( bool disposing )
@@ -115,7 +115,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			}
 		}
 
-		public Image PictureImage
+		public System.Drawing.Image PictureImage
 		{
 			get
 			{
