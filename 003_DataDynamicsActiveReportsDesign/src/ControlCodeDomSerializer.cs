@@ -101,7 +101,7 @@ namespace DataDynamics.ActiveReports.Design
 			CodeDomSerializer baseSerializer = GetBaseSerializer(manager);
 			object baseObj = baseSerializer.Deserialize(manager, codeObject);
 			Picture pic = baseObj as Picture;
-			System.IO.Stream imageData = null;
+			Image imageData = null;
 
 			if (pic != null)
 				imageData = pic.ImageData;
