@@ -1,7 +1,10 @@
+using System;
+using System.ComponentModel;
 using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
+using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Design.Dialogs;
 using DataDynamics.ActiveReports.Document;
 using NUnit.Framework;
@@ -51,6 +54,34 @@ namespace Tests
 			timer.Dispose();
 			byte[] bytes = File.ReadAllBytes(Path.Combine(folder, "ReportExport.pdf"));
 			Assert.AreEqual("%PDF", System.Text.Encoding.ASCII.GetString(bytes, 0, 4));
+		}
+
+		class Context : ITypeDescriptorContext
+		{
+			public Context(object instance) { Instance = instance; }
+			public object Instance { get; private set; }
+			public IContainer Container { get { return null; } }
+			public PropertyDescriptor PropertyDescriptor { get { return null; } }
+			public bool OnComponentChanging() { return true; }
+			public void OnComponentChanged() { }
+			public object GetService(Type serviceType) { return null; }
+		}
+
+		// A text box's DataField offers the fields of its report: the converter the control names asks
+		// the control's site for the field source the report serves.
+		[Test]
+		public void DataFieldOffersTheFieldsOfTheReport()
+		{
+			ActiveReport report = new ActiveReport();
+			((IComponent)report).Site = null;
+			DataDynamics.ActiveReports.TextBox box = new DataDynamics.ActiveReports.TextBox();
+			report.Sections.Add(SectionType.Detail, "Detail").Controls.Add(box);
+			report.DataBinding.Fields.Add("Price");
+			report.DataBinding.Fields.Add("Product");
+			TypeConverter converter = TypeDescriptor.GetProperties(box)["DataField"].Converter;
+			Context context = new Context(box);
+			Assert.IsTrue(converter.GetStandardValuesSupported(context));
+			CollectionAssert.AreEqual(new[] { "Price", "Product" }, converter.GetStandardValues(context));
 		}
 	}
 }

@@ -74,10 +74,10 @@ namespace DataDynamics.ActiveReports.Design
 				IComponent c = (IComponent)ar;
 				if (c.Site != null)
 				{
-					IReportFieldListProvider listProvider = c.Site.GetService(typeof(IReportFieldListProvider)) as IReportFieldListProvider;					
+					IGroupFieldSource listProvider = c.Site.GetService(typeof(IGroupFieldSource)) as IGroupFieldSource;					
 					if (listProvider != null)
 					{
-						return listProvider.IsActive;
+						return listProvider.IsActive();
 					}
 				}
 			}
@@ -89,10 +89,10 @@ namespace DataDynamics.ActiveReports.Design
 					IComponent c = (IComponent)sec;
 					if (c.Site != null)
 					{
-						IReportFieldListProvider listProvider = c.Site.GetService(typeof(IReportFieldListProvider)) as IReportFieldListProvider;					
+						IGroupFieldSource listProvider = c.Site.GetService(typeof(IGroupFieldSource)) as IGroupFieldSource;					
 						if (listProvider != null)
 						{
-							return listProvider.IsActive;
+							return listProvider.IsActive();
 						}
 					}
 				}
@@ -108,10 +108,10 @@ namespace DataDynamics.ActiveReports.Design
 			if (ar != null)
 			{
 				IComponent c = (IComponent)ar;
-				IReportFieldListProvider listProvider = c.Site.GetService(typeof(IReportFieldListProvider)) as IReportFieldListProvider;					
+				IGroupFieldSource listProvider = c.Site.GetService(typeof(IGroupFieldSource)) as IGroupFieldSource;					
 				if (listProvider != null)
 				{
-					string[] values = listProvider.RelationalFieldNames;
+					string[] values = listProvider.GetRelationalFieldNames();
 					return new TypeConverter.StandardValuesCollection(values);
 				}
 			}
@@ -122,10 +122,10 @@ namespace DataDynamics.ActiveReports.Design
 				if (sec != null && sec.Type == SectionType.GroupHeader)
 				{
 					IComponent c = (IComponent)sec;
-					IReportFieldListProvider listProvider = c.Site.GetService(typeof(IReportFieldListProvider)) as IReportFieldListProvider;					
+					IGroupFieldSource listProvider = c.Site.GetService(typeof(IGroupFieldSource)) as IGroupFieldSource;					
 					if (listProvider != null)
 					{
-						string[] values = listProvider.RelationalFieldNames;
+						string[] values = listProvider.GetRelationalFieldNames();
 						return new TypeConverter.StandardValuesCollection(values);
 					}
 				}
