@@ -44,9 +44,10 @@ namespace DataDynamics.ActiveReports.Tabs.Controls
 
 	/// <summary>
 	/// A row of tabs over the selected page; the pages sit in a body panel below the tabs, and a
-	/// close button at the end of the row raises ClosePressed.
+	/// close button at the end of the row raises ClosePressed. A tab shows its page's image from
+	/// ImageList before its title.
 	/// </summary>
-	internal class TabControl : Control
+	internal class TabControl : ScrollableControl
 	{
 		private const int TabHeight = 20;
 		private TabPageCollection tabs;
@@ -56,6 +57,8 @@ namespace DataDynamics.ActiveReports.Tabs.Controls
 		private bool scrollTabs;
 		private Alignment alignment = Alignment.Top;
 		private NewTabStatus newTab = NewTabStatus.Hidden;
+		private ImageList imageList;
+		private bool showTooltip = true;
 		protected ToolTip dxp = new ToolTip();
 
 		public event EventHandler SelectionChanging;
@@ -73,6 +76,41 @@ namespace DataDynamics.ActiveReports.Tabs.Controls
 		public TabPageCollection Tabs
 		{
 			get { return tabs; }
+		}
+
+		/// <summary>
+		/// The pages, under the name the designer's dialogs use.
+		/// </summary>
+		public TabPageCollection TabPages
+		{
+			get { return tabs; }
+		}
+
+		public ImageList ImageList
+		{
+			get { return imageList; }
+			set { imageList = value; Invalidate(); }
+		}
+
+		public bool ShowTooltip
+		{
+			get { return showTooltip; }
+			set { showTooltip = value; }
+		}
+
+		public TabPage SelectedTab
+		{
+			get { return selectedIndex < 0 ? null : tabs[selectedIndex]; }
+			set { SelectedIndex = ((IList)tabs).IndexOf(value); }
+		}
+
+		/// <summary>
+		/// Lays the tabs and the selected page out again.
+		/// </summary>
+		public void Recalculate()
+		{
+			PerformLayout();
+			Invalidate();
 		}
 
 		public bool ScrollTabs
@@ -160,12 +198,17 @@ namespace DataDynamics.ActiveReports.Tabs.Controls
 			int y = alignment == Alignment.Top ? 0 : ClientSize.Height - TabHeight;
 			for (int i = 0; i <= index; i++)
 			{
-				int width = TextRenderer.MeasureText(g, tabs[i].Title, Font).Width + 12;
+				int width = TextRenderer.MeasureText(g, tabs[i].Title, Font).Width + 12 + ImageWidth(i);
 				if (i == index)
 					return new Rectangle(x, y, width, TabHeight);
 				x += width;
 			}
 			return Rectangle.Empty;
+		}
+
+		private int ImageWidth(int index)
+		{
+			return (imageList != null && tabs[index].ImageIndex >= 0 && tabs[index].ImageIndex < imageList.Images.Count) ? imageList.ImageSize.Width + 4 : 0;
 		}
 
 		private Rectangle CloseBounds
@@ -184,6 +227,12 @@ namespace DataDynamics.ActiveReports.Tabs.Controls
 				if (i == selectedIndex)
 					e.Graphics.FillRectangle(SystemBrushes.Window, rect);
 				ControlPaint.DrawBorder(e.Graphics, rect, SystemColors.ControlDark, ButtonBorderStyle.Solid);
+				if (ImageWidth(i) > 0)
+				{
+					imageList.Draw(e.Graphics, rect.Left + 4, rect.Top + (rect.Height - imageList.ImageSize.Height) / 2, tabs[i].ImageIndex);
+					rect.X += ImageWidth(i);
+					rect.Width -= ImageWidth(i);
+				}
 				TextRenderer.DrawText(e.Graphics, tabs[i].Title, Font, rect, ForeColor, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
 			}
 			Rectangle close = CloseBounds;
@@ -213,7 +262,7 @@ namespace DataDynamics.ActiveReports.Tabs.Controls
 			if (page != mouseOverTab)
 			{
 				MouseOverTab = page;
-				dxp.SetToolTip(this, page == null ? null : page.Title);
+				dxp.SetToolTip(this, page == null || !showTooltip ? null : page.Title);
 			}
 		}
 
