@@ -8,6 +8,7 @@ using System.Drawing;
 
 namespace DataDynamics.ActiveReports.Design.Toolbox
 {
+	using ISelectionService = System.ComponentModel.Design.ISelectionService;
 	/// <summary>
 	/// Designer for GroupListbar. Groups are returned as the associated components, so designer
 	/// operations on the bar also take in its groups.
