@@ -4,7 +4,7 @@ namespace DataDynamics.ActiveReports.Design
 	using System.ComponentModel.Design;
 	using System.Runtime.CompilerServices;
 	using System.Runtime.InteropServices;
-	using DataDynamics.ActiveReports.Design.InternalC;
+	using DataDynamics.ActiveReports.Design.Internal;
 
 	/// <summary>
 	/// Relays change notifications for the report's own change service type, so listeners can

@@ -50,7 +50,7 @@ namespace DataDynamics.ActiveReports.Design
 				ComponentDesigner designer = Activator.CreateInstance(aType2) as ComponentDesigner;
 				if (designer != null)
 				{
-					designer.Initialize(customControl.Control);
+					designer.Initialize((IComponent)customControl.Control);
 					try
 					{
 						// InitializeNonDefault failures are ignored so a faulty third-party

@@ -34,13 +34,23 @@ namespace DataDynamics.ActiveReports.Design
 	internal class GrabHandle
 	{
 		public System.Windows.Forms.Cursor cursor = Cursors.Arrow;
-		public object tag = null;
+		public int tag;
 
-		public GrabHandle(Cursor grabcursor, object tag)
+		public GrabHandle(Cursor grabcursor, int tag)
 		{
 			this.cursor = grabcursor;
 			this.tag = tag;
 		}
+	}
+
+	/// <summary>
+	/// The tags of the eight grab handles around a selected rectangle (a line's end handles are
+	/// 1 and 2).
+	/// </summary>
+	internal static class GrabHandlePosition
+	{
+		public const int TopLeft = 1, TopMiddle = 2, TopRight = 3, MiddleLeft = 4, MiddleRight = 5;
+		public const int BottomLeft = 6, BottomMiddle = 7, BottomRight = 8;
 	}
 	#endregion
 
@@ -419,6 +429,10 @@ namespace DataDynamics.ActiveReports.Design
 
 	#region Declare GridSettings object class
 
+	/// <summary>
+	/// snapToGrid draws the grid and showGrid snaps to it (the Designer's DrawGrid and SnapGrid);
+	/// gridWidth and gridHeight are the divisions of an inch or centimetre (GridX, GridY).
+	/// </summary>
 	internal class GridSettings
 	{
 		public bool snapToGrid = true;

@@ -16,6 +16,15 @@ namespace DataDynamics.ActiveReports.Design
 	internal delegate void CodeModelChangeHandler
 		(int operation,string objectName,string eventName,string methodName);
 
+	/// <summary>
+	/// The operations a code navigation hands the host (Designer.OnSyncCode passes 3, sync code).
+	/// </summary>
+	internal sealed class CodeNavigationType
+	{
+		internal const int Event = 0;
+		internal const int ViewCode = 1;
+	}
+
 	internal delegate void ReportDirtyHandler(bool bDirty);
 
 	/// <summary>

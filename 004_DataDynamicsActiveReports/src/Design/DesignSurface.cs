@@ -1230,7 +1230,7 @@ namespace DataDynamics.ActiveReports.Design
 				bool bCanceled = false;
 				if (this.SizeObjects != null)
 				{
-					SizeObjectsEventArgs sh = new SizeObjectsEventArgs(null, SizeAction.None, PointF.Empty);
+					SizeObjectsEventArgs sh = new SizeObjectsEventArgs(null, SizeAction.Begin, PointF.Empty);
 					this.SizeObjects(this, sh);
 					bCanceled = sh.bCanceled;
 				}
@@ -1263,6 +1263,19 @@ namespace DataDynamics.ActiveReports.Design
 		}
 
 		public event EventHandler UpdateDefaultCursor;
+
+		/// <summary>
+		/// Snaps both corners of a design rectangle to the grid; the size may be negative (a line
+		/// drawn up or left keeps its direction).
+		/// </summary>
+		internal void SnapRectangleToGrid(ref RectangleF rect)
+		{
+			PointF start = rect.Location;
+			PointF end = new PointF(rect.Right, rect.Bottom);
+			SnapToGrid(ref start);
+			SnapToGrid(ref end);
+			rect = new RectangleF(start.X, start.Y, end.X - start.X, end.Y - start.Y);
+		}
 
 		internal void SnapToGrid(ref PointF p)
 		{
@@ -1373,6 +1386,33 @@ namespace DataDynamics.ActiveReports.Design
 			}
 		}
 
+		/// <summary>
+		/// Starts dragging the selection. The owner takes the drag over (to move the selections of
+		/// several sections together) by cancelling StartMoveObjects, which gets the screen point.
+		/// </summary>
+		private void StartMove(Point mousePoint)
+		{
+			if (this.StartMoveObjects != null)
+			{
+				PointerEventArgs pe = new PointerEventArgs(this.PointToScreen(mousePoint));
+				this.StartMoveObjects(this, pe);
+				if (pe.bCanceled) return;
+			}
+			this.m_bMoving = false;
+			this.iMouseStart = mousePoint;
+			this.m_rfSelectionBounds = GetSelectionBounds();
+
+			MoveTracker moveTracker = new MoveTracker();
+			moveTracker.Mode = MoveTracker.MoveMode.TrackRectangle;
+			moveTracker.TrackMove += new MoveTracker.MoveEventHandler(this.MoveTrack);
+			moveTracker.MoveCompleted += new MoveTracker.MoveEventHandler(this.MoveComplete);
+			moveTracker.MoveQueryScroll += new MoveTracker.MoveQueryHandler(this.MoveQueryScroll);
+
+			Point scrollCounters = new Point( Math.Abs( ((DesignCanvas)this.Parent).AutoScrollPosition.X ), Math.Abs( ((DesignCanvas)this.Parent).AutoScrollPosition.Y ) );
+			Rectangle devRect = new Rectangle(0, 0, ToDeviceX( designWidth ), ToDeviceY( designHeight ));
+			moveTracker.BeginTrackingWithOffset(this, this.m_parentWindow.RectangleToScreen(this.m_parentWindow.ClientRectangle), devRect, iMouseStart, scrollCounters);
+		}
+
 		private void StartSize(GrabHandle _grabHandle, Point mousePoint)
 		{
 			// A resize does not start while a move or resize is in progress. The same SizeObjects
@@ -1381,7 +1421,7 @@ namespace DataDynamics.ActiveReports.Design
 
 			if (this.SizeObjects != null)
 			{
-				SizeObjectsEventArgs sh = new SizeObjectsEventArgs(null, SizeAction.None, PointF.Empty);
+				SizeObjectsEventArgs sh = new SizeObjectsEventArgs(null, SizeAction.Begin, PointF.Empty);
 				this.SizeObjects(this, sh);
 				if(sh.bCanceled) return;
 			}
@@ -1416,23 +1456,23 @@ namespace DataDynamics.ActiveReports.Design
 			if (e.BeforePaint)
 			{
 				PointF newDesignMousePoint;
-				// On every move after the first, a Moving event with the previous offset is raised
-				// first. This lets the handler undo or erase what it drew last time before Begin
-				// and Moving are raised at the new offset.
+				// On every move after the first, a Drag event with the previous offset is raised
+				// first. This lets the handler undo or erase what it drew last time before Cancel
+				// and Drag are raised at the new offset.
 				if (this.m_bMoving)
 				{
 					newDesignMousePoint = new PointF(this.ToDesignX(this.m_iMouseCurrent.X - this.iMouseStart.X), this.ToDesignY(this.m_iMouseCurrent.Y - this.iMouseStart.Y));
 					if (this.SizeObjects != null)
-						this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Moving, newDesignMousePoint));
+						this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Drag, newDesignMousePoint));
 				}
 
 				this.m_iMouseCurrent = e.MovePoint;
 				newDesignMousePoint = new PointF(this.ToDesignX(this.m_iMouseCurrent.X - this.iMouseStart.X), this.ToDesignY(this.m_iMouseCurrent.Y - this.iMouseStart.Y));
 				if (this.SizeObjects != null)
-					this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Begin, newDesignMousePoint));
+					this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Cancel, newDesignMousePoint));
 				if (this.SizeObjects != null)
-					this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Moving, newDesignMousePoint));
-				// Begin is raised on every tracked move, not only the first one.
+					this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Drag, newDesignMousePoint));
+				// Cancel is raised on every tracked move; handlers read a veto only from Begin.
 				this.m_bMoving = true;
 			}
 		}
@@ -1442,11 +1482,11 @@ namespace DataDynamics.ActiveReports.Design
 			if (this.m_bMoving)
 			{
 				this.m_bMoving = false;
-				// SizeComplete sends a last Moving with the final offset and then End, so the
+				// SizeComplete sends a last Drag with the final offset and then End, so the
 				// handler erases the last preview before it commits the change.
 				PointF newDesignMousePoint = new PointF(this.ToDesignX(this.m_iMouseCurrent.X - this.iMouseStart.X), this.ToDesignY(this.m_iMouseCurrent.Y - this.iMouseStart.Y));
 				if (this.SizeObjects != null)
-					this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Moving, newDesignMousePoint));
+					this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Drag, newDesignMousePoint));
 				if (this.SizeObjects != null)
 					this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.End, newDesignMousePoint));
 			}
@@ -1455,13 +1495,13 @@ namespace DataDynamics.ActiveReports.Design
 		private void SizeQueryScroll(object sender, MoveTracker.MoveQueryEventArgs e)
 		{
 			PointF newDesignMousePoint = new PointF(this.ToDesignX(this.m_iMouseCurrent.X - this.iMouseStart.X), this.ToDesignY(this.m_iMouseCurrent.Y - this.iMouseStart.Y));
-			// This brackets the parent's scroll with Moving events, in the same erase-and-restore
+			// This brackets the parent's scroll with Drag events, in the same erase-and-restore
 			// pattern used for the outlines.
 			if (this.m_bMoving && this.SizeObjects != null)
-				this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Moving, newDesignMousePoint));
+				this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Drag, newDesignMousePoint));
 			((ReportDesignSurface)this.m_parentWindow.Parent).OnCanvasMoveQueryScroll(sender, e);
 			if (this.m_bMoving && this.SizeObjects != null)
-				this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Moving, newDesignMousePoint));
+				this.SizeObjects(this, new SizeObjectsEventArgs(this.m_grabHandle, SizeAction.Drag, newDesignMousePoint));
 		}
 
 		internal void ApplyMoveOrSize(SizeObjectsEventArgs e)
@@ -1778,9 +1818,9 @@ namespace DataDynamics.ActiveReports.Design
 
 		internal enum SizeAction
 		{
-			None = 0,
-			Moving = 1,
-			Begin = 2,
+			Begin = 0,
+			Drag = 1,
+			Cancel = 2,
 			End = 3,
 		}
 		#endregion

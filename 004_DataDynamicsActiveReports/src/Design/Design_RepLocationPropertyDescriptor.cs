@@ -10,6 +10,7 @@ using Resources;
 
 namespace DataDynamics.ActiveReports.Design 
 {
+	using Localizer = global::Resources.Localizer;
     /// <summary>
     /// Presents the target's PointF location as a ControlLocation, writing edits back as a PointF
     /// in inches.

@@ -20,6 +20,7 @@ using Tooltips;
 
 namespace DataDynamics.ActiveReports.Design
 {
+	using Localizer = global::Resources.Localizer;
 	[LicenseProvider(typeof(ReportLicenseProvider))]
 	[Guid("48C10133-0788-43b2-88EC-0892348BE50A")]
 	[ComSourceInterfaces("DataDynamics.ActiveReports.ARNETDesignerEvents")]
@@ -84,7 +85,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		public Designer()
 		{
-			ToolkitSettings.RegisterUsage("Data Dynamics","ActiveReports.NET");
+			RegistryStorage.RegistrySettings.Initialize("Data Dynamics","ActiveReports.NET");
 			LocalizedDescriptionAttribute.Resources = Localizer.Resources;
 
 			SetStyle(ControlStyles.DoubleBuffer, false);
@@ -459,15 +460,15 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			get 
 			{
-				return designer.gridSettings.DrawGrid;
+				return designer.gridSettings.snapToGrid;
 			}
 			set 
 			{
-				designer.gridSettings.DrawGrid=value;
+				designer.gridSettings.snapToGrid=value;
 				
 				try 
 				{
-					ToolkitSettings.SetDataValue("DrawGrid",value);
+					RegistryStorage.RegistrySettings.SetBool("DrawGrid",value);
 				}
 				catch(Exception){}
 				RefreshDesigner();
@@ -479,7 +480,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			get 
 			{
-				return designer.gridSettings.GridX;
+				return designer.gridSettings.gridWidth;
 			}
 			set 
 			{
@@ -489,11 +490,11 @@ namespace DataDynamics.ActiveReports.Design
 
 				try 
 				{
-					ToolkitSettings.SetDataValue("GridX",val);
+					RegistryStorage.RegistrySettings.SetInt("GridX",val);
 				}
 				catch(Exception){}
 				
-				designer.gridSettings.GridX=val;
+				designer.gridSettings.gridWidth=val;
 				RefreshDesigner();
 			}
 		}
@@ -503,7 +504,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			get 
 			{
-				return designer.gridSettings.GridY;
+				return designer.gridSettings.gridHeight;
 			}
 			set 
 			{
@@ -513,10 +514,10 @@ namespace DataDynamics.ActiveReports.Design
 
 				try 
 				{
-					ToolkitSettings.SetDataValue("GridY",val);
+					RegistryStorage.RegistrySettings.SetInt("GridY",val);
 				}
 				catch(Exception){}
-				designer.gridSettings.GridY=val;
+				designer.gridSettings.gridHeight=val;
 				RefreshDesigner();
 			}
 		}
@@ -526,16 +527,16 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			get 
 			{
-				return designer.gridSettings.SnapGrid;
+				return designer.gridSettings.showGrid;
 			}
 			set 
 			{
 				try 
 				{
-					ToolkitSettings.SetDataValue("SnapGrid",value);
+					RegistryStorage.RegistrySettings.SetBool("SnapGrid",value);
 				}
 				catch(Exception){}
-				designer.gridSettings.SnapGrid=value;
+				designer.gridSettings.showGrid=value;
 			}
 		}
 
@@ -553,7 +554,7 @@ namespace DataDynamics.ActiveReports.Design
 				if(index!=-1)
 					designer.InvalidateSectionArea(index);
 				if(serviceContext!=null && serviceContext.designerHost!=null)
-					serviceContext.designerHost.ShowStandardValues = !designer.ShowDataSourceIcon;
+					serviceContext.designerHost.designerFlag = !designer.ShowDataSourceIcon;
 			}
 		}
 
@@ -676,15 +677,15 @@ namespace DataDynamics.ActiveReports.Design
 				object selected = null;
 				switch (m_SelectionChangedArgs.Mode)
 				{
-					case ReportDesignSurface.SelectionMode.feReport:
+					case ReportDesignSurface.SelectionMode.Report:
 						selected = this.Report;
 						break;
-					case ReportDesignSurface.SelectionMode.feSection:
+					case ReportDesignSurface.SelectionMode.Section:
 						selected = this.Report.Sections[m_SelectionChangedArgs.Index];
 						break;
 				}
 				if (selected != null)
-					serviceContext.designerHost.baseEventHandler.SelectedComp = selected;
+					serviceContext.designerHost.eventBindingService.currentComponent = selected;
 				SelectionChanged();
 			}
 		}
@@ -912,7 +913,7 @@ namespace DataDynamics.ActiveReports.Design
 		private void CreateReport()
 		{
 			_Report = new DataDynamics.ActiveReports.ActiveReport ();
-			_Report.Site = this.serviceContext;
+			((System.ComponentModel.IComponent)_Report).Site = this.serviceContext;
 			_Report.LayoutLoading += new EventHandler(this.OnReportLayoutLoading);
 			_Report.LayoutLoaded +=new EventHandler(this.OnReportLayout);
 			// add at least one detail section
@@ -1305,7 +1306,7 @@ namespace DataDynamics.ActiveReports.Design
 					se = new ScriptEditor(this);
 					se.ShowDialog(this);
 
-					if (!se.Changed)
+					if (!se.DialogAccepted)
 						break;
 
 					this.IsDirty=true;
@@ -1326,7 +1327,7 @@ namespace DataDynamics.ActiveReports.Design
 						this.SelectionChanged();
 					}
 
-					if (!rsd.Changed)
+					if (!rsd.SettingsChanged)
 						break;
 
 					this.Report.IsDirty=true;
@@ -1991,7 +1992,7 @@ namespace DataDynamics.ActiveReports.Design
 			}
 			set
 			{
-				ToolkitSettings.SetDataValue("RulerUnits",(int)value);
+				RegistryStorage.RegistrySettings.SetInt("RulerUnits",(int)value);
 
 				designer.Units = value;
 				serviceContext.loadAssemblyFromName = (value == MeasurementUnits.Metric);
@@ -2323,7 +2324,7 @@ namespace DataDynamics.ActiveReports.Design
 
 			Object[] selections = null;
 
-			if (m_SelectionChangedArgs.Mode == ReportDesignSurface.SelectionMode.feControl)
+			if (m_SelectionChangedArgs.Mode == ReportDesignSurface.SelectionMode.Controls)
 			{
 				int j,scount = m_SelectionChangedArgs.Selection.Count;
 				selections = new Object[scount];
@@ -2336,7 +2337,7 @@ namespace DataDynamics.ActiveReports.Design
 				}
 				return selections;
 			}
-			if (m_SelectionChangedArgs.Mode == ReportDesignSurface.SelectionMode.feSection)
+			if (m_SelectionChangedArgs.Mode == ReportDesignSurface.SelectionMode.Section)
 			{
 				Object[] list = new Object[1];
 				list[0] = Report.Sections[m_SelectionChangedArgs.Index];

@@ -9,6 +9,7 @@ namespace DataDynamics.ActiveReports.Design
 	using System.Drawing.Design;
 	using System.Runtime.InteropServices;
 	using DataDynamics.ActiveReports.Design.InternalC;
+	using DataDynamics.ActiveReports.Design.Internal;
 
 	[ComVisible(false)]
 	internal class DesignerHost : IDesignerHost, IServiceContainer, IServiceProvider
@@ -532,9 +533,9 @@ namespace DataDynamics.ActiveReports.Design
 							{
 								// Looking at ForeColor on a rich text box triggers a design window
 								// action when its condition is true; nothing is removed.
-								if (cGAdapter.DesignWindow.cgb()==true)
+								if (cGAdapter.DesignWindow.IsRtfEditorActive()==true)
 								{
-									cGAdapter.DesignWindow.cgc();
+									cGAdapter.DesignWindow.EndRtfEdit();
 								}
 								break;
 							}

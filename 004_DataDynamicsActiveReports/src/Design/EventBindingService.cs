@@ -51,7 +51,7 @@ namespace DataDynamics.ActiveReports.Design
                 {
                     ReportDesignSite designer = site.Container as ReportDesignSite;
                     if(designer != null)
-                        return designer.modifiers.className + "_" + e.Name;
+                        return designer.modifiers.reportClassName + "_" + e.Name;
                 }
                 else
                     return e.Name;
@@ -103,7 +103,7 @@ namespace DataDynamics.ActiveReports.Design
                     string goName = "$this";
                     if (currentComponent is Section)
                         goName = ((Section)currentComponent).Name;
-                    fieldVal = designer.modifiers.GetHandlerToEvent(goName, events[i]);
+                    fieldVal = designer.modifiers.RequestEventMethod(goName, events[i]);
 
                     if (designer.modifiers.isLoadingScripts)
                         return null;
@@ -137,7 +137,7 @@ namespace DataDynamics.ActiveReports.Design
 
             // Returns true as soon as the window has been asked to show the code, whether or not a
             // handler exists.
-            designer.DesignWindow.OnShowCode(component, e);
+            designer.DesignWindow.NavigateToComponentEvent(component, e);
             return true;
         }
         bool IEventBindingService.ShowCode(int lineNumber) 
@@ -196,7 +196,7 @@ namespace DataDynamics.ActiveReports.Design
                         {
                             // The report's own site is mapped to "$this", matching the name used
                             // in lookups.
-                            designer.modifiers.AddMethod((site.Name == "ActiveReport")?"$this":site.Name, this.eventDescriptor.Name, (val == null)?"":val.ToString());
+                            designer.modifiers.SetEventBinding((site.Name == "ActiveReport")?"$this":site.Name, this.eventDescriptor.Name, (val == null)?"":val.ToString());
                         }
                     }
                 }

@@ -29,8 +29,8 @@ namespace DataDynamics.ActiveReports.Design
 		/// <param name="obj"></param>
 		void InvalidateObject(IDesignObject obj);
 
-		bool IsInteractive { get; }
+		bool UseMetricUnits { get; }
 
-		float ZoomFactor { get; }
+		float Width { get; }
 	}
 }

@@ -59,4 +59,25 @@ namespace DataDynamics.ActiveReports.Design
 	/// "Layout changed" event handler
 	/// </summary>
 	public delegate void LayoutChangedHandler(object sender, LayoutChangedArgs e);
+
+	/// <summary>
+	/// "Layout changed" event arguments: the kind of change
+	/// </summary>
+	public class LayoutChangedArgs : System.EventArgs
+	{
+		private LayoutChangeType type;
+
+		public LayoutChangedArgs(LayoutChangeType type)
+		{
+			this.type = type;
+		}
+
+		/// <summary>
+		/// Layout change type
+		/// </summary>
+		public LayoutChangeType Type
+		{
+			get { return type; }
+		}
+	}
 }

@@ -119,11 +119,11 @@ namespace DataDynamics.ActiveReports.Design
 			}
 		}
 		#endregion
-		#region MultiPage
+		#region FacingPages
 		/// <summary>
 		/// Get/Set the multiple page layout
 		/// </summary>
-		public bool MultiPage
+		public bool FacingPages
 		{ 
 			get { return m_bMultiPage; }
 			set

@@ -12,7 +12,7 @@ namespace DataDynamics.ActiveReports.Design
 		internal class MoveTracker
 		{
 			/// <summary>
-			/// Bit flags, so a FreeScroll query can combine a horizontal and a vertical direction,
+			/// Bit flags, so a TrackRectangle query can combine a horizontal and a vertical direction,
 			/// e.g. Left|Up is 0x05.
 			/// </summary>
 			public enum MoveDirection
@@ -23,16 +23,16 @@ namespace DataDynamics.ActiveReports.Design
 				Down=0x08
 			}
 			/// <summary>
-			/// MoveX and MoveY draw guide lines and lock the drag to one axis; Free and FreeScroll
-			/// draw no lines, and only FreeScroll asks for scrolling while free.
+			/// Horizontal and Vertical draw guide lines and lock the drag to one axis; TrackPoint and TrackRectangle
+			/// draw no lines, and only TrackRectangle asks for scrolling while free.
 			/// </summary>
 			public enum MoveMode
 			{
 				None,
-				MoveX,
-				MoveY,
-				Free,
-				FreeScroll
+				Horizontal,
+				Vertical,
+				TrackPoint,
+				TrackRectangle
 			}
 			/// <summary>
 			/// Sent to MoveQueryScroll when the pointer goes past the scroll bounds; a handler sets
@@ -244,7 +244,7 @@ namespace DataDynamics.ActiveReports.Design
 				private Rectangle m_rcClipBounds;
 				private Rectangle m_rcScrollBounds;
 
-				internal MoveMode Mode=MoveMode.MoveY;
+				internal MoveMode Mode=MoveMode.Vertical;
 
 				private Color m_clrDrawn=Color.Black;
 				internal int LineCount=1;
@@ -253,7 +253,7 @@ namespace DataDynamics.ActiveReports.Design
 				private MoveTracker m_MouseMoveController;
 				/// <summary>
 				/// Despite the name, this is the vertical scroll offset taken off Y positions in
-				/// MoveY mode and at start.
+				/// Vertical mode and at start.
 				/// </summary>
 				private int m_iMouseScrollDelta=1;
 
@@ -310,14 +310,14 @@ namespace DataDynamics.ActiveReports.Design
 					Point toScreenP=new Point(0,0);
 					toScreenP=targetControl.PointToScreen(toScreenP);
 
-					// Put in the same vertical space as MoveY positions in OnMouseMove, so the
+					// Put in the same vertical space as Vertical positions in OnMouseMove, so the
 					// first erase hits the lines drawn here.
 					curPoint.Y-=ScrollOffset;
 
 					m_ptOrigin=curPoint;
 					m_ptLast=curPoint;
 
-					if (Mode==MoveMode.MoveX)
+					if (Mode==MoveMode.Horizontal)
 					{
 
 						// Draws LineCount adjacent lines, one pixel apart, but stops before the
@@ -330,7 +330,7 @@ namespace DataDynamics.ActiveReports.Design
 								m_clrDrawn);
 						}
 					}
-					else if (Mode==MoveMode.MoveY)
+					else if (Mode==MoveMode.Vertical)
 					{
 						for (int i=curPoint.Y+toScreenP.Y,k=0;k<LineCount & i+k-toScreenP.Y < m_rcScrollBounds.Bottom-toScreenP.Y;k++)
 						{
@@ -393,7 +393,7 @@ namespace DataDynamics.ActiveReports.Design
 						Point scrollDelta=new Point(0,0);
 
 						Point pInScreen;
-						if (Mode == MoveMode.MoveY)
+						if (Mode == MoveMode.Vertical)
 							pInScreen=PointToScreen(new Point(eArgs.X,eArgs.Y-ScrollOffset));
 						else
 							pInScreen=PointToScreen(new Point(eArgs.X,eArgs.Y));
@@ -416,40 +416,40 @@ namespace DataDynamics.ActiveReports.Design
 						// Clamps the point to the scroll area; bUnderRestrict is set only when the
 						// clamp is on the axis this mode moves on, so it means an edge scroll is
 						// wanted.
-						if (Mode!=MoveMode.Free
+						if (Mode!=MoveMode.TrackPoint
 							&& m_rcScrollBounds!=Rectangle.Empty)
 						{
 							if (newP.X < m_rcScrollBounds.X-scrollDelta.X)
 							{
 								newP.X=m_rcScrollBounds.X-scrollDelta.X;
-								if (Mode!=MoveMode.MoveY)
+								if (Mode!=MoveMode.Vertical)
 									bUnderRestrict=true;
 							}
 							if (newP.X > m_rcScrollBounds.Right-scrollDelta.X)
 							{
 								newP.X=m_rcScrollBounds.Right-scrollDelta.X;
-								if (Mode!=MoveMode.MoveY)
+								if (Mode!=MoveMode.Vertical)
 									bUnderRestrict=true;
 							}
 
 							if (newP.Y < m_rcScrollBounds.Y-scrollDelta.Y)
 							{
-								if (Mode!=MoveMode.MoveX)
+								if (Mode!=MoveMode.Horizontal)
 									bUnderRestrict=true;
 								newP.Y=m_rcScrollBounds.Y-scrollDelta.Y;
 							}
 
 							if (newP.Y > m_rcScrollBounds.Bottom-scrollDelta.Y)
 							{
-								if (Mode!=MoveMode.MoveX)
+								if (Mode!=MoveMode.Horizontal)
 									bUnderRestrict=true;
 								newP.Y=m_rcScrollBounds.Bottom-scrollDelta.Y;
 							}
 						}
 						// A width or height of -1 in MoveBounds turns off the right or bottom
 						// limit.
-						if (Mode!=MoveMode.Free
-							&& Mode != MoveMode.FreeScroll)
+						if (Mode!=MoveMode.TrackPoint
+							&& Mode != MoveMode.TrackRectangle)
 						{
 							if (newP.X < MoveBounds.X)
 							{
@@ -473,7 +473,7 @@ namespace DataDynamics.ActiveReports.Design
 
 						// Order matters: erase old lines, update m_ptLast, send the before-paint
 						// notice, draw new lines, then send the after-paint notice.
-						if (Mode==MoveMode.MoveX)
+						if (Mode==MoveMode.Horizontal)
 						{
 							if (newP.X!=m_ptLast.X)
 							{
@@ -551,7 +551,7 @@ namespace DataDynamics.ActiveReports.Design
 								}
 							}
 						}
-						else if (Mode==MoveMode.MoveY)
+						else if (Mode==MoveMode.Vertical)
 						{
 							if (newP.Y!=m_ptLast.Y)
 							{
@@ -638,7 +638,7 @@ namespace DataDynamics.ActiveReports.Design
 								}
 							}
 						}
-						else if (Mode==MoveMode.Free)
+						else if (Mode==MoveMode.TrackPoint)
 						{
 							if (newP.X != m_ptLast.X
 								|| newP.Y != m_ptLast.Y)
@@ -651,9 +651,9 @@ namespace DataDynamics.ActiveReports.Design
 										new MoveEventArgs(new Point(m_ptLast.X,m_ptLast.Y),true));
 							}
 						}
-						else if (Mode == MoveMode.FreeScroll)
+						else if (Mode == MoveMode.TrackRectangle)
 						{
-							// Unlike Free, FreeScroll can also ask for scrolling, after first
+							// Unlike TrackPoint, TrackRectangle can also ask for scrolling, after first
 							// reporting any change in position.
 							if (newP.X != m_ptLast.X
 								|| newP.Y != m_ptLast.Y)
@@ -725,7 +725,7 @@ namespace DataDynamics.ActiveReports.Design
 
 					// Draws over the last lines a second time to erase them before the host
 					// redraws at the final spot.
-					if (Mode==MoveMode.MoveX)
+					if (Mode==MoveMode.Horizontal)
 					{
 						for (int i=m_ptLast.X+toScreenP.X,k=0;k<LineCount & i+k-toScreenP.X < m_rcScrollBounds.Right-toScreenP.X;k++)
 						{
@@ -735,7 +735,7 @@ namespace DataDynamics.ActiveReports.Design
 								m_clrDrawn);
 						}
 					}
-					else if (Mode==MoveMode.MoveY)
+					else if (Mode==MoveMode.Vertical)
 					{
 						for (int i=m_ptLast.Y+toScreenP.Y,k=0;k<LineCount & i+k-toScreenP.Y < m_rcScrollBounds.Bottom-toScreenP.Y;k++)
 						{
@@ -751,7 +751,7 @@ namespace DataDynamics.ActiveReports.Design
 					m_MouseMoveController.Position=m_ptLast;
 					if (m_MouseMoveController.MoveCompleted != null)
 					{
-						m_MouseMoveController.MoveCompleted(m_MouseMoveController,new MoveEventArgs((Mode==MoveMode.MoveX)?m_ptLast.X:m_ptLast.Y,false));
+						m_MouseMoveController.MoveCompleted(m_MouseMoveController,new MoveEventArgs((Mode==MoveMode.Horizontal)?m_ptLast.X:m_ptLast.Y,false));
 					}
 
 					if (m_ctlTarget != null)

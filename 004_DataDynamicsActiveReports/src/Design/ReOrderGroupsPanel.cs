@@ -11,6 +11,7 @@ using Resources;
 
 namespace DataDynamics.ActiveReports.Design
 {
+	using Localizer = global::Resources.Localizer;
 	internal partial class GroupReorderPanel : ScrollableControl
 	{
 		private string[] groupNames;
@@ -249,6 +250,60 @@ namespace DataDynamics.ActiveReports.Design
 			LayoutItems();
 		}
 
+		/// <summary>
+		/// A press on a box starts dragging it: a floating copy follows the pointer until OnMouseUp
+		/// drops it at dropIndex.
+		/// </summary>
+		protected override void OnMouseDown(MouseEventArgs args)
+		{
+			base.OnMouseDown(args);
+			int i = HitTest(new Point(args.X, args.Y));
+			if (i == -1 || args.Button != MouseButtons.Left)
+			{
+				return;
+			}
+			dragSourceIndex = i;
+			dragItem = (GroupItem) items[i];
+			dropIndex = highlightIndex = i;
+			mouseDownPoint = new Point(args.X, args.Y);
+			dragStartScreen = lastMousePoint = PointToScreen(mouseDownPoint);
+			Rectangle rect = dragItem.Bounds;
+			rect.Offset(AutoScrollPosition);
+			popupStartBounds = RectangleToScreen(rect);
+			dragPopup = new ReorderDialog(dragItem);
+			dragPopup.Bounds = popupStartBounds;
+			dragPopup.ShowPopup();
+			isDragging = true;
+			Capture = true;
+			Invalidate();
+		}
+
+		/// <summary>
+		/// Lays the boxes out as steps: each one horizontalSpacing further right and one row
+		/// (itemHeight + verticalSpacing) lower than the one before; the scroll area fits them.
+		/// </summary>
+		private void LayoutItems()
+		{
+			using (Graphics g = CreateGraphics())
+			{
+				itemHeight = 0;
+				foreach (GroupItem grp in items)
+				{
+					itemHeight = System.Math.Max(itemHeight, GroupItem.MeasureItem(grp.GroupName, Font, g).Height);
+				}
+				contentWidth = 0;
+				for (int i = 0 ; i < items.Count ; ++i)
+				{
+					GroupItem grp = (GroupItem) items[i];
+					int width = GroupItem.MeasureItem(grp.GroupName, Font, g).Width;
+					grp.Bounds = new Rectangle(margin + i * horizontalSpacing, verticalSpacing + i * (itemHeight + verticalSpacing), width, itemHeight);
+					contentWidth = System.Math.Max(contentWidth, grp.Bounds.Right + margin);
+				}
+			}
+			AutoScrollMinSize = new Size(contentWidth, verticalSpacing + items.Count * (itemHeight + verticalSpacing));
+			Invalidate();
+		}
+
 		private void AddGroup(string sGroupName)
 		{
 			GroupItem grp = new GroupItem();
@@ -403,6 +458,31 @@ namespace DataDynamics.ActiveReports.Design
 			GroupItem.DrawItem(sText, g, r, Font, bgColor, false);
 		}
 		#endregion
+	}
+
+	/// <summary>
+	/// The dialog that reorders a report's groups: their headers in a GroupReorderPanel, where the
+	/// user drags them into the new order, with OK and Cancel.
+	/// </summary>
+	internal class ReOrderDialog : Form
+	{
+		private GroupReorderPanel panel = new GroupReorderPanel();
+
+		public ReOrderDialog(string[] groups)
+		{
+			Dialogs.DialogLayout.Init(this, Localizer.GetString("REORDERGROUPS", "Reorder Groups"), 400, 304);
+			panel.SetBounds(8, 8, 384, 256);
+			Controls.Add(panel);
+			panel.SetGroups(groups);
+		}
+
+		/// <summary>
+		/// For each new position, the index of its group in the array the dialog was given.
+		/// </summary>
+		public int[] GetGroupOrder()
+		{
+			return panel.GetGroupOrder();
+		}
 	}
 
 	internal class GroupItem

@@ -166,6 +166,12 @@ namespace DataDynamics.ActiveReports.Design
 
 		internal string reportClassName = "";
 
+		/// <summary>
+		/// Set while the host hands the report's code over (SyncCode), when the event bindings
+		/// cannot be read.
+		/// </summary>
+		internal bool isLoadingScripts = false;
+
 		public ReportCodeBuilder()
 		{
 			codeSynced = false;
@@ -180,10 +186,10 @@ namespace DataDynamics.ActiveReports.Design
 		}
 
 		/// <summary>
-		/// A name with no stored entry counts as private. SetModifier never stores private, so the
+		/// A name with no stored entry counts as private. SetClassModifiers never stores private, so the
 		/// table only holds non-default modifiers.
 		/// </summary>
-		internal short GetModifier( string name )
+		internal short GetClassModifiers( string name )
 		{
 			if ( modifiers.Contains( name ) )
 			{
@@ -192,7 +198,7 @@ namespace DataDynamics.ActiveReports.Design
 			return ModifierPrivate;
 		}
 
-		internal void SetModifier( string name, short val )
+		internal void SetClassModifiers( string name, short val )
 		{
 			if ( modifiers.Contains( name ) )
 			{
@@ -251,7 +257,15 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				if ( syncCode != null )
 				{
-					syncCode(this, EventArgs.Empty);
+					isLoadingScripts = true;
+					try
+					{
+						syncCode(this, EventArgs.Empty);
+					}
+					finally
+					{
+						isLoadingScripts = false;
+					}
 				}
 				codeSynced = true;
 			}
@@ -824,7 +838,7 @@ namespace DataDynamics.ActiveReports.Design
 					flag = true;
 				}
 				codeMemberField2.Attributes = MemberAttributes.Final;
-				switch ( codeDom.GetModifier( name2 ) )
+				switch ( codeDom.GetClassModifiers( name2 ) )
 				{
 					case ReportCodeBuilder.ModifierProtected:
 						codeMemberField2.Attributes |= MemberAttributes.Family;
@@ -873,7 +887,7 @@ namespace DataDynamics.ActiveReports.Design
 					string name3 = controls[j].Name;
 					CodeMemberField codeMemberField3 = new CodeMemberField( controls[j].GetType().FullName, name3 );
 					codeMemberField3.Attributes = MemberAttributes.Final;
-					switch ( codeDom.GetModifier( name3 ) )
+					switch ( codeDom.GetClassModifiers( name3 ) )
 					{
 						case ReportCodeBuilder.ModifierProtected:
 							codeMemberField3.Attributes |= MemberAttributes.Family;

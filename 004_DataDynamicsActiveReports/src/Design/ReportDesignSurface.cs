@@ -16,6 +16,7 @@ using Tooltips;
 
 namespace DataDynamics.ActiveReports.Design
 {
+	using Localizer = global::Resources.Localizer;
 	[ToolboxItem(false)]
 	[System.Runtime.InteropServices.ComVisible( false )]
 	internal partial class ReportDesignSurface : ContainerControl, ISelectionService
@@ -180,11 +181,11 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				// The settings are read with fallbacks. If reading throws, the grid defaults to 16
 				// divisions per inch with snapping and display on.
-				gridSettings.snapToGrid = ToolkitSettings.cmg("DrawGrid", true);
-				gridSettings.gridWidth = ToolkitSettings.cmf("GridX", 16);
-				gridSettings.gridHeight = ToolkitSettings.cmf("GridY", 16);
-				gridSettings.showGrid = ToolkitSettings.cmg("SnapGrid", true);
-				Units = (MeasurementUnits)ToolkitSettings.cmf("RulerUnits", 0);
+				gridSettings.snapToGrid = RegistryStorage.RegistrySettings.GetBool("DrawGrid", true);
+				gridSettings.gridWidth = RegistryStorage.RegistrySettings.GetInt("GridX", 16);
+				gridSettings.gridHeight = RegistryStorage.RegistrySettings.GetInt("GridY", 16);
+				gridSettings.showGrid = RegistryStorage.RegistrySettings.GetBool("SnapGrid", true);
+				Units = (MeasurementUnits)RegistryStorage.RegistrySettings.GetInt("RulerUnits", 0);
 			}
 			catch (Exception)
 			{
@@ -1247,7 +1248,7 @@ namespace DataDynamics.ActiveReports.Design
 				RectangleF rect = surface.ToDesign(surface.RubberbandRectangle);
 
 				// The rectangle is adjusted in place by the surface before the control is placed.
-				surface.bxv(ref rect);
+				surface.SnapRectangleToGrid(ref rect);
 
 				// store the section index so we can reset properties once
 				// we've added a new control based on the bounds set by
@@ -2501,13 +2502,13 @@ namespace DataDynamics.ActiveReports.Design
 
 		internal void ShowDataSourceDialog()
 		{
-			DataSourceForm dataDlg = new DataSourceForm();
+			DatasourceDialog dataDlg = new DatasourceDialog();
 
-			dataDlg.dcu = report.DataSource;
+			dataDlg.DataSource = report.DataSource;
 			DialogResult r = dataDlg.ShowDialog(this);
-			if (r == DialogResult.OK && dataDlg.bla)
+			if (r == DialogResult.OK)
 			{
-				report.DataSource = dataDlg.dcu;
+				report.DataSource = dataDlg.DataSource;
 				if (codeDomDirtyHandler != null)
 					codeDomDirtyHandler(this, EventArgs.Empty);
 			}
@@ -2722,7 +2723,7 @@ namespace DataDynamics.ActiveReports.Design
 			ReOrderDialog dlg = new ReOrderDialog(headers);
 			if (dlg.ShowDialog(this) == DialogResult.OK)
 			{
-				int[] map = dlg.cmr();
+				int[] map = dlg.GetGroupOrder();
 
 				// map the new order of group headers to
 				// the existing report structure
@@ -2826,7 +2827,7 @@ namespace DataDynamics.ActiveReports.Design
 			// show dialog for inserting a data field token
 			RichEditInsertFieldDlg f = new RichEditInsertFieldDlg();
 			if (f.ShowDialog(canvas) == DialogResult.OK)
-				richEditor.InsertField(f.dej);
+				richEditor.InsertField(f.FieldName);
 		}
 
 		internal event PositionHandler VsContextMenu
@@ -3332,7 +3333,7 @@ namespace DataDynamics.ActiveReports.Design
 				designerBounds.Height = pam - r.Top;
 				designerBounds.Width = prm - r.Right;
 
-				int nGap = ToolkitSettings.cmf("GridY", 16);
+				int nGap = RegistryStorage.RegistrySettings.GetInt("GridY", 16);
 
 				designerBounds.X = designerBounds.X;
 				designerBounds.Y = pam + 1f / gridSettings.gridHeight;
@@ -3405,16 +3406,16 @@ namespace DataDynamics.ActiveReports.Design
 				if (pasteSection != activeSection)
 					pasteSection = activeSection;
 
-				this.DesignUndo.alh(Localizer.clx("UNDOPASTECONTROLS", "Paste Controls"));
+				this.DesignUndo.BeginComposite(Localizer.clx("UNDOPASTECONTROLS", "Paste Controls"));
 
 				// The undo command is registered after the controls are added but inside the same
 				// undo group as the section resize.
 				PasteControlsUndo cMds = new PasteControlsUndo(
 					this, section, pasted);
 				section.Controls.AddRange(pasted);
-				this.DesignUndo.alj(cMds);
+				this.DesignUndo.AddUndoItem(cMds);
 				section.SizeToFit(false);
-				this.DesignUndo.ali();
+				this.DesignUndo.EndComposite();
 				for (int i = 0; i < num; i++)
 				{
 					this.SelectObject((ARControl)arl[i],
@@ -3470,7 +3471,7 @@ namespace DataDynamics.ActiveReports.Design
 				this.section = section;
 
 				this.controls = (DataDynamics.ActiveReports.ARControl[])controls.Clone();
-				this.alm = Localizer.clx("UNDOPASTECONTROL", "Paste control(s)");
+				this.name = Localizer.clx("UNDOPASTECONTROL", "Paste control(s)");
 
 			}
 
@@ -3483,8 +3484,8 @@ namespace DataDynamics.ActiveReports.Design
 				RemoveControlsUndo ig = new RemoveControlsUndo(
 					this.owner, this.section, this.controls);
 
-				this.owner.DesignUndo.alh(ig.alm);
-				this.owner.DesignUndo.alj(ig);
+				this.owner.DesignUndo.BeginComposite(ig.name);
+				this.owner.DesignUndo.AddUndoItem(ig);
 
 				// remove the controls
 				for (int q = this.controls.Length, i = 0; i < q; i++)
@@ -3496,7 +3497,7 @@ namespace DataDynamics.ActiveReports.Design
 
 				this.owner.RaiseLayoutChanged(LayoutChangeType.ControlDelete);
 
-				this.owner.DesignUndo.ali();
+				this.owner.DesignUndo.EndComposite();
 			}
 		}
 
@@ -3511,7 +3512,7 @@ namespace DataDynamics.ActiveReports.Design
 				this.section = section;
 				this.controls = (DataDynamics.ActiveReports.ARControl[])controls.Clone();
 
-				this.alm = Localizer.clx("UNDOREMOVECONTROL", "Remove control(s)");
+				this.name = Localizer.clx("UNDOREMOVECONTROL", "Remove control(s)");
 			}
 
 			public override void Do()
@@ -3519,15 +3520,15 @@ namespace DataDynamics.ActiveReports.Design
 				PasteControlsUndo rh = new PasteControlsUndo(
 					this.owner, this.section, this.controls);
 
-				this.owner.DesignUndo.alh(rh.alm);
-				this.owner.DesignUndo.alj(rh);
+				this.owner.DesignUndo.BeginComposite(rh.name);
+				this.owner.DesignUndo.AddUndoItem(rh);
 
 				this.section.Controls.AddRange(this.controls);
 
 				this.owner.SelectReport();
 
 				this.owner.RaiseLayoutChanged(LayoutChangeType.ControlAdd);
-				this.owner.DesignUndo.ali();
+				this.owner.DesignUndo.EndComposite();
 			}
 		}
 
@@ -3561,7 +3562,7 @@ namespace DataDynamics.ActiveReports.Design
 						// a header is always removed together with its footer
 						int j = report.Sections.Count - 1 - selectedSection;
 
-						this.DesignUndo.alh(Localizer.clx("UNDODELETESELECTION", "Delete Section"));
+						this.DesignUndo.BeginComposite(Localizer.clx("UNDODELETESELECTION", "Delete Section"));
 
 						if (selectedSection > j)
 						{
@@ -3569,12 +3570,12 @@ namespace DataDynamics.ActiveReports.Design
 								this, report.Sections[selectedSection], selectedSection
 								);
 							report.Sections.Remove(selectedSection);
-							this.DesignUndo.alj(cMe);
+							this.DesignUndo.AddUndoItem(cMe);
 
 							cMe = new SectionRestoreUndo(
 								this, report.Sections[j], j);
 							report.Sections.Remove(j);
-							this.DesignUndo.alj(cMe);
+							this.DesignUndo.AddUndoItem(cMe);
 						}
 						else
 						{
@@ -3583,14 +3584,14 @@ namespace DataDynamics.ActiveReports.Design
 							SectionRestoreUndo cMe = new SectionRestoreUndo(
 								this, report.Sections[j], j);
 							report.Sections.Remove(j);
-							this.DesignUndo.alj(cMe);
+							this.DesignUndo.AddUndoItem(cMe);
 
 							cMe = new SectionRestoreUndo(
 								this, report.Sections[t], t);
 							report.Sections.Remove(t);
-							this.DesignUndo.alj(cMe);
+							this.DesignUndo.AddUndoItem(cMe);
 						}
-						this.DesignUndo.ali();
+						this.DesignUndo.EndComposite();
 						break;
 				}
 			}
@@ -3633,7 +3634,7 @@ namespace DataDynamics.ActiveReports.Design
 						label = String.Format(Localizer.clx("UNDODELETEOBJECTS", "Delete {0} objects"), total);
 					}
 
-					this.DesignUndo.alh(label);
+					this.DesignUndo.BeginComposite(label);
 
 					for (i = 0; i < surfaces.Count; i++)
 					{
@@ -3655,7 +3656,7 @@ namespace DataDynamics.ActiveReports.Design
 							// surfaces list mirroring report.Sections.
 							ControlRemoveUndo jh = new ControlRemoveUndo(
 								this, report.Sections[i], dwo.ControlRef);
-							this.DesignUndo.alj(jh);
+							this.DesignUndo.AddUndoItem(jh);
 
 							report.Sections[i].Controls.Remove(dwo.ControlRef);
 							delete = true;
@@ -3664,7 +3665,7 @@ namespace DataDynamics.ActiveReports.Design
 						if (delete == true)
 							surface.selectionState.DeselectAllIfAny();
 					}
-					this.DesignUndo.ali();
+					this.DesignUndo.EndComposite();
 				}
 
 				if (GetSelectionCount() == 0 && selectionMode == SelectionMode.Controls)
@@ -3700,7 +3701,7 @@ namespace DataDynamics.ActiveReports.Design
 
 					this.owner.report.Sections.Remove(this.sectionIndex);
 
-					this.owner.DesignUndo.alj(cMe);
+					this.owner.DesignUndo.AddUndoItem(cMe);
 				}
 				catch (Exception)
 				{
@@ -3731,7 +3732,7 @@ namespace DataDynamics.ActiveReports.Design
 
 					this.owner.report.Sections.Insert(this.sectionIndex, this.section);
 
-					this.owner.DesignUndo.alj(cMf);
+					this.owner.DesignUndo.AddUndoItem(cMf);
 				}
 				catch (Exception)
 				{
@@ -3751,7 +3752,7 @@ namespace DataDynamics.ActiveReports.Design
 				owner = parent;
 				this.section = section;
 				this.control = control;
-				alm = String.Format(Localizer.clx("UNDOREMOVECONTROL", "Remove {0}"), control.Name);
+				name = String.Format(Localizer.clx("UNDOREMOVECONTROL", "Remove {0}"), control.Name);
 			}
 
 			/// <summary>
@@ -3760,11 +3761,11 @@ namespace DataDynamics.ActiveReports.Design
 			/// </summary>
 			public override void Do()
 			{
-				owner.DesignUndo.alh(String.Format(Localizer.clx("UNDOCREATECONTROL", "Create control {0}"), control.Name));
+				owner.DesignUndo.BeginComposite(String.Format(Localizer.clx("UNDOCREATECONTROL", "Create control {0}"), control.Name));
 
 				ControlAddUndo qb = new ControlAddUndo(
 					owner, section, control);
-				owner.DesignUndo.alj(qb);
+				owner.DesignUndo.AddUndoItem(qb);
 
 				section.Controls.Add(control);
 
@@ -3772,7 +3773,7 @@ namespace DataDynamics.ActiveReports.Design
 
 				owner.SelectObject(control, false);
 
-				owner.DesignUndo.ali();
+				owner.DesignUndo.EndComposite();
 			}
 		}
 
@@ -3788,15 +3789,15 @@ namespace DataDynamics.ActiveReports.Design
 				this.section = section;
 				this.control = control;
 
-				alm = String.Format(Localizer.clx("UNDOADDCONTROL", "Add control {0}"), control.Name);
+				name = String.Format(Localizer.clx("UNDOADDCONTROL", "Add control {0}"), control.Name);
 			}
 
 			public override void Do()
 			{
 				ControlRemoveUndo rf = new ControlRemoveUndo(
 					owner, section, control);
-				owner.DesignUndo.alh(rf.alm);
-				owner.DesignUndo.alj(rf);
+				owner.DesignUndo.BeginComposite(rf.name);
+				owner.DesignUndo.AddUndoItem(rf);
 
 				section.Controls.Remove(control);
 
@@ -3804,7 +3805,7 @@ namespace DataDynamics.ActiveReports.Design
 
 				owner.RaiseLayoutChanged(LayoutChangeType.ControlDelete);
 
-				owner.DesignUndo.ali();
+				owner.DesignUndo.EndComposite();
 			}
 		}
 
@@ -3848,19 +3849,19 @@ namespace DataDynamics.ActiveReports.Design
 				int iFirst = 0;		// ReportHeader
 				int iLast = report.Sections.Count - 1;		// Last = ReportFooter
 
-				this.DesignUndo.alh(Localizer.clx("UNDOINSERTREPORTHEADERFOOTER", "Insert Report Header/Footer"));
+				this.DesignUndo.BeginComposite(Localizer.clx("UNDOINSERTREPORTHEADERFOOTER", "Insert Report Header/Footer"));
 
 				SectionRemoveUndo cMg = new SectionRemoveUndo(
 					this, report.Sections[iFirst], iFirst);
 
-				DesignUndo.alj(cMg);
+				DesignUndo.AddUndoItem(cMg);
 
 				cMg = new SectionRemoveUndo(
 					this, report.Sections[iLast], iLast);
 
-				DesignUndo.alj(cMg);
+				DesignUndo.AddUndoItem(cMg);
 
-				DesignUndo.ali();
+				DesignUndo.EndComposite();
 			}
 
 			SelectSection(-1);
@@ -3895,13 +3896,13 @@ namespace DataDynamics.ActiveReports.Design
 			if (pageHeaderExists == false )
 			{
 
-				this.DesignUndo.alh(Localizer.clx("UNDOINSERTPAGEHEADERFOOTER", "Insert Page Header/Footer"));
+				this.DesignUndo.BeginComposite(Localizer.clx("UNDOINSERTPAGEHEADERFOOTER", "Insert Page Header/Footer"));
 
 				SectionRemoveUndo
 					cMg = new SectionRemoveUndo(
 					this, report.Sections[c], c);
 
-				DesignUndo.alj(cMg);
+				DesignUndo.AddUndoItem(cMg);
 
 				// The page footer mirrors the header from the end of the list.
 				cMg = new SectionRemoveUndo(
@@ -3909,9 +3910,9 @@ namespace DataDynamics.ActiveReports.Design
 
 					(report.Sections.Count - 1 - c));
 
-				DesignUndo.alj(cMg);
+				DesignUndo.AddUndoItem(cMg);
 
-				DesignUndo.ali();
+				DesignUndo.EndComposite();
 
 				SelectSection(-1);
 				SelectSection(c);
@@ -3944,20 +3945,20 @@ namespace DataDynamics.ActiveReports.Design
 			if (iFirst != -1)
 			{
 
-				this.DesignUndo.alh(Localizer.clx("UNDOINSERTREGROUPHEADERFOOTER", "Insert Group Header/Footer"));
+				this.DesignUndo.BeginComposite(Localizer.clx("UNDOINSERTREGROUPHEADERFOOTER", "Insert Group Header/Footer"));
 
 				SectionRemoveUndo
 					cMg = new SectionRemoveUndo(
 					this, report.Sections[iFirst], iFirst);
 
-				DesignUndo.alj(cMg);
+				DesignUndo.AddUndoItem(cMg);
 
 				cMg = new SectionRemoveUndo(
 					this, report.Sections[iLast], iLast);
 
-				DesignUndo.alj(cMg);
+				DesignUndo.AddUndoItem(cMg);
 
-				DesignUndo.ali();
+				DesignUndo.EndComposite();
 
 				SelectSection(-1);
 				SelectSection(iFirst);
@@ -4272,9 +4273,9 @@ namespace DataDynamics.ActiveReports.Design
 
 		private void OnBottomResize(object sender, DesignSurface.GrabClickEventArgs e)
 		{
-			if (e.byf)
+			if (e.bClick)
 			{
-				ProcessMouseEvent(e.byg, e.bye, true);
+				ProcessMouseEvent(e.pStart, e.cp, true);
 			}
 			else
 				System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.SizeNS;
@@ -4606,7 +4607,7 @@ namespace DataDynamics.ActiveReports.Design
 				label = String.Format(Localizer.clx("UNDOMOVEOBJECTS", "Move {0} objects"), selection.Count);
 			}
 
-			this.DesignUndo.alh(label);
+			this.DesignUndo.BeginComposite(label);
 		}
 
 		// Live Ruler Update
@@ -4621,7 +4622,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		private void EndMoveUndo(SelectionManager selection)
 		{
-			this.DesignUndo.ali();
+			this.DesignUndo.EndComposite();
 
 			this.RaiseBrowserLock(false);
 
@@ -4649,7 +4650,7 @@ namespace DataDynamics.ActiveReports.Design
 			// for the group band...
 			if (selectionLocked)
 			{
-				e.byi = true;
+				e.bCanceled = true;
 				return;
 			}
 
@@ -4674,14 +4675,14 @@ namespace DataDynamics.ActiveReports.Design
 			if (total == 1)       // there is exactly one selectable surface
 				return;
 
-			Point p = e.byh;
+			Point p = e.pLocation;
 			// switch to coordinates of
 			// designer
 			p = ((DesignSurface)surfaces[0]).PointToClient(p);
 
 			DesignSurface.MoveGroupedSurfaces(surfaces, p);
 
-			e.byi = true;
+			e.bCanceled = true;
 
 		}
 		#endregion
@@ -5229,6 +5230,28 @@ namespace DataDynamics.ActiveReports.Design
 			}
 		}
 
+		/// <summary>
+		/// A drag entering a section starts the drop frame for a toolbox item by name
+		/// (ToolboxItemFormat), a custom control (a ToolboxItem) or data fields (FieldListFormat).
+		/// The toolbox item's name is read on the drop only (reading disposes its stream), so its
+		/// frame is the smallest one and the control gets its own default size.
+		/// </summary>
+		private void OnSurfaceDragEnter(object sender, System.Windows.Forms.DragEventArgs e)
+		{
+			dragToolboxItem = e.Data.GetDataPresent(ToolboxItemFormat);
+			dragCustomControl = !dragToolboxItem && Designer.GetToolboxItemType(e.Data) != null;
+			dragDataField = e.Data.GetDataPresent(FieldListFormat);
+			dragType = null;
+			dragSize = dragToolboxItem ? SizeF.Empty : (dragCustomControl ? new SizeF(1f, 1f) : new SizeF(1f, 0.25f));
+			dragInProgress = dragToolboxItem || dragCustomControl || dragDataField;
+			e.Effect = dragInProgress ? DragDropEffects.Copy : DragDropEffects.None;
+			if (dragInProgress)
+			{
+				dragPoint = new Point(e.X, e.Y);
+				DrawDragFrame(dragPoint);
+			}
+		}
+
 		private void OnSurfaceDragLeave(object sender, System.EventArgs e)
 		{
 			if (dragInProgress == true)
@@ -5629,12 +5652,12 @@ namespace DataDynamics.ActiveReports.Design
 			ssectioni = report.Sections[surfaces.IndexOf(surface)];
 			ssectioni.Controls.Add(control);
 
-			DesignUndo.alh(String.Format(Localizer.clx("UNDOCREATECONTROL", "Create control {0}"), control.Name));
+			DesignUndo.BeginComposite(String.Format(Localizer.clx("UNDOCREATECONTROL", "Create control {0}"), control.Name));
 
 			ControlAddUndo ar = new ControlAddUndo(
 				this, ssectioni, control);
 
-			DesignUndo.alj(ar);
+			DesignUndo.AddUndoItem(ar);
 
 			// Text defaults to the control name
 			PropertyDescriptor pd = TypeDescriptor.GetProperties(control)["Text"];
@@ -5644,7 +5667,7 @@ namespace DataDynamics.ActiveReports.Design
 			// make sure the property browser is updated with the new selection
 			this.SelectObject(control, false);
 
-			DesignUndo.ali();
+			DesignUndo.EndComposite();
 
 			return control;
 		}
@@ -5858,7 +5881,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			int i = 0;
 			DesignSurface surface;
-			switch (e.byv)
+			switch (e.iMovingType)
 			{
 				// At size start, a locked selection marks the action as already handled by the
 				// group band.
@@ -5866,7 +5889,7 @@ namespace DataDynamics.ActiveReports.Design
 					if (selectionLocked == true)
 					{
 						// group band has captured the message already
-						e.byy = true;
+						e.bCanceled = true;
 					}
 					return;
 

@@ -997,7 +997,7 @@ namespace DataDynamics.ActiveReports.Design
 
 			public void Run()
 			{
-				DataDynamics.ActiveReports.ReportDataReader activeDR = new DataDynamics.ActiveReports.ReportDataReader( report );
+				DataDynamics.ActiveReports.DataCursor activeDR = new DataDynamics.ActiveReports.DataCursor( report );
 				if ( DataSourceType == typeof( OleDBDataSource ) ) 
 				{
 					OleDBDataSource databaseSource = new OleDBDataSource();
@@ -1008,7 +1008,7 @@ namespace DataDynamics.ActiveReports.Design
 
 					try
 					{
-						activeDR.PrepareSchema();
+						activeDR.Open();
 					}
 					catch (Exception e)
 					{
@@ -1032,20 +1032,20 @@ namespace DataDynamics.ActiveReports.Design
 
 					if (!hasError)
 					{
-						if (activeDR.Schema != null)
+						if (activeDR.Fields != null)
 						{
 							resultNames = new ArrayList();
 							lock(this)
 							{
-								for (int i = 0;i < activeDR.Schema.Count;++i)
+								for (int i = 0;i < activeDR.Fields.Count;++i)
 								{
-									resultNames.Add(activeDR.Schema[i].Name);
+									resultNames.Add(activeDR.Fields[i].Name);
 								}
 							}
 						}
 					}
 
-					activeDR.CloseDB();
+					activeDR.Close2();
 					((IDisposable)activeDR).Dispose();
 				}
 				else if ( DataSourceType == typeof( SqlDBDataSource ) ) 
@@ -1058,7 +1058,7 @@ namespace DataDynamics.ActiveReports.Design
 
 					try
 					{
-						activeDR.PrepareSchema();
+						activeDR.Open();
 					}
 					catch (Exception e)
 					{
@@ -1081,20 +1081,20 @@ namespace DataDynamics.ActiveReports.Design
 
 					if (!hasError)
 					{
-						if (activeDR.Schema != null)
+						if (activeDR.Fields != null)
 						{
 							resultNames = new ArrayList();
 							lock(this)
 							{
-								for (int i = 0;i < activeDR.Schema.Count;++i)
+								for (int i = 0;i < activeDR.Fields.Count;++i)
 								{
-									resultNames.Add(activeDR.Schema[i].Name);
+									resultNames.Add(activeDR.Fields[i].Name);
 								}
 							}
 						}
 					}
 
-					activeDR.CloseDB();
+					activeDR.Close2();
 					((IDisposable)activeDR).Dispose();
 				}
 

@@ -30,7 +30,7 @@ namespace DataDynamics.ActiveReports.Design
 			m_rootContainer=rootContainer;
 		}
 
-		public bool IsPrimary(IDesignObject obj)
+		public bool GetSelectionState(IDesignObject obj)
 		{
 			if (PrimarySelector==null)
 				return false;

@@ -35,30 +35,30 @@ namespace DataDynamics.ActiveReports.Design
 		/// <summary>
 		/// Abstract undo/redo unit.
 		/// </summary>
-		internal abstract class UndoUnit
+		internal abstract class UndoCommand
 		{
-			protected UndoManager manager;
+			protected UndoManager undoManager;
 			/// <summary>
 			/// The description of the operation to be undone.
 			/// </summary>
-			public string Description=null;
+			public string name=null;
 
             internal int Id=0;
 
-			public UndoUnit():
+			public UndoCommand():
 				base()
 			{
-				this.manager=null;
+				this.undoManager=null;
 			}
 
 			public UndoManager Manager
 			{
 				set
 				{
-					manager=value;
+					undoManager=value;
 					// Each assignment draws a fresh Id, so a unit added to a composite after
-					// AddUnit ends up with a newer one.
-					Id=manager.NextId();
+					// AddUndoItem ends up with a newer one.
+					Id=undoManager.NextId();
 				}
 			}
 
@@ -66,33 +66,33 @@ namespace DataDynamics.ActiveReports.Design
 			{}
 		}
 
-		internal class CompositeUndoUnit : UndoUnit
+		internal class CompositeUndoUnit : UndoCommand
 		{
 			#region Overrides
 
 			public override void Do()
 			{
-				manager.BeginComposite(Description);
+				undoManager.BeginComposite(name);
 				int l=units.Count;
 				// Children run newest first. The Begin/EndComposite pair gathers the steps
 				// recorded while undoing into a single entry with the same description. units is
 				// then cleared, so a composite runs only once.
 				for(int i=l-1;i>=0;i--)
 				{
-					UndoUnit oneItem=(UndoUnit)units[i];
+					UndoCommand oneItem=(UndoCommand)units[i];
 					oneItem.Do();
 				}
 
 				units.Clear();
-				manager.EndComposite();
+				undoManager.EndComposite();
 			}
 			#endregion
 			#region Methods
 
-			public void Add(UndoUnit undoUnit)
+			public void Add(UndoCommand undoUnit)
 			{
 				units.Add(undoUnit);
-				undoUnit.Manager=manager;
+				undoUnit.Manager=undoManager;
 			}
 			#endregion
 
@@ -163,7 +163,7 @@ namespace DataDynamics.ActiveReports.Design
 			
 			undoOrRedo=true;
 			int l=undo.Count-1;
-			UndoUnit unit=(UndoUnit)undo[l];
+			UndoCommand unit=(UndoCommand)undo[l];
 			// The unit stays on the list while it runs. Removing it afterwards keeps the undo
 			// list's last entry unchanged while new units go to redo.
 			unit.Do();
@@ -181,7 +181,7 @@ namespace DataDynamics.ActiveReports.Design
 				return;
 			
 			int l=redo.Count-1;
-			UndoUnit unit=(UndoUnit)redo[l];
+			UndoCommand unit=(UndoCommand)redo[l];
 			unit.Do();
 			redo.RemoveAt(l);
 			OnChanged();
@@ -203,7 +203,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			CompositeUndoUnit item=new CompositeUndoUnit();
 			item.Manager=this;
-			item.Description=Description;
+			item.name=Description;
 			compositeStack.Add(item);
 		}
 
@@ -220,7 +220,7 @@ namespace DataDynamics.ActiveReports.Design
 				{
 					if(compositeStack.Count==0)
 					{
-						AddUnit(block);
+						AddUndoItem(block);
 					}
 					else
 					{
@@ -230,7 +230,7 @@ namespace DataDynamics.ActiveReports.Design
 				}
 			}
 		}
-		internal void AddUnit(UndoUnit unit)
+		internal void AddUndoItem(UndoCommand unit)
 		{
 			CompositeUndoUnit cg=null;
 			if( compositeStack.Count>0 )
@@ -254,7 +254,7 @@ namespace DataDynamics.ActiveReports.Design
 					redo.Add(unit);
 
 					// Add it to the list
-					OnAddItem(unit.Description, unit.Id);
+					OnAddItem(unit.name, unit.Id);
 				}
 			}
 			else
@@ -271,7 +271,7 @@ namespace DataDynamics.ActiveReports.Design
 					undo.Add(unit);
 
 					// Add it to the list
-					OnAddItem(unit.Description, unit.Id);
+					OnAddItem(unit.name, unit.Id);
 				}
 			}
 			OnChanged();
@@ -297,7 +297,7 @@ namespace DataDynamics.ActiveReports.Design
 			if (undo==null || index < 0 || index >= undo.Count)
 				throw new ArgumentOutOfRangeException(global::Resources.Localizer.LookupString("IndexOutOfRange","Index"));
 			// Index 0 is the oldest entry, and Count-1 is the one Undo runs next.
-			return ((UndoUnit)undo[index]).Description;
+			return ((UndoCommand)undo[index]).name;
 		}
 		/// <summary>
 		/// Returns the description of the redo operation at the given index.
@@ -308,7 +308,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			if (redo==null || index < 0 || index >= redo.Count)
 				throw new ArgumentOutOfRangeException(global::Resources.Localizer.LookupString("IndexOutOfRange","Index"));
-			return ((UndoUnit)redo[index]).Description;
+			return ((UndoCommand)redo[index]).name;
 		}
 	}
 }

@@ -14,6 +14,7 @@ using Resources;
 
 namespace DataDynamics.ActiveReports.Design
 {
+	using Localizer = global::Resources.Localizer;
     /// <summary>
     /// Converts the X, Y, Width and Height fields of ControlLocation and ControlSize, using the
     /// metric flag of the instance being edited.

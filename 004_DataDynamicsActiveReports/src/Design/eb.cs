@@ -42,12 +42,12 @@ namespace DataDynamics.ActiveReports.Design
 
 		short IARControlSite.GetModifier(string name)
 		{
-			return modifiers.GetModifier(name);
+			return modifiers.GetClassModifiers(name);
 		}
 
 		void IARControlSite.SetModifier(string name, short val)
 		{
-			modifiers.SetModifier(name, val);
+			modifiers.SetClassModifiers(name, val);
 		}
 
 		/// <summary>
@@ -153,9 +153,9 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			// The designer is created between the two change-service calls. The name overload
 			// below ignores its name argument.
-			designerHost.componentChangeService.jj(component);
+			designerHost.componentChangeService.RaiseComponentAdding(component);
 			((IDesignerHost)designerHost).GetDesigner(component);
-			designerHost.componentChangeService.jk(component);
+			designerHost.componentChangeService.RaiseComponentAdded(component);
 		}
 
 		/// <summary>
@@ -166,9 +166,9 @@ namespace DataDynamics.ActiveReports.Design
 		/// <param name="name"><para>The name of the component.</para></param>
 		void IContainer.Add(IComponent component, string name)
 		{
-			designerHost.componentChangeService.jj(component);
+			designerHost.componentChangeService.RaiseComponentAdding(component);
 			((IDesignerHost)designerHost).GetDesigner(component);
-			designerHost.componentChangeService.jk(component);
+			designerHost.componentChangeService.RaiseComponentAdded(component);
 		}
 
 		/// <summary>
@@ -180,8 +180,8 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			// Only the change service is notified here. Removing the control from the section is
 			// up to the caller.
-			designerHost.componentChangeService.jl(component);
-			designerHost.componentChangeService.jm(component);
+			designerHost.componentChangeService.RaiseComponentRemoving(component);
+			designerHost.componentChangeService.RaiseComponentRemoved(component);
 		}
 
 		internal DesignerHost designerHost;
@@ -778,7 +778,7 @@ namespace DataDynamics.ActiveReports.Design
 
 
         //==================================== 
-        public bool Selected
+        public bool IsSelected
         {
             get
             {
@@ -841,7 +841,7 @@ namespace DataDynamics.ActiveReports.Design
             }
         }
 
-        public void Move(float deltax, float deltay) 
+        public virtual void Move(float deltax, float deltay) 
         {
             bounds.Offset(deltax, deltay);
         }
@@ -852,7 +852,7 @@ namespace DataDynamics.ActiveReports.Design
             return bounds;
         }
 
-        void IDesignObject.SetBounds(RectangleF rect) 
+        public virtual void SetBounds(RectangleF rect) 
         {
             bounds = rect;
         }
@@ -933,7 +933,7 @@ namespace DataDynamics.ActiveReports.Design
         bool IDesignObject.SimpleHitTest(PointF p, ref GrabHandle grabHandle)
         {
 
-			if(Selected)
+			if(IsSelected)
 			{
 				// we return one of 8 resizing handles if the object is selected
 				RectangleF simpleHitTestRect = bounds;
@@ -1017,7 +1017,7 @@ namespace DataDynamics.ActiveReports.Design
         }
 
  
-        public object Tag2
+        public object Tag
         {
             get 
             {
@@ -1064,7 +1064,7 @@ namespace DataDynamics.ActiveReports.Design
         }
        
         //==================================== 
-        public bool Selected
+        public bool IsSelected
         {
 			get
 			{
@@ -1127,7 +1127,7 @@ namespace DataDynamics.ActiveReports.Design
 			}
 		}
 
-		public void Move(float deltax, float deltay) 
+		public virtual void Move(float deltax, float deltay) 
 		{
 			x1 += deltax;
 			y1 += deltay;
@@ -1208,7 +1208,7 @@ namespace DataDynamics.ActiveReports.Design
 		/// This keeps the line's orientation, so a line drawn right-to-left stays right-to-left
 		/// after the move.
 		/// </summary>
-		void IDesignObject.SetBounds(RectangleF rect) 
+		public virtual void SetBounds(RectangleF rect) 
 		{
 			if (x1 < x2)
 			{
@@ -1299,7 +1299,7 @@ namespace DataDynamics.ActiveReports.Design
 			// The endpoint handles are tested only when the line is selected. Each is a 7x7 box
 			// centred on its endpoint, and when the boxes overlap p2 wins because it is assigned
 			// last.
-			if(Selected)
+			if(IsSelected)
 			{
 				// The following grabHandle tests are used only if this line is selected.
 				Point mousePoint = surface.ToDevice(p);
@@ -1322,8 +1322,13 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			return null;
 		}
+
+		SelectionStyle[] IDesignObject.GetTrackHandles()
+		{
+			return null;
+		}
  
-		public object Tag3
+		public object Tag
 		{
 			get 
 			{

@@ -99,7 +99,7 @@ namespace DataDynamics.ActiveReports.InternalC
 				object ret = obj.GetType().GetMethod("CK").Invoke(
 					obj, BindingFlags.InvokeMethod|
 					BindingFlags.Instance|BindingFlags.Public, null, 
-					new string[] { keys[0], keys[1], keys[2], LicenseKeys.KValuePro },null);
+					new string[] { keys[0], keys[1], keys[2], DataDynamicsLicenseProvider.KValuePro },null);
 
 				
 				string retstr = ret as string;
@@ -130,7 +130,7 @@ namespace DataDynamics.ActiveReports.InternalC
 					ret = obj.GetType().GetMethod("CK").Invoke(
 						obj, BindingFlags.InvokeMethod|
 						BindingFlags.Instance|BindingFlags.Public, null, 
-						new string[] { keys[0], keys[1], keys[2], LicenseKeys.KValue },null);
+						new string[] { keys[0], keys[1], keys[2], DataDynamicsLicenseProvider.KValue },null);
 				
 					retstr = ret as string;
 

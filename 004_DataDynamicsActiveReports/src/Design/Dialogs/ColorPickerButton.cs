@@ -100,6 +100,17 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 		}
 		#endregion
 
+		/// <summary>
+		/// Splits the button into the colour well on the left and the drop-down part, _dropDnWidth
+		/// wide, on the right.
+		/// </summary>
+		private void UpdateLayout()
+		{
+			_rcDropDown = new Rectangle(Math.Max(0, Width - _dropDnWidth), 0, Math.Min(Width, _dropDnWidth), Height);
+			_rcColor = new Rectangle(0, 0, _rcDropDown.X, Height);
+			Invalidate();
+		}
+
 		#region Painting/Drawing
 		/// <summary>
 		/// Paint color picker button...

@@ -6,6 +6,7 @@ using DataDynamics.ActiveReports.Design;
 
 namespace DataDynamics.ActiveReports.Design.Dialogs
 {
+	using TextBox = System.Windows.Forms.TextBox;
 	/// <summary>
 	/// Color drop down control
 	/// </summary>

@@ -378,7 +378,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			// ColorChanged is raised before Close so handlers run while the popup and its controls
 			// still exist.
 			if( ColorChanged != null )
-				ColorChanged(this, new ColorEventArgs(colorWell.Color));
+				ColorChanged(this, new ColorEventArgs(colorWell.SelectedColor));
 			this.Close();
 		}
 		private void OnWebColorSelected(object sender, System.EventArgs e)

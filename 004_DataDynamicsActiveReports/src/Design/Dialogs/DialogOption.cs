@@ -1,43 +1,43 @@
 namespace DataDynamics.ActiveReports.Design.Dialogs
 {
 	/// <summary>
-	/// Enumerator of operation types
+	/// The categories of the output format dialog, in the order of its category list
 	/// </summary>
 	internal enum DialogOption
 	{
 		/// <summary>
-		/// No operation
+		/// General (no format)
 		/// </summary>
-		Option0 = 0,
+		General = 0,
 
 		/// <summary>
-		/// Move
+		/// Number
 		/// </summary>
-		Option1,
+		Number,
 
 		/// <summary>
-		/// East
+		/// Currency
 		/// </summary>
-		Option2,
+		Currency,
 
 		/// <summary>
-		/// North
+		/// Date
 		/// </summary>
-		Option3,
+		Date,
 
 		/// <summary>
-		/// Ne
+		/// Time
 		/// </summary>
-		Option4,
+		Time,
 
 		/// <summary>
-		/// Nw
+		/// Percent
 		/// </summary>
-		Option5,
+		Percent,
 
 		/// <summary>
-		/// Se
+		/// Custom format
 		/// </summary>
-		Option6
+		Custom
 	}
 }

@@ -11,6 +11,7 @@ using Tooltips;
 
 namespace DataDynamics.ActiveReports.Design.Dialogs
 {
+	using Localizer = global::Resources.Localizer;
 	internal partial class OutputFormatDialog : System.Windows.Forms.Form
 	{
 		#region Fields
@@ -242,7 +243,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			}
 
 			// Update the sample text with the current format string
-			this.lblSample.Text = ValueFormatter.FormatValue(sampleValue, temporaryFormat);
+			this.lblSample.Text = ad.ValueFormatter.Format(sampleValue, temporaryFormat);
 		}
 
 		private void FillCurrencySymbols()

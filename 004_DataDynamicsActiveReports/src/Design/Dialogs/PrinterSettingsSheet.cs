@@ -1,5 +1,6 @@
 namespace DataDynamics.ActiveReports.Design.Dialogs
 {
+	using PageSettings = DataDynamics.ActiveReports.PageSettings;
 	using System;
 	using System.Drawing;
 	using System.Reflection;
@@ -9,7 +10,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 	using System.ComponentModel;
 
 	using DataDynamics.ActiveReports.Document;
-	using DataDynamics.ActiveReports.PageSettings;
+	using static DataDynamics.ActiveReports.PageSettings;
 
 	/// <summary>
 	/// This page edits copies of the report's printer settings and writes them back in Apply. The
@@ -53,6 +54,14 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 		private System.Windows.Forms.ComboBox m_cbPaperSource;
 		private System.Windows.Forms.Label label6;
 		private System.ComponentModel.Container m_components = null;
+
+		/// <summary>
+		/// The page preview, whose page size the page settings sheet takes over.
+		/// </summary>
+		internal MiniPagePreview MiniPage
+		{
+			get { return m_pagePreview; }
+		}
 
 		public PrinterSettingsSheet(Designer designer)
 		{
@@ -940,10 +949,10 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					m_collate = PrinterCollate.Default;
 					break;
 				case 1:
-					m_collate = PrinterCollate.On;
+					m_collate = PrinterCollate.Collate;
 					break;
 				case 2:
-					m_collate = PrinterCollate.Off;
+					m_collate = PrinterCollate.DontCollate;
 					break;
 			}
 		}

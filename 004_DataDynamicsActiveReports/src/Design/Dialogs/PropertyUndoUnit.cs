@@ -7,7 +7,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 	/// <summary>
 	/// Undo unit that restores the previous value of a border property.
 	/// </summary>
-	internal class PropertyUndoUnit : UndoManager.UndoUnit
+	internal class PropertyUndoUnit : UndoManager.UndoCommand
 	{
 
         private object oldVal;

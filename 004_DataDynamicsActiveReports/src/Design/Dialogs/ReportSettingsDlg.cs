@@ -6,6 +6,7 @@ using Resources;
 
 namespace DataDynamics.ActiveReports.Design.Dialogs
 {
+	using Localizer = global::Resources.Localizer;
 	internal class ReportSettingsDlg : System.Windows.Forms.Form
 	{
 		private System.Windows.Forms.Button btnCancel;

@@ -7,10 +7,10 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 	{
 		/// <summary>
 		/// Values are explicit and run from -1 to 13, so integers cast to this type map by these
-		/// numbers. Keep the numbering when editing, and do not use Minus1 as an index because it
+		/// numbers. Keep the numbering when editing, and do not use Hidden as an index because it
 		/// is negative.
 		/// </summary>
-		Minus1 = -1, // All Walls
+		Hidden = -1, // All Walls
 
 		Step0 = 0, // Borders.All
 

@@ -5,6 +5,7 @@ using System.ComponentModel;
 
 namespace DataDynamics.ActiveReports.Design.Dialogs
 {
+	using CheckBox = System.Windows.Forms.CheckBox;
 
 	internal class StyleSettingsSheet : System.Windows.Forms.UserControl
 	{
@@ -60,6 +61,43 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			base.Dispose(disposing);
 		}
 
+
+		/// <summary>
+		/// Edits a copy of the report's styles, held by a scratch report, that ApplyStylesToReport
+		/// writes back. The sheet starts in its designed layout, with the override boxes shown; the
+		/// colour editors stand on the rows of their override boxes.
+		/// </summary>
+		public StyleSettingsSheet(ActiveReport report)
+		{
+			InitializeComponent();
+			this.report = report;
+			this.showOverrides = true;
+			this.backColorDropDown = AddColorDropDown(this.ovBackColor, new EventHandler(this.backColorDropDown_Changed));
+			this.foreColorDropDown = AddColorDropDown(this.ovForeColor, new EventHandler(this.foreColorDropDown_Changed));
+			foreach (FontFamily family in FontFamily.Families)
+			{
+				this.cbFontName.Items.Add(family.Name);
+			}
+			this.styleSheet = new ActiveReport().StyleSheet;
+			CopyStyles(report.StyleSheet, this.styleSheet);
+			for (int i = 0; i < this.styleSheet.Count; i++)
+			{
+				this.styleListBox.Items.Add(this.styleSheet[i].Name);
+			}
+			if (this.styleListBox.Items.Count > 0)
+			{
+				this.styleListBox.SelectedIndex = 0;
+			}
+		}
+
+		private DDColorDropDown AddColorDropDown(CheckBox row, EventHandler changed)
+		{
+			DDColorDropDown dropDown = new DDColorDropDown();
+			dropDown.SetBounds(this.cbFontName.Left, row.Top, this.cbFontName.Width, this.cbFontName.Height);
+			dropDown.ColorChanged += changed;
+			this.Controls.Add(dropDown);
+			return dropDown;
+		}
 
 		#region Component Designer generated code
 	    private void InitializeComponent() {
@@ -1081,21 +1119,21 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
             this.ovBackColor.Checked = (style.BackColor != null);
             if (style.BackColor != null)
             {
-                this.backColorDropDown.dbm = (Color)style.BackColor;
+                this.backColorDropDown.SelectedColor = (Color)style.BackColor;
             }
             else
             {
                 // Color.Empty marks a colour that is not set on this style.
-                this.backColorDropDown.dbm = Color.Empty;
+                this.backColorDropDown.SelectedColor = Color.Empty;
             }
             this.ovForeColor.Checked = (style.ForeColor != null);
             if (style.ForeColor != null)
             {
-                this.foreColorDropDown.dbm = (Color)style.ForeColor;
+                this.foreColorDropDown.SelectedColor = (Color)style.ForeColor;
             }
             else
             {
-                this.foreColorDropDown.dbm = Color.Empty;
+                this.foreColorDropDown.SelectedColor = Color.Empty;
             }
             this.ovHAlign.Checked = (style.Alignment != null);
             if (style.Alignment != null)
@@ -1187,11 +1225,11 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
                     this.updating = true;
                     if (style.Parent.ForeColor == null)
                     {
-                        this.foreColorDropDown.dbm = Color.Empty;
+                        this.foreColorDropDown.SelectedColor = Color.Empty;
                     }
                     else
                     {
-                        this.foreColorDropDown.dbm = (Color)style.Parent.ForeColor;
+                        this.foreColorDropDown.SelectedColor = (Color)style.Parent.ForeColor;
                     }
                     this.updating = false;
                 }
@@ -1201,11 +1239,11 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
                     this.updating = true;
                     if (style.Parent.BackColor == null)
                     {
-                        this.backColorDropDown.dbm = Color.Empty;
+                        this.backColorDropDown.SelectedColor = Color.Empty;
                     }
                     else
                     {
-                        this.backColorDropDown.dbm = (Color)style.Parent.BackColor;
+                        this.backColorDropDown.SelectedColor = (Color)style.Parent.BackColor;
                     }
                     this.updating = false;
                 }
@@ -1340,7 +1378,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
             if (!this.updating)
             {
                 Style style = this.styleSheet[this.styleListBox.SelectedIndex];
-                style.ForeColor = this.foreColorDropDown.dbm;
+                style.ForeColor = this.foreColorDropDown.SelectedColor;
                 if (this.showOverrides)
                 {
                     this.ovForeColor.Checked = true;
@@ -1352,7 +1390,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
             if (!this.updating)
             {
                 Style style = this.styleSheet[this.styleListBox.SelectedIndex];
-                style.BackColor = this.backColorDropDown.dbm;
+                style.BackColor = this.backColorDropDown.SelectedColor;
                 if (this.showOverrides)
                 {
                     this.ovBackColor.Checked = true;
@@ -1462,31 +1500,36 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
         /// </summary>
         public bool ApplyStylesToReport()
         {
+            CopyStyles(this.styleSheet, this.report.StyleSheet);
+            return true;
+        }
+
+        private static void CopyStyles(StyleSheet source, StyleSheet target)
+        {
             // The loop only counts down the entries; each pass removes index 0, so the sheet ends
             // empty whatever its starting size.
-            for (int i = this.report.StyleSheet.Count - 1; i >= 0; i--)
+            for (int i = target.Count - 1; i >= 0; i--)
             {
-                this.report.StyleSheet.Remove(0);
+                target.Remove(0);
             }
-            int count = this.styleSheet.Count;
+            int count = source.Count;
             for (int j = 0; j < count; j++)
             {
                 // Styles are added in list order, so a derived style is added with its parent's
                 // name; this relies on a parent coming earlier in the local sheet than any style
                 // derived from it.
-                if (this.styleSheet[j].Parent == null)
+                if (source[j].Parent == null)
                 {
-                    this.report.StyleSheet.Add(this.styleSheet[j].Name);
+                    target.Add(source[j].Name);
                 }
                 else
                 {
-                    this.report.StyleSheet.Add(this.styleSheet[j].Name, this.styleSheet[j].Parent.Name);
+                    target.Add(source[j].Name, source[j].Parent.Name);
                 }
                 // Value is copied after Add so that the new entry at index j takes every setting
                 // of the edited style, including overrides left null.
-                this.report.StyleSheet[j].Value = this.styleSheet[j].Value;
+                target[j].Value = source[j].Value;
             }
-            return true;
         }
 	}
 }

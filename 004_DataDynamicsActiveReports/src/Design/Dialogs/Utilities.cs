@@ -8,6 +8,7 @@ using System.Drawing.Text;
 
 namespace DataDynamics.ActiveReports.Design.Dialogs
 {
+	using Image = System.Drawing.Image;
 	/// <summary>
 	/// DDColorWell class.
 	/// </summary>
@@ -439,6 +440,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				border.BottomColor=CurrentBorder.BottomColor;
 			}
 
+			border.Shadow = CurrentBorder.Shadow;
 			Rectangle rect = new Rectangle(0, 0, Width, Height);
             rect.Inflate(-Margin, -Margin);
 			Border.BorderMargins margins = border.Margins;
@@ -579,7 +581,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
             public Color RightColor;
             public SpacingOption BottomStyle;
             public Color BottomColor;
-            public bool Modified;
+            public bool Shadow;
         }
 
         #endregion

@@ -61,9 +61,9 @@ namespace DataDynamics.ActiveReports.Design.InternalC
 		{
 			// The command does nothing unless the report's site container is a ReportDesignSite
 			// with a DesignWindow.
-			DataDynamics.ActiveReports.Design.ReportDesignSite cnt = ActiveReport.Site.Container as DataDynamics.ActiveReports.Design.ReportDesignSite;
+			DataDynamics.ActiveReports.Design.ReportDesignSite cnt = ((System.ComponentModel.IComponent)ActiveReport).Site.Container as DataDynamics.ActiveReports.Design.ReportDesignSite;
 			if (cnt != null && cnt.DesignWindow != null)
-				cnt.DesignWindow.EditDataSource();
+				cnt.DesignWindow.ShowDataSourceDialog();
 		}
 
 		#endregion

@@ -10,6 +10,7 @@ using Resources;
 #pragma warning disable 0169
 namespace DataDynamics.ActiveReports.Design.InternalC
 {
+	using Localizer = global::Resources.Localizer;
 	/// <summary>
 	/// Summary description for RichTextBoxDesigner.
 	/// </summary>

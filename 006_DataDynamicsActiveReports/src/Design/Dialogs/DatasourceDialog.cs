@@ -1109,7 +1109,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 						OleDBDataSource ds = value as OleDBDataSource;
 						// The caller's object is copied, so edits made in the dialog reach it only
 						// through the DataSource getter after OK.
-						dataSource = new OleDBDataSource(ds.ConnectionString, ds.SQL, ds.CommandTimeout);
+						dataSource = new OleDBDataSource { ConnectionString = ds.ConnectionString, SQL = ds.SQL, CommandTimeout = ds.CommandTimeout };
 
 						oleConnection.Text = ds.ConnectionString;
 						oleQuery.Text = ds.SQL;
@@ -1123,7 +1123,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					else if (value is SqlDBDataSource)
 					{
 						SqlDBDataSource ds = value as SqlDBDataSource;
-						dataSource = new SqlDBDataSource(ds.ConnectionString, ds.SQL, ds.CommandTimeout);
+						dataSource = new SqlDBDataSource { ConnectionString = ds.ConnectionString, SQL = ds.SQL, CommandTimeout = ds.CommandTimeout };
 
 						sqlConnection.Text = ds.ConnectionString;
 						sqlQuery.Text = ds.SQL;
@@ -1134,7 +1134,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					else if (value is XMLDataSource)
 					{
 						XMLDataSource ds = value as XMLDataSource;
-						dataSource = new XMLDataSource(ds.FileURL, ds.RecordsetPattern );
+						dataSource = new XMLDataSource { FileURL = ds.FileURL, RecordsetPattern = ds.RecordsetPattern };
 
 						xmlFileURL.Text = ds.FileURL;
 						xmlRecordsetPattern.Text = ds.RecordsetPattern;

@@ -7,6 +7,9 @@ using System.Windows.Forms;
 
 namespace DataDynamics.ActiveReports.Design.Dialogs.InternalC
 {
+	using Image = System.Drawing.Image;
+	using Label = System.Windows.Forms.Label;
+	using TextBox = System.Windows.Forms.TextBox;
 	/// <summary>
 	/// Edits the report's script. Picking an object and an event jumps to an existing handler or
 	/// appends a C# stub, and OK writes the text back to the report.
