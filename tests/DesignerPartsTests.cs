@@ -1,0 +1,87 @@
+using System;
+using System.ComponentModel;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DataDynamics.ActiveReports;
+using DataDynamics.ActiveReports.Design.Dialogs;
+using DataDynamics.ActiveReports.Document;
+using NUnit.Framework;
+
+namespace Tests
+{
+	[TestFixture, Apartment(ApartmentState.STA)]
+	public class DesignerPartsTests
+	{
+		static object Field(object owner, string name)
+		{
+			return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
+		}
+
+		// The export dialog offers the formats built here; OK asks where to save (the save dialog is
+		// accepted as it opens, with the name the dialog proposes) and the chosen exporter writes the document.
+		[Test]
+		public void ExportDialogWritesTheDocumentInTheChosenFormat()
+		{
+			Document document = HtmlExportTests.Rows(2);
+			string folder = Path.Combine(Path.GetTempPath(), System.Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form open in Application.OpenForms)
+				{
+					if (open.Modal && open.AcceptButton != null)
+					{
+						timer.Stop();
+						open.AcceptButton.PerformClick();
+						return;
+					}
+				}
+			};
+			using (ExportPopUp dialog = new ExportPopUp(document))
+			{
+				ComboBox formats = (ComboBox)Field(dialog, "cboExportFormat");
+				Assert.AreEqual(6, formats.Items.Count);
+				formats.SelectedValue = "PdfExport";
+				((SaveFileDialog)Field(dialog, "dlgSaveFile")).InitialDirectory = folder;
+				dialog.Show();
+				timer.Start();
+				((Button)Field(dialog, "btnOK")).PerformClick();
+			}
+			timer.Dispose();
+			byte[] bytes = File.ReadAllBytes(Path.Combine(folder, "ReportExport.pdf"));
+			Assert.AreEqual("%PDF", System.Text.Encoding.ASCII.GetString(bytes, 0, 4));
+		}
+
+		class Context : ITypeDescriptorContext
+		{
+			public Context(object instance) { Instance = instance; }
+			public object Instance { get; private set; }
+			public IContainer Container { get { return null; } }
+			public PropertyDescriptor PropertyDescriptor { get { return null; } }
+			public bool OnComponentChanging() { return true; }
+			public void OnComponentChanged() { }
+			public object GetService(Type serviceType) { return null; }
+		}
+
+		// A text box's DataField offers the fields of its report: the converter the control names asks
+		// the control's site for the field source the report serves.
+		[Test]
+		public void DataFieldOffersTheFieldsOfTheReport()
+		{
+			ActiveReport report = new ActiveReport();
+			((IComponent)report).Site = null;
+			DataDynamics.ActiveReports.TextBox box = new DataDynamics.ActiveReports.TextBox();
+			report.Sections.Add(SectionType.Detail, "Detail").Controls.Add(box);
+			report.DataBinding.Fields.Add("Price");
+			report.DataBinding.Fields.Add("Product");
+			TypeConverter converter = TypeDescriptor.GetProperties(box)["DataField"].Converter;
+			Context context = new Context(box);
+			Assert.IsTrue(converter.GetStandardValuesSupported(context));
+			CollectionAssert.AreEqual(new[] { "Price", "Product" }, converter.GetStandardValues(context));
+		}
+	}
+}
