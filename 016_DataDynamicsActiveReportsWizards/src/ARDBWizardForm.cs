@@ -5,6 +5,8 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
     using DataDynamics.ActiveReports;
     using DataDynamics.ActiveReports.Interop;
     using System.Data;
+    using Label = System.Windows.Forms.Label;
+    using TextBox = System.Windows.Forms.TextBox;
 
     internal partial class ARDBWizardForm : Form {
         private TextBox txtRptSummary;
@@ -611,7 +613,7 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
                                 case 0 :  
                                     if( this.lblGrpField0.Visible == false ) {
                                         this.lblGrpField0.Text = this.lstAvlGrpFields.Items[this.lstAvlGrpFields.SelectedIndex].ToString();
-                                        this.lstAvlGrpFields.Items.Remove( this.lstAvlGrpFields.SelectedIndex );
+                                        this.lstAvlGrpFields.Items.RemoveAt( this.lstAvlGrpFields.SelectedIndex );
                                         this.lblGrpField0.Visible = true;
                                         this.txtRptFields.Location = new System.Drawing.Point( this.txtRptFields.Location.X, this.lblGrpField1.Location.Y );
                                         this.txtRptFields.Size = new System.Drawing.Size( this.txtRptFields.Size.Width, this.txtRptFields.Size.Height - iGrowthVal );
@@ -627,7 +629,7 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
                                 case 1 :  
                                     if( this.lblGrpField1.Visible == false ) {
                                         this.lblGrpField1.Text = this.lstAvlGrpFields.Items[this.lstAvlGrpFields.SelectedIndex].ToString();
-                                        this.lstAvlGrpFields.Items.Remove( this.lstAvlGrpFields.SelectedIndex );
+                                        this.lstAvlGrpFields.Items.RemoveAt( this.lstAvlGrpFields.SelectedIndex );
                                         this.lblGrpField1.Visible = true;
                                         this.txtRptFields.Location = new System.Drawing.Point( this.txtRptFields.Location.X, this.lblGrpField2.Location.Y );
                                         this.txtRptFields.Size = new System.Drawing.Size( this.txtRptFields.Size.Width, this.txtRptFields.Size.Height - iGrowthVal );
@@ -642,7 +644,7 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
                                 case 2 :  
                                     if( this.lblGrpField2.Visible == false ) {
                                         this.lblGrpField2.Text = this.lstAvlGrpFields.Items[this.lstAvlGrpFields.SelectedIndex].ToString();
-                                        this.lstAvlGrpFields.Items.Remove( this.lstAvlGrpFields.SelectedIndex );
+                                        this.lstAvlGrpFields.Items.RemoveAt( this.lstAvlGrpFields.SelectedIndex );
                                         this.lblGrpField2.Visible = true;
                                         this.txtRptFields.Location = new System.Drawing.Point( this.txtRptFields.Location.X, this.lblGrpField3.Location.Y );
                                         this.txtRptFields.Size = new System.Drawing.Size( this.txtRptFields.Size.Width, this.txtRptFields.Size.Height - iGrowthVal );
@@ -657,7 +659,7 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
                                 case 3 :
                                     if( this.lblGrpField3.Visible == false ) {
                                         this.lblGrpField3.Text = this.lstAvlGrpFields.Items[this.lstAvlGrpFields.SelectedIndex].ToString();
-                                        this.lstAvlGrpFields.Items.Remove( this.lstAvlGrpFields.SelectedIndex );
+                                        this.lstAvlGrpFields.Items.RemoveAt( this.lstAvlGrpFields.SelectedIndex );
                                         this.lblGrpField3.Visible = true;
                                         this.txtRptFields.Location = new System.Drawing.Point( this.txtRptFields.Location.X, this.lblGrpField4.Location.Y );
                                         this.txtRptFields.Size = new System.Drawing.Size( this.txtRptFields.Size.Width, this.txtRptFields.Size.Height - iGrowthVal );

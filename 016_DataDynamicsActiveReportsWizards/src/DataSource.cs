@@ -17,7 +17,7 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard
 
 		private WizRelations m_relations = new WizRelations();
 		private WizTableDefs m_tableDefs = new WizTableDefs();
-		private OleDbConnection m_ADOConnection = new OleDbConnection();
+		private OleDbConnection m_ADOConnection;
 		public string connectionStr;
 		private bool bDBOpenFlag = false;
 
@@ -49,9 +49,6 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard
 
 		public DataSource()
 		{
-			// Opening the connection raises StateChange, which fills table definitions and
-			// relations; any other state clears them.
-			m_ADOConnection.StateChange += new StateChangeEventHandler(MyStateChangeEventHandler);
 			return;
 		}
 
@@ -65,6 +62,16 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard
 				{
 					m_ADOConnection.Close();
 					bDBOpenFlag = false;
+				}
+				// The connection is made on the first open, not with the wizard: Mono has no OLE DB
+				// (its OleDbConnection throws NotImplementedException), and the wizard's pages after
+				// the connection page run on the tables and fields read here. Opening it raises
+				// StateChange, which fills table definitions and relations; any other state clears
+				// them.
+				if (m_ADOConnection == null)
+				{
+					m_ADOConnection = new OleDbConnection();
+					m_ADOConnection.StateChange += new StateChangeEventHandler(MyStateChangeEventHandler);
 				}
 				m_ADOConnection.ConnectionString = connectionStr;
 				m_ADOConnection.Open();

@@ -244,8 +244,8 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard
                             CurrRelation = m_oReport.oDataSource.relations.getRelationForTables(sTableName1, sTableName2);
                             if (CurrRelation != null)
                             {
-                                sPrimaryKey = "[" + CurrRelation.TablePrimary + "." + CurrRelation.ColumnPrimary + "]";
-                                sForeignKey = "[" + CurrRelation.TableForeign + "." + CurrRelation.ColumnForeign + "]";
+                                sPrimaryKey = "[" + CurrRelation.TablePrimary + "].[" + CurrRelation.ColumnPrimary + "]";
+                                sForeignKey = "[" + CurrRelation.TableForeign + "].[" + CurrRelation.ColumnForeign + "]";
                                 WhereStr = sPrimaryKey + " = " + sForeignKey;
                                 // Skips a pair that already has a relation, so the same table pair
                                 // is not added twice.

@@ -1,5 +1,5 @@
 namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
-	internal class TypSortField
+	internal struct TypSortField
 	{
 		public string sName;
 		

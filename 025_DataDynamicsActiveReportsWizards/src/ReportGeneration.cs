@@ -68,7 +68,7 @@ namespace DataDynamics.ActiveReports.Wizards.AccessImport
 
 				// open access
 				Type typAccess = null;
-				typAccess = Type.GetTypeFromProgID("Access.Application");
+				typAccess = cUtil.AccessType();
 				{
 					accessApplication = Activator.CreateInstance(typAccess);
 					cUtil.CallMethod(accessApplication, "OpenCurrentDatabase", new object[] {Database, false});

@@ -11,6 +11,17 @@ namespace DataDynamics.ActiveReports.Wizards.AccessImport
 	/// </summary>
 	class cUtil
 	{
+		/// <summary>
+		/// Access's automation class (ProgID Access.Application); the appSetting
+		/// "Access.Application" may name the type that stands for it where there is no COM class
+		/// lookup.
+		/// </summary>
+		public static Type AccessType()
+		{
+			string setting = System.Configuration.ConfigurationManager.AppSettings["Access.Application"];
+			return setting != null ? Type.GetType(setting, true) : Type.GetTypeFromProgID("Access.Application");
+		}
+
 		public  static Object 
 			GetProperty (Object obj, String propName)
 		{

@@ -33,7 +33,7 @@ Public Class Control
     Public ReadOnly Property BackColor As Integer
     Public ReadOnly Property ForeColor As Integer
     Public ReadOnly Property Visible As Boolean
-    Public ReadOnly Property FontBold As Boolean
+    Public ReadOnly Property FontBold As Short
     Public ReadOnly Property FontItalic As Boolean
     Public ReadOnly Property FontUnderline As Boolean
     Public ReadOnly Property CanGrow As Boolean
@@ -69,7 +69,7 @@ Public Class Control
         BackColor = node.Number("BackColor", 16777215)
         ForeColor = node.Number("ForeColor", 0)
         Visible = node.Flag("Visible", True)
-        FontBold = node.Flag("FontBold", False)
+        FontBold = CShort(If(node.Flag("FontBold", False), 1, 0))
         FontItalic = node.Flag("FontItalic", False)
         FontUnderline = node.Flag("FontUnderline", False)
         CanGrow = node.Flag("CanGrow", False)
