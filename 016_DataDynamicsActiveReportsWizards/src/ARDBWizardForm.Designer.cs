@@ -4,8 +4,7 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
         /// The wizard's layout: a header with the step's title and question, the body that shows
         /// one step panel at a time (the seven panels wait on the hidden tab pages), and the
         /// Cancel, Back, Next and Finish buttons. The style previews and icons are blank
-        /// placeholders. An ascending option reruns its sort level's choice, as picking a field
-        /// does, so a later change of direction is kept.
+        /// placeholders.
         /// </summary>
         private void InitializeComponent() {
             this.pHeader = new System.Windows.Forms.Panel();
@@ -391,7 +390,6 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
             this.optAsc0.Text = "Ascending";
             this.optAsc0.Name = "optAsc0";
             this.grpGroupSort1.Controls.Add(this.optAsc0);
-            this.optAsc0.CheckedChanged += new System.EventHandler(this.cboSortFields0_SelectedIndexChanged);
             // 
             // optDesc0
             // 
@@ -439,7 +437,6 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
             this.optAsc1.Text = "Ascending";
             this.optAsc1.Name = "optAsc1";
             this.grpGroupSort2.Controls.Add(this.optAsc1);
-            this.optAsc1.CheckedChanged += new System.EventHandler(this.cboSortFields1_SelectedIndexChanged);
             // 
             // optDesc1
             // 
@@ -487,7 +484,6 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
             this.optAsc2.Text = "Ascending";
             this.optAsc2.Name = "optAsc2";
             this.grpGroupSort3.Controls.Add(this.optAsc2);
-            this.optAsc2.CheckedChanged += new System.EventHandler(this.cboSortFields2_SelectedIndexChanged);
             // 
             // optDesc2
             // 
@@ -535,7 +531,6 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
             this.optAsc3.Text = "Ascending";
             this.optAsc3.Name = "optAsc3";
             this.grpGroupSort4.Controls.Add(this.optAsc3);
-            this.optAsc3.CheckedChanged += new System.EventHandler(this.cboSortFields3_SelectedIndexChanged);
             // 
             // optDesc3
             // 

@@ -79,7 +79,7 @@ namespace DataDynamics.ActiveReports.Wizards
 
         private void btn_MouseEnter(object sender, System.EventArgs e)
         {
-            Label label = sender as Label;
+            System.Windows.Forms.Label label = sender as System.Windows.Forms.Label;
             if (label != null)
             {
                 // This creates a new Font on every hover instead of caching one. The style is
@@ -91,7 +91,7 @@ namespace DataDynamics.ActiveReports.Wizards
 
         private void btn_MouseLeave(object sender, System.EventArgs e)
         {
-            Label label = sender as Label;
+            System.Windows.Forms.Label label = sender as System.Windows.Forms.Label;
             if (label != null)
             {
                 label.Font = new Font(label.Font, label.Font.Style & ~System.Drawing.FontStyle.Underline);

@@ -54,6 +54,7 @@ namespace IdeHost
 				case "new": return ItemWizards.NewItem(ide, args);
 				case "access": return ItemWizards.AccessImport(ide, args, true);
 				case "noaccess": return ItemWizards.AccessImport(ide, args, false);
+				case "taskpane": return TaskPaneHost.Run(ide, args);
 			}
 			Console.Error.WriteLine("unknown command: " + args[0]);
 			return 2;

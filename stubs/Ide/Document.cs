@@ -15,7 +15,7 @@ namespace Ide
 
 		public object Object(string ModelKind)
 		{
-			return ModelKind == "TextDocument" ? new TextDocument(this).Com : null;
+			return ModelKind == "TextDocument" ? new TextDocument(this).Com : DocumentObject(ModelKind);
 		}
 
 		public void Close(vsSaveChanges Save) { window.Close(Save); }

@@ -57,6 +57,6 @@ namespace Ide
 			return Window;
 		}
 
-		public Document Document { get { return Window?.Document; } }
+		public Document Document { get { return (Window ?? LayoutWindow)?.Document; } }
 	}
 }

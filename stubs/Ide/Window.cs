@@ -28,7 +28,7 @@ namespace Ide
 		public void Close(vsSaveChanges SaveChanges)
 		{
 			if (Host != null && SaveChanges == vsSaveChanges.vsSaveChangesYes)
-				Host.Save();
+				SaveDocument();
 			if (ProjectItem.Window == this)
 				ProjectItem.Window = null;
 			ProjectItem.DTE.OpenWindows.Remove(this);
