@@ -83,7 +83,9 @@ namespace Tests
 		[Test]
 		public void AccessImportCopiesAReportsSectionsAndControls()
 		{
-			System.Configuration.ConfigurationManager.AppSettings["Access.Application"] = "Access.Application, Access";
+			// the setting naming the Access stand-in (App.config), given again where the HTML export's System.Web took over the configuration
+			if (System.Configuration.ConfigurationManager.AppSettings["Access.Application"] == null)
+				System.Configuration.ConfigurationManager.AppSettings["Access.Application"] = "Access.Application, Access";
 			string database = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "..", "example", "ide", "Sales.mdb");
 
 			ActiveReport report = new ReportGeneration().ConvertReports(new Host(), new Step4(), new ArrayList { "Customer List" }, "Default (ANSI)", database).Single();
