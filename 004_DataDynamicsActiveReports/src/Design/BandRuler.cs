@@ -54,7 +54,7 @@ namespace DataDynamics.ActiveReports.Design
 		//
 		private ArrayList m_alGridBandInfo;
 
-		private TickCollection m_HeadersCollection;
+		private TickCollection m_HeadersCollection = new TickCollection();
 
 		private RulerOrientation m_Orientation = RulerOrientation.Horizontal;
 

@@ -1,24 +1,40 @@
 namespace DataDynamics.ActiveReports.Design
 {
+	using System;
 	using System.ComponentModel;
 	using System.Drawing;
 	using System.Drawing.Drawing2D;
+	using DataDynamics.ActiveReports.Design.Internal;
 	using DataDynamics.ActiveReports.InternalC;
 
 	/// <summary>
 	/// The design objects that stand for a section's controls on its surface (BindReport makes
-	/// one per control). Their bounds are the control's; moving or sizing one sets the control's
-	/// properties through their descriptors, so the change services and the undo list see it.
+	/// one per control). Their bounds are the control's, and moving or sizing one sets the
+	/// control's properties.
 	/// </summary>
 	internal partial class ReportDesignSite
 	{
 		private static void SetControlProperty(ARControl control, string name, object value)
 		{
-			PropertyDescriptor property = TypeDescriptor.GetProperties(control)[name];
-			if (!value.Equals(property.GetValue(control)))
-			{
-				property.SetValue(control, value);
-			}
+			TypeDescriptor.GetProperties(control)[name].SetValue(control, value);
+		}
+
+		/// <summary>
+		/// A control tells of its own Location, Size, end point and text changes
+		/// (OnPropertyChanged); they go on to the report's change notifier, which keeps the
+		/// surface and the undo list in step whatever made the change.
+		/// </summary>
+		private static void Watch(ARControl control)
+		{
+			control.OnPropertyChanged -= new ElementHandler(OnControlPropertyChanged);
+			control.OnPropertyChanged += new ElementHandler(OnControlPropertyChanged);
+		}
+
+		private static void OnControlPropertyChanged(object sender, PropertyChangedArgs e)
+		{
+			IARComponentChangeService changes = (IARComponentChangeService)((IServiceProvider)sender).GetService(typeof(IARComponentChangeService));
+			if (changes != null)
+				changes.OnComponentChanged(sender, TypeDescriptor.GetProperties(sender)[e.PropertyName], e.OldValue, e.NewValue);
 		}
 
 		/// <summary>
@@ -40,6 +56,7 @@ namespace DataDynamics.ActiveReports.Design
 				{
 					control = value;
 					bounds = value.GetBounds();
+					Watch(value);
 				}
 			}
 
@@ -112,6 +129,7 @@ namespace DataDynamics.ActiveReports.Design
 				set
 				{
 					line = (Line)value;
+					Watch(value);
 					X1 = line.X1;
 					Y1 = line.Y1;
 					X2 = line.X2;

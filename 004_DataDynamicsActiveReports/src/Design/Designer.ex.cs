@@ -1346,9 +1346,11 @@ namespace DataDynamics.ActiveReports.Design
 					break;
 
 				case DesignerAction.EditUndo:
+					((IARNETDesigner)this).UndoTo(0);
 					break;
 
 				case DesignerAction.EditRedo:				
+					((IARNETDesigner)this).RedoTo(0);
 					break;
 				case DesignerAction.FormatStyle:			
 					break;

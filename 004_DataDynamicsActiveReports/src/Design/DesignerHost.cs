@@ -102,8 +102,9 @@ namespace DataDynamics.ActiveReports.Design
 		}
 
 		/// <summary>
-		/// Transactions are not supported, so this is always false and CreateTransaction returns
-		/// null.
+		/// Transactions are not supported, so this is always false. CreateTransaction(description)
+		/// hands out one that does nothing: Mono's property descriptors tell the change service of
+		/// a property set only inside a transaction (.NET's always do).
 		/// </summary>
 		bool IDesignerHost.InTransaction
 		{
@@ -236,7 +237,22 @@ namespace DataDynamics.ActiveReports.Design
 
 		DesignerTransaction IDesignerHost.CreateTransaction(string description)
 		{
-			return null;
+			return new PropertyTransaction(description);
+		}
+
+		private class PropertyTransaction : DesignerTransaction
+		{
+			public PropertyTransaction(string description) : base(description)
+			{
+			}
+
+			protected override void OnCommit()
+			{
+			}
+
+			protected override void OnCancel()
+			{
+			}
 		}
 
 		void IDesignerHost.DestroyComponent(IComponent component)

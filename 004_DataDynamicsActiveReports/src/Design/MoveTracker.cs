@@ -144,6 +144,14 @@ namespace DataDynamics.ActiveReports.Design
 			public Point CurrentPosition=new Point(0,0);
 			public int ScrollValue;
 			private MoveOverlay m_overlay;
+
+			/// <summary>
+			/// The overlay takes the mouse during a drag and reports back to this tracker.
+			/// </summary>
+			public MoveTracker()
+			{
+				m_overlay=new MoveOverlay(this);
+			}
 			public event MoveEventHandler MoveCompleted=null;
 			public Point Position
 			{
@@ -251,6 +259,11 @@ namespace DataDynamics.ActiveReports.Design
 				private Point m_ptInitialScrollOffset=new Point(0,0);
 
 				private MoveTracker m_MouseMoveController;
+
+				public MoveOverlay(MoveTracker controller)
+				{
+					m_MouseMoveController=controller;
+				}
 				/// <summary>
 				/// Despite the name, this is the vertical scroll offset taken off Y positions in
 				/// Vertical mode and at start.

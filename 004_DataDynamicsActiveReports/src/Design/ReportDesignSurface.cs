@@ -3194,7 +3194,8 @@ namespace DataDynamics.ActiveReports.Design
 
 			IDataObject data = Clipboard.GetDataObject();
 
-			bool cg = data.GetDataPresent(ClipboardFormat);
+			// Mono gives no data object for an empty clipboard.
+			bool cg = data != null && data.GetDataPresent(ClipboardFormat);
 
 			return cg;
 		}
@@ -4908,6 +4909,10 @@ namespace DataDynamics.ActiveReports.Design
 
 		protected override void OnResize(EventArgs e)
 		{
+			// Under Mono, making the handle in the constructor (CreateGraphics) raises a resize
+			// before the rulers and the canvas exist.
+			if (canvas == null)
+				return;
 			verticalRuler.Location = new Point(0, RulerSize);
 			verticalRuler.Size = new Size(RulerSize, Size.Height - verticalRuler.Location.Y);
 
@@ -5762,6 +5767,7 @@ namespace DataDynamics.ActiveReports.Design
 						{"LINE", 4},
 						{"SHAPE", 5},
 						{"RICHTEXT", 6},
+						{"RICHTEXTBOX", 6},
 						{"BARCODE", 7},
 						{"SUBREPORT", 8},
 						{"PAGEBREAK", 9},
@@ -5817,6 +5823,7 @@ namespace DataDynamics.ActiveReports.Design
 						{"LINE", 4},
 						{"SHAPE", 5},
 						{"RICHTEXT", 6},
+						{"RICHTEXTBOX", 6},
 						{"BARCODE", 7},
 						{"SUBREPORT", 8},
 						{"PAGEBREAK", 9},
