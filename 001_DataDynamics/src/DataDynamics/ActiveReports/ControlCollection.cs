@@ -181,7 +181,7 @@ namespace DataDynamics.ActiveReports
 
 				// oTextProperty is only set in the rename path above. Text takes the new name only
 				// if it was emptied there.
-				if ((oTextProperty != null) && (oTextProperty.GetValue(control).ToString().Length == 0))
+				if ((oTextProperty != null) && (Convert.ToString(oTextProperty.GetValue(control)).Length == 0))
 					oTextProperty.SetValue(control, control.Name);
 			}
 			control.ApplyStyleSheet( Styles );
