@@ -1795,6 +1795,11 @@ namespace DataDynamics.ActiveReports.Design
 					return this.designer.HasAlignment;
 
 				case DesignerAction.ViewGrid:
+				case DesignerAction.SnapToGrid:
+				case DesignerAction.FormatLockControls:
+				case DesignerAction.FileOpen:
+				case DesignerAction.FileSave:
+				case DesignerAction.DataSourceSetup:
 					return true;
 
 				case DesignerAction.FormatStyle:
@@ -1837,10 +1842,10 @@ namespace DataDynamics.ActiveReports.Design
 					return designer.GetAlignment()==0;
 
 				case DesignerAction.FormatTextAlignRight:
-					return designer.GetAlignment()==2;
+					return designer.GetAlignment()==1;
 
 				case DesignerAction.FormatTextAlignCenter:
-					return designer.GetAlignment()==1;
+					return designer.GetAlignment()==2;
 
 				case DesignerAction.FormatTextAlignJustify:
 					return designer.GetAlignment()==3;

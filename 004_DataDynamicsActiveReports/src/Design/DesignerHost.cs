@@ -102,9 +102,8 @@ namespace DataDynamics.ActiveReports.Design
 		}
 
 		/// <summary>
-		/// Transactions are not supported, so this is always false. CreateTransaction(description)
-		/// hands out one that does nothing: Mono's property descriptors tell the change service of
-		/// a property set only inside a transaction (.NET's always do).
+		/// Transactions are not supported, so this is always false and CreateTransaction returns
+		/// null.
 		/// </summary>
 		bool IDesignerHost.InTransaction
 		{
@@ -237,22 +236,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		DesignerTransaction IDesignerHost.CreateTransaction(string description)
 		{
-			return new PropertyTransaction(description);
-		}
-
-		private class PropertyTransaction : DesignerTransaction
-		{
-			public PropertyTransaction(string description) : base(description)
-			{
-			}
-
-			protected override void OnCommit()
-			{
-			}
-
-			protected override void OnCancel()
-			{
-			}
+			return null;
 		}
 
 		void IDesignerHost.DestroyComponent(IComponent component)

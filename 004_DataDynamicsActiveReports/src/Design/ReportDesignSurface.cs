@@ -1513,12 +1513,12 @@ namespace DataDynamics.ActiveReports.Design
 						selectionState.Alignment = TextAlignment.Left;
 						break;
 
-					case 1:			// center
-						selectionState.Alignment = TextAlignment.Center;
+					case 1:			// right
+						selectionState.Alignment = TextAlignment.Right;
 						break;
 
-					case 2:			// right
-						selectionState.Alignment = TextAlignment.Right;
+					case 2:			// center
+						selectionState.Alignment = TextAlignment.Center;
 						break;
 				}
 
@@ -1765,11 +1765,11 @@ namespace DataDynamics.ActiveReports.Design
 									break;
 
 								case 1:
-									pr.SetValue(obj, TextAlignment.Center);
+									pr.SetValue(obj, TextAlignment.Right);
 									break;
 
 								case 2:
-									pr.SetValue(obj, TextAlignment.Right);
+									pr.SetValue(obj, TextAlignment.Center);
 									break;
 
 								case 3:
@@ -3237,6 +3237,10 @@ namespace DataDynamics.ActiveReports.Design
 			Stream stream = (Stream)data.GetData(ClipboardFormat);
 			if (stream == null)
 				return;
+			// Mono's clipboard hands back the stream the copy put there, closed once copied,
+			// where Windows gives a new one each time.
+			if (stream is MemoryStream)
+				stream = new MemoryStream(((MemoryStream)stream).ToArray());
 
 			XmlDocument doc = new XmlDocument();
 			// External entity and DTD resolution is turned off while loading the clipboard XML.
