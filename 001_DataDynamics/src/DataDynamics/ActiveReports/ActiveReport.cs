@@ -1189,9 +1189,11 @@ namespace DataDynamics.ActiveReports
 				m_document.Name		= docNode.InnerXml;
 			}
 
-			// The script language is always reset to C# on load. The layout's ScriptLang attribute
-			// is not read back.
+			// The script language is the layout's ScriptLang attribute, C# when it is absent.
 			ScriptLanguageName		= RptScriptLanguage;
+			docNode					= attributes.GetNamedItem("ScriptLang");
+			if (docNode != null)
+				ScriptLanguageName	= docNode.InnerXml;
 
 			m_userData				= null;
 			docNode					= attributes.GetNamedItem("UserData");
@@ -1207,8 +1209,10 @@ namespace DataDynamics.ActiveReports
 				m_bShowUserParams	= false;
 			}
 
-			// Styles
+			// Styles: the default sheet until a StyleSheet element replaces it, so the controls of a
+			// layout without one take its Normal style as they load.
 			Styles.Clear();
+			Styles.CreateDefaultStyles();
 
 			m_scriptPreamble		= string.Empty; 
 			m_pageSettings			= null;
@@ -1228,7 +1232,6 @@ namespace DataDynamics.ActiveReports
 
 			if ( DataBinding != null ) DataBinding.Close2();
 
-			bool bStyleSheetLoaded	= false;
 			for (i = 0; i < rootNode.ChildNodes.Count; i++)
 			{
 				docNode				= rootNode.ChildNodes[i];
@@ -1239,7 +1242,6 @@ namespace DataDynamics.ActiveReports
 					case "StyleSheet":
 						{
 							LoadStyles( docNode );
-							bStyleSheetLoaded	= true;
 						}
 						continue;
 					case "Sections":
@@ -1263,13 +1265,6 @@ namespace DataDynamics.ActiveReports
 						continue;
 				}
 
-			}
-
-			// With no StyleSheet element, the sheet cleared above is replaced with the default
-			// one.
-			if (!bStyleSheetLoaded)
-			{
-				Styles = new App.Styling.StyleSheet(true);
 			}
 		}
 
@@ -2450,7 +2445,7 @@ namespace DataDynamics.ActiveReports
 					}
 
 					bool bFound = false;
-					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PrinterSettings.PaperSizes;
+					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PaperSizes;
 					int count = paperSizes.Count;
 					for (int i = 0; i < count; i++)
 					{
@@ -2489,7 +2484,7 @@ namespace DataDynamics.ActiveReports
 				}
 				else
 				{
-					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PrinterSettings.PaperSizes;
+					PrinterSettings.PaperSizeCollection paperSizes = Document.Printer.PaperSizes;
 					int count = paperSizes.Count;
 					int k = 0;
 					for (; k < count; k++)
