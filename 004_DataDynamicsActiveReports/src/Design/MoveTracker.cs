@@ -315,7 +315,9 @@ namespace DataDynamics.ActiveReports.Design
 					MoveBounds=bounds;
 
 					this.Location=new Point(0,0);
-					this.Size=new Size(0,0);
+					// One pixel, not none: Mono puts a zero-sized window's screen origin 5 pixels
+					// off its host's, and every tracked point came out that much off.
+					this.Size=new Size(1,1);
 					// Capture keeps mouse messages coming to the overlay even when the pointer
 					// leaves the host, which is what lets edge scrolling work.
 					this.Capture=true;
