@@ -95,7 +95,7 @@ namespace Example
 			grid.Dock = DockStyle.Fill;
 			ReportExplorer explorer = new ReportExplorer();
 			explorer.Dock = DockStyle.Top;
-			explorer.Height = 250;
+			explorer.Height = 420;
 			designer.SelectionChanged += delegate
 			{
 				object[] selected = new object[designer.Selection.Count];

@@ -100,6 +100,20 @@ namespace Tests
 		}
 
 		[Test]
+		public void ToolboxItemDropPlacesTheNamedControl()
+		{
+			Control surface = Section(1);
+			MemoryStream name = new MemoryStream(System.Text.Encoding.Unicode.GetBytes("Line\0"));
+			DataObject data = new DataObject("{5CC8D95A-E5F4-4882-996B-926DA0816C68}", name);
+			Point p = surface.PointToScreen(new Point(48, 24));
+			foreach (string e in new[] { "OnDragEnter", "OnDragOver", "OnDragDrop" })
+				typeof(Control).GetMethod(e, BindingFlags.NonPublic | BindingFlags.Instance)
+					.Invoke(surface, new object[] { new DragEventArgs(data, 0, p.X, p.Y, DragDropEffects.All, DragDropEffects.Copy) });
+			Line line = (Line)designer.Report.Sections[1].Controls[0];
+			Assert.AreEqual(new PointF(0.5f, 0.25f), new PointF(line.X1, line.Y1));
+		}
+
+		[Test]
 		public void PageSettingsFromTheReportSettingsDialogChangeTheReport()
 		{
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
