@@ -1513,12 +1513,12 @@ namespace DataDynamics.ActiveReports.Design
 						selectionState.Alignment = TextAlignment.Left;
 						break;
 
-					case 1:			// center
-						selectionState.Alignment = TextAlignment.Center;
+					case 1:			// right
+						selectionState.Alignment = TextAlignment.Right;
 						break;
 
-					case 2:			// right
-						selectionState.Alignment = TextAlignment.Right;
+					case 2:			// center
+						selectionState.Alignment = TextAlignment.Center;
 						break;
 				}
 
@@ -1765,11 +1765,11 @@ namespace DataDynamics.ActiveReports.Design
 									break;
 
 								case 1:
-									pr.SetValue(obj, TextAlignment.Center);
+									pr.SetValue(obj, TextAlignment.Right);
 									break;
 
 								case 2:
-									pr.SetValue(obj, TextAlignment.Right);
+									pr.SetValue(obj, TextAlignment.Center);
 									break;
 
 								case 3:
@@ -3194,7 +3194,8 @@ namespace DataDynamics.ActiveReports.Design
 
 			IDataObject data = Clipboard.GetDataObject();
 
-			bool cg = data.GetDataPresent(ClipboardFormat);
+			// Mono gives no data object for an empty clipboard.
+			bool cg = data != null && data.GetDataPresent(ClipboardFormat);
 
 			return cg;
 		}
@@ -3236,6 +3237,10 @@ namespace DataDynamics.ActiveReports.Design
 			Stream stream = (Stream)data.GetData(ClipboardFormat);
 			if (stream == null)
 				return;
+			// Mono's clipboard hands back the stream the copy put there, closed once copied,
+			// where Windows gives a new one each time.
+			if (stream is MemoryStream)
+				stream = new MemoryStream(((MemoryStream)stream).ToArray());
 
 			XmlDocument doc = new XmlDocument();
 			// External entity and DTD resolution is turned off while loading the clipboard XML.
@@ -4908,6 +4913,10 @@ namespace DataDynamics.ActiveReports.Design
 
 		protected override void OnResize(EventArgs e)
 		{
+			// Under Mono, making the handle in the constructor (CreateGraphics) raises a resize
+			// before the rulers and the canvas exist.
+			if (canvas == null)
+				return;
 			verticalRuler.Location = new Point(0, RulerSize);
 			verticalRuler.Size = new Size(RulerSize, Size.Height - verticalRuler.Location.Y);
 
@@ -5762,6 +5771,7 @@ namespace DataDynamics.ActiveReports.Design
 						{"LINE", 4},
 						{"SHAPE", 5},
 						{"RICHTEXT", 6},
+						{"RICHTEXTBOX", 6},
 						{"BARCODE", 7},
 						{"SUBREPORT", 8},
 						{"PAGEBREAK", 9},
@@ -5817,6 +5827,7 @@ namespace DataDynamics.ActiveReports.Design
 						{"LINE", 4},
 						{"SHAPE", 5},
 						{"RICHTEXT", 6},
+						{"RICHTEXTBOX", 6},
 						{"BARCODE", 7},
 						{"SUBREPORT", 8},
 						{"PAGEBREAK", 9},
