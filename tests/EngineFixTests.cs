@@ -57,6 +57,19 @@ namespace Tests
 		}
 
 		[Test]
+		public void AFontsCharacterSetIsSavedWithTheLayoutAndReadBack()
+		{
+			ActiveReport report = OneLabel();
+			((Label)report.Sections["Detail"].Controls["Box"]).Font = new System.Drawing.Font("Arial", 10f, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, 238);
+			MemoryStream layout = new MemoryStream();
+			report.SaveLayout(layout);
+			layout.Position = 0;
+			ActiveReport loaded = new ActiveReport();
+			loaded.LoadLayout(layout);
+			Assert.AreEqual(238, ((Label)loaded.Sections["Detail"].Controls["Box"]).Font.GdiCharSet);
+		}
+
+		[Test]
 		public void UrlLoadWithAWrongPasswordReportsTheError()
 		{
 			ActiveReport report = OneLabel();

@@ -110,6 +110,8 @@ namespace App.Styling
 			}
 			if (StyleHelper.TryGetKeywordValue(property, lower, out keyword))
 				return new CssValue(keyword, ErrorCode.Ident);
+			if (property == Encoding2.Language) // the font's character set, read back as text
+				return new CssValue(Unquote(text), ErrorCode.String);
 			if (property == Encoding2.TextDecoration)
 			{
 				// Several decorations combine as flags, e.g. "underline line-through" gives 5.

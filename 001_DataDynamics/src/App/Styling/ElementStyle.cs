@@ -167,8 +167,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					// This reads the Content store, not Font, yet the setter writes
-					// Encoding2.Language; the getter and setter go through different accessors.
+					// Encoding2.Language (the font's character set) is kept in the Content store's Extension5 slot.
 					if((ErrorCode.None != declarationData.Content.Extension5.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Content.Extension5.Kind))
 					{
 						return declarationData.Content.Extension5.GetStringValue();

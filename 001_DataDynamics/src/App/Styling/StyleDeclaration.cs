@@ -764,9 +764,11 @@ namespace App.Styling
 			case Encoding2.Extension5:
 			case Encoding2.Extension6:
 			case Encoding2.Extension7:
+			case Encoding2.Language:
 				switch (aProperty)
 				{
 				case Encoding2.Extension5:
+				case Encoding2.Language:
 					this.Content.Extension5 = aValue;
 					break;
 				case Encoding2.Extension6:
@@ -1505,9 +1507,11 @@ namespace App.Styling
 			case Encoding2.Extension5:
 			case Encoding2.Extension6:
 			case Encoding2.Extension7:
+			case Encoding2.Language:
 				switch (aProperty)
 				{
 				case Encoding2.Extension5:
+				case Encoding2.Language:
 					result = this.Content.Extension5;
 					break;
 				case Encoding2.Extension6:
