@@ -5775,7 +5775,8 @@ namespace DataDynamics.ActiveReports.Design
 						{"BARCODE", 7},
 						{"SUBREPORT", 8},
 						{"PAGEBREAK", 9},
-						{"OLEOBJECT", 10}
+						{"OLEOBJECT", 10},
+						{"CHARTCONTROL", 11}
 					};
 			}
 
@@ -5806,6 +5807,10 @@ namespace DataDynamics.ActiveReports.Design
 						return new PageBreak();
 					case 10:
 						return new OleObject();
+					case 11:
+						ChartControl chart = new ChartControl();
+						chart.CreateGraph();
+						return chart;
 				}
 			}
 			return null;
@@ -5831,7 +5836,8 @@ namespace DataDynamics.ActiveReports.Design
 						{"BARCODE", 7},
 						{"SUBREPORT", 8},
 						{"PAGEBREAK", 9},
-						{"OLEOBJECT", 10}
+						{"OLEOBJECT", 10},
+						{"CHARTCONTROL", 11}
 					};
 			}
 
@@ -5862,6 +5868,8 @@ namespace DataDynamics.ActiveReports.Design
 						return typeof(PageBreak);
 					case 10:
 						return typeof(OleObject);
+					case 11:
+						return typeof(ChartControl);
 				}
 			}
 
