@@ -24,10 +24,18 @@ namespace Localization
 
 		internal static string GetString(string name, string defaultValue)
 		{
+			return GetString(Resources, name, defaultValue);
+		}
+
+		/// <summary>
+		/// The named string of a string table, or defaultValue when the table has none.
+		/// </summary>
+		internal static string GetString(ResourceManager table, string name, string defaultValue)
+		{
 			string s = null;
 			try
 			{
-				s = Resources.GetString(name);
+				s = table.GetString(name);
 			}
 			catch (MissingManifestResourceException)
 			{

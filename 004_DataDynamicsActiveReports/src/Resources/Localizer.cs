@@ -30,15 +30,7 @@ namespace Resources
 
 		internal static string GetString(string name, string defaultValue)
 		{
-			string s = null;
-			try
-			{
-				s = ResourceManager.GetString(name);
-			}
-			catch (MissingManifestResourceException)
-			{
-			}
-			return (s == null || s.Length == 0) ? defaultValue : s;
+			return Localization.ResourceStrings.GetString(ResourceManager, name, defaultValue);
 		}
 
 		internal static string GetValue(string name, string defaultValue)
