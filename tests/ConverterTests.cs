@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.CodeDom.Compiler;
 using System.IO;
 using DataDynamics.ActiveReports;
 using DataDynamics.ActiveReports.Converter;
@@ -28,10 +29,10 @@ namespace Tests
 			File.Copy(Path.Combine(data, "engine", "orders.xml"), Path.Combine(dir, "orders.xml"), true);
 		}
 
-		private string Pages(string layout)
+		private string Pages(string layout, ActiveReport report = null)
 		{
-			ActiveReport report = new ActiveReport();
-			report.LoadLayout(Path.Combine(dir, layout));
+			if (report == null)
+				(report = new ActiveReport()).LoadLayout(Path.Combine(dir, layout));
 			XMLDataSource source = report.DataSource as XMLDataSource;
 			if (source != null)
 				source.FileURL = Path.Combine(dir, source.FileURL);
@@ -60,8 +61,21 @@ namespace Tests
 			Assert.IsNull(((Report)Convert("old-orders.rpx")[0]).Error);
 			StringAssert.Contains("Version=\"3\"", File.ReadAllText(Path.Combine(dir, "old-orders.rpx")));
 			StringAssert.Contains("CodeFile=\"old-orders.cs\"", File.ReadAllText(Path.Combine(dir, "old-orders.rpx")));
-			Assert.AreEqual("public class Orders : DataDynamics.ActiveReports.ActiveReport3 {}", File.ReadAllText(Path.Combine(dir, "old-orders.cs")));
 			Assert.AreEqual(before, Pages("old-orders.rpx"));
+		}
+
+		[Test]
+		public void ConvertedCodeBehindCompilesAgainstTheEngineAndItsClassRunsTheLayout()
+		{
+			string code = Path.Combine(dir, "old-orders.cs");
+			File.WriteAllText(code, "public class Orders : DataDynamics.ActiveReports.ActiveReport { public Orders() { LoadLayout(GetType(), \"old-orders.rpx\"); } }");
+			string before = Pages("old-orders.rpx");
+			Convert("old-orders.rpx");
+			CompilerParameters options = new CompilerParameters(new string[] { typeof(ActiveReport).Assembly.Location, "System.dll", "System.Drawing.dll", "System.Windows.Forms.dll" });
+			options.EmbeddedResources.Add(Path.Combine(dir, "old-orders.rpx"));
+			CompilerResults compiled = CodeDomProvider.CreateProvider("C#").CompileAssemblyFromFile(options, code);
+			Assert.IsEmpty(compiled.Errors);
+			Assert.AreEqual(before, Pages(null, (ActiveReport)compiled.CompiledAssembly.CreateInstance("Orders")));
 		}
 
 		[Test]
@@ -105,7 +119,7 @@ namespace Tests
 			StringAssert.Contains("\"ActiveReports3,Version=", File.ReadAllText(Path.Combine(web, "web.config")));
 			StringAssert.Contains("\"ActiveReports.Viewer3,Version=", File.ReadAllText(Path.Combine(web, "web.config")));
 			StringAssert.Contains("Version=\"3\"", File.ReadAllText(Path.Combine(web, "Letter.rpx")));
-			StringAssert.Contains("Inherits DataDynamics.ActiveReports.ActiveReport3", File.ReadAllText(Path.Combine(web, "Letter.vb")));
+			Assert.AreEqual(File.ReadAllText(Path.Combine(data, "converter", "web", "Letter.vb")), File.ReadAllText(Path.Combine(web, "Letter.vb")), "its class still derives from the engine's ActiveReport");
 		}
 	}
 }

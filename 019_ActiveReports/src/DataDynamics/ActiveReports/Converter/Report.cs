@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel.Design;
 using System.IO;
-using System.Text.RegularExpressions;
 using System.Windows.Forms.Design;
 using System.Xml;
 using EnvDTE;
@@ -10,9 +9,9 @@ namespace DataDynamics.ActiveReports.Converter
 {
 	/// <summary>
 	/// One report layout to convert. The engine reads an older layout (one without this version's
-	/// Version="3") and writes it back in this version's format; its code-behind follows: the
-	/// layout names it in CodeFile, as the IDE designer saves a layout, and its class derives from
-	/// ActiveReport3 instead of the older ActiveReport.
+	/// Version="3") and writes it back in this version's format; the layout names its code-behind
+	/// in CodeFile, as the IDE designer saves a layout, whose class keeps deriving from ActiveReport,
+	/// the engine's report class (ActiveReport3 is only the parts' source name for it).
 	/// </summary>
 	public class Report : IDisposable
 	{
@@ -104,11 +103,6 @@ namespace DataDynamics.ActiveReports.Converter
 			layout.Load(rpxFileName);
 			layout.DocumentElement.SetAttribute("CodeFile", Path.GetFileName(codeFile));
 			layout.Save(rpxFileName);
-
-			string code = File.ReadAllText(codeFile);
-			string converted = Regex.Replace(code, @"\bActiveReport\b", "ActiveReport3");
-			if (converted != code)
-				File.WriteAllText(codeFile, converted);
 		}
 
 		public void Dispose()
