@@ -96,6 +96,12 @@ namespace Tests
 			Assert.AreEqual("City", report.Sections["Detail"].Controls["City"].DataField);
 			Assert.AreEqual(0.25f, report.Sections["PageFooter"].Height, 0.001);
 			Assert.AreEqual("Select * From [Customers]", ((OleDBDataSource)report.DataSource).SQL);
+
+			// the report's module, kept as a C# comment (the script language the report has), leaves a script that compiles
+			StringAssert.EndsWith("End Sub*/", report.Script);
+			report.DataSource = new DataTable();
+			report.Run();
+			Assert.AreEqual(1, report.Document.Pages.Count);
 		}
 	}
 }

@@ -41,19 +41,26 @@ namespace Tests
 			CollectionAssert.AreEqual(new[] { "/opt/ar/ActiveReports3.dll", "/opt/ar/ActiveReports.Viewer3.dll" }, project.VsProject.References.List.Select(r => r.Path));
 		}
 
-		[Test]
-		public void AccessReportConvertsToALayoutWithItsSectionsAndControlsThatRuns()
+		/// <summary>The item wizard's import of an Access report of Sales.mdb into the layout of report class <paramref name="name"/>, loaded back.</summary>
+		private ActiveReport Import(string name, string accessReport)
 		{
-			File.WriteAllText(Path.Combine(folder, "SalesByCountry.cs"), "namespace Shop { public class SalesByCountry : DataDynamics.ActiveReports.ActiveReport { } }");
+			File.WriteAllText(Path.Combine(folder, name + ".cs"), "namespace Shop { public class " + name + " : DataDynamics.ActiveReports.ActiveReport { } }");
 			Ide.Dte ide = new Ide.Dte(folder);
-			EnvDTE.Window window = ide.Solution.Projects[0].ProjectItems.Item("SalesByCountry.cs").Com.Open(Constants.vsViewKindDesigner);
+			EnvDTE.Window window = ide.Solution.Projects[0].ProjectItems.Item(name + ".cs").Com.Open(Constants.vsViewKindDesigner);
 			string database = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "..", "example", "ide", "Sales.mdb");
 
-			new ReportGenerator((System.ComponentModel.Design.IDesignerHost)window.Object, "Sales By Country", new FileInfo(database)).ConvertReport();
+			new ReportGenerator((System.ComponentModel.Design.IDesignerHost)window.Object, accessReport, new FileInfo(database)).ConvertReport();
 			window.Close(vsSaveChanges.vsSaveChangesYes);
 
 			ActiveReport report = new ActiveReport();
-			report.LoadLayout(Path.Combine(folder, "SalesByCountry.rpx"));
+			report.LoadLayout(Path.Combine(folder, name + ".rpx"));
+			return report;
+		}
+
+		[Test]
+		public void AccessReportConvertsToALayoutWithItsSectionsAndControlsThatRuns()
+		{
+			ActiveReport report = Import("SalesByCountry", "Sales By Country");
 			Assert.AreEqual(new[] { "PageHeader: Label", "GroupHeader1: Shape TextBox Picture", "Detail: TextBox TextBox", "GroupFooter1: TextBox SubReport PageBreak", "PageFooter: " },
 				report.Sections.Cast<Section>().Select(s => s.Name + ": " + string.Join(" ", s.Controls.Cast<ARControl>().Select(c => c.GetType().Name))));
 			TextBox total = (TextBox)report.Sections["GroupFooter1"].Controls["CountryTotal"];
@@ -68,6 +75,21 @@ namespace Tests
 			rows.Columns.Add("ExtendedPrice", typeof(decimal));
 			rows.Rows.Add("Chile", "Tea", 4.5m);
 			report.Sections["GroupFooter1"].Controls.Remove(report.Sections["GroupFooter1"].Controls["Customers"]);
+			report.DataSource = rows;
+			report.Run();
+			Assert.AreEqual(1, report.Document.Pages.Count);
+		}
+
+		[Test]
+		public void AccessReportsModuleIsKeptAsAVisualBasicCommentAndTheLayoutRuns()
+		{
+			ActiveReport report = Import("CustomerList", "Customer List");
+
+			StringAssert.Contains("'    Me.Caption = \"Customers\"", report.Script);
+			DataTable rows = new DataTable();
+			rows.Columns.Add("CompanyName");
+			rows.Columns.Add("City");
+			rows.Rows.Add("Alfa", "Berlin");
 			report.DataSource = rows;
 			report.Run();
 			Assert.AreEqual(1, report.Document.Pages.Count);

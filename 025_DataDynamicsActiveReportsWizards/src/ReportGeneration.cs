@@ -1028,7 +1028,7 @@ namespace DataDynamics.ActiveReports.Wizards.AccessImport
 					CodeSource = cUtil.GetProperty(Module, "Lines", new object[] {max, countOfLines}).ToString();
 					
 					CodeSource = CodeSource.Insert(0, "/*");
-					CodeSource = CodeSource.Insert(CodeSource.Length-1, "*/");
+					CodeSource = CodeSource.Insert(CodeSource.Length, "*/");
 
 					rptActive.Script = CodeSource;
 				}

@@ -375,9 +375,8 @@ namespace DataDynamics.ActiveReports.Wizard
 				long endLine = intTotalLines;
                             
 				string sourceCode = AccessHelper.GetProperty(accessModule, @"Lines", new object[] {startLine, endLine}).ToString();
-				sourceCode = sourceCode.Insert(0,"/*");
-				// The closing marker goes before the last character of the text, not after it.
-				sourceCode = sourceCode.Insert(sourceCode.Length-1, "*/");
+				// kept as a comment of the script's language (VB.NET): each line begins with '
+				sourceCode = "'" + sourceCode.Replace("\n", "\n'");
 				
 				
 				//find the property for Script
