@@ -132,6 +132,38 @@ namespace Tests
 		}
 
 		[Test]
+		public void BoxBorderFromTheFormatBorderDialogTakesTheColourItShows()
+		{
+			ARControl box = AddFromToolbox("TextBox", new Point(10, 10), new Point(106, 34));
+			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+			timer.Tick += delegate
+			{
+				timer.Stop();
+				Form dialog = Application.OpenForms[Application.OpenForms.Count - 1];
+				typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Field(dialog, "btnPreset1"), new object[] { EventArgs.Empty });
+				((Button)Field(dialog, "btnOk")).PerformClick();
+			};
+			timer.Start();
+			designer.ExecuteAction(DesignerAction.FormatBorder);
+			Assert.AreEqual(Color.Black.ToArgb(), box.Border.TopColor.ToArgb());
+			Assert.AreEqual(BorderLineStyle.Solid, box.Border.TopStyle);
+		}
+
+		[Test]
+		public void ReportExplorerFollowsALayoutTheDesignerLoads()
+		{
+			ReportExplorer explorer = new ReportExplorer();
+			form.Controls.Add(explorer);
+			explorer.ReportDesigner = designer;
+			designer.LoadReport(new MemoryStream(System.Text.Encoding.Unicode.GetBytes("<ActiveReportsLayout Version=\"3\"><Sections><Section Type=\"GroupHeader\" Name=\"CategoryHeader\" Height=\"300\" />"
+				+ "<Section Type=\"Detail\" Name=\"Detail\" Height=\"300\" /><Section Type=\"GroupFooter\" Name=\"CategoryFooter\" Height=\"300\" /></Sections></ActiveReportsLayout>")));
+			TreeView tree = (TreeView)Field(explorer, "objectTree");
+			Assert.AreEqual("CategoryHeader", tree.Nodes[0].Nodes[0].Text);
+			designer.NewReport();
+			Assert.AreEqual(designer.Report.Sections[0].Name, tree.Nodes[0].Nodes[0].Text);
+		}
+
+		[Test]
 		public void RichTextSelectionFontShowsInTheFontTools()
 		{
 			AddFromToolbox("RichTextBox", new Point(10, 10), new Point(202, 58));

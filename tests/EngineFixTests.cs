@@ -57,6 +57,25 @@ namespace Tests
 		}
 
 		[Test]
+		public void CSharpScriptEndingInACommentRuns()
+		{
+			ActiveReport report = OneLabel();
+			report.Script = "public void Detail_Format()\r\n{ ((Label)rpt.Sections[\"Detail\"].Controls[\"Box\"]).Text = \"C# \" + (1 + 2); }\r\n// done";
+			report.Run();
+			CollectionAssert.Contains(EngineTests.Texts(report.Document.Pages[0]), "C# 3");
+		}
+
+		[Test]
+		public void SectionTwipsSurviveASave()
+		{
+			ActiveReport report = new ActiveReport();
+			report.LoadLayout(new MemoryStream(System.Text.Encoding.Unicode.GetBytes("<ActiveReportsLayout Version=\"3\"><Sections><Section Type=\"Detail\" Name=\"Detail\" Height=\"300\" ColumnCount=\"2\" ColumnSpacing=\"300\" /></Sections></ActiveReportsLayout>")));
+			MemoryStream saved = new MemoryStream();
+			report.SaveLayout(saved);
+			StringAssert.Contains("Height=\"300\" ColumnCount=\"2\" ColumnSpacing=\"300\"", System.Text.Encoding.Unicode.GetString(saved.ToArray()));
+		}
+
+		[Test]
 		public void AFontsCharacterSetIsSavedWithTheLayoutAndReadBack()
 		{
 			ActiveReport report = OneLabel();

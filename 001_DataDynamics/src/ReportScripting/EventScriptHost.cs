@@ -434,7 +434,7 @@ namespace ae
             startNamedItems = noOfLines + (scriptData.ScriptItems == null ? 0 : scriptData.ScriptItems.Count);
 
             tempStr.Append(scriptData.Code);
-			tempStr.Append(vb ? "\r\nEnd Class\r\nEnd Namespace\r\n" : "}\r\n}\r\n");
+			tempStr.Append(vb ? "\r\nEnd Class\r\nEnd Namespace\r\n" : "\r\n}\r\n}\r\n");
 
             string code = tempStr.ToString();
 			System.CodeDom.Compiler.CompilerParameters parameters =new System.CodeDom.Compiler.CompilerParameters();

@@ -94,6 +94,8 @@ namespace DataDynamics.ActiveReports.Design
 					// longer refreshes this panel.
 					if( m_report != null )
 						m_report.DataSourceChanged -= new EventHandler(handleDataSourceChanged);
+					if( m_activeDesigner != null )
+						m_activeDesigner.LayoutChanged -= new LayoutChangedHandler(handleLayoutChanged);
 					
 					m_activeDesigner = value;
 					
@@ -101,6 +103,7 @@ namespace DataDynamics.ActiveReports.Design
 					{
 						m_report = m_activeDesigner.Report;
 						m_report.DataSourceChanged += new EventHandler(handleDataSourceChanged);
+						m_activeDesigner.LayoutChanged += new LayoutChangedHandler(handleLayoutChanged);
 					}
 					else
 						m_report = null;
@@ -176,6 +179,13 @@ namespace DataDynamics.ActiveReports.Design
 		private void handleDataSourceChanged(object sender, System.EventArgs e)
 		{
 			updateFields();
+		}
+
+		// A report the designer loads or clears is shown afresh, as one given with the designer.
+		private void handleLayoutChanged(object sender, LayoutChangedArgs e)
+		{
+			if (e.Type == LayoutChangeType.ReportLoad || e.Type == LayoutChangeType.ReportClear)
+				handleReportLoad();
 		}
 
 		object IReportExplorer.GetDesigner()
@@ -369,7 +379,8 @@ namespace DataDynamics.ActiveReports.Design
 				mainReportNode.Nodes.Add(new SectionNode(sections[i]));
 			}
 			// This handler keeps the section level in step with the report as sections are added,
-			// removed or reordered.
+			// removed or reordered; the designer keeps one collection through its loads, so it is joined once.
+			sections.Changed -= new EventHandler(handleTreeChanged);
 			sections.Changed += new EventHandler(handleTreeChanged);
 			mainReportNode.Expand();
 		}

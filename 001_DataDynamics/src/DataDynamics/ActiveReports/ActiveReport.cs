@@ -963,9 +963,9 @@ namespace DataDynamics.ActiveReports
 				if (sec.canBreak)
 					ReportFormatHelper.AppendBoolAttribute(sectionNode, "PrintAtBottom", sec.canBreak);
 				
-				// Section height is written as whole twips. The fraction is truncated, so a height
-				// of 0.50005 inch is saved as 720.
-				ReportFormatHelper.AppendStringAttribute(sectionNode, "Height", ((int)(sec.Height * 1440d)).ToString(CultureInfo.InvariantCulture));
+				// Section height is written as whole twips, rounded to the nearest, so a height read
+				// back from 300 twips (0.208333 inch) is saved as 300 again.
+				ReportFormatHelper.AppendStringAttribute(sectionNode, "Height", ((int)(sec.Height * 1440d + 0.5)).ToString(CultureInfo.InvariantCulture));
 
 				if (sec.Type == SectionType.Detail)
 				{
@@ -974,7 +974,7 @@ namespace DataDynamics.ActiveReports
 					if (sec.columnDirection != ColumnDirection.DownAcross)
 						ReportFormatHelper.AppendIntAttribute(sectionNode, "ColumnDirection", (int)sec.columnDirection);
 					if (sec.columnSpacing != 0)
-						ReportFormatHelper.AppendIntAttribute(sectionNode, "ColumnSpacing", (int)(sec.columnSpacing * 1440));
+						ReportFormatHelper.AppendIntAttribute(sectionNode, "ColumnSpacing", (int)(sec.columnSpacing * 1440 + 0.5));
 				}
 				
 				if (sec.isDirty)
