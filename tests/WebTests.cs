@@ -246,6 +246,17 @@ namespace Tests
 		}
 
 		[Test]
+		public void DesignerMadeAgainLeavesEachHandlerOnce()
+		{
+			// the page opened again in a later session: the viewer's designer is made anew
+			for (int i = 0; i < 2; i++)
+				TypeDescriptor.CreateDesigner(viewer, typeof(IDesigner)).Initialize(viewer);
+			string config = File.ReadAllText(Path.Combine(project, "web.config"));
+			foreach (string path in new[] { "*.rpx", "*.ActiveReport", "*.ArCacheItem" })
+				Assert.AreEqual(2, config.Split(new[] { "path=\"" + path + "\"" }, System.StringSplitOptions.None).Length, path);
+		}
+
+		[Test]
 		public void ReportNameConverterListsTheProjectsReportClasses()
 		{
 			PropertyDescriptor reportName = TypeDescriptor.GetProperties(viewer)["ReportName"];

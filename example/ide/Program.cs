@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using DataDynamics.ActiveReports;
 using Microsoft.Win32;
 
@@ -19,15 +21,29 @@ namespace IdeHost
 		{
 			if (args.Length < 2)
 			{
-				Console.Error.WriteLine("usage: IdeHost command project-folder ... (commands: new, access, noaccess, convert, convert-project)");
+				Console.Error.WriteLine("usage: IdeHost command project-folder ... (commands: new, access, noaccess, convert, convert-project, taskpane, webdesign)");
 				return 2;
 			}
 			Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Data Dynamics\ActiveReports for .Net 3.0").SetValue("InstallPath", AppDomain.CurrentDomain.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar));
 			Ide.Dte ide = new Ide.Dte(args[1]);
+			Timer answer = new Timer { Interval = 200 };
+			answer.Tick += delegate { Answer(); };
+			answer.Start();
 			int result = Run(ide, args);
 			ide.Quit();
 			Show(ide.Solution.Projects[0]);
 			return result;
+		}
+
+		/// <summary>Answers a message box on top OK, printing its text.</summary>
+		private static void Answer()
+		{
+			Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
+			if (top != null && top.GetType().Name == "MessageBoxForm")
+			{
+				Console.WriteLine("message: " + top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(top));
+				top.DialogResult = DialogResult.OK;
+			}
 		}
 
 		/// <summary>The project after the entry: its items and references; each report layout's sections and controls.</summary>
@@ -56,6 +72,7 @@ namespace IdeHost
 				case "noaccess": return ItemWizards.AccessImport(ide, args, false);
 				case "convert": case "convert-project": return Converter.Run(ide, args);
 				case "taskpane": return TaskPaneHost.Run(ide, args);
+				case "webdesign": return WebDesign.Run(ide, args);
 			}
 			Console.Error.WriteLine("unknown command: " + args[0]);
 			return 2;

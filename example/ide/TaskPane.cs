@@ -26,14 +26,14 @@ namespace IdeHost
 	///     have read, which Mono lacks; fields "T.F,T.F", sort "T.F" or "T.F:desc", style 0-5); the
 	///     built report then runs on the database's rows joined and ordered as its query asks
 	///   Access import: database report... (no report: Next with none checked)
-	/// Message boxes are printed and answered OK.
+	/// Message boxes are printed and answered OK (Program.Answer); a wizard that refuses a step is closed.
 	/// </summary>
 	internal static class TaskPaneHost
 	{
 		private const string PlugInsKey = @"Software\Data Dynamics\ActiveReports for .NET 2.0";
 		private static readonly Queue<KeyValuePair<string, Action<Form>>> steps = new Queue<KeyValuePair<string, Action<Form>>>();
 		private static DataSet database;
-		private static Form busy;
+		private static Form busy, stepped;
 
 		internal static int Run(Ide.Dte ide, string[] args)
 		{
@@ -91,24 +91,27 @@ namespace IdeHost
 			steps.Enqueue(new KeyValuePair<string, Action<Form>>(form, act));
 		}
 
-		/// <summary>Answers a message box, or takes the next step when its form is on top.</summary>
+		/// <summary>
+		/// Takes the next step when its form is on top; a form left on top by its step while the next
+		/// step waits for another form stays on its page (the wizard refused the step): it is closed.
+		/// </summary>
 		private static void Act()
 		{
 			Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
-			if (top == null)
+			if (top == null || top == busy)
 				return;
-			if (top.GetType().Name == "MessageBoxForm")
+			if (top == stepped && (steps.Count == 0 || steps.Peek().Key != top.GetType().Name))
 			{
-				Console.WriteLine("message: " + top.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(top));
-				top.DialogResult = DialogResult.OK;
+				Console.WriteLine(top.Text + " stays on its page: " + All(top).OfType<System.Windows.Forms.Label>().First(l => l.Visible && l.Text != "").Text);
+				top.Close();
 			}
-			else if (top != busy && steps.Count > 0 && steps.Peek().Key == top.GetType().Name)
+			else if (steps.Count > 0 && steps.Peek().Key == top.GetType().Name)
 			{
 				// the step runs from the form's message loop, not the timer's tick, so that the
-				// timer answers the dialogs the step opens and takes their steps
+				// timers answer the dialogs the step opens and take their steps
 				Action<Form> step = steps.Dequeue().Value;
 				Form previous = busy;
-				busy = top;
+				busy = stepped = top;
 				top.BeginInvoke((MethodInvoker)delegate { step(top); busy = previous; });
 			}
 		}
