@@ -41,6 +41,23 @@ namespace Tests
 			CollectionAssert.AreEqual(new[] { "/opt/ar/ActiveReports3.dll", "/opt/ar/ActiveReports.Viewer3.dll" }, project.VsProject.References.List.Select(r => r.Path));
 		}
 
+		[Test]
+		public void HostEndsARunWhoseWizardRefusesTheClassNameWithTheWizardsMessage()
+		{
+			string host = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "..", "example", "ide", "bin", "Debug", "net48", "IdeHost.exe");
+			var start = new System.Diagnostics.ProcessStartInfo("mono", "\"" + host + "\" new \"" + folder + "\" 9Lives.cs") { UseShellExecute = false, RedirectStandardOutput = true };
+			start.EnvironmentVariables["MONO_IOMAP"] = "all";
+			using (var run = System.Diagnostics.Process.Start(start))
+			{
+				var output = run.StandardOutput.ReadToEndAsync();
+				bool ended = run.WaitForExit(60000);
+				if (!ended)
+					run.Kill();
+				Assert.IsTrue(ended, "the host waits on the wizard");
+				StringAssert.Contains("message: Invalid identifier: 9Lives.cs", output.Result);
+			}
+		}
+
 		/// <summary>The item wizard's import of an Access report of Sales.mdb into the layout of report class <paramref name="name"/>, loaded back.</summary>
 		private ActiveReport Import(string name, string accessReport)
 		{
