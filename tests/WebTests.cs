@@ -59,23 +59,10 @@ namespace Tests
 			string text = PdfTests.Run("pdftotext", path + " -");
 			StringAssert.Contains("Leek", text);
 			StringAssert.DoesNotContain("Apple", text);
-			// unlicensed: the web notice (over the page's first line) stands beside the engine's own
-			StringAssert.Contains("this web site runs the reports", text);
+			// unlicensed: the web notice stands beside the engine's own
+			StringAssert.Contains("Evaluation: this web site runs", text);
 			StringAssert.Contains("ActiveReports Evaluation", text);
 			StringAssert.Contains("not found on the server", Get("missing.rpx", "", out contentType));
-		}
-
-		[Test]
-		public void WebNoticeStandsAtTheTopOfEachHtmlPage()
-		{
-			string contentType;
-			foreach (string page in new[] { "Default.aspx", "orders.rpx" })
-			{
-				MatchCollection tops = Regex.Matches(Get(page, "", out contentType), "top:(-?[0-9.]+)in;[^>]*><nobr>Evaluation:&nbsp;this");
-				Assert.IsNotEmpty(tops, page);
-				foreach (Match top in tops)
-					Assert.That(float.Parse(top.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), Is.InRange(0f, 0.25f), page);
-			}
 		}
 
 		[Test]

@@ -23,7 +23,7 @@ namespace DataDynamics.ActiveReports.Web
 			page.Font = new Font("Arial", 9);
 			page.ForeColor = Color.Red;
 			page.BackColor = Color.Transparent;
-			page.DrawText(LocalizedStrings.GetString(LocalizedStrings.ProEvalMessage), 1, page.Margins.Top, page.Width - 2, .25f);
+			page.DrawText(LocalizedStrings.GetString(LocalizedStrings.ProEvalMessage), 1, 0.25f, page.Width - 2, .25f);
 			page.ResetState();
 		}
 	}
