@@ -67,7 +67,7 @@ namespace App.Documents.Formatting
 					return null;
 				curRun = (ModifierEntry)runs[mid];
 
-				if(left == right)
+				if(left >= right)
 					break;
 
 				if(charPos >= curRun.RangeStart)
@@ -93,7 +93,7 @@ namespace App.Documents.Formatting
 				}									
 			}
 
-			// The loop stops once left == right, so the remaining candidate still has to be
+			// The loop stops once left reaches or passes right, so the remaining candidate still has to be
 			// checked against the range.
 			if(charPos >= curRun.RangeStart && charPos < curRun.RangeStart + curRun.RangeEnd)
 				return curRun;
@@ -193,6 +193,8 @@ namespace App.Documents.Formatting
 							}
 							else
 							{
+								if(run.Modifiers == null)
+									run.Modifiers = new ModifierList();
 								run.Modifiers.MergeFrom(modList);
 								formatLen -= run.RangeEnd;
 								cp = run.RangeStart + run.RangeEnd;
@@ -316,7 +318,7 @@ namespace App.Documents.Formatting
 						newRun = new ModifierEntry();
 						newRun.RangeStart = cp;
 						newRun.RangeEnd = formatLen;
-						if(run.Modifiers != null)
+						if(modList != null)
 						{
 							newRun.Modifiers = new ModifierList();
 							newRun.Modifiers.CopyFrom(modList);
@@ -365,6 +367,8 @@ namespace App.Documents.Formatting
 						}
 						else
 						{
+							if(run.Modifiers == null)
+								run.Modifiers = new ModifierList();
 							run.Modifiers.MergeFrom(modList);
 							formatLen -= run.RangeEnd;
 							cp = run.RangeStart + run.RangeEnd;
@@ -463,9 +467,9 @@ namespace App.Documents.Formatting
 						right = index;
 				}
 										
-			}while(left != right);
+			}while(left < right);
 
-			if(left == right)
+			if(left >= right)
 			{
 				index = -1;
 				curRun = (ModifierEntry)runs[left];
