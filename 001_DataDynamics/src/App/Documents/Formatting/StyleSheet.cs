@@ -36,7 +36,7 @@ namespace App.Documents.Formatting
 			sepStyle.BaseStyleIndex = 4095;
 			sepStyle.OutlineLevel = 0;
 			sepStyle.Name = "Normal";
-			sepStyle.Kind = Style2.StyleKind.Character;
+			sepStyle.Kind = Style2.StyleKind.Paragraph;
 			sepStyle.ParagraphProps.m_rightIndent = 0;
 			sepStyle.ParagraphProps.m_leftIndent = 0;
 			sepStyle.ParagraphProps.m_firstLineIndent = 0;
