@@ -65,7 +65,7 @@ namespace App.Documents.Formatting
             DataDynamics.ActiveReports.PageRenderContext iRenderObject;
             iRenderObject.Cache = gc;
             iRenderObject.Page = page;
-            iRenderObject.PageOffset = tableOffSet;
+            iRenderObject.PageOffset = pageOffSet;
             iRenderObject.StartPos = startPos;
             iRenderObject.EndPos = endPos;
             iRenderObject.Bounds = bounds;
