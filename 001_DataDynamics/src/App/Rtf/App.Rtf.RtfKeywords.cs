@@ -221,8 +221,8 @@ namespace App.Rtf
             new KeywordEntry(SymbolCode.rtfRowSpacing, "trspdr", ImageKind.propChar,3),
 
             new KeywordEntry(SymbolCode.rtfRowSpacingUnit, "trspdft", ImageKind.propChar,0),
-            new KeywordEntry(SymbolCode.rtfRowSpacingUnit, "trspdfb", ImageKind.propChar,2),
-            new KeywordEntry(SymbolCode.rtfRowSpacingUnit, "trspdfl", ImageKind.propChar,1),
+            new KeywordEntry(SymbolCode.rtfRowSpacingUnit, "trspdfb", ImageKind.propChar,1),
+            new KeywordEntry(SymbolCode.rtfRowSpacingUnit, "trspdfl", ImageKind.propChar,2),
             new KeywordEntry(SymbolCode.rtfRowSpacingUnit, "trspdfr", ImageKind.propChar,3),
 
             new KeywordEntry(SymbolCode.rtfCellFitText, "clFitText", ImageKind.propChar),
@@ -439,8 +439,8 @@ namespace App.Rtf
             new KeywordEntry(SymbolCode.rtfHex, "'", ImageKind.specialChar),
             new KeywordEntry(SymbolCode.rtfParagraph, "par", ImageKind.specialChar),
             new KeywordEntry(SymbolCode.rtfParagraph, "line", ImageKind.specialChar),
-            new KeywordEntry(SymbolCode.rtfParagraph, "\0x0a", ImageKind.specialChar),
-            new KeywordEntry(SymbolCode.rtfParagraph, "\0x0d", ImageKind.specialChar),
+            new KeywordEntry(SymbolCode.rtfParagraph, "\n", ImageKind.specialChar),
+            new KeywordEntry(SymbolCode.rtfParagraph, "\r", ImageKind.specialChar),
 
             // character resource
             new KeywordEntry(SymbolCode.rtfText, "tab", ImageKind.destChar,9),
