@@ -50,9 +50,9 @@ namespace App.Styling
 					',',
 					'|'
 				};
-				// A count of 1 returns the whole string as one element, so array[0] is the full
-				// list, not just the first family.
-				string[] array = cssFamily.GetStringValue().Split(separator, 1);
+				// A count of 2 splits at the first separator only, so array[0] is the first
+				// family in the list.
+				string[] array = cssFamily.GetStringValue().Split(separator, 2);
 				result = array[0];
 			}
 			else

@@ -556,7 +556,7 @@ namespace App.Styling
 							addColorData(eDatum, oColor, sColor);
 							break;
 						case Encoding2.Font_Family:
-							addStyleDatum(eDatum, CssConverter.ToFontFamilyName(declarationData.GetProperty(eDatum)));
+							addStyleDatum(eDatum, declarationData.GetProperty(eDatum).GetStringValue());
 							break;
 						case Encoding2.Font_Size:
 							// The size is converted to points once here, against the current
