@@ -432,7 +432,7 @@ namespace App.Styling
 			charTable[(int) '*'] = kSymbol;
 			charTable[(int) '.'] = kSymbol;
 			charTable[(int) '#'] = kSymbol;
-			charTable[(int) ' '] = kSymbol;
+			charTable[(int) ' '] = kWhitespace;
 			charTable[(int) '~'] = kSymbol;
 		}//end SetupCharCategoryTable
 
@@ -603,7 +603,7 @@ namespace App.Styling
 					ch = Read(ref aErrorCode);
 					if (ch == '\0') 
 						break;
-					else if ((charTable[(int) ch] & kHexDigit) != 0) 
+					else if (ch <= 255 && (charTable[(int) ch] & kHexDigit) != 0) 
 					{
 						if ((charTable[(int) ch] & kDigit) != 0) 
 						{
@@ -617,7 +617,7 @@ namespace App.Styling
 							value = (value * 0x10) + ((ch & 0x7) + 0x9);
 						}
 					}
-					else if ((charTable[(int) ch] & kWhitespace) != 0) 
+					else if (ch <= 255 && (charTable[(int) ch] & kWhitespace) != 0) 
 					{
 						// One whitespace char ends the escape and is consumed. A "\r\n" pair
 						// counts as one.
