@@ -359,8 +359,8 @@ namespace App.Styling
 		{
 			this.Reset();
 			// Dispatch order matters: string kinds, then units 50 to 51 as integers, then the
-			// colour-bearing range 80 to 83, and anything else is copied through the float setter,
-			// which drops units below 91.
+			// colour-bearing range 80 to 83, then percent, then other units below 91 as the unit
+			// alone, and anything else is copied through the float setter.
 			if (10 <= (int)aSource.Kind && (int)aSource.Kind <= 14)
 			{
 				this.SetStringValue(aSource.GetStringValue(), aSource.Kind);
@@ -374,6 +374,16 @@ namespace App.Styling
 			if (aSource.IsAbsoluteLength())
 			{
 				this.SetColorValue(aSource.Kind, aSource.GetColorValue(), aSource.GetStringValue());
+				return;
+			}
+			if (aSource.Kind == ErrorCode.Percent)
+			{
+				this.SetPercent(aSource.GetPercent());
+				return;
+			}
+			if ((int)aSource.Kind < 91)
+			{
+				this.Unit = aSource.Kind;
 				return;
 			}
 			this.SetFloatValue(aSource.GetFloatValue(), aSource.Kind);
@@ -411,7 +421,7 @@ namespace App.Styling
 					return this.GetIntValue() == other.GetIntValue();
 				}
 				// Colour-bearing kinds compare colour only, not the stored source text.
-				return this.IsAbsoluteLength() ? (this.GetColorValue() == other.GetColorValue()) : (this.GetFloatValue() == other.GetFloatValue());
+				return this.IsAbsoluteLength() ? (this.GetColorValue() == other.GetColorValue()) : (this.GetFloatValue() == other.GetFloatValue() && this.GetPercent() == other.GetPercent());
 			}
 			catch (Exception)
 			{
