@@ -62,7 +62,7 @@ namespace App.Styling
 		public IStyleBase ParentStyle
 		{
 			get { return parentStyle; }
-			set { parentStyle = value; }
+			set { parentStyle = value; fontDirty = true; }
 		}
 
 		/// <summary>
@@ -908,6 +908,7 @@ namespace App.Styling
 			{
 				// The setter assumes a datastore exists; it resets that datastore and reparses
 				// into it.
+				fontDirty = true;
 				declarationData.Reset();
 				CssParser parser = new CssParser();
 				parser.bte(value,declarationData);
