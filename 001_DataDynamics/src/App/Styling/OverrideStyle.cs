@@ -343,6 +343,10 @@ namespace App.Styling
 				if(value == null || value == string.Empty) 
 				{
 					styleData.Remove(Encoding2.Font_Family);
+					if(declarationData != null)
+					{
+						declarationData.RemoveFromOrder((int)Encoding2.Font_Family);
+					}
 					return;
 				}
 				addStyleDatum(Encoding2.Font_Family, value);
@@ -450,7 +454,7 @@ namespace App.Styling
 		public IStyleBase ParentStyle
 		{
 			get { return parentStyle; }
-			set { parentStyle = value; }
+			set { parentStyle = value; fontDirty = true; }
 		}
 
 		public string CssText
