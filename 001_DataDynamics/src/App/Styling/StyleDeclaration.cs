@@ -2033,7 +2033,6 @@ namespace App.Styling
 			case Encoding2.CounterReset:
 			{
 				LayerNode counter = this.Shadow.CounterReset;
-				counter.Amount = default(CssValue);
 				bool more = true;
 				do
 				{
