@@ -180,15 +180,15 @@ namespace App.Styling
 		/// Adds the rounding delta to the value, away from zero
 		/// </summary>
 		/// <param name="aValue">Floating point value</param>
-		/// <returns>Value moved by the rounding delta</returns>
+		/// <returns>Value moved by the rounding delta, truncated to a whole number</returns>
 		private static float RoundToInt(float aValue)
 		{
 			// Negated test: any value that is not >= 0, including NaN, takes the subtract branch.
 			if(!(0.0f <= aValue))
 			{
-				return aValue - Units.aRoundingDelta;
+				return (float)System.Math.Truncate(aValue - Units.aRoundingDelta);
 			}
-			return aValue + Units.aRoundingDelta;
+			return (float)System.Math.Truncate(aValue + Units.aRoundingDelta);
 		}
 
 		/// <summary>
@@ -198,8 +198,8 @@ namespace App.Styling
 		/// <returns>Twips</returns>
 		public static float PointsToTwips(float aPoints)
 		{
-			// This moves the value half a unit away from zero but never truncates, so the result
-			// is not a whole number. For example, 1.03 points gives 20.6 + 0.5 = 21.1.
+			// This moves the value half a unit away from zero and then truncates, so the result
+			// is a whole number. For example, 1.03 points gives 20.6 + 0.5 = 21.1, truncated to 21.
 			return RoundToInt(aPoints * aTwipsPerPoint);
 		}
 
