@@ -352,7 +352,7 @@ namespace DataDynamics.ActiveReports {
 			// neither branch runs.
 			if(table!=null){
 				if(table.suppressEvents){
-					if(aa2.Attributes.Border==null){
+					if(aa2.Attributes.Border==null&&ownerRow!=null){
 						aa2.Attributes.Border=ownerRow.Style.Border;
 					}
 				} else {
