@@ -77,7 +77,8 @@ namespace DataDynamics.ActiveReports
 			{
                 if (mm_nu != null)
                 {
-                    mm_nu.Dispose();
+                    if (!mm_isCast)
+                        mm_nu.Dispose();
                     mm_nu = null;
                 }
 
@@ -431,7 +432,8 @@ namespace DataDynamics.ActiveReports
             if (mm_border!= null)
                 mm_border.CopyTo(c.CellBorder);
             // Clone gives the copy a width that can change independently.
-            c.mm_nu = mm_nu.Clone();
+            if (mm_nu != null)
+                c.mm_nu = mm_nu.Clone();
             return c;
         }
 
