@@ -86,7 +86,15 @@ namespace DataDynamics.ActiveReports
 				// Reference comparison, so assigning the same instance raises no event.
 				if ( m_height != value )
 				{
+					if ( m_height != null )
+					{
+						m_height.propertyChanged -= new System.ComponentModel.PropertyChangedEventHandler(HandlePropertyChange);
+					}
 					m_height = value;
+					if ( m_height != null )
+					{
+						m_height.propertyChanged += new System.ComponentModel.PropertyChangedEventHandler(HandlePropertyChange);
+					}
 					if ( ChangeHandler != null )
 					{
 						ChangeHandler( this, new PropertyChangedEventArgs( "Height" ) );
@@ -242,11 +250,11 @@ namespace DataDynamics.ActiveReports
 			CellStyle2 clone = new CellStyle2();
 			if ( m_border != null )
 			{
-				clone.m_border = m_border.Clone();
+				clone.Border = m_border.Clone();
 			}
 			if ( m_height != null )
 			{
-				clone.m_height = m_height.Clone() as NumericUnit;
+				clone.Height = m_height.Clone() as NumericUnit;
 			}
 			clone.fore_color = fore_color;
 			clone.back_color = back_color;
