@@ -1218,7 +1218,7 @@ namespace DataDynamics.ActiveReports
 
 			MemoryStream ms = new MemoryStream();
 			doc.Save(ms);
-			byte[] bytes = ms.GetBuffer();
+			byte[] bytes = ms.ToArray();
 			int length = bytes.Length;
 			binWriter.Write(length);
 			binWriter.Write(bytes);
