@@ -45,7 +45,7 @@ namespace DataDynamics.ActiveReports
 			{
 				m_Parent = value;
 				for( int i=List.Count,j=0; j<i; j++)
-					_=this[j]; 
+					this[j].parentObject = m_Parent;
 			}
 		}
 
@@ -159,7 +159,7 @@ namespace DataDynamics.ActiveReports
 			// gets a generated one below. Its Text is cleared only if it equals the old name, so
 			// user-entered text is kept.
 			if ((control.Name.Length != 0) && !(ValidateControlName(control.Name)) &&
-				(((IComponent)control).Site.Container != null))
+				(((IComponent)control).Site != null) && (((IComponent)control).Site.Container != null))
 			{
 				//here we have a user-generated control with not valid name
 				oTextProperty = TypeDescriptor.GetProperties(control)["Text"];
