@@ -341,8 +341,9 @@ namespace DataDynamics.ActiveReports.DataSources
 
             // Each step starts from the current row when the object is null. The loop stops once
             // the object for the second-to-last name is resolved, and the last name is read below.
-            // A one-part path runs the loop once and then looks up the same name again on that
-            // value.
+            // A one-part path is read directly from the current row.
+            if (achSplitted.Length == 1)
+                return GetTargetObject(null, achSplitted[0], -1);
             while (i < achSplitted.Length)
             {
                 objCurrent = GetTargetObject(objCurrent, achSplitted[i], -1);
