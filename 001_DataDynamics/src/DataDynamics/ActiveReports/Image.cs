@@ -98,9 +98,16 @@ namespace DataDynamics.ActiveReports
 		{
 			try
 			{
-				// Only the encoded bytes are serialized; with no m_Stream the error is swallowed,
-				// no "Data" entry is written, and deserializing gives an empty image.
-				si.AddValue("Data", m_Stream.ToArray(), typeof(Byte[]));
+				// Only the encoded bytes are serialized; with no m_Stream the image is encoded as Png.
+				// With no image at all the error is swallowed, no "Data" entry is written, and
+				// deserializing gives an empty image.
+				System.IO.MemoryStream stm=m_Stream;
+				if (stm == null && m_Image != null)
+				{
+					stm=new System.IO.MemoryStream();
+					m_Image.Save(stm, ImageFormat.Png);
+				}
+				si.AddValue("Data", stm.ToArray(), typeof(Byte[]));
 			}
 			catch(Exception)
 			{
