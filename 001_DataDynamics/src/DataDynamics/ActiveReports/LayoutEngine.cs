@@ -864,9 +864,9 @@ namespace DataDynamics.ActiveReports {
 							continue;
 						}
 						if (state.ColumnIndex == 0 || state.ColumnCount == 1 || (piece.SourceSection.repeatStyle == RepeatStyle.None &&
-							(piece.SourceSection.Type != SectionType.Detail || idx == 0
-							|| GetPiece(idx - 1).SourceSection.Type != SectionType.GroupHeader ||
-							GetPiece(idx - 1).SourceSection.repeatStyle == RepeatStyle.None))) {
+							(piece.SourceSection.Type != SectionType.Detail || i == 0
+							|| GetPiece(i - 1).SourceSection.Type != SectionType.GroupHeader ||
+							GetPiece(i - 1).SourceSection.repeatStyle == RepeatStyle.None))) {
 							if (piece.SourceSection.repeatStyle == RepeatStyle.None || state.ColumnIndex == 0) {
 								if (piece.Kind == SectionType.GroupHeader) {
 									int k;
@@ -874,12 +874,12 @@ namespace DataDynamics.ActiveReports {
 										Section sbk = owner.Sections[k + owner.groupHeaderStart];
 										if (sbk.repeatStyle != RepeatStyle.None) {
 											int l;
-											for (l = 0; l < idx; l++) {
+											for (l = 0; l < i; l++) {
 												if (object.ReferenceEquals(GetPiece(l).SourceSection, sbk) && GetPiece(l).IsFinished) {
 													break;
 												}
 											}
-											if (l == idx) {
+											if (l == i) {
 												break;
 											}
 										}
@@ -1124,6 +1124,7 @@ namespace DataDynamics.ActiveReports {
 												state.RemainingHeight -= state.TallestInRow;
 												state.CurrentY += state.TallestInRow;
 												state.ColumnTop = state.CurrentY;
+												state.TallestInRow = 0;
 												InsertColumnRepeatHeaders(pieceIndex);
 												continue;
 											}
@@ -1972,10 +1973,9 @@ namespace DataDynamics.ActiveReports {
 							pieces.Insert(j, newPiece);
 							state.NeedsRelayout = true;
 							exists = true;
+							// count goes up only when a copy is inserted.
+							count ++;
 						}
-						// count goes up even when an invisible copy is not inserted, so later
-						// scans may go one past the current list end.
-						count ++;
 					}
 				}
 			}
