@@ -352,8 +352,7 @@ namespace DataDynamics.ActiveReports
 			// the file through ProgIDResult instead of the Class property.
 			object returnValue = InteropHelper.InvokeMethod(oleObject, "CreateFromFile", new object[] { IntPtr.Zero, fileName });
 
-			if (returnValue is bool)
-				objectCreated = (bool)returnValue;
+			objectCreated = returnValue is bool && (bool)returnValue;
 
 			//get the new program id
 			returnValue = InteropHelper.ReadProperty(oleObject, "ProgIDResult");
