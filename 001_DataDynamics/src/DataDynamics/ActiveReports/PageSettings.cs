@@ -749,10 +749,10 @@ namespace DataDynamics.ActiveReports
             {
                 ReportFormatHelper.AppendIntAttribute(mainNode, "PaperSize", (int)m_PaperKind);
 
-                width = (int)(m_PaperWidth * 1440 + 0.5);
+                width = (int)(PaperWidth * 1440 + 0.5);
                 ReportFormatHelper.AppendIntAttribute(mainNode, "PaperWidth", width);
 
-                width = (int)(m_PaperHeight * 1440 + 0.5);
+                width = (int)(PaperHeight * 1440 + 0.5);
                 ReportFormatHelper.AppendIntAttribute(mainNode, "PaperHeight", width);
 
                 ReportFormatHelper.AppendStringAttribute(mainNode, "PaperName", this.m_PaperName);
