@@ -819,6 +819,7 @@ namespace DataDynamics.ActiveReports
 					}
 					catch(Exception lastExc)
 					{
+						this.ImageData = null;
 						lastExc.ToString();
 					}
 					if (this.Image == null)
