@@ -2105,9 +2105,8 @@ namespace DataDynamics.ActiveReports
 					if(rect.Right > pageWidth || rect.Bottom > this.height)
 					{
 						page.SaveClip();
-						// When drawEndPos is -1, the clip height here comes out as negative. The
-						// value is passed as is.
-						page.IntersectClip(pageOffset.X, pageOffset.Y, pageWidth, drawEndPos - drawStartPos);
+						// When drawEndPos is -1, the clip height runs to the section height.
+						page.IntersectClip(pageOffset.X, pageOffset.Y, pageWidth, sectionHeight);
 						clipped = true;
 					}
 				}
