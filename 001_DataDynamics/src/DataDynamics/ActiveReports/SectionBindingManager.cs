@@ -225,11 +225,9 @@ namespace DataDynamics.ActiveReports
                         XmlNodeList nodeList = (XmlNodeList)xds.Field(sr.DataField, true);
                         if (sr.Report != null)
                         {
-                            if (sr.Report.DataSource == null)
+                            if (!(sr.Report.DataSource is XMLDataSource))
                             {
-                                // A sub-report without a data source gets a new XMLDataSource. An
-                                // existing non-XML data source is kept, and the cast on the next
-                                // line then throws.
+                                // A sub-report without an XML data source gets a new XMLDataSource.
                                 sr.Report.DataSource = new XMLDataSource();
                             }
 
@@ -307,8 +305,7 @@ namespace DataDynamics.ActiveReports
                 }
                 else if (!(control is ChartControl || control is RichTextBox))
                 {
-                    // Both checks read by DataField, so a control with a distinct field gets its
-                    // DataField value as its distinct value as well.
+                    // The bound value is read by DataField and the distinct value by DistinctField.
                     if (sectionCache.valueIndexes[index] != -1)
                     {
                         ((IControlLayout)control).SetDefaultBoundValue(cache.GetFieldValue(control.DataField));
@@ -316,7 +313,7 @@ namespace DataDynamics.ActiveReports
 
                     if (sectionCache.distinctIndexes[index] != -1)
                     {
-                        ((IControlLayout)control).SetDistinctValue(cache.GetFieldValue(control.DataField));
+                        ((IControlLayout)control).SetDistinctValue(cache.GetFieldValue(((TextBox)control).DistinctField));
                     }
                 }
             }
@@ -769,10 +766,11 @@ namespace DataDynamics.ActiveReports
                     {
                         dValue = 0d;
                     }
-                    // This indexes distinctIndexes by the position of the total, not by the
-                    // position of the control. It assumes totals line up with the section's bound
-                    // controls, and it throws if there are more totals than controls.
-                    if (cache.distinctIndexes[i] != -1)
+                    // The distinct index is looked up by the position of the total's target control in its
+                    // owning section.
+                    SectionBinding owner = (SectionBinding)bindingsBySection[report.Sections[total.jsx]];
+                    int sumID = owner == null ? -1 : Array.IndexOf(owner.Controls, targetControl);
+                    if (sumID != -1 && owner.distinctIndexes[sumID] != -1)
                     {
                         Object distVal = null;
                         if (fs.Contains(total.jsy.DataField))
