@@ -223,7 +223,7 @@ namespace DataDynamics.ActiveReports
 			}
 
 			PageHeaderSection		= pageHeaderIndex == -1 ? null : Sections [pageHeaderIndex];
-			PageFooterSection		= pageHeaderIndex == -1 ? null : Sections [pageFooterIndex];
+			PageFooterSection		= pageFooterIndex == -1 ? null : Sections [pageFooterIndex];
 			ReportHeaderSection		= reportHeaderIndex == -1 ? null : Sections [reportHeaderIndex];
 			ReportFooterSection		= reportFooterIndex == -1 ? null : Sections [reportFooterIndex];
 
@@ -925,7 +925,7 @@ namespace DataDynamics.ActiveReports
 						{
 							pageFooterFields = new FieldValueLoader();
 							pageFooterFields.BuildFields(PageFooterSection);
-							pageHeaderFields.FetchValues(report);
+							pageFooterFields.FetchValues(report);
 						}
 					}
 					break;
