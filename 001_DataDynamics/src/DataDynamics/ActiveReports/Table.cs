@@ -1051,9 +1051,12 @@ namespace DataDynamics.ActiveReports
                 }
 
                 // While an outer suspend is active, the layout and the forwarded notification are
-                // both skipped; PerformLayout is not even counted here.
+                // both skipped; the request is counted so that ResumeLayout(true) runs it.
                 if (m_suspendCount > 0)
+                {
+                    ++m_pendingLayouts;
                     return;
+                }
 
                 PerformLayout();
                 if (PropertyChangedHandler != null)
