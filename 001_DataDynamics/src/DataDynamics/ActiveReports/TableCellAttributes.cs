@@ -216,7 +216,11 @@ namespace DataDynamics.ActiveReports
 				// still replaces the old one and raises a notification.
 				if((object)this.padding != (object)value)
 				{
+					if(this.padding != null)
+						this.padding.propertyChanged -= new PropertyChangedEventHandler(padding_PropertyChanged);
 				    this.padding = value;
+					if(this.padding != null)
+						this.padding.propertyChanged += new PropertyChangedEventHandler(padding_PropertyChanged);
 					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Padding"));
 
@@ -252,7 +256,11 @@ namespace DataDynamics.ActiveReports
 			{
 				if((object)this.width != (object)value)
 				{
+					if(this.width != null)
+						this.width.propertyChanged -= new PropertyChangedEventHandler(width_PropertyChanged);
 				    this.width = value;
+					if(this.width != null)
+						this.width.propertyChanged += new PropertyChangedEventHandler(width_PropertyChanged);
 					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Width"));
 
@@ -270,7 +278,11 @@ namespace DataDynamics.ActiveReports
 			{
 				if((object)this.height != (object)value)
 				{
+					if(this.height != null)
+						this.height.propertyChanged -= new PropertyChangedEventHandler(height_PropertyChanged);
 				    this.height = value;
+					if(this.height != null)
+						this.height.propertyChanged += new PropertyChangedEventHandler(height_PropertyChanged);
 					if(SuppressNotify == false && this.PropertyChangedHandler != null && this.site != null && !this.site.DesignMode)
 						this.PropertyChangedHandler(this, new PropertyChangedEventArgs("Height"));
 
@@ -436,15 +448,15 @@ namespace DataDynamics.ActiveReports
 			// clone properties related to tableCell only.
 			if(this.border != null)
 			{
-				cloned.border = new Border();
+				cloned.Border = new Border();
 				this.border.CopyTo(cloned.border);
 			}
 			cloned.colSpan = this.colSpan;
 			cloned.rowSpan = this.rowSpan;
 			if(height != null)
-				cloned.height = this.height.Clone();
+				cloned.Height = this.height.Clone();
 			if(width != null)
-				cloned.width = this.width.Clone();
+				cloned.Width = this.width.Clone();
 			cloned.font = new Font( this.font.Name, this.font.Size, this.Font.Style );
 			cloned.backColor = this.backColor;
 			cloned.foreColor = this.foreColor;
