@@ -553,7 +553,7 @@ namespace DataDynamics.ActiveReports
 	        TableRow ri = new TableRow();
 	        ri.isClone = true;
 	        ri.OwnerTable = OwnerTable;
-	        ri.collection = collection.ShallowClone();
+	        ri.collection = collection != null ? collection.ShallowClone() : null;
 	        ri.attributes = attributes;
 	        ri.sharesChildren = true;
 	        return ri;
@@ -569,10 +569,12 @@ namespace DataDynamics.ActiveReports
             TableRow ri = new TableRow();
             ri.isClone = true;
             ri.OwnerTable = OwnerTable;
-            ri.collection = collection.Clone();
+            ri.Cells = collection != null ? collection.Clone() : null;
             if (attributes != null)
             {
+                ri.attributes.ChangeHandler -= new PropertyChangedEventHandler(ri.OnPropertyChanged);
                 ri.attributes = attributes.DeepClone();
+                ri.attributes.ChangeHandler += new PropertyChangedEventHandler(ri.OnPropertyChanged);
             }
             return ri;
         }
