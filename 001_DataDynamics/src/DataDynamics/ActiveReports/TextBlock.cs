@@ -379,6 +379,10 @@ namespace DataDynamics.ActiveReports
             this.width = docWidth;
             // Set before the early returns so an empty text is not laid out again on every call.
             LayoutValid = true;
+            if (lines != null)
+            {
+                lines.Clear();
+            }
             if (_text == null || _text.Length == 0)
             {
                 return;
@@ -592,7 +596,7 @@ namespace DataDynamics.ActiveReports
                     int fitted = 0;
                     if (charsFit >= tmpText.Length && nl != -1) //in any case nl != -1
                     {
-                        fitted = nl;
+                        fitted = nl + 1;
                     }
                     else
                     {
@@ -600,10 +604,10 @@ namespace DataDynamics.ActiveReports
                     }
 
                     // Try to find suitable character to terminate line
-                    int i = fitted;
+                    int i = (charsFit >= tmpText.Length && nl != -1) ? 0 : fitted;
                     for (; i != 0; --i)
                     {
-                        char ch = tmpText[fitted];
+                        char ch = tmpText[i];
                         if (CharEscapeRules.NeedsEscaping(ch))
                         {
                             if (fitted == 0)
