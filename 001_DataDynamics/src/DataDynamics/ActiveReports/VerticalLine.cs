@@ -26,7 +26,7 @@ namespace DataDynamics.ActiveReports
 
 		~VerticalLine()
 		{
-			Dispose(true);
+			Dispose(false);
 		}
 
 		protected virtual void Dispose( bool disposing )
