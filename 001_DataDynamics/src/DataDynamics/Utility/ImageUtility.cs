@@ -69,7 +69,7 @@ namespace DataDynamics.Utility {
 				case ImageKind.Jpeg:
 					data = reader.ReadBytes(dataLen);
 
-					// This stream is not closed, unlike the PNG and metafile cases.
+					// This stream is not closed, as in the PNG case, unlike the metafile case.
 					MemoryStream mStream = new MemoryStream(data);
 					if (mStream != null)
 						theImage = Image.FromStream(mStream);
@@ -80,7 +80,6 @@ namespace DataDynamics.Utility {
 					MemoryStream mStream2 = new MemoryStream(data);
 					if (mStream2 != null) {
 						theImage = Image.FromStream(mStream2);
-						mStream2.Close();
 					}
 					break;
 				case ImageKind.Metafile:
