@@ -633,7 +633,10 @@ namespace ExpressionEngine {
             //Element Access
             if (Token == ExpressionLexer.Token.LEFTBRACKET) {
                 Scanner.NextToken();
+                ArrayList savedIDs = IDStack;
+                IDStack = new ArrayList();
                 Success = Parse_Expression_List(out count);
+                IDStack = savedIDs;
                 if (!Success)
                     return false;
                 Token = Scanner.NextToken();
@@ -1057,7 +1060,7 @@ namespace ExpressionEngine {
             }
 
             token = Scanner.PeekToken();
-            if (token == ExpressionLexer.Token.LEFTBRACKET) {
+            if (type != null && token == ExpressionLexer.Token.LEFTBRACKET) {
                 throw new Exception(Localization.ResourceStrings.GetString("DDExpressionException4", "not impl"));
             }
 
