@@ -316,7 +316,7 @@ namespace ExpressionEngine
                             // A backslash on the final character cannot begin an escape. This
                             // check also stops the literal "\"" from reading the closing quote as
                             // an escaped one.
-                            if( position == lastIndex)
+                            if( position >= lastIndex)
                             {
                                 SetError( "Expecting valid character or escape sequence in string definition" );
                                 return Token.Error;
@@ -524,12 +524,14 @@ namespace ExpressionEngine
                     //unfortunately C# does not allow switch statements to branch on strings. Switching on the first character
                     // and then checking for the exact match of the string will have to do.
                     string match;
-                    switch( currentChar )
+                    int wordEnd = position;
+                    while( wordEnd <= lastIndex && (Char.IsLetterOrDigit(expressionText[wordEnd]) || expressionText[wordEnd] == '_') )
+                        wordEnd++;
+                    switch( IsKeyword( expressionText.Substring( position, wordEnd - position ) ) ? currentChar : '\0' )
                     {
                         case 'a':
-                            // Keywords are matched by prefix only, with no word-boundary check.
-                            // "assets" lexes as As followed by the identifier "sets", and
-                            // "integer" as Int followed by "eger".
+                            // Keywords are matched only when the whole word is a keyword, so
+                            // "assets" and "integer" scan as identifiers.
                             if (position != lastIndex && expressionText[position+1] == 's')
                             {
                                 position+=2;
@@ -980,8 +982,7 @@ namespace ExpressionEngine
                         SetError( "Incorrect suffix for a real number" );
                         return Token.Error;
                     }
-                    // "UL" and "ul" accept only 32-bit magnitudes because they parse with UInt32,
-                    // then widen the result to ulong.
+                    // "UL" and "ul" parse the full 64-bit unsigned range as ulong.
                     if( position != len )
                     {
                         uChar = expressionText[position+1];
@@ -989,7 +990,7 @@ namespace ExpressionEngine
                         {
                             position+=2;
                             numbertext = integerPart==null?"":integerPart;
-                            tokenValue = (ulong)UInt32.Parse( numbertext );
+                            tokenValue = UInt64.Parse( numbertext );
                             return Token.NUMBERSINGLE;
                         }
                     }
@@ -1027,9 +1028,9 @@ namespace ExpressionEngine
                     }
                     position ++;
                     numbertext = integerPart==null?"":integerPart;
-                    // An 'L' suffix also parses with UInt32, so values above 4294967295 raise an
+                    // An 'L' suffix parses with Int64, so values above 9223372036854775807 raise an
                     // overflow exception here rather than returning an Error token.
-                    ulong lResult = UInt32.Parse( numbertext );
+                    long lResult = Int64.Parse( numbertext );
                     tokenValue = lResult;
                     return Token.NUMBERSINGLE;
                 case 'F':	//float
@@ -1311,6 +1312,17 @@ namespace ExpressionEngine
             // The message is kept only in the field, which each NextToken call clears. An Error
             // token from a failed parse may have no message set.
             errorMessage = message;
+        }
+
+        /// <summary>
+        /// returns true when the word is one of the keywords matched in NextToken.
+        /// </summary>
+        private static bool IsKeyword( string word )
+        {
+            string[] keywords = { "as", "bool", "byte", "char", "double", "decimal", "false", "float",
+                "is", "int", "long", "new", "null", "object", "sbyte", "short", "sizeof", "string",
+                "this", "true", "typeof", "uint", "ulong", "ushort", "void" };
+            return Array.IndexOf( keywords, word ) >= 0;
         }
         #endregion
     }
