@@ -57,6 +57,7 @@ namespace GrapeCity.DD.BarCode
 			set
 			{
 				dataValue = value;
+				codeConverted = false;
 				// A byte array is used as the encoded data as it stands, without conversion.
 				if( dataValue.GetType() == typeof( byte[] ) )
 				{
@@ -186,11 +187,22 @@ namespace GrapeCity.DD.BarCode
 			}
 			// The banner height comes off the requested size before OnAdjustSize and is added back
 			// to imageSize after it, so the bars fit the rest.
-			requestedSize.Height -= flg;
+			int savedHeight = requestedSize.Height;
+			if( requestedSize.Height != -1 )
+			{
+				requestedSize.Height -= flg;
+			}
 
-			EnsureConverted();
-			// baseSize keeps the bar area alone; imageSize also holds the banner.
-			imageSize = baseSize = OnAdjustSize();
+			try
+			{
+				EnsureConverted();
+				// baseSize keeps the bar area alone; imageSize also holds the banner.
+				imageSize = baseSize = OnAdjustSize();
+			}
+			finally
+			{
+				requestedSize.Height = savedHeight;
+			}
 			imageSize.Height += flg;
 			return imageSize;
 		}
@@ -363,8 +375,8 @@ namespace GrapeCity.DD.BarCode
             barBrush = new SolidBrush( foreColor );
             if (horizontalDpi != -1)
             {
-                // The transforms below use imageSize, so they are in pixels or in thousandths of a
-                // mm on the same PageUnit.
+                // The transforms below use imageSize divided by scale, so they match the
+                // PageUnit.
                 g.PageUnit = GraphicsUnit.Pixel;
             }
             else
@@ -372,6 +384,7 @@ namespace GrapeCity.DD.BarCode
                 g.PageUnit = GraphicsUnit.Millimeter;
             }
             g.ResetTransform();
+            float scale = ( horizontalDpi != -1 ) ? 1.0F : 1000.0F;
 			//回転
 			switch( rotation )
 			{
@@ -379,19 +392,19 @@ namespace GrapeCity.DD.BarCode
 					g.ResetTransform();
                     // After the 90-degree turn, drawing goes toward negative x, so the origin is
                     // moved right by the image height to keep it on the canvas.
-                    g.TranslateTransform(imageSize.Height, 0);
+                    g.TranslateTransform(imageSize.Height / scale, 0);
 					g.RotateTransform( 90.0F );
 					break;
 
                 case Rotation.Deg180:
 					g.ResetTransform();
-                    g.TranslateTransform(imageSize.Width, imageSize.Height);
+                    g.TranslateTransform(imageSize.Width / scale, imageSize.Height / scale);
 					g.RotateTransform( 180.0F );
 					break;
 
                 case Rotation.Deg270:
 					g.ResetTransform();
-                    g.TranslateTransform(0, imageSize.Width);
+                    g.TranslateTransform(0, imageSize.Width / scale);
 					g.RotateTransform( 270.0F );
 					break;
 			}
@@ -482,13 +495,12 @@ namespace GrapeCity.DD.BarCode
                 unitstr = match.Groups[ "unit" ].Value;
             }
             try {
-                // Parsed with the current culture, but the regex accepts only '.', so a decimal
-                // comma before a unit is not matched.
-                double valuedbl = double.Parse( valuestr, CultureInfo.CurrentCulture );
+                // Parsed with the invariant culture, as the regex accepts only '.' before a unit.
+                double valuedbl = double.Parse( valuestr, CultureInfo.InvariantCulture );
                 if( valuedbl < 0 ) {
                     valuestr = "";
                 } else {
-                    valuestr = valuedbl.ToString( CultureInfo.CurrentCulture );
+                    valuestr = valuedbl.ToString( CultureInfo.InvariantCulture );
                 }
             } catch( Exception ) {
                 valuestr = "";
@@ -510,7 +522,7 @@ namespace GrapeCity.DD.BarCode
             double valuestr = -1;
             int unit = 0;
             if( reg.IsMatch( val.ToLower( CultureInfo.CurrentCulture ) ) ) {
-                valuestr = double.Parse( match.Groups[ "val" ].Value, CultureInfo.CurrentCulture );
+                valuestr = double.Parse( match.Groups[ "val" ].Value, CultureInfo.InvariantCulture );
                 string unitstr = match.Groups[ "unit" ].Value;
                 int cnt = 0;
                 foreach( string uni in UnitNames ) {
@@ -547,10 +559,10 @@ namespace GrapeCity.DD.BarCode
             switch( unit ) {
                 // Up to four decimals, with trailing zeros dropped; for example 12345 mm/1000
                 // gives "12.345mm".
-                case Unit.mm: result = string.Format( CultureInfo.CurrentCulture, "{0:0.####}", val / 1000.0 ); break;
-                case Unit.Inch: result = string.Format( CultureInfo.CurrentCulture, "{0:0.####}", val / 25400.0 ); break;
-                case Unit.Point: result = string.Format( CultureInfo.CurrentCulture, "{0:0.####}", ( val * 72.0 ) / 25400.0 ); break;
-                case Unit.Twips: result = string.Format( CultureInfo.CurrentCulture, "{0:0.####}", ( val * 1440.0 ) / 25400.0 ); break;
+                case Unit.mm: result = string.Format( CultureInfo.InvariantCulture, "{0:0.####}", val / 1000.0 ); break;
+                case Unit.Inch: result = string.Format( CultureInfo.InvariantCulture, "{0:0.####}", val / 25400.0 ); break;
+                case Unit.Point: result = string.Format( CultureInfo.InvariantCulture, "{0:0.####}", ( val * 72.0 ) / 25400.0 ); break;
+                case Unit.Twips: result = string.Format( CultureInfo.InvariantCulture, "{0:0.####}", ( val * 1440.0 ) / 25400.0 ); break;
             }
             result = result + UnitNames[ (int)unit - 1 ];
             return result;
