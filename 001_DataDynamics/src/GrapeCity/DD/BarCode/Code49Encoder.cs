@@ -529,6 +529,7 @@ namespace GrapeCity.DD.BarCode
 				}
 			}
 			int swByte;
+			MaxGroup = 1;
 			// More than 49 codewords need several symbols of up to 48 data words each, e.g. j =
 			// 100 gives 3 groups.
 			if (j > 49)
