@@ -319,7 +319,10 @@ namespace ae
             scriptItems = new Hashtable();
             isScriptInitialized = false;
 			if(scriptData.Expressions!=null)
+			{
 				scriptData.Expressions.Clear();
+				scriptData.ExpressionNames.Clear();
+			}
             scriptData.HostObject=null;
 		}
 
@@ -361,7 +364,7 @@ namespace ae
                 {
                     int expressionCount = data.Expressions.Count;
 
-                    if (data.Expressions.Count != sPool.Expressions.Count)
+                    if (sPool.Expressions == null || data.Expressions.Count != sPool.Expressions.Count)
                         return null;
                     for (int i = 0; i < expressionCount; i++)
                     {
@@ -373,6 +376,8 @@ namespace ae
                             if ((string)data.Expressions[i] != (string)sPool.Expressions[i])
                                 return null;
                         }
+                        if ((string)data.ExpressionNames[i] != (string)sPool.ExpressionNames[i])
+                            return null;
                     }
                    
                 }
@@ -583,6 +588,7 @@ namespace ae
                         sPool2.Expressions = null;
                     else
                         sPool2.Expressions = (ArrayList)scriptData.Expressions.Clone();
+                    sPool2.ExpressionNames = scriptData.ExpressionNames == null ? null : (ArrayList)scriptData.ExpressionNames.Clone();
                     // The entry's position in codeCache is stored under the key. The shown code
                     // only ever adds entries, so stored positions stay valid.
                     int fi= codeCache.Add(sPool2);
@@ -610,6 +616,7 @@ namespace ae
         {
             public string Code;
             public ArrayList Expressions;
+            public ArrayList ExpressionNames;
             public Assembly Assembly;
             public string HostTypeName;
         };
