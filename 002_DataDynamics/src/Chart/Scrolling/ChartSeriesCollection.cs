@@ -78,8 +78,9 @@ namespace Chart.Scrolling
 		/// </summary>
 		protected override void OnClear()
 		{
-			foreach(ChartSeries layer in this)
-				layer.ParentLayer = null;
+			if(parentLayer!=null)
+				foreach(ChartSeries layer in this)
+					layer.ParentLayer = null;
 			base.OnClear();
 		}
 		#endregion CollectionBase descendant methods 
