@@ -138,11 +138,11 @@ namespace Chart.Scrolling
 				topAxis = value;
 				// The comparison skips the assignment when the wall already holds this axis, as in
 				// SetWallAxes.
-				if (FloorWall.OppositeFirstAxis != topAxis)
+				if (FloorWall != null && FloorWall.OppositeFirstAxis != topAxis)
 				{
 					FloorWall.OppositeFirstAxis = topAxis;
 				}
-				if (BackWall.OppositeSecondAxis != topAxis)
+				if (BackWall != null && BackWall.OppositeSecondAxis != topAxis)
 				{
 					BackWall.OppositeSecondAxis = topAxis;
 				}
@@ -159,11 +159,11 @@ namespace Chart.Scrolling
 			set
 			{
 				rightAxis = value;
-				if (FloorWall.OppositeSecondAxis != rightAxis)
+				if (FloorWall != null && FloorWall.OppositeSecondAxis != rightAxis)
 				{
 					FloorWall.OppositeSecondAxis = rightAxis;
 				}
-				if (SideWall.OppositeFirstAxis != rightAxis)
+				if (SideWall != null && SideWall.OppositeFirstAxis != rightAxis)
 				{
 					SideWall.OppositeFirstAxis = rightAxis;
 				}
