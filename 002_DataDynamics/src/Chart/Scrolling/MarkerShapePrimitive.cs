@@ -132,9 +132,9 @@ namespace Chart.Scrolling
 					d.DrawEllipse(border, backdrop, Center, 0, 0, fHalfMarkerSize, fHalfMarkerSize, 0, (float)(2 * Math.PI), false);
 					break;
 				case LegendMarker.MarkerShape.FilledCircle:
-					// FilledCircle reads Outline.Color, so it needs an outline even though it only
-					// fills.
-					d.DrawEllipse(null, new Backdrop(Outline.Color), Center, 0, 0, fHalfMarkerSize, fHalfMarkerSize, 0, (float)(2 * Math.PI), true);
+					// FilledCircle fills with Outline.Color when an outline is set, otherwise with
+					// the fill.
+					d.DrawEllipse(null, border != null ? new Backdrop(border.Color) : backdrop, Center, 0, 0, fHalfMarkerSize, fHalfMarkerSize, 0, (float)(2 * Math.PI), true);
 					break;
 			}				
 
