@@ -107,8 +107,7 @@ namespace Chart.Scrolling
 					// Maps the pointer offset onto the data range and centres the page under it,
 					// so the thumb tracks the pointer's middle rather than its left edge.
 					double nRectDValue = nPointerXValue * ( owner.rangeMax - owner.rangeMin ) / owner.PageSize + owner.rangeMin - owner.PageSize / 2.0;
-					// Only the lower bound is clamped here; the upper end is not limited by this
-					// handler.
+					// The lower bound is clamped here; the upper end is clamped after snapping.
 					nRectDValue = Math.Max(owner.rangeMin, nRectDValue);
 					// IEEERemainder rounds to the nearest multiple, so dft lies in about
 					// [-StepSize/2, StepSize/2]; subtracting it snaps the new position onto a step
@@ -118,6 +117,7 @@ namespace Chart.Scrolling
 					if (dft > owner.StepSize / 2.0)
 						nRectDValue += owner.StepSize;
 					nRectDValue -= dft;
+					nRectDValue = Math.Min(nRectDValue, owner.rangeMax - owner.PageSize);
 					// Assigning only on a real change avoids raising PositionChanged for every
 					// mouse move.
 					if (owner.Position != nRectDValue)
