@@ -256,18 +256,17 @@ namespace Chart.Scrolling
 			{
 				return string.Empty;
 			}
-			if(this.Renderer == null && pointNo >= sv.MinimumPointIndex
-				&& sv.Points.Count < this.Renderer.SeriesIndex(Charting.ScaleMode.None))
+			if(this.Renderer == null || (pointNo >= sv.MinimumPointIndex
+				&& sv.Points.Count < this.Renderer.SeriesIndex(Charting.ScaleMode.None)))
 			{
 				return string.Empty;
 			}
 
 			ChartUtil.StringItemCollection pl = new ChartUtil.StringItemCollection();
 			int dbValuesCount = sv.Points.Count;
-			// Eight spare slots cover Index, Name, Value, XValue, YValue, PTotal, PPct, Total and
-			// Pct. Only one of the two total pairs can push the count past eight when Name is also
-			// added.
-			object[] pars = new object[dbValuesCount + 8 + (sv.SeriesData == null ? 0 : sv.SeriesData.Length)];
+			// Nine spare slots cover Index, Name, Value, XValue, YValue, PTotal, PPct, Total and
+			// Pct.
+			object[] pars = new object[dbValuesCount + 9 + (sv.SeriesData == null ? 0 : sv.SeriesData.Length)];
 
 			ChartUtil.StringItemCollection slInsertedParams = new ChartUtil.StringItemCollection();
 			// Matches "{Name}" or "{Name:", and also "{Name|", because the bracket is a character
@@ -643,9 +642,9 @@ namespace Chart.Scrolling
 			// -1) grows it by the same amounts.
 			Margins mr = dbHandler_.MeasureBorder();
 			int sign = bDeflate ? 1 : -1;
-			rect.Offset( mr.Left *sign, mr.Right*sign);
-			rect.Width -= (mr.Left+mr.Top)*sign;
-			rect.Height -= (mr.Right+mr.Bottom)*sign;
+			rect.Offset( mr.Left *sign, mr.Top*sign);
+			rect.Width -= (mr.Left+mr.Right)*sign;
+			rect.Height -= (mr.Top+mr.Bottom)*sign;
 		}
 
 		protected override void draw(GraphicsDevice device)
