@@ -91,6 +91,10 @@ namespace ChartRendering.Shapes
                 // The depth axis runs perpendicular to the width and height axes. It is scaled to
                 // a length of depth, then reversed when hqe is set.
                 GraphicsPlane depthAxis = GraphicsPlane.gfh(GraphicsPlane.gfn(widthAxis, heightAxis));
+                if (depthAxis.huv == 0f)
+                {
+                    depthAxis = GraphicsPlane.gfh(GraphicsPlane.gfn(device.hqb, device.hqc));
+                }
                 depthAxis = GraphicsPlane.gfj(depthAxis, this.depth / depthAxis.huv);
                 if (device.hqe)
                 {
