@@ -118,9 +118,9 @@ namespace ChartRendering.Shapes
                         Backdrop firstCapFill = this.GetPartFill(ConeShape.ConePart.Top);
                         firstCapFill.FitToRectangle(baseBounds);
                         device.SetPlane(center, axisX, GraphicsPlane.gfh(normal));
-                        // This cap is always drawn with radiusX and radiusY, not baseBounds, so
-                        // baseScale changes only its fill fitting and the side.
-                        device.fky(line, firstCapFill, new PointF(0f, 0f), 0f, 0f, radiusX, radiusY, 0f, 6.2831855f, false);
+                        // This cap is drawn with baseBounds, so baseScale changes its size, its
+                        // fill fitting and the side.
+                        device.fky(line, firstCapFill, new PointF(0f, 0f), 0f, 0f, baseBounds.Width / 2f, baseBounds.Height / 2f, 0f, 6.2831855f, false);
                     }
                     if (i == secondCapPass)
                     {
