@@ -1450,7 +1450,7 @@ namespace ChartRendering.Text
 
 					// When hqf is above zero the piece gets a lit gradient; otherwise it gets a
 					// flat fill with no outline.
-					if (device.hqf > 0)
+					if (device.hqf > 0 && fillStyle != null)
 					{
 						FillLit(device, fillStyle,
 							backLine, frontLine, width);
@@ -1842,6 +1842,11 @@ namespace ChartRendering.Text
 					#region fillness plane
 
 					ArrayList polygons = this.CreatePolygons(sectors);
+
+					if (polygons.Count == 0)
+					{
+						return;
+					}
 
 					#endregion
 
