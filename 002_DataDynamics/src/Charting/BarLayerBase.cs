@@ -48,7 +48,7 @@ namespace Charting
 			PrecalcData(device);
 			// Nothing is drawn when no point is visible, when the X axis range is empty or
 			// reversed, or when there are no series; the precalculated points are still released.
-			if (visibleCount == 0 || Layer.AxisX.gyj <= Layer.AxisX.gyi || seriesCount == 0)
+			if (visibleCount <= 0 || Layer.AxisX.gyj <= Layer.AxisX.gyi || seriesCount == 0)
 			{
 				ReleasePrecalcData();
 				return;
@@ -136,7 +136,7 @@ namespace Charting
 			foreach (ChartSeries series in GetFilteredSeriesColl())
 			{
 				seriesCount++;
-				maxCount = Math.Max(maxCount, series.FirstPoint.Count);
+				maxCount = Math.Max(maxCount, series.FirstPoint == null ? 0 : series.FirstPoint.Count);
 			}
 			if (seriesCount == 0)
 				return;
@@ -147,7 +147,7 @@ namespace Charting
 			// A point whose bar still reaches into the visible range counts as visible, so the
 			// range is widened by half a bar at each end before rounding.
 			firstVisibleIndex = (int)Math.Max(0d, Math.Ceiling(Layer.AxisX.gyi - halfSlot));
-			visibleCount = Math.Min((int)Math.Floor(Layer.AxisX.gyj + halfSlot), maxCount) - firstVisibleIndex;
+			visibleCount = Math.Min((int)Math.Floor(Layer.AxisX.gyj + halfSlot) + 1, maxCount) - firstVisibleIndex;
 			if (visibleCount <= 0)
 				return;
 
