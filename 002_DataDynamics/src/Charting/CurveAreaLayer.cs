@@ -130,7 +130,7 @@ namespace Charting
 				
 				RectangleF rcBackdrop = new RectangleF( 0, 0, seriesStyle.Gap, maxY - minY );
 
-				Backdrop fillBKD = seriesStyle.Fill.haa;
+				Backdrop fillBKD = (seriesStyle.Fill != null) ? seriesStyle.Fill.haa : seriesStyle.Paint.haa;
 
 				// A horizontal centre gradient is replaced by its second colour alone on a side;
 				// other fills are stretched over the side rectangle.
@@ -171,7 +171,7 @@ namespace Charting
 				
 				RectangleF rcBackdrop = new RectangleF( 0, 0, Math.Abs(p2.X - p1.X), seriesStyle.Gap );
 				
-				Backdrop fillBKD = seriesStyle.Fill.haa;
+				Backdrop fillBKD = (seriesStyle.Fill != null) ? seriesStyle.Fill.haa : seriesStyle.Paint.haa;
 				
 				if(fillBKD.GraphicsBackdropStyle == BackdropStyle.Gradient && fillBKD.Gradient == GradientType.HorizontalCenter )
 					fillBKD = new Backdrop( fillBKD.GraphicsColor2 );
