@@ -186,7 +186,7 @@ namespace Charting
 
 			// Convert any relative measures to pixel measures
 			this.leftInset *= xFactor;
-			this.topInset *= yFactor;			
+			this.topInset = center.Y + this.topInset * yFactor;			
 
 			// The base implementation keeps the order in which segments were created.
 			// NeckFunnelRenderer sorts them by depth.
