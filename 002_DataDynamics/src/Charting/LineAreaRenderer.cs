@@ -102,8 +102,8 @@ namespace Charting
 							{
 								FillArea(device, areaOrLine, sv);
                                 
-								// pArea is never cleared, so each line call gets every point of
-								// the series so far.
+								// pArea is cleared after each run, so each line call gets only
+								// the points of the current run.
 								DrawLine(device, pArea, sv);
 							}
 							catch (Exception)
@@ -113,6 +113,8 @@ namespace Charting
 							firstIteration = true;
 
 							areaOrLine.Clear();
+
+							pArea.Clear();
 						}
 					}
 
