@@ -33,7 +33,7 @@ namespace Charting
 			CurveShape compositeLineShape = lineShape as CurveShape;
 			// A curve needs at least two points; a single point or empty run draws nothing. The
 			// shape is reused, so only its points change per segment.
-			if (points.Length > 1)
+			if (points.Length > 1 && compositeLineShape != null)
 			{
 				compositeLineShape.Points = points;
 				device.DrawShape(compositeLineShape);
