@@ -237,9 +237,9 @@ namespace Charting
 						}
 						// Label fallback order: point label, then series caption, then the literal
 						// "{Value}" placeholder, which is formatted for the point.
-						if (text.Length <= 0)
+						if (string.IsNullOrEmpty(text))
 							text = seriesView.Caption; // Use series label
-						if (text.Length <= 0)
+						if (string.IsNullOrEmpty(text))
 							text = "{Value}"; // Use series value
 						string itemLabel = Layer.FormatLabel(seriesView, i, text);
 						LegendItemBase iLegendItem =
@@ -270,9 +270,9 @@ namespace Charting
 								)
 							{
 								string text = bucketItem.SeriesStyle.Label;
-								if (text.Length <= 0)
+								if (string.IsNullOrEmpty(text))
 									text = seriesView.Caption; // Use series label
-								if (text.Length <= 0)
+								if (string.IsNullOrEmpty(text))
 									text = "{Value}"; // Use series value
 								string itemLabel =
 									Layer.FormatLabel(seriesView, i, text);
