@@ -53,11 +53,13 @@ namespace Charting
 			for( int i = 0; i < end; i++ )
 			{
 				yValues[ i ][ 0 ] = value.ToWorldFromValue( 0d );
+				double stackSum = 0d;
 				for( int j = 0; j < count; j++ )
 				{
-					// Running sum of world values. For example, base b with world values 2 and 3
-					// gives levels b, b+2 and b+5.
-					yValues[ i ][ j+1 ] = yValues[ i ][ j ]+value.ToWorldFromValue( data[ j,i ] );
+					// Running sum of data values, converted to world. For example, values 2 and 3
+					// give levels at the world positions of 0, 2 and 5.
+					stackSum += data[ j,i ];
+					yValues[ i ][ j+1 ] = value.ToWorldFromValue( stackSum );
 					SetPointInfo( j,i,new PointF( xValues[ i ],yValues[ i ][ j+1 ] ) );
 				}
 				// A segment joins point i-1 to point i, so n points make n-1 segments. Only the
@@ -67,7 +69,7 @@ namespace Charting
 					AreaSegment area = new AreaSegment( xValues[ i-1 ],xValues[ i ],yValues[ i-1 ],yValues[ i ],lineWidth );
 					if( i == 1 )
 						area.HasLeftEdge = true;
-					else if( i == end-1 )
+					if( i == end-1 )
 						area.HasRightEdge = true;
 					fillFaces.Add( area );
 				}
