@@ -24,7 +24,7 @@ namespace Charting
 			Backdrop barBackdrop = null;
 			if(seriesStyle!=null && seriesStyle.Fill!=null && rectBar.Height>0 )
 			{
-				barBackdrop = seriesStyle.Fill.OwnedBackdrop;
+				barBackdrop = (Backdrop)seriesStyle.Fill.OwnedBackdrop.Clone();
 				barBackdrop.IsInvertedY = true;
 				barBackdrop.FitToRectangle(rectBar);
 			}
