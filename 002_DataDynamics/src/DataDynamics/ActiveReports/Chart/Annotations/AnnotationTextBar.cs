@@ -64,7 +64,7 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 			// The style objects are cloned and assigned through the setters, so each copy gets
 			// attached to the clone as its parent rather than to this instance.
 			AnnotationTextBar	anno	=	(AnnotationTextBar)base.Clone();
-			anno.Backdrop		=	(Graphics.Backdrop)backdrop.Clone();
+			anno.Backdrop		=	backdrop != null ? (Graphics.Backdrop)backdrop.Clone() : null;
 			anno.Line			=	(Graphics.Line)outline.Clone();
 			anno.AnchorPoint	=	(Graphics.Point2d)anchorPoint.Clone();
 			anno.Font			=	(FontInfo)font.Clone();
@@ -115,10 +115,13 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 			}
 			set
 			{
-				// Unlike the value-type setters, this does not set IsDirty; it only attaches the
-				// new object to this bar.
+				// Unlike the value-type setters, this sets IsDirty only for null; otherwise it only
+				// attaches the new object to this bar.
 				backdrop	=	value;
-				((IGraphItem)value).AttachParent (this);
+				if (value != null)
+					((IGraphItem)value).AttachParent (this);
+				else
+					((IGraphItem)this).IsDirty	=	true;
 			}
 		}
 		/// <summary>
@@ -327,7 +330,7 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 				indAnnoEarthbed.gxe		= (GridPosition)AnchorPlacement;
 				indAnnoEarthbed.gwz		= AnchorPoint.X;
 				indAnnoEarthbed.gxa		= AnchorPoint.Y;
-				indAnnoEarthbed.gwx		= (BackdropElement)Backdrop.GetCoreObject(generation);
+				indAnnoEarthbed.gwx		= Backdrop != null ? (BackdropElement)Backdrop.GetCoreObject(generation) : null;
 				indAnnoEarthbed.gwy		= Line;
 				indAnnoEarthbed.gxq		= Font.GetCoreObject(generation);
 				indAnnoEarthbed.gxc		= Height;
