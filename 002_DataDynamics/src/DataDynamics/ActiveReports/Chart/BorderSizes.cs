@@ -113,8 +113,8 @@ namespace DataDynamics.ActiveReports.Chart
 			Margins bs = new Margins();
 			bs.Bottom = Bottom;
 			bs.Left = Left;
-			bs.Top = Right;
-			bs.Right = Top;
+			bs.Top = Top;
+			bs.Right = Right;
 			return bs;
 		}
 
