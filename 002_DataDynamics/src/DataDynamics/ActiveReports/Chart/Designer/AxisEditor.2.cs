@@ -90,7 +90,10 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			else if (scaleCombo.Text.Trim() != String.Empty)
 			{
 				// Typed text is taken as the scale itself, not as an exponent.
-				scale = Double.Parse(scaleCombo.Text);
+				if (!Double.TryParse(scaleCombo.Text, out scale))
+				{
+					return;
+				}
 			}
 			currentAxis.Scale = scale;
 		}
