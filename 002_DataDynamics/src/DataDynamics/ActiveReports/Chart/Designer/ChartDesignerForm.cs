@@ -1435,13 +1435,22 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			if (e.Button == m_tbbOpen)
 			{
 				m_graph.DoCommand(UICommand.OpenXml);
-				// The decrement makes m_stepNo differ from the target, so ChangeStepPage does not
-				// return early and the current step is rebuilt against the reloaded working copy.
+				// The current page's handlers are detached and m_stepNo is cleared, so ChangeStepPage
+				// does not return early and the current step is rebuilt against the reloaded working copy.
 				// The step number ends where it started.
-				m_stepNo--;
-				// The step is re-entered so the page rebinds its collection and saved selection
+				int stepNo = m_stepNo;
+				IDesignerEditor op = m_stepPages[stepNo].Control as IDesignerEditor;
+				if (op != null)
+				{
+					m_mainCollectionEditor.ItemAdd -= new CollectionEditor.ItemAddHandler(op.OnItemAddEvent);
+					m_mainCollectionEditor.SelectionChange -= new CollectionEditor.SelectionChangeHandler(op.OnSelectionChange);
+				}
+				foreach (StepDescriptor sp in m_stepPages)
+					sp.SavedSelection = null;
+				m_stepNo = -1;
+				// The step is re-entered so the page rebinds its collection and selection
 				// after the XML load.
-				ChangeStepPage(m_stepNo+1);
+				ChangeStepPage(stepNo);
 			}
 			else if (e.Button == m_tbbSave)
 			{
