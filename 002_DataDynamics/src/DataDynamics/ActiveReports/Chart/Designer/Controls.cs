@@ -19,7 +19,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		public const int WmMouseMove = 0x0200;
 		public const int WmMouseLeave = 0x02A3;
 
-		[DllImport("User32.dll", PreserveSig = false)]
+		[DllImport("User32.dll")]
 		public static extern int SendMessage(IntPtr hwnd, int wMsg, IntPtr wParam, IntPtr lParam);
 
 		[DllImport("user32.dll", EntryPoint = "GetWindowDC")]
