@@ -404,6 +404,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		private void ColorListClick(object sender, System.EventArgs e)
 		{
 			ListBox list = (ListBox) sender;
+			if ( list.SelectedItem == null )
+				return;
 			ColorChangedEventArgs cpp = new ColorChangedEventArgs((Color) list.SelectedItem);
      		this.OnPicked(cpp);
 		}
