@@ -460,11 +460,11 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		private void CalculateDisplayTopLeft() {
 			Screen screen = Screen.FromPoint(new Point(ownerBounds.Left, ownerBounds.Bottom));
 			Rectangle rect = RectangleToScreen(ClientRectangle);
-			int spaceAvailWidth = growRight ? Math.Abs(screen.WorkingArea.Width - rect.Left) :
+			int spaceAvailWidth = growRight ? Math.Abs(screen.WorkingArea.Right - rect.Left) :
 				Math.Abs(rect.Left + rect.Width - screen.WorkingArea.X);
 			// Example: 200 pixels free, padding 2, pitch 20 gives (200-2)/20 = 9 columns.
 			maxDisplaySize.Width = (spaceAvailWidth - gridPadding)/(gridPadding + cellSize);
-			int spaceAvailHeight = growDown ? Math.Abs(screen.WorkingArea.Height - rect.Top) : 
+			int spaceAvailHeight = growDown ? Math.Abs(screen.WorkingArea.Bottom - rect.Top) : 
 				Math.Abs(rect.Bottom - screen.WorkingArea.Y);
 			maxDisplaySize.Height = (spaceAvailHeight - cancelAreaHeight)/(gridPadding + cellSize);
 			if ( !maxGridSize.IsEmpty ) 
