@@ -122,10 +122,10 @@ namespace DataDynamics.ActiveReports.Chart.Designer
                 GridSize				= new Size(0, 0);
                 mdDropDownList.CellSize = mnDrawSize;
                 mdDropDownList.CellBorderWidth = mnDrawPadding;
-                mdDropDownList.VisibleGridSize = mdMaximumDrawSize;
-                // The button's minimum draw size becomes the drop-down's maximum grid size; when
+                mdDropDownList.VisibleGridSize = mdMinimumDrawSize;
+                // The button's maximum draw size becomes the drop-down's maximum grid size; when
                 // it is empty the drop-down has no limit.
-                mdDropDownList.MaximumGridSize = mdMinimumDrawSize;
+                mdDropDownList.MaximumGridSize = mdMaximumDrawSize;
                 mdDropDownList.SelectedCellColor = mdCellFillColor;
                 mdDropDownList.TextColor = mdCellUnselectedColor;
                 mdDropDownList.BorderColor = mdCellOutlineColor;
