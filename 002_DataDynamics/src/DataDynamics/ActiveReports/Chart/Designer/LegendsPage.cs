@@ -1128,6 +1128,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				nudMarginX.Value = _selectedLegend.MarginX;
 				nudMarginY.Value = _selectedLegend.MarginY;
 
+				nudRows.Minimum = Math.Min(nudRows.Minimum, (decimal)_selectedLegend.GridLayout.Rows);
+				nudColumns.Minimum = Math.Min(nudColumns.Minimum, (decimal)_selectedLegend.GridLayout.Columns);
 				nudRows.Value = _selectedLegend.GridLayout.Rows;
 				nudColumns.Value = _selectedLegend.GridLayout.Columns;
 
