@@ -168,7 +168,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		private void FontValueChange(FontInfo template)
 		{
-			if(template != null)
+			if(template != null && fontInfo != null)
 			{
 				fontInfo.Color = template.Color;
 				fontInfo.Angle = template.Angle;
@@ -483,6 +483,10 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		/// </summary>
 		private void FontValueChange(ToolBarButton button)
 		{
+			if(fontInfo == null)
+			{
+				return;
+			}
 			if(button == chooseTextColor)
 			{
 				fontInfo.Color = chooseTextColor.SelectedColor;
