@@ -533,14 +533,14 @@ namespace DataDynamics.ActiveReports.Chart.Designer
             Screen screen = Screen.FromPoint(new Point(mrInitalPosition.X, mrInitalPosition.Bottom));
             Rectangle screenClient = RectangleToScreen(ClientRectangle);
             int widthOffset = mdScrollRight
-                ? System.Math.Abs(screen.WorkingArea.Width - screenClient.Left)
+                ? System.Math.Abs(screen.WorkingArea.Right - screenClient.Left)
                 : System.Math.Abs(screenClient.Left + screenClient.Width - screen.WorkingArea.X);
             // Number of whole cells that fit between the grid edge and the working-area edge on
             // the growth side. Example: 300 px, padding 2, cell 10 gives (300-2)/12 = 24 columns.
             mdBestFitMaximums.Width = (widthOffset - mnCellPadding) / (mnCellSize + mnCellPadding);
 
             int heightOffset = mdScrollDown
-                                    ? Math.Abs(screen.WorkingArea.Height - screenClient.Top)
+                                    ? Math.Abs(screen.WorkingArea.Bottom - screenClient.Top)
                                     : Math.Abs(screenClient.Bottom - screen.WorkingArea.Y);
             mdBestFitMaximums.Height = (heightOffset - mnMessageSize) / (mnCellSize + mnCellPadding);
 
