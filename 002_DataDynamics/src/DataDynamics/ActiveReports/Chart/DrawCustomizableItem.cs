@@ -64,9 +64,8 @@ namespace DataDynamics.ActiveReports.Chart
 		{
 			ObjectBase result = ToCoreObject(generation);
 			RenderableElement visible = result as RenderableElement;
-			// The handlers are attached to the first core object only. Later core objects built by
-			// GetCoreObject fire no PreDraw or PostDraw.
-			if (visible != null && !hasCustomDrawSubscription)
+			// The handlers are attached once to every core object built by GetCoreObject.
+			if (visible != null && visible != customDrawCore)
 				AttachCoreHandlers(visible);
 			return result;
 		}
@@ -75,7 +74,7 @@ namespace DataDynamics.ActiveReports.Chart
 		{
 			coreObject.PreDraw+=new DrawEventHandler(coreObject_PreDraw);
 			coreObject.PostDraw+=new DrawEventHandler(coreObject_PostDraw);
-			hasCustomDrawSubscription = true;
+			customDrawCore = coreObject;
 		}
 
 		private void coreObject_PreDraw(object source, GraphicsDevice device)
@@ -90,7 +89,7 @@ namespace DataDynamics.ActiveReports.Chart
 				PostDraw(this, new CustomDrawEventArgs());
 		}
 
-		private bool hasCustomDrawSubscription = false;
+		private RenderableElement customDrawCore = null;
 
 		#endregion
 	}
