@@ -93,7 +93,7 @@ namespace DataDynamics.ActiveReports.Chart.Exchange
 				{
 					// Each list item's element is named after its runtime type, so that reading it
 					// back can find the concrete type.
-					XmlNode itemNode = SerializeNode(item, item.GetType().Name, context);
+					XmlNode itemNode = SerializeNode(item, item == null ? typeof(object).Name : item.GetType().Name, context);
 					listNode.AppendChild(itemNode);
 				}
 				node = listNode;
@@ -105,7 +105,7 @@ namespace DataDynamics.ActiveReports.Chart.Exchange
 				foreach (object key in hash.Keys)
 				{
 					object item = hash[key];
-					XmlNode itemNode = SerializeNode(item, item.GetType().Name, context);
+					XmlNode itemNode = SerializeNode(item, item == null ? typeof(object).Name : item.GetType().Name, context);
 					hashNode.AppendChild(itemNode);
 					// The key is stored as text, so keys come back as strings when read.
 					XmlAttribute keyAttr = context.Doc.CreateAttribute("key");
