@@ -76,7 +76,7 @@ namespace DataDynamics.ActiveReports.Chart {
             // the copies to the clone as their parent.
             copy.Backdrop = (Backdrop)_backdrop.Clone();
             copy.Line = (Line)_line.Clone();
-            copy._label = (LabelInfo)_label.Clone();
+            copy.Label = (LabelInfo)_label.Clone();
 
             // The clone drops the cached core marker, so it builds its own on first use.
             copy._coreMarkerDirect = null;
