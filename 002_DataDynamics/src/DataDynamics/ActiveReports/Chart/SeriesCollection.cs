@@ -138,8 +138,15 @@ namespace DataDynamics.ActiveReports.Chart
 
 		protected override void OnSetComplete(int index, object oldValue, object newValue)
 		{
+			Series old = oldValue as Series;
+			if (old != null)
+			{
+				old.ValueChangedEvent -= new XYValueChangedEventHandler(_OnSeriesValueChangedEvent);
+				((IGraphItem)old).AttachParent(null);
+			}
 			EnsureNameValueIsValidAndUnique((Series)newValue);
 			((IGraphItem)newValue).AttachParent(this);
+			((Series)newValue).ValueChangedEvent += new XYValueChangedEventHandler(_OnSeriesValueChangedEvent);
 		}
 
 		private void EnsureNameValueIsValidAndUnique(Series s)
@@ -297,6 +304,17 @@ namespace DataDynamics.ActiveReports.Chart
 
 		protected override void OnClearComplete()
 		{
+			if (oldItems != null)
+			{
+				foreach (Series s in oldItems)
+				{
+					if (s != null)
+					{
+						s.ValueChangedEvent -= new XYValueChangedEventHandler(_OnSeriesValueChangedEvent);
+						((IGraphItem)s).AttachParent(null);
+					}
+				}
+			}
 			oldItems = null;
 
 			((IGraphItem)this).IsDirty = true;
