@@ -546,6 +546,7 @@ namespace DataDynamics.ActiveReports.Chart
 				}// if
 
 				DrawContent(graphics, ClientRectangle, HitTestMode.HotSpots);
+				graphics.Dispose();
 			}
 			pe.Graphics.DrawImage(m_ChartImage,0,0);
 
