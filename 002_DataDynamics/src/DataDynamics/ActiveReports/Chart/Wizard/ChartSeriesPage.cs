@@ -703,7 +703,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 				}
 				// NN holds each row's index into series.Points. The grid shows it at zero width
 				// and read-only so that users cannot break the row-to-point link.
-				pointData.Columns.Add("NN",typeof(System.Int32)).ReadOnly = true;
+				pointData.Columns.Add("NN",typeof(System.Int32));
 				gcol = new DataGridTextBoxColumn();
 				gcol.Width = 0;
 				gcol.MappingName = "NN";
@@ -744,8 +744,8 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 		}
 
 		/// <summary>
-		/// The combo is filled only when the wizard's chart type changes. Items are added but never
-		/// removed here.
+		/// The combo is filled only when the wizard's chart type changes. Old items are removed
+		/// before the new ones are added.
 		/// </summary>
 		void RefreshBindings(ChartTypeDesc typeDesc)
 		{
@@ -755,6 +755,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 			ArrayList list = ChartTypeDesc.GetProjectedChartTypeDescs( typeDesc.m_kind, typeDesc.m_stacked, typeDesc.m_clustered );
 
 			// add to the series chart types combo
+			cboSeriesChartType.Items.Clear();
 			foreach(ChartTypeDesc item in list)
 				cboSeriesChartType.Items.Add ( item );
 		
@@ -904,7 +905,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 		/// <param name="e">Standard EventArgs</param>
 		private void OnTabControlIndexChanged( object sender, System.EventArgs e )
 		{
-			if(_tabPointData)
+			if(_tabPointData && chartConfig != null)
 			{
 				UpdateDataPointsGrid();
 				_tabPointData = false;
