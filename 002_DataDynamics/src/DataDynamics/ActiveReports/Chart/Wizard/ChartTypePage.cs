@@ -324,7 +324,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 		{
 			// A double-click on empty space, with no selection, does nothing.
 			if((sender as ListBox).SelectedIndex >= 0)
-				this.parent.PrevPage();
+				this.parent.NextPage();
 		}
 
 		/// <summary>
