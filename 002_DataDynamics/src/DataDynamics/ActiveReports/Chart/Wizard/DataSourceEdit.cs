@@ -160,10 +160,9 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 		private void buttonEditDataSource_Click(object sender, System.EventArgs e)
 		{
 			IDesigner designer = parent.DesignerHost.GetDesigner(dataSource);
-			if(designer != null && designer.Verbs.Count > 0)
+			if(designer != null && designer.Verbs.Count > 5)
 			{
-			  // Calls the verb at index 5 although the check only proves there is at least one
-			  // verb, so a designer with fewer than six verbs throws here.
+			  // Calls the verb at index 5 only when the designer offers at least six verbs.
 			  designer.Verbs[5].Invoke();
 			  parent.OnDatasourceChanged(this);
 			}
