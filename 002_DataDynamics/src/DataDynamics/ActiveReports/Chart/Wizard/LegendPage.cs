@@ -533,7 +533,9 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 					// selection, not a wrong one.
 					comboBoxPosition.SelectedIndex	= -1;
 				}
+				checkBoxLegendInside.CheckedChanged -= new System.EventHandler(this.checkBoxLegendInside_CheckedChanged);
 				checkBoxLegendInside.Checked	= legend.DockInsideArea;
+				checkBoxLegendInside.CheckedChanged += new System.EventHandler(this.checkBoxLegendInside_CheckedChanged);
 				// Rows and columns are loaded before the radio button is checked, so the style
 				// handler clamps the loaded values rather than blank ones. Values above ten would
 				// fall outside the spin boxes' maximum.
