@@ -1271,6 +1271,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 			if(_ideaOfChartType == typeDesc.WizardType)
 				return;
 			System.Collections.ArrayList spts = ChartTypeDescriptor.GetCompatibleDescriptors( typeDesc.Category, typeDesc.Dimension, typeDesc.AxisKind);
+			cboSeriesChartType.Items.Clear();
 			foreach(ChartTypeDescriptor cty in spts)
 			{
 				cboSeriesChartType.Items.Add( cty);
@@ -1540,6 +1541,11 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
                 // The config is re-read after the type change because the number of binding panels
                 // depends on it.
                 _ctConfig = _cs.ChartConfig;
+                if(_panelsType != _cs.Type)
+                {
+                    DataDynamics.ActiveReports.Chart.Designer.DataMemberBinding.BindPanels(_owner.PreviewControl, _ctConfig, _innerDSPanels);
+                    _panelsType = _cs.Type;
+                }
                 DataDynamics.ActiveReports.Chart.Designer.DataMemberBinding.FillPanels(_ctConfig, _cs, _innerDSPanels);
             }
 		}
