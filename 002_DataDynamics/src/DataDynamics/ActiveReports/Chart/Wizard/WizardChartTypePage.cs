@@ -488,7 +488,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 				m_Form = value;
                 ChartArea ca = m_Form.PreviewControl.ChartAreas[0];
                 toolBarViewProperties.ShowChartArea(ca);
-                if( ca.Projection.ProjectionType == Graphics.ProjectionType.Orthogonal )
+                if( ca.Projection.ProjectionType == Graphics.ProjectionType.Perspective )
                     tabControl3D.SelectedTab = tabPage3D;
                 // This raises OnSwapAxesCheckboxChanged, which writes the same value back to the
                 // area.
