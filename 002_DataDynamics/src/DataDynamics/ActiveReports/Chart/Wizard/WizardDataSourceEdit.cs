@@ -207,7 +207,7 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 			if (designer != null && designer.Verbs.Count > 0)
 			{
 				System.ComponentModel.Design.DesignerVerb verb;
-				verb = designer.Verbs[5];
+				verb = designer.Verbs[0];
 				verb.Invoke();
 
 				_form.NotifyDatasourceChanged(this);
