@@ -814,19 +814,23 @@ namespace DataDynamics.ActiveReports.Chart.Wizard
 				// LocalizedItem equality comparing the wrapped Alignment value.
 				comboBoxPosition.SelectedItem = new EditorHelpers.LocalizedItem(_legend.Alignment,typeof(Alignment));
 
+				checkBoxLegendInside.CheckedChanged -= new System.EventHandler(this.checkBoxLegendInside_CheckedChanged);
 				checkBoxLegendInside.Checked = _legend.DockInsideArea;
+				checkBoxLegendInside.CheckedChanged += new System.EventHandler(this.checkBoxLegendInside_CheckedChanged);
 
-				nudRows.Value = _legend.GridLayout.Rows;
-				nudColumns.Value = _legend.GridLayout.Columns;
+				int rows = _legend.GridLayout.Rows;
+				int columns = _legend.GridLayout.Columns;
 				// Columns is checked before Rows, so a layout with both set restores as column
-				// style. Checking a radio button fires its handler, which overwrites the loaded
-				// row and column counts with 0/1.
-				if(_legend.GridLayout.Columns != 0)
+				// style. Checking a radio button fires its handler, which overwrites the
+				// row and column counts with 0/1, so the loaded counts are restored after it.
+				if(columns != 0)
 					rbStyleColumn.Checked = true;
-				else if(_legend.GridLayout.Rows != 0)
+				else if(rows != 0)
 					rbStyleRow.Checked = true;
 				else
 					rbStyleTable.Checked = true;
+				nudRows.Value = rows;
+				nudColumns.Value = columns;
 			}
 		}
 
