@@ -67,9 +67,9 @@ namespace DataDynamics.ActiveReports.Design
 						new CodePropertyReferenceExpression(
 						base.SerializeToExpression(manager, value), MasterReportPropertyName),
 							new CodePrimitiveExpression((value as ActiveReport3).MasterReport));
-					// Insert at position 4 requires the collection to already hold at least four
-					// statements. Otherwise Insert throws.
-					csc.Insert(4, newToplevelReportAssignment);
+					// Insert at position 4, or at the end when the collection holds fewer than four
+					// statements.
+					csc.Insert(csc.Count < 4 ? csc.Count : 4, newToplevelReportAssignment);
 				}
 
 			}
