@@ -485,8 +485,9 @@ namespace DataDynamics.ActiveReports.Design
 						typeDeclaration, "Resources." + Path.GetFileNameWithoutExtension(reportFileName), 
 						Path.ChangeExtension(reportFileName, ".resx"), projectItem, this.converterIsCSharp);
 			}
-			catch
+			catch (Exception ex)
 			{
+			    manager.ReportError(ex);
 			    codeObject = null;
 			}
             finally
