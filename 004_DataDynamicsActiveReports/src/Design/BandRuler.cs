@@ -156,7 +156,7 @@ namespace DataDynamics.ActiveReports.Design
 			
 			// With no bands the vertical ruler also falls back to the section length.
 			if(nBandCount==0)
-				return m_lfSectionInches;
+				return VertPixelsFromInches(m_lfSectionInches);
 			
 			for(int i=0; i<nBandCount; i++ )
 			{
@@ -536,7 +536,7 @@ namespace DataDynamics.ActiveReports.Design
 						{
 							DrawBandSelector(MemGraph, rc3, false);
 						}
-						fTop += lfGap;
+						fTop += lfGap * m_ScreenScaleFactor;
 					}
 				}
 			}
@@ -789,9 +789,9 @@ namespace DataDynamics.ActiveReports.Design
 							Math.Abs( ptMouse.Y - m_ptMouseDown.Y) > 3 )
 						{
 							this.Capture = false;
-							// The converted point is not assigned, so the divider drag reports
-							// client coordinates and the divider hit offset.
-							this.PointToScreen(ptMouse);
+							// The divider drag reports screen coordinates and the divider hit
+							// offset.
+							ptMouse = this.PointToScreen(ptMouse);
 						
 							changeBandSize(nIndex-1, ptMouse, hitOffset, false);
 						}
