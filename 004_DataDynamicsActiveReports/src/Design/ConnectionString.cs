@@ -87,7 +87,7 @@ namespace DataDynamics.ActiveReports.Design
 					text3 = Synonym(text1);
 					if (text3 != null)
 					{
-						translations.Add(text1, text3);
+						translations[text3] = text1;
 					}
 				}
 			}
