@@ -373,7 +373,7 @@ namespace DataDynamics.ActiveReports.Design
 				{
 					if (obj.GetChildren()!=null) 
 					{
-						System.Drawing.PointF pt = ((DesignContainer)obj).GetAbsoluteLocation();
+						System.Drawing.PointF pt = obj.GetBounds().Location;
 						System.Drawing.PointF newp = hitP;
 						newp.X -= pt.X;
 						newp.Y -= pt.Y;
@@ -401,7 +401,7 @@ namespace DataDynamics.ActiveReports.Design
 				{
 					if (obj.GetChildren()!=null) 
 					{
-						System.Drawing.PointF pt = ((DesignContainer)obj).GetAbsoluteLocation();
+						System.Drawing.PointF pt = obj.GetBounds().Location;
 						System.Drawing.PointF newp = hitP;
 						newp.X -= pt.X;
 						newp.Y -= pt.Y;
