@@ -88,9 +88,7 @@ namespace DataDynamics.ActiveReports.Design
 		public void AddObject(IDesignObject obj)
 		{
 			this.m_RD.AddElement(obj);
-			// The type name is compared as a plain string, so only an object whose runtime type
-			// name is exactly this string is given a parent.
-			if (obj.GetType().Name == "ARDNet.BaseContainerDesObject")
+			if (obj is DesignContainer)
 			{
 				((DesignContainer)obj).SetParent(this.m_RD);
 			}
@@ -159,7 +157,7 @@ namespace DataDynamics.ActiveReports.Design
 		public void AddObjectToContainer(DesignContainer container, IDesignObject obj)
 		{
 			container.AddElement(obj);
-			if (obj.GetType().Name == "ARDNet.BaseContainerDesObject")
+			if (obj is DesignContainer)
 			{
 				((DesignContainer)obj).SetParent(container);
 			}
@@ -565,7 +563,8 @@ namespace DataDynamics.ActiveReports.Design
 			}
 			if (e.Clicks > 1)
 			{
-				this.DesignDoubleClick(null, null);
+				if (this.DesignDoubleClick != null)
+					this.DesignDoubleClick(null, null);
 			}
 			else
 			{
