@@ -192,15 +192,16 @@ namespace DataDynamics.ActiveReports.Design
                 return string.Format("{0:0.###}{2}{1:0.###} in", ((ControlSize)val).Width, ((ControlSize)val).Height, sep);
             }
 
-            if(destinationType == typeof(InstanceDescriptor) && val is SizeF)
+            if(destinationType == typeof(InstanceDescriptor) && val is ControlSize)
             {
                 ControlSize size = (ControlSize)val;
-                ConstructorInfo info = typeof(ControlSize).GetConstructor(new Type[] { typeof(float), typeof(float)});
+                ConstructorInfo info = typeof(ControlSize).GetConstructor(new Type[] { typeof(float), typeof(float), typeof(bool)});
                 if(info != null)
                 {
-                    object[] objs = new object[2];
+                    object[] objs = new object[3];
                     objs[0] = size.Width;
                     objs[1] = size.Height;
+                    objs[2] = size.useMetrics;
                     return(new InstanceDescriptor(info, objs));
                 }
             }
