@@ -513,8 +513,8 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					return Color.Empty;
 
 				//calculate the row..
-				int yPos = (pt.Y + SystemInformation.Border3DSize.Width)/swatchSize;
-				int xPos = (pt.X + SystemInformation.Border3DSize.Height)/swatchSize;
+				int yPos = (pt.Y - SystemInformation.Border3DSize.Height)/swatchSize;
+				int xPos = (pt.X - SystemInformation.Border3DSize.Width)/swatchSize;
 				
 				// The index runs row by row with six to a row: row 2, column 3 gives 15. Indices
 				// past the last colour give Color.Empty.
