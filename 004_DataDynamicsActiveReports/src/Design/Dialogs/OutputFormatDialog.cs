@@ -306,6 +306,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 						{
 							selectedDateIndex = i;
 							SetCategory(DialogOption.Date);
+							this.lstSpecial.SelectedIndex = selectedDateIndex;
 							found = true;
 						}
 					}
@@ -318,6 +319,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 							{
 								selectedTimeIndex = i;
 								SetCategory(DialogOption.Time);
+								this.lstSpecial.SelectedIndex = selectedTimeIndex;
 								found = true;
 							}
 						}
@@ -743,6 +745,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 		{
 			// The earlier flag value is saved and restored so that writing the text box does not
 			// trigger a second update, while any outer suppression during ParseFormat is kept.
+			if (this.lstSpecial.SelectedIndex < 0) return;
 			bool wasUpdating = updatingForm;
 			updatingForm = true;
 			this.txtCustomFormat.Text = lstSpecial.Items[this.lstSpecial.SelectedIndex].ToString();
