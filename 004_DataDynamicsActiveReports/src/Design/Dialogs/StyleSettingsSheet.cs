@@ -1112,7 +1112,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
             {
                 if (style.Parent != null)
                 {
-                    italic = (bool)style.Parent.FontItalic;
+                    italic = ((style.Parent.FontItalic == null) ? false : ((bool)style.Parent.FontItalic));
                 }
             }
             this.cbItalic.SelectedIndex = (italic ? 0 : 1);
@@ -1201,22 +1201,23 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
                 {
                     style.FontBold = null;
                     this.updating = true;
-                    this.cbBold.SelectedIndex = ((bool)style.Parent.FontBold ? 0 : 1);
+                    this.cbBold.SelectedIndex = ((style.Parent.FontBold != null && (bool)style.Parent.FontBold) ? 0 : 1);
                     this.updating = false;
                 }
                 if (checkBox.Equals(this.ovFontItalic))
                 {
                     style.FontItalic = null;
                     this.updating = true;
-                    this.cbItalic.SelectedIndex = ((bool)style.Parent.FontItalic ? 0 : 1);
+                    this.cbItalic.SelectedIndex = ((style.Parent.FontItalic != null && (bool)style.Parent.FontItalic) ? 0 : 1);
                     this.updating = false;
                 }
                 if (checkBox.Equals(this.ovTextDeco))
                 {
                     style.FontUnderline = null;
+                    style.FontStrikeThrough = null;
                     this.updating = true;
-                    this.cbUnderline.SelectedIndex = ((bool)style.Parent.FontUnderline ? 0 : 1);
-                    this.cbStrikeThrough.SelectedIndex = ((bool)style.Parent.FontStrikeThrough ? 0 : 1);
+                    this.cbUnderline.SelectedIndex = ((style.Parent.FontUnderline != null && (bool)style.Parent.FontUnderline) ? 0 : 1);
+                    this.cbStrikeThrough.SelectedIndex = ((style.Parent.FontStrikeThrough != null && (bool)style.Parent.FontStrikeThrough) ? 0 : 1);
                     this.updating = false;
                 }
                 if (checkBox.Equals(this.ovForeColor))
