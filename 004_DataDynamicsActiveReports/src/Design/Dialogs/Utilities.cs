@@ -154,8 +154,6 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					g.FillRectangle(new SolidBrush(c),r);
 				}
 			}
-
-			g.Dispose();
 		}
 
 		#endregion
@@ -181,7 +179,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			int i=(x-Columns)/(BoxSize+Spacing);
 			int j=(y-TopMargin)/(BoxSize+Spacing);
 			Rectangle r=new Rectangle(Columns+i*(BoxSize+Spacing),TopMargin+j*(BoxSize+Spacing),BoxSize,BoxSize);
-			if(r.Contains(new Point(x,y)))
+			if(i>=0 && i<Columns && j>=0 && j<Rows && r.Contains(new Point(x,y)))
 			{
 				return j*Columns+i;
 			}
