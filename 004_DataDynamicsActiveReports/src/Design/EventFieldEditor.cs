@@ -107,9 +107,8 @@ namespace DataDynamics.ActiveReports.Design
                     if(ebs!=null&&context.PropertyDescriptor!=null)
                     {
                         EventBindingService.EventPropertyDescriptor med=context.PropertyDescriptor as EventBindingService.EventPropertyDescriptor;
-                        // This casts before the null check on the next block, so a property
-                        // descriptor of another type throws here.
-                        string current=(string)med.GetValue(null);
+                        // A property descriptor of another type yields no current handler.
+                        string current=med!=null?(string)med.GetValue(null):null;
                         if(current!=null&&current!="")
                         {
                             lc.Items.Add(current);
