@@ -45,7 +45,7 @@ namespace  DataDynamics.ActiveReports.Design
 					ReflectionPermission perm = new ReflectionPermission(ReflectionPermissionFlag.MemberAccess);
 					perm.Demand();
 
-					if (m_children[0].GetType()==Type.GetType("GroupManager.Group"))
+					if (m_children[0] is GroupNode)
 					{
 						ret=((GroupNode)m_children[0]).GetBounds2();
 					}
@@ -56,7 +56,7 @@ namespace  DataDynamics.ActiveReports.Design
 					
 					for (int i=1;i<m_children.Count;i++)
 					{
-						if (m_children[i].GetType()==Type.GetType("GroupManager.Group"))
+						if (m_children[i] is GroupNode)
 						{
 							ret=System.Drawing.RectangleF.Union(ret,((GroupNode)m_children[i]).GetBounds2());
 						}
