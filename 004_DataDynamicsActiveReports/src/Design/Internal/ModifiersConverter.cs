@@ -58,7 +58,7 @@ namespace DataDynamics.ActiveReports.Design.Internal
 
 				// The comparison ignores case. "Private" and any unrecognised text fall through to
 				// 4.
-				switch(((string) value).ToUpper())
+				switch(((string) value).ToUpperInvariant())
 				{
 					case "PUBLIC":
 						nModifier = 0;
@@ -111,11 +111,11 @@ namespace DataDynamics.ActiveReports.Design.Internal
 				}
 			}
 
-			if ((destinationType == typeof(InstanceDescriptor)) && val is string)
+			if ((destinationType == typeof(InstanceDescriptor)) && val is ModifierValue)
 			{
-				string strVal = (string)val;
+				short strVal = (short)((ModifierValue)val).Value;
 				
-				ConstructorInfo cInfo = typeof(ModifierValue).GetConstructor(new Type[] {typeof(string)});
+				ConstructorInfo cInfo = typeof(ModifierValue).GetConstructor(new Type[] {typeof(short)});
 				if (cInfo != null)
 				{
 					object[] Values = new object[1];
