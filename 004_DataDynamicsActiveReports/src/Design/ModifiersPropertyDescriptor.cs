@@ -57,9 +57,8 @@ namespace DataDynamics.ActiveReports.Design
 		/// <param name="component"></param>
 		public override void ResetValue(object component)
 		{
-            // Reset casts the component to ISite, so it works only for components that are sites;
-            // reports and sections are not special-cased here as they are in SetValue.
-            adapter.modifiers.SetClassModifiers(((System.ComponentModel.ISite)component).Name, 4);
+            // Reset stores the default code 4 through SetValue, which handles reports, sections and sites.
+            SetValue(component, null);
 		}
 
 		/// <summary>
