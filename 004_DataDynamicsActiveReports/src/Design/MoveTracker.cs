@@ -492,7 +492,7 @@ namespace DataDynamics.ActiveReports.Design
 						{
 							if (newP.X!=m_ptLast.X)
 							{
-								for (int i=iSavedX,k=0;k<LineCount & i+k-scrollDelta.X < MoveBounds.Right;k++)
+								for (int i=iSavedX,k=0;k<LineCount & i+k-scrollDelta.X < m_rcScrollBounds.Right-scrollDelta.X;k++)
 									ControlPaint.DrawReversibleLine(
 										new Point(i+k,MoveBounds.Top+scrollDelta.Y),
 										new Point(i+k,MoveBounds.Bottom+scrollDelta.Y),
@@ -504,7 +504,7 @@ namespace DataDynamics.ActiveReports.Design
 									m_MouseMoveController.TrackMove(m_MouseMoveController,
 										new MoveEventArgs(m_ptLast.X-MoveBounds.Left,true));
 					
-								for (int i=iSavedX,k=0;k<LineCount & i+k-scrollDelta.X < MoveBounds.Right;k++)
+								for (int i=iSavedX,k=0;k<LineCount & i+k-scrollDelta.X < m_rcScrollBounds.Right-scrollDelta.X;k++)
 									ControlPaint.DrawReversibleLine(
 										new Point(i+k,MoveBounds.Top+scrollDelta.Y),
 										new Point(i+k,MoveBounds.Bottom+scrollDelta.Y),
@@ -543,7 +543,7 @@ namespace DataDynamics.ActiveReports.Design
 										if (nowPointArg.Handled)
 										{
 
-										for (int i=iSavedX,k=0;k<LineCount & i+k-scrollDelta.X < MoveBounds.Right;k++)
+										for (int i=iSavedX,k=0;k<LineCount & i+k-scrollDelta.X < m_rcScrollBounds.Right-scrollDelta.X;k++)
 											ControlPaint.DrawReversibleLine(
 												new Point(i+k,MoveBounds.Top+scrollDelta.Y),
 												new Point(i+k,MoveBounds.Bottom+scrollDelta.Y),
@@ -554,7 +554,7 @@ namespace DataDynamics.ActiveReports.Design
 
 										m_MouseMoveController.MoveQueryScroll(m_MouseMoveController,nowPointArg);
 								
-										for (int i=iSavedX,k=0;k<LineCount & i+k-scrollDelta.X < MoveBounds.Right;k++)
+										for (int i=iSavedX,k=0;k<LineCount & i+k-scrollDelta.X < m_rcScrollBounds.Right-scrollDelta.X;k++)
 											ControlPaint.DrawReversibleLine(
 												new Point(i+k,MoveBounds.Top+scrollDelta.Y),
 												new Point(i+k,MoveBounds.Bottom+scrollDelta.Y),
