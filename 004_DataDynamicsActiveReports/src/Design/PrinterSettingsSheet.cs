@@ -448,8 +448,8 @@ namespace DataDynamics.ActiveReports.Design
 
             // Assigning these values raises ValueChanged on the boxes. The handlers then write the
             // same size back to the preview unless a guard flag is set.
-            m_nudWidth.Value = (decimal)(float)width;
-            m_nudHeight.Value = (decimal)(float)height;
+            m_nudWidth.Value = (decimal)(float)(m_pagePreview.Landscape ? height : width);
+            m_nudHeight.Value = (decimal)(float)(m_pagePreview.Landscape ? width : height);
 		}
 
 		private void m_paperSizeCombo_SelectedIndexChanged(object sender, System.EventArgs e)
