@@ -157,7 +157,7 @@ namespace DataDynamics.ActiveReports.Design
 			if (pt.X != lastMousePoint.X || pt.Y != lastMousePoint.Y)
 			{
 				needsScroll = false;
-				Rectangle rect = Bounds;
+				Rectangle rect = ClientRectangle;
 				Rectangle rectScreen = RectangleToScreen(rect);
 
 				needsScroll = false;
@@ -187,7 +187,7 @@ namespace DataDynamics.ActiveReports.Design
 
 				if (needsScroll)
 				{
-					Point ptScroll = new Point(pt.X - Right, pt.Y + dragPopup.Height - Bottom);
+					Point ptScroll = new Point(pt.X - rectScreen.Right - AutoScrollPosition.X, pt.Y + dragPopup.Height - rectScreen.Bottom - AutoScrollPosition.Y);
 					AutoScrollPosition = ptScroll;
 				}
 
@@ -199,7 +199,7 @@ namespace DataDynamics.ActiveReports.Design
 				lastMousePoint = pt;
 				// Tracks the centre of the dragged box, not the pointer. The drop slot changes
 				// once that centre crosses into the next slot.
-				int y = dragItem.Bounds.Top;
+				int y = dragItem.Bounds.Top + AutoScrollPosition.Y;
 				y += pt.Y - dragStartScreen.Y + itemHeight / 2;
 
 				int n = IndexFromY(y);
