@@ -63,7 +63,7 @@ namespace DataDynamics.ActiveReports.Design
 			/// <summary>
 			/// Matches on object and event name. An existing entry is replaced, or removed when
 			/// methodName is "". It returns true only when an entry existed; otherwise it appends,
-			/// and appends even when methodName is "".
+			/// unless methodName is "".
 			/// </summary>
 			public bool AddOrUpdate( string objectName, string eventName, string methodName )
 			{
@@ -84,7 +84,10 @@ namespace DataDynamics.ActiveReports.Design
 						return true;
 					}
 				}
-				Add( objectName, eventName, methodName );
+				if ( methodName != "" )
+				{
+					Add( objectName, eventName, methodName );
+				}
 				return false;
 			}
 
