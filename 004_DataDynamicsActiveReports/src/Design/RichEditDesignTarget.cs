@@ -84,7 +84,13 @@ namespace DataDynamics.ActiveReports.Design
 			// if current behavior don't finalize,
 			// finalize current behavior.
 			if(isActive)
+			{
+				DesignSurface surface = rcSurface;
+				DataDynamics.ActiveReports.RichTextBox control = arText;
 				Deactivate();
+				rcSurface = surface;
+				arText = control;
+			}
 
 			// The surface paints a shadow while the editor overlays the control; Deactivate clears
 			// this flag again.
@@ -291,7 +297,8 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				// The current size is converted from twips to points, so the size is kept while
 				// only the face changes.
-				float n = RTFHelper.GetSelFontSize(textBox.Handle)/20f;
+				int sh = RTFHelper.GetSelFontSize(textBox.Handle);
+				float n = (sh == -1) ? textBox.Font.Size : sh/20f;
 				textBox.SelectionFont = new Font(newName,n);
 			}
 			catch(Exception)
