@@ -557,6 +557,8 @@ namespace DataDynamics.ActiveReports.Design
 		
 		private void styleListBox_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if (this.styleListBox.SelectedIndex == -1)
+				return;
 			m_bUpdating = true;
 			Style cCurStyle = m_StyleSheet[this.styleListBox.SelectedIndex];
 			
@@ -606,7 +608,7 @@ namespace DataDynamics.ActiveReports.Design
 			bool bValue3 = false;
 			if (cCurStyle.FontItalic != null) bValue3 = (bool) cCurStyle.FontItalic;
 			else if (cCurStyle.Parent != null)
-				bValue3 = (bool) cCurStyle.Parent.FontItalic;
+				bValue3 = (cCurStyle.Parent.FontItalic != null) ? (bool) cCurStyle.Parent.FontItalic: false;
 			this.cbItalic.SelectedIndex = (bValue3 ? 0 : 1);
 			
 			this.ovBackColor.Checked = (cCurStyle.BackColor != null);
@@ -676,22 +678,23 @@ namespace DataDynamics.ActiveReports.Design
 					{
 						style.FontBold = null;
 						m_bUpdating = true;
-						this.cbBold.SelectedIndex = ((bool) style.Parent.FontBold) ? 0 : 1;
+						this.cbBold.SelectedIndex = (style.Parent.FontBold != null && (bool) style.Parent.FontBold) ? 0 : 1;
 						m_bUpdating = false;
 					}
 					if (cOvCheckBox.Equals(this.ovFontItalic))
 					{
 						style.FontItalic = null;
 						m_bUpdating = true;
-						this.cbItalic.SelectedIndex = ((bool) style.Parent.FontItalic) ? 0 : 1;
+						this.cbItalic.SelectedIndex = (style.Parent.FontItalic != null && (bool) style.Parent.FontItalic) ? 0 : 1;
 						m_bUpdating = false;
 					}
 					if (cOvCheckBox.Equals(this.ovTextDeco))
 					{
 						style.FontUnderline = null;
+						style.FontStrikeThrough = null;
 						m_bUpdating = true;
-						this.cbUnderline.SelectedIndex = ((bool) style.Parent.FontUnderline) ? 0 : 1;
-						this.cbStrikeThrough.SelectedIndex = ((bool) style.Parent.FontStrikeThrough) ? 0 : 1;
+						this.cbUnderline.SelectedIndex = (style.Parent.FontUnderline != null && (bool) style.Parent.FontUnderline) ? 0 : 1;
+						this.cbStrikeThrough.SelectedIndex = (style.Parent.FontStrikeThrough != null && (bool) style.Parent.FontStrikeThrough) ? 0 : 1;
 						m_bUpdating = false;
 					}
 					if (cOvCheckBox.Equals(this.ovForeColor))
@@ -879,6 +882,8 @@ namespace DataDynamics.ActiveReports.Design
 			if(index == styleListBox.Items.Count-1) 
 				this.styleListBox.SelectedIndex = (styleListBox.Items.Count-2);
 			this.styleListBox.Items.RemoveAt(index);
+			if (this.styleListBox.SelectedIndex == -1 && index < this.styleListBox.Items.Count)
+				this.styleListBox.SelectedIndex = index;
 		}
 
 		private void btnNewStyle_Click(object sender, System.EventArgs e)
