@@ -178,15 +178,16 @@ namespace DataDynamics.ActiveReports.Design
                 return string.Format("{0:0.###}{2}{1:0.###} in", ((ControlLocation)val).X, ((ControlLocation)val).Y, sep);
             }
 
-            if(destinationType == typeof(InstanceDescriptor) && val is System.Drawing.Point)
+            if(destinationType == typeof(InstanceDescriptor) && val is ControlLocation)
             {
                 ControlLocation pt = (ControlLocation)val;
-                ConstructorInfo info = typeof(ControlLocation).GetConstructor(new Type[] { typeof(float), typeof(float)});
+                ConstructorInfo info = typeof(ControlLocation).GetConstructor(new Type[] { typeof(float), typeof(float), typeof(bool)});
                 if(info != null)
                 {
-                    object[] objs = new object[2];
+                    object[] objs = new object[3];
                     objs[0] = pt.X;
                     objs[1] = pt.Y;
+                    objs[2] = pt.useMetrics;
                     return(new InstanceDescriptor(info, objs));
                 }
             }
