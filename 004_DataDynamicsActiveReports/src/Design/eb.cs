@@ -449,6 +449,7 @@ namespace DataDynamics.ActiveReports.Design
 							m_htCtrlToSImpl.Remove(((IControlHolder)ctrls[j]).ControlRef);
 						}
 					m_designWindow.RemoveSection(i);
+					i--;
 				}
 			}
 			// The second pass walks the report order with pos. A section missing from the surface
