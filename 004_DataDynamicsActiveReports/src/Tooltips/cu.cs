@@ -71,7 +71,7 @@ namespace Tooltips
 		protected override void OnPaint(PaintEventArgs pevent)
 		{
 			Graphics graphics = pevent.Graphics;
-			// The icon is read from an embedded resource on every paint and is never disposed.
+			// The icon is read from an embedded resource on every paint and disposed after drawing.
 			// Text layout below relies on its height.
 			Bitmap image = new Bitmap(typeof (DataDynamics.ActiveReports.Design.Designer), "ErrorProvider1.png");
 			graphics.DrawImage(image, 0, 0);
@@ -82,6 +82,7 @@ namespace Tooltips
 			graphics.DrawString(message, font, brush, (RectangleF) new Rectangle(4, image.Height + 4, Width - 8, Height - image.Height - 4));
 			font.Dispose();
 			brush.Dispose();
+			image.Dispose();
 		}
 
 		public new void Hide()
