@@ -72,9 +72,10 @@ namespace DataDynamics.ActiveReports.Design
 						return true;
 					}
 				}
-				// No entry matched, so a new one is appended. That includes an empty method name,
-				// which then leaves an entry with no handler.
-				AddBinding(objectName, eventName, methodName);
+				// No entry matched, so a new one is appended unless the method name is empty,
+				// since then there is nothing to bind.
+				if(methodName != "")
+					AddBinding(objectName, eventName, methodName);
 				return false;
 			}
 
@@ -359,7 +360,7 @@ namespace DataDynamics.ActiveReports.Design
 					// In C# a report-level handler is named after the class. For class "Rpt1" and
 					// method "ReportStart" this gives "Rpt1_ReportStart". A name already starting
 					// with the class name is left as is.
-					if(sectionName=="$this" && !isVisualBasic && methodName.StartsWith(codeClass.Name) == false)
+					if(sectionName=="$this" && !isVisualBasic && codeClass != null && methodName.StartsWith(codeClass.Name) == false)
 					{
 						methodName = codeClass.Name + "_" + methodName;
 					}
