@@ -99,6 +99,9 @@ namespace DataDynamics.ActiveReports.Design
 		private const int SCF_SELECTION = 0x00000001;
 
 		private const uint PFM_ALIGNMENT = 0x00000008;
+		private const uint PFM_NUMBERING = 0x00000020;
+		private const short PFN_BULLET = 1;
+		private const short PFN_ARABIC = 2;
 		#endregion
 
 		#region Unmanaged Calls
@@ -136,52 +139,53 @@ namespace DataDynamics.ActiveReports.Design
 		#endregion
 	
 		/// <summary>
-		/// Reads the current selection's format into cf, flips or sets one bit in Numbering, then
-		/// writes back with Mask narrowed to that single flag, so no other property is touched.
+		/// Reads the current selection's paragraph format into cf, switches the numbering value in
+		/// Effects between none and bullet, then writes back with Mask narrowed to that single flag,
+		/// so no other property is touched.
 		/// </summary>
 		internal static void ToggleParaBullet ( System.Windows.Forms.RichTextBox editor )
 		{
-			ParaFormatData cf = new ParaFormatData();
+			CharFormatData cf = new CharFormatData();
 			cf.Size = Marshal.SizeOf(cf); 
-			SendMessage(new HandleRef(editor, editor.Handle), EM_GETCHARFORMAT, SCF_SELECTION, ref cf);
+			SendMessage(new HandleRef(editor, editor.Handle), EM_GETPARAFORMAT, 0, ref cf);
 			
-			//Toggle Bold Flag
-			if((cf.Mask & CFM_BOLD) != 0)
+			//Toggle Bullet
+			if(cf.Effects == PFN_BULLET)
 			{
-				cf.Numbering = cf.Numbering ^ CFE_BOLD;
+				cf.Effects = 0;
 			}
 			else 
 			{
-				cf.Numbering = cf.Numbering | CFE_BOLD;
+				cf.Effects = PFN_BULLET;
 			}
  
 			// Narrow the mask only after the read; otherwise the write could also apply unrelated
 			// fields that came back from the read.
-			cf.Mask = CFM_BOLD;
-			SendMessage(new HandleRef(editor, editor.Handle), EM_SETCHARFORMAT, SCF_SELECTION, ref cf);		
+			cf.Mask = PFM_NUMBERING;
+			SendMessage(new HandleRef(editor, editor.Handle), EM_SETPARAFORMAT, 0, ref cf);		
 		}
 
 		/// <summary>
-		/// Same read, flip, write sequence as ToggleParaBullet, using the italic bit.
+		/// Same read, flip, write sequence as ToggleParaBullet, using the arabic numbering value.
 		/// </summary>
 		internal static void ToggleParaNumbering ( System.Windows.Forms.RichTextBox editor )
 		{
-			ParaFormatData cf = new ParaFormatData();
+			CharFormatData cf = new CharFormatData();
 			cf.Size = Marshal.SizeOf(cf); 
-			SendMessage(new HandleRef(editor, editor.Handle), EM_GETCHARFORMAT, SCF_SELECTION, ref cf);
+			SendMessage(new HandleRef(editor, editor.Handle), EM_GETPARAFORMAT, 0, ref cf);
 			
-			//Toggle Italic Flag
-			if((cf.Mask & CFM_ITALIC) != 0)
+			//Toggle Numbering
+			if(cf.Effects == PFN_ARABIC)
 			{
-				cf.Numbering = cf.Numbering ^ CFE_ITALIC;
+				cf.Effects = 0;
 			}
 			else 
 			{
-				cf.Numbering = cf.Numbering | CFE_ITALIC;
+				cf.Effects = PFN_ARABIC;
 			}
 			
-			cf.Mask = CFM_ITALIC;
-			SendMessage(new HandleRef(editor, editor.Handle), EM_SETCHARFORMAT, SCF_SELECTION, ref cf);
+			cf.Mask = PFM_NUMBERING;
+			SendMessage(new HandleRef(editor, editor.Handle), EM_SETPARAFORMAT, 0, ref cf);
 		}
 
 		/// <summary>
