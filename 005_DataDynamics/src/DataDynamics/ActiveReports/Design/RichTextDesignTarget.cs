@@ -64,7 +64,13 @@ namespace DataDynamics.ActiveReports.Design
 		public void Activate()
 		{
 			if(m_isOpen)
+			{
+				DesignSurface surface = m_surface;
+				RichTextBox control = m_control;
 				Deactivate();
+				m_surface = surface;
+				m_control = control;
+			}
 			m_surface.etl = true;
 			string strDllName = "riched20.dll";
 			string path = null;
@@ -131,6 +137,7 @@ namespace DataDynamics.ActiveReports.Design
                 #endregion
 
                 m_editor = new System.Windows.Forms.RichTextBox();
+                IntPtr editorHandle = m_editor.Handle;
 
                 returnValue = RichEditNative.FreeLibrary(m_hInst);
                 m_hInst = IntPtr.Zero;
@@ -326,7 +333,8 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			try 
 			{
-				float sz = (RTFHelper.GetSelFontSize(m_editor.Handle)) / 20.0f;
+				int sh = RTFHelper.GetSelFontSize(m_editor.Handle);
+				float sz = (sh == -1) ? m_editor.Font.Size : sh / 20.0f;
 				m_editor.SelectionFont = new Font(newName, sz);
 			}
 			catch (Exception)
