@@ -64,7 +64,7 @@ internal class ItemCollection : IList, ICollection, IEnumerable, ICloneable
         // index.
         for (int i= 0; i < count; ++i)
         {
-            if (i >= Count)
+            if (index >= Count)
                 break;
             RemoveAt(index);
         }
