@@ -255,17 +255,17 @@ namespace DataDynamics.ActiveReports
 					}
 
 					//test the band face
-					rc.Y = b;
-					// b is the scrolled splitter bottom while r is unscrolled, so top and bottom
-					// here mix the two when scrolled.
-					rc.Height = r - b;
+					rc.Y = b + this.ScrollOffsetValue;
+					// b is the scrolled splitter bottom, so the scroll offset is added back to
+					// match the unscrolled r.
+					rc.Height = r - rc.Y;
 
 					rc.Offset( 0, -this.ScrollOffsetValue );
 
 					if ( rc.Contains( pt ) )
 					{
 						band = i;
-						top = b;
+						top = b + this.ScrollOffsetValue;
 						bottom = r;
 						return ZoneKind.Band;
 					}
@@ -313,7 +313,7 @@ namespace DataDynamics.ActiveReports
 
 							if ( sizeBandHandler != null )
 							{
-								PointToScreen( pt );
+								pt = PointToScreen( pt );
 								sizeBandHandler( this, new BandHitEventArgs( band, pt, 0, true ) );
 							}
 						}
@@ -354,7 +354,7 @@ namespace DataDynamics.ActiveReports
 					case ZoneKind.BandBottom:
 						if ( sizeBandHandler != null )
 						{
-							PointToScreen( pt );
+							pt = PointToScreen( pt );
 							if ( band > 0 )
 							{
 								sizeBandHandler( this, new BandHitEventArgs( band, pt, 0, true ) );
@@ -405,7 +405,7 @@ namespace DataDynamics.ActiveReports
 
 						if ( this.sizeBandHandler != null )
 						{
-							PointToScreen( pt );
+							pt = PointToScreen( pt );
 							this.sizeBandHandler( this, new BandHitEventArgs( this.activeBand, pt, (int)tmp, false ) );
 						}
 					}
@@ -518,7 +518,7 @@ namespace DataDynamics.ActiveReports
 			}
 
 			//get size of the bands present
-			size = (int)(ToVerticalPixels(this.GetBandsHeight()) * ZoomValue);
+			size = this.BandList.Count == 0 ? (int)(ToVerticalPixels(this.GetBandsHeight()) * ZoomValue) : (int)this.GetBandsHeight();
 
 			//set the rect to the size of the total viewable band area
 			temp.Height = TopInset+service+size+height+BottomInset;
