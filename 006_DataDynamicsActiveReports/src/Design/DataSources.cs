@@ -411,12 +411,13 @@ namespace DataDynamics.ActiveReports.Design
 
 		#region HitTestInfo
 
-		[StructLayout(LayoutKind.Sequential, CharSet=CharSet.Auto, Pack=1), ComVisible(false)]
+		[StructLayout(LayoutKind.Sequential, CharSet=CharSet.Auto), ComVisible(false)]
 		public class HitTestInfo
 		{
 			public int PointX;
 			public int PointY;
 			public int Flags;
+			public IntPtr hItem;
 
 			public HitTestInfo()
 			{
@@ -623,6 +624,12 @@ namespace DataDynamics.ActiveReports.Design
 
 		public override object ConvertTo(System.ComponentModel.ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value, System.Type destinationType)
 		{
+			if (destinationType == typeof(System.ComponentModel.Design.Serialization.InstanceDescriptor) && value != null)
+			{
+				ConstructorInfo info = value.GetType().GetConstructor(Type.EmptyTypes);
+				if (info != null)
+					return new InstanceDescriptor(info, null, false);
+			}
 			return base.ConvertTo (context, culture, value, destinationType);
 		}
 
