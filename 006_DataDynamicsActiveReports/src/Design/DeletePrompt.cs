@@ -26,7 +26,7 @@ namespace DataDynamics.ActiveReports.Design
 
             // The handler is already attached, so this assignment runs
             // cbDontDisplay_CheckedChanged whenever it changes the box's state.
-            this.cbDontDisplay.Checked = DeletePrompt.ShowPrompt;
+            this.cbDontDisplay.Checked = !DeletePrompt.ShowPrompt;
         }
 
         /// <summary>
@@ -101,18 +101,18 @@ namespace DataDynamics.ActiveReports.Design
         }
 
         /// <summary>
-        /// Stored inverted: true here means the PromptUser setting is false, and setting it writes
-        /// the negation.
+        /// Mirrors the PromptUser setting: true here means the PromptUser setting is true, and setting it writes
+        /// the same value.
         /// </summary>
         static public bool ShowPrompt
         {
             get
             {
-                return !Resources2.DesignerSettings.PromptUser;
+                return Resources2.DesignerSettings.PromptUser;
             }
             set
             {
-                Resources2.DesignerSettings.PromptUser = !value;
+                Resources2.DesignerSettings.PromptUser = value;
             }
         }
 
