@@ -481,8 +481,8 @@ namespace DataDynamics.ActiveReports.Design
 
 			sectionHeaders.Clear() ;
 
-			foreach( Control item in Controls )
-				((System.IDisposable)item).Dispose();
+			for ( int i = Controls.Count - 1; i > -1; i -- )
+				((System.IDisposable)Controls[i]).Dispose();
 			Controls.Clear() ;
 
 			RectangleF rect = RectangleF.Empty;
@@ -1101,10 +1101,6 @@ namespace DataDynamics.ActiveReports.Design
 			// While the RTF editor is active, arrows are left to the editor.
 			if ( designer == null || designer.IsRTFEditorActive )
 				return false ;
-			
-			// While guides are shown, the key is consumed and nothing moves.
-			if ( EventHub != null && EventHub.ShowGuides )
-				return true ;
 
 			bool ctrlKey = ( 0 != ( (uint) keyCode & (uint) Keys.Control ) ) ;
 			bool lShift = ( DesignSurface.GetKeyState( Keys.LShiftKey ) & 256 ) == 256 ;
@@ -1230,6 +1226,10 @@ namespace DataDynamics.ActiveReports.Design
 			// table.
 			if ( dragX == 0 && dragY == 0 )
 				return false ;
+
+			// While guides are shown, the key is consumed and nothing moves.
+			if ( EventHub != null && EventHub.ShowGuides )
+				return true ;
 			
 			if ( selectionService.SelectionCount > 0 )
 			{
