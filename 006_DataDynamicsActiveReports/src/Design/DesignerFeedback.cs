@@ -431,18 +431,20 @@ namespace DataDynamics.ActiveReports.Design
                     }
                     else if (copy)
                     {
+                        Section targetSection = sdc != null ? sdc.Section : originalSection;
+                        PropertyDescriptor targetControlsProp = sdc != null ? controlsProp : TypeDescriptor.GetProperties(originalSection)["Controls"];
                         Stream mStream = serializer.Serialize(new ARControl[] { control });
                         ARControl[] ctrlsCopy = serializer.Deserialize(mStream);
                         ARControl ctrlCopy = ctrlsCopy[0];
                         ReportControlDesigner designerCopy = host.GetDesigner(ctrlCopy) as ReportControlDesigner;
                         queryOk = true;
                         if (designerService != null)
-                            designerService.OnLayoutChanging(LayoutChangeType.ControlAdd, SelectionType.Control, ctrlCopy.Name, null, null, null, sdc.Section.Name, ref queryOk);
+                            designerService.OnLayoutChanging(LayoutChangeType.ControlAdd, SelectionType.Control, ctrlCopy.Name, null, null, null, targetSection.Name, ref queryOk);
                         if (queryOk == false)
                             continue;
-                        componentChange.OnComponentChanging(sdc.Section, controlsProp);
-                        sdc.Section.Controls.Add(ctrlCopy);
-                        componentChange.OnComponentChanged(sdc.Section, controlsProp, null, null);
+                        componentChange.OnComponentChanging(targetSection, targetControlsProp);
+                        targetSection.Controls.Add(ctrlCopy);
+                        componentChange.OnComponentChanged(targetSection, targetControlsProp, null, null);
                         PropertyDescriptor pdBounds = TypeDescriptor.GetProperties(ctrlCopy)["Bounds"];
 
                         if (pdBounds != null)
