@@ -766,8 +766,8 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					// inches.
 					if(report.PageSettings.PaperKind==PaperKind.Custom && Resources2.DesignerSettings.GetString("CUSTOMPAPER","Custom paper")==paperName) 
 					{
-						paperSize.Width = (int)(m_pagePreview.PaperWidth * Hundredth);
-						paperSize.Height = (int)(m_pagePreview.PaperHeight * Hundredth);
+						paperSize.Width = (int)(report.PageSettings.PaperWidth * Hundredth);
+						paperSize.Height = (int)(report.PageSettings.PaperHeight * Hundredth);
 					}
 					else paperName = paperSize.PaperName;
 					m_cbPaperSize.SelectedIndex = ip_ctmpItem;
