@@ -1130,7 +1130,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			}
 			else if (style.Parent != null)
 			{
-				flag4 = (bool) style.Parent.FontItalic;
+				flag4 = (style.Parent.FontItalic != null) ? ((bool) style.Parent.FontItalic) : false;
 			}
 			italicComboBox.SelectedIndex = flag4 ? 0 : 1;
 			backColorOverride.Checked = style.BackColor != null;
@@ -1247,22 +1247,23 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				{
 					style.FontBold = null;
 					updating = true;
-					boldComboBox.SelectedIndex = ((bool) style.Parent.FontBold) ? 0 : 1;
+					boldComboBox.SelectedIndex = (style.Parent.FontBold != null && (bool) style.Parent.FontBold) ? 0 : 1;
 					updating = false;
 				}
 				if (box.Equals(fontItalicOverride))
 				{
 					style.FontItalic = null;
 					updating = true;
-					italicComboBox.SelectedIndex = ((bool) style.Parent.FontItalic) ? 0 : 1;
+					italicComboBox.SelectedIndex = (style.Parent.FontItalic != null && (bool) style.Parent.FontItalic) ? 0 : 1;
 					updating = false;
 				}
 				if (box.Equals(textDecorationOverride))
 				{
 					style.FontUnderline = null;
+					style.FontStrikeThrough = null;
 					updating = true;
-					underlineComboBox.SelectedIndex = ((bool) style.Parent.FontUnderline) ? 0 : 1;
-					strikeThroughComboBox.SelectedIndex = ((bool) style.Parent.FontStrikeThrough) ? 0 : 1;
+					underlineComboBox.SelectedIndex = (style.Parent.FontUnderline != null && (bool) style.Parent.FontUnderline) ? 0 : 1;
+					strikeThroughComboBox.SelectedIndex = (style.Parent.FontStrikeThrough != null && (bool) style.Parent.FontStrikeThrough) ? 0 : 1;
 					updating = false;
 				}
 				if (box.Equals(foreColorOverride))
