@@ -39,7 +39,7 @@ namespace DataDynamics.ActiveReports.Design
 			Dispose(true);
 		}
 
-		protected virtual void Dispose(bool disposing)
+		protected override void Dispose(bool disposing)
 		{
 			if (disposing && !disposed)
 			{
