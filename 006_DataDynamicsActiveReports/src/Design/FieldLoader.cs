@@ -73,11 +73,9 @@ namespace DataDynamics.ActiveReports.Design
                     }
 				}
 
-			    // A cancelled load returns here, before Close and Dispose, and ResultReady is
-			    // never raised.
-			    if (IsCancelled) return;
-
-				if (!HasError)
+			    // A cancelled load reads no fields but still closes and disposes the data layer,
+			    // and ResultReady is never raised.
+				if (!HasError && !IsCancelled)
 				{
 					// Readers of FieldNames on another thread should lock this same object.
 					lock(this)
@@ -125,9 +123,7 @@ namespace DataDynamics.ActiveReports.Design
                     }
 				}
 
-				if (IsCancelled) return;
-
-				if (!HasError)
+				if (!HasError && !IsCancelled)
 				{
 					lock(this)
 					{
@@ -224,9 +220,7 @@ namespace DataDynamics.ActiveReports.Design
 					HasError = true;
 				}
 
-				if (IsCancelled) return;
-
-				if (!HasError)
+				if (!HasError && !IsCancelled)
 				{
 					lock(this)
 					{
@@ -268,12 +262,15 @@ namespace DataDynamics.ActiveReports.Design
 				{
 					NodeProcessor = null;
 				}
-				if (FieldNames != null)
+				lock(this)
 				{
-					// Clearing the list, not just dropping the reference, also empties it for any
-					// caller still holding it.
-					FieldNames.Clear();
-					FieldNames = null;
+					if (FieldNames != null)
+					{
+						// Clearing the list, not just dropping the reference, also empties it for any
+						// caller still holding it.
+						FieldNames.Clear();
+						FieldNames = null;
+					}
 				}
 				m_Disposed = true;
 			}
