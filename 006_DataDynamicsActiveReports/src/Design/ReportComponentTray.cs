@@ -235,6 +235,8 @@ namespace DataDynamics.ActiveReports.Design
 					if(b.Width!=16 || b.Height!=16)
 						b=new Bitmap(b,new Size(16,16));
 				}
+				else
+					b = new Bitmap(16,16);
 			
 				smallImageList.ImageSize = b.Size;
 				smallImageList.Images.Add(b);
@@ -244,6 +246,8 @@ namespace DataDynamics.ActiveReports.Design
 					if(b.Width!=32 || b.Height!=32)
 						b=new Bitmap(b,new Size(32,32));
 				}
+				else
+					b = new Bitmap(32,32);
 			
 				largeImageList.ImageSize = b.Size;
 				largeImageList.Images.Add(b);
