@@ -159,14 +159,11 @@ namespace DataDynamics.ActiveReports.Design
             bool toolWindowState = true;
             if (DesignerService != null)
             {
-                // The script and preview tabs follow the SnapToGrid and ShowRulers settings and
-                // the tab style follows AllowEditing; previewDisabled is only consulted when there
-                // is no designer service.
-                showScript = DesignerService.SnapToGrid;
-                showPreview = DesignerService.ShowRulers;
+                // The tab style follows AllowEditing; previewDisabled is consulted whether or not
+                // there is a designer service.
                 toolWindowState = DesignerService.AllowEditing;
             }
-            else if (previewDisabled)
+            if (previewDisabled)
             {
                 showPreview = false;
             }
