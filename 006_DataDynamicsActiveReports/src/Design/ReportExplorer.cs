@@ -55,7 +55,8 @@ namespace DataDynamics.ActiveReports.Design
                 }
                 if(report 	!= null)
                 {
-                    report.Dispose();
+                    if(explorerDesigner == null || explorerDesigner.Report != report)
+                        report.Dispose();
                     report = null;
                 }
 
