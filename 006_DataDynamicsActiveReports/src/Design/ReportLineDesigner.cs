@@ -166,12 +166,12 @@ namespace DataDynamics.ActiveReports.Design
 			}
 			else
 			{
-				// Checks the vertical distance from the line y = m*x + b. For start (0,0) and end
+				// Checks the perpendicular distance from the line y = m*x + b. For start (0,0) and end
 				// (100,50), m=0.5; a click at x=40 expects y=20, so y=23 hits when
 				// HandleSize.Width is at least 3.
 				float m = (end.Y - start.Y) / (end.X - start.X);
 				int b = (int)(start.Y - m * start.X);
-				if (Math.Abs((int)(m * x + b) - y) > HandleSize.Width)
+				if (Math.Abs(m * x + b - y) / Math.Sqrt(1 + m * m) > HandleSize.Width)
 					return ZoomStep.None;
 			}
 			// Determine whether a grab handle has been hit
