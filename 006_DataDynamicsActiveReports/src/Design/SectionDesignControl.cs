@@ -1352,7 +1352,7 @@ namespace DataDynamics.ActiveReports.Design
                             // Failures in naming or creation are reported but do not stop the
                             // loop. The code after this assumes the control exists.
                             MessageBox.Show(ex.ToString());
-
+                            continue;
                         }
 
                         var undoMgr = (UndoManager)null;
@@ -1908,7 +1908,7 @@ namespace DataDynamics.ActiveReports.Design
                     // afterwards. Otherwise the scrolled pixels would leave stale inverted marks.
                     m_dbeDragFeedback.ClearDragFeedback();
                 }
-                DesignSurface.AutoScrollPosition = new Point(-scrollPosition.X + 10, scrollPosition.Y);
+                DesignSurface.AutoScrollPosition = new Point(-scrollPosition.X + 10, -scrollPosition.Y);
                 DesignSurface.InputGridBeforeShow();
                 this.Update();
                 if (m_dbeDragFeedback != null)
@@ -1922,7 +1922,7 @@ namespace DataDynamics.ActiveReports.Design
                 {
                     m_dbeDragFeedback.ClearDragFeedback();
                 }
-                DesignSurface.AutoScrollPosition = new Point(-scrollPosition.X - 10, scrollPosition.Y);
+                DesignSurface.AutoScrollPosition = new Point(-scrollPosition.X - 10, -scrollPosition.Y);
                 DesignSurface.InputGridBeforeShow();
                 this.Update();
                 if (m_dbeDragFeedback != null)
@@ -1936,7 +1936,7 @@ namespace DataDynamics.ActiveReports.Design
                 {
                     m_dbeDragFeedback.ClearDragFeedback();
                 }
-                DesignSurface.AutoScrollPosition = new Point(scrollPosition.X, -scrollPosition.Y + 10);
+                DesignSurface.AutoScrollPosition = new Point(-scrollPosition.X, -scrollPosition.Y + 10);
                 DesignSurface.InputGridBeforeShow();
                 this.Update();
                 if (m_dbeDragFeedback != null)
@@ -1950,7 +1950,7 @@ namespace DataDynamics.ActiveReports.Design
                 {
                     m_dbeDragFeedback.ClearDragFeedback();
                 }
-                DesignSurface.AutoScrollPosition = new Point(scrollPosition.X, -scrollPosition.Y - 10);
+                DesignSurface.AutoScrollPosition = new Point(-scrollPosition.X, -scrollPosition.Y - 10);
                 DesignSurface.InputGridBeforeShow();
                 this.Update();
                 if (m_dbeDragFeedback != null)
