@@ -66,7 +66,8 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 
 			// The color travels as a packed ARGB int, so a named or system color comes back as a
 			// plain ARGB color of the same value.
-			ForeColor = Color.FromArgb(info.GetInt32("forecolor"));
+			int foreArgb = info.GetInt32("forecolor");
+			ForeColor = foreArgb == 0 ? Color.Empty : Color.FromArgb(foreArgb);
 
 			HorizontalPadding = info.GetInt32("horizontalPadding");
 			VerticalPadding = info.GetInt32("verticalPadding");
@@ -298,10 +299,9 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 
 			set
 			{
-				// Setting true needs a non-null Group. The group clears its checks and registers
-				// this button before the local flag changes. Setting false leaves the group
-				// untouched.
-				if (value)
+				// When setting true, a non-null Group clears its checks and registers this button
+				// before the local flag changes. Setting false leaves the group untouched.
+				if (value && Group != null)
 				{
 					Group.ClearChecks ();
 					Group.Check (this);
@@ -657,8 +657,6 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			button.Width -= 2;	//for border sizes - remove
 			
 			Size = button;
-
-			SizeHitTest = button;
 
 			return Size;
 		}
