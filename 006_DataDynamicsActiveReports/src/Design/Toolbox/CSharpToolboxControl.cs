@@ -855,8 +855,10 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		{
 			m_text = reader.ReadString();
 
-			m_foreColor = Color.FromArgb(reader.ReadInt32());
-			m_backColor = Color.FromArgb(reader.ReadInt32());
+			int argb = reader.ReadInt32();
+			m_foreColor = (argb == 0) ? Color.Empty : Color.FromArgb(argb);
+			argb = reader.ReadInt32();
+			m_backColor = (argb == 0) ? Color.Empty : Color.FromArgb(argb);
 
 			m_enabled = reader.ReadBoolean();
 			m_visible = reader.ReadBoolean();
