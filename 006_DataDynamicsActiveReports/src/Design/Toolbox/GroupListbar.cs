@@ -470,6 +470,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 							graphics.Dispose();
 							if (visiUpButton) _topLeftScrollButton.Visible = visiUpButton;
 							if (visiDownButton) _bottomRightScrollButton.Visible = visiDownButton;
+							PerformLayout();
 						}
 					}
 					Invalidate();
@@ -1079,6 +1080,8 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			if(!_isDragDrop)
 				return;
 			_isDragDrop = false;
+			timerList.Enabled = false;
+			timerTools.Enabled = false;
 			if(!_dragInsertRect.IsEmpty)
 			{
 				_dragInsertRect = Rectangle.Empty;
@@ -1146,7 +1149,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
                                         // Example: with A B C D and D (index 3) dropped on slot 1,
                                         // the insert gives A D B C D, then index 4 is removed,
                                         // leaving A D B C.
-                                        if (i < _dragIndex)
+                                        if (findIndex < _dragIndex)
                                         {
                                             _selected.Tools.RemoveAt(_dragIndex + 1);
                                         }
@@ -1177,7 +1180,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
                                     _selected.Tools.Add(_dragTool);
                                     if (_selected == _dragSourceGroup)
                                     {
-                                        if (i < _dragIndex)
+                                        if (findIndex < _dragIndex)
                                         {
                                             _selected.Tools.RemoveAt(_dragIndex + 1);
                                         }
@@ -1390,6 +1393,8 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 				// After the drag leaves the control, _isDragDrop stays false, so later drag-over
 				// and drop events of that same drag are ignored.
 				_isDragDrop = false;
+				timerList.Enabled = false;
+				timerTools.Enabled = false;
 				if(!_dragInsertRect.IsEmpty)
 				{
 					_dragInsertRect = Rectangle.Empty;
@@ -1496,6 +1501,10 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 				if (_arrInsertRect == null || (count + 1 != _arrInsertRect.Length))
 				{
 					_arrInsertRect = new RectangleF[count + 1];
+				}
+				else
+				{
+					Array.Clear(_arrInsertRect, 0, _arrInsertRect.Length);
 				}
 				RectangleF tempClient = this._rectTools;
 				tempClient.Inflate(-1,-1);
