@@ -48,7 +48,8 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			text = info.GetString("text");
 			enabled = info.GetBoolean("enabled");
 			visible = info.GetBoolean("visible");
-			foreColor = Color.FromArgb(info.GetInt32("forecolor"));
+			int foreArgb = info.GetInt32("forecolor");
+			foreColor = foreArgb == 0 ? Color.Empty : Color.FromArgb(foreArgb);
 			horizontalPadding = info.GetInt32("horizontalPadding");
 			verticalPadding = info.GetInt32("verticalPadding");
 			toolSmallImageId = info.GetInt32("toolSmallImageId");
@@ -256,7 +257,8 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			text = reader.ReadString();
 			enabled = reader.ReadBoolean();
 			visible = reader.ReadBoolean();
-			foreColor = Color.FromArgb(reader.ReadInt32());
+			int foreArgb = reader.ReadInt32();
+			foreColor = foreArgb == 0 ? Color.Empty : Color.FromArgb(foreArgb);
 			horizontalPadding = reader.ReadInt32();
 			verticalPadding = reader.ReadInt32();
 			toolSmallImageId = reader.ReadInt32();
