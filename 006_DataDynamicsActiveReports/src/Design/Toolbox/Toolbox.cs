@@ -597,7 +597,8 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 				{
 					if (t.Text == toolboxItem.DisplayName)
 					{						
-						Selected.SelectedTool = t;
+						Selected = g;
+						g.SelectedTool = t;
 						return;
 					}
 				}
