@@ -69,12 +69,12 @@ namespace DataDynamics.ActiveReports.Design
 
                 for (int i = 0; i < controlCount; i++)
                 {
-                    // If the section has already lost all its controls the whole method stops;
-                    // later entries are not processed and no reverse step is recorded for them.
+                    // If the section has already lost all its controls the loop stops; later
+                    // entries are not processed and stay null in the reverse step.
                     int sectionControlCount = this.m_section.Controls.Count;
                     if (sectionControlCount == 0)
                     {
-                        return;
+                        break;
                     }
 
                     // If no control matches, control ends the loop as null and k equals the count,
@@ -135,21 +135,21 @@ namespace DataDynamics.ActiveReports.Design
                         service.OnLayoutChanged(LayoutChangeType.ControlDelete);
                     }
 
-                    // retvalue fills one slot per pass, so the reverse step built in this pass
-                    // sees only the controls removed so far, with nulls in the later slots.
+                    // retvalue fills one slot per pass; the single reverse step is built after
+                    // the loop from all the removed controls.
                     retvalue[i] = control;
-
-                    // The reverse step gets the live section, not the one passed in at
-                    // construction, so the controls go back into the current instance.
-                    ControlRemoveUndo undoaction = new ControlRemoveUndo(
-                        this.m_host,
-                        this.m_undo,
-                        this.m_section,
-                        retvalue,
-                        this.m_ControlsInfo);
-                    this.m_undo.AddAction(undoaction);
-                    this.m_undo.EndAction();
                 }
+
+                // The reverse step gets the live section, not the one passed in at
+                // construction, so the controls go back into the current instance.
+                ControlRemoveUndo undoaction = new ControlRemoveUndo(
+                    this.m_host,
+                    this.m_undo,
+                    this.m_section,
+                    retvalue,
+                    this.m_ControlsInfo);
+                this.m_undo.AddAction(undoaction);
+                this.m_undo.EndAction();
             }
         }
     }
