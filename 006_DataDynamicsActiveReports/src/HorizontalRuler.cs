@@ -291,7 +291,7 @@ namespace DataDynamics.ActiveReports
 				float tmp = this.Ticks[i].Position;
 
 				RectangleF guide = new RectangleF(
-					paint.Left + this.ToHorizontalPixels( tmp ), paint.Top + 1,
+					paint.Left + this.ToHorizontalPixels( tmp )*this.ZoomValue, paint.Top + 1,
 					1, paint.Height );
 				g.FillRectangle( SystemBrushes.ControlDark, guide );
 			}
