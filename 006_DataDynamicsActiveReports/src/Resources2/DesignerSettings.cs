@@ -428,33 +428,32 @@ namespace Resources2
 				if (strY.EndsWith("cm")) 
 				{
 					strY=strY.Substring(0, strY.Length-2);
-					// In the suffix branches, y is parsed with the current culture, not with the
-					// culture argument.
-					y=float.Parse(strY);
+					// In the suffix branches, y is parsed with the culture argument, as x is.
+					y=float.Parse(strY, culture);
 					y/=CentimetersPerInch; // cm->inch
 					x/=CentimetersPerInch; // cm->inch
 				}
 				else if (strY.EndsWith("pt")) 
 				{
 					strY=strY.Substring(0, strY.Length-2);
-					y=float.Parse(strY);
+					y=float.Parse(strY, culture);
 					y/=72.0f; // points->inch
 					x/=72.0f; // points->inch
 				}
 				else if (strY.EndsWith("in"))
 				{  // inch->inch
 					strY=strY.Substring(0, strY.Length-2);
-					y=float.Parse(strY);
+					y=float.Parse(strY, culture);
 				}
 				else if (strY.EndsWith("inches"))
 				{  // inch->inch
 					strY=strY.Substring(0, strY.Length-6);
-					y=float.Parse(strY);
+					y=float.Parse(strY, culture);
 				}
 				else if (strY.EndsWith("\"")) 
 				{  // inch->inch
 					strY=strY.Substring(0, strY.Length-1);
-					y=float.Parse(strY);
+					y=float.Parse(strY, culture);
 				}
 				else
 				{
