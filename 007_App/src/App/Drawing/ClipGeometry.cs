@@ -169,15 +169,16 @@ namespace App.Drawing
 				prevCount = 0;
 				// Intersection points can fall just outside pCR through float error, so the test
 				// rectangle grows by 0.01 each pass until exactly two distinct points are found.
-				// The loop ends only when it reaches exactly two points.
-				while (prevCount != 2)
+				// The loop ends once two points are found or no candidates are left.
+				while (prevCount < 2 && count > 0)
 				{
 					for (int j = 0; j < count; j++)
 					{
 						p1 = (PointF) pList[j];
-						if (tRect.Contains(p1) && !pPoints.Contains(p1))
+						if (tRect.Contains(p1))
 						{
-							pPoints.Add(p1);
+							if (!pPoints.Contains(p1))
+								pPoints.Add(p1);
 							pList.RemoveAt(j);
 							j--;
 							count--;
@@ -185,6 +186,11 @@ namespace App.Drawing
 					}
 					prevCount = pPoints.Count;
 					tRect.Inflate(new SizeF(0.01f, 0.01f));
+				}
+				if (pPoints.Count < 2)
+				{
+					pNew = null;
+					return true;
 				}
 				p1 = (PointF) pPoints[0];
 				p2 = (PointF) pPoints[1];
@@ -211,7 +217,7 @@ namespace App.Drawing
 			ArrayList perimeterPointList = new ArrayList();
 
 			prevCount = 0;
-			while (prevCount != 2)
+			while (prevCount < 2)
 			{
 				for (int j = 0; j < count; j++)
 				{
@@ -277,13 +283,13 @@ namespace App.Drawing
 				return false;
 			}
 
-			// Top and Left shift the rectangle but keep its size, so the Right and Bottom tests
-			// below then trim any overhang.
+			// Top and Left move the near edge in to the clip and keep the far edge, so the Right
+			// and Bottom tests below then trim any overhang.
 			if (oBorder.Bounds.Top < clipRect.Top)
 			{
 				float x	= oBorder.Bounds.Left;
 				float y	= clipRect.Top;
-				oBorder.Bounds = new RectangleF(new PointF(x, y), oBorder.Bounds.Size);
+				oBorder.Bounds = RectangleF.FromLTRB(x, y, oBorder.Bounds.Right, oBorder.Bounds.Bottom);
 				oBorder.InternalBorder.TopStyle = BorderLineStyle.None;
 			}
 
@@ -291,7 +297,7 @@ namespace App.Drawing
 			{
 				float x	= clipRect.Left;
 				float y	= oBorder.Bounds.Top;
-				oBorder.Bounds = new RectangleF(new PointF(x, y), oBorder.Bounds.Size);
+				oBorder.Bounds = RectangleF.FromLTRB(x, y, oBorder.Bounds.Right, oBorder.Bounds.Bottom);
 				oBorder.InternalBorder.LeftStyle = BorderLineStyle.None;
 			}
 
@@ -593,9 +599,9 @@ namespace App.Drawing
 				float textLeft				= controlRect.Left;
 				float textTop				= (i*fLineHeightInches) + controlRect.Top + yOffsetPixels;
 
-				if (i > 0 && i < c - 1)
+				if (i > 0)
 				{
-					textTop					+= context.LineSpacing;
+					textTop					+= i * context.LineSpacing;
 				}
 
 				RectangleF glypthBounds		= new RectangleF(textLeft, textTop, fontSizef2.Width, fontSizef2.Height);
