@@ -299,11 +299,11 @@ namespace App.Drawing
 						case PenStyles.Dash:
 						case PenStyles.DashDot:
 						case PenStyles.DashDotDot:
-						case PenStyles.Transparent:
-							hasDashPattern = false;
-							break;
-						case PenStyles.Solid:
 							hasDashPattern = true;
+							break;
+						case PenStyles.Transparent:
+						case PenStyles.Solid:
+							hasDashPattern = false;
 							break;
 					}
 				}
@@ -334,7 +334,7 @@ namespace App.Drawing
 		}
 
 		/// <summary>
-		/// Clip state is not reset here: clipped and the clip stack keep their values.
+		/// The clip stack is not reset here; the clip rectangle and clipped flag are cleared.
 		/// </summary>
 		public void ResetState()
 		{
@@ -355,6 +355,7 @@ namespace App.Drawing
 			horizontalAlignment = TextAlignment.Left;
 			verticalAlignment = VerticalTextAlignment.Top;
 			clipRect = RectangleF.Empty;
+			clipped = false;
 			border = null;
 			characterSpacing = 0;
 			lineSpacing = 0;
