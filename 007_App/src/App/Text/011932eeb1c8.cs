@@ -70,11 +70,21 @@ int charPos = charIndex - 1;
 Iso2022JpEncoder.JpShiftState state = Iso2022JpEncoder.JpShiftState.Ascii;
 int bytePos = byteIndex;
 int byteEnd = bytes.Length;
-while (bytePos < byteEnd)
+while (bytePos < byteEnd || charPos + 1 >= charIndex + charCount)
 {
 charPos++;
 if (charPos >= charIndex + charCount)
 {
+if (Iso2022JpEncoder.JpShiftState.Ascii != state)
+{
+if (byteEnd - bytePos < 3)
+{
+return -1;
+}
+bytes[bytePos++] = Iso2022JpEncoder.EscapeByte;
+bytes[bytePos++] = 40;
+bytes[bytePos++] = 66;
+}
 return bytePos - byteIndex;
 }
 ch = chars[charPos];
@@ -83,6 +93,10 @@ if (ch < '\u0080')
 {
 if (Iso2022JpEncoder.JpShiftState.Ascii != state)
 {
+if (byteEnd - bytePos < 4)
+{
+return -1;
+}
 bytes[bytePos++] = Iso2022JpEncoder.EscapeByte;
 bytes[bytePos++] = 40;
 bytes[bytePos++] = 66;
@@ -104,6 +118,10 @@ char code;
 // JIS X 0208 is tried before JIS-Roman, so a char in both tables is always written as two bytes.
 if ((code = CodePageEncoding.LookupRange(Iso2022JpEncoder.Jis0208Table, ch)) != CodePageEncoding.FallbackChar)
 {
+if (byteEnd - bytePos < ((Iso2022JpEncoder.JpShiftState.Jis0208 != state) ? 5 : 2))
+{
+return -1;
+}
 if (Iso2022JpEncoder.JpShiftState.Jis0208 != state)
 {
 bytes[bytePos++] = Iso2022JpEncoder.EscapeByte;
@@ -136,6 +154,13 @@ else
 if (bytes.Length - bytePos < 8)
 {
 return -1;
+}
+if (Iso2022JpEncoder.JpShiftState.Ascii != state)
+{
+bytes[bytePos++] = Iso2022JpEncoder.EscapeByte;
+bytes[bytePos++] = 40;
+bytes[bytePos++] = 66;
+state = Iso2022JpEncoder.JpShiftState.Ascii;
 }
 bytes[bytePos++] = (byte)CodePageEncoding.ReplacementChar;
 }
@@ -174,11 +199,21 @@ int charPos = charIndex - 1;
 Iso2022JpEncoder.JpShiftState state = Iso2022JpEncoder.JpShiftState.Ascii;
 int byteEnd = bytes.Length;
 int bytePos = byteIndex;
-while (bytePos < byteEnd)
+while (bytePos < byteEnd || charPos + 1 >= charIndex + charCount)
 {
 charPos++;
 if (charPos >= charIndex + charCount)
 {
+if (Iso2022JpEncoder.JpShiftState.Ascii != state)
+{
+if (byteEnd - bytePos < 3)
+{
+return -1;
+}
+bytes[bytePos++] = Iso2022JpEncoder.EscapeByte;
+bytes[bytePos++] = 40;
+bytes[bytePos++] = 66;
+}
 return bytePos - byteIndex;
 }
 ch = chars[charPos];
@@ -186,6 +221,10 @@ if (ch < '\u0080')
 {
 if (Iso2022JpEncoder.JpShiftState.Ascii != state)
 {
+if (byteEnd - bytePos < 4)
+{
+return -1;
+}
 bytes[bytePos++] = Iso2022JpEncoder.EscapeByte;
 bytes[bytePos++] = 40;
 bytes[bytePos++] = 66;
@@ -205,6 +244,10 @@ byte single;
 char code;
 if ((code = CodePageEncoding.LookupRange(Iso2022JpEncoder.Jis0208Table, ch)) != CodePageEncoding.FallbackChar)
 {
+if (byteEnd - bytePos < ((Iso2022JpEncoder.JpShiftState.Jis0208 != state) ? 5 : 2))
+{
+return -1;
+}
 if (Iso2022JpEncoder.JpShiftState.Jis0208 != state)
 {
 bytes[bytePos++] = Iso2022JpEncoder.EscapeByte;
@@ -235,8 +278,12 @@ if (bytes.Length - bytePos < 8)
 {
 return -1;
 }
-// The reference must be in ASCII, so the set is switched back first; the 8-byte check covers the
-// escape, but not a long reference.
+if (bytes.Length - bytePos < ((Iso2022JpEncoder.JpShiftState.Ascii != state) ? 6 : 3) + ((int)chars[charPos]).ToString().Length)
+{
+return -1;
+}
+// The reference must be in ASCII, so the set is switched back first; the checks above cover the
+// escape and the whole reference.
 if (Iso2022JpEncoder.JpShiftState.Ascii != state)
 {
 bytes[bytePos++] = Iso2022JpEncoder.EscapeByte;
