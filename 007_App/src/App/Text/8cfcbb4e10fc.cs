@@ -69,11 +69,19 @@ Iso2022KrEncoder.KrShiftState state = Iso2022KrEncoder.KrShiftState.Initial;
 int byteEnd = bytes.Length;
 int charPos = charIndex - 1;
 int bytePos = byteIndex;
-while (bytePos < byteEnd)
+while (bytePos < byteEnd || charPos + 1 >= charIndex + charCount)
 {
 charPos++;
 if (charPos >= charIndex + charCount)
 {
+if (Iso2022KrEncoder.KrShiftState.DoubleByte == state)
+{
+if (bytePos == byteEnd)
+{
+return -1;
+}
+bytes[bytePos++] = Iso2022KrEncoder.ShiftInByte;
+}
 return bytePos - byteIndex;
 }
 char ch = chars[charPos];
@@ -83,6 +91,10 @@ if (ch < '\u007f')
 // Shift-in is only needed when leaving a double-byte run.
 if (Iso2022KrEncoder.KrShiftState.DoubleByte == state)
 {
+if (byteEnd - bytePos < 2)
+{
+return -1;
+}
 bytes[bytePos++] = Iso2022KrEncoder.ShiftInByte;
 state = Iso2022KrEncoder.KrShiftState.SingleByte;
 }
@@ -100,12 +112,26 @@ if ((code = CodePageEncoding.LookupRange(Iso2022KrEncoder.Ksc5601Table, ch)) != 
 // Table values below 0xA1A1 have no double-byte form here and become a replacement byte.
 if (code < '\ua1a1')
 {
+if (Iso2022KrEncoder.KrShiftState.DoubleByte == state)
+{
+if (byteEnd - bytePos < 2)
+{
+return -1;
+}
+bytes[bytePos++] = Iso2022KrEncoder.ShiftInByte;
+state = Iso2022KrEncoder.KrShiftState.SingleByte;
+}
 bytes[bytePos++] = (byte)CodePageEncoding.ReplacementChar;
 }
 else
 {
 // Subtracting 0x8080 clears the high bit of both bytes, e.g. 0xB0A1 becomes 0x3021.
 code = (char)(code - '\u8080');
+int needed = (Iso2022KrEncoder.KrShiftState.Initial == state) ? 7 : ((Iso2022KrEncoder.KrShiftState.SingleByte == state) ? 3 : 2);
+if (byteEnd - bytePos < needed)
+{
+return -1;
+}
 if (Iso2022KrEncoder.KrShiftState.DoubleByte != state)
 {
 // The designation escape is written only from Initial, before the first shift-out.
@@ -127,6 +153,15 @@ bytes[bytePos++] = high;
 }
 else
 {
+if (Iso2022KrEncoder.KrShiftState.DoubleByte == state)
+{
+if (byteEnd - bytePos < 2)
+{
+return -1;
+}
+bytes[bytePos++] = Iso2022KrEncoder.ShiftInByte;
+state = Iso2022KrEncoder.KrShiftState.SingleByte;
+}
 bytes[bytePos++] = (byte)CodePageEncoding.ReplacementChar;
 }
 }
@@ -162,11 +197,19 @@ Iso2022KrEncoder.KrShiftState state = Iso2022KrEncoder.KrShiftState.Initial;
 int byteEnd = bytes.Length;
 int charPos = charIndex - 1;
 int bytePos = byteIndex;
-while (bytePos < byteEnd)
+while (bytePos < byteEnd || charPos + 1 >= charIndex + charCount)
 {
 charPos++;
 if (charPos >= charIndex + charCount)
 {
+if (Iso2022KrEncoder.KrShiftState.DoubleByte == state)
+{
+if (bytePos == byteEnd)
+{
+return -1;
+}
+bytes[bytePos++] = Iso2022KrEncoder.ShiftInByte;
+}
 return bytePos - byteIndex;
 }
 char ch = chars[charPos];
@@ -174,6 +217,10 @@ if (ch < '\u007f')
 {
 if (Iso2022KrEncoder.KrShiftState.DoubleByte == state)
 {
+if (byteEnd - bytePos < 2)
+{
+return -1;
+}
 bytes[bytePos++] = Iso2022KrEncoder.ShiftInByte;
 state = Iso2022KrEncoder.KrShiftState.SingleByte;
 }
@@ -190,6 +237,11 @@ char code;
 if ((code = CodePageEncoding.LookupRange(Iso2022KrEncoder.Ksc5601Table, ch)) != CodePageEncoding.FallbackChar && code >= '\ua1a1')
 {
 code = (char)(code - '\u8080');
+int needed = (Iso2022KrEncoder.KrShiftState.Initial == state) ? 7 : ((Iso2022KrEncoder.KrShiftState.SingleByte == state) ? 3 : 2);
+if (byteEnd - bytePos < needed)
+{
+return -1;
+}
 if (Iso2022KrEncoder.KrShiftState.DoubleByte != state)
 {
 if (Iso2022KrEncoder.KrShiftState.SingleByte != state)
