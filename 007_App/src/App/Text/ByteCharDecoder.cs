@@ -79,7 +79,7 @@ namespace App.Text
 				}
 			}
 			// Reached when byteCount is zero on entry or the last byte is below 32.
-			return -1;
+			return num3;
 		}
 	}
 }
