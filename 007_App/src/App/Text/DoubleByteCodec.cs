@@ -63,7 +63,7 @@ namespace App.Text {
             int charPos = charIndex - 1;
             int byteEnd = bytes.Length;
             int bytePos = byteIndex;
-            while (bytePos < byteEnd) {
+            while (bytePos < byteEnd || charPos + 1 >= charIndex + charCount) {
                 charPos++;
                 if (charPos >= charIndex + charCount) {
                     return bytePos - byteIndex;
@@ -78,6 +78,9 @@ namespace App.Text {
                 } else {
                     // Two-byte values are written low byte first, e.g. 0x8182 gives 0x82 then
                     // 0x81.
+                    if (byteEnd - bytePos < 2) {
+                        return -1;
+                    }
                     byte lowByte = (byte)(mapped & 255);
                     byte highByte = (byte)(mapped >> 8 & 255);
                     bytes[bytePos++] = lowByte;
@@ -111,7 +114,7 @@ namespace App.Text {
             int charPos = charIndex - 1;
             int bytePos = byteIndex;
             int byteEnd = bytes.Length;
-            while (bytePos < byteEnd) {
+            while (bytePos < byteEnd || charPos + 1 >= charIndex + charCount) {
                 charPos++;
                 if (charPos >= charIndex + charCount) {
                     return bytePos - byteIndex;
@@ -132,6 +135,9 @@ namespace App.Text {
                 } else if ((mapped & 255) == 0) {
                     bytes[bytePos++] = (byte)(mapped >> 8);
                 } else {
+                    if (byteEnd - bytePos < 2) {
+                        return -1;
+                    }
                     byte lowByte = (byte)(mapped & 255);
                     byte highByte = (byte)(mapped >> 8 & 255);
                     bytes[bytePos++] = lowByte;
