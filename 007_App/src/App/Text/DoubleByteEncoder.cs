@@ -68,7 +68,7 @@ namespace App.Text
             int bytePos = byteIndex;
             // Unlike the single-byte encoders, the bound here is the buffer length itself.
             int len = bytes.Length;
-            for (int lastChar = charIndex + charCount - 1; bytePos < len; bytePos++)
+            for (int lastChar = charIndex + charCount - 1; bytePos < len || charPos >= lastChar; bytePos++)
             {
                 charPos++;
                 if (charPos > lastChar)
@@ -96,9 +96,13 @@ namespace App.Text
                         // is written as 0x40, 0x81.
                         byte lowByte = (byte)((int)c & 0xff);
                         byte highByte = (byte)((int)(c >> 8) & 0xff);
+                        if (len - bytePos < 2)
+                        {
+                            return -1;
+                        }
                         bytes[bytePos++] = lowByte;
-                        // The high byte goes at bytePos+1, which the loop bound never checks, so a
-                        // pair started in the last slot writes past the buffer end.
+                        // The high byte goes at bytePos+1, which is checked above, so a pair is
+                        // never started in the last slot.
                         bytes[bytePos] = highByte;
                         continue;
                     }
@@ -141,7 +145,7 @@ namespace App.Text
             int charPos = charIndex - 1;
             int bytePos = byteIndex;
             int len = bytes.Length;
-            for (int lastChar = charIndex + charCount - 1; bytePos < len; bytePos++)
+            for (int lastChar = charIndex + charCount - 1; bytePos < len || charPos >= lastChar; bytePos++)
             {
                 charPos++;
                 if (charPos > lastChar)
@@ -168,6 +172,10 @@ namespace App.Text
                         // EncodeDoubleByteRaw.
                         byte lowByte = (byte)((int)c & 0xff);
                         byte highByte = (byte)((int)(c >> 8) & 0xff);
+                        if (len - bytePos < 2)
+                        {
+                            return -1;
+                        }
                         bytes[bytePos++] = lowByte;
                         bytes[bytePos] = highByte;
                         continue;
