@@ -69,7 +69,7 @@ namespace App.Text {
             int charPos = charIndex - 1;
             int byteEnd = bytes.Length;
             int bytePos = byteIndex;
-            while (bytePos < byteEnd) {
+            while (bytePos < byteEnd || charPos + 1 >= charIndex + charCount) {
                 charPos++;
                 if (charPos >= charIndex + charCount) {
                     return bytePos - byteIndex;
@@ -87,17 +87,26 @@ namespace App.Text {
                     if (mapped != CodePageEncoding.FallbackChar) {
                         // Each byte of the mapped value is offset by 128, low byte first. E.g.
                         // 0x2130 gives 0xB0 then 0xA1.
+                        if (byteEnd - bytePos < 2) {
+                            return -1;
+                        }
                         bytes[bytePos++] = (byte)(mapped + 128);
                         bytes[bytePos++] = (byte)((mapped >> 8) + 128);
                     } else {
                         mapped = CodePageEncoding.LookupRange(RangeSetC, ch);
                         if (mapped != CodePageEncoding.FallbackChar) {
+                            if (byteEnd - bytePos < 3) {
+                                return -1;
+                            }
                             bytes[bytePos++] = 143;
                             bytes[bytePos++] = (byte)(mapped + 128);
                             bytes[bytePos++] = (byte)((mapped >> 8) + 128);
                         } else {
                             mapped = CodePageEncoding.LookupRange(RangeSetA, ch);
                             if (mapped != CodePageEncoding.FallbackChar) {
+                                if (byteEnd - bytePos < 2) {
+                                    return -1;
+                                }
                                 bytes[bytePos++] = 142;
                                 // Set A writes the high byte with no offset.
                                 bytes[bytePos++] = (byte)(mapped >> 8);
@@ -134,7 +143,7 @@ namespace App.Text {
             int charPos = charIndex - 1;
             int bytePos = byteIndex;
             int byteEnd = bytes.Length;
-            while (bytePos < byteEnd) {
+            while (bytePos < byteEnd || charPos + 1 >= charIndex + charCount) {
                 charPos++;
                 if (charPos >= charIndex + charCount) {
                     return bytePos - byteIndex;
@@ -148,17 +157,26 @@ namespace App.Text {
                 } else {
                     mapped = CodePageEncoding.LookupRange(RangeSetB, ch);
                     if (mapped != CodePageEncoding.FallbackChar) {
+                        if (byteEnd - bytePos < 2) {
+                            return -1;
+                        }
                         bytes[bytePos++] = (byte)(mapped + 128);
                         bytes[bytePos++] = (byte)((mapped >> 8) + 128);
                     } else {
                         mapped = CodePageEncoding.LookupRange(RangeSetC, ch);
                         if (mapped != CodePageEncoding.FallbackChar) {
+                            if (byteEnd - bytePos < 3) {
+                                return -1;
+                            }
                             bytes[bytePos++] = 143;
                             bytes[bytePos++] = (byte)(mapped + 128);
                             bytes[bytePos++] = (byte)((mapped >> 8) + 128);
                         } else {
                             mapped = CodePageEncoding.LookupRange(RangeSetA, ch);
                             if (mapped != CodePageEncoding.FallbackChar) {
+                                if (byteEnd - bytePos < 2) {
+                                    return -1;
+                                }
                                 bytes[bytePos++] = 142;
                                 bytes[bytePos++] = (byte)(mapped >> 8);
                             } else {
