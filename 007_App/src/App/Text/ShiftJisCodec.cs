@@ -74,14 +74,24 @@ namespace App.Text {
             // gives 5.
             int limit = byteIndex + available - 4;
             int byteEnd = bytes.Length;
-            while (bytePos < byteEnd) {
+            while (bytePos < byteEnd || charPos + 1 >= charIndex + charCount) {
                 charPos++;
                 if (charPos >= charIndex + charCount) {
+                    if (state != ShiftState.Ascii) {
+                        if (byteEnd - bytePos < 2) {
+                            return -1;
+                        }
+                        bytes[bytePos++] = 126;
+                        bytes[bytePos++] = 125;
+                    }
                     return bytePos - byteIndex;
                 }
                 ch = chars[charPos];
                 // Chars below '~' (0x7E) are plain ASCII, after first leaving double-byte mode.
                 if (ch < '~') {
+                    if (state != ShiftState.Ascii && byteEnd - bytePos < 3) {
+                        return -1;
+                    }
                     if (state != ShiftState.Ascii) {
                         bytes[bytePos++] = 126;
                         bytes[bytePos++] = 125;
@@ -95,6 +105,9 @@ namespace App.Text {
                     }
                     bytes[bytePos++] = (byte)ch;
                 } else if (ch < 128) {
+                    if (byteEnd - bytePos < (state != ShiftState.Ascii ? 2 : 0) + (127 == ch ? 1 : 2)) {
+                        return -1;
+                    }
                     if (state != ShiftState.Ascii) {
                         bytes[bytePos++] = 126;
                         bytes[bytePos++] = 125;
@@ -112,6 +125,9 @@ namespace App.Text {
                     // An unmapped char leaves double-byte mode before the 0x1A byte, because that
                     // byte is only meaningful in ASCII mode.
                     if (CodePageEncoding.FallbackChar == ch) {
+                        if (state != ShiftState.Ascii && byteEnd - bytePos < 3) {
+                            return -1;
+                        }
                         if (state != ShiftState.Ascii) {
                             bytes[bytePos++] = 126;
                             bytes[bytePos++] = 125;
@@ -119,6 +135,9 @@ namespace App.Text {
                         }
                         bytes[bytePos++] = (byte)CodePageEncoding.ReplacementChar;
                     } else {
+                        if (byteEnd - bytePos < (ShiftState.DoubleByte != state ? 4 : 2)) {
+                            return -1;
+                        }
                         if (ShiftState.DoubleByte != state) {
                             bytes[bytePos++] = 126;
                             bytes[bytePos++] = 123;
@@ -160,13 +179,23 @@ namespace App.Text {
             int available = bytes.Length - byteIndex;
             int limit = byteIndex + available - 4;
             int byteEnd = bytes.Length;
-            while (bytePos < byteEnd) {
+            while (bytePos < byteEnd || charPos + 1 >= charIndex + charCount) {
                 charPos++;
                 if (charPos >= charIndex + charCount) {
+                    if (state != ShiftState.Ascii) {
+                        if (byteEnd - bytePos < 2) {
+                            return -1;
+                        }
+                        bytes[bytePos++] = 126;
+                        bytes[bytePos++] = 125;
+                    }
                     return bytePos - byteIndex;
                 }
                 ch = chars[charPos];
                 if (ch < '~') {
+                    if (state != ShiftState.Ascii && byteEnd - bytePos < 3) {
+                        return -1;
+                    }
                     if (state != ShiftState.Ascii) {
                         bytes[bytePos++] = 126;
                         bytes[bytePos++] = 125;
@@ -178,6 +207,9 @@ namespace App.Text {
                     }
                     bytes[bytePos++] = (byte)ch;
                 } else if (ch < 128) {
+                    if (byteEnd - bytePos < (state != ShiftState.Ascii ? 2 : 0) + (127 == ch ? 1 : 2)) {
+                        return -1;
+                    }
                     if (state != ShiftState.Ascii) {
                         bytes[bytePos++] = 126;
                         bytes[bytePos++] = 125;
@@ -192,6 +224,9 @@ namespace App.Text {
                 } else {
                     ch = CodePageEncoding.LookupRange(KanaRanges, ch);
                     if (CodePageEncoding.FallbackChar == ch) {
+                        if (state != ShiftState.Ascii && byteEnd - bytePos < 2) {
+                            return -1;
+                        }
                         if (state != ShiftState.Ascii) {
                             bytes[bytePos++] = 126;
                             bytes[bytePos++] = 125;
@@ -207,6 +242,9 @@ namespace App.Text {
                         bytePos += HtmlEntityEncoding.WriteDecimalEntity(chars[charPos], bytes, bytePos);
                         bytes[bytePos++] = 59;
                     } else {
+                        if (byteEnd - bytePos < (ShiftState.DoubleByte != state ? 4 : 2)) {
+                            return -1;
+                        }
                         if (ShiftState.DoubleByte != state) {
                             bytes[bytePos++] = 126;
                             bytes[bytePos++] = 123;
