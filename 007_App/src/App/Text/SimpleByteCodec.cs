@@ -82,6 +82,9 @@ namespace App.Text {
                 // 0x1A marks a miss, so a char whose table entry is 0x1A is also written as an
                 // entity.
                 if (mapped != CodePageEncoding.ReplacementChar) {
+                    if (bytePos >= bytes.Length) {
+                        return -1;
+                    }
                     bytes[bytePos++] = (byte)mapped;
                 } else {
                     // An entity needs up to 8 bytes; with fewer left it returns -1.
