@@ -113,6 +113,10 @@ namespace App.Text
                 {
                     return bytePos - byteIndex;
                 }
+                if (bytePos == bytes.Length)
+                {
+                    return -1;
+                }
                 c = chars[charPos];
                 if (c < '¡')
                 {
@@ -133,7 +137,7 @@ namespace App.Text
                 {
                     // Eight bytes of room must remain before the entity is written; the ampersand,
                     // hash and semicolon take three of them.
-                    if (limit - bytePos < 8)
+                    if (bytes.Length - bytePos < 8)
                     {
                         return -1;
                     }
