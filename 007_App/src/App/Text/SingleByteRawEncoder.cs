@@ -101,8 +101,8 @@ namespace App.Text
             char c;
             int charPos = charIndex - 1;
             int bytePos = byteIndex;
-            int limit = bytes.Length + 1;
-            for (int lastChar = charIndex + charCount - 1; bytePos < limit; bytePos++)
+            int limit = bytes.Length;
+            for (int lastChar = charIndex + charCount - 1; bytePos < limit || charPos >= lastChar; bytePos++)
             {
                 charPos++;
                 if (charPos > lastChar)
