@@ -96,10 +96,10 @@ if (bytes.Length - byteIndex < charCount)
 throw new System.ArgumentException("Output buffer is not large enough for the encoded characters.");
 }
 int bytePos = byteIndex;
-int byteEnd = bytes.Length + 1;
+int byteEnd = bytes.Length;
 int charPos = charIndex - 1;
 int lastChar = charIndex + charCount - 1;
-while (bytePos < byteEnd)
+while (bytePos < byteEnd || charPos >= lastChar)
 {
 charPos++;
 if (charPos > lastChar)
@@ -126,7 +126,7 @@ bytes[bytePos++] = (byte)c;
 }
 else
 {
-// byteEnd is one past the buffer, so this leaves room for 7 bytes, not 8.
+// byteEnd is the buffer length, so this leaves room for 8 bytes.
 if (byteEnd - bytePos < 8)
 {
 return -1;
