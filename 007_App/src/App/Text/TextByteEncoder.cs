@@ -57,7 +57,7 @@ namespace App.Text
 			int bytesLength = bytes.Length;
 			// Stops when the output is full, even if characters remain, so a return of -1 means
 			// the input did not fit.
-			while (j < bytesLength)
+			while (j < bytesLength || i + 1 >= charIndex + charCount)
 			{
 				i++;
 				if (i >= charIndex+charCount)
@@ -78,6 +78,8 @@ namespace App.Text
 				}
 				else
 				{
+					if (j + 1 >= bytesLength)
+						return -1;
 					byte ll = (byte) ((int) c & 0xFF);
 					byte hh = (byte) (((int) c >> 8) & 0xFF);
 					bytes[j++] = ll;
@@ -109,7 +111,7 @@ namespace App.Text
 			int i = charIndex - 1;
 			int j = byteIndex;
 			int bytesLength = bytes.Length;
-			while (j < bytesLength)
+			while (j < bytesLength || i + 1 >= charIndex + charCount)
 			{
 				i++;
 				if (i >= charIndex+charCount)
@@ -134,6 +136,8 @@ namespace App.Text
 					}
 					else
 					{
+						if (j + 3 + ((int) chars[i]).ToString(System.Globalization.CultureInfo.InvariantCulture).Length > bytesLength)
+							return -1;
 						bytes[j++] = (byte) '&';
 						bytes[j++] = (byte) '#';
 						// The digits come from the source char, not from the looked-up value, and
@@ -144,6 +148,8 @@ namespace App.Text
 				}
 				else
 				{
+					if (j + 1 >= bytesLength)
+						return -1;
 					byte ll = (byte) ((int) c & 0xFF);
 					byte hh = (byte) (((int) c >> 8) & 0xFF);
 					bytes[j++] = ll;
