@@ -1223,9 +1223,9 @@ namespace DataDynamics.ActiveReports.Export.Html
 				if( _imgCache.Contains(key) )
 					return (Image) _imgCache[key];
 
-				// The size is scaled by the screen DPI into pixels, truncated. A zero-size
-				// rectangle gives a zero-size bitmap request.
-				var img = new Bitmap((int) (size.Width * m_dpiX), (int) (size.Height * m_dpiY));
+				// The size is scaled by the screen DPI into pixels, truncated, and kept at
+				// least one pixel on each side.
+				var img = new Bitmap(Math.Max(1, (int) (size.Width * m_dpiX)), Math.Max(1, (int) (size.Height * m_dpiY)));
 
 				Graphics g = Graphics.FromImage(img);
 				Pen pen = new Pen(color, 1);
