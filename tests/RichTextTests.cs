@@ -292,6 +292,34 @@ namespace Tests
 		}
 
 		[Test]
+		public void BackslashBeforeALineFeedInRtfEndsTheParagraph()
+		{
+			RichTextBox rtf = new RichTextBox();
+			rtf.RTF = "{\\rtf1\\ansi{\\fonttbl{\\f0 Arial;}}\\f0\\fs20 First\\\nSecond\\par}";
+			CollectionAssert.IsSubsetOf(new[] { "0:First", "0:Second" }, Runs(OrderLines(rtf)));
+		}
+
+		[Test, Timeout(10000)]
+		public void PositionInAGapBetweenFormatRunsIsInNoRun()
+		{
+			App.Documents.Formatting.FormatRunList runs = new App.Documents.Formatting.FormatRunList();
+			for (int i = 0; i < 4; i++)
+				runs.InsertRun(i * 10, 5, new App.Documents.Formatting.ModifierList(), i);
+			Assert.IsNull(runs.FindRunAt(17));
+			runs.ShiftForInsert(17, 1);
+			Assert.AreEqual(30, runs.FindRunAt(30).RangeStart);
+		}
+
+		[Test]
+		public void StyleFontFollowsNewStyleText()
+		{
+			ElementStyle style = new ElementStyle("font-size: 10pt", "Normal", null);
+			Assert.AreEqual(10f, style.Font2.SizeInPoints);
+			style.CssText = "font-size: 20pt";
+			Assert.AreEqual(20f, style.Font2.SizeInPoints);
+		}
+
+		[Test]
 		public void StyleTextIsParsedIntoTheStyleProperties()
 		{
 			IStyleBase style = new ElementStyle("font-family: 'Times New Roman'; font-size: 14pt; font-weight: bold; font-style: italic; "
