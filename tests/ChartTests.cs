@@ -427,6 +427,34 @@ namespace Tests
 			}
 		}
 
+		[Test]
+		public void TitlePreDrawFiresOnceOnEachRender()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar2D, 10, 20);
+			Title title = new Title();
+			chart.Titles.Add(title);
+			int calls = 0;
+			title.PreDraw += delegate { calls++; };
+			for (int i = 0; i < 3; i++)
+			{
+				title.Text = "Sales " + i;
+				GraphXmlHelper.RenderToBitmap(chart, 300, 200).Dispose();
+			}
+			GraphXmlHelper.RenderToBitmap(chart, 300, 200).Dispose();
+			Assert.AreEqual(4, calls);
+		}
+
+		[Test]
+		public void TextAnnotationWithoutBackdropDraws()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar2D, 10, 20);
+			DataDynamics.ActiveReports.Chart.Annotations.AnnotationTextBar bar = new DataDynamics.ActiveReports.Chart.Annotations.AnnotationTextBar();
+			bar.Text = "Note";
+			bar.Backdrop = null;
+			chart.Series[0].Annotations.Add((DataDynamics.ActiveReports.Chart.Annotations.AnnotationTextBar)bar.Clone());
+			GraphXmlHelper.RenderToBitmap(chart, 300, 200).Dispose();
+		}
+
 		internal static object Field(object o, string name)
 		{
 			for (Type t = o.GetType(); t != null; t = t.BaseType)
