@@ -101,13 +101,10 @@ namespace DataDynamics.ActiveReports.Design.InternalC
 				}
                 return "";
 			}
-			// Only a string value yields an InstanceDescriptor, built on a ModifierValue
-			// constructor taking a string; if that constructor is absent the base converter
-			// handles it.
-			if(destinationType==typeof(InstanceDescriptor)&&val is string)
+			if(destinationType==typeof(InstanceDescriptor)&&val is ModifierValue)
 			{
-				string cc=((string)val);
-                ConstructorInfo ctor = typeof(ModifierValue).GetConstructor(new System.Type[] { typeof(string) });
+				short cc=((ModifierValue)val).Value;
+                ConstructorInfo ctor = typeof(ModifierValue).GetConstructor(new System.Type[] { typeof(short) });
 				if(ctor!=null)
 				{
 					object[] args=new object[1];
