@@ -62,7 +62,6 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				0,
 				Width - 1,
 				Height - 1);
-			g.Dispose();
 		}
 
 		
