@@ -79,7 +79,6 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			gfx.FillRectangle(new SolidBrush(c), new Rectangle(bounds.X + 2, bounds.Y + 2, 22, bounds.Height - 4));
 			gfx.DrawRectangle(SystemPens.WindowText, new Rectangle(bounds.X + 2, bounds.Y + 2, 21, bounds.Height - 4 - 1));
 			gfx.DrawString(c.Name, this.Font, new SolidBrush(die.ForeColor), bounds.X + 26, bounds.Y);
-			gfx.Dispose();
 		}
 
 		/// <summary>
