@@ -83,5 +83,42 @@ namespace Tests
 			Assert.IsTrue(converter.GetStandardValuesSupported(context));
 			CollectionAssert.AreEqual(new[] { "Price", "Product" }, converter.GetStandardValues(context));
 		}
+
+		// A format that is no preset opens the format dialog on it as custom text; a preset date
+		// other than the first is the entry the list shows.
+		[Test]
+		public void OutputFormatDialogShowsTheFormatItIsGiven()
+		{
+			using (OutputFormatDialog dialog = new OutputFormatDialog())
+			{
+				dialog.FormatString = "0.0 kg";
+				Assert.AreEqual("0.0 kg", ((System.Windows.Forms.TextBox)Field(dialog, "txtCustomFormat")).Text);
+				dialog.FormatString = "M/d/yy";
+				Assert.AreEqual(1, ((ListBox)Field(dialog, "lstSpecial")).SelectedIndex);
+			}
+		}
+
+		// A style whose parent leaves italic unset shows as not italic in the report's style sheet.
+		[Test]
+		public void StyleSheetShowsAStyleWhoseParentLeavesItalicUnset()
+		{
+			ActiveReport report = new ActiveReport();
+			report.StyleSheet.Add("Child", "Heading1");
+			using (StyleSettingsSheet sheet = new StyleSettingsSheet(report))
+			{
+				ListBox styles = (ListBox)Field(sheet, "styleListBox");
+				styles.SelectedIndex = styles.Items.IndexOf("Child");
+				Assert.AreEqual(1, ((ComboBox)Field(sheet, "cbItalic")).SelectedIndex);
+			}
+		}
+
+		// A connection string's aliases (server, uid) give the standard properties.
+		[Test]
+		public void ConnectionStringReadsAliasKeys()
+		{
+			DataDynamics.ActiveReports.Design.ConnectionString connection = new DataDynamics.ActiveReports.Design.ConnectionString("server=db1;uid=sa");
+			Assert.AreEqual("db1", connection.Source);
+			Assert.AreEqual("sa", connection.UserName);
+		}
 	}
 }
