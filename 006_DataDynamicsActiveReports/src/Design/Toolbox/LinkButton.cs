@@ -38,7 +38,8 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			Enabled = info.GetBoolean("enabled");
 			Visible = info.GetBoolean("visible");
 
-			ForeColor = Color.FromArgb(info.GetInt32("forecolor"));
+			int foreArgb = info.GetInt32("forecolor");
+			ForeColor = foreArgb == 0 ? Color.Empty : Color.FromArgb(foreArgb);
 
 			HorizontalPadding = info.GetInt32("horizontalPadding");
 			VerticalPadding = info.GetInt32("verticalPadding");
