@@ -4015,7 +4015,7 @@ namespace DataDynamics.ActiveReports.Design
 					c + e.Distance);
 				// AutoScrollPosition is read back as a negative value but set as a positive one,
 				// so the sign is normalised before adding the distance.
-				canvas.AutoScrollPosition = new Point(canvas.AutoScrollPosition.X,
+				canvas.AutoScrollPosition = new Point(-canvas.AutoScrollPosition.X,
 					i < 0 ? -i + e.Distance : i + e.Distance);
 
 				this.SyncScrollPosition(true);
@@ -4028,7 +4028,7 @@ namespace DataDynamics.ActiveReports.Design
 				int i = canvas.AutoScrollPosition.Y;
 
 				canvas.AutoScrollPosition = new Point(
-					canvas.AutoScrollPosition.X,
+					-canvas.AutoScrollPosition.X,
 					i < 0 ? -i - e.Distance : i - e.Distance);
 
 				Console.WriteLine(e.Position.ToString());
@@ -4070,7 +4070,7 @@ namespace DataDynamics.ActiveReports.Design
 					canvas.AutoScrollMinSize.Height);
 				canvas.AutoScrollPosition = new Point(
 					i < 0 ? -i + e.Distance : i + e.Distance,
-					canvas.AutoScrollPosition.Y);
+					-canvas.AutoScrollPosition.Y);
 
 				this.SyncScrollPosition(false);
 
@@ -4094,7 +4094,7 @@ namespace DataDynamics.ActiveReports.Design
 
 				canvas.AutoScrollPosition = new Point(
 					i < 0 ? -i - e.Distance : i - e.Distance,
-					canvas.AutoScrollPosition.Y);
+					-canvas.AutoScrollPosition.Y);
 
 				this.SyncScrollPosition(false);
 
@@ -4111,7 +4111,7 @@ namespace DataDynamics.ActiveReports.Design
 					canvas.ClientRectangle.Height);
 				canvas.AutoScrollMinSize = new Size(canvas.AutoScrollMinSize.Width,
 					c + e.Distance);
-				canvas.AutoScrollPosition = new Point(canvas.AutoScrollPosition.X,
+				canvas.AutoScrollPosition = new Point(-canvas.AutoScrollPosition.X,
 					i < 0 ? -i + e.Distance : i + e.Distance);
 
 				verticalRuler.SetBandLength(trackedSection, ToInchesY(e.Position.Y - canvas.AutoScrollPosition.Y));
@@ -4127,7 +4127,7 @@ namespace DataDynamics.ActiveReports.Design
 				int i = canvas.AutoScrollPosition.Y;
 
 				canvas.AutoScrollPosition = new Point(
-					canvas.AutoScrollPosition.X,
+					-canvas.AutoScrollPosition.X,
 					i < 0 ? -i - e.Distance : i - e.Distance);
 
 				Console.WriteLine(e.Position.ToString());
