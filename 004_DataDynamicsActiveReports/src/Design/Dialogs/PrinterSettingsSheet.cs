@@ -684,13 +684,13 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				if(count != index)
 				{
 					// A stored custom size named like the localized custom caption maps onto the
-					// custom entry, which takes the preview's size in hundredths of an inch and
+					// custom entry, which takes the report's stored size in hundredths of an inch and
 					// clears the name.
 					if(	m_report.PageSettings.PaperKind == PaperKind.Custom
 						&& Resources.Localizer.LookupString("CUSTOMPAPER", "Custom paper") == this.m_strPaperName)
 					{
-						size.Width = (int)(m_pagePreview.PageWidth * 100);
-						size.Height = (int)(m_pagePreview.PageHeight * 100);
+						size.Width = (int)(m_report.PageSettings.PaperWidth * 100);
+						size.Height = (int)(m_report.PageSettings.PaperHeight * 100);
 						this.m_strPaperName = "";
 					}
 					else
