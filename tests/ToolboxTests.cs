@@ -39,5 +39,22 @@ namespace Tests
 				Assert.AreEqual("DataDynamics.ActiveReports.TextBox", toolbox.GetSelectedToolboxItem().TypeName);
 			}
 		}
+
+		[Test]
+		public void SavedAndReloadedToolboxKeepsInheritingItsColour()
+		{
+			using (Form form = new Form())
+			{
+				Toolbox toolbox = new Toolbox();
+				form.Controls.Add(toolbox);
+				form.Show();
+				var stream = new System.IO.MemoryStream();
+				toolbox.Save(stream);
+				stream.Position = 0;
+				toolbox.Load(stream);
+				Assert.AreEqual(toolbox.ForeColor, toolbox.Groups[0].ForeColor);
+				Assert.AreEqual(toolbox.ForeColor, toolbox.Groups[0].Tools["TextBox"].ForeColor);
+			}
+		}
 	}
 }
