@@ -94,7 +94,7 @@ throw new System.ArgumentException("Output buffer is not large enough for the en
 }
 int charPos = charIndex;
 int bytePos = byteIndex;
-while (bytePos < bytes.Length)
+while (bytePos < bytes.Length || charPos >= charIndex + charCount)
 {
 if (charPos >= charIndex + charCount)
 {
