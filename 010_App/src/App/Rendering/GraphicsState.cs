@@ -264,16 +264,16 @@ namespace App.Rendering
 					penStyle = value;
 					switch (penStyle)
 					{
-						// Only Solid sets HasDashPattern to true; every dashed style clears it.
+						// Only the dashed styles set HasDashPattern; Solid and Transparent clear it.
 						case PenStyles.Solid:
-							hasDashPattern = true;
+						case PenStyles.Transparent:
+							hasDashPattern = false;
 							break;
 						case PenStyles.Dash:
 						case PenStyles.DashDot:
 						case PenStyles.DashDotDot:
 						case PenStyles.Dot:
-						case PenStyles.Transparent:
-							hasDashPattern = false;
+							hasDashPattern = true;
 							break;
 					}
 				}
@@ -298,8 +298,8 @@ namespace App.Rendering
 		}
 
 		/// <summary>
-		/// Reset leaves the font, pen style, clip state and stack untouched. It clears only
-		/// clipRect, not isClipping.
+		/// Reset leaves the font, pen style and clip stack untouched. It clears clipRect and
+		/// isClipping.
 		/// </summary>
 		public void Reset()
 		{
@@ -316,6 +316,7 @@ namespace App.Rendering
 			horizontalAlignment = TextAlignment.Left;
 			verticalAlignment = VerticalTextAlignment.Top;
 			clipRect = RectangleF.Empty;
+			isClipping = false;
 			border = null;
 			characterSpacing = 0;
 			lineSpacing = 0;
