@@ -545,8 +545,8 @@ namespace App.Rendering
 				float x = controlRect.Left;
 				float y = (lineHeight * i) + controlRect.Top + offset;
 				
-				if (i > 0 && i < len - 1)
-					y += context.LineSpacing;
+				if (i > 0)
+					y += i * context.LineSpacing;
 
 				RectangleF lineWidth = new RectangleF(x, y, measure.Width, measure.Height);
 				// A line may stick out by a quarter of its height above or below the visible area
