@@ -309,6 +309,8 @@ namespace Tests
 		[TestCase("iso-2022-jp", "aあb\u0E01", "61 1B 24 42 24 22 1B 28 42 62 26 23 33 35 38 35 3B")]
 		[TestCase("iso-2022-kr", "a가b", "61 1B 24 29 43 0E 30 21 0F 62")]
 		[TestCase("hz-gb-2312", "a中~b", "61 7E 7B 56 50 7E 7D 7E 7E 62")]
+		[TestCase("iso-2022-jp", "a中", "61 1B 24 42 43 66 1B 28 42")]
+		[TestCase("iso-2022-kr", "a가", "61 1B 24 29 43 0E 30 21 0F")]
 		public void ShiftingCharacterSetsWriteTheirEscapes(string webName, string text, string hex)
 		{
 			Assert.AreEqual(hex, BitConverter.ToString(Write(new HtmlEntityEncoding(webName), text)).Replace('-', ' '));
@@ -408,6 +410,30 @@ namespace Tests
 			if (ends[0] > ends[2])
 				ends = new[] { ends[2], ends[3], ends[0], ends[1] };
 			Assert.AreEqual(expected, ends.Select(v => (float)Math.Round(v, 3)).ToArray());
+		}
+
+		// A line touching the clip only at a corner is clipped without spinning forever.
+		[Test, Timeout(10000)]
+		public void LineThroughAClipCornerIsClipped()
+		{
+			LineItem clipped;
+			ClipGeometry.ClipLineItem(new RectangleF(1, 1, 2, 2), out clipped, new LineItem(0, 2, 2, 0));
+			Assert.AreEqual(new PointF(1, 1), new PointF(clipped.X1, clipped.Y1));
+		}
+
+		// Text drawn after the drawing state is reset is not clipped by the clip set before it.
+		[Test]
+		public void TextDrawnAfterAStateResetIsNotClipped()
+		{
+			Document document = Drawn();
+			Page page = document.Pages[0];
+			page.IntersectClip(0, 0, 1, 1);
+			page.ResetState();
+			page.Font = new Font("Arial", 12);
+			page.DrawText("x", 1.5f, 1.5f, 1.5f, 0.3f);
+			Sink sink = new Sink();
+			new HtmlExport().Export(document, sink, null);
+			Assert.AreEqual("x", Spans(sink.Page)[0].Item1);
 		}
 
 		// Text is measured in inches, without a display too: the lines that fit the box are kept.
