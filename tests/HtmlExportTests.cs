@@ -413,11 +413,13 @@ namespace Tests
 		}
 
 		// A line touching the clip only at a corner is clipped without spinning forever.
-		[Test, Timeout(10000)]
-		public void LineThroughAClipCornerIsClipped()
+		[Timeout(10000)]
+		[TestCase(0f, 2f, 2f, 0f)]
+		[TestCase(1f, 1f, 0f, 2f)]
+		public void LineThroughAClipCornerIsClipped(float x1, float y1, float x2, float y2)
 		{
 			LineItem clipped;
-			ClipGeometry.ClipLineItem(new RectangleF(1, 1, 2, 2), out clipped, new LineItem(0, 2, 2, 0));
+			ClipGeometry.ClipLineItem(new RectangleF(1, 1, 2, 2), out clipped, new LineItem(x1, y1, x2, y2));
 			Assert.AreEqual(new PointF(1, 1), new PointF(clipped.X1, clipped.Y1));
 		}
 
