@@ -45,7 +45,7 @@ namespace Charting
 			u.AreaPolygon polyline = lineShape as u.AreaPolygon;
 			// A single point cannot form a segment. The one polygon is reused, and its Points are
 			// replaced for every segment.
-			if (points.Length > 1)
+			if (points.Length > 1 && polyline != null)
 			{
 				polyline.Points = points;
 				device.Draw(polyline);
