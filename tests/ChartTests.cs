@@ -118,6 +118,40 @@ namespace Tests
 		}
 
 		[Test]
+		public void BarChartScrolledPastItsPointsDrawsNoBar()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar2D, 10, 20, 40);
+			chart.ChartAreas[0].Axes[0].Min = 5;
+			chart.ChartAreas[0].Axes[0].Max = 7;
+			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 300))
+				Assert.AreEqual(0, Bars(bmp, FirstPaletteColor).Count);
+		}
+
+		[Test]
+		public void BarChartDrawsTheBarThatTheAxisEndCuts()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar2D, 10, 11, 12, 13, 14, 15);
+			chart.ChartAreas[0].Axes[0].Max = 4.5;
+			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 300))
+				Assert.AreEqual(5, Bars(bmp, FirstPaletteColor).Count);
+		}
+
+		[Test]
+		public void LineChartLeavesAGapAtAnEmptyPoint()
+		{
+			SharpGraph chart = ChartOf(ChartType.Line, 10, 11, 12, 13, 14);
+			chart.Series[0].Points[2].IsEmpty = true;
+			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 400, 300))
+			{
+				// the runs P0-P1 and P3-P4 are drawn, nothing between P1 and P3
+				Assert.That(Extent(bmp, c => IsColor(c, FirstPaletteColor)).Width, Is.GreaterThan(200));
+				for (int x = 160; x < 250; x++)
+					for (int y = 0; y < bmp.Height; y++)
+						Assert.IsFalse(IsColor(bmp.GetPixel(x, y), FirstPaletteColor), "line at " + x + "," + y);
+			}
+		}
+
+		[Test]
 		public void RotatedBar3DKeepsItsBarsUprightAndUncovered()
 		{
 			SharpGraph chart = Viewed(ChartOf(ChartType.Bar3D, 40, 40, 40, 40), DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Orthogonal, 30, 20);
