@@ -285,6 +285,15 @@ namespace Tests
 		}
 
 		[Test]
+		public void FieldNamedAfterAKeywordPrefixIsOneIdentifier()
+		{
+			Hashtable fields = new Hashtable();
+			fields["assets"] = 7;
+			Assert.AreEqual(8, Compile("assets + 1", fields).GetResult());
+			Assert.AreEqual(5000000000L, Compile("5000000000L", fields).GetResult());
+		}
+
+		[Test]
 		public void UnknownIdentifierFailsToCompile()
 		{
 			ExpressionEvaluator evaluator = new ExpressionEvaluator("Missing + 1");
