@@ -406,5 +406,24 @@ namespace Tests
 			report.Parameters["MinPrice"].Value = "1";
 			Assert.AreEqual("SELECT * FROM Orders WHERE Category = 'Fruit' AND Price > 1", ParamQuery.Build(report, source.SQL, false));
 		}
+
+		[Test]
+		public void TextEndingInALineBreakGrowsNoTaller()
+		{
+			List<string> heights = new List<string>();
+			foreach (string text in new[] { "abc\r\n", "abc" })
+			{
+				ActiveReport report = new ActiveReport();
+				Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+				TextBox box = Box("T", null, 0, 0);
+				box.Text = text;
+				box.CanGrow = true;
+				box.Size = new System.Drawing.SizeF(1.2f, 0.1f);
+				detail.Controls.Add(box);
+				report.Run();
+				heights.Add(Regex.Match(report.Document.Pages[0].ToString(), @"Height: ([\d.]+) Text: abc").Groups[1].Value);
+			}
+			Assert.AreEqual(heights[1], heights[0]);
+		}
 	}
 }
