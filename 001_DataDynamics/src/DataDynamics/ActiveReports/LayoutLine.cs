@@ -27,7 +27,7 @@ namespace DataDynamics.ActiveReports
 
 		~LayoutLine()
 		{
-			Dispose(true);
+			Dispose(false);
 		}
 
 		protected virtual void Dispose( bool disposing )
