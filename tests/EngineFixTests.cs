@@ -43,6 +43,21 @@ namespace Tests
 		}
 
 		[Test]
+		public void LayoutWithAFixedButUnreadPaperSizeReloadsToTheSamePage()
+		{
+			ActiveReport report = OneLabel();
+			report.PageSettings.DefaultPaperSize = false;
+			MemoryStream layout = new MemoryStream();
+			report.SaveLayout(layout);
+			report.Run();
+			ActiveReport loaded = new ActiveReport();
+			layout.Position = 0;
+			loaded.LoadLayout(layout);
+			loaded.Run();
+			Assert.AreEqual(report.Document.Pages[0].Width, loaded.Document.Pages[0].Width, 0.01f);
+		}
+
+		[Test]
 		public void VisualBasicLayoutLoadedFromItsFileRunsItsScript()
 		{
 			ActiveReport report = OneLabel();
