@@ -1036,6 +1036,16 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				ChangeStepPage(nIndex);
 		}
 
+		private void DetachStepPage(int stepNo)
+		{
+			IDesignerEditor op = m_stepPages[stepNo].Control as IDesignerEditor;
+			if (op != null)
+			{
+				m_mainCollectionEditor.ItemAdd -= new CollectionEditor.ItemAddHandler(op.OnItemAddEvent);
+				m_mainCollectionEditor.SelectionChange -= new CollectionEditor.SelectionChangeHandler(op.OnSelectionChange);
+			}
+		}
+
 		private void ChangeStepPage(int stepNo)
 		{
 			// adjust step no
@@ -1060,12 +1070,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 				// The outgoing page's handlers are detached before the new page's are attached.
 				// Otherwise two pages would react to the same add or selection in the main editor.
-				IDesignerEditor op = m_stepPages[m_stepNo].Control as IDesignerEditor;
-				if (op != null)
-				{
-					m_mainCollectionEditor.ItemAdd -= new CollectionEditor.ItemAddHandler(op.OnItemAddEvent);
-					m_mainCollectionEditor.SelectionChange -= new CollectionEditor.SelectionChangeHandler(op.OnSelectionChange);
-				}
+				DetachStepPage(m_stepNo);
 
 				m_stepPages[m_stepNo].StepTitle.Highlighted = false;
 			}
@@ -1439,12 +1444,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				// does not return early and the current step is rebuilt against the reloaded working copy.
 				// The step number ends where it started.
 				int stepNo = m_stepNo;
-				IDesignerEditor op = m_stepPages[stepNo].Control as IDesignerEditor;
-				if (op != null)
-				{
-					m_mainCollectionEditor.ItemAdd -= new CollectionEditor.ItemAddHandler(op.OnItemAddEvent);
-					m_mainCollectionEditor.SelectionChange -= new CollectionEditor.SelectionChangeHandler(op.OnSelectionChange);
-				}
+				DetachStepPage(stepNo);
 				foreach (StepDescriptor sp in m_stepPages)
 					sp.SavedSelection = null;
 				m_stepNo = -1;
