@@ -1314,14 +1314,15 @@ namespace ExpressionEngine
             errorMessage = message;
         }
 
+        private static readonly string[] keywords = { "as", "bool", "byte", "char", "double", "decimal", "false", "float",
+            "is", "int", "long", "new", "null", "object", "sbyte", "short", "sizeof", "string",
+            "this", "true", "typeof", "uint", "ulong", "ushort", "void" };
+
         /// <summary>
         /// returns true when the word is one of the keywords matched in NextToken.
         /// </summary>
         private static bool IsKeyword( string word )
         {
-            string[] keywords = { "as", "bool", "byte", "char", "double", "decimal", "false", "float",
-                "is", "int", "long", "new", "null", "object", "sbyte", "short", "sizeof", "string",
-                "this", "true", "typeof", "uint", "ulong", "ushort", "void" };
             return Array.IndexOf( keywords, word ) >= 0;
         }
         #endregion
