@@ -21,6 +21,7 @@ namespace DataDynamics.ActiveReports.Export.Html
 
 		private int outputFileCounter = 0;
 		private int imageFileNameCounter = 0;
+		private bool targetNameUsed = false;
 
 		/// <summary>
 		/// Initializes a new instance of the OutputHtmlFiles class.
@@ -84,10 +85,14 @@ namespace DataDynamics.ActiveReports.Export.Html
 				case HtmlOutputKind.HtmlPage:
 					// The first page takes the exact target file name; later pages get a number,
 					// so the second page of "r.html" becomes "r1.html".
-					if (this.outputFileCounter == 0)
+					if (!this.targetNameUsed)
 					{
 						uniqueFileName = this.targetFileInfo.Name;
-						this.outputFileCounter++;
+						this.targetNameUsed = true;
+						if (this.outputFileCounter == 0)
+						{
+							this.outputFileCounter++;
+						}
 					}
 					else
 					{
@@ -110,9 +115,14 @@ namespace DataDynamics.ActiveReports.Export.Html
 					break;
 
 				default:
-					// This shares the page counter, so a page written after this output skips a
-					// number.
-					uniqueFileName = this.GetUniqueFileName(".html", this.outputFileCounter = this.outputFileCounter + 1, false);
+					// This shares the page counter, so a page written after this output takes the
+					// next number.
+					if (this.outputFileCounter == 0)
+					{
+						this.outputFileCounter = 1;
+					}
+					uniqueFileName = this.GetUniqueFileName(".html", this.outputFileCounter, false);
+					this.outputFileCounter = this.outputFileCounter + 1;
 					break;
 			}//switch
 
