@@ -99,9 +99,9 @@ namespace DataDynamics.ActiveReports.Export
 			htmlWriter.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.Color,
 				System.Drawing.ColorTranslator.ToHtml(textStyle.LineColor));
 
-			// SizeInPoints is formatted with the current culture, so a fractional size can come
-			// out with a comma decimal separator.
-			string pointSize = f.SizeInPoints.ToString() + "pt";
+			// SizeInPoints is formatted with the invariant culture, so a fractional size always
+			// comes out with a period decimal separator.
+			string pointSize = f.SizeInPoints.ToString(CultureInfo.InvariantCulture) + "pt";
 			htmlWriter.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.FontSize, pointSize);
 			htmlWriter.AddStyleAttribute(System.Web.UI.HtmlTextWriterStyle.FontFamily, f.Name);
 
