@@ -421,7 +421,12 @@ namespace DataDynamics.ActiveReports.Export
 		
 		public void RemoveItem (PageItem pi)
 		{
-			base.InnerList.Remove(pi);
+			int index = base.InnerList.IndexOf(pi);
+			if (index >= 0)
+			{
+				base.InnerList.RemoveAt(index);
+				OnRemoveComplete(index, pi);
+			}
 		}
 		
 		public int Add (PageItem value)
