@@ -73,7 +73,7 @@ namespace DataDynamics.Globalization
 				if( byteCount <= 0 )
 					return charCount;
 			}
-			return -1;
+			return ( charCount > 0 ) ? charCount : -1;
 		}
 	}
 }
