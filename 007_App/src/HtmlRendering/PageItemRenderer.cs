@@ -28,11 +28,6 @@ namespace HtmlRendering
 		/// </summary>
 		protected readonly System.Globalization.NumberFormatInfo numberFormat = System.Globalization.CultureInfo.InvariantCulture.NumberFormat;
 		
-		/// <summary>
-		/// Grows across calls, so it affects every later page rendered by this instance.
-		/// </summary>
-		private float tableOffset = 0f;
-		
 		protected PageItemRenderer (HtmlRenderContext renderContext)
 		{
 			if (renderContext == null)
@@ -61,6 +56,7 @@ namespace HtmlRendering
 		
 		public virtual void RenderPageItems (PageItemCollection pageItems, System.Drawing.PointF offset)
 		{
+			float tableOffset = 0f;
 			System.Drawing.RectangleF bounds;
 			foreach (PageItem item in pageItems)
 			{
@@ -137,10 +133,16 @@ namespace HtmlRendering
 			string color;
 			if (pi.Bookmarks.Count > 0)
 			{
-				// Each bookmark opens its own anchor, while the caller's single EndHyperlinkAnchor
-				// closes only one of them.
+				// Each bookmark opens its own anchor; all but the last are closed here, and the
+				// caller's single EndHyperlinkAnchor closes the last one.
+				bool anchorOpen = false;
 				foreach (PageBookmark bookmark in pi.Bookmarks)
 				{
+					if (anchorOpen)
+					{
+						Writer.RenderEndTag();
+					}
+					anchorOpen = true;
 					Writer.AddAttribute(HtmlTextWriterAttribute.Href, hyperLink);
 					Writer.AddAttribute(HtmlTextWriterAttribute.Name, bookmark.BookmarkName);
 					color = System.Drawing.ColorTranslator.ToHtml(foreColor);
