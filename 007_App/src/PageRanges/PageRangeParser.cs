@@ -70,10 +70,15 @@ namespace PageRanges
 					try
 					{
 						// Convert.ToInt32 trims spaces, so " 5 " becomes 5; a number too large for
-						// Int32 throws OverflowException, which this catch does not handle.
+						// Int32 throws OverflowException, which is handled like a format error.
 						n = System.Convert.ToInt32(item);
 					}
 					catch (System.FormatException)
+					{
+						pageNumbers = null;
+						return false;
+					}
+					catch (System.OverflowException)
 					{
 						pageNumbers = null;
 						return false;
@@ -98,6 +103,11 @@ namespace PageRanges
 							e = System.Convert.ToInt32(end);
 						}
 						catch (System.FormatException)
+						{
+							pageNumbers = null;
+							return false;
+						}
+						catch (System.OverflowException)
 						{
 							pageNumbers = null;
 							return false;
