@@ -86,7 +86,7 @@ namespace Canvas
 			g.PenStyle = PenStyle;
 			g.PenWidth = PenWidth;
 			g.TextAlignment = TextAlignment;
-			g.Spacing = Spacing;
+			g.m_spacing = m_spacing;
 			g.VerticalAlignment = VerticalAlignment;
 			// The stack is cloned so pushes and pops on the copy do not change this instance.
 			g.m_clipStack = (Stack)m_clipStack.Clone();
@@ -287,7 +287,9 @@ namespace Canvas
 			m_alignment = DataDynamics.ActiveReports.TextAlignment.Left;
 			m_vAlignment = DataDynamics.ActiveReports.VerticalTextAlignment.Top;
 			m_clip = RectangleF.Empty;
+			m_hasClip = false;
 			m_penStyle = DataDynamics.ActiveReports.Document.PenStyles.Solid;
+			m_dashStyle = DashStyle.Solid;
 			m_solidPen = false;
 			m_clipEnabled = false;
 
