@@ -41,6 +41,7 @@ namespace Codes
 
             int offsetToTextData = this.header.StringOffset;
             int offsetToDx = this.header.DxOffset;
+            int charSize = recordType == RecordType.ExtTextOutW ? 2 : 1;
 
             char[] d = new char[c];
 
@@ -53,7 +54,7 @@ namespace Codes
                     t = ReadHelpers.ReadUnicodeString(reader, c);
                 else
                     t = ReadHelpers.ReadAnsiString(reader, c);
-                reader.ReadBytes(offsetToDx - (offsetToTextData + 2 * c));	//read data
+                reader.ReadBytes(offsetToDx - (offsetToTextData + charSize * c));	//read data
                 for (int i = 0; i < c; i++)
                     d[i] = (char)reader.ReadInt32();
                 reader.ReadBytes(RecordSize - (offsetToDx + 4 * c));	//read rest of record
@@ -68,7 +69,7 @@ namespace Codes
                     t = ReadHelpers.ReadUnicodeString(reader, c);
                 else
                     t = ReadHelpers.ReadAnsiString(reader, c);
-                reader.ReadBytes(RecordSize - (offsetToTextData + 2 * c));	//read rest of record
+                reader.ReadBytes(RecordSize - (offsetToTextData + charSize * c));	//read rest of record
             }
 
             this.text = t;
