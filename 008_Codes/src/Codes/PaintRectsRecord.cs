@@ -88,6 +88,7 @@ namespace Codes
                 //Fill multiple images in the array
                 for (int x = 0; x < this.Data.Header.RectCount; x++)
                     ((ExtendedRenderDevice)renderDevice).FillWithImage(this.Data.Rects[x].Left, this.Data.Rects[x].Top, this.Data.Rects[x].Right - this.Data.Rects[x].Left, this.Data.Rects[x].Bottom - this.Data.Rects[x].Top, ((TextureBrush)obj).Image, col);
+                return;
             }
 
             for (int x = 0; x < this.Data.Header.RectCount; ++x)
