@@ -365,13 +365,13 @@ namespace Codes
 					{
 						case ArcDirection.Counterclockwise:
 						{
-							a2 = ( System.Math.Floor( arc1 / ( 2 * System.Math.PI ) ) + 1 ) * ( 2 * System.Math.PI );
+							a2 = ( System.Math.Floor( arc1 / ( System.Math.PI / 2 ) ) + 1 ) * ( System.Math.PI / 2 );
 							break;
 						}
 						default:
 						case ArcDirection.Clockwise:
 						{
-							a2 = ( System.Math.Ceiling( arc1 / ( 2 * System.Math.PI ) ) - 1 ) * ( 2 * System.Math.PI );
+							a2 = ( System.Math.Ceiling( arc1 / ( System.Math.PI / 2 ) ) - 1 ) * ( System.Math.PI / 2 );
 							break;
 						}
 					} // switch
@@ -383,13 +383,13 @@ namespace Codes
 					{
 						case ArcDirection.Counterclockwise:
 						{
-							a2 += ( 2 * System.Math.PI );
+							a2 += ( System.Math.PI / 2 );
 							break;
 						}
 						default:
 						case ArcDirection.Clockwise:
 						{
-							a2 -= ( 2 * System.Math.PI );
+							a2 -= ( System.Math.PI / 2 );
 							break;
 						}
 					} // switch
@@ -1106,6 +1106,10 @@ namespace Codes
 		{
 			System.Drawing.Pen pen = new System.Drawing.Pen( System.Drawing.ColorTranslator.FromWin32( penDefinition.aop ), ( float )penDefinition.aon );
 			pen.DashStyle = ToDashStyle( penDefinition.aom );
+			if ( ( penDefinition.aom & ( DataDynamics.GDI.PenStyle2 )15 ) == ( DataDynamics.GDI.PenStyle2 )5 ) // NULL
+			{
+				pen.Color = System.Drawing.Color.Transparent;
+			}
 			renderDevice.SavedStates[ penIndex ] = pen;
 		}
 
