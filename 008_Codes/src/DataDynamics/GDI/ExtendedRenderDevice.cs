@@ -75,9 +75,9 @@ namespace DataDynamics.GDI
                 Pen pen = context.DrawPen;
                 float strokeWidth = context.StrokeWidth;
 
-                for ( int i = 1; i < corners.Length; i++ )
+                for ( int i = 0; i < corners.Length; i++ )
                 {
-                    PointF	s	=	corners[i-1];
+                    PointF	s	=	i == 0 ? context.PenPosition : corners[i-1];
                     PointF	e	=	corners[i];
 
                     page.DrawLine( pen.Color, s.X, s.Y, e.X, e.Y, strokeWidth );
