@@ -77,11 +77,12 @@ namespace DataDynamics.JaldaFen.PdfEngine
                              Height * 72);
 
                 s = tmp.ToString();
+                context.strokeColor = Color.Empty;
             }
             else
             {
                 // Transparent or empty colours draw nothing and return an empty string.
-                if( FillColor != System.Drawing.Color.Transparent && FillColor != Color.Empty )
+                if( FillColor.ToArgb() != System.Drawing.Color.Transparent.ToArgb() && FillColor.ToArgb() != Color.Empty.ToArgb() )
                 {
                 if (context.strokeColor != FillColor)
                 {
