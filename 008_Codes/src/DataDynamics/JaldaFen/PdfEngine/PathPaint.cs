@@ -69,6 +69,8 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			{
 				// Pattern resources are numbered from one, so index 0 becomes /Cs1 and /P1.
 				PatternTable.PatternInfo pr = context.patternResources[this._patternIndex];
+				// The pattern replaces the fill colour space, so the cached fill colour no longer holds.
+				context.fillColor = Color.Empty;
 
 				if (pr.isColor)
 				{
