@@ -247,9 +247,9 @@ namespace DataDynamics.JaldaFen.PdfEngine
         /// </summary>
         public static char[] ShapeArabic(char[] text, int totalTextLength)
         {
-            // Holds 2048 entries and is indexed by text position, so longer input would run past
-            // its end. Its values are only copied around and never read from outside.
-            byte[] scripts = new byte[2048];
+            // Holds at least 2048 entries and never fewer than the text length, since it is
+            // indexed by text position. Its values are only copied around and never read from outside.
+            byte[] scripts = new byte[Math.Max(2048, totalTextLength)];
             int i = totalTextLength;
             int srcChars = 0; int textRange = 0;
             while (true)
