@@ -89,8 +89,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					maxColumns = sourceTable.Rows[i].Cells.Count;
 			}
 
-			// The index k+i runs past the last row when a RowSpan reaches beyond the table, and
-			// SetValue then throws.
+			// A RowSpan reaching beyond the table is cut off at the last row.
 			mergeInfo = new int[rowCount, maxColumns];
 			rowCount = sourceTable.Rows.Count;
 
@@ -107,7 +106,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					{
 						mergeInfo.SetValue(MergeStart, i, j);
 
-						for(int k=1; k<cell.Attributes.RowSpan; k++)
+						for(int k=1; k<cell.Attributes.RowSpan && k+i < rowCount; k++)
 						{
 							// Every row covered by the span below the start is marked continued,
 							// e.g. RowSpan 3 at row 2 marks rows 3 and 4.
@@ -487,8 +486,6 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		{
 			StringBuilder settingString = new StringBuilder();
 
-			PageCell pageCell = cell as PageCell;	
-			
 			// Only the top cell of a span gets \clvmgf; the covered rows below it get \clvmrg.
 			if(mergeInfo[rowIndex,cellIndex] == MergeStart && !isFakeCell)
 			{
@@ -502,8 +499,8 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 			//row header for vertical properties of cell
 			settingString.Append("\\clvertal");
-			// pageCell is null when the cell is not a PageCell, and this line then throws.
-			switch(pageCell.Attributes.VAlign)
+			// The vertical alignment is read from the cell's own attributes.
+			switch(cell.Attributes.VAlign)
 			{
 				case CellAlignmentTypes.Near:      //0
 					settingString.Append("t");
@@ -522,10 +519,10 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			settingString.Append("\\cltxlrtb");
 			
 			// Set border and background.
-			settingString.Append(BorderDefinition(RtfBorderSide.Top, pageCell.Attributes.Border, true));
-			settingString.Append(BorderDefinition(RtfBorderSide.Left, pageCell.Attributes.Border, true));
-			settingString.Append(BorderDefinition(RtfBorderSide.Bottom, pageCell.Attributes.Border, true));
-			settingString.Append(BorderDefinition(RtfBorderSide.Right, pageCell.Attributes.Border, true));
+			settingString.Append(BorderDefinition(RtfBorderSide.Top, cell.Attributes.Border, true));
+			settingString.Append(BorderDefinition(RtfBorderSide.Left, cell.Attributes.Border, true));
+			settingString.Append(BorderDefinition(RtfBorderSide.Bottom, cell.Attributes.Border, true));
+			settingString.Append(BorderDefinition(RtfBorderSide.Right, cell.Attributes.Border, true));
 
 			int topPadding, leftPadding, rightPadding, bottomPadding;
 			// paddings for the cell
