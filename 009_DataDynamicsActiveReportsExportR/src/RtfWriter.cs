@@ -215,6 +215,11 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			_colorList = new ArrayList();
 			_colorTable = new ArrayList();
 
+			fontKeys.Clear();
+			fontNumbers.Clear();
+			cellFontBuffer = null;
+			insertedLength = 0;
+
 			_bold = false;
 			_underline = false;
 			_italic = false;
@@ -369,6 +374,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		public void WritePageBreak()
 		{
 			_stringBuilder.Append(@"\page");
+			_notCollapseWhitespace = true;
 		}
 
 		/// <summary> 
@@ -648,7 +654,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		{
 			if (dw != _underline)
 			{
-				this._stringBuilder.Append(@"\ul");
+				this._stringBuilder.Append(dw ? @"\ul" : @"\ulnone");
 				_underline = dw;
 				MarkPendingSpace();
 			}
@@ -727,6 +733,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		public void WriteLeftIndent(int leftIndent)
 		{
 			this._stringBuilder.Append(@"\li").Append(leftIndent);
+			MarkPendingSpace();
 		}
 		
 		public void WriteLineSpacing(int twipsHeight)
@@ -734,6 +741,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			// A negative \sl value means exact line spacing; \sl-240 gives lines exactly 12pt
 			// apart.
 			this._stringBuilder.Append(@"\sl-").Append(twipsHeight);
+			MarkPendingSpace();
 		}
 
 		public void WriteHyperlinkStart(string hyperlink)
@@ -923,6 +931,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			int colorIdx = GetColorIndex(foreColor);
 			// Adds 1 because color 0 in the table is the auto entry written by InsertColorTable.
 			this._stringBuilder.Append( @"\cf" ).Append( colorIdx+1);
+			_notCollapseWhitespace = true;
 		}
 
 		/// <summary>
@@ -1100,6 +1109,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		{
 			CheckDisposed();
 			this._stringBuilder.Append(@"\intbl");
+			_notCollapseWhitespace = true;
 		}
 
 		/// <summary>
