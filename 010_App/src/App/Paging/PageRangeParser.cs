@@ -94,10 +94,15 @@ namespace App.Paging
 						{
 							// Convert.ToInt32 tolerates surrounding spaces. A part made only of
 							// spaces throws FormatException and fails the whole parse. A number
-							// too large throws OverflowException, which is not caught here.
+							// too large throws OverflowException, which also fails the parse.
 							_pageNumber = Convert.ToInt32(part);
 						}
 						catch(FormatException)
+						{
+							pageNumbers = null;
+							return false;
+						}
+						catch(OverflowException)
 						{
 							pageNumbers = null;
 							return false;
@@ -124,6 +129,11 @@ namespace App.Paging
 								_stopPage = Convert.ToInt32(strTemp2); 
 							}
 							catch(FormatException)
+							{
+								pageNumbers = null;
+								return false;
+							}
+							catch(OverflowException)
 							{
 								pageNumbers = null;
 								return false;
