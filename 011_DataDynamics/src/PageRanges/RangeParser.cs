@@ -87,6 +87,11 @@ namespace PageRanges
 							pageNumbers = null;
 							return false;
 						}
+						catch(System.OverflowException)
+						{
+							pageNumbers = null;
+							return false;
+						}
 						arrIn.Add(num);
 					}
 					else
@@ -112,6 +117,11 @@ namespace PageRanges
 								numRight = Convert.ToInt32(strRight);
 							}
 							catch(System.FormatException)
+							{
+								pageNumbers = null;
+								return false;
+							}
+							catch(System.OverflowException)
 							{
 								pageNumbers = null;
 								return false;
