@@ -922,13 +922,16 @@ namespace DataDynamics.ActiveReports.Document
 
 				writer.Write( Convert.InchToLtwip( this.left ) );
 				writer.Write( Convert.InchToTtwip( this.top ) );
-				count = (short)text.Length;
+				count = (short)(text.Length + 1);
 				writer.Write( this.count );
 
 				// reserved
 				writer.Write( reserved );
 
 				writer.Write( text.ToCharArray() );
+
+				// null terminator
+				writer.Write( reserved );
 			}
 			else
 			{
@@ -1238,7 +1241,7 @@ namespace DataDynamics.ActiveReports.Document
 				CanvasItem.s_temp.Height = Math.Max(CanvasItem.s_temp.Height, sz.Height / context.Graphics.DpiY);
 				if (context.CurFont.TextHorAlignment == TextAlignment.Right)
 				{
-					CanvasItem.s_temp.X = CanvasItem.s_temp.Right - CanvasItem.s_temp.Width;
+					CanvasItem.s_temp.X = context.origin.X + this.left + this.width - CanvasItem.s_temp.Width;
 				}
 				// The selected range is drawn in a lightened fore colour, split into two runs when
 				// the selection touches either end and three runs otherwise.
