@@ -166,7 +166,7 @@ namespace DataDynamics.ActiveReports.Document
 
                 byte[] buffer = reader.ReadBytes((int)_imageSize);
 
-                if (buffer != null)
+                if (buffer != null && buffer.Length > 0)
                 {
 
                     // on dotnet, create a new metafile bitmap
@@ -239,6 +239,12 @@ namespace DataDynamics.ActiveReports.Document
                     // GetBuffer can be longer than the data, so only Length bytes are written.
                     writer.Write(imageStream.GetBuffer(), 0, (int) imageStream.Length);
                     imageStream.Close();
+                }
+                else
+                {
+                    writer.Write((int)0);
+                    if (fileVersion < 3)
+                        writer.Write((UInt32)(strLink.Length)*2);
                 }
             }
             else
@@ -541,7 +547,7 @@ namespace DataDynamics.ActiveReports.Document
 
 		public override CanvasItem Clone()
 		{
-			return new BorderItem(this.border, this.csRect.Left, this.csRect.Top, this.csRect.Width, this.csRect.Height);
+			return new BorderItem(this.border, this.csRect.Left, this.csRect.Top, this.csRect.Width, this.csRect.Height, this._bWidthT, this._bWidthL, this._bWidthB, this._bWidthR);
 		}
 
 		public override string ToString()
@@ -575,9 +581,9 @@ namespace DataDynamics.ActiveReports.Document
             if (fileVersion < 3)
             {
                 csRect.X = CalcUtil.InchesFromTwips(reader.ReadInt32());
-                csRect.Y = CalcUtil.InchesFromTwips(reader.ReadInt32());
+                csRect.Y = CalcUtil.InchesFromTwipsY(reader.ReadInt32());
                 csRect.Width = CalcUtil.InchesFromTwips(reader.ReadInt32()) - csRect.X;
-                csRect.Height = CalcUtil.InchesFromTwips(reader.ReadInt32()) - csRect.Y;
+                csRect.Height = CalcUtil.InchesFromTwipsY(reader.ReadInt32()) - csRect.Y;
             } else
             {
                 csRect.X = reader.ReadSingle();
