@@ -293,7 +293,7 @@ namespace DataDynamics.ActiveReports.Document
 					this.m_strLoadUrl = value;
 
 					// Enough permission to download the rdf from the specified host.
-					WebPermission webPermission = new WebPermission(PermissionState.Unrestricted);
+					WebPermission webPermission = new WebPermission(PermissionState.None);
 					webPermission.AddPermission(NetworkAccess.Connect, m_strLoadUrl);
 					webPermission.AddPermission(NetworkAccess.Accept, m_strLoadUrl);
 					webPermission.Demand();
@@ -1142,7 +1142,8 @@ namespace DataDynamics.ActiveReports.Document
 						}
 						case ActiveReports.Document.AsynchronousLoadState.Finished:
 						{
-							m_binReader.Close();
+							if (m_binReader != null)
+								m_binReader.Close();
 							m_binReader = null;
 
 							this.EndLoading();
@@ -1155,11 +1156,11 @@ namespace DataDynamics.ActiveReports.Document
 					}
 				}
 			}
-			finally
+			catch
 			{
-				// EndLoading also runs here on every chunk, so LoadCompleted and
-				// InProgressChanged(false) can fire after each partial load, not only at the end.
+				// If loading fails, EndLoading runs here before the exception is passed on.
 				this.EndLoading();
+				throw;
 			}
 			return result;
 		}
