@@ -215,7 +215,7 @@ namespace DataDynamics.ActiveReports.Document
 				if (nStringLength < 0)
 					throw new InvalidDataException();
 				char[] s2 = reader.ReadChars(nStringLength);
-				m_strLink = new string(s2);
+				m_strLink = new string(s2).TrimEnd('\0');
 			}
 			else
 			{
