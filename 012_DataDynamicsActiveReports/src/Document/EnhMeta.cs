@@ -169,7 +169,7 @@ namespace DataDynamics.ActiveReports.Document
             {
               metafile = reader.ReadBytes((int)m_dwMetaSize);
               MemoryStream stream = new MemoryStream(metafile);
-              if (stream != null)
+              if (stream != null && m_dwMetaSize > 0)
               {
                 m_image = new System.Drawing.Imaging.Metafile(stream);
               
@@ -254,6 +254,14 @@ namespace DataDynamics.ActiveReports.Document
           writer.Write(stream.GetBuffer(),0,(int)stream.Length);
 
           stream.Close();
+        }
+        else
+        {
+          writer.Write((int)0);
+          if (fileVersion < (short)3)
+          {
+            writer.Write(m_nUnknown);
+          }
         }
       }
       else
