@@ -30,8 +30,7 @@ namespace DataDynamics.ActiveReports.Document
 		}
 
 		/// <summary>
-		/// Disposes every font in the list, including shared ones such as the control default font
-		/// added by Read.
+		/// Disposes every font in the list except the shared control default font added by Read.
 		/// </summary>
 		protected virtual void Dispose(bool disposing)
 		{
@@ -41,7 +40,8 @@ namespace DataDynamics.ActiveReports.Document
 				{
 					// release all fonts
 					foreach(Font font in this.List)
-                        font.Dispose();
+                        if(!object.ReferenceEquals(font,Control.DefaultFont))
+                            font.Dispose();
 					// clear up the list
 					this.List.Clear();
 
