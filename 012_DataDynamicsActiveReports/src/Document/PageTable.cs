@@ -59,6 +59,10 @@ namespace DataDynamics.ActiveReports.Document
 		{
 			get
 			{
+				if (this.mTable.Attributes.CellSpacing.Type==UnitType.Auto)
+				{
+					return -1;
+				}
 				return this.mTable.Attributes.CellSpacing.Value;
 			}
 			set
