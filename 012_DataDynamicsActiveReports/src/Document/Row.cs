@@ -74,7 +74,7 @@ namespace DataDynamics.ActiveReports.Document
   
 		~Row()
 		{
-			Dispose(true);
+			Dispose(false);
 		}
 
 		public void Dispose() 
@@ -402,11 +402,20 @@ namespace DataDynamics.ActiveReports.Document
 				}
 				return m_attributes;
 			}
-			// Unlike the getter, this neither sets the attributes' row link nor moves the
-			// AttributeChanged subscription.
+			// Except on a shallow clone, this links the attributes back to this row and moves the
+			// AttributeChanged subscription to them, as the getter and constructor do.
 			set
 			{
+				if(!shallow && m_attributes!=null)
+				{
+					m_attributes.AttributeChanged-=new PropertyChangedEventHandler(attributeChanged);
+				}
 				m_attributes=value;
+				if(!shallow && m_attributes!=null)
+				{
+					m_attributes.m_row=this;
+					m_attributes.AttributeChanged+=new PropertyChangedEventHandler(attributeChanged);
+				}
 			}
 		}
 		
@@ -686,7 +695,7 @@ namespace DataDynamics.ActiveReports.Document
 			res.m_cells=m_cells.Clone();
 			if(m_attributes!=null)
 			{
-				res.m_attributes = m_attributes.Clone();
+				res.Attributes = m_attributes.Clone();
 			}
 			return res;
 		}
@@ -775,8 +784,8 @@ namespace DataDynamics.ActiveReports.Document
 			res.isCloned=true;
 			res.m_table=m_table;
 			res.Cells=this.Cells.ShallowClone();
-			res.Attributes=Attributes;
 			res.InternalShallowClone=true;
+			res.Attributes=Attributes;
 			// This goes through the setter, but the new row has no AttributeChanged subscribers
 			// yet, so no event reaches anyone.
 			res.RepeatOnNewPage=repeatOnEachPage;
@@ -876,8 +885,8 @@ namespace DataDynamics.ActiveReports.Document
 			res.isCloned=true;
 			res.m_table=m_table;
 			res.Cells=this.Cells.ShallowClone();
-			res.Attributes=Attributes;
 			res.InternalShallowClone=true;
+			res.Attributes=Attributes;
 			res.RepeatOnNewPage=repeatOnEachPage;
 			return res;
 		}
