@@ -96,11 +96,19 @@ namespace DataDynamics.ActiveReports.Document
 			set
 			{
 				// This compares references, so assigning a different NumericUnit with the same
-				// value still raises the event. The new height is not hooked to
-				// RowAttributesChanged.
+				// value still raises the event. The handler moves from the old height to the
+				// new one.
 				if(m_height!=value)
 				{
+					if(m_height!=null)
+					{
+						m_height.PropertyChanged -=new PropertyChangedEventHandler(RowAttributesChanged);
+					}
 					m_height=value;
+					if(m_height!=null)
+					{
+						m_height.PropertyChanged +=new PropertyChangedEventHandler(RowAttributesChanged);
+					}
 					if(AttributeChanged!=null)
 					{
 						AttributeChanged(this,new PropertyChangedEventArgs("Height"));
@@ -276,11 +284,11 @@ namespace DataDynamics.ActiveReports.Document
 			RowAttributes attributes = new RowAttributes();
 			if(m_border!=null)
 			{
-				attributes.m_border = m_border.Clone();
+				attributes.Border = m_border.Clone();
 			}
 			if(m_height!=null)
 			{
-				attributes.m_height = m_height.Clone();
+				attributes.Height = m_height.Clone();
 			}
 			
 			attributes.m_foreColor = m_foreColor;
