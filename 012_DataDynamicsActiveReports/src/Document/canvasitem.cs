@@ -258,6 +258,7 @@ namespace DataDynamics.ActiveReports.Document
 
 			//	get all the bytes
 			c = GetEnhMetaFileBits(hEnhMeta, Cb, BytesMem);
+			DeleteEnhMetaFile(hEnhMeta);
 			//	make a byte array and set up a memory stream
 			bytes = new byte[Cb];
 			Marshal.Copy(BytesMem, bytes, 0, Cb);
@@ -316,6 +317,10 @@ namespace DataDynamics.ActiveReports.Document
 		//--------------------------------------------------------------
 		[System.Security.SuppressUnmanagedCodeSecurity(), DllImport("gdi32.dll", SetLastError=true, ExactSpelling=true, CharSet=CharSet.Ansi, EntryPoint="GetWinMetaFileBits")]
 		internal static extern uint GetWinMetaFileBits( IntPtr hMetafile, [MarshalAs(UnmanagedType.U4)] int length, IntPtr buffer);
+
+		//--------------------------------------------------------------
+		[System.Security.SuppressUnmanagedCodeSecurity(), DllImport("gdi32.dll", SetLastError=true, ExactSpelling=true, EntryPoint="DeleteEnhMetaFile")]
+		private static extern bool DeleteEnhMetaFile(IntPtr hMetafile);
 
 		//--------------------------------------------------------------
 		internal static void Read(BinaryReader reader, short fileVersion, CanvasItemCollection canvasItems)
