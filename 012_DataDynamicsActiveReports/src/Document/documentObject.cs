@@ -697,8 +697,8 @@ namespace DataDynamics.ActiveReports.Document
 				// Convert the Bounds to Integers.
 				writer.Write(DpiX.DpiConvert.Pack(rec.X));
 				writer.Write(DpiY.DpiConvert.Pack(rec.Y));
-				writer.Write(DpiX.DpiConvert.Pack(rec.Right));
-				writer.Write(DpiY.DpiConvert.Pack(rec.Bottom));
+				writer.Write(DpiX.DpiConvert.Pack(rec.Width));
+				writer.Write(DpiY.DpiConvert.Pack(rec.Height));
 			}
 			else
 			{
