@@ -326,7 +326,7 @@ namespace DataDynamics.ActiveReports
 					    length = (int)reader.ReadInt16();
 
 					    // read back in the string
-					    buf = reader.ReadChars(length>>1);
+					    buf = reader.ReadChars(length);
 					    this.Value = new String(buf);
 				    }
 				    else
@@ -408,7 +408,7 @@ namespace DataDynamics.ActiveReports
 			    writer.Write((ushort)ValueKind.Boolean);
 
 			    // write out the value
-			    writer.Write((bool) this.Value);
+			    writer.Write((short)(((bool) this.Value) ? 1 : 0));
 		    }
 		    else if(this.Value is String)
 		    {
@@ -589,9 +589,8 @@ namespace DataDynamics.ActiveReports.Viewer
 		{
 			if(m_properties.Contains(((MemberDescriptor)pd).Name))
 			{
-				// A third add of the same name throws ArgumentException here, because
-				// Hashtable.Add rejects a duplicate key.
-				m_conflicts.Add(((MemberDescriptor)pd).Name, pd);
+				// A later add of the same name replaces the existing conflict entry.
+				m_conflicts[((MemberDescriptor)pd).Name] = pd;
 			}
 			else
 			{
