@@ -1419,6 +1419,7 @@ namespace DataDynamics.ActiveReports
             {
                 rect = rectRestBorder;
                 color = Color.Black;
+                dashStyle = DashStyle.Solid;
                 // 3 device units, as in the drawn shadow. It becomes inches through the division
                 // by dpiX below.
                 width = 3.0f;
