@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Globalization;
+using System.Collections;
 
 namespace DataDynamics.ActiveReports 
 {
@@ -29,7 +30,7 @@ namespace DataDynamics.ActiveReports
 				string[] mstr;
 				Border br = new Border();
 				string strValue = value as string;
-				foreach (string str in strValue.Split(','))
+				foreach (string str in SplitPairs(strValue))
 				{
 					mstr = str.Split('=');
 					// Pieces without exactly one '=' and unknown names are ignored; names are
@@ -70,6 +71,26 @@ namespace DataDynamics.ActiveReports
 				return br;
 			}
 			return base.ConvertFrom (context, culture, value);
+		}
+
+
+		// Splits on ',' but joins a piece with no '=' back onto the previous piece, so that
+		// colour values holding commas stay whole.
+		private static string[] SplitPairs(string text)
+		{
+			ArrayList parts = new ArrayList();
+			foreach (string piece in text.Split(','))
+			{
+				if (piece.IndexOf('=') < 0 && parts.Count > 0)
+				{
+					parts[parts.Count - 1] = (string) parts[parts.Count - 1] + "," + piece;
+				}
+				else
+				{
+					parts.Add(piece);
+				}
+			}
+			return (string[]) parts.ToArray(typeof(string));
 		}
 
 
