@@ -10,6 +10,14 @@ namespace DataDynamics.Utility
 	///
 	internal class RectangleWriter : System.IO.BinaryWriter
 	{
+		public RectangleWriter() : base()
+		{
+		}
+
+		public RectangleWriter(Stream output) : base(output)
+		{
+		}
+
 		internal void WriteRectangle(RectangleF rc)
 		{
 			// Writes four 4-byte floats in X, Y, Width, Height order; ReadRectangle must read them
