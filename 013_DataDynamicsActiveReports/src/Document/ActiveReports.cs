@@ -87,7 +87,7 @@ namespace DataDynamics.ActiveReports.Document
             }
             catch (System.Exception)
             {
-                theFont = System.Windows.Forms.Control.DefaultFont;
+                theFont = (Font)System.Windows.Forms.Control.DefaultFont.Clone();
             }
 
             return theFont;
