@@ -332,15 +332,22 @@ namespace DataDynamics.ActiveReports.Document
             }
 		}
 
+		private ArrayList clearedColumns = new ArrayList();
+
+		protected override void OnClear()
+		{
+			clearedColumns = new ArrayList(InnerList);
+		}
+
 		/// <summary>
-		/// This runs after the list is emptied, so the loop finds no columns and OnColumnRemoved is
-		/// not called for the cleared ones.
+		/// This runs after the list is emptied, so the loop walks the columns captured in OnClear
+		/// and OnColumnRemoved is called for each cleared one.
 		/// </summary>
 		protected override void OnClearComplete()
 		{
 			if(OwnerTable!=null && !OwnerTable.IsLoading)
 			{
-				foreach(Column column in this)
+				foreach(Column column in clearedColumns)
 				{
 				    OwnerTable.OnColumnRemoved(column);
 				}
