@@ -159,7 +159,7 @@ namespace DataDynamics.ActiveReports.Document
 				int len = reader.ReadInt32();
 				byte[] data = reader.ReadBytes( len );
 				Stream s = new MemoryStream( data );
-				if( s != null )
+				if( s != null && len > 0 )
 				{
 					m_image = Image.FromStream( s );
 					s = null;
