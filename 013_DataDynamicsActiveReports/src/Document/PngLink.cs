@@ -230,7 +230,7 @@ namespace DataDynamics.ActiveReports.Document
 				// A zero terminator follows the characters to match the extra unit counted in the
 				// length.
 				writer.Write( LinkTarget.ToCharArray() );
-				short eos = 0;
+				char eos = '\0';
 				writer.Write( eos );
 			}
 			else
