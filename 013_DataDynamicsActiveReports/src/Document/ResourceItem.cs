@@ -227,8 +227,8 @@ namespace DataDynamics.ActiveReports.Document
         long len = resourceStream.Length;
         if (len != resourceIn.resourceStream.Length) return false;
 
-        byte[] buf = resourceStream.GetBuffer();
-        byte[] xxx = resourceIn.resourceStream.GetBuffer();
+        byte[] buf = resourceStream.ToArray();
+        byte[] xxx = resourceIn.resourceStream.ToArray();
 
         for (long i = 0; i < len; i++)
         {
