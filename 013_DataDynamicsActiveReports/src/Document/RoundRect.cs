@@ -142,7 +142,7 @@ namespace DataDynamics.ActiveReports.Document
 
 				// Square corners take the plain rectangle path, since AddArc cannot take a zero
 				// size.
-				bool m_bReduced = ((edgeWidth == 0) && (edgeHeight == 0));
+				bool m_bReduced = ((edgeWidth == 0) || (edgeHeight == 0));
 
 				if (m_bReduced)
 				{
