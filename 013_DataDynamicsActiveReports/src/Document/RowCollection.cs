@@ -454,18 +454,22 @@ namespace DataDynamics.ActiveReports.Document
                 }
                 else
 				{
-                    // Otherwise, the default cell style's Rules overwrite the row border every
-                    // time, and the row border is then copied into every cell. Any borders already
-                    // set on the row or its cells are replaced.
+                    // Otherwise, a row with no border gets a new one from the default cell style's
+                    // Rules, and a cell with no border gets a copy of the row border. Borders
+                    // already set on the row or its cells are kept.
                     OwnerTable.SuspendLayout();
                     if (lRow.Attributes.Border == null)
+                    {
                         lRow.Attributes.Border = new Border();
-                    OwnerTable.DefaultCellStyle.Rules.CopyTo(lRow.Attributes.Border);
+                        OwnerTable.DefaultCellStyle.Rules.CopyTo(lRow.Attributes.Border);
+                    }
 					foreach(ITableCell cell in lRow.Cells)
 					{
 						if(cell.Attributes.Border==null)
+						{
 							cell.Attributes.Border = new Border();
-						lRow.Attributes.Border.CopyTo(cell.Attributes.Border);
+							lRow.Attributes.Border.CopyTo(cell.Attributes.Border);
+						}
 					}
                     OwnerTable.ResumeLayout();
                     lRow.PropertyChanged += new PropertyChangedEventHandler(OnItemPropertyChanged);
@@ -577,8 +581,8 @@ namespace DataDynamics.ActiveReports.Document
         }
 
         /// <summary>
-        /// The copy shares the owner table, so each Add runs the insert hook, which reassigns
-        /// borders.
+        /// The copy shares the owner table, so each Add runs the insert hook, which assigns
+        /// missing borders.
         /// </summary>
         internal RowCollection CloneShallow()
         {
