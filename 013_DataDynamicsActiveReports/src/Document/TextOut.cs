@@ -115,15 +115,15 @@ namespace DataDynamics.ActiveReports.Document
                 writer.Write( d );
                 writer.Write( UnitConverter.ToTwipsX( x ) );
                 writer.Write( UnitConverter.ToTwipsY( y ) );
-                // This writes the bare length with no terminator, while Read subtracts one and
-                // then consumes one more character; "abc" is written as length 3 and three
-                // characters.
-                short strLen = (short) text.Length;
+                // The stored length counts a trailing terminator character, matching Read; "abc"
+                // is written as length 4, three characters and the terminator.
+                short strLen = (short) (text.Length + 1);
                 writer.Write( strLen );
                 writer.Write( d );
                 // Text is assumed non-null here; a null text throws before anything else is
                 // written.
                 writer.Write( text.ToCharArray() );
+                writer.Write( '\0' );
             } else {
                 writer.Write(x);
                 writer.Write(y);
