@@ -611,6 +611,12 @@ namespace DataDynamics.ActiveReports.Toolbar
 				((PlaceHolder)value).Control = null;
 			}
 		}
+		protected override void OnClear()
+		{
+			// Clearing releases hosted controls the same way removing each tool does.
+			for ( int i = 0; i < List.Count; i++ )
+				OnRemove( i, List[i] );
+		}
 		protected override void OnInsert( int index, Object value )
 		{
 			Tool	tool = (Tool)value;
