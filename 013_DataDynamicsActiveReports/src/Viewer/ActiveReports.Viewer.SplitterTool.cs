@@ -129,10 +129,10 @@ namespace DataDynamics.ActiveReports.Viewer
 				dragging = true;
 				
 				Point mp = Cursor.Position;
-				// trackRect is built from the host's Location and Size and then converted with the
+				// trackRect is built from the host's Size at its client origin and then converted with the
 				// host's own RectangleToScreen. minY and maxY bound the drag to the resulting
 				// screen band.
-				trackRect.Location = reportView.Location;
+				trackRect.Location = Point.Empty;
 				trackRect.Size = reportView.Size;
 				trackRect = reportView.RectangleToScreen(trackRect);
 				minY = trackRect.Top;
