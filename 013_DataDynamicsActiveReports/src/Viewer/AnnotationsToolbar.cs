@@ -83,6 +83,7 @@ namespace DataDynamics.ActiveReports.Viewer
 		/// </summary>
 		protected override void OnMouseUp(MouseEventArgs e)
 		{			
+			base.OnMouseUp(e);
 			rectTracker = Rectangle.Empty;
 			if (ActiveTool != null)
 				ActiveTool.Pressed = false;
