@@ -180,7 +180,8 @@ namespace DataDynamics.ActiveReports.Viewer
 			}
 			else
 			{
-				float cur = 0;
+				float cur = this.m_topMargin + ToVerticalPixels(this.m_margin1) * this.Zoom;
+				PointF ptc = new PointF(pt.X, pt.Y + ScrollPosition);
 				float delta = 0;
 				float delta2 = 0;
 				for(int i = 0; i < nCount; i ++)
@@ -188,14 +189,14 @@ namespace DataDynamics.ActiveReports.Viewer
 					RulerBandInfo barRuler = this.m_bands[i];
 
 					RectangleF rect0 = base.ClientRectangle;
-					// Band rectangles here are not zoomed or scrolled, unlike in OnPaint, so hits
-					// line up only at zoom 1 with no scroll.
+					// Band rectangles here stay in content coordinates; the point is moved by the
+					// scroll position instead, so the drag bounds come back unscrolled.
 					rect0.Y = cur;				 
 					rect0.Height = barRuler.BandIndex;
 
 					delta = rect0.Bottom;
 
-					if(rect0.Contains(pt))
+					if(rect0.Contains(ptc))
 					{
 						band = i;
 						return ViewerTab.Delete;
@@ -203,12 +204,12 @@ namespace DataDynamics.ActiveReports.Viewer
 
 					cur += barRuler.BandIndex;
 
-					cur += ToVerticalPixels(this.UsePreviewSize ? barRuler.Start : barRuler.End);
+					cur += ToVerticalPixels(this.UsePreviewSize ? barRuler.Start : barRuler.End) * this.Zoom;
 					delta2 = cur;
 
 					rect0.Y = cur - (RulerBandInfo.DefaultBandCount + 2);
 					rect0.Height = RulerBandInfo.DefaultBandCount + 2;
-					if (rect0.Contains(pt))
+					if (rect0.Contains(ptc))
 					{
 						band = i;
 						return ViewerTab.Insert;
@@ -216,7 +217,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 					rect0.Y = delta;
 					rect0.Height = delta2 - delta;
-					if (rect0.Contains(pt))
+					if (rect0.Contains(ptc))
 					{
 						band = i;
 						top = delta;
@@ -277,8 +278,9 @@ namespace DataDynamics.ActiveReports.Viewer
 					paint.Width = client.Width - 4;
 					break;
 			}
-			// GetTotalRealHeight already gives pixels, and it is converted and zoomed again here.
-			int pixelsWY = (int)(ToVerticalPixels(GetTotalRealHeight()) * Zoom);
+			// GetTotalRealHeight gives pixels when there are bands, and the unconverted default
+			// size otherwise; only the latter is converted here.
+			int pixelsWY = (int)((m_bands.Count == 0 ? ToVerticalPixels(GetTotalRealHeight()) : GetTotalRealHeight()) * Zoom);
 			// Total height is the top margin, the zoomed first margin, the bands, the zoomed
 			// second margin and the bottom margin.
 			paint.Height = m_topMargin + pixelsWH + pixelsWY + pixelsWE + m_bottonMargin;
@@ -375,7 +377,7 @@ namespace DataDynamics.ActiveReports.Viewer
 					{
 						PaintHScale(g, rectInner, false);
 					}
-					pixelsY += pixelsYG;
+					pixelsY += pixelsYG * Zoom;
 				}
 			}
 
