@@ -102,7 +102,7 @@ namespace DataDynamics.ActiveReports.Viewer
 				}
 				// Unhooks from the host so that the host's events no longer keep this control
 				// alive.
-				if(this.HostViewer != null)
+				if(this.hostViewer != null)
 				{
 					this.HostViewer.backColorChanged -= new SearchEventHandler(this.OnViewerColorChanged);
 					this.HostViewer.foreColorChanged -= new ViewerRulerEventHandler(this.OnViewerColorChanged);
@@ -502,6 +502,7 @@ namespace DataDynamics.ActiveReports.Viewer
 		/// </summary>
 		protected override void OnSizeChanged(EventArgs e)
 		{
+			base.OnSizeChanged(e);
 			if (!this.multiPage)
 			{
 				// Make sure the zoom is valid relative to the new size
@@ -1664,7 +1665,10 @@ namespace DataDynamics.ActiveReports.Viewer
 
 			// Recalc cached pages
 			if (this.HostViewer == null)
+			{
+				this.inGridLayout = false;
 				return;
+			}
 
 			int totpg	= HostViewer.ReportDocument.Pages.Count;
 			if (totpg < 1)
