@@ -983,8 +983,8 @@ namespace DataDynamics.ActiveReports.Viewer
 				if(m_eViewType == ViewType.Normal)
 				{
 					if (m_SecondReportView != null && m_TargetView == TargetView.SecondView)
-						return m_SecondReportView.PageMode;
-					return m_FirstReportView != null && m_FirstReportView.PageMode;
+						return !m_SecondReportView.PageMode;
+					return m_FirstReportView != null && !m_FirstReportView.PageMode;
 				}
 				return false;
 			}
@@ -1145,6 +1145,7 @@ namespace DataDynamics.ActiveReports.Viewer
 						string javaScriptRegex = @"javascript\:(?<type>(window\.open)|(createwindow))\(\""?\'?(?<url>.*?)\'?\""?\)";
 						System.Text.RegularExpressions.Regex javaScriptRE = new System.Text.RegularExpressions.Regex(javaScriptRegex, System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                   
+						hyperLink = e.HyperLink;
 						System.Text.RegularExpressions.Match JSMatch = javaScriptRE.Match(hyperLink);
 						// Do we have java script in the link that we should get rid of?
 						if (JSMatch.Success)
