@@ -240,7 +240,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			for (int i = 0; i < State.Count; i++)
 			{
 				float bandPos = State[i].Position;
-				RectangleF rectBand = new RectangleF(paint.Left + ToHorizontalPixels(bandPos), 
+				RectangleF rectBand = new RectangleF(paint.Left + ToHorizontalPixels(bandPos) * Zoom, 
 					paint.Top + 1,
 					1,
 					paint.Height);
