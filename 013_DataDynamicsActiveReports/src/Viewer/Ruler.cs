@@ -159,7 +159,7 @@ namespace DataDynamics.ActiveReports.Viewer
                         TicksPerUnit = 8;
                         MajorTickInterval = 4;
                         // Reads the DPI from the last paint; set before any paint this gives a
-                        // label step of zero.
+                        // label step of zero until OnPaint refreshes it.
                         UnitsPerLabel = (int)DotsPerInchX;
                         break;
                 }
@@ -297,6 +297,8 @@ namespace DataDynamics.ActiveReports.Viewer
             // zero until the first paint has run.
             DotsPerInchX = (int)g.DpiX;
             DotsPerInchY = (int)g.DpiY;
+            if (CurrentUnits == Units.Pixels)
+                UnitsPerLabel = (int)DotsPerInchX;
 
             SolidBrush bWhite = new SolidBrush(RulerBackground);
             g.FillRectangle(bWhite, this.ClientRectangle);
