@@ -584,8 +584,8 @@ namespace DataDynamics.ActiveReports.Viewer
         {
             int selectedIndex = this.SelectedIndex;
 
-            // The main tab is identified by its title and cannot be closed.
-            if (this.SelectedIndex != -1 && this.Tabs[this.SelectedIndex].Title != "Main")
+            // The main tab is always at index 0 and cannot be closed.
+            if (this.SelectedIndex > 0)
             {
                 this.Tabs.RemoveAt(selectedIndex);
                 this.MouseOverTab = this.Tabs[selectedIndex - 1];
