@@ -358,13 +358,13 @@ namespace DataDynamics.ActiveReports.Viewer
 						thumbnailBounds.Offset( thumbnailBounds.Width, 0);
 					}
 
-					// Cells are laid out top to bottom. After the first visible thumbnail, the
-					// first hidden one means all later ones are below the view, so the loop stops
-					// there.
+					// Cells are laid out top to bottom. After the first visible thumbnail, a
+					// hidden one that starts below the clip means all later ones are below it
+					// too, so the loop stops there.
 					if( !g.IsVisible( thumbnailBounds ) )
 					{
 						col++;
-						if( skipProcessed ) break;
+						if( skipProcessed && thumbnailBounds.Top >= e.ClipRectangle.Bottom ) break;
 
 						continue;
 					}
@@ -536,6 +536,7 @@ namespace DataDynamics.ActiveReports.Viewer
 		public void Dispose()
 		{
 			this.Dispose(true);
+			base.Dispose();
 		}
 
         protected virtual void Dispose(bool disposing)
