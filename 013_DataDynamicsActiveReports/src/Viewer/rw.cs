@@ -99,7 +99,7 @@ namespace DataDynamics.ActiveReports.Viewer
 						}
 						else
 						{
-							if (x < 0)
+							if (y > 0)
 								value = vScrollBar.Value - pageView.ClientRectangle.Height;
 							else 
 								value = vScrollBar.Value + pageView.ClientRectangle.Height;
