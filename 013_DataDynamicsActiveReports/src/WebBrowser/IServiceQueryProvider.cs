@@ -12,6 +12,7 @@ namespace DataDynamics.ActiveReports.WebBrowser {
         /// guidService names the service and riid the interface wanted. The result arrives through
         /// pObject.
         /// </summary>
+        [PreserveSig]
         int QueryService(ref Guid guidService, ref Guid riid, [MarshalAs(UnmanagedType.Interface)] ref Object pObject);
     }
 }
