@@ -34,7 +34,9 @@ namespace DataDynamics.ActiveReports.WebBrowser
 		}
 		public void Read(byte[] pv, int cb, IntPtr pcbRead)
 		{
-			m_stream.Read(pv, 0, cb);
+			int read = m_stream.Read(pv, 0, cb);
+			if (pcbRead != IntPtr.Zero)
+				Marshal.WriteInt32(pcbRead, read);
 		}
 		public void Revert()
 		{
