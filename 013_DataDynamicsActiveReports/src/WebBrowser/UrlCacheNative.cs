@@ -71,7 +71,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
             bool found = false;
             // First call with no buffer, only to learn the required size through size.
             IntPtr handle = FindFirstUrlCacheEntry(null, IntPtr.Zero, ref size);
-            if (handle != IntPtr.Zero && ErrorNoMoreItems == Marshal.GetLastWin32Error())
+            if (handle == IntPtr.Zero && ErrorNoMoreItems == Marshal.GetLastWin32Error())
             {
                 return null;
             }
@@ -136,6 +136,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
             {
                 return;
             }
+            if (handle != IntPtr.Zero)
             do
             {
                 result = DeleteUrlCacheGroup(groupId, CacheGroupFlagFlushUrlOnDelete, IntPtr.Zero);
@@ -148,7 +149,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
             }
             while (result || ErrorNoMoreItems != Marshal.GetLastWin32Error() && ErrorFileNotFound != Marshal.GetLastWin32Error());
             handle = FindFirstUrlCacheEntry(null, IntPtr.Zero, ref size);
-            if (handle != IntPtr.Zero && ErrorNoMoreItems == Marshal.GetLastWin32Error())
+            if (handle == IntPtr.Zero && ErrorNoMoreItems == Marshal.GetLastWin32Error())
             {
                 return;
             }
