@@ -23,7 +23,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 			out object ppmk);
 
 		void GetContainer(
-			IOleContainer container);
+			out IOleContainer container);
 
 		void ShowObject();
 
@@ -76,8 +76,8 @@ namespace DataDynamics.ActiveReports.WebBrowser
 		[PreserveSig]
 		[return : MarshalAs(UnmanagedType.I4)]
 		int Scroll(
-			[In, MarshalAs(UnmanagedType.U4)]
-			object scrollExtent);
+			[In, MarshalAs(UnmanagedType.U8)]
+			long scrollExtent);
 
 		void OnUIDeactivate(
 			[In, MarshalAs(UnmanagedType.I4)]
