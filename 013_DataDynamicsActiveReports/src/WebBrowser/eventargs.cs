@@ -148,6 +148,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 		/// <param name="enterMode">TRUE to enter context-sensitive help mode, or FALSE to exit the mode.</param>
 		void ContextSensitiveHelp(bool enterMode);
 
+		[PreserveSig]
 		int TranslateAccelerator(NativeMessage message);
 
 		/// <summary>
@@ -232,7 +233,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 			nint hmenuShared);
 
 		void SetStatusText(
-			[In, MarshalAs(UnmanagedType.BStr)]
+			[In, MarshalAs(UnmanagedType.LPWStr)]
 			string pszStatusText);
 
 		/// <summary>
