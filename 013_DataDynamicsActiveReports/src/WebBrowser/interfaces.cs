@@ -112,7 +112,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 		/// Return One with urlOut left null to keep the original URL. Ok means urlOut replaces it.
 		/// </summary>
 		[PreserveSig]
-		int TranslateUrl(int translate, string urlIn, out string urlOut);
+		int TranslateUrl(int translate, [MarshalAs(UnmanagedType.LPWStr)] string urlIn, [MarshalAs(UnmanagedType.LPWStr)] out string urlOut);
 
 		/// <summary>
 		/// Return One with a null dataObjectRet to keep the original data object.
