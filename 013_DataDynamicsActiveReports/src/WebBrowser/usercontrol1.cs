@@ -189,8 +189,8 @@ namespace DataDynamics.ActiveReports.WebBrowser
 			bool clearDirty);
 
 		void GetSizeMax(
-			[Out, MarshalAs(UnmanagedType.LPArray)]
-			long size);
+			[Out]
+			out long size);
 
 		void InitNew();
 	}
