@@ -140,11 +140,20 @@ namespace DataDynamics.ActiveReports.Web.Design
         {
             try
             {
-                CodeStatementCollection statements = new CodeStatementCollection();
-                SerializeInternal(manager, statements, value);
-                // The member field is added to the type declaration as a side effect, so it
-                // persists even when this method later returns null.
-                SerializeEvents(manager, statements, value, null);
+                CodeStatementCollection statements = null;
+                CodeDomSerializer baseSerializer = GetBaseSerializer(manager);
+                if (baseSerializer != null)
+                {
+                    statements = baseSerializer.Serialize(manager, value) as CodeStatementCollection;
+                }
+                if (statements == null)
+                {
+                    statements = new CodeStatementCollection();
+                    SerializeInternal(manager, statements, value);
+                    // The member field is added to the type declaration as a side effect, so it
+                    // persists even when this method later returns null.
+                    SerializeEvents(manager, statements, value, null);
+                }
 
                 if (!(value is WebViewer))
                 {
@@ -155,14 +164,14 @@ namespace DataDynamics.ActiveReports.Web.Design
 
                 if (reportProperty == null)
                 {
-                    return null;
+                    return statements;
                 }
 
                 // Only a Report property declared as object is handled, because its value is read
                 // back as a string class name.
                 if (reportProperty.PropertyType != typeof(object))
                 {
-                    return null;
+                    return statements;
                 }
 
                 //Get Report property value
