@@ -232,6 +232,10 @@ namespace DataDynamics.ActiveReports.Export.Xls
 				else
 				{
 					lLayoutPage = new LayoutPage[pages.Length];
+					if(pages.Length < 1)
+					{
+						return;
+					}
 					sheet = workBook.Sheets.AddNew();
 					sheet.DisplayGridLines = DisplayGridLines;				
 				
