@@ -155,7 +155,7 @@ namespace DataDynamics.SpreadBuilder.Cells
 
 			while (!isEOF)
 			{
-				if (dataBytes != null && stringBytesPos < dataBytes.Length)
+				if (dataBytes != null && (stringBytesPos < dataBytes.Length || dataBytes.Length == 0))
 				{
 					// see if we need to add the string header data for continued strings.
 					if (stringBytesPos == 0)  // this is the regular case.
