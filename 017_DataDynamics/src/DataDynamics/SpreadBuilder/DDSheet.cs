@@ -305,11 +305,11 @@ namespace DataDynamics.SpreadBuilder
                     // The first row seeds both bounds so the min/max checks below start from a
                     // real value rather than zero.
                     dims.Offset = (uint)tRow.RowIndex;
-                    // Length holds the last used row, not a count; the DIMENSIONS writer emits it
+                    // Length holds one past the last used row; the DIMENSIONS writer emits it
                     // as is.
-                    dims.Length = (uint)tRow.RowIndex;
+                    dims.Length = (uint)(tRow.RowIndex + 1);
                 }
-                if (tRow.RowIndex > dims.Length) dims.Length = (uint)tRow.RowIndex;
+                if (tRow.RowIndex + 1 > dims.Length) dims.Length = (uint)(tRow.RowIndex + 1);
                 if (tRow.RowIndex < dims.Offset) dims.Offset = (uint)tRow.RowIndex;
 
 				// ROW record: 4-byte header plus 16 bytes of body, which is the 4+16 recorded as
