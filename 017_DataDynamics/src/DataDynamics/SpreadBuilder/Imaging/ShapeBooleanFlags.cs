@@ -60,7 +60,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			}
 			else
 			{
-				flags &= 0x0FFE;
+				flags &= 0xFFEF;
 			}
 			flags &= 0xFFDF;
 			flags &= 0xFFBF;
@@ -90,15 +90,14 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			}
 			if (IsEditable)
 			{
-				// 0x0B00 sets bits 8, 9 and 11 together.
-				flags |= 0x0B00;
+				// 0x0400 sets bit 10.
+				flags |= 0x0400;
 			}
 			else
 			{
 				flags &= 0xFBFF;
 			}
-			// The final mask keeps only bits 0 to 10, so bit 11 from the line above never
-			// survives.
+			// The final mask keeps only bits 0 to 10.
 			flags &= 0x07FF;
 			binWriter.Write((ushort)flags);
 		}
