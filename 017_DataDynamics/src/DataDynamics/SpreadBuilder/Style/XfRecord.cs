@@ -1024,10 +1024,10 @@ namespace DataDynamics.SpreadBuilder.Style
 
 				if( FillPatternUsed )
 				{
-					tmp |= (ushort)8192;
+					tmp |= (ushort)16384;
 				}else
 				{
-					tmp &= 0xDFFF;
+					tmp &= 0xBFFF;
 				}
 
 				binWriter.Write((ushort)tmp);
