@@ -39,9 +39,8 @@ namespace DataDynamics.SpreadBuilder
 
 		public override string Message 
 		{
-			// Message is overridden, so whatever message is passed to a constructor is never
-			// returned by this property.
-			get {return "There must be at least one sheet in the Workbook.Sheets collection.";}
+			// Message is overridden and returns the message passed to a constructor.
+			get {return base.Message;}
 		}
 	}
 	
