@@ -42,9 +42,15 @@ namespace Layout
 		/// <param name="pi">The value.</param>
 		public void RemoveItem(LayoutElement pi)
 		{
-			// Removes the element through the base list, so OnRemoveComplete does not run here,
-			// and LastAdded and the cached height flags stay as they were.
+			// Removes the element through the base list, so OnRemoveComplete does not run here;
+			// LastAdded and the cached height flags are updated directly instead.
 			base.InnerList.Remove(pi);
+			if (pi == LastAddedItem)
+			{
+				LastAddedItem = null;
+			}
+			OrderDirty = true;
+			HeightDirty = true;
 		}
 
 		/// <summary>
