@@ -123,8 +123,9 @@ namespace DataDynamics.ActiveReports.Wizards
 			bool retry = true;
 			ProjectItem item=null;
 			// Keeps trying until an item is found, appending 1, 2, 3 and so on to the cleaned name
-			// after each miss; if openProject never finds the item this loop does not end.
-			for(int i=1;retry;)
+			// after each miss; it gives up after one try more than the project had items.
+			int limit = ProjectItemCount(env) + 1;
+			for(int i=1;retry && i <= limit;)
 			{
 				pi = openProject(env, reportName);
 				if (pi == null)
@@ -198,6 +199,19 @@ namespace DataDynamics.ActiveReports.Wizards
 			catch(Exception)
 			{
 				return false;
+			}
+		}
+
+		private int ProjectItemCount(EnvDTE.DTE theIDEInstance)
+		{
+			try
+			{
+				Array Projects = (Array)theIDEInstance.ActiveSolutionProjects;
+				return ((Project)Projects.GetValue(0)).ProjectItems.Count;
+			}
+			catch(Exception)
+			{
+				return 0;
 			}
 		}
 
