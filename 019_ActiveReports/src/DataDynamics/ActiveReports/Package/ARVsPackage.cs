@@ -172,14 +172,15 @@ namespace DataDynamics.ActiveReports.Package
         }
 
         /// <summary>
-        /// The setter also refreshes the cached designer. Setting null keeps the old
-        /// reportDesigner, so the ReportDesigner getter does not recompute it.
+        /// The setter also refreshes the cached designer. Setting null clears the cached
+        /// reportDesigner, so the ReportDesigner getter returns null.
         /// </summary>
         internal System.ComponentModel.IComponent ActiveComponent
         {
             set
             {
                 activeComponent = value;
+                reportDesigner = null;
                 if (activeComponent != null)
                 {
                     System.ComponentModel.Design.IDesignerHost host = activeComponent.Site.GetService(typeof(System.ComponentModel.Design.IDesignerHost)) as System.ComponentModel.Design.IDesignerHost;
