@@ -175,7 +175,7 @@ namespace DataDynamics.ActiveReports.Wizard
 		{
 			string[] reports=null;
 			// Check if the first item is "Select All", and return all other items
-			if(this.clbReportsToExport.CheckedItems[0].ToString()=="(Select All)")
+			if(this.clbReportsToExport.CheckedItems.Count>0 && this.clbReportsToExport.CheckedItems[0].ToString()=="(Select All)")
 			{
 				reports=new string[clbReportsToExport.CheckedItems.Count-1];
 				for(int i=1;i<clbReportsToExport.CheckedItems.Count;i++)
