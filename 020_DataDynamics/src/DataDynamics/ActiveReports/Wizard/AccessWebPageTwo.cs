@@ -216,7 +216,8 @@ namespace DataDynamics.ActiveReports.Wizard
 					fs.Close();
 					// prj is the project from the last report attempted; if no report reached that
 					// step it is still null.
-					prj.ProjectItems.AddFromFile(wizardLibrary.newItemLocation + @"\errors.log");
+					if (prj != null)
+						prj.ProjectItems.AddFromFile(wizardLibrary.newItemLocation + @"\errors.log");
 				}
 			}
 		}
