@@ -262,6 +262,7 @@ namespace DataDynamics.ActiveReports.Wizard
 				// The list is rebuilt for each chosen file. "(Select All)" is always at index 0,
 				// which BeforeNext and the check handler rely on.
 				clbReportsToExport.Items.Clear();
+				(Parent.Parent as NewItemAccessWizard).NextButton.Enabled = false;
 				clbReportsToExport.Items.Add("(Select All)",false);
 
 				// get a list of report definitions and add them to the list of reports to export
