@@ -112,10 +112,10 @@ namespace DataDynamics.ActiveReports.Wizards
             {
                 try
                 {
-                    // env.Version parses as a number such as "8.0". float.Parse uses the current
-                    // culture, so a comma-decimal locale can misread it, and a parse failure is
+                    // env.Version parses as a number such as "8.0". float.Parse uses the invariant
+                    // culture, so the period is always the decimal separator, and a parse failure is
                     // shown in the catch below.
-                    float version = float.Parse(env.Version);
+                    float version = float.Parse(env.Version, System.Globalization.CultureInfo.InvariantCulture);
                     // Versions below 8 can use the named item template directly. 8.0 and later
                     // build a template path from the IDE install folder instead.
                     if (version < 8.0 )
@@ -363,15 +363,14 @@ namespace DataDynamics.ActiveReports.Wizards
                 MessageBox.Show("Please Select a Project from the Solution Explorer");
                 {
 
-                    // This only asks the message loop to exit. Execution continues below with a
-                    // null project, and that fails inside the try.
-                    System.Windows.Forms.Application.ExitThread();
+                    // Without a project there is nowhere to add the report, so the operation stops here.
+                    throw new InvalidOperationException("Please Select a Project from the Solution Explorer");
                 }
             }
 
             try 
             {
-                float version = float.Parse(theIDEInstance.Version);
+                float version = float.Parse(theIDEInstance.Version, System.Globalization.CultureInfo.InvariantCulture);
                 if (version < 8.0)
                 {
                     theIDEInstance.ItemOperations.AddNewItem(@"Local Project Items\ActiveReports File", reportName);
@@ -382,12 +381,14 @@ namespace DataDynamics.ActiveReports.Wizards
                     string uName = theOpeningProject.UniqueName;
 
                     Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\VisualStudio\8.0");
+                    if (regKey == null)
+                        throw new ApplicationException("Could not find Visual Studio 2005 in the registry");
                     if (regKey != null)
                     {
                         string installDir = regKey.GetValue("InstallDir") as string;
 
                         // The rpx extension is added only on this path. The version-below-8 path
-                        // and the lookup when regKey is null receive the name without it.
+                        // receives the name without it.
                         reportName = string.Format("{0}.rpx", reportName);
                         string template;
                         if (uName.Substring(uName.Length -6, 6) == "vbproj")
