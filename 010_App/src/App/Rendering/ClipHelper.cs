@@ -153,21 +153,28 @@ namespace App.Rendering
                 ArrayList alReturn = new ArrayList();
 
                 // The clip is grown by 0.01 on each pass so that intersections lost to float error
-                // are still accepted. The loop ends only once two distinct points are found.
-                while (2 != alReturn.Count)
+                // are still accepted. The loop ends once two distinct points are found or no
+                // intersections remain; repeated points are dropped.
+                while (alReturn.Count < 2 && nSize > 0)
                 {
                     for (int i = 0; i < nSize; i++)
                     {
                         ptTemp = (PointF)alIntersections[i];
-                        if (rInflatedPCR.Contains(ptTemp) && !alReturn.Contains(ptTemp))
+                        if (rInflatedPCR.Contains(ptTemp))
                         {
-                            alReturn.Add(ptTemp);
+                            if (!alReturn.Contains(ptTemp))
+                                alReturn.Add(ptTemp);
                             alIntersections.RemoveAt(i);
                             --i;
                             --nSize;
                         }
                     }
                     rInflatedPCR.Inflate(new SizeF(0.01f, 0.01f));
+                }
+                if (alReturn.Count < 2)
+                {
+                    pNew = null;
+                    return true;
                 }
                 ptTemp = (PointF)alReturn[0];
                 PointF ptOne = (PointF)alReturn[1];
@@ -193,7 +200,7 @@ namespace App.Rendering
                 RectangleF rInflatedPCR = pCR;
                 ArrayList alReturn = new ArrayList();
 
-                while (2 != alReturn.Count)
+                while (alReturn.Count < 2)
                 {
                     for (int i = 0; i < nSize; i++)
                     {
@@ -243,18 +250,18 @@ namespace App.Rendering
 			if (clipRect.Contains(oBorder.Bounds)) return true;
 			if (IsOutsideClip(clipRect, oBorder.Bounds.Left, oBorder.Bounds.Top, oBorder.Bounds.Width, oBorder.Bounds.Height)) return false;
 
-			// The top and left sides are moved with the size unchanged. Right and bottom are then
-			// trimmed by LTRB, which takes up any overhang caused by the move.
+			// The top and left sides are moved in, keeping the far edges. Right and bottom are then
+			// trimmed by LTRB.
 			if (oBorder.Bounds.Top < clipRect.Top)
 			{
 				float left = oBorder.Bounds.Left, top = clipRect.Top;
-				oBorder.Bounds = new RectangleF(new PointF(left, top), oBorder.Bounds.Size);
+				oBorder.Bounds = RectangleF.FromLTRB(left, top, oBorder.Bounds.Right, oBorder.Bounds.Bottom);
 				oBorder.InternalBorder.TopStyle = BorderLineStyle.None;
 			}
 			if (oBorder.Bounds.Left < clipRect.Left)
 			{
 				float left = clipRect.Left, top = oBorder.Bounds.Top;
-				oBorder.Bounds = new RectangleF(new PointF(left, top), oBorder.Bounds.Size);
+				oBorder.Bounds = RectangleF.FromLTRB(left, top, oBorder.Bounds.Right, oBorder.Bounds.Bottom);
 				oBorder.InternalBorder.LeftStyle = BorderLineStyle.None;
 			}
 
@@ -361,7 +368,7 @@ namespace App.Rendering
 
 	            w = UnitConverter.InchesToPixels(imageBounds.Width);
 	            h = UnitConverter.InchesToPixels(imageBounds.Height);
-	            gDest.DrawImageUnscaled(sourceImage, x, y, w, h);
+	            gDest.DrawImage(sourceImage, x, y, w, h);
 
 				gDest.Dispose();
 
