@@ -418,7 +418,7 @@ namespace App.Drawing
 				int w2	= UnitConverter.ToDefaultPixels(imageBounds.Width);
 				int h2	= UnitConverter.ToDefaultPixels(imageBounds.Height);
 				
-				graphics.DrawImageUnscaled(sourceImage, l, l2, w2, h2);
+				graphics.DrawImage(sourceImage, l, l2, w2, h2);
 				graphics.Dispose();
 
 				sourceImage	= bitmap;
