@@ -387,6 +387,8 @@ namespace Tests
 		[TestCase("2,9", new[] { 1 })]
 		[TestCase("1;2", new[] { 0, 1, 2 })]
 		[TestCase(null, new[] { 0, 1, 2 })]
+		[TestCase("99999999999", new[] { 0, 1, 2 })]
+		[TestCase("1-99999999999", new[] { 0, 1, 2 })]
 		public void PageRangeSelectsThosePages(string range, int[] expected)
 		{
 			Document document = new Document("pages");

@@ -79,6 +79,16 @@ namespace Tests
 		}
 
 		[Test]
+		public void APageNumberTooLargeForAnIntegerExportsEveryPage()
+		{
+			MemoryStream ms = new MemoryStream();
+			new TiffExport().Export(ThreePages(), ms, "1-99999999999");
+			ms.Position = 0;
+			using (Tiff tiff = Tiff.ClientOpen("test", "r", ms, new TiffStream()))
+				Assert.AreEqual(3, tiff.NumberOfDirectories());
+		}
+
+		[Test]
 		public void ExportRefusesAnEmptyPathAndAnEmptyDocument()
 		{
 			Assert.Throws<System.ArgumentException>(() => new TiffExport().Export(ThreePages(), ""));
