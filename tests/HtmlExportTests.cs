@@ -264,6 +264,22 @@ namespace Tests
 			Assert.AreEqual(2, Regex.Matches(table.Groups[3].Value, "<tr>").Count);
 		}
 
+		// A linked text that holds two bookmarks closes each of its anchors before its span ends.
+		[Test]
+		public void LinkedTextWithTwoBookmarksClosesItsAnchors()
+		{
+			Document document = new Document("doc");
+			Page page = new Page();
+			document.Pages.Add(page);
+			page.Font = new Font("Arial", 12);
+			page.DrawText(new[] { "x" }, 1.5f, 1.5f, 1.5f, 0.3f, "http://a/");
+			page.AddBookmark("One", 1.5f);
+			page.AddBookmark("Two", 1.5f);
+			Sink sink = new Sink();
+			new HtmlExport().Export(document, sink, null);
+			StringAssert.IsMatch("<span [^>]*><a [^>]*name=\"\\w+\"[^>]*></a><a [^>]*><nobr>x</nobr></a></span>", sink.Page);
+		}
+
 		// Text the character set holds is written in its code page, and the header names it; the
 		// title and the margins of the page are taken from the options.
 		[Test]
