@@ -280,6 +280,27 @@ namespace Tests
 			StringAssert.IsMatch("<span [^>]*><a [^>]*name=\"\\w+\"[^>]*></a><a [^>]*><nobr>x</nobr></a></span>", sink.Page);
 		}
 
+		// A picture cut by the clip keeps its scale: what is left shows the picture stretched to
+		// its bounds.
+		[Test]
+		public void ClippedPictureIsStretchedToItsBounds()
+		{
+			Document document = new Document("doc");
+			Page page = new Page();
+			document.Pages.Add(page);
+			Bitmap image = new Bitmap(8, 8, PixelFormat.Format32bppArgb);
+			using (Graphics g = Graphics.FromImage(image))
+				g.Clear(Color.Blue);
+			page.IntersectClip(0, 0, 1.25f, 5);
+			page.DrawImage(image, 1, 1, 0.5f, 0.5f);
+			string dir = TempDir();
+			new HtmlExport().Export(document, Path.Combine(dir, "r.html"));
+
+			string png = Regex.Match(File.ReadAllText(Path.Combine(dir, "r.html")), "<img src=\"([^\"]+)\"").Groups[1].Value;
+			using (Bitmap clipped = new Bitmap(Path.Combine(dir, png)))
+				Assert.AreEqual(Color.Blue.ToArgb(), clipped.GetPixel(clipped.Width / 2, clipped.Height / 2).ToArgb());
+		}
+
 		// Text the character set holds is written in its code page, and the header names it; the
 		// title and the margins of the page are taken from the options.
 		[Test]
