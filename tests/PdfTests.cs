@@ -258,6 +258,90 @@ namespace Tests
 				Assert.AreEqual(Color.FromArgb(255, 255, 255), Color.FromArgb(png.GetPixel(350, 200).ToArgb()));
 			}
 		}
+		[Test]
+		public void MetafileArcsNullPensPolylinesTexturesAndAnsiTextAreDrawn()
+		{
+			PdfDocument doc = NewDocument("Arial");
+			PdfEnginePage page = doc.PageList.CreatePage();
+			page.Size = new SizeF(8.5f, 11f);
+			MemoryStream text = new MemoryStream();
+			text.Write(Ints(0, 0, 0, 0, 1, 0, 0, 20, 150, 9, 76, 0, 0, 0, 0, 0, 88), 0, 68);
+			text.Write(System.Text.Encoding.ASCII.GetBytes("ANSI text   "), 0, 12);
+			text.Write(new byte[36], 0, 36);
+			byte[] font = new byte[96];
+			Ints(0, -20, 0, 0, 0, 400).CopyTo(font, 0);
+			System.Text.Encoding.Unicode.GetBytes("Arial").CopyTo(font, 32);
+			byte[] emf = Emf(
+				39, Ints(1, 0, 0x0000FF, 0), 37, Ints(1),   // red brush
+				38, Ints(2, 5, 4, 0, 0xFF0000), 37, Ints(2), // null pen
+				43, Ints(20, 20, 80, 80),                    // rectangle without outline
+				38, Ints(4, 0, 4, 0, 0xFF0000), 37, Ints(4), // blue pen
+				45, Ints(100, 20, 180, 100, 180, 60, 180, 60), // full circle
+				27, Ints(200, 20),
+				6, Ints(0, 0, 0, 0, 2, 280, 20, 280, 60),    // polyline from the pen position
+				94, Ints(5, 0, 32, 40, 72, 16, 40, 2, 2, 1 | 24 << 16, 0, 16, 0, 0, 0, 0, 0xFF00, 0xFF, 0xFF00, 0xFF), // green pattern brush
+				71, Ints(0, 0, 0, 0, 48, 5, 32, 1, 1, 16, 200, 100, 280, 140, 200, 100, 280, 140),
+				82, font, 37, Ints(3),
+				83, text.ToArray());                         // ANSI text at 20, 150
+			DataDynamics.GDI.ExtendedRenderDevice device = new DataDynamics.GDI.ExtendedRenderDevice(page);
+			device.CurrentPosition2 = new PointF(1, 1);
+			j.MetafileRenderer.Play(emf, 3, 2, device);
+			device.Dispose();
+			string path = Save(doc, null);
+			StringAssert.Contains("ANSI text", Run("pdftotext", path + " -"));
+			Run("pdftoppm", "-r 100 -png " + path + " " + Path.Combine(dir, "p"));
+			using (Bitmap png = new Bitmap(Path.Combine(dir, "p-1.png")))
+			{
+				Assert.AreEqual(Color.FromArgb(255, 0, 0), Color.FromArgb(png.GetPixel(150, 150).ToArgb()), "fill");
+				Assert.AreEqual(Color.FromArgb(255, 255, 255), Color.FromArgb(png.GetPixel(119, 150).ToArgb()), "null pen");
+				Assert.AreEqual(Color.FromArgb(0, 0, 255), Color.FromArgb(png.GetPixel(240, 120).ToArgb()), "top of the circle");
+				Assert.AreEqual(Color.FromArgb(0, 0, 255), Color.FromArgb(png.GetPixel(340, 120).ToArgb()), "first polyline segment");
+				Color pattern = png.GetPixel(340, 220);
+				Assert.IsTrue(pattern.G > 240 && pattern.R < 16 && pattern.B < 16, "pattern fill " + pattern);
+			}
+		}
+
+		[Test]
+		public void PlainFillsAfterPatternsAndCachedTransparentFillsKeepTheirColours()
+		{
+			PdfDocument doc = NewDocument("Arial");
+			doc.PageList.OptimizeMemory = true;
+			PdfEnginePage page = doc.PageList.CreatePage();
+			page.Size = new SizeF(8.5f, 11f);
+			Bitmap green = new Bitmap(4, 4);
+			using (Graphics g = Graphics.FromImage(green))
+				g.Clear(Color.Lime);
+			page.FillRect(Color.Red, 1, 1, 1, 1);
+			page.FillRect(Color.Transparent, 1, 1, 1, 1);
+			page.FillRect(Color.Empty, 1, 1, 1, 1);
+			page.FillRectangleWithPattern(green, Color.Empty, 3, 1, 1, 1);
+			page.FillRect(Color.Red, 5, 1, 1, 1);
+			page.FillPolygon(new PointF[] { new PointF(1, 3), new PointF(2, 3), new PointF(2, 4), new PointF(1, 4) }, Color.Blue, DataDynamics.GDI.MapMode2.Winding, Color.Empty, DashStyle.Solid, 0);
+			page.FillPolygonWithImage(new PointF[] { new PointF(3, 3), new PointF(4, 3), new PointF(4, 4), new PointF(3, 4) }, green, DataDynamics.GDI.MapMode2.Winding, Color.Empty);
+			page.FillPolygon(new PointF[] { new PointF(5, 3), new PointF(6, 3), new PointF(6, 4), new PointF(5, 4) }, Color.Blue, DataDynamics.GDI.MapMode2.Winding, Color.Empty, DashStyle.Solid, 0);
+			doc.PageList.Close(page);
+			string path = Save(doc, null);
+			Run("pdftoppm", "-r 100 -png " + path + " " + Path.Combine(dir, "p"));
+			using (Bitmap png = new Bitmap(Path.Combine(dir, "p-1.png")))
+			{
+				Assert.AreEqual(Color.Red.ToArgb(), png.GetPixel(150, 150).ToArgb(), "under the transparent and empty fills");
+				Assert.AreEqual(Color.Red.ToArgb(), png.GetPixel(550, 150).ToArgb(), "rectangle after a pattern");
+				Assert.AreEqual(Color.Blue.ToArgb(), png.GetPixel(550, 350).ToArgb(), "shape after a pattern");
+			}
+		}
+
+		[Test]
+		public void LongRightToLeftTextWithAShapedArabicRunIsWritten()
+		{
+			PdfDocument doc = NewDocument("Arial");
+			int dejaVu = doc.AddFont("DejaVu Sans", FontStyle.Regular, 4, 0);
+			PdfEnginePage page = doc.PageList.CreatePage();
+			page.Size = new SizeF(8.5f, 11f);
+			page.isFontOutlined = true;
+			page.DrawString(dejaVu, "\u0644\u0627 " + new string('x', 2100), 0.5f, 1);
+			StringAssert.Contains("xxxx", Run("pdftotext", Save(doc, null) + " -"));
+		}
+
 		/// <summary>A page document: one item of each kind on a letter page, then a landscape page with a bookmark.</summary>
 		private static Document ReportDocument()
 		{
