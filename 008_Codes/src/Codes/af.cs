@@ -1028,6 +1028,8 @@ namespace Codes
 
 		public void Dispose()
 		{
+			ReleasePattern( true );
+			System.GC.SuppressFinalize( this );
 		}
 
 		private void ReleasePattern( bool disposing )
