@@ -36,6 +36,8 @@ namespace Codes
 		{
 			Pen p = new Pen(ColorTranslator.FromWin32(this.Pen.Color), this.Pen.Width);
 			p.DashStyle = ConvertDashStyle(this.Pen.Style);
+			if ((this.Pen.Style & PenStyle2.StyleMask) == PenStyle2.Null)
+				p.Color = Color.Transparent;
 			renderDevice.SavedStates[this.ObjectIndex] = p;
 		}
 		public DashStyle ConvertDashStyle(PenStyle2 style)
