@@ -232,7 +232,7 @@ namespace DataDynamics.ActiveReports.Document
 				{
 					// If the box grew wider, right-aligned text keeps its right edge and extends
 					// leftwards.
-					drawBounds.X = drawBounds.Right - drawBounds.Width;
+					drawBounds.X = context.origin.X + x + m_iWidth - drawBounds.Width;
 				}
 
                 if (textPainter == null)
