@@ -43,13 +43,10 @@ namespace DataDynamics.ActiveReports.Document
 			this._rightBorderWidth = bWidthR;
 		}
 
-		/// <summary>
-		/// The clone keeps border and bounds but not the four side widths, so they start at zero in
-		/// the copy.
-		/// </summary>
 		public override CanvasItem Clone()
 		{
-			return new BorderItem( _border, _bounds.Left, _bounds.Top, _bounds.Width, _bounds.Height );
+			return new BorderItem( _border, _bounds.Left, _bounds.Top, _bounds.Width, _bounds.Height,
+				_topBorderWidth, _leftBorderWidth, _bottomBorderWidth, _rightBorderWidth );
 		}
 
 		public override string ToString()
