@@ -505,7 +505,7 @@ namespace DataDynamics.ActiveReports.Document
 
 					// Demands connect and accept rights on the URL before the download starts; a
 					// denial is rethrown to the caller.
-					WebPermission wp = new WebPermission(PermissionState.Unrestricted);
+					WebPermission wp = new WebPermission(PermissionState.None);
 					wp.AddPermission(NetworkAccess.Connect,strUrl);
 					wp.AddPermission(NetworkAccess.Accept,strUrl);
 					wp.Demand();
@@ -1631,7 +1631,8 @@ namespace DataDynamics.ActiveReports.Document
 							break;
 
 						case LoadState.Done:
-							this.streamReader.Close();
+							if (this.streamReader != null)
+								this.streamReader.Close();
 							this.streamReader = null;
 							this.EndLoadProcess();
 
