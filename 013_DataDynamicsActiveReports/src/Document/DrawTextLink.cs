@@ -248,13 +248,12 @@ namespace DataDynamics.ActiveReports.Document
 				// ignore delimiter byte
 				char c = reader.ReadChar();
 
-				// The link length read here includes a terminator, but that many characters are
-				// still read.
+				// The link length read here includes a terminator, which is read and trimmed off.
 				this.textLength = reader.ReadInt16();
 
 				char[] achLink = reader.ReadChars( this.textLength );
 
-				this.LinkTarget = new string( achLink );
+				this.LinkTarget = new string( achLink ).TrimEnd( '\0' );
 			}
 			else
 			{
