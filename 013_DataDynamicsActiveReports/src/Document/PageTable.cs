@@ -65,10 +65,14 @@ namespace DataDynamics.ActiveReports.Document
         [Category("Data"),DefaultValue(-1)]
         public float CellSpacing
         {
-            get{   return m_table.Attributes.CellSpacing.Value; }
+            get{
+                if(m_table.Attributes.CellSpacing.Type == UnitType.Auto)
+                    return -1;
+                return m_table.Attributes.CellSpacing.Value;
+            }
             set{
                 // Setting -1 only switches the unit to automatic and keeps the old value; the
-                // getter returns that value and not -1.
+                // getter then returns -1.
                 if(-1==value)
                 {
                     m_table.Attributes.CellSpacing.Type = UnitType.Auto;
