@@ -215,8 +215,8 @@ namespace DataDynamics.ActiveReports.Document
       {
         writer.Write(UnitConverter.ToTwipsX(bounds.X));
         writer.Write(UnitConverter.ToTwipsY(bounds.Y));
-        writer.Write(UnitConverter.ToTwipsX(bounds.Right));
-        writer.Write(UnitConverter.ToTwipsY(bounds.Bottom));
+        writer.Write(UnitConverter.ToTwipsX(bounds.Width));
+        writer.Write(UnitConverter.ToTwipsY(bounds.Height));
       }
       else
       {
