@@ -83,6 +83,43 @@ namespace Tests
 		}
 
 		[Test]
+		public void TableCellSpanningPastTheLastRowIsExported()
+		{
+			Page page = new Page();
+			PageTable table = page.DrawTable(new RectangleF(1f, 1f, 2f, 1f));
+			table.SuspendLayout();
+			for (int r = 0; r < 2; r++)
+			{
+				Row row = new Row();
+				row.Height = 0.5f;
+				table.Rows.Add(row);
+				for (int c = 0; c < 2; c++)
+				{
+					PageCell cell = new PageCell();
+					row.Cells.Add(cell);
+					cell.Page.Font = new Font("Arial", 12);
+					cell.Page.DrawText("Cell" + r + c, c + 0.1f, r * 0.5f + 0.1f, 0.8f, 0.3f);
+				}
+			}
+			// the last row's first cell spans two rows, one past the table's end
+			((PageCell)table.Rows[1].Cells[0]).RowSpan = 2;
+			for (int c = 0; c < 2; c++)
+			{
+				DataDynamics.ActiveReports.ColumnElement column = new DataDynamics.ActiveReports.ColumnElement();
+				column.Style.Width.Value = 1f;
+				table.Columns.Add(column);
+			}
+			table.ResumeLayout();
+			Document document = new Document();
+			document.Pages.Add(page);
+			MemoryStream ms = new MemoryStream();
+			new RtfExport().Export(document, ms);
+			string rtf = Encoding.ASCII.GetString(ms.ToArray());
+			StringAssert.Contains("\\clvmgf", rtf);
+			StringAssert.Contains("Cell11", rtf);
+		}
+
+		[Test]
 		public void EvaluationPagesCarryTheNoticeOnceInRed()
 		{
 			Document document = new Document();
