@@ -127,6 +127,19 @@ namespace Tests
 		}
 
 		[Test]
+		public void TableSavedInTheOlderFormatKeepsItsBounds()
+		{
+			Document doc = new Document("tables");
+			doc.Pages.Add(PageWithTable());
+			MemoryStream stream = new MemoryStream();
+			doc.Save(stream, RdfFormat.AR20);
+			Document loaded = new Document();
+			stream.Position = 0;
+			loaded.Load(stream);
+			Assert.AreEqual(TableOf(doc.Pages[0]).Bounds, TableOf(loaded.Pages[0]).Bounds);
+		}
+
+		[Test]
 		public void RichTextTableOfAReportIsDrawnIntoThePageAsAPageTable()
 		{
 			ActiveReport report = new ActiveReport();
