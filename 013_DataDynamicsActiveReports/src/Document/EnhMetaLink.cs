@@ -217,7 +217,7 @@ namespace DataDynamics.ActiveReports.Document
 					MemoryStream oMetaStream = new MemoryStream( abBytes );
 
 					// Read the image
-					if ( oMetaStream != null )
+					if ( oMetaStream != null && this.dataSize > 0 )
 					{
 						// create the image
 						this.image = new Metafile( oMetaStream );
@@ -288,7 +288,7 @@ namespace DataDynamics.ActiveReports.Document
 			if ( fileVersion < 4 )
 			{
 				// write metafile
-				MemoryStream oMeta = ImageToStream( this.Image );
+				MemoryStream oMeta = this.Image != null ? ImageToStream( this.Image ) : null;
 
 				if ( oMeta != null )
 				{
@@ -300,6 +300,13 @@ namespace DataDynamics.ActiveReports.Document
 					// write the metafile data
 					writer.Write( oMeta.GetBuffer(), 0, (int)oMeta.Length );
 					oMeta.Close();
+				}
+				else
+				{
+					// no image data, write an empty length so the layout stays intact
+					writer.Write( (int)0 );
+					if ( fileVersion < 3 )
+						writer.Write( this.LinkTarget.Length * 2 );
 				}
 			}
 			else
