@@ -146,7 +146,7 @@ namespace DataDynamics.ActiveReports.Document
 				}
 				byte[] data = reader.ReadBytes( len );
 				Stream s = new MemoryStream( data );
-				if( s != null )
+				if( s != null && len > 0 )
 				{
 					m_image = Image.FromStream( s );
 					s = null;
