@@ -195,6 +195,26 @@ namespace Tests
 			AssertSame(doc, fromContent);
 		}
 
+		/// <summary>
+		/// A text-out item comes back whole from the older format, and the items after it stay in
+		/// place.
+		/// </summary>
+		[Test]
+		public void OlderFormatKeepsTextOutText()
+		{
+			Document doc = new Document();
+			Page page = new Page();
+			doc.Pages.Add(page);
+			page.CanvasItems.Add(new TextOut("abc", 1f, 1f));
+			page.DrawText("after", 1f, 2f, 2f, 0.5f);
+			MemoryStream older = new MemoryStream();
+			doc.Save(older, RdfFormat.AR20);
+			older.Position = 0;
+			Document loaded = new Document();
+			loaded.Load(older);
+			Assert.AreEqual(page.ToString(), loaded.Pages[0].ToString());
+		}
+
 		[Test]
 		public void PasswordIsNeededToLoad()
 		{
