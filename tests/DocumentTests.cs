@@ -215,6 +215,24 @@ namespace Tests
 			Assert.AreEqual(page.ToString(), loaded.Pages[0].ToString());
 		}
 
+		/// <summary>
+		/// A picture drawn on a loaded document is compared with the pictures the document already
+		/// holds, and is drawn.
+		/// </summary>
+		[Test]
+		public void SamePictureDrawnOnALoadedDocumentIsKept()
+		{
+			Document doc = new Document();
+			doc.Pages.Add(new Page());
+			doc.Pages[0].DrawImage(Emf(), 1f, 1f, 1f, 1f);
+			Document loaded = new Document();
+			loaded.Content = doc.Content;
+			MemoryStream png = new MemoryStream();
+			((EnhMeta)loaded.Pages[0].CanvasItems[0]).Image.Save(png, ImageFormat.Png);
+			loaded.Pages[0].DrawImage(Image.FromStream(png), 3f, 1f, 1f, 1f);
+			Assert.AreEqual(Color.Red.ToArgb(), Render(loaded.Pages[0]).GetPixel(350, 150).ToArgb());
+		}
+
 		[Test]
 		public void PasswordIsNeededToLoad()
 		{
