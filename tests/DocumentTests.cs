@@ -234,6 +234,16 @@ namespace Tests
 		}
 
 		[Test]
+		public void RoundRectWithOneSquareEdgeIsFilled()
+		{
+			Page page = new Page();
+			new Document().Pages.Add(page);
+			page.BackColor = Color.Green;
+			page.DrawRoundRect(1f, 1f, 1f, 1f, 0f, 0.2f);
+			Assert.AreEqual(Color.FromArgb(0, 128, 0).ToArgb(), Render(page).GetPixel(150, 150).ToArgb());
+		}
+
+		[Test]
 		public void PasswordIsNeededToLoad()
 		{
 			Document doc = BuildDocument();
