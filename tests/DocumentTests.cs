@@ -244,6 +244,17 @@ namespace Tests
 		}
 
 		[Test]
+		public void BorderWithCustomColorConvertsToTextAndBack()
+		{
+			Border border = new Border();
+			border.TopStyle = BorderLineStyle.Solid;
+			border.TopColor = Color.FromArgb(10, 20, 30);
+			BorderConverter converter = new BorderConverter();
+			Border back = (Border)converter.ConvertFromString(converter.ConvertToString(border));
+			Assert.AreEqual(border.TopColor.ToArgb(), back.TopColor.ToArgb());
+		}
+
+		[Test]
 		public void PasswordIsNeededToLoad()
 		{
 			Document doc = BuildDocument();
