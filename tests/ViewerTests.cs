@@ -384,6 +384,25 @@ namespace Tests
 		}
 
 		[Test]
+		public void TheCloseButtonClosesALinkedTabButNeverTheMainTab()
+		{
+			TabbedPageView tabs = viewer.ReportViewer.Control;
+			MouseEventArgs close = new MouseEventArgs(MouseButtons.Left, 1, tabs.ClientSize.Width - 10, 10, 0);
+			tabs.AddPageTab(doc.Pages[1], "Main", 0);
+			Pump();
+			Invoke(tabs, "OnMouseDown", close);
+			Assert.AreEqual(1, tabs.Tabs.Count, "a linked tab titled like the main tab closes");
+
+			tabs.Tabs[0].Title = "Principal"; // the main tab's title in another language
+			tabs.AddPageTab(doc.Pages[1], "Chapter 2", 0);
+			tabs.SelectedIndex = 0;
+			Pump();
+			Invoke(tabs, "OnMouseDown", close);
+			Assert.AreEqual(2, tabs.Tabs.Count, "a main tab of another title stays");
+			Assert.AreSame(View, tabs.Tabs[0].Controls[0]);
+		}
+
+		[Test]
 		public void ThePrintButtonPrintsTheDocument()
 		{
 			Assume.That(PrinterSettings.InstalledPrinters.Count > 0, "needs a printer (CUPS)");
