@@ -403,6 +403,16 @@ namespace Tests
 		}
 
 		[Test]
+		public void ClearingTheToolsTakesTheirControlsOffTheToolbar()
+		{
+			ZoomCombo combo = ToolControl<ZoomCombo>(IconId.Zoom);
+			viewer.Toolbar.Tools.Clear();
+			Pump();
+			Assert.IsFalse(combo.Visible);
+			Assert.IsFalse(viewer.Toolbar.Control.Controls.Contains(combo));
+		}
+
+		[Test]
 		public void ThePrintButtonPrintsTheDocument()
 		{
 			Assume.That(PrinterSettings.InstalledPrinters.Count > 0, "needs a printer (CUPS)");
