@@ -230,7 +230,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 			moniker = null;
 		}
 
-		public virtual void GetContainer(IOleContainer container)
+		public virtual void GetContainer(out IOleContainer container)
 		{
 			container = (IOleContainer)(object)this;
 		}
