@@ -276,14 +276,15 @@ namespace DataDynamics.ActiveReports.Wizard
                 if(err!="")
                 {
                     // The log replaces any earlier errors.log in newItemLocation and is added to
-                    // the project.
+                    // the project, once one was obtained.
                     FileStream file=new FileStream(wizardLibrary.newItemLocation+"\\errors.log",FileMode.Create);
                     StreamWriter writer=new StreamWriter(file);
                     writer.Write(err);
                     writer.Flush();
                     file.Close();
 
-                    project.ProjectItems.AddFromFile(wizardLibrary.newItemLocation+"\\errors.log");
+                    if(project!=null)
+                        project.ProjectItems.AddFromFile(wizardLibrary.newItemLocation+"\\errors.log");
                 }
             }
         }
