@@ -198,9 +198,10 @@ namespace DataDynamics.ActiveReports.Wizards
 
             // Start a counter.
             counter = 1;
-            // This repeats until openProject creates an item. It loops forever if every numbered
-            // name is taken or creation keeps returning null without throwing.
-            while (loop)
+            // This repeats until openProject creates an item, at most once more than the project
+            // has items (each item takes one name), so it ends if creation keeps returning null.
+            int limit = ProjectItemCount(env) + 1;
+            while (loop && counter <= limit)
             {
                 // Pass our report name to the openProject function, which is
                 // used to test our report name for availability and then
@@ -312,6 +313,20 @@ namespace DataDynamics.ActiveReports.Wizards
             catch (Exception ex)
             {
                 return false;
+            }
+        }
+
+        // Counts the items of the first active project, or 0 when there is none.
+        private int ProjectItemCount(EnvDTE.DTE theIDEInstance)
+        {
+            try
+            {
+                Array activeProjects = ((EnvDTE._DTE)theIDEInstance).ActiveSolutionProjects as Array;
+                return ((EnvDTE.Project)activeProjects.GetValue(0)).ProjectItems.Count;
+            }
+            catch (Exception)
+            {
+                return 0;
             }
         }
 
