@@ -301,7 +301,10 @@ namespace DataDynamics.ActiveReports.Wizard
 					sw1.Flush();
 					fsOut.Close();
 
-					targetProject.ProjectItems.AddFromFile(wizardLibrary.newItemLocation + "\\errors.log");
+					if(targetProject != null)
+					{
+						targetProject.ProjectItems.AddFromFile(wizardLibrary.newItemLocation + "\\errors.log");
+					}
 				}
 			}
 		}
