@@ -103,5 +103,27 @@ namespace Tests
 			report.Run();
 			Assert.AreEqual(1, report.Document.Pages.Count);
 		}
+
+		[Test]
+		public void BlankReportLinkAddsTheReportUnderACommaDecimalLocale()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "TaskPaneTests", System.Guid.NewGuid().ToString("N"), "Shop");
+			Directory.CreateDirectory(folder);
+			string root = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "..");
+			string host = Path.Combine(root, "example", "ide", "bin", "Debug", "net48", "IdeHost.exe");
+			string plugIns = Path.Combine(root, "build", "PlugIns", "bin", "Debug", "net48");
+			var start = new System.Diagnostics.ProcessStartInfo("mono", "\"" + host + "\" taskpane \"" + folder + "\" \"" + plugIns + "\" \"Blank Report\"") { UseShellExecute = false, RedirectStandardOutput = true };
+			start.EnvironmentVariables["MONO_IOMAP"] = "all";
+			start.EnvironmentVariables["LANG"] = start.EnvironmentVariables["LC_ALL"] = "de_DE.UTF-8";
+			using (var run = System.Diagnostics.Process.Start(start))
+			{
+				var output = run.StandardOutput.ReadToEndAsync();
+				bool ended = run.WaitForExit(60000);
+				if (!ended)
+					run.Kill();
+				Assert.IsTrue(ended, "the host waits on the pane");
+				StringAssert.Contains("item ActiveReportsFile1.rpx", output.Result);
+			}
+		}
 	}
 }
