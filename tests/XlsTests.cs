@@ -270,6 +270,24 @@ namespace Tests
 			Assert.AreEqual(new[] { 2, 0, 3, 2 }, new[] { merges[0].FromRow, merges[0].FromColumn, merges[0].ToRow, merges[0].ToColumn });
 		}
 
+		[Test]
+		public void WorkbookBuiltInCodeKeepsTheTextsAfterAnEmptyOne()
+		{
+			Workbook book = new Workbook();
+			DDSheet sheet = book.Sheets.AddNew();
+			sheet.Cell(0, 0).SetValue("");
+			sheet.Cell(1, 0).SetValue("After");
+			sheet.Cell(2, 0).SetValue("Last");
+			MemoryStream saved = new MemoryStream();
+			book.Save(saved);
+
+			string name;
+			CellRange[] merges;
+			List<object[]> rows = ReadBack(saved.ToArray(), out name, out merges);
+			Assert.AreEqual("After", rows[1][0]);
+			Assert.AreEqual("Last", rows[2][0]);
+		}
+
 		/// <summary>
 		/// Converts a file with LibreOffice (Debian's libreoffice-calc-nogui) and returns the
 		/// converted file's text; the test is skipped where LibreOffice is not installed.
