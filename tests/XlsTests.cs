@@ -288,6 +288,15 @@ namespace Tests
 			Assert.AreEqual("Last", rows[2][0]);
 		}
 
+		[Test]
+		public void ExportOfAPageRangeWithoutPagesWritesNoFile()
+		{
+			string path = Path.Combine(Path.GetTempPath(), "no-pages.xls");
+			File.Delete(path);
+			new XlsExport().Export(OrdersDocument(), path, "9");
+			Assert.IsFalse(File.Exists(path));
+		}
+
 		/// <summary>
 		/// Converts a file with LibreOffice (Debian's libreoffice-calc-nogui) and returns the
 		/// converted file's text; the test is skipped where LibreOffice is not installed.
