@@ -42,15 +42,12 @@ namespace Layout
 		/// <param name="pi">The value.</param>
 		public void RemoveItem(LayoutElement pi)
 		{
-			// Removes the element through the base list, so OnRemoveComplete does not run here;
-			// LastAdded and the cached height flags are updated directly instead.
-			base.InnerList.Remove(pi);
-			if (pi == LastAddedItem)
+			int index = base.InnerList.IndexOf(pi);
+			if (index >= 0)
 			{
-				LastAddedItem = null;
+				base.InnerList.RemoveAt(index);
+				OnRemoveComplete(index, pi);
 			}
-			OrderDirty = true;
-			HeightDirty = true;
 		}
 
 		/// <summary>
