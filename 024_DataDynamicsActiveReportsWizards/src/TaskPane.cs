@@ -396,8 +396,6 @@ namespace DataDynamics.ActiveReports.Wizards
                     string uName = theOpeningProject.UniqueName;
 
                     Microsoft.Win32.RegistryKey regKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\VisualStudio\8.0");
-                    if (regKey == null)
-                        throw new ApplicationException("Could not find Visual Studio 2005 in the registry");
                     if (regKey != null)
                     {
                         string installDir = regKey.GetValue("InstallDir") as string;
@@ -422,6 +420,10 @@ namespace DataDynamics.ActiveReports.Wizards
                             reportName = reportItem.Name;
                             return reportItem;
                         }
+                    }
+                    else
+                    {
+                        throw new ApplicationException("Could not find Visual Studio 2005 in the registry");
                     }
                 } 
 
