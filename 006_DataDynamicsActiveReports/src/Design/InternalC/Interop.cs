@@ -1,1 +1,0 @@
-namespace DataDynamics.ActiveReports.Design.InternalC {}

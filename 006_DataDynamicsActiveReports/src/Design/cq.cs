@@ -1,8 +1,0 @@
-using DataDynamics;
-using DataDynamics.ActiveReports;
-using System.Windows.Forms;
-using System.CodeDom.Compiler;
-
-namespace DataDynamics.ActiveReports.Design
-{
-}

@@ -1,5 +1,0 @@
-using DataDynamics.ActiveReports.Viewer;
-
-namespace DataDynamics.ActiveReports.Design
-{
-}

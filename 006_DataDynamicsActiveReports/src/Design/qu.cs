@@ -1,4 +1,0 @@
-using DataDynamics.ActiveReports;
-
-namespace DataDynamics.ActiveReports.Design{
-}

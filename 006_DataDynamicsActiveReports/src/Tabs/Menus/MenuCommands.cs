@@ -1,3 +1,0 @@
-namespace DataDynamics.ActiveReports.Tabs.Menus
-{
-}

@@ -1,5 +1,0 @@
-using System.Windows.Forms;
-
-
-namespace DataDynamics.ActiveReports.Tabs.Menus{	
-}
