@@ -6,7 +6,7 @@ using System.Drawing;
 namespace DataDynamics.ActiveReports.Design.Toolbox
 {
 	/// <summary>
-	/// Not selectable, so clicking it never takes focus away from the list. Painting is done in tf.
+	/// Not selectable, so clicking it never takes focus away from the list. Painting is done in ScrollButtonPainter.
 	/// </summary>
 	[ToolboxItem(false)]
 	internal class ScrollButton : Control
@@ -16,7 +16,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		private Timer timer;
 		ScrollDirection direction = ScrollDirection.Bottom;
 		bool deactivated = false;
-		tk autoScroller;
+		AutoScroller autoScroller;
 		ButtonClickEventHandler buttonClick; 
 		#endregion
 
@@ -32,7 +32,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 			// The timer must exist before anything can reach ComTimer or the visibility and
 			// enabled handlers.
 			InitializeComponent();
-			autoScroller = new tk(this);
+			autoScroller = new AutoScroller(this);
 			direction = theDirection;
 		}
 		#endregion
@@ -104,7 +104,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		{
 			get 
 			{
-				return tf.ScrollButtonSize.ToSize();
+				return ScrollButtonPainter.ScrollButtonSize.ToSize();
 			}
 		}
 		internal Timer ComTimer
@@ -133,7 +133,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		{
 			base.OnPaint (e);
 			Rectangle rect = (Rectangle)ClientRectangle;
-			tf.DrawScrollButton(e.Graphics, rect, direction, deactivated);
+			ScrollButtonPainter.DrawScrollButton(e.Graphics, rect, direction, deactivated);
 		}
 		void InitializeComponent()
 		{

@@ -25,7 +25,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		private int verticalPadding = 2;
 		private int toolSmallImageId = -1;
 		private int toolLargeImageId = -1;
-		internal te stAppearance = new te();
+		internal ToolAppearance stAppearance = new ToolAppearance();
 		private PointF location;
 		private SizeF size;
 		private GroupListbar listControl;

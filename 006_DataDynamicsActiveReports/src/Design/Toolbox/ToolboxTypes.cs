@@ -1,6 +1,5 @@
 // The toolbox's own helper types that no part holds, written from their callers in
-// GroupListbar, Group, Tool, Button and ScrollButton (the obfuscated te, tk and tf under the
-// names those callers use).
+// GroupListbar, Group, Tool, Button and ScrollButton.
 using System;
 using System.Collections;
 using System.Drawing;
@@ -134,7 +133,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 	/// A tool's appearance settings.
 	/// </summary>
 	[Serializable]
-	internal struct te
+	internal struct ToolAppearance
 	{
 		internal bool flatLook;
 		internal Color highLightColor;
@@ -145,12 +144,12 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 	/// Repeats a scroll button's click while the left mouse button is held on it: one click at
 	/// the press, then one a timer tick while the pointer stays on the button, until release.
 	/// </summary>
-	internal class tk
+	internal class AutoScroller
 	{
 		private ScrollButton m_button;
 		private Rectangle m_area;
 
-		internal tk(ScrollButton button)
+		internal AutoScroller(ScrollButton button)
 		{
 			m_button = button;
 			button.ComTimer.Interval = 100;
@@ -181,7 +180,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 	/// <summary>
 	/// Size and look of the list bar's scroll buttons.
 	/// </summary>
-	internal static class tf
+	internal static class ScrollButtonPainter
 	{
 		internal static readonly SizeF ScrollButtonSize = new SizeF(16f, 16f);
 
