@@ -20,9 +20,9 @@ namespace DataDynamics.ActiveReports
 				switch(parameters.ParseResult)
 				{
 					case ParameterCollection.ParseResultCode.MissingEndSyntax:
-						throw new ReportDataException(Resources2.DesignerSettings.GetString("ARException8","Invalid query parameters. Expecting matching '%>'"));
+						throw new ReportDataException(Resources.DesignerSettings.GetString("ARException8","Invalid query parameters. Expecting matching '%>'"));
 					case ParameterCollection.ParseResultCode.ParameterNameRequired:
-						throw new ReportDataException(Resources2.DesignerSettings.GetString("ARException9","Syntax error query parameter. Expecting parameter name before '|'"));
+						throw new ReportDataException(Resources.DesignerSettings.GetString("ARException9","Syntax error query parameter. Expecting parameter name before '|'"));
 				}
 				return sql;
 			}
@@ -50,7 +50,7 @@ namespace DataDynamics.ActiveReports
 				int index = query.IndexOf("%>");
 				if(index==-1)
 				{
-					throw new ReportDataException(Resources2.DesignerSettings.GetString("ARException8","Invalid query parameters. Expecting matching '%>'"));
+					throw new ReportDataException(Resources.DesignerSettings.GetString("ARException8","Invalid query parameters. Expecting matching '%>'"));
 				}
 				string info;
 				info = query.Substring(0, index);
@@ -59,7 +59,7 @@ namespace DataDynamics.ActiveReports
 				int j = info.IndexOf("|");
 				if(j==0)
 				{
-					throw new ReportDataException(Resources2.DesignerSettings.GetString("ARException9","Syntax error query parameter. Expecting parameter name before '|'"));
+					throw new ReportDataException(Resources.DesignerSettings.GetString("ARException9","Syntax error query parameter. Expecting parameter name before '|'"));
 				}
 				if(j==-1)
 				{
@@ -100,9 +100,9 @@ namespace DataDynamics.ActiveReports
 				switch(parameters.ParseResult)
 				{
 					case ParameterCollection.ParseResultCode.MissingEndSyntax:
-						throw new ReportDataException(Resources2.DesignerSettings.GetString("ARException8","Invalid query parameters. Expecting matching '%>'"));
+						throw new ReportDataException(Resources.DesignerSettings.GetString("ARException8","Invalid query parameters. Expecting matching '%>'"));
 					case ParameterCollection.ParseResultCode.ParameterNameRequired:
-						throw new ReportDataException(Resources2.DesignerSettings.GetString("ARException9","Syntax error query parameter. Expecting parameter name before '|'"));
+						throw new ReportDataException(Resources.DesignerSettings.GetString("ARException9","Syntax error query parameter. Expecting parameter name before '|'"));
 				}
 				return sql;
 			}
@@ -122,7 +122,7 @@ namespace DataDynamics.ActiveReports
 				int index = query.IndexOf("%>");
 				if(index==-1)
 				{
-					throw new ReportDataException(Resources2.DesignerSettings.GetString("ARException8","Invalid query parameters. Expecting matching '%>'"));
+					throw new ReportDataException(Resources.DesignerSettings.GetString("ARException8","Invalid query parameters. Expecting matching '%>'"));
 				}
 				string info;
 				info = query.Substring(0, index);
@@ -131,7 +131,7 @@ namespace DataDynamics.ActiveReports
 				int j = info.IndexOf("|");
 				if(j==0)
 				{
-					throw new ReportDataException(Resources2.DesignerSettings.GetString("ARException9","Syntax error query parameter. Expecting parameter name before '|'"));
+					throw new ReportDataException(Resources.DesignerSettings.GetString("ARException9","Syntax error query parameter. Expecting parameter name before '|'"));
 				}
 				if(j==-1)
 				{

@@ -26,7 +26,7 @@ namespace DataDynamics.ActiveReports.Design
 		public DataMemberEditorControl()
 		{
 			InitializeComponent();
-			_none = Resources2.DesignerSettings.GetString("DESIGNNONE","(None)");
+			_none = Resources.DesignerSettings.GetString("DESIGNNONE","(None)");
 		}
 
 		public void PopulateTables(

@@ -50,7 +50,7 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				// This uses the same resource key and default as the control. Both the none entry
 				// and no selection give an empty string.
-				string none = Resources2.DesignerSettings.GetString("DESIGNNONE","(None)");
+				string none = Resources.DesignerSettings.GetString("DESIGNNONE","(None)");
 				string ret = ctl.SelectedItem.ToString();
 				if (ret.CompareTo(none)==0)
 				{

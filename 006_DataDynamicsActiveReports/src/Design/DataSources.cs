@@ -145,14 +145,14 @@ namespace DataDynamics.ActiveReports.Design
 			this.Nodes.Clear();
 
 			TreeNode activerportsnode =
-				new TreeNode(Resources2.DesignerSettings.GetString("DataDynamicsDataSources", "Data Dynamics Data Sources"));
+				new TreeNode(Resources.DesignerSettings.GetString("DataDynamicsDataSources", "Data Dynamics Data Sources"));
 			activerportsnode.ImageIndex = 0;
 			activerportsnode.SelectedImageIndex = 0;
 
 			TreeNode tn = new TreeNode();
 			TreeNode selectedNode = null;
 
-			tn.Text = Resources2.DesignerSettings.GetString("OleDBDataSource", "OleDBDataSource");
+			tn.Text = Resources.DesignerSettings.GetString("OleDBDataSource", "OleDBDataSource");
 			tn.ImageIndex = 0;
 			tn.SelectedImageIndex = 0;
 
@@ -171,7 +171,7 @@ namespace DataDynamics.ActiveReports.Design
 			activerportsnode.Nodes.Add(tn);
 
 			tn = new TreeNode();
-			tn.Text = Resources2.DesignerSettings.GetString("SqlDBDataSource", "SqlDBDataSource");
+			tn.Text = Resources.DesignerSettings.GetString("SqlDBDataSource", "SqlDBDataSource");
 			tn.ImageIndex = 0;
 			tn.SelectedImageIndex = 0;
 
@@ -188,7 +188,7 @@ namespace DataDynamics.ActiveReports.Design
 			activerportsnode.Nodes.Add(tn);
 
 			tn = new TreeNode();
-			tn.Text = Resources2.DesignerSettings.GetString("XMLDataSource", "XMLDataSource");
+			tn.Text = Resources.DesignerSettings.GetString("XMLDataSource", "XMLDataSource");
 			tn.ImageIndex = 0;
 			tn.SelectedImageIndex = 0;
 
@@ -206,11 +206,11 @@ namespace DataDynamics.ActiveReports.Design
 
 			this.Nodes.Add(activerportsnode);
 
-			TreeNode tableNode = new TreeNode(Resources2.DesignerSettings.GetString("DataSets", "Data Sets"));
+			TreeNode tableNode = new TreeNode(Resources.DesignerSettings.GetString("DataSets", "Data Sets"));
 			tableNode.ImageIndex = 1;
 			tableNode.SelectedImageIndex = 1;
 
-			TreeNode viewNode = new TreeNode(Resources2.DesignerSettings.GetString("DataViews", "Data Views"));
+			TreeNode viewNode = new TreeNode(Resources.DesignerSettings.GetString("DataViews", "Data Views"));
 			viewNode.ImageIndex = 2;
 			viewNode.SelectedImageIndex = 2;
 
@@ -296,7 +296,7 @@ namespace DataDynamics.ActiveReports.Design
 				this.Nodes.Add(viewNode);
 
 			// Image index 3 is the blank bitmap, so "(None)" shows no icon.
-			TreeNode nnode = new TreeNode(Resources2.DesignerSettings.GetString("NODATASOURCE", "(None)"));
+			TreeNode nnode = new TreeNode(Resources.DesignerSettings.GetString("NODATASOURCE", "(None)"));
 			nnode.ImageIndex = 3;
 			nnode.SelectedImageIndex = 3;
 			// string.Empty marks "(None)". EditValue turns it into a null data source.
@@ -736,7 +736,7 @@ namespace DataDynamics.ActiveReports.Design
 					return value;
 
 				DatasourceDialog dlg = new DatasourceDialog();
-				dlg.Text = Resources2.DesignerSettings.GetString("REPORTDATASOURCETITLE", "Report Data Source");
+				dlg.Text = Resources.DesignerSettings.GetString("REPORTDATASOURCETITLE", "Report Data Source");
 				dlg.DataSource = v;
 
 				// Show edit dialog.

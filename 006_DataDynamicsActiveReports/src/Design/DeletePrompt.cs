@@ -108,11 +108,11 @@ namespace DataDynamics.ActiveReports.Design
         {
             get
             {
-                return Resources2.DesignerSettings.PromptUser;
+                return Resources.DesignerSettings.PromptUser;
             }
             set
             {
-                Resources2.DesignerSettings.PromptUser = value;
+                Resources.DesignerSettings.PromptUser = value;
             }
         }
 

@@ -382,7 +382,7 @@ namespace DataDynamics.ActiveReports.Design
 
 			if (h<0)h=0;
 
-			BandInfo posinfo = new BandInfo ( (int)(20f*zoom ),(pt.Y - 20)/Resources2.DesignerSettings.DpiY*zoom  , h * zoom) ;
+			BandInfo posinfo = new BandInfo ( (int)(20f*zoom ),(pt.Y - 20)/Resources.DesignerSettings.DpiY*zoom  , h * zoom) ;
 
 			DesignerView.HorizontalRuler.mfi.InsertBand( index , posinfo ) ;
 			
@@ -410,7 +410,7 @@ namespace DataDynamics.ActiveReports.Design
 			}
 			
 			control.Location = Point.Round(pt) ;
-			control.Size = new Size( (int)printWidth , (int)(h* Resources2.DesignerSettings.DpiY)) ;
+			control.Size = new Size( (int)printWidth , (int)(h* Resources.DesignerSettings.DpiY)) ;
 			Controls.Add( control );			
 			// Keeps the child order equal to the section order, which the index-based removal in
 			// RemoveSectionBand depends on.
@@ -473,7 +473,7 @@ namespace DataDynamics.ActiveReports.Design
 				sections.Add( section ) ;
 			}
 
-			printWidth = report.PrintWidth * Resources2.DesignerSettings.DpiX * zoom ;
+			printWidth = report.PrintWidth * Resources.DesignerSettings.DpiX * zoom ;
 
 			DesignerView.VerticalRuler.mex = report.PrintWidth;
 
@@ -503,7 +503,7 @@ namespace DataDynamics.ActiveReports.Design
 				if (sectionHeight<0)sectionHeight=0;
 
 				// One ruler band per section, added in section order to match sectionHeaders.
-				posinfo = new BandInfo( (int)(20f*zoom) , ( pt.Y - 20 )/Resources2.DesignerSettings.DpiY*zoom  , sectionHeight ) ;
+				posinfo = new BandInfo( (int)(20f*zoom) , ( pt.Y - 20 )/Resources.DesignerSettings.DpiY*zoom  , sectionHeight ) ;
 										
 				DesignerView.HorizontalRuler.mfi.AddBand( posinfo ) ;
 										
@@ -537,7 +537,7 @@ namespace DataDynamics.ActiveReports.Design
 				// at 116, body 1 spans 136 to 232, and totalHeight is 232.
 				pt.Y += rect.Height ;
 				control.Location = Point.Round(pt) ;
-				control.Size = new Size( (int)printWidth , (int)(sectionHeight* Resources2.DesignerSettings.DpiY) ) ;
+				control.Size = new Size( (int)printWidth , (int)(sectionHeight* Resources.DesignerSettings.DpiY) ) ;
 				control.AllowDrop = AllowDrop ;
 				Controls.Add( control );
 				control.Text = section.Name ;
@@ -572,7 +572,7 @@ namespace DataDynamics.ActiveReports.Design
 			BandInfoCollection posList = DesignerView.HorizontalRuler.mfi ;
 
 			// 根据Zoom值和Report宽度重新定位
-			printWidth = report. PrintWidth * Resources2.DesignerSettings.DpiX ;
+			printWidth = report. PrintWidth * Resources.DesignerSettings.DpiX ;
 			float w = printWidth * zoom ;
 			
 			RectangleF boundForSC = RectangleF.Empty ;
@@ -601,13 +601,13 @@ namespace DataDynamics.ActiveReports.Design
 				
 				h = (float)sectionInfo.DesignControl.Section.Height ;
 				if (h<0)h=0;
-				h *= Resources2.DesignerSettings.DpiY;
+				h *= Resources.DesignerSettings.DpiY;
 				hS = h*zoom;
 
 				// Ruler band: Thickness is the header height, DynamicLength is the band start
 				// divided by DpiY, and Length is the body height divided by DpiY.
 				posList[i].Thickness = (int)tsH ;
-				posList[i].DynamicLength = ptS.Y / Resources2.DesignerSettings.DpiY ;
+				posList[i].DynamicLength = ptS.Y / Resources.DesignerSettings.DpiY ;
 
 				pt.Y += 20 ;
 				ptS.Y += tsH ;
@@ -639,7 +639,7 @@ namespace DataDynamics.ActiveReports.Design
 					pt.Y += h;
 					ptS.Y += hS;
 					sectionInfo.DesignControl.Visible = true ;
-					posList[i].Length = hS / Resources2.DesignerSettings.DpiY;					
+					posList[i].Length = hS / Resources.DesignerSettings.DpiY;					
 				}
 				else
 				{
@@ -693,7 +693,7 @@ namespace DataDynamics.ActiveReports.Design
 
 			// 根据Zoom值和Report宽度重新定位
 			
-			printWidth = report. PrintWidth * Resources2.DesignerSettings.DpiX ;
+			printWidth = report. PrintWidth * Resources.DesignerSettings.DpiX ;
 			
 			float w =  printWidth * zoom ;
 			
@@ -731,7 +731,7 @@ namespace DataDynamics.ActiveReports.Design
 
 				sectionInfo.Bounds = ( boundForSC ) ;
 
-				h = (float)sectionInfo.DesignControl.Section.Height * Resources2.DesignerSettings.DpiY;
+				h = (float)sectionInfo.DesignControl.Section.Height * Resources.DesignerSettings.DpiY;
 				if (h<0)h=0;
 				hS = h*zoom;
 
@@ -739,7 +739,7 @@ namespace DataDynamics.ActiveReports.Design
 				sectionInfo.DesignControl.Width = (int)w ;
 				sectionInfo.DesignControl.Height = (int)hS ;
 
-				posList[i].DynamicLength = ptS.Y / Resources2.DesignerSettings.DpiY ;
+				posList[i].DynamicLength = ptS.Y / Resources.DesignerSettings.DpiY ;
 
 				pt.Y += 20 ;
 				ptS.Y += tsH ;
@@ -774,7 +774,7 @@ namespace DataDynamics.ActiveReports.Design
 					pt.Y += h;
 					ptS.Y += hS;
 					sectionInfo.DesignControl.Visible = true ;
-					posList[i].Length = hS / Resources2.DesignerSettings.DpiY;					
+					posList[i].Length = hS / Resources.DesignerSettings.DpiY;					
 				}
 				else
 				{
@@ -836,8 +836,8 @@ namespace DataDynamics.ActiveReports.Design
 				Point point = Point.Empty;
 				// LParam packs the screen coordinates of the menu request. ShowContextMenu takes
 				// screen coordinates.
-				point.X = Resources2.DesignerSettings.LowWord((int)m.LParam);
-				point.Y = Resources2.DesignerSettings.HighWord((int)m.LParam);
+				point.X = Resources.DesignerSettings.LowWord((int)m.LParam);
+				point.Y = Resources.DesignerSettings.HighWord((int)m.LParam);
 				
 				this.PointToClient(point);
 				
@@ -1107,7 +1107,7 @@ namespace DataDynamics.ActiveReports.Design
 			bool rShift = ( DesignSurface.GetKeyState( Keys.RShiftKey ) & 256 ) == 256 ;
 			// True when Ctrl is held with snap-to-grid on, or when Ctrl is not held with
 			// snap-to-grid off. It is passed straight to Drag.
-			bool controlKeyIsNotToDragged = Resources2.DesignerSettings.SnapToGrid ? ctrlKey : ! ctrlKey ;
+			bool controlKeyIsNotToDragged = Resources.DesignerSettings.SnapToGrid ? ctrlKey : ! ctrlKey ;
 
 			//决定控件移动的方向
 			ZoomStep position = ZoomStep.Move ;
@@ -1122,41 +1122,41 @@ namespace DataDynamics.ActiveReports.Design
 			{
 					#region --horizontally--
 				case Keys.Right :
-					dragX = Resources2.DesignerSettings.SnapToGrid ? (int) Resources2.DesignerSettings.GridSpacingX : 1 ;
+					dragX = Resources.DesignerSettings.SnapToGrid ? (int) Resources.DesignerSettings.GridSpacingX : 1 ;
 					break ;
 					
 				case Keys.Left :
-					dragX = Resources2.DesignerSettings.SnapToGrid ? -(int) Resources2.DesignerSettings.GridSpacingX : -1 ;
+					dragX = Resources.DesignerSettings.SnapToGrid ? -(int) Resources.DesignerSettings.GridSpacingX : -1 ;
 					break ;
 					#endregion
 					
 					#region --vertically--
 				case Keys.Down :
-					dragY = Resources2.DesignerSettings.SnapToGrid ? (int) Resources2.DesignerSettings.GridSpacingY : 1 ;
+					dragY = Resources.DesignerSettings.SnapToGrid ? (int) Resources.DesignerSettings.GridSpacingY : 1 ;
 					break ;
 
 				case Keys.Up :
-					dragY = Resources2.DesignerSettings.SnapToGrid ? -(int) Resources2.DesignerSettings.GridSpacingY : -1 ;
+					dragY = Resources.DesignerSettings.SnapToGrid ? -(int) Resources.DesignerSettings.GridSpacingY : -1 ;
 					break ;
 					#endregion
 					
 					#region Forced to drag--horizontally--
 				case Keys.Right | Keys.Control :
-					dragX = ! Resources2.DesignerSettings.SnapToGrid ? (int) Resources2.DesignerSettings.GridSpacingX : 1 ;
+					dragX = ! Resources.DesignerSettings.SnapToGrid ? (int) Resources.DesignerSettings.GridSpacingX : 1 ;
 					break ;
 					
 				case Keys.Left | Keys.Control :
-					dragX = ! Resources2.DesignerSettings.SnapToGrid ? -(int) Resources2.DesignerSettings.GridSpacingX : -1 ;
+					dragX = ! Resources.DesignerSettings.SnapToGrid ? -(int) Resources.DesignerSettings.GridSpacingX : -1 ;
 					break ;
 					#endregion
 
 					#region Forced to drag--vertically--
 				case Keys.Down | Keys.Control :
-					dragY = ! Resources2.DesignerSettings.SnapToGrid ? (int) Resources2.DesignerSettings.GridSpacingY : 1 ;
+					dragY = ! Resources.DesignerSettings.SnapToGrid ? (int) Resources.DesignerSettings.GridSpacingY : 1 ;
 					break ;
 
 				case Keys.Up | Keys.Control :
-					dragY = ! Resources2.DesignerSettings.SnapToGrid ? -(int) Resources2.DesignerSettings.GridSpacingY : -1 ;
+					dragY = ! Resources.DesignerSettings.SnapToGrid ? -(int) Resources.DesignerSettings.GridSpacingY : -1 ;
 					break ;
 					#endregion
 
@@ -1164,13 +1164,13 @@ namespace DataDynamics.ActiveReports.Design
 				case Keys.Left | Keys.Shift :
 					position = ZoomStep.Right ;
 					offsetPosition = ZoomStep.Right ;
-					dragX = Resources2.DesignerSettings.SnapToGrid ? -(int) Resources2.DesignerSettings.GridSpacingX : -1 ;
+					dragX = Resources.DesignerSettings.SnapToGrid ? -(int) Resources.DesignerSettings.GridSpacingX : -1 ;
 					break ;
 					
 				case Keys.Right | Keys.Shift :
 					position = ZoomStep.Right ;
 					offsetPosition = ZoomStep.Right ;
-					dragX = Resources2.DesignerSettings.SnapToGrid ? (int) Resources2.DesignerSettings.GridSpacingX : 1 ;
+					dragX = Resources.DesignerSettings.SnapToGrid ? (int) Resources.DesignerSettings.GridSpacingX : 1 ;
 					break ;
 
 				case Keys.Up | Keys.Shift :
@@ -1182,7 +1182,7 @@ namespace DataDynamics.ActiveReports.Design
 					else if ( rShift )
 						offsetPosition = ZoomStep.LineEnd ;
 					position = ZoomStep.Bottom ;
-					dragY = Resources2.DesignerSettings.SnapToGrid ? -(int) Resources2.DesignerSettings.GridSpacingY : -1 ;
+					dragY = Resources.DesignerSettings.SnapToGrid ? -(int) Resources.DesignerSettings.GridSpacingY : -1 ;
 					break ;
 
 				case Keys.Down | Keys.Shift :
@@ -1191,7 +1191,7 @@ namespace DataDynamics.ActiveReports.Design
 					else if ( rShift )
 						offsetPosition = ZoomStep.LineEnd ;
 					position = ZoomStep.Bottom ;
-					dragY = Resources2.DesignerSettings.SnapToGrid ? (int) Resources2.DesignerSettings.GridSpacingY : 1 ;
+					dragY = Resources.DesignerSettings.SnapToGrid ? (int) Resources.DesignerSettings.GridSpacingY : 1 ;
 					break ;
 					#endregion
 
@@ -1424,7 +1424,7 @@ namespace DataDynamics.ActiveReports.Design
 					try
 					{
 						if ( designerHost != null && trans == null )
-							trans = designerHost.CreateTransaction( string.Format( Resources2.DesignerSettings.GetString("DoDefaultActionTransAction","New event added {0}"),defaultEvent.Name)) ;
+							trans = designerHost.CreateTransaction( string.Format( Resources.DesignerSettings.GetString("DoDefaultActionTransAction","New event added {0}"),defaultEvent.Name)) ;
 					
 					}
 					catch (CheckoutException ex)
@@ -1660,7 +1660,7 @@ namespace DataDynamics.ActiveReports.Design
 					if (!handled)
 					{
 						DatasourceDialog dlg = new DatasourceDialog();
-						dlg.Text = Resources2.DesignerSettings.GetString("REPORTDATASOURCETITLE","Report Data Source");
+						dlg.Text = Resources.DesignerSettings.GetString("REPORTDATASOURCETITLE","Report Data Source");
 						dlg.DataSource = report.DataSource;
 						DialogResult dr = service.ShowDialog( dlg );
 						if ( dr == DialogResult.OK )
@@ -1991,7 +1991,7 @@ namespace DataDynamics.ActiveReports.Design
 						// The horizontal drop position is snapped to the grid, and Y is 0, with
 						// zero size.
 						Point ptt = new Point( pt.X , 0) ;
-						Resources2.DesignerSettings.SnapPoint( ref ptt ) ;
+						Resources.DesignerSettings.SnapPoint( ref ptt ) ;
 						sectionInfo.DesignControl.dbr( toolboxItem , ptt.X , ptt.Y , 0 , 0 ) ;
 						Invalidate();
 						break ;
@@ -2030,7 +2030,7 @@ namespace DataDynamics.ActiveReports.Design
 						float h = 0 ;
 						try
 						{
-							h = Resources2.DesignerSettings.ToInchesY((sectionInfo.DesignControl.Height + sectionSizing.Delta.Y) / zoom) ;
+							h = Resources.DesignerSettings.ToInchesY((sectionInfo.DesignControl.Height + sectionSizing.Delta.Y) / zoom) ;
 							
 							if (h<0) 
 							{
@@ -2077,7 +2077,7 @@ namespace DataDynamics.ActiveReports.Design
 					{
 						try
 						{
-							pd.SetValue( report , Resources2.DesignerSettings.ToInchesX(printWidth) );
+							pd.SetValue( report , Resources.DesignerSettings.ToInchesX(printWidth) );
 						}
 						catch
 						{
@@ -2229,7 +2229,7 @@ namespace DataDynamics.ActiveReports.Design
 						)
 					{
 						ControlPropertyUndo lmosQueue = new ControlPropertyUndo(undoManager, (ActiveReport3)designerHost.RootComponent, e.Component as ARControl, e.Member.Name , e.OldValue , e.NewValue ) ;
-						lmosQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name );
+						lmosQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name );
 						
 						undoManager.dre(lmosQueue);
 					}
@@ -2240,20 +2240,20 @@ namespace DataDynamics.ActiveReports.Design
 					if ( e.Member.Name.CompareTo( "Height" ) != 0 )
 					{
 						SectionPropertyUndo lmosQueue = new SectionPropertyUndo(undoManager, (ActiveReport3)designerHost.RootComponent, e.Component as Section , e.Member.Name , e.OldValue , e.NewValue ) ;
-						lmosQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
+						lmosQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
 						undoManager.dre(lmosQueue ) ;
 					}
 				}
 				else if ( e.Component is DataDynamics.ActiveReports.Parameter )
 				{
 					ParameterPropertyUndo lopQueue = new ParameterPropertyUndo(undoManager, (ActiveReport3)designerHost.RootComponent, e.Component as DataDynamics.ActiveReports.Parameter , e.Member.Name , e.OldValue , e.NewValue ) ;
-					lopQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name );
+					lopQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name );
 					undoManager.dre(lopQueue ) ;
 				}
 				else if ( e.Component is DataDynamics.ActiveReports.Field )
 				{
 					FieldPropertyUndo lomQueue = new FieldPropertyUndo(undoManager, (ActiveReport3)designerHost.RootComponent, e.Component as DataDynamics.ActiveReports.Field , e.Member.Name , e.OldValue , e.NewValue ) ;
-					lomQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name );
+					lomQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name );
 					undoManager.dre(lomQueue) ;
 				}
 			}		   
@@ -2279,7 +2279,7 @@ namespace DataDynamics.ActiveReports.Design
 						if (IsVsCalled && undoManager != null && !undoManager.IsOpen)
 						{
 							PropertyChangeAction lmosQueue = new PropertyChangeAction(undoManager, e.Component as IComponent, e.Member , e.OldValue , e.NewValue ) ;
-							lmosQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
+							lmosQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
 							undoManager.dre(lmosQueue ) ;
 						}
 						break ;
@@ -2295,7 +2295,7 @@ namespace DataDynamics.ActiveReports.Design
 							if (IsVsCalled && undoManager != null && !undoManager.IsOpen)
 							{
 								PropertyChangeAction lmosQueue = new PropertyChangeAction(undoManager, e.Component as IComponent, e.Member , e.OldValue , e.NewValue ) ;
-								lmosQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
+								lmosQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
 								undoManager.dre(lmosQueue ) ;
 							}
 							RelayoutFrom( 0 );
@@ -2329,7 +2329,7 @@ namespace DataDynamics.ActiveReports.Design
 							if (IsVsCalled && undoManager != null && !undoManager.IsOpen)
 							{
 								SectionPropertyUndo lmosQueue = new SectionPropertyUndo(undoManager, designerHost.RootComponent as ActiveReport3, e.Component as Section , e.Member.Name , e.OldValue , e.NewValue ) ;
-								lmosQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
+								lmosQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
 								undoManager.dre(lmosQueue ) ;
 							}
 							int index = report.Sections.IndexOf( e.Component as Section ) ;
@@ -2426,7 +2426,7 @@ namespace DataDynamics.ActiveReports.Design
 							if (IsVsCalled && undoManager != null && !undoManager.IsOpen)
 							{
 								ControlPropertyUndo lmosQueue = new ControlPropertyUndo(undoManager, (ActiveReport3)designerHost.RootComponent, e.Component as ARControl, e.Member.Name , e.OldValue , e.NewValue ) ;
-								lmosQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
+								lmosQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
 								undoManager.dre(lmosQueue ) ;
 							}
 							if ( hub != null && ! e.OldValue.Equals( e.NewValue ))
@@ -2508,7 +2508,7 @@ namespace DataDynamics.ActiveReports.Design
 							if (IsVsCalled && undoManager != null && !undoManager.IsOpen)
 							{
 								ControlPropertyUndo lmosQueue = new ControlPropertyUndo(undoManager, (ActiveReport3)designerHost.RootComponent, e.Component as Line , e.Member.Name , e.OldValue , e.NewValue ) ;
-								lmosQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
+								lmosQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
 								undoManager.dre(lmosQueue ) ;
 							}
 							if ( hub != null && ! e.OldValue.Equals( e.NewValue ) )
@@ -2532,7 +2532,7 @@ namespace DataDynamics.ActiveReports.Design
 							if (IsVsCalled && undoManager != null && !undoManager.IsOpen)
 							{
 								ControlPropertyUndo lmosQueue = new ControlPropertyUndo(undoManager, (ActiveReport3)designerHost.RootComponent, e.Component as Line , e.Member.Name , e.OldValue , e.NewValue ) ;
-								lmosQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
+								lmosQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
 								undoManager.dre(lmosQueue ) ;
 							}
 							if ( hub != null && ! e.OldValue.Equals( e.NewValue ) )
@@ -2556,7 +2556,7 @@ namespace DataDynamics.ActiveReports.Design
 							if (IsVsCalled && undoManager != null && !undoManager.IsOpen)
 							{
 								ControlPropertyUndo lmosQueue = new ControlPropertyUndo(undoManager, (ActiveReport3)designerHost.RootComponent, e.Component as Line , e.Member.Name , e.OldValue , e.NewValue ) ;
-								lmosQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
+								lmosQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
 								undoManager.dre(lmosQueue) ;
 							}
 							if ( hub != null && ! e.OldValue.Equals( e.NewValue ) )
@@ -2580,7 +2580,7 @@ namespace DataDynamics.ActiveReports.Design
 							if (IsVsCalled && undoManager != null && !undoManager.IsOpen)
 							{
 								ControlPropertyUndo lmosQueue = new ControlPropertyUndo(undoManager, (ActiveReport3)designerHost.RootComponent, e.Component as Line , e.Member.Name , e.OldValue , e.NewValue ) ;
-								lmosQueue.drh = string.Format( Resources2.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
+								lmosQueue.drh = string.Format( Resources.DesignerSettings.GetString( "UNDOPROPERTYCHANGED","Property \"{0}\" changed" ) , e.Member.Name);
 								undoManager.dre(lmosQueue ) ;
 							}
 							if ( hub != null && ! e.OldValue.Equals( e.NewValue ) )

@@ -10,7 +10,7 @@ using System.ComponentModel;
 using System.Collections;
 using DataDynamics.ActiveReports.Drawing;
 using DataDynamics.ActiveReports.Components;
-using DesignerSettings = Resources2.DesignerSettings;
+using DesignerSettings = Resources.DesignerSettings;
 
 namespace DataDynamics.ActiveReports.Design
 {

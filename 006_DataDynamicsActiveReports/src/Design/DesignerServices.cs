@@ -301,7 +301,7 @@ namespace DataDynamics.ActiveReports.Design
 			}
 			catch (Exception ex)
 			{
-				_tblindex.ShowError(string.Format(Resources2.DesignerSettings.GetString("COMPONENTDESIGNERCRASH", "The component designer threw an exception when invoking this command.\nThe designer may depend on design time components that are contained in Visual Studio.\nException Information: {0}"), ex.Message));
+				_tblindex.ShowError(string.Format(Resources.DesignerSettings.GetString("COMPONENTDESIGNERCRASH", "The component designer threw an exception when invoking this command.\nThe designer may depend on design time components that are contained in Visual Studio.\nException Information: {0}"), ex.Message));
 			}
 		}
 		private void OnMenuCommandQuery(object sender, EventArgs e)

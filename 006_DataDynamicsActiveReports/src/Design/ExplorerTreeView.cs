@@ -15,9 +15,9 @@ namespace DataDynamics.ActiveReports.Design
 		public ExplorerTreeView()
 		{
 		    MenuItem[] items = new MenuItem[]{
-		            new MenuItem(Resources2.DesignerSettings.GetString("ExplorerTreeViewAdd", "Add"), new EventHandler(OnMenuAdd)),
-		            new MenuItem(Resources2.DesignerSettings.GetString("ExplorerTreeViewDelete", "Delete"), new EventHandler(OnMenuDelete)),
-		            new MenuItem(Resources2.DesignerSettings.GetString("ExplorerTreeViewShow", "Show"), new EventHandler(OnMenuShow)),
+		            new MenuItem(Resources.DesignerSettings.GetString("ExplorerTreeViewAdd", "Add"), new EventHandler(OnMenuAdd)),
+		            new MenuItem(Resources.DesignerSettings.GetString("ExplorerTreeViewDelete", "Delete"), new EventHandler(OnMenuDelete)),
+		            new MenuItem(Resources.DesignerSettings.GetString("ExplorerTreeViewShow", "Show"), new EventHandler(OnMenuShow)),
                  };
 			contextMenu = new ContextMenu(items);
 		}

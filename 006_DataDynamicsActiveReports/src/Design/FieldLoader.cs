@@ -188,7 +188,7 @@ namespace DataDynamics.ActiveReports.Design
 								// is still parsed.
 								if (nodeList.Count == 0)
 								{
-									ErrorMessage = string.Format(Resources2.DesignerSettings.GetString("RecordsetPatternIncorrect", "The recordset pattern: {0} is incorrect."), Query);
+									ErrorMessage = string.Format(Resources.DesignerSettings.GetString("RecordsetPatternIncorrect", "The recordset pattern: {0} is incorrect."), Query);
 									HasError = true;
 								}
 

@@ -37,7 +37,7 @@ namespace DataDynamics.ActiveReports.Design
 				float result = float.Parse((string)value, culture);
 				// Metric input is centimetres and is divided by 2.54 so the stored value stays in
 				// inches, e.g. "5.08" becomes 2.
-				if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+				if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
 				{
 					result /= 2.54f;
 				}
@@ -51,13 +51,13 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			if (destinationType == null)
 			{
-				throw new ArgumentNullException(Resources2.DesignerSettings.GetString("UnitConverterArgumentError", "destinationType"));
+				throw new ArgumentNullException(Resources.DesignerSettings.GetString("UnitConverterArgumentError", "destinationType"));
 			}
 
 			if (destinationType == typeof(string) && val is float)
 			{
 				float f = (float)val;
-				if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+				if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
 				{
 					// Metric text keeps two decimals and inch text three, e.g. 2 in shows as
 					// "5.08".

@@ -44,7 +44,7 @@ namespace DataDynamics.ActiveReports.Design
             {
                 // This throws FormatException for text that is not a number in the given culture.
                 float ret = Convert.ToSingle(value, culture);
-                if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric) 
+                if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric) 
                 {
                     ret /= 2.54f;
                 }
@@ -59,7 +59,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			if (destinationType == null) 
 			{
-				throw new ArgumentNullException(Resources2.DesignerSettings.GetString("UnitConverterArgumentError", "destinationType"));
+				throw new ArgumentNullException(Resources.DesignerSettings.GetString("UnitConverterArgumentError", "destinationType"));
 			}
 
 			// Only a float formats to text; any other value goes to the base converter.
@@ -67,7 +67,7 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				// Format in the current culture.
 				float  flt = (float) val;
-				if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric) 
+				if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric) 
 				{
 					// Metric shows at most two decimals after converting back, so 2 inches shows
 					// as "5.08". Inches show at most three decimals. Both use the current culture,

@@ -31,7 +31,7 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				// The transaction groups the removal with the pushed inverse, so one undo or redo
 				// step covers both sections.
-				_undoManager.BeginTransaction( Resources2.DesignerSettings.GetString( "UNDODELETESELECTION" , "Delete Section" ) , true );
+				_undoManager.BeginTransaction( Resources.DesignerSettings.GetString( "UNDODELETESELECTION" , "Delete Section" ) , true );
 				Section section = _report.Sections[SectionInfo.Name];
 				Section backupSection = _report.Sections[SectionInfo.BackupName];
 				// Both positions are refreshed from the live collection before the inverse is
@@ -137,7 +137,7 @@ namespace DataDynamics.ActiveReports.Design
 			
 			try
 			{
-				_undoManager.BeginTransaction( Resources2.DesignerSettings.GetString( "UNDOADDSELECTION" , "Add Section" ) , true );
+				_undoManager.BeginTransaction( Resources.DesignerSettings.GetString( "UNDOADDSELECTION" , "Add Section" ) , true );
 				// The delete inverse takes no snapshot, so it can be built before the sections
 				// exist again.
 				DeleteSectionsAction inverse = new DeleteSectionsAction(_host,_undoManager,_report,SectionInfo);
@@ -212,7 +212,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			try
 			{
-				_undoManager.BeginTransaction( Resources2.DesignerSettings.GetString( "UNDODELETEFIELD" , "Delete Field" ) , true );
+				_undoManager.BeginTransaction( Resources.DesignerSettings.GetString( "UNDODELETEFIELD" , "Delete Field" ) , true );
 				Field field = _report.CalculatedFields[FieldInfo.Index];
 				int i = _report.CalculatedFields.IndexOf(field);
 				// If the field is found, its current position is written back so the inverse
@@ -281,7 +281,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			try
 			{
-				_undoManager.BeginTransaction( Resources2.DesignerSettings.GetString( "UNDOADDFIELD" , "Undo Add Field" ) , true ) ;
+				_undoManager.BeginTransaction( Resources.DesignerSettings.GetString( "UNDOADDFIELD" , "Undo Add Field" ) , true ) ;
 				DeleteFieldAction inverse = new DeleteFieldAction(_host,_undoManager,_report,FieldInfo);
 				try 
 				{
@@ -342,7 +342,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			try
 			{
-				_undoManager.BeginTransaction( Resources2.DesignerSettings.GetString( "UNDODELETEPARAMWTER" , "Delete Parameter" ) , true );
+				_undoManager.BeginTransaction( Resources.DesignerSettings.GetString( "UNDODELETEPARAMWTER" , "Delete Parameter" ) , true );
 				Parameter parameter = _report.Parameters[ParameterInfo.Ordinal];
 				int i = _report.Parameters.IndexOf(parameter);
 				if (i!=-1) ParameterInfo.Ordinal = i;
@@ -409,7 +409,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			try
 			{
-				_undoManager.BeginTransaction( Resources2.DesignerSettings.GetString( "UNDOADDPARAMETER" , "Add Parameter" ) , true ) ;
+				_undoManager.BeginTransaction( Resources.DesignerSettings.GetString( "UNDOADDPARAMETER" , "Add Parameter" ) , true ) ;
 				DeleteParameterAction inverse = new DeleteParameterAction(_host,_undoManager,_report,ParameterInfo);
 				try 
 				{
@@ -463,7 +463,7 @@ namespace DataDynamics.ActiveReports.Design
 			_controls = controls.Clone() as ARControl[] ;
 			// Description holds the remove-control text, while the transaction in Do is opened
 			// with the paste-control text.
-			Description = Resources2.DesignerSettings.GetString( "UNDOREMOVECONTROL" , "Remove control(s)" ) ;
+			Description = Resources.DesignerSettings.GetString( "UNDOREMOVECONTROL" , "Remove control(s)" ) ;
 		}
 		
 		private Section _section = null;
@@ -473,7 +473,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		public override void Do( )
 		{
-			_undoManager.BeginTransaction( Resources2.DesignerSettings.GetString( "UNDOPASTECONTROL" , "Paste control(s)" ) , true ) ;
+			_undoManager.BeginTransaction( Resources.DesignerSettings.GetString( "UNDOPASTECONTROL" , "Paste control(s)" ) , true ) ;
 
 			ControlSerializer copyCloneSerializer = new ControlSerializer ( _host );
 			// Serialize & deserialze the controls
@@ -546,7 +546,7 @@ namespace DataDynamics.ActiveReports.Design
 			_undoManager = undoManager ;
 			_section = section ;
 			_controls = controls.Clone() as ARControl[] ;
-			Description = Resources2.DesignerSettings.GetString( "UNDOPASTECONTROL" , "Paste control(s)" ) ;
+			Description = Resources.DesignerSettings.GetString( "UNDOPASTECONTROL" , "Paste control(s)" ) ;
 		}
 		private Section _section = null ;
 		private ARControl[] _controls = null ;
@@ -555,7 +555,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		public override void Do( )
 		{
-			_undoManager.BeginTransaction( Resources2.DesignerSettings.GetString( "UNDOREMOVECONTROL" , "Remove control(s)" ) , true ) ;
+			_undoManager.BeginTransaction( Resources.DesignerSettings.GetString( "UNDOREMOVECONTROL" , "Remove control(s)" ) , true ) ;
 			// Do the undo now
 			int nControls = _controls.Length ;
 			for ( int i = 0 ; i < nControls ; i++ )
@@ -609,7 +609,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			_host = host;
 			_undoManager = undoManager;
-			Description = Resources2.DesignerSettings.GetString( "UNDOLOADREPORTLAYOUT" , "Load report layout" ) ;
+			Description = Resources.DesignerSettings.GetString( "UNDOLOADREPORTLAYOUT" , "Load report layout" ) ;
 
 			_report = report;
 			_layoutStream = new System.IO.MemoryStream();

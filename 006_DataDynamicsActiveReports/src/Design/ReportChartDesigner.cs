@@ -208,27 +208,27 @@ namespace DataDynamics.ActiveReports.Design
 				if (mobjVerbs == null) 
 				{
 					mobjVerbs = new DesignerVerbCollection();
-					DesignerVerb vClearChart = new DesignerVerb(	Resources2.DesignerSettings.GetString("CHARTVERBCLEARCHART", "Clear Chart"), 
+					DesignerVerb vClearChart = new DesignerVerb(	Resources.DesignerSettings.GetString("CHARTVERBCLEARCHART", "Clear Chart"), 
 						new EventHandler (OnVerbClearChart));
 					mobjVerbs.Add (vClearChart);
 
-					DesignerVerb vLoadChart = new DesignerVerb(	Resources2.DesignerSettings.GetString("CHARTVERBLOAD", "Load..."), 
+					DesignerVerb vLoadChart = new DesignerVerb(	Resources.DesignerSettings.GetString("CHARTVERBLOAD", "Load..."), 
 						new EventHandler (OnVerbLoadChart));
 					mobjVerbs.Add (vLoadChart);
 
-					DesignerVerb vSaveChartAs = new DesignerVerb(	Resources2.DesignerSettings.GetString("CHARTVERBSAVEAS", "Save As..."), 
+					DesignerVerb vSaveChartAs = new DesignerVerb(	Resources.DesignerSettings.GetString("CHARTVERBSAVEAS", "Save As..."), 
 						new EventHandler (OnVerbSaveChart));
 					mobjVerbs.Add (vSaveChartAs);
 
-					DesignerVerb vCustomizeChart = new DesignerVerb(	Resources2.DesignerSettings.GetString("CHARTVERBCUSTOMIZE", "Customize..."), 
+					DesignerVerb vCustomizeChart = new DesignerVerb(	Resources.DesignerSettings.GetString("CHARTVERBCUSTOMIZE", "Customize..."), 
 						new EventHandler (OnVerbCustomizeChart));
 					mobjVerbs.Add (vCustomizeChart);
 
-					DesignerVerb vWizardChart = new DesignerVerb(	Resources2.DesignerSettings.GetString("CHARTVERBWIZARD", "Wizard..."), 
+					DesignerVerb vWizardChart = new DesignerVerb(	Resources.DesignerSettings.GetString("CHARTVERBWIZARD", "Wizard..."), 
 						new EventHandler (OnVerbWizardChart));
 					mobjVerbs.Add (vWizardChart);
 					
-					DesignerVerb vDataSource = new DesignerVerb(	Resources2.DesignerSettings.GetString("CHARTVERBDATASOURCE", "Data Source..."), 
+					DesignerVerb vDataSource = new DesignerVerb(	Resources.DesignerSettings.GetString("CHARTVERBDATASOURCE", "Data Source..."), 
 						new EventHandler (OnVerbDataSource));
 					mobjVerbs.Add (vDataSource);
 
@@ -282,8 +282,8 @@ namespace DataDynamics.ActiveReports.Design
 			IComponentChangeService changeService= (IComponentChangeService)GetService(typeof(IComponentChangeService));
 			if (chartcontrol != null)
 			{
-				string strMessage = Resources2.DesignerSettings.GetString("CLEARCHARTMESSAGEBOX", "The chart will be reverted back to an empty state.  Do you want to continue ?");
-				string strCaption = Resources2.DesignerSettings.GetString("CLEARCHARTCAPTION", "Clear Chart");
+				string strMessage = Resources.DesignerSettings.GetString("CLEARCHARTMESSAGEBOX", "The chart will be reverted back to an empty state.  Do you want to continue ?");
+				string strCaption = Resources.DesignerSettings.GetString("CLEARCHARTCAPTION", "Clear Chart");
 				DialogResult res = MessageBox.Show(strMessage, strCaption, 
 					System.Windows.Forms.MessageBoxButtons.OKCancel, 
 					System.Windows.Forms.MessageBoxIcon.Warning,
@@ -378,7 +378,7 @@ namespace DataDynamics.ActiveReports.Design
 				return;
 			
 			DatasourceDialog dlg = new DatasourceDialog();
-			dlg.Text = Resources2.DesignerSettings.GetString("CHARTDATASOURCETITLE", "Chart Data Source");
+			dlg.Text = Resources.DesignerSettings.GetString("CHARTDATASOURCETITLE", "Chart Data Source");
 			dlg.Datasource = chartcontrol.DataSource;
 			if (uiService.ShowDialog(dlg) == DialogResult.OK)
 			{

@@ -461,9 +461,9 @@ namespace DataDynamics.ActiveReports.Design
 					um.ClearRedo();
 
 					if (creation)
-						um.AddUndoListDescription(string.Format(Resources2.DesignerSettings.GetString("UNDOCREATECONTROL", "Create tray control"), string.Empty, true));
+						um.AddUndoListDescription(string.Format(Resources.DesignerSettings.GetString("UNDOCREATECONTROL", "Create tray control"), string.Empty, true));
 					else
-						um.AddUndoListDescription(string.Format(Resources2.DesignerSettings.GetString("UNDOREMOVECONTROL", "Remove tray control"), string.Empty, true));
+						um.AddUndoListDescription(string.Format(Resources.DesignerSettings.GetString("UNDOREMOVECONTROL", "Remove tray control"), string.Empty, true));
 
 					UndoManager.UndoAction edo;
 
@@ -543,7 +543,7 @@ namespace DataDynamics.ActiveReports.Design
 				DesignerTransaction t = null;
 				try
 				{
-					t = host.CreateTransaction(string.Format(Resources2.DesignerSettings.GetString("CommandSetCutMultiple", "Cut {0} Items"), components.Count));
+					t = host.CreateTransaction(string.Format(Resources.DesignerSettings.GetString("CommandSetCutMultiple", "Cut {0} Items"), components.Count));
 
 					// clear the selection so that we don't get the ComponentRemoved event and thus
 					//  don't remove account for the item removed on the undo list
@@ -1009,7 +1009,7 @@ namespace DataDynamics.ActiveReports.Design
 			if (!um.InUndo && !um.InRedo)
 				um.ClearRedo();
 
-			um.AddUndoListDescription(string.Format(Resources2.DesignerSettings.GetString("UNDOCHANGECONTROL", "Change tray control"), string.Empty, true));
+			um.AddUndoListDescription(string.Format(Resources.DesignerSettings.GetString("UNDOCHANGECONTROL", "Change tray control"), string.Empty, true));
 			ComponentPropertyUndo edo = new ComponentPropertyUndo(host, um, e.Component as IComponent, e.Member, e.OldValue, e.NewValue, null);
 			um.AddUndoUnit(edo);
 			um.EndUndo();

@@ -79,8 +79,8 @@ namespace DataDynamics.ActiveReports.Design
             {
                 // These mouse setters turn pixels into zoomed inches and then let LocationInches
                 // or SizeInches remove the zoom.
-                value.X /= Resources2.DesignerSettings.DpiX;
-                value.Y /= Resources2.DesignerSettings.DpiY;
+                value.X /= Resources.DesignerSettings.DpiX;
+                value.Y /= Resources.DesignerSettings.DpiY;
                 LocationInches = value;
             }
         }
@@ -88,8 +88,8 @@ namespace DataDynamics.ActiveReports.Design
         {
             set
             {
-                value.Width /= Resources2.DesignerSettings.DpiX;
-                value.Height /= Resources2.DesignerSettings.DpiY;
+                value.Width /= Resources.DesignerSettings.DpiX;
+                value.Height /= Resources.DesignerSettings.DpiY;
                 SizeInches = value;
             }
         }
@@ -100,18 +100,18 @@ namespace DataDynamics.ActiveReports.Design
                 // Model bounds are stored in inches. Pixels = inches * zoom * DPI. Example: 1 inch
                 // at zoom 2 and 96 DPI gives 192 pixels.
                 RectangleF bounds = BoundsInches;
-                bounds.X *= Resources2.DesignerSettings.DpiX;
-                bounds.Y *= Resources2.DesignerSettings.DpiY;
-                bounds.Width *= Resources2.DesignerSettings.DpiX;
-                bounds.Height *= Resources2.DesignerSettings.DpiY;
+                bounds.X *= Resources.DesignerSettings.DpiX;
+                bounds.Y *= Resources.DesignerSettings.DpiY;
+                bounds.Width *= Resources.DesignerSettings.DpiX;
+                bounds.Height *= Resources.DesignerSettings.DpiY;
                 return bounds;
             }
             set
             {
-                value.X /= Resources2.DesignerSettings.DpiX;
-                value.Y /= Resources2.DesignerSettings.DpiY;
-                value.Width /= Resources2.DesignerSettings.DpiX;
-                value.Height /= Resources2.DesignerSettings.DpiY;
+                value.X /= Resources.DesignerSettings.DpiX;
+                value.Y /= Resources.DesignerSettings.DpiY;
+                value.Width /= Resources.DesignerSettings.DpiX;
+                value.Height /= Resources.DesignerSettings.DpiY;
                 BoundsInches = value;
             }
         }
@@ -398,7 +398,7 @@ namespace DataDynamics.ActiveReports.Design
 
             // adjustSize is passed as the location flag, so a one-pixel nudge skips snapping
             // entirely.
-            if(Resources2.DesignerSettings.SnapToGrid)
+            if(Resources.DesignerSettings.SnapToGrid)
             {
                 bounds = GetSnapToGridUpdatedRect(bounds, adjustSize, snapSize);
             }			
@@ -423,8 +423,8 @@ namespace DataDynamics.ActiveReports.Design
 
 				// The grid spacing is scaled by the zoom, so points snap onto the grid as it is
 				// drawn on screen.
-				float gridX = Resources2.DesignerSettings.GridSpacingX*zoomFactor;
-				float gridY = Resources2.DesignerSettings.GridSpacingY*zoomFactor;
+				float gridX = Resources.DesignerSettings.GridSpacingX*zoomFactor;
+				float gridY = Resources.DesignerSettings.GridSpacingY*zoomFactor;
 
 				newDragRect.X = SnapValue(startLeft, gridX);
 				newDragRect.Y = SnapValue(startTop, gridY);

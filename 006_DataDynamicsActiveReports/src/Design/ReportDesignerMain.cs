@@ -208,9 +208,9 @@ namespace DataDynamics.ActiveReports.Design
 		/// </summary>
 		private void InitializeComponent()
 		{
-            pageDesigner = new DesignerTabPage(Resources2.DesignerSettings.GetString("DesignerTabPage", "Designer"), this.designer, 0);
-            pageScript = new TabPage(Resources2.DesignerSettings.GetString("ScriptTabPage", "Script"), null, 1);
-            pagePreview = new TabPage(Resources2.DesignerSettings.GetString("PreviewTabPage", "Preview"), null, 2);
+            pageDesigner = new DesignerTabPage(Resources.DesignerSettings.GetString("DesignerTabPage", "Designer"), this.designer, 0);
+            pageScript = new TabPage(Resources.DesignerSettings.GetString("ScriptTabPage", "Script"), null, 1);
+            pagePreview = new TabPage(Resources.DesignerSettings.GetString("PreviewTabPage", "Preview"), null, 2);
             tabControl = new TabControl();
             tabControl.SuspendLayout();
             base.SuspendLayout();
@@ -456,11 +456,11 @@ namespace DataDynamics.ActiveReports.Design
 												{
 													reportScriptDebug = resultObject as ActiveReport3;
 
-													reportScriptDebug.MaxPages = Resources2.DesignerSettings.PreviewPages;
+													reportScriptDebug.MaxPages = Resources.DesignerSettings.PreviewPages;
 
 													reportScriptDebug.Run(false);
 
-													if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+													if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
 														this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.Metric;
 													else 
 														this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.English;
@@ -497,11 +497,11 @@ namespace DataDynamics.ActiveReports.Design
 												
 
 													reportScriptDebug = resultObject as ActiveReport3;
-													reportScriptDebug.MaxPages = Resources2.DesignerSettings.PreviewPages;
+													reportScriptDebug.MaxPages = Resources.DesignerSettings.PreviewPages;
 
 													reportScriptDebug.Run(false);
 
-													if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+													if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
 														this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.Metric;
 													else 
 														this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.English;
@@ -538,11 +538,11 @@ namespace DataDynamics.ActiveReports.Design
 											{
 
 												reportScriptDebug = resultObject as ActiveReport3;
-												reportScriptDebug.MaxPages = Resources2.DesignerSettings.PreviewPages;
+												reportScriptDebug.MaxPages = Resources.DesignerSettings.PreviewPages;
 
 												reportScriptDebug.Run(true);
 
-												if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+												if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
 													this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.Metric;
 												else 
 													this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.English;
@@ -560,10 +560,10 @@ namespace DataDynamics.ActiveReports.Design
 							reportScriptDebug = new ActiveReport3();
 							reportScriptDebug.Document.Pages.Add(new Document.Page());
 							reportScriptDebug.Document.Pages[0].ForeColor = Color.Red;
-							reportScriptDebug.Document.Pages[0].DrawText(new string[1]{Resources2.DesignerSettings.GetString("FIXANDBUILD", "Please fix the errors in the code and rebuild the project.")}, new RectangleF(1f, 1f, 6.5f, 9.0f));
+							reportScriptDebug.Document.Pages[0].DrawText(new string[1]{Resources.DesignerSettings.GetString("FIXANDBUILD", "Please fix the errors in the code and rebuild the project.")}, new RectangleF(1f, 1f, 6.5f, 9.0f));
 
-							reportScriptDebug.MaxPages = Resources2.DesignerSettings.PreviewPages;
-							if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+							reportScriptDebug.MaxPages = Resources.DesignerSettings.PreviewPages;
+							if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
 								this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.Metric;
 							else 
 								this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.English;
@@ -582,7 +582,7 @@ namespace DataDynamics.ActiveReports.Design
 							// The stream must be rewound after saving or LoadLayout reads nothing.
 							stream.Position = 0;
 							reportScriptDebug.LoadLayout(stream);
-							if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+							if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
 								this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.Metric;
 							else 
 								this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.English;
@@ -590,7 +590,7 @@ namespace DataDynamics.ActiveReports.Design
 							reportScriptDebug.DataSource = design.DataSource;
 							reportScriptDebug.DataMember = design.DataMember;
 													
-							reportScriptDebug.MaxPages = Resources2.DesignerSettings.PreviewPages;
+							reportScriptDebug.MaxPages = Resources.DesignerSettings.PreviewPages;
 							reportScriptDebug.Run(true);
 
 							reportViewer.Document = reportScriptDebug.Document;
@@ -609,20 +609,20 @@ namespace DataDynamics.ActiveReports.Design
 						// The text spans the printable width: paper width minus the left and right
 						// margins.
 						float width = reportScriptDebug.PageSettings.PaperWidth - reportScriptDebug.PageSettings.Margins.Left - reportScriptDebug.PageSettings.Margins.Right;
-						txt.Text = Resources2.DesignerSettings.GetString("FIXANDBUILD", "Please fix the errors in the code and rebuild the project.");
+						txt.Text = Resources.DesignerSettings.GetString("FIXANDBUILD", "Please fix the errors in the code and rebuild the project.");
 						txt.Bounds = new System.Drawing.RectangleF( 0, 0, width, 0.25f);
 						reportScriptDebug.Sections[0].Controls.Add(txt);
 
 						txt = new TextBox();
 						txt.Name = "showwhatisgoingon";
-						txt.Text = string.Format(Resources2.DesignerSettings.GetString("REPORTPREVIEWCRASHED", "Error Message: {0}"), ex.Message);
+						txt.Text = string.Format(Resources.DesignerSettings.GetString("REPORTPREVIEWCRASHED", "Error Message: {0}"), ex.Message);
 						txt.Bounds = new System.Drawing.RectangleF( 0, 0.25f, width, 7.0f);
 						reportScriptDebug.Sections[0].Controls.Add(txt);
 
-                        reportScriptDebug.MaxPages = Resources2.DesignerSettings.PreviewPages;
+                        reportScriptDebug.MaxPages = Resources.DesignerSettings.PreviewPages;
 						reportScriptDebug.Run();
 
-						if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+						if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
 							this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.Metric;
 						else 
 							this.reportViewer.ReportViewer.DisplayUnits = Viewer.DisplayUnits.English;

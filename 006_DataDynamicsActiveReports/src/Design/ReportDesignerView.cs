@@ -109,10 +109,10 @@ namespace DataDynamics.ActiveReports.Design
 			// it fills the rest.
 			Controls.AddRange(new Control[] { m_ds, m_vruler, m_hruler });
 			ResumeLayout();
-			Resources2.DesignerSettings.LoadSettings(this);
+			Resources.DesignerSettings.LoadSettings(this);
 
 			// Ruler unit setting 0 means inches, any other value centimeters.
-			m_vruler.MeasureUnits = m_hruler.Units = (Resources2.DesignerSettings.RulerUnits == 0 ? ActiveReports.Units.Inches : ActiveReports.Units.Centimeters);
+			m_vruler.MeasureUnits = m_hruler.Units = (Resources.DesignerSettings.RulerUnits == 0 ? ActiveReports.Units.Inches : ActiveReports.Units.Centimeters);
 
 			m_host = (IDesignerHost) m_rd.Component.Site.GetService(typeof(IDesignerHost));
 			if (m_host != null)
@@ -124,7 +124,7 @@ namespace DataDynamics.ActiveReports.Design
 			if(m_uiService != null && m_uiService.Styles.Contains("ColorTheme"))
 				m_hruler.Theme = m_vruler.Theme = (Toolbar.ColorTheme)m_uiService.Styles["ColorTheme"];
 			m_ss = (ISelectionService) m_host.GetService(typeof(ISelectionService));
-			Resources2.DesignerSettings.PropertyChanged += new PropertyChangedEventHandler(Default_PropertyChanged);
+			Resources.DesignerSettings.PropertyChanged += new PropertyChangedEventHandler(Default_PropertyChanged);
 		}
 
 		protected override void Dispose( bool disposing )
@@ -145,7 +145,7 @@ namespace DataDynamics.ActiveReports.Design
 				m_ds.HorzScrollValueChanged -=new ScrollEventHandler(m_ds_HorzScrollValueChanged);
 				m_ds.MouseWheel -=new MouseEventHandler(m_ds_MouseWheel);
 				m_ds.SizeChanged -= new EventHandler(m_ds_SizeChanged);
-				Resources2.DesignerSettings.PropertyChanged -= new PropertyChangedEventHandler(Default_PropertyChanged);
+				Resources.DesignerSettings.PropertyChanged -= new PropertyChangedEventHandler(Default_PropertyChanged);
 				if(m_ds != null)
 				{
 					((System.ComponentModel.Component)m_ds).Dispose();
@@ -615,7 +615,7 @@ namespace DataDynamics.ActiveReports.Design
 					}
 				case "RulerUnits":
 					{
-						m_vruler.MeasureUnits = m_hruler.Units = (Resources2.DesignerSettings.RulerUnits == 0 ? ActiveReports.Units.Inches : ActiveReports.Units.Centimeters);
+						m_vruler.MeasureUnits = m_hruler.Units = (Resources.DesignerSettings.RulerUnits == 0 ? ActiveReports.Units.Inches : ActiveReports.Units.Centimeters);
 						if (m_ds != null)
 							m_ds.Refresh();
 						break;

@@ -32,7 +32,7 @@ namespace DataDynamics.ActiveReports.Design
         public ReportExplorer()
 		{
 			InitializeComponent();
-			Resources2.DescriptionCatalog.Resources = Resources2.DesignerSettings.DescriptionResources;
+			Resources.DescriptionCatalog.Resources = Resources.DesignerSettings.DescriptionResources;
 		}
 
         public void Dispose()

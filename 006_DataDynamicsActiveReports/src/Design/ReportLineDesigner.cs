@@ -30,18 +30,18 @@ namespace DataDynamics.ActiveReports.Design
 			get
 			{
 				RectangleF b = BoundsInInches;
-				b.X = b.X * Resources2.DesignerSettings.DpiX;
-				b.Y = b.Y * Resources2.DesignerSettings.DpiY;
-				b.Width = b.Width * Resources2.DesignerSettings.DpiX;
-				b.Height = b.Height * Resources2.DesignerSettings.DpiY;
+				b.X = b.X * Resources.DesignerSettings.DpiX;
+				b.Y = b.Y * Resources.DesignerSettings.DpiY;
+				b.Width = b.Width * Resources.DesignerSettings.DpiX;
+				b.Height = b.Height * Resources.DesignerSettings.DpiY;
 				return b;
 			}
 			set
 			{
-				value.X = value.X / Resources2.DesignerSettings.DpiX;
-				value.Y = value.Y / Resources2.DesignerSettings.DpiY;
-				value.Width = value.Width / Resources2.DesignerSettings.DpiX;
-				value.Height = value.Height / Resources2.DesignerSettings.DpiY;
+				value.X = value.X / Resources.DesignerSettings.DpiX;
+				value.Y = value.Y / Resources.DesignerSettings.DpiY;
+				value.Width = value.Width / Resources.DesignerSettings.DpiX;
+				value.Height = value.Height / Resources.DesignerSettings.DpiY;
 				PropertyDescriptor propDesc = TypeDescriptor.GetProperties(this.Component)["Bounds"];
 				propDesc.SetValue(this.Component, value);
 			}
@@ -146,10 +146,10 @@ namespace DataDynamics.ActiveReports.Design
 		internal override ZoomStep GetHitTest(int x, int y, float zoomVal)
 		{
 			zoomFactor = zoomVal;
-			PointF start = new PointF(this.Line.X1 * Resources2.DesignerSettings.DpiX * zoomFactor,
-			this.Line.Y1 * Resources2.DesignerSettings.DpiY * zoomFactor);
-			PointF end = new PointF(this.Line.X2 * Resources2.DesignerSettings.DpiX * zoomFactor,
-			this.Line.Y2 * Resources2.DesignerSettings.DpiY * zoomFactor);
+			PointF start = new PointF(this.Line.X1 * Resources.DesignerSettings.DpiX * zoomFactor,
+			this.Line.Y1 * Resources.DesignerSettings.DpiY * zoomFactor);
+			PointF end = new PointF(this.Line.X2 * Resources.DesignerSettings.DpiX * zoomFactor,
+			this.Line.Y2 * Resources.DesignerSettings.DpiY * zoomFactor);
 			RectangleF bounds = BoundsInPixel;
 			// Grows the box by the handle size, so clicks on the endpoint handles count as hits.
 			// For a horizontal or vertical line this also gives a thin box an area that can be
@@ -192,10 +192,10 @@ namespace DataDynamics.ActiveReports.Design
 		public override void DrawAdornments(Graphics g, bool primary, Color backColor)
 		{
 			int h = HandleSize.Width / 2;
-			PointF start = new PointF(this.Line.X1 * Resources2.DesignerSettings.DpiX * zoomFactor,
-			this.Line.Y1 * Resources2.DesignerSettings.DpiY * zoomFactor);
-			PointF end = new PointF(this.Line.X2 * Resources2.DesignerSettings.DpiX * zoomFactor,
-			this.Line.Y2 * Resources2.DesignerSettings.DpiY * zoomFactor);
+			PointF start = new PointF(this.Line.X1 * Resources.DesignerSettings.DpiX * zoomFactor,
+			this.Line.Y1 * Resources.DesignerSettings.DpiY * zoomFactor);
+			PointF end = new PointF(this.Line.X2 * Resources.DesignerSettings.DpiX * zoomFactor,
+			this.Line.Y2 * Resources.DesignerSettings.DpiY * zoomFactor);
 			Rectangle grab1 = new Rectangle(Point.Round(start), HandleSize);
 			Rectangle grab2 = new Rectangle(Point.Round(end), HandleSize);
 			grab1.Offset(-h, -h);
@@ -251,21 +251,21 @@ namespace DataDynamics.ActiveReports.Design
 					if (pPoint1Y != null)
 						curPoint.Y = (float)(pPoint1Y.GetValue(this.Component));
 
-					curPoint = Resources2.DesignerSettings.PointToPixels(curPoint);
+					curPoint = Resources.DesignerSettings.PointToPixels(curPoint);
 					// The drag delta comes in zoomed screen pixels and is divided by zoomFactor to
 					// give unzoomed pixels. At zoom 2, x=10 moves the point 5 pixels.
 					curPoint.X += x / zoomFactor;
 					curPoint.Y += y / zoomFactor;
 					// Snapping is skipped when onePixel is set, so a one-pixel move is not undone
 					// by rounding back to the same grid line.
-					if (Resources2.DesignerSettings.SnapToGrid && !onePixel)
+					if (Resources.DesignerSettings.SnapToGrid && !onePixel)
 					{
 						curPoint = GetSnapToGridUpdated(curPoint.X, curPoint.Y);
 					}
 
 					// Snapping works in pixels. The point is converted back to inches only
 					// afterwards, because the X1/Y1 properties are stored in inches.
-					curPoint = Resources2.DesignerSettings.PointToInches(curPoint);
+					curPoint = Resources.DesignerSettings.PointToInches(curPoint);
 					if (pPoint1X != null) pPoint1X.SetValue(this.Component, curPoint.X);
 					if (pPoint1Y != null) pPoint1Y.SetValue(this.Component, curPoint.Y);
 
@@ -281,15 +281,15 @@ namespace DataDynamics.ActiveReports.Design
 					if (pPoint2Y != null)
 						curPoint.Y = (float)(pPoint2Y.GetValue(this.Component));
 
-					curPoint = Resources2.DesignerSettings.PointToPixels(curPoint);
+					curPoint = Resources.DesignerSettings.PointToPixels(curPoint);
 					curPoint.X += Convert.ToSingle((Convert.ToDecimal(x) / Convert.ToDecimal(zoomFactor)));
 					curPoint.Y += Convert.ToSingle((Convert.ToDecimal(y) / Convert.ToDecimal(zoomFactor)));
-					if (Resources2.DesignerSettings.SnapToGrid && !onePixel)
+					if (Resources.DesignerSettings.SnapToGrid && !onePixel)
 					{
 						curPoint = GetSnapToGridUpdated(curPoint.X, curPoint.Y);
 					}
 
-					curPoint = Resources2.DesignerSettings.PointToInches(curPoint);
+					curPoint = Resources.DesignerSettings.PointToInches(curPoint);
 					if (pPoint2X != null) pPoint2X.SetValue(this.Component, curPoint.X);
 					if (pPoint2Y != null) pPoint2Y.SetValue(this.Component, curPoint.Y);
 				}
@@ -313,7 +313,7 @@ namespace DataDynamics.ActiveReports.Design
 			PointF newPnts = new PointF(xIn, yIn);
 			float _xIn = xIn;
 			float _yIn = yIn;
-			SizeF _Val = new SizeF(Resources2.DesignerSettings.GridSpacingX, Resources2.DesignerSettings.GridSpacingY);
+			SizeF _Val = new SizeF(Resources.DesignerSettings.GridSpacingX, Resources.DesignerSettings.GridSpacingY);
 			float _xrs = (_Val.Width / (2F)) * ((_xIn < 0) ? -1 : 1);
 			float _yrs = (_Val.Height / (2F)) * ((_yIn < 0) ? -1 : 1);
 			newPnts.X = (int)((_xIn + _xrs) / _Val.Width) * _Val.Width;
@@ -329,10 +329,10 @@ namespace DataDynamics.ActiveReports.Design
 		/// </summary>
 		internal override void DrawDragFeedback(ZoomStep hitTestPoints, Color backColor, PointF screenOffset, PointF mouseOffset)
 		{
-			PointF start = new PointF(this.Line.X1 * Resources2.DesignerSettings.DpiX * zoomFactor,
-				this.Line.Y1 * Resources2.DesignerSettings.DpiY * zoomFactor);
-			PointF end = new PointF(this.Line.X2 * Resources2.DesignerSettings.DpiX * zoomFactor,
-				this.Line.Y2 * Resources2.DesignerSettings.DpiY * zoomFactor);
+			PointF start = new PointF(this.Line.X1 * Resources.DesignerSettings.DpiX * zoomFactor,
+				this.Line.Y1 * Resources.DesignerSettings.DpiY * zoomFactor);
+			PointF end = new PointF(this.Line.X2 * Resources.DesignerSettings.DpiX * zoomFactor,
+				this.Line.Y2 * Resources.DesignerSettings.DpiY * zoomFactor);
 
 			bool change = false;
 			if (hitTestPoints == ZoomStep.Line_Start
@@ -342,7 +342,7 @@ namespace DataDynamics.ActiveReports.Design
 				start.Y += mouseOffset.Y;
 				// The preview snaps according to the setting alone, before the screen offset is
 				// added, so snapping uses surface coordinates, not screen coordinates.
-				if (Resources2.DesignerSettings.SnapToGrid)
+				if (Resources.DesignerSettings.SnapToGrid)
 				{
 					start = GetSnapToGridUpdated(start.X, start.Y);
 				}
@@ -353,7 +353,7 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				end.X += mouseOffset.X;
 				end.Y += mouseOffset.Y;
-				if (Resources2.DesignerSettings.SnapToGrid)
+				if (Resources.DesignerSettings.SnapToGrid)
 				{
 					end = GetSnapToGridUpdated(end.X, end.Y);
 				}

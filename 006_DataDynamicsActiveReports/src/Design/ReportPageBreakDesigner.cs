@@ -35,7 +35,7 @@ namespace DataDynamics.ActiveReports.Design
 			r.X = 0;
 			IDesignerHost DesignerHost = GetService(typeof(IDesignerHost)) as IDesignerHost;
 			m_report = DesignerHost.RootComponent as ActiveReport3;
-			r.Width = m_report.PrintWidth * Resources2.DesignerSettings.DpiX;
+			r.Width = m_report.PrintWidth * Resources.DesignerSettings.DpiX;
 			r.Height = PageBreakHeightPixel;
 			BoundsPixel = r;
 		}
@@ -61,18 +61,18 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				// Converts inches to unzoomed pixels. BoundsInches has already applied zoomFactor.
 				RectangleF b = BoundsInches;
-				b.X = b.X * Resources2.DesignerSettings.DpiX;
-				b.Y = b.Y * Resources2.DesignerSettings.DpiY;
-				b.Width = b.Width * Resources2.DesignerSettings.DpiX;
-				b.Height = b.Height * Resources2.DesignerSettings.DpiY;
+				b.X = b.X * Resources.DesignerSettings.DpiX;
+				b.Y = b.Y * Resources.DesignerSettings.DpiY;
+				b.Width = b.Width * Resources.DesignerSettings.DpiX;
+				b.Height = b.Height * Resources.DesignerSettings.DpiY;
 				return b;
 			}
 			set
 			{
-				value.X = value.X / Resources2.DesignerSettings.DpiX;
-				value.Y = value.Y / Resources2.DesignerSettings.DpiY;
-				value.Width = value.Width / Resources2.DesignerSettings.DpiX;
-				value.Height = value.Height / Resources2.DesignerSettings.DpiY;
+				value.X = value.X / Resources.DesignerSettings.DpiX;
+				value.Y = value.Y / Resources.DesignerSettings.DpiY;
+				value.Width = value.Width / Resources.DesignerSettings.DpiX;
+				value.Height = value.Height / Resources.DesignerSettings.DpiY;
 				this.BoundsInches = value;
 			}
 		}
@@ -217,7 +217,7 @@ namespace DataDynamics.ActiveReports.Design
 				bounds.Height = bounds.Height + y;
 			}
 
-			if (Resources2.DesignerSettings.SnapToGrid)
+			if (Resources.DesignerSettings.SnapToGrid)
 			{
 				bounds = GetSnapToGridUpdatedRect(bounds, adjustSize, adjustSize);
 			}

@@ -94,7 +94,7 @@ namespace DataDynamics.ActiveReports.Design
                     // Built once and cached; the caption comes from resources with "Load file..."
                     // as the fallback.
                     _verbs = new DesignerVerbCollection(new DesignerVerb[]{
-                            new DesignerVerb(Resources2.DesignerSettings.GetString("rtfLoadFile", "Load file..."), new EventHandler(LoadFile)),
+                            new DesignerVerb(Resources.DesignerSettings.GetString("rtfLoadFile", "Load file..."), new EventHandler(LoadFile)),
                    });
                 }
                 return _verbs;
@@ -202,7 +202,7 @@ namespace DataDynamics.ActiveReports.Design
                 b.Width = b.Width * zoomFactor;
                 b.Height = b.Height * zoomFactor;
                 // Bounds are in report units until here; the editor is placed in screen pixels.
-                b = Resources2.DesignerSettings.RectangleToPixels(b);
+                b = Resources.DesignerSettings.RectangleToPixels(b);
                 rtd.Show(_c, parent, Rectangle.Round(b));
                 rtd.BindPropertyBrowser();
 

@@ -64,7 +64,7 @@ namespace DataDynamics.ActiveReports.Design
 				{
 					throw new Exception(
 						string.Format(
-						Resources2.DesignerSettings.GetString("RoundingRadiusOutOfRange", "RoundingRadius out of range.  Valid values are between 0% and 100%.  Actual value was {0}%."), 
+						Resources.DesignerSettings.GetString("RoundingRadiusOutOfRange", "RoundingRadius out of range.  Valid values are between 0% and 100%.  Actual value was {0}%."), 
 						ret));
 				}
 				return ret;
@@ -78,7 +78,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			if (destinationType == null) 
 			{
-				throw new ArgumentNullException(Resources2.DesignerSettings.GetString("FloatTypeConverterArgumentError", "destinationType"));
+				throw new ArgumentNullException(Resources.DesignerSettings.GetString("FloatTypeConverterArgumentError", "destinationType"));
 			}
 
 			if (destinationType == typeof(string) && val is float) 
@@ -90,7 +90,7 @@ namespace DataDynamics.ActiveReports.Design
 				{
 					throw new Exception(
 						string.Format(
-						Resources2.DesignerSettings.GetString("RoundingRadiusOutOfRange", "RoundingRadius out of range.  Valid values are between 0% and 100%.  Actual value was {0}%."), 
+						Resources.DesignerSettings.GetString("RoundingRadiusOutOfRange", "RoundingRadius out of range.  Valid values are between 0% and 100%.  Actual value was {0}%."), 
 						flt));
 				}
 				// Formats with at most two decimals plus a percent sign, so 12.345 shows as

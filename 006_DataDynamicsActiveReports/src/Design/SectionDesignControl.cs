@@ -639,7 +639,7 @@ namespace DataDynamics.ActiveReports.Design
                                     // batch is undone as a single step. It is opened lazily, so
                                     // nothing is opened when no component qualifies.
                                     if (trans == null)
-                                        trans = m_designerHost.CreateTransaction(String.Format(Resources2.DesignerSettings.GetString("DoDefaultActionTransAction", "Transaction new event {0}"), property.Name));
+                                        trans = m_designerHost.CreateTransaction(String.Format(Resources.DesignerSettings.GetString("DoDefaultActionTransAction", "Transaction new event {0}"), property.Name));
                                 }
                             }
                             catch (CheckoutException ex)
@@ -910,7 +910,7 @@ namespace DataDynamics.ActiveReports.Design
             }
             //-----
             //Draw page margins
-            if (Resources2.DesignerSettings.DrawGrid)
+            if (Resources.DesignerSettings.DrawGrid)
                 DrawMargins(g, new SizeF(doc.PrintWidth, m_section.Height), cr);
             //-----
 
@@ -928,7 +928,7 @@ namespace DataDynamics.ActiveReports.Design
                         InheritanceLevel.NotInherited)
                     {
                         bounds = control.Bounds;
-                        r = Resources2.DesignerSettings.RectangleToPixels(bounds);
+                        r = Resources.DesignerSettings.RectangleToPixels(bounds);
                         // Lines and page breaks are always drawn, even when the clip test fails.
                         // Their bounds can be zero in width or height, so the visibility test
                         // cannot be trusted for them. They also get no gray outline.
@@ -962,7 +962,7 @@ namespace DataDynamics.ActiveReports.Design
                     InheritanceLevel.NotInherited))
 				{
                     bounds = control.Bounds;
-                    r = Resources2.DesignerSettings.RectangleToPixels(bounds);
+                    r = Resources.DesignerSettings.RectangleToPixels(bounds);
 					if (g.IsVisible(r)
 						|| control is DataDynamics.ActiveReports.Line
 						|| control is DataDynamics.ActiveReports.PageBreak)
@@ -1361,7 +1361,7 @@ namespace DataDynamics.ActiveReports.Design
                             //UndoService
                             undoMgr = m_designerHost.GetService(typeof(UndoManager)) as UndoManager;
                             if (undoMgr != null)
-                                undoMgr.AddUndoAction(String.Format(Resources2.DesignerSettings.GetString("UNDOCREATECONTROL", "Create control {0}"), control.Name), true);
+                                undoMgr.AddUndoAction(String.Format(Resources.DesignerSettings.GetString("UNDOCREATECONTROL", "Create control {0}"), control.Name), true);
                         }
 
                         // An expression key becomes the text as it stands. A plain field shows the
@@ -1384,7 +1384,7 @@ namespace DataDynamics.ActiveReports.Design
 
                         // Location is stored in inches, so pixels are divided by DPI. At 96 DPI, x
                         // 192 becomes 2.0.
-                        locationProp.SetValue(control, new System.Drawing.PointF(ContolLocation.X / Resources2.DesignerSettings.DpiX, ContolLocation.Y / Resources2.DesignerSettings.DpiY));
+                        locationProp.SetValue(control, new System.Drawing.PointF(ContolLocation.X / Resources.DesignerSettings.DpiX, ContolLocation.Y / Resources.DesignerSettings.DpiY));
 
                         ComponentDesigner entity = m_designerHost.GetDesigner(control) as ComponentDesigner;
                         if (entity != null)
@@ -1453,7 +1453,7 @@ namespace DataDynamics.ActiveReports.Design
                 dlgLoc = PointToClient(dlgLoc);
                 dlgLoc.X = (int)(dlgLoc.X / m_Zoom);
                 dlgLoc.Y = (int)(dlgLoc.Y / m_Zoom);
-                Resources2.DesignerSettings.SnapPoint(ref dlgLoc);
+                Resources.DesignerSettings.SnapPoint(ref dlgLoc);
 
                 // The type is first resolved by its assembly-qualified name. If that fails, a
                 // throwaway instance is made just to learn the type, and then disposed.
@@ -1584,7 +1584,7 @@ namespace DataDynamics.ActiveReports.Design
 				control = controls[i];
 				// Control bounds are in design units. They are turned into pixels and then zoomed
 				// to match the marquee, which is in zoomed client pixels.
-				bounds = Resources2.DesignerSettings.RectangleToPixels(control.Bounds);
+				bounds = Resources.DesignerSettings.RectangleToPixels(control.Bounds);
 				bounds.X *= m_Zoom;
 				bounds.Y *= m_Zoom;
 				bounds.Width *= m_Zoom;
@@ -1612,22 +1612,22 @@ namespace DataDynamics.ActiveReports.Design
         {
             // Adds 0.5 to round to the nearest pixel, for non-negative values only. At 96 DPI, 1.5
             // in gives 144.
-            return (int)(val * Resources2.DesignerSettings.DpiX + 0.5);
+            return (int)(val * Resources.DesignerSettings.DpiX + 0.5);
         }
 
         public int ToDeviceY(float val)
         {
-            return (int)(val * Resources2.DesignerSettings.DpiY + 0.5);
+            return (int)(val * Resources.DesignerSettings.DpiY + 0.5);
         }
 
         public float ToDesignX(int val)
         {
-            return val / Resources2.DesignerSettings.DpiX;
+            return val / Resources.DesignerSettings.DpiX;
         }
 
         public float ToDesignY(int val)
         {
-            return (float)(val / Resources2.DesignerSettings.DpiY);
+            return (float)(val / Resources.DesignerSettings.DpiY);
         }
 
         public void SetModifier(string name, short val)
@@ -1636,13 +1636,13 @@ namespace DataDynamics.ActiveReports.Design
 
         public System.Drawing.RectangleF ToDeviceF(System.Drawing.RectangleF rectF)
         {
-            return new System.Drawing.RectangleF(rectF.X * Resources2.DesignerSettings.DpiX, rectF.Y * Resources2.DesignerSettings.DpiY,
-                rectF.Width * Resources2.DesignerSettings.DpiX, rectF.Height * Resources2.DesignerSettings.DpiY);
+            return new System.Drawing.RectangleF(rectF.X * Resources.DesignerSettings.DpiX, rectF.Y * Resources.DesignerSettings.DpiY,
+                rectF.Width * Resources.DesignerSettings.DpiX, rectF.Height * Resources.DesignerSettings.DpiY);
         }
 
         System.Drawing.SizeF IARControlSite.ToDeviceF(System.Drawing.SizeF size)
         {
-            return new System.Drawing.SizeF(size.Width * Resources2.DesignerSettings.DpiX, size.Height * Resources2.DesignerSettings.DpiY);
+            return new System.Drawing.SizeF(size.Width * Resources.DesignerSettings.DpiX, size.Height * Resources.DesignerSettings.DpiY);
         }
 
         public object LoadDTAssembly(string fullName, string assemblyName, string version, string publicKey)
@@ -1681,12 +1681,12 @@ namespace DataDynamics.ActiveReports.Design
         /// <param name="p">The point to be snapped.</param>
         internal void SnapToGrid(ref Point p)
         {
-            if (!Resources2.DesignerSettings.SnapToGrid)
+            if (!Resources.DesignerSettings.SnapToGrid)
                 return;
 
             float x = p.X;
             float y = p.Y;
-            SizeF snap = new SizeF(Resources2.DesignerSettings.GridSpacingX * m_Zoom, Resources2.DesignerSettings.GridSpacingY * m_Zoom);
+            SizeF snap = new SizeF(Resources.DesignerSettings.GridSpacingX * m_Zoom, Resources.DesignerSettings.GridSpacingY * m_Zoom);
             // Snaps to the nearest grid line by adding half a zoomed step before truncating. The
             // offset takes the sign of the value, so negatives round away from zero in the same
             // way. With a step of 10, 14 goes to 10, 15 goes to 20, and -15 goes to -20.

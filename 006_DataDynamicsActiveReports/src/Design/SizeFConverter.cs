@@ -40,7 +40,7 @@ namespace DataDynamics.ActiveReports.Design
 		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
 		{
 			// Text that does not parse as a pair is left to the base converter, which rejects it.
-			if (value is string && Resources2.DesignerSettings.TryParseMeasurementPair((string)value, out float w, out float h, culture))
+			if (value is string && Resources.DesignerSettings.TryParseMeasurementPair((string)value, out float w, out float h, culture))
 				return new SizeF(w, h);
 
 			return base.ConvertFrom(context, culture, value);
@@ -50,7 +50,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			if (destinationType == null)
 			{
-				throw new ArgumentNullException(Resources2.DesignerSettings.GetString("UnitConverterArgumentError", "destinationType"));
+				throw new ArgumentNullException(Resources.DesignerSettings.GetString("UnitConverterArgumentError", "destinationType"));
 			}
 
 			if (destinationType == typeof(string) && val is SizeF)
@@ -69,7 +69,7 @@ namespace DataDynamics.ActiveReports.Design
 				string separator = culture.TextInfo.ListSeparator + " ";
 				float width = size.Width;
 				float height = size.Height;
-				if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+				if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
 				{
 					return string.Format("{0:0.##}{2}{1:0.##} cm", width * (2.54f), height * (2.54f), separator);
 				}
@@ -127,7 +127,7 @@ namespace DataDynamics.ActiveReports.Design
 				typeof(float),
 				BrowsableAttribute.Yes,
 				new DesignerSerializationVisibilityAttribute(DesignerSerializationVisibility.Visible),
-				new DescriptionAttribute(Resources2.DesignerSettings.GetString("DesigerWidthDesc", "Width of an object.")),
+				new DescriptionAttribute(Resources.DesignerSettings.GetString("DesigerWidthDesc", "Width of an object.")),
 				new TypeConverterAttribute(typeof(FloatTypeConverter)),
 				CategoryAttribute.Design );
 
@@ -137,7 +137,7 @@ namespace DataDynamics.ActiveReports.Design
 				typeof(float),
 				BrowsableAttribute.Yes,
 				new DesignerSerializationVisibilityAttribute(DesignerSerializationVisibility.Visible),
-				new DescriptionAttribute(Resources2.DesignerSettings.GetString("DesigerHeightDesc", "Height of an object.")),
+				new DescriptionAttribute(Resources.DesignerSettings.GetString("DesigerHeightDesc", "Height of an object.")),
 				new TypeConverterAttribute(typeof(FloatTypeConverter)),
 				CategoryAttribute.Design );
 

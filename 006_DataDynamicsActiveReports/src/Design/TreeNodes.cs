@@ -40,7 +40,7 @@ namespace DataDynamics.ActiveReports.Design
         {
             m_report = report;
             this.SelectedImageIndex = this.ImageIndex = 0;
-            this.Text = Resources2.DesignerSettings.GetString("Report", "Report");
+            this.Text = Resources.DesignerSettings.GetString("Report", "Report");
         }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace DataDynamics.ActiveReports.Design
             {
                 case NodeCommand.Delete:
 
-                    ExplorerNode.DeletePromptDialog.Message = string.Format(Resources2.DesignerSettings.GetString("ReportExplorerDeleteField", "Do you want to delete {0}?"), m_control.Name);
+                    ExplorerNode.DeletePromptDialog.Message = string.Format(Resources.DesignerSettings.GetString("ReportExplorerDeleteField", "Do you want to delete {0}?"), m_control.Name);
                     if (!DeletePrompt.Prompt || DialogResult.Yes == ExplorerNode.DeletePromptDialog.ShowDialog(this.TreeView))
                     {
                         bool allow = true;
@@ -214,7 +214,7 @@ namespace DataDynamics.ActiveReports.Design
                                     break;
                                 // The removal runs inside a designer transaction so it appears as
                                 // one undoable step.
-                                DesignerTransaction transaction = host.CreateTransaction(Resources2.DesignerSettings.GetString("DeleteControl", "Delete Control"));
+                                DesignerTransaction transaction = host.CreateTransaction(Resources.DesignerSettings.GetString("DeleteControl", "Delete Control"));
                                 try
                                 {
                                     IComponentChangeService changeService = (IComponentChangeService)host.GetService(typeof(IComponentChangeService));
@@ -341,7 +341,7 @@ namespace DataDynamics.ActiveReports.Design
         public FieldsNode(ActiveReport3 report)
         {
             this.ImageIndex = this.SelectedImageIndex = 9;
-            this.Text = Resources2.DesignerSettings.GetString("Fields", "Fields");
+            this.Text = Resources.DesignerSettings.GetString("Fields", "Fields");
             m_fieldTree = new BoundFieldsNode(report);
             this.Nodes.Add(m_fieldTree);
             m_calcFieldTree = new CalculatedFieldsNode(report.CalculatedFields);
@@ -397,7 +397,7 @@ namespace DataDynamics.ActiveReports.Design
             m_report = report;
             // The bound field list is rebuilt whenever the report's data source changes.
             m_report.DataSourceChanged += new EventHandler(OnDataSourceChanged);
-            this.Text = Resources2.DesignerSettings.GetString("BoundFields", "Bound");
+            this.Text = Resources.DesignerSettings.GetString("BoundFields", "Bound");
             this.ImageIndex = this.SelectedImageIndex = 11;
         }
 
@@ -488,7 +488,7 @@ namespace DataDynamics.ActiveReports.Design
                         {
                             loader = new BoundFieldLoader();
                             loader.Failed = true;
-                            loader.Error = Resources2.DesignerSettings.GetString("Invalid DataMember", "Invalid DataMember");
+                            loader.Error = Resources.DesignerSettings.GetString("Invalid DataMember", "Invalid DataMember");
                             m_loader = loader;
                             this.OnReportReady(this, EventArgs.Empty);
                             // Returning here still runs the finally block, so EndUpdate stays
@@ -586,12 +586,12 @@ namespace DataDynamics.ActiveReports.Design
                 // colours show the error.
                 if (m_loader.Failed)
                 {
-                    this.Text = string.Format(Resources2.DesignerSettings.GetString("BoundFieldsError", "Bound Error: {0}"), m_loader.Error);
+                    this.Text = string.Format(Resources.DesignerSettings.GetString("BoundFieldsError", "Bound Error: {0}"), m_loader.Error);
                     this.BackColor = Color.Red;
                     this.ForeColor = Color.Yellow;
                     return;
                 }
-                this.Text = Resources2.DesignerSettings.GetString("BoundFields", "Bound");
+                this.Text = Resources.DesignerSettings.GetString("BoundFields", "Bound");
                 // Color.Empty restores the tree's default colours after an earlier error.
                 this.BackColor = Color.Empty;
                 this.ForeColor = Color.Empty;
@@ -685,7 +685,7 @@ namespace DataDynamics.ActiveReports.Design
     {
         public DocumentNode()
         {
-            this.Text = Resources2.DesignerSettings.GetString("ReportExplorerXmlDocument", "Document");
+            this.Text = Resources.DesignerSettings.GetString("ReportExplorerXmlDocument", "Document");
             this.SelectedImageIndex = this.ImageIndex = 3;
         }
     }
@@ -812,7 +812,7 @@ namespace DataDynamics.ActiveReports.Design
 
         public CalculatedFieldsNode(FieldCollection fields)
         {
-            this.Text = Resources2.DesignerSettings.GetString("CalculatedFields", "Calculated");
+            this.Text = Resources.DesignerSettings.GetString("CalculatedFields", "Calculated");
             this.ImageIndex = this.SelectedImageIndex = 12;
             // Without a collection no events are hooked, and Fill and Dispose do nothing further.
             if (fields == null)
@@ -946,7 +946,7 @@ namespace DataDynamics.ActiveReports.Design
                         IDesignerHost host = component.Site.GetService(typeof(IDesignerHost)) as IDesignerHost;
                         // Creating and adding the field happen in one transaction, so they form a
                         // single designer change.
-                        DesignerTransaction transaction = host.CreateTransaction(Resources2.DesignerSettings.GetString("AddFields", "Add Calculated Field"));
+                        DesignerTransaction transaction = host.CreateTransaction(Resources.DesignerSettings.GetString("AddFields", "Add Calculated Field"));
 
                         try
                         {
@@ -1088,7 +1088,7 @@ namespace DataDynamics.ActiveReports.Design
             {
                 case NodeCommand.Delete:
 
-                    ExplorerNode.DeletePromptDialog.Message = string.Format(Resources2.DesignerSettings.GetString("ReportExplorerDeleteField", "Do you want to delete {0}?"), m_field.Name);
+                    ExplorerNode.DeletePromptDialog.Message = string.Format(Resources.DesignerSettings.GetString("ReportExplorerDeleteField", "Do you want to delete {0}?"), m_field.Name);
                     if (!DeletePrompt.Prompt || DialogResult.Yes == ExplorerNode.DeletePromptDialog.ShowDialog(this.TreeView))
                     {
                         CalculatedFieldsNode parent = this.Parent as CalculatedFieldsNode;
@@ -1113,7 +1113,7 @@ namespace DataDynamics.ActiveReports.Design
                         
                         IComponent component = tree.Report;
                         IDesignerHost host = component.Site.GetService(typeof(IDesignerHost)) as IDesignerHost;
-                        DesignerTransaction transaction = host.CreateTransaction(Resources2.DesignerSettings.GetString("DeleteFields", "Delete Calculated Fields"));
+                        DesignerTransaction transaction = host.CreateTransaction(Resources.DesignerSettings.GetString("DeleteFields", "Delete Calculated Fields"));
                         try
                         {
                             IComponentChangeService changeService = (IComponentChangeService)host.GetService(typeof(IComponentChangeService));

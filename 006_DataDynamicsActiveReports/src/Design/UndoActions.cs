@@ -36,7 +36,7 @@ namespace DataDynamics.ActiveReports.Design
             this.m_controls = controls.Clone() as ARControl[];
             this.m_ControlsInfo = controlsInfo;
 
-            this.m_description = Resources2.DesignerSettings.GetString("UNDOCREATECONTROL", "Create controls ");
+            this.m_description = Resources.DesignerSettings.GetString("UNDOCREATECONTROL", "Create controls ");
         }
 
         public override void Do()
@@ -44,7 +44,7 @@ namespace DataDynamics.ActiveReports.Design
             ActiveReport3 report = this.m_host.RootComponent as ActiveReport3;
             if (report != null)
             {
-                this.m_undo.AddUndo(Resources2.DesignerSettings.GetString("UNDOREMOVECONTROL", "Remove Controls"), true);
+                this.m_undo.AddUndo(Resources.DesignerSettings.GetString("UNDOREMOVECONTROL", "Remove Controls"), true);
 
 				// The stored section may be a stale instance after an earlier undo or redo rebuilt
 				// the layout, so the live section with the same name is looked up and used from
@@ -184,7 +184,7 @@ namespace DataDynamics.ActiveReports.Design
             this.m_host = host;
             this.m_undo = undoManager;
             this.m_controls = controls.Clone() as System.ComponentModel.IComponent[];
-            this.m_description = Resources2.DesignerSettings.GetString("UNDOCREATECONTROL", "Create controls ");
+            this.m_description = Resources.DesignerSettings.GetString("UNDOCREATECONTROL", "Create controls ");
 
             // Names are captured at construction while the components are still sited, because a
             // destroyed component has no Site to read the name from later.
@@ -210,7 +210,7 @@ namespace DataDynamics.ActiveReports.Design
             ActiveReport3 report = this.m_host.RootComponent as ActiveReport3;
             if (report != null)
             {
-                this.m_undo.AddUndo(Resources2.DesignerSettings.GetString("UNDOREMOVECONTROL", "Remove Controls"), true);
+                this.m_undo.AddUndo(Resources.DesignerSettings.GetString("UNDOREMOVECONTROL", "Remove Controls"), true);
 
                 int controlCount = m_controls.Length;
                 
@@ -309,7 +309,7 @@ namespace DataDynamics.ActiveReports.Design
             this.m_section = section;
             this.m_controls = controls.Clone() as ARControl[];
             this.m_ControlsInfo = controlsInfo;
-            this.m_description = Resources2.DesignerSettings.GetString("UNDOREMOVECONTROL", "Remove Controls");
+            this.m_description = Resources.DesignerSettings.GetString("UNDOREMOVECONTROL", "Remove Controls");
         }
 
         public override void Do()
@@ -328,7 +328,7 @@ namespace DataDynamics.ActiveReports.Design
                 }
             }
 
-            this.m_undo.AddUndo(Resources2.DesignerSettings.GetString("UNDOCREATECONTROL", "Create controls"), true);
+            this.m_undo.AddUndo(Resources.DesignerSettings.GetString("UNDOCREATECONTROL", "Create controls"), true);
 
             ControlSerializer factory = new ControlSerializer(this.m_host);
 
@@ -414,7 +414,7 @@ namespace DataDynamics.ActiveReports.Design
             this.m_host = host;
             this.m_undo = undoManager;
             this.m_controls = controls.Clone() as System.ComponentModel.IComponent[];
-            this.m_description = Resources2.DesignerSettings.GetString("UNDOREMOVECONTROL", "Remove Controls");
+            this.m_description = Resources.DesignerSettings.GetString("UNDOREMOVECONTROL", "Remove Controls");
             if (controlNames == null)
             {
                 this.m_controlNames = new string[m_controls.Length];
@@ -438,7 +438,7 @@ namespace DataDynamics.ActiveReports.Design
             // their recorded names. Because it is switched back only at the end and there is no
             // finally block, an exception here leaves it switched off.
             ReportComponentTray.SuppressRenameSync = true;
-            this.m_undo.AddUndo(Resources2.DesignerSettings.GetString("UNDOCREATECONTROL", "Create controls"), true);
+            this.m_undo.AddUndo(Resources.DesignerSettings.GetString("UNDOCREATECONTROL", "Create controls"), true);
 
                 ControlSerializer factory = new ControlSerializer(this.m_host);
                 System.IO.Stream stream = factory.CopyControls(this.m_controls);
@@ -509,7 +509,7 @@ namespace DataDynamics.ActiveReports.Design
             {
                 m_newSectionName = m_newSection.Name;
             }
-            this.m_description = Resources2.DesignerSettings.GetString("UNDOMOVECONTROL", "UnMove controls ");
+            this.m_description = Resources.DesignerSettings.GetString("UNDOMOVECONTROL", "UnMove controls ");
         }
 
         public override void Do()
@@ -520,7 +520,7 @@ namespace DataDynamics.ActiveReports.Design
                 {
                     return;
                 }
-                this.m_undo.AddUndo(Resources2.DesignerSettings.GetString("REDOMOVECONTROL", "Redo move controls "), true);
+                this.m_undo.AddUndo(Resources.DesignerSettings.GetString("REDOMOVECONTROL", "Redo move controls "), true);
                 ActiveReport3 report = m_host.RootComponent as ActiveReport3;
                 // The report root is assumed to be an ActiveReport3; if it is not, the exception
                 // is swallowed after the redo entry has been opened, and EndAction is never
@@ -641,7 +641,7 @@ namespace DataDynamics.ActiveReports.Design
             {
                 m_controlNames[i] = m_controls[i].Name;
             }
-            this.m_description = Resources2.DesignerSettings.GetString("REDOMOVECONTROL", "Redo move controls ");
+            this.m_description = Resources.DesignerSettings.GetString("REDOMOVECONTROL", "Redo move controls ");
 
             m_oldSectionName = this.m_oldSection.Name;
             if (m_newSection != null)
@@ -656,7 +656,7 @@ namespace DataDynamics.ActiveReports.Design
             {
                 // The undo entry is opened before the null check, so returning early here leaves
                 // it open without calling EndAction.
-                this.m_undo.AddUndo(Resources2.DesignerSettings.GetString("UNDOMOVECONTROL", "UnMove controls "), true);
+                this.m_undo.AddUndo(Resources.DesignerSettings.GetString("UNDOMOVECONTROL", "UnMove controls "), true);
                 if (this.m_oldSection == null)
                 {
                     return;
@@ -1054,7 +1054,7 @@ namespace DataDynamics.ActiveReports.Design
             {
                 m_controlName = controlName;
             }
-            this.m_description = string.Format(Resources2.DesignerSettings.GetString("UNDOPROPERTYCHANGED", "Property \"{0}\" changed"), m_controlName);
+            this.m_description = string.Format(Resources.DesignerSettings.GetString("UNDOPROPERTYCHANGED", "Property \"{0}\" changed"), m_controlName);
         }
 
         public override void Do()

@@ -9,7 +9,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using DataDynamics.ActiveReports.Design;
 
-namespace Resources2
+namespace Resources
 {
 	/// <summary>
 	/// General Report Designer Settings class.

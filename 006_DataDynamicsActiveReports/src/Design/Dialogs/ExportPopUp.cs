@@ -113,27 +113,27 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
                     switch(v)
                     {
                         case "HtmlExport":
-                            caption = Resources2.DesignerSettings.GetString("HtmlExportDesc", "Hypertext Markup Language (HTML)");
+                            caption = Resources.DesignerSettings.GetString("HtmlExportDesc", "Hypertext Markup Language (HTML)");
                             break;
 
                         case "PdfExport":
-                            caption = Resources2.DesignerSettings.GetString("PdfExportDesc", "Portable Document Format (PDF)");
+                            caption = Resources.DesignerSettings.GetString("PdfExportDesc", "Portable Document Format (PDF)");
                             break;
 
                         case "RtfExport":
-                            caption = Resources2.DesignerSettings.GetString("RtfExportDesc", "Rich Text Format (RTF)");
+                            caption = Resources.DesignerSettings.GetString("RtfExportDesc", "Rich Text Format (RTF)");
                             break;
 
                         case "TextExport":
-                            caption = Resources2.DesignerSettings.GetString("TextExportDesc", "Plain Text (TXT)");
+                            caption = Resources.DesignerSettings.GetString("TextExportDesc", "Plain Text (TXT)");
                             break;
 
                         case "TiffExport":
-                            caption = Resources2.DesignerSettings.GetString("TiffExportDesc", "Tagged Image Format (TIFF)");
+                            caption = Resources.DesignerSettings.GetString("TiffExportDesc", "Tagged Image Format (TIFF)");
                             break;
 
                         case "XlsExport":
-                            caption = Resources2.DesignerSettings.GetString("XlsExportDesc", "Microsoft Excel WorkSheet (XLS)");
+                            caption = Resources.DesignerSettings.GetString("XlsExportDesc", "Microsoft Excel WorkSheet (XLS)");
                             break;
                     }
 

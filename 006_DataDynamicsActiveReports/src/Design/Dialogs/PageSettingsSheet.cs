@@ -79,11 +79,11 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 
             // The preview holds inches, while the spins show the ruler units. With 2.54 cm per
             // inch, a 1-inch margin shows as 2.54.
-            bool toMetric = Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric;
+            bool toMetric = Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric;
 
             float val = this.m_pagePreview.Margins.Top;
             if (toMetric)
-                val = val * Resources2.DesignerSettings.CentimetersPerInch;
+                val = val * Resources.DesignerSettings.CentimetersPerInch;
 
             // Assigning Value outside the spin's Minimum..Maximum throws, and nothing here catches
             // it.
@@ -91,25 +91,25 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 
             val = this.m_pagePreview.Margins.Bottom;
             if (toMetric)
-                val = val * Resources2.DesignerSettings.CentimetersPerInch;
+                val = val * Resources.DesignerSettings.CentimetersPerInch;
 
             this.spinBottomMargin.Value = (decimal)val;
 
             val = this.m_pagePreview.Margins.Left;
             if (toMetric)
-                val = val * Resources2.DesignerSettings.CentimetersPerInch;
+                val = val * Resources.DesignerSettings.CentimetersPerInch;
 
             this.spinLeftMargin.Value = (decimal)val;
 
             val = this.m_pagePreview.Margins.Right;
             if (toMetric)
-                val = val * Resources2.DesignerSettings.CentimetersPerInch;
+                val = val * Resources.DesignerSettings.CentimetersPerInch;
 
             this.spinRightMargin.Value = (decimal)val;
 
             val = this.m_pagePreview.Gutter;
             if (toMetric)
-                val = val * Resources2.DesignerSettings.CentimetersPerInch;
+                val = val * Resources.DesignerSettings.CentimetersPerInch;
 
             this.spinGutter.Value = (decimal)val;
 
@@ -506,8 +506,8 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
             {
                 // Converts display units back to inches. With 2.54 cm per inch, an entry of 2.54
                 // stores 1.
-                if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
-                    this.m_pagePreview.Margins.Top = (float)this.spinTopMargin.Value / Resources2.DesignerSettings.CentimetersPerInch;
+                if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+                    this.m_pagePreview.Margins.Top = (float)this.spinTopMargin.Value / Resources.DesignerSettings.CentimetersPerInch;
                 else
                     this.m_pagePreview.Margins.Top = (float)this.spinTopMargin.Value;
 
@@ -531,8 +531,8 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 		{
             try 
             {
-                if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
-                    this.m_pagePreview.Margins.Bottom = (float)this.spinBottomMargin.Value / Resources2.DesignerSettings.CentimetersPerInch;
+                if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+                    this.m_pagePreview.Margins.Bottom = (float)this.spinBottomMargin.Value / Resources.DesignerSettings.CentimetersPerInch;
                 else
                     this.m_pagePreview.Margins.Bottom = (float)this.spinBottomMargin.Value;
 
@@ -554,8 +554,8 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 		{
             try 
             {
-                if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
-                    this.m_pagePreview.Margins.Left = (float)this.spinLeftMargin.Value / Resources2.DesignerSettings.CentimetersPerInch;
+                if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+                    this.m_pagePreview.Margins.Left = (float)this.spinLeftMargin.Value / Resources.DesignerSettings.CentimetersPerInch;
                 else
                     this.m_pagePreview.Margins.Left = (float)this.spinLeftMargin.Value;
 
@@ -577,8 +577,8 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 		{
             try 
             {
-                if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
-                    this.m_pagePreview.Margins.Right = (float)this.spinRightMargin.Value / Resources2.DesignerSettings.CentimetersPerInch;
+                if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+                    this.m_pagePreview.Margins.Right = (float)this.spinRightMargin.Value / Resources.DesignerSettings.CentimetersPerInch;
                 else
                     this.m_pagePreview.Margins.Right = (float)this.spinRightMargin.Value;
                 
@@ -601,8 +601,8 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			
 			try 
             {
-                if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
-                    this.m_pagePreview.Gutter = (float)this.spinGutter.Value / Resources2.DesignerSettings.CentimetersPerInch;
+                if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+                    this.m_pagePreview.Gutter = (float)this.spinGutter.Value / Resources.DesignerSettings.CentimetersPerInch;
                 else
                     this.m_pagePreview.Gutter = (float)this.spinGutter.Value;
             }
@@ -611,8 +611,8 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
                 // The preview rejected the gutter, so the spin is set back to the preview's
                 // current gutter in display units. This assignment fires this handler again, now
                 // with a value the preview accepts.
-                if (Resources2.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
-                    this.spinGutter.Value = (decimal)(float)(this.m_pagePreview.Gutter * Resources2.DesignerSettings.CentimetersPerInch);
+                if (Resources.DesignerSettings.RulerUnits == MeasurementUnits.Metric)
+                    this.spinGutter.Value = (decimal)(float)(this.m_pagePreview.Gutter * Resources.DesignerSettings.CentimetersPerInch);
                 else
                     this.spinGutter.Value = (decimal)this.m_pagePreview.Gutter;
             }

@@ -138,8 +138,8 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			}
 
 			// set default paper size messages 
-			customPaperSize  = Resources2.DesignerSettings.GetString("CUSTOMPAPER","Custom paper");
-			defaultPaperSize = Resources2.DesignerSettings.GetString("PRINTERDEFAULT","Printer Default");
+			customPaperSize  = Resources.DesignerSettings.GetString("CUSTOMPAPER","Custom paper");
+			defaultPaperSize = Resources.DesignerSettings.GetString("PRINTERDEFAULT","Printer Default");
 
 			// set all variables according to the loaded report
 			this.pageOrientation = settings.Orientation;
@@ -764,7 +764,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					// For the sheet's own custom entry, the item is resized to the report's stored
 					// dimensions so that selecting it does not reset the preview to 8.5 x 11
 					// inches.
-					if(report.PageSettings.PaperKind==PaperKind.Custom && Resources2.DesignerSettings.GetString("CUSTOMPAPER","Custom paper")==paperName) 
+					if(report.PageSettings.PaperKind==PaperKind.Custom && Resources.DesignerSettings.GetString("CUSTOMPAPER","Custom paper")==paperName) 
 					{
 						paperSize.Width = (int)(report.PageSettings.PaperWidth * Hundredth);
 						paperSize.Height = (int)(report.PageSettings.PaperHeight * Hundredth);
@@ -956,11 +956,11 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			
 			// check the application measurment units and if not inches then 
 			// convert width and height to this units from inches
-			if(Resources2.DesignerSettings.RulerUnits==MeasurementUnits.Metric)
+			if(Resources.DesignerSettings.RulerUnits==MeasurementUnits.Metric)
 			{
 				// Metric example, assuming CentimetersPerInch is 2.54: 8.5 inches shows as 21.59.
-				pagewidth  *= Resources2.DesignerSettings.CentimetersPerInch;
-				pageheight *= Resources2.DesignerSettings.CentimetersPerInch;
+				pagewidth  *= Resources.DesignerSettings.CentimetersPerInch;
+				pageheight *= Resources.DesignerSettings.CentimetersPerInch;
 			}
 	
 			// if landscape then mirror preview picture
@@ -1331,9 +1331,9 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				// The value is truncated to whole hundredths before conversion; metric example
 				// with 2.54: 21.00 cm gives 2100 / 2.54 = about 826.8 hundredths of an inch.
 				float size = (int)(m_nudWidth.Value * 100);
-				if(Resources2.DesignerSettings.RulerUnits==MeasurementUnits.Metric)
+				if(Resources.DesignerSettings.RulerUnits==MeasurementUnits.Metric)
 				{
-					size /= Resources2.DesignerSettings.CentimetersPerInch;
+					size /= Resources.DesignerSettings.CentimetersPerInch;
 				}
 				return size;
 			}
@@ -1348,9 +1348,9 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			{
 				// Same conversion as PageWidthSize, applied to the height box.
 				float size = (int)(m_nudHeight.Value * 100);
-				if(Resources2.DesignerSettings.RulerUnits==MeasurementUnits.Metric)
+				if(Resources.DesignerSettings.RulerUnits==MeasurementUnits.Metric)
 				{
-					size /= Resources2.DesignerSettings.CentimetersPerInch;
+					size /= Resources.DesignerSettings.CentimetersPerInch;
 				}
 				return size;
 			}
