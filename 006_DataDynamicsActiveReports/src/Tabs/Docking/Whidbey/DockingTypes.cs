@@ -1,5 +1,5 @@
 using System;
-using ag=DataDynamics.ActiveReports.Tabs.Controls;
+using TabControls=DataDynamics.ActiveReports.Tabs.Controls;
 
 namespace DataDynamics.ActiveReports.Tabs.Docking.Whidbey
 {

@@ -1,5 +1,5 @@
 using System.Drawing;
-using ag=DataDynamics.ActiveReports.Tabs.Controls;
+using TabControls=DataDynamics.ActiveReports.Tabs.Controls;
 
 namespace DataDynamics.ActiveReports.Tabs.Docking.Whidbey.VS2005
 {
