@@ -120,8 +120,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		/// </summary>
 		protected override void OnMouseDown(MouseEventArgs e)
 		{
-			MouseButtons buttons = e.Button;
-			switch(buttons)
+			switch(e.Button)
 			{
 				case MouseButtons.Left:
 					DeActivate = true;
@@ -132,7 +131,7 @@ namespace DataDynamics.ActiveReports.Design.Toolbox
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint (e);
-			Rectangle rect = (Rectangle)ClientRectangle;
+			Rectangle rect = ClientRectangle;
 			ScrollButtonPainter.DrawScrollButton(e.Graphics, rect, direction, deactivated);
 		}
 		void InitializeComponent()
