@@ -393,15 +393,15 @@ namespace DataDynamics.ActiveReports.Design
 		}
 	}
 	#endregion NameCreationService
-	#region NameExtender2
+	#region SurfaceNameExtender
 	[ProvidePropertyAttribute ("Name", typeof (IComponent))]
-	internal class NameExtender2 : IExtenderProvider
+	internal class SurfaceNameExtender : IExtenderProvider
 	{
 		private static System.Attribute[] _filter = { new NameVisibilityAttribute(true) };
 
 		private DesignSurface _host;
 
-		internal NameExtender2(DesignSurface host)
+		internal SurfaceNameExtender(DesignSurface host)
 		{
 			this._host = host;
 		}
@@ -459,9 +459,9 @@ namespace DataDynamics.ActiveReports.Design
 
 		}
 	}
-	#endregion NameExtender2
+	#endregion SurfaceNameExtender
 	#region ReadOnlyNameExtender
-	internal class ReadOnlyNameExtender : NameExtender2
+	internal class ReadOnlyNameExtender : SurfaceNameExtender
 	{
 		internal ReadOnlyNameExtender(DesignSurface host) : base(host) {}
 
