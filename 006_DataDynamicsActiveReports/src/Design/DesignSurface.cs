@@ -855,7 +855,7 @@ namespace DataDynamics.ActiveReports.Design
 					if ( menuCommandService != null )
 					{
 						menuCommandService.ShowContextMenu( 
-							MenuCommands2.Command04 , 
+							DesignerMenuCommands.Command04 , 
 							point.X ,
 							point.Y) ;
 					}
@@ -1008,7 +1008,7 @@ namespace DataDynamics.ActiveReports.Design
 				case Keys.B | Keys.Control :
 					if ( menuCommandService != null )
 					{
-						menuCommandService.GlobalInvoke( MenuCommands2.Command13 );
+						menuCommandService.GlobalInvoke( DesignerMenuCommands.Command13 );
 						return true ;
 					}
 					break ;
@@ -1022,35 +1022,35 @@ namespace DataDynamics.ActiveReports.Design
 				case Keys.E | Keys.Control :
 					if ( menuCommandService != null )
 					{
-						menuCommandService.GlobalInvoke( MenuCommands2.Command17 );
+						menuCommandService.GlobalInvoke( DesignerMenuCommands.Command17 );
 						return true ;
 					}
 					break ;
 				case Keys.I | Keys.Control :
 					if ( menuCommandService != null )
 					{
-						menuCommandService.GlobalInvoke( MenuCommands2.Command14 );
+						menuCommandService.GlobalInvoke( DesignerMenuCommands.Command14 );
 						return true ;
 					}
 					break ;
 				case Keys.L | Keys.Control :
 					if ( menuCommandService != null )
 					{
-						menuCommandService.GlobalInvoke( MenuCommands2.Command16 );
+						menuCommandService.GlobalInvoke( DesignerMenuCommands.Command16 );
 						return true ;
 					}
 					break ;
 				case Keys.R | Keys.Control :
 					if ( menuCommandService != null )
 					{
-						menuCommandService.GlobalInvoke( MenuCommands2.Command18 );
+						menuCommandService.GlobalInvoke( DesignerMenuCommands.Command18 );
 						return true ;
 					}
 					break ;
 				case Keys.U | Keys.Control :
 					if ( menuCommandService != null )
 					{
-						menuCommandService.GlobalInvoke( MenuCommands2.Command15 );
+						menuCommandService.GlobalInvoke( DesignerMenuCommands.Command15 );
 						return true ;
 					}
 					break ;

@@ -7,7 +7,7 @@ namespace DataDynamics.ActiveReports.Design
     using System.ComponentModel.Design.Serialization;
 	using System.Runtime.InteropServices;
 
-	internal class MenuCommands2
+	internal class DesignerMenuCommands
 	{
 		public static readonly Guid CommandSetGuid;
 		public static readonly CommandID Command01;

@@ -794,7 +794,7 @@ namespace DataDynamics.ActiveReports.Design
                                 // Raising the selection change before showing the menu lets
                                 // command states be refreshed against the current selection.
                                 m_rdoViewsView.OnSelectionChanged(this, System.EventArgs.Empty);
-                                m_menuCommandService.ShowContextMenu(MenuCommands2.Command04, pt.X, pt.Y); // menuid
+                                m_menuCommandService.ShowContextMenu(DesignerMenuCommands.Command04, pt.X, pt.Y); // menuid
                             }
                             catch (Exception)
                             {
@@ -816,7 +816,7 @@ namespace DataDynamics.ActiveReports.Design
                         try
                         {
                             m_rdoViewsView.OnSelectionChanged(this, System.EventArgs.Empty);
-                            m_menuCommandService.ShowContextMenu(MenuCommands2.Command03, pt.X, pt.Y);
+                            m_menuCommandService.ShowContextMenu(DesignerMenuCommands.Command03, pt.X, pt.Y);
                         }
                         catch (Exception)
                         {
@@ -1754,42 +1754,42 @@ namespace DataDynamics.ActiveReports.Design
 				case Keys.Control | Keys.B:
 					if (m_menuCommandService != null)
 					{
-						m_menuCommandService.GlobalInvoke(MenuCommands2.Command13);
+						m_menuCommandService.GlobalInvoke(DesignerMenuCommands.Command13);
 						return true;
 					}
 					break;
 				case Keys.Control | Keys.I:
 					if (m_menuCommandService != null)
 					{
-						m_menuCommandService.GlobalInvoke(MenuCommands2.Command14);
+						m_menuCommandService.GlobalInvoke(DesignerMenuCommands.Command14);
 						return true;
 					}
 					break;
 				case Keys.Control | Keys.U:
 					if (m_menuCommandService != null)
 					{
-						m_menuCommandService.GlobalInvoke(MenuCommands2.Command15);
+						m_menuCommandService.GlobalInvoke(DesignerMenuCommands.Command15);
 						return true;
 					}
 					break;
 				case Keys.Control | Keys.L:
 					if (m_menuCommandService != null)
 					{
-						m_menuCommandService.GlobalInvoke(MenuCommands2.Command16);
+						m_menuCommandService.GlobalInvoke(DesignerMenuCommands.Command16);
 						return true;
 					}
 					break;
 				case Keys.Control | Keys.E:
 					if (m_menuCommandService != null)
 					{
-						m_menuCommandService.GlobalInvoke(MenuCommands2.Command17);
+						m_menuCommandService.GlobalInvoke(DesignerMenuCommands.Command17);
 						return true;
 					}
 					break;
 				case Keys.Control | Keys.R:
 					if (m_menuCommandService != null)
 					{
-						m_menuCommandService.GlobalInvoke(MenuCommands2.Command18);
+						m_menuCommandService.GlobalInvoke(DesignerMenuCommands.Command18);
 						return true;
 					}
 					break;

@@ -570,7 +570,7 @@ namespace DataDynamics.ActiveReports.Design.InternalC {
                     if (command != null) {
                         command.Enabled = true;
                     }
-                    menuService.ShowContextMenu(MenuCommands2.Command06, point.X, point.Y);
+                    menuService.ShowContextMenu(DesignerMenuCommands.Command06, point.X, point.Y);
                 }
             }
             // The message still goes on to default processing after the menu is shown.
