@@ -79,27 +79,27 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 		{
 			// Used when the style has no character set of its own. If no key matches, the first
 			// entry is selected.
-			byte num = 1;
+			byte characterSet = 1;
 			Style oStyle;
 			if (styleListBox.SelectedIndex >= 0)
 			{
 				oStyle = styleSheet[styleListBox.SelectedIndex];
 				if ((oStyle != null) && (oStyle.CharacterSet != null))
 				{
-					num = (byte) oStyle.CharacterSet;
+					characterSet = (byte) oStyle.CharacterSet;
 				}
 			}
-			int num2 = 0;
+			int index = 0;
 			int selectedIndex = 0;
 			// Walks the same Hashtable, in the same order, as FillScriptList, so the counter gives
 			// the combo index of the matching key.
 			foreach ( byte key in characterSets.Keys )
 			{
-				if (num == key)
+				if (characterSet == key)
 				{
-					selectedIndex = num2;
+					selectedIndex = index;
 				}
-				num2++;
+				index++;
 			}
 			scriptComboBox.SelectedIndex = selectedIndex;
 		}
@@ -1019,9 +1019,9 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			}
 			else
 			{
-				int num2 = fontNameOverride.Left;
+				int overrideLeft = fontNameOverride.Left;
 				fontNameLeft = fontNameComboBox.Left;
-				overrideOffset = fontNameLeft - num2;
+				overrideOffset = fontNameLeft - overrideLeft;
 				fontNameOverride.Visible = true;
 				fontSizeOverride.Visible = true;
 				fontBoldOverride.Visible = true;
@@ -1046,32 +1046,32 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			updating = true;
 			Style style = styleSheet[styleListBox.SelectedIndex];
 			ShowOverrides(style.Parent != null);
-			string str = style.FontName as string;
-			string str2;
+			string ownFontName = style.FontName as string;
+			string parentFontName;
 			if (style.Parent != null)
 			{
-				str2 = style.Parent.FontName as string;
+				parentFontName = style.Parent.FontName as string;
 			}
 			else
 			{
-				str2 = null;
+				parentFontName = null;
 			}
 			// The style's own font name wins; otherwise the parent's is shown.
-			string str3 = (str == null) ? (style.Parent.FontName as string) : str;
+			string shownFontName = (ownFontName == null) ? (style.Parent.FontName as string) : ownFontName;
 			// Font names are stored wrapped in double quotes (see FontName_Changed). They are
 			// stripped for display, e.g. "\"Arial\"" shows as Arial.
-			if (str3.StartsWith("\""))
+			if (shownFontName.StartsWith("\""))
 			{
-				str3 = str3.Substring(1, str3.Length - 1);
+				shownFontName = shownFontName.Substring(1, shownFontName.Length - 1);
 			}
-			if (str3.EndsWith("\""))
+			if (shownFontName.EndsWith("\""))
 			{
-				str3 = str3.Substring(0, str3.Length - 1);
+				shownFontName = shownFontName.Substring(0, shownFontName.Length - 1);
 			}
-			fontNameComboBox.Text = str3;
+			fontNameComboBox.Text = shownFontName;
 			// The override box is ticked only when the shown name differs from the parent's raw
 			// name. A root style compares against null, so it is always ticked.
-			fontNameOverride.Checked = fontNameComboBox.Text != str2;
+			fontNameOverride.Checked = fontNameComboBox.Text != parentFontName;
 			fontSizeOverride.Checked = style.FontSize != null;
 			if (style.FontSize != null)
 			{
@@ -1087,52 +1087,52 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				fontSizeComboBox.Text = "10";
 			}
 			fontBoldOverride.Checked = style.FontBold != null;
-			bool flag = false;
+			bool bold = false;
 			if (style.FontBold != null)
 			{
-				flag = (bool) style.FontBold;
+				bold = (bool) style.FontBold;
 			}
 			else if (style.Parent != null)
 			{
 				if (style.Parent.FontBold == null)
 				{
-					flag = false;
+					bold = false;
 				}
 				else
 				{
-					flag = (bool) style.Parent.FontBold;
+					bold = (bool) style.Parent.FontBold;
 				}
 			}
 			// In the bold, italic, underline and strike-through lists, index 0 means true and
 			// index 1 means false.
-			boldComboBox.SelectedIndex = flag ? 0 : 1;
+			boldComboBox.SelectedIndex = bold ? 0 : 1;
 			textDecorationOverride.Checked = style.FontUnderline != null;
-			bool flag2 = false;
-			bool flag3 = false;
+			bool underline = false;
+			bool strikeThrough = false;
 			if (style.FontUnderline != null)
 			{
-				flag2 = (bool) style.FontUnderline;
+				underline = (bool) style.FontUnderline;
 				// Underline and strike-through share one override box and are read as a pair.
-				flag3 = (bool) style.FontStrikeThrough;
+				strikeThrough = (bool) style.FontStrikeThrough;
 			}
 			else if (style.Parent != null)
 			{
-				flag2 = (style.Parent.FontUnderline != null) ? ((bool) style.Parent.FontUnderline) : false;
-				flag3 = (style.Parent.FontStrikeThrough != null) ? ((bool) style.Parent.FontStrikeThrough) : false;
+				underline = (style.Parent.FontUnderline != null) ? ((bool) style.Parent.FontUnderline) : false;
+				strikeThrough = (style.Parent.FontStrikeThrough != null) ? ((bool) style.Parent.FontStrikeThrough) : false;
 			}
-			underlineComboBox.SelectedIndex = flag2 ? 0 : 1;
-			strikeThroughComboBox.SelectedIndex = flag3 ? 0 : 1;
+			underlineComboBox.SelectedIndex = underline ? 0 : 1;
+			strikeThroughComboBox.SelectedIndex = strikeThrough ? 0 : 1;
 			fontItalicOverride.Checked = style.FontItalic != null;
-			bool flag4 = false;
+			bool italic = false;
 			if (style.FontItalic != null)
 			{
-				flag4 = (bool) style.FontItalic;
+				italic = (bool) style.FontItalic;
 			}
 			else if (style.Parent != null)
 			{
-				flag4 = (style.Parent.FontItalic != null) ? ((bool) style.Parent.FontItalic) : false;
+				italic = (style.Parent.FontItalic != null) ? ((bool) style.Parent.FontItalic) : false;
 			}
-			italicComboBox.SelectedIndex = flag4 ? 0 : 1;
+			italicComboBox.SelectedIndex = italic ? 0 : 1;
 			backColorOverride.Checked = style.BackColor != null;
 			if (style.BackColor != null)
 			{
