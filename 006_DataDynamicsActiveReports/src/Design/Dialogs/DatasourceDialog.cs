@@ -980,27 +980,27 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 
 		private void btnOleBuildConnection_Click(object sender, System.EventArgs e)
 		{
-			string str = string.Empty;
+			string connectionString = string.Empty;
 			// On false the box keeps its old text.
-			bool yResult = DBUtil.BuildConnectionString(Handle, ref str);
+			bool yResult = DBUtil.BuildConnectionString(Handle, ref connectionString);
 
 			if (yResult) 
 			{
-				oleConnection.Text = str;
+				oleConnection.Text = connectionString;
 			}
 	
 		}
 
 		private void btnSqlBuildConnection_Click(object sender, System.EventArgs e)
 		{
-			string str = string.Empty;
-			bool yResult = DBUtil.BuildConnectionString(Handle, ref str);
+			string connectionString = string.Empty;
+			bool yResult = DBUtil.BuildConnectionString(Handle, ref connectionString);
 
 			if (yResult) 
 			{
 				// The SQL page shows the built string rewritten with SqlDbKeywords. The OLE DB
 				// page stores it as returned.
-				ConnectionString cstr = new ConnectionString(str);
+				ConnectionString cstr = new ConnectionString(connectionString);
 				sqlConnection.Text = cstr.ToStringUsing(cstr.SqlDbKeywords);
 			}
 		}
