@@ -104,7 +104,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			DataDynamics.ActiveReports.Border b = new DataDynamics.ActiveReports.Border();
 			// A style of -1 draws no line and leaves the default colour; any other value is cast
 			// straight to BorderLineStyle.
-			if (Edges.LeftStyle == (DDRD.ColumnIndex)(-1)) 
+			if (Edges.LeftStyle == DDRD.ColumnIndex.None) 
 				b.LeftStyle = DataDynamics.ActiveReports.BorderLineStyle.None;
 			else
 			{
@@ -113,7 +113,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				b.LeftColor = Edges.LeftColor;
 			}
 
-			if (Edges.TopStyle ==  (DDRD.ColumnIndex)(-1)) 
+			if (Edges.TopStyle ==  DDRD.ColumnIndex.None) 
 				b.TopStyle = DataDynamics.ActiveReports.BorderLineStyle.None;
 			else
 			{
@@ -122,7 +122,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				b.TopColor = Edges.TopColor;
 			}
 
-            if (Edges.RightStyle == (DDRD.ColumnIndex)(-1))
+            if (Edges.RightStyle == DDRD.ColumnIndex.None)
                 b.RightStyle = DataDynamics.ActiveReports.BorderLineStyle.None;
             else
 			{
@@ -131,7 +131,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				b.RightColor = Edges.RightColor;
 			}
 
-            if (Edges.BottomStyle == (DDRD.ColumnIndex)(-1))
+            if (Edges.BottomStyle == DDRD.ColumnIndex.None)
                 b.BottomStyle = DataDynamics.ActiveReports.BorderLineStyle.None;
             else
             {
