@@ -16,8 +16,9 @@ using DataDynamics.ActiveReports.Viewer.Annotations;
 namespace Tests
 {
 	/// <summary>
-	/// Viewer jobs of issues 16 and 24, with the real pointer (xdotool) where the fault lay in how
-	/// the mouse reaches the viewer's popups under Mono.
+	/// Viewer jobs: a layout without a style sheet, the multiple pages grid, an annotation dragged
+	/// from the toolbar, view modes and the wheel, a web tab; with the real pointer (xdotool) where
+	/// the fault lay in how the mouse reaches the viewer's popups under Mono.
 	/// </summary>
 	[TestFixture, Apartment(ApartmentState.STA)]
 	public class ViewerFixTests
