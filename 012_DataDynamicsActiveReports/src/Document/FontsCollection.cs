@@ -143,7 +143,7 @@ namespace DataDynamics.ActiveReports.Document
 			
 			for (uint i = 0; i < count; i++)
 			{
-				dn FontLogField=dn.Read(reader,this.mFileVersion);
+				FontRecord FontLogField=FontRecord.Read(reader,this.mFileVersion);
 
 				if(FontLogField==null)
 					return false;
@@ -201,7 +201,7 @@ namespace DataDynamics.ActiveReports.Document
 			
 			for (int i = 0; i < (int)count; i++)
 			{
-				dn FontLogField=new dn(this[i]);
+				FontRecord FontLogField=new FontRecord(this[i]);
 				FontLogField.Write(writer,this.mFileVersion);
 			}
 		}
