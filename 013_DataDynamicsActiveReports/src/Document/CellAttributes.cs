@@ -107,8 +107,8 @@ namespace DataDynamics.ActiveReports.Document
       colSpan = reader.ReadInt32();
       rowSpan = reader.ReadInt32();
       cellFlag = reader.ReadBoolean();
-      firstUnit.ava(reader, fileVersion);
-      secondUnit.ava(reader, fileVersion);
+      firstUnit.Load(reader, fileVersion);
+      secondUnit.Load(reader, fileVersion);
     }
 
     internal void WriteAttributes(System.IO.BinaryWriter writer, short fileVersion)
@@ -118,8 +118,8 @@ namespace DataDynamics.ActiveReports.Document
       writer.Write(colSpan);
       writer.Write(rowSpan);
       writer.Write(cellFlag);
-      firstUnit.auz(writer, fileVersion);
-      secondUnit.auz(writer, fileVersion);
+      firstUnit.Save(writer, fileVersion);
+      secondUnit.Save(writer, fileVersion);
     }
   }
 }
