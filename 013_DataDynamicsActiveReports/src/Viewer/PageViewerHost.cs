@@ -54,7 +54,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			pageView.TabIndex = 0;
 			pageView.TabStop = true;
 			splitter = new SplitterBar(this);
-			splitter.Split += new ViewerEventHandler(OnSplit);
+			splitter.Split += new SplitEventHandler(OnSplit);
 			Controls.AddRange(new Control[]
 				{
 					verticalScrollBar,
@@ -121,7 +121,7 @@ namespace DataDynamics.ActiveReports.Viewer
 				}
 				if (splitter != null)
 				{
-					splitter.Split -= new ViewerEventHandler(OnSplit);
+					splitter.Split -= new SplitEventHandler(OnSplit);
 					splitter.Dispose();
 					splitter = null;
 				}
@@ -510,7 +510,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			}
 		}
 
-		private void OnSplit(object sender, SplitterEventArgs2 e)
+		private void OnSplit(object sender, SplitEventArgs e)
 		{
 			ReportViewerControl parent = (ReportViewerControl)this.Parent;
 			parent.BeginSplit(e.SplitDistance);

@@ -17,10 +17,10 @@ namespace DataDynamics.ActiveReports.Viewer
 		private int minY;
 		private int maxY;
 
-		private ViewerEventHandler splitHandler;
+		private SplitEventHandler splitHandler;
 
 		[Category("Events"), Description("Raised when a return Key is entered")]
-		public event ViewerEventHandler Split
+		public event SplitEventHandler Split
 		{
 			add { splitHandler +=value; }
 			remove { splitHandler -= value; }
@@ -36,7 +36,7 @@ namespace DataDynamics.ActiveReports.Viewer
 		internal void RaiseSplit(int dist)
 		{
             if (splitHandler != null)
-                splitHandler(this, new SplitterEventArgs2(dist));
+                splitHandler(this, new SplitEventArgs(dist));
 		}
 
 		protected override Size DefaultSize

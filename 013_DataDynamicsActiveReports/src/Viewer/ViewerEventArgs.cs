@@ -6,16 +6,16 @@ namespace DataDynamics.ActiveReports.Viewer
 	/// <summary>
 	/// Carries the split distance in pixels. The parameterless constructor leaves it at 0.
 	/// </summary>
-	internal class SplitterEventArgs2 : EventArgs
+	internal class SplitEventArgs : EventArgs
 	{
 		private int splitDistance;
 
-		public SplitterEventArgs2(int splitDistance)
+		public SplitEventArgs(int splitDistance)
 		{
 			this.splitDistance = splitDistance;
 		}
 
-		public SplitterEventArgs2()
+		public SplitEventArgs()
 		{
 		}
 

@@ -48,7 +48,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 	internal delegate void PageChangedEventHandler(object sender, PageChangedEventArgs e);
 	internal delegate void RulerSelectionEventHandler(object sender, RulerSelectionEventArgs e);
-	internal delegate void ViewerEventHandler(object sender, SplitterEventArgs2 e);
+	internal delegate void SplitEventHandler(object sender, SplitEventArgs e);
 	internal delegate void SearchEventHandler(object sender, EventArgs e);
 	internal delegate void ViewerRulerEventHandler(object sender, EventArgs e);
 	internal delegate void ViewerRefreshEventHandler(object sender, EventArgs e);
