@@ -136,8 +136,7 @@ namespace DataDynamics.ActiveReports.Document
 
     internal static ControlInfoEnd ReadControlInfoEnd(BinaryReader reader, short fileVersion)
     {
-      ControlInfoEnd controlinfoend = new ControlInfoEnd();
-      return controlinfoend;
+      return new ControlInfoEnd();
     }
 
     internal override void Write(BinaryWriter writer, short fileVersion)
@@ -176,8 +175,7 @@ namespace DataDynamics.ActiveReports.Document
 
     internal static SectionInfoEnd ReadSectionInfoEnd(BinaryReader reader, short fileVersion)
     {
-      SectionInfoEnd sectioninfoend = new SectionInfoEnd();
-      return sectioninfoend;
+      return new SectionInfoEnd();
     }
 
     internal override void Write(BinaryWriter writer, short fileVersion)

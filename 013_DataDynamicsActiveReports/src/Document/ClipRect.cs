@@ -37,8 +37,7 @@ namespace DataDynamics.ActiveReports.Document
 		public static ClipRect Read(BinaryReader reader, CanvasType type, short fileVersion)
 		{
 			// Both clip commands have no payload, so nothing is read from the stream.
-			ClipRect ret = new ClipRect(type);
-			return ret;
+			return new ClipRect(type);
 		}
         
 		internal override void Render(RenderContext context)

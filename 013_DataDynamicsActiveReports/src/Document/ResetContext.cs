@@ -27,8 +27,7 @@ namespace DataDynamics.ActiveReports.Document
 		[EditorBrowsable( EditorBrowsableState.Never )]
 		public static ResetContext CreateRead( BinaryReader reader, short fileVersion )
 		{
-			ResetContext item = new ResetContext();
-			return item;
+			return new ResetContext();
 		}
 
 		internal override void Read( BinaryReader reader, short fileVersion )

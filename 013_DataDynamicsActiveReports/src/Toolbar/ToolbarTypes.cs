@@ -449,8 +449,7 @@ namespace DataDynamics.ActiveReports.Toolbar.InternalC
 
 		protected override object CreateInstance( Type itemType )
 		{
-		    object val = base.CreateInstance( itemType );
-			return val;
+			return base.CreateInstance( itemType );
 		}
 		/// <summary>
 		/// Gets the edit style possible for this context.
@@ -1067,8 +1066,7 @@ namespace DataDynamics.ActiveReports.Toolbar
 			Toolbar toolbar = ( this.Owner as Toolbar );
 			// A new wrapper is built on every call, so callers should not compare children by
 			// reference.
-			AccessibleToolbarButton button = new AccessibleToolbarButton( toolbar.Tools[ index ] );
-			return button;
+			return new AccessibleToolbarButton( toolbar.Tools[ index ] );
 		}
 
 		public override AccessibleObject Parent
