@@ -151,9 +151,9 @@ namespace DataDynamics.ActiveReports.Viewer
 		/// Hit test from top to bottom: the handle strip returns Delete, the last DefaultBandCount
 		/// + 2 pixels of a body return Insert, and the rest of the body starts a drag.
 		/// </summary>
-		private ViewerTab MouseIsOnSeparator(Point pt, ref float top, ref float bottom, ref int band)
+		private RulerHit MouseIsOnSeparator(Point pt, ref float top, ref float bottom, ref int band)
 		{
-			ViewerTab nReturn = ViewerTab.None;
+			RulerHit nReturn = RulerHit.None;
 			float pixelsWH = ToHorizontalPixels(this.m_margin1) * this.Zoom;
 			float pixelsHT = ToVerticalPixels(this.DefaultBandSize) * this.Zoom;
 			int nCount = this.m_bands.Count;
@@ -172,7 +172,7 @@ namespace DataDynamics.ActiveReports.Viewer
 				if (client.Contains(pt.X, pt.Y))
 				{
 					client.Offset(0, ScrollPosition);
-					nReturn = ViewerTab.SetDraging;
+					nReturn = RulerHit.SetDraging;
 					top = client.Top;
 					bottom = client.Bottom;
 					band = 0;
@@ -199,7 +199,7 @@ namespace DataDynamics.ActiveReports.Viewer
 					if(rect0.Contains(ptc))
 					{
 						band = i;
-						return ViewerTab.Delete;
+						return RulerHit.Delete;
 					}
 
 					cur += barRuler.BandIndex;
@@ -212,7 +212,7 @@ namespace DataDynamics.ActiveReports.Viewer
 					if (rect0.Contains(ptc))
 					{
 						band = i;
-						return ViewerTab.Insert;
+						return RulerHit.Insert;
 					}
 
 					rect0.Y = delta;
@@ -222,7 +222,7 @@ namespace DataDynamics.ActiveReports.Viewer
 						band = i;
 						top = delta;
 						bottom = delta2;
-						return ViewerTab.SetDraging;
+						return RulerHit.SetDraging;
 					}
 				}
 			}
@@ -237,15 +237,15 @@ namespace DataDynamics.ActiveReports.Viewer
 			float top = 0, bottom = 0;
 			int band = 0;
 
-			ViewerTab type = MouseIsOnSeparator(pt, ref top, ref bottom, ref band);
+			RulerHit type = MouseIsOnSeparator(pt, ref top, ref bottom, ref band);
 			switch (type)
 			{
-			case ViewerTab.SetDraging:
+			case RulerHit.SetDraging:
 				// The tracker is created and not kept; it runs the drag by itself.
 				new VerticalSelectionTracker(this, top, bottom, band);
 				break;
-			case ViewerTab.Insert:
-			case ViewerTab.Delete:
+			case RulerHit.Insert:
+			case RulerHit.Delete:
 				break;
 			}
 		}

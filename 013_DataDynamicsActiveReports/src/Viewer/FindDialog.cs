@@ -39,7 +39,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			m_reportViewer = theReportViewer;
 
 			InitializeComponent();
-			m_cbFind.ComboEditReturn += new ViewerRefreshEventHandler( m_cbFind_ComboEditReturn );
+			m_cbFind.ComboEditReturn += new ReturnKeyEventHandler( m_cbFind_ComboEditReturn );
 
 			LoadHistory(0);
 		}

@@ -104,8 +104,8 @@ namespace DataDynamics.ActiveReports.Viewer
 				// alive.
 				if(this.hostViewer != null)
 				{
-					this.HostViewer.backColorChanged -= new SearchEventHandler(this.OnViewerColorChanged);
-					this.HostViewer.foreColorChanged -= new ViewerRulerEventHandler(this.OnViewerColorChanged);
+					this.HostViewer.backColorChanged -= new BackColorChangedEventHandler(this.OnViewerColorChanged);
+					this.HostViewer.foreColorChanged -= new ForeColorChangedEventHandler(this.OnViewerColorChanged);
 					this.HostViewer = null;
 				}
 
@@ -147,8 +147,8 @@ namespace DataDynamics.ActiveReports.Viewer
 					if (this.hostViewer != null)
 					{
 						// Listen for the events that we need to know about
-						this.hostViewer.backColorChanged += new SearchEventHandler(this.OnViewerColorChanged);
-						this.hostViewer.foreColorChanged += new ViewerRulerEventHandler(this.OnViewerColorChanged);
+						this.hostViewer.backColorChanged += new BackColorChangedEventHandler(this.OnViewerColorChanged);
+						this.hostViewer.foreColorChanged += new ForeColorChangedEventHandler(this.OnViewerColorChanged);
 
 						// Reset our History list
 						this.history.PageView	= this;
@@ -207,8 +207,8 @@ namespace DataDynamics.ActiveReports.Viewer
 				// are never subscribed twice.
 				if (this.hostViewer != null)
 				{
-					this.hostViewer.backColorChanged -= new SearchEventHandler(this.OnViewerColorChanged);
-					this.hostViewer.foreColorChanged -= new ViewerRulerEventHandler(this.OnViewerColorChanged);
+					this.hostViewer.backColorChanged -= new BackColorChangedEventHandler(this.OnViewerColorChanged);
+					this.hostViewer.foreColorChanged -= new ForeColorChangedEventHandler(this.OnViewerColorChanged);
 				}
 
 				this.hostViewer = value;
@@ -216,8 +216,8 @@ namespace DataDynamics.ActiveReports.Viewer
 				if (this.hostViewer != null)
 				{
 					// Listen for the events that we need to know about
-					this.hostViewer.backColorChanged += new SearchEventHandler(this.OnViewerColorChanged);
-					this.hostViewer.foreColorChanged += new ViewerRulerEventHandler(this.OnViewerColorChanged);
+					this.hostViewer.backColorChanged += new BackColorChangedEventHandler(this.OnViewerColorChanged);
+					this.hostViewer.foreColorChanged += new ForeColorChangedEventHandler(this.OnViewerColorChanged);
 
 					// Reset our History list
 					this.history.PageView	= this;

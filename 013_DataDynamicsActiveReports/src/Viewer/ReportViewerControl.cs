@@ -39,8 +39,8 @@ namespace DataDynamics.ActiveReports.Viewer
 		private TabbedPageView				m_tab;
 		private HyperLinkEventHandler		m_HyperLinkHandler;
 		private ZoomChangedEventHandler		m_ZoomChangedHandler;
-		internal SearchEventHandler			backColorChanged;
-		internal ViewerRulerEventHandler	foreColorChanged;
+		internal BackColorChangedEventHandler			backColorChanged;
+		internal ForeColorChangedEventHandler	foreColorChanged;
 		private TargetView					m_TargetView = TargetView.FirstView;
 		private System.Drawing.Color		m_CanvasColor = System.Drawing.SystemColors.AppWorkspace;
 		private System.Drawing.Color		m_PageColor = System.Drawing.Color.White;

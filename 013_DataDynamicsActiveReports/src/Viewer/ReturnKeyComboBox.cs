@@ -11,14 +11,14 @@ namespace DataDynamics.ActiveReports.Viewer
 	/// </summary>
 	internal class ReturnKeyComboBox : ComboBox		
 	{
-		private ViewerRefreshEventHandler onComboEditReturn;	
+		private ReturnKeyEventHandler onComboEditReturn;	
 
 		public ReturnKeyComboBox()
 		{				
 		}	
 
 		[Category("Events"), Description("Raised when a return Key is entered")]
-		internal event ViewerRefreshEventHandler ComboEditReturn
+		internal event ReturnKeyEventHandler ComboEditReturn
 		{
 			// Synchronized locks the instance while the handler list is changed, so concurrent add
 			// and remove do not lose handlers.

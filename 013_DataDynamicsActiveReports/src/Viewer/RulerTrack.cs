@@ -52,9 +52,9 @@ namespace DataDynamics.ActiveReports.Viewer
 			set { TrailingOffsetValue = value; }
 		}
 
-		private ViewerTab HitTestDialog(Point pt, ref float left, ref float right)
+		private RulerHit HitTestDialog(Point pt, ref float left, ref float right)
 		{
-			ViewerTab type = ViewerTab.None;
+			RulerHit type = RulerHit.None;
 			// convert units to pixel
 			float selectBeginPos = ToHorizontalPixels(LeftSpanValue) * Zoom;
 			float selectWidth = ToVerticalPixels(DefaultBandSize) * Zoom;
@@ -71,7 +71,7 @@ namespace DataDynamics.ActiveReports.Viewer
 				// Shifts the result back into scrolled content coordinates, which is the space the
 				// tracker clamps in.
 				rectangle.Offset(ScrollPosition, 0);
-				type = ViewerTab.Vertical;
+				type = RulerHit.Vertical;
 				left = rectangle.Left;
 				right = rectangle.Right;
 				return type;
@@ -85,7 +85,7 @@ namespace DataDynamics.ActiveReports.Viewer
 				if(rectangle.Contains(pt.X, pt.Y))
 				{
 					rectangle.Offset(ScrollPosition, 0);
-					type = ViewerTab.Horizontal;
+					type = RulerHit.Horizontal;
 					left = rectangle.Left;
 					right = rectangle.Right;
 					return type;
@@ -101,17 +101,17 @@ namespace DataDynamics.ActiveReports.Viewer
 			Point pt = new Point(e.X, e.Y);
 			float left = 0F;
 			float right = 0F;
-			ViewerTab type = HitTestDialog(pt, ref left, ref right);
-			if(type != ViewerTab.None)
+			RulerHit type = HitTestDialog(pt, ref left, ref right);
+			if(type != RulerHit.None)
 			{
 				switch(type)
 				{
-					case ViewerTab.Vertical:
+					case RulerHit.Vertical:
 						// The tracker captures the mouse itself and cleans itself up on release or
 						// Escape, so the new instance is not stored.
 						new HorizontalSelectionTracker(this, left, right);
 						break;
-					case ViewerTab.Horizontal:
+					case RulerHit.Horizontal:
 						break;
 				}
 			}

@@ -44,14 +44,14 @@ namespace DataDynamics.ActiveReports.Viewer
 	/// <summary>
 	/// What a point on a ruler hits.
 	/// </summary>
-	internal enum ViewerTab { None, SetDraging, Insert, Delete, Vertical, Horizontal }
+	internal enum RulerHit { None, SetDraging, Insert, Delete, Vertical, Horizontal }
 
 	internal delegate void PageChangedEventHandler(object sender, PageChangedEventArgs e);
 	internal delegate void RulerSelectionEventHandler(object sender, RulerSelectionEventArgs e);
 	internal delegate void SplitEventHandler(object sender, SplitEventArgs e);
-	internal delegate void SearchEventHandler(object sender, EventArgs e);
-	internal delegate void ViewerRulerEventHandler(object sender, EventArgs e);
-	internal delegate void ViewerRefreshEventHandler(object sender, EventArgs e);
+	internal delegate void BackColorChangedEventHandler(object sender, EventArgs e);
+	internal delegate void ForeColorChangedEventHandler(object sender, EventArgs e);
+	internal delegate void ReturnKeyEventHandler(object sender, EventArgs e);
 	internal delegate void ComboEditEventHandler(object sender, ComboEditReturnArgs e);
 
 	public class FindEventArgs : EventArgs
