@@ -16,7 +16,7 @@ using DataDynamics.ActiveReports.Viewer.Annotations;
 namespace Tests
 {
 	/// <summary>
-	/// Viewer jobs: a layout without a style sheet, the multiple pages grid, an annotation dragged
+	/// The viewer with a layout without a style sheet, the multiple pages grid, an annotation dragged
 	/// from the toolbar, view modes and the wheel, a web tab; with the real pointer (xdotool) where
 	/// the fault lay in how the mouse reaches the viewer's popups under Mono.
 	/// </summary>
