@@ -20,7 +20,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			this.BackColor = Color.Transparent;
 			this.CreateControl();
 			this.Capture = true;
-			this._label.ButtonState = CloseButtonLabel.ButtonState2.Pressed;
+			this._label.ButtonState = CloseButtonLabel.CloseButtonState.Pressed;
 			this._label.Invalidate( this._label.CloseButtonBounds );
 		}
 
@@ -34,15 +34,15 @@ namespace DataDynamics.ActiveReports.Viewer
 
 			if ( this._label.CloseButtonBounds.Contains(pt))
 			{
-				if ( CloseButtonLabel.ButtonState2.Pressed != this._label.ButtonState )
+				if ( CloseButtonLabel.CloseButtonState.Pressed != this._label.ButtonState )
 				{
-					this._label.ButtonState = CloseButtonLabel.ButtonState2.Pressed;
+					this._label.ButtonState = CloseButtonLabel.CloseButtonState.Pressed;
 					this._label.Invalidate( this._label.CloseButtonBounds );
 				}
 			}
-			else  if ( CloseButtonLabel.ButtonState2.Pressed == this._label.ButtonState )
+			else  if ( CloseButtonLabel.CloseButtonState.Pressed == this._label.ButtonState )
 			{
-				this._label.ButtonState = CloseButtonLabel.ButtonState2.Hovered;
+				this._label.ButtonState = CloseButtonLabel.CloseButtonState.Hovered;
 				this._label.Invalidate( this._label.CloseButtonBounds );
 			}		
 		}
@@ -60,7 +60,7 @@ namespace DataDynamics.ActiveReports.Viewer
 				this._label.RaiseCloseButtonClick();
 			}
 
-			this._label.ButtonState = CloseButtonLabel.ButtonState2.Normal;
+			this._label.ButtonState = CloseButtonLabel.CloseButtonState.Normal;
 			this._label.Invalidate( this._label.CloseButtonBounds );
 			this.Capture = false;
 			this.DestroyHandle();

@@ -18,7 +18,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 		#region Types (Enums)
 
-		internal enum ButtonState2
+		internal enum CloseButtonState
 		{
 			Normal = 0,
 			None = Normal,
@@ -40,7 +40,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 		private Color _pressedColor;
 
-		private ButtonState2 _state = ButtonState2.Normal;
+		private CloseButtonState _state = CloseButtonState.Normal;
 
 		internal CloseButtonClickEventHandler closeButtonClick;
 		
@@ -60,7 +60,7 @@ namespace DataDynamics.ActiveReports.Viewer
 
 		#region Properties
 
-		public ButtonState2 ButtonState 
+		public CloseButtonState ButtonState 
 		{
 			get { return this._state; }
 			set 
@@ -181,16 +181,16 @@ namespace DataDynamics.ActiveReports.Viewer
 
 			if ( this._hotRect.Contains( e.X, e.Y ) )
 			{
-				if ( this._state != ButtonState2.Hovered )
+				if ( this._state != CloseButtonState.Hovered )
 				{
-					this._state = ButtonState2.Hovered;
+					this._state = CloseButtonState.Hovered;
 					this.Invalidate( this._hotRect );
 				}
 			}
 			else
-				if ( this._state != ButtonState2.Normal )
+				if ( this._state != CloseButtonState.Normal )
 			{
-				this._state = ButtonState2.Normal;
+				this._state = CloseButtonState.Normal;
 				this.Invalidate( this._hotRect );
 			}
 		}
@@ -227,14 +227,14 @@ namespace DataDynamics.ActiveReports.Viewer
         protected override void OnMouseLeave(EventArgs e)
 		{
 			base.OnMouseLeave ( e );
-			this._state = ButtonState2.Normal;
+			this._state = CloseButtonState.Normal;
 			this.Refresh();
 		}
 
         protected override void OnLostFocus(EventArgs e)
 		{
 			base.OnLostFocus ( e );
-			this._state = ButtonState2.Normal;
+			this._state = CloseButtonState.Normal;
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -244,10 +244,10 @@ namespace DataDynamics.ActiveReports.Viewer
             #region Close Button
             switch ( this._state )
             {
-                case ButtonState2.Normal:
+                case CloseButtonState.Normal:
                     this.DrawX( e.Graphics, this._rect.X, this._rect.Y, this._rect.Right, this._rect.Bottom, Color.Black );
                     break;
-                case ButtonState2.Hovered:
+                case CloseButtonState.Hovered:
                     {
                         Rectangle r = this._hotRect;
                         Pen pen = new Pen( _borderColor, 1 );
@@ -272,7 +272,7 @@ namespace DataDynamics.ActiveReports.Viewer
                         this.DrawX( e.Graphics, this._rect.X, this._rect.Y, this._rect.Right, this._rect.Bottom, Color.Black );
                     }
                     break;
-                case ButtonState2.Pressed:
+                case CloseButtonState.Pressed:
                     {
                         Rectangle r = this._hotRect;
                         Pen pen = new Pen( _borderColor, 1 );

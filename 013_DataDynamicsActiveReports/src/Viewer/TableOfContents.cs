@@ -307,7 +307,7 @@ namespace DataDynamics.ActiveReports.Viewer
             this.closeButtonLabel.Anchor = ((System.Windows.Forms.AnchorStyles)(resources.GetObject("closeButtonLabel.Anchor")));
             this.closeButtonLabel.AutoSize = ((bool)(resources.GetObject("closeButtonLabel.AutoSize")));
             this.closeButtonLabel.BackColor = System.Drawing.SystemColors.Control;
-            this.closeButtonLabel.ButtonState = CloseButtonLabel.ButtonState2.None;
+            this.closeButtonLabel.ButtonState = CloseButtonLabel.CloseButtonState.None;
             this.closeButtonLabel.Dock = ((System.Windows.Forms.DockStyle)(resources.GetObject("closeButtonLabel.Dock")));
             this.closeButtonLabel.Enabled = ((bool)(resources.GetObject("closeButtonLabel.Enabled")));
             this.closeButtonLabel.Font = ((System.Drawing.Font)(resources.GetObject("closeButtonLabel.Font")));
