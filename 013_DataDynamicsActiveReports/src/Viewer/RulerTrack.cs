@@ -52,7 +52,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			set { TrailingOffsetValue = value; }
 		}
 
-		private RulerHit HitTestDialog(Point pt, ref float left, ref float right)
+		private RulerHit HitTest(Point pt, ref float left, ref float right)
 		{
 			RulerHit type = RulerHit.None;
 			// convert units to pixel
@@ -101,7 +101,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			Point pt = new Point(e.X, e.Y);
 			float left = 0F;
 			float right = 0F;
-			RulerHit type = HitTestDialog(pt, ref left, ref right);
+			RulerHit type = HitTest(pt, ref left, ref right);
 			if(type != RulerHit.None)
 			{
 				switch(type)
