@@ -266,10 +266,10 @@ namespace DataDynamics.ActiveReports.Web
             if (loader != null)
             {
                 // A null culture lets the ResourceManager use the current UI culture.
-                object apple = loader.resourceManager.GetObject(name, culture);
-                if (apple is bool)
+                object value = loader.resourceManager.GetObject(name, culture);
+                if (value is bool)
                 {
-                    flag = (bool) apple;
+                    flag = (bool) value;
                 }
             }
             return flag;
@@ -290,10 +290,10 @@ namespace DataDynamics.ActiveReports.Web
             LocalizedStrings loader = GetLoader();
             if (loader != null)
             {
-                object apple = loader.resourceManager.GetObject(name, culture);
-                if (apple is byte)
+                object value = loader.resourceManager.GetObject(name, culture);
+                if (value is byte)
                 {
-                    num = (byte) apple;
+                    num = (byte) value;
                 }
             }
             return num;
@@ -313,10 +313,10 @@ namespace DataDynamics.ActiveReports.Web
             LocalizedStrings loader = GetLoader();
             if (loader != null)
             {
-                object apple = loader.resourceManager.GetObject(name, culture);
-                if (apple is char)
+                object value = loader.resourceManager.GetObject(name, culture);
+                if (value is char)
                 {
-                    ch = (char) apple;
+                    ch = (char) value;
                 }
             }
             return ch;
@@ -336,10 +336,10 @@ namespace DataDynamics.ActiveReports.Web
             LocalizedStrings loader = GetLoader();
             if (loader != null)
             {
-                object apple = loader.resourceManager.GetObject(name, culture);
-                if (apple is double)
+                object value = loader.resourceManager.GetObject(name, culture);
+                if (value is double)
                 {
-                    num = (double) apple;
+                    num = (double) value;
                 }
             }
             return num;
@@ -359,10 +359,10 @@ namespace DataDynamics.ActiveReports.Web
             LocalizedStrings loader = GetLoader();
             if (loader != null)
             {
-                object apple = loader.resourceManager.GetObject(name, culture);
-                if (apple is float)
+                object value = loader.resourceManager.GetObject(name, culture);
+                if (value is float)
                 {
-                    num = (float) apple;
+                    num = (float) value;
                 }
             }
             return num;
@@ -383,10 +383,10 @@ namespace DataDynamics.ActiveReports.Web
             LocalizedStrings loader = GetLoader();
             if (loader != null)
             {
-                object apple = loader.resourceManager.GetObject(name, culture);
-                if (apple is int)
+                object value = loader.resourceManager.GetObject(name, culture);
+                if (value is int)
                 {
-                    num = (int) apple;
+                    num = (int) value;
                 }
             }
             return num;
@@ -406,10 +406,10 @@ namespace DataDynamics.ActiveReports.Web
             LocalizedStrings loader = GetLoader();
             if (loader != null)
             {
-                object apple = loader.resourceManager.GetObject(name, culture);
-                if (apple is long)
+                object value = loader.resourceManager.GetObject(name, culture);
+                if (value is long)
                 {
-                    num = (long) apple;
+                    num = (long) value;
                 }
             }
             return num;
@@ -472,10 +472,10 @@ namespace DataDynamics.ActiveReports.Web
             LocalizedStrings loader = GetLoader();
             if (loader != null)
             {
-                object apple = loader.resourceManager.GetObject(name, culture);
-                if (apple is short)
+                object value = loader.resourceManager.GetObject(name, culture);
+                if (value is short)
                 {
-                    num = (short) apple;
+                    num = (short) value;
                 }
             }
             return num;
