@@ -348,7 +348,7 @@ namespace DataDynamics.ActiveReports.Web.Handlers
 				// response.
 				byte[] bytes = (byte[])value;
 
-				// AR 4131 -- we need to set the header of the response ASAP!
+				// we need to set the header of the response ASAP!
 				if( !isWebFarmRequest )
 				{
 					// Farm requests skip the check, so the bytes go back unchanged and the asking
