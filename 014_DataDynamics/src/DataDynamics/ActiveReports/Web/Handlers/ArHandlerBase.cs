@@ -70,8 +70,8 @@ namespace DataDynamics.ActiveReports.Web.Handlers
         // Gets the report name and type of output based on a query string variable, OutputFormat
         protected virtual OutputFormat ParseOutputFormatQueryString( HttpRequest argRequest )
         {
-            const string statement = "OutputFormat";
-            string outputFormat = argRequest.QueryString[statement];
+            const string queryKey = "OutputFormat";
+            string outputFormat = argRequest.QueryString[queryKey];
             
             // Matching ignores case, so "pdf" and "PDF" both give Pdf; a missing or unknown value
             // falls back to Html.
