@@ -13,8 +13,6 @@ namespace GrapeCity.ActiveReports
         /// </summary>
         public static Constraint OneOf(this ConstraintExpression constraintExpression, IEnumerable values)
         {
-            ConstraintExpression changeInterfaceParameter = constraintExpression as ConstraintExpression;
-            
             Constraint oneOfConstraint = null;
             foreach (var value in values)
             {
@@ -27,7 +25,7 @@ namespace GrapeCity.ActiveReports
             // sequence throws from the foreach.
             if (oneOfConstraint == null)
                 throw new ArgumentException("Expected non-empty collection", "values");
-            return changeInterfaceParameter.Append(oneOfConstraint);
+            return constraintExpression.Append(oneOfConstraint);
         }
 
     }
