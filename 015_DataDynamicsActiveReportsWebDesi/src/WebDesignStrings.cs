@@ -26,10 +26,10 @@ namespace DataDynamics.ActiveReports.Web.Design
         public static bool GetBoolean(CultureInfo culture, string key)
         {
             bool value = false;
-            WebDesignStrings sessionManager = SessionManager;
-            if (sessionManager != null)
+            WebDesignStrings loader = Instance;
+            if (loader != null)
             {
-                object o = sessionManager.resources.GetObject(key, culture);
+                object o = loader.resources.GetObject(key, culture);
                 // The check is an exact type test, so an int 1 stored under the key still yields
                 // false.
                 if (o is bool)
@@ -49,10 +49,10 @@ namespace DataDynamics.ActiveReports.Web.Design
         public static byte GetByte(CultureInfo culture, string key)
         {
             byte num = 0;
-            WebDesignStrings sessionManager = SessionManager;
-            if (sessionManager != null)
+            WebDesignStrings loader = Instance;
+            if (loader != null)
             {
-                object o = sessionManager.resources.GetObject(key, culture);
+                object o = loader.resources.GetObject(key, culture);
                 if (o is byte)
                 {
                     num = (byte) o;
@@ -66,10 +66,10 @@ namespace DataDynamics.ActiveReports.Web.Design
         public static char GetChar(CultureInfo culture, string key)
         {
             char ch = '\0';
-            WebDesignStrings sessionManager = SessionManager;
-            if (sessionManager != null)
+            WebDesignStrings loader = Instance;
+            if (loader != null)
             {
-                object o = sessionManager.resources.GetObject(key, culture);
+                object o = loader.resources.GetObject(key, culture);
                 if (o is char)
                 {
                     ch = (char) o;
@@ -83,10 +83,10 @@ namespace DataDynamics.ActiveReports.Web.Design
         public static double GetDouble(CultureInfo culture, string key)
         {
             double num = 0.0;
-            WebDesignStrings sessionManager = SessionManager;
-            if (sessionManager != null)
+            WebDesignStrings loader = Instance;
+            if (loader != null)
             {
-                object o = sessionManager.resources.GetObject(key, culture);
+                object o = loader.resources.GetObject(key, culture);
                 if (o is double)
                 {
                     num = (double) o;
@@ -100,10 +100,10 @@ namespace DataDynamics.ActiveReports.Web.Design
         public static float GetSingle(CultureInfo culture, string key)
         {
             float num = 0f;
-            WebDesignStrings sessionManager = SessionManager;
-            if (sessionManager != null)
+            WebDesignStrings loader = Instance;
+            if (loader != null)
             {
-                object o = sessionManager.resources.GetObject(key, culture);
+                object o = loader.resources.GetObject(key, culture);
                 if (o is float)
                 {
                     num = (float) o;
@@ -117,10 +117,10 @@ namespace DataDynamics.ActiveReports.Web.Design
         public static int GetInt32(CultureInfo culture, string key)
         {
             int num = 0;
-            WebDesignStrings sessionManager = SessionManager;
-            if (sessionManager != null)
+            WebDesignStrings loader = Instance;
+            if (loader != null)
             {
-                object o = sessionManager.resources.GetObject(key, culture);
+                object o = loader.resources.GetObject(key, culture);
                 if (o is int)
                 {
                     num = (int) o;
@@ -134,10 +134,10 @@ namespace DataDynamics.ActiveReports.Web.Design
         public static long GetInt64(CultureInfo culture, string key)
         {
             long num = 0L;
-            WebDesignStrings sessionManager = SessionManager;
-            if (sessionManager != null)
+            WebDesignStrings loader = Instance;
+            if (loader != null)
             {
-                object o = sessionManager.resources.GetObject(key, culture);
+                object o = loader.resources.GetObject(key, culture);
                 if (o is long)
                 {
                     num = (long) o;
@@ -153,12 +153,12 @@ namespace DataDynamics.ActiveReports.Web.Design
         /// </summary>
         public static object GetObject(CultureInfo culture, string key)
         {
-            WebDesignStrings sessionManager = SessionManager;
-            if (sessionManager == null)
+            WebDesignStrings loader = Instance;
+            if (loader == null)
             {
                 return null;
             }
-            return sessionManager.resources.GetObject(key, culture);
+            return loader.resources.GetObject(key, culture);
         }
 
         public static short GetInt16(string key) => GetInt16(null, key);
@@ -166,10 +166,10 @@ namespace DataDynamics.ActiveReports.Web.Design
         public static short GetInt16(CultureInfo culture, string key)
         {
             short num = 0;
-            WebDesignStrings sessionManager = SessionManager;
-            if (sessionManager != null)
+            WebDesignStrings loader = Instance;
+            if (loader != null)
             {
-                object o = sessionManager.resources.GetObject(key, culture);
+                object o = loader.resources.GetObject(key, culture);
                 if (o is short)
                 {
                     num = (short) o;
@@ -186,12 +186,12 @@ namespace DataDynamics.ActiveReports.Web.Design
         /// </summary>
         public static string GetFormattedString(CultureInfo culture, string key, params object[] args)
         {
-            WebDesignStrings sessionManager = SessionManager;
-            if (sessionManager == null)
+            WebDesignStrings loader = Instance;
+            if (loader == null)
             {
                 return null;
             }
-            string format = sessionManager.resources.GetString(key, culture);
+            string format = loader.resources.GetString(key, culture);
             if ((args != null) && (args.Length > 0))
             {
                 return string.Format(format, args);
@@ -207,16 +207,16 @@ namespace DataDynamics.ActiveReports.Web.Design
         /// </summary>
         public static string GetString(CultureInfo culture, string key)
         {
-            WebDesignStrings sessionManager = SessionManager;
-            if (sessionManager == null)
+            WebDesignStrings loader = Instance;
+            if (loader == null)
             {
                 return null;
             }
-            return sessionManager.resources.GetString(key, culture);
+            return loader.resources.GetString(key, culture);
         }
 
         private ResourceManager resources;
-        private static WebDesignStrings sessionManager = null;
+        private static WebDesignStrings instance = null;
         internal const string CantAddAssemblyReferenceKey = "WebConfigEditor_CantAddAssemblyReference";
         internal const string CantAddHandlersKey = "WebConfigEditor_CantAddHandlers";
         internal const string CantEditWebConfigKey = "WebConfigEditor_CantEditWebConfig";
@@ -236,21 +236,21 @@ namespace DataDynamics.ActiveReports.Web.Design
         /// from each building an instance. The field is not volatile, so visibility relies on the
         /// runtime's memory model.
         /// </summary>
-        private static WebDesignStrings SessionManager
+        private static WebDesignStrings Instance
         {
             get
             {
-                if (sessionManager == null)
+                if (instance == null)
                 {
                     lock (typeof(WebDesignStrings))
                     {
-                        if (sessionManager == null)
+                        if (instance == null)
                         {
-                            sessionManager = new WebDesignStrings();
+                            instance = new WebDesignStrings();
                         }
                     }
                 }
-                return sessionManager;
+                return instance;
             }
         }
     }
