@@ -127,12 +127,12 @@ namespace DataDynamics.ActiveReports.Web.Design
 				EnvDTE.CodeElement codeElement = codeElements.Item( i );
 				if ( codeElement != null && filter.MatchFilter( codeElement ) )
 				{
-					string GUID = codeElement.FullName;
+					string fullName = codeElement.FullName;
 					// Deduplicates by full name, so a partial class split across files is listed
 					// once.
-					if ( !seenList.Contains( GUID ) )
+					if ( !seenList.Contains( fullName ) )
 					{
-						seenList.Add( GUID );
+						seenList.Add( fullName );
 						if ( !itemList.Contains( codeElement ) )
 							itemList.Add( codeElement );
 					}
