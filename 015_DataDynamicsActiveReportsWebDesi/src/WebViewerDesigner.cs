@@ -41,31 +41,31 @@ namespace DataDynamics.ActiveReports.Web.Design
 				// shows the type name, the site name, and a hint for the chosen ViewerType.
 				sb
 					.Append( "<div name=\"" )
-					.Append( ( ( WebControl ) _webViewer ).ID.ToString() )
+					.Append( _webViewer.ID.ToString() )
 					.Append( "\" " );
 
 				sb
 					.Append( "id=\"" )
-					.Append( ( ( WebControl ) _webViewer ).ClientID.ToString() )
+					.Append( _webViewer.ClientID.ToString() )
 					.Append( "\" " );
 
 				sb.Append( "style=\"" );
 
 				sb
 					.Append( "width: " )
-					.Append( ( ( WebControl ) _webViewer ).Width.ToString() )
+					.Append( _webViewer.Width.ToString() )
 					.Append( "; " );
 
 				sb
 					.Append( "height: " )
-					.Append( ( ( WebControl ) _webViewer ).Height.ToString() )
+					.Append( _webViewer.Height.ToString() )
 					.Append( "; " );
 
 				// Style values are copied without escaping, so a value containing a quote would
 				// end the style attribute early.
-				foreach ( string key in ( ( WebControl ) _webViewer ).Style.Keys )
+				foreach ( string key in _webViewer.Style.Keys )
 				{
-					string value = ( ( WebControl ) _webViewer ).Style[key];
+					string value = _webViewer.Style[key];
 					sb.Append( key + ": " + value + "; " );
 				}
 
@@ -142,13 +142,13 @@ namespace DataDynamics.ActiveReports.Web.Design
 
 			// Default size 345x46 pixels applies only when unset, so a size already stored in the
 			// page is kept.
-			if ( ( ( WebControl ) _webViewer ).Width.IsEmpty )
-				( ( WebControl ) _webViewer ).Width = new Unit( 345 );
+			if ( _webViewer.Width.IsEmpty )
+				_webViewer.Width = new Unit( 345 );
 
-			if ( ( ( WebControl ) _webViewer ).Height.IsEmpty )
-				( ( WebControl ) _webViewer ).Height = new Unit( 46 );
+			if ( _webViewer.Height.IsEmpty )
+				_webViewer.Height = new Unit( 46 );
 
-			ProjectItem projectItem = ( ( IServiceProvider ) _webViewer.Site ).GetService( typeof( ProjectItem ) ) as ProjectItem;
+			ProjectItem projectItem = _webViewer.Site.GetService( typeof( ProjectItem ) ) as ProjectItem;
 			if ( projectItem != null )
 			{
 				// Opening the control in the designer updates web.config as a side effect,
