@@ -277,9 +277,7 @@ namespace DataDynamics.ActiveReports.Wizards
                     // item has no open document or the cast fails, the null dereference lands in
                     // the catch.
                     Design.Designer writeDesigner = theItem.Document.Object("Document") as Design.Designer;
-                    ActiveReport writeReport = writeDesigner.Report;
-
-                    report = writeReport;
+                    report = writeDesigner.Report;
 
                 }
                 catch (Exception eX)
