@@ -27,8 +27,7 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard
             {
                 // The icon is read from an embedded resource, so the manifest name must match the
                 // assembly's resource name exactly.
-                System.Drawing.Icon i = new System.Drawing.Icon(GetType().Module.Assembly.GetManifestResourceStream("DataDynamics.ActiveReports.Wizards.DataBaseWizard.tFNewReportWizard.ico"));
-                return i;
+                return new System.Drawing.Icon(GetType().Module.Assembly.GetManifestResourceStream("DataDynamics.ActiveReports.Wizards.DataBaseWizard.tFNewReportWizard.ico"));
             }
         }
         /// <summary>
@@ -38,8 +37,7 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard
         public ActiveReport[] Run(IPlugInHost host)
         {
             ARDBWizardForm wizform = new ARDBWizardForm();
-            ActiveReport[] newReport = wizform.RunWizard(host);
-            return newReport;
+            return wizform.RunWizard(host);
          }
     }
 }
