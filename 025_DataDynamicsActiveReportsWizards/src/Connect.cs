@@ -33,8 +33,7 @@ namespace DataDynamics.ActiveReports.Wizards.AccessImport
 		{			
 			get
 			{			
-				Icon icon = new Icon(this.GetType().Module.Assembly.GetManifestResourceStream("DataDynamics.ActiveReports.Wizards.AccessImport.tFNewImportAccessReport.ico"));
-				return icon;
+				return new Icon(this.GetType().Module.Assembly.GetManifestResourceStream("DataDynamics.ActiveReports.Wizards.AccessImport.tFNewImportAccessReport.ico"));
 			}
 		}
 
