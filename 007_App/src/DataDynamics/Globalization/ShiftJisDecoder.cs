@@ -1,6 +1,0 @@
-namespace DataDynamics.Globalization
-{
-	public partial class ShiftJisDecoder
-	{
-	}
-}
