@@ -245,7 +245,7 @@ namespace Tests
 				84, text.ToArray());                         // text at 20, 120
 			DataDynamics.GDI.ExtendedRenderDevice device = new DataDynamics.GDI.ExtendedRenderDevice(page);
 			device.CurrentPosition2 = new PointF(1, 1);
-			j.MetafileRenderer.Play(emf, 3, 2, device);
+			Codes.MetafileRenderer.Play(emf, 3, 2, device);
 			device.Dispose();
 			string path = Save(doc, null);
 			StringAssert.Contains("EMF text", Run("pdftotext", path + " -"));
@@ -285,7 +285,7 @@ namespace Tests
 				83, text.ToArray());                         // ANSI text at 20, 150
 			DataDynamics.GDI.ExtendedRenderDevice device = new DataDynamics.GDI.ExtendedRenderDevice(page);
 			device.CurrentPosition2 = new PointF(1, 1);
-			j.MetafileRenderer.Play(emf, 3, 2, device);
+			Codes.MetafileRenderer.Play(emf, 3, 2, device);
 			device.Dispose();
 			string path = Save(doc, null);
 			StringAssert.Contains("ANSI text", Run("pdftotext", path + " -"));

@@ -3,10 +3,9 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.InteropServices;
-using Codes;
 using DataDynamics.GDI;
 
-namespace j
+namespace Codes
 {
 	/// <summary>
 	/// Plays an enhanced metafile onto a render device: reads its records one by one, makes the

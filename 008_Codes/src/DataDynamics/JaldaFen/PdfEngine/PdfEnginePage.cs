@@ -1136,7 +1136,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
                 SetClip(x, y, width, height);
 
 				// call enumerator
-                j.MetafileRenderer.EnumerateMetafileRecords(mf, width, height, ee, null);
+                Codes.MetafileRenderer.EnumerateMetafileRecords(mf, width, height, ee, null);
 			}
 			finally
 			{
