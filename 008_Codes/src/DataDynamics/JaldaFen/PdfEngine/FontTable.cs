@@ -365,7 +365,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			int id = writer.WobjBegin();
 			bool compress = writer.Version != PdfEngineVersion.Pdf11;
 			if (compress)
-				data = Events.Deflater.Compress(data, 9);
+				data = Compression.Deflater.Compress(data, 9);
 			else
 				data = (byte[])data.Clone();
 			if (writer.encrypt != null)

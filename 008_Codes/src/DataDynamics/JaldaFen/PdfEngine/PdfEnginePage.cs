@@ -625,7 +625,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
             writer.Append("/BitsPerComponent 8");
             writer.Append("/Filter /FlateDecode");
 
-            binaryData = Events.Deflater.Compress(binaryData, 9);
+            binaryData = Compression.Deflater.Compress(binaryData, 9);
 
             writer.Append("\n/Length {0}\n>>", binaryData.Length);
             writer.Append("stream");
@@ -779,7 +779,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 
 			if(hasPaletteFormat)
 			{
-				data = Events.Deflater.Compress(data, 9);
+				data = Compression.Deflater.Compress(data, 9);
 			}
 
 			writer.Append("/Length {0}\n>>", data.Length);
@@ -833,7 +833,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
             {
                 bytes[Index] = (byte)content[Index];
             }
-            return Events.Deflater.Compress(bytes, 9);
+            return Compression.Deflater.Compress(bytes, 9);
         }
 
 		public void DrawRect(Color color, float x, float y, float width, float height,

@@ -135,7 +135,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		}
 	}
 
-	namespace Events
+	namespace Compression
 	{
 		/// <summary>Compresses data in the zlib format of the PDF FlateDecode filter.</summary>
 		internal static class Deflater
