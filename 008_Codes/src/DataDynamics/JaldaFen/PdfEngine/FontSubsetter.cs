@@ -50,7 +50,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			/// <summary>
 			/// Character map of the original font
 			/// </summary>
-			public aa.CMapSubtable CharMap;
+			public TrueTypeTables.CMapSubtable CharMap;
 			/// <summary>
 			/// Name of font
 			/// </summary>
@@ -229,8 +229,8 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				GdiNativeMethods.GetFontData(hdc, 0, 0, headerFontData, offsetTableSize);
 				// The table count sits at byte 4 of the 12 byte offset table, and each directory
 				// entry that follows is 16 bytes.
-				ushort numTables = aa.BigEndianConverter.avo(headerFontData, 4);
-				aa.TableRecord[] f1TableDir = new aa.TableRecord[numTables];
+				ushort numTables = TrueTypeTables.BigEndianConverter.ReadUInt16(headerFontData, 4);
+				TrueTypeTables.TableRecord[] f1TableDir = new TrueTypeTables.TableRecord[numTables];
 
 				int cvtColumn = -1;
 				int fpgmColumn = -1;
@@ -256,9 +256,9 @@ namespace DataDynamics.JaldaFen.PdfEngine
 
 				for (int i = 0; i < numTables; i++)
 				{
-					f1TableDir[i] = new aa.TableRecord();
-					f1TableDir[i].can(tableDirBytes, 16 * i);
-					string tableName = f1TableDir[i].dut;
+					f1TableDir[i] = new TrueTypeTables.TableRecord();
+					f1TableDir[i].Read(tableDirBytes, 16 * i);
+					string tableName = f1TableDir[i].TagName;
 
 					switch (tableName)
 					{
@@ -322,7 +322,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				byte[] cmapData = new byte[cmapSize];
 				GdiNativeMethods.GetFontData(hdc, cmap, 0, cmapData, cmapSize);
 
-				aa.CMapTable cmapTable = new aa.CMapTable(cmapData, 0);
+				TrueTypeTables.CMapTable cmapTable = new TrueTypeTables.CMapTable(cmapData, 0);
 
 				ArrayList charsGlyphIndexList = new ArrayList();
 				Hashtable charsMap = new Hashtable();
@@ -342,17 +342,17 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				int charsCount = charList.Count;
 				ArrayList charsGlyphIndexOrgList = new ArrayList();
 
-				aa.CMapSubtable cmapInfo = cmapTable.ccb();
+				TrueTypeTables.CMapSubtable cmapInfo = cmapTable.FindSubtable();
 				int newGlyfId = 2;
 				bool symbolicFont = false;
 
 				if (cmapInfo != null)
 				{
-					symbolicFont = cmapInfo.cbq;
+					symbolicFont = cmapInfo.IsSymbol;
 
 					for (int i = 0; i < charsCount; i++)
 					{
-						int orgindex = cmapInfo.cbt((char)charList[i]);
+						int orgindex = cmapInfo.GetGlyph((char)charList[i]);
 						if (orgindex == -1)
 						{
 							// A character with no glyph maps to .notdef, which is already in the
@@ -376,8 +376,8 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				}
 
 				MemoryStream newFont = new MemoryStream();
-				aa.TableDirectoryWriter tableDirectoryWriter = new aa.TableDirectoryWriter(pdfIndex);
-				tableDirectoryWriter.cac(newFont);
+				TrueTypeTables.TableDirectoryWriter tableDirectoryWriter = new TrueTypeTables.TableDirectoryWriter(pdfIndex);
+				tableDirectoryWriter.Write(newFont);
 				// Zeros reserve room for one 16 byte record per kept table; the real records are
 				// written over this space once every table's offset and length are known.
 				byte[] tmpArrayForFont = new byte[16 * pdfIndex];
@@ -385,10 +385,10 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				newFont.Write(tmpArrayForFont, 0, 16 * pdfIndex);
 				tmpArrayForFont = null;
 
-				aa.TableDirectory tableBreakDown = new aa.TableDirectory();
+				TrueTypeTables.TableDirectory tableBreakDown = new TrueTypeTables.TableDirectory();
 
 				// map each char to its glyph index in the original font
-				aa.CMapSubtable cmapT1 = cmapTable.ccb();
+				TrueTypeTables.CMapSubtable cmapT1 = cmapTable.FindSubtable();
 
 				// The list is rebuilt from the original glyph ids, replacing the sequential ids
 				// gathered above; the new cmap subtable maps each character to its original glyph
@@ -396,7 +396,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				charsGlyphIndexOrgList.Clear();
 				for (int i = 0; i < charList.Count; i++)
 				{
-					int oindex = cmapT1.cbt((char)charList[i]);
+					int oindex = cmapT1.GetGlyph((char)charList[i]);
 					if (oindex == -1)
 					{
 						oindex = 0;
@@ -405,15 +405,15 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					charsGlyphIndexOrgList.Add(oindex);
 				}
 
-				aa.CMapSubtable pdfFontFile2Cmap = aa.CMapSubtable.cbu(charList, charsGlyphIndexOrgList);
+				TrueTypeTables.CMapSubtable pdfFontFile2Cmap = TrueTypeTables.CMapSubtable.Build(charList, charsGlyphIndexOrgList);
 
 				// 'maxp' one time
-				aa.MaxpTable maxpTable = new aa.MaxpTable();
+				TrueTypeTables.MaxpTable maxpTable = new TrueTypeTables.MaxpTable();
 				int maxpSize = (int)GdiNativeMethods.GetFontDataSize(hdc, maxp, 0, IntPtr.Zero, 0);
 				byte[] maxpData = new byte[maxpSize];
 				GdiNativeMethods.GetFontData(hdc, maxp, 0, maxpData, maxpSize);
 
-				maxpTable.cdk(maxpData, 0);
+				maxpTable.Read(maxpData, 0);
 
 				MemoryStream newGlyf = new MemoryStream();
 
@@ -421,10 +421,10 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				int headSize = (int)GdiNativeMethods.GetFontDataSize(hdc, head, 0, IntPtr.Zero, 0);
 				byte[] headData = new byte[headSize];
 				GdiNativeMethods.GetFontData(hdc, head, 0, headData, headSize);
-				aa.HeadTable headTable = new aa.HeadTable(headData, 0);
-				bool longLocaOffsets = headTable.cea == 1; // 1 for 4 byte offsets, zero for 2 byte offsets
+				TrueTypeTables.HeadTable headTable = new TrueTypeTables.HeadTable(headData, 0);
+				bool longLocaOffsets = headTable.IndexToLocFormat == 1; // 1 for 4 byte offsets, zero for 2 byte offsets
 				ArrayList newLocaOffsets = new ArrayList();
-				int locaOffsetNum = maxpTable.ccw;
+				int locaOffsetNum = maxpTable.NumGlyphs;
 
 				// 'loca' one time
 				int locaSize = (int)GdiNativeMethods.GetFontDataSize(hdc, loca, 0, IntPtr.Zero, 0);
@@ -435,7 +435,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 
 				// find all the composed chars and make sure the new font resource contains the chars
 				// used in the composed glyphs
-				_ = f1TableDir[glyfColumn].cag;
+				_ = f1TableDir[glyfColumn].Offset;
 
 				// Count is read on every pass because components found below are appended to the
 				// same list, so they are visited in turn and nested composites are pulled in as
@@ -448,15 +448,15 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					uint offset2;
 					if (longLocaOffsets)
 					{
-						offset1 = aa.BigEndianConverter.avu(locaData, 4 * index2);
-						offset2 = aa.BigEndianConverter.avu(locaData, 4 * (index2 + 1));
+						offset1 = TrueTypeTables.BigEndianConverter.ReadUInt32(locaData, 4 * index2);
+						offset2 = TrueTypeTables.BigEndianConverter.ReadUInt32(locaData, 4 * (index2 + 1));
 					}
 					else
 					{
 						// Short loca entries store half the real offset, so they are doubled here.
 						// A stored 0x0120 means byte offset 576 in 'glyf'.
-						offset1 = 2u * aa.BigEndianConverter.avo(locaData, 2 * index2);
-						offset2 = 2u * aa.BigEndianConverter.avo(locaData, 2 * (index2 + 1));
+						offset1 = 2u * TrueTypeTables.BigEndianConverter.ReadUInt16(locaData, 2 * index2);
+						offset2 = 2u * TrueTypeTables.BigEndianConverter.ReadUInt16(locaData, 2 * (index2 + 1));
 					}
 
 					uint len;
@@ -469,7 +469,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					{
 						// composite glyph, components start after the 10 byte glyph header
 						short numberOfContours;
-						numberOfContours = aa.BigEndianConverter.avt(glyphData, 0);
+						numberOfContours = TrueTypeTables.BigEndianConverter.ReadInt16(glyphData, 0);
 						// A negative contour count marks a composite glyph whose parts are other
 						// glyphs; those parts must be kept too, or the composite would render with
 						// missing pieces.
@@ -483,9 +483,9 @@ namespace DataDynamics.JaldaFen.PdfEngine
 							short glyphFlags = 0;
 							do
 							{
-								glyphFlags = aa.BigEndianConverter.avt(glyphData, component);
+								glyphFlags = TrueTypeTables.BigEndianConverter.ReadInt16(glyphData, component);
 								component += 2;
-								ushort glyphIndex = aa.BigEndianConverter.avo(glyphData, component);
+								ushort glyphIndex = TrueTypeTables.BigEndianConverter.ReadUInt16(glyphData, component);
 								if (!charsMap.Contains((int)glyphIndex))
 								{
 									int newGlyphIndex = charsGlyphIndexList.Add((int)glyphIndex);
@@ -535,13 +535,13 @@ namespace DataDynamics.JaldaFen.PdfEngine
 						uint dataOffsetStart2;
 						if (longLocaOffsets)
 						{
-							dataOffsetStart1 = aa.BigEndianConverter.avu(locaData, 4 * i);
-							dataOffsetStart2 = aa.BigEndianConverter.avu(locaData, 4 * (i + 1));
+							dataOffsetStart1 = TrueTypeTables.BigEndianConverter.ReadUInt32(locaData, 4 * i);
+							dataOffsetStart2 = TrueTypeTables.BigEndianConverter.ReadUInt32(locaData, 4 * (i + 1));
 						}
 						else
 						{
-							dataOffsetStart1 = 2u * aa.BigEndianConverter.avo(locaData, 2 * i);
-							dataOffsetStart2 = 2u * aa.BigEndianConverter.avo(locaData, 2 * (i + 1));
+							dataOffsetStart1 = 2u * TrueTypeTables.BigEndianConverter.ReadUInt16(locaData, 2 * i);
+							dataOffsetStart2 = 2u * TrueTypeTables.BigEndianConverter.ReadUInt16(locaData, 2 * (i + 1));
 						}
 
 						uint len = dataOffsetStart2 - dataOffsetStart1;
@@ -567,24 +567,24 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//-----processing name here--------
 				if (nameColumn != -1)
 				{
-					aa.NameTableBuilder nameTableBuilder = new aa.NameTableBuilder();
+					TrueTypeTables.NameTableBuilder nameTableBuilder = new TrueTypeTables.NameTableBuilder();
 					// Names are added both for the Macintosh Roman platform and for Windows
 					// Unicode with language 1033, so either platform finds the new family, full
 					// and PostScript names.
-					nameTableBuilder.cct(1, 0, 0, 3, newFontName);
-					nameTableBuilder.cct(1, 0, 0, 4, newFontName);
-					nameTableBuilder.cct(1, 0, 0, 6, newFontName);
-					nameTableBuilder.cct(3, 1, 1033, 1, newFontName);
-					nameTableBuilder.cct(3, 1, 1033, 2, "Regular");
-					nameTableBuilder.cct(3, 1, 1033, 3, newFontName);
-					nameTableBuilder.cct(3, 1, 1033, 4, newFontName);
-					nameTableBuilder.cct(3, 1, 1033, 6, newFontName);
+					nameTableBuilder.Add(1, 0, 0, 3, newFontName);
+					nameTableBuilder.Add(1, 0, 0, 4, newFontName);
+					nameTableBuilder.Add(1, 0, 0, 6, newFontName);
+					nameTableBuilder.Add(3, 1, 1033, 1, newFontName);
+					nameTableBuilder.Add(3, 1, 1033, 2, "Regular");
+					nameTableBuilder.Add(3, 1, 1033, 3, newFontName);
+					nameTableBuilder.Add(3, 1, 1033, 4, newFontName);
+					nameTableBuilder.Add(3, 1, 1033, 6, newFontName);
 
-					aa.TableRecord nameRecord = f1TableDir[nameColumn];
-					byte[] nameData = nameTableBuilder.ccu();
+					TrueTypeTables.TableRecord nameRecord = f1TableDir[nameColumn];
+					byte[] nameData = nameTableBuilder.ToArray();
 					uint nameTableLen = (uint)nameData.Length;
 
-					tableBreakDown.caq(nameRecord.cae, nameRecord.caf, (uint)newFont.Position, nameTableLen);
+					tableBreakDown.Add(nameRecord.Tag, nameRecord.Checksum, (uint)newFont.Position, nameTableLen);
 
 					newFont.Write(nameData, 0, (int)nameTableLen);
 
@@ -603,7 +603,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//--------processing 'cvt ' here-------
 				if (cvtColumn != -1)
 				{
-					aa.TableRecord cvtRecord = f1TableDir[cvtColumn];
+					TrueTypeTables.TableRecord cvtRecord = f1TableDir[cvtColumn];
 					uint tableStart = (uint)newFont.Position;
 
 					uint tableLen = GdiNativeMethods.GetFontDataSize(hdc, cvt, 0, IntPtr.Zero, 0);
@@ -611,7 +611,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					byte[] fontData = new byte[tableLen];
 					GdiNativeMethods.GetFontData(hdc, cvt, 0, fontData, (int)tableLen);
 
-					tableBreakDown.caq(cvtRecord.cae, cvtRecord.caf, tableStart, tableLen);
+					tableBreakDown.Add(cvtRecord.Tag, cvtRecord.Checksum, tableStart, tableLen);
 
 					newFont.Write(fontData, 0, (int)tableLen);
 					fontData = null;
@@ -629,7 +629,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//==========processing fpgm table here====
 				if (fpgmColumn != -1)
 				{
-					aa.TableRecord fpgmRecord = f1TableDir[fpgmColumn];
+					TrueTypeTables.TableRecord fpgmRecord = f1TableDir[fpgmColumn];
 					uint fpgmTableStart = (uint)newFont.Position;
 
 					uint fpgmTableSize = GdiNativeMethods.GetFontDataSize(hdc, fpgm, 0, IntPtr.Zero, 0);
@@ -637,7 +637,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					byte[] fontData = new byte[fpgmTableSize];
 					GdiNativeMethods.GetFontData(hdc, fpgm, 0, fontData, (int)fpgmTableSize);
 
-					tableBreakDown.caq(fpgmRecord.cae, fpgmRecord.caf, fpgmTableStart, fpgmTableSize);
+					tableBreakDown.Add(fpgmRecord.Tag, fpgmRecord.Checksum, fpgmTableStart, fpgmTableSize);
 
 					newFont.Write(fontData, 0, (int)fpgmTableSize);
 
@@ -665,18 +665,18 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//-----processing hhea--------
 				if (hheaColumn != -1)
 				{
-					aa.TableRecord hheaRecord = f1TableDir[hheaColumn];
+					TrueTypeTables.TableRecord hheaRecord = f1TableDir[hheaColumn];
 					uint tableStart = (uint)newFont.Position;
 
-					tableBreakDown.caq(hheaRecord.cae, hheaRecord.caf, tableStart, (uint)hheaSize);
+					tableBreakDown.Add(hheaRecord.Tag, hheaRecord.Checksum, tableStart, (uint)hheaSize);
 
-					int longMetricCount = aa.BigEndianConverter.avo(hheaData, 34);
+					int longMetricCount = TrueTypeTables.BigEndianConverter.ReadUInt16(hheaData, 34);
 					// One 4 byte advance and side bearing pair per glyph in the original font,
 					// filled from hmtx.
-					byte[] allMetrics = new byte[maxpTable.ccw * 4];
+					byte[] allMetrics = new byte[maxpTable.NumGlyphs * 4];
 
 					Array.Copy(hmtxData, 0, allMetrics, 0, longMetricCount * 4);
-					int shortMetricCount = maxpTable.ccw - longMetricCount;
+					int shortMetricCount = maxpTable.NumGlyphs - longMetricCount;
 
 					// glyphs after the long metrics reuse the last long metric
 					int destOffset1 = longMetricCount * 4;
@@ -740,7 +740,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					{
 						// The first two bytes of each record are the advance width, in the order
 						// of GlyphIdList.
-						dsFontResult.GlyphIds[i] = aa.BigEndianConverter.avo(hmtxSubset, i * 4);
+						dsFontResult.GlyphIds[i] = TrueTypeTables.BigEndianConverter.ReadUInt16(hmtxSubset, i * 4);
 					}
 
 					dsFontResult.GlyphIdList = (int[])charsGlyphIndexList.ToArray(typeof(int));
@@ -760,10 +760,10 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//-------processing hmtx here---------
 				if (hmtxColumn != -1)
 				{
-					aa.TableRecord hmtxRecord = f1TableDir[hmtxColumn];
+					TrueTypeTables.TableRecord hmtxRecord = f1TableDir[hmtxColumn];
 					uint hmtxTableStart = (uint)newFont.Position;
 
-					tableBreakDown.caq(hmtxRecord.cae, hmtxRecord.caf, hmtxTableStart, (uint)hmtxSize);
+					tableBreakDown.Add(hmtxRecord.Tag, hmtxRecord.Checksum, hmtxTableStart, (uint)hmtxSize);
 					// The original hmtx and hhea are written unchanged, so they still describe all
 					// the original glyphs, matching the glyph numbering kept in 'loca'.
 					newFont.Write(hmtxData, 0, hmtxSize);
@@ -781,7 +781,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//-----processing prep here--------
 				if (prepColumn != -1)
 				{
-					aa.TableRecord prepRecord = f1TableDir[prepColumn];
+					TrueTypeTables.TableRecord prepRecord = f1TableDir[prepColumn];
 					uint tableStart = (uint)newFont.Position;
 
 					uint tableLen = GdiNativeMethods.GetFontDataSize(hdc, prep, 0, IntPtr.Zero, 0);
@@ -789,7 +789,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					byte[] fontData = new byte[tableLen];
 					GdiNativeMethods.GetFontData(hdc, prep, 0, fontData, (int)tableLen);
 
-					tableBreakDown.caq(prepRecord.cae, prepRecord.caf, tableStart, tableLen);
+					tableBreakDown.Add(prepRecord.Tag, prepRecord.Checksum, tableStart, tableLen);
 
 					newFont.Write(fontData, 0, (int)tableLen);
 
@@ -806,13 +806,13 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//-----processing 'glyf' here-------
 				if (glyfColumn != -1)
 				{
-					aa.TableRecord glyfRecord = f1TableDir[glyfColumn];
+					TrueTypeTables.TableRecord glyfRecord = f1TableDir[glyfColumn];
 					uint tableStart = (uint)newFont.Position;
 
 					byte[] newGlyfData = newGlyf.ToArray();
 					uint glyfTableLen = (uint)newGlyfData.Length;
 
-					tableBreakDown.caq(glyfRecord.cae, glyfRecord.caf, tableStart, glyfTableLen);
+					tableBreakDown.Add(glyfRecord.Tag, glyfRecord.Checksum, tableStart, glyfTableLen);
 
 					newFont.Write(newGlyfData, 0, (int)glyfTableLen);
 
@@ -829,7 +829,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//-----processing loca--------
 				if (locaColumn != -1)
 				{
-					aa.TableRecord locaRecord = f1TableDir[locaColumn];
+					TrueTypeTables.TableRecord locaRecord = f1TableDir[locaColumn];
 					uint tableStart = (uint)newFont.Position;
 
 					uint locaTableLen;
@@ -842,7 +842,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 						locaTableLen = (uint)(newLocaOffsets.Count * 2);
 					}
 
-					tableBreakDown.caq(locaRecord.cae, locaRecord.caf, tableStart, locaTableLen);
+					tableBreakDown.Add(locaRecord.Tag, locaRecord.Checksum, tableStart, locaTableLen);
 
 					for (int i = 0; i < newLocaOffsets.Count; i++)
 					{
@@ -881,14 +881,14 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					// The header takes 4 bytes and each subtable record 8, so the first subtable
 					// starts at 4 + 8 * 2 = 20.
 					int subtableOffset = 4 + 8 * subtableCount;
-					aa.TableRecord cmapRecord = f1TableDir[cmapColumn];
+					TrueTypeTables.TableRecord cmapRecord = f1TableDir[cmapColumn];
 					uint tableStart = (uint)newFont.Position;
 					int byteEncodingSize = 256;
 					// The total is header, records, the Windows subtable and the Macintosh format 0
 					// subtable: its 6 byte header and 256 byte glyph array.
-					uint cmapTableLen = (uint)(4 + 8 * subtableCount + pdfFontFile2Cmap.cbf + 6 + byteEncodingSize);
+					uint cmapTableLen = (uint)(4 + 8 * subtableCount + pdfFontFile2Cmap.Size + 6 + byteEncodingSize);
 
-					tableBreakDown.caq(cmapRecord.cae, cmapRecord.caf, tableStart, cmapTableLen);
+					tableBreakDown.Add(cmapRecord.Tag, cmapRecord.Checksum, tableStart, cmapTableLen);
 
 					// version and number of subtables
 					newFont.WriteByte(0);
@@ -933,7 +933,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 						newFont.WriteByte(0);
 					}
 
-					pdfFontFile2Cmap.cbv(newFont);
+					pdfFontFile2Cmap.Write(newFont);
 
 					if ((newFont.Position & 0x3) != 0)
 					{
@@ -948,18 +948,18 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//-----processing post here--------
 				if (postColumn != -1)
 				{
-					aa.TableRecord postRecord = f1TableDir[postColumn];
+					TrueTypeTables.TableRecord postRecord = f1TableDir[postColumn];
 					uint tableStart = (uint)newFont.Position;
 
-					aa.Os2TableWriter postTableWriter = new aa.Os2TableWriter();
+					TrueTypeTables.PostTableWriter postTableWriter = new TrueTypeTables.PostTableWriter();
 
-					postTableWriter.ced();
+					postTableWriter.Build();
 
-					uint postTableLen = postTableWriter.duy;
+					uint postTableLen = postTableWriter.Length;
 
-					tableBreakDown.caq(postRecord.cae, postRecord.caf, tableStart, postTableLen);
+					tableBreakDown.Add(postRecord.Tag, postRecord.Checksum, tableStart, postTableLen);
 
-					newFont.Write(postTableWriter.duz, 0, (int)postTableWriter.duy);
+					newFont.Write(postTableWriter.Data, 0, (int)postTableWriter.Length);
 
 					if ((newFont.Position & 0x3) != 0)
 					{
@@ -975,7 +975,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//-----processing OS/2 here--------
 				if (OS2Column != -1)
 				{
-					aa.TableRecord OS2tableO = f1TableDir[OS2Column];
+					TrueTypeTables.TableRecord OS2tableO = f1TableDir[OS2Column];
 					uint tableStart = (uint)newFont.Position;
 
 					uint tableLen = GdiNativeMethods.GetFontDataSize(hdc, OS2, 0, IntPtr.Zero, 0);
@@ -983,15 +983,15 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					byte[] fontDataNorm = new byte[tableLen];
 					GdiNativeMethods.GetFontData(hdc, OS2, 0, fontDataNorm, (int)tableLen);
 
-					tableBreakDown.caq(OS2tableO.cae, OS2tableO.caf, tableStart, tableLen);
+					tableBreakDown.Add(OS2tableO.Tag, OS2tableO.Checksum, tableStart, tableLen);
 
 					if (charList.Count != 0)
 					{
 						// Offsets 64 and 66 in the OS/2 table hold the first and last character
 						// codes; charList was sorted earlier, so its first and last entries are
 						// the lowest and highest codes.
-						aa.BigEndianConverter.avp(fontDataNorm, 64, (char)charList[0]); // first char index
-						aa.BigEndianConverter.avp(fontDataNorm, 66, (char)charList[charList.Count - 1]); // last char index
+						TrueTypeTables.BigEndianConverter.WriteUInt16(fontDataNorm, 64, (char)charList[0]); // first char index
+						TrueTypeTables.BigEndianConverter.WriteUInt16(fontDataNorm, 66, (char)charList[charList.Count - 1]); // last char index
 					}
 
 					newFont.Write(fontDataNorm, 0, (int)tableLen);
@@ -1009,7 +1009,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//-----processing 'head' here-----
 				if (headColumn != -1)
 				{
-					aa.TableRecord headRecord = f1TableDir[headColumn];
+					TrueTypeTables.TableRecord headRecord = f1TableDir[headColumn];
 					uint tableStart = (uint)newFont.Position;
 
 					uint fontLen = GdiNativeMethods.GetFontDataSize(hdc, head, 0, IntPtr.Zero, 0);
@@ -1017,7 +1017,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					byte[] fontData = new byte[fontLen];
 					GdiNativeMethods.GetFontData(hdc, head, 0, fontData, (int)fontLen);
 
-					tableBreakDown.caq(headRecord.cae, headRecord.caf, tableStart, fontLen);
+					tableBreakDown.Add(headRecord.Tag, headRecord.Checksum, tableStart, fontLen);
 
 					newFont.Write(fontData, 0, (int)fontLen);
 
@@ -1034,12 +1034,12 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				//----------- processing maxp table here =====
 				if (maxpColumn != -1)
 				{
-					aa.TableRecord maxpRecord = f1TableDir[maxpColumn];
+					TrueTypeTables.TableRecord maxpRecord = f1TableDir[maxpColumn];
 					uint maxpTableStart = (uint)newFont.Position;
 
 					uint maxpTableLen = (uint)maxpSize;
 
-					tableBreakDown.caq(maxpRecord.cae, maxpRecord.caf, maxpTableStart, maxpTableLen);
+					tableBreakDown.Add(maxpRecord.Tag, maxpRecord.Checksum, maxpTableStart, maxpTableLen);
 
 					newFont.Write(maxpData, 0, (int)maxpTableLen);
 
@@ -1057,7 +1057,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 
 				// Rewrite table directory
 				newFont.Position = offsetTableSize;
-				byte[] tableBreaDown = tableBreakDown.car();
+				byte[] tableBreaDown = tableBreakDown.ToArray();
 
 				newFont.Write(tableBreaDown, 0, tableBreaDown.Length);
 				newFont.Position = lastPos;

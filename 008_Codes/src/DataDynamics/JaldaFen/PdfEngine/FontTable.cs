@@ -49,7 +49,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			internal bool isUnicode;
 			internal readonly SortedDictionary<char, bool> chars = new SortedDictionary<char, bool>();
 			internal byte[] fontFile;
-			internal aa.CMapSubtable cmap;
+			internal TrueTypeTables.CMapSubtable cmap;
 			internal byte[] head, hhea, hmtx;
 			internal string baseFont;
 			internal int ascent = 800, descent = 200, capHeight = 700, italicAngle;
@@ -60,7 +60,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			/// <summary>The code of a character in a Unicode font (its glyph id), 65535 when it has no glyph.</summary>
 			public char UnicodeToPDFChar(char c)
 			{
-				int glyph = cmap == null ? -1 : cmap.cbt(c);
+				int glyph = cmap == null ? -1 : cmap.GetGlyph(c);
 				return glyph <= 0 ? (char)65535 : (char)glyph;
 			}
 
@@ -75,9 +75,9 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			{
 				if (hmtx == null || glyph < 0)
 					return 0;
-				int count = aa.BigEndianConverter.avo(hhea, 34);
+				int count = TrueTypeTables.BigEndianConverter.ReadUInt16(hhea, 34);
 				int at = 4 * Math.Min(glyph, count - 1);
-				return at + 1 < hmtx.Length ? aa.BigEndianConverter.avo(hmtx, at) * 1000 / aa.BigEndianConverter.avo(head, 18) : 0;
+				return at + 1 < hmtx.Length ? TrueTypeTables.BigEndianConverter.ReadUInt16(hmtx, at) * 1000 / TrueTypeTables.BigEndianConverter.ReadUInt16(head, 18) : 0;
 			}
 		}
 
@@ -197,7 +197,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					pf.hmtx = tables[3];
 				}
 				if (tables[0] != null)
-					pf.cmap = new aa.CMapTable(tables[0], 0).ccb();
+					pf.cmap = new TrueTypeTables.CMapTable(tables[0], 0).FindSubtable();
 				using (OutlineMetrics om = new OutlineMetrics(font))
 				{
 					if (om.IsMeasured && om.UnitsPerEm > 0)
@@ -229,7 +229,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					continue;
 				byte[] data = result.FontStream.ToArray();
 				// only TrueType outlines go in a FontFile2 stream
-				if (data.Length < 4 || aa.BigEndianConverter.avu(data, 0) != 0x00010000)
+				if (data.Length < 4 || TrueTypeTables.BigEndianConverter.ReadUInt32(data, 0) != 0x00010000)
 					continue;
 				pf.fontFile = data;
 				pf.isUnicode = true;
@@ -293,7 +293,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					Hashtable glyphs = new Hashtable();
 					foreach (char c in pf.chars.Keys)
 					{
-						int glyph = pf.cmap.cbt(c);
+						int glyph = pf.cmap.GetGlyph(c);
 						if (glyph <= 0 || glyphs.Contains(glyph))
 							continue;
 						glyphs[glyph] = c;
@@ -327,7 +327,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 					for (int code = 32; code <= 255; code++)
 					{
 						char c = GlyphMap.ToUnicode(code);
-						int glyph = pf.cmap == null || c == '\uFFFF' ? -1 : pf.cmap.cbt(c);
+						int glyph = pf.cmap == null || c == '\uFFFF' ? -1 : pf.cmap.GetGlyph(c);
 						w.Append(glyph < 0 ? MeasuredWidth(pf.font, c) : pf.GlyphWidth(glyph)).Append(' ');
 					}
 					writer.Wprintf("<< /Type /Font /Subtype /TrueType /Name /F{0} /BaseFont /{1} /FirstChar 32 /LastChar 255 /Widths [{2}]{3} /FontDescriptor {4} 0 R >>",

@@ -114,7 +114,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			face.data = data;
 			// a collection ('ttcf') holds the offset table of each face after its header
 			if (data.Length > 12 && Encoding.ASCII.GetString(data, 0, 4) == "ttcf")
-				face.offset = (int)aa.BigEndianConverter.avu(data, 12 + 4 * index);
+				face.offset = (int)TrueTypeTables.BigEndianConverter.ReadUInt32(data, 12 + 4 * index);
 			// GraphicsUnit.Pixel (2) sizes are pixels; others are taken as points at 96 dpi
 			face.pixelsPerEm = unit == 2 ? size : size * 96f / 72f;
 			return face;
@@ -162,14 +162,14 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			}
 			// GDI passes the tag with its first character in the low byte
 			uint tag = (uint)(((table & 0xFF) << 24) | ((table >> 8 & 0xFF) << 16) | ((table >> 16 & 0xFF) << 8) | (table >> 24 & 0xFF));
-			int count = aa.BigEndianConverter.avo(face.data, face.offset + 4);
+			int count = TrueTypeTables.BigEndianConverter.ReadUInt16(face.data, face.offset + 4);
 			for (int i = 0; i < count; i++)
 			{
 				int rec = face.offset + 12 + 16 * i;
-				if (aa.BigEndianConverter.avu(face.data, rec) == tag)
+				if (TrueTypeTables.BigEndianConverter.ReadUInt32(face.data, rec) == tag)
 				{
-					start = (int)aa.BigEndianConverter.avu(face.data, rec + 8);
-					length = (int)aa.BigEndianConverter.avu(face.data, rec + 12);
+					start = (int)TrueTypeTables.BigEndianConverter.ReadUInt32(face.data, rec + 8);
+					length = (int)TrueTypeTables.BigEndianConverter.ReadUInt32(face.data, rec + 12);
 					return start + length <= face.data.Length;
 				}
 			}
@@ -208,35 +208,35 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			bool hasOs2 = FindTable(hdc, 0x322F534F, out face, out os2, out n);
 			bool hasPost = FindTable(hdc, 0x74736F70, out face, out post, out n);
 			byte[] d = face.data;
-			int units = aa.BigEndianConverter.avo(d, head + 18);
+			int units = TrueTypeTables.BigEndianConverter.ReadUInt16(d, head + 18);
 			float scale = face.pixelsPerEm / units;
 			Func<int, int> s = v => (int)Math.Round(v * scale);
 			OutlineTextMetrics m = new OutlineTextMetrics();
 			m.bsr = units;
-			m.bsy.bsd = s(aa.BigEndianConverter.avt(d, head + 36));
-			m.bsy.bse = s(aa.BigEndianConverter.avt(d, head + 38));
-			m.bsy.bsf = s(aa.BigEndianConverter.avt(d, head + 40));
-			m.bsy.bsg = s(aa.BigEndianConverter.avt(d, head + 42));
-			m.bsk.brk = s(aa.BigEndianConverter.avt(d, hhea + 4));
-			m.bsk.brl = -s(aa.BigEndianConverter.avt(d, hhea + 6));
+			m.bsy.bsd = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 36));
+			m.bsy.bse = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 38));
+			m.bsy.bsf = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 40));
+			m.bsy.bsg = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 42));
+			m.bsk.brk = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, hhea + 4));
+			m.bsk.brl = -s(TrueTypeTables.BigEndianConverter.ReadInt16(d, hhea + 6));
 			if (hasOs2)
 			{
-				m.btk = s(aa.BigEndianConverter.avt(d, os2 + 14));
-				m.btj = s(aa.BigEndianConverter.avt(d, os2 + 16));
-				m.bti = s(aa.BigEndianConverter.avt(d, os2 + 22));
-				m.bth = s(aa.BigEndianConverter.avt(d, os2 + 24));
-				m.bsu = s(aa.BigEndianConverter.avt(d, os2 + 26));
-				m.bsk.brr = aa.BigEndianConverter.avo(d, os2 + 62);
-				m.bsk.brk = s(aa.BigEndianConverter.avo(d, os2 + 74));
-				m.bsk.brl = s(aa.BigEndianConverter.avo(d, os2 + 76));
-				if (aa.BigEndianConverter.avo(d, os2) >= 2)
-					m.bss = s(aa.BigEndianConverter.avt(d, os2 + 88));
+				m.btk = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 14));
+				m.btj = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 16));
+				m.bti = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 22));
+				m.bth = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 24));
+				m.bsu = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 26));
+				m.bsk.brr = TrueTypeTables.BigEndianConverter.ReadUInt16(d, os2 + 62);
+				m.bsk.brk = s(TrueTypeTables.BigEndianConverter.ReadUInt16(d, os2 + 74));
+				m.bsk.brl = s(TrueTypeTables.BigEndianConverter.ReadUInt16(d, os2 + 76));
+				if (TrueTypeTables.BigEndianConverter.ReadUInt16(d, os2) >= 2)
+					m.bss = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 88));
 			}
 			if (hasPost)
 			{
-				m.bst = (int)Math.Round(aa.BigEndianConverter.avt(d, post + 4) * 10 + aa.BigEndianConverter.avo(d, post + 6) * 10 / 65536.0);
-				m.bsw = s(aa.BigEndianConverter.avt(d, post + 8));
-				m.bsv = s(aa.BigEndianConverter.avt(d, post + 10));
+				m.bst = (int)Math.Round(TrueTypeTables.BigEndianConverter.ReadInt16(d, post + 4) * 10 + TrueTypeTables.BigEndianConverter.ReadUInt16(d, post + 6) * 10 / 65536.0);
+				m.bsw = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, post + 8));
+				m.bsv = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, post + 10));
 			}
 			Marshal.StructureToPtr(m, buffer, false);
 			return needed;

@@ -10,30 +10,30 @@ namespace DataDynamics.JaldaFen.PdfEngine
 	/// Reading and writing of the TrueType tables the font subsetter copies or rebuilds. All
 	/// values in a font file are big-endian.
 	/// </summary>
-	internal static class aa
+	internal static class TrueTypeTables
 	{
 		internal static class BigEndianConverter
 		{
 			/// <summary>Reads an unsigned 16 bit value.</summary>
-			public static ushort avo(byte[] data, int offset)
+			public static ushort ReadUInt16(byte[] data, int offset)
 			{
 				return (ushort)((data[offset] << 8) | data[offset + 1]);
 			}
 
 			/// <summary>Reads a signed 16 bit value.</summary>
-			public static short avt(byte[] data, int offset)
+			public static short ReadInt16(byte[] data, int offset)
 			{
-				return (short)avo(data, offset);
+				return (short)ReadUInt16(data, offset);
 			}
 
 			/// <summary>Reads an unsigned 32 bit value.</summary>
-			public static uint avu(byte[] data, int offset)
+			public static uint ReadUInt32(byte[] data, int offset)
 			{
-				return ((uint)avo(data, offset) << 16) | avo(data, offset + 2);
+				return ((uint)ReadUInt16(data, offset) << 16) | ReadUInt16(data, offset + 2);
 			}
 
 			/// <summary>Writes an unsigned 16 bit value.</summary>
-			public static void avp(byte[] data, int offset, char value)
+			public static void WriteUInt16(byte[] data, int offset, char value)
 			{
 				data[offset] = (byte)(value >> 8);
 				data[offset + 1] = (byte)value;
@@ -50,17 +50,17 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		internal class TableRecord
 		{
 			/// <summary>Tag, checksum, offset and length.</summary>
-			public uint cae, caf, cag, cah;
+			public uint Tag, Checksum, Offset, Length;
 			/// <summary>The tag as text, e.g. "cmap".</summary>
-			public string dut;
+			public string TagName;
 
-			public void can(byte[] data, int offset)
+			public void Read(byte[] data, int offset)
 			{
-				cae = BigEndianConverter.avu(data, offset);
-				caf = BigEndianConverter.avu(data, offset + 4);
-				cag = BigEndianConverter.avu(data, offset + 8);
-				cah = BigEndianConverter.avu(data, offset + 12);
-				dut = Encoding.ASCII.GetString(data, offset, 4);
+				Tag = BigEndianConverter.ReadUInt32(data, offset);
+				Checksum = BigEndianConverter.ReadUInt32(data, offset + 4);
+				Offset = BigEndianConverter.ReadUInt32(data, offset + 8);
+				Length = BigEndianConverter.ReadUInt32(data, offset + 12);
+				TagName = Encoding.ASCII.GetString(data, offset, 4);
 			}
 		}
 
@@ -74,7 +74,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				this.numTables = numTables;
 			}
 
-			public void cac(Stream s)
+			public void Write(Stream s)
 			{
 				int entrySelector = 0;
 				while ((2 << entrySelector) <= numTables)
@@ -93,12 +93,12 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			private readonly SortedList<uint, uint[]> records = new SortedList<uint, uint[]>();
 
-			public void caq(uint tag, uint checksum, uint offset, uint length)
+			public void Add(uint tag, uint checksum, uint offset, uint length)
 			{
 				records[tag] = new uint[] { tag, checksum, offset, length };
 			}
 
-			public byte[] car()
+			public byte[] ToArray()
 			{
 				MemoryStream ms = new MemoryStream();
 				foreach (uint[] r in records.Values)
@@ -124,16 +124,16 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			/// The subtable to map characters with: Windows Unicode, else Windows symbol, else
 			/// Unicode platform; null when the font has none of them.
 			/// </summary>
-			public CMapSubtable ccb()
+			public CMapSubtable FindSubtable()
 			{
-				int count = BigEndianConverter.avo(data, offset + 2);
+				int count = BigEndianConverter.ReadUInt16(data, offset + 2);
 				int best = -1, bestRank = 0;
 				for (int i = 0; i < count; i++)
 				{
 					int rec = offset + 4 + 8 * i;
-					int platform = BigEndianConverter.avo(data, rec), encoding = BigEndianConverter.avo(data, rec + 2);
-					int sub = offset + (int)BigEndianConverter.avu(data, rec + 4);
-					if (BigEndianConverter.avo(data, sub) != 4)
+					int platform = BigEndianConverter.ReadUInt16(data, rec), encoding = BigEndianConverter.ReadUInt16(data, rec + 2);
+					int sub = offset + (int)BigEndianConverter.ReadUInt32(data, rec + 4);
+					if (BigEndianConverter.ReadUInt16(data, sub) != 4)
 						continue;
 					int rank = platform == 3 && encoding == 1 ? 3 : platform == 3 && encoding == 0 ? 2 : platform == 0 ? 1 : 0;
 					if (rank > bestRank)
@@ -152,7 +152,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			private readonly Dictionary<int, int> map = new Dictionary<int, int>();
 			private byte[] table;
 			/// <summary>True for a symbol font's subtable, whose codes lie at U+F000 and up.</summary>
-			public bool cbq;
+			public bool IsSymbol;
 
 			private CMapSubtable()
 			{
@@ -160,13 +160,13 @@ namespace DataDynamics.JaldaFen.PdfEngine
 
 			internal CMapSubtable(byte[] data, int offset, bool symbol)
 			{
-				cbq = symbol;
-				int segCount = BigEndianConverter.avo(data, offset + 6) / 2;
+				IsSymbol = symbol;
+				int segCount = BigEndianConverter.ReadUInt16(data, offset + 6) / 2;
 				int ends = offset + 14, starts = ends + 2 * segCount + 2, deltas = starts + 2 * segCount, ranges = deltas + 2 * segCount;
 				for (int s = 0; s < segCount; s++)
 				{
-					int end = BigEndianConverter.avo(data, ends + 2 * s), start = BigEndianConverter.avo(data, starts + 2 * s);
-					int delta = BigEndianConverter.avo(data, deltas + 2 * s), rangeOffset = BigEndianConverter.avo(data, ranges + 2 * s);
+					int end = BigEndianConverter.ReadUInt16(data, ends + 2 * s), start = BigEndianConverter.ReadUInt16(data, starts + 2 * s);
+					int delta = BigEndianConverter.ReadUInt16(data, deltas + 2 * s), rangeOffset = BigEndianConverter.ReadUInt16(data, ranges + 2 * s);
 					for (int c = start; c <= end && c != 0xFFFF; c++)
 					{
 						int glyph;
@@ -175,7 +175,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 						else
 						{
 							int at = ranges + 2 * s + rangeOffset + 2 * (c - start);
-							glyph = at + 1 < data.Length ? BigEndianConverter.avo(data, at) : 0;
+							glyph = at + 1 < data.Length ? BigEndianConverter.ReadUInt16(data, at) : 0;
 							if (glyph != 0)
 								glyph = (glyph + delta) & 0xFFFF;
 						}
@@ -186,16 +186,16 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			}
 
 			/// <summary>The glyph of a character, or -1 when the font has none.</summary>
-			public int cbt(char c)
+			public int GetGlyph(char c)
 			{
 				int glyph;
-				if (map.TryGetValue(c, out glyph) || (cbq && map.TryGetValue(0xF000 | (c & 0xFF), out glyph)))
+				if (map.TryGetValue(c, out glyph) || (IsSymbol && map.TryGetValue(0xF000 | (c & 0xFF), out glyph)))
 					return glyph;
 				return -1;
 			}
 
 			/// <summary>Builds a subtable that maps each character of a sorted list to its glyph.</summary>
-			public static CMapSubtable cbu(ArrayList chars, ArrayList glyphs)
+			public static CMapSubtable Build(ArrayList chars, ArrayList glyphs)
 			{
 				ArrayList starts = new ArrayList(), ends = new ArrayList(), deltas = new ArrayList();
 				for (int i = 0; i < chars.Count; i++)
@@ -239,12 +239,12 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			}
 
 			/// <summary>The size in bytes of a built subtable.</summary>
-			public int cbf
+			public int Size
 			{
 				get { return table.Length; }
 			}
 
-			public void cbv(Stream s)
+			public void Write(Stream s)
 			{
 				s.Write(table, 0, table.Length);
 			}
@@ -253,22 +253,22 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		internal class MaxpTable
 		{
 			/// <summary>The number of glyphs.</summary>
-			public int ccw;
+			public int NumGlyphs;
 
-			public void cdk(byte[] data, int offset)
+			public void Read(byte[] data, int offset)
 			{
-				ccw = BigEndianConverter.avo(data, offset + 4);
+				NumGlyphs = BigEndianConverter.ReadUInt16(data, offset + 4);
 			}
 		}
 
 		internal class HeadTable
 		{
 			/// <summary>indexToLocFormat: 1 for 4 byte 'loca' offsets, 0 for 2 byte ones.</summary>
-			public int cea;
+			public int IndexToLocFormat;
 
 			public HeadTable(byte[] data, int offset)
 			{
-				cea = BigEndianConverter.avt(data, offset + 50);
+				IndexToLocFormat = BigEndianConverter.ReadInt16(data, offset + 50);
 			}
 		}
 
@@ -277,13 +277,13 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			private readonly ArrayList records = new ArrayList();
 
-			public void cct(int platform, int encoding, int language, int nameId, string text)
+			public void Add(int platform, int encoding, int language, int nameId, string text)
 			{
 				byte[] bytes = platform == 3 ? Encoding.BigEndianUnicode.GetBytes(text) : Encoding.ASCII.GetBytes(text);
 				records.Add(new object[] { new int[] { platform, encoding, language, nameId }, bytes });
 			}
 
-			public byte[] ccu()
+			public byte[] ToArray()
 			{
 				MemoryStream ms = new MemoryStream(), strings = new MemoryStream();
 				uint[] header = { 0, (uint)records.Count, (uint)(6 + 12 * records.Count) };
@@ -304,17 +304,17 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		}
 
 		/// <summary>Builds a format 3 'post' table, which lists no glyph names.</summary>
-		internal class Os2TableWriter
+		internal class PostTableWriter
 		{
 			/// <summary>The length and the bytes of the table.</summary>
-			public uint duy;
-			public byte[] duz;
+			public uint Length;
+			public byte[] Data;
 
-			public void ced()
+			public void Build()
 			{
-				duz = new byte[32];
-				duz[1] = 3;
-				duy = (uint)duz.Length;
+				Data = new byte[32];
+				Data[1] = 3;
+				Length = (uint)Data.Length;
 			}
 		}
 	}
