@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Drawing;
 
-namespace d
+namespace DataDynamics.ActiveReports.Export.Rtf
 {
 	/// <summary>
 	/// Compares colours by their ARGB value, so a named colour equals the same colour given by its

@@ -344,10 +344,10 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 			// All four lists go back to the recycler after the page is written; none of them may
 			// be held beyond this call.
-			d.CollectionRecycler.Release(lines);
-			d.CollectionRecycler.Release(spanRows);
-			d.CollectionRecycler.Release(pageObjectsCopy);
-			d.CollectionRecycler.Release(pageObjects);
+			CollectionRecycler.Release(lines);
+			CollectionRecycler.Release(spanRows);
+			CollectionRecycler.Release(pageObjectsCopy);
+			CollectionRecycler.Release(pageObjects);
 
 		}
 
@@ -988,7 +988,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 									fontHeightTwips = fontHeight;
 
 								//Set The Color of the Text
-								if (!d.ColorUtil.AreEqual(item.ForeColor, Color.Black) && !d.ColorUtil.AreEqual(item.ForeColor, Color.Empty))
+								if (!ColorUtil.AreEqual(item.ForeColor, Color.Black) && !ColorUtil.AreEqual(item.ForeColor, Color.Empty))
 								{
 									// Color table entries are one-based in the written control
 									// word, so the zero-based index gets one added.
@@ -1075,7 +1075,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 									fontHeightTwips = fontHeight;
 
 								//Set The Color of the Text
-								if (!d.ColorUtil.AreEqual(item.ForeColor, Color.Black) && !d.ColorUtil.AreEqual(item.ForeColor, Color.Empty))
+								if (!ColorUtil.AreEqual(item.ForeColor, Color.Black) && !ColorUtil.AreEqual(item.ForeColor, Color.Empty))
 								{
 									rtfGen.WriteRaw( "{\\cf" + (rtfGen.GetColorIndex(item.ForeColor)+1) );
 									rtfGen.MarkPendingSpace();
