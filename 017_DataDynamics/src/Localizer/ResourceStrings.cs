@@ -2,7 +2,7 @@ namespace Localizer
 {
 	/// <summary>
 	/// Strings of the Excel export and SpreadBuilder. Every caller passes the text to use and no
-	/// string table ships for this part, so that text is what comes back; the three names are the
+	/// string table ships for this part, so that text is what comes back; the two names are the
 	/// ones the callers use.
 	/// </summary>
 	internal static class ResourceStrings
@@ -13,11 +13,6 @@ namespace Localizer
 		}
 
 		internal static string GetStringDef(string name, string defaultValue)
-		{
-			return defaultValue;
-		}
-
-		internal static string bwu(string name, string defaultValue)
 		{
 			return defaultValue;
 		}

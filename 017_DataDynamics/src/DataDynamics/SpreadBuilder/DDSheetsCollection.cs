@@ -99,7 +99,7 @@ namespace DataDynamics.SpreadBuilder
 		{
             get
             {
-                if (iIndex < 0 || iIndex >= Count) throw new ArgumentOutOfRangeException("iIndex", iIndex, Localizer.ResourceStrings.bwu("INDEXERROR", "The specified zero based collection index is either less than zero or greater than Count-1."));
+                if (iIndex < 0 || iIndex >= Count) throw new ArgumentOutOfRangeException("iIndex", iIndex, Localizer.ResourceStrings.GetString("INDEXERROR", "The specified zero based collection index is either less than zero or greater than Count-1."));
                 return sheets[iIndex] as DDSheet;
             }
 		}
@@ -171,12 +171,12 @@ namespace DataDynamics.SpreadBuilder
 					return;
 				}
 			}
-            throw new ArgumentException(Localizer.ResourceStrings.bwu("SHEETNOTFOUND", "Sheet name not found."), "sName");
+            throw new ArgumentException(Localizer.ResourceStrings.GetString("SHEETNOTFOUND", "Sheet name not found."), "sName");
 		}
 
 		public void Move(short oldPosition, short newPosition)
 		{
-            if (oldPosition < 0 || oldPosition >= Count) throw new ArgumentOutOfRangeException("oldPosition", oldPosition, Localizer.ResourceStrings.bwu("ARGUMENTOUTSIDEOFBOUNDS", "Argument is outside the bounds of the collection."));
+            if (oldPosition < 0 || oldPosition >= Count) throw new ArgumentOutOfRangeException("oldPosition", oldPosition, Localizer.ResourceStrings.GetString("ARGUMENTOUTSIDEOFBOUNDS", "Argument is outside the bounds of the collection."));
 			
 			// An out-of-range target is clamped to the first or last place, not rejected.
 			if (newPosition < 0)
@@ -207,12 +207,12 @@ namespace DataDynamics.SpreadBuilder
 					return;
 				}
 			}
-			throw new ArgumentException(Localizer.ResourceStrings.bwu("SHEETNAMENOTFOUND", "Sheet name not found."), "sheetName");
+			throw new ArgumentException(Localizer.ResourceStrings.GetString("SHEETNAMENOTFOUND", "Sheet name not found."), "sheetName");
 		}
 
 		public void Select(int sheetIndex)
 		{
-            if (sheetIndex < 0 || sheetIndex > Count - 1) throw new ArgumentOutOfRangeException("sheetIndex", sheetIndex, Localizer.ResourceStrings.bwu("INDEXOUTSIDEOFBOUNDS", "Index is outside the bounds of the collection."));
+            if (sheetIndex < 0 || sheetIndex > Count - 1) throw new ArgumentOutOfRangeException("sheetIndex", sheetIndex, Localizer.ResourceStrings.GetString("INDEXOUTSIDEOFBOUNDS", "Index is outside the bounds of the collection."));
 			for (int a=0; a<Count; a++)
 			{
 				// Selecting one sheet clears the selected flag on every other sheet.

@@ -43,7 +43,7 @@ namespace DataDynamics.SpreadBuilder
 		internal void WritePageBreaks(BinaryWriter binWriter, BiffVersion biffVer, BiffFunctionIds recHorizontalOrVertical)
 		{
             if (recHorizontalOrVertical != BiffFunctionIds.VERTICALPAGEBREAKS && recHorizontalOrVertical != BiffFunctionIds.HORIZONTALPAGEBREAKS)
-                throw new ArgumentException(Localizer.ResourceStrings.bwu("SPECIFYPAGEBREAKS", "Specify either BiffRecordID.VERTICALPAGEBREAKS or BiffRecordID.HORIZONTALPAGEBREAKS."), "recHorizontalOrVertical");
+                throw new ArgumentException(Localizer.ResourceStrings.GetString("SPECIFYPAGEBREAKS", "Specify either BiffRecordID.VERTICALPAGEBREAKS or BiffRecordID.HORIZONTALPAGEBREAKS."), "recHorizontalOrVertical");
 
             // With no breaks the record is left out entirely, not written with a zero count.
             if (pageBreaks.Count == 0)
@@ -101,7 +101,7 @@ namespace DataDynamics.SpreadBuilder
                 }
                 catch (Exception)
                 {
-                    throw new ArgumentException(Localizer.ResourceStrings.bwu("PARMMUSTBESAVETYPE", "The parameter must be the same type as the class or value type that implements this interface"), "obj");
+                    throw new ArgumentException(Localizer.ResourceStrings.GetString("PARMMUSTBESAVETYPE", "The parameter must be the same type as the class or value type that implements this interface"), "obj");
                 }
 
                 if (this.PrimaryIndex < pb.PrimaryIndex)

@@ -228,7 +228,7 @@ namespace DataDynamics.SpreadBuilder.Cells
 			}
 			else
 			{
-				throw new VersionNotImplementedException( Localizer.ResourceStrings.bwu( "VERSIONNOTIMPLBIFFCELLLABEL", "BiffCellLabel.WriteToBiff(..)." ) );
+				throw new VersionNotImplementedException( Localizer.ResourceStrings.GetString( "VERSIONNOTIMPLBIFFCELLLABEL", "BiffCellLabel.WriteToBiff(..)." ) );
 			}
 		}
 	}
@@ -256,7 +256,7 @@ namespace DataDynamics.SpreadBuilder.Cells
 			// whatever version is given.
 			if( biffVer != BiffVersion.V8 && biffVer != BiffVersion.V7 )
 			{
-				throw new VersionNotImplementedException( Localizer.ResourceStrings.bwu( "VERSIONNOTIMPLBIFFCELLBLANK", "BiffCellBlank does not support the specified version." ) );
+				throw new VersionNotImplementedException( Localizer.ResourceStrings.GetString( "VERSIONNOTIMPLBIFFCELLBLANK", "BiffCellBlank does not support the specified version." ) );
 			}
 
 			binWriter.Write( (ushort)513 ); //Identifier
@@ -388,7 +388,7 @@ namespace DataDynamics.SpreadBuilder.Cells
 			// The count is returned as short, so it is capped at 32767 areas.
 			if( mergeAreas.Count == 0x7FFF )
 			{
-				throw new SpreadBuilderException( Localizer.ResourceStrings.bwu( "TOOMANYMERGEAREAS", "Too many MergeAreas." ) );
+				throw new SpreadBuilderException( Localizer.ResourceStrings.GetString( "TOOMANYMERGEAREAS", "Too many MergeAreas." ) );
 			}
 
 			MergeArea mergeArea = new MergeArea( rowFrom, rowTo, columnFrom, columnTo );

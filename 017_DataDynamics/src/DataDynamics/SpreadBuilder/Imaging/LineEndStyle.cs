@@ -37,7 +37,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 				if (value > 0x0007 || value < 0x0000)
 				{
 					throw new ArgumentOutOfRangeException
-						("startStyle", value, Localizer.ResourceStrings.bwu("VALUEMUSTFIT3", "Value must fit into 3 bits."));
+						("startStyle", value, Localizer.ResourceStrings.GetString("VALUEMUSTFIT3", "Value must fit into 3 bits."));
 				}
 				startStyle = value;
 			}
@@ -57,7 +57,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 				if (value > 0x0007 || value < 0x0000)
 				{
 					throw new ArgumentOutOfRangeException
-						("endstyle", value, Localizer.ResourceStrings.bwu("VALUEMUSTFIT3", "Value must fit into 3 bits."));
+						("endstyle", value, Localizer.ResourceStrings.GetString("VALUEMUSTFIT3", "Value must fit into 3 bits."));
 				}
 				endStyle = value;
 			}
@@ -78,7 +78,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 				if (value > 0x0003 || value < 0x0000)
 				{
 					throw new ArgumentOutOfRangeException
-						("startwidth", value, Localizer.ResourceStrings.bwu("VALUEMUSTFIT2", "Value must fit into 2 bits."));
+						("startwidth", value, Localizer.ResourceStrings.GetString("VALUEMUSTFIT2", "Value must fit into 2 bits."));
 				}
 				startWidth = value;
 			}
@@ -98,7 +98,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 				if (value > 0x0003 || value < 0x0000)
 				{
 					throw new ArgumentOutOfRangeException
-						("startlength", value, Localizer.ResourceStrings.bwu("VALUEMUSTFIT2", "Value must fit into 2 bits."));
+						("startlength", value, Localizer.ResourceStrings.GetString("VALUEMUSTFIT2", "Value must fit into 2 bits."));
 				}
 				startLength = value;
 			}
@@ -118,7 +118,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 				if (value > 0x0003 || value < 0x0000)
 				{
 					throw new ArgumentOutOfRangeException
-						("endwidth", value, Localizer.ResourceStrings.bwu("VALUEMUSTFIT2", "Value must fit into 2 bits."));
+						("endwidth", value, Localizer.ResourceStrings.GetString("VALUEMUSTFIT2", "Value must fit into 2 bits."));
 				}
 				endWidth = value;
 			}
@@ -138,7 +138,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 				if (value > 0x0003 || value < 0x0000)
 				{
 					throw new ArgumentOutOfRangeException
-						("endlength", value, Localizer.ResourceStrings.bwu("VALUEMUSTFIT2", "Value must fit into 2 bits."));
+						("endlength", value, Localizer.ResourceStrings.GetString("VALUEMUSTFIT2", "Value must fit into 2 bits."));
 				}
 				endLength = value;
 			}

@@ -39,7 +39,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			if (pm == null)
 			{
 				throw new ArgumentNullException("pm", 
-					Localizer.ResourceStrings.bwu("OBJMETAFILE", "The specified OBJ_metafile in pm cannot be null."));
+					Localizer.ResourceStrings.GetString("OBJMETAFILE", "The specified OBJ_metafile in pm cannot be null."));
 			}
 
 			// Only the checksum goes into this stream, so duplicates are found without comparing

@@ -50,7 +50,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 				&& PictureKind.Png != imageType)
 			{
 				throw new ArgumentOutOfRangeException
-					("imageType", imageType.ToString(), Localizer.ResourceStrings.bwu("IMAGETYPEERROR", 
+					("imageType", imageType.ToString(), Localizer.ResourceStrings.GetString("IMAGETYPEERROR", 
 					"imageType must either be MSOBLIPTYPE.msoblipEMF or MSOBLIPTYPE.msoblipPNG."));
 			}
 			blipKind = imageType;
@@ -93,7 +93,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			}
 			else
 			{
-				throw new System.ArgumentException(Localizer.ResourceStrings.bwu("INVALIDMSOBLIPTYPE", 
+				throw new System.ArgumentException(Localizer.ResourceStrings.GetString("INVALIDMSOBLIPTYPE", 
 					"Invalid MSOBLIPTYPE specified in OBJImage.OBJImage(..)!"),
 					"imageType");
 			}

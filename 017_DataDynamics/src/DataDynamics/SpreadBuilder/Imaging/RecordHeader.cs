@@ -34,7 +34,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 				if (value > 0x000F || value < 0x0000)
 				{
 					throw new ArgumentOutOfRangeException
-						("ver", value, Localizer.ResourceStrings.bwu("VALUEMUSTFIT4", "Value must fit into 4 bits."));
+						("ver", value, Localizer.ResourceStrings.GetString("VALUEMUSTFIT4", "Value must fit into 4 bits."));
 				}
 				version = value;
 			}
@@ -55,7 +55,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 				if (value > 0x0FFF || value < 0x0000)
 				{
 					throw new ArgumentOutOfRangeException
-						("inst", value, Localizer.ResourceStrings.bwu("VALUEMUSTFIT12", "inst must fit into 12 bits (0-4095)."));
+						("inst", value, Localizer.ResourceStrings.GetString("VALUEMUSTFIT12", "inst must fit into 12 bits (0-4095)."));
 				}
 				instance = value;
 			}

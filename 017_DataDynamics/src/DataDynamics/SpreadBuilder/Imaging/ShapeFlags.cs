@@ -33,7 +33,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 				if (value > 31 || value < 0)
 				{
 					throw new ArgumentOutOfRangeException
-						("reserved", value, Localizer.ResourceStrings.bwu("RESERVEDVALUE", "reserved value must fit into 5 bits (0-31)."));
+						("reserved", value, Localizer.ResourceStrings.GetString("RESERVEDVALUE", "reserved value must fit into 5 bits (0-31)."));
 				}
 				// The check passes but zero is stored, so ReservedBits always reads back 0.
 				reserved = 0;

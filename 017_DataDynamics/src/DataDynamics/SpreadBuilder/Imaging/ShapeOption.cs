@@ -30,7 +30,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 				if (value > 0x3FFF || value < 0x0000)
 				{
 					throw new System.ArgumentOutOfRangeException
-						("pid", value, Localizer.ResourceStrings.bwu("VALUEMUSTFIT14", "Value must fit into 14 bits (0-16383)."));
+						("pid", value, Localizer.ResourceStrings.GetString("VALUEMUSTFIT14", "Value must fit into 14 bits (0-16383)."));
 				}
 				propertyId = value;
 			}

@@ -259,7 +259,7 @@ namespace DataDynamics.SpreadBuilder.Imaging
 			if (optionsBytes == null)
 			{
 				throw new System.ApplicationException(
-					Localizer.ResourceStrings.bwu("MSOFBTOPT", "You must call make_msofbtOPT() before calling get_msofbtOPT()."));
+					Localizer.ResourceStrings.GetString("MSOFBTOPT", "You must call make_msofbtOPT() before calling get_msofbtOPT()."));
 			}
 			return optionsBytes;
 		}
