@@ -68,7 +68,7 @@ namespace Codes
 				throw new System.ArgumentOutOfRangeException( "recordType" );
 			}
 			long recordEnd = reader.BaseStream.Position + recordSize - 8;
-			boundsRect = DataDynamics.GDI.BoundsRect.apy( reader );
+			boundsRect = DataDynamics.GDI.BoundsRect.Read( reader );
 			destX = reader.ReadInt32();
 			destY = reader.ReadInt32();
 			destWidth = reader.ReadInt32();
@@ -109,11 +109,11 @@ namespace Codes
 				reader.Read( buf, 0, buf.Length );
 				byte[] pbits = new byte[ bitsSize ];
 				reader.Read( pbits, 0, pbits.Length );
-				System.IO.MemoryStream ms = new System.IO.MemoryStream( DataDynamics.GDI.CompressedImageWriter.adj + bitmapInfoSize + bitsSize );
-				DataDynamics.GDI.CompressedImageWriter bwh = new DataDynamics.GDI.CompressedImageWriter();
-				bwh.adl = DataDynamics.GDI.CompressedImageWriter.adj + bitmapInfoSize + bitsSize; // FileSize
-				bwh.ado = DataDynamics.GDI.CompressedImageWriter.adj + bitmapInfoSize - 2; // bfOffBits
-				bwh.adr( ms );
+				System.IO.MemoryStream ms = new System.IO.MemoryStream( DataDynamics.GDI.CompressedImageWriter.SIZE + bitmapInfoSize + bitsSize );
+				DataDynamics.GDI.CompressedImageWriter fileHeader = new DataDynamics.GDI.CompressedImageWriter();
+				fileHeader.FileSize = DataDynamics.GDI.CompressedImageWriter.SIZE + bitmapInfoSize + bitsSize; // FileSize
+				fileHeader.Offset = DataDynamics.GDI.CompressedImageWriter.SIZE + bitmapInfoSize - 2; // bfOffBits
+				fileHeader.Save( ms );
 				ms.Write( buf, 0, buf.Length );
 				ms.Write( pbits, 0, pbits.Length );
 				ms.Position = 0;
@@ -242,7 +242,7 @@ namespace Codes
 			{
 				throw new System.ArgumentException( "recordType" );
 			}
-			Bounds = DataDynamics.GDI.BoundsRect.apy( reader );
+			Bounds = DataDynamics.GDI.BoundsRect.Read( reader );
 			StartPoint = new System.Drawing.Point( reader.ReadInt32(), reader.ReadInt32() );
 			EndPoint = new System.Drawing.Point( reader.ReadInt32(), reader.ReadInt32() );
 		}
@@ -304,10 +304,10 @@ namespace Codes
 		public override void Render( DataDynamics.GDI.RenderDevice renderDevice )
 		{
 			System.Drawing.PointF[] corners = new System.Drawing.PointF[ 2 ];
-			corners[ 0 ].X = ( float )Bounds.apv;
-			corners[ 0 ].Y = ( float )Bounds.apu;
-			corners[ 1 ].X = ( float )Bounds.apw;
-			corners[ 1 ].Y = ( float )Bounds.apx;
+			corners[ 0 ].X = ( float )Bounds.Left;
+			corners[ 0 ].Y = ( float )Bounds.Top;
+			corners[ 1 ].X = ( float )Bounds.Right;
+			corners[ 1 ].Y = ( float )Bounds.Bottom;
 			System.Drawing.PointF p3 = StartPoint;
 			System.Drawing.PointF p4 = EndPoint;
 
@@ -503,7 +503,7 @@ namespace Codes
 			}
 			long recordEnd = reader.BaseStream.Position + recordSize - 8;
 
-			boundsRect = DataDynamics.GDI.BoundsRect.apy( reader );
+			boundsRect = DataDynamics.GDI.BoundsRect.Read( reader );
 			destX = reader.ReadInt32(); // destination upper left
 			destY = reader.ReadInt32();
 			destWidth = reader.ReadInt32(); // size of destination
@@ -563,11 +563,11 @@ namespace Codes
 				reader.Read( buf, 0, buf.Length );
 				byte[] pbits = new byte[ bitsSize ];
 				reader.Read( pbits, 0, pbits.Length );
-				System.IO.MemoryStream ms = new System.IO.MemoryStream( DataDynamics.GDI.CompressedImageWriter.adj + bitmapInfoSize + bitsSize );
-				DataDynamics.GDI.CompressedImageWriter bwh = new DataDynamics.GDI.CompressedImageWriter();
-				bwh.adl = DataDynamics.GDI.CompressedImageWriter.adj + bitmapInfoSize + bitsSize; // FileSize
-				bwh.ado = DataDynamics.GDI.CompressedImageWriter.adj + bitmapInfoSize - 2; // bfOffBits
-				bwh.adr( ms );
+				System.IO.MemoryStream ms = new System.IO.MemoryStream( DataDynamics.GDI.CompressedImageWriter.SIZE + bitmapInfoSize + bitsSize );
+				DataDynamics.GDI.CompressedImageWriter fileHeader = new DataDynamics.GDI.CompressedImageWriter();
+				fileHeader.FileSize = DataDynamics.GDI.CompressedImageWriter.SIZE + bitmapInfoSize + bitsSize; // FileSize
+				fileHeader.Offset = DataDynamics.GDI.CompressedImageWriter.SIZE + bitmapInfoSize - 2; // bfOffBits
+				fileHeader.Save( ms );
 				ms.Write( buf, 0, buf.Length );
 				ms.Write( pbits, 0, pbits.Length );
 				ms.Position = 0;
@@ -719,13 +719,13 @@ namespace Codes
 			{
 				throw new System.ArgumentException( "invalid recordType" );
 			}
-			clipRect = DataDynamics.GDI.BoundsRect.apy( reader );
+			clipRect = DataDynamics.GDI.BoundsRect.Read( reader );
 		}
 		public override void Render( DataDynamics.GDI.RenderDevice renderDevice )
 		{
 			if ( RecordType == ( RecordType )30 )
 			{
-				renderDevice.IntersectClip( System.Drawing.Rectangle.FromLTRB( clipRect.apv, clipRect.apu, clipRect.apw, clipRect.apx ) );
+				renderDevice.IntersectClip( System.Drawing.Rectangle.FromLTRB( clipRect.Left, clipRect.Top, clipRect.Right, clipRect.Bottom ) );
 			}
 		}
 		public override string ToString()
@@ -980,11 +980,11 @@ namespace Codes
 					reader.Read( bitmapBts, 0, bitmapBts.Length );
 				}
 
-				System.IO.MemoryStream ms = new System.IO.MemoryStream( DataDynamics.GDI.CompressedImageWriter.adj + bitmapInfoSize + bitsSize );
-				DataDynamics.GDI.CompressedImageWriter bwh = new DataDynamics.GDI.CompressedImageWriter();
-				bwh.adl = DataDynamics.GDI.CompressedImageWriter.adj + bitmapInfoSize + bitsSize; // FileSize
-				bwh.ado = DataDynamics.GDI.CompressedImageWriter.adj + bitmapInfoSize - 2; // bfOffBits
-				bwh.adr( ms );
+				System.IO.MemoryStream ms = new System.IO.MemoryStream( DataDynamics.GDI.CompressedImageWriter.SIZE + bitmapInfoSize + bitsSize );
+				DataDynamics.GDI.CompressedImageWriter fileHeader = new DataDynamics.GDI.CompressedImageWriter();
+				fileHeader.FileSize = DataDynamics.GDI.CompressedImageWriter.SIZE + bitmapInfoSize + bitsSize; // FileSize
+				fileHeader.Offset = DataDynamics.GDI.CompressedImageWriter.SIZE + bitmapInfoSize - 2; // bfOffBits
+				fileHeader.Save( ms );
 				ms.Write( bitmapBts, 0, bitmapBts.Length );
 				ms.Write( bitsBts, 0, bitsBts.Length );
 				ms.Position = 0;
@@ -1082,7 +1082,7 @@ namespace Codes
 				throw new System.ArgumentOutOfRangeException( "recordType" );
 			}
 			penIndex = reader.ReadInt32();
-			penDefinition = DataDynamics.GDI.PenDefinition.aoq( reader );
+			penDefinition = DataDynamics.GDI.PenDefinition.Read( reader );
 		}
 
 		public int ObjectIndex
@@ -1101,14 +1101,14 @@ namespace Codes
 		}
 		public System.Drawing.Pen CreatePen()
 		{
-			return penDefinition.aor();
+			return penDefinition.CreatePen();
 		}
 
 		public override void Render( DataDynamics.GDI.RenderDevice renderDevice )
 		{
-			System.Drawing.Pen pen = new System.Drawing.Pen( System.Drawing.ColorTranslator.FromWin32( penDefinition.aop ), ( float )penDefinition.aon );
-			pen.DashStyle = ToDashStyle( penDefinition.aom );
-			if ( ( penDefinition.aom & ( DataDynamics.GDI.PenStyle2 )15 ) == ( DataDynamics.GDI.PenStyle2 )5 ) // NULL
+			System.Drawing.Pen pen = new System.Drawing.Pen( System.Drawing.ColorTranslator.FromWin32( penDefinition.Color ), ( float )penDefinition.Width );
+			pen.DashStyle = ToDashStyle( penDefinition.Style );
+			if ( ( penDefinition.Style & ( DataDynamics.GDI.PenStyle2 )15 ) == ( DataDynamics.GDI.PenStyle2 )5 ) // NULL
 			{
 				pen.Color = System.Drawing.Color.Transparent;
 			}
@@ -1287,8 +1287,8 @@ namespace Codes
 				throw new System.ArgumentException( "recordType" );
 			}
 			long start = reader.BaseStream.Position;
-			Bounds = DataDynamics.GDI.BoundsRect.apy( reader ); // Bounds.RectLong
-			Frame = DataDynamics.GDI.BoundsRect.apy( reader ); // Frame.RectLong
+			Bounds = DataDynamics.GDI.BoundsRect.Read( reader ); // Bounds.RectLong
+			Frame = DataDynamics.GDI.BoundsRect.Read( reader ); // Frame.RectLong
 			Version = reader.ReadInt32(); // recordSignature
 			FileBytes = reader.ReadInt32(); // Version
 			RecordCount = reader.ReadInt32(); // Bytes
@@ -1298,8 +1298,8 @@ namespace Codes
 			DescriptionLength = reader.ReadInt32();
 			DescriptionOffset = reader.ReadInt32();
 			PaletteEntries = reader.ReadInt32();
-			DevicePixelSize = DataDynamics.GDI.ReadHelpers.aqc( reader ); // Device.SizeLong device
-			DeviceSizeMillimeters = DataDynamics.GDI.ReadHelpers.aqc( reader ); // Millimeters.SizeLong
+			DevicePixelSize = DataDynamics.GDI.ReadHelpers.ReadSize( reader ); // Device.SizeLong device
+			DeviceSizeMillimeters = DataDynamics.GDI.ReadHelpers.ReadSize( reader ); // Millimeters.SizeLong
 			if ( RecordSize >= 92 )
 			{
 				PixelFormatSize = reader.ReadInt32(); // cbPixelFormat
@@ -1309,7 +1309,7 @@ namespace Codes
 					IsOpenGl = reader.ReadInt32() != 0;
 					if ( RecordSize >= 104 )
 					{
-						DeviceSizeMicrometers = DataDynamics.GDI.ReadHelpers.aqc( reader );
+						DeviceSizeMicrometers = DataDynamics.GDI.ReadHelpers.ReadSize( reader );
 					}
 				}
 			}
@@ -1398,7 +1398,7 @@ namespace Codes
 			}
 			long start = reader.BaseStream.Position;
 			fontIndex = reader.ReadInt32();
-			font = DataDynamics.GDI.FontDefinition.ahf( reader );
+			font = DataDynamics.GDI.FontDefinition.Read( reader );
 			long total = reader.BaseStream.Position;
 			long extra = recordSize - ( total - start ) - 8;
 			if ( extra > 0 )
@@ -1414,14 +1414,14 @@ namespace Codes
 
 		public override void Render( DataDynamics.GDI.RenderDevice renderDevice )
 		{
-			renderDevice.SavedStates[ fontIndex ] = font.ahg();
-			renderDevice.BackgroundMode = font.agu.anx;
+			renderDevice.SavedStates[ fontIndex ] = font.CreateFont();
+			renderDevice.BackgroundMode = font.LogicalFont.Escapement;
 		}
 
 		public override string ToString()
 		{
-			string text = new string( font.agu.aoi ).Trim( ' ', '\t', '\r', '\0', '\n' );
-			return string.Format( "{0}, Face name: {1}, {2} {3}", base.ToString(), text, font.agu.aof, font.agu.aoe );
+			string text = new string( font.LogicalFont.FaceName ).Trim( ' ', '\t', '\r', '\0', '\n' );
+			return string.Format( "{0}, Face name: {1}, {2} {3}", base.ToString(), text, font.LogicalFont.Weight, font.LogicalFont.Height );
 		}
 
 		#region Attributes

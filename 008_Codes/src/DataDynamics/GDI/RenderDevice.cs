@@ -212,31 +212,26 @@ namespace DataDynamics.GDI
 	/// <summary>A rectangle of a record, left, top, right and bottom.</summary>
 	internal class BoundsRect
 	{
-		public int apv, apu, apw, apx;
+		public int left, top, right, bottom;
 
-		public int Left { get { return apv; } }
-		public int Top { get { return apu; } }
-		public int Right { get { return apw; } }
-		public int Bottom { get { return apx; } }
-
-		public static BoundsRect apy(BinaryReader reader)
-		{
-			BoundsRect r = new BoundsRect();
-			r.apv = reader.ReadInt32();
-			r.apu = reader.ReadInt32();
-			r.apw = reader.ReadInt32();
-			r.apx = reader.ReadInt32();
-			return r;
-		}
+		public int Left { get { return left; } }
+		public int Top { get { return top; } }
+		public int Right { get { return right; } }
+		public int Bottom { get { return bottom; } }
 
 		public static BoundsRect Read(BinaryReader reader)
 		{
-			return apy(reader);
+			BoundsRect r = new BoundsRect();
+			r.left = reader.ReadInt32();
+			r.top = reader.ReadInt32();
+			r.right = reader.ReadInt32();
+			r.bottom = reader.ReadInt32();
+			return r;
 		}
 
 		public Rectangle ToRectangle()
 		{
-			return System.Drawing.Rectangle.FromLTRB(apv, apu, apw, apx);
+			return System.Drawing.Rectangle.FromLTRB(left, top, right, bottom);
 		}
 
 		public override string ToString()
@@ -250,11 +245,6 @@ namespace DataDynamics.GDI
 		public static Size ReadSize(BinaryReader reader)
 		{
 			return new Size(reader.ReadInt32(), reader.ReadInt32());
-		}
-
-		public static Size aqc(BinaryReader reader)
-		{
-			return ReadSize(reader);
 		}
 
 		public static string ReadUnicodeString(BinaryReader reader, int count)
@@ -279,12 +269,8 @@ namespace DataDynamics.GDI
 	internal class CompressedImageWriter
 	{
 		public const int SIZE = 16;
-		public const int adj = SIZE;
 		public int FileSize;
 		public int Offset;
-
-		public int adl { get { return FileSize; } set { FileSize = value; } }
-		public int ado { get { return Offset; } set { Offset = value; } }
 
 		public void Save(Stream stream)
 		{
@@ -296,33 +282,28 @@ namespace DataDynamics.GDI
 			w.Write(Offset);
 			w.Flush();
 		}
-
-		public void adr(Stream stream)
-		{
-			Save(stream);
-		}
 	}
 
 	/// <summary>A logical pen (LOGPEN).</summary>
 	internal class PenDefinition
 	{
-		public PenStyle2 aom;
-		public int aon;
-		public int aop;
+		public PenStyle2 Style;
+		public int Width;
+		public int Color;
 
-		public static PenDefinition aoq(BinaryReader reader)
+		public static PenDefinition Read(BinaryReader reader)
 		{
 			PenDefinition p = new PenDefinition();
-			p.aom = (PenStyle2)reader.ReadInt32();
-			p.aon = reader.ReadInt32();
+			p.Style = (PenStyle2)reader.ReadInt32();
+			p.Width = reader.ReadInt32();
 			reader.ReadInt32();
-			p.aop = reader.ReadInt32();
+			p.Color = reader.ReadInt32();
 			return p;
 		}
 
-		public Pen aor()
+		public Pen CreatePen()
 		{
-			return new Pen(ColorTranslator.FromWin32(aop), aon);
+			return new Pen(ColorTranslator.FromWin32(Color), Width);
 		}
 	}
 
@@ -350,40 +331,40 @@ namespace DataDynamics.GDI
 		internal struct LogFont
 		{
 			/// <summary>Height, width, escapement, orientation and weight.</summary>
-			public int aoe, Width, anx, Orientation, aof;
+			public int Height, Width, Escapement, Orientation, Weight;
 			public byte Italic, Underline, StrikeOut, CharSet;
-			public char[] aoi;
+			public char[] FaceName;
 		}
 
-		public LogFont agu;
+		public LogFont LogicalFont;
 
-		public static FontDefinition ahf(BinaryReader reader)
+		public static FontDefinition Read(BinaryReader reader)
 		{
 			FontDefinition f = new FontDefinition();
-			f.agu.aoe = reader.ReadInt32();
-			f.agu.Width = reader.ReadInt32();
-			f.agu.anx = reader.ReadInt32();
-			f.agu.Orientation = reader.ReadInt32();
-			f.agu.aof = reader.ReadInt32();
-			f.agu.Italic = reader.ReadByte();
-			f.agu.Underline = reader.ReadByte();
-			f.agu.StrikeOut = reader.ReadByte();
-			f.agu.CharSet = reader.ReadByte();
+			f.LogicalFont.Height = reader.ReadInt32();
+			f.LogicalFont.Width = reader.ReadInt32();
+			f.LogicalFont.Escapement = reader.ReadInt32();
+			f.LogicalFont.Orientation = reader.ReadInt32();
+			f.LogicalFont.Weight = reader.ReadInt32();
+			f.LogicalFont.Italic = reader.ReadByte();
+			f.LogicalFont.Underline = reader.ReadByte();
+			f.LogicalFont.StrikeOut = reader.ReadByte();
+			f.LogicalFont.CharSet = reader.ReadByte();
 			reader.ReadBytes(4);
-			f.agu.aoi = Encoding.Unicode.GetChars(reader.ReadBytes(64));
+			f.LogicalFont.FaceName = Encoding.Unicode.GetChars(reader.ReadBytes(64));
 			return f;
 		}
 
 		/// <summary>The font; its size in points is the height in logical units.</summary>
-		public Font ahg()
+		public Font CreateFont()
 		{
-			string face = new string(agu.aoi);
+			string face = new string(LogicalFont.FaceName);
 			int end = face.IndexOf('\0');
 			if (end >= 0)
 				face = face.Substring(0, end);
-			FontStyle style = (agu.aof >= 600 ? FontStyle.Bold : 0) | (agu.Italic != 0 ? FontStyle.Italic : 0)
-				| (agu.Underline != 0 ? FontStyle.Underline : 0) | (agu.StrikeOut != 0 ? FontStyle.Strikeout : 0);
-			return new Font(face.Length > 0 ? face : "Arial", Math.Max(1, Math.Abs(agu.aoe)), style, GraphicsUnit.Point, agu.CharSet);
+			FontStyle style = (LogicalFont.Weight >= 600 ? FontStyle.Bold : 0) | (LogicalFont.Italic != 0 ? FontStyle.Italic : 0)
+				| (LogicalFont.Underline != 0 ? FontStyle.Underline : 0) | (LogicalFont.StrikeOut != 0 ? FontStyle.Strikeout : 0);
+			return new Font(face.Length > 0 ? face : "Arial", Math.Max(1, Math.Abs(LogicalFont.Height)), style, GraphicsUnit.Point, LogicalFont.CharSet);
 		}
 	}
 
