@@ -19,27 +19,27 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		internal struct TextMetricsCore
 		{
 			/// <summary>Ascent, descent, the OS/2 selection flags and the character set.</summary>
-			public int brk, brl, brr, brs;
+			public int Ascent, Descent, Selection, CharSet;
 		}
 
 		[StructLayout(LayoutKind.Sequential)]
 		internal struct FontBoxRect
 		{
-			public int bsd, bse, bsf, bsg;
+			public int XMin, YMin, XMax, YMax;
 		}
 
 		[StructLayout(LayoutKind.Sequential)]
 		internal struct OutlineTextMetrics
 		{
-			public TextMetricsCore bsk;
+			public TextMetricsCore TextMetrics;
 			/// <summary>The font bounding box.</summary>
-			public FontBoxRect bsy;
+			public FontBoxRect FontBox;
 			/// <summary>Units per em, cap height, italic angle (tenths of a degree), strikeout size.</summary>
-			public int bsr, bss, bst, bsu;
+			public int UnitsPerEm, CapHeight, ItalicAngle, StrikeoutSize;
 			/// <summary>Underline thickness and position.</summary>
-			public int bsv, bsw;
+			public int UnderlineThickness, UnderlinePosition;
 			/// <summary>Superscript y and x offsets, subscript y and x offsets.</summary>
-			public int bth, bti, btj, btk;
+			public int SuperscriptOffsetY, SuperscriptOffsetX, SubscriptOffsetY, SubscriptOffsetX;
 		}
 
 		private class Face
@@ -212,31 +212,31 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			float scale = face.pixelsPerEm / units;
 			Func<int, int> s = v => (int)Math.Round(v * scale);
 			OutlineTextMetrics m = new OutlineTextMetrics();
-			m.bsr = units;
-			m.bsy.bsd = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 36));
-			m.bsy.bse = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 38));
-			m.bsy.bsf = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 40));
-			m.bsy.bsg = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 42));
-			m.bsk.brk = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, hhea + 4));
-			m.bsk.brl = -s(TrueTypeTables.BigEndianConverter.ReadInt16(d, hhea + 6));
+			m.UnitsPerEm = units;
+			m.FontBox.XMin = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 36));
+			m.FontBox.YMin = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 38));
+			m.FontBox.XMax = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 40));
+			m.FontBox.YMax = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, head + 42));
+			m.TextMetrics.Ascent = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, hhea + 4));
+			m.TextMetrics.Descent = -s(TrueTypeTables.BigEndianConverter.ReadInt16(d, hhea + 6));
 			if (hasOs2)
 			{
-				m.btk = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 14));
-				m.btj = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 16));
-				m.bti = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 22));
-				m.bth = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 24));
-				m.bsu = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 26));
-				m.bsk.brr = TrueTypeTables.BigEndianConverter.ReadUInt16(d, os2 + 62);
-				m.bsk.brk = s(TrueTypeTables.BigEndianConverter.ReadUInt16(d, os2 + 74));
-				m.bsk.brl = s(TrueTypeTables.BigEndianConverter.ReadUInt16(d, os2 + 76));
+				m.SubscriptOffsetX = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 14));
+				m.SubscriptOffsetY = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 16));
+				m.SuperscriptOffsetX = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 22));
+				m.SuperscriptOffsetY = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 24));
+				m.StrikeoutSize = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 26));
+				m.TextMetrics.Selection = TrueTypeTables.BigEndianConverter.ReadUInt16(d, os2 + 62);
+				m.TextMetrics.Ascent = s(TrueTypeTables.BigEndianConverter.ReadUInt16(d, os2 + 74));
+				m.TextMetrics.Descent = s(TrueTypeTables.BigEndianConverter.ReadUInt16(d, os2 + 76));
 				if (TrueTypeTables.BigEndianConverter.ReadUInt16(d, os2) >= 2)
-					m.bss = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 88));
+					m.CapHeight = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, os2 + 88));
 			}
 			if (hasPost)
 			{
-				m.bst = (int)Math.Round(TrueTypeTables.BigEndianConverter.ReadInt16(d, post + 4) * 10 + TrueTypeTables.BigEndianConverter.ReadUInt16(d, post + 6) * 10 / 65536.0);
-				m.bsw = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, post + 8));
-				m.bsv = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, post + 10));
+				m.ItalicAngle = (int)Math.Round(TrueTypeTables.BigEndianConverter.ReadInt16(d, post + 4) * 10 + TrueTypeTables.BigEndianConverter.ReadUInt16(d, post + 6) * 10 / 65536.0);
+				m.UnderlinePosition = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, post + 8));
+				m.UnderlineThickness = s(TrueTypeTables.BigEndianConverter.ReadInt16(d, post + 10));
 			}
 			Marshal.StructureToPtr(m, buffer, false);
 			return needed;

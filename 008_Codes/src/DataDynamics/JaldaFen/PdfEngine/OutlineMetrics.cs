@@ -69,7 +69,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return this.metrics.bsk;
+				return this.metrics.TextMetrics;
 			}
 		}
 
@@ -85,7 +85,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return this.metrics.bsk.brk;
+				return this.metrics.TextMetrics.Ascent;
 			}
 		}
 
@@ -93,7 +93,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return this.metrics.bsk.brl;
+				return this.metrics.TextMetrics.Descent;
 			}
 		}
 
@@ -101,7 +101,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return 0 == (this.metrics.bsk.brr & 1);
+				return 0 == (this.metrics.TextMetrics.Selection & 1);
 			}
 		}
 
@@ -109,7 +109,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return 0 != (this.metrics.bsk.brr & 0x10);
+				return 0 != (this.metrics.TextMetrics.Selection & 0x10);
 			}
 		}
 
@@ -117,7 +117,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return 0 != (this.metrics.bsk.brr & 0x40);
+				return 0 != (this.metrics.TextMetrics.Selection & 0x40);
 			}
 		}
 
@@ -127,7 +127,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			{
 				// Converts two corners to origin and size, e.g. corners (-100,-200) and (900,800)
 				// give width 1000, height 1000.
-				return new Rectangle(this.metrics.bsy.bsd, this.metrics.bsy.bse, this.metrics.bsy.bsf - this.metrics.bsy.bsd, this.metrics.bsy.bsg - this.metrics.bsy.bse);
+				return new Rectangle(this.metrics.FontBox.XMin, this.metrics.FontBox.YMin, this.metrics.FontBox.XMax - this.metrics.FontBox.XMin, this.metrics.FontBox.YMax - this.metrics.FontBox.YMin);
 			}
 		}
 
@@ -135,7 +135,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return this.metrics.bsr;
+				return this.metrics.UnitsPerEm;
 			}
 		}
 
@@ -143,7 +143,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return (int)this.metrics.bsw;
+				return (int)this.metrics.UnderlinePosition;
 			}
 		}
 
@@ -151,7 +151,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return (int)this.metrics.bsv;
+				return (int)this.metrics.UnderlineThickness;
 			}
 		}
 
@@ -159,7 +159,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return this.metrics.bst;
+				return this.metrics.ItalicAngle;
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			get
 			{
 				// The sign is dropped so the thickness is never negative.
-				return Math.Abs(this.metrics.bsu);
+				return Math.Abs(this.metrics.StrikeoutSize);
 			}
 		}
 
@@ -176,7 +176,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return 2 == this.metrics.bsk.brs;
+				return 2 == this.metrics.TextMetrics.CharSet;
 			}
 		}
 
@@ -184,7 +184,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return (int)this.metrics.bss;
+				return (int)this.metrics.CapHeight;
 			}
 		}
 
@@ -192,7 +192,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return this.metrics.btk;
+				return this.metrics.SubscriptOffsetX;
 			}
 		}
 
@@ -200,7 +200,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return this.metrics.btj;
+				return this.metrics.SubscriptOffsetY;
 			}
 		}
 
@@ -208,7 +208,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return this.metrics.bti;
+				return this.metrics.SuperscriptOffsetX;
 			}
 		}
 
@@ -216,7 +216,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		{
 			get
 			{
-				return (int)this.metrics.bth;
+				return (int)this.metrics.SuperscriptOffsetY;
 			}
 		}
 
