@@ -141,7 +141,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			for (int i = 0; i < charsLen; i++)
 			{
 				// A result of -1 means the character has no simple encoding.
-				int n = GlyphMap.cez((char)charList[i]);
+				int n = GlyphMap.Convert((char)charList[i]);
 				if (n == -1)
 				{
 					return false;

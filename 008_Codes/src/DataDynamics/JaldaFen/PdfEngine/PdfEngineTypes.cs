@@ -123,11 +123,6 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			return ch != '\uFFFF' && i >= 0 ? 128 + i : -1;
 		}
 
-		public static int cez(char ch)
-		{
-			return Convert(ch);
-		}
-
 		/// <summary>The character of a WinAnsi code.</summary>
 		public static char ToUnicode(int code)
 		{
