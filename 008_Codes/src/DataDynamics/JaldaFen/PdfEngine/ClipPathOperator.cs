@@ -8,13 +8,13 @@ namespace DataDynamics.JaldaFen.PdfEngine
     /// </summary>
     internal class ClipPathOperator : PdfOperator
     {
-        private PdfPath role;
+        private PdfPath path;
 
         public ClipPathOperator(float x, float y, float width, float height, PdfEnginePage destinationPage)
             : base(default(PdfElementKind))
         {
-            this.role = new PdfPath(destinationPage);
-            this.role.AddRectangle(x, y, width, height);
+            this.path = new PdfPath(destinationPage);
+            this.path.AddRectangle(x, y, width, height);
         }
 
         internal ClipPathOperator()
@@ -25,12 +25,12 @@ namespace DataDynamics.JaldaFen.PdfEngine
         public ClipPathOperator(PdfPath path)
             : base(default(PdfElementKind))
         {
-            this.role = path;
+            this.path = path;
         }
 
         public override string Render(GraphicsContext context)
         {
-            return role.ToString() + " W n\r\n";
+            return path.ToString() + " W n\r\n";
         }
 
         public static ClipPathOperator ReadClipPath(BinaryReader reader)
@@ -43,25 +43,25 @@ namespace DataDynamics.JaldaFen.PdfEngine
         internal override void Write(BinaryWriter writer)
         {
             writer.Write((short)PdfOperatorCode.ClipPath);
-            role.Write(writer);
+            path.Write(writer);
         }
 
         internal override void Read(BinaryReader reader)
         {
             // The path is read with no page; ReadOperator links it to the page afterwards.
-            role = new PdfPath();
-            role.Read(reader);
+            path = new PdfPath();
+            path.Read(reader);
         }
 
         internal PdfPath Path
         {
             get
             {
-                return role;
+                return path;
             }
             set
             {
-                role = value;
+                path = value;
             }
         }
 
