@@ -569,7 +569,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 	internal class PageObject 
 	{
 		internal const int Spacing = 40;
-		public RtfAlignment Kind;
+		public PageObjectKind Kind;
 		public System.Drawing.Rectangle Bounds;
 		public short Level;
 		public TextAlignment Alignment;
@@ -597,7 +597,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		/// <summary>
 		/// constructor
 		/// </summary>
-		public PageObject(RtfAlignment type)
+		public PageObject(PageObjectKind type)
 		{
 			this.Kind = type;
 		}
@@ -644,7 +644,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		/// </summary>
 		public bool HasGapAfter(PageObject pPrevious)
 		{
-			if (pPrevious.Kind != RtfAlignment.Justify) 
+			if (pPrevious.Kind != PageObjectKind.Justify) 
 			{
 				return true;
 			}

@@ -14,7 +14,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 	/// <summary>
 	/// The kind of a page object.
 	/// </summary>
-	internal enum RtfAlignment
+	internal enum PageObjectKind
 	{
 		Text = 0,
 		Picture = 1,

@@ -95,7 +95,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			if (lines == null || lines.Length == 0)
 				return;
 
-			PageObject pageObject = new PageObject(RtfAlignment.Text);
+			PageObject pageObject = new PageObject(PageObjectKind.Text);
 			pageObject.Bounds = ToMarginTwips(page, bounds);
 			pageObject.ClipBounds = pageObject.Bounds;
 			if (lines.Length == 1)
@@ -122,7 +122,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		{
 			if (image == null)
 				return;
-			PageObject pageObject = new PageObject(RtfAlignment.Picture);
+			PageObject pageObject = new PageObject(PageObjectKind.Picture);
 			AddImageIndex(image, out pageObject.Name, out pageObject.Index);
 			pageObject.Bounds = ToMarginTwips(page, bounds);
 			// As a shape the picture stands at the top of its row's paragraph.
@@ -140,7 +140,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		{
 			if (!enableShapes)
 				return;
-			PageObject pageObject = new PageObject(RtfAlignment.RoundRectangle);
+			PageObject pageObject = new PageObject(PageObjectKind.RoundRectangle);
 			pageObject.Bounds = ToMarginTwips(page, RectangleF.FromLTRB(System.Math.Min(bounds.Left, bounds.Right), System.Math.Min(bounds.Top, bounds.Bottom), System.Math.Max(bounds.Left, bounds.Right), System.Math.Max(bounds.Top, bounds.Bottom)));
 			Rectangle r = pageObject.Bounds;
 			pageObject.ClipBounds = new Rectangle(r.Left + 1440, 1440, r.Right + 1440, r.Height + 1440);

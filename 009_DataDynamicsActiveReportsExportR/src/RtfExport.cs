@@ -489,7 +489,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			foreach (PageObject baseObject in pageObjects)
 			{
 				// Need to get text size.
-				if (baseObject.Kind == RtfAlignment.Text)
+				if (baseObject.Kind == PageObjectKind.Text)
 				{
 					string s = baseObject.Value as string;
 
@@ -546,7 +546,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			int boundsY = boundsInTwips.Top;
 			int origBoundsY = originalBoundsInTwips.Top;
 
-			PageObject pageObject = new PageObject(RtfAlignment.Text);
+			PageObject pageObject = new PageObject(PageObjectKind.Text);
 
 			// Page object bounds.
 			pageObject.Bounds = boundsInTwips;
@@ -844,7 +844,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 						// by an absolute tab instead of flowing after the previous text.
 						firstRowObject.IsHidden = false;
 
-						if (firstRowObject.Kind == RtfAlignment.Text)
+						if (firstRowObject.Kind == PageObjectKind.Text)
 						{
 							switch (firstRowObject.Alignment)
 							{
@@ -892,7 +892,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 
 						if (rowObject.HasGapAfter(prevRowObject))
 						{
-							if (rowObject.Kind == RtfAlignment.Text)
+							if (rowObject.Kind == PageObjectKind.Text)
 							{
 								switch (rowObject.Alignment)
 								{
@@ -950,7 +950,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					{
 						item = (PageObject)spanRow.objects[j];
 
-						if (item.Kind == RtfAlignment.Text)
+						if (item.Kind == PageObjectKind.Text)
 						{
 							if (enableShapes)
 							{
@@ -1140,7 +1140,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 									rtfGen.WriteRaw("}");
 							}
 						}
-						else if (item.Kind == RtfAlignment.Picture)
+						else if (item.Kind == PageObjectKind.Picture)
 						{
 							if (smartNav)
 								rtfGen.WriteSpaceBefore(spanRow.Position);
@@ -1191,7 +1191,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								fontHeightTwips = spanRow.Extent;
 
 						}
-                        else if (item.Kind == RtfAlignment.RoundRectangle && enableShapes)
+                        else if (item.Kind == PageObjectKind.RoundRectangle && enableShapes)
 						{
 							OutputShapeCustomRect(rtfGen, item, item.ZIndex);
 						}
