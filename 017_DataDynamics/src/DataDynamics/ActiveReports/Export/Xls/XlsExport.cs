@@ -11,7 +11,7 @@ using PageRanges;
 using CanvasIteration;
 namespace DataDynamics.ActiveReports.Export.Xls 
 {
-	// 007's DataDynamics.ActiveReports.Export has page items under the same names; this job uses 017's.
+	// 007's DataDynamics.ActiveReports.Export has page items under the same names; the Excel export uses 017's.
 	using PageItemCollection = Layout.PageItemCollection;
 	using TopLeftComparer = Layout.TopLeftComparer;
 	using LeftComparer = Layout.LeftComparer;
