@@ -1108,7 +1108,7 @@ namespace Codes
 		{
 			System.Drawing.Pen pen = new System.Drawing.Pen( System.Drawing.ColorTranslator.FromWin32( penDefinition.Color ), ( float )penDefinition.Width );
 			pen.DashStyle = ToDashStyle( penDefinition.Style );
-			if ( ( penDefinition.Style & ( DataDynamics.GDI.PenStyle2 )15 ) == ( DataDynamics.GDI.PenStyle2 )5 ) // NULL
+			if ( ( penDefinition.Style & DataDynamics.GDI.PenStyle2.StyleMask ) == DataDynamics.GDI.PenStyle2.Null ) // NULL
 			{
 				pen.Color = System.Drawing.Color.Transparent;
 			}
@@ -1117,37 +1117,37 @@ namespace Codes
 
 		public System.Drawing.Drawing2D.DashStyle ToDashStyle( DataDynamics.GDI.PenStyle2 style )
 		{
-			switch ( ( DataDynamics.GDI.PenStyle2 )( style & ( DataDynamics.GDI.PenStyle2 )15 ) ) // style bits only
+			switch ( style & DataDynamics.GDI.PenStyle2.StyleMask ) // style bits only
 			{
-				case ( DataDynamics.GDI.PenStyle2)1: // DASH	
+				case DataDynamics.GDI.PenStyle2.Dash: // DASH	
 				{
 					return System.Drawing.Drawing2D.DashStyle.Dash;
 				}
-				case ( DataDynamics.GDI.PenStyle2)3: // DASHDOT
+				case DataDynamics.GDI.PenStyle2.DashDot: // DASHDOT
 				{
 					return System.Drawing.Drawing2D.DashStyle.DashDot;
 				}
-				case ( DataDynamics.GDI.PenStyle2)4: // DASHDOTDOT
+				case DataDynamics.GDI.PenStyle2.DashDotDot: // DASHDOTDOT
 				{
 					return System.Drawing.Drawing2D.DashStyle.DashDotDot;
 				}
-				case ( DataDynamics.GDI.PenStyle2)2: // DOT
+				case DataDynamics.GDI.PenStyle2.Dot: // DOT
 				{
 					return System.Drawing.Drawing2D.DashStyle.Dot;
 				}
-				case ( DataDynamics.GDI.PenStyle2)6: // INSIDEFRAME
+				case DataDynamics.GDI.PenStyle2.InsideFrame: // INSIDEFRAME
 				{
 					return System.Drawing.Drawing2D.DashStyle.Solid;
 				}
-				case ( DataDynamics.GDI.PenStyle2)5: // NULL
+				case DataDynamics.GDI.PenStyle2.Null: // NULL
 				{
 					return System.Drawing.Drawing2D.DashStyle.Solid;
 				}
-				case ( DataDynamics.GDI.PenStyle2 )0: // SOLID
+				case DataDynamics.GDI.PenStyle2.Solid: // SOLID
 				{
 					return System.Drawing.Drawing2D.DashStyle.Solid;
 				}
-				case ( DataDynamics.GDI.PenStyle2 )7: // USERSTYLE
+				case DataDynamics.GDI.PenStyle2.UserStyle: // USERSTYLE
 				{
 					return System.Drawing.Drawing2D.DashStyle.Solid;
 				}
