@@ -1333,7 +1333,7 @@ namespace DataDynamics.SpreadBuilder
 			}
 
 			int height = colorCount;
-			bool hack = false;
+			bool noSwap = false;
 
 			int n, m;
 			do
@@ -1350,7 +1350,7 @@ namespace DataDynamics.SpreadBuilder
 
 				// Starts as true and is cleared by any swap, so the loop ends only after a full
 				// gap-1 pass with no swap.
-				hack = true;
+				noSwap = true;
 				n = 0;
 				m = height;
 				while (n < (colorCount - height))
@@ -1360,12 +1360,12 @@ namespace DataDynamics.SpreadBuilder
 						DataDynamics.SpreadBuilder.Style.ArgbColor t = colors[m];
 						colors[m] = colors[n];
 						colors[n] = t;
-						hack = false;
+						noSwap = false;
 					}
 					n++;
 					m++;
 				}
-			} while (!hack || height != 1);
+			} while (!noSwap || height != 1);
 
 			n = colorCount;
 			int mindist = 0, mini = 0;
