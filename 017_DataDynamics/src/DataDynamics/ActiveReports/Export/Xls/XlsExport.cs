@@ -434,49 +434,49 @@ namespace DataDynamics.ActiveReports.Export.Xls
 				// Positions are keyed to 1/100000 inch so float noise does not split one edge into
 				// two rows; 1.23456 + 0.000005 gives key 123456, and any top within half a step of
 				// it lands in the same row.
-				int rak = (int)((item.Bounds.Top + 0.000005f)*100000f);
-				int basLeft = (int)((item.Bounds.Left + 0.000005f)*100000f);
-				int ra = (int)((item.Bounds.Right + 0.000005f)*100000f);
-				int ba = (int)((item.Bounds.Bottom + 0.000005f)*100000f);
+				int topKey = (int)((item.Bounds.Top + 0.000005f)*100000f);
+				int leftKey = (int)((item.Bounds.Left + 0.000005f)*100000f);
+				int rightKey = (int)((item.Bounds.Right + 0.000005f)*100000f);
+				int bottomKey = (int)((item.Bounds.Bottom + 0.000005f)*100000f);
 				
 				// Each item's top edge is a row that owns the item, while its bottom edge only
 				// adds a boundary row with no cells, which closes the row above it.
-				row = (RowLayout)rowsTable[(object)rak];
+				row = (RowLayout)rowsTable[(object)topKey];
 				if(row == null)
 				{
 					row = new RowLayout();
 					row.Position = rect.Top;
-					rowsTable.Add((object)rak, (object)row);
+					rowsTable.Add((object)topKey, (object)row);
 				}   
 				row.Cells.AddItem(item);
 				item.row = row;
 				
-				row = (RowLayout)rowsTable[(object)ba];
+				row = (RowLayout)rowsTable[(object)bottomKey];
 				if(row == null)
 				{
 					row = new RowLayout();
 					row.Position = rect.Bottom;
-					rowsTable.Add((object)ba, (object)row);
+					rowsTable.Add((object)bottomKey, (object)row);
 				}
 				
 				// Each item's left edge is a column that owns the item; its right edge adds an
 				// empty column so the item's width ends on a column boundary.
-				column = (ColumnBand)columnsTable[(object)basLeft];
+				column = (ColumnBand)columnsTable[(object)leftKey];
 				if(column == null)
 				{
 					column = new ColumnBand();
 					column.location = rect.Left;
-					columnsTable.Add((object)basLeft, (object)column);	
+					columnsTable.Add((object)leftKey, (object)column);	
 				}
 				column.pageItems.AddItem(item);
 				item.entry = column;
 								
-				column = (ColumnBand)columnsTable[(object)ra];
+				column = (ColumnBand)columnsTable[(object)rightKey];
 				if(column == null)
 				{
 					column = new ColumnBand();
 					column.location = rect.Right;
-					columnsTable.Add((object)ra, (object)column);
+					columnsTable.Add((object)rightKey, (object)column);
 				}
 			}
 		}
