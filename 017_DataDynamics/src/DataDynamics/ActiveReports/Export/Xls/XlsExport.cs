@@ -441,42 +441,42 @@ namespace DataDynamics.ActiveReports.Export.Xls
 				
 				// Each item's top edge is a row that owns the item, while its bottom edge only
 				// adds a boundary row with no cells, which closes the row above it.
-				row = (RowLayout)rowsTable[(object)topKey];
+				row = (RowLayout)rowsTable[topKey];
 				if(row == null)
 				{
 					row = new RowLayout();
 					row.Position = rect.Top;
-					rowsTable.Add((object)topKey, (object)row);
+					rowsTable.Add(topKey, row);
 				}   
 				row.Cells.AddItem(item);
 				item.row = row;
 				
-				row = (RowLayout)rowsTable[(object)bottomKey];
+				row = (RowLayout)rowsTable[bottomKey];
 				if(row == null)
 				{
 					row = new RowLayout();
 					row.Position = rect.Bottom;
-					rowsTable.Add((object)bottomKey, (object)row);
+					rowsTable.Add(bottomKey, row);
 				}
 				
 				// Each item's left edge is a column that owns the item; its right edge adds an
 				// empty column so the item's width ends on a column boundary.
-				column = (ColumnBand)columnsTable[(object)leftKey];
+				column = (ColumnBand)columnsTable[leftKey];
 				if(column == null)
 				{
 					column = new ColumnBand();
 					column.location = rect.Left;
-					columnsTable.Add((object)leftKey, (object)column);	
+					columnsTable.Add(leftKey, column);	
 				}
 				column.pageItems.AddItem(item);
 				item.entry = column;
 								
-				column = (ColumnBand)columnsTable[(object)rightKey];
+				column = (ColumnBand)columnsTable[rightKey];
 				if(column == null)
 				{
 					column = new ColumnBand();
 					column.location = rect.Right;
-					columnsTable.Add((object)rightKey, (object)column);
+					columnsTable.Add(rightKey, column);
 				}
 			}
 		}
