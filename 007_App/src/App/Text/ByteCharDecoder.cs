@@ -35,51 +35,51 @@ namespace App.Text
 			{
 				throw new ArgumentOutOfRangeException("charIndex is out of range");
 			}
-			int num = chars.Length;
-			int num2 = charIndex;
-			int num3 = 0;
+			int charCapacity = chars.Length;
+			int charPos = charIndex;
+			int charCount = 0;
 			while (byteCount > 0)
 			{
-				int num4 = bytes[byteIndex++];
+				int code = bytes[byteIndex++];
 				byteCount--;
 				// Counts one per character written, not per byte, since the trail byte is consumed
 				// without incrementing this.
-				num3++;
-				if (num2 >= num)
+				charCount++;
+				if (charPos >= charCapacity)
 				{
 					throw new ArgumentException("Not enough space in the char array");
 				}
-				if (num4 < 32)
+				if (code < 32)
 				{
-					chars[num2++] = (char)num4;
+					chars[charPos++] = (char)code;
 				}
 				else
 				{
 					// Bytes from 128 up, except 161 to 223, are lead bytes; 161 to 223 are looked
 					// up as single bytes. A lead byte joins its trail into one key, e.g. 0x81 then
 					// 0x40 gives 0x8140.
-					if (num4 >= 128 && (num4 < 161 || num4 > 223))
+					if (code >= 128 && (code < 161 || code > 223))
 					{
 						if (byteCount == 0)
 						{
 							// The fallback is written before throwing, so the slot is already
 							// filled when the error propagates.
-							chars[num2++] = CodePageEncoding.FallbackChar;
+							chars[charPos++] = CodePageEncoding.FallbackChar;
 							throw new Exception(" the second byte is missing");
 						}
-						int num5 = bytes[byteIndex++];
+						int trailByte = bytes[byteIndex++];
 						byteCount--;
-						num4 = (num4 << 8) | num5;
+						code = (code << 8) | trailByte;
 					}
-					chars[num2++] = CodePageEncoding.LookupHashtable(ByteCharDecoder.ByteMap, num4);
+					chars[charPos++] = CodePageEncoding.LookupHashtable(ByteCharDecoder.ByteMap, code);
 					if (byteCount <= 0)
 					{
-						return num3;
+						return charCount;
 					}
 				}
 			}
 			// Reached when byteCount is zero on entry or the last byte is below 32.
-			return num3;
+			return charCount;
 		}
 	}
 }
