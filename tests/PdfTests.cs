@@ -316,9 +316,9 @@ namespace Tests
 			page.FillRect(Color.Empty, 1, 1, 1, 1);
 			page.FillRectangleWithPattern(green, Color.Empty, 3, 1, 1, 1);
 			page.FillRect(Color.Red, 5, 1, 1, 1);
-			page.FillPolygon(new PointF[] { new PointF(1, 3), new PointF(2, 3), new PointF(2, 4), new PointF(1, 4) }, Color.Blue, DataDynamics.GDI.MapMode2.Winding, Color.Empty, DashStyle.Solid, 0);
-			page.FillPolygonWithImage(new PointF[] { new PointF(3, 3), new PointF(4, 3), new PointF(4, 4), new PointF(3, 4) }, green, DataDynamics.GDI.MapMode2.Winding, Color.Empty);
-			page.FillPolygon(new PointF[] { new PointF(5, 3), new PointF(6, 3), new PointF(6, 4), new PointF(5, 4) }, Color.Blue, DataDynamics.GDI.MapMode2.Winding, Color.Empty, DashStyle.Solid, 0);
+			page.FillPolygon(new PointF[] { new PointF(1, 3), new PointF(2, 3), new PointF(2, 4), new PointF(1, 4) }, Color.Blue, DataDynamics.GDI.PolyFillMode.Winding, Color.Empty, DashStyle.Solid, 0);
+			page.FillPolygonWithImage(new PointF[] { new PointF(3, 3), new PointF(4, 3), new PointF(4, 4), new PointF(3, 4) }, green, DataDynamics.GDI.PolyFillMode.Winding, Color.Empty);
+			page.FillPolygon(new PointF[] { new PointF(5, 3), new PointF(6, 3), new PointF(6, 4), new PointF(5, 4) }, Color.Blue, DataDynamics.GDI.PolyFillMode.Winding, Color.Empty, DashStyle.Solid, 0);
 			doc.PageList.Close(page);
 			string path = Save(doc, null);
 			Run("pdftoppm", "-r 100 -png " + path + " " + Path.Combine(dir, "p"));

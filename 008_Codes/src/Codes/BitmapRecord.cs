@@ -18,7 +18,7 @@ namespace Codes
         int bmiSize;
         int offsetBits;
         int bitsSize;
-        MapMode usage;
+        DibColorUsage usage;
         ColorUsage rasterOp;
         int widthDest;
         int heightDest;
@@ -46,7 +46,7 @@ namespace Codes
             this.offsetBits = reader.ReadInt32(); //OffsetBits
             this.bitsSize = reader.ReadInt32(); //nBitsSize
 
-            this.usage = (MapMode)reader.ReadInt32(); //UsageColor
+            this.usage = (DibColorUsage)reader.ReadInt32(); //UsageColor
             this.rasterOp = (ColorUsage)reader.ReadUInt32(); //Raster Op
 
             this.widthDest = reader.ReadInt32();	//WDest

@@ -6,14 +6,14 @@ namespace Codes
 {
     internal class SetMapModeRecord : WmfRecord
     {
-        public MapMode2 Mode;
+        public PolyFillMode Mode;
 
         public SetMapModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
             : base(recordType, recordSize)
         {
             if (recordType != RecordType.SetPolyFillMode)
                 throw new ArgumentException("invalid record type");
-            this.Mode = (MapMode2)reader.ReadInt32();
+            this.Mode = (PolyFillMode)reader.ReadInt32();
         }
 
         public override void Render(RenderDevice device)

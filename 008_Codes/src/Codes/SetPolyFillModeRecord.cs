@@ -6,7 +6,7 @@ namespace Codes
 {
     internal class SetPolyFillModeRecord : WmfRecord
     {
-        private PolyFillMode mode;
+        private MapMode mode;
 
         public SetPolyFillModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
             : base(recordType, recordSize)
@@ -14,7 +14,7 @@ namespace Codes
             if (recordType != RecordType.SetMapMode)
                 throw new ArgumentOutOfRangeException("recordType");
 
-            this.mode = (PolyFillMode)reader.ReadInt32();
+            this.mode = (MapMode)reader.ReadInt32();
         }
 
         public override void Render(RenderDevice renderDevice)

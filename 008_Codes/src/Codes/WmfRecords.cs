@@ -91,7 +91,7 @@ namespace Codes
 
 			backgroundColorValue = reader.ReadInt32();
 			backgroundColor = System.Drawing.ColorTranslator.FromWin32( backgroundColorValue );
-			usage = ( DataDynamics.GDI.MapMode )reader.ReadInt32();
+			usage = ( DataDynamics.GDI.DibColorUsage )reader.ReadInt32();
 			bitmapInfoOffset = reader.ReadInt32();
 			bitmapInfoSize = reader.ReadInt32();
 			bitsOffset = reader.ReadInt32();
@@ -199,7 +199,7 @@ namespace Codes
 		private float transformDy;
 
 		private int backgroundColorValue;
-		private DataDynamics.GDI.MapMode usage;
+		private DataDynamics.GDI.DibColorUsage usage;
 
 		private int bitmapInfoOffset; // offset of the bitmap info
 		private int bitmapInfoSize; // size of the bit info
@@ -523,7 +523,7 @@ namespace Codes
 
 			int bgColor = reader.ReadInt32();
 			backgroundColor = System.Drawing.ColorTranslator.FromWin32( bgColor );
-			usage = ( DataDynamics.GDI.MapMode )reader.ReadInt32();
+			usage = ( DataDynamics.GDI.DibColorUsage )reader.ReadInt32();
 			bitmapInfoOffset = reader.ReadInt32();
 			bitmapInfoSize = reader.ReadInt32();
 			bitsOffset = reader.ReadInt32();
@@ -685,7 +685,7 @@ namespace Codes
 		private int srcY;
 		private System.Drawing.Drawing2D.Matrix transform;
 		private System.Drawing.Color backgroundColor;
-		private DataDynamics.GDI.MapMode usage;
+		private DataDynamics.GDI.DibColorUsage usage;
 		private int bitmapInfoOffset;
 		private int bitmapInfoSize;
 		private int bitsOffset;

@@ -21,8 +21,8 @@ namespace DataDynamics.GDI
 		Color RenderDevice.PenColor { get { return BackColor2; } set { BackColor2 = value; } }
 		Color RenderDevice.BackColor { get { return TextColor2; } set { TextColor2 = value; } }
 		BackgroundMode RenderDevice.GraphicsMode { get { return DrawMode; } set { DrawMode = value; } }
-		MapMode2 RenderDevice.ArcDirection { get { return FillMode; } set { FillMode = value; } }
-		PolyFillMode RenderDevice.ViewportMode { get { return MapMode; } set { MapMode = value; } }
+		PolyFillMode RenderDevice.ArcDirection { get { return FillMode; } set { FillMode = value; } }
+		MapMode RenderDevice.ViewportMode { get { return MapMode; } set { MapMode = value; } }
 		DrawMode RenderDevice.LineCap { get { return ShapeKind; } set { ShapeKind = value; } }
 		TextAlignment2 RenderDevice.StretchMode { get { return TextAlign; } set { TextAlign = value; } }
 		int RenderDevice.BackgroundMode { get { return CharacterSpacing; } set { CharacterSpacing = value; } }
@@ -66,9 +66,9 @@ namespace DataDynamics.GDI
 			}
 			PdfPath path = PathFromGraphicsPath(t, false);
 			if (context.FillBrush is TextureBrush)
-				page.FillPathWithImage(path, ((TextureBrush)context.FillBrush).Image, context.BrushOrigin, Color.Empty);
+				page.FillPathWithImage(path, ((TextureBrush)context.FillBrush).Image, context.PolyFillMode, Color.Empty);
 			Color fill = context.FillBrush is TextureBrush ? Color.Empty : context.FillColor;
-			page.FillAndStrokePath(path, fill, context.BrushOrigin, context.DrawPen.Color, context.DrawPen.DashStyle, context.StrokeWidth);
+			page.FillAndStrokePath(path, fill, context.PolyFillMode, context.DrawPen.Color, context.DrawPen.DashStyle, context.StrokeWidth);
 		}
 
 		public void Rectangle(int x, int y, int width, int height)
@@ -97,7 +97,7 @@ namespace DataDynamics.GDI
 
 		public void PolyPolygon(int[] counts, PointF[] points)
 		{
-			GraphicsPath gp = new GraphicsPath(context.BrushOrigin == MapMode2.Winding ? System.Drawing.Drawing2D.FillMode.Winding : System.Drawing.Drawing2D.FillMode.Alternate);
+			GraphicsPath gp = new GraphicsPath(context.PolyFillMode == PolyFillMode.Winding ? System.Drawing.Drawing2D.FillMode.Winding : System.Drawing.Drawing2D.FillMode.Alternate);
 			int at = 0;
 			foreach (int n in counts)
 			{

@@ -136,7 +136,7 @@ namespace DataDynamics.GDI
                 PdfPath b2 = PathFromGraphicsPath( gp, false );
                 Pen pen = context.DrawPen;
                 float thickness = context.StrokeWidth;
-                page.FillAndStrokePath( b2, Color.Empty, context.BrushOrigin, pen.Color, pen.DashStyle, thickness );
+                page.FillAndStrokePath( b2, Color.Empty, context.PolyFillMode, pen.Color, pen.DashStyle, thickness );
             }
         }
 
@@ -178,7 +178,7 @@ namespace DataDynamics.GDI
             page.FillAndStrokePath(
                 b2,
                 context.FillColor,
-                context.BrushOrigin,
+                context.PolyFillMode,
                 Color.Empty,
                 DashStyle.Solid,
                 0 );
@@ -233,7 +233,7 @@ namespace DataDynamics.GDI
                 page.FillAndStrokePath(
                     b2,
                     Color.Empty,
-                    context.BrushOrigin,
+                    context.PolyFillMode,
                     pen.Color,
                     pen.DashStyle,
                     thickness );
@@ -303,20 +303,20 @@ namespace DataDynamics.GDI
                     // The image fill and the outline are two calls. The outline is drawn with an
                     // empty fill after the image so it lands on top, and only when the pen has a
                     // visible colour.
-                    page.FillPolygonWithImage( transformedPoints, ((TextureBrush)context.FillBrush).Image, context.BrushOrigin, fillColor );
+                    page.FillPolygonWithImage( transformedPoints, ((TextureBrush)context.FillBrush).Image, context.PolyFillMode, fillColor );
 
                     if ( pen.Color != Color.Empty && pen.Color != Color.Transparent )
                     {
-                        page.FillPolygon( transformedPoints, Color.Empty, context.BrushOrigin, pen.Color, pen.DashStyle, strokeWidth );
+                        page.FillPolygon( transformedPoints, Color.Empty, context.PolyFillMode, pen.Color, pen.DashStyle, strokeWidth );
                     }
                 }
                 else
-                    page.FillPolygon( transformedPoints, fillColor, context.BrushOrigin, pen.Color, pen.DashStyle, strokeWidth );
+                    page.FillPolygon( transformedPoints, fillColor, context.PolyFillMode, pen.Color, pen.DashStyle, strokeWidth );
             }
         }
 
         private void Polypolygon( GdiPolygon[] polys,
-            Color fillColor, MapMode2 polyFillMode,
+            Color fillColor, PolyFillMode polyFillMode,
             Color strokeColor, DashStyle strokeDashStyle, float strokeThickness )
         {
             if ( polys == null )
@@ -340,7 +340,7 @@ namespace DataDynamics.GDI
         }
 
         public void FillPolygonsWithImage( GdiPolygon[] polys,
-            System.Drawing.Image fillImage, MapMode2 polyFillMode, Color monoChromeFillColor )
+            System.Drawing.Image fillImage, PolyFillMode polyFillMode, Color monoChromeFillColor )
         {
             if ( polys == null )
                 throw new ArgumentNullException( "polys" );
@@ -375,7 +375,7 @@ namespace DataDynamics.GDI
             {
                 strokeColor = context.DrawPen.Color;
             }
-            page.FillAndStrokePath( path, fillColor, context.BrushOrigin, strokeColor, Pen.DashStyle, context.StrokeWidth );
+            page.FillAndStrokePath( path, fillColor, context.PolyFillMode, strokeColor, Pen.DashStyle, context.StrokeWidth );
         }
 
         public void DrawCurrentPath()
@@ -388,7 +388,7 @@ namespace DataDynamics.GDI
             // Path points were transformed when they were added, so they are not transformed again
             // here.
             PdfPath path = PathFromGraphicsPath( context.GPath, false );
-            page.FillAndStrokePath( path, Color.Empty, context.BrushOrigin, pen.Color, pen.DashStyle, thickness );
+            page.FillAndStrokePath( path, Color.Empty, context.PolyFillMode, pen.Color, pen.DashStyle, thickness );
         }
 
         public void FillCurrentPath()
@@ -404,7 +404,7 @@ namespace DataDynamics.GDI
 
             PdfPath path = PathFromGraphicsPath( context.GPath, false );
 
-            page.FillAndStrokePath( path, fill, context.BrushOrigin, Color.Empty, DashStyle.Solid, 0 );
+            page.FillAndStrokePath( path, fill, context.PolyFillMode, Color.Empty, DashStyle.Solid, 0 );
         }
 
         private PdfPath PathFromGraphicsPath( GraphicsPath path, bool transformPoints )
@@ -628,6 +628,18 @@ namespace DataDynamics.GDI
         {
             get
             {
+                return context.MixMode;
+            }
+            set
+            {
+                context.MixMode = value;
+            }
+        }
+
+        public BackgroundMode DrawMode
+        {
+            get
+            {
                 return context.BackgroundMode;
             }
             set
@@ -636,7 +648,7 @@ namespace DataDynamics.GDI
             }
         }
 
-        public BackgroundMode DrawMode
+        public PolyFillMode FillMode
         {
             get
             {
@@ -645,18 +657,6 @@ namespace DataDynamics.GDI
             set
             {
                 context.PolyFillMode = value;
-            }
-        }
-
-        public MapMode2 FillMode
-        {
-            get
-            {
-                return context.BrushOrigin;
-            }
-            set
-            {
-                context.BrushOrigin = value;
             }
         }
 
@@ -732,7 +732,7 @@ namespace DataDynamics.GDI
             }
         }
 
-        public PolyFillMode MapMode
+        public MapMode MapMode
         {
             get
             {
@@ -854,7 +854,7 @@ namespace DataDynamics.GDI
         {
             switch (MapMode)
             {
-                case PolyFillMode.MM_TEXT:
+                case MapMode.MM_TEXT:
                     // Only MM_TEXT is handled, at 96 units per page unit; for example, 96 gives
                     // 1.0. Any other mode throws.
                     return ((float)metaLength) / 96f;

@@ -15,10 +15,10 @@ namespace DataDynamics.GDI
 			public Brush FillBrush;
 			public Font TextFontW;
 			public Color TextColor, BackColor;
-			public DrawMode BackgroundMode;
-			public BackgroundMode PolyFillMode;
-			public MapMode2 BrushOrigin;
-			public PolyFillMode MapMode;
+			public DrawMode MixMode;
+			public BackgroundMode BackgroundMode;
+			public PolyFillMode PolyFillMode;
+			public MapMode MapMode;
 			public TextAlignment2 TextAlign;
 			public int CharExtra;
 			public Size WindowExt, ViewportExt;
@@ -42,13 +42,13 @@ namespace DataDynamics.GDI
 		public Color TextColor = Color.Black;
 		public Color BackColor = Color.White;
 		/// <summary>The mix mode.</summary>
-		public DrawMode BackgroundMode = DrawMode.CopyPen;
+		public DrawMode MixMode = DrawMode.CopyPen;
 		/// <summary>The background mode.</summary>
-		public BackgroundMode PolyFillMode = GDI.BackgroundMode.Opaque;
+		public BackgroundMode BackgroundMode = GDI.BackgroundMode.Opaque;
 		/// <summary>The polygon fill mode.</summary>
-		public MapMode2 BrushOrigin = MapMode2.Alternate;
+		public PolyFillMode PolyFillMode = GDI.PolyFillMode.Alternate;
 		/// <summary>The mapping mode.</summary>
-		public PolyFillMode MapMode = GDI.PolyFillMode.MM_TEXT;
+		public MapMode MapMode = GDI.MapMode.MM_TEXT;
 		public TextAlignment2 TextAlign = TextAlignment2.TOP;
 		/// <summary>The escapement of the text, in tenths of a degree.</summary>
 		public int CharExtra;
@@ -104,7 +104,7 @@ namespace DataDynamics.GDI
 			else
 				world.TransformPoints(pts);
 			p = pts[0];
-			if (MapMode == GDI.PolyFillMode.MM_ISOTROPIC || MapMode == GDI.PolyFillMode.MM_ANISOTROPIC)
+			if (MapMode == GDI.MapMode.MM_ISOTROPIC || MapMode == GDI.MapMode.MM_ANISOTROPIC)
 			{
 				float sx = WindowExt.Width == 0 ? 1 : (float)ViewportExt.Width / WindowExt.Width;
 				float sy = WindowExt.Height == 0 ? 1 : (float)ViewportExt.Height / WindowExt.Height;
@@ -165,8 +165,8 @@ namespace DataDynamics.GDI
 			{
 				ContextStateStore.SavedState s = new ContextStateStore.SavedState();
 				s.DrawPen = DrawPen; s.FillBrush = FillBrush; s.TextFontW = TextFontW;
-				s.TextColor = TextColor; s.BackColor = BackColor; s.BackgroundMode = BackgroundMode;
-				s.PolyFillMode = PolyFillMode; s.BrushOrigin = BrushOrigin; s.MapMode = MapMode;
+				s.TextColor = TextColor; s.BackColor = BackColor; s.MixMode = MixMode;
+				s.BackgroundMode = BackgroundMode; s.PolyFillMode = PolyFillMode; s.MapMode = MapMode;
 				s.TextAlign = TextAlign; s.CharExtra = CharExtra; s.WindowExt = WindowExt; s.ViewportExt = ViewportExt;
 				s.WindowOrg = WindowOrg; s.ViewportOrg = ViewportOrg; s.World = world.Clone(); s.PenPosition = PenPosition;
 				return s;
@@ -174,8 +174,8 @@ namespace DataDynamics.GDI
 			set
 			{
 				DrawPen = value.DrawPen; FillBrush = value.FillBrush; TextFontW = value.TextFontW;
-				TextColor = value.TextColor; BackColor = value.BackColor; BackgroundMode = value.BackgroundMode;
-				PolyFillMode = value.PolyFillMode; BrushOrigin = value.BrushOrigin; MapMode = value.MapMode;
+				TextColor = value.TextColor; BackColor = value.BackColor; MixMode = value.MixMode;
+				BackgroundMode = value.BackgroundMode; PolyFillMode = value.PolyFillMode; MapMode = value.MapMode;
 				TextAlign = value.TextAlign; CharExtra = value.CharExtra; WindowExt = value.WindowExt; ViewportExt = value.ViewportExt;
 				WindowOrg = value.WindowOrg; ViewportOrg = value.ViewportOrg; world = value.World.Clone(); PenPosition = value.PenPosition;
 			}

@@ -25,9 +25,9 @@ namespace DataDynamics.GDI
 		/// <summary>The background mode (SetBkMode).</summary>
 		BackgroundMode GraphicsMode { get; set; }
 		/// <summary>The polygon fill mode (SetPolyFillMode).</summary>
-		MapMode2 ArcDirection { get; set; }
+		PolyFillMode ArcDirection { get; set; }
 		/// <summary>The mapping mode (SetMapMode).</summary>
-		PolyFillMode ViewportMode { get; set; }
+		MapMode ViewportMode { get; set; }
 		/// <summary>The mix mode (SetROP2).</summary>
 		DrawMode LineCap { get; set; }
 		/// <summary>The text alignment (SetTextAlign).</summary>
@@ -70,21 +70,21 @@ namespace DataDynamics.GDI
 	}
 
 	/// <summary>The polygon fill mode.</summary>
-	internal enum MapMode2
+	internal enum PolyFillMode
 	{
 		Alternate = 1,
 		Winding = 2
 	}
 
 	/// <summary>How the colours of a device independent bitmap are given.</summary>
-	internal enum MapMode
+	internal enum DibColorUsage
 	{
 		RgbColors = 0,
 		PaletteColors = 1
 	}
 
 	/// <summary>The mapping mode.</summary>
-	internal enum PolyFillMode
+	internal enum MapMode
 	{
 		MM_TEXT = 1,
 		MM_LOMETRIC = 2,

@@ -14,7 +14,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		public PathPaint(
 			PdfPath path,
 			Color fillColor, 
-			GFX.MapMode2 polyFillMode,
+			GFX.PolyFillMode polyFillMode,
 			Color strokeColor, 
 			DashStyle strokeDashStyle, 
 			float strokeThickness): base(PdfElementKind.IfNotInPattern)
@@ -31,7 +31,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		public PathPaint(
 			PdfPath path,
 			int patternIndex,
-			GFX.MapMode2 polyFillMode,
+			GFX.PolyFillMode polyFillMode,
 			Color monoChromeFillColor): base(PdfElementKind.IfNotInPattern)
 		{
 			_path = path; 
@@ -141,7 +141,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			}
 			else if (fillPath)
 			{
-				if (_polyFillMode == GFX.MapMode2.Alternate)
+				if (_polyFillMode == GFX.PolyFillMode.Alternate)
 				{
 					renderString.Append(" f* "); 
 				}
@@ -233,7 +233,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		/// <summary>
 		/// Not stored in the binary form, so a shape loaded by Read keeps Winding.
 		/// </summary>
-		private GFX.MapMode2 _polyFillMode = GFX.MapMode2.Winding;
+		private GFX.PolyFillMode _polyFillMode = GFX.PolyFillMode.Winding;
 	}
 
 	#endregion PathPaint

@@ -1216,7 +1216,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		/// <param name="strokeColor">Specifies stroke color.</param>
 		/// <param name="strokeDashStyle">Specifies dashes style of lines to use in the polygon outline.</param>
 		/// <param name="strokeThickness">Specifies thickness of the outline lines.</param>
-        public void FillPolygon(PointF[] points, Color fillColor, MapMode2 polyFillMode, Color strokeColor, DashStyle strokeDashStyle, float strokeThickness)
+        public void FillPolygon(PointF[] points, Color fillColor, PolyFillMode polyFillMode, Color strokeColor, DashStyle strokeDashStyle, float strokeThickness)
         {
             PdfPath pdfPath = new PdfPath(points[0], this);
             {
@@ -1239,7 +1239,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
         /// <param name="points">Array of PointF structures that represent the vertices of the polygon to fill.</param>
         /// <param name="fillImage"></param>
         /// <param name="polyFillMode"></param>
-        public void FillPolygonWithImage(PointF[] points, Image fillImage, MapMode2 polyFillMode, Color monoChromeFillColor)
+        public void FillPolygonWithImage(PointF[] points, Image fillImage, PolyFillMode polyFillMode, Color monoChromeFillColor)
         {
             // Build PdfPath from points because FillPathWithImage accepts PdfPath.
             PdfPath pdfPath = new PdfPath(points[0], this);
@@ -1280,12 +1280,12 @@ namespace DataDynamics.JaldaFen.PdfEngine
             }
         }
 
-        public void FillAndStrokePath(PdfPath path, Color fillColor, MapMode2 polyFillMode, Color strokeColor, DashStyle strokeDashStyle, float strokeThickness)
+        public void FillAndStrokePath(PdfPath path, Color fillColor, PolyFillMode polyFillMode, Color strokeColor, DashStyle strokeDashStyle, float strokeThickness)
         {
 			temporaryElementCollection.Add(new PathPaint(path, fillColor, polyFillMode, strokeColor, strokeDashStyle, strokeThickness));
 		}
 
-		public void FillPathWithImage(PdfPath path, Image fillImage, MapMode2 polyFillMode, Color monoChromeFillColor)
+		public void FillPathWithImage(PdfPath path, Image fillImage, PolyFillMode polyFillMode, Color monoChromeFillColor)
         {
 			ImageResources passColorTableM = _document.GetImageResources();
 			bool isMonochrome = IsMonochrome(fillImage);
@@ -1307,7 +1307,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		/// <param name="strokeColor"></param>
 		/// <param name="strokeDashStyle"></param>
 		/// <param name="strokeThickness"></param>
-		public void FillAndStrokePath(GraphicsPath gPath, Color fillColor, MapMode2 polyFillMode, Color strokeColor, DashStyle strokeDashStyle, float strokeThickness)
+		public void FillAndStrokePath(GraphicsPath gPath, Color fillColor, PolyFillMode polyFillMode, Color strokeColor, DashStyle strokeDashStyle, float strokeThickness)
 		{
 			PdfPath path = CreateLayout(gPath);
 			FillAndStrokePath(path, fillColor, polyFillMode, strokeColor, strokeDashStyle, strokeThickness);
