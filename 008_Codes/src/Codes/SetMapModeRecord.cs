@@ -1,29 +1,30 @@
 using System;
-using System.IO;
 using DataDynamics.GDI;
+using System.IO;
 
 namespace Codes
 {
-    internal class SetMapModeRecord : WmfRecord
+    internal class SetPolyFillModeRecord : WmfRecord
     {
-        public PolyFillMode Mode;
+        private MapMode mode;
 
-        public SetMapModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
+        public SetPolyFillModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
             : base(recordType, recordSize)
         {
-            if (recordType != RecordType.SetPolyFillMode)
-                throw new ArgumentException("invalid record type");
-            this.Mode = (PolyFillMode)reader.ReadInt32();
+            if (recordType != RecordType.SetMapMode)
+                throw new ArgumentOutOfRangeException("recordType");
+
+            this.mode = (MapMode)reader.ReadInt32();
         }
 
-        public override void Render(RenderDevice device)
+        public override void Render(RenderDevice renderDevice)
         {
-			device.ArcDirection = this.Mode;
+            renderDevice.ViewportMode = this.mode;
         }
 
         public override string ToString()
         {
-            return string.Format("{0} ({1}) Mode:[{2}]", RecordType, RecordSize - 8, this.Mode);
+            return string.Format("{0} ({1}) Mode:[{2}]", RecordType, RecordSize - 8, this.mode);
         }
     }
 }

@@ -1,30 +1,29 @@
 using System;
-using DataDynamics.GDI;
 using System.IO;
+using DataDynamics.GDI;
 
 namespace Codes
 {
-    internal class SetPolyFillModeRecord : WmfRecord
+    internal class SetMapModeRecord : WmfRecord
     {
-        private MapMode mode;
+        public PolyFillMode Mode;
 
-        public SetPolyFillModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
+        public SetMapModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
             : base(recordType, recordSize)
         {
-            if (recordType != RecordType.SetMapMode)
-                throw new ArgumentOutOfRangeException("recordType");
-
-            this.mode = (MapMode)reader.ReadInt32();
+            if (recordType != RecordType.SetPolyFillMode)
+                throw new ArgumentException("invalid record type");
+            this.Mode = (PolyFillMode)reader.ReadInt32();
         }
 
-        public override void Render(RenderDevice renderDevice)
+        public override void Render(RenderDevice device)
         {
-            renderDevice.ViewportMode = this.mode;
+			device.ArcDirection = this.Mode;
         }
 
         public override string ToString()
         {
-            return string.Format("{0} ({1}) Mode:[{2}]", RecordType, RecordSize - 8, this.mode);
+            return string.Format("{0} ({1}) Mode:[{2}]", RecordType, RecordSize - 8, this.Mode);
         }
     }
 }
