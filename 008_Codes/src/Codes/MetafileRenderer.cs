@@ -73,9 +73,9 @@ namespace Codes
 				case 91: return new PolyPolygonRecord(reader, RecordType.PolyPolygon, size);
 				case 9: case 11: return new SetExtentRecord(reader, type, size);
 				case 10: case 12: return new SetOriginRecord(reader, type, size);
-				case 17: return new SetPolyFillModeRecord(reader, type, size);
+				case 17: return new SetMapModeRecord(reader, type, size);
 				case 18: return new SetBackgroundModeRecord(reader, type, size);
-				case 19: return new SetMapModeRecord(reader, type, size);
+				case 19: return new SetPolyFillModeRecord(reader, type, size);
 				case 20: return new SetRop2Record(reader, type, size);
 				case 22: return new SetTextAlignRecord(reader, type, size);
 				case 24: return new SetTextColorRecord(reader, type, size);

@@ -4,11 +4,11 @@ using System.IO;
 
 namespace Codes
 {
-    internal class SetPolyFillModeRecord : WmfRecord
+    internal class SetMapModeRecord : WmfRecord
     {
         private MapMode mode;
 
-        public SetPolyFillModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
+        public SetMapModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
             : base(recordType, recordSize)
         {
             if (recordType != RecordType.SetMapMode)

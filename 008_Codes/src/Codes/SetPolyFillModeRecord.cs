@@ -4,11 +4,11 @@ using DataDynamics.GDI;
 
 namespace Codes
 {
-    internal class SetMapModeRecord : WmfRecord
+    internal class SetPolyFillModeRecord : WmfRecord
     {
         public PolyFillMode Mode;
 
-        public SetMapModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
+        public SetPolyFillModeRecord(BinaryReader reader, RecordType recordType, int recordSize)
             : base(recordType, recordSize)
         {
             if (recordType != RecordType.SetPolyFillMode)
