@@ -85,7 +85,7 @@ namespace Codes
             {
                 BoundsRect rect_l_t_r_b = this.header.ClipBounds;
                 Brush oldBrush = device.CurrentBrush;
-				device.CurrentBrush = new SolidBrush(device.PenColor);
+				device.CurrentBrush = new SolidBrush(device.BackgroundColor);
                 device.Rectangle(rect_l_t_r_b.Left, rect_l_t_r_b.Top,
                     rect_l_t_r_b.Right - rect_l_t_r_b.Left, rect_l_t_r_b.Bottom - rect_l_t_r_b.Top);
             }

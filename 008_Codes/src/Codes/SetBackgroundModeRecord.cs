@@ -19,7 +19,7 @@ namespace Codes
 
         public override void Render(RenderDevice device)
         {
-			device.GraphicsMode = this.Mode;
+			device.BackgroundMode = this.Mode;
         }
 
         public override string ToString()

@@ -19,7 +19,7 @@ namespace Codes
 
         public override void Render(RenderDevice renderDevice)
         {
-            renderDevice.ViewportMode = this.mode;
+            renderDevice.MapMode = this.mode;
         }
 
         public override string ToString()

@@ -18,10 +18,10 @@ namespace Codes
             switch (this.RecordType)
             {
                 case RecordType.SetWindowOrgEx:
-					renderDevice.CurrentPosition = origin;
+					renderDevice.WindowOrigin = origin;
                     break;
                 case RecordType.SetViewportOrgEx:
-					renderDevice.WindowOrigin = origin;
+					renderDevice.ViewportOrigin = origin;
                     break;
             }
         }

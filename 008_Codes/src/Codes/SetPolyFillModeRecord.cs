@@ -18,7 +18,7 @@ namespace Codes
 
         public override void Render(RenderDevice device)
         {
-			device.ArcDirection = this.Mode;
+			device.PolyFillMode = this.Mode;
         }
 
         public override string ToString()

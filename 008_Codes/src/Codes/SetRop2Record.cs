@@ -23,7 +23,7 @@ namespace Codes
 
         public override void Render(RenderDevice device)
         {
-            device.LineCap = this.drawMode;
+            device.MixMode = this.drawMode;
         }
     }
 }

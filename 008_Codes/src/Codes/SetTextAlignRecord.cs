@@ -19,7 +19,7 @@ namespace Codes
 
 		public override void Render(RenderDevice device)
 		{
-			device.StretchMode = this.Alignment;
+			device.TextAlign = this.Alignment;
 		}
 
     }

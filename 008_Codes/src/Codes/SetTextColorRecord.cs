@@ -22,7 +22,7 @@ namespace Codes
 
         public override void Render(RenderDevice renderDevice)
         {
-            renderDevice.BackColor = this.color;
+            renderDevice.TextColor = this.color;
         }
     }
 

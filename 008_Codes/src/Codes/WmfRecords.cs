@@ -449,7 +449,7 @@ namespace Codes
 		}
 		public override void Render( DataDynamics.GDI.RenderDevice renderDevice )
 		{
-			renderDevice.PenColor = color;
+			renderDevice.BackgroundColor = color;
 		}
 	} // class SetBackgroundColorRecord
 
@@ -1415,7 +1415,7 @@ namespace Codes
 		public override void Render( DataDynamics.GDI.RenderDevice renderDevice )
 		{
 			renderDevice.SavedStates[ fontIndex ] = font.CreateFont();
-			renderDevice.BackgroundMode = font.LogicalFont.Escapement;
+			renderDevice.Escapement = font.LogicalFont.Escapement;
 		}
 
 		public override string ToString()

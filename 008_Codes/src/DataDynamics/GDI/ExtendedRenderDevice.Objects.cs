@@ -18,16 +18,16 @@ namespace DataDynamics.GDI
 		Brush RenderDevice.CurrentBrush { get { return Brush; } set { Brush = value; } }
 		Pen RenderDevice.CurrentPen { get { return Pen; } set { Pen = value; } }
 		Font RenderDevice.CurrentFont { get { return Font; } set { Font = value; } }
-		Color RenderDevice.PenColor { get { return BackColor2; } set { BackColor2 = value; } }
-		Color RenderDevice.BackColor { get { return TextColor2; } set { TextColor2 = value; } }
-		BackgroundMode RenderDevice.GraphicsMode { get { return DrawMode; } set { DrawMode = value; } }
-		PolyFillMode RenderDevice.ArcDirection { get { return FillMode; } set { FillMode = value; } }
-		MapMode RenderDevice.ViewportMode { get { return MapMode; } set { MapMode = value; } }
-		DrawMode RenderDevice.LineCap { get { return ShapeKind; } set { ShapeKind = value; } }
-		TextAlignment2 RenderDevice.StretchMode { get { return TextAlign; } set { TextAlign = value; } }
-		int RenderDevice.BackgroundMode { get { return CharacterSpacing; } set { CharacterSpacing = value; } }
-		Point RenderDevice.CurrentPosition { get { return WindowOrigin2; } set { WindowOrigin2 = value; } }
-		Point RenderDevice.WindowOrigin { get { return ViewportOrigin; } set { ViewportOrigin = value; } }
+		Color RenderDevice.BackgroundColor { get { return BackColor2; } set { BackColor2 = value; } }
+		Color RenderDevice.TextColor { get { return TextColor2; } set { TextColor2 = value; } }
+		BackgroundMode RenderDevice.BackgroundMode { get { return DrawMode; } set { DrawMode = value; } }
+		PolyFillMode RenderDevice.PolyFillMode { get { return FillMode; } set { FillMode = value; } }
+		MapMode RenderDevice.MapMode { get { return MapMode; } set { MapMode = value; } }
+		DrawMode RenderDevice.MixMode { get { return ShapeKind; } set { ShapeKind = value; } }
+		TextAlignment2 RenderDevice.TextAlign { get { return TextAlign; } set { TextAlign = value; } }
+		int RenderDevice.Escapement { get { return CharacterSpacing; } set { CharacterSpacing = value; } }
+		Point RenderDevice.WindowOrigin { get { return WindowOrigin2; } set { WindowOrigin2 = value; } }
+		Point RenderDevice.ViewportOrigin { get { return ViewportOrigin; } set { ViewportOrigin = value; } }
 		Size RenderDevice.WindowExtent { get { return WindowExtent2; } set { WindowExtent2 = value; } }
 		Size RenderDevice.ViewportExtent { get { return ViewportExtent2; } set { ViewportExtent2 = value; } }
 

@@ -19,25 +19,25 @@ namespace DataDynamics.GDI
 		Pen CurrentPen { get; set; }
 		Font CurrentFont { get; set; }
 		/// <summary>The background colour (SetBkColor).</summary>
-		Color PenColor { get; set; }
+		Color BackgroundColor { get; set; }
 		/// <summary>The text colour (SetTextColor).</summary>
-		Color BackColor { get; set; }
+		Color TextColor { get; set; }
 		/// <summary>The background mode (SetBkMode).</summary>
-		BackgroundMode GraphicsMode { get; set; }
+		BackgroundMode BackgroundMode { get; set; }
 		/// <summary>The polygon fill mode (SetPolyFillMode).</summary>
-		PolyFillMode ArcDirection { get; set; }
+		PolyFillMode PolyFillMode { get; set; }
 		/// <summary>The mapping mode (SetMapMode).</summary>
-		MapMode ViewportMode { get; set; }
+		MapMode MapMode { get; set; }
 		/// <summary>The mix mode (SetROP2).</summary>
-		DrawMode LineCap { get; set; }
+		DrawMode MixMode { get; set; }
 		/// <summary>The text alignment (SetTextAlign).</summary>
-		TextAlignment2 StretchMode { get; set; }
+		TextAlignment2 TextAlign { get; set; }
 		/// <summary>The escapement of the text, in tenths of a degree, from the font created last.</summary>
-		int BackgroundMode { get; set; }
+		int Escapement { get; set; }
 		/// <summary>The window origin (SetWindowOrgEx).</summary>
-		Point CurrentPosition { get; set; }
-		/// <summary>The viewport origin (SetViewportOrgEx).</summary>
 		Point WindowOrigin { get; set; }
+		/// <summary>The viewport origin (SetViewportOrgEx).</summary>
+		Point ViewportOrigin { get; set; }
 		Size WindowExtent { get; set; }
 		Size ViewportExtent { get; set; }
 
