@@ -20,10 +20,10 @@ namespace DataDynamics.GDI
 		Font RenderDevice.CurrentFont { get { return Font; } set { Font = value; } }
 		Color RenderDevice.BackgroundColor { get { return BackColor2; } set { BackColor2 = value; } }
 		Color RenderDevice.TextColor { get { return TextColor2; } set { TextColor2 = value; } }
-		BackgroundMode RenderDevice.BackgroundMode { get { return DrawMode; } set { DrawMode = value; } }
+		BackgroundMode RenderDevice.BackgroundMode { get { return BackgroundMode; } set { BackgroundMode = value; } }
 		PolyFillMode RenderDevice.PolyFillMode { get { return FillMode; } set { FillMode = value; } }
 		MapMode RenderDevice.MapMode { get { return MapMode; } set { MapMode = value; } }
-		DrawMode RenderDevice.MixMode { get { return ShapeKind; } set { ShapeKind = value; } }
+		DrawMode RenderDevice.MixMode { get { return MixMode; } set { MixMode = value; } }
 		TextAlignment2 RenderDevice.TextAlign { get { return TextAlign; } set { TextAlign = value; } }
 		int RenderDevice.Escapement { get { return CharacterSpacing; } set { CharacterSpacing = value; } }
 		Point RenderDevice.WindowOrigin { get { return WindowOrigin2; } set { WindowOrigin2 = value; } }

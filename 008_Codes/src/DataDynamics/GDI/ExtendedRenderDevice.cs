@@ -624,7 +624,7 @@ namespace DataDynamics.GDI
             }
         }
 
-        public DrawMode ShapeKind
+        public DrawMode MixMode
         {
             get
             {
@@ -636,7 +636,7 @@ namespace DataDynamics.GDI
             }
         }
 
-        public BackgroundMode DrawMode
+        public BackgroundMode BackgroundMode
         {
             get
             {
