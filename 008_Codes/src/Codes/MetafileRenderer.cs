@@ -103,12 +103,12 @@ namespace Codes
 				case 71: return new PaintRectsRecord(reader, type, size);
 				case 75: return new ExtSelectClipRegionRecord(reader, type, size);
 				case 76: return new BitBltRecord(reader, type, size);
-				case 81: return new BitmapRecord(reader, type, size);
+				case 81: return new StretchDibBitsRecord(reader, type, size);
 				case 82: return new CreateFontRecord(reader, type, size);
 				case 83: case 84: return new ExtTextOutRecord(reader, type, size);
 				case 94: return new DibPatternBrushRecord(reader, type, size);
 				case 95: return new ExtCreatePenRecord(reader, type, size);
-				case 114: return new StretchDibRecord(reader, type, size);
+				case 114: return new AlphaBlendRecord(reader, type, size);
 				default: return new UnknownRecord(reader, type, size);
 			}
 		}

@@ -5,7 +5,7 @@ using DataDynamics.GDI;
 
 namespace Codes
 {
-    internal class BitmapRecord : WmfRecord, IDisposable
+    internal class StretchDibBitsRecord : WmfRecord, IDisposable
     {
         BoundsRect bounds;
         int xDest;
@@ -24,7 +24,7 @@ namespace Codes
         int heightDest;
         Image image;
 
-        public BitmapRecord(BinaryReader reader, RecordType recordType, int recordSize)
+        public StretchDibBitsRecord(BinaryReader reader, RecordType recordType, int recordSize)
             : base(recordType, recordSize)
         {
             if (recordType != RecordType.StretchDIBits)
@@ -124,7 +124,7 @@ namespace Codes
             }
         }
 
-        ~BitmapRecord()
+        ~StretchDibBitsRecord()
         {
             Dispose(false);
         }

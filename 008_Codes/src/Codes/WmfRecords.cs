@@ -54,13 +54,13 @@ namespace Codes
 	* 
 	*/
 
-	internal class StretchDibRecord : WmfRecord
+	internal class AlphaBlendRecord : WmfRecord
 	{
 		private const byte AlphaFormatNone = 0;
 		private const byte AlphaFormatSourceAlpha = 1;
 
 		// Constructor
-		public StretchDibRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
+		public AlphaBlendRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
 			if ( recordType != ( RecordType )0x72 )
@@ -166,7 +166,7 @@ namespace Codes
 			}
 		}
 
-		~StretchDibRecord()
+		~AlphaBlendRecord()
 		{
 			ReleaseBitmap( false );
 		}
@@ -214,7 +214,7 @@ namespace Codes
 		private System.Drawing.Bitmap bitmap;
 		#endregion
 
-	} // class StretchDibRecord
+	} // class AlphaBlendRecord
 
 } // namespace Codes
 
