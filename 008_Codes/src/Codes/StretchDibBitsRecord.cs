@@ -19,7 +19,7 @@ namespace Codes
         int offsetBits;
         int bitsSize;
         DibColorUsage usage;
-        ColorUsage rasterOp;
+        RasterOperation rasterOp;
         int widthDest;
         int heightDest;
         Image image;
@@ -47,7 +47,7 @@ namespace Codes
             this.bitsSize = reader.ReadInt32(); //nBitsSize
 
             this.usage = (DibColorUsage)reader.ReadInt32(); //UsageColor
-            this.rasterOp = (ColorUsage)reader.ReadUInt32(); //Raster Op
+            this.rasterOp = (RasterOperation)reader.ReadUInt32(); //Raster Op
 
             this.widthDest = reader.ReadInt32();	//WDest
             this.heightDest = reader.ReadInt32();	//HDest
@@ -93,12 +93,12 @@ namespace Codes
                 //Convert any color fill to Black fill
                 Brush fill = renderDevice.CurrentBrush;
 
-				if( this.rasterOp == ColorUsage.BlackNess )
+				if( this.rasterOp == RasterOperation.BlackNess )
 				{
 					renderDevice.CurrentBrush = Brushes.Black;
 					renderDevice.Rectangle(this.xDest, this.yDest, this.widthDest, this.heightDest);
 				}
-				else if( this.rasterOp == ColorUsage.WhiteNess )
+				else if( this.rasterOp == RasterOperation.WhiteNess )
 				{
 					renderDevice.CurrentBrush = Brushes.White;
 					renderDevice.Rectangle(this.xDest, this.yDest, this.widthDest, this.heightDest);

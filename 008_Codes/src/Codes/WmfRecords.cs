@@ -508,7 +508,7 @@ namespace Codes
 			destY = reader.ReadInt32();
 			destWidth = reader.ReadInt32(); // size of destination
 			destHeight = reader.ReadInt32();
-			rasterOperation = ( DataDynamics.GDI.ColorUsage )( uint )reader.ReadInt32(); // raster operation code
+			rasterOperation = ( DataDynamics.GDI.RasterOperation )( uint )reader.ReadInt32(); // raster operation code
 			srcX = reader.ReadInt32(); // source upper left
 			srcY = reader.ReadInt32();
 			float m11 = reader.ReadSingle();
@@ -608,22 +608,22 @@ namespace Codes
 
 				switch ( rasterOperation )
 				{
-					case ( DataDynamics.GDI.ColorUsage )0x00000042: // blackness
+					case ( DataDynamics.GDI.RasterOperation )0x00000042: // blackness
 					{
 						renderDevice.FillRectangle( r.X, r.Y, r.Width, r.Height, System.Drawing.Color.Black );
 						break;
 					}
-					case ( DataDynamics.GDI.ColorUsage )( 0x00ff0062 ): // whiteness
+					case ( DataDynamics.GDI.RasterOperation )( 0x00ff0062 ): // whiteness
 					{
 						renderDevice.FillRectangle( r.X, r.Y, r.Width, r.Height, System.Drawing.Color.White );
 						break;
 					}
-					case ( DataDynamics.GDI.ColorUsage )( 0x00f00021 ): // pattern copy
+					case ( DataDynamics.GDI.RasterOperation )( 0x00f00021 ): // pattern copy
 					{
 						renderDevice.Polygon( outline );
 						break;
 					}
-					case ( DataDynamics.GDI.ColorUsage )( 0x005A0049 ): // pattern invert
+					case ( DataDynamics.GDI.RasterOperation )( 0x005A0049 ): // pattern invert
 					{
 						System.Drawing.SolidBrush solidBrush = renderDevice.CurrentBrush as System.Drawing.SolidBrush;
 						if ( solidBrush == null )
@@ -680,7 +680,7 @@ namespace Codes
 		private int destY;
 		private int destWidth; // dest size
 		private int destHeight;
-		private DataDynamics.GDI.ColorUsage rasterOperation;
+		private DataDynamics.GDI.RasterOperation rasterOperation;
 		private int srcX; // source upper left
 		private int srcY;
 		private System.Drawing.Drawing2D.Matrix transform;

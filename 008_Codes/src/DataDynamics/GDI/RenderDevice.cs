@@ -148,7 +148,7 @@ namespace DataDynamics.GDI
 	}
 
 	/// <summary>The ternary raster operation of a bit block transfer.</summary>
-	internal enum ColorUsage : uint
+	internal enum RasterOperation : uint
 	{
 		BlackNess = 0x00000042,
 		WhiteNess = 0x00FF0062
