@@ -608,12 +608,12 @@ namespace Codes
 
 				switch ( rasterOperation )
 				{
-					case ( DataDynamics.GDI.RasterOperation )0x00000042: // blackness
+					case DataDynamics.GDI.RasterOperation.BlackNess: // blackness
 					{
 						renderDevice.FillRectangle( r.X, r.Y, r.Width, r.Height, System.Drawing.Color.Black );
 						break;
 					}
-					case ( DataDynamics.GDI.RasterOperation )( 0x00ff0062 ): // whiteness
+					case DataDynamics.GDI.RasterOperation.WhiteNess: // whiteness
 					{
 						renderDevice.FillRectangle( r.X, r.Y, r.Width, r.Height, System.Drawing.Color.White );
 						break;
