@@ -63,7 +63,7 @@ namespace Codes
 		public AlphaBlendRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )0x72 )
+			if ( recordType != RecordType.AlphaBlend )
 			{
 				throw new System.ArgumentOutOfRangeException( "recordType" );
 			}
@@ -238,7 +238,7 @@ namespace Codes
 		public ArcRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )0x2d )
+			if ( recordType != RecordType.Arc )
 			{
 				throw new System.ArgumentException( "recordType" );
 			}
@@ -469,7 +469,7 @@ namespace Codes
 		public BeginPathRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )0x3b )
+			if ( recordType != RecordType.BeginPath )
 			{
 				throw new System.ArgumentException( "Must be BeginPath", "recordType" );
 			}
@@ -497,7 +497,7 @@ namespace Codes
 		public BitBltRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )0x4c )
+			if ( recordType != RecordType.BitBlt )
 			{
 				throw new System.ArgumentException( "recordType must be BitBlt", "recordType" );
 			}
@@ -715,7 +715,7 @@ namespace Codes
 		public IntersectClipRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )30 && recordType != ( RecordType )29 )
+			if ( recordType != RecordType.IntersectClipRect && recordType != RecordType.ExcludeClipRect )
 			{
 				throw new System.ArgumentException( "invalid recordType" );
 			}
@@ -723,7 +723,7 @@ namespace Codes
 		}
 		public override void Render( DataDynamics.GDI.RenderDevice renderDevice )
 		{
-			if ( RecordType == ( RecordType )30 )
+			if ( RecordType == RecordType.IntersectClipRect )
 			{
 				renderDevice.IntersectClip( System.Drawing.Rectangle.FromLTRB( clipRect.Left, clipRect.Top, clipRect.Right, clipRect.Bottom ) );
 			}
@@ -755,7 +755,7 @@ namespace Codes
 		public CloseFigureRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )0x3d )
+			if ( recordType != RecordType.CloseFigure )
 			{
 				throw new System.ArgumentException( "Expected CloseFigure", "recordType" );
 			}
@@ -806,7 +806,7 @@ namespace Codes
 		public CreateBrushRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )0x27 )
+			if ( recordType != RecordType.CreateBrushIndirect )
 			{
 				throw new System.ArgumentOutOfRangeException( "recordType" );
 			}
@@ -916,7 +916,7 @@ namespace Codes
 		public DibPatternBrushRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )0x5e )
+			if ( recordType != RecordType.CreateDibPatternBrushPt )
 			{
 				throw new System.ArgumentException( "invalid recordType" );
 			}
@@ -1077,7 +1077,7 @@ namespace Codes
 		public CreatePenRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )0x26 )
+			if ( recordType != RecordType.CreatePen )
 			{
 				throw new System.ArgumentOutOfRangeException( "recordType" );
 			}
@@ -1185,7 +1185,7 @@ namespace Codes
 		public DeleteObjectRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )0x28 )
+			if ( recordType != RecordType.DeleteObject )
 			{
 				throw new System.ArgumentException( "recordType" );
 			}
@@ -1282,7 +1282,7 @@ namespace Codes
 		public HeaderRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )1 )
+			if ( recordType != RecordType.Header )
 			{
 				throw new System.ArgumentException( "recordType" );
 			}
@@ -1364,7 +1364,7 @@ namespace Codes
 		public EndPathRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )0x3c )
+			if ( recordType != RecordType.EndPath )
 			{
 				throw new System.ArgumentException( "Must be EndPath", "recordType" );
 			}
@@ -1392,7 +1392,7 @@ namespace Codes
 		public CreateFontRecord( System.IO.BinaryReader reader, RecordType recordType, int recordSize )
 			: base( recordType, recordSize )
 		{
-			if ( recordType != ( RecordType )82 )
+			if ( recordType != RecordType.ExtCreateFontIndirectW )
 			{
 				throw new System.ArgumentException( "recordType" );
 			}
