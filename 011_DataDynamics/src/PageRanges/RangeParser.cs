@@ -163,11 +163,11 @@ namespace PageRanges
 					// Page numbers are 1-based; numbers outside the document are dropped silently.
 					if(i > 0 && i <= sourceDocument.Pages.Count)
 					{
-						int num = al.Add(sourceDocument.Pages[i - 1]);
+						int index = al.Add(sourceDocument.Pages[i - 1]);
 						// pagesMap maps a 1-based page number to its index in the result; for a
 						// repeated page only the first index is kept.
 						if(pagesMap != null && !pagesMap.Contains(i))
-							pagesMap.Add(i, num);
+							pagesMap.Add(i, index);
 					}
 				}
 				return al.ToArray(typeof(DataDynamics.ActiveReports.Document.Page)) as DataDynamics.ActiveReports.Document.Page[];
@@ -177,9 +177,9 @@ namespace PageRanges
 			al = new System.Collections.ArrayList(sourceDocument.Pages.Count);
 			foreach(DataDynamics.ActiveReports.Document.Page p in sourceDocument.Pages)
 			{
-				int num = al.Add(p);
+				int index = al.Add(p);
 				if (pagesMap != null)
-					pagesMap.Add(num + 1, num);
+					pagesMap.Add(index + 1, index);
 			}
 
 			return al.ToArray(typeof(DataDynamics.ActiveReports.Document.Page)) as DataDynamics.ActiveReports.Document.Page[];
