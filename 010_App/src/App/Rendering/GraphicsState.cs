@@ -25,7 +25,7 @@ namespace App.Rendering
 
 		private int fontIndex = -1;
 		private WinFont font = SystemInformation.MenuFont;
-		private bool flag = false;
+		private bool rightToLeft = false;
 		private uint indent = 0;
         public bool IsTransparent = false;
 		private TextAlignment horizontalAlignment = TextAlignment.Left;
@@ -327,10 +327,10 @@ namespace App.Rendering
 			get { return fontIndex; }
 		}
 
-		public bool IsFlagSet
+		public bool IsRightToLeft
 		{
-			get { return flag; }
-			set { flag = value; }
+			get { return rightToLeft; }
+			set { rightToLeft = value; }
 		}
 		public Border Border
 		{

@@ -436,7 +436,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 					{
 						_graphicsState.controlType = ControlType.None;
 						_graphicsState.tagText = null;
-						_graphicsState.IsFlagSet = false;
+						_graphicsState.IsRightToLeft = false;
 						break;
 					}
 
@@ -446,7 +446,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 						RTL rtlOn = iter as RTL;
 						if (rtlOn != null)
 						{
-							_graphicsState.IsFlagSet = true;
+							_graphicsState.IsRightToLeft = true;
 						}
 						break;
 					}
@@ -457,7 +457,7 @@ namespace DataDynamics.ActiveReports.Export.Text
 						RTL rtlOff = iter as RTL;
 						if (rtlOff != null)
 						{
-							_graphicsState.IsFlagSet = false;
+							_graphicsState.IsRightToLeft = false;
 						}
 						break;
 					}
