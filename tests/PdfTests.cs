@@ -244,7 +244,7 @@ namespace Tests
 				37, Ints(3),
 				84, text.ToArray());                         // text at 20, 120
 			DataDynamics.GDI.ExtendedRenderDevice device = new DataDynamics.GDI.ExtendedRenderDevice(page);
-			device.CurrentPosition2 = new PointF(1, 1);
+			device.CurrentPosition = new PointF(1, 1);
 			Codes.MetafileRenderer.Play(emf, 3, 2, device);
 			device.Dispose();
 			string path = Save(doc, null);
@@ -284,7 +284,7 @@ namespace Tests
 				82, font, 37, Ints(3),
 				83, text.ToArray());                         // ANSI text at 20, 150
 			DataDynamics.GDI.ExtendedRenderDevice device = new DataDynamics.GDI.ExtendedRenderDevice(page);
-			device.CurrentPosition2 = new PointF(1, 1);
+			device.CurrentPosition = new PointF(1, 1);
 			Codes.MetafileRenderer.Play(emf, 3, 2, device);
 			device.Dispose();
 			string path = Save(doc, null);

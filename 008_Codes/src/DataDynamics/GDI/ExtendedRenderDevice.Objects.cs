@@ -18,18 +18,18 @@ namespace DataDynamics.GDI
 		Brush RenderDevice.CurrentBrush { get { return Brush; } set { Brush = value; } }
 		Pen RenderDevice.CurrentPen { get { return Pen; } set { Pen = value; } }
 		Font RenderDevice.CurrentFont { get { return Font; } set { Font = value; } }
-		Color RenderDevice.BackgroundColor { get { return BackColor2; } set { BackColor2 = value; } }
-		Color RenderDevice.TextColor { get { return TextColor2; } set { TextColor2 = value; } }
+		Color RenderDevice.BackgroundColor { get { return BackColor; } set { BackColor = value; } }
+		Color RenderDevice.TextColor { get { return TextColor; } set { TextColor = value; } }
 		BackgroundMode RenderDevice.BackgroundMode { get { return BackgroundMode; } set { BackgroundMode = value; } }
 		PolyFillMode RenderDevice.PolyFillMode { get { return FillMode; } set { FillMode = value; } }
 		MapMode RenderDevice.MapMode { get { return MapMode; } set { MapMode = value; } }
 		DrawMode RenderDevice.MixMode { get { return MixMode; } set { MixMode = value; } }
 		TextAlignment2 RenderDevice.TextAlign { get { return TextAlign; } set { TextAlign = value; } }
 		int RenderDevice.Escapement { get { return CharacterSpacing; } set { CharacterSpacing = value; } }
-		Point RenderDevice.WindowOrigin { get { return WindowOrigin2; } set { WindowOrigin2 = value; } }
+		Point RenderDevice.WindowOrigin { get { return WindowOrigin; } set { WindowOrigin = value; } }
 		Point RenderDevice.ViewportOrigin { get { return ViewportOrigin; } set { ViewportOrigin = value; } }
-		Size RenderDevice.WindowExtent { get { return WindowExtent2; } set { WindowExtent2 = value; } }
-		Size RenderDevice.ViewportExtent { get { return ViewportExtent2; } set { ViewportExtent2 = value; } }
+		Size RenderDevice.WindowExtent { get { return WindowExtent; } set { WindowExtent = value; } }
+		Size RenderDevice.ViewportExtent { get { return ViewportExtent; } set { ViewportExtent = value; } }
 
 		/// <summary>Maps the metafile's frame, in device units, onto a page area of the given size in inches.</summary>
 		internal void SetFrame(RectangleF frame, float width, float height)

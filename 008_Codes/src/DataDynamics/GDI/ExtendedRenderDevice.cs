@@ -744,7 +744,7 @@ namespace DataDynamics.GDI
             }
         }
 
-        public Size WindowExtent2
+        public Size WindowExtent
         {
             get
             {
@@ -756,7 +756,7 @@ namespace DataDynamics.GDI
             }
         }
 
-        public Size ViewportExtent2
+        public Size ViewportExtent
         {
             get
             {
@@ -768,7 +768,7 @@ namespace DataDynamics.GDI
             }
         }
 
-        public Point WindowOrigin2
+        public Point WindowOrigin
         {
             get
             {
@@ -802,7 +802,7 @@ namespace DataDynamics.GDI
             context.SetTransform( matrix );
         }
 
-        public PointF CurrentPosition2
+        public PointF CurrentPosition
         {
             get
             {
@@ -814,7 +814,7 @@ namespace DataDynamics.GDI
             }
         }
 
-        public virtual Color TextColor2
+        public virtual Color TextColor
         {
             get
             {
@@ -826,7 +826,7 @@ namespace DataDynamics.GDI
             }
         }
 
-        public virtual Color BackColor2
+        public virtual Color BackColor
         {
             get
             {

@@ -1128,7 +1128,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		public void DrawMetafile(Metafile mf, float x, float y, float width, float height)
 		{
  			ExtendedRenderDevice ee = new ExtendedRenderDevice(this);
-            ee.CurrentPosition2 = new PointF(x, y);
+            ee.CurrentPosition = new PointF(x, y);
 			try
 			{
 				// save current state
