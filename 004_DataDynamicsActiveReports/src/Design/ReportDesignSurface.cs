@@ -2556,7 +2556,7 @@ namespace DataDynamics.ActiveReports.Design
 
 			if (bNeedEdit)
 			{
-				items[i] = new MenuItem(Localizer.clx("menuEdit", "&Edit"));
+				items[i] = new MenuItem(Localizer.GetString("menuEdit", "&Edit"));
 				items[i].Enabled = true;
 				items[i].Click += new System.EventHandler(this.OnEditOleMenu);
 				i++;
@@ -2565,20 +2565,20 @@ namespace DataDynamics.ActiveReports.Design
 				i++;
 			}
 
-			items[i] = new MenuItem(Localizer.clx("menuInsert", "Insert"));
+			items[i] = new MenuItem(Localizer.GetString("menuInsert", "Insert"));
 			items[i].Enabled = true;
 
 			MenuItem[] mi = new MenuItem[3];
 
-			mi[0] = new MenuItem(Localizer.clx("menuInsertReportHeaderFooter", "Insert Report Header & Footer"));
+			mi[0] = new MenuItem(Localizer.GetString("menuInsertReportHeaderFooter", "Insert Report Header & Footer"));
 			mi[0].Enabled = CanInsertReportHeaderFooter();
 			mi[0].Click += new System.EventHandler(OnInsertReportHeaderFooter);
 
-			mi[1] = new MenuItem(Localizer.clx("menuInsertPageHeaderFooter", "Insert Page Header & Footer"));
+			mi[1] = new MenuItem(Localizer.GetString("menuInsertPageHeaderFooter", "Insert Page Header & Footer"));
 			mi[1].Enabled = CanInsertPageHeaderFooter();
 			mi[1].Click += new System.EventHandler(OnInsertPageHeaderFooter);
 
-			mi[2] = new MenuItem(Localizer.clx("menuInsertGroupHeaderFooter", "Insert Group Header & Footer"));
+			mi[2] = new MenuItem(Localizer.GetString("menuInsertGroupHeaderFooter", "Insert Group Header & Footer"));
 			mi[2].Enabled = true;
 			mi[2].Click += new System.EventHandler(OnInsertGroupHeaderFooter);
 
@@ -2589,28 +2589,28 @@ namespace DataDynamics.ActiveReports.Design
 			items[i] = new MenuItem("-");
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuCut", "Cu&t"));
+			items[i] = new MenuItem(Localizer.GetString("menuCut", "Cu&t"));
 			items[i].Shortcut = Shortcut.CtrlX;
 			items[i].ShowShortcut = true;
 			items[i].Enabled = this.CanCutOrCopy();
 			items[i].Click += new System.EventHandler(OnCut);
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuCopy", "&Copy"));
+			items[i] = new MenuItem(Localizer.GetString("menuCopy", "&Copy"));
 			items[i].Shortcut = Shortcut.CtrlC;
 			items[i].ShowShortcut = true;
 			items[i].Enabled = this.CanCutOrCopy();
 			items[i].Click += new System.EventHandler(OnCopy);
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuPaste", "&Paste"));
+			items[i] = new MenuItem(Localizer.GetString("menuPaste", "&Paste"));
 			items[i].Shortcut = Shortcut.CtrlV;
 			items[i].ShowShortcut = true;
 			items[i].Enabled = this.CanPaste();
 			items[i].Click += new System.EventHandler(OnPaste);
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuDelete", "&Delete"));
+			items[i] = new MenuItem(Localizer.GetString("menuDelete", "&Delete"));
 			items[i].Shortcut = Shortcut.Del;
 			items[i].ShowShortcut = true;
 			items[i].Enabled = CanCutOrCopy();
@@ -2620,12 +2620,12 @@ namespace DataDynamics.ActiveReports.Design
 			items[i] = new MenuItem("-");
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuBringtoFront", "Bring to &Front"));
+			items[i] = new MenuItem(Localizer.GetString("menuBringtoFront", "Bring to &Front"));
 			items[i].Enabled = this.CanChangeZOrder();
 			items[i].Click += new System.EventHandler(BringToFront);
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuSendToBack", "Send to &Back"));
+			items[i] = new MenuItem(Localizer.GetString("menuSendToBack", "Send to &Back"));
 			items[i].Enabled = this.CanChangeZOrder();
 			items[i].Click += new System.EventHandler(SendToBack);
 			i++;
@@ -2633,7 +2633,7 @@ namespace DataDynamics.ActiveReports.Design
 			items[i] = new MenuItem("-");
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuFormatBorder", "Format &Border"));
+			items[i] = new MenuItem(Localizer.GetString("menuFormatBorder", "Format &Border"));
 			items[i].Enabled = this.CanFormatBorder();
 			items[i].Click += new System.EventHandler(this.FormatBorder);
 
@@ -2643,14 +2643,14 @@ namespace DataDynamics.ActiveReports.Design
 				items[i] = new MenuItem("-");
 
 				i++;
-				items[i] = new MenuItem(Localizer.clx("menuViewCode", "&View Code"));
+				items[i] = new MenuItem(Localizer.GetString("menuViewCode", "&View Code"));
 				items[i].Shortcut = Shortcut.F7;
 				items[i].ShowShortcut = true;
 				items[i].Enabled = true;
 				items[i].Click += new System.EventHandler(OnViewCode);
 
 				i++;
-				items[i] = new MenuItem(Localizer.clx("menuProperties", "&Properties"));
+				items[i] = new MenuItem(Localizer.GetString("menuProperties", "&Properties"));
 				items[i].Shortcut = Shortcut.F4;
 				items[i].ShowShortcut = true;
 				items[i].Enabled = true;
@@ -2867,7 +2867,7 @@ namespace DataDynamics.ActiveReports.Design
 
 			MenuItem[] items = new MenuItem[6];
 
-			items[i] = new MenuItem(Localizer.clx("menuInsertField", "Insert Field"));
+			items[i] = new MenuItem(Localizer.GetString("menuInsertField", "Insert Field"));
 			items[i].Enabled = true;
 			items[i].Click += new System.EventHandler(this.OnInsertField);
 			i++;
@@ -2875,28 +2875,28 @@ namespace DataDynamics.ActiveReports.Design
 			items[i] = new MenuItem("-");
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuCut", "Cu&t"));
+			items[i] = new MenuItem(Localizer.GetString("menuCut", "Cu&t"));
 			items[i].Shortcut = Shortcut.CtrlX;
 			items[i].ShowShortcut = true;
 			items[i].Enabled = this.CanCutOrCopy();
 			items[i].Click += new System.EventHandler(OnCut);
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuCopy", "&Copy"));
+			items[i] = new MenuItem(Localizer.GetString("menuCopy", "&Copy"));
 			items[i].Shortcut = Shortcut.CtrlC;
 			items[i].ShowShortcut = true;
 			items[i].Enabled = this.CanCutOrCopy();
 			items[i].Click += new System.EventHandler(OnCopy);
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuPaste", "&Paste"));
+			items[i] = new MenuItem(Localizer.GetString("menuPaste", "&Paste"));
 			items[i].Shortcut = Shortcut.CtrlV;
 			items[i].ShowShortcut = true;
 			items[i].Enabled = this.CanPaste();
 			items[i].Click += new System.EventHandler(OnPaste);
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuDelete", "&Delete"));
+			items[i] = new MenuItem(Localizer.GetString("menuDelete", "&Delete"));
 			items[i].Shortcut = Shortcut.Del;
 			items[i].ShowShortcut = true;
 			items[i].Enabled = this.CanCutOrCopy();
@@ -2968,20 +2968,20 @@ namespace DataDynamics.ActiveReports.Design
 				items = new MenuItem[5];
 			}
 
-			items[i] = new MenuItem(Localizer.clx("menuInsert", "Insert"));
+			items[i] = new MenuItem(Localizer.GetString("menuInsert", "Insert"));
 			items[i].Enabled = true;
 
 			MenuItem[] mi = new MenuItem[3];
 
-			mi[0] = new MenuItem(Localizer.clx("menuInsertReportHeaderFooter", "Insert Report Header & Footer"));
+			mi[0] = new MenuItem(Localizer.GetString("menuInsertReportHeaderFooter", "Insert Report Header & Footer"));
 			mi[0].Enabled = CanInsertReportHeaderFooter();
 			mi[0].Click += new System.EventHandler(OnInsertReportHeaderFooter);
 
-			mi[1] = new MenuItem(Localizer.clx("menuInsertPageHeaderFooter", "Insert Page Header & Footer"));
+			mi[1] = new MenuItem(Localizer.GetString("menuInsertPageHeaderFooter", "Insert Page Header & Footer"));
 			mi[1].Enabled = CanInsertPageHeaderFooter();
 			mi[1].Click += new System.EventHandler(OnInsertPageHeaderFooter);
 
-			mi[2] = new MenuItem(Localizer.clx("menuInsertGroupHeaderFooter", "Insert Group Header & Footer"));
+			mi[2] = new MenuItem(Localizer.GetString("menuInsertGroupHeaderFooter", "Insert Group Header & Footer"));
 			mi[2].Enabled = true;
 			mi[2].Click += new System.EventHandler(OnInsertGroupHeaderFooter);
 
@@ -2989,7 +2989,7 @@ namespace DataDynamics.ActiveReports.Design
 
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuReorderGroups", "Reorder Groups"));
+			items[i] = new MenuItem(Localizer.GetString("menuReorderGroups", "Reorder Groups"));
 			items[i].Enabled = this.HasMultipleGroups();
 			items[i].Click += new System.EventHandler(this.OnReorderGroups);
 
@@ -2998,14 +2998,14 @@ namespace DataDynamics.ActiveReports.Design
 			items[i] = new MenuItem("-");
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuPaste", "&Paste"));
+			items[i] = new MenuItem(Localizer.GetString("menuPaste", "&Paste"));
 			items[i].Shortcut = Shortcut.CtrlV;
 			items[i].ShowShortcut = true;
 			items[i].Enabled = this.CanPaste();
 			items[i].Click += new System.EventHandler(OnPaste);
 			i++;
 
-			items[i] = new MenuItem(Localizer.clx("menuDelete", "&Delete"));
+			items[i] = new MenuItem(Localizer.GetString("menuDelete", "&Delete"));
 			items[i].Shortcut = Shortcut.Del;
 			items[i].ShowShortcut = true;
 			items[i].Enabled = this.CanCutOrCopy();
@@ -3016,7 +3016,7 @@ namespace DataDynamics.ActiveReports.Design
 				i++;
 				items[i] = new MenuItem("-");
 				i++;
-				items[i] = new MenuItem(Localizer.clx("menuViewCode", "View Code"));
+				items[i] = new MenuItem(Localizer.GetString("menuViewCode", "View Code"));
 				items[i].Enabled = true;
 				items[i].Click += new System.EventHandler(OnViewCode);
 			}
@@ -3411,7 +3411,7 @@ namespace DataDynamics.ActiveReports.Design
 				if (pasteSection != activeSection)
 					pasteSection = activeSection;
 
-				this.DesignUndo.BeginComposite(Localizer.clx("UNDOPASTECONTROLS", "Paste Controls"));
+				this.DesignUndo.BeginComposite(Localizer.GetString("UNDOPASTECONTROLS", "Paste Controls"));
 
 				// The undo command is registered after the controls are added but inside the same
 				// undo group as the section resize.
@@ -3476,7 +3476,7 @@ namespace DataDynamics.ActiveReports.Design
 				this.section = section;
 
 				this.controls = (DataDynamics.ActiveReports.ARControl[])controls.Clone();
-				this.name = Localizer.clx("UNDOPASTECONTROL", "Paste control(s)");
+				this.name = Localizer.GetString("UNDOPASTECONTROL", "Paste control(s)");
 
 			}
 
@@ -3517,7 +3517,7 @@ namespace DataDynamics.ActiveReports.Design
 				this.section = section;
 				this.controls = (DataDynamics.ActiveReports.ARControl[])controls.Clone();
 
-				this.name = Localizer.clx("UNDOREMOVECONTROL", "Remove control(s)");
+				this.name = Localizer.GetString("UNDOREMOVECONTROL", "Remove control(s)");
 			}
 
 			public override void Do()
@@ -3567,7 +3567,7 @@ namespace DataDynamics.ActiveReports.Design
 						// a header is always removed together with its footer
 						int j = report.Sections.Count - 1 - selectedSection;
 
-						this.DesignUndo.BeginComposite(Localizer.clx("UNDODELETESELECTION", "Delete Section"));
+						this.DesignUndo.BeginComposite(Localizer.GetString("UNDODELETESELECTION", "Delete Section"));
 
 						if (selectedSection > j)
 						{
@@ -3627,16 +3627,16 @@ namespace DataDynamics.ActiveReports.Design
 						ReportDesignSite.IControlHolder l = firstDes as ReportDesignSite.IControlHolder;
 						if (l != null)
 						{
-							label = String.Format(Localizer.clx("UNDODELETECONTROL", "Delete {0}"), l.ControlRef.Name);
+							label = String.Format(Localizer.GetString("UNDODELETECONTROL", "Delete {0}"), l.ControlRef.Name);
 						}
 						else
 						{
-							label = Localizer.clx("UNDODELETEOBJECT", "Delete Object");
+							label = Localizer.GetString("UNDODELETEOBJECT", "Delete Object");
 						}
 					}
 					else
 					{
-						label = String.Format(Localizer.clx("UNDODELETEOBJECTS", "Delete {0} objects"), total);
+						label = String.Format(Localizer.GetString("UNDODELETEOBJECTS", "Delete {0} objects"), total);
 					}
 
 					this.DesignUndo.BeginComposite(label);
@@ -3757,7 +3757,7 @@ namespace DataDynamics.ActiveReports.Design
 				owner = parent;
 				this.section = section;
 				this.control = control;
-				name = String.Format(Localizer.clx("UNDOREMOVECONTROL", "Remove {0}"), control.Name);
+				name = String.Format(Localizer.GetString("UNDOREMOVECONTROL", "Remove {0}"), control.Name);
 			}
 
 			/// <summary>
@@ -3766,7 +3766,7 @@ namespace DataDynamics.ActiveReports.Design
 			/// </summary>
 			public override void Do()
 			{
-				owner.DesignUndo.BeginComposite(String.Format(Localizer.clx("UNDOCREATECONTROL", "Create control {0}"), control.Name));
+				owner.DesignUndo.BeginComposite(String.Format(Localizer.GetString("UNDOCREATECONTROL", "Create control {0}"), control.Name));
 
 				ControlAddUndo qb = new ControlAddUndo(
 					owner, section, control);
@@ -3794,7 +3794,7 @@ namespace DataDynamics.ActiveReports.Design
 				this.section = section;
 				this.control = control;
 
-				name = String.Format(Localizer.clx("UNDOADDCONTROL", "Add control {0}"), control.Name);
+				name = String.Format(Localizer.GetString("UNDOADDCONTROL", "Add control {0}"), control.Name);
 			}
 
 			public override void Do()
@@ -3854,7 +3854,7 @@ namespace DataDynamics.ActiveReports.Design
 				int iFirst = 0;		// ReportHeader
 				int iLast = report.Sections.Count - 1;		// Last = ReportFooter
 
-				this.DesignUndo.BeginComposite(Localizer.clx("UNDOINSERTREPORTHEADERFOOTER", "Insert Report Header/Footer"));
+				this.DesignUndo.BeginComposite(Localizer.GetString("UNDOINSERTREPORTHEADERFOOTER", "Insert Report Header/Footer"));
 
 				SectionRemoveUndo cMg = new SectionRemoveUndo(
 					this, report.Sections[iFirst], iFirst);
@@ -3901,7 +3901,7 @@ namespace DataDynamics.ActiveReports.Design
 			if (pageHeaderExists == false )
 			{
 
-				this.DesignUndo.BeginComposite(Localizer.clx("UNDOINSERTPAGEHEADERFOOTER", "Insert Page Header/Footer"));
+				this.DesignUndo.BeginComposite(Localizer.GetString("UNDOINSERTPAGEHEADERFOOTER", "Insert Page Header/Footer"));
 
 				SectionRemoveUndo
 					cMg = new SectionRemoveUndo(
@@ -3950,7 +3950,7 @@ namespace DataDynamics.ActiveReports.Design
 			if (iFirst != -1)
 			{
 
-				this.DesignUndo.BeginComposite(Localizer.clx("UNDOINSERTREGROUPHEADERFOOTER", "Insert Group Header/Footer"));
+				this.DesignUndo.BeginComposite(Localizer.GetString("UNDOINSERTREGROUPHEADERFOOTER", "Insert Group Header/Footer"));
 
 				SectionRemoveUndo
 					cMg = new SectionRemoveUndo(
@@ -4600,16 +4600,16 @@ namespace DataDynamics.ActiveReports.Design
 				ReportDesignSite.IControlHolder l = selection[0] as ReportDesignSite.IControlHolder;
 				if (l != null)
 				{
-					label = String.Format(Localizer.clx("UNDOMOVECONTROL", "Move {0}"), l.ControlRef.Name);
+					label = String.Format(Localizer.GetString("UNDOMOVECONTROL", "Move {0}"), l.ControlRef.Name);
 				}
 				else
 				{
-					label = Localizer.clx("UNDOMOVEOBJECT", "Move object");
+					label = Localizer.GetString("UNDOMOVEOBJECT", "Move object");
 				}
 			}
 			else
 			{
-				label = String.Format(Localizer.clx("UNDOMOVEOBJECTS", "Move {0} objects"), selection.Count);
+				label = String.Format(Localizer.GetString("UNDOMOVEOBJECTS", "Move {0} objects"), selection.Count);
 			}
 
 			this.DesignUndo.BeginComposite(label);
@@ -5603,7 +5603,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		private string GetLicenseString()
 		{
-			return Localizer.clx("ARNETLicenseString", "Unlicensed ActiveReports Designer. Requires ProEdition");
+			return Localizer.GetString("ARNETLicenseString", "Unlicensed ActiveReports Designer. Requires ProEdition");
 		}
 
 		internal event NameChangedHandler VsAddRF
@@ -5661,7 +5661,7 @@ namespace DataDynamics.ActiveReports.Design
 			ssectioni = report.Sections[surfaces.IndexOf(surface)];
 			ssectioni.Controls.Add(control);
 
-			DesignUndo.BeginComposite(String.Format(Localizer.clx("UNDOCREATECONTROL", "Create control {0}"), control.Name));
+			DesignUndo.BeginComposite(String.Format(Localizer.GetString("UNDOCREATECONTROL", "Create control {0}"), control.Name));
 
 			ControlAddUndo ar = new ControlAddUndo(
 				this, ssectioni, control);

@@ -47,10 +47,5 @@ namespace Resources
 		{
 			return GetString(name, defaultValue);
 		}
-
-		internal static string clx(string name, string defaultValue)
-		{
-			return GetString(name, defaultValue);
-		}
 	}
 }

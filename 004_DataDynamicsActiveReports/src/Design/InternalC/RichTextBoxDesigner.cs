@@ -41,7 +41,7 @@ namespace DataDynamics.ActiveReports.Design.InternalC
 			get
 			{
 			// The verb collection is built anew on every read of this property.
-			DesignerVerb v1 = new DesignerVerb(Localizer.clx("rtfLoadFile", "Load file..."), new EventHandler(OnLoad));
+			DesignerVerb v1 = new DesignerVerb(Localizer.GetString("rtfLoadFile", "Load file..."), new EventHandler(OnLoad));
 			return ( new DesignerVerbCollection (new DesignerVerb[]{v1}));
 			}
 		}
