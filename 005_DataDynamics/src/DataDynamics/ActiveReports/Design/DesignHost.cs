@@ -884,7 +884,7 @@ namespace DataDynamics.ActiveReports.Design
 			System.Globalization.CultureInfo culture, object val, Type destinationType)
 		{
 			if (destinationType == null) 
-				throw new ArgumentNullException(Localization.StringResources.fkj("UnitConverterArgumentError","destinationType"));
+				throw new ArgumentNullException(Localization.StringResources.GetString("UnitConverterArgumentError","destinationType"));
 			
 			if (destinationType == typeof(string) && val is float) 
 			{

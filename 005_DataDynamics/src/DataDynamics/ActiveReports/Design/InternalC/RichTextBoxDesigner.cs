@@ -33,7 +33,7 @@ namespace DataDynamics.ActiveReports.Design.InternalC
 		{
 			get
 			{
-				DesignerVerb verb = new DesignerVerb(StringResources.fkj("rtfLoadFile", "Load file..."), new EventHandler(OnLoadFile));
+				DesignerVerb verb = new DesignerVerb(StringResources.GetString("rtfLoadFile", "Load file..."), new EventHandler(OnLoadFile));
 				return new DesignerVerbCollection(new DesignerVerb[]{verb});
 				
 			}
