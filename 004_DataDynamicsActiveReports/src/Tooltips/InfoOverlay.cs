@@ -79,7 +79,7 @@ namespace Tooltips
 			Brush brush = new SolidBrush(SystemColors.InfoText);
 			// The text sits 4 pixels below the icon and is inset 4 pixels from each side, e.g. in
 			// a 200x100 host with a 16-pixel icon the box is 192 by 80.
-			graphics.DrawString(message, font, brush, (RectangleF) new Rectangle(4, image.Height + 4, Width - 8, Height - image.Height - 4));
+			graphics.DrawString(message, font, brush, new Rectangle(4, image.Height + 4, Width - 8, Height - image.Height - 4));
 			font.Dispose();
 			brush.Dispose();
 			image.Dispose();
