@@ -206,10 +206,10 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				if(mDesignerMap.Contains(component))
 					return (IDesigner)mDesignerMap[component];
-				RichTextBoxDesigner gkd = new RichTextBoxDesigner();
-				mDesignerMap.Add(component,gkd);
-				gkd.Initialize(component);
-				return gkd;
+				RichTextBoxDesigner rtd = new RichTextBoxDesigner();
+				mDesignerMap.Add(component,rtd);
+				rtd.Initialize(component);
+				return rtd;
 			}
 			else if (component.GetType() == typeof(DataDynamics.ActiveReports.ChartControl))			
 			{
@@ -224,10 +224,10 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				if(mDesignerMap.Contains(component))
 					return (IDesigner)mDesignerMap[component];
-				DataDynamics.ActiveReports.Design.CustomControlDesigner pkd = new DataDynamics.ActiveReports.Design.CustomControlDesigner ();
-				mDesignerMap.Add(component,pkd);
-				pkd.Initialize(component);
-				return pkd;
+				DataDynamics.ActiveReports.Design.CustomControlDesigner ccd = new DataDynamics.ActiveReports.Design.CustomControlDesigner ();
+				mDesignerMap.Add(component,ccd);
+				ccd.Initialize(component);
+				return ccd;
 			}	
 			else if (component is ARControl)
 			{
