@@ -2368,12 +2368,12 @@ namespace DataDynamics.ActiveReports.Design
 					((SectionInfo)sections[index]).Collapsed = bCollapse;
 					verticalRuler.SetBandLength(index, bCollapse ? 0.0f : GetSectionHeight(index));
 					this.LayoutSections();
-					Rectangle rrr = GetSectionBounds(index);
-					rrr.Y -= SectionBandHeight;
-					rrr.Y += canvas.AutoScrollPosition.Y;
-					rrr.Height = canvas.Height + canvas.AutoScrollPosition.Y - rrr.Top;
+					Rectangle invalidArea = GetSectionBounds(index);
+					invalidArea.Y -= SectionBandHeight;
+					invalidArea.Y += canvas.AutoScrollPosition.Y;
+					invalidArea.Height = canvas.Height + canvas.AutoScrollPosition.Y - invalidArea.Top;
 
-					canvas.Invalidate(rrr, false);
+					canvas.Invalidate(invalidArea, false);
 					verticalRuler.Refresh();
 
 					if (eArg.Clicks > 1)
@@ -3311,8 +3311,8 @@ namespace DataDynamics.ActiveReports.Design
 			// we're pasting controls, so first we should calc the offset
 			if (selectionMode == SelectionMode.Controls)
 			{
-				float pam = 0.0f,
-					prm = 0.0f;
+				float maxBottom = 0.0f,
+					maxRight = 0.0f;
 
 				designerBounds = (RectangleF)Rectangle.Empty;
 
@@ -3329,19 +3329,19 @@ namespace DataDynamics.ActiveReports.Design
 							designerBounds.X = r.X;
 						if ((r.Y < designerBounds.Y) || (designerBounds.Y == -1))
 							designerBounds.Y = r.Y;
-						if (r.Right > prm)
-							prm = r.Right;
-						if (r.Bottom > pam)
-							pam = r.Bottom;
+						if (r.Right > maxRight)
+							maxRight = r.Right;
+						if (r.Bottom > maxBottom)
+							maxBottom = r.Bottom;
 					}
 				}
-				designerBounds.Height = pam - r.Top;
-				designerBounds.Width = prm - r.Right;
+				designerBounds.Height = maxBottom - r.Top;
+				designerBounds.Width = maxRight - r.Right;
 
 				int nGap = RegistryStorage.RegistrySettings.GetInt("GridY", 16);
 
 				designerBounds.X = designerBounds.X;
-				designerBounds.Y = pam + 1f / gridSettings.gridHeight;
+				designerBounds.Y = maxBottom + 1f / gridSettings.gridHeight;
 
 			}
 
