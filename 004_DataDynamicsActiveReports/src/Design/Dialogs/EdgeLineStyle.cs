@@ -1,79 +1,31 @@
 namespace DataDynamics.ActiveReports.Design.Dialogs
 {
 	/// <summary>
-	/// Border lines enum
+	/// The line style of one border edge in the border dialog: the values of BorderLineStyle, which
+	/// they are cast to, and Hidden for an edge left as it is.
 	/// </summary>
-	internal enum SpacingOption
+	internal enum EdgeLineStyle
 	{
 		/// <summary>
 		/// Values are explicit and run from -1 to 13, so integers cast to this type map by these
 		/// numbers. Keep the numbering when editing, and do not use Hidden as an index because it
 		/// is negative.
 		/// </summary>
-		Hidden = -1, // All Walls
+		Hidden = -1,
 
-		Step0 = 0, // Borders.All
-
-		Step1 = 1, // Borders.UsePrecence
-
-		/// <summary>
-		/// Left Wall
-		/// </summary>
-		Step2 = 2,
-
-		/// <summary>
-		/// Left Wall Shadow
-		/// </summary>
-		Step3 = 3,
-
-		/// <summary>
-		/// Right Wall
-		/// </summary>
-		Step4 = 4,
-
-		/// <summary>
-		/// Right Wall Shadow
-		/// </summary>
-		Step5 = 5,
-
-		/// <summary>
-		/// Top Wall
-		/// </summary>
-		Step6 = 6,
-
-		/// <summary>
-		/// Top Wall Shadow
-		/// </summary>
-		Step7 = 7,
-
-		/// <summary>
-		/// Bottom Wall
-		/// </summary>
-		Step8 = 8,
-
-		/// <summary>
-		/// Bottom Wall Shadow
-		/// </summary>
-		Step9 = 9,
-
-		/// <summary>
-		/// Vertical walls
-		/// </summary>
-		Step10 = 10,
-
-		/// <summary>
-		/// Vertical wall shadows
-		/// </summary>
-		Step11 = 11,
-
-		/// <summary>
-		/// Horizontal walls
-		/// </summary>
-		Step12 = 12,
-
-		/// <summary>
-		/// Horizontal wall shadows
-		/// </summary>
-		Step13 = 13
+		None = 0,
+		Solid = 1,
+		Dash = 2,
+		Dot = 3,
+		DashDot = 4,
+		DashDotDot = 5,
+		Double = 6,
+		ThickSolid = 7,
+		ThickDash = 8,
+		ThickDot = 9,
+		ThickDashDot = 10,
+		ThickDashDotDot = 11,
+		ThickDouble = 12,
+		ExtraThickSolid = 13
 	}
 }

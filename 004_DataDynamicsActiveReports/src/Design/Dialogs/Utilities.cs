@@ -404,9 +404,9 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			// Create a border object
 			Border border = new Border();
 
-			// Hidden is drawn as no line. Any other SpacingOption is cast directly to
+			// Hidden is drawn as no line. Any other EdgeLineStyle is cast directly to
 			// BorderLineStyle, so the two enums must keep matching numeric values.
-			if (CurrentBorder.LeftStyle == SpacingOption.Hidden) 
+			if (CurrentBorder.LeftStyle == EdgeLineStyle.Hidden) 
                 border.LeftStyle = BorderLineStyle.None; 
 			else 
 			{
@@ -414,7 +414,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				border.LeftColor = CurrentBorder.LeftColor;
 			}
 
-			if (CurrentBorder.TopStyle == SpacingOption.Hidden)
+			if (CurrentBorder.TopStyle == EdgeLineStyle.Hidden)
                 border.TopStyle = BorderLineStyle.None;
 			else 
 			{
@@ -422,7 +422,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				border.TopColor = CurrentBorder.TopColor;
 			}
 			
-			if (CurrentBorder.RightStyle == SpacingOption.Hidden) 
+			if (CurrentBorder.RightStyle == EdgeLineStyle.Hidden) 
                 border.RightStyle = BorderLineStyle.None;
 			else
 			{
@@ -430,7 +430,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				border.RightColor=CurrentBorder.RightColor;
 			}
 			
-			if (CurrentBorder.BottomStyle == SpacingOption.Hidden) 
+			if (CurrentBorder.BottomStyle == EdgeLineStyle.Hidden) 
                 border.BottomStyle = BorderLineStyle.None;
 			else
 			{	
@@ -571,13 +571,13 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
         /// </summary>
         internal struct BorderSettings
         {
-            public SpacingOption LeftStyle;
+            public EdgeLineStyle LeftStyle;
             public Color LeftColor;
-            public SpacingOption TopStyle;
+            public EdgeLineStyle TopStyle;
             public Color TopColor;
-            public SpacingOption RightStyle;
+            public EdgeLineStyle RightStyle;
             public Color RightColor;
-            public SpacingOption BottomStyle;
+            public EdgeLineStyle BottomStyle;
             public Color BottomColor;
             public bool Shadow;
         }
