@@ -3,7 +3,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 	/// <summary>
 	/// The categories of the output format dialog, in the order of its category list
 	/// </summary>
-	internal enum DialogOption
+	internal enum OutputFormatCategory
 	{
 		/// <summary>
 		/// General (no format)

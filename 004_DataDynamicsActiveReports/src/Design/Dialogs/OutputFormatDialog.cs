@@ -120,7 +120,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			// Index 28 is the same entry the DecimalPlaces setter picks for 2 decimals (30 - 2),
 			// so the dialog opens with two decimal places.
 			this.udDecimalPlaces.SelectedIndex = 28;
-			SetCategory(DialogOption.General);
+			SetCategory(OutputFormatCategory.General);
 			updatingForm = false;
 		}
 
@@ -138,21 +138,21 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 
 			m_strFormat = string.Empty;
 
-			DialogOption tMode = Category;
+			OutputFormatCategory tMode = Category;
 
 			switch (tMode)
 			{
-				case DialogOption.General:
+				case OutputFormatCategory.General:
 					m_strFormat = string.Empty;
 					break;
-				case DialogOption.Number:
+				case OutputFormatCategory.Number:
 					m_strFormat = ComputeNumberModeTextBoxValue(tInt32DecimalPlaces, tUseThousandsSep, tUseParentheses);
 					break;
-				case DialogOption.Currency:
+				case OutputFormatCategory.Currency:
 					int ssForSymbol = this.cboSymbol.SelectedIndex;
 					m_strFormat = ComputeCurrencyModeTextBoxValue(tInt32DecimalPlaces, ssForSymbol, tUseParentheses);
 					break;
-				case DialogOption.Date:
+				case OutputFormatCategory.Date:
 					int dateSelectedIndex = this.lstSpecial.SelectedIndex;
 					if (dateSelectedIndex >= 0) {
 						m_strFormat = m_unitTest_ListToControlMapper[dateSelectedIndex];
@@ -163,7 +163,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 						return;
 					}
 					break;
-				case DialogOption.Time:
+				case OutputFormatCategory.Time:
 					int timeSelectedIndex = this.lstSpecial.SelectedIndex;
 					if (timeSelectedIndex >= 0) {
 						m_strFormat = m_unitTest_ListToControlMapper1[timeSelectedIndex];
@@ -172,7 +172,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 						return;
 					}
 					break;
-				case DialogOption.Percent:
+				case OutputFormatCategory.Percent:
 					m_strFormat = "0";
 
 					if (tInt32DecimalPlaces > 0)
@@ -186,7 +186,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 
 					m_strFormat = m_strFormat + "%";
 					break;
-				case DialogOption.Custom:
+				case OutputFormatCategory.Custom:
 					m_strFormat = this.txtCustomFormat.Text;
 
 					// The literal "General" typed as a custom format is stored as the empty
@@ -207,24 +207,24 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 
 		private void UpdateUI()
 		{
-			DialogOption category = Category;
+			OutputFormatCategory category = Category;
 			object sampleValue = 123.456;
 
 			switch (category)
 			{
-				case DialogOption.General:
-				case DialogOption.Percent:
+				case OutputFormatCategory.General:
+				case OutputFormatCategory.Percent:
 					sampleValue = 100;
 					break;
-				case DialogOption.Number:
-				case DialogOption.Currency:
+				case OutputFormatCategory.Number:
+				case OutputFormatCategory.Currency:
 					sampleValue = 12345;
 					break;
-				case DialogOption.Date:
-				case DialogOption.Time:
+				case OutputFormatCategory.Date:
+				case OutputFormatCategory.Time:
 					sampleValue = new DateTime(1998, 4, 5, 14, 30, 0);
 					break;
-				case DialogOption.Custom:
+				case OutputFormatCategory.Custom:
 					string fmt = temporaryFormat;
 					// Any of these letters makes the custom format preview a date instead of a
 					// number. This means a numeric pattern that contains one of them, such as
@@ -289,7 +289,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				updatingForm = true;
 				if (temporaryFormat == null || temporaryFormat == string.Empty)
 				{
-					SetCategory(DialogOption.General);
+					SetCategory(OutputFormatCategory.General);
 				}
 				else
 				{
@@ -305,7 +305,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 						if (m_unitTest_ListToControlMapper[i] == temporaryFormat)
 						{
 							selectedDateIndex = i;
-							SetCategory(DialogOption.Date);
+							SetCategory(OutputFormatCategory.Date);
 							this.lstSpecial.SelectedIndex = selectedDateIndex;
 							found = true;
 						}
@@ -318,7 +318,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 							if (m_unitTest_ListToControlMapper1[i] == temporaryFormat)
 							{
 								selectedTimeIndex = i;
-								SetCategory(DialogOption.Time);
+								SetCategory(OutputFormatCategory.Time);
 								this.lstSpecial.SelectedIndex = selectedTimeIndex;
 								found = true;
 							}
@@ -342,7 +342,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 						// not.
 						if (temporaryFormat == percentFormat.ToString().Trim())
 						{
-							SetCategory(DialogOption.Percent);
+							SetCategory(OutputFormatCategory.Percent);
 							DecimalPlaces = decimals;
 							found = true;
 						}
@@ -365,7 +365,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 						string numberFormat = ComputeNumberModeTextBoxValue(decimals, useComma, accountingNeg);
 						if (numberFormat.Trim() == temporaryFormat.Trim())
 						{
-							SetCategory(DialogOption.Number);
+							SetCategory(OutputFormatCategory.Number);
 							DecimalPlaces = decimals;
 							UseParenthesesNegative = accountingNeg;
 							this.chkUseThousandsSep.Checked = useComma;
@@ -385,7 +385,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 								string currencyFormat = ComputeCurrencyModeTextBoxValue(decimals, i, accountingNeg);
 								if (currencyFormat.Trim() == temporaryFormat.Trim())
 								{
-									SetCategory(DialogOption.Currency);
+									SetCategory(OutputFormatCategory.Currency);
 									DecimalPlaces = decimals;
 									if (accountingNeg)
 									{
@@ -404,7 +404,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 
 					if (!found)
 					{
-						SetCategory(DialogOption.Custom);
+						SetCategory(OutputFormatCategory.Custom);
 						this.txtCustomFormat.Text = temporaryFormat;
 						// IndexOf returns -1 when the text is not one of the presets, and that
 						// value clears the list selection.
@@ -542,7 +542,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 		/// Method to handle setting up the UI for each category
 		/// </summary>
 		/// <param name="category">Index into the lstCategory selecteIndex - 0 is General, 1 is Number, 2 is Currency, 3 is date, 4 is time, 5 is Percent, 6 is custom format</param>
-		private void SetCategory(DialogOption category)
+		private void SetCategory(OutputFormatCategory category)
 		{
 			if (lstCategory.SelectedIndex != (int)category)
 			{
@@ -551,7 +551,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 
 			switch (category)
 			{
-				case DialogOption.Number:
+				case OutputFormatCategory.Number:
 					this.lblGeneral.Visible = false;
 					this.pnlFormatNumber.Visible = true;
 					pnlFormatSpecial.Visible = false;
@@ -561,7 +561,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					this.pnlSymbol.Visible = false;
 					this.pnlNegativeNumbers.Visible = true;
 					break;
-				case DialogOption.Currency:
+				case OutputFormatCategory.Currency:
 					this.lblGeneral.Visible = false;
 					this.pnlFormatNumber.Visible = true;
 					pnlFormatSpecial.Visible = false;
@@ -571,7 +571,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					this.pnlSymbol.Visible = true;
 					this.pnlNegativeNumbers.Visible = true;
 					break;
-				case DialogOption.Custom:
+				case OutputFormatCategory.Custom:
 					this.lblGeneral.Visible = false;
 					this.pnlFormatNumber.Visible = false;
 					pnlFormatSpecial.Visible = true;
@@ -595,7 +595,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					// calling SetCategory.
 					lstSpecial.SelectedIndex = 0;
 					break;
-				case DialogOption.Date:
+				case OutputFormatCategory.Date:
 					this.lblGeneral.Visible = false;
 					this.pnlFormatNumber.Visible = false;
 					pnlFormatSpecial.Visible = true;
@@ -604,13 +604,13 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					lstSpecial.Items.AddRange(m_unitTest_ListToControlMapper);
 					lstSpecial.SelectedIndex = 0;
 					break;
-				case DialogOption.General:
+				case OutputFormatCategory.General:
 					// Show a label saying there are no options
 					this.lblGeneral.Visible = true;
 					this.pnlFormatNumber.Visible = false;
 					this.pnlFormatSpecial.Visible = false;
 					break;
-				case DialogOption.Percent:
+				case OutputFormatCategory.Percent:
 					this.lblGeneral.Visible = false;
 					this.pnlFormatNumber.Visible = true;
 					pnlFormatSpecial.Visible = false;
@@ -620,7 +620,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					this.pnlSymbol.Visible = false;
 					pnlNegativeNumbers.Visible = false;
 					break;
-				case DialogOption.Time:
+				case OutputFormatCategory.Time:
 					this.lblGeneral.Visible = false;
 					pnlFormatNumber.Visible = false;
 					pnlFormatSpecial.Visible = true;
@@ -712,7 +712,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 		{
 			if (lstCategory.SelectedIndex < 0) return;
 
-			DialogOption lastIndex = (DialogOption)lstCategory.SelectedIndex;
+			OutputFormatCategory lastIndex = (OutputFormatCategory)lstCategory.SelectedIndex;
 			SetCategory(lastIndex);
 			UpdateDialogState();
 		}
@@ -840,11 +840,11 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			}
 		}
 
-		internal DialogOption Category
+		internal OutputFormatCategory Category
 		{
 			get
 			{
-				return (DialogOption)this.lstCategory.SelectedIndex;
+				return (OutputFormatCategory)this.lstCategory.SelectedIndex;
 			}
 			set
 			{
