@@ -62,8 +62,7 @@ namespace DataDynamics.ActiveReports.Design
         ICollection IEventBindingService.GetCompatibleMethods(EventDescriptor e) 
         {
             // Always an empty list, so no existing methods are offered as choices.
-            ArrayList methods = new ArrayList();
-            return methods;
+            return new ArrayList();
         }
 
         EventDescriptor IEventBindingService.GetEvent(PropertyDescriptor property)

@@ -521,15 +521,12 @@ namespace DataDynamics.ActiveReports.Design
 			// The size is rounded up to whole pixels, then a margin is added on each side.
 			// Example: 50.3 x 13.2 becomes 51 x 14, then 59 x 22.
 			Size t = Size.Ceiling(theSize);
-			Size u = new Size(t.Width + TextMargin*2, t.Height + TextMargin*2);
-			return u;
+			return new Size(t.Width + TextMargin*2, t.Height + TextMargin*2);
 		}
 
 		public static SizeF MeasureText(string sText, Font theFont, Graphics measureGraphics)
 		{
-			Graphics g = measureGraphics;
-			SizeF s = g.MeasureString(sText, theFont);
-			return s;
+			return measureGraphics.MeasureString(sText, theFont);
 		}
 	}
 
