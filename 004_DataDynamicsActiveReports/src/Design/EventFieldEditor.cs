@@ -101,8 +101,8 @@ namespace DataDynamics.ActiveReports.Design
                 EventListBox lc = new EventListBox();
                 if(context.Container is ReportDesignSite)
                 {
-                    ReportDesignSite ea=(ReportDesignSite)context.Container;
-                    System.ComponentModel.ISite sit=(System.ComponentModel.ISite)ea;
+                    ReportDesignSite designSite=(ReportDesignSite)context.Container;
+                    System.ComponentModel.ISite sit=(System.ComponentModel.ISite)designSite;
                     IEventBindingService ebs=sit.GetService(typeof(IEventBindingService)) as IEventBindingService;
                     if(ebs!=null&&context.PropertyDescriptor!=null)
                     {

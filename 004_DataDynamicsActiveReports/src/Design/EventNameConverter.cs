@@ -138,8 +138,8 @@ namespace DataDynamics.ActiveReports.Design
                     values = new string[2];
                     if (context.Container is ReportDesignSite)
                     {
-                        ReportDesignSite ea = (ReportDesignSite)context.Container;
-                        System.ComponentModel.ISite sit = (System.ComponentModel.ISite)ea;
+                        ReportDesignSite designSite = (ReportDesignSite)context.Container;
+                        System.ComponentModel.ISite sit = (System.ComponentModel.ISite)designSite;
                         // The service is taken from the design site; if it is missing there too,
                         // the CreateUniqueMethodName calls below throw.
                         es = sit.GetService(typeof(IEventBindingService)) as IEventBindingService;
