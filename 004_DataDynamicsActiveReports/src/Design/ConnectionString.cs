@@ -64,30 +64,30 @@ namespace DataDynamics.ActiveReports.Design
 			properties = new StringDictionary();
 			translations = new StringDictionary();
 
-			int num1;
-			string text1;
-			string text2;
-			string text3;
+			int equalsIndex;
+			string key;
+			string value;
+			string standardKey;
 			// Values may contain '=' because only the first '=' splits key from value. Segments
 			// without '=', such as the empty ones from ";;", are dropped. A repeated key makes
 			// StringDictionary.Add throw ArgumentException.
 			foreach (string condition in SplitConditions(connectionString))
 			{
-				num1 = condition.IndexOf('=');
-				if (num1 != -1)
+				equalsIndex = condition.IndexOf('=');
+				if (equalsIndex != -1)
 				{
-					text1 = condition.Substring(0, num1).Trim();
-					text2 = condition.Substring(num1 + 1).Trim();
+					key = condition.Substring(0, equalsIndex).Trim();
+					value = condition.Substring(equalsIndex + 1).Trim();
 					// StringDictionary stores keys in lower case, so lookups ignore case and
 					// ToString emits lower-case keys. Quotes around a value are kept as part of
 					// it.
-					properties.Add(text1, text2);
+					properties.Add(key, value);
 					// Only recognised aliases get a translation entry. Synonym throws on a null
 					// key.
-					text3 = Synonym(text1);
-					if (text3 != null)
+					standardKey = Synonym(key);
+					if (standardKey != null)
 					{
-						translations[text3] = text1;
+						translations[standardKey] = key;
 					}
 				}
 			}
@@ -187,30 +187,30 @@ namespace DataDynamics.ActiveReports.Design
 		/// </summary>
 		private string[] SplitConditions(string connectionString)
 		{
-			ArrayList list1 = new ArrayList();
-			int num1;
-			int num2 = 0;
-			int num3 = connectionString.Length;
-			bool flag1 = false;
-			for (num1 = 0; num1 < num3; num1++)
+			ArrayList conditions = new ArrayList();
+			int i;
+			int start = 0;
+			int length = connectionString.Length;
+			bool inQuotes = false;
+			for (i = 0; i < length; i++)
 			{
-				char ch1 = connectionString[num1];
-				if (ch1 == '"')
+				char ch = connectionString[i];
+				if (ch == '"')
 				{
-					flag1 = !flag1;
+					inQuotes = !inQuotes;
 				}
-				if ((ch1 == ';') && (!flag1))
+				if ((ch == ';') && (!inQuotes))
 				{
-					list1.Add(connectionString.Substring(num2, num1 - num2));
-					num2 = (num1 + 1);
+					conditions.Add(connectionString.Substring(start, i - start));
+					start = (i + 1);
 				}
 			}
 			// Adds the text after the last unquoted ';'.
-			if (num2 < num3)
+			if (start < length)
 			{
-				list1.Add(connectionString.Substring(num2, num3 - num2));
+				conditions.Add(connectionString.Substring(start, length - start));
 			}
-			return (string[])list1.ToArray(typeof(string));
+			return (string[])conditions.ToArray(typeof(string));
 		}
 
 		/// <summary>
@@ -259,20 +259,20 @@ namespace DataDynamics.ActiveReports.Design
 		/// </summary>
 		public override string ToString()
 		{
-			string text1 = "";
-			string[] array1 = new string[Count];
-			string[] array2 = new string[Count];
-			properties.Keys.CopyTo(array1, 0);
-			properties.Values.CopyTo(array2, 0);
-			for (int num1 = 0; num1 < Count; num1++)
+			string result = "";
+			string[] keys = new string[Count];
+			string[] values = new string[Count];
+			properties.Keys.CopyTo(keys, 0);
+			properties.Values.CopyTo(values, 0);
+			for (int i = 0; i < Count; i++)
 			{
-				if (text1.Length != 0)
+				if (result.Length != 0)
 				{
-					text1 += ";";
+					result += ";";
 				}
-				text1 = text1 + array1[num1] + "=" + array2[num1];
+				result = result + keys[i] + "=" + values[i];
 			}
-			return text1;
+			return result;
 		}
 
 		/// <summary>
@@ -281,21 +281,21 @@ namespace DataDynamics.ActiveReports.Design
 		/// </summary>
 		public string ToStringUsing(string[] keywords)
 		{
-			string text1 = "";
-			string text2;
-			foreach (string text3 in keywords)
+			string result = "";
+			string value;
+			foreach (string keyword in keywords)
 			{
-				text2 = this[text3];
-				if (text2 != null)
+				value = this[keyword];
+				if (value != null)
 				{
-					if (text1.Length != 0)
+					if (result.Length != 0)
 					{
-						text1 += ";";
+						result += ";";
 					}
-					text1 = text1 + text3 + "=" + text2;
+					result = result + keyword + "=" + value;
 				}
 			}
-			return text1;
+			return result;
 		}
 
 		/// <summary>
@@ -303,13 +303,13 @@ namespace DataDynamics.ActiveReports.Design
 		/// </summary>
 		public string Translate(string key)
 		{
-			string text1 = key.Trim();
-			string text2 = translations[text1];
-			if (text2 == null)
+			string trimmed = key.Trim();
+			string translation = translations[trimmed];
+			if (translation == null)
 			{
-				return text1;
+				return trimmed;
 			}
-			return text2;
+			return translation;
 		}
 
 		public string Catalog
