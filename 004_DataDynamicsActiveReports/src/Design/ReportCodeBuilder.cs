@@ -375,18 +375,18 @@ namespace DataDynamics.ActiveReports.Design
 			codeGenContext.LeadTabs = leadTabCount;
 			codeGenContext.ClassDecl = codeTypeDeclaration;
 			codeGenContext.ResourceHint = resourceHint;
-			string text2 = GenerateInitializeReport( this, codeGenContext, bVBCodeGen );
+			string initializeReportCode = GenerateInitializeReport( this, codeGenContext, bVBCodeGen );
 			object[] result;
 			if ( flag )
 			{
 				result = new object[2];
-				result[0] = text2;
+				result[0] = initializeReportCode;
 				result[1] = ReportCodeBuilder.GenerateEventHandlerStub( codeGen, codeTypeDeclaration.Name, sectionName, eventName, methodName, leadTabCount, bVBCodeGen );
 			}
 			else
 			{
 				result = new object[1];
-				result[0] = text2;
+				result[0] = initializeReportCode;
 			}
 			return result;
 		}
@@ -400,63 +400,63 @@ namespace DataDynamics.ActiveReports.Design
 		/// </summary>
 		public void ParseReportEvents( string currentCode )
 		{
-			int num = currentCode.IndexOf( "void InitializeReport" );
-			if ( num != -1 )
+			int methodIndex = currentCode.IndexOf( "void InitializeReport" );
+			if ( methodIndex != -1 )
 			{
-				int num2 = currentCode.IndexOf( "{", num );
-				if ( num2 != -1 )
+				int bodyStart = currentCode.IndexOf( "{", methodIndex );
+				if ( bodyStart != -1 )
 				{
 					string searchString = "// Attach Report Events";
-					int num3 = currentCode.IndexOf( searchString, num2 );
-					if ( num3 != -1 )
+					int blockStart = currentCode.IndexOf( searchString, bodyStart );
+					if ( blockStart != -1 )
 					{
-						num3 += searchString.Length;
-						int num4 = currentCode.IndexOf( "}", num3 );
-						if ( num4 != -1 && num4 - num3 - 1 > 0 )
+						blockStart += searchString.Length;
+						int blockEnd = currentCode.IndexOf( "}", blockStart );
+						if ( blockEnd != -1 && blockEnd - blockStart - 1 > 0 )
 						{
-							string str = currentCode.Substring( num3 + 1, num4 - num3 - 1 );
-							string[] array = str.Split( '\r' );
-							string[] array2 = array;
-							foreach ( string text in array2 )
+							string block = currentCode.Substring( blockStart + 1, blockEnd - blockStart - 1 );
+							string[] lines = block.Split( '\r' );
+							string[] array2 = lines;
+							foreach ( string line in array2 )
 							{
-								string text2 = "+= new System.EventHandler(";
-								int num5 = text.IndexOf( text2 );
-								if ( num5 == -1 )
+								string handlerPrefix = "+= new System.EventHandler(";
+								int prefixIndex = line.IndexOf( handlerPrefix );
+								if ( prefixIndex == -1 )
 								{
-									text2 = "+= new DataDynamics.ActiveReports.ActiveReport.FetchEventHandler(";
-									num5 = text.IndexOf( text2 );
+									handlerPrefix = "+= new DataDynamics.ActiveReports.ActiveReport.FetchEventHandler(";
+									prefixIndex = line.IndexOf( handlerPrefix );
 								}
-								if ( num5 == -1 )
+								if ( prefixIndex == -1 )
 								{
-									text2 = "+= new DataDynamics.ActiveReports.ActiveReport.ParameterUIClosedHandler(";
-									num5 = text.IndexOf( text2 );
+									handlerPrefix = "+= new DataDynamics.ActiveReports.ActiveReport.ParameterUIClosedHandler(";
+									prefixIndex = line.IndexOf( handlerPrefix );
 								}
-								if ( num5 != -1 )
+								if ( prefixIndex != -1 )
 								{
-									string text3 = text.Substring( 0, num5 ).Trim();
-									string text4 = text.Substring( num5 + text2.Length ).Trim();
-									int num6 = text4.IndexOf( ")" );
-									if ( num6 != -1 )
+									string eventTarget = line.Substring( 0, prefixIndex ).Trim();
+									string handlerName = line.Substring( prefixIndex + handlerPrefix.Length ).Trim();
+									int closeIndex = handlerName.IndexOf( ")" );
+									if ( closeIndex != -1 )
 									{
-										text4 = text4.Substring( 0, num6 );
-										if ( text3.StartsWith( "this." ) )
+										handlerName = handlerName.Substring( 0, closeIndex );
+										if ( eventTarget.StartsWith( "this." ) )
 										{
-											text3 = text3.Substring( 5 );
+											eventTarget = eventTarget.Substring( 5 );
 										}
-										if ( text4.StartsWith( "this." ) )
+										if ( handlerName.StartsWith( "this." ) )
 										{
-											text4 = text4.Substring( 5 );
+											handlerName = handlerName.Substring( 5 );
 										}
-										string[] array3 = text3.Split( '.' );
-										if ( text4.Length != 0 )
+										string[] eventParts = eventTarget.Split( '.' );
+										if ( handlerName.Length != 0 )
 										{
-											if ( array3.Length == 2 )
+											if ( eventParts.Length == 2 )
 											{
-												eventBindings.Add( array3[0], array3[1], text4 );
+												eventBindings.Add( eventParts[0], eventParts[1], handlerName );
 											}
-											else if ( array3.Length == 1 )
+											else if ( eventParts.Length == 1 )
 											{
-												eventBindings.Add( "$this", array3[0], text4 );
+												eventBindings.Add( "$this", eventParts[0], handlerName );
 											}
 										}
 									}
@@ -542,8 +542,8 @@ namespace DataDynamics.ActiveReports.Design
 											if ( codeMethodInvokeExpression.Method.MethodName.StartsWith( "add_" ) )
 											{
 												CodeDelegateCreateExpression codeDelegateCreateExpression2 = (CodeDelegateCreateExpression)codeMethodInvokeExpression.Parameters[0];
-												string text = codeMethodInvokeExpression.Method.MethodName.Substring( 4 );
-												eventBindings.Add( fieldName, text, codeDelegateCreateExpression2.MethodName );
+												string eventName = codeMethodInvokeExpression.Method.MethodName.Substring( 4 );
+												eventBindings.Add( fieldName, eventName, codeDelegateCreateExpression2.MethodName );
 											}
 										}
 										if ( codeMethodInvokeExpression.Method.TargetObject is CodeThisReferenceExpression )
@@ -551,8 +551,8 @@ namespace DataDynamics.ActiveReports.Design
 											if ( codeMethodInvokeExpression.Method.MethodName.StartsWith( "add_" ) )
 											{
 												CodeDelegateCreateExpression codeDelegateCreateExpression3 = (CodeDelegateCreateExpression)codeMethodInvokeExpression.Parameters[0];
-												string text2 = codeMethodInvokeExpression.Method.MethodName.Substring( 4 );
-												eventBindings.Add( "$this", text2, codeDelegateCreateExpression3.MethodName );
+												string thisEventName = codeMethodInvokeExpression.Method.MethodName.Substring( 4 );
+												eventBindings.Add( "$this", thisEventName, codeDelegateCreateExpression3.MethodName );
 											}
 										}
 									}
@@ -605,13 +605,13 @@ namespace DataDynamics.ActiveReports.Design
 			 Type parameterType;
 			if ( bVBCodeGen )
 			{
-				string text = new string(' ' ,4);
-				string text2;
+				string indent = new string(' ' ,4);
+				string subLine;
 				if ( fieldName == "$this" )
 				{
 					if ( eventName == "FetchData" )
 					{
-						text2 = string.Concat( new string[]
+						subLine = string.Concat( new string[]
 						{
 							"Private Sub ",
 							className,
@@ -623,7 +623,7 @@ namespace DataDynamics.ActiveReports.Design
 					}
 					else if ( eventName == "ParameterUIClosed" )
 					{
-						text2 = string.Concat( new string[]
+						subLine = string.Concat( new string[]
 						{
 							"Private Sub ",
 							className,
@@ -635,7 +635,7 @@ namespace DataDynamics.ActiveReports.Design
 					}
 					else
 					{
-						text2 = string.Concat( new string[]
+						subLine = string.Concat( new string[]
 						{
 							"Private Sub ",
 							className,
@@ -648,7 +648,7 @@ namespace DataDynamics.ActiveReports.Design
 				}
 				else
 				{
-					text2 = string.Concat( new string[]
+					subLine = string.Concat( new string[]
 					{
 						"Private Sub ",
 						fieldName,
@@ -660,14 +660,14 @@ namespace DataDynamics.ActiveReports.Design
 						eventName
 					} );
 				}
-				string text3 = "End Sub";
+				string endLine = "End Sub";
 				return string.Concat( new string[]
 				{
-					text,
-					text2,
+					indent,
+					subLine,
 					"\r\n\r\n",
-					text,
-					text3,
+					indent,
+					endLine,
 					"\r\n"
 				} );
 			}
