@@ -416,8 +416,7 @@ namespace DataDynamics.ActiveReports.Design
 						{
 							string block = currentCode.Substring( blockStart + 1, blockEnd - blockStart - 1 );
 							string[] lines = block.Split( '\r' );
-							string[] array2 = lines;
-							foreach ( string line in array2 )
+							foreach ( string line in lines )
 							{
 								string handlerPrefix = "+= new System.EventHandler(";
 								int prefixIndex = line.IndexOf( handlerPrefix );
