@@ -366,74 +366,74 @@ namespace DataDynamics.ActiveReports.Design
 		/// </summary>
 		internal class FilterService : ITypeDescriptorFilterService
 		{
-			readonly ReportDesignSite cGAdapter;
-			readonly Attribute[] cagAttrArray;
+			readonly ReportDesignSite designSite;
+			readonly Attribute[] modifierAttributes;
 
 			public FilterService(ReportDesignSite adapter)
 			{
-				this.cGAdapter=adapter;
+				this.designSite=adapter;
 				// ModifierValue attributes are copied once and reused for every Modifiers
 				// descriptor.
 				AttributeCollection col=TypeDescriptor.GetAttributes(typeof(ModifierValue));
-				this.cagAttrArray=new Attribute[col.Count];
-				col.CopyTo(this.cagAttrArray,0);
+				this.modifierAttributes=new Attribute[col.Count];
+				col.CopyTo(this.modifierAttributes,0);
 			}
 			bool ITypeDescriptorFilterService.FilterProperties(IComponent component,IDictionary properties)
 			{
-				bool cGFlag=true;
+				bool cacheResults=true;
 
-				bool current=component is DataDynamics.ActiveReports.ARControl;
-				bool cGFlag2=component is ActiveReports.Section;
-				bool cGFlag3=component is ActiveReports.ActiveReport;
+				bool isControl=component is DataDynamics.ActiveReports.ARControl;
+				bool isSection=component is ActiveReports.Section;
+				bool isReport=component is ActiveReports.ActiveReport;
 				// Components other than controls, sections and reports are left unfiltered.
-				if(!(current || cGFlag2 || cGFlag3))
-					return cGFlag;
+				if(!(isControl || isSection || isReport))
+					return cacheResults;
 	
 				if(properties.Count==0)			
-					return cGFlag;
+					return cacheResults;
 			
 				// Entries are snapshotted because properties is modified during the loop;
 				// enumerating it directly would fail.
-				object[] obj1=new object[properties.Count];
-				properties.CopyTo(obj1,0);
-				for(int i=0;i < obj1.Length;i++)
+				object[] entries=new object[properties.Count];
+				properties.CopyTo(entries,0);
+				for(int i=0;i < entries.Length;i++)
 				{
-					PropertyDescriptor pdescr=(PropertyDescriptor)((DictionaryEntry)obj1[i]).Value;
+					PropertyDescriptor pdescr=(PropertyDescriptor)((DictionaryEntry)entries[i]).Value;
 					// Read-only properties are removed, but processing continues, so a matching
 					// name below can add a replacement back.
 					if(pdescr.IsReadOnly)		
 						properties.Remove(pdescr.Name);
 
-					if(cGFlag2 )
+					if(isSection )
 					{
 						if(pdescr.Name=="Height")
 						{
 							properties.Remove("Height");
-							float num1=((Section)component).Height;
+							float height=((Section)component).Height;
 							Attribute[] attrs=new Attribute[0]; 
-							properties.Add("Height",new MeasurementPropertyDescriptor(pdescr,component,num1,"Height",attrs,this.cGAdapter.loadAssemblyFromName));
+							properties.Add("Height",new MeasurementPropertyDescriptor(pdescr,component,height,"Height",attrs,this.designSite.loadAssemblyFromName));
 						}
 						if(pdescr.Name=="ColumnSpacing")
 						{
 							properties.Remove("ColumnSpacing");
 							// The ColumnSpacing cast assumes that only Detail sections expose this
 							// property.
-							float num1=((DataDynamics.ActiveReports.Detail)component).ColumnSpacing;
+							float columnSpacing=((DataDynamics.ActiveReports.Detail)component).ColumnSpacing;
 							Attribute[] attrs=new Attribute[0]; 
-							properties.Add("ColumnSpacing",new MeasurementPropertyDescriptor(pdescr,component,num1,"ColumnSpacing",attrs,this.cGAdapter.loadAssemblyFromName));
+							properties.Add("ColumnSpacing",new MeasurementPropertyDescriptor(pdescr,component,columnSpacing,"ColumnSpacing",attrs,this.designSite.loadAssemblyFromName));
 						}
 					}
-					else if(cGFlag3)
+					else if(isReport)
 					{
 						if(pdescr.Name=="PrintWidth")
 						{
 							properties.Remove("PrintWidth");
-							float num1=((ActiveReport)component).PrintWidth;
+							float printWidth=((ActiveReport)component).PrintWidth;
 							Attribute[] attrs=new Attribute[0]; 
-							properties.Add("PrintWidth",new MeasurementPropertyDescriptor(pdescr,component,num1,"PrintWidth",attrs,this.cGAdapter.loadAssemblyFromName));
+							properties.Add("PrintWidth",new MeasurementPropertyDescriptor(pdescr,component,printWidth,"PrintWidth",attrs,this.designSite.loadAssemblyFromName));
 						}
 					}
-					else if(current)
+					else if(isControl)
 					{
 						switch (pdescr.Name)
 						{
@@ -446,21 +446,21 @@ namespace DataDynamics.ActiveReports.Design
 								// over so the replacement stays in the same grid category.
 								Attribute[] fcTags=(Attribute[])pinfo3.GetCustomAttributes(attributeType2,false);
 								properties.Remove("Location");
-								PointF cGpoint = ((ARControl)component).Location;
-								ControlLocation cGlocation=new ControlLocation(cGpoint.X,cGpoint.Y,this.cGAdapter.loadAssemblyFromName);
-								properties.Add("Location",new ControlLocationPropertyDescriptor(pdescr,component,cGlocation,"Location",fcTags,this.cGAdapter.loadAssemblyFromName));
+								PointF location = ((ARControl)component).Location;
+								ControlLocation controlLocation=new ControlLocation(location.X,location.Y,this.designSite.loadAssemblyFromName);
+								properties.Add("Location",new ControlLocationPropertyDescriptor(pdescr,component,controlLocation,"Location",fcTags,this.designSite.loadAssemblyFromName));
 								break;
 							}
 							case "Size":
 							{
 								properties.Remove("Size");
 								SizeF sz=((ARControl)component).Size;
-								ControlSize size=new ControlSize(sz.Width,sz.Height,this.cGAdapter.loadAssemblyFromName);
+								ControlSize size=new ControlSize(sz.Width,sz.Height,this.designSite.loadAssemblyFromName);
 								Type controlType = typeof(ARControl);
 								Type attributeType = typeof(CategoryAttribute);
 								System.Reflection.PropertyInfo pinfo = controlType.GetProperty("Size");	
 								Attribute[] tags=(Attribute[])pinfo.GetCustomAttributes(attributeType,false);
-								properties.Add("Size",new ControlSizePropertyDescriptor(pdescr,component,size,"Size",tags,this.cGAdapter.loadAssemblyFromName));
+								properties.Add("Size",new ControlSizePropertyDescriptor(pdescr,component,size,"Size",tags,this.designSite.loadAssemblyFromName));
 								break;
 							}
 						}
@@ -494,33 +494,33 @@ namespace DataDynamics.ActiveReports.Design
 							case "X1":
 							{
 								properties.Remove("X1");
-								float cGx1=((ActiveReports.Line)component).X1;
+								float x1=((ActiveReports.Line)component).X1;
 								Attribute[] attrs=new Attribute[0]; 
-								properties.Add("X1",new MeasurementPropertyDescriptor(pdescr,component,cGx1,"X1",attrs,this.cGAdapter.loadAssemblyFromName));
+								properties.Add("X1",new MeasurementPropertyDescriptor(pdescr,component,x1,"X1",attrs,this.designSite.loadAssemblyFromName));
 								break;
 							}
 							case "Y1":
 							{
 								properties.Remove("Y1");
-								float cGy1=((ActiveReports.Line)component).Y1;
+								float y1=((ActiveReports.Line)component).Y1;
 								Attribute[] attrs=new Attribute[0]; 
-								properties.Add("Y1",new MeasurementPropertyDescriptor(pdescr,component,cGy1,"Y1",attrs,this.cGAdapter.loadAssemblyFromName));
+								properties.Add("Y1",new MeasurementPropertyDescriptor(pdescr,component,y1,"Y1",attrs,this.designSite.loadAssemblyFromName));
 								break;
 							}
 							case "X2":
 							{
 								properties.Remove("X2");
-								float cGx2=((ActiveReports.Line)component).X2;
+								float x2=((ActiveReports.Line)component).X2;
 								Attribute[] attrs=new Attribute[0]; 
-								properties.Add("X2",new MeasurementPropertyDescriptor(pdescr,component,cGx2,"X2",attrs,this.cGAdapter.loadAssemblyFromName));
+								properties.Add("X2",new MeasurementPropertyDescriptor(pdescr,component,x2,"X2",attrs,this.designSite.loadAssemblyFromName));
 								break;
 							}
 							case "Y2":
 							{
 								properties.Remove("Y2");
-								float cGy2=((ActiveReports.Line)component).Y2;
+								float y2=((ActiveReports.Line)component).Y2;
 								Attribute[] attrs=new Attribute[0]; 
-								properties.Add("Y2",new MeasurementPropertyDescriptor(pdescr,component,cGy2,"Y2",attrs,this.cGAdapter.loadAssemblyFromName));
+								properties.Add("Y2",new MeasurementPropertyDescriptor(pdescr,component,y2,"Y2",attrs,this.designSite.loadAssemblyFromName));
 								break;
 							}
 						}
@@ -533,9 +533,9 @@ namespace DataDynamics.ActiveReports.Design
 							{
 								// Looking at ForeColor on a rich text box triggers a design window
 								// action when its condition is true; nothing is removed.
-								if (cGAdapter.DesignWindow.IsRtfEditorActive()==true)
+								if (designSite.DesignWindow.IsRtfEditorActive()==true)
 								{
-									cGAdapter.DesignWindow.EndRtfEdit();
+									designSite.DesignWindow.EndRtfEdit();
 								}
 								break;
 							}
@@ -561,15 +561,15 @@ namespace DataDynamics.ActiveReports.Design
 					// added a second time on later loop passes.
 					if(!properties.Contains("Modifiers"))
 					{
-						if (!cGFlag3)
+						if (!isReport)
 						{
-							properties.Add("Modifiers",new ModifiersPropertyDescriptor(cGAdapter,component,this.cagAttrArray));
+							properties.Add("Modifiers",new ModifiersPropertyDescriptor(designSite,component,this.modifierAttributes));
 						}
 					}
 				
 				}
 
-				return cGFlag;
+				return cacheResults;
 			}	
 				
 			bool ITypeDescriptorFilterService.FilterEvents(IComponent component,IDictionary events)
