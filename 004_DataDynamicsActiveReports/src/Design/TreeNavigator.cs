@@ -59,28 +59,28 @@ namespace DataDynamics.ActiveReports.Design
 				return null;
 			if (generation == 0)
 				return (IDesignObject)(((ArrayList)listStack.Peek())[(int)indexStack.Peek()]);
-			Stack stack1 = new Stack();
-			Stack stack2 = new Stack();
-			ArrayList list1 = null;
-			int num2 = 0;
+			Stack poppedLists = new Stack();
+			Stack poppedIndexes = new Stack();
+			ArrayList list = null;
+			int index = 0;
 			// Pops generation + 1 levels to reach the requested ancestor, e.g. generation 1 pops
 			// two levels and yields the grandparent.
-			for (int num1 = 0; num1 <= generation; num1++)
+			for (int level = 0; level <= generation; level++)
 			{
-				list1 = (ArrayList)listStack.Pop();
-				num2 = (int)indexStack.Pop();
-				stack1.Push(list1);
-				stack2.Push(num2);
+				list = (ArrayList)listStack.Pop();
+				index = (int)indexStack.Pop();
+				poppedLists.Push(list);
+				poppedIndexes.Push(index);
 			}
-			IDesignObject result = (IDesignObject)(list1[num2]);
+			IDesignObject result = (IDesignObject)(list[index]);
 			// Pushes the popped levels back in their first order so the walk state is left
 			// unchanged.
-			for (int num1 = 0; num1 <= generation; num1++)
+			for (int level = 0; level <= generation; level++)
 			{
-				list1 = (ArrayList)stack1.Pop();
-				num2 = (int)stack2.Pop();
-				listStack.Push(list1);
-				indexStack.Push(num2);
+				list = (ArrayList)poppedLists.Pop();
+				index = (int)poppedIndexes.Pop();
+				listStack.Push(list);
+				indexStack.Push(index);
 			}
 			return result;
 		}
