@@ -927,25 +927,25 @@ namespace DataDynamics.ActiveReports.Design
 			// The resource hint must be non-empty. Only a hint starting with 'R' adds a LoadLayout
 			// call, using the rest of the hint as the resource name after a trailing NUL and one
 			// leading '.' are stripped. For example, "R.Report1.rpx\0" becomes "Report1.rpx". A
-			// hint of just "R", or "R\0", makes text2[0] throw.
+			// hint of just "R", or "R\0", makes resourceName[0] throw.
 			if ( codeInfo.ResourceHint[0] == 'R' )
 			{
 				CodeExpression targetObject = new CodeThisReferenceExpression();
-				string text2 = codeInfo.ResourceHint.Substring( 1 );
-				if ( text2.EndsWith( "\0" ) )
+				string resourceName = codeInfo.ResourceHint.Substring( 1 );
+				if ( resourceName.EndsWith( "\0" ) )
 				{
-					text2 = text2.Substring( 0, text2.Length - 1 );
+					resourceName = resourceName.Substring( 0, resourceName.Length - 1 );
 				}
-				if ( text2[0] == '.' )
+				if ( resourceName[0] == '.' )
 				{
-					text2 = text2.Substring( 1 );
+					resourceName = resourceName.Substring( 1 );
 				}
 				CodeMethodInvokeExpression expression = new CodeMethodInvokeExpression( targetObject, "LoadLayout", new CodeExpression[2]
 				{
 					new CodeMethodInvokeExpression( new CodeThisReferenceExpression(), "GetType", new CodeExpression[0]
 					{
 					} ),
-					new CodePrimitiveExpression( text2 )
+					new CodePrimitiveExpression( resourceName )
 				} );
 				CodeExpressionStatement codeExpressionStatement = new CodeExpressionStatement( expression );
 				// LoadLayout is inserted at index 0 so it runs before the field assignments below,
