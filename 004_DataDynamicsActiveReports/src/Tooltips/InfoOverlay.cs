@@ -19,8 +19,8 @@ namespace Tooltips
 		public const int NcLeftButtonUpCode = 162;
 		public const int NcLeftButtonDoubleClickCode = 163;
 		public const int MouseMoveCode = 512;
-		public const int LeftButtonDownCode = 514;
-		public const int LeftButtonUpCode = 515;
+		public const int LeftButtonUpCode = 514;
+		public const int LeftButtonDoubleClickCode = 515;
 		public const int CaptureChangedCode = 533;
 		public const int MovingCode = 534;
 		public const int NoFlags = 0;
