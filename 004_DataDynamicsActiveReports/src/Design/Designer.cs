@@ -127,8 +127,8 @@ namespace DataDynamics.ActiveReports.Design
 			designer.CodeNavigate += new CodeModelChangeHandler(OnDesignerCodeNavigate);
 			designer.NotifyFocus += new EventHandler(HandleNotifyFocus);
 			designer.LockBrowser += new LockChangedHandler(HandleLockBrowser);
-			designer.VsContextMenu += new PositionHandler(HandleVsContextMenu);
-			designer.VsAddRF += new NameChangedHandler(OnDesignerVSAddRF);
+			designer.VsContextMenu += new VsContextMenuHandler(HandleVsContextMenu);
+			designer.VsAddRF += new VsAddRfHandler(OnDesignerVSAddRF);
 
 
 			designer.CodeDomDirty += new EventHandler(OnDesignerCodeDomDirty);
@@ -564,9 +564,9 @@ namespace DataDynamics.ActiveReports.Design
 
 		internal event LockChangedHandler LockBrowser;
 
-		internal event PositionHandler VSContextMenu;
+		internal event VsContextMenuHandler VSContextMenu;
 
-		internal event NameChangedHandler VsAddRF;
+		internal event VsAddRfHandler VsAddRF;
 
 		internal event ReferenceResolveHandler VSReferenceLookup;
 

@@ -93,7 +93,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		internal DataDynamics.ActiveReports.ActiveReport report;
 
-		private PositionHandler vsContextMenuHandler;
+		private VsContextMenuHandler vsContextMenuHandler;
 
 		public bool ShowCodeItems = false;
 
@@ -122,7 +122,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		private EventHandler notifyFocusHandler;
 
-		private NameChangedHandler vsAddRefHandler;
+		private VsAddRfHandler vsAddRefHandler;
 		private EventHandler resetToolboxHandler;
 		private ComponentChangedEventHandler componentChangedHandler;
 
@@ -2830,7 +2830,7 @@ namespace DataDynamics.ActiveReports.Design
 				richEditor.InsertField(f.FieldName);
 		}
 
-		internal event PositionHandler VsContextMenu
+		internal event VsContextMenuHandler VsContextMenu
 		{
 			add
 			{
@@ -5606,7 +5606,7 @@ namespace DataDynamics.ActiveReports.Design
 			return Localizer.GetString("ARNETLicenseString", "Unlicensed ActiveReports Designer. Requires ProEdition");
 		}
 
-		internal event NameChangedHandler VsAddRF
+		internal event VsAddRfHandler VsAddRF
 		{
 			add
 			{

@@ -1,12 +1,12 @@
 namespace DataDynamics.ActiveReports.Design
 {
 	/// <summary>
-	/// Column resize event handler
+	/// The surface's VsContextMenu event: a context menu at x, y with the given id, for the host
 	/// </summary>
-	internal delegate void PositionHandler(int x, int y, int id);
+	internal delegate void VsContextMenuHandler(int x, int y, int id);
 
 	/// <summary>
-	/// Name changed event handler
+	/// The surface's VsAddRF event: the name of a reference for the host to add
 	/// </summary>
-	internal delegate void NameChangedHandler(string name);
+	internal delegate void VsAddRfHandler(string name);
 }
