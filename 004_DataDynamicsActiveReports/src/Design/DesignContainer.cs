@@ -70,7 +70,7 @@ namespace DataDynamics.ActiveReports.Design
 			this.TopContainer = parentContainer;
 		}
 
-		private ArrayList mStructArray = null;
+		private ArrayList elements = null;
 		private GroupTree groupTree = new GroupTree();
 
 		public DesignContainer(DesignSurface c)
@@ -100,9 +100,9 @@ namespace DataDynamics.ActiveReports.Design
 			int i;
 			GrabHandle grab = null;
 
-			if (mStructArray==null)
+			if (elements==null)
 				return false;
-			nCount = mStructArray.Count;
+			nCount = elements.Count;
 
 			i = nCount-1;
 
@@ -151,10 +151,10 @@ namespace DataDynamics.ActiveReports.Design
 			hitP.X -= base.bounds.X;
 			hitP.Y -= base.bounds.Y;
 
-			if (mStructArray==null)
+			if (elements==null)
 				return false;
 
-			int nCount = mStructArray.Count;
+			int nCount = elements.Count;
 
 			for (int i=nCount-1; i>=0; i--)
 			{
@@ -228,18 +228,18 @@ namespace DataDynamics.ActiveReports.Design
 		#region Implement of IDesignObject
 		ArrayList IDesignObject.GetChildren()
 		{
-			return mStructArray;
+			return elements;
 		}
 		#endregion
 
 		public void AddElement(IDesignObject obj)
 		{
-			if(mStructArray==null)
+			if(elements==null)
 			{
-				mStructArray = new ArrayList();
+				elements = new ArrayList();
 			}
 
-			mStructArray.Add(obj);
+			elements.Add(obj);
 			obj.SetSurface(CurRef);
 			// Every added element gets a fresh EmptyMarker tag, which replaces any tag it already
 			// had.
@@ -250,11 +250,11 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			get
 			{
-				if ( mStructArray == null )
+				if ( elements == null )
 					return null;
 
-				IDesignObject[] ret = new IDesignObject[mStructArray.Count];
-				mStructArray.CopyTo (ret);
+				IDesignObject[] ret = new IDesignObject[elements.Count];
+				elements.CopyTo (ret);
 				return ret;
 			}
 		}
@@ -266,7 +266,7 @@ namespace DataDynamics.ActiveReports.Design
 		/// </summary>
 		public void Reorder(int[] map)
 		{
-			int count = mStructArray.Count;
+			int count = elements.Count;
 			if (count != map.Length)
 				return;
 
@@ -280,17 +280,17 @@ namespace DataDynamics.ActiveReports.Design
 
 			for (i=0;i<count;i++)
 			{
-				temp[map[i]] = mStructArray[i];
+				temp[map[i]] = elements[i];
 				if (map[i] != i)
-					InvalidateElement((IDesignObject)mStructArray[i]);
+					InvalidateElement((IDesignObject)elements[i]);
 			}
 
-			mStructArray = temp;
+			elements = temp;
 		}
 
 		public void RemoveElement(IDesignObject obj)
 		{
-			mStructArray.Remove(obj);
+			elements.Remove(obj);
 		}
 
 		public void SetBounds(RectangleF r)
@@ -304,22 +304,22 @@ namespace DataDynamics.ActiveReports.Design
 		/// </summary>
 		public void PaintChildren(System.Drawing.Graphics g, Point offsetP)
 		{
-			if (mStructArray == null)
+			if (elements == null)
 				return;
 
 			offsetP.Offset(CurRef.ToDeviceX(base.bounds.Left),CurRef.ToDeviceX(base.bounds.Top));
 
 			int i;
-			int nCount = mStructArray.Count;
+			int nCount = elements.Count;
 			GraphicsCache gpc = new GraphicsCache(g);
 			for(i=0; i<nCount; i++)
 			{
-				IDesignObject element = (IDesignObject)mStructArray[i];
+				IDesignObject element = (IDesignObject)elements[i];
 				element.PaintContent(gpc, offsetP);
 			}
 			for(i = 0; i<nCount; i++) 
 			{
-				IDesignObject element = (IDesignObject)mStructArray[i];
+				IDesignObject element = (IDesignObject)elements[i];
 				if( !element.IsSelected )
 					continue;
 
@@ -341,7 +341,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		private IDesignObject GetElement(int ia)
 		{
-			return (IDesignObject)mStructArray[ia];
+			return (IDesignObject)elements[ia];
 		}
 
 		public bool HitTestGrabHandle(System.Drawing.PointF hitP, ref GrabHandle grabHandle)
@@ -360,10 +360,10 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			sO = null ;
 
-			if (mStructArray==null)
+			if (elements==null)
 				return false;
 
-			int nCount = mStructArray.Count;
+			int nCount = elements.Count;
 			int i = nCount-1;
 
 			for(;i>=0; i--)   //check push down for hitP ; return grabHandle

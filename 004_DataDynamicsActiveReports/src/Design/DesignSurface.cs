@@ -21,9 +21,9 @@ namespace DataDynamics.ActiveReports.Design
 			SetStyle(ControlStyles.DoubleBuffer, true);
 			this.Cursor = Cursors.Arrow;
 			this.BackColor = Color.White;
-			this.m_RD = new DesignContainer(this);
-			this.m_RD.SetBounds(new RectangleF(0F, 0F, 0F, 0F));
-			this.selectionState = new SelectionManager(this.m_RD);
+			this.rootContainer = new DesignContainer(this);
+			this.rootContainer.SetBounds(new RectangleF(0F, 0F, 0F, 0F));
+			this.selectionState = new SelectionManager(this.rootContainer);
 			this.m_parentWindow = ParentWindow;
 		}
 
@@ -33,7 +33,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		private Control m_parentWindow = null;
 		public SelectionManager selectionState = null;
-		private DesignContainer m_RD = null;
+		private DesignContainer rootContainer = null;
 		internal GridSettings gridSettings = null;
 		public float designWidth = 0.0F;
 		public float designHeight = 0.0F;
@@ -63,7 +63,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			get
 			{
-				return this.m_RD.Elements.Length;
+				return this.rootContainer.Elements.Length;
 			}
 		}
 
@@ -87,10 +87,10 @@ namespace DataDynamics.ActiveReports.Design
 
 		public void AddObject(IDesignObject obj)
 		{
-			this.m_RD.AddElement(obj);
+			this.rootContainer.AddElement(obj);
 			if (obj is DesignContainer)
 			{
-				((DesignContainer)obj).SetParent(this.m_RD);
+				((DesignContainer)obj).SetParent(this.rootContainer);
 			}
 		}
 
@@ -118,7 +118,7 @@ namespace DataDynamics.ActiveReports.Design
 				rAddLoc.Y = iRow * cellHeight + marginY;
 				IDesignObject hitObject = null;
 				IDesignObject hitFirst = null;
-				this.m_RD.HitTestRectangle(rAddLoc, ref hitFirst, ref hitObject);
+				this.rootContainer.HitTestRectangle(rAddLoc, ref hitFirst, ref hitObject);
 				bCollision = (hitObject != null);
 				iColumn++;
 				if (iColumn >= iColumns)
@@ -132,17 +132,17 @@ namespace DataDynamics.ActiveReports.Design
 
 		public void RemoveObject(IDesignObject obj)
 		{
-			this.m_RD.RemoveElement(obj);
+			this.rootContainer.RemoveElement(obj);
 		}
 
 		public IDesignObject[] GetObjects()
 		{
-			return this.m_RD.Elements;
+			return this.rootContainer.Elements;
 		}
 
 		public void ReorderObjects(int[] map)
 		{
-			this.m_RD.Reorder(map);
+			this.rootContainer.Reorder(map);
 		}
 
 		public Rectangle GetDeviceBounds(IDesignObject obj)
@@ -165,7 +165,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		public void InvalidateObject(IDesignObject obj)
 		{
-			this.m_RD.InvalidateElement(obj);
+			this.rootContainer.InvalidateElement(obj);
 		}
 
 		public event BottomResizeHandler BottomResize;
@@ -363,7 +363,7 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				// Exceptions from painting the elements are swallowed, so one failing element does
 				// not stop the rest of OnPaint. The shadow flag is still cleared afterwards.
-				this.m_RD.PaintChildren(g, new Point(0, 0));
+				this.rootContainer.PaintChildren(g, new Point(0, 0));
 			}
 			catch (Exception)
 			{
@@ -478,7 +478,7 @@ namespace DataDynamics.ActiveReports.Design
 				if (this.DesignDoubleClick != null)
 				{
 					object objectTarget;
-					this.m_RD.HitTestElement(hitP, out objectTarget, ref grabHandle);
+					this.rootContainer.HitTestElement(hitP, out objectTarget, ref grabHandle);
 					this.DesignDoubleClick(this, objectTarget);
 				}
 				return;
@@ -507,7 +507,7 @@ namespace DataDynamics.ActiveReports.Design
 				}
 				// Handles are checked first, then element bodies. If the hit test fails or the
 				// surface is locked, the press starts a rubber band after clearing the selection.
-				if (!this.isLocked && this.m_RD.HitTestGrabHandle(hitP, ref grabHandle))
+				if (!this.isLocked && this.rootContainer.HitTestGrabHandle(hitP, ref grabHandle))
 				{
 					if (grabHandle != null)
 					{
@@ -581,7 +581,7 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				// A right click records whether it hit a handle or element and updates the
 				// selection before the context menu opens, so the menu acts on what was clicked.
-				this.rightClickHit = this.m_RD.HitTestGrabHandle(hitP, ref grabHandle);
+				this.rightClickHit = this.rootContainer.HitTestGrabHandle(hitP, ref grabHandle);
 
 				bool bSelectMultiple = (ModifierKeys & Keys.Control) != 0 ||
 					(ModifierKeys & Keys.Shift) != 0;
@@ -1165,7 +1165,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		internal void SelectObjectsInRect( RectangleF rubberRect, bool bCheckInsideOnly ) 
 		{
-			IDesignObject[] list = this.m_RD.Elements;
+			IDesignObject[] list = this.rootContainer.Elements;
 			if (list == null)
 				return;
 			bool bSelected = false;
@@ -1224,7 +1224,7 @@ namespace DataDynamics.ActiveReports.Design
 			GrabHandle grabHandle = null;
 			// Handlers of SizeObjects can veto resizing through bCanceled. A veto also stops the
 			// sizing cursor from showing.
-			if (!this.isLocked && this.m_RD.HitTestGrabHandle(new PointF(this.ToDesignX(e.X), this.ToDesignY(e.Y)), ref grabHandle))
+			if (!this.isLocked && this.rootContainer.HitTestGrabHandle(new PointF(this.ToDesignX(e.X), this.ToDesignY(e.Y)), ref grabHandle))
 			{
 				bool bCanceled = false;
 				if (this.SizeObjects != null)
