@@ -72,9 +72,9 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			"M/d/yyyy h:mm"
 			};
 
-		readonly string m_child_marker_strUnitTestFormatterGeneral = "General";
+		readonly string m_strGeneralFormat = "General";
 
-		string[] m_Textbox_ListToControlMapper = new string[] {
+		string[] m_customFormats = new string[] {
 			"0",
 			"0.00",
 			"#,##0",
@@ -102,7 +102,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			"!mm:ss.0"
 		};
 
-		int appendedotherTimeUnitTest = -1;
+		int m_firstDateTimeFormatIndex = -1;
 
 		#endregion
 
@@ -191,7 +191,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 
 					// The literal "General" typed as a custom format is stored as the empty
 					// format, the same value the General category produces.
-					if (m_child_marker_strUnitTestFormatterGeneral == m_strFormat)
+					if (m_strGeneralFormat == m_strFormat)
 					{
 						m_strFormat = string.Empty;
 					}
@@ -577,15 +577,15 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					pnlFormatSpecial.Visible = true;
 
 					lstSpecial.Items.Clear();
-					int count = m_Textbox_ListToControlMapper.Length;
+					int count = m_customFormats.Length;
 					for (int i = 0; i < count; i++)
 					{
-						string ItemToAdd = m_Textbox_ListToControlMapper[i];
+						string ItemToAdd = m_customFormats[i];
 						// Entries starting with '!' are shown without the marker. The index of the
 						// first marked entry is recorded only once across calls.
 						if ((ItemToAdd[0]) == '!')
 						{
-							if (this.appendedotherTimeUnitTest == -1) this.appendedotherTimeUnitTest = i;
+							if (this.m_firstDateTimeFormatIndex == -1) this.m_firstDateTimeFormatIndex = i;
 							ItemToAdd = ItemToAdd.Substring(1);
 						}
 						lstSpecial.Items.Add(ItemToAdd);
