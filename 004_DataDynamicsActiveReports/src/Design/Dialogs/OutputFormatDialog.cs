@@ -37,7 +37,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 		private string[] currencySymbols;
 
 		// Mapping of an index of this array to the item in lstSpecial.Items
-		string[] m_unitTest_ListToControlMapper = new string[] {
+		string[] m_dateFormats = new string[] {
 			"M/d",
 			"M/d/yy",
 			"M/d/yyyy",
@@ -59,7 +59,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			"M/d/yyyy h:mm"
 		};
 
-		string[] m_unitTest_ListToControlMapper1 = new string[] {
+		string[] m_timeFormats = new string[] {
 			"h:mm",
 			"h:mm tt",
 			"h:mm:ss",
@@ -155,7 +155,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				case OutputFormatCategory.Date:
 					int dateSelectedIndex = this.lstSpecial.SelectedIndex;
 					if (dateSelectedIndex >= 0) {
-						m_strFormat = m_unitTest_ListToControlMapper[dateSelectedIndex];
+						m_strFormat = m_dateFormats[dateSelectedIndex];
 					}
 					else {
 						// With no list entry selected, the previous temporary format and the
@@ -166,7 +166,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 				case OutputFormatCategory.Time:
 					int timeSelectedIndex = this.lstSpecial.SelectedIndex;
 					if (timeSelectedIndex >= 0) {
-						m_strFormat = m_unitTest_ListToControlMapper1[timeSelectedIndex];
+						m_strFormat = m_timeFormats[timeSelectedIndex];
 					}
 					else {
 						return;
@@ -300,9 +300,9 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					int decimals = ComputeAmountOfDecimals(temporaryFormat);
 					bool accountingNeg = false;
 
-					for (i = 0; i < m_unitTest_ListToControlMapper.Length; i++)
+					for (i = 0; i < m_dateFormats.Length; i++)
 					{
-						if (m_unitTest_ListToControlMapper[i] == temporaryFormat)
+						if (m_dateFormats[i] == temporaryFormat)
 						{
 							selectedDateIndex = i;
 							SetCategory(OutputFormatCategory.Date);
@@ -313,9 +313,9 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 
 					if (!found)
 					{
-						for (i = 0; i < m_unitTest_ListToControlMapper1.Length; i++)
+						for (i = 0; i < m_timeFormats.Length; i++)
 						{
-							if (m_unitTest_ListToControlMapper1[i] == temporaryFormat)
+							if (m_timeFormats[i] == temporaryFormat)
 							{
 								selectedTimeIndex = i;
 								SetCategory(OutputFormatCategory.Time);
@@ -601,7 +601,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					pnlFormatSpecial.Visible = true;
 
 					lstSpecial.Items.Clear();
-					lstSpecial.Items.AddRange(m_unitTest_ListToControlMapper);
+					lstSpecial.Items.AddRange(m_dateFormats);
 					lstSpecial.SelectedIndex = 0;
 					break;
 				case OutputFormatCategory.General:
@@ -626,7 +626,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					pnlFormatSpecial.Visible = true;
 
 					lstSpecial.Items.Clear();
-					lstSpecial.Items.AddRange(m_unitTest_ListToControlMapper1);
+					lstSpecial.Items.AddRange(m_timeFormats);
 					lstSpecial.SelectedIndex = 0;
 					break;
 			}
