@@ -554,7 +554,7 @@ namespace DataDynamics.ActiveReports.Design
 				if(index!=-1)
 					designer.InvalidateSectionArea(index);
 				if(serviceContext!=null && serviceContext.designerHost!=null)
-					serviceContext.designerHost.designerFlag = !designer.ShowDataSourceIcon;
+					serviceContext.designerHost.hideDataSourceVerb = !designer.ShowDataSourceIcon;
 			}
 		}
 

@@ -19,8 +19,8 @@ namespace DataDynamics.ActiveReports.Design
 		public ComponentChangeService componentChangeService = null;
 		internal FilterService filterService = null;
 		internal EventBindingService eventBindingService=null;
-		public bool designerFlag = false;
-		System.Windows.Forms.AmbientProperties cambientProps = null;
+		public bool hideDataSourceVerb = false;
+		System.Windows.Forms.AmbientProperties ambientProperties = null;
 		internal ARComponentChangeNotifier arComponentChangeService = null;
 
 		/// <summary>
@@ -74,15 +74,15 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				if (serviceType == typeof(System.Windows.Forms.AmbientProperties))
 				{
-					if (this.cambientProps == null)
+					if (this.ambientProperties == null)
 					{
 						// Created once and reused on later requests, so changes to it are seen by
 						// every requester.
-						this.cambientProps = new System.Windows.Forms.AmbientProperties();
-						this.cambientProps.BackColor = Color.White;
-						this.cambientProps.ForeColor = Color.Black;
+						this.ambientProperties = new System.Windows.Forms.AmbientProperties();
+						this.ambientProperties.BackColor = Color.White;
+						this.ambientProperties.ForeColor = Color.Black;
 					}
-					return this.cambientProps;
+					return this.ambientProperties;
 				}
 			}
 			return service;

@@ -204,7 +204,7 @@ namespace DataDynamics.ActiveReports.Design
 			int n = m_report.Sections.Count;
 
 			designerHost = new DesignerHost(m_report, this);
-			designerHost.designerFlag = HideDataSourceVerb;
+			designerHost.hideDataSourceVerb = HideDataSourceVerb;
 			designerHost.componentChangeService.ComponentChanged +=
 				new ComponentChangedEventHandler(m_desHost_ComponentChanged);
 

@@ -47,9 +47,9 @@ namespace DataDynamics.ActiveReports.Design.InternalC
 		{
 			get 
 			{
-				// When the host's designerFlag is set, only the base verbs are offered, without
+				// When the host's hideDataSourceVerb is set, only the base verbs are offered, without
 				// "Edit Data Source...".
-				if (DesignHost != null && DesignHost.designerFlag == true)
+				if (DesignHost != null && DesignHost.hideDataSourceVerb == true)
 					return base.Verbs;
 
 				DesignerVerb cmd = new DesignerVerb(Resources.Localizer.GetString("editDataSource","Edit Data Source..."), new EventHandler(mMenuEditDataSource));
