@@ -1,4 +1,4 @@
-namespace ae
+namespace ReportScripting
 {
 	using System;
 	using System.Text;

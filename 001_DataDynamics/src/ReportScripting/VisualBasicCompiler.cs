@@ -1,4 +1,4 @@
-namespace ae
+namespace ReportScripting
 {
 	using System.CodeDom.Compiler;
 	using System.Collections.Generic;

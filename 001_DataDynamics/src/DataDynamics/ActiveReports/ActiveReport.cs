@@ -2658,7 +2658,7 @@ namespace DataDynamics.ActiveReports
 			{
 				if(scriptEngine == null)
 				{
-					scriptEngine		= new ae.EventScriptHost();
+					scriptEngine		= new ReportScripting.EventScriptHost();
 
 					scriptEngine.AddCode(Code);
 					scriptEngine.AddCode(m_scriptPreamble);
@@ -2671,10 +2671,10 @@ namespace DataDynamics.ActiveReports
 					switch(this.ScriptLanguage.ToUpper(CultureInfo.InvariantCulture))
 					{
 						case "VB.NET":
-							scriptEngine.Language	= ae.EventScriptHost.ScriptLanguage.VBNet;
+							scriptEngine.Language	= ReportScripting.EventScriptHost.ScriptLanguage.VBNet;
 							break;
 						case "C#":
-							scriptEngine.Language	= ae.EventScriptHost.ScriptLanguage.CSharp;
+							scriptEngine.Language	= ReportScripting.EventScriptHost.ScriptLanguage.CSharp;
 							break;
 						default:
 							{
@@ -3242,7 +3242,7 @@ namespace DataDynamics.ActiveReports
 		private int								m_currentPageNumber;
 		internal Document.Page					activePage;
 		private Document.Page					m_page;
-		internal ae.EventScriptHost				scriptEngine;
+		internal ReportScripting.EventScriptHost				scriptEngine;
 		private bool							m_bDirty;
 		private ArrayList						m_namesUsed;
 		private bool							m_bShowUserParams;

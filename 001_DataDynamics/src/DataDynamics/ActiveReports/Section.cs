@@ -136,7 +136,7 @@ namespace DataDynamics.ActiveReports
 		internal LayoutEngine.SharedState savedState = null;
 		internal bool isFormatted = false;
 		internal System.Collections.ArrayList pendingItems = null;
-		private ae.EventScriptHost scriptHost = null;
+		private ReportScripting.EventScriptHost scriptHost = null;
 		private ExpressionEngine.ExpressionEvaluator _datafieldexpression = null;
 		private System.Collections.ArrayList _controlscripts = null;
 		private System.Collections.ArrayList _controlscriptcontrols = null;
