@@ -335,8 +335,8 @@ namespace App.Rtf
 			string data = openTag + html + closeTag;
 			try
 			{
-				DataDynamics.EvviRio.Decoder.Sgml.ib reader = new DataDynamics.EvviRio.Decoder.Sgml.ib(data);
-				return reader.ksv;
+				DataDynamics.EvviRio.Decoder.Sgml.HtmlXmlReader reader = new DataDynamics.EvviRio.Decoder.Sgml.HtmlXmlReader(data);
+				return reader.Document;
 			}
 			catch (XmlException ex)
 			{
@@ -354,9 +354,9 @@ namespace App.Rtf
 		{
 			try
 			{
-				DataDynamics.EvviRio.Decoder.Sgml.ib reader = new DataDynamics.EvviRio.Decoder.Sgml.ib(stream, encoding);
-				cleanedMarkup = reader.ksv.OuterXml;
-				return reader.ksv;
+				DataDynamics.EvviRio.Decoder.Sgml.HtmlXmlReader reader = new DataDynamics.EvviRio.Decoder.Sgml.HtmlXmlReader(stream, encoding);
+				cleanedMarkup = reader.Document.OuterXml;
+				return reader.Document;
 			}
 			catch (XmlException ex)
 			{

@@ -6,19 +6,19 @@ using HtmlAgilityPack;
 namespace DataDynamics.EvviRio.Decoder.Sgml {
     /// <summary>
     /// Reads loose HTML (unclosed tags, bare attributes, entities) into a well-formed XmlDocument,
-    /// ksv, for the HTML importer. The parsing is HtmlAgilityPack's; element and attribute names
+    /// Document, for the HTML importer. The parsing is HtmlAgilityPack's; element and attribute names
     /// come out in lower case, and several top-level elements are wrapped in one html element.
     /// </summary>
-    internal class ib {
-        public readonly XmlDocument ksv = new XmlDocument();
+    internal class HtmlXmlReader {
+        public readonly XmlDocument Document = new XmlDocument();
 
-        public ib(string html) {
+        public HtmlXmlReader(string html) {
             HtmlDocument source = new HtmlDocument();
             source.LoadHtml(html);
             Convert(source);
         }
 
-        public ib(Stream stream, Encoding encoding) {
+        public HtmlXmlReader(Stream stream, Encoding encoding) {
             HtmlDocument source = new HtmlDocument();
             if (encoding == null)
                 source.Load(stream, true);
@@ -33,9 +33,9 @@ namespace DataDynamics.EvviRio.Decoder.Sgml {
                 if (node.NodeType == HtmlNodeType.Element)
                     elements++;
             }
-            XmlNode root = ksv;
+            XmlNode root = Document;
             if (elements != 1)
-                root = ksv.AppendChild(ksv.CreateElement("html"));
+                root = Document.AppendChild(Document.CreateElement("html"));
             foreach (HtmlNode node in source.DocumentNode.ChildNodes) {
                 if (elements == 1 && node.NodeType != HtmlNodeType.Element)
                     continue;
@@ -46,7 +46,7 @@ namespace DataDynamics.EvviRio.Decoder.Sgml {
         private void Append(XmlNode parent, HtmlNode node) {
             switch (node.NodeType) {
                 case HtmlNodeType.Element: {
-                    XmlElement element = ksv.CreateElement(XmlConvert.EncodeLocalName(node.Name.ToLowerInvariant()));
+                    XmlElement element = Document.CreateElement(XmlConvert.EncodeLocalName(node.Name.ToLowerInvariant()));
                     foreach (HtmlAttribute attribute in node.Attributes) {
                         string name = XmlConvert.EncodeLocalName(attribute.Name.ToLowerInvariant());
                         if (!element.HasAttribute(name))
@@ -58,8 +58,8 @@ namespace DataDynamics.EvviRio.Decoder.Sgml {
                     break;
                 }
                 case HtmlNodeType.Text:
-                    if (parent != ksv)
-                        parent.AppendChild(ksv.CreateTextNode(HtmlEntity.DeEntitize(((HtmlTextNode)node).Text)));
+                    if (parent != Document)
+                        parent.AppendChild(Document.CreateTextNode(HtmlEntity.DeEntitize(((HtmlTextNode)node).Text)));
                     break;
             }
         }
