@@ -228,7 +228,7 @@ namespace DataDynamics.ActiveReports {
 			// The large instance id settles every running summary still open.
 			owner.ResolveRunningSummaries( 0x70000000, -1, true );
 			owner.ResolvePageSummaries();
-			owner.totals.jsq();
+			owner.totals.OnPageEnd();
 			SaveGroupHeaders();
 			IsLaidOut = true;
 			EndStateTracking();
@@ -812,7 +812,7 @@ namespace DataDynamics.ActiveReports {
 										owner.PrintSection(section, b);
 									}
 									if (owner.totals != null && owner.Sections != null)
-										owner.totals.jsu(owner.Sections.IndexOf(section));
+										owner.totals.OnSectionPlaced(owner.Sections.IndexOf(section));
 									section.Draw(owner.graphicsCache, b);
 									if (section.HasSubReports()) {
 										a.SourceId = piece.SectionInstanceId;
@@ -2093,7 +2093,7 @@ namespace DataDynamics.ActiveReports {
 			}
 			piece.SourceSection.isRepeated = true;
 			owner.RenderSection(piece.SourceSection);
-			owner.totals.jsu(owner.Sections.IndexOf(piece.SourceSection));
+			owner.totals.OnSectionPlaced(owner.Sections.IndexOf(piece.SourceSection));
 			piece.FullHeight = piece.SourceSection.Height;
 			piece.LayoutHeight = piece.FullHeight;
 			piece.SplitPosition = -1;

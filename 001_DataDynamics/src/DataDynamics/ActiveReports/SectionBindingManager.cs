@@ -584,12 +584,12 @@ namespace DataDynamics.ActiveReports
             for (int i = 0; i < pTotals; i++)
             {
                 total = (TotalsManager.SummaryBinding)totals[i];
-                targetControl = total.jtt;
+                targetControl = total.control;
 
-                // Each total names its owning section by index (jsx). Its target control is looked
+                // Each total names its owning section by index (sectionIndex). Its target control is looked
                 // up there to find the distinct index.
-                SectionBinding cache = (SectionBinding)bindingsBySection[report.Sections[total.jsx]];
-                if (cache != null && (cache.Controls.Length != 0 || ("" + total.jsy.DataField).StartsWith("=")))
+                SectionBinding cache = (SectionBinding)bindingsBySection[report.Sections[total.sectionIndex]];
+                if (cache != null && (cache.Controls.Length != 0 || ("" + total.textBox.DataField).StartsWith("=")))
                 {
                     int sumID = -1;
                     for (int j = 0; j < cache.Controls.Length; j++)
@@ -603,24 +603,24 @@ namespace DataDynamics.ActiveReports
                     if (!(targetControl is SubReport))
                     {
                         Object value = null;
-                        if (total.jsy.DataField != null)
+                        if (total.textBox.DataField != null)
                         {
-                            if (fs.Contains(total.jsy.DataField))
+                            if (fs.Contains(total.textBox.DataField))
                             {
-                                value = fs[total.jsy.DataField].Value;
+                                value = fs[total.textBox.DataField].Value;
                             }
-                            else if (total.jsy.DataField.StartsWith("="))
+                            else if (total.textBox.DataField.StartsWith("="))
                             {
-                                value = report.Sections[total.jsx].EvaluateControl(targetControl);
+                                value = report.Sections[total.sectionIndex].EvaluateControl(targetControl);
                             }
                             else if (report.DataBinding.IsXmlSource)
                             {
-                                value = report.DataBinding.GetFieldValue(total.jsy.DataField);
+                                value = report.DataBinding.GetFieldValue(total.textBox.DataField);
                             }
                         }
-                        // DBNull is skipped unless juf() allows it. A value that cannot be
+                        // DBNull is skipped unless IsCountFunc() allows it. A value that cannot be
                         // converted adds 0. Count and DCount always add 1 per record.
-                        if (value != DBNull.Value || total.juf())
+                        if (value != DBNull.Value || total.IsCountFunc())
                         {
                             double dValue = 0.0;
 
@@ -670,44 +670,44 @@ namespace DataDynamics.ActiveReports
                                 // This checks DataField but reads DistinctField. If DistinctField
                                 // is missing from the collection, the indexer may throw outside
                                 // any catch.
-                                if (fs.Contains(total.jsy.DataField))
+                                if (fs.Contains(total.textBox.DataField))
                                 {
-                                    distVal = fs[total.jsy.DistinctField].Value;
+                                    distVal = fs[total.textBox.DistinctField].Value;
                                 }
                                 else if (report.DataBinding.IsXmlSource)
                                 {
-                                    distVal = report.DataBinding.GetFieldValue(total.jsy.DistinctField);
+                                    distVal = report.DataBinding.GetFieldValue(total.textBox.DistinctField);
                                 }
 
                                 // Page totals, and grand totals not scoped to All when computed in
-                                // a page footer, go to the page bucket (jud/jty). All others go to
-                                // the running bucket (jtz/jtw).
-                                if (total.jug() == SummaryType.PageTotal
-                                    || (total.jug() == SummaryType.GrandTotal
-                                    && total.juh() != SummaryRunning.All
+                                // a page footer, go to the page bucket (AddPageValue/AddPageValue). All others go to
+                                // the running bucket (AddRunningValue/AddRunningValue).
+                                if (total.GetSummaryType() == SummaryType.PageTotal
+                                    || (total.GetSummaryType() == SummaryType.GrandTotal
+                                    && total.GetSummaryRunning() != SummaryRunning.All
                                     && section.Type == SectionType.PageFooter))
                                 {
                                     // A null distinct value is keyed as "", so it groups together
                                     // with empty strings.
-                                    total.jud(dValue, distVal == null ? "" : distVal.ToString());
+                                    total.AddPageValue(dValue, distVal == null ? "" : distVal.ToString());
                                 }
                                 else
                                 {
-                                    total.jtz(dValue, distVal == null ? "" : distVal.ToString());
+                                    total.AddRunningValue(dValue, distVal == null ? "" : distVal.ToString());
                                 }
                             }
                             else
                             {
-                                if (total.jug() == SummaryType.PageTotal
-                                    || (total.jug() == SummaryType.GrandTotal
-                                    && total.juh() != SummaryRunning.All
+                                if (total.GetSummaryType() == SummaryType.PageTotal
+                                    || (total.GetSummaryType() == SummaryType.GrandTotal
+                                    && total.GetSummaryRunning() != SummaryRunning.All
                                     && section.Type == SectionType.PageFooter))
                                 {
-                                    total.jty(dValue);
+                                    total.AddPageValue(dValue);
                                 }
                                 else
                                 {
-                                    total.jtw(dValue);
+                                    total.AddRunningValue(dValue);
                                 }
                             }
                         }
@@ -717,7 +717,7 @@ namespace DataDynamics.ActiveReports
         }
 
         /// <summary>
-        /// Same split into page and running buckets as ComputeTotals, using the jue/jua/juc/jtx
+        /// Same split into page and running buckets as ComputeTotals, using the AddPageValueOnDistinctPass/AddRunningValueOnDistinctPass/AddPageValueOnDistinctPass/AddRunningValueOnDistinctPass
         /// accumulators.
         /// </summary>
         public void ComputeDistinctTotals(Section section, ArrayList totals)
@@ -741,19 +741,19 @@ namespace DataDynamics.ActiveReports
             {
                 TotalsManager.SummaryBinding total;
                 total = (TotalsManager.SummaryBinding)totals[i];
-                ARControl targetControl = total.jtt;
+                ARControl targetControl = total.control;
                 Object value = null;
-                if (fs.Contains(total.jsy.DataField))
+                if (fs.Contains(total.textBox.DataField))
                 {
-                    value = fs[total.jsy.DataField].Value;
+                    value = fs[total.textBox.DataField].Value;
                 }
-                else if (("" + total.jsy.DataField).StartsWith("="))
+                else if (("" + total.textBox.DataField).StartsWith("="))
                 {
-                    value = report.Sections[total.jsx].EvaluateControl(targetControl);
+                    value = report.Sections[total.sectionIndex].EvaluateControl(targetControl);
                 }
                 else if (report.DataBinding.IsXmlSource)
                 {
-                    value = report.DataBinding.GetFieldValue(total.jsy.DataField);
+                    value = report.DataBinding.GetFieldValue(total.textBox.DataField);
                 }
                 if (value != DBNull.Value)
                 {
@@ -768,43 +768,43 @@ namespace DataDynamics.ActiveReports
                     }
                     // The distinct index is looked up by the position of the total's target control in its
                     // owning section.
-                    SectionBinding owner = (SectionBinding)bindingsBySection[report.Sections[total.jsx]];
+                    SectionBinding owner = (SectionBinding)bindingsBySection[report.Sections[total.sectionIndex]];
                     int sumID = owner == null ? -1 : Array.IndexOf(owner.Controls, targetControl);
                     if (sumID != -1 && owner.distinctIndexes[sumID] != -1)
                     {
                         Object distVal = null;
-                        if (fs.Contains(total.jsy.DataField))
+                        if (fs.Contains(total.textBox.DataField))
                         {
-                            distVal = fs[total.jsy.DistinctField].Value;
+                            distVal = fs[total.textBox.DistinctField].Value;
                         }
                         else if (report.DataBinding.IsXmlSource)
                         {
-                            distVal = report.DataBinding.GetFieldValue(total.jsy.DistinctField);
+                            distVal = report.DataBinding.GetFieldValue(total.textBox.DistinctField);
                         }
-                        if (total.jug() == SummaryType.PageTotal
-                            || (total.jug() == SummaryType.GrandTotal
-                            && total.juh() != SummaryRunning.All
+                        if (total.GetSummaryType() == SummaryType.PageTotal
+                            || (total.GetSummaryType() == SummaryType.GrandTotal
+                            && total.GetSummaryRunning() != SummaryRunning.All
                                 && section.Type == SectionType.PageFooter))
                         {
-                            total.jue(dValue, distVal == null ? "" : distVal.ToString());
+                            total.AddPageValueOnDistinctPass(dValue, distVal == null ? "" : distVal.ToString());
                         }
                         else
                         {
-                            total.jua(dValue, distVal == null ? "" : distVal.ToString());
+                            total.AddRunningValueOnDistinctPass(dValue, distVal == null ? "" : distVal.ToString());
                         }
                     }
                     else
                     {
-                        if (total.jug() == SummaryType.PageTotal
-                             || (total.jug() == SummaryType.GrandTotal
-                             && total.juh() != SummaryRunning.All
+                        if (total.GetSummaryType() == SummaryType.PageTotal
+                             || (total.GetSummaryType() == SummaryType.GrandTotal
+                             && total.GetSummaryRunning() != SummaryRunning.All
                                  && section.Type == SectionType.PageFooter))
                         {
-                            total.juc(dValue);
+                            total.AddPageValueOnDistinctPass(dValue);
                         }
                         else
                         {
-                            total.jtx(dValue);
+                            total.AddRunningValueOnDistinctPass(dValue);
                         }
                     }
                 }

@@ -134,7 +134,7 @@ namespace DataDynamics.ActiveReports
 				layout.Reset();
 
 			if(totals != null)
-				totals.jsl();
+				totals.EndRun();
 
 			// Both are dropped after their own resets. Any later use of this engine needs a new
 			// instance.
@@ -334,7 +334,7 @@ namespace DataDynamics.ActiveReports
 			ClearCancelled();
 			StoreOriginalLayout();
 
-			totals.jsm();
+			totals.BeginRun();
 
 			bool fCheck;
 			if ( !UseCachedState )
@@ -1104,12 +1104,12 @@ namespace DataDynamics.ActiveReports
 											continue;
 										}
 										else if(!report.DataBinding.IsFinished)
-											report.device.ComputeTotals(section, totals.jsk);
+											report.device.ComputeTotals(section, totals.ValueBindings);
 
 										Sections . isInitialized = false;
 									}
 
-									totals.jss ( currentSectionIndex );
+									totals.ApplyRunningTotals ( currentSectionIndex );
 
 									section . isRepeated = false;
 									if ( type != SectionType.GroupFooter )
@@ -1135,12 +1135,12 @@ namespace DataDynamics.ActiveReports
 										{
 											if(!report.DataBinding.IsFinished)
 											{
-												report.device.ComputeDistinctTotals(section, totals.jsk);
+												report.device.ComputeDistinctTotals(section, totals.ValueBindings);
 												section.isPrinting = true;
 											}
 
 											if ( gpos != dpos )
-												totals.jst(currentSectionIndex,gpos);
+												totals.OnGroupBreak(currentSectionIndex,gpos);
 
 											currentSectionIndex = currentSectionIndex + 1;
 											continue;
@@ -1152,7 +1152,7 @@ namespace DataDynamics.ActiveReports
 									if(section.isPrinting)
 									{
 										section.isPrinting = false;
-										report.device.ComputeTotals(section, totals.jsk);
+										report.device.ComputeTotals(section, totals.ValueBindings);
 									}
 								}
 								#endregion
@@ -1274,7 +1274,7 @@ namespace DataDynamics.ActiveReports
 												break;
 											}
 
-											totals.jsr(gindx);
+											totals.OnGroupEnd(gindx);
 
 											int fpos;
 											// Only the groups outside this footer's level are
@@ -1337,7 +1337,7 @@ namespace DataDynamics.ActiveReports
 							{
 								ReportFooterSection.ResetIdentities();
 								report.device.ApplySectionData ( ReportFooterSection );
-								totals.jss( reportFooterIndex );
+								totals.ApplyRunningTotals( reportFooterIndex );
 								RenderSection(ReportFooterSection);
 
 								if(IsAborted())
@@ -1380,7 +1380,7 @@ namespace DataDynamics.ActiveReports
 									{
 										// Do the page summaries.
 										ResolvePageSummaries();
-										totals.jsq();
+										totals.OnPageEnd();
 										ResolveDocumentSummaries();
 										report.SetSectionsLocked ( false );
 									}
@@ -1511,7 +1511,7 @@ namespace DataDynamics.ActiveReports
 						PageHeaderSection.ResetIdentities();
 						if(!report.DataBinding.AtEnd)
 							report.device.ApplySectionData ( PageHeaderSection );
-						totals.jss(pageHeaderIndex);
+						totals.ApplyRunningTotals(pageHeaderIndex);
 						RenderSection(PageHeaderSection);
 						if ( bAllowGrowth )
 							GrowSection(graphicsCache,pageHeaderIndex);
@@ -1561,8 +1561,8 @@ namespace DataDynamics.ActiveReports
 
 			PageFooterSection.ResetIdentities();
 
-			totals.jsv(layout.GetDetailCount());
-			totals.jss(pageFooterIndex );
+			totals.BeforePageFooter(layout.GetDetailCount());
+			totals.ApplyRunningTotals(pageFooterIndex );
 			RenderSection(PageFooterSection);
 
 			float h = PageFooterSection.Height;
@@ -1650,18 +1650,18 @@ namespace DataDynamics.ActiveReports
 			for ( ptr = 0 ; ptr < end ; ptr++ )
 			{ 
 				TotalsManager.SummaryBinding pAction	= (TotalsManager.SummaryBinding) pSection.pendingItems [ptr];
-				SummaryType eSum		= pAction.jug();
+				SummaryType eSum		= pAction.GetSummaryType();
 
 				if ( eSum == SummaryType.GrandTotal )
 					pRec.GrandTotalPending = 1;
 
 				if ( eSum == SummaryType.SubTotal)
 				{
-					// Each group level has one bit in the mask, so jtb = 3 sets bit value 8. Level
+					// Each group level has one bit in the mask, so groupIndex = 3 sets bit value 8. Level
 					// 0 and any negative level both map to bit 1, which matches the shift guard
 					// used in the resolve methods.
-					if ( pAction.jtb > 0 )
-						pRec.GroupMask |= (((uint) 1 ) << pAction.jtb );
+					if ( pAction.groupIndex > 0 )
+						pRec.GroupMask |= (((uint) 1 ) << pAction.groupIndex );
 					else
 						pRec.GroupMask |=  1;
 				}
@@ -1673,7 +1673,7 @@ namespace DataDynamics.ActiveReports
 					}
 					else if(eSum == SummaryType.PageCount)
 					{
-						if(pAction.juh() != 0)
+						if(pAction.GetSummaryRunning() != 0)
 						{
 							// A running page count is pending only for a piece at the start of its
 							// section (StartOffset 0 or -1), not for continuation pieces.
@@ -1682,12 +1682,12 @@ namespace DataDynamics.ActiveReports
 						}
 						else
 						{
-							// A page count with no group (jtb == -1) waits for the document pass,
+							// A page count with no group (groupIndex == -1) waits for the document pass,
 							// like a grand total.
-							if(pAction.jtb != -1)
+							if(pAction.groupIndex != -1)
 							{
-								if(pAction.jtb > 0)
-									pRec.PageGroupMask |=  (((uint) 1 ) << pAction.jtb );
+								if(pAction.groupIndex > 0)
+									pRec.PageGroupMask |=  (((uint) 1 ) << pAction.groupIndex );
 								else
 									pRec.PageGroupMask |= 1;
 							}
@@ -2103,32 +2103,32 @@ namespace DataDynamics.ActiveReports
 			{
 				ppTotal	= (TotalsManager.SummaryBinding) totalArray [ ptr ];
 
-				if((ppTotal.jug() == SummaryType.PageCount))
+				if((ppTotal.GetSummaryType() == SummaryType.PageCount))
 				{
-					if(ppTotal.jtb != -1)
+					if(ppTotal.groupIndex != -1)
 					{
-						// Running counts (juh != 0) are updated only on the running pass, and the
+						// Running counts (GetSummaryRunning != 0) are updated only on the running pass, and the
 						// others only on the group pass, so each total is set by exactly one kind
 						// of call.
-						if(bRunning && (ppTotal.juh() != 0))
+						if(bRunning && (ppTotal.GetSummaryRunning() != 0))
 						{
 							// A group page count is the number of pages since that group started,
 							// counting both ends. For example, a group that started at index 4 and
 							// is now at index 6 gives 6 - 4 + 1 = 3.
-							double iCnt = report.GetPageIndex () - groupStartPages [ ppTotal.jtb ] + 1;
-							((IControlLayout)ppTotal.jtt).SetDefaultBoundValue(iCnt);
+							double iCnt = report.GetPageIndex () - groupStartPages [ ppTotal.groupIndex ] + 1;
+							((IControlLayout)ppTotal.control).SetDefaultBoundValue(iCnt);
 						}
-						else if(!bRunning && (ppTotal.juh() == 0))
+						else if(!bRunning && (ppTotal.GetSummaryRunning() == 0))
 						{
-							double iCnt = report.GetPageIndex () - groupStartPages [ ppTotal.jtb ] + 1;
-							((IControlLayout)ppTotal.jtt).SetDefaultBoundValue(iCnt);
+							double iCnt = report.GetPageIndex () - groupStartPages [ ppTotal.groupIndex ] + 1;
+							((IControlLayout)ppTotal.control).SetDefaultBoundValue(iCnt);
 						}
 					}
 					else
 					{
 						// With no group, the count is the current page index plus one.
 						double iCnt = report.GetPageIndex () + 1;
-						((IControlLayout)ppTotal.jtt).SetDefaultBoundValue(iCnt);
+						((IControlLayout)ppTotal.control).SetDefaultBoundValue(iCnt);
 					}
 				}
 			}
@@ -2155,17 +2155,17 @@ namespace DataDynamics.ActiveReports
 
 				// Sub-totals are applied only for the group level being closed. Every other type
 				// ignores gIndex.
-				if(type == SummaryType.SubTotal && gIndex != ppTotal.jtb)
+				if(type == SummaryType.SubTotal && gIndex != ppTotal.groupIndex)
 					continue;
 
-				if(ppTotal.jug() == type
-					|| (ppTotal.jug() == SummaryType.PageCount && type == SummaryType.GrandTotal))
+				if(ppTotal.GetSummaryType() == type
+					|| (ppTotal.GetSummaryType() == SummaryType.PageCount && type == SummaryType.GrandTotal))
 				{
 					double total;
 
-					if(ppTotal.jug() == SummaryType.PageCount)
+					if(ppTotal.GetSummaryType() == SummaryType.PageCount)
 					{
-						if(ppTotal.jtb != -1 || ppTotal.juh() != SummaryRunning.None)
+						if(ppTotal.groupIndex != -1 || ppTotal.GetSummaryRunning() != SummaryRunning.None)
 							continue;
 
 						// A whole-report page count takes the current page index as its value.
@@ -2175,35 +2175,35 @@ namespace DataDynamics.ActiveReports
 					}
 					else
 					{
-						switch ( ppTotal.jsy.SummaryFunc )
+						switch ( ppTotal.textBox.SummaryFunc )
 						{
 							case SummaryFunc.Sum:
 							{
-								total = ppTotal.jtg;
+								total = ppTotal.sum;
 								break;
 							}
 
 							case SummaryFunc.Avg:
 							{
-								total = ppTotal.jtg / ppTotal.jth;
+								total = ppTotal.sum / ppTotal.count;
 								break;
 							}
 
 							case SummaryFunc.Count:
 							{
-								total = ppTotal.jth;
+								total = ppTotal.count;
 								break;
 							}
 
 							case SummaryFunc.Min:
 							{
-								total = ppTotal.jti;
+								total = ppTotal.min;
 								break;
 							}
 
 							case SummaryFunc.Max:
 							{
-								total = ppTotal.jtk;
+								total = ppTotal.max;
 								break;
 							}
 
@@ -2211,23 +2211,23 @@ namespace DataDynamics.ActiveReports
 							{
 								// With one value or none, the denominator n*(n-1) would be zero,
 								// so the result is forced to 0.
-								if ( ppTotal.jth <= 1 )
+								if ( ppTotal.count <= 1 )
 								{
 									total = 0;
 									break;
 								}
 
-								// The sample variance uses the one-pass form (n*jtf - jtg^2) /
-								// (n*(n-1)), where jth is the count (n) and jtg is the sum, as Avg
-								// shows. For the values 2, 4 and 6: n = 3, jtg = 12 and jtf = 56,
+								// The sample variance uses the one-pass form (n*sumOfSquares - sum^2) /
+								// (n*(n-1)), where count is the count (n) and sum is the sum, as Avg
+								// shows. For the values 2, 4 and 6: n = 3, sum = 12 and sumOfSquares = 56,
 								// so (168 - 144) / 6 = 4.
-								total = ( ppTotal.jth * ppTotal.jtf - ppTotal.jtg * ppTotal.jtg ) / ( ppTotal.jth * ( ppTotal.jth - 1 ) );
+								total = ( ppTotal.count * ppTotal.sumOfSquares - ppTotal.sum * ppTotal.sum ) / ( ppTotal.count * ( ppTotal.count - 1 ) );
 								break;
 							}
 
 							case SummaryFunc.VarP:
 							{
-								if ( ppTotal.jth <= 0 )
+								if ( ppTotal.count <= 0 )
 								{
 									total = 0;
 									break;
@@ -2235,13 +2235,13 @@ namespace DataDynamics.ActiveReports
 
 								// The population variance divides by n*n instead. For the same
 								// values 2, 4 and 6 this gives 24 / 9, about 2.667.
-								total = ( ppTotal.jth * ppTotal.jtf - ppTotal.jtg * ppTotal.jtg ) / ( ppTotal.jth * ppTotal.jth );
+								total = ( ppTotal.count * ppTotal.sumOfSquares - ppTotal.sum * ppTotal.sum ) / ( ppTotal.count * ppTotal.count );
 								break;
 							}
 
 							case SummaryFunc.StdDev:
 							{
-								if ( ppTotal.jth <= 1 )
+								if ( ppTotal.count <= 1 )
 								{
 									total = 0;
 									break;
@@ -2250,87 +2250,87 @@ namespace DataDynamics.ActiveReports
 								// The sample standard deviation is the square root of the sample
 								// variance. For 2, 4 and 6 that is the square root of 4, which is
 								// 2.
-								total = Math.Sqrt ( ( ppTotal.jth * ppTotal.jtf - ppTotal.jtg * ppTotal.jtg ) / ( ppTotal.jth * ( ppTotal.jth - 1 ) ) );
+								total = Math.Sqrt ( ( ppTotal.count * ppTotal.sumOfSquares - ppTotal.sum * ppTotal.sum ) / ( ppTotal.count * ( ppTotal.count - 1 ) ) );
 								break;
 							}
 
 							case SummaryFunc.StdDevP:
 							{
-								if ( ppTotal.jth <= 0 )
+								if ( ppTotal.count <= 0 )
 								{
 									total = 0;
 									break;
 								}
 
-								total = Math.Sqrt ( ( ppTotal.jth * ppTotal.jtf - ppTotal.jtg * ppTotal.jtg ) / ( ppTotal.jth * ppTotal.jth ) );
+								total = Math.Sqrt ( ( ppTotal.count * ppTotal.sumOfSquares - ppTotal.sum * ppTotal.sum ) / ( ppTotal.count * ppTotal.count ) );
 								break;
 							}
 
 							case SummaryFunc.DSum:
 							{
-								// The D-prefixed functions use jtn, jto and jtm in the places
-								// where the plain functions use jtg, jth and jtf.
-								total = ppTotal.jtn;
+								// The D-prefixed functions use distinctSum, distinctCount and distinctSumOfSquares in the places
+								// where the plain functions use sum, count and sumOfSquares.
+								total = ppTotal.distinctSum;
 								break;
 							}
 
 							case SummaryFunc.DAvg:
 							{
-								total = ppTotal.jtn / ppTotal.jto;
+								total = ppTotal.distinctSum / ppTotal.distinctCount;
 								break;
 							}
 
 							case SummaryFunc.DCount:
 							{
-								total = ppTotal.jto;
+								total = ppTotal.distinctCount;
 								break;
 							}
 
 							case SummaryFunc.DVar:
 							{
-								if ( ppTotal.jth <= 1 )
+								if ( ppTotal.count <= 1 )
 								{
 									total = 0;
 									break;
 								}
 
-								total = ( ppTotal.jto * ppTotal.jtm - ppTotal.jtn * ppTotal.jtn ) / ( ppTotal.jto * ( ppTotal.jto - 1 ) );
+								total = ( ppTotal.distinctCount * ppTotal.distinctSumOfSquares - ppTotal.distinctSum * ppTotal.distinctSum ) / ( ppTotal.distinctCount * ( ppTotal.distinctCount - 1 ) );
 								break;
 							}
 
 							case SummaryFunc.DVarP:
 							{
-								if ( ppTotal.jth <= 0 )
+								if ( ppTotal.count <= 0 )
 								{
 									total = 0;
 									break;
 								}
 
-								total = ( ppTotal.jto * ppTotal.jtm - ppTotal.jtn * ppTotal.jtn ) / ( ppTotal.jto * ppTotal.jto );
+								total = ( ppTotal.distinctCount * ppTotal.distinctSumOfSquares - ppTotal.distinctSum * ppTotal.distinctSum ) / ( ppTotal.distinctCount * ppTotal.distinctCount );
 								break;
 							}
 
 							case SummaryFunc.DStdDev:
 							{
-								if ( ppTotal.jth <= 1 )
+								if ( ppTotal.count <= 1 )
 								{
 									total = 0;
 									break;
 								}
 
-								total = Math.Sqrt ( ( ppTotal.jto * ppTotal.jtm - ppTotal.jtn * ppTotal.jtn ) / ( ppTotal.jto * ( ppTotal.jto - 1 ) ) );
+								total = Math.Sqrt ( ( ppTotal.distinctCount * ppTotal.distinctSumOfSquares - ppTotal.distinctSum * ppTotal.distinctSum ) / ( ppTotal.distinctCount * ( ppTotal.distinctCount - 1 ) ) );
 								break;
 							}
 
 							case SummaryFunc.DStdDevP:
 							{
-								if ( ppTotal.jth <= 0 )
+								if ( ppTotal.count <= 0 )
 								{
 									total = 0;
 									break;
 								}
 
-								total = Math.Sqrt ( ( ppTotal.jto * ppTotal.jtm - ppTotal.jtn * ppTotal.jtn ) / ( ppTotal.jto * ppTotal.jto ) );
+								total = Math.Sqrt ( ( ppTotal.distinctCount * ppTotal.distinctSumOfSquares - ppTotal.distinctSum * ppTotal.distinctSum ) / ( ppTotal.distinctCount * ppTotal.distinctCount ) );
 								break;
 							}
 
@@ -2342,7 +2342,7 @@ namespace DataDynamics.ActiveReports
 						}
 					}
 
-					((IControlLayout)ppTotal.jtt).SetDefaultBoundValue(total);
+					((IControlLayout)ppTotal.control).SetDefaultBoundValue(total);
 				}
 			}
 		}
@@ -2371,16 +2371,16 @@ namespace DataDynamics.ActiveReports
 			for (int pdx = 0; pdx < sections; pdx++)
 			{
 				Sections[pdx].SaveToStream(oEntity.Data);		
-				totals.jsn ( sectionInfo, pdx );
+				totals.SaveSection ( sectionInfo, pdx );
 			}
 
-			if(totals.jsk != null)
+			if(totals.ValueBindings != null)
 			{
-				int count = totals.jsk.Count;
+				int count = totals.ValueBindings.Count;
 
 				for(int count2 = 0 ; count2 < count ; count2++)
 				{
-					TotalsManager.SummaryBinding total = (TotalsManager.SummaryBinding)totals.jsk[count2];
+					TotalsManager.SummaryBinding total = (TotalsManager.SummaryBinding)totals.ValueBindings[count2];
 					oEntity.Totals.Add(total);
 				}
 			}
@@ -2417,22 +2417,22 @@ namespace DataDynamics.ActiveReports
 					for(int pdx = 0 ; pdx < count ; pdx++)
 					{
 						Sections[pdx].LoadFromStream(oEntity.Data);		
-						totals.jso ( sectionInfo, pdx );
+						totals.RestoreSection ( sectionInfo, pdx );
 					}
 
 					// The stream is dropped after one restore, so a buffer can be restored only
 					// once until it is saved again.
 					oEntity.Data = null;
 
-					// The current totals are rebuilt by jsw before the saved bindings are appended
+					// The current totals are rebuilt by ClearValueBindings before the saved bindings are appended
 					// again.
-					totals.jsw();
+					totals.ClearValueBindings();
 
 					count = oEntity.Totals.Count;
 					for(int count2 = 0 ; count2 < count ; count2++)
 					{
 						TotalsManager.SummaryBinding total = (TotalsManager.SummaryBinding)oEntity.Totals[count2];
-						totals.jsk.Add(total);
+						totals.ValueBindings.Add(total);
 					}
 				}
 			}

@@ -7,7 +7,7 @@ namespace DataDynamics.ActiveReports
 {
 	/// <summary>
 	/// The summaries of a report run: one SummaryBinding per TextBox whose SummaryType is set.
-	/// SectionBindingManager adds each record to the bindings in jsk; SectionRenderer resolves the
+	/// SectionBindingManager adds each record to the bindings in ValueBindings; SectionRenderer resolves the
 	/// bindings that a section holds in its pendingItems (totals, page counts) once their group,
 	/// page or document is complete, and this class gives running summaries their value when
 	/// their section is rendered and resets group and page totals when these end.
@@ -19,7 +19,7 @@ namespace DataDynamics.ActiveReports
 		private ArrayList all = new ArrayList();
 
 		/// <summary>The bindings that take the records' values (all but page counts).</summary>
-		internal ArrayList jsk = new ArrayList();
+		internal ArrayList ValueBindings = new ArrayList();
 
 		internal TotalsManager(ActiveReport report, SectionRenderer owner)
 		{
@@ -31,15 +31,15 @@ namespace DataDynamics.ActiveReports
 		internal class SummaryBinding
 		{
 			/// <summary>The control that shows the value, its TextBox, its section's index and its group level (-1: none).</summary>
-			internal ARControl jtt;
-			internal TextBox jsy;
-			internal int jsx;
-			internal int jtb = -1;
+			internal ARControl control;
+			internal TextBox textBox;
+			internal int sectionIndex;
+			internal int groupIndex = -1;
 			/// <summary>Sum, count, sum of squares, minimum and maximum of the values.</summary>
-			internal double jtg, jth, jtf, jti, jtk;
+			internal double sum, count, sumOfSquares, min, max;
 			/// <summary>Sum, count and sum of squares over the first value of each distinct key.</summary>
-			internal double jtn, jto, jtm;
-			/// <summary>Set when the values are taken per page (reset by jsq).</summary>
+			internal double distinctSum, distinctCount, distinctSumOfSquares;
+			/// <summary>Set when the values are taken per page (reset by OnPageEnd).</summary>
 			internal bool pageScoped;
 			/// <summary>
 			/// This page's values in order (value, distinct key or null), and those of records that
@@ -50,30 +50,30 @@ namespace DataDynamics.ActiveReports
 
 			internal SummaryBinding(TextBox textBox, int sectionIndex, int groupIndex)
 			{
-				jtt = textBox;
-				jsy = textBox;
-				jsx = sectionIndex;
-				jtb = groupIndex;
+				control = textBox;
+				this.textBox = textBox;
+				this.sectionIndex = sectionIndex;
+				this.groupIndex = groupIndex;
 			}
 
-			internal SummaryType jug()
+			internal SummaryType GetSummaryType()
 			{
-				return jsy.SummaryType;
+				return textBox.SummaryType;
 			}
 
-			internal SummaryRunning juh()
+			internal SummaryRunning GetSummaryRunning()
 			{
-				return jsy.SummaryRunning;
+				return textBox.SummaryRunning;
 			}
 
 			/// <summary>Count functions count every record, DBNull values included.</summary>
-			internal bool juf()
+			internal bool IsCountFunc()
 			{
-				return jsy.SummaryFunc == SummaryFunc.Count || jsy.SummaryFunc == SummaryFunc.DCount;
+				return textBox.SummaryFunc == SummaryFunc.Count || textBox.SummaryFunc == SummaryFunc.DCount;
 			}
 
 			/// <summary>Adds a value to this page's total.</summary>
-			internal void jty(double value)
+			internal void AddPageValue(double value)
 			{
 				AddToPage(new DictionaryEntry(value, null));
 			}
@@ -97,52 +97,52 @@ namespace DataDynamics.ActiveReports
 			}
 
 			/// <summary>Adds a value to the total.</summary>
-			internal void jtw(double value)
+			internal void AddRunningValue(double value)
 			{
 				Add(value);
 			}
 
 			/// <summary>Adds a value with its distinct key to this page's total.</summary>
-			internal void jud(double value, string key)
+			internal void AddPageValue(double value, string key)
 			{
 				AddToPage(new DictionaryEntry(value, key));
 			}
 
 			/// <summary>Adds a value with its distinct key to the total.</summary>
-			internal void jtz(double value, string key)
+			internal void AddRunningValue(double value, string key)
 			{
 				AddDistinct(value, key);
 			}
 
-			internal void juc(double value)
+			internal void AddPageValueOnDistinctPass(double value)
 			{
-				jty(value);
+				AddPageValue(value);
 			}
 
-			internal void jtx(double value)
+			internal void AddRunningValueOnDistinctPass(double value)
 			{
-				jtw(value);
+				AddRunningValue(value);
 			}
 
-			internal void jue(double value, string key)
+			internal void AddPageValueOnDistinctPass(double value, string key)
 			{
-				jud(value, key);
+				AddPageValue(value, key);
 			}
 
-			internal void jua(double value, string key)
+			internal void AddRunningValueOnDistinctPass(double value, string key)
 			{
-				jtz(value, key);
+				AddRunningValue(value, key);
 			}
 
 			private void Add(double value)
 			{
-				if (jth == 0 || value < jti)
-					jti = value;
-				if (jth == 0 || value > jtk)
-					jtk = value;
-				jtg += value;
-				jtf += value * value;
-				jth++;
+				if (count == 0 || value < min)
+					min = value;
+				if (count == 0 || value > max)
+					max = value;
+				sum += value;
+				sumOfSquares += value * value;
+				count++;
 			}
 
 			private void AddDistinct(double value, string key)
@@ -151,21 +151,21 @@ namespace DataDynamics.ActiveReports
 				if (keys.ContainsKey(key))
 					return;
 				keys.Add(key, null);
-				jtn += value;
-				jtm += value * value;
-				jto++;
+				distinctSum += value;
+				distinctSumOfSquares += value * value;
+				distinctCount++;
 			}
 
 			internal void Reset()
 			{
-				jtg = jth = jtf = jti = jtk = jtn = jto = jtm = 0;
+				sum = count = sumOfSquares = min = max = distinctSum = distinctCount = distinctSumOfSquares = 0;
 				keys.Clear();
 				pageValues = new ArrayList();
 			}
 
 			internal void Write(BinaryWriter writer)
 			{
-				foreach (double d in new double[] { jtg, jth, jtf, jti, jtk, jtn, jto, jtm })
+				foreach (double d in new double[] { sum, count, sumOfSquares, min, max, distinctSum, distinctCount, distinctSumOfSquares })
 					writer.Write(d);
 				writer.Write(keys.Count);
 				foreach (string key in keys.Keys)
@@ -174,8 +174,8 @@ namespace DataDynamics.ActiveReports
 
 			internal void Read(BinaryReader reader)
 			{
-				jtg = reader.ReadDouble(); jth = reader.ReadDouble(); jtf = reader.ReadDouble(); jti = reader.ReadDouble();
-				jtk = reader.ReadDouble(); jtn = reader.ReadDouble(); jto = reader.ReadDouble(); jtm = reader.ReadDouble();
+				sum = reader.ReadDouble(); count = reader.ReadDouble(); sumOfSquares = reader.ReadDouble(); min = reader.ReadDouble();
+				max = reader.ReadDouble(); distinctSum = reader.ReadDouble(); distinctCount = reader.ReadDouble(); distinctSumOfSquares = reader.ReadDouble();
 				keys.Clear();
 				for (int i = reader.ReadInt32(); i > 0; i--)
 					keys[reader.ReadString()] = null;
@@ -185,11 +185,11 @@ namespace DataDynamics.ActiveReports
 		/// <summary>
 		/// Start of a run: a binding for every summary TextBox. Totals and page counts wait in their
 		/// section's pendingItems until SectionRenderer resolves them; running summaries are given
-		/// their value when their section renders (jss).
+		/// their value when their section renders (ApplyRunningTotals).
 		/// </summary>
-		internal void jsm()
+		internal void BeginRun()
 		{
-			jsl();
+			EndRun();
 			SectionCollection sections = report.Sections;
 			ArrayList headers = new ArrayList();
 			ArrayList footers = new ArrayList();
@@ -222,7 +222,7 @@ namespace DataDynamics.ActiveReports
 					SummaryBinding binding = new SummaryBinding(tb, i, group);
 					all.Add(binding);
 					if (tb.SummaryType != SummaryType.PageCount)
-						jsk.Add(binding);
+						ValueBindings.Add(binding);
 					if (tb.SummaryType == SummaryType.PageCount || tb.SummaryRunning == SummaryRunning.None)
 						section.pendingItems.Add(binding);
 				}
@@ -231,30 +231,30 @@ namespace DataDynamics.ActiveReports
 		}
 
 		/// <summary>End of a run: the bindings are dropped.</summary>
-		internal void jsl()
+		internal void EndRun()
 		{
 			for (int i = 0; i < all.Count; i++)
 			{
-				Section section = report.Sections[((SummaryBinding)all[i]).jsx];
+				Section section = report.Sections[((SummaryBinding)all[i]).sectionIndex];
 				section.pendingItems = null;
 				section.hasPendingBreak = false;
 			}
 			all.Clear();
-			jsk.Clear();
+			ValueBindings.Clear();
 		}
 
 		/// <summary>Before section sectionIndex renders: its running summaries show their value so far.</summary>
-		internal void jss(int sectionIndex)
+		internal void ApplyRunningTotals(int sectionIndex)
 		{
 			ArrayList one = new ArrayList(1);
-			for (int i = 0; i < jsk.Count; i++)
+			for (int i = 0; i < ValueBindings.Count; i++)
 			{
-				SummaryBinding binding = (SummaryBinding)jsk[i];
-				if (binding.jsx != sectionIndex || binding.juh() == SummaryRunning.None)
+				SummaryBinding binding = (SummaryBinding)ValueBindings[i];
+				if (binding.sectionIndex != sectionIndex || binding.GetSummaryRunning() == SummaryRunning.None)
 					continue;
 				one.Clear();
 				one.Add(binding);
-				owner.ApplyTotals(one, binding.jug(), binding.jtb);
+				owner.ApplyTotals(one, binding.GetSummaryType(), binding.groupIndex);
 			}
 		}
 
@@ -262,7 +262,7 @@ namespace DataDynamics.ActiveReports
 		/// A piece of section sectionIndex goes onto its page. Its controls' values travel in the
 		/// piece's saved state, so nothing is applied here.
 		/// </summary>
-		internal void jsu(int sectionIndex)
+		internal void OnSectionPlaced(int sectionIndex)
 		{
 		}
 
@@ -270,7 +270,7 @@ namespace DataDynamics.ActiveReports
 		/// A group break was found after detail sectionIndex rendered; the record's values were
 		/// already added by ComputeDistinctTotals, so the totals need no change.
 		/// </summary>
-		internal void jst(int sectionIndex, int groupIndex)
+		internal void OnGroupBreak(int sectionIndex, int groupIndex)
 		{
 		}
 
@@ -279,11 +279,11 @@ namespace DataDynamics.ActiveReports
 		/// values of those; the records taken after them moved on to the next page, and so do
 		/// their values.
 		/// </summary>
-		internal void jsv(int detailCount)
+		internal void BeforePageFooter(int detailCount)
 		{
-			for (int i = 0; i < jsk.Count; i++)
+			for (int i = 0; i < ValueBindings.Count; i++)
 			{
-				SummaryBinding binding = (SummaryBinding)jsk[i];
+				SummaryBinding binding = (SummaryBinding)ValueBindings[i];
 				int count = binding.pageValues.Count;
 				if (!binding.pageScoped || count <= detailCount)
 					continue;
@@ -293,22 +293,22 @@ namespace DataDynamics.ActiveReports
 		}
 
 		/// <summary>Group groupIndex ended: its totals start again, except those running over all groups.</summary>
-		internal void jsr(int groupIndex)
+		internal void OnGroupEnd(int groupIndex)
 		{
-			for (int i = 0; i < jsk.Count; i++)
+			for (int i = 0; i < ValueBindings.Count; i++)
 			{
-				SummaryBinding binding = (SummaryBinding)jsk[i];
-				if (binding.jtb == groupIndex && binding.jug() == SummaryType.SubTotal && binding.juh() != SummaryRunning.All)
+				SummaryBinding binding = (SummaryBinding)ValueBindings[i];
+				if (binding.groupIndex == groupIndex && binding.GetSummaryType() == SummaryType.SubTotal && binding.GetSummaryRunning() != SummaryRunning.All)
 					binding.Reset();
 			}
 		}
 
 		/// <summary>A page ended: the page totals start again, from the records that moved on.</summary>
-		internal void jsq()
+		internal void OnPageEnd()
 		{
-			for (int i = 0; i < jsk.Count; i++)
+			for (int i = 0; i < ValueBindings.Count; i++)
 			{
-				SummaryBinding binding = (SummaryBinding)jsk[i];
+				SummaryBinding binding = (SummaryBinding)ValueBindings[i];
 				if (!binding.pageScoped)
 					continue;
 				ArrayList carried = binding.carried;
@@ -318,13 +318,13 @@ namespace DataDynamics.ActiveReports
 		}
 
 		/// <summary>The totals list is emptied before a saved one is put back.</summary>
-		internal void jsw()
+		internal void ClearValueBindings()
 		{
-			jsk.Clear();
+			ValueBindings.Clear();
 		}
 
 		/// <summary>Saves the totals of section sectionIndex.</summary>
-		internal void jsn(BinaryWriter writer, int sectionIndex)
+		internal void SaveSection(BinaryWriter writer, int sectionIndex)
 		{
 			ArrayList list = report.Sections[sectionIndex].pendingItems;
 			writer.Write(list == null ? 0 : list.Count);
@@ -332,8 +332,8 @@ namespace DataDynamics.ActiveReports
 				((SummaryBinding)list[i]).Write(writer);
 		}
 
-		/// <summary>Restores the totals of section sectionIndex saved by jsn.</summary>
-		internal void jso(BinaryReader reader, int sectionIndex)
+		/// <summary>Restores the totals of section sectionIndex saved by SaveSection.</summary>
+		internal void RestoreSection(BinaryReader reader, int sectionIndex)
 		{
 			ArrayList list = report.Sections[sectionIndex].pendingItems;
 			int count = reader.ReadInt32();
