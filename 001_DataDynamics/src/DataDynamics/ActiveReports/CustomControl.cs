@@ -402,11 +402,11 @@ namespace DataDynamics.ActiveReports
             if (!ReadXmlNode(controlNode)) return false;
 
             string controlType = null;
-            XmlAttributeReader.jse(controlNode, "ControlType", ref controlType);
+            XmlAttributeReader.ReadString(controlNode, "ControlType", ref controlType);
             if (controlType == null)
                 return false;
             string assemblyName = null;
-            XmlAttributeReader.jse(controlNode, "Assembly", ref assemblyName);
+            XmlAttributeReader.ReadString(controlNode, "Assembly", ref assemblyName);
             if (assemblyName == null)
                 return false;
 
@@ -501,7 +501,7 @@ namespace DataDynamics.ActiveReports
             if (m_controlType != null )
                 CreateUserControl(m_controlType);
             int imgType = 0;
-            XmlAttributeReader.jsg(controlNode , "ImageType",ref imgType );
+            XmlAttributeReader.ReadInt(controlNode , "ImageType",ref imgType );
             m_imageType = (ImageTypes)imgType;
 
             return true;

@@ -269,7 +269,7 @@ namespace DataDynamics.ActiveReports
 				return false;
 
 			this.className = "";
-			XmlAttributeReader.jse(controlNode, "Class", ref this.className);
+			XmlAttributeReader.ReadString(controlNode, "Class", ref this.className);
 			if (this.className.Length > 0)
 			{
 				// The embedded object is created before the stored bytes are applied further down,
@@ -278,9 +278,9 @@ namespace DataDynamics.ActiveReports
 			}
 			this.backColor = Color.Transparent;
 			int iv = 0;
-			if (XmlAttributeReader.jsg(controlNode, "BackColor", ref iv))
+			if (XmlAttributeReader.ReadInt(controlNode, "BackColor", ref iv))
 				this.backColor = ReportFormatHelper.IntToColor(iv);
-			if (XmlAttributeReader.jsg(controlNode, "BackStyle", ref iv))
+			if (XmlAttributeReader.ReadInt(controlNode, "BackStyle", ref iv))
 			{
 				// If BackColor is present but BackStyle is not 1, the color is still discarded,
 				// which matches the output of WriteXml.
@@ -291,15 +291,15 @@ namespace DataDynamics.ActiveReports
 				this.backColor = Color.Transparent;
 			}
 			this.sizeMode = SizeModes.Clip;
-			if (XmlAttributeReader.jsg(controlNode, "SizeMode", ref iv))
+			if (XmlAttributeReader.ReadInt(controlNode, "SizeMode", ref iv))
 				sizeMode = (SizeModes)iv;
 			this.pictureAlignment = PictureAlignment.TopLeft;
-			if (XmlAttributeReader.jsg(controlNode, "PictureAlignment", ref iv))
+			if (XmlAttributeReader.ReadInt(controlNode, "PictureAlignment", ref iv))
 			{
 				this.pictureAlignment = (PictureAlignment)iv;
 			}
 			this.hyperLink = "";
-			XmlAttributeReader.jse(controlNode, "HyperLink", ref this.hyperLink);
+			XmlAttributeReader.ReadString(controlNode, "HyperLink", ref this.hyperLink);
 			string bytesData = controlNode.InnerText;
 			if (bytesData != null && bytesData.Length > 0)
 			{

@@ -75,7 +75,7 @@ namespace DataDynamics.ActiveReports
 			// Enabled is written only when false, so the default true is set first and stays when
 			// the attribute is absent.
 			this.enabled = true;
-			XmlAttributeReader.jsf(controlNode, "Enabled", ref this.enabled);
+			XmlAttributeReader.ReadBool(controlNode, "Enabled", ref this.enabled);
 
 			// The size is forced to a fixed 10in × 0.055555556in (1/18in) marker. The Width is
 			// reset only when the Height differs.

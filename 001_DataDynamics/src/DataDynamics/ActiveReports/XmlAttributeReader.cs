@@ -21,13 +21,11 @@ namespace DataDynamics.ActiveReports
 		internal static bool GetString(XmlNode node, string name, ref string value) { return ReadString(node, name, ref value); }
 		internal static bool LoadString(XmlNode node, string name, ref string value) { return ReadString(node, name, ref value); }
 		internal static bool ReadStringAttribute(XmlNode node, string name, ref string value) { return ReadString(node, name, ref value); }
-		internal static bool jse(XmlNode node, string name, ref string value) { return ReadString(node, name, ref value); }
 
 		internal static bool GetBool(XmlNode node, string name, ref bool value) { return ReadBool(node, name, ref value); }
 		internal static bool GetBoolAttribute(XmlNode node, string name, ref bool value) { return ReadBool(node, name, ref value); }
 		internal static bool LoadBool(XmlNode node, string name, ref bool value) { return ReadBool(node, name, ref value); }
 		internal static bool ReadBoolAttribute(XmlNode node, string name, ref bool value) { return ReadBool(node, name, ref value); }
-		internal static bool jsf(XmlNode node, string name, ref bool value) { return ReadBool(node, name, ref value); }
 
 		internal static bool GetAttributeInt(XmlNode node, string name, ref int value) { return ReadInt(node, name, ref value); }
 		internal static bool GetInt(XmlNode node, string name, ref int value) { return ReadInt(node, name, ref value); }
@@ -37,7 +35,6 @@ namespace DataDynamics.ActiveReports
 		internal static bool ReadInt32(XmlNode node, string name, ref int value) { return ReadInt(node, name, ref value); }
 		internal static bool ReadIntAttribute(XmlNode node, string name, ref int value) { return ReadInt(node, name, ref value); }
 		internal static bool TryReadInt(XmlNode node, string name, ref int value) { return ReadInt(node, name, ref value); }
-		internal static bool jsg(XmlNode node, string name, ref int value) { return ReadInt(node, name, ref value); }
 
 		internal static bool ReadFloatAttribute(XmlNode node, string name, ref float value) { return ReadFloat(node, name, ref value); }
 	}
