@@ -359,11 +359,11 @@ namespace ExpressionEngine
                                 case 'x':
                                     // Hex and Unicode escapes throw instead of returning Error, so
                                     // callers see an exception rather than an Error token.
-                                    throw new Exception(ResourceStrings.jej("DDExpressionException4", "not impl"));
+                                    throw new Exception(ResourceStrings.GetString("DDExpressionException4", "not impl"));
                                 case 'u':
-                                    throw new Exception(ResourceStrings.jej("DDExpressionException4", "not impl"));
+                                    throw new Exception(ResourceStrings.GetString("DDExpressionException4", "not impl"));
                                 case 'U':
-                                    throw new Exception(ResourceStrings.jej("DDExpressionException4", "not impl"));
+                                    throw new Exception(ResourceStrings.GetString("DDExpressionException4", "not impl"));
                                 default:
                                     SetError( "Invalid character escape sequence" );
                                     return Token.Error;
@@ -471,11 +471,11 @@ namespace ExpressionEngine
                                 tokenText = (string)"\v";
                                 break;
                             case 'x':
-                                throw new Exception(ResourceStrings.jej("DDExpressionException4", "not impl"));
+                                throw new Exception(ResourceStrings.GetString("DDExpressionException4", "not impl"));
                             case 'u':
-                                throw new Exception(ResourceStrings.jej("DDExpressionException4", "not impl"));
+                                throw new Exception(ResourceStrings.GetString("DDExpressionException4", "not impl"));
                             case 'U':
-                                throw new Exception(ResourceStrings.jej("DDExpressionException4", "not impl"));
+                                throw new Exception(ResourceStrings.GetString("DDExpressionException4", "not impl"));
                             default:
                                 SetError( "Invalid character escape sequence" );
                                 return Token.Error;
@@ -1270,7 +1270,7 @@ namespace ExpressionEngine
                 }
             }
             else
-                throw new Exception( ResourceStrings.jej("DDLexerException1", "64 bit hex not implemented") );
+                throw new Exception( ResourceStrings.GetString("DDLexerException1", "64 bit hex not implemented") );
         }		
 
 

@@ -52,11 +52,6 @@ namespace Localization
 		{
 			return GetString(name, defaultValue);
 		}
-
-		internal static string jej(string name, string defaultValue)
-		{
-			return GetString(name, defaultValue);
-		}
 	}
 
 	/// <summary>

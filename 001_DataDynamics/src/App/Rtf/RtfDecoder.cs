@@ -471,7 +471,7 @@ colors.Add(Color.Black);
 }
 else
 {
-throw new LayoutException(ResourceStrings.jej("RTFDecoderException1", "Unknown item RTF color table"));
+throw new LayoutException(ResourceStrings.GetString("RTFDecoderException1", "Unknown item RTF color table"));
 }
 break;
 case BreakKind.StyleSheet:
@@ -586,9 +586,9 @@ private void raiseError(LineStyle2 ec)
 {
 if (ec == LineStyle2.UnknownFontIndex)
 {
-throw new LayoutException(ResourceStrings.jej("RTFDecoderException3", "Unknown RTF font index.  Please Verify that font index (\\fN control word) in the rtf is defined in {\\fonttbl ..} construct.") + ec);
+throw new LayoutException(ResourceStrings.GetString("RTFDecoderException3", "Unknown RTF font index.  Please Verify that font index (\\fN control word) in the rtf is defined in {\\fonttbl ..} construct.") + ec);
 }
-throw new LayoutException(ResourceStrings.jej("RTFDecoderException2", "RTF parse error ") + ec);
+throw new LayoutException(ResourceStrings.GetString("RTFDecoderException2", "RTF parse error ") + ec);
 }
 private void reset()
 {

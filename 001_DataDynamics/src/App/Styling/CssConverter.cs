@@ -103,7 +103,7 @@ namespace App.Styling
 					result = 10f;
 					return result;
 				default:
-					throw new ApplicationException(ResourceStrings.jej("CSSException6", "Font-size was specified in an unknown enumerated unit, not enough data to convert value."));
+					throw new ApplicationException(ResourceStrings.GetString("CSSException6", "Font-size was specified in an unknown enumerated unit, not enough data to convert value."));
 				}
 			case ErrorCode.Inch:
 			{
@@ -136,13 +136,13 @@ namespace App.Styling
 					result = parentStyle.Width * cssFontSize.GetFloatValue();
 					return result;
 				}
-				throw new ApplicationException(ResourceStrings.jej("CSSException5", "Size was specified in EM height (relative to parent), not enough data to convert value."));
+				throw new ApplicationException(ResourceStrings.GetString("CSSException5", "Size was specified in EM height (relative to parent), not enough data to convert value."));
 			case ErrorCode.Pixel:
 				// Treats 96 pixels as 72 points, so 16px gives 12pt.
 				result = cssFontSize.GetFloatValue() * 0.75f;
 				return result;
 			case ErrorCode.Ex:
-				throw new ApplicationException(ResourceStrings.jej("CSSException7", "Font-size was specified in XHeight, not enough data to convert value."));
+				throw new ApplicationException(ResourceStrings.GetString("CSSException7", "Font-size was specified in XHeight, not enough data to convert value."));
 			case ErrorCode.Percent:
 				if (parentStyle != null)
 				{
@@ -151,9 +151,9 @@ namespace App.Styling
 					result = parentStyle.Width * cssFontSize.GetFloatValue();
 					return result;
 				}
-				throw new ApplicationException(ResourceStrings.jej("CSSException8", "Size was specified in Percent, and there's no parent, not enough data to convert value."));
+				throw new ApplicationException(ResourceStrings.GetString("CSSException8", "Size was specified in Percent, and there's no parent, not enough data to convert value."));
 			}
-			throw new ApplicationException(ResourceStrings.jej("CSSException9", "Font-size was specified in an unknown unit, not enough data to convert value."));
+			throw new ApplicationException(ResourceStrings.GetString("CSSException9", "Font-size was specified in an unknown unit, not enough data to convert value."));
 		}
 
 		public static CssValue FromFontStyle(Spacing fsValue)

@@ -243,7 +243,7 @@ namespace App.Styling
 
 					// With no local size and no parent, the getter throws instead of returning a
 					// default; fetchParsedFontData catches this and falls back to 10.
-					throw new ApplicationException(Localization.ResourceStrings.jej("CSSException14","Font-size was not specified."));
+					throw new ApplicationException(Localization.ResourceStrings.GetString("CSSException14","Font-size was not specified."));
 				}
 
 				if(parentStyle != null)
@@ -251,7 +251,7 @@ namespace App.Styling
 					return parentStyle.Width;
 				}
 				
-				throw new ApplicationException(Localization.ResourceStrings.jej("CSSException15","There is no value in this instance nor the parent."));
+				throw new ApplicationException(Localization.ResourceStrings.GetString("CSSException15","There is no value in this instance nor the parent."));
 			}
 			set
 			{

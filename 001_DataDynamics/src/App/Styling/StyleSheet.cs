@@ -71,17 +71,17 @@ namespace App.Styling
 			// Null className throws NullReferenceException here, not ArgumentException.
 			if (string.Empty == className.Trim())
 			{
-				throw new ArgumentException(Localization.ResourceStrings.jej("CSSException10", "A className must be specified!"), Localization.ResourceStrings.jej("CSSException11", "className"));
+				throw new ArgumentException(Localization.ResourceStrings.GetString("CSSException10", "A className must be specified!"), Localization.ResourceStrings.GetString("CSSException11", "className"));
 			}
 			if (cssText != null)
 			{
 				if (-1 != cssText.IndexOf('{'))
 				{
-					throw new ArgumentException(Localization.ResourceStrings.jej("CSSException12", "cssText must only be a declaration block, no selector or brackets ('{' or '}') can be present."), Localization.ResourceStrings.jej("CSSException12", "cssText"));
+					throw new ArgumentException(Localization.ResourceStrings.GetString("CSSException12", "cssText must only be a declaration block, no selector or brackets ('{' or '}') can be present."), Localization.ResourceStrings.GetString("CSSException12", "cssText"));
 				}
 				if (-1 != cssText.IndexOf('}'))
 				{
-					throw new ArgumentException(Localization.ResourceStrings.jej("CSSException12", "cssText must only be a declaration block, no selector or brackets ('{' or '}') can be present."), Localization.ResourceStrings.jej("CSSException12", "cssText"));
+					throw new ArgumentException(Localization.ResourceStrings.GetString("CSSException12", "cssText must only be a declaration block, no selector or brackets ('{' or '}') can be present."), Localization.ResourceStrings.GetString("CSSException12", "cssText"));
 				}
 			}
 			ElementStyle style = new ElementStyle(cssText, className, this);

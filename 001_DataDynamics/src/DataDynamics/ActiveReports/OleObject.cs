@@ -364,7 +364,7 @@ namespace DataDynamics.ActiveReports
 
 			// This can also throw when the interop assembly is missing, because oleObject is then
 			// null and objectCreated is never set to true.
-			if (!objectCreated) { throw new ArgumentException(Localization.ResourceStrings.jej("OleObjectException1", "OleObject.CreateFrom failed. Please make sure file exists and contains valid ole object"), Localization.ResourceStrings.jej("OleObjectException2", "fileName")); }
+			if (!objectCreated) { throw new ArgumentException(Localization.ResourceStrings.GetString("OleObjectException1", "OleObject.CreateFrom failed. Please make sure file exists and contains valid ole object"), Localization.ResourceStrings.GetString("OleObjectException2", "fileName")); }
 		}
 
 		/// <summary>
@@ -633,7 +633,7 @@ namespace DataDynamics.ActiveReports
 				Font font = SystemInformation.MenuFont;
 				if (font != null)
 				{
-					string s = Localization.ResourceStrings.jej("InteropNotLoaded", mess);
+					string s = Localization.ResourceStrings.GetString("InteropNotLoaded", mess);
 					graphics.DrawString(s, font, Brushes.Red, rectangle);
 				}
 			}

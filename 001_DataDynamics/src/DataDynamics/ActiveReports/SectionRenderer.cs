@@ -687,7 +687,7 @@ namespace DataDynamics.ActiveReports
 
 			// Throw an exception if subreport initialization failed.
 			if(initializationFailed)
-				throw new ReportException(Localization.ResourceStrings.jej("ProcessReportException1", "Subreport initialization failed"));
+				throw new ReportException(Localization.ResourceStrings.GetString("ProcessReportException1", "Subreport initialization failed"));
 
 			report.SetActivePage ( newPage );
 
@@ -1496,7 +1496,7 @@ namespace DataDynamics.ActiveReports
 			}
 
 			if ( fHeight > layout.GetPrintableArea().Height )
-				throw new ReportException(Localization.ResourceStrings.jej("ProcessReportException2", "Page header/footer too large. Increase paper size or reduce header/footer height"));
+				throw new ReportException(Localization.ResourceStrings.GetString("ProcessReportException2", "Page header/footer too large. Increase paper size or reduce header/footer height"));
 
 			if ( layout.CanLayout() )
 			{
