@@ -365,7 +365,7 @@ namespace DataDynamics.ActiveReports {
 		/// A page starts: its pieces go to newPage, inside the margins left, top, right and bottom
 		/// (inches). A changed printable area lays the pieces out again.
 		/// </summary>
-		internal void jvt(Document.Page newPage, float left, float top, float right, float bottom) {
+		internal void StartPage(Document.Page newPage, float left, float top, float right, float bottom) {
 			if (RectangleF.FromLTRB(left, top, right, bottom) != printableArea) {
 				state.NeedsRelayout = true;
 			}

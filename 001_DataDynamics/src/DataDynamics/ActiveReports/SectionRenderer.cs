@@ -674,7 +674,7 @@ namespace DataDynamics.ActiveReports
 				if(!layout.IsLaidOut)
 					layout.CommitPendingPieces();
 
-				layout.jvt(newPage,left,top,right,bottom);
+				layout.StartPage(newPage,left,top,right,bottom);
 				FinishPage();
 				if(enumState == 6 && IsRendering() && !lastPagePass && layout.AllPiecesRendered())
 				{
@@ -694,7 +694,7 @@ namespace DataDynamics.ActiveReports
 			if(!layout.IsLaidOut)
 			{
 				layout.SetSuppressFlow(true);
-				layout.jvt(newPage,left,top,right,bottom);
+				layout.StartPage(newPage,left,top,right,bottom);
 
 				keepGoing = !((flags & FlagKeepGoing) == 0);
 
