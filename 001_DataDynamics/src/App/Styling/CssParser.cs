@@ -18,7 +18,7 @@ namespace App.Styling
 		/// <summary>
 		/// Parses every declaration of cssText into aDeclaration, in their order.
 		/// </summary>
-		public void bte(string cssText, StyleDeclaration aDeclaration)
+		public void ParseDeclarations(string cssText, StyleDeclaration aDeclaration)
 		{
 			// A control read from a layout without a Style attribute passes null: no declarations.
 			foreach (string declaration in Split(cssText ?? "", ';'))

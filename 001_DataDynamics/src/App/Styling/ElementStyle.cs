@@ -4,7 +4,7 @@ namespace App.Styling
 {
 	/// <summary>
 	/// A style backed by a parsed CSS declaration; any property not set or set to inherit is
-	/// resolved from the parent style, but only when day() is true.
+	/// resolved from the parent style, but only when CanInherit() is true.
 	/// </summary>
 	internal class ElementStyle : IStyleBase
 	{
@@ -50,7 +50,7 @@ namespace App.Styling
 			if(String.Empty != cssText.Trim()) 
 			{
 				CssParser parser = new CssParser();
-				parser.bte (cssText, declarationData);
+				parser.ParseDeclarations (cssText, declarationData);
 			}
 			return;
 		}
@@ -140,7 +140,7 @@ namespace App.Styling
 
 				// Inheritance needs both a parent and a parent OwnerSection; a parent with no
 				// OwnerSection is ignored here and empty is returned.
-				if(day())
+				if(CanInherit())
 				{
 					return parentStyle.Text;
 				}
@@ -174,7 +174,7 @@ namespace App.Styling
 					}
 				}
 
-				if(day())
+				if(CanInherit())
 				{
 					return parentStyle.Caption;
 				}
@@ -235,7 +235,7 @@ namespace App.Styling
 					}
 
 					// Unlike the other properties, this checks the parent directly and not through
-					// day(), so a parent without an OwnerSection still supplies the size.
+					// CanInherit(), so a parent without an OwnerSection still supplies the size.
 					if(parentStyle != null)
 					{
 						return parentStyle.Width;
@@ -350,7 +350,7 @@ namespace App.Styling
 
 					// Both branches fall back the same way; Normal is the default when nothing is
 					// inherited.
-					if(day())
+					if(CanInherit())
 					{
 						return parentStyle.Alignment;
 					}
@@ -358,7 +358,7 @@ namespace App.Styling
 					return Spacing.Normal;
 				}
 
-				if(day())
+				if(CanInherit())
 				{
 					return parentStyle.Alignment;
 				}
@@ -390,12 +390,12 @@ namespace App.Styling
 					{
 						return CssConverter.ToFontWeight(declarationData.Font.FontWeight);
 					}
-					else if(day())
+					else if(CanInherit())
 					{
 						return parentStyle.Shading;
 					}
 				}
-				else if(day())
+				else if(CanInherit())
 				{
 					return parentStyle.Shading;
 				}
@@ -427,12 +427,12 @@ namespace App.Styling
 					{
 						return CssConverter.ToTextDecoration(declarationData.Border.TextDecoration);
 					}
-					else if(day())
+					else if(CanInherit())
 					{
 						return parentStyle.Borders;
 					}
 				}
-				else if(day())
+				else if(CanInherit())
 				{
 					return parentStyle.Borders;
 				}
@@ -601,7 +601,7 @@ namespace App.Styling
 						return CssConverter.ToColor(oCurrentColorDatum);
 					}
 					// Inherited from the parent's ForeColor member of IStyleBase.
-					if(day())
+					if(CanInherit())
 					{
 						return parentStyle.ForeColor;
 					}
@@ -610,7 +610,7 @@ namespace App.Styling
 						return System.Drawing.Color.Transparent;
 					}
 				}
-				else if(day())
+				else if(CanInherit())
 				{
 					return parentStyle.ForeColor;
 				}
@@ -680,7 +680,7 @@ namespace App.Styling
 					{
 						return CssConverter.ToColorOrTransparent(oCurrentBackColorDatum);
 					}
-					if(day())
+					if(CanInherit())
 					{
 						return parentStyle.BackColor;
 					}
@@ -689,7 +689,7 @@ namespace App.Styling
 						return System.Drawing.Color.Transparent;
 					}
 				}
-				else if(day())
+				else if(CanInherit())
 				{
 					return parentStyle.BackColor;
 				}
@@ -742,7 +742,7 @@ namespace App.Styling
 			{
 				if(declarationData == null)
 				{
-					if(day())
+					if(CanInherit())
 					{
 						return parentStyle.Quality;
 					}
@@ -757,7 +757,7 @@ namespace App.Styling
 					// must stay paired with FromHorizontalAlign in the setter.
 					return CssConverter.ToHorizontalAlign(oCurrentVertAlignDatum);
 				}
-				if(day())
+				if(CanInherit())
 				{
 					return parentStyle.Quality;
 				}
@@ -804,7 +804,7 @@ namespace App.Styling
 			{
 				// If there is no datastore and no inheriting parent, this falls through and
 				// dereferences the null declaration.
-				if(declarationData == null && day())
+				if(declarationData == null && CanInherit())
 				{
 					return parentStyle.Pitch;
 				}
@@ -815,7 +815,7 @@ namespace App.Styling
 				{
 					return CssConverter.ToVerticalAlign(declarationData.Border.VerticalAlign);
 				}
-				if(day())
+				if(CanInherit())
 				{
 					return parentStyle.Pitch;
 				}
@@ -839,7 +839,7 @@ namespace App.Styling
 		{
 			get
 			{
-				if(declarationData == null && day())
+				if(declarationData == null && CanInherit())
 				{
 					return parentStyle.Orientation;
 				}
@@ -871,7 +871,7 @@ namespace App.Styling
 					return Direction.None;
 				}
 
-				if(day())
+				if(CanInherit())
 				{
 					return parentStyle.Orientation;
 				}
@@ -911,7 +911,7 @@ namespace App.Styling
 				fontDirty = true;
 				declarationData.Reset();
 				CssParser parser = new CssParser();
-				parser.bte(value,declarationData);
+				parser.ParseDeclarations(value,declarationData);
 			}
 		}
 
@@ -919,7 +919,7 @@ namespace App.Styling
 		/// This is true only when there is a parent and that parent has an OwnerSection. Most
 		/// getters use it as the condition for inheriting.
 		/// </summary>
-		private bool day()
+		private bool CanInherit()
 		{
 			if(parentStyle != null && parentStyle.OwnerSection != null)
 			{

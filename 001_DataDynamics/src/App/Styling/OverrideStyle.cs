@@ -533,7 +533,7 @@ namespace App.Styling
 				declarationData.Reset();
 				styleData.Clear();
 				CssParser parser = new CssParser();
-				parser.bte(value,declarationData);
+				parser.ParseDeclarations(value,declarationData);
 				ArrayList oParceldStore = declarationData.PropertyOrder;
 				Encoding2 eDatum = Encoding2.UNKNOWN;
 				int count = oParceldStore.Count;
