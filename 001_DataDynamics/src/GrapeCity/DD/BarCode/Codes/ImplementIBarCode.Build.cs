@@ -11,7 +11,7 @@ namespace GrapeCity.DD.BarCode.Codes
 		/// Size is kept in millimetres. The colours, which do not mark the bar code dirty, are
 		/// handed on each time.
 		/// </summary>
-		private void doj()
+		private void BuildEngine()
 		{
 			if (engine == null || isDirty)
 			{

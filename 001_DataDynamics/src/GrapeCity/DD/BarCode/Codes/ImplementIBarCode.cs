@@ -42,7 +42,7 @@ namespace GrapeCity.DD.BarCode.Codes
 			get
 			{
 				// Reading Size may rebuild the encoder first, so it reflects the current settings.
-				doj();
+				BuildEngine();
 				return size;
 			}
 			set
@@ -150,13 +150,13 @@ namespace GrapeCity.DD.BarCode.Codes
 
 		public Image CreateMetafile()
 		{
-			doj();
+			BuildEngine();
 			return engine.CreateMetafile(false);
 		}
 
 		public Image CreateMetafile(int dpix, int dpiy)
 		{
-			doj();
+			BuildEngine();
 			return engine.CreateMetafileWithDpi(dpix, dpiy);
 		}
 
