@@ -17,13 +17,13 @@ namespace GrapeCity.DD.BarCode
 	internal class GroupEncoder : BarCodeBase
 	{
 		/// <summary>Data columns 1-30, -1 for automatic.</summary>
-		public int drl = -1;
+		public int requestedColumns = -1;
 		/// <summary>Rows 3-90, -1 for automatic.</summary>
-		public int drk = -1;
+		public int requestedRows = -1;
 		/// <summary>Error correction level 0-8, -1 for the level the data count recommends.</summary>
-		public int drj = -1;
+		public int requestedLevel = -1;
 		/// <summary>Truncated PDF417.</summary>
-		public bool drm;
+		public bool truncated;
 
 		private const int QuietModules = 2;
 		private const int RowModules = 3;
@@ -247,20 +247,20 @@ namespace GrapeCity.DD.BarCode
 		protected override void OnCodeConv()
 		{
 			base.OnCodeConv();
-			if (drl != -1 && (drl < 1 || drl > 30))
+			if (requestedColumns != -1 && (requestedColumns < 1 || requestedColumns > 30))
 			{
 				throw new BarCodeException(BarCodeException.ErrorCode.InvalidColumn);
 			}
-			if (drk != -1 && (drk < 3 || drk > 90))
+			if (requestedRows != -1 && (requestedRows < 3 || requestedRows > 90))
 			{
 				throw new BarCodeException(BarCodeException.ErrorCode.InvalidRow);
 			}
-			if (drj < -1 || drj > 8)
+			if (requestedLevel < -1 || requestedLevel > 8)
 			{
 				throw new BarCodeException(BarCodeException.ErrorCode.InvalidErrorLevel);
 			}
 			ArrayList data = Compact();
-			level = drj != -1 ? drj : data.Count <= 40 ? 2 : data.Count <= 160 ? 3 : data.Count <= 320 ? 4 : 5;
+			level = requestedLevel != -1 ? requestedLevel : data.Count <= 40 ? 2 : data.Count <= 160 ? 3 : data.Count <= 320 ? 4 : 5;
 			int ecc = 2 << level;
 			int total = data.Count + 1 + ecc;
 			if (total > 928)
@@ -286,10 +286,10 @@ namespace GrapeCity.DD.BarCode
 		/// </summary>
 		private void Dimensions(int total)
 		{
-			if (drl != -1 || drk != -1)
+			if (requestedColumns != -1 || requestedRows != -1)
 			{
-				columns = drl != -1 ? drl : Math.Max(1, (total + drk - 1) / drk);
-				rows = drk != -1 ? drk : Math.Max(3, (total + columns - 1) / columns);
+				columns = requestedColumns != -1 ? requestedColumns : Math.Max(1, (total + requestedRows - 1) / requestedRows);
+				rows = requestedRows != -1 ? requestedRows : Math.Max(3, (total + columns - 1) / columns);
 				if (columns > 30 || rows > 90 || columns * rows < total || columns * rows > 928)
 				{
 					throw new BarCodeException(BarCodeException.ErrorCode.DataTooLong);
@@ -609,7 +609,7 @@ namespace GrapeCity.DD.BarCode
 			{
 				sb.Append(Word(cluster, codewords[row * columns + c]));
 			}
-			if (drm)
+			if (truncated)
 			{
 				sb.Append('1');
 			}

@@ -8,21 +8,21 @@ namespace GrapeCity.DD.BarCode
 	/// QR Code encoder of ModeBarCode. The data (code page 932 bytes) goes into one segment in
 	/// the densest mode that holds all of it (numeric, alphanumeric, kanji or byte), gets
 	/// Reed-Solomon error correction for the level, and is placed with the mask that scores the
-	/// lowest penalty unless one is set. With structured append (dua) the data is cut into up to
-	/// 16 symbols of one version and symbol dub of them is drawn. The quiet zone is 4 modules.
+	/// lowest penalty unless one is set. With structured append (structuredAppend) the data is cut into up to
+	/// 16 symbols of one version and symbol symbolIndex of them is drawn. The quiet zone is 4 modules.
 	/// </summary>
 	internal abstract class ModeEncoder : BarCodeBase
 	{
 		/// <summary>Error level as in the format bits: 0 M, 1 L, 2 H, 3 Q.</summary>
-		public int dty;
+		public int errorLevel;
 		/// <summary>Version 1-40, -1 for the smallest that holds the data.</summary>
-		public int dtx = -1;
+		public int requestedVersion = -1;
 		/// <summary>Mask 0-7, -1 for the best.</summary>
-		public int dtz = -1;
+		public int requestedMask = -1;
 		/// <summary>Structured append: cut the data into several symbols.</summary>
-		public bool dua;
+		public bool structuredAppend;
 		/// <summary>Index of the symbol of the series to draw.</summary>
-		public int dub;
+		public int symbolIndex;
 
 		private const int QuietModules = 4;
 		private const string AlphaNumeric = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ $%*+-./:";
@@ -74,7 +74,7 @@ namespace GrapeCity.DD.BarCode
 		private int Level
 		{
 			// Table rows are in L, M, Q, H order.
-			get { return new int[] { 1, 0, 3, 2 }[dty]; }
+			get { return new int[] { 1, 0, 3, 2 }[errorLevel]; }
 		}
 
 		/// <summary>Mode indicator of the data: 1 numeric, 2 alphanumeric, 4 byte, 8 kanji.</summary>
@@ -174,7 +174,7 @@ namespace GrapeCity.DD.BarCode
 		/// <summary>Most characters of the mode one symbol of the version holds.</summary>
 		private int Capacity(int mode, int ver)
 		{
-			int room = DataCodewords(ver) * 8 - 4 - CountBits(mode, ver) - (dua ? 20 : 0);
+			int room = DataCodewords(ver) * 8 - 4 - CountBits(mode, ver) - (structuredAppend ? 20 : 0);
 			int n = mode == 4 ? room / 8 : mode == 8 ? room / 13 : mode == 2 ? room / 11 * 2 + 1 : room / 10 * 3 + 2;
 			while (n > 0 && DataBits(mode, n) > room)
 			{
@@ -195,15 +195,15 @@ namespace GrapeCity.DD.BarCode
 		protected override void OnCodeConv()
 		{
 			base.OnCodeConv();
-			if (dty < 0 || dty > 3)
+			if (errorLevel < 0 || errorLevel > 3)
 			{
 				throw new BarCodeException(BarCodeException.ErrorCode.InvalidErrorLevel);
 			}
-			if (dtx != -1 && (dtx < 1 || dtx > 40))
+			if (requestedVersion != -1 && (requestedVersion < 1 || requestedVersion > 40))
 			{
 				throw new BarCodeException(BarCodeException.ErrorCode.InvalidVersion);
 			}
-			if (dtz < -1 || dtz > 7)
+			if (requestedMask < -1 || requestedMask > 7)
 			{
 				throw new BarCodeException(BarCodeException.ErrorCode.InvalidMask);
 			}
@@ -213,24 +213,24 @@ namespace GrapeCity.DD.BarCode
 			// Smallest version (or the one set) whose symbols hold the data: one symbol, or at
 			// most 16 with structured append.
 			int perSymbol = 0, symbols = 0;
-			for (version = dtx == -1 ? 1 : dtx; version <= (dtx == -1 ? 40 : dtx); version++)
+			for (version = requestedVersion == -1 ? 1 : requestedVersion; version <= (requestedVersion == -1 ? 40 : requestedVersion); version++)
 			{
 				perSymbol = Capacity(mode, version);
 				symbols = perSymbol == 0 ? int.MaxValue : (count + perSymbol - 1) / perSymbol;
-				if (symbols <= (dua ? 16 : 1))
+				if (symbols <= (structuredAppend ? 16 : 1))
 				{
 					break;
 				}
 			}
-			if (version > (dtx == -1 ? 40 : dtx))
+			if (version > (requestedVersion == -1 ? 40 : requestedVersion))
 			{
 				throw new BarCodeException(BarCodeException.ErrorCode.DataTooLong);
 			}
 			ArrayList bits = new ArrayList();
 			int first = 0, n = count;
-			if (dua)
+			if (structuredAppend)
 			{
-				if (dub < 0 || dub >= symbols)
+				if (symbolIndex < 0 || symbolIndex >= symbols)
 				{
 					throw new BarCodeException(BarCodeException.ErrorCode.InvalidGroupNo);
 				}
@@ -240,10 +240,10 @@ namespace GrapeCity.DD.BarCode
 					parity ^= b;
 				}
 				Append(bits, 3, 4);
-				Append(bits, dub, 4);
+				Append(bits, symbolIndex, 4);
 				Append(bits, symbols - 1, 4);
 				Append(bits, parity, 8);
-				first = dub * perSymbol;
+				first = symbolIndex * perSymbol;
 				n = Math.Min(perSymbol, count - first);
 			}
 			Append(bits, mode, 4);
@@ -443,7 +443,7 @@ namespace GrapeCity.DD.BarCode
 			FormatBits(0);
 			VersionBits();
 			PlaceCodewords(codewords);
-			mask = dtz;
+			mask = requestedMask;
 			if (mask == -1)
 			{
 				int best = int.MaxValue;
@@ -502,7 +502,7 @@ namespace GrapeCity.DD.BarCode
 		/// </summary>
 		private void FormatBits(int m)
 		{
-			int data = dty << 3 | m;
+			int data = errorLevel << 3 | m;
 			int rem = data;
 			for (int i = 0; i < 10; i++)
 			{

@@ -16,10 +16,10 @@ namespace GrapeCity.DD.BarCode.Codes
 		{
 			GroupEncoder encoder = new GroupEncoder();
 			global::Options.GroupOptions groupOptions = (global::Options.GroupOptions)Options;
-			encoder.drl = groupOptions.krt;
-			encoder.drk = groupOptions.kru;
-			encoder.drj = groupOptions.krv;
-			encoder.drm = groupOptions.krw;
+			encoder.requestedColumns = groupOptions.krt;
+			encoder.requestedRows = groupOptions.kru;
+			encoder.requestedLevel = groupOptions.krv;
+			encoder.truncated = groupOptions.krw;
 			return encoder;
 		}
 	}

@@ -22,11 +22,11 @@ namespace GrapeCity.DD.BarCode.Codes
 			{
 				encoder = new ModeOneEncoder();
 			}
-			encoder.dty = modeOptions.ksa;
-			encoder.dtx = modeOptions.ksc;
-			encoder.dtz = modeOptions.ksd;
-			encoder.dua = modeOptions.kse;
-			encoder.dub = modeOptions.ksf;
+			encoder.errorLevel = modeOptions.ksa;
+			encoder.requestedVersion = modeOptions.ksc;
+			encoder.requestedMask = modeOptions.ksd;
+			encoder.structuredAppend = modeOptions.kse;
+			encoder.symbolIndex = modeOptions.ksf;
 			return encoder;
 		}
 	}
