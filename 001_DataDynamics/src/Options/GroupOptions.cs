@@ -6,8 +6,8 @@ using NotifyModel;
 namespace Options
 {
 	/// <summary>
-	/// PDF417 settings of the engine's GroupBarCode: data columns (krt), rows (kru), error
-	/// correction level (krv, 0-8), each -1 for automatic, and the truncated form (krw).
+	/// PDF417 settings of the engine's GroupBarCode: data columns (Column), rows (Row), error
+	/// correction level (ErrorLevel, 0-8), each -1 for automatic, and the truncated form (Truncated).
 	/// Each change marks the owning bar code for a rebuild.
 	/// </summary>
 	[Serializable]
@@ -42,25 +42,25 @@ namespace Options
 		{
 		}
 
-		public int krt
+		public int Column
 		{
 			get { return columns; }
 			set { columns = value; NotifyChange(); }
 		}
 
-		public int kru
+		public int Row
 		{
 			get { return rows; }
 			set { rows = value; NotifyChange(); }
 		}
 
-		public int krv
+		public int ErrorLevel
 		{
 			get { return errorLevel; }
 			set { errorLevel = value; NotifyChange(); }
 		}
 
-		public bool krw
+		public bool Truncated
 		{
 			get { return truncated; }
 			set { truncated = value; NotifyChange(); }

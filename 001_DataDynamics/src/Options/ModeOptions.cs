@@ -6,9 +6,9 @@ using NotifyModel;
 namespace Options
 {
 	/// <summary>
-	/// QR Code settings of the engine's ModeBarCode: the model (ksb), error level (ksa, 0 = M,
-	/// 1 = L, 2 = H, 3 = Q as in the format bits), version (ksc, -1 = smallest that fits), mask
-	/// (ksd, -1 = best), and structured append (kse on, ksf = index of the symbol to draw).
+	/// QR Code settings of the engine's ModeBarCode: the model (Model), error level (ErrorLevel, 0 = M,
+	/// 1 = L, 2 = H, 3 = Q as in the format bits), version (Version, -1 = smallest that fits), mask
+	/// (Mask, -1 = best), and structured append (Connection on, ConnectionNo = index of the symbol to draw).
 	/// Each change marks the owning bar code for a rebuild.
 	/// </summary>
 	[Serializable]
@@ -55,37 +55,37 @@ namespace Options
 		{
 		}
 
-		public OptionMode ksb
+		public OptionMode Model
 		{
 			get { return mode; }
 			set { mode = value; NotifyChange(); }
 		}
 
-		public int ksa
+		public int ErrorLevel
 		{
 			get { return errorLevel; }
 			set { errorLevel = value; NotifyChange(); }
 		}
 
-		public int ksc
+		public int Version
 		{
 			get { return version; }
 			set { version = value; NotifyChange(); }
 		}
 
-		public int ksd
+		public int Mask
 		{
 			get { return mask; }
 			set { mask = value; NotifyChange(); }
 		}
 
-		public bool kse
+		public bool Connection
 		{
 			get { return connection; }
 			set { connection = value; NotifyChange(); }
 		}
 
-		public int ksf
+		public int ConnectionNo
 		{
 			get { return connectionNo; }
 			set { connectionNo = value; NotifyChange(); }

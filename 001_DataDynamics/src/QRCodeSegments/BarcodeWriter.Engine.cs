@@ -25,20 +25,20 @@ namespace QRCodeSegments
 					case WriterStyle.QRCode:
 						code = new ModeBarCode();
 						global::Options.ModeOptions mode = (global::Options.ModeOptions)code.Options;
-						mode.ksb = (global::Options.ModeOptions.OptionMode)Model;
-						mode.ksa = QuietZone;
-						mode.ksc = Version;
-						mode.ksd = Mask;
-						mode.kse = Connection;
-						mode.ksf = ConnectionNumber;
+						mode.Model = (global::Options.ModeOptions.OptionMode)Model;
+						mode.ErrorLevel = QuietZone;
+						mode.Version = Version;
+						mode.Mask = Mask;
+						mode.Connection = Connection;
+						mode.ConnectionNo = ConnectionNumber;
 						break;
 					case WriterStyle.Pdf417:
 						code = new GroupBarCode();
 						global::Options.GroupOptions group = (global::Options.GroupOptions)code.Options;
-						group.krt = Column;
-						group.kru = Row;
-						group.krv = ErrorLevel;
-						group.krw = Truncated != 0;
+						group.Column = Column;
+						group.Row = Row;
+						group.ErrorLevel = ErrorLevel;
+						group.Truncated = Truncated != 0;
 						break;
 					case WriterStyle.Code49:
 						code = new Code49BarCode();

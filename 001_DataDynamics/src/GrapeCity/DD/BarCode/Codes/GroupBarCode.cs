@@ -16,10 +16,10 @@ namespace GrapeCity.DD.BarCode.Codes
 		{
 			GroupEncoder encoder = new GroupEncoder();
 			global::Options.GroupOptions groupOptions = (global::Options.GroupOptions)Options;
-			encoder.requestedColumns = groupOptions.krt;
-			encoder.requestedRows = groupOptions.kru;
-			encoder.requestedLevel = groupOptions.krv;
-			encoder.truncated = groupOptions.krw;
+			encoder.requestedColumns = groupOptions.Column;
+			encoder.requestedRows = groupOptions.Row;
+			encoder.requestedLevel = groupOptions.ErrorLevel;
+			encoder.truncated = groupOptions.Truncated;
 			return encoder;
 		}
 	}

@@ -14,7 +14,7 @@ namespace GrapeCity.DD.BarCode.Codes
 			global::Options.ModeOptions modeOptions = (global::Options.ModeOptions)Options;
 			ModeEncoder encoder = null;
 			// ModeTwo selects the second encoder; every other mode value uses ModeOneEncoder.
-			if (modeOptions.ksb == global::Options.ModeOptions.OptionMode.ModeTwo)
+			if (modeOptions.Model == global::Options.ModeOptions.OptionMode.ModeTwo)
 			{
 				encoder = new ModeTwoEncoder();
 			}
@@ -22,11 +22,11 @@ namespace GrapeCity.DD.BarCode.Codes
 			{
 				encoder = new ModeOneEncoder();
 			}
-			encoder.errorLevel = modeOptions.ksa;
-			encoder.requestedVersion = modeOptions.ksc;
-			encoder.requestedMask = modeOptions.ksd;
-			encoder.structuredAppend = modeOptions.kse;
-			encoder.symbolIndex = modeOptions.ksf;
+			encoder.errorLevel = modeOptions.ErrorLevel;
+			encoder.requestedVersion = modeOptions.Version;
+			encoder.requestedMask = modeOptions.Mask;
+			encoder.structuredAppend = modeOptions.Connection;
+			encoder.symbolIndex = modeOptions.ConnectionNo;
 			return encoder;
 		}
 	}
