@@ -11,8 +11,8 @@ namespace App.Documents.Formatting
 		public int m_marginTop;
 		public int m_marginRight;
 		public int m_marginBottom;
-		public int hio;
-		public bool hip;
-		public bool hiq;
+		public int m_defaultTabWidth;
+		public bool m_rightToLeft;
+		public bool m_widowControl;
 	}
 }

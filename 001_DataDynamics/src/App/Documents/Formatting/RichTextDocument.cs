@@ -85,9 +85,9 @@ namespace App.Documents.Formatting
 			this.m_Sect.m_marginTop = 1440;
 			this.m_Sect.m_marginBottom = 1440;
 			// Section measurements are in twips, 1440 per inch.
-			this.m_Sect.hio = 720; // converted from 0.5 inch to 720twips
-			this.m_Sect.hip = false;
-			this.m_Sect.hiq = false;
+			this.m_Sect.m_defaultTabWidth = 720; // converted from 0.5 inch to 720twips
+			this.m_Sect.m_rightToLeft = false;
+			this.m_Sect.m_widowControl = false;
 			this.m_bufFmtChar = new FormatRunList();
 			this.m_bufFmtPara = new FormattingRunList();
 			this.m_Styles = new StyleSheet();
@@ -791,12 +791,12 @@ namespace App.Documents.Formatting
 		// ***********************************************************************
 		public void SetDefaultTabWidth(int val)
 		{
-			this.m_Sect.hio = val;
+			this.m_Sect.m_defaultTabWidth = val;
 		}
 		// ***********************************************************************
 		public void SetWidowCtrl(bool val)
 		{
-			this.m_Sect.hiq = val;
+			this.m_Sect.m_widowControl = val;
 		}
 
 		// ***********************************************************************
@@ -1046,7 +1046,7 @@ namespace App.Documents.Formatting
 		/// </summary>
 		internal bool RightToLeft
 		{
-			get { return this.m_Sect.hip; }
+			get { return this.m_Sect.m_rightToLeft; }
 		}
 
 		public StyleSheet Styles
