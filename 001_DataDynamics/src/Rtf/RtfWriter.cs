@@ -262,12 +262,12 @@ namespace Rtf
 						break;
 				}
 				endsWithWord = true;
-				if (paragraphProperties.hht != 0)
+				if (paragraphProperties.m_autoSpaceAlpha != 0)
 				{
 					Write(@"\aspalpha");
 					endsWithWord = true;
 				}
-				if (paragraphProperties.hhu != 0)
+				if (paragraphProperties.m_autoSpaceNumber != 0)
 				{
 					Write(@"\aspnum");
 					endsWithWord = true;
@@ -329,12 +329,12 @@ namespace Rtf
 					Write(@"\sb");
 					Write(paragraphProperties.m_spaceBefore.ToString(CultureInfo.InvariantCulture));
 				}
-				if (paragraphProperties.hhj == 1)
+				if (paragraphProperties.m_widowControlParagraph == 1)
 				{
 					Write(@"\widctlpar");
 					endsWithWord = true;
 				}
-				else if (paragraphProperties.hhj == 0)
+				else if (paragraphProperties.m_widowControlParagraph == 0)
 				{
 					Write(@"\nowidctlpar");
 					endsWithWord = true;
@@ -371,7 +371,7 @@ namespace Rtf
 					Write(@"\nooverflow");
 					endsWithWord = true;
 				}
-				byte fontAlignment = paragraphProperties.hhq;
+				byte fontAlignment = paragraphProperties.m_fontAlignment;
 				switch (fontAlignment)
 				{
 					case 0:
@@ -968,12 +968,12 @@ namespace Rtf
 			ParaFormat newPara = paraDiff.Format;
 			Write(@"\s" + document.Styles[paraDiff.Format.m_styleIndex].Id.ToString(CultureInfo.InvariantCulture));
 			canPostFix = false;
-			if (newPara.hht != 0)
+			if (newPara.m_autoSpaceAlpha != 0)
 			{
 				Write(@"\aspalpha");
 				canPostFix = true;
 			}
-			if (newPara.hhu != 0)
+			if (newPara.m_autoSpaceNumber != 0)
 			{
 				Write(@"\aspnum");
 				canPostFix = true;
@@ -1047,12 +1047,12 @@ namespace Rtf
 					break;
 			}
 			canPostFix = true;
-			if (newPara.hhj == 1)
+			if (newPara.m_widowControlParagraph == 1)
 			{
 				Write(@"\widctlpar");
 				canPostFix = true;
 			}
-			else if (newPara.hhj == 0)
+			else if (newPara.m_widowControlParagraph == 0)
 			{
 				Write(@"\nowidctlpar");
 				canPostFix = true;
@@ -1089,7 +1089,7 @@ namespace Rtf
 				Write(@"\nooverflow");
 				canPostFix = true;
 			}
-			switch (newPara.hhq)
+			switch (newPara.m_fontAlignment)
 			{
 				case 0:
 					Write(@"\faauto");

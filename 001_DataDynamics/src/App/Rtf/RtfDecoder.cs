@@ -1418,14 +1418,14 @@ writer.SetWidowCtrl(true);
 }
 break;
 case SymbolCode.OutlineLevel:
-pap.hhj = val;
+pap.m_widowControlParagraph = val;
 markParaFormatChanged();
 break;
 case SymbolCode.SideBySide:
-pap.hht = 1;
+pap.m_autoSpaceAlpha = 1;
 break;
 case SymbolCode.NoHyphenate:
-pap.hhu = 1;
+pap.m_autoSpaceNumber = 1;
 break;
 case SymbolCode.PageBreakBefore:
 pap.m_keepWithNext = val == 0;
@@ -1440,7 +1440,7 @@ pap.m_keepTogether = val == 0;
 markParaFormatChanged();
 break;
 case SymbolCode.ShadingPercent:
-pap.hhq = (byte)val;
+pap.m_fontAlignment = (byte)val;
 break;
 case SymbolCode.SpaceBefore:
 pap.m_spaceBefore = val;

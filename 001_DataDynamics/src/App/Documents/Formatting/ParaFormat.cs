@@ -10,18 +10,18 @@ namespace App.Documents.Formatting
 	internal class ParaFormat
 	{
 		public int m_styleIndex;
-		public int hhj;
+		public int m_widowControlParagraph;
 		public int m_leftIndent;
 		public int m_rightIndent;
 		public int m_firstLineIndent;
 		public byte m_alignment;
 		public int m_spaceBefore;
 		public int m_spaceAfter;
-		public byte hhq;
+		public byte m_fontAlignment;
 		public int m_language;
 		public LineSpacing m_lineSpacing = new LineSpacing();
-		public int hht;
-		public int hhu;
+		public int m_autoSpaceAlpha;
+		public int m_autoSpaceNumber;
 		public bool m_widowControl;
 		public bool m_keepTogether;
 		public bool m_keepWithNext;
@@ -42,20 +42,20 @@ namespace App.Documents.Formatting
 		public void CopyFrom(ParaFormat source)
 		{
 			m_styleIndex = source.m_styleIndex;
-			hhj = source.hhj;
+			m_widowControlParagraph = source.m_widowControlParagraph;
 			m_leftIndent = source.m_leftIndent;
 			m_rightIndent = source.m_rightIndent;
 			m_firstLineIndent = source.m_firstLineIndent;
 			m_alignment = source.m_alignment;
 			m_spaceBefore = source.m_spaceBefore;
 			m_spaceAfter = source.m_spaceAfter;
-			hhq = source.hhq;
+			m_fontAlignment = source.m_fontAlignment;
 			m_language = source.m_language;
 			m_lineSpacing = new LineSpacing();
 			m_lineSpacing.m_iSpacing = source.m_lineSpacing.m_iSpacing;
 			m_lineSpacing.m_type = source.m_lineSpacing.m_type;
-			hht = source.hht;
-			hhu = source.hhu;
+			m_autoSpaceAlpha = source.m_autoSpaceAlpha;
+			m_autoSpaceNumber = source.m_autoSpaceNumber;
 			m_widowControl = source.m_widowControl;
 			m_keepTogether = source.m_keepTogether;
 			m_keepWithNext = source.m_keepWithNext;
