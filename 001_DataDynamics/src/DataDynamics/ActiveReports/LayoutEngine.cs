@@ -369,12 +369,12 @@ namespace DataDynamics.ActiveReports {
 			if (RectangleF.FromLTRB(left, top, right, bottom) != printableArea) {
 				state.NeedsRelayout = true;
 			}
-			jvu(newPage, left, top, right, bottom);
+			SetPage(newPage, left, top, right, bottom);
 		}
 		/// <summary>
 		/// The laid-out pieces are placed on newPage inside the given margins (inches).
 		/// </summary>
-		internal void jvu(Document.Page newPage, float left, float top, float right, float bottom) {
+		internal void SetPage(Document.Page newPage, float left, float top, float right, float bottom) {
 			page = newPage;
 			printableArea = RectangleF.FromLTRB(left, top, right, bottom);
 		}

@@ -724,7 +724,7 @@ namespace DataDynamics.ActiveReports
 			else
 			{
 				// Update PhysicalRenderPos object.
-				layout.jvu(newPage, left, top, right, bottom);
+				layout.SetPage(newPage, left, top, right, bottom);
 			}
 
 			// Without KeepGoing the page is closed here: pending pieces are committed and the page
@@ -1444,7 +1444,7 @@ namespace DataDynamics.ActiveReports
 				// The width reaches at least the right margin or the left margin plus the print
 				// width, whichever is larger.
 				rect.Width	= System.Math.Max ( report.PageMargins.Right , report.PageMargins.Left + PageWidthValue ) - rect.Left;
-				layout.jvu(report.activePage, rect.Left , rect.Top , rect.Right , rect.Bottom );
+				layout.SetPage(report.activePage, rect.Left , rect.Top , rect.Right , rect.Bottom );
 
 				// Overwrite device page orientation
 				report.activePage.Orientation = eOrientation;
