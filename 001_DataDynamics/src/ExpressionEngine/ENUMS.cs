@@ -533,7 +533,7 @@ namespace App.Rtf
         Item57 = 57,
     }
 
-    internal enum LineStyle2
+    internal enum RtfErrorCode
     {
         Ok = 0,
         StackUnderflow = 1,

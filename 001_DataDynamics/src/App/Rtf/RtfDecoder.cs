@@ -344,7 +344,7 @@ writer.ExternalTableEnd();
 }
 }
 }
-private LineStyle2 insertChar(char ch)
+private RtfErrorCode insertChar(char ch)
 {
 closeTable();
 if (this.paraFormatChanged)
@@ -358,7 +358,7 @@ writer.SyncCharFormat(charFormat);
 this.charFormatChanged = false;
 }
 writer.ExternalInsertChar(ch);
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 internal static int charsetToCodePage(int charset)
 {
@@ -407,7 +407,7 @@ default:
 return 1252;
 }
 }
-private LineStyle2 parseChar(char ch)
+private RtfErrorCode parseChar(char ch)
 {
 if (inputState == Justification.Binary)
 {
@@ -421,7 +421,7 @@ inputState = Justification.Normal;
 switch (destination)
 {
 case BreakKind.Skip:
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 case BreakKind.Normal:
 FontEntry fontItem;
 Encoding encoding;
@@ -435,7 +435,7 @@ if (unicodeSkipped == unicodeSkip)
 {
 skippingUnicode = false;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 // A plain byte is decoded through the code page of the current font's charset, unless it completes
 // a double-byte pair. Charsets 1 and 2 are left as they are.
@@ -493,7 +493,7 @@ if (ch == ';')
 {
 if (currentFont == null)
 {
-raiseError(LineStyle2.MissingFont);
+raiseError(RtfErrorCode.MissingFont);
 }
 fontName = text.ToString().Trim();
 // Only the part of a font name before '(' is kept. For example, "Arial (Body)" is stored as
@@ -515,20 +515,20 @@ text.Append(ch);
 }
 break;
 case BreakKind.Info:
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 case BreakKind.ListTable:
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 case BreakKind.Picture:
 if (picture == null || picture.BaseStream == null)
 {
 throw new System.Exception();
 }
 picture.BaseStream.WriteByte((byte) ch);
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
-private LineStyle2 pushGroup()
+private RtfErrorCode pushGroup()
 {
 GroupState rs = new GroupState();
 charFormat.CopyTo(rs.savedCharFormat);
@@ -542,13 +542,13 @@ rs.savedListLevel = listLevel;
 rs.savedFlag = rightToLeft;
 groups.Push(rs);
 groupDepth++;
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
-private LineStyle2 popGroup()
+private RtfErrorCode popGroup()
 {
 if (groups.Count == 0)
 {
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 GroupState rs = (GroupState) groups.Pop();
 // Restoring copies the saved formats back into the live objects instead of replacing them. Both
@@ -563,8 +563,8 @@ markParaFormatChanged();
 // destination is restored.
 if (destination != rs.savedDestination)
 {
-LineStyle2 ec = endDestination(destination);
-if (ec != LineStyle2.Ok)
+RtfErrorCode ec = endDestination(destination);
+if (ec != RtfErrorCode.Ok)
 {
 return ec;
 }
@@ -580,11 +580,11 @@ groupDepth--;
 // The skip state is cleared at every closing brace, so an ignored destination lasts only until the
 // end of its group.
 skipping = false;
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
-private void raiseError(LineStyle2 ec)
+private void raiseError(RtfErrorCode ec)
 {
-if (ec == LineStyle2.UnknownFontIndex)
+if (ec == RtfErrorCode.UnknownFontIndex)
 {
 throw new LayoutException(ResourceStrings.GetString("RTFDecoderException3", "Unknown RTF font index.  Please Verify that font index (\\fN control word) in the rtf is defined in {\\fonttbl ..} construct.") + ec);
 }
@@ -667,7 +667,7 @@ parseTokens(target);
 internal void parseTokens(IRtfWriter target)
 {
 char ch;
-LineStyle2 ec;
+RtfErrorCode ec;
 int hexQuad = 2;
 int hexByte = 0;
 bool endOfInput = false;
@@ -678,14 +678,14 @@ while (!isEndOfInput())
 ch = readChar();
 if (groupDepth < 0)
 {
-raiseError(LineStyle2.StackUnderflow);
+raiseError(RtfErrorCode.StackUnderflow);
 }
 // In binary mode every character, braces and backslashes included, goes to parseChar as data until
 // the byte count set for the binary run is used up.
 if (inputState == Justification.Binary)
 {
 ec = parseChar(ch);
-if (ec != LineStyle2.Ok)
+if (ec != RtfErrorCode.Ok)
 {
 raiseError(ec);
 }
@@ -699,14 +699,14 @@ case '\r':
 continue;
 case '{':
 ec = pushGroup();
-if (ec != LineStyle2.Ok)
+if (ec != RtfErrorCode.Ok)
 {
 raiseError(ec);
 }
 continue;
 case '}':
 ec = popGroup();
-if (ec != LineStyle2.Ok)
+if (ec != RtfErrorCode.Ok)
 {
 raiseError(ec);
 }
@@ -717,11 +717,11 @@ if (skipping)
 continue;
 }
 ec = parseKeyword();
-if (ec == LineStyle2.Ok)
+if (ec == RtfErrorCode.Ok)
 {
 continue;
 }
-if (ec != LineStyle2.EndOfFile)
+if (ec != RtfErrorCode.EndOfFile)
 {
 raiseError(ec);
 continue;
@@ -736,14 +736,14 @@ if (endOfInput)
 {
 break;
 }
-LineStyle2 hexEC;
+RtfErrorCode hexEC;
 if (!skipping)
 {
 switch (inputState)
 {
 case Justification.Normal:
 ec = parseChar(ch);
-if (ec != LineStyle2.Ok)
+if (ec != RtfErrorCode.Ok)
 {
 raiseError(ec);
 }
@@ -756,7 +756,7 @@ if (destination == BreakKind.Picture)
 // the data and reads the whole run in one go.
 unreadChar();
 ec = this.readPictureData();
-if (ec != LineStyle2.Ok)
+if (ec != RtfErrorCode.Ok)
 {
 raiseError(ec);
 }
@@ -774,7 +774,7 @@ else if (char.IsLower(ch))
 {
 if (ch < 'a' || ch > 'f')
 {
-raiseError(LineStyle2.InvalidHex);
+raiseError(RtfErrorCode.InvalidHex);
 }
 hexByte += 10 + (ch - 'a');
 }
@@ -782,14 +782,14 @@ else
 {
 if (ch < 'A' || ch > 'F')
 {
-raiseError(LineStyle2.InvalidHex);
+raiseError(RtfErrorCode.InvalidHex);
 }
 hexByte += 10 + (ch - 'A');
 }
 hexQuad--;
 if (hexQuad == 0)
 {
-if ((hexEC = parseChar((char) hexByte)) != LineStyle2.Ok)
+if ((hexEC = parseChar((char) hexByte)) != RtfErrorCode.Ok)
 {
 raiseError(hexEC);
 }
@@ -800,7 +800,7 @@ hexByte = 0;
 }
 break;
 default:
-raiseError(LineStyle2.InvalidHex);
+raiseError(RtfErrorCode.InvalidHex);
 break;
 }
 }
@@ -811,15 +811,15 @@ if (checkBraces)
 {
 if (groupDepth < 0)
 {
-raiseError(LineStyle2.StackUnderflow);
+raiseError(RtfErrorCode.StackUnderflow);
 }
 if (groupDepth > 0)
 {
-raiseError(LineStyle2.UnmatchedBrace);
+raiseError(RtfErrorCode.UnmatchedBrace);
 }
 }
 }
-private LineStyle2 parseKeyword()
+private RtfErrorCode parseKeyword()
 {
 char ch;
 bool foundParam = false;
@@ -830,7 +830,7 @@ StringBuilder keyword = new StringBuilder();
 StringBuilder parameter = new StringBuilder();
 if (isEndOfInput())
 {
-return LineStyle2.EndOfFile;
+return RtfErrorCode.EndOfFile;
 }
 ch = readChar();
 // A non-letter after the backslash is a control symbol, such as \' or \{. A star followed by a
@@ -866,7 +866,7 @@ if (ch == '-')
 isNeg = true;
 if (isEndOfInput())
 {
-return LineStyle2.EndOfFile;
+return RtfErrorCode.EndOfFile;
 }
 ch = readChar();
 }
@@ -907,7 +907,7 @@ unreadChar();
 }
 return translateKeyword(keyword.ToString(), param, foundParam);
 }
-private LineStyle2 translateKeyword(string szKeyword, int param, bool fParam)
+private RtfErrorCode translateKeyword(string szKeyword, int param, bool fParam)
 {
 if (szKeyword[0] == (char) '\'')
 {
@@ -915,7 +915,7 @@ char tempChar;
 char hexchar1, hexchar2, hexchar3;
 if (isEndOfInput())
 {
-return LineStyle2.InvalidCharCode;
+return RtfErrorCode.InvalidCharCode;
 }
 hexchar1 = readChar();
 // Line breaks inside an \'hh escape are skipped, so a hex pair that is split across lines still
@@ -926,7 +926,7 @@ hexchar1 = readChar();
 }
 if (isEndOfInput())
 {
-return LineStyle2.InvalidCharCode;
+return RtfErrorCode.InvalidCharCode;
 }
 hexchar2 = readChar();
 while (hexchar2 == '\r' || hexchar2 == '\n')
@@ -948,7 +948,7 @@ tempChar = (char) ((hexchar1 - 'a' + 10) * 16);
 }
 else
 {
-return LineStyle2.InvalidCharCode;
+return RtfErrorCode.InvalidCharCode;
 }
 }
 if (hexchar2 >= '0' && hexchar2 <= '9')
@@ -972,7 +972,7 @@ case ' ':
 case '\\':
 break;
 default:
-return LineStyle2.InvalidCharCode;
+return RtfErrorCode.InvalidCharCode;
 }
 }
 }
@@ -983,9 +983,9 @@ bool fContinue = false;
 // after it. The two bytes are decoded together through the code page of the font's charset.
 if (destination == BreakKind.FontTable && !skippingUnicode && !this.leadByteSeen)
 {
-LineStyle2 errcode;
+RtfErrorCode errcode;
 int finalLanguageCode = 1;
-if ((errcode = readTrailByte(out newChar, out finalLanguageCode)) == LineStyle2.InvalidCharCode)
+if ((errcode = readTrailByte(out newChar, out finalLanguageCode)) == RtfErrorCode.InvalidCharCode)
 {
 throw new LayoutException("Exception occured while parsing double byte character");
 }
@@ -1014,7 +1014,7 @@ if (unicodeSkipped == this.unicodeSkip)
 {
 skippingUnicode = false;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 // The second byte of a pair is joined with the stored lead byte. The code page comes from the
 // paragraph language: 1041 maps to 932, and any other value keeps 0.
@@ -1050,7 +1050,7 @@ if (isLeadByte(this.paraFormat.m_language, tempChar))
 {
 leadByte = (byte) tempChar;
 leadByteSeen = true;
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 }
 if (fContinue)
@@ -1093,7 +1093,7 @@ if (szKeyword[0] == '*')
 destination = BreakKind.Skip;
 skipping = true;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 else
 {
@@ -1121,7 +1121,7 @@ switch (ki.Id)
 case SymbolCode.Rtf:
 if (rtfHeaderSeen)
 {
-return LineStyle2.EndOfFile;
+return RtfErrorCode.EndOfFile;
 }
 rtfHeaderSeen = true;
 rtfVersion = param;
@@ -1152,19 +1152,19 @@ writer.SetDefaultTabWidth(defaultTabWidth);
 }
 break;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 default:
-return LineStyle2.BadTable;
+return RtfErrorCode.BadTable;
 }
 }
 }
-private LineStyle2 changeDestination(SymbolCode propID)
+private RtfErrorCode changeDestination(SymbolCode propID)
 {
 // Once a group is being skipped, nested destinations stay skipped too. Otherwise a font or colour
 // table inside an ignored group would be merged.
 if (destination == BreakKind.Skip)
 {
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 switch (propID)
 {
@@ -1191,21 +1191,21 @@ default:
 this.destination = BreakKind.Skip;
 break;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
-private LineStyle2 applyProperty(SymbolCode iprop, int val)
+private RtfErrorCode applyProperty(SymbolCode iprop, int val)
 {
 return applyPropertyTo(paraFormat, charFormat, iprop, val);
 }
-private LineStyle2 applyStyleProperty(SymbolCode iprop, int val)
+private RtfErrorCode applyStyleProperty(SymbolCode iprop, int val)
 {
 return applyPropertyTo(currentStyleEntry.styleParaFormat, currentStyleEntry.styleParaFormat.CharProps, iprop, val);
 }
-private LineStyle2 applyPropertyTo(ParaFormat pap, CharFormat chp, SymbolCode iprop, int val)
+private RtfErrorCode applyPropertyTo(ParaFormat pap, CharFormat chp, SymbolCode iprop, int val)
 {
 if (destination == BreakKind.Skip)
 {
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 ushort ucVal;
 switch (iprop)
@@ -1245,7 +1245,7 @@ else
 // 0 always means the default colour.
 if (!colorMap.ContainsKey((short) val))
 {
-return LineStyle2.UnknownColorIndex;
+return RtfErrorCode.UnknownColorIndex;
 }
 chp.m_color = (short) colorMap[(short) val];
 }
@@ -1260,7 +1260,7 @@ else
 {
 if (!colorMap.ContainsKey((short) val))
 {
-return LineStyle2.UnknownColorIndex;
+return RtfErrorCode.UnknownColorIndex;
 }
 chp.m_highlightIndex = (short) colorMap[(short) val];
 }
@@ -1337,12 +1337,12 @@ case SymbolCode.FontNumber:
 // table gives UnknownFontIndex.
 if (!fontIndexMap.ContainsKey(val))
 {
-return LineStyle2.UnknownFontIndex;
+return RtfErrorCode.UnknownFontIndex;
 }
 fontIndex = (int) fontIndexMap[val];
 if (!fontMap.ContainsKey(val.ToString()))
 {
-return LineStyle2.UnknownFontIndex;
+return RtfErrorCode.UnknownFontIndex;
 }
 chp.m_fontTableIndex = System.Convert.ToInt16(fontMap[val.ToString()]);
 markCharFormatChanged();
@@ -2232,7 +2232,7 @@ cell.BackColor = getColor(val);
 }
 break;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 private void mergeStyles()
 {
@@ -2348,7 +2348,7 @@ iStyle = i;
 colorMap.Add((short) i, (short) iStyle);
 }
 }
-private LineStyle2 endDestination(BreakKind rds)
+private RtfErrorCode endDestination(BreakKind rds)
 {
 switch (rds)
 {
@@ -2380,7 +2380,7 @@ picture.BaseStream = null;
 picture = null;
 break;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 private Image loadPicture(ImageState pict)
 {
@@ -2418,14 +2418,14 @@ markParaFormatChanged();
 markCharFormatChanged();
 }
 }
-private LineStyle2 handleSpecial(ref RtfKeywords.KeywordEntry keywordItem)
+private RtfErrorCode handleSpecial(ref RtfKeywords.KeywordEntry keywordItem)
 {
 // In a skipped group only \bin is still acted on, so that binary data is never read as keywords.
 if (destination == BreakKind.Skip)
 {
 if (keywordItem.Id != SymbolCode.Bin)
 {
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 }
 switch (keywordItem.Id)
@@ -2459,11 +2459,11 @@ writer.ExternalEndParagraph();
 }
 break;
 default:
-return LineStyle2.BadTable;
+return RtfErrorCode.BadTable;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
-private LineStyle2 parseColorKeyword(string szKeyword, int param, bool fParam)
+private RtfErrorCode parseColorKeyword(string szKeyword, int param, bool fParam)
 {
 switch (szKeyword)
 {
@@ -2480,15 +2480,15 @@ default:
 System.Console.WriteLine("Unknown color table control word [{0}]", szKeyword);
 break;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
-private LineStyle2 parseStyleKeyword(string szKeyword, int param, bool fParam)
+private RtfErrorCode parseStyleKeyword(string szKeyword, int param, bool fParam)
 {
 switch (szKeyword)
 {
 case "s":
 currentStyleEntry.styleId = param;
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 RtfKeywords.KeywordEntry ki = new RtfKeywords.KeywordEntry();
 if (!RtfKeywords.TryGetKeyword(szKeyword, ref ki))
@@ -2498,7 +2498,7 @@ if (szKeyword[0] == '*')
 destination = BreakKind.Skip;
 skipping = true;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 else
 {
@@ -2521,11 +2521,11 @@ case ImageKind.Special:
 return handleSpecial(ref ki);
 case ImageKind.DocumentProperty:
 default:
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 }
 }
-private LineStyle2 parseFontKeyword(string szKeyword, int param, bool fParam)
+private RtfErrorCode parseFontKeyword(string szKeyword, int param, bool fParam)
 {
 switch (szKeyword)
 {
@@ -2540,77 +2540,77 @@ break;
 case "fnil":
 if (currentFont == null)
 {
-return LineStyle2.MissingFont;
+return RtfErrorCode.MissingFont;
 }
 currentFont.m_family = 0;
 break;
 case "froman":
 if (currentFont == null)
 {
-return LineStyle2.MissingFont;
+return RtfErrorCode.MissingFont;
 }
 currentFont.m_family = 1;
 break;
 case "fswiss":
 if (currentFont == null)
 {
-return LineStyle2.MissingFont;
+return RtfErrorCode.MissingFont;
 }
 currentFont.m_family = 2;
 break;
 case "fmodern":
 if (currentFont == null)
 {
-return LineStyle2.MissingFont;
+return RtfErrorCode.MissingFont;
 }
 currentFont.m_family = 3;
 break;
 case "fscript":
 if (currentFont == null)
 {
-return LineStyle2.MissingFont;
+return RtfErrorCode.MissingFont;
 }
 currentFont.m_family = 4;
 break;
 case "fdecor":
 if (currentFont == null)
 {
-return LineStyle2.MissingFont;
+return RtfErrorCode.MissingFont;
 }
 currentFont.m_family = 5;
 break;
 case "ftech":
 if (currentFont == null)
 {
-return LineStyle2.MissingFont;
+return RtfErrorCode.MissingFont;
 }
 currentFont.m_family = 6;
 break;
 case "fbidi":
 if (currentFont == null)
 {
-return LineStyle2.MissingFont;
+return RtfErrorCode.MissingFont;
 }
 currentFont.m_family = 7;
 break;
 case "fcharset":
 if (currentFont == null)
 {
-return LineStyle2.MissingFont;
+return RtfErrorCode.MissingFont;
 }
 currentFont.m_charset = param;
 break;
 case "charset":
 if (currentFont == null)
 {
-return LineStyle2.MissingFont;
+return RtfErrorCode.MissingFont;
 }
 currentFont.m_charset = param;
 break;
 case "fprq":
 if (currentFont == null)
 {
-return LineStyle2.MissingFont;
+return RtfErrorCode.MissingFont;
 }
 currentFont.m_pitch = param;
 break;
@@ -2618,9 +2618,9 @@ default:
 System.Console.WriteLine("Unknown font table control word [{0}]", szKeyword);
 break;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
-private LineStyle2 parsePictureKeyword(string szKeyword, int val, bool fParam)
+private RtfErrorCode parsePictureKeyword(string szKeyword, int val, bool fParam)
 {
 int i;
 for (i = 0; i < 25; i++)
@@ -2633,7 +2633,7 @@ break;
 // The loop runs over all 25 picture keywords. Anything else inside a picture group is ignored.
 if (i == 25)
 {
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 switch (pictureSymbols[i])
 {
@@ -2726,13 +2726,13 @@ break;
 default:
 break;
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
-private LineStyle2 parseInfoKeyword(string szKeyword, int param, bool fParam)
+private RtfErrorCode parseInfoKeyword(string szKeyword, int param, bool fParam)
 {
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
-private LineStyle2 readPictureData()
+private RtfErrorCode readPictureData()
 {
 if (picture.BaseStream == null)
 {
@@ -2751,12 +2751,12 @@ int bytesRead;
 bool success = converter.decodeHexInto(out bytesRead);
 if (!success)
 {
-return LineStyle2.InvalidPicture;
+return RtfErrorCode.InvalidPicture;
 }
 // The decoder reads the source string by its own index, so the shared position is moved forward by
 // the number of characters it used.
 position += bytesRead;
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 private bool isLeadByte(int langid, char ch)
 {
@@ -2798,7 +2798,7 @@ return color;
 }
 return Color.Black;
 }
-private LineStyle2 readTrailByte(out char ch, out int codePage)
+private RtfErrorCode readTrailByte(out char ch, out int codePage)
 {
 char c0, c1;
 codePage = 1;
@@ -2806,32 +2806,32 @@ ch = '\0';
 FontEntry font = (FontEntry) fonts[(int) charFormat.m_fontTableIndex];
 if (font.m_charset != 128 && font.m_charset != 129)
 {
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 codePage = charsetToCodePage(font.m_charset);
 if (isEndOfInput())
 {
-return LineStyle2.InvalidCharCode;
+return RtfErrorCode.InvalidCharCode;
 }
 c0 = readChar();
 if (isEndOfInput())
 {
-return LineStyle2.InvalidCharCode;
+return RtfErrorCode.InvalidCharCode;
 }
 c1 = readChar();
 if (isEndOfInput())
 {
-return LineStyle2.InvalidCharCode;
+return RtfErrorCode.InvalidCharCode;
 }
 // A trail byte is read only when the next two characters form another \' escape. If they do not,
 // ch stays '\0' and the caller treats the first byte alone.
 if (c0 != '\\' && c1 != '\'')
 {
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 if (isEndOfInput())
 {
-return LineStyle2.InvalidCharCode;
+return RtfErrorCode.InvalidCharCode;
 }
 c0 = readChar();
 while (c0 == '\r' || (c0 == '\n'))
@@ -2840,7 +2840,7 @@ c0 = readChar();
 }
 if (isEndOfInput())
 {
-return LineStyle2.InvalidCharCode;
+return RtfErrorCode.InvalidCharCode;
 }
 c1 = readChar();
 while (c1 == '\r' || (c1 == '\n'))
@@ -2856,7 +2856,7 @@ else
 c0 = (char) (c0 | 0x20);
 if ('a' <= c0 && c0 <= 'f')
 ch = (char) ((c0 - 'a' + 10) * 16);
-else return LineStyle2.InvalidCharCode;
+else return RtfErrorCode.InvalidCharCode;
 }
 if ('0' <= c1 && c1 <= '9')
 {
@@ -2877,11 +2877,11 @@ case ' ':
 case '\\':
 break;
 default:
-return LineStyle2.InvalidCharCode;
+return RtfErrorCode.InvalidCharCode;
 }
 }
 }
-return LineStyle2.Ok;
+return RtfErrorCode.Ok;
 }
 }
 }
