@@ -605,7 +605,7 @@ namespace App.Styling
         public string Name;
     }
 
-    internal enum SectionKind
+    internal enum CssTokenKind
     {
         eIdent = 0,
         eAtKeyword = 1,

@@ -195,7 +195,7 @@ namespace App.Styling
 					// Only the first whitespace char is kept in text, and the rest of the run is
 					// consumed. EatWhiteSpace skips only space, tab, CR and LF, so a form feed
 					// stays for the next token.
-					aToken.tokenType = SectionKind.eTokenWhiteSpace;
+					aToken.tokenType = CssTokenKind.eTokenWhiteSpace;
 					aToken.text = ch.ToString();
 					EatWhiteSpace(ref aErrorCode);
 					return true;	// MUST be true so that space seperates idents...
@@ -220,7 +220,7 @@ namespace App.Styling
 					{ // SGML '<!--' start
 						if (Match(ref aErrorCode, '-'))
 						{
-							aToken.tokenType = SectionKind.eHTMLComment;
+							aToken.tokenType = CssTokenKind.eHTMLComment;
 							aToken.text = "";
 							aToken.text = aToken.text + ('<');
 							aToken.text = aToken.text + ('!');
@@ -239,7 +239,7 @@ namespace App.Styling
 				{ // SGML '-->' end
 					if (Match(ref aErrorCode, '>'))
 					{
-						aToken.tokenType = SectionKind.eHTMLComment;
+						aToken.tokenType = CssTokenKind.eHTMLComment;
 						aToken.text = "-->";
 						return true;
 					}
@@ -254,8 +254,8 @@ namespace App.Styling
 					if (next == '=') 
 					{
 						aToken.tokenType = (ch == '~') 
-							? SectionKind.eIncludes
-							: SectionKind.eDashMatch;
+							? CssTokenKind.eIncludes
+							: CssTokenKind.eDashMatch;
 						return true;
 					}
 					Unread(next);
@@ -267,7 +267,7 @@ namespace App.Styling
 			}
 
 			// Any other char becomes a one-char symbol, and text keeps what the token held before.
-			aToken.tokenType = SectionKind.eSymbol;
+			aToken.tokenType = CssTokenKind.eSymbol;
 			aToken.symbol = ch;
 			return true;
 		}//end Next
@@ -299,7 +299,7 @@ namespace App.Styling
 				}
 
 				if ((charTable[(int) ch] & kWhitespace) != 0) {
-					aToken.tokenType = SectionKind.eTokenWhiteSpace;
+					aToken.tokenType = CssTokenKind.eTokenWhiteSpace;
 					aToken.text = ch.ToString();
 					EatWhiteSpace(ref aErrorCode);
 					return true;	// MUST be true so that space seperates idents...
@@ -316,7 +316,7 @@ namespace App.Styling
 
 				// The default result, kept when the argument is an immediate ')' or turns out
 				// invalid.
-				aToken.tokenType = SectionKind.eBlockEnd;
+				aToken.tokenType = CssTokenKind.eBlockEnd;
 				aToken.text = "";
 				System.Text.StringBuilder content = new System.Text.StringBuilder();
 				// The first char goes back so the loop below reads it as part of the argument.
@@ -363,7 +363,7 @@ namespace App.Styling
 						}
 					}
 					if (isValid) {
-						aToken.tokenType = SectionKind.eBlockFunction;
+						aToken.tokenType = CssTokenKind.eBlockFunction;
 						aToken.text = content.ToString();
 					}
 				}
@@ -557,7 +557,7 @@ namespace App.Styling
 			// An unterminated comment runs to end of input and still returns true with what was
 			// read.
 			aToken.text = charVector.ToString();
-			aToken.tokenType = SectionKind.eTokenWhiteSpace;
+			aToken.tokenType = CssTokenKind.eTokenWhiteSpace;
 			return true;
 		}//end ScanComment
 
@@ -837,7 +837,7 @@ namespace App.Styling
 		private bool ScanString(ref int aErrorCode, int aStop, ref CssToken aToken) 
 		{
 			aToken.text = "";
-			aToken.tokenType = SectionKind.eString;
+			aToken.tokenType = CssTokenKind.eString;
 			// Kept so AppendValueToString can re-quote with the same char.
 			aToken.symbol = (char) aStop; // quoting style
 			System.Text.StringBuilder aBuffer = new System.Text.StringBuilder();
@@ -863,7 +863,7 @@ namespace App.Styling
 		private bool ScanAtKeyword(ref int aErrorCode, int aChar, ref CssToken aToken)
 		{
 			aToken.text = "";
-			aToken.tokenType = SectionKind.eAtKeyword;
+			aToken.tokenType = CssTokenKind.eAtKeyword;
 			System.Text.StringBuilder aBuffer = new System.Text.StringBuilder();
 
 			// The '@' is not stored in text; AppendValueToString adds it back.
@@ -914,7 +914,7 @@ namespace App.Styling
 				text.Append((char) c);
 			}
 
-			SectionKind	tokenType = SectionKind.eNumeric;
+			CssTokenKind	tokenType = CssTokenKind.eNumeric;
 			// Invariant culture, so '.' is the decimal point whatever the locale. Exponents are
 			// not read: "1e5" scans as 1 with the unit "e5".
 			float	bigF = float.Parse(text.ToString(), CultureInfo.InvariantCulture);
@@ -949,11 +949,11 @@ namespace App.Styling
 				{
 					return false;
 				}
-				tokenType = SectionKind.eDimension;
+				tokenType = CssTokenKind.eDimension;
 			}
 			else if ('%' == c) 
 			{ // percent
-				tokenType = SectionKind.ePercentage;
+				tokenType = CssTokenKind.ePercentage;
 				// Stored as a fraction: "50%" gives 0.5.
 				bigF = (float) (bigF / 100.0f);
 				text = new System.Text.StringBuilder();
@@ -998,7 +998,7 @@ namespace App.Styling
 		private bool ScanHash(ref int aErrorCode, int aChar, ref CssToken aToken)
 		{
 			aToken.text = "";
-			aToken.tokenType = SectionKind.eHexcolor;
+			aToken.tokenType = CssTokenKind.eHexcolor;
 			System.Text.StringBuilder aBuffer = new System.Text.StringBuilder();
 
 			// Any name after '#' is typed eHexcolor, not only hex digits, e.g. "#main" gives text
@@ -1033,12 +1033,12 @@ namespace App.Styling
 				return false;
 			}
 
-			SectionKind tokenType = SectionKind.eIdent;
+			CssTokenKind tokenType = CssTokenKind.eIdent;
 			// Only a '(' directly after the name makes a function, and the '(' stays in the input.
 			// "rgb (" scans as an ident.
 			if (Peek(ref aErrorCode) == '(') 
 			{ 
-				tokenType = SectionKind.eFunction;
+				tokenType = CssTokenKind.eFunction;
 			}
 			aToken.tokenType = tokenType;
 

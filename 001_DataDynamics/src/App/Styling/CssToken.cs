@@ -8,7 +8,7 @@ namespace App.Styling
 		/// <summary>
 		/// A value type, so the scanner takes it by ref and fills it in place.
 		/// </summary>
-		public SectionKind	tokenType;
+		public CssTokenKind	tokenType;
 		public char			symbol;
 		public string		text;
 		public float		fNumeric;
@@ -20,8 +20,8 @@ namespace App.Styling
 		/// </summary>
 		public bool IsDimension() {
 			// A unitless zero counts as a length, since CSS allows "0" without a unit.
-			return tokenType == SectionKind.eDimension 
-				|| (tokenType == SectionKind.eNumeric && fNumeric == 0.0f);
+			return tokenType == CssTokenKind.eDimension 
+				|| (tokenType == CssTokenKind.eNumeric && fNumeric == 0.0f);
 		}
 
 
@@ -30,7 +30,7 @@ namespace App.Styling
 		/// </summary>
 		/// <param name="aSymbol">The symbol to compare with.</param>
 		public bool IsSymbol(char aSymbol) {
-			return tokenType == SectionKind.eSymbol && symbol == aSymbol;
+			return tokenType == CssTokenKind.eSymbol && symbol == aSymbol;
 		}
 
 
@@ -40,33 +40,33 @@ namespace App.Styling
 		/// <param name="aBuffer">The buffer to append to.</param>
 		public void AppendValueToString (ref System.Text.StringBuilder aBuffer) {
 			switch (tokenType) {
-				case SectionKind.eAtKeyword:
+				case CssTokenKind.eAtKeyword:
 					aBuffer.Append('@');
 					aBuffer.Append(text);
 					break; 
-				case SectionKind.eIdent:
+				case CssTokenKind.eIdent:
 					aBuffer.Append(text);
 					break;
-				case SectionKind.eFunction:
+				case CssTokenKind.eFunction:
 					aBuffer.Append(text);
 					break;
-				case SectionKind.eTokenWhiteSpace:
+				case CssTokenKind.eTokenWhiteSpace:
 					aBuffer.Append(text);
 					break;
-				case SectionKind.eBlockFunction:
+				case CssTokenKind.eBlockFunction:
 					aBuffer.Append(text);
 					break;
-				case SectionKind.eBlockEnd:
+				case CssTokenKind.eBlockEnd:
 					aBuffer.Append(text);
 					break;
-				case SectionKind.eHTMLComment:
+				case CssTokenKind.eHTMLComment:
 					aBuffer.Append(text);
 					break;
-				case SectionKind.eNumeric:
+				case CssTokenKind.eNumeric:
 					// Integers print from numeric, all others from fNumeric.
 					aBuffer.Append(bInteger ? numeric.ToString() : fNumeric.ToString());
 					break;
-				case SectionKind.ePercentage:
+				case CssTokenKind.ePercentage:
 					if (bInteger)
 					{
 						aBuffer.Append(numeric.ToString());
@@ -77,7 +77,7 @@ namespace App.Styling
 					}
 					aBuffer.Append('%');
 					break;
-				case SectionKind.eDimension:
+				case CssTokenKind.eDimension:
 					if (bInteger)
 					{
 						aBuffer.Append(numeric.ToString());
@@ -88,25 +88,25 @@ namespace App.Styling
 					}
 					aBuffer.Append(text);
 					break;
-				case SectionKind.eString:
+				case CssTokenKind.eString:
 					// symbol holds the opening quote. text is written as is, with no escapes
 					// added.
 					aBuffer.Append(symbol);
 					aBuffer.Append(text);
 					aBuffer.Append(symbol);
 					break;
-				case SectionKind.eSymbol:
+				case CssTokenKind.eSymbol:
 					aBuffer.Append(symbol);
 					break;
-				case SectionKind.eHexcolor:
+				case CssTokenKind.eHexcolor:
 					aBuffer.Append('#');
 					aBuffer.Append(text);
 					break;
-				case SectionKind.eIncludes:
+				case CssTokenKind.eIncludes:
 					aBuffer.Append('~');
 					aBuffer.Append('=');
 					break;
-				case SectionKind.eDashMatch:
+				case CssTokenKind.eDashMatch:
 					aBuffer.Append('|');
 					aBuffer.Append('=');
 					break;
