@@ -999,7 +999,7 @@ namespace App.Styling
     /// CSS property ids from -1 (UNKNOWN) to Count; an id below the length of
     /// StyleHelper.cssPropertyNames is the index of its name there.
     /// </summary>
-    internal enum Encoding2
+    internal enum CssPropertyId
     {
         UNKNOWN = -1,
         Invalid = UNKNOWN,

@@ -31,8 +31,8 @@ namespace App.Styling
 				int important = value.IndexOf("!important", StringComparison.OrdinalIgnoreCase);
 				if (important >= 0)
 					value = value.Substring(0, important).Trim();
-				Encoding2 property = StyleHelper.GetPropertyId(name);
-				if (property == Encoding2.UNKNOWN)
+				CssPropertyId property = StyleHelper.GetPropertyId(name);
+				if (property == CssPropertyId.UNKNOWN)
 				{
 					aDeclaration.AddCustomProperty(name, value);
 					continue;
@@ -77,25 +77,25 @@ namespace App.Styling
 			return (string[])parts.ToArray(typeof(string));
 		}
 
-		private static bool IsColorProperty(Encoding2 property)
+		private static bool IsColorProperty(CssPropertyId property)
 		{
 			switch (property)
 			{
-				case Encoding2.Color:
-				case Encoding2.BackgroundColor:
-				case Encoding2.BorderColor:
-				case Encoding2.BorderTopColor:
-				case Encoding2.BorderRightColor:
-				case Encoding2.BorderBottomColor:
-				case Encoding2.BorderLeftColor:
-				case Encoding2.OutlineColor:
-				case Encoding2.TextShadowColor:
+				case CssPropertyId.Color:
+				case CssPropertyId.BackgroundColor:
+				case CssPropertyId.BorderColor:
+				case CssPropertyId.BorderTopColor:
+				case CssPropertyId.BorderRightColor:
+				case CssPropertyId.BorderBottomColor:
+				case CssPropertyId.BorderLeftColor:
+				case CssPropertyId.OutlineColor:
+				case CssPropertyId.TextShadowColor:
 					return true;
 			}
 			return false;
 		}
 
-		internal static CssValue ParseValue(Encoding2 property, string text)
+		internal static CssValue ParseValue(CssPropertyId property, string text)
 		{
 			string lower = text.ToLowerInvariant();
 			int keyword;
@@ -110,9 +110,9 @@ namespace App.Styling
 			}
 			if (StyleHelper.TryGetKeywordValue(property, lower, out keyword))
 				return new CssValue(keyword, ErrorCode.Ident);
-			if (property == Encoding2.Language) // the font's character set, read back as text
+			if (property == CssPropertyId.Language) // the font's character set, read back as text
 				return new CssValue(Unquote(text), ErrorCode.String);
-			if (property == Encoding2.TextDecoration)
+			if (property == CssPropertyId.TextDecoration)
 			{
 				// Several decorations combine as flags, e.g. "underline line-through" gives 5.
 				int flags = 0;

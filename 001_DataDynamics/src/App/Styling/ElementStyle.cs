@@ -153,7 +153,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.Font_Family, new CssValue(value, ErrorCode.String));
+				declarationData.SetProperty(CssPropertyId.Font_Family, new CssValue(value, ErrorCode.String));
 			}
 		}
 
@@ -167,7 +167,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					// Encoding2.Language (the font's character set) is kept in the Content store's Extension5 slot.
+					// CssPropertyId.Language (the font's character set) is kept in the Content store's Extension5 slot.
 					if((ErrorCode.None != declarationData.Content.Extension5.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Content.Extension5.Kind))
 					{
 						return declarationData.Content.Extension5.GetStringValue();
@@ -187,7 +187,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.Language, new CssValue(value, ErrorCode.String));
+				declarationData.SetProperty(CssPropertyId.Language, new CssValue(value, ErrorCode.String));
 			}
 		}
 
@@ -260,7 +260,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.Font_Size, new CssValue(value, ErrorCode.Points));
+				declarationData.SetProperty(CssPropertyId.Font_Size, new CssValue(value, ErrorCode.Points));
 			}
 		}
 
@@ -371,7 +371,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.Font_Style, CssConverter.FromFontStyle(value));
+				declarationData.SetProperty(CssPropertyId.Font_Style, CssConverter.FromFontStyle(value));
 			}
 		}
 
@@ -408,7 +408,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.Font_Weight, CssConverter.FromFontWeight(value));
+				declarationData.SetProperty(CssPropertyId.Font_Weight, CssConverter.FromFontWeight(value));
 			}
 		}
 
@@ -445,7 +445,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.Text_Decoration, CssConverter.FromTextDecoration(value));
+				declarationData.SetProperty(CssPropertyId.Text_Decoration, CssConverter.FromTextDecoration(value));
 			}
 		}
 
@@ -635,7 +635,7 @@ namespace App.Styling
 				}
 						
 				string sCurrentColor = System.Drawing.ColorTranslator.ToHtml(value);
-				declarationData.SetProperty(Encoding2.Background_Color,  new CssValue(ErrorCode.ColorString, value, sCurrentColor));
+				declarationData.SetProperty(CssPropertyId.Background_Color,  new CssValue(ErrorCode.ColorString, value, sCurrentColor));
 			}
 		}
 
@@ -705,7 +705,7 @@ namespace App.Styling
 					declarationData = new StyleDeclaration();
 				}
 				string sCurrentColor = System.Drawing.ColorTranslator.ToHtml(value);
-				declarationData.SetProperty(Encoding2.Color, new CssValue(ErrorCode.ColorString, value, sCurrentColor));
+				declarationData.SetProperty(CssPropertyId.Color, new CssValue(ErrorCode.ColorString, value, sCurrentColor));
 			}
 		}
 		
@@ -769,7 +769,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.TextAlign, CssConverter.FromHorizontalAlign(value));
+				declarationData.SetProperty(CssPropertyId.TextAlign, CssConverter.FromHorizontalAlign(value));
 			}
 		}
 
@@ -827,7 +827,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.VerticalAlign,CssConverter.FromVerticalAlign(value));
+				declarationData.SetProperty(CssPropertyId.VerticalAlign,CssConverter.FromVerticalAlign(value));
 			}
 		}
 
@@ -886,7 +886,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(Encoding2.WhiteSpace,CssConverter.FromWhiteSpace(value));
+				declarationData.SetProperty(CssPropertyId.WhiteSpace,CssConverter.FromWhiteSpace(value));
 			}
 		}
 

@@ -5,7 +5,7 @@ using System.Drawing;
 namespace App.Styling
 {
 	/// <summary>
-	/// A style that keeps explicit overrides in a hashtable keyed by Encoding2. Anything not
+	/// A style that keeps explicit overrides in a hashtable keyed by CssPropertyId. Anything not
 	/// present there is read from the parent style, falling back to a fixed default.
 	/// </summary>
 	internal class OverrideStyle : IStyleBase
@@ -39,7 +39,7 @@ namespace App.Styling
 			fontDirty = true;
 		}
 
-		private void addColorData(Encoding2 eProp, System.Drawing.Color oColor, string sColor) 
+		private void addColorData(CssPropertyId eProp, System.Drawing.Color oColor, string sColor) 
 		{
 			StyleInfo oTempDataBean = new StyleInfo();
 			oTempDataBean.Color = oColor;
@@ -51,7 +51,7 @@ namespace App.Styling
 			return;
 		}
 
-		private void addStyleDatum(Encoding2 eProp, int iVal) 
+		private void addStyleDatum(CssPropertyId eProp, int iVal) 
 		{
 			StyleInfo oTempDataBean = new StyleInfo();
 			oTempDataBean.Index = iVal;
@@ -60,7 +60,7 @@ namespace App.Styling
 			return;
 		}
 
-		private void addStyleDatum(Encoding2 eProp, bool bVal) 
+		private void addStyleDatum(CssPropertyId eProp, bool bVal) 
 		{
 			StyleInfo oTempDataBean = new StyleInfo();
 			oTempDataBean.Enabled = bVal;
@@ -69,7 +69,7 @@ namespace App.Styling
 			return;
 		}
 
-		private void addStyleDatum(Encoding2 eProp, float fVal) 
+		private void addStyleDatum(CssPropertyId eProp, float fVal) 
 		{
 			StyleInfo oTempDataBean = new StyleInfo();
 			oTempDataBean.Size = fVal;
@@ -78,7 +78,7 @@ namespace App.Styling
 			return;
 		}
 
-		private void addStyleDatum(Encoding2 eProp, string sVal) 
+		private void addStyleDatum(CssPropertyId eProp, string sVal) 
 		{
 			StyleInfo oTempDataBean = new StyleInfo();
 			oTempDataBean.Name = sVal;
@@ -87,7 +87,7 @@ namespace App.Styling
 			return;
 		}
 
-		private bool fetchStyleDatum(Encoding2 eProp, ref StyleInfo modData) 
+		private bool fetchStyleDatum(CssPropertyId eProp, ref StyleInfo modData) 
 		{
 			// A missing key gives null from Hashtable, so this returns false and modData is left
 			// untouched.
@@ -131,7 +131,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.WhiteSpace, ref modData)) 
+				if(fetchStyleDatum(CssPropertyId.WhiteSpace, ref modData)) 
 				{
 					return (Direction)modData.Index;
 				}
@@ -143,7 +143,7 @@ namespace App.Styling
 			}
 			set
 			{
-				addStyleDatum(Encoding2.WhiteSpace, (int)value);
+				addStyleDatum(CssPropertyId.WhiteSpace, (int)value);
 			}
 		}
 		
@@ -152,7 +152,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.VerticalAlign, ref modData)) 
+				if(fetchStyleDatum(CssPropertyId.VerticalAlign, ref modData)) 
 				{
 					return (Density)modData.Index;
 				}
@@ -164,7 +164,7 @@ namespace App.Styling
 			}
 			set
 			{
-				addStyleDatum(Encoding2.VerticalAlign, (int)value);
+				addStyleDatum(CssPropertyId.VerticalAlign, (int)value);
 			}
 		}
 
@@ -173,7 +173,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Text_Decoration, ref modData)) 
+				if(fetchStyleDatum(CssPropertyId.Text_Decoration, ref modData)) 
 				{
 					return (Flags)modData.Index;
 				}
@@ -186,7 +186,7 @@ namespace App.Styling
 			set
 			{
 				fontDirty = true;
-				addStyleDatum(Encoding2.Text_Decoration, (int)value);
+				addStyleDatum(CssPropertyId.Text_Decoration, (int)value);
 			}
 		}
 		
@@ -195,7 +195,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.TextAlign, ref modData)) 
+				if(fetchStyleDatum(CssPropertyId.TextAlign, ref modData)) 
 				{
 					return (Level)modData.Index;
 				}
@@ -207,7 +207,7 @@ namespace App.Styling
 			}
 			set
 			{
-				addStyleDatum(Encoding2.TextAlign, (int)value);
+				addStyleDatum(CssPropertyId.TextAlign, (int)value);
 			}
 		}
 		
@@ -216,7 +216,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Color, ref modData)) 
+				if(fetchStyleDatum(CssPropertyId.Color, ref modData)) 
 				{
 					return modData.Color;
 				}
@@ -236,11 +236,11 @@ namespace App.Styling
 				{
 					if(styleData != null)
 					{
-						styleData.Remove(Encoding2.Color);
+						styleData.Remove(CssPropertyId.Color);
 					}
 					if(declarationData != null)
 					{
-						declarationData.RemoveFromOrder((int)Encoding2.Color);
+						declarationData.RemoveFromOrder((int)CssPropertyId.Color);
 					}
 					return;
 				}
@@ -251,7 +251,7 @@ namespace App.Styling
 					sColor = "Hottrack";	
 				else 
 					sColor = ColorTranslator.ToHtml(value);
-				addColorData(Encoding2.Color, value, sColor);
+				addColorData(CssPropertyId.Color, value, sColor);
 			}
 		}
 		
@@ -260,7 +260,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Font_Weight, ref modData)) 
+				if(fetchStyleDatum(CssPropertyId.Font_Weight, ref modData)) 
 				{
 					return (Scale)modData.Index;
 				}
@@ -273,7 +273,7 @@ namespace App.Styling
 			set
 			{
 				fontDirty = true;
-				addStyleDatum(Encoding2.Font_Weight, (int)value);
+				addStyleDatum(CssPropertyId.Font_Weight, (int)value);
 			}
 		}
 		
@@ -282,7 +282,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Font_Style, ref modData)) 
+				if(fetchStyleDatum(CssPropertyId.Font_Style, ref modData)) 
 				{
 					return (Spacing)modData.Index;
 				}
@@ -295,7 +295,7 @@ namespace App.Styling
 			set
 			{
 				fontDirty = true;
-				addStyleDatum(Encoding2.Font_Style, (int)value);
+				addStyleDatum(CssPropertyId.Font_Style, (int)value);
 			}
 		}
 		
@@ -304,7 +304,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Font_Size, ref modData)) 
+				if(fetchStyleDatum(CssPropertyId.Font_Size, ref modData)) 
 				{
 					return modData.Size;
 				}
@@ -317,7 +317,7 @@ namespace App.Styling
 			set
 			{
 				fontDirty = true;
-				addStyleDatum(Encoding2.Font_Size, value);
+				addStyleDatum(CssPropertyId.Font_Size, value);
 			}
 		}
 	
@@ -326,7 +326,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Font_Family, ref modData)) 
+				if(fetchStyleDatum(CssPropertyId.Font_Family, ref modData)) 
 				{
 					return modData.Name;
 				}
@@ -342,14 +342,14 @@ namespace App.Styling
 				// A null or empty family removes the override so the family is inherited again.
 				if(value == null || value == string.Empty) 
 				{
-					styleData.Remove(Encoding2.Font_Family);
+					styleData.Remove(CssPropertyId.Font_Family);
 					if(declarationData != null)
 					{
-						declarationData.RemoveFromOrder((int)Encoding2.Font_Family);
+						declarationData.RemoveFromOrder((int)CssPropertyId.Font_Family);
 					}
 					return;
 				}
-				addStyleDatum(Encoding2.Font_Family, value);
+				addStyleDatum(CssPropertyId.Font_Family, value);
 			}
 		}
 		
@@ -358,7 +358,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Language, ref modData)) 
+				if(fetchStyleDatum(CssPropertyId.Language, ref modData)) 
 				{
 					return modData.Name;
 				}
@@ -373,10 +373,10 @@ namespace App.Styling
 				fontDirty = true;
 				if(value == null || value == string.Empty) 
 				{
-					styleData.Remove(Encoding2.Language);
+					styleData.Remove(CssPropertyId.Language);
 					return;
 				}
-				addStyleDatum(Encoding2.Language, value);
+				addStyleDatum(CssPropertyId.Language, value);
 			}
 		}
 		
@@ -421,7 +421,7 @@ namespace App.Styling
 			get
 			{
 				StyleInfo modData = new StyleInfo();
-				if(fetchStyleDatum(Encoding2.Background_Color, ref modData)) 
+				if(fetchStyleDatum(CssPropertyId.Background_Color, ref modData)) 
 				{
 					return modData.Color;
 				}
@@ -437,9 +437,9 @@ namespace App.Styling
 				{
 					if(declarationData != null) 
 					{
-						declarationData.RemoveFromOrder((int)Encoding2.Background_Color);
+						declarationData.RemoveFromOrder((int)CssPropertyId.Background_Color);
 					}
-					styleData.Remove(Encoding2.Background_Color);
+					styleData.Remove(CssPropertyId.Background_Color);
 					return;
 				}
 				string sColor;
@@ -447,7 +447,7 @@ namespace App.Styling
 					sColor = "Hottrack";	
 				else 
 					sColor = ColorTranslator.ToHtml(value);
-				addColorData(Encoding2.Background_Color, value, sColor);
+				addColorData(CssPropertyId.Background_Color, value, sColor);
 			}
 		}
 
@@ -475,45 +475,45 @@ namespace App.Styling
 				StyleInfo modData;
 				// Override entries are written on top of the existing declaration, which is not
 				// reset, so properties parsed earlier and never overridden stay in the output.
-				foreach(Encoding2 property in styleData.Keys)
+				foreach(CssPropertyId property in styleData.Keys)
 				{
 					oObj = styleData[property];
 					modData = (StyleInfo)oObj;
 					switch(property)	
 					{
-						case Encoding2.Background_Color:
+						case CssPropertyId.Background_Color:
 							declarationData.SetProperty(property,new CssValue(ErrorCode.ColorString,modData.Color,modData.Name));
 							break;
-						case Encoding2.Color:
+						case CssPropertyId.Color:
 							System.Drawing.Color oC = modData.Color;
 							ColorTranslator.ToHtml(oC);
 							declarationData.SetProperty(property,new CssValue(ErrorCode.ColorString,modData.Color,modData.Name));
 							break;
-						case Encoding2.Font_Family:
+						case CssPropertyId.Font_Family:
 							declarationData.SetProperty(property,new CssValue(modData.Name, ErrorCode.String));
 							break;
-						case Encoding2.Font_Size:
+						case CssPropertyId.Font_Size:
 							declarationData.SetProperty(property,new CssValue(modData.Size, ErrorCode.Points));
 							break;
-						case Encoding2.Font_Style:
+						case CssPropertyId.Font_Style:
 							declarationData.SetProperty(property,CssConverter.FromFontStyle((Spacing)modData.Index));
 							break;
-						case Encoding2.Font_Weight:
+						case CssPropertyId.Font_Weight:
 							declarationData.SetProperty(property,CssConverter.FromFontWeight((Scale)modData.Index));
 							break;
-						case Encoding2.WhiteSpace:
+						case CssPropertyId.WhiteSpace:
 							declarationData.SetProperty(property,CssConverter.FromWhiteSpace((Direction)modData.Index));
 							break;
-						case Encoding2.Text_Decoration:
+						case CssPropertyId.Text_Decoration:
 							declarationData.SetProperty(property,CssConverter.FromTextDecoration((Flags)modData.Index));
 							break;
-						case Encoding2.TextAlign:
+						case CssPropertyId.TextAlign:
 							declarationData.SetProperty(property,CssConverter.FromHorizontalAlign((Level)modData.Index));
 							break;
-						case Encoding2.VerticalAlign:
+						case CssPropertyId.VerticalAlign:
 							declarationData.SetProperty(property,CssConverter.FromVerticalAlign((Density)modData.Index));
 							break;
-						case Encoding2.Language:
+						case CssPropertyId.Language:
 							declarationData.SetProperty(property,new CssValue(modData.Name, ErrorCode.String));
 							break;
 					}
@@ -535,17 +535,17 @@ namespace App.Styling
 				CssParser parser = new CssParser();
 				parser.ParseDeclarations(value,declarationData);
 				ArrayList oParceldStore = declarationData.PropertyOrder;
-				Encoding2 eDatum = Encoding2.UNKNOWN;
+				CssPropertyId eDatum = CssPropertyId.UNKNOWN;
 				int count = oParceldStore.Count;
 				for(int c = 0 ; c < count ; c++)
 				{
-					eDatum = (Encoding2)oParceldStore[c];
+					eDatum = (CssPropertyId)oParceldStore[c];
 					string sColor;
 					System.Drawing.Color oColor;
 					CssValue eCpvTemp;
 					switch(eDatum)
 					{
-						case Encoding2.Background_Color:
+						case CssPropertyId.Background_Color:
 							eCpvTemp = declarationData.GetProperty(eDatum);
 							oColor = CssConverter.ToColor(eCpvTemp);
 							// A transparent background keeps the name "Transparent" rather than
@@ -553,39 +553,39 @@ namespace App.Styling
 							sColor = (oColor == System.Drawing.Color.Transparent ) ? "Transparent" : eCpvTemp.GetStringValue();
 							addColorData(eDatum, oColor, sColor);
 							break;
-						case Encoding2.Color:
+						case CssPropertyId.Color:
 							eCpvTemp = declarationData.GetProperty(eDatum);
 							oColor = CssConverter.ToColorOrTransparent(eCpvTemp);
 							sColor = eCpvTemp.GetStringValue();
 							addColorData(eDatum, oColor, sColor);
 							break;
-						case Encoding2.Font_Family:
+						case CssPropertyId.Font_Family:
 							addStyleDatum(eDatum, declarationData.GetProperty(eDatum).GetStringValue());
 							break;
-						case Encoding2.Font_Size:
+						case CssPropertyId.Font_Size:
 							// The size is converted to points once here, against the current
 							// parent; a later parent change doesn't rescale it.
 							addStyleDatum(eDatum, CssConverter.ToFontSizePoints(declarationData.GetProperty(eDatum), parentStyle));
 							break;
-						case Encoding2.Font_Style:
+						case CssPropertyId.Font_Style:
 							addStyleDatum(eDatum, (int)CssConverter.ToFontStyle(declarationData.GetProperty(eDatum)));
 							break;
-						case Encoding2.Font_Weight:
+						case CssPropertyId.Font_Weight:
 							addStyleDatum(eDatum, (int)CssConverter.ToFontWeight(declarationData.GetProperty(eDatum)));
 							break;
-						case Encoding2.Language:
+						case CssPropertyId.Language:
 							addStyleDatum(eDatum, declarationData.GetProperty(eDatum).GetStringValue());
 							break;
-						case Encoding2.WhiteSpace:
+						case CssPropertyId.WhiteSpace:
 							addStyleDatum(eDatum, (int)CssConverter.ToWhiteSpace(declarationData.GetProperty(eDatum)));
 							break;
-						case Encoding2.Text_Decoration:
+						case CssPropertyId.Text_Decoration:
 							addStyleDatum(eDatum, (int)CssConverter.ToTextDecoration(declarationData.GetProperty(eDatum)));
 							break;
-						case Encoding2.TextAlign:
+						case CssPropertyId.TextAlign:
 							addStyleDatum(eDatum, (int)CssConverter.ToHorizontalAlign(declarationData.GetProperty(eDatum)));
 							break;
-						case Encoding2.VerticalAlign:
+						case CssPropertyId.VerticalAlign:
 							addStyleDatum(eDatum, (int)CssConverter.ToVerticalAlign(declarationData.GetProperty(eDatum)));
 							break;
 					}

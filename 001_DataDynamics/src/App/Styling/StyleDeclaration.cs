@@ -27,7 +27,7 @@ namespace App.Styling
 		public CursorProperties Cursor;
 		public ContentProperties Content;
 		/// <summary>
-		/// Entries are either Encoding2 ids cast to int (zero or more) or negative keys into
+		/// Entries are either CssPropertyId ids cast to int (zero or more) or negative keys into
 		/// CustomProperties. ToString uses the sign to tell the two apart.
 		/// </summary>
 		internal ArrayList PropertyOrder = null;
@@ -88,145 +88,145 @@ namespace App.Styling
 		/// Stores one longhand value in the group field mapped to aProperty. A shorthand id, or any
 		/// id not listed here, stores nothing. Invalid and Count throw.
 		/// </summary>
-		public void SetProperty(Encoding2 aProperty, CssValue aValue)
+		public void SetProperty(CssPropertyId aProperty, CssValue aValue)
 		{
 			switch (aProperty)
 			{
-			case Encoding2.FontFamily:
-			case Encoding2.FontSize:
-			case Encoding2.FontSizeAdjust:
-			case Encoding2.FontStretch:
-			case Encoding2.FontStyle:
-			case Encoding2.FontVariant:
-			case Encoding2.FontWeight:
+			case CssPropertyId.FontFamily:
+			case CssPropertyId.FontSize:
+			case CssPropertyId.FontSizeAdjust:
+			case CssPropertyId.FontStretch:
+			case CssPropertyId.FontStyle:
+			case CssPropertyId.FontVariant:
+			case CssPropertyId.FontWeight:
 				switch (aProperty)
 				{
-				case Encoding2.FontFamily:
+				case CssPropertyId.FontFamily:
 					this.Font.FontFamily = aValue;
 					break;
-				case Encoding2.FontStyle:
+				case CssPropertyId.FontStyle:
 					this.Font.FontStyle = aValue;
 					break;
-				case Encoding2.FontVariant:
+				case CssPropertyId.FontVariant:
 					this.Font.FontVariant = aValue;
 					break;
-				case Encoding2.FontWeight:
+				case CssPropertyId.FontWeight:
 					this.Font.FontWeight = aValue;
 					break;
-				case Encoding2.FontSize:
+				case CssPropertyId.FontSize:
 					this.Font.FontSize = aValue;
 					break;
-				case Encoding2.FontSizeAdjust:
+				case CssPropertyId.FontSizeAdjust:
 					this.Font.FontSizeAdjust = aValue;
 					break;
-				case Encoding2.FontStretch:
+				case CssPropertyId.FontStretch:
 					this.Font.FontStretch = aValue;
 					break;
 				}
 				break;
-			case Encoding2.BackgroundAttachment:
-			case Encoding2.BackgroundColor:
-			case Encoding2.BackgroundImage:
-			case Encoding2.BackgroundRepeat:
-			case Encoding2.BackgroundXPosition:
-			case Encoding2.BackgroundYPosition:
-			case Encoding2.Color:
-			case Encoding2.Cursor:
-			case Encoding2.Opacity:
+			case CssPropertyId.BackgroundAttachment:
+			case CssPropertyId.BackgroundColor:
+			case CssPropertyId.BackgroundImage:
+			case CssPropertyId.BackgroundRepeat:
+			case CssPropertyId.BackgroundXPosition:
+			case CssPropertyId.BackgroundYPosition:
+			case CssPropertyId.Color:
+			case CssPropertyId.Cursor:
+			case CssPropertyId.Opacity:
 				switch (aProperty)
 				{
-				case Encoding2.Color:
+				case CssPropertyId.Color:
 					this.Background.Color = aValue;
 					break;
-				case Encoding2.BackgroundColor:
+				case CssPropertyId.BackgroundColor:
 					this.Background.BackgroundColor = aValue;
 					break;
-				case Encoding2.BackgroundImage:
+				case CssPropertyId.BackgroundImage:
 					this.Background.BackgroundImage = aValue;
 					break;
-				case Encoding2.BackgroundRepeat:
+				case CssPropertyId.BackgroundRepeat:
 					this.Background.BackgroundRepeat = aValue;
 					break;
-				case Encoding2.BackgroundAttachment:
+				case CssPropertyId.BackgroundAttachment:
 					this.Background.BackgroundAttachment = aValue;
 					break;
-				case Encoding2.BackgroundXPosition:
+				case CssPropertyId.BackgroundXPosition:
 					this.Background.BackgroundXPosition = aValue;
 					break;
-				case Encoding2.BackgroundYPosition:
+				case CssPropertyId.BackgroundYPosition:
 					this.Background.BackgroundYPosition = aValue;
 					break;
-				case Encoding2.Cursor:
+				case CssPropertyId.Cursor:
 					// Setting Cursor through here keeps only this single value. Any chained list
 					// of cursor values is cut off by clearing Next.
 					this.Background.Cursor.Value = aValue;
 					this.Background.Cursor.Next = null;
 					break;
-				case Encoding2.Opacity:
+				case CssPropertyId.Opacity:
 					this.Background.Opacity = aValue;
 					break;
 				}
 				break;
-			case Encoding2.LetterSpacing:
-			case Encoding2.LineHeight:
-			case Encoding2.TextAlign:
-			case Encoding2.TextDecoration:
-			case Encoding2.TextIndent:
-			case Encoding2.TextTransform:
-			case Encoding2.UnicodeBidi:
-			case Encoding2.VerticalAlign:
-			case Encoding2.WhiteSpace:
-			case Encoding2.WordSpacing:
+			case CssPropertyId.LetterSpacing:
+			case CssPropertyId.LineHeight:
+			case CssPropertyId.TextAlign:
+			case CssPropertyId.TextDecoration:
+			case CssPropertyId.TextIndent:
+			case CssPropertyId.TextTransform:
+			case CssPropertyId.UnicodeBidi:
+			case CssPropertyId.VerticalAlign:
+			case CssPropertyId.WhiteSpace:
+			case CssPropertyId.WordSpacing:
 				switch (aProperty)
 				{
-				case Encoding2.LetterSpacing:
+				case CssPropertyId.LetterSpacing:
 					this.Border.LetterSpacing = aValue;
 					break;
-				case Encoding2.TextDecoration:
+				case CssPropertyId.TextDecoration:
 					this.Border.TextDecoration = aValue;
 					break;
-				case Encoding2.WordSpacing:
+				case CssPropertyId.WordSpacing:
 					this.Border.WordSpacing = aValue;
 					break;
-				case Encoding2.VerticalAlign:
+				case CssPropertyId.VerticalAlign:
 					this.Border.VerticalAlign = aValue;
 					break;
-				case Encoding2.TextTransform:
+				case CssPropertyId.TextTransform:
 					this.Border.TextTransform = aValue;
 					break;
-				case Encoding2.TextIndent:
+				case CssPropertyId.TextIndent:
 					this.Border.TextIndent = aValue;
 					break;
-				case Encoding2.TextAlign:
+				case CssPropertyId.TextAlign:
 					this.Border.TextAlign = aValue;
 					break;
-				case Encoding2.UnicodeBidi:
+				case CssPropertyId.UnicodeBidi:
 					this.Border.UnicodeBidi = aValue;
 					break;
-				case Encoding2.LineHeight:
+				case CssPropertyId.LineHeight:
 					this.Border.LineHeight = aValue;
 					break;
-				case Encoding2.WhiteSpace:
+				case CssPropertyId.WhiteSpace:
 					this.Border.WhiteSpace = aValue;
 					break;
 				}
 				break;
-			case Encoding2.TextShadowColor:
-			case Encoding2.TextShadowRadius:
-			case Encoding2.TextShadowX:
-			case Encoding2.TextShadowY:
+			case CssPropertyId.TextShadowColor:
+			case CssPropertyId.TextShadowRadius:
+			case CssPropertyId.TextShadowX:
+			case CssPropertyId.TextShadowY:
 				switch (aProperty)
 				{
-				case Encoding2.TextShadowColor:
+				case CssPropertyId.TextShadowColor:
 					this.Border.TextShadow.Color = aValue;
 					break;
-				case Encoding2.TextShadowRadius:
+				case CssPropertyId.TextShadowRadius:
 					this.Border.TextShadow.Radius = aValue;
 					break;
-				case Encoding2.TextShadowX:
+				case CssPropertyId.TextShadowX:
 					this.Border.TextShadow.XOffset = aValue;
 					break;
-				case Encoding2.TextShadowY:
+				case CssPropertyId.TextShadowY:
 					this.Border.TextShadow.YOffset = aValue;
 					break;
 				}
@@ -234,553 +234,553 @@ namespace App.Styling
 				// shorthand then writes only this first shadow.
 				this.Border.TextShadow.Next = null;
 				break;
-			case Encoding2.Clear:
-			case Encoding2.Direction:
-			case Encoding2.Display:
-			case Encoding2.Float:
-			case Encoding2.Overflow:
-			case Encoding2.Visibility:
+			case CssPropertyId.Clear:
+			case CssPropertyId.Direction:
+			case CssPropertyId.Display:
+			case CssPropertyId.Float:
+			case CssPropertyId.Overflow:
+			case CssPropertyId.Visibility:
 				switch (aProperty)
 				{
-				case Encoding2.Float:
+				case CssPropertyId.Float:
 					this.Display.Float = aValue;
 					break;
-				case Encoding2.Clear:
+				case CssPropertyId.Clear:
 					this.Display.Clear = aValue;
 					break;
-				case Encoding2.Display:
+				case CssPropertyId.Display:
 					this.Display.Display = aValue;
 					break;
-				case Encoding2.Direction:
+				case CssPropertyId.Direction:
 					this.Display.Direction = aValue;
 					break;
-				case Encoding2.Visibility:
+				case CssPropertyId.Visibility:
 					this.Display.Visibility = aValue;
 					break;
-				case Encoding2.Overflow:
+				case CssPropertyId.Overflow:
 					this.Display.Overflow = aValue;
 					break;
 				}
 				break;
-			case Encoding2.ClipBottom:
-			case Encoding2.ClipLeft:
-			case Encoding2.ClipRight:
-			case Encoding2.ClipTop:
+			case CssPropertyId.ClipBottom:
+			case CssPropertyId.ClipLeft:
+			case CssPropertyId.ClipRight:
+			case CssPropertyId.ClipTop:
 				switch (aProperty)
 				{
-				case Encoding2.ClipTop:
+				case CssPropertyId.ClipTop:
 					this.Display.Clip.Top = aValue;
 					break;
-				case Encoding2.ClipRight:
+				case CssPropertyId.ClipRight:
 					this.Display.Clip.Right = aValue;
 					break;
-				case Encoding2.ClipBottom:
+				case CssPropertyId.ClipBottom:
 					this.Display.Clip.Bottom = aValue;
 					break;
-				case Encoding2.ClipLeft:
+				case CssPropertyId.ClipLeft:
 					this.Display.Clip.Left = aValue;
 					break;
 				}
 				break;
-			case Encoding2.MarginBottom:
-			case Encoding2.MarginLeft:
-			case Encoding2.MarginRight:
-			case Encoding2.MarginTop:
+			case CssPropertyId.MarginBottom:
+			case CssPropertyId.MarginLeft:
+			case CssPropertyId.MarginRight:
+			case CssPropertyId.MarginTop:
 				switch (aProperty)
 				{
-				case Encoding2.MarginTop:
+				case CssPropertyId.MarginTop:
 					this.Edges.Margin.Top = aValue;
 					break;
-				case Encoding2.MarginRight:
+				case CssPropertyId.MarginRight:
 					this.Edges.Margin.Right = aValue;
 					break;
-				case Encoding2.MarginBottom:
+				case CssPropertyId.MarginBottom:
 					this.Edges.Margin.Bottom = aValue;
 					break;
-				case Encoding2.MarginLeft:
+				case CssPropertyId.MarginLeft:
 					this.Edges.Margin.Left = aValue;
 					break;
 				}
 				break;
-			case Encoding2.PaddingBottom:
-			case Encoding2.PaddingLeft:
-			case Encoding2.PaddingRight:
-			case Encoding2.PaddingTop:
+			case CssPropertyId.PaddingBottom:
+			case CssPropertyId.PaddingLeft:
+			case CssPropertyId.PaddingRight:
+			case CssPropertyId.PaddingTop:
 				switch (aProperty)
 				{
-				case Encoding2.PaddingTop:
+				case CssPropertyId.PaddingTop:
 					this.Edges.Padding.Top = aValue;
 					break;
-				case Encoding2.PaddingRight:
+				case CssPropertyId.PaddingRight:
 					this.Edges.Padding.Right = aValue;
 					break;
-				case Encoding2.PaddingBottom:
+				case CssPropertyId.PaddingBottom:
 					this.Edges.Padding.Bottom = aValue;
 					break;
-				case Encoding2.PaddingLeft:
+				case CssPropertyId.PaddingLeft:
 					this.Edges.Padding.Left = aValue;
 					break;
 				}
 				break;
-			case Encoding2.BorderBottomWidth:
-			case Encoding2.BorderLeftWidth:
-			case Encoding2.BorderRightWidth:
-			case Encoding2.BorderTopWidth:
+			case CssPropertyId.BorderBottomWidth:
+			case CssPropertyId.BorderLeftWidth:
+			case CssPropertyId.BorderRightWidth:
+			case CssPropertyId.BorderTopWidth:
 				switch (aProperty)
 				{
-				case Encoding2.BorderTopWidth:
+				case CssPropertyId.BorderTopWidth:
 					this.Edges.BorderWidth.Top = aValue;
 					break;
-				case Encoding2.BorderRightWidth:
+				case CssPropertyId.BorderRightWidth:
 					this.Edges.BorderWidth.Right = aValue;
 					break;
-				case Encoding2.BorderBottomWidth:
+				case CssPropertyId.BorderBottomWidth:
 					this.Edges.BorderWidth.Bottom = aValue;
 					break;
-				case Encoding2.BorderLeftWidth:
+				case CssPropertyId.BorderLeftWidth:
 					this.Edges.BorderWidth.Left = aValue;
 					break;
 				}
 				break;
-			case Encoding2.BorderBottomColor:
-			case Encoding2.BorderLeftColor:
-			case Encoding2.BorderRightColor:
-			case Encoding2.BorderTopColor:
+			case CssPropertyId.BorderBottomColor:
+			case CssPropertyId.BorderLeftColor:
+			case CssPropertyId.BorderRightColor:
+			case CssPropertyId.BorderTopColor:
 				switch (aProperty)
 				{
-				case Encoding2.BorderTopColor:
+				case CssPropertyId.BorderTopColor:
 					this.Edges.BorderColor.Top = aValue;
 					break;
-				case Encoding2.BorderRightColor:
+				case CssPropertyId.BorderRightColor:
 					this.Edges.BorderColor.Right = aValue;
 					break;
-				case Encoding2.BorderBottomColor:
+				case CssPropertyId.BorderBottomColor:
 					this.Edges.BorderColor.Bottom = aValue;
 					break;
-				case Encoding2.BorderLeftColor:
+				case CssPropertyId.BorderLeftColor:
 					this.Edges.BorderColor.Left = aValue;
 					break;
 				}
 				break;
-			case Encoding2.BorderBottomStyle:
-			case Encoding2.BorderLeftStyle:
-			case Encoding2.BorderRightStyle:
-			case Encoding2.BorderTopStyle:
+			case CssPropertyId.BorderBottomStyle:
+			case CssPropertyId.BorderLeftStyle:
+			case CssPropertyId.BorderRightStyle:
+			case CssPropertyId.BorderTopStyle:
 				switch (aProperty)
 				{
-				case Encoding2.BorderTopStyle:
+				case CssPropertyId.BorderTopStyle:
 					this.Edges.BorderStyle.Top = aValue;
 					break;
-				case Encoding2.BorderRightStyle:
+				case CssPropertyId.BorderRightStyle:
 					this.Edges.BorderStyle.Right = aValue;
 					break;
-				case Encoding2.BorderBottomStyle:
+				case CssPropertyId.BorderBottomStyle:
 					this.Edges.BorderStyle.Bottom = aValue;
 					break;
-				case Encoding2.BorderLeftStyle:
+				case CssPropertyId.BorderLeftStyle:
 					this.Edges.BorderStyle.Left = aValue;
 					break;
 				}
 				break;
-			case Encoding2.BorderRadiusTopLeft:
-			case Encoding2.BorderRadiusTopRight:
-			case Encoding2.BorderRadiusBottomLeft:
-			case Encoding2.BorderRadiusBottomRight:
+			case CssPropertyId.BorderRadiusTopLeft:
+			case CssPropertyId.BorderRadiusTopRight:
+			case CssPropertyId.BorderRadiusBottomLeft:
+			case CssPropertyId.BorderRadiusBottomRight:
 				switch (aProperty)
 				{
-				case Encoding2.BorderRadiusTopLeft:
+				case CssPropertyId.BorderRadiusTopLeft:
 					// Corners map onto the four-side group as TopLeft to Top, TopRight to Right,
 					// BottomRight to Bottom and BottomLeft to Left. GetProperty and the
 					// BorderRadius shorthand use the same mapping.
 					this.Edges.BorderRadius.Top = aValue;
 					break;
-				case Encoding2.BorderRadiusTopRight:
+				case CssPropertyId.BorderRadiusTopRight:
 					this.Edges.BorderRadius.Right = aValue;
 					break;
-				case Encoding2.BorderRadiusBottomRight:
+				case CssPropertyId.BorderRadiusBottomRight:
 					this.Edges.BorderRadius.Bottom = aValue;
 					break;
-				case Encoding2.BorderRadiusBottomLeft:
+				case CssPropertyId.BorderRadiusBottomLeft:
 					this.Edges.BorderRadius.Left = aValue;
 					break;
 				}
 				break;
-			case Encoding2.OutlineRadiusTopLeft:
-			case Encoding2.OutlineRadiusTopRight:
-			case Encoding2.OutlineRadiusBottomLeft:
-			case Encoding2.OutlineRadiusBottomRight:
+			case CssPropertyId.OutlineRadiusTopLeft:
+			case CssPropertyId.OutlineRadiusTopRight:
+			case CssPropertyId.OutlineRadiusBottomLeft:
+			case CssPropertyId.OutlineRadiusBottomRight:
 				switch (aProperty)
 				{
-				case Encoding2.OutlineRadiusTopLeft:
+				case CssPropertyId.OutlineRadiusTopLeft:
 					this.Edges.OutlineRadius.Top = aValue;
 					break;
-				case Encoding2.OutlineRadiusTopRight:
+				case CssPropertyId.OutlineRadiusTopRight:
 					this.Edges.OutlineRadius.Right = aValue;
 					break;
-				case Encoding2.OutlineRadiusBottomRight:
+				case CssPropertyId.OutlineRadiusBottomRight:
 					this.Edges.OutlineRadius.Bottom = aValue;
 					break;
-				case Encoding2.OutlineRadiusBottomLeft:
+				case CssPropertyId.OutlineRadiusBottomLeft:
 					this.Edges.OutlineRadius.Left = aValue;
 					break;
 				}
 				break;
-			case Encoding2.OutlineOffset:
-			case Encoding2.OutlineColor:
-			case Encoding2.OutlineStyle:
-			case Encoding2.OutlineWidth:
+			case CssPropertyId.OutlineOffset:
+			case CssPropertyId.OutlineColor:
+			case CssPropertyId.OutlineStyle:
+			case CssPropertyId.OutlineWidth:
 				switch (aProperty)
 				{
-				case Encoding2.OutlineWidth:
+				case CssPropertyId.OutlineWidth:
 					this.Edges.OutlineWidth = aValue;
 					break;
-				case Encoding2.OutlineColor:
+				case CssPropertyId.OutlineColor:
 					this.Edges.OutlineColor = aValue;
 					break;
-				case Encoding2.OutlineStyle:
+				case CssPropertyId.OutlineStyle:
 					this.Edges.OutlineStyle = aValue;
 					break;
-				case Encoding2.OutlineOffset:
+				case CssPropertyId.OutlineOffset:
 					this.Edges.OutlineOffset = aValue;
 					break;
 				}
 				break;
-			case Encoding2.BoxSizing:
-			case Encoding2.Height:
-			case Encoding2.MaxHeight:
-			case Encoding2.MaxWidth:
-			case Encoding2.MinHeight:
-			case Encoding2.MinWidth:
-			case Encoding2.Position:
-			case Encoding2.Width:
-			case Encoding2.ZIndex:
+			case CssPropertyId.BoxSizing:
+			case CssPropertyId.Height:
+			case CssPropertyId.MaxHeight:
+			case CssPropertyId.MaxWidth:
+			case CssPropertyId.MinHeight:
+			case CssPropertyId.MinWidth:
+			case CssPropertyId.Position:
+			case CssPropertyId.Width:
+			case CssPropertyId.ZIndex:
 				switch (aProperty)
 				{
-				case Encoding2.BoxSizing:
+				case CssPropertyId.BoxSizing:
 					this.Sizing.BoxSizing = aValue;
 					break;
-				case Encoding2.Height:
+				case CssPropertyId.Height:
 					this.Sizing.Height = aValue;
 					break;
-				case Encoding2.Position:
+				case CssPropertyId.Position:
 					this.Sizing.Position = aValue;
 					break;
-				case Encoding2.Width:
+				case CssPropertyId.Width:
 					this.Sizing.Width = aValue;
 					break;
-				case Encoding2.MinWidth:
+				case CssPropertyId.MinWidth:
 					this.Sizing.MinWidth = aValue;
 					break;
-				case Encoding2.MaxWidth:
+				case CssPropertyId.MaxWidth:
 					this.Sizing.MaxWidth = aValue;
 					break;
-				case Encoding2.MinHeight:
+				case CssPropertyId.MinHeight:
 					this.Sizing.MinHeight = aValue;
 					break;
-				case Encoding2.MaxHeight:
+				case CssPropertyId.MaxHeight:
 					this.Sizing.MaxHeight = aValue;
 					break;
-				case Encoding2.ZIndex:
+				case CssPropertyId.ZIndex:
 					this.Sizing.ZIndex = aValue;
 					break;
 				}
 				break;
-			case Encoding2.Bottom:
-			case Encoding2.Left:
-			case Encoding2.Right:
-			case Encoding2.Top:
+			case CssPropertyId.Bottom:
+			case CssPropertyId.Left:
+			case CssPropertyId.Right:
+			case CssPropertyId.Top:
 				switch (aProperty)
 				{
-				case Encoding2.Top:
+				case CssPropertyId.Top:
 					this.Sizing.Offsets.Top = aValue;
 					break;
-				case Encoding2.Right:
+				case CssPropertyId.Right:
 					this.Sizing.Offsets.Right = aValue;
 					break;
-				case Encoding2.Bottom:
+				case CssPropertyId.Bottom:
 					this.Sizing.Offsets.Bottom = aValue;
 					break;
-				case Encoding2.Left:
+				case CssPropertyId.Left:
 					this.Sizing.Offsets.Left = aValue;
 					break;
 				}
 				break;
-			case Encoding2.ListStyleImage:
-			case Encoding2.ListStylePosition:
-			case Encoding2.ListStyleType:
+			case CssPropertyId.ListStyleImage:
+			case CssPropertyId.ListStylePosition:
+			case CssPropertyId.ListStyleType:
 				switch (aProperty)
 				{
-				case Encoding2.ListStyleType:
+				case CssPropertyId.ListStyleType:
 					this.Outline.ListStyleType = aValue;
 					break;
-				case Encoding2.ListStyleImage:
+				case CssPropertyId.ListStyleImage:
 					this.Outline.ListStyleImage = aValue;
 					break;
-				case Encoding2.ListStylePosition:
+				case CssPropertyId.ListStylePosition:
 					this.Outline.ListStylePosition = aValue;
 					break;
 				}
 				break;
-			case Encoding2.BorderCollapse:
-			case Encoding2.BorderXSpacing:
-			case Encoding2.BorderYSpacing:
-			case Encoding2.CaptionSide:
-			case Encoding2.EmptyCells:
-			case Encoding2.TableLayout:
+			case CssPropertyId.BorderCollapse:
+			case CssPropertyId.BorderXSpacing:
+			case CssPropertyId.BorderYSpacing:
+			case CssPropertyId.CaptionSide:
+			case CssPropertyId.EmptyCells:
+			case CssPropertyId.TableLayout:
 				switch (aProperty)
 				{
-				case Encoding2.BorderCollapse:
+				case CssPropertyId.BorderCollapse:
 					this.Layout.BorderCollapse = aValue;
 					break;
-				case Encoding2.BorderXSpacing:
+				case CssPropertyId.BorderXSpacing:
 					this.Layout.BorderXSpacing = aValue;
 					break;
-				case Encoding2.BorderYSpacing:
+				case CssPropertyId.BorderYSpacing:
 					this.Layout.BorderYSpacing = aValue;
 					break;
-				case Encoding2.CaptionSide:
+				case CssPropertyId.CaptionSide:
 					this.Layout.CaptionSide = aValue;
 					break;
-				case Encoding2.EmptyCells:
+				case CssPropertyId.EmptyCells:
 					this.Layout.EmptyCells = aValue;
 					break;
-				case Encoding2.TableLayout:
+				case CssPropertyId.TableLayout:
 					this.Layout.TableLayout = aValue;
 					break;
 				}
 				break;
-			case Encoding2.Orphans:
-			case Encoding2.Page:
-			case Encoding2.PageBreakAfter:
-			case Encoding2.PageBreakBefore:
-			case Encoding2.PageBreakInside:
-			case Encoding2.Widows:
+			case CssPropertyId.Orphans:
+			case CssPropertyId.Page:
+			case CssPropertyId.PageBreakAfter:
+			case CssPropertyId.PageBreakBefore:
+			case CssPropertyId.PageBreakInside:
+			case CssPropertyId.Widows:
 				switch (aProperty)
 				{
-				case Encoding2.Orphans:
+				case CssPropertyId.Orphans:
 					this.Transition.Orphans = aValue;
 					break;
-				case Encoding2.Widows:
+				case CssPropertyId.Widows:
 					this.Transition.Widows = aValue;
 					break;
-				case Encoding2.Page:
+				case CssPropertyId.Page:
 					this.Transition.Page = aValue;
 					break;
-				case Encoding2.PageBreakAfter:
+				case CssPropertyId.PageBreakAfter:
 					this.Transition.PageBreakAfter = aValue;
 					break;
-				case Encoding2.PageBreakBefore:
+				case CssPropertyId.PageBreakBefore:
 					this.Transition.PageBreakBefore = aValue;
 					break;
-				case Encoding2.PageBreakInside:
+				case CssPropertyId.PageBreakInside:
 					this.Transition.PageBreakInside = aValue;
 					break;
 				}
 				break;
-			case Encoding2.Marks:
-			case Encoding2.SizeHeight:
-			case Encoding2.SizeWidth:
+			case CssPropertyId.Marks:
+			case CssPropertyId.SizeHeight:
+			case CssPropertyId.SizeWidth:
 				switch (aProperty)
 				{
-				case Encoding2.Marks:
+				case CssPropertyId.Marks:
 					this.Table.Marks = aValue;
 					break;
-				case Encoding2.SizeWidth:
+				case CssPropertyId.SizeWidth:
 					this.Table.SizeWidth = aValue;
 					break;
-				case Encoding2.SizeHeight:
+				case CssPropertyId.SizeHeight:
 					this.Table.SizeHeight = aValue;
 					break;
 				}
 				break;
-			case Encoding2.Content:
-			case Encoding2.CounterIncrement:
-			case Encoding2.CounterReset:
-			case Encoding2.MarkerOffset:
-			case Encoding2.QuotesClose:
-			case Encoding2.QuotesOpen:
+			case CssPropertyId.Content:
+			case CssPropertyId.CounterIncrement:
+			case CssPropertyId.CounterReset:
+			case CssPropertyId.MarkerOffset:
+			case CssPropertyId.QuotesClose:
+			case CssPropertyId.QuotesOpen:
 				switch (aProperty)
 				{
-				case Encoding2.Content:
+				case CssPropertyId.Content:
 					// Content, Quotes and Icon are linked lists. A single set replaces the head
 					// and drops every later node.
 					this.Shadow.Content.Value = aValue;
 					this.Shadow.Content.Next = null;
 					break;
-				case Encoding2.CounterIncrement:
+				case CssPropertyId.CounterIncrement:
 					// Only the counter name is set here. Amount keeps its earlier value and is
 					// written only if it is defined.
 					this.Shadow.CounterIncrement.Name = aValue;
 					break;
-				case Encoding2.CounterReset:
+				case CssPropertyId.CounterReset:
 					this.Shadow.CounterReset.Name = aValue;
 					break;
-				case Encoding2.MarkerOffset:
+				case CssPropertyId.MarkerOffset:
 					this.Shadow.MarkerOffset = aValue;
 					break;
-				case Encoding2.QuotesOpen:
+				case CssPropertyId.QuotesOpen:
 					this.Shadow.Quotes.Open = aValue;
 					this.Shadow.Quotes.Next = null;
 					break;
-				case Encoding2.QuotesClose:
+				case CssPropertyId.QuotesClose:
 					this.Shadow.Quotes.Close = aValue;
 					this.Shadow.Quotes.Next = null;
 					break;
 				}
 				break;
-			case Encoding2.Binding:
-			case Encoding2.Icon:
-			case Encoding2.Resize:
-			case Encoding2.UserFocus:
-			case Encoding2.UserInput:
-			case Encoding2.UserModify:
-			case Encoding2.UserSelect:
+			case CssPropertyId.Binding:
+			case CssPropertyId.Icon:
+			case CssPropertyId.Resize:
+			case CssPropertyId.UserFocus:
+			case CssPropertyId.UserInput:
+			case CssPropertyId.UserModify:
+			case CssPropertyId.UserSelect:
 				switch (aProperty)
 				{
-				case Encoding2.UserInput:
+				case CssPropertyId.UserInput:
 					this.Image.UserInput = aValue;
 					break;
-				case Encoding2.UserModify:
+				case CssPropertyId.UserModify:
 					this.Image.UserModify = aValue;
 					break;
-				case Encoding2.UserSelect:
+				case CssPropertyId.UserSelect:
 					this.Image.UserSelect = aValue;
 					break;
-				case Encoding2.Icon:
+				case CssPropertyId.Icon:
 					this.Image.Icon.Value = aValue;
 					this.Image.Icon.Next = null;
 					break;
-				case Encoding2.UserFocus:
+				case CssPropertyId.UserFocus:
 					this.Image.UserFocus = aValue;
 					break;
-				case Encoding2.Resize:
+				case CssPropertyId.Resize:
 					this.Image.Resize = aValue;
 					break;
-				case Encoding2.Binding:
+				case CssPropertyId.Binding:
 					this.Image.Binding = aValue;
 					break;
 				}
 				break;
-			case Encoding2.Azimuth:
-			case Encoding2.CueAfter:
-			case Encoding2.CueBefore:
-			case Encoding2.Elevation:
-			case Encoding2.PauseAfter:
-			case Encoding2.PauseBefore:
-			case Encoding2.Pitch:
-			case Encoding2.PitchRange:
-			case Encoding2.PlayDuring:
-			case Encoding2.PlayDuringMode:
-			case Encoding2.Richness:
-			case Encoding2.Speak:
-			case Encoding2.SpeakHeader:
-			case Encoding2.SpeakNumeral:
-			case Encoding2.SpeakPunctuation:
-			case Encoding2.SpeechRate:
-			case Encoding2.Stress:
-			case Encoding2.VoiceFamily:
-			case Encoding2.Volume:
+			case CssPropertyId.Azimuth:
+			case CssPropertyId.CueAfter:
+			case CssPropertyId.CueBefore:
+			case CssPropertyId.Elevation:
+			case CssPropertyId.PauseAfter:
+			case CssPropertyId.PauseBefore:
+			case CssPropertyId.Pitch:
+			case CssPropertyId.PitchRange:
+			case CssPropertyId.PlayDuring:
+			case CssPropertyId.PlayDuringMode:
+			case CssPropertyId.Richness:
+			case CssPropertyId.Speak:
+			case CssPropertyId.SpeakHeader:
+			case CssPropertyId.SpeakNumeral:
+			case CssPropertyId.SpeakPunctuation:
+			case CssPropertyId.SpeechRate:
+			case CssPropertyId.Stress:
+			case CssPropertyId.VoiceFamily:
+			case CssPropertyId.Volume:
 				switch (aProperty)
 				{
-				case Encoding2.Azimuth:
+				case CssPropertyId.Azimuth:
 					this.Text.Azimuth = aValue;
 					break;
-				case Encoding2.CueAfter:
+				case CssPropertyId.CueAfter:
 					this.Text.CueAfter = aValue;
 					break;
-				case Encoding2.CueBefore:
+				case CssPropertyId.CueBefore:
 					this.Text.CueBefore = aValue;
 					break;
-				case Encoding2.Elevation:
+				case CssPropertyId.Elevation:
 					this.Text.Elevation = aValue;
 					break;
-				case Encoding2.PauseAfter:
+				case CssPropertyId.PauseAfter:
 					this.Text.PauseAfter = aValue;
 					break;
-				case Encoding2.PauseBefore:
+				case CssPropertyId.PauseBefore:
 					this.Text.PauseBefore = aValue;
 					break;
-				case Encoding2.Pitch:
+				case CssPropertyId.Pitch:
 					this.Text.Pitch = aValue;
 					break;
-				case Encoding2.PitchRange:
+				case CssPropertyId.PitchRange:
 					this.Text.PitchRange = aValue;
 					break;
-				case Encoding2.PlayDuring:
+				case CssPropertyId.PlayDuring:
 					this.Text.PlayDuring = aValue;
 					break;
-				case Encoding2.PlayDuringMode:
+				case CssPropertyId.PlayDuringMode:
 					this.Text.PlayDuringMode = aValue;
 					break;
-				case Encoding2.Richness:
+				case CssPropertyId.Richness:
 					this.Text.Richness = aValue;
 					break;
-				case Encoding2.Speak:
+				case CssPropertyId.Speak:
 					this.Text.Speak = aValue;
 					break;
-				case Encoding2.SpeakHeader:
+				case CssPropertyId.SpeakHeader:
 					this.Text.SpeakHeader = aValue;
 					break;
-				case Encoding2.SpeakNumeral:
+				case CssPropertyId.SpeakNumeral:
 					this.Text.SpeakNumeral = aValue;
 					break;
-				case Encoding2.SpeakPunctuation:
+				case CssPropertyId.SpeakPunctuation:
 					this.Text.SpeakPunctuation = aValue;
 					break;
-				case Encoding2.SpeechRate:
+				case CssPropertyId.SpeechRate:
 					this.Text.SpeechRate = aValue;
 					break;
-				case Encoding2.Stress:
+				case CssPropertyId.Stress:
 					this.Text.Stress = aValue;
 					break;
-				case Encoding2.VoiceFamily:
+				case CssPropertyId.VoiceFamily:
 					this.Text.VoiceFamily = aValue;
 					break;
-				case Encoding2.Volume:
+				case CssPropertyId.Volume:
 					this.Text.Volume = aValue;
 					break;
 				}
 				break;
-			case Encoding2.Extension1:
-			case Encoding2.Extension2:
-			case Encoding2.Extension3:
-			case Encoding2.Extension4:
+			case CssPropertyId.Extension1:
+			case CssPropertyId.Extension2:
+			case CssPropertyId.Extension3:
+			case CssPropertyId.Extension4:
 				switch (aProperty)
 				{
-				case Encoding2.Extension1:
+				case CssPropertyId.Extension1:
 					this.Cursor.Extension1 = aValue;
 					break;
-				case Encoding2.Extension3:
+				case CssPropertyId.Extension3:
 					this.Cursor.Extension3 = aValue;
 					break;
-				case Encoding2.Extension2:
+				case CssPropertyId.Extension2:
 					this.Cursor.Extension2 = aValue;
 					break;
-				case Encoding2.Extension4:
+				case CssPropertyId.Extension4:
 					this.Cursor.Extension4 = aValue;
 					break;
 				}
 				break;
-			case Encoding2.Extension5:
-			case Encoding2.Extension6:
-			case Encoding2.Extension7:
-			case Encoding2.Language:
+			case CssPropertyId.Extension5:
+			case CssPropertyId.Extension6:
+			case CssPropertyId.Extension7:
+			case CssPropertyId.Language:
 				switch (aProperty)
 				{
-				case Encoding2.Extension5:
-				case Encoding2.Language:
+				case CssPropertyId.Extension5:
+				case CssPropertyId.Language:
 					this.Content.Extension5 = aValue;
 					break;
-				case Encoding2.Extension6:
+				case CssPropertyId.Extension6:
 					this.Content.Extension6 = aValue;
 					break;
-				case Encoding2.Extension7:
+				case CssPropertyId.Extension7:
 					this.Content.Extension7 = aValue;
 					break;
 				}
 				break;
-			case Encoding2.Invalid:
-			case Encoding2.Count:
+			case CssPropertyId.Invalid:
+			case CssPropertyId.Count:
 				throw new ApplicationException(Localization.ResourceStrings.GetString("CSSException1", "Invalid property specified."));
 			}
 			// An Undefined value is stored but not recorded in the order, so ToString skips it. A
@@ -820,14 +820,14 @@ namespace App.Styling
 			this.PropertyOrder.Add(ePropId);
 		}
 		/// <summary>
-		/// Records a property that has no Encoding2 id, as raw name and value text, and appends it
+		/// Records a property that has no CssPropertyId id, as raw name and value text, and appends it
 		/// to the output order.
 		/// </summary>
 		public void AddCustomProperty(string sPropertyName, string sPropertyValue)
 		{
 			NameEntry entry = default(NameEntry);
 			// Keys count down from -2: the first custom entry gets -2, the second -3, and so on.
-			// Being negative keeps them apart from Encoding2 ids in PropertyOrder.
+			// Being negative keeps them apart from CssPropertyId ids in PropertyOrder.
 			entry.Length = -2 - this.CustomProperties.Count;
 			entry.Name = sPropertyName;
 			entry.Path = sPropertyValue;
@@ -836,7 +836,7 @@ namespace App.Styling
 			this.CustomProperties.Add(entry.Length, entry);
 			this.AddToOrder(entry.Length);
 		}
-		public void ClearProperty(Encoding2 aProperty)
+		public void ClearProperty(CssPropertyId aProperty)
 		{
 		}
 		/// <summary>
@@ -844,708 +844,708 @@ namespace App.Styling
 		/// Shorthand ids throw because they have no single stored value, so they must be composed
 		/// by GetPropertyText.
 		/// </summary>
-		public CssValue GetProperty(Encoding2 aProperty)
+		public CssValue GetProperty(CssPropertyId aProperty)
 		{
 			// Stays Undefined only if a listed group has no inner case for aProperty.
 			CssValue result = new CssValue(ErrorCode.Undefined);
 			switch (aProperty)
 			{
-			case Encoding2.FontFamily:
-			case Encoding2.FontSize:
-			case Encoding2.FontSizeAdjust:
-			case Encoding2.FontStretch:
-			case Encoding2.FontStyle:
-			case Encoding2.FontVariant:
-			case Encoding2.FontWeight:
+			case CssPropertyId.FontFamily:
+			case CssPropertyId.FontSize:
+			case CssPropertyId.FontSizeAdjust:
+			case CssPropertyId.FontStretch:
+			case CssPropertyId.FontStyle:
+			case CssPropertyId.FontVariant:
+			case CssPropertyId.FontWeight:
 				switch (aProperty)
 				{
-				case Encoding2.FontFamily:
+				case CssPropertyId.FontFamily:
 					result = this.Font.FontFamily;
 					break;
-				case Encoding2.FontStyle:
+				case CssPropertyId.FontStyle:
 					result = this.Font.FontStyle;
 					break;
-				case Encoding2.FontVariant:
+				case CssPropertyId.FontVariant:
 					result = this.Font.FontVariant;
 					break;
-				case Encoding2.FontWeight:
+				case CssPropertyId.FontWeight:
 					result = this.Font.FontWeight;
 					break;
-				case Encoding2.FontSize:
+				case CssPropertyId.FontSize:
 					result = this.Font.FontSize;
 					break;
-				case Encoding2.FontSizeAdjust:
+				case CssPropertyId.FontSizeAdjust:
 					result = this.Font.FontSizeAdjust;
 					break;
-				case Encoding2.FontStretch:
+				case CssPropertyId.FontStretch:
 					result = this.Font.FontStretch;
 					break;
 				}
 				break;
-			case Encoding2.BackgroundAttachment:
-			case Encoding2.BackgroundColor:
-			case Encoding2.BackgroundImage:
-			case Encoding2.BackgroundRepeat:
-			case Encoding2.BackgroundXPosition:
-			case Encoding2.BackgroundYPosition:
-			case Encoding2.Color:
-			case Encoding2.Cursor:
-			case Encoding2.Opacity:
+			case CssPropertyId.BackgroundAttachment:
+			case CssPropertyId.BackgroundColor:
+			case CssPropertyId.BackgroundImage:
+			case CssPropertyId.BackgroundRepeat:
+			case CssPropertyId.BackgroundXPosition:
+			case CssPropertyId.BackgroundYPosition:
+			case CssPropertyId.Color:
+			case CssPropertyId.Cursor:
+			case CssPropertyId.Opacity:
 				switch (aProperty)
 				{
-				case Encoding2.Color:
+				case CssPropertyId.Color:
 					result = this.Background.Color;
 					break;
-				case Encoding2.BackgroundColor:
+				case CssPropertyId.BackgroundColor:
 					result = this.Background.BackgroundColor;
 					break;
-				case Encoding2.BackgroundImage:
+				case CssPropertyId.BackgroundImage:
 					result = this.Background.BackgroundImage;
 					break;
-				case Encoding2.BackgroundRepeat:
+				case CssPropertyId.BackgroundRepeat:
 					result = this.Background.BackgroundRepeat;
 					break;
-				case Encoding2.BackgroundAttachment:
+				case CssPropertyId.BackgroundAttachment:
 					result = this.Background.BackgroundAttachment;
 					break;
-				case Encoding2.BackgroundXPosition:
+				case CssPropertyId.BackgroundXPosition:
 					result = this.Background.BackgroundXPosition;
 					break;
-				case Encoding2.BackgroundYPosition:
+				case CssPropertyId.BackgroundYPosition:
 					result = this.Background.BackgroundYPosition;
 					break;
-				case Encoding2.Cursor:
+				case CssPropertyId.Cursor:
 					// For list-valued properties only the head value is returned. GetPropertyText
 					// walks the full chain.
 					result = this.Background.Cursor.Value;
 					break;
-				case Encoding2.Opacity:
+				case CssPropertyId.Opacity:
 					result = this.Background.Opacity;
 					break;
 				}
 				break;
-			case Encoding2.LetterSpacing:
-			case Encoding2.LineHeight:
-			case Encoding2.TextAlign:
-			case Encoding2.TextDecoration:
-			case Encoding2.TextIndent:
-			case Encoding2.TextTransform:
-			case Encoding2.UnicodeBidi:
-			case Encoding2.VerticalAlign:
-			case Encoding2.WhiteSpace:
-			case Encoding2.WordSpacing:
+			case CssPropertyId.LetterSpacing:
+			case CssPropertyId.LineHeight:
+			case CssPropertyId.TextAlign:
+			case CssPropertyId.TextDecoration:
+			case CssPropertyId.TextIndent:
+			case CssPropertyId.TextTransform:
+			case CssPropertyId.UnicodeBidi:
+			case CssPropertyId.VerticalAlign:
+			case CssPropertyId.WhiteSpace:
+			case CssPropertyId.WordSpacing:
 				switch (aProperty)
 				{
-				case Encoding2.LetterSpacing:
+				case CssPropertyId.LetterSpacing:
 					result = this.Border.LetterSpacing;
 					break;
-				case Encoding2.TextDecoration:
+				case CssPropertyId.TextDecoration:
 					result = this.Border.TextDecoration;
 					break;
-				case Encoding2.WordSpacing:
+				case CssPropertyId.WordSpacing:
 					result = this.Border.WordSpacing;
 					break;
-				case Encoding2.VerticalAlign:
+				case CssPropertyId.VerticalAlign:
 					result = this.Border.VerticalAlign;
 					break;
-				case Encoding2.TextTransform:
+				case CssPropertyId.TextTransform:
 					result = this.Border.TextTransform;
 					break;
-				case Encoding2.TextIndent:
+				case CssPropertyId.TextIndent:
 					result = this.Border.TextIndent;
 					break;
-				case Encoding2.TextAlign:
+				case CssPropertyId.TextAlign:
 					result = this.Border.TextAlign;
 					break;
-				case Encoding2.UnicodeBidi:
+				case CssPropertyId.UnicodeBidi:
 					result = this.Border.UnicodeBidi;
 					break;
-				case Encoding2.LineHeight:
+				case CssPropertyId.LineHeight:
 					result = this.Border.LineHeight;
 					break;
-				case Encoding2.WhiteSpace:
+				case CssPropertyId.WhiteSpace:
 					result = this.Border.WhiteSpace;
 					break;
 				}
 				break;
-			case Encoding2.TextShadowColor:
-			case Encoding2.TextShadowRadius:
-			case Encoding2.TextShadowX:
-			case Encoding2.TextShadowY:
+			case CssPropertyId.TextShadowColor:
+			case CssPropertyId.TextShadowRadius:
+			case CssPropertyId.TextShadowX:
+			case CssPropertyId.TextShadowY:
 				switch (aProperty)
 				{
-				case Encoding2.TextShadowColor:
+				case CssPropertyId.TextShadowColor:
 					result = this.Border.TextShadow.Color;
 					break;
-				case Encoding2.TextShadowX:
+				case CssPropertyId.TextShadowX:
 					result = this.Border.TextShadow.XOffset;
 					break;
-				case Encoding2.TextShadowY:
+				case CssPropertyId.TextShadowY:
 					result = this.Border.TextShadow.YOffset;
 					break;
-				case Encoding2.TextShadowRadius:
+				case CssPropertyId.TextShadowRadius:
 					result = this.Border.TextShadow.Radius;
 					break;
 				}
 				break;
-			case Encoding2.Clear:
-			case Encoding2.Direction:
-			case Encoding2.Display:
-			case Encoding2.Float:
-			case Encoding2.Overflow:
-			case Encoding2.Visibility:
+			case CssPropertyId.Clear:
+			case CssPropertyId.Direction:
+			case CssPropertyId.Display:
+			case CssPropertyId.Float:
+			case CssPropertyId.Overflow:
+			case CssPropertyId.Visibility:
 				switch (aProperty)
 				{
-				case Encoding2.Float:
+				case CssPropertyId.Float:
 					result = this.Display.Float;
 					break;
-				case Encoding2.Clear:
+				case CssPropertyId.Clear:
 					result = this.Display.Clear;
 					break;
-				case Encoding2.Display:
+				case CssPropertyId.Display:
 					result = this.Display.Display;
 					break;
-				case Encoding2.Direction:
+				case CssPropertyId.Direction:
 					result = this.Display.Direction;
 					break;
-				case Encoding2.Visibility:
+				case CssPropertyId.Visibility:
 					result = this.Display.Visibility;
 					break;
-				case Encoding2.Overflow:
+				case CssPropertyId.Overflow:
 					result = this.Display.Overflow;
 					break;
 				}
 				break;
-			case Encoding2.ClipBottom:
-			case Encoding2.ClipLeft:
-			case Encoding2.ClipRight:
-			case Encoding2.ClipTop:
+			case CssPropertyId.ClipBottom:
+			case CssPropertyId.ClipLeft:
+			case CssPropertyId.ClipRight:
+			case CssPropertyId.ClipTop:
 				switch (aProperty)
 				{
-				case Encoding2.ClipTop:
+				case CssPropertyId.ClipTop:
 					result = this.Display.Clip.Top;
 					break;
-				case Encoding2.ClipRight:
+				case CssPropertyId.ClipRight:
 					result = this.Display.Clip.Right;
 					break;
-				case Encoding2.ClipBottom:
+				case CssPropertyId.ClipBottom:
 					result = this.Display.Clip.Bottom;
 					break;
-				case Encoding2.ClipLeft:
+				case CssPropertyId.ClipLeft:
 					result = this.Display.Clip.Left;
 					break;
 				}
 				break;
-			case Encoding2.MarginBottom:
-			case Encoding2.MarginLeft:
-			case Encoding2.MarginRight:
-			case Encoding2.MarginTop:
+			case CssPropertyId.MarginBottom:
+			case CssPropertyId.MarginLeft:
+			case CssPropertyId.MarginRight:
+			case CssPropertyId.MarginTop:
 				switch (aProperty)
 				{
-				case Encoding2.MarginTop:
+				case CssPropertyId.MarginTop:
 					result = this.Edges.Margin.Top;
 					break;
-				case Encoding2.MarginRight:
+				case CssPropertyId.MarginRight:
 					result = this.Edges.Margin.Right;
 					break;
-				case Encoding2.MarginBottom:
+				case CssPropertyId.MarginBottom:
 					result = this.Edges.Margin.Bottom;
 					break;
-				case Encoding2.MarginLeft:
+				case CssPropertyId.MarginLeft:
 					result = this.Edges.Margin.Left;
 					break;
 				}
 				break;
-			case Encoding2.PaddingBottom:
-			case Encoding2.PaddingLeft:
-			case Encoding2.PaddingRight:
-			case Encoding2.PaddingTop:
+			case CssPropertyId.PaddingBottom:
+			case CssPropertyId.PaddingLeft:
+			case CssPropertyId.PaddingRight:
+			case CssPropertyId.PaddingTop:
 				switch (aProperty)
 				{
-				case Encoding2.PaddingTop:
+				case CssPropertyId.PaddingTop:
 					result = this.Edges.Padding.Top;
 					break;
-				case Encoding2.PaddingRight:
+				case CssPropertyId.PaddingRight:
 					result = this.Edges.Padding.Right;
 					break;
-				case Encoding2.PaddingBottom:
+				case CssPropertyId.PaddingBottom:
 					result = this.Edges.Padding.Bottom;
 					break;
-				case Encoding2.PaddingLeft:
+				case CssPropertyId.PaddingLeft:
 					result = this.Edges.Padding.Left;
 					break;
 				}
 				break;
-			case Encoding2.BorderBottomWidth:
-			case Encoding2.BorderLeftWidth:
-			case Encoding2.BorderRightWidth:
-			case Encoding2.BorderTopWidth:
+			case CssPropertyId.BorderBottomWidth:
+			case CssPropertyId.BorderLeftWidth:
+			case CssPropertyId.BorderRightWidth:
+			case CssPropertyId.BorderTopWidth:
 				switch (aProperty)
 				{
-				case Encoding2.BorderTopWidth:
+				case CssPropertyId.BorderTopWidth:
 					result = this.Edges.BorderWidth.Top;
 					break;
-				case Encoding2.BorderRightWidth:
+				case CssPropertyId.BorderRightWidth:
 					result = this.Edges.BorderWidth.Right;
 					break;
-				case Encoding2.BorderBottomWidth:
+				case CssPropertyId.BorderBottomWidth:
 					result = this.Edges.BorderWidth.Bottom;
 					break;
-				case Encoding2.BorderLeftWidth:
+				case CssPropertyId.BorderLeftWidth:
 					result = this.Edges.BorderWidth.Left;
 					break;
 				}
 				break;
-			case Encoding2.BorderBottomColor:
-			case Encoding2.BorderLeftColor:
-			case Encoding2.BorderRightColor:
-			case Encoding2.BorderTopColor:
+			case CssPropertyId.BorderBottomColor:
+			case CssPropertyId.BorderLeftColor:
+			case CssPropertyId.BorderRightColor:
+			case CssPropertyId.BorderTopColor:
 				switch (aProperty)
 				{
-				case Encoding2.BorderTopColor:
+				case CssPropertyId.BorderTopColor:
 					result = this.Edges.BorderColor.Top;
 					break;
-				case Encoding2.BorderRightColor:
+				case CssPropertyId.BorderRightColor:
 					result = this.Edges.BorderColor.Right;
 					break;
-				case Encoding2.BorderBottomColor:
+				case CssPropertyId.BorderBottomColor:
 					result = this.Edges.BorderColor.Bottom;
 					break;
-				case Encoding2.BorderLeftColor:
+				case CssPropertyId.BorderLeftColor:
 					result = this.Edges.BorderColor.Left;
 					break;
 				}
 				break;
-			case Encoding2.BorderBottomStyle:
-			case Encoding2.BorderLeftStyle:
-			case Encoding2.BorderRightStyle:
-			case Encoding2.BorderTopStyle:
+			case CssPropertyId.BorderBottomStyle:
+			case CssPropertyId.BorderLeftStyle:
+			case CssPropertyId.BorderRightStyle:
+			case CssPropertyId.BorderTopStyle:
 				switch (aProperty)
 				{
-				case Encoding2.BorderTopStyle:
+				case CssPropertyId.BorderTopStyle:
 					result = this.Edges.BorderStyle.Top;
 					break;
-				case Encoding2.BorderRightStyle:
+				case CssPropertyId.BorderRightStyle:
 					result = this.Edges.BorderStyle.Right;
 					break;
-				case Encoding2.BorderBottomStyle:
+				case CssPropertyId.BorderBottomStyle:
 					result = this.Edges.BorderStyle.Bottom;
 					break;
-				case Encoding2.BorderLeftStyle:
+				case CssPropertyId.BorderLeftStyle:
 					result = this.Edges.BorderStyle.Left;
 					break;
 				}
 				break;
-			case Encoding2.BorderRadiusTopLeft:
-			case Encoding2.BorderRadiusTopRight:
-			case Encoding2.BorderRadiusBottomLeft:
-			case Encoding2.BorderRadiusBottomRight:
+			case CssPropertyId.BorderRadiusTopLeft:
+			case CssPropertyId.BorderRadiusTopRight:
+			case CssPropertyId.BorderRadiusBottomLeft:
+			case CssPropertyId.BorderRadiusBottomRight:
 				switch (aProperty)
 				{
-				case Encoding2.BorderRadiusTopLeft:
+				case CssPropertyId.BorderRadiusTopLeft:
 					result = this.Edges.BorderRadius.Top;
 					break;
-				case Encoding2.BorderRadiusTopRight:
+				case CssPropertyId.BorderRadiusTopRight:
 					result = this.Edges.BorderRadius.Right;
 					break;
-				case Encoding2.BorderRadiusBottomRight:
+				case CssPropertyId.BorderRadiusBottomRight:
 					result = this.Edges.BorderRadius.Bottom;
 					break;
-				case Encoding2.BorderRadiusBottomLeft:
+				case CssPropertyId.BorderRadiusBottomLeft:
 					result = this.Edges.BorderRadius.Left;
 					break;
 				}
 				break;
-			case Encoding2.OutlineRadiusTopLeft:
-			case Encoding2.OutlineRadiusTopRight:
-			case Encoding2.OutlineRadiusBottomLeft:
-			case Encoding2.OutlineRadiusBottomRight:
+			case CssPropertyId.OutlineRadiusTopLeft:
+			case CssPropertyId.OutlineRadiusTopRight:
+			case CssPropertyId.OutlineRadiusBottomLeft:
+			case CssPropertyId.OutlineRadiusBottomRight:
 				switch (aProperty)
 				{
-				case Encoding2.OutlineRadiusTopLeft:
+				case CssPropertyId.OutlineRadiusTopLeft:
 					result = this.Edges.OutlineRadius.Top;
 					break;
-				case Encoding2.OutlineRadiusTopRight:
+				case CssPropertyId.OutlineRadiusTopRight:
 					result = this.Edges.OutlineRadius.Right;
 					break;
-				case Encoding2.OutlineRadiusBottomRight:
+				case CssPropertyId.OutlineRadiusBottomRight:
 					result = this.Edges.OutlineRadius.Bottom;
 					break;
-				case Encoding2.OutlineRadiusBottomLeft:
+				case CssPropertyId.OutlineRadiusBottomLeft:
 					result = this.Edges.OutlineRadius.Left;
 					break;
 				}
 				break;
-			case Encoding2.OutlineOffset:
-			case Encoding2.OutlineColor:
-			case Encoding2.OutlineStyle:
-			case Encoding2.OutlineWidth:
+			case CssPropertyId.OutlineOffset:
+			case CssPropertyId.OutlineColor:
+			case CssPropertyId.OutlineStyle:
+			case CssPropertyId.OutlineWidth:
 				switch (aProperty)
 				{
-				case Encoding2.OutlineWidth:
+				case CssPropertyId.OutlineWidth:
 					result = this.Edges.OutlineWidth;
 					break;
-				case Encoding2.OutlineColor:
+				case CssPropertyId.OutlineColor:
 					result = this.Edges.OutlineColor;
 					break;
-				case Encoding2.OutlineStyle:
+				case CssPropertyId.OutlineStyle:
 					result = this.Edges.OutlineStyle;
 					break;
-				case Encoding2.OutlineOffset:
+				case CssPropertyId.OutlineOffset:
 					result = this.Edges.OutlineOffset;
 					break;
 				}
 				break;
-			case Encoding2.BoxSizing:
-			case Encoding2.Height:
-			case Encoding2.MaxHeight:
-			case Encoding2.MaxWidth:
-			case Encoding2.MinHeight:
-			case Encoding2.MinWidth:
-			case Encoding2.Position:
-			case Encoding2.Width:
-			case Encoding2.ZIndex:
+			case CssPropertyId.BoxSizing:
+			case CssPropertyId.Height:
+			case CssPropertyId.MaxHeight:
+			case CssPropertyId.MaxWidth:
+			case CssPropertyId.MinHeight:
+			case CssPropertyId.MinWidth:
+			case CssPropertyId.Position:
+			case CssPropertyId.Width:
+			case CssPropertyId.ZIndex:
 				switch (aProperty)
 				{
-				case Encoding2.BoxSizing:
+				case CssPropertyId.BoxSizing:
 					result = this.Sizing.BoxSizing;
 					break;
-				case Encoding2.Height:
+				case CssPropertyId.Height:
 					result = this.Sizing.Height;
 					break;
-				case Encoding2.Position:
+				case CssPropertyId.Position:
 					result = this.Sizing.Position;
 					break;
-				case Encoding2.Width:
+				case CssPropertyId.Width:
 					result = this.Sizing.Width;
 					break;
-				case Encoding2.MinWidth:
+				case CssPropertyId.MinWidth:
 					result = this.Sizing.MinWidth;
 					break;
-				case Encoding2.MaxWidth:
+				case CssPropertyId.MaxWidth:
 					result = this.Sizing.MaxWidth;
 					break;
-				case Encoding2.MinHeight:
+				case CssPropertyId.MinHeight:
 					result = this.Sizing.MinHeight;
 					break;
-				case Encoding2.MaxHeight:
+				case CssPropertyId.MaxHeight:
 					result = this.Sizing.MaxHeight;
 					break;
-				case Encoding2.ZIndex:
+				case CssPropertyId.ZIndex:
 					result = this.Sizing.ZIndex;
 					break;
 				}
 				break;
-			case Encoding2.Bottom:
-			case Encoding2.Left:
-			case Encoding2.Right:
-			case Encoding2.Top:
+			case CssPropertyId.Bottom:
+			case CssPropertyId.Left:
+			case CssPropertyId.Right:
+			case CssPropertyId.Top:
 				switch (aProperty)
 				{
-				case Encoding2.Top:
+				case CssPropertyId.Top:
 					result = this.Sizing.Offsets.Top;
 					break;
-				case Encoding2.Right:
+				case CssPropertyId.Right:
 					result = this.Sizing.Offsets.Right;
 					break;
-				case Encoding2.Bottom:
+				case CssPropertyId.Bottom:
 					result = this.Sizing.Offsets.Bottom;
 					break;
-				case Encoding2.Left:
+				case CssPropertyId.Left:
 					result = this.Sizing.Offsets.Left;
 					break;
 				}
 				break;
-			case Encoding2.ListStyleImage:
-			case Encoding2.ListStylePosition:
-			case Encoding2.ListStyleType:
+			case CssPropertyId.ListStyleImage:
+			case CssPropertyId.ListStylePosition:
+			case CssPropertyId.ListStyleType:
 				switch (aProperty)
 				{
-				case Encoding2.ListStyleType:
+				case CssPropertyId.ListStyleType:
 					result = this.Outline.ListStyleType;
 					break;
-				case Encoding2.ListStyleImage:
+				case CssPropertyId.ListStyleImage:
 					result = this.Outline.ListStyleImage;
 					break;
-				case Encoding2.ListStylePosition:
+				case CssPropertyId.ListStylePosition:
 					result = this.Outline.ListStylePosition;
 					break;
 				}
 				break;
-			case Encoding2.BorderCollapse:
-			case Encoding2.BorderXSpacing:
-			case Encoding2.BorderYSpacing:
-			case Encoding2.CaptionSide:
-			case Encoding2.EmptyCells:
-			case Encoding2.TableLayout:
+			case CssPropertyId.BorderCollapse:
+			case CssPropertyId.BorderXSpacing:
+			case CssPropertyId.BorderYSpacing:
+			case CssPropertyId.CaptionSide:
+			case CssPropertyId.EmptyCells:
+			case CssPropertyId.TableLayout:
 				switch (aProperty)
 				{
-				case Encoding2.BorderCollapse:
+				case CssPropertyId.BorderCollapse:
 					result = this.Layout.BorderCollapse;
 					break;
-				case Encoding2.BorderXSpacing:
+				case CssPropertyId.BorderXSpacing:
 					result = this.Layout.BorderXSpacing;
 					break;
-				case Encoding2.BorderYSpacing:
+				case CssPropertyId.BorderYSpacing:
 					result = this.Layout.BorderYSpacing;
 					break;
-				case Encoding2.CaptionSide:
+				case CssPropertyId.CaptionSide:
 					result = this.Layout.CaptionSide;
 					break;
-				case Encoding2.EmptyCells:
+				case CssPropertyId.EmptyCells:
 					result = this.Layout.EmptyCells;
 					break;
-				case Encoding2.TableLayout:
+				case CssPropertyId.TableLayout:
 					result = this.Layout.TableLayout;
 					break;
 				}
 				break;
-			case Encoding2.Orphans:
-			case Encoding2.Page:
-			case Encoding2.PageBreakAfter:
-			case Encoding2.PageBreakBefore:
-			case Encoding2.PageBreakInside:
-			case Encoding2.Widows:
+			case CssPropertyId.Orphans:
+			case CssPropertyId.Page:
+			case CssPropertyId.PageBreakAfter:
+			case CssPropertyId.PageBreakBefore:
+			case CssPropertyId.PageBreakInside:
+			case CssPropertyId.Widows:
 				switch (aProperty)
 				{
-				case Encoding2.Orphans:
+				case CssPropertyId.Orphans:
 					result = this.Transition.Orphans;
 					break;
-				case Encoding2.Widows:
+				case CssPropertyId.Widows:
 					result = this.Transition.Widows;
 					break;
-				case Encoding2.Page:
+				case CssPropertyId.Page:
 					result = this.Transition.Page;
 					break;
-				case Encoding2.PageBreakAfter:
+				case CssPropertyId.PageBreakAfter:
 					result = this.Transition.PageBreakAfter;
 					break;
-				case Encoding2.PageBreakBefore:
+				case CssPropertyId.PageBreakBefore:
 					result = this.Transition.PageBreakBefore;
 					break;
-				case Encoding2.PageBreakInside:
+				case CssPropertyId.PageBreakInside:
 					result = this.Transition.PageBreakInside;
 					break;
 				}
 				break;
-			case Encoding2.Marks:
-			case Encoding2.SizeHeight:
-			case Encoding2.SizeWidth:
+			case CssPropertyId.Marks:
+			case CssPropertyId.SizeHeight:
+			case CssPropertyId.SizeWidth:
 				switch (aProperty)
 				{
-				case Encoding2.Marks:
+				case CssPropertyId.Marks:
 					result = this.Table.Marks;
 					break;
-				case Encoding2.SizeWidth:
+				case CssPropertyId.SizeWidth:
 					result = this.Table.SizeWidth;
 					break;
-				case Encoding2.SizeHeight:
+				case CssPropertyId.SizeHeight:
 					result = this.Table.SizeHeight;
 					break;
 				}
 				break;
-			case Encoding2.Content:
-			case Encoding2.CounterIncrement:
-			case Encoding2.CounterReset:
-			case Encoding2.MarkerOffset:
-			case Encoding2.QuotesClose:
-			case Encoding2.QuotesOpen:
+			case CssPropertyId.Content:
+			case CssPropertyId.CounterIncrement:
+			case CssPropertyId.CounterReset:
+			case CssPropertyId.MarkerOffset:
+			case CssPropertyId.QuotesClose:
+			case CssPropertyId.QuotesOpen:
 				switch (aProperty)
 				{
-				case Encoding2.Content:
+				case CssPropertyId.Content:
 					result = this.Shadow.Content.Value;
 					break;
-				case Encoding2.CounterIncrement:
+				case CssPropertyId.CounterIncrement:
 					result = this.Shadow.CounterIncrement.Name;
 					break;
-				case Encoding2.CounterReset:
+				case CssPropertyId.CounterReset:
 					result = this.Shadow.CounterReset.Name;
 					break;
-				case Encoding2.MarkerOffset:
+				case CssPropertyId.MarkerOffset:
 					result = this.Shadow.MarkerOffset;
 					break;
-				case Encoding2.QuotesOpen:
+				case CssPropertyId.QuotesOpen:
 					result = this.Shadow.Quotes.Open;
 					break;
-				case Encoding2.QuotesClose:
+				case CssPropertyId.QuotesClose:
 					result = this.Shadow.Quotes.Close;
 					break;
 				}
 				break;
-			case Encoding2.Binding:
-			case Encoding2.Icon:
-			case Encoding2.Resize:
-			case Encoding2.UserFocus:
-			case Encoding2.UserInput:
-			case Encoding2.UserModify:
-			case Encoding2.UserSelect:
+			case CssPropertyId.Binding:
+			case CssPropertyId.Icon:
+			case CssPropertyId.Resize:
+			case CssPropertyId.UserFocus:
+			case CssPropertyId.UserInput:
+			case CssPropertyId.UserModify:
+			case CssPropertyId.UserSelect:
 				switch (aProperty)
 				{
-				case Encoding2.UserInput:
+				case CssPropertyId.UserInput:
 					result = this.Image.UserInput;
 					break;
-				case Encoding2.UserModify:
+				case CssPropertyId.UserModify:
 					result = this.Image.UserModify;
 					break;
-				case Encoding2.UserSelect:
+				case CssPropertyId.UserSelect:
 					result = this.Image.UserSelect;
 					break;
-				case Encoding2.Icon:
+				case CssPropertyId.Icon:
 					result = this.Image.Icon.Value;
 					break;
-				case Encoding2.UserFocus:
+				case CssPropertyId.UserFocus:
 					result = this.Image.UserFocus;
 					break;
-				case Encoding2.Resize:
+				case CssPropertyId.Resize:
 					result = this.Image.Resize;
 					break;
-				case Encoding2.Binding:
+				case CssPropertyId.Binding:
 					result = this.Image.Binding;
 					break;
 				}
 				break;
-			case Encoding2.Azimuth:
-			case Encoding2.CueAfter:
-			case Encoding2.CueBefore:
-			case Encoding2.Elevation:
-			case Encoding2.PauseAfter:
-			case Encoding2.PauseBefore:
-			case Encoding2.Pitch:
-			case Encoding2.PitchRange:
-			case Encoding2.PlayDuring:
-			case Encoding2.PlayDuringMode:
-			case Encoding2.Richness:
-			case Encoding2.Speak:
-			case Encoding2.SpeakHeader:
-			case Encoding2.SpeakNumeral:
-			case Encoding2.SpeakPunctuation:
-			case Encoding2.SpeechRate:
-			case Encoding2.Stress:
-			case Encoding2.VoiceFamily:
-			case Encoding2.Volume:
+			case CssPropertyId.Azimuth:
+			case CssPropertyId.CueAfter:
+			case CssPropertyId.CueBefore:
+			case CssPropertyId.Elevation:
+			case CssPropertyId.PauseAfter:
+			case CssPropertyId.PauseBefore:
+			case CssPropertyId.Pitch:
+			case CssPropertyId.PitchRange:
+			case CssPropertyId.PlayDuring:
+			case CssPropertyId.PlayDuringMode:
+			case CssPropertyId.Richness:
+			case CssPropertyId.Speak:
+			case CssPropertyId.SpeakHeader:
+			case CssPropertyId.SpeakNumeral:
+			case CssPropertyId.SpeakPunctuation:
+			case CssPropertyId.SpeechRate:
+			case CssPropertyId.Stress:
+			case CssPropertyId.VoiceFamily:
+			case CssPropertyId.Volume:
 				switch (aProperty)
 				{
-				case Encoding2.Azimuth:
+				case CssPropertyId.Azimuth:
 					result = this.Text.Azimuth;
 					break;
-				case Encoding2.CueAfter:
+				case CssPropertyId.CueAfter:
 					result = this.Text.CueAfter;
 					break;
-				case Encoding2.CueBefore:
+				case CssPropertyId.CueBefore:
 					result = this.Text.CueBefore;
 					break;
-				case Encoding2.Elevation:
+				case CssPropertyId.Elevation:
 					result = this.Text.Elevation;
 					break;
-				case Encoding2.PauseAfter:
+				case CssPropertyId.PauseAfter:
 					result = this.Text.PauseAfter;
 					break;
-				case Encoding2.PauseBefore:
+				case CssPropertyId.PauseBefore:
 					result = this.Text.PauseBefore;
 					break;
-				case Encoding2.Pitch:
+				case CssPropertyId.Pitch:
 					result = this.Text.Pitch;
 					break;
-				case Encoding2.PitchRange:
+				case CssPropertyId.PitchRange:
 					result = this.Text.PitchRange;
 					break;
-				case Encoding2.PlayDuring:
+				case CssPropertyId.PlayDuring:
 					result = this.Text.PlayDuring;
 					break;
-				case Encoding2.PlayDuringMode:
+				case CssPropertyId.PlayDuringMode:
 					result = this.Text.PlayDuringMode;
 					break;
-				case Encoding2.Richness:
+				case CssPropertyId.Richness:
 					result = this.Text.Richness;
 					break;
-				case Encoding2.Speak:
+				case CssPropertyId.Speak:
 					result = this.Text.Speak;
 					break;
-				case Encoding2.SpeakHeader:
+				case CssPropertyId.SpeakHeader:
 					result = this.Text.SpeakHeader;
 					break;
-				case Encoding2.SpeakNumeral:
+				case CssPropertyId.SpeakNumeral:
 					result = this.Text.SpeakNumeral;
 					break;
-				case Encoding2.SpeakPunctuation:
+				case CssPropertyId.SpeakPunctuation:
 					result = this.Text.SpeakPunctuation;
 					break;
-				case Encoding2.SpeechRate:
+				case CssPropertyId.SpeechRate:
 					result = this.Text.SpeechRate;
 					break;
-				case Encoding2.Stress:
+				case CssPropertyId.Stress:
 					result = this.Text.Stress;
 					break;
-				case Encoding2.VoiceFamily:
+				case CssPropertyId.VoiceFamily:
 					result = this.Text.VoiceFamily;
 					break;
-				case Encoding2.Volume:
+				case CssPropertyId.Volume:
 					result = this.Text.Volume;
 					break;
 				}
 				break;
-			case Encoding2.Extension1:
-			case Encoding2.Extension2:
-			case Encoding2.Extension3:
-			case Encoding2.Extension4:
+			case CssPropertyId.Extension1:
+			case CssPropertyId.Extension2:
+			case CssPropertyId.Extension3:
+			case CssPropertyId.Extension4:
 				switch (aProperty)
 				{
-				case Encoding2.Extension1:
+				case CssPropertyId.Extension1:
 					result = this.Cursor.Extension1;
 					break;
-				case Encoding2.Extension3:
+				case CssPropertyId.Extension3:
 					result = this.Cursor.Extension3;
 					break;
-				case Encoding2.Extension2:
+				case CssPropertyId.Extension2:
 					result = this.Cursor.Extension2;
 					break;
-				case Encoding2.Extension4:
+				case CssPropertyId.Extension4:
 					result = this.Cursor.Extension4;
 					break;
 				}
 				break;
-			case Encoding2.Extension5:
-			case Encoding2.Extension6:
-			case Encoding2.Extension7:
-			case Encoding2.Language:
+			case CssPropertyId.Extension5:
+			case CssPropertyId.Extension6:
+			case CssPropertyId.Extension7:
+			case CssPropertyId.Language:
 				switch (aProperty)
 				{
-				case Encoding2.Extension5:
-				case Encoding2.Language:
+				case CssPropertyId.Extension5:
+				case CssPropertyId.Language:
 					result = this.Content.Extension5;
 					break;
-				case Encoding2.Extension6:
+				case CssPropertyId.Extension6:
 					result = this.Content.Extension6;
 					break;
-				case Encoding2.Extension7:
+				case CssPropertyId.Extension7:
 					result = this.Content.Extension7;
 					break;
 				}
 				break;
-			case Encoding2.BorderRadius:
-			case Encoding2.OutlineRadius:
-			case Encoding2.Background:
-			case Encoding2.BackgroundPosition:
-			case Encoding2.Border:
-			case Encoding2.BorderBottom:
-			case Encoding2.BorderColor:
-			case Encoding2.BorderLeft:
-			case Encoding2.BorderRight:
-			case Encoding2.BorderSpacing:
-			case Encoding2.BorderStyle:
-			case Encoding2.BorderTop:
-			case Encoding2.BorderWidth:
-			case Encoding2.Clip:
-			case Encoding2.Cue:
-			case Encoding2.Font:
-			case Encoding2.ListStyle:
-			case Encoding2.Margin:
-			case Encoding2.Outline:
-			case Encoding2.Padding:
-			case Encoding2.Pause:
-			case Encoding2.Quotes:
-			case Encoding2.Size:
-			case Encoding2.TextShadow:
+			case CssPropertyId.BorderRadius:
+			case CssPropertyId.OutlineRadius:
+			case CssPropertyId.Background:
+			case CssPropertyId.BackgroundPosition:
+			case CssPropertyId.Border:
+			case CssPropertyId.BorderBottom:
+			case CssPropertyId.BorderColor:
+			case CssPropertyId.BorderLeft:
+			case CssPropertyId.BorderRight:
+			case CssPropertyId.BorderSpacing:
+			case CssPropertyId.BorderStyle:
+			case CssPropertyId.BorderTop:
+			case CssPropertyId.BorderWidth:
+			case CssPropertyId.Clip:
+			case CssPropertyId.Cue:
+			case CssPropertyId.Font:
+			case CssPropertyId.ListStyle:
+			case CssPropertyId.Margin:
+			case CssPropertyId.Outline:
+			case CssPropertyId.Padding:
+			case CssPropertyId.Pause:
+			case CssPropertyId.Quotes:
+			case CssPropertyId.Size:
+			case CssPropertyId.TextShadow:
 				throw new ApplicationException(Localization.ResourceStrings.GetString("CSSException2", "Shorthand property values cannot be obtained."));
 			default:
 				throw new ApplicationException(Localization.ResourceStrings.GetString("CSSException3", "Unexpected property value requested."));
@@ -1557,7 +1557,7 @@ namespace App.Styling
 		/// a unit or closing suffix. It returns false and writes nothing for Undefined, so callers
 		/// use the result to decide whether to add a separator.
 		/// </summary>
-		private bool AppendValue(Encoding2 aProperty, CssValue aValue, ref StringBuilder aResult)
+		private bool AppendValue(CssPropertyId aProperty, CssValue aValue, ref StringBuilder aResult)
 		{
 			ErrorCode kind = aValue.Kind;
 			if (kind == ErrorCode.Undefined)
@@ -1593,7 +1593,7 @@ namespace App.Styling
 				{
 					// Integer colours are written by name when StyleHelper knows one; otherwise
 					// the raw integer is written.
-					if (aProperty == Encoding2.BackgroundColor || aProperty == Encoding2.Color)
+					if (aProperty == CssPropertyId.BackgroundColor || aProperty == CssPropertyId.Color)
 					{
 						string str2 = "";
 						if (StyleHelper.TryGetColorName(aValue.GetIntValue(), ref str2))
@@ -1614,7 +1614,7 @@ namespace App.Styling
 				{
 					if (ErrorCode.Keyword == kind)
 					{
-						if (Encoding2.TextDecoration == aProperty)
+						if (CssPropertyId.TextDecoration == aProperty)
 						{
 							int num = aValue.GetIntValue();
 							if (num != 0)
@@ -1784,7 +1784,7 @@ namespace App.Styling
 		/// Looks up a stored longhand and writes it. This throws for shorthand ids, because
 		/// GetProperty does.
 		/// </summary>
-		private bool AppendProperty(Encoding2 aProperty, ref StringBuilder aResult)
+		private bool AppendProperty(CssPropertyId aProperty, ref StringBuilder aResult)
 		{
 			CssValue value = this.GetProperty(aProperty);
 			return this.AppendValue(aProperty, value, ref aResult);
@@ -1793,7 +1793,7 @@ namespace App.Styling
 		/// Builds the CSS text for one property, composing shorthands from their longhands. When
 		/// the property is important, the parent's text is used instead.
 		/// </summary>
-		public void GetPropertyText(Encoding2 aProperty, ref string sValue)
+		public void GetPropertyText(CssPropertyId aProperty, ref string sValue)
 		{
 			bool flag = false;
 			this.IsImportant(aProperty, ref flag);
@@ -1807,47 +1807,47 @@ namespace App.Styling
 			StringBuilder stringBuilder = new StringBuilder(20);
 			switch (aProperty)
 			{
-			case Encoding2.BorderRadius:
+			case CssPropertyId.BorderRadius:
 				// Four-value shorthands are written only when all four sides are defined, in the
 				// order top, right, bottom, left. Otherwise the text is empty and ToString leaves
 				// the property out.
 				if (this.HasAllSides(this.Edges.BorderRadius))
 				{
-					this.AppendProperty(Encoding2.BorderRadiusTopLeft, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderRadiusTopLeft, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderRadiusTopRight, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderRadiusTopRight, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderRadiusBottomRight, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderRadiusBottomRight, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderRadiusBottomLeft, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderRadiusBottomLeft, ref stringBuilder);
 				}
 				break;
-			case Encoding2.OutlineRadius:
+			case CssPropertyId.OutlineRadius:
 				if (this.HasAllSides(this.Edges.OutlineRadius))
 				{
-					this.AppendProperty(Encoding2.OutlineRadiusTopLeft, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.OutlineRadiusTopLeft, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.OutlineRadiusTopRight, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.OutlineRadiusTopRight, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.OutlineRadiusBottomRight, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.OutlineRadiusBottomRight, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.OutlineRadiusBottomLeft, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.OutlineRadiusBottomLeft, ref stringBuilder);
 				}
 				break;
-			case Encoding2.Background:
-				if (this.AppendProperty(Encoding2.BackgroundColor, ref stringBuilder))
+			case CssPropertyId.Background:
+				if (this.AppendProperty(CssPropertyId.BackgroundColor, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				if (this.AppendProperty(Encoding2.BackgroundImage, ref stringBuilder))
+				if (this.AppendProperty(CssPropertyId.BackgroundImage, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				if (this.AppendProperty(Encoding2.BackgroundRepeat, ref stringBuilder))
+				if (this.AppendProperty(CssPropertyId.BackgroundRepeat, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				if (this.AppendProperty(Encoding2.BackgroundAttachment, ref stringBuilder))
+				if (this.AppendProperty(CssPropertyId.BackgroundAttachment, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
@@ -1855,128 +1855,128 @@ namespace App.Styling
 				// are left out.
 				if (this.Background.BackgroundXPosition.Kind != ErrorCode.Undefined && this.Background.BackgroundYPosition.Kind != ErrorCode.Undefined)
 				{
-					this.AppendProperty(Encoding2.BackgroundXPosition, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BackgroundXPosition, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BackgroundYPosition, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BackgroundYPosition, ref stringBuilder);
 				}
 				break;
-			case Encoding2.BackgroundPosition:
+			case CssPropertyId.BackgroundPosition:
 				if (this.Background.BackgroundXPosition.Kind != ErrorCode.Undefined && this.Background.BackgroundYPosition.Kind != ErrorCode.Undefined)
 				{
-					this.AppendProperty(Encoding2.BackgroundXPosition, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BackgroundXPosition, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BackgroundYPosition, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BackgroundYPosition, ref stringBuilder);
 				}
 				break;
-			case Encoding2.Border:
+			case CssPropertyId.Border:
 			// The plain Border shorthand is written from the top side's width, style and colour.
-			case Encoding2.BorderTop:
-				if (this.AppendProperty(Encoding2.BorderTopWidth, ref stringBuilder))
+			case CssPropertyId.BorderTop:
+				if (this.AppendProperty(CssPropertyId.BorderTopWidth, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				if (this.AppendProperty(Encoding2.BorderTopStyle, ref stringBuilder))
+				if (this.AppendProperty(CssPropertyId.BorderTopStyle, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
 				// The colour is written last with no trailing space. If it is Undefined, the text
 				// can end with the space after the style.
-				this.AppendProperty(Encoding2.BorderTopColor, ref stringBuilder);
+				this.AppendProperty(CssPropertyId.BorderTopColor, ref stringBuilder);
 				break;
-			case Encoding2.BorderBottom:
-				if (this.AppendProperty(Encoding2.BorderBottomWidth, ref stringBuilder))
+			case CssPropertyId.BorderBottom:
+				if (this.AppendProperty(CssPropertyId.BorderBottomWidth, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				if (this.AppendProperty(Encoding2.BorderBottomStyle, ref stringBuilder))
+				if (this.AppendProperty(CssPropertyId.BorderBottomStyle, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				this.AppendProperty(Encoding2.BorderBottomColor, ref stringBuilder);
+				this.AppendProperty(CssPropertyId.BorderBottomColor, ref stringBuilder);
 				break;
-			case Encoding2.BorderLeft:
-				if (this.AppendProperty(Encoding2.BorderLeftWidth, ref stringBuilder))
+			case CssPropertyId.BorderLeft:
+				if (this.AppendProperty(CssPropertyId.BorderLeftWidth, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				if (this.AppendProperty(Encoding2.BorderLeftStyle, ref stringBuilder))
+				if (this.AppendProperty(CssPropertyId.BorderLeftStyle, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				this.AppendProperty(Encoding2.BorderLeftColor, ref stringBuilder);
+				this.AppendProperty(CssPropertyId.BorderLeftColor, ref stringBuilder);
 				break;
-			case Encoding2.BorderRight:
-				if (this.AppendProperty(Encoding2.BorderRightWidth, ref stringBuilder))
+			case CssPropertyId.BorderRight:
+				if (this.AppendProperty(CssPropertyId.BorderRightWidth, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				if (this.AppendProperty(Encoding2.BorderRightStyle, ref stringBuilder))
+				if (this.AppendProperty(CssPropertyId.BorderRightStyle, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				this.AppendProperty(Encoding2.BorderRightColor, ref stringBuilder);
+				this.AppendProperty(CssPropertyId.BorderRightColor, ref stringBuilder);
 				break;
-			case Encoding2.BorderColor:
+			case CssPropertyId.BorderColor:
 				if (this.HasAllSides(this.Edges.BorderColor))
 				{
-					this.AppendProperty(Encoding2.BorderTopColor, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderTopColor, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderRightColor, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderRightColor, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderBottomColor, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderBottomColor, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderLeftColor, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderLeftColor, ref stringBuilder);
 				}
 				break;
-			case Encoding2.BorderStyle:
+			case CssPropertyId.BorderStyle:
 				if (this.HasAllSides(this.Edges.BorderStyle))
 				{
-					this.AppendProperty(Encoding2.BorderTopStyle, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderTopStyle, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderRightStyle, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderRightStyle, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderBottomStyle, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderBottomStyle, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderLeftStyle, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderLeftStyle, ref stringBuilder);
 				}
 				break;
-			case Encoding2.BorderWidth:
+			case CssPropertyId.BorderWidth:
 				if (this.HasAllSides(this.Edges.BorderWidth))
 				{
-					this.AppendProperty(Encoding2.BorderTopWidth, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderTopWidth, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderRightWidth, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderRightWidth, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderBottomWidth, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderBottomWidth, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderLeftWidth, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderLeftWidth, ref stringBuilder);
 				}
 				break;
-			case Encoding2.BorderSpacing:
+			case CssPropertyId.BorderSpacing:
 				// The Y spacing is written only after a defined X spacing.
-				if (this.AppendProperty(Encoding2.BorderXSpacing, ref stringBuilder))
+				if (this.AppendProperty(CssPropertyId.BorderXSpacing, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.BorderYSpacing, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.BorderYSpacing, ref stringBuilder);
 				}
 				break;
-			case Encoding2.Clip:
+			case CssPropertyId.Clip:
 				if (this.HasAllSides(this.Display.Clip))
 				{
 					// Written as rect(top right bottom left), for example "rect(0px 10px 20px
 					// 0px)".
 					stringBuilder.Append("rect(");
-					this.AppendProperty(Encoding2.ClipTop, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.ClipTop, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.ClipRight, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.ClipRight, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.ClipBottom, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.ClipBottom, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.ClipLeft, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.ClipLeft, ref stringBuilder);
 					stringBuilder.Append(")");
 				}
 				break;
-			case Encoding2.Content:
+			case CssPropertyId.Content:
 			{
 				ValueNode node = this.Shadow.Content;
 				bool more = true;
@@ -1984,7 +1984,7 @@ namespace App.Styling
 				// space goes between nodes, not after the last one.
 				do
 				{
-					this.AppendValue(Encoding2.Content, node.Value, ref stringBuilder);
+					this.AppendValue(CssPropertyId.Content, node.Value, ref stringBuilder);
 					if (node.Next == null)
 					{
 						more = false;
@@ -2001,7 +2001,7 @@ namespace App.Styling
 				while (more);
 				break;
 			}
-			case Encoding2.CounterIncrement:
+			case CssPropertyId.CounterIncrement:
 			{
 				LayerNode counter = this.Shadow.CounterIncrement;
 				bool more = true;
@@ -2009,10 +2009,10 @@ namespace App.Styling
 				{
 					// A counter amount is written only when the name was written and the amount is
 					// defined. For example, a counter named c with amount 2 gives "c 2".
-					if (this.AppendValue(Encoding2.CounterIncrement, counter.Name, ref stringBuilder) && counter.Amount.Kind != ErrorCode.Undefined)
+					if (this.AppendValue(CssPropertyId.CounterIncrement, counter.Name, ref stringBuilder) && counter.Amount.Kind != ErrorCode.Undefined)
 					{
 						stringBuilder.Append(' ');
-						this.AppendValue(Encoding2.CounterIncrement, counter.Amount, ref stringBuilder);
+						this.AppendValue(CssPropertyId.CounterIncrement, counter.Amount, ref stringBuilder);
 					}
 					if (counter.Next == null)
 					{
@@ -2030,16 +2030,16 @@ namespace App.Styling
 				while (more);
 				break;
 			}
-			case Encoding2.CounterReset:
+			case CssPropertyId.CounterReset:
 			{
 				LayerNode counter = this.Shadow.CounterReset;
 				bool more = true;
 				do
 				{
-					if (this.AppendValue(Encoding2.CounterReset, counter.Name, ref stringBuilder) && counter.Amount.Kind != ErrorCode.Undefined)
+					if (this.AppendValue(CssPropertyId.CounterReset, counter.Name, ref stringBuilder) && counter.Amount.Kind != ErrorCode.Undefined)
 					{
 						stringBuilder.Append(' ');
-						this.AppendValue(Encoding2.CounterReset, counter.Amount, ref stringBuilder);
+						this.AppendValue(CssPropertyId.CounterReset, counter.Amount, ref stringBuilder);
 					}
 					if (counter.Next == null)
 					{
@@ -2057,22 +2057,22 @@ namespace App.Styling
 				while (more);
 				break;
 			}
-			case Encoding2.Cue:
+			case CssPropertyId.Cue:
 				// Both parts must be defined. They are written as after, then before.
 				if (this.Text.CueAfter.Kind != ErrorCode.Undefined && this.Text.CueBefore.Kind != ErrorCode.Undefined)
 				{
-					this.AppendProperty(Encoding2.CueAfter, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.CueAfter, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.CueBefore, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.CueBefore, ref stringBuilder);
 				}
 				break;
-			case Encoding2.Cursor:
+			case CssPropertyId.Cursor:
 			{
 				ValueNode node = this.Background.Cursor;
 				bool more = true;
 				do
 				{
-					this.AppendValue(Encoding2.Cursor, node.Value, ref stringBuilder);
+					this.AppendValue(CssPropertyId.Cursor, node.Value, ref stringBuilder);
 					if (node.Next == null)
 					{
 						more = false;
@@ -2089,37 +2089,37 @@ namespace App.Styling
 				while (more);
 				break;
 			}
-			case Encoding2.Font:
+			case CssPropertyId.Font:
 				// The font shorthand is written only when a size is set. Style, variant and weight
 				// are optional and each is followed by a space only when written. The family
 				// always follows the size after one space.
 				if (this.Font.FontSize.Kind != ErrorCode.Undefined)
 				{
-					if (this.AppendProperty(Encoding2.FontStyle, ref stringBuilder))
+					if (this.AppendProperty(CssPropertyId.FontStyle, ref stringBuilder))
 					{
 						stringBuilder.Append(' ');
 					}
-					if (this.AppendProperty(Encoding2.FontVariant, ref stringBuilder))
+					if (this.AppendProperty(CssPropertyId.FontVariant, ref stringBuilder))
 					{
 						stringBuilder.Append(' ');
 					}
-					if (this.AppendProperty(Encoding2.FontWeight, ref stringBuilder))
+					if (this.AppendProperty(CssPropertyId.FontWeight, ref stringBuilder))
 					{
 						stringBuilder.Append(' ');
 					}
-					this.AppendProperty(Encoding2.FontSize, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.FontSize, ref stringBuilder);
 					// A defined line height follows the size after a slash. For example, 12pt with
 					// a line height of 14pt gives "12pt/14pt".
 					if (this.Border.LineHeight.Kind != ErrorCode.Undefined)
 					{
 						stringBuilder.Append('/');
-						this.AppendProperty(Encoding2.LineHeight, ref stringBuilder);
+						this.AppendProperty(CssPropertyId.LineHeight, ref stringBuilder);
 					}
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.FontFamily, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.FontFamily, ref stringBuilder);
 				}
 				break;
-			case Encoding2.FontSize:
+			case CssPropertyId.FontSize:
 			{
 				string text = null;
 				// The number is formatted with the en-US culture, so a decimal point is always
@@ -2204,13 +2204,13 @@ namespace App.Styling
 				}
 				break;
 			}
-			case Encoding2.Icon:
+			case CssPropertyId.Icon:
 			{
 				ValueNode node = this.Image.Icon;
 				bool more = true;
 				do
 				{
-					this.AppendValue(Encoding2.Icon, node.Value, ref stringBuilder);
+					this.AppendValue(CssPropertyId.Icon, node.Value, ref stringBuilder);
 					if (node.Next == null)
 					{
 						more = false;
@@ -2227,69 +2227,69 @@ namespace App.Styling
 				while (more);
 				break;
 			}
-			case Encoding2.ListStyle:
-				if (this.AppendProperty(Encoding2.ListStyleType, ref stringBuilder))
+			case CssPropertyId.ListStyle:
+				if (this.AppendProperty(CssPropertyId.ListStyleType, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				if (this.AppendProperty(Encoding2.ListStylePosition, ref stringBuilder))
+				if (this.AppendProperty(CssPropertyId.ListStylePosition, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				this.AppendProperty(Encoding2.ListStyleImage, ref stringBuilder);
+				this.AppendProperty(CssPropertyId.ListStyleImage, ref stringBuilder);
 				break;
-			case Encoding2.Margin:
+			case CssPropertyId.Margin:
 				if (this.HasAllSides(this.Edges.Margin))
 				{
-					this.AppendProperty(Encoding2.MarginTop, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.MarginTop, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.MarginRight, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.MarginRight, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.MarginBottom, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.MarginBottom, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.MarginLeft, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.MarginLeft, ref stringBuilder);
 				}
 				break;
-			case Encoding2.Outline:
-				if (this.AppendProperty(Encoding2.OutlineColor, ref stringBuilder))
+			case CssPropertyId.Outline:
+				if (this.AppendProperty(CssPropertyId.OutlineColor, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				if (this.AppendProperty(Encoding2.OutlineStyle, ref stringBuilder))
+				if (this.AppendProperty(CssPropertyId.OutlineStyle, ref stringBuilder))
 				{
 					stringBuilder.Append(' ');
 				}
-				this.AppendProperty(Encoding2.OutlineWidth, ref stringBuilder);
+				this.AppendProperty(CssPropertyId.OutlineWidth, ref stringBuilder);
 				break;
-			case Encoding2.Padding:
+			case CssPropertyId.Padding:
 				if (this.HasAllSides(this.Edges.Padding))
 				{
-					this.AppendProperty(Encoding2.PaddingTop, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.PaddingTop, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.PaddingRight, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.PaddingRight, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.PaddingBottom, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.PaddingBottom, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.PaddingLeft, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.PaddingLeft, ref stringBuilder);
 				}
 				break;
-			case Encoding2.Pause:
+			case CssPropertyId.Pause:
 				if (this.Text.PauseAfter.Kind != ErrorCode.Undefined && this.Text.PauseBefore.Kind != ErrorCode.Undefined)
 				{
-					this.AppendProperty(Encoding2.PauseAfter, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.PauseAfter, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.PauseBefore, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.PauseBefore, ref stringBuilder);
 				}
 				break;
-			case Encoding2.Size:
+			case CssPropertyId.Size:
 				if (this.Table.SizeWidth.Kind != ErrorCode.Undefined && this.Table.SizeHeight.Kind != ErrorCode.Undefined)
 				{
-					this.AppendProperty(Encoding2.SizeWidth, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.SizeWidth, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendProperty(Encoding2.SizeHeight, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.SizeHeight, ref stringBuilder);
 				}
 				break;
-			case Encoding2.TextShadow:
+			case CssPropertyId.TextShadow:
 				// A shadow whose X offset is not a length is written as that single value alone.
 				if (this.Border.TextShadow.XOffset.IsLengthUnit())
 				{
@@ -2303,17 +2303,17 @@ namespace App.Styling
 						{
 							// Each shadow is written as colour, X, Y, radius. Each written part is
 							// followed by a space, so the text ends with one.
-							if (this.AppendValue(Encoding2.TextShadowColor, shadow.Color, ref stringBuilder))
+							if (this.AppendValue(CssPropertyId.TextShadowColor, shadow.Color, ref stringBuilder))
 							{
 								stringBuilder.Append(' ');
 							}
-							if (this.AppendValue(Encoding2.TextShadowX, shadow.XOffset, ref stringBuilder))
+							if (this.AppendValue(CssPropertyId.TextShadowX, shadow.XOffset, ref stringBuilder))
 							{
 								stringBuilder.Append(' ');
-								this.AppendValue(Encoding2.TextShadowY, shadow.YOffset, ref stringBuilder);
+								this.AppendValue(CssPropertyId.TextShadowY, shadow.YOffset, ref stringBuilder);
 								stringBuilder.Append(' ');
 							}
-							if (this.AppendValue(Encoding2.TextShadowRadius, shadow.Radius, ref stringBuilder))
+							if (this.AppendValue(CssPropertyId.TextShadowRadius, shadow.Radius, ref stringBuilder))
 							{
 								stringBuilder.Append(' ');
 							}
@@ -2330,22 +2330,22 @@ namespace App.Styling
 				}
 				else
 				{
-					this.AppendProperty(Encoding2.TextShadowX, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.TextShadowX, ref stringBuilder);
 				}
 				break;
-			case Encoding2.PlayDuring:
+			case CssPropertyId.PlayDuring:
 				// The mode is written only after a defined PlayDuring value.
 				if (this.Text.PlayDuring.Kind != ErrorCode.Undefined)
 				{
-					this.AppendProperty(Encoding2.PlayDuring, ref stringBuilder);
+					this.AppendProperty(CssPropertyId.PlayDuring, ref stringBuilder);
 					if (this.Text.PlayDuringMode.Kind != ErrorCode.Undefined)
 					{
 						stringBuilder.Append(' ');
-						this.AppendProperty(Encoding2.PlayDuringMode, ref stringBuilder);
+						this.AppendProperty(CssPropertyId.PlayDuringMode, ref stringBuilder);
 					}
 				}
 				break;
-			case Encoding2.Quotes:
+			case CssPropertyId.Quotes:
 			{
 				ShadowNode quote = this.Shadow.Quotes;
 				bool more = true;
@@ -2353,9 +2353,9 @@ namespace App.Styling
 				{
 					// Each open and close pair is written with a space between them, and pairs are
 					// separated by spaces. For example, two pairs give "a b c d".
-					this.AppendValue(Encoding2.QuotesOpen, quote.Open, ref stringBuilder);
+					this.AppendValue(CssPropertyId.QuotesOpen, quote.Open, ref stringBuilder);
 					stringBuilder.Append(' ');
-					this.AppendValue(Encoding2.QuotesClose, quote.Close, ref stringBuilder);
+					this.AppendValue(CssPropertyId.QuotesClose, quote.Close, ref stringBuilder);
 					if (quote.Next == null)
 					{
 						more = false;
@@ -2394,7 +2394,7 @@ namespace App.Styling
 		/// parent value counts, not only values marked important. A shorthand id makes the parent's
 		/// GetProperty throw.
 		/// </summary>
-		public void IsImportant(Encoding2 aProperty, ref bool bImportant)
+		public void IsImportant(CssPropertyId aProperty, ref bool bImportant)
 		{
 			if (this.Parent != null)
 			{
@@ -2415,7 +2415,7 @@ namespace App.Styling
 		/// </summary>
 		public void IsImportantByName(string aProperty, ref bool aIsImportant)
 		{
-			Encoding2 aProperty2 = StyleHelper.GetPropertyId(aProperty);
+			CssPropertyId aProperty2 = StyleHelper.GetPropertyId(aProperty);
 			this.IsImportant(aProperty2, ref aIsImportant);
 		}
 		/// <summary>
@@ -2430,12 +2430,12 @@ namespace App.Styling
 			return 0;
 		}
 		/// <summary>
-		/// Custom entries come back as their negative key cast to Encoding2, which matches no
+		/// Custom entries come back as their negative key cast to CssPropertyId, which matches no
 		/// declared id. Callers need to check the sign.
 		/// </summary>
-		public Encoding2 GetPropertyAt(int nIndex)
+		public CssPropertyId GetPropertyAt(int nIndex)
 		{
-			return (Encoding2)((int)this.PropertyOrder[nIndex]);
+			return (CssPropertyId)((int)this.PropertyOrder[nIndex]);
 		}
 		public override string ToString()
 		{
@@ -2460,10 +2460,10 @@ namespace App.Styling
 					}
 					else
 					{
-						Encoding2 property = (Encoding2)num;
+						CssPropertyId property = (CssPropertyId)num;
 						// Only ids above Invalid are written. Properties whose text comes out
 						// empty are skipped entirely, including their name.
-						if (Encoding2.Invalid < property)
+						if (CssPropertyId.Invalid < property)
 						{
 							string str = "";
 							this.GetPropertyText(property, ref str);

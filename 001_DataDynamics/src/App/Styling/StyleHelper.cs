@@ -605,7 +605,7 @@ namespace App.Styling
 
 		/// <summary>
 		/// Increment the reference count and build the lookup table on first use. The names are
-		/// the CSS spellings of the Encoding2 members (see GetPropertyName), the ids StyleDeclaration
+		/// the CSS spellings of the CssPropertyId members (see GetPropertyName), the ids StyleDeclaration
 		/// stores under.
 		/// </summary>
 		public static void Initialize()
@@ -616,8 +616,8 @@ namespace App.Styling
 				// Hashing and comparison ignore case, so "Font-Size" and "font-size" find the same
 				// entry.
 				sHashCSSValueLookup = new Hashtable(166, CaseInsensitiveHashCodeProvider.Default, CaseInsensitiveComparer.Default);
-				for (int i = 0; i < (int)Encoding2.Count; i++) {
-					sHashCSSValueLookup[GetPropertyName((Encoding2)i)] = (Encoding2)i;
+				for (int i = 0; i < (int)CssPropertyId.Count; i++) {
+					sHashCSSValueLookup[GetPropertyName((CssPropertyId)i)] = (CssPropertyId)i;
 				}
 			}
 		}
@@ -642,7 +642,7 @@ namespace App.Styling
 		/// </summary>
 		/// <param name="aProperty">The property name's string value.</param>
 		/// <returns>the property id</returns>
-		public static Encoding2 GetPropertyId(string aProperty)
+		public static CssPropertyId GetPropertyId(string aProperty)
 		{
 			// Without a prior Initialize every name, known or not, yields -1.
 			if (sHashCSSValueLookup != null) {
@@ -650,21 +650,21 @@ namespace App.Styling
 				// ArgumentNullException for a null key.
 				Object	lTemp =		sHashCSSValueLookup[aProperty];
 				if (lTemp != null) {
-					return (Encoding2)lTemp;
+					return (CssPropertyId)lTemp;
 				}
 			}
-			return (Encoding2)(-1);
+			return (CssPropertyId)(-1);
 		}
 
 		/// <summary>
-		/// The CSS name of a property id: its Encoding2 member name hyphenated and in lower case,
+		/// The CSS name of a property id: its CssPropertyId member name hyphenated and in lower case,
 		/// e.g. FontSize gives "font-size". -1 and Count give an empty string.
 		/// </summary>
-		public static string GetPropertyName(Encoding2 aProperty)
+		public static string GetPropertyName(CssPropertyId aProperty)
 		{
-			if ((int)aProperty > -1 && aProperty < Encoding2.Count)
+			if ((int)aProperty > -1 && aProperty < CssPropertyId.Count)
 			{
-				string name = Enum.GetName(typeof(Encoding2), aProperty).Replace("_", "");
+				string name = Enum.GetName(typeof(CssPropertyId), aProperty).Replace("_", "");
 				return Regex.Replace(name, "(?<!^)([A-Z])", "-$1").ToLowerInvariant();
 			}
 			return String.Empty;
@@ -675,14 +675,14 @@ namespace App.Styling
 		/// From/To methods use for them.
 		/// </summary>
 		private static readonly Hashtable keywordValues = BuildKeywordValues(
-			Encoding2.FontStyle, "italic=1 oblique=2",
-			Encoding2.FontVariant, "small-caps=1",
-			Encoding2.FontWeight, "bold=700 bolder=1 lighter=-1",
-			Encoding2.FontSize, "xx-small=0 x-small=1 small=2 medium=3 large=4 x-large=5 xx-large=6 larger=7 smaller=8",
-			Encoding2.TextAlign, "left=1 right=2 center=3 justify=4",
-			Encoding2.VerticalAlign, "baseline=10 sub=11 super=12 top=13 text-top=14 middle=15 bottom=16 text-bottom=17",
-			Encoding2.TextDecoration, "none=0 underline=1 overline=2 line-through=4 blink=8",
-			Encoding2.WhiteSpace, "pre=1 nowrap=2");
+			CssPropertyId.FontStyle, "italic=1 oblique=2",
+			CssPropertyId.FontVariant, "small-caps=1",
+			CssPropertyId.FontWeight, "bold=700 bolder=1 lighter=-1",
+			CssPropertyId.FontSize, "xx-small=0 x-small=1 small=2 medium=3 large=4 x-large=5 xx-large=6 larger=7 smaller=8",
+			CssPropertyId.TextAlign, "left=1 right=2 center=3 justify=4",
+			CssPropertyId.VerticalAlign, "baseline=10 sub=11 super=12 top=13 text-top=14 middle=15 bottom=16 text-bottom=17",
+			CssPropertyId.TextDecoration, "none=0 underline=1 overline=2 line-through=4 blink=8",
+			CssPropertyId.WhiteSpace, "pre=1 nowrap=2");
 
 		private static Hashtable BuildKeywordValues(params object[] data)
 		{
@@ -704,7 +704,7 @@ namespace App.Styling
 		/// The number stored for a keyword of aProperty, or false when the property has no such
 		/// keyword.
 		/// </summary>
-		public static bool TryGetKeywordValue(Encoding2 aProperty, string aKeyword, out int aValue)
+		public static bool TryGetKeywordValue(CssPropertyId aProperty, string aKeyword, out int aValue)
 		{
 			Hashtable keywords = (Hashtable)keywordValues[aProperty];
 			object value = keywords == null ? null : keywords[aKeyword];
@@ -715,7 +715,7 @@ namespace App.Styling
 		/// <summary>
 		/// The keyword written for an Ident value of aProperty, or an empty string.
 		/// </summary>
-		public static string GetKeywordName(Encoding2 aProperty, int aValue)
+		public static string GetKeywordName(CssPropertyId aProperty, int aValue)
 		{
 			Hashtable keywords = (Hashtable)keywordValues[aProperty];
 			if (keywords != null)
