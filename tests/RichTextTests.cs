@@ -335,13 +335,13 @@ namespace Tests
 				+ "text-decoration: underline line-through; color: #ff0000; background-color: rgb(0,0,255); text-align: right; vertical-align: middle; ddo-char-set: 0", "Normal", null);
 			Assert.AreEqual("Times New Roman", style.Text);
 			Assert.AreEqual(14f, style.Width);
-			Assert.AreEqual(Scale.Bold, style.Shading);
+			Assert.AreEqual(CssFontWeight.Bold, style.Shading);
 			Assert.AreEqual(Spacing.Italic, style.Alignment);
-			Assert.AreEqual(App.Styling.Flags.Underline | App.Styling.Flags.LineThrough, style.Borders);
+			Assert.AreEqual(App.Styling.CssTextDecoration.Underline | App.Styling.CssTextDecoration.LineThrough, style.Borders);
 			Assert.AreEqual(System.Drawing.Color.FromArgb(255, 0, 0).ToArgb(), style.BackColor.ToArgb(), "the interface's BackColor is the text colour");
 			Assert.AreEqual(System.Drawing.Color.FromArgb(0, 0, 255).ToArgb(), style.ForeColor.ToArgb(), "and its ForeColor the background");
-			Assert.AreEqual(Level.Right, style.Quality);
-			Assert.AreEqual(Density.Middle, style.Pitch);
+			Assert.AreEqual(CssHorizontalAlign.Right, style.Quality);
+			Assert.AreEqual(CssVerticalAlign.Middle, style.Pitch);
 			StringAssert.Contains("text-align: right", style.FontFamily);
 			StringAssert.Contains("ddo-char-set: 0", style.FontFamily);
 		}

@@ -631,9 +631,9 @@ namespace App.Styling
 
         Spacing Alignment { get; set; }
 
-        Scale Shading { get; set; }
+        CssFontWeight Shading { get; set; }
 
-        Flags Borders { get; set; }
+        CssTextDecoration Borders { get; set; }
 
         System.Drawing.Font Font { get; set; }
 
@@ -641,9 +641,9 @@ namespace App.Styling
 
         System.Drawing.Color BackColor { get; set; }
 
-        Level Quality { get; set; }
+        CssHorizontalAlign Quality { get; set; }
 
-        Density Pitch { get; set; }
+        CssVerticalAlign Pitch { get; set; }
 
         Direction Orientation { get; set; }
 
@@ -1258,7 +1258,7 @@ namespace App.Styling
     /// <summary>
     /// There is no zero member, so a zeroed field of this type holds a value that matches no name.
     /// </summary>
-    internal enum Level
+    internal enum CssHorizontalAlign
     {
         Left = 1,
         Right = 2,
@@ -1276,7 +1276,7 @@ namespace App.Styling
     /// Zero is declared last but still exists, so the default value matches Item0; the other values
     /// run from 10 to 17.
     /// </summary>
-    internal enum Density
+    internal enum CssVerticalAlign
     {
         Baseline = 10,
         Sub = 11,
@@ -1297,7 +1297,7 @@ namespace App.Styling
     /// Several names share one value (Item14 and Item14Alt are both 14, Item10 and Item10Alt are
     /// both 10). Converting such a value to text may give either name, so compare by number.
     /// </summary>
-    internal enum Flags
+    internal enum CssTextDecoration
     {
         None = 0,
         Underline = 1,
@@ -1327,7 +1327,7 @@ namespace App.Styling
     /// The values form two ranges, 0 to 4 and 100 to 900 in steps of 100; nothing in between is
     /// named.
     /// </summary>
-    internal enum Scale
+    internal enum CssFontWeight
     {
         Normal = 0,
         Bold = 1,

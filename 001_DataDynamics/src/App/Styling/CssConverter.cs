@@ -220,46 +220,46 @@ namespace App.Styling
 			return result;
 		}
 
-		public static CssValue FromFontWeight(Scale fwValue)
+		public static CssValue FromFontWeight(CssFontWeight fwValue)
 		{
 			switch (fwValue)
 			{
-			case Scale.Bold:
+			case CssFontWeight.Bold:
 				// Bold is written as 700 but ToFontWeight also maps identifier 2 to Bold, so
 				// either code reads back as Bold.
 				return new CssValue(700, ErrorCode.Ident);
-			case Scale.Bolder:
+			case CssFontWeight.Bolder:
 				return new CssValue(1, ErrorCode.Ident);
-			case Scale.Inherit:
+			case CssFontWeight.Inherit:
 				return new CssValue(ErrorCode.Inherit);
-			case Scale.Lighter:
+			case CssFontWeight.Lighter:
 				return new CssValue(-1, ErrorCode.Ident);
-			case Scale.Normal:
+			case CssFontWeight.Normal:
 				return new CssValue(ErrorCode.Normal);
-			case Scale.W100:
+			case CssFontWeight.W100:
 				return new CssValue(100, ErrorCode.Number);
-			case Scale.W200:
+			case CssFontWeight.W200:
 				return new CssValue(200, ErrorCode.Number);
-			case Scale.W300:
+			case CssFontWeight.W300:
 				return new CssValue(300, ErrorCode.Number);
-			case Scale.W400:
+			case CssFontWeight.W400:
 				return new CssValue(400, ErrorCode.Number);
-			case Scale.W500:
+			case CssFontWeight.W500:
 				return new CssValue(500, ErrorCode.Number);
-			case Scale.W600:
+			case CssFontWeight.W600:
 				return new CssValue(600, ErrorCode.Number);
-			case Scale.W700:
+			case CssFontWeight.W700:
 				return new CssValue(700, ErrorCode.Number);
-			case Scale.W800:
+			case CssFontWeight.W800:
 				return new CssValue(800, ErrorCode.Number);
-			case Scale.W900:
+			case CssFontWeight.W900:
 				return new CssValue(900, ErrorCode.Number);
 			default:
 				return new CssValue(ErrorCode.Inherit);
 			}
 		}
 
-		public static Scale ToFontWeight(CssValue cssVal)
+		public static CssFontWeight ToFontWeight(CssValue cssVal)
 		{
 			switch (cssVal.Kind)
 			{
@@ -267,46 +267,46 @@ namespace App.Styling
 				switch (cssVal.GetIntValue())
 				{
 				case 2:
-					return Scale.Bold;
+					return CssFontWeight.Bold;
 				case 1:
-					return Scale.Bolder;
+					return CssFontWeight.Bolder;
 				case -1:
-					return Scale.Lighter;
+					return CssFontWeight.Lighter;
 				case 400:
-					return Scale.Normal;
+					return CssFontWeight.Normal;
 				case 700:
-					return Scale.Bold;
+					return CssFontWeight.Bold;
 				default:
-					return Scale.Inherit;
+					return CssFontWeight.Inherit;
 				}
 			case ErrorCode.Number:
 				switch (cssVal.GetIntValue())
 				{
 				case 100:
-					return Scale.W100;
+					return CssFontWeight.W100;
 				case 200:
-					return Scale.W200;
+					return CssFontWeight.W200;
 				case 300:
-					return Scale.W300;
+					return CssFontWeight.W300;
 				case 400:
-					return Scale.W400;
+					return CssFontWeight.W400;
 				case 500:
-					return Scale.W500;
+					return CssFontWeight.W500;
 				case 600:
-					return Scale.W600;
+					return CssFontWeight.W600;
 				case 700:
-					return Scale.W700;
+					return CssFontWeight.W700;
 				case 800:
-					return Scale.W800;
+					return CssFontWeight.W800;
 				case 900:
-					return Scale.W900;
+					return CssFontWeight.W900;
 				default:
-					return Scale.Inherit;
+					return CssFontWeight.Inherit;
 				}
 			case ErrorCode.Normal:
-				return Scale.Normal;
+				return CssFontWeight.Normal;
 			default:
-				return Scale.Inherit;
+				return CssFontWeight.Inherit;
 			}
 		}
 
@@ -324,65 +324,65 @@ namespace App.Styling
 			return result;
 		}
 
-		public static Level ToHorizontalAlign(CssValue cssAlign)
+		public static CssHorizontalAlign ToHorizontalAlign(CssValue cssAlign)
 		{
 			if (cssAlign.Kind == ErrorCode.Inherit)
 			{
-				return Level.Inherit;
+				return CssHorizontalAlign.Inherit;
 			}
 			if (ErrorCode.Ident == cssAlign.Kind)
 			{
 				switch (cssAlign.GetIntValue())
 				{
 				case 1:
-					return Level.Left;
+					return CssHorizontalAlign.Left;
 				case 2:
-					return Level.Right;
+					return CssHorizontalAlign.Right;
 				case 3:
-					return Level.Center;
+					return CssHorizontalAlign.Center;
 				case 4:
-					return Level.Justify;
+					return CssHorizontalAlign.Justify;
 				case 6:
-					return Level.Center;
+					return CssHorizontalAlign.Center;
 				case 7:
-					return Level.Right;
+					return CssHorizontalAlign.Right;
 				default:
-					return Level.Inherit;
+					return CssHorizontalAlign.Inherit;
 				}
 			}
-			return Level.Inherit;
+			return CssHorizontalAlign.Inherit;
 		}
 
-		public static CssValue FromTextDecoration(Flags tdValue)
+		public static CssValue FromTextDecoration(CssTextDecoration tdValue)
 		{
 			CssValue result;
 			// Non-empty flags are packed as underline 1, overline 2, line-through 4, blink 8;
-			// ToTextDecoration casts the integer straight back to Flags, so the round trip holds
-			// only if Flags uses those same bit values.
-			if (tdValue == Flags.None)
+			// ToTextDecoration casts the integer straight back to CssTextDecoration, so the round trip holds
+			// only if CssTextDecoration uses those same bit values.
+			if (tdValue == CssTextDecoration.None)
 			{
 				result = new CssValue(0, ErrorCode.Ident);
 			}
-			else if (tdValue == Flags.Inherit)
+			else if (tdValue == CssTextDecoration.Inherit)
 			{
 				result = new CssValue(ErrorCode.Inherit);
 			}
 			else
 			{
 				int num = 0;
-				if ((tdValue & Flags.Blink) != Flags.None)
+				if ((tdValue & CssTextDecoration.Blink) != CssTextDecoration.None)
 				{
 					num |= 8;
 				}
-				if ((tdValue & Flags.LineThrough) != Flags.None)
+				if ((tdValue & CssTextDecoration.LineThrough) != CssTextDecoration.None)
 				{
 					num |= 4;
 				}
-				if ((tdValue & Flags.Overline) != Flags.None)
+				if ((tdValue & CssTextDecoration.Overline) != CssTextDecoration.None)
 				{
 					num |= 2;
 				}
-				if ((tdValue & Flags.Underline) != Flags.None)
+				if ((tdValue & CssTextDecoration.Underline) != CssTextDecoration.None)
 				{
 					num |= 1;
 				}
@@ -391,100 +391,100 @@ namespace App.Styling
 			return result;
 		}
 
-		public static Flags ToTextDecoration(CssValue cssTD)
+		public static CssTextDecoration ToTextDecoration(CssValue cssTD)
 		{
-			Flags result;
+			CssTextDecoration result;
 			if (ErrorCode.None == cssTD.Kind)
 			{
-				result = Flags.None;
+				result = CssTextDecoration.None;
 			}
 			else
 			{
-				result = (Flags)cssTD.GetIntValue();
+				result = (CssTextDecoration)cssTD.GetIntValue();
 			}
 			return result;
 		}
 
-		public static CssValue FromHorizontalAlign(Level taValue)
+		public static CssValue FromHorizontalAlign(CssHorizontalAlign taValue)
 		{
 			switch (taValue)
 			{
-			case Level.Center:
+			case CssHorizontalAlign.Center:
 				return new CssValue(3, ErrorCode.Ident);
-			case Level.Inherit:
+			case CssHorizontalAlign.Inherit:
 				return new CssValue(ErrorCode.Inherit);
-			case Level.Justify:
+			case CssHorizontalAlign.Justify:
 				return new CssValue(4, ErrorCode.Ident);
-			case Level.Left:
+			case CssHorizontalAlign.Left:
 				return new CssValue(1, ErrorCode.Ident);
-			case Level.Right:
+			case CssHorizontalAlign.Right:
 				return new CssValue(2, ErrorCode.Ident);
 			default:
 				return new CssValue(ErrorCode.Inherit);
 			}
 		}
 
-		public static CssValue FromVerticalAlign(Density vaValue)
+		public static CssValue FromVerticalAlign(CssVerticalAlign vaValue)
 		{
 			switch (vaValue)
 			{
-			case Density.Baseline:
+			case CssVerticalAlign.Baseline:
 				return new CssValue(10, ErrorCode.Ident);
-			case Density.TextBottom:
+			case CssVerticalAlign.TextBottom:
 				return new CssValue(17, ErrorCode.Ident);
-			case Density.Inherit:
+			case CssVerticalAlign.Inherit:
 				return new CssValue(ErrorCode.Inherit);
-			case Density.Middle:
+			case CssVerticalAlign.Middle:
 				return new CssValue(15, ErrorCode.Ident);
-			case Density.Sub:
+			case CssVerticalAlign.Sub:
 				return new CssValue(11, ErrorCode.Ident);
-			case Density.Super:
+			case CssVerticalAlign.Super:
 				return new CssValue(12, ErrorCode.Ident);
-			case Density.Bottom:
+			case CssVerticalAlign.Bottom:
 				return new CssValue(16, ErrorCode.Ident);
-			case Density.TextTop:
+			case CssVerticalAlign.TextTop:
 				return new CssValue(14, ErrorCode.Ident);
-			case Density.Top:
+			case CssVerticalAlign.Top:
 				return new CssValue(13, ErrorCode.Ident);
 			default:
 				return new CssValue(ErrorCode.Inherit);
 			}
 		}
 
-		public static Density ToVerticalAlign(CssValue cssVAlign)
+		public static CssVerticalAlign ToVerticalAlign(CssValue cssVAlign)
 		{
-			Density result;
+			CssVerticalAlign result;
 			if (ErrorCode.Ident == cssVAlign.Kind)
 			{
 				switch (cssVAlign.GetIntValue())
 				{
 				case 10:
-					result = Density.Baseline;
+					result = CssVerticalAlign.Baseline;
 					return result;
 				case 11:
-					result = Density.Sub;
+					result = CssVerticalAlign.Sub;
 					return result;
 				case 12:
-					result = Density.Super;
+					result = CssVerticalAlign.Super;
 					return result;
 				case 13:
-					result = Density.Top;
+					result = CssVerticalAlign.Top;
 					return result;
 				case 14:
-					result = Density.TextTop;
+					result = CssVerticalAlign.TextTop;
 					return result;
 				case 15:
-					result = Density.Middle;
+					result = CssVerticalAlign.Middle;
 					return result;
 				case 17:
-					result = Density.TextBottom;
+					result = CssVerticalAlign.TextBottom;
 					return result;
 				case 16:
-					result = Density.Bottom;
+					result = CssVerticalAlign.Bottom;
 					return result;
 				}
 			}
-			result = Density.Inherit;
+			result = CssVerticalAlign.Inherit;
 			return result;
 		}
 
@@ -530,11 +530,11 @@ namespace App.Styling
 			{
 				if (newFont.Bold)
 				{
-					rule.Shading = Scale.Bold;
+					rule.Shading = CssFontWeight.Bold;
 				}
 				else
 				{
-					rule.Shading = Scale.Normal;
+					rule.Shading = CssFontWeight.Normal;
 				}
 			}
 			if (oldFont.Italic != newFont.Italic)
@@ -556,24 +556,24 @@ namespace App.Styling
 			{
 				if (newFont.Strikeout)
 				{
-					rule.Borders |= Flags.LineThrough;
+					rule.Borders |= CssTextDecoration.LineThrough;
 				}
 				else
 				{
 					// XOR clears the bit only because the old font had it set; that depends on
 					// Borders already matching oldFont.
-					rule.Borders ^= Flags.LineThrough;
+					rule.Borders ^= CssTextDecoration.LineThrough;
 				}
 			}
 			if (oldFont.Underline != newFont.Underline)
 			{
 				if (newFont.Underline)
 				{
-					rule.Borders |= Flags.Underline;
+					rule.Borders |= CssTextDecoration.Underline;
 				}
 				else
 				{
-					rule.Borders ^= Flags.Underline;
+					rule.Borders ^= CssTextDecoration.Underline;
 				}
 			}
 			if (oldFont.FontFamily.Name != newFont.FontFamily.Name)

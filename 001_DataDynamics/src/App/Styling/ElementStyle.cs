@@ -379,7 +379,7 @@ namespace App.Styling
 		/// <summary>
 		/// Returns the weight of the font.  normal, bolder, light, explictwieghtdetermined
 		/// </summary>
-		public Scale FontWeight
+		public CssFontWeight FontWeight
 		{
 			get
 			{
@@ -399,7 +399,7 @@ namespace App.Styling
 				{
 					return parentStyle.Shading;
 				}
-				return Scale.normal;
+				return CssFontWeight.normal;
 			}
 			set
 			{
@@ -417,7 +417,7 @@ namespace App.Styling
 		/// Returns the text decorations done through css that pertain to this 
 		/// text.  This can be return NONE, OVERLINE, UNDERLINE, LINETHROUGH
 		/// </summary>
-		public Flags TextDecoration
+		public CssTextDecoration TextDecoration
 		{
 			get
 			{
@@ -436,7 +436,7 @@ namespace App.Styling
 				{
 					return parentStyle.Borders;
 				}
-				return Flags.None;
+				return CssTextDecoration.None;
 			}
 			set
 			{
@@ -498,36 +498,36 @@ namespace App.Styling
 				fSize = 10.0f;
 			}
 			Spacing faSyle = this.FontStyle;
-			Flags fcDecor = this.TextDecoration;
+			CssTextDecoration fcDecor = this.TextDecoration;
 			if(Spacing.Italic == faSyle)
 			{
 				fs |= System.Drawing.FontStyle.Italic;
 			}
 			// Text decoration is a bit set, so underline and line-through can both apply at once.
-			if(((int)Flags.Line_Through & (int)fcDecor) != 0)
+			if(((int)CssTextDecoration.Line_Through & (int)fcDecor) != 0)
 			{
 				fs |= System.Drawing.FontStyle.Strikeout;
 			}
-			if(((int)Flags.Underline & (int)fcDecor) != 0)
+			if(((int)CssTextDecoration.Underline & (int)fcDecor) != 0)
 			{
 				fs |= System.Drawing.FontStyle.Underline;
 			}
 
-			Scale weight = this.FontWeight;
+			CssFontWeight weight = this.FontWeight;
 			switch(weight)
 			{
-				case Scale.Bold:
+				case CssFontWeight.Bold:
 					fs |= System.Drawing.FontStyle.Bold;
 					break;
-				case Scale.bolder:
+				case CssFontWeight.bolder:
 					fs |= System.Drawing.FontStyle.Bold;
 					break;
-				case Scale.normal:
+				case CssFontWeight.normal:
 					break;
-				case Scale.lighter:
+				case CssFontWeight.lighter:
 					break;
 				default:
-					// Numeric weights are cast to Scale. For example, 700 or 900 gives Bold, while
+					// Numeric weights are cast to CssFontWeight. For example, 700 or 900 gives Bold, while
 					// 600 does not.
 					if((int)weight >= 700)
 					{
@@ -736,7 +736,7 @@ namespace App.Styling
 		/// ReadWrite Property which gets the vertical alignment of text in theGraphElement.
 		/// ex: sub, super, baseline
 		/// </summary>
-		public Level Visibility
+		public CssHorizontalAlign Visibility
 		{
 			get
 			{
@@ -746,7 +746,7 @@ namespace App.Styling
 					{
 						return parentStyle.Quality;
 					}
-					return Level.baseline;
+					return CssHorizontalAlign.baseline;
 				}
 				
 				CssValue oCurrentVertAlignDatum = declarationData.Border.TextAlign;
@@ -761,7 +761,7 @@ namespace App.Styling
 				{
 					return parentStyle.Quality;
 				}
-				return Level.baseline;
+				return CssHorizontalAlign.baseline;
 			}
 			set
 			{
@@ -798,7 +798,7 @@ namespace App.Styling
 		/// <summary>
 		/// Returns the whitespace Present in the style/parent
 		/// </summary>
-		public Density Position
+		public CssVerticalAlign Position
 		{
 			get
 			{
@@ -819,7 +819,7 @@ namespace App.Styling
 				{
 					return parentStyle.Pitch;
 				}
-				return Density.normal;
+				return CssVerticalAlign.normal;
 			}
 			set
 			{
@@ -932,15 +932,15 @@ namespace App.Styling
 		string IStyleBase.Text { get { return FontFamily2; } set { FontFamily2 = value; } }
 		float IStyleBase.Width { get { return FontSize; } set { FontSize = value; } }
 		Spacing IStyleBase.Alignment { get { return FontStyle; } set { FontStyle = value; } }
-		Scale IStyleBase.Shading { get { return FontWeight; } set { FontWeight = value; } }
-		Flags IStyleBase.Borders { get { return TextDecoration; } set { TextDecoration = value; } }
+		CssFontWeight IStyleBase.Shading { get { return FontWeight; } set { FontWeight = value; } }
+		CssTextDecoration IStyleBase.Borders { get { return TextDecoration; } set { TextDecoration = value; } }
 		System.Drawing.Font IStyleBase.Font { get { return Font2; } set { Font2 = value; } }
 		// The interface names the colours the other way round: its ForeColor is the background (BackgroundColor
 		// inherits a parent's ForeColor, and Style.BackColor sets it) and its BackColor the text colour.
 		System.Drawing.Color IStyleBase.ForeColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
 		System.Drawing.Color IStyleBase.BackColor { get { return Color; } set { Color = value; } }
-		Level IStyleBase.Quality { get { return Visibility; } set { Visibility = value; } }
-		Density IStyleBase.Pitch { get { return Position; } set { Position = value; } }
+		CssHorizontalAlign IStyleBase.Quality { get { return Visibility; } set { Visibility = value; } }
+		CssVerticalAlign IStyleBase.Pitch { get { return Position; } set { Position = value; } }
 		Direction IStyleBase.Orientation { get { return TextAlign; } set { TextAlign = value; } }
 		string IStyleBase.FontFamily { get { return CssText; } set { CssText = value; } }
 		IStyleBase IStyleBase.Parent { get { return ParentStyle; } set { ParentStyle = value; } }

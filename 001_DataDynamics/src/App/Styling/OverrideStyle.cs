@@ -147,20 +147,20 @@ namespace App.Styling
 			}
 		}
 		
-		public Density Position
+		public CssVerticalAlign Position
 		{
 			get
 			{
 				StyleInfo modData = new StyleInfo();
 				if(fetchStyleDatum(CssPropertyId.VerticalAlign, ref modData)) 
 				{
-					return (Density)modData.Index;
+					return (CssVerticalAlign)modData.Index;
 				}
 				if(parentStyle != null) 
 				{
 					return parentStyle.Pitch;
 				}
-				return Density.normal;
+				return CssVerticalAlign.normal;
 			}
 			set
 			{
@@ -168,20 +168,20 @@ namespace App.Styling
 			}
 		}
 
-		public Flags TextDecoration
+		public CssTextDecoration TextDecoration
 		{
 			get
 			{
 				StyleInfo modData = new StyleInfo();
 				if(fetchStyleDatum(CssPropertyId.Text_Decoration, ref modData)) 
 				{
-					return (Flags)modData.Index;
+					return (CssTextDecoration)modData.Index;
 				}
 				if(parentStyle != null) 
 				{
 					return parentStyle.Borders;
 				}
-				return Flags.None;
+				return CssTextDecoration.None;
 			}
 			set
 			{
@@ -190,20 +190,20 @@ namespace App.Styling
 			}
 		}
 		
-		public Level Visibility
+		public CssHorizontalAlign Visibility
 		{
 			get
 			{
 				StyleInfo modData = new StyleInfo();
 				if(fetchStyleDatum(CssPropertyId.TextAlign, ref modData)) 
 				{
-					return (Level)modData.Index;
+					return (CssHorizontalAlign)modData.Index;
 				}
 				if(parentStyle != null) 
 				{
 					return parentStyle.Quality;
 				}
-				return Level.baseline;
+				return CssHorizontalAlign.baseline;
 			}
 			set
 			{
@@ -255,20 +255,20 @@ namespace App.Styling
 			}
 		}
 		
-		public Scale FontWeight
+		public CssFontWeight FontWeight
 		{
 			get
 			{
 				StyleInfo modData = new StyleInfo();
 				if(fetchStyleDatum(CssPropertyId.Font_Weight, ref modData)) 
 				{
-					return (Scale)modData.Index;
+					return (CssFontWeight)modData.Index;
 				}
 				if(parentStyle != null) 
 				{
 					return parentStyle.Shading;
 				}
-				return Scale.normal;
+				return CssFontWeight.normal;
 			}
 			set
 			{
@@ -499,19 +499,19 @@ namespace App.Styling
 							declarationData.SetProperty(property,CssConverter.FromFontStyle((Spacing)modData.Index));
 							break;
 						case CssPropertyId.Font_Weight:
-							declarationData.SetProperty(property,CssConverter.FromFontWeight((Scale)modData.Index));
+							declarationData.SetProperty(property,CssConverter.FromFontWeight((CssFontWeight)modData.Index));
 							break;
 						case CssPropertyId.WhiteSpace:
 							declarationData.SetProperty(property,CssConverter.FromWhiteSpace((Direction)modData.Index));
 							break;
 						case CssPropertyId.Text_Decoration:
-							declarationData.SetProperty(property,CssConverter.FromTextDecoration((Flags)modData.Index));
+							declarationData.SetProperty(property,CssConverter.FromTextDecoration((CssTextDecoration)modData.Index));
 							break;
 						case CssPropertyId.TextAlign:
-							declarationData.SetProperty(property,CssConverter.FromHorizontalAlign((Level)modData.Index));
+							declarationData.SetProperty(property,CssConverter.FromHorizontalAlign((CssHorizontalAlign)modData.Index));
 							break;
 						case CssPropertyId.VerticalAlign:
-							declarationData.SetProperty(property,CssConverter.FromVerticalAlign((Density)modData.Index));
+							declarationData.SetProperty(property,CssConverter.FromVerticalAlign((CssVerticalAlign)modData.Index));
 							break;
 						case CssPropertyId.Language:
 							declarationData.SetProperty(property,new CssValue(modData.Name, ErrorCode.String));
@@ -615,32 +615,32 @@ namespace App.Styling
 			}
 
 			Spacing faSyle = this.FontStyle;
-			Flags fcDecor = this.TextDecoration;
+			CssTextDecoration fcDecor = this.TextDecoration;
 			if(Spacing.Italic == faSyle)
 			{
 				fs |= System.Drawing.FontStyle.Italic;
 			}
-			if(((int)Flags.Line_Through & (int)fcDecor) != 0)
+			if(((int)CssTextDecoration.Line_Through & (int)fcDecor) != 0)
 			{
 				fs |= System.Drawing.FontStyle.Strikeout;
 			}
-			if(((int)Flags.Underline & (int)fcDecor) != 0)
+			if(((int)CssTextDecoration.Underline & (int)fcDecor) != 0)
 			{
 				fs |= System.Drawing.FontStyle.Underline;
 			}
 
-			Scale weight = this.FontWeight;
+			CssFontWeight weight = this.FontWeight;
 			switch(weight)
 			{
-				case Scale.Bold:
+				case CssFontWeight.Bold:
 					fs |= System.Drawing.FontStyle.Bold;
 					break;
-				case Scale.bolder:
+				case CssFontWeight.bolder:
 					fs |= System.Drawing.FontStyle.Bold;
 					break;
-				case Scale.normal:
+				case CssFontWeight.normal:
 					break;
-				case Scale.lighter:
+				case CssFontWeight.lighter:
 					break;
 				default:
 					if((int)weight >= 700)
@@ -699,15 +699,15 @@ namespace App.Styling
 		string IStyleBase.Text { get { return FontFamily3; } set { FontFamily3 = value; } }
 		float IStyleBase.Width { get { return FontSize; } set { FontSize = value; } }
 		Spacing IStyleBase.Alignment { get { return FontStyle; } set { FontStyle = value; } }
-		Scale IStyleBase.Shading { get { return FontWeight; } set { FontWeight = value; } }
-		Flags IStyleBase.Borders { get { return TextDecoration; } set { TextDecoration = value; } }
+		CssFontWeight IStyleBase.Shading { get { return FontWeight; } set { FontWeight = value; } }
+		CssTextDecoration IStyleBase.Borders { get { return TextDecoration; } set { TextDecoration = value; } }
 		System.Drawing.Font IStyleBase.Font { get { return Font3; } set { Font3 = value; } }
 		// The interface names the colours the other way round: its ForeColor is the background (BackgroundColor
 		// inherits a parent's ForeColor, and Style.BackColor sets it) and its BackColor the text colour.
 		System.Drawing.Color IStyleBase.ForeColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
 		System.Drawing.Color IStyleBase.BackColor { get { return Color; } set { Color = value; } }
-		Level IStyleBase.Quality { get { return Visibility; } set { Visibility = value; } }
-		Density IStyleBase.Pitch { get { return Position; } set { Position = value; } }
+		CssHorizontalAlign IStyleBase.Quality { get { return Visibility; } set { Visibility = value; } }
+		CssVerticalAlign IStyleBase.Pitch { get { return Position; } set { Position = value; } }
 		Direction IStyleBase.Orientation { get { return TextAlign; } set { TextAlign = value; } }
 		string IStyleBase.FontFamily { get { return CssText; } set { CssText = value; } }
 		IStyleBase IStyleBase.Parent { get { return ParentStyle; } set { ParentStyle = value; } }

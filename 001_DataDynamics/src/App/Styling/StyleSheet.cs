@@ -46,24 +46,24 @@ namespace App.Styling
 			ElementStyle normal = this.AddStyle("Normal", "");
 			normal.FontFamily2 = "Arial";
 			normal.FontStyle = Spacing.Normal;
-			normal.TextDecoration = Flags.None;
-			normal.FontWeight = Scale.Normal;
+			normal.TextDecoration = CssTextDecoration.None;
+			normal.FontWeight = CssFontWeight.Normal;
 			normal.FontSize = 10f;
 			normal.BackgroundColor = System.Drawing.Color.Transparent;
 			normal.Color = System.Drawing.Color.Black;
 			ElementStyle style = this.AddStyle("Heading1", "");
 			style.ParentStyle = normal;
 			style.FontSize = 16f;
-			style.FontWeight = Scale.Bold;
+			style.FontWeight = CssFontWeight.Bold;
 			style = this.AddStyle("Heading2", "");
 			style.ParentStyle = normal;
 			style.FontSize = 14f;
-			style.FontWeight = Scale.Bold;
+			style.FontWeight = CssFontWeight.Bold;
 			style.FontStyle = Spacing.Italic;
 			style = this.AddStyle("Heading3", "");
 			style.ParentStyle = normal;
 			style.FontSize = 13f;
-			style.FontWeight = Scale.Bold;
+			style.FontWeight = CssFontWeight.Bold;
 		}
 
 		public ElementStyle AddStyle(string className, string cssText)

@@ -850,39 +850,39 @@ namespace DataDynamics.ActiveReports
 			needsRefresh = flag;
 		}
 
-		internal static TextAlignment ToTextAlignment(Styling.Level tAlign)
+		internal static TextAlignment ToTextAlignment(Styling.CssHorizontalAlign tAlign)
 		{
 			switch(tAlign)
 			{
-				case Styling.Level.Center:	return TextAlignment.Center;
-				case Styling.Level.Right:		return TextAlignment.Right;
-				case Styling.Level.Justify:	return TextAlignment.Justify;
+				case Styling.CssHorizontalAlign.Center:	return TextAlignment.Center;
+				case Styling.CssHorizontalAlign.Right:		return TextAlignment.Right;
+				case Styling.CssHorizontalAlign.Justify:	return TextAlignment.Justify;
 				// Any level without a matching alignment, including Default, maps to Left.
 				default:						return TextAlignment.Left;
 			}
 		}
 
-		internal static Styling.Level ToHorizontalAlignmentCode(TextAlignment tAlign)
+		internal static Styling.CssHorizontalAlign ToHorizontalAlignmentCode(TextAlignment tAlign)
 		{
 			switch(tAlign)
 			{
-				case TextAlignment.Justify:	return Styling.Level.Justify;
-				case TextAlignment.Left:		return Styling.Level.Left;
-				case TextAlignment.Center:	return Styling.Level.Center;
-				case TextAlignment.Right:		return Styling.Level.Right;
+				case TextAlignment.Justify:	return Styling.CssHorizontalAlign.Justify;
+				case TextAlignment.Left:		return Styling.CssHorizontalAlign.Left;
+				case TextAlignment.Center:	return Styling.CssHorizontalAlign.Center;
+				case TextAlignment.Right:		return Styling.CssHorizontalAlign.Right;
 				// Unmapped alignments map to Default, not Left, so a round trip through
 				// ToTextAlignment turns Default into Left.
-				default:						return Styling.Level.Default;
+				default:						return Styling.CssHorizontalAlign.Default;
 			}
 		}
         
-        internal static VerticalTextAlignment ToVerticalTextAlignment (Styling.Density vAlign)
+        internal static VerticalTextAlignment ToVerticalTextAlignment (Styling.CssVerticalAlign vAlign)
 		{
 			switch(vAlign)
 			{
-                case Styling.Density.Middle:
+                case Styling.CssVerticalAlign.Middle:
                     return VerticalTextAlignment.Middle;
-                case Styling.Density.Bottom:
+                case Styling.CssVerticalAlign.Bottom:
                     return VerticalTextAlignment.Bottom;
 				// Top is the fallback for any vertical level other than Middle or Bottom.
 				default:
@@ -890,16 +890,16 @@ namespace DataDynamics.ActiveReports
 			}
 		}
 
-        internal static Styling.Density ToVerticalAlignmentCode(VerticalTextAlignment align)
+        internal static Styling.CssVerticalAlign ToVerticalAlignmentCode(VerticalTextAlignment align)
 		{
 			switch(align)
 			{
                 case VerticalTextAlignment.Middle:
-                    return Styling.Density.Middle;
+                    return Styling.CssVerticalAlign.Middle;
 				case VerticalTextAlignment.Bottom:	
-					return Styling.Density.Bottom;
+					return Styling.CssVerticalAlign.Bottom;
 				default:	
-					return Styling.Density.Top;
+					return Styling.CssVerticalAlign.Top;
 			}
 		}
 

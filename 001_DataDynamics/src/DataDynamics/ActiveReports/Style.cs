@@ -106,7 +106,7 @@ namespace DataDynamics.ActiveReports
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (rule.HasFontWeight)
 					return null;
-				return this._rule.Shading == Scale.Bold? true : false;
+				return this._rule.Shading == CssFontWeight.Bold? true : false;
 			}
 			set
 			{
@@ -114,9 +114,9 @@ namespace DataDynamics.ActiveReports
 				// A null value clears the weight; a non-null value must be a bool.
 				if (value == null)
 					//If font bold was null, clear the font weight.
-					rule.FontWeight = Scale.NotSet;
+					rule.FontWeight = CssFontWeight.NotSet;
 				else
-					rule.FontWeight = (bool)value == true? Scale.Bold : Scale.Normal;
+					rule.FontWeight = (bool)value == true? CssFontWeight.Bold : CssFontWeight.Normal;
 			}
 		}
 
@@ -158,21 +158,21 @@ namespace DataDynamics.ActiveReports
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (rule.HasTextDecoration)
 					return null;
-				return ((this._rule.Borders & App.Styling.Flags.Underline)!=0) ? true : false ;
+				return ((this._rule.Borders & App.Styling.CssTextDecoration.Underline)!=0) ? true : false ;
 			}
 			set
 			{
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (value == null)
-					rule.TextDecoration = App.Styling.Flags.NotSet;
+					rule.TextDecoration = App.Styling.CssTextDecoration.NotSet;
 				else
 				{
 					// Setting underline keeps any line-through already present, because both share
 					// one decoration value.
-					App.Styling.Flags newStyle =this._rule.Borders;
-					App.Styling.Flags tmp = (bool)value? App.Styling.Flags.Underline :App.Styling.Flags.None;
-					if ((newStyle & App.Styling.Flags.LineThrough) != 0)
-						tmp |= App.Styling.Flags.LineThrough;
+					App.Styling.CssTextDecoration newStyle =this._rule.Borders;
+					App.Styling.CssTextDecoration tmp = (bool)value? App.Styling.CssTextDecoration.Underline :App.Styling.CssTextDecoration.None;
+					if ((newStyle & App.Styling.CssTextDecoration.LineThrough) != 0)
+						tmp |= App.Styling.CssTextDecoration.LineThrough;
 					rule.TextDecoration = tmp;
 				}
 			}
@@ -191,20 +191,20 @@ namespace DataDynamics.ActiveReports
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (rule.HasTextDecoration)
 					return null;
-				return ((this._rule.Borders & App.Styling.Flags.LineThrough)!=0) ? true : false ;
+				return ((this._rule.Borders & App.Styling.CssTextDecoration.LineThrough)!=0) ? true : false ;
 			}
 			set
 			{
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (value == null)
-					rule.TextDecoration = App.Styling.Flags.NotSet;
+					rule.TextDecoration = App.Styling.CssTextDecoration.NotSet;
 				else
 				{
 					// Setting strikethrough keeps any underline already present.
-					App.Styling.Flags newStyle =this._rule.Borders;
-					App.Styling.Flags tmp = (bool)value? App.Styling.Flags.LineThrough : App.Styling.Flags.None;
-					if ((newStyle & App.Styling.Flags.Underline) != 0)
-						tmp |= App.Styling.Flags.Underline;
+					App.Styling.CssTextDecoration newStyle =this._rule.Borders;
+					App.Styling.CssTextDecoration tmp = (bool)value? App.Styling.CssTextDecoration.LineThrough : App.Styling.CssTextDecoration.None;
+					if ((newStyle & App.Styling.CssTextDecoration.Underline) != 0)
+						tmp |= App.Styling.CssTextDecoration.Underline;
 					rule.TextDecoration = tmp;
 				}
 			}
@@ -257,11 +257,11 @@ namespace DataDynamics.ActiveReports
 					return null;
 				switch(rule.Visibility)
 				{
-					case Level.Right:
+					case CssHorizontalAlign.Right:
 						return TextAlignment.Right;
-					case Level.Center:
+					case CssHorizontalAlign.Center:
 						return TextAlignment.Center;
-					case Level.Justify:
+					case CssHorizontalAlign.Justify:
 						return TextAlignment.Justify;
 					default:
 						return TextAlignment.Left;
@@ -273,22 +273,22 @@ namespace DataDynamics.ActiveReports
 				// ignored.
 				if (value == null)
 				{
-					_rule.Quality = Level.NotSet;
+					_rule.Quality = CssHorizontalAlign.NotSet;
 					return;
 				}
 				switch ((TextAlignment)value)
 				{
 					case TextAlignment.Left:
-						_rule.Quality = Level.Left;
+						_rule.Quality = CssHorizontalAlign.Left;
 						break;
 					case TextAlignment.Right:
-						_rule.Quality = Level.Right;
+						_rule.Quality = CssHorizontalAlign.Right;
 						break;
 					case TextAlignment.Center:
-						_rule.Quality = Level.Center;
+						_rule.Quality = CssHorizontalAlign.Center;
 						break;
 					case TextAlignment.Justify:
-						_rule.Quality = Level.Justify;
+						_rule.Quality = CssHorizontalAlign.Justify;
 						break;
 				}
 			}
@@ -307,9 +307,9 @@ namespace DataDynamics.ActiveReports
 					return null;
 				switch(rule.Position)
 				{
-					case Density.Middle:
+					case CssVerticalAlign.Middle:
 						return VerticalTextAlignment.Middle;
-					case Density.Bottom:
+					case CssVerticalAlign.Bottom:
 						return VerticalTextAlignment.Bottom;
 					default:
 						return VerticalTextAlignment.Top;
@@ -321,19 +321,19 @@ namespace DataDynamics.ActiveReports
 				// unchanged.
 				if (value == null)
 				{
-					this._rule.Pitch = Density.NotSet;
+					this._rule.Pitch = CssVerticalAlign.NotSet;
 					return;
 				}
 				switch ((VerticalTextAlignment)value)
 				{
 					case VerticalTextAlignment.Top:
-						this._rule.Pitch = Density.Top;
+						this._rule.Pitch = CssVerticalAlign.Top;
 						break;
 					case VerticalTextAlignment.Middle:
-						this._rule.Pitch = Density.Middle;
+						this._rule.Pitch = CssVerticalAlign.Middle;
 						break;
 					case VerticalTextAlignment.Bottom:
-						this._rule.Pitch = Density.Bottom;
+						this._rule.Pitch = CssVerticalAlign.Bottom;
 						break;
 				}
 			}
