@@ -336,7 +336,7 @@ namespace Tests
 			Assert.AreEqual("Times New Roman", style.Text);
 			Assert.AreEqual(14f, style.Width);
 			Assert.AreEqual(CssFontWeight.Bold, style.Shading);
-			Assert.AreEqual(Spacing.Italic, style.Alignment);
+			Assert.AreEqual(CssFontStyle.Italic, style.Alignment);
 			Assert.AreEqual(App.Styling.CssTextDecoration.Underline | App.Styling.CssTextDecoration.LineThrough, style.Borders);
 			Assert.AreEqual(System.Drawing.Color.FromArgb(255, 0, 0).ToArgb(), style.BackColor.ToArgb(), "the interface's BackColor is the text colour");
 			Assert.AreEqual(System.Drawing.Color.FromArgb(0, 0, 255).ToArgb(), style.ForeColor.ToArgb(), "and its ForeColor the background");

@@ -629,7 +629,7 @@ namespace App.Styling
 
         float Width { get; set; }
 
-        Spacing Alignment { get; set; }
+        CssFontStyle Alignment { get; set; }
 
         CssFontWeight Shading { get; set; }
 
@@ -978,7 +978,7 @@ namespace App.Styling
 }
 namespace App.Styling
 {
-    internal enum Spacing
+    internal enum CssFontStyle
     {
         Normal = 0,
         Italic = 1,

@@ -156,15 +156,15 @@ namespace App.Styling
 			throw new ApplicationException(ResourceStrings.GetString("CSSException9", "Font-size was specified in an unknown unit, not enough data to convert value."));
 		}
 
-		public static CssValue FromFontStyle(Spacing fsValue)
+		public static CssValue FromFontStyle(CssFontStyle fsValue)
 		{
-			Spacing spacing = fsValue;
+			CssFontStyle spacing = fsValue;
 			CssValue result;
-			if (spacing != Spacing.Normal)
+			if (spacing != CssFontStyle.Normal)
 			{
-				if (spacing != Spacing.Italic)
+				if (spacing != CssFontStyle.Italic)
 				{
-					if (spacing != Spacing.Oblique)
+					if (spacing != CssFontStyle.Oblique)
 					{
 						result = new CssValue(ErrorCode.Inherit);
 					}
@@ -185,37 +185,37 @@ namespace App.Styling
 			return result;
 		}
 
-		public static Spacing ToFontStyle(CssValue cssVal)
+		public static CssFontStyle ToFontStyle(CssValue cssVal)
 		{
-			Spacing result;
+			CssFontStyle result;
 			if (cssVal.Kind != ErrorCode.Normal)
 			{
 				if (cssVal.Kind != ErrorCode.Ident)
 				{
-					result = Spacing.Inherit;
+					result = CssFontStyle.Inherit;
 				}
 				else
 				{
 					switch (cssVal.GetIntValue())
 					{
 					case 0:
-						result = Spacing.Normal;
+						result = CssFontStyle.Normal;
 						return result;
 					case 1:
-						result = Spacing.Italic;
+						result = CssFontStyle.Italic;
 						return result;
 					case 2:
-						result = Spacing.Oblique;
+						result = CssFontStyle.Oblique;
 						return result;
 					default:
-						result = Spacing.Inherit;
+						result = CssFontStyle.Inherit;
 						return result;
 					}
 				}
 			}
 			else
 			{
-				result = Spacing.Normal;
+				result = CssFontStyle.Normal;
 			}
 			return result;
 		}
@@ -541,11 +541,11 @@ namespace App.Styling
 			{
 				if (newFont.Italic)
 				{
-					rule.Alignment = Spacing.Italic;
+					rule.Alignment = CssFontStyle.Italic;
 				}
 				else
 				{
-					rule.Alignment = Spacing.Normal;
+					rule.Alignment = CssFontStyle.Normal;
 				}
 			}
 			if (oldFont.SizeInPoints != newFont.SizeInPoints)

@@ -337,7 +337,7 @@ namespace App.Styling
 		/// Returns the font-style property value that is specified in the instance or on the parent.
 		/// default will be Normal
 		/// </summary>
-		public Spacing FontStyle
+		public CssFontStyle FontStyle
 		{
 			get
 			{
@@ -355,14 +355,14 @@ namespace App.Styling
 						return parentStyle.Alignment;
 					}
 					
-					return Spacing.Normal;
+					return CssFontStyle.Normal;
 				}
 
 				if(CanInherit())
 				{
 					return parentStyle.Alignment;
 				}
-				return Spacing.Normal;
+				return CssFontStyle.Normal;
 			}
 			set
 			{
@@ -497,9 +497,9 @@ namespace App.Styling
 			{
 				fSize = 10.0f;
 			}
-			Spacing faSyle = this.FontStyle;
+			CssFontStyle faSyle = this.FontStyle;
 			CssTextDecoration fcDecor = this.TextDecoration;
-			if(Spacing.Italic == faSyle)
+			if(CssFontStyle.Italic == faSyle)
 			{
 				fs |= System.Drawing.FontStyle.Italic;
 			}
@@ -931,7 +931,7 @@ namespace App.Styling
 		// IStyleBase, under the names its callers use
 		string IStyleBase.Text { get { return FontFamily2; } set { FontFamily2 = value; } }
 		float IStyleBase.Width { get { return FontSize; } set { FontSize = value; } }
-		Spacing IStyleBase.Alignment { get { return FontStyle; } set { FontStyle = value; } }
+		CssFontStyle IStyleBase.Alignment { get { return FontStyle; } set { FontStyle = value; } }
 		CssFontWeight IStyleBase.Shading { get { return FontWeight; } set { FontWeight = value; } }
 		CssTextDecoration IStyleBase.Borders { get { return TextDecoration; } set { TextDecoration = value; } }
 		System.Drawing.Font IStyleBase.Font { get { return Font2; } set { Font2 = value; } }

@@ -277,20 +277,20 @@ namespace App.Styling
 			}
 		}
 		
-		public Spacing FontStyle
+		public CssFontStyle FontStyle
 		{
 			get
 			{
 				StyleInfo modData = new StyleInfo();
 				if(fetchStyleDatum(CssPropertyId.Font_Style, ref modData)) 
 				{
-					return (Spacing)modData.Index;
+					return (CssFontStyle)modData.Index;
 				}
 				if(parentStyle != null) 
 				{
 					return parentStyle.Alignment;
 				}
-				return Spacing.Normal;
+				return CssFontStyle.Normal;
 			}
 			set
 			{
@@ -496,7 +496,7 @@ namespace App.Styling
 							declarationData.SetProperty(property,new CssValue(modData.Size, ErrorCode.Points));
 							break;
 						case CssPropertyId.Font_Style:
-							declarationData.SetProperty(property,CssConverter.FromFontStyle((Spacing)modData.Index));
+							declarationData.SetProperty(property,CssConverter.FromFontStyle((CssFontStyle)modData.Index));
 							break;
 						case CssPropertyId.Font_Weight:
 							declarationData.SetProperty(property,CssConverter.FromFontWeight((CssFontWeight)modData.Index));
@@ -614,9 +614,9 @@ namespace App.Styling
 				fSize = 10.0f;
 			}
 
-			Spacing faSyle = this.FontStyle;
+			CssFontStyle faSyle = this.FontStyle;
 			CssTextDecoration fcDecor = this.TextDecoration;
-			if(Spacing.Italic == faSyle)
+			if(CssFontStyle.Italic == faSyle)
 			{
 				fs |= System.Drawing.FontStyle.Italic;
 			}
@@ -698,7 +698,7 @@ namespace App.Styling
 		// IStyleBase, under the names its callers use
 		string IStyleBase.Text { get { return FontFamily3; } set { FontFamily3 = value; } }
 		float IStyleBase.Width { get { return FontSize; } set { FontSize = value; } }
-		Spacing IStyleBase.Alignment { get { return FontStyle; } set { FontStyle = value; } }
+		CssFontStyle IStyleBase.Alignment { get { return FontStyle; } set { FontStyle = value; } }
 		CssFontWeight IStyleBase.Shading { get { return FontWeight; } set { FontWeight = value; } }
 		CssTextDecoration IStyleBase.Borders { get { return TextDecoration; } set { TextDecoration = value; } }
 		System.Drawing.Font IStyleBase.Font { get { return Font3; } set { Font3 = value; } }

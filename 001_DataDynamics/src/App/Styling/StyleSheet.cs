@@ -45,7 +45,7 @@ namespace App.Styling
 			// Headings take Normal as parent, so Normal must be added first and keep that name.
 			ElementStyle normal = this.AddStyle("Normal", "");
 			normal.FontFamily2 = "Arial";
-			normal.FontStyle = Spacing.Normal;
+			normal.FontStyle = CssFontStyle.Normal;
 			normal.TextDecoration = CssTextDecoration.None;
 			normal.FontWeight = CssFontWeight.Normal;
 			normal.FontSize = 10f;
@@ -59,7 +59,7 @@ namespace App.Styling
 			style.ParentStyle = normal;
 			style.FontSize = 14f;
 			style.FontWeight = CssFontWeight.Bold;
-			style.FontStyle = Spacing.Italic;
+			style.FontStyle = CssFontStyle.Italic;
 			style = this.AddStyle("Heading3", "");
 			style.ParentStyle = normal;
 			style.FontSize = 13f;

@@ -133,15 +133,15 @@ namespace DataDynamics.ActiveReports
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (rule.HasFontStyle)
 					return null;
-				return ((this._rule.Alignment & Spacing.Italic) != 0) ? true : false;
+				return ((this._rule.Alignment & CssFontStyle.Italic) != 0) ? true : false;
 			}
 			set
 			{
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (value == null)
-					rule.FontStyle = Spacing.NotSet;
+					rule.FontStyle = CssFontStyle.NotSet;
 				else
-					rule.FontStyle = (bool)value ? Spacing.Italic : Spacing.Normal;
+					rule.FontStyle = (bool)value ? CssFontStyle.Italic : CssFontStyle.Normal;
 			}
 		}
 
