@@ -333,17 +333,17 @@ namespace Tests
 		{
 			IStyleBase style = new ElementStyle("font-family: 'Times New Roman'; font-size: 14pt; font-weight: bold; font-style: italic; "
 				+ "text-decoration: underline line-through; color: #ff0000; background-color: rgb(0,0,255); text-align: right; vertical-align: middle; ddo-char-set: 0", "Normal", null);
-			Assert.AreEqual("Times New Roman", style.Text);
-			Assert.AreEqual(14f, style.Width);
-			Assert.AreEqual(CssFontWeight.Bold, style.Shading);
-			Assert.AreEqual(CssFontStyle.Italic, style.Alignment);
-			Assert.AreEqual(App.Styling.CssTextDecoration.Underline | App.Styling.CssTextDecoration.LineThrough, style.Borders);
-			Assert.AreEqual(System.Drawing.Color.FromArgb(255, 0, 0).ToArgb(), style.BackColor.ToArgb(), "the interface's BackColor is the text colour");
-			Assert.AreEqual(System.Drawing.Color.FromArgb(0, 0, 255).ToArgb(), style.ForeColor.ToArgb(), "and its ForeColor the background");
-			Assert.AreEqual(CssHorizontalAlign.Right, style.Quality);
-			Assert.AreEqual(CssVerticalAlign.Middle, style.Pitch);
-			StringAssert.Contains("text-align: right", style.FontFamily);
-			StringAssert.Contains("ddo-char-set: 0", style.FontFamily);
+			Assert.AreEqual("Times New Roman", style.FontFamily);
+			Assert.AreEqual(14f, style.FontSize);
+			Assert.AreEqual(CssFontWeight.Bold, style.FontWeight);
+			Assert.AreEqual(CssFontStyle.Italic, style.FontStyle);
+			Assert.AreEqual(App.Styling.CssTextDecoration.Underline | App.Styling.CssTextDecoration.LineThrough, style.TextDecoration);
+			Assert.AreEqual(System.Drawing.Color.FromArgb(255, 0, 0).ToArgb(), style.Color.ToArgb(), "the interface's Color is the text colour");
+			Assert.AreEqual(System.Drawing.Color.FromArgb(0, 0, 255).ToArgb(), style.BackgroundColor.ToArgb(), "and its BackgroundColor the background");
+			Assert.AreEqual(CssHorizontalAlign.Right, style.HorizontalAlign);
+			Assert.AreEqual(CssVerticalAlign.Middle, style.VerticalAlign);
+			StringAssert.Contains("text-align: right", style.CssText);
+			StringAssert.Contains("ddo-char-set: 0", style.CssText);
 		}
 	
 		private static List<string> RunScript(string language, string code)

@@ -625,39 +625,39 @@ namespace App.Styling
     }
     internal interface IStyleBase
     {
-        string Text { get; set; }
+        string FontFamily { get; set; }
 
-        float Width { get; set; }
+        float FontSize { get; set; }
 
-        CssFontStyle Alignment { get; set; }
+        CssFontStyle FontStyle { get; set; }
 
-        CssFontWeight Shading { get; set; }
+        CssFontWeight FontWeight { get; set; }
 
-        CssTextDecoration Borders { get; set; }
+        CssTextDecoration TextDecoration { get; set; }
 
         System.Drawing.Font Font { get; set; }
 
-        System.Drawing.Color ForeColor { get; set; }
+        System.Drawing.Color BackgroundColor { get; set; }
 
-        System.Drawing.Color BackColor { get; set; }
+        System.Drawing.Color Color { get; set; }
 
-        CssHorizontalAlign Quality { get; set; }
+        CssHorizontalAlign HorizontalAlign { get; set; }
 
-        CssVerticalAlign Pitch { get; set; }
+        CssVerticalAlign VerticalAlign { get; set; }
 
-        Direction Orientation { get; set; }
+        Direction WhiteSpace { get; set; }
 
-        string FontFamily { get; set; }
+        string CssText { get; set; }
 
         IStyleBase Parent { get; set; }
 
         StyleSheet Sheet { get; }
 
-        string Language { get; set; }
+        string Name { get; set; }
 
-        StyleDeclaration OwnerSection { get; }
+        StyleDeclaration Declaration { get; }
 
-        string Caption { get; set; }
+        string FontName { get; set; }
     }
 
     /// <summary>

@@ -133,7 +133,7 @@ namespace App.Styling
 				{
 					// Parent Width is used as the parent font size (ApplyFontChanges stores
 					// SizeInPoints there); for example a parent at 10 with 1.5em gives 15.
-					result = parentStyle.Width * cssFontSize.GetFloatValue();
+					result = parentStyle.FontSize * cssFontSize.GetFloatValue();
 					return result;
 				}
 				throw new ApplicationException(ResourceStrings.GetString("CSSException5", "Size was specified in EM height (relative to parent), not enough data to convert value."));
@@ -148,7 +148,7 @@ namespace App.Styling
 				{
 					// The percent is multiplied unscaled, so the stored percent must already be a
 					// fraction for the result to be a size.
-					result = parentStyle.Width * cssFontSize.GetFloatValue();
+					result = parentStyle.FontSize * cssFontSize.GetFloatValue();
 					return result;
 				}
 				throw new ApplicationException(ResourceStrings.GetString("CSSException8", "Size was specified in Percent, and there's no parent, not enough data to convert value."));
@@ -530,60 +530,60 @@ namespace App.Styling
 			{
 				if (newFont.Bold)
 				{
-					rule.Shading = CssFontWeight.Bold;
+					rule.FontWeight = CssFontWeight.Bold;
 				}
 				else
 				{
-					rule.Shading = CssFontWeight.Normal;
+					rule.FontWeight = CssFontWeight.Normal;
 				}
 			}
 			if (oldFont.Italic != newFont.Italic)
 			{
 				if (newFont.Italic)
 				{
-					rule.Alignment = CssFontStyle.Italic;
+					rule.FontStyle = CssFontStyle.Italic;
 				}
 				else
 				{
-					rule.Alignment = CssFontStyle.Normal;
+					rule.FontStyle = CssFontStyle.Normal;
 				}
 			}
 			if (oldFont.SizeInPoints != newFont.SizeInPoints)
 			{
-				rule.Width = newFont.SizeInPoints;
+				rule.FontSize = newFont.SizeInPoints;
 			}
 			if (oldFont.Strikeout != newFont.Strikeout)
 			{
 				if (newFont.Strikeout)
 				{
-					rule.Borders |= CssTextDecoration.LineThrough;
+					rule.TextDecoration |= CssTextDecoration.LineThrough;
 				}
 				else
 				{
 					// XOR clears the bit only because the old font had it set; that depends on
 					// Borders already matching oldFont.
-					rule.Borders ^= CssTextDecoration.LineThrough;
+					rule.TextDecoration ^= CssTextDecoration.LineThrough;
 				}
 			}
 			if (oldFont.Underline != newFont.Underline)
 			{
 				if (newFont.Underline)
 				{
-					rule.Borders |= CssTextDecoration.Underline;
+					rule.TextDecoration |= CssTextDecoration.Underline;
 				}
 				else
 				{
-					rule.Borders ^= CssTextDecoration.Underline;
+					rule.TextDecoration ^= CssTextDecoration.Underline;
 				}
 			}
 			if (oldFont.FontFamily.Name != newFont.FontFamily.Name)
 			{
-				rule.Text = newFont.FontFamily.Name;
+				rule.FontFamily = newFont.FontFamily.Name;
 			}
 			if (oldFont.GdiCharSet != newFont.GdiCharSet)
 			{
 				// The character set is stored as its decimal text.
-				rule.Caption = newFont.GdiCharSet.ToString();
+				rule.FontName = newFont.GdiCharSet.ToString();
 			}
 		}
 

@@ -142,7 +142,7 @@ namespace App.Styling
 				// OwnerSection is ignored here and empty is returned.
 				if(CanInherit())
 				{
-					return parentStyle.Text;
+					return parentStyle.FontFamily;
 				}
 				return string.Empty;
 			}
@@ -176,7 +176,7 @@ namespace App.Styling
 
 				if(CanInherit())
 				{
-					return parentStyle.Caption;
+					return parentStyle.FontName;
 				}
 				return string.Empty;
 			}
@@ -238,7 +238,7 @@ namespace App.Styling
 					// CanInherit(), so a parent without an OwnerSection still supplies the size.
 					if(parentStyle != null)
 					{
-						return parentStyle.Width;
+						return parentStyle.FontSize;
 					}
 
 					// With no local size and no parent, the getter throws instead of returning a
@@ -248,7 +248,7 @@ namespace App.Styling
 
 				if(parentStyle != null)
 				{
-					return parentStyle.Width;
+					return parentStyle.FontSize;
 				}
 				
 				throw new ApplicationException(Localization.ResourceStrings.GetString("CSSException15","There is no value in this instance nor the parent."));
@@ -352,7 +352,7 @@ namespace App.Styling
 					// inherited.
 					if(CanInherit())
 					{
-						return parentStyle.Alignment;
+						return parentStyle.FontStyle;
 					}
 					
 					return CssFontStyle.Normal;
@@ -360,7 +360,7 @@ namespace App.Styling
 
 				if(CanInherit())
 				{
-					return parentStyle.Alignment;
+					return parentStyle.FontStyle;
 				}
 				return CssFontStyle.Normal;
 			}
@@ -392,12 +392,12 @@ namespace App.Styling
 					}
 					else if(CanInherit())
 					{
-						return parentStyle.Shading;
+						return parentStyle.FontWeight;
 					}
 				}
 				else if(CanInherit())
 				{
-					return parentStyle.Shading;
+					return parentStyle.FontWeight;
 				}
 				return CssFontWeight.normal;
 			}
@@ -429,12 +429,12 @@ namespace App.Styling
 					}
 					else if(CanInherit())
 					{
-						return parentStyle.Borders;
+						return parentStyle.TextDecoration;
 					}
 				}
 				else if(CanInherit())
 				{
-					return parentStyle.Borders;
+					return parentStyle.TextDecoration;
 				}
 				return CssTextDecoration.None;
 			}
@@ -603,7 +603,7 @@ namespace App.Styling
 					// Inherited from the parent's ForeColor member of IStyleBase.
 					if(CanInherit())
 					{
-						return parentStyle.ForeColor;
+						return parentStyle.BackgroundColor;
 					}
 					else
 					{
@@ -612,7 +612,7 @@ namespace App.Styling
 				}
 				else if(CanInherit())
 				{
-					return parentStyle.ForeColor;
+					return parentStyle.BackgroundColor;
 				}
 				else
 				{
@@ -682,7 +682,7 @@ namespace App.Styling
 					}
 					if(CanInherit())
 					{
-						return parentStyle.BackColor;
+						return parentStyle.Color;
 					}
 					else
 					{
@@ -691,7 +691,7 @@ namespace App.Styling
 				}
 				else if(CanInherit())
 				{
-					return parentStyle.BackColor;
+					return parentStyle.Color;
 				}
 				else
 				{
@@ -744,7 +744,7 @@ namespace App.Styling
 				{
 					if(CanInherit())
 					{
-						return parentStyle.Quality;
+						return parentStyle.HorizontalAlign;
 					}
 					return CssHorizontalAlign.baseline;
 				}
@@ -759,7 +759,7 @@ namespace App.Styling
 				}
 				if(CanInherit())
 				{
-					return parentStyle.Quality;
+					return parentStyle.HorizontalAlign;
 				}
 				return CssHorizontalAlign.baseline;
 			}
@@ -806,7 +806,7 @@ namespace App.Styling
 				// dereferences the null declaration.
 				if(declarationData == null && CanInherit())
 				{
-					return parentStyle.Pitch;
+					return parentStyle.VerticalAlign;
 				}
 
 				CssValue oCurrentWhiteSpaceDatum = declarationData.Border.VerticalAlign;
@@ -817,7 +817,7 @@ namespace App.Styling
 				}
 				if(CanInherit())
 				{
-					return parentStyle.Pitch;
+					return parentStyle.VerticalAlign;
 				}
 				return CssVerticalAlign.normal;
 			}
@@ -841,7 +841,7 @@ namespace App.Styling
 			{
 				if(declarationData == null && CanInherit())
 				{
-					return parentStyle.Orientation;
+					return parentStyle.WhiteSpace;
 				}
 
 				CssValue oCurrentTextAlignDatum = declarationData.Border.WhiteSpace;
@@ -873,7 +873,7 @@ namespace App.Styling
 
 				if(CanInherit())
 				{
-					return parentStyle.Orientation;
+					return parentStyle.WhiteSpace;
 				}
 				else
 				{
@@ -921,33 +921,32 @@ namespace App.Styling
 		/// </summary>
 		private bool CanInherit()
 		{
-			if(parentStyle != null && parentStyle.OwnerSection != null)
+			if(parentStyle != null && parentStyle.Declaration != null)
 			{
 				return true;
 			}
 			return false;
 		}
 
-		// IStyleBase, under the names its callers use
-		string IStyleBase.Text { get { return FontFamily2; } set { FontFamily2 = value; } }
-		float IStyleBase.Width { get { return FontSize; } set { FontSize = value; } }
-		CssFontStyle IStyleBase.Alignment { get { return FontStyle; } set { FontStyle = value; } }
-		CssFontWeight IStyleBase.Shading { get { return FontWeight; } set { FontWeight = value; } }
-		CssTextDecoration IStyleBase.Borders { get { return TextDecoration; } set { TextDecoration = value; } }
+		// IStyleBase
+		string IStyleBase.FontFamily { get { return FontFamily2; } set { FontFamily2 = value; } }
+		float IStyleBase.FontSize { get { return FontSize; } set { FontSize = value; } }
+		CssFontStyle IStyleBase.FontStyle { get { return FontStyle; } set { FontStyle = value; } }
+		CssFontWeight IStyleBase.FontWeight { get { return FontWeight; } set { FontWeight = value; } }
+		CssTextDecoration IStyleBase.TextDecoration { get { return TextDecoration; } set { TextDecoration = value; } }
 		System.Drawing.Font IStyleBase.Font { get { return Font2; } set { Font2 = value; } }
-		// The interface names the colours the other way round: its ForeColor is the background (BackgroundColor
-		// inherits a parent's ForeColor, and Style.BackColor sets it) and its BackColor the text colour.
-		System.Drawing.Color IStyleBase.ForeColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
-		System.Drawing.Color IStyleBase.BackColor { get { return Color; } set { Color = value; } }
-		CssHorizontalAlign IStyleBase.Quality { get { return Visibility; } set { Visibility = value; } }
-		CssVerticalAlign IStyleBase.Pitch { get { return Position; } set { Position = value; } }
-		Direction IStyleBase.Orientation { get { return TextAlign; } set { TextAlign = value; } }
-		string IStyleBase.FontFamily { get { return CssText; } set { CssText = value; } }
+		// BackgroundColor inherits a parent's ForeColor, and Style.BackColor sets it; Color is the text colour.
+		System.Drawing.Color IStyleBase.BackgroundColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
+		System.Drawing.Color IStyleBase.Color { get { return Color; } set { Color = value; } }
+		CssHorizontalAlign IStyleBase.HorizontalAlign { get { return Visibility; } set { Visibility = value; } }
+		CssVerticalAlign IStyleBase.VerticalAlign { get { return Position; } set { Position = value; } }
+		Direction IStyleBase.WhiteSpace { get { return TextAlign; } set { TextAlign = value; } }
+		string IStyleBase.CssText { get { return CssText; } set { CssText = value; } }
 		IStyleBase IStyleBase.Parent { get { return ParentStyle; } set { ParentStyle = value; } }
 		StyleSheet IStyleBase.Sheet { get { return ParentStyleSheet; } }
-		string IStyleBase.Language { get { return ClassName; } set { ClassName = value; } }
-		StyleDeclaration IStyleBase.OwnerSection { get { return Declaration; } }
-		string IStyleBase.Caption { get { return FontName; } set { FontName = value; } }
+		string IStyleBase.Name { get { return ClassName; } set { ClassName = value; } }
+		StyleDeclaration IStyleBase.Declaration { get { return Declaration; } }
+		string IStyleBase.FontName { get { return FontName; } set { FontName = value; } }
 	}//END of class
 
 

@@ -137,7 +137,7 @@ namespace App.Styling
 				}
 				if(parentStyle != null) 
 				{
-					return parentStyle.Orientation;
+					return parentStyle.WhiteSpace;
 				}
 				return Direction.Left;
 			}
@@ -158,7 +158,7 @@ namespace App.Styling
 				}
 				if(parentStyle != null) 
 				{
-					return parentStyle.Pitch;
+					return parentStyle.VerticalAlign;
 				}
 				return CssVerticalAlign.normal;
 			}
@@ -179,7 +179,7 @@ namespace App.Styling
 				}
 				if(parentStyle != null) 
 				{
-					return parentStyle.Borders;
+					return parentStyle.TextDecoration;
 				}
 				return CssTextDecoration.None;
 			}
@@ -201,7 +201,7 @@ namespace App.Styling
 				}
 				if(parentStyle != null) 
 				{
-					return parentStyle.Quality;
+					return parentStyle.HorizontalAlign;
 				}
 				return CssHorizontalAlign.baseline;
 			}
@@ -222,7 +222,7 @@ namespace App.Styling
 				}
 				if(parentStyle != null) 
 				{
-					return parentStyle.BackColor;
+					return parentStyle.Color;
 				}
 				// Unlike ElementStyle, which defaults to Transparent, text colour here defaults to
 				// Black.
@@ -266,7 +266,7 @@ namespace App.Styling
 				}
 				if(parentStyle != null) 
 				{
-					return parentStyle.Shading;
+					return parentStyle.FontWeight;
 				}
 				return CssFontWeight.normal;
 			}
@@ -288,7 +288,7 @@ namespace App.Styling
 				}
 				if(parentStyle != null) 
 				{
-					return parentStyle.Alignment;
+					return parentStyle.FontStyle;
 				}
 				return CssFontStyle.Normal;
 			}
@@ -310,7 +310,7 @@ namespace App.Styling
 				}
 				if(parentStyle != null) 
 				{
-					return parentStyle.Width;
+					return parentStyle.FontSize;
 				}
 				return 10.0f;
 			}
@@ -332,7 +332,7 @@ namespace App.Styling
 				}
 				if(parentStyle != null) 
 				{
-					return parentStyle.Text;
+					return parentStyle.FontFamily;
 				}
 				return string.Empty;
 			}
@@ -364,7 +364,7 @@ namespace App.Styling
 				}
 				if(parentStyle != null) 
 				{
-					return parentStyle.Caption;
+					return parentStyle.FontName;
 				}
 				return string.Empty;
 			}
@@ -391,7 +391,7 @@ namespace App.Styling
 			{
 				if(parentStyle != null) 
 				{
-					return parentStyle.Language;
+					return parentStyle.Name;
 				}
 				return "Normal";
 			}
@@ -427,7 +427,7 @@ namespace App.Styling
 				}
 				if(parentStyle != null) 
 				{
-					return parentStyle.ForeColor;
+					return parentStyle.BackgroundColor;
 				}
 				return System.Drawing.Color.Transparent;
 			}
@@ -695,25 +695,24 @@ namespace App.Styling
 			}
 		}
 
-		// IStyleBase, under the names its callers use
-		string IStyleBase.Text { get { return FontFamily3; } set { FontFamily3 = value; } }
-		float IStyleBase.Width { get { return FontSize; } set { FontSize = value; } }
-		CssFontStyle IStyleBase.Alignment { get { return FontStyle; } set { FontStyle = value; } }
-		CssFontWeight IStyleBase.Shading { get { return FontWeight; } set { FontWeight = value; } }
-		CssTextDecoration IStyleBase.Borders { get { return TextDecoration; } set { TextDecoration = value; } }
+		// IStyleBase
+		string IStyleBase.FontFamily { get { return FontFamily3; } set { FontFamily3 = value; } }
+		float IStyleBase.FontSize { get { return FontSize; } set { FontSize = value; } }
+		CssFontStyle IStyleBase.FontStyle { get { return FontStyle; } set { FontStyle = value; } }
+		CssFontWeight IStyleBase.FontWeight { get { return FontWeight; } set { FontWeight = value; } }
+		CssTextDecoration IStyleBase.TextDecoration { get { return TextDecoration; } set { TextDecoration = value; } }
 		System.Drawing.Font IStyleBase.Font { get { return Font3; } set { Font3 = value; } }
-		// The interface names the colours the other way round: its ForeColor is the background (BackgroundColor
-		// inherits a parent's ForeColor, and Style.BackColor sets it) and its BackColor the text colour.
-		System.Drawing.Color IStyleBase.ForeColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
-		System.Drawing.Color IStyleBase.BackColor { get { return Color; } set { Color = value; } }
-		CssHorizontalAlign IStyleBase.Quality { get { return Visibility; } set { Visibility = value; } }
-		CssVerticalAlign IStyleBase.Pitch { get { return Position; } set { Position = value; } }
-		Direction IStyleBase.Orientation { get { return TextAlign; } set { TextAlign = value; } }
-		string IStyleBase.FontFamily { get { return CssText; } set { CssText = value; } }
+		// BackgroundColor inherits a parent's ForeColor, and Style.BackColor sets it; Color is the text colour.
+		System.Drawing.Color IStyleBase.BackgroundColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
+		System.Drawing.Color IStyleBase.Color { get { return Color; } set { Color = value; } }
+		CssHorizontalAlign IStyleBase.HorizontalAlign { get { return Visibility; } set { Visibility = value; } }
+		CssVerticalAlign IStyleBase.VerticalAlign { get { return Position; } set { Position = value; } }
+		Direction IStyleBase.WhiteSpace { get { return TextAlign; } set { TextAlign = value; } }
+		string IStyleBase.CssText { get { return CssText; } set { CssText = value; } }
 		IStyleBase IStyleBase.Parent { get { return ParentStyle; } set { ParentStyle = value; } }
 		StyleSheet IStyleBase.Sheet { get { return ParentStyleSheet; } }
-		string IStyleBase.Language { get { return StyleName; } set { StyleName = value; } }
-		StyleDeclaration IStyleBase.OwnerSection { get { return Declaration; } }
-		string IStyleBase.Caption { get { return FontName; } set { FontName = value; } }
+		string IStyleBase.Name { get { return StyleName; } set { StyleName = value; } }
+		StyleDeclaration IStyleBase.Declaration { get { return Declaration; } }
+		string IStyleBase.FontName { get { return FontName; } set { FontName = value; } }
 	}
 }

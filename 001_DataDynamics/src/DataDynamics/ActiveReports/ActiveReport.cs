@@ -909,7 +909,7 @@ namespace DataDynamics.ActiveReports
 				if(pStyle.ParentStyle != null && (object)pStyle.ParentStyle != pStyle2)
 				{	
 					attr				= layoutDoc.CreateAttribute("Parent");
-					attr.Value			= pStyle.ParentStyle.Language;
+					attr.Value			= pStyle.ParentStyle.Name;
 					styleNode.Attributes.Append(attr);
 				}
 				stylesNode.AppendChild(styleNode);

@@ -39,7 +39,7 @@ namespace DataDynamics.ActiveReports
 		/// </summary>
 		public string Name
 		{
-			get{return _rule.Language;}
+			get{return _rule.Name;}
 		}
 
 
@@ -48,8 +48,8 @@ namespace DataDynamics.ActiveReports
 		/// </summary>
 		public string Value
 		{
-			get{return _rule.FontFamily;}
-			set{_rule.FontFamily = value;}
+			get{return _rule.CssText;}
+			set{_rule.CssText = value;}
 		}
 
 		/// <summary>
@@ -62,11 +62,11 @@ namespace DataDynamics.ActiveReports
 			{
 				// The cast throws InvalidCastException if the rule is not an ElementStyle.
 				ElementStyle rule = (ElementStyle)this._rule;
-				return rule.HasFontFamily? null:this._rule.Text;
+				return rule.HasFontFamily? null:this._rule.FontFamily;
 			}
 			set
 			{
-				this._rule.Text = (value as string);
+				this._rule.FontFamily = (value as string);
 			}
 		}
 
@@ -79,7 +79,7 @@ namespace DataDynamics.ActiveReports
 			get
 			{
                 ElementStyle rule = (ElementStyle)this._rule;
-                return rule.HasFontSize? null:(object)(this._rule.Width);
+                return rule.HasFontSize? null:(object)(this._rule.FontSize);
 			}
 			set
 			{
@@ -89,7 +89,7 @@ namespace DataDynamics.ActiveReports
 				if (value == null)
 					rule.HasFontSize = true;
 				else
-					this._rule.Width = (float)value;
+					this._rule.FontSize = (float)value;
 			}
 		}
 
@@ -106,7 +106,7 @@ namespace DataDynamics.ActiveReports
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (rule.HasFontWeight)
 					return null;
-				return this._rule.Shading == CssFontWeight.Bold? true : false;
+				return this._rule.FontWeight == CssFontWeight.Bold? true : false;
 			}
 			set
 			{
@@ -133,7 +133,7 @@ namespace DataDynamics.ActiveReports
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (rule.HasFontStyle)
 					return null;
-				return ((this._rule.Alignment & CssFontStyle.Italic) != 0) ? true : false;
+				return ((this._rule.FontStyle & CssFontStyle.Italic) != 0) ? true : false;
 			}
 			set
 			{
@@ -158,7 +158,7 @@ namespace DataDynamics.ActiveReports
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (rule.HasTextDecoration)
 					return null;
-				return ((this._rule.Borders & App.Styling.CssTextDecoration.Underline)!=0) ? true : false ;
+				return ((this._rule.TextDecoration & App.Styling.CssTextDecoration.Underline)!=0) ? true : false ;
 			}
 			set
 			{
@@ -169,7 +169,7 @@ namespace DataDynamics.ActiveReports
 				{
 					// Setting underline keeps any line-through already present, because both share
 					// one decoration value.
-					App.Styling.CssTextDecoration newStyle =this._rule.Borders;
+					App.Styling.CssTextDecoration newStyle =this._rule.TextDecoration;
 					App.Styling.CssTextDecoration tmp = (bool)value? App.Styling.CssTextDecoration.Underline :App.Styling.CssTextDecoration.None;
 					if ((newStyle & App.Styling.CssTextDecoration.LineThrough) != 0)
 						tmp |= App.Styling.CssTextDecoration.LineThrough;
@@ -191,7 +191,7 @@ namespace DataDynamics.ActiveReports
 				ElementStyle rule = (ElementStyle)this._rule;
 				if (rule.HasTextDecoration)
 					return null;
-				return ((this._rule.Borders & App.Styling.CssTextDecoration.LineThrough)!=0) ? true : false ;
+				return ((this._rule.TextDecoration & App.Styling.CssTextDecoration.LineThrough)!=0) ? true : false ;
 			}
 			set
 			{
@@ -201,7 +201,7 @@ namespace DataDynamics.ActiveReports
 				else
 				{
 					// Setting strikethrough keeps any underline already present.
-					App.Styling.CssTextDecoration newStyle =this._rule.Borders;
+					App.Styling.CssTextDecoration newStyle =this._rule.TextDecoration;
 					App.Styling.CssTextDecoration tmp = (bool)value? App.Styling.CssTextDecoration.LineThrough : App.Styling.CssTextDecoration.None;
 					if ((newStyle & App.Styling.CssTextDecoration.Underline) != 0)
 						tmp |= App.Styling.CssTextDecoration.Underline;
@@ -223,7 +223,7 @@ namespace DataDynamics.ActiveReports
 			}		
 			set 
 			{
-				this._rule.ForeColor = value == null? Color.Empty: (Color)value;
+				this._rule.BackgroundColor = value == null? Color.Empty: (Color)value;
 			}
 		} 
 
@@ -240,7 +240,7 @@ namespace DataDynamics.ActiveReports
 			}		
 			set 
 			{
-				this._rule.BackColor = value==null?Color.Empty :(Color)value;
+				this._rule.Color = value==null?Color.Empty :(Color)value;
 			}
 		}
 
@@ -273,22 +273,22 @@ namespace DataDynamics.ActiveReports
 				// ignored.
 				if (value == null)
 				{
-					_rule.Quality = CssHorizontalAlign.NotSet;
+					_rule.HorizontalAlign = CssHorizontalAlign.NotSet;
 					return;
 				}
 				switch ((TextAlignment)value)
 				{
 					case TextAlignment.Left:
-						_rule.Quality = CssHorizontalAlign.Left;
+						_rule.HorizontalAlign = CssHorizontalAlign.Left;
 						break;
 					case TextAlignment.Right:
-						_rule.Quality = CssHorizontalAlign.Right;
+						_rule.HorizontalAlign = CssHorizontalAlign.Right;
 						break;
 					case TextAlignment.Center:
-						_rule.Quality = CssHorizontalAlign.Center;
+						_rule.HorizontalAlign = CssHorizontalAlign.Center;
 						break;
 					case TextAlignment.Justify:
-						_rule.Quality = CssHorizontalAlign.Justify;
+						_rule.HorizontalAlign = CssHorizontalAlign.Justify;
 						break;
 				}
 			}
@@ -321,19 +321,19 @@ namespace DataDynamics.ActiveReports
 				// unchanged.
 				if (value == null)
 				{
-					this._rule.Pitch = CssVerticalAlign.NotSet;
+					this._rule.VerticalAlign = CssVerticalAlign.NotSet;
 					return;
 				}
 				switch ((VerticalTextAlignment)value)
 				{
 					case VerticalTextAlignment.Top:
-						this._rule.Pitch = CssVerticalAlign.Top;
+						this._rule.VerticalAlign = CssVerticalAlign.Top;
 						break;
 					case VerticalTextAlignment.Middle:
-						this._rule.Pitch = CssVerticalAlign.Middle;
+						this._rule.VerticalAlign = CssVerticalAlign.Middle;
 						break;
 					case VerticalTextAlignment.Bottom:
-						this._rule.Pitch = CssVerticalAlign.Bottom;
+						this._rule.VerticalAlign = CssVerticalAlign.Bottom;
 						break;
 				}
 			}
