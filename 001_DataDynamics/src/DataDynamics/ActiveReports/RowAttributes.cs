@@ -12,7 +12,7 @@ namespace DataDynamics.ActiveReports
 	/// every cell of Cells. ChangeHandler gets this style's own changes and those passed up from
 	/// Height and Border.
 	/// </summary>
-	internal class CellStyle2 : IDisposable
+	internal class RowAttributes : IDisposable
 	{
 		internal System.ComponentModel.PropertyChangedEventHandler ChangeHandler;
 		private NumericUnit m_height;
@@ -24,14 +24,14 @@ namespace DataDynamics.ActiveReports
 		private bool m_disposed = false;
 		private bool m_isDisposable = false;
 
-		public CellStyle2()
+		public RowAttributes()
 		{
 			// Going through the Height getter creates the NumericUnit, so its changes reach
 			// ChangeHandler from construction on.
 			Height.propertyChanged += new System.ComponentModel.PropertyChangedEventHandler(HandlePropertyChange);
 		}
 
-		~CellStyle2()
+		~RowAttributes()
 		{
 			Dispose( true );
 		}
@@ -228,9 +228,9 @@ namespace DataDynamics.ActiveReports
 			}
 		}
 
-		public CellStyle2 ShallowCopy()
+		public RowAttributes ShallowCopy()
 		{
-			CellStyle2 clone = new CellStyle2();
+			RowAttributes clone = new RowAttributes();
 			clone.m_border = m_border;
 			clone.m_height = m_height;
 			clone.fore_color = fore_color;
@@ -245,9 +245,9 @@ namespace DataDynamics.ActiveReports
 		/// Border and Height are cloned. The Font reference is shared, and ChangeHandler and Cells
 		/// are not copied.
 		/// </summary>
-		public CellStyle2 DeepClone()
+		public RowAttributes DeepClone()
 		{
-			CellStyle2 clone = new CellStyle2();
+			RowAttributes clone = new RowAttributes();
 			if ( m_border != null )
 			{
 				clone.Border = m_border.Clone();

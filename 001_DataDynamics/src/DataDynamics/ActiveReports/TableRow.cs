@@ -29,7 +29,7 @@ namespace DataDynamics.ActiveReports
 		private int rowIndex;
 		private int rowOrder;
 		internal Table OwnerTable;
-		private CellStyle2 attributes;
+		private RowAttributes attributes;
 		internal PropertyChangedEventHandler ExternalPropertyChanged;
 		private int _type;
 		private ISite site;
@@ -43,7 +43,7 @@ namespace DataDynamics.ActiveReports
 		/// <OMIT/>
 		public TableRow()
 		{
-			// Reading Style creates the row's CellStyle2 and links it back to this row. The
+			// Reading Style creates the row's RowAttributes and links it back to this row. The
 			// handler is hooked before any property changes.
 			this.Style.Height.Type = UnitType.Inches;
 			this.Style.ChangeHandler += new PropertyChangedEventHandler(OnPropertyChanged);
@@ -285,13 +285,13 @@ namespace DataDynamics.ActiveReports
 
 		#region Structure Properties
 
-		internal CellStyle2 Style
+		internal RowAttributes Style
 		{
 			get
 			{
 				if (this.attributes == null)
 				{
-					this.attributes = new CellStyle2();
+					this.attributes = new RowAttributes();
 					this.attributes.Cells = this;
 				}
 
