@@ -36,7 +36,7 @@ namespace DataDynamics.ActiveReports
         /// <summary>
         /// Vertical lines
         /// </summary>
-        private LineCollection2 m_verticalLines;
+        private VerticalLineCollection m_verticalLines;
         /// <summary>
         /// Horizontal lines
         /// </summary>
@@ -382,12 +382,12 @@ namespace DataDynamics.ActiveReports
         /// <summary>
         /// Gets vertical lines.
         /// </summary>
-        internal LineCollection2 VerticalLines
+        internal VerticalLineCollection VerticalLines
         {
             get
             {
                 if (m_verticalLines == null)
-                    m_verticalLines = new LineCollection2(3);
+                    m_verticalLines = new VerticalLineCollection(3);
                 return m_verticalLines;
             }
         }
@@ -2171,7 +2171,7 @@ namespace DataDynamics.ActiveReports
             // calc vertical lines
             if ((null == m_verticalLines) || m_layout.ColumnCount + 1 > m_verticalLines.Count)
             {
-                m_verticalLines = new LineCollection2(m_layout.ColumnCount + 1);
+                m_verticalLines = new VerticalLineCollection(m_layout.ColumnCount + 1);
                 for (i = 0; i < m_layout.ColumnCount + 1; i++)
                 {
                     m_verticalLines.Add(new VerticalLine());

@@ -5,9 +5,9 @@ using System.Text;
 
 namespace DataDynamics.ActiveReports
 {
-	internal class LineCollection2 : ArrayList, IDisposable
+	internal class VerticalLineCollection : ArrayList, IDisposable
 	{
-		public LineCollection2(int capacity) : base(capacity) {}
+		public VerticalLineCollection(int capacity) : base(capacity) {}
 
 		public void Dispose()
 		{
