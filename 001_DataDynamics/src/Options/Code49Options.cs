@@ -9,7 +9,7 @@ namespace Options
 {
 	[Serializable]
 	[TypeConverter(typeof(GrapeCity.DD.BarCode.Options.Code49.Code49Convert))]
-	internal class Code49Options2 : NotifyingObject, IBarCodeOptions, ISerializable
+	internal class Code49Options : NotifyingObject, IBarCodeOptions, ISerializable
 	{
 		private const string DefaultLabel = "(Ћ©“®)";
 		internal const string Empty = "";
@@ -20,7 +20,7 @@ namespace Options
 		{
 		}
 
-		protected Code49Options2(SerializationInfo info, StreamingContext context)
+		protected Code49Options(SerializationInfo info, StreamingContext context)
 		{
 			Grouping = (bool)info.GetValue("Grouping", typeof(bool));
 			GroupNo = (int)info.GetValue("GroupNo", typeof(int));
@@ -32,7 +32,7 @@ namespace Options
 			info.AddValue("GroupNo", groupNo);
 		}
 
-		public Code49Options2()
+		public Code49Options()
 		{
 		}
 
@@ -41,7 +41,7 @@ namespace Options
 		/// case-insensitive, and it turns grouping on. Other items are ignored; a bad number makes
 		/// int.Parse throw.
 		/// </summary>
-		public Code49Options2(string str)
+		public Code49Options(string str)
 		{
 			if (str.Length == 0)
 			{

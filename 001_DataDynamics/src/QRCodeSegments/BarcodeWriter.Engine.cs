@@ -42,7 +42,7 @@ namespace QRCodeSegments
 						break;
 					case WriterStyle.Code49:
 						code = new Code49BarCode();
-						global::Options.Code49Options2 code49 = (global::Options.Code49Options2)code.Options;
+						global::Options.Code49Options code49 = (global::Options.Code49Options)code.Options;
 						code49.Grouping = Grouping;
 						code49.GroupNo = Group;
 						break;

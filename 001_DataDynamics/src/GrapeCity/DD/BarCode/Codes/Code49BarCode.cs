@@ -7,7 +7,7 @@ namespace GrapeCity.DD.BarCode.Codes
 		/// </summary>
 		public Code49BarCode()
 		{
-			global::Options.Code49Options2 code49Options = new global::Options.Code49Options2();
+			global::Options.Code49Options code49Options = new global::Options.Code49Options();
 			code49Options.SetNotifier("Options", this);
 			options = code49Options;
 		}
@@ -16,7 +16,7 @@ namespace GrapeCity.DD.BarCode.Codes
 		{
 			// A new encoder is made on each build and takes the current grouping settings.
 			Code49Encoder encoder = new Code49Encoder();
-			global::Options.Code49Options2 code49Options = (global::Options.Code49Options2)Options;
+			global::Options.Code49Options code49Options = (global::Options.Code49Options)Options;
 			encoder.Grouping = code49Options.Grouping;
 			encoder.GroupNo = code49Options.GroupNo;
 			return encoder;

@@ -14,7 +14,7 @@ namespace GrapeCity.DD.BarCode.Options.Code49
 		{
 			if (value is string)
 			{
-				return new global::Options.Code49Options2((string)value);
+				return new global::Options.Code49Options((string)value);
 			}
 			return base.ConvertFrom(context, culture, value);
 		}
