@@ -3253,11 +3253,11 @@ namespace DataDynamics.ActiveReports
 		private static object					s_licenseLock		= new object();
 		private static System.ComponentModel.License s_license		= null;
 		private static string					s_licenseKey		= null;
-		internal static ScaleOffsets2			ScaleOffsets		= new ScaleOffsets2();
+		internal static DeviceDpi			ScaleOffsets		= new DeviceDpi();
 		#endregion Private members section
 
 		#region Private classes
-		internal class ScaleOffsets2
+		internal class DeviceDpi
 		{
 			public float Horizontal;
 			public float Vertical;
