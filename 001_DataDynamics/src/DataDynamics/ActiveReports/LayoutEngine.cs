@@ -275,7 +275,7 @@ namespace DataDynamics.ActiveReports {
 			BeginStateTracking();
 			count = renderedPieces.Count;
 			var graphic = System.Drawing.Graphics.FromHwnd(System.IntPtr.Zero);
-			RenderContext lop = new RenderContext();
+			RenderContext renderContext = new RenderContext();
 			ClipRequest b = new ClipRequest();
 			for (i = 0; i < count; i++) {
 				piece = (LayoutPiece2) renderedPieces[i];
@@ -287,20 +287,20 @@ namespace DataDynamics.ActiveReports {
 					}
 					if (!piece.IsFinished) {
 						if (object.ReferenceEquals(section, owner.PageFooterSection)) {
-							lop.Bounds = piece.Bounds;
+							renderContext.Bounds = piece.Bounds;
 							// The page footer is drawn at the bottom of the printable area, not at
 							// its laid-out Y.
-							lop.Bounds.Y = printableArea.Bottom - (piece.Bounds.Bottom - piece.Bounds.Top);
-							lop.Bounds.Height = piece.Bounds.Height;
-							lop.Bounds.Offset(printableArea.Left, 0f);
+							renderContext.Bounds.Y = printableArea.Bottom - (piece.Bounds.Bottom - piece.Bounds.Top);
+							renderContext.Bounds.Height = piece.Bounds.Height;
+							renderContext.Bounds.Offset(printableArea.Left, 0f);
 						} else {
-							lop.Bounds = piece.Bounds;
-							lop.Bounds.Offset(printableArea.Left, printableArea.Top);
+							renderContext.Bounds = piece.Bounds;
+							renderContext.Bounds.Offset(printableArea.Left, printableArea.Top);
 						}
-						System.Drawing.RectangleF area = lop.Bounds;
-						lop.TargetPage = page;
-						lop.StartY = piece.StartOffset;
-						lop.EndY = piece.StartOffset + pieceHeight;
+						System.Drawing.RectangleF area = renderContext.Bounds;
+						renderContext.TargetPage = page;
+						renderContext.StartY = piece.StartOffset;
+						renderContext.EndY = piece.StartOffset + pieceHeight;
 						if ((piece.Flags & 1) != 0) {
 							bool restored = false;
 							if (piece.HasSavedState) {
@@ -310,20 +310,20 @@ namespace DataDynamics.ActiveReports {
 							}
 							owner.report.SetCurrentSection(section);
 							if (section.isGrouped) {
-								owner.CreateSummaryState( false , piece, lop );
+								owner.CreateSummaryState( false , piece, renderContext );
 							} else {
 								if (piece.StartOffset == 0.0f) {
-									owner.PrintSection(section, lop);
+									owner.PrintSection(section, renderContext);
 								}
-								section.Draw(owner.graphicsCache, lop);						
+								section.Draw(owner.graphicsCache, renderContext);						
 								if (section.HasSubReports()) {
 									b.SourceId = piece.SectionInstanceId;
 									b.SectionKey = piece.SplitIndex;
 									b.ClipPage = page;
 									b.ClipStart = piece.StartOffset;							
 									b.ClipBounds = printableArea;
-									b.ClipBounds.X = lop.Bounds.X;
-									b.ClipBounds.Width = lop.Bounds.Width;
+									b.ClipBounds.X = renderContext.Bounds.X;
+									b.ClipBounds.Width = renderContext.Bounds.Width;
 									b.ClipBounds.Y += piece.Bounds.Top;
 									b.ClipBounds.Height = piece.LayoutHeight;
 									b.HasClip = true;
@@ -339,7 +339,7 @@ namespace DataDynamics.ActiveReports {
 								{
 									if (section.HasSubReports())
 										section.CleanupSubReports(piece.SectionInstanceId);
-									owner.PrintSectionDeferred(section, lop);
+									owner.PrintSectionDeferred(section, renderContext);
 								}
 							}
 							if (restored) {
@@ -682,7 +682,7 @@ namespace DataDynamics.ActiveReports {
 			{
 				// Searches back for the page footer but stops after more than three laid-out
 				// pieces, so it only looks near the end of the list.
-				const int aif = 3;
+				const int maxLaidOutPieces = 3;
 				int cap = 0;
 				int j;
 				int num = pieces.Count;
@@ -699,7 +699,7 @@ namespace DataDynamics.ActiveReports {
 					{
 						cap++;
 					}
-					if (cap > aif)
+					if (cap > maxLaidOutPieces)
 					{
 						break;
 					}
@@ -773,11 +773,11 @@ namespace DataDynamics.ActiveReports {
 							if (piece.Kind == SectionType.GroupHeader) {
 								int k; 
 								for (k = 0; k < piece.SourceSection.groupLevel; k++) {
-									Section sbk = owner.Sections[k + owner.groupHeaderStart];
-									if (sbk.repeatStyle != RepeatStyle.None) {
+									Section enclosingHeader = owner.Sections[k + owner.groupHeaderStart];
+									if (enclosingHeader.repeatStyle != RepeatStyle.None) {
 										int l;
 										for (l = 0; l < idx; l++) {
-											if (object.ReferenceEquals(GetPiece(l).SourceSection, sbk) && GetPiece(l).IsFinished) {
+											if (object.ReferenceEquals(GetPiece(l).SourceSection, enclosingHeader) && GetPiece(l).IsFinished) {
 												break;
 											}
 										}
@@ -871,11 +871,11 @@ namespace DataDynamics.ActiveReports {
 								if (piece.Kind == SectionType.GroupHeader) {
 									int k;
 									for (k = 0; k < piece.SourceSection.groupLevel; k++) {
-										Section sbk = owner.Sections[k + owner.groupHeaderStart];
-										if (sbk.repeatStyle != RepeatStyle.None) {
+										Section enclosingHeader = owner.Sections[k + owner.groupHeaderStart];
+										if (enclosingHeader.repeatStyle != RepeatStyle.None) {
 											int l;
 											for (l = 0; l < i; l++) {
-												if (object.ReferenceEquals(GetPiece(l).SourceSection, sbk) && GetPiece(l).IsFinished) {
+												if (object.ReferenceEquals(GetPiece(l).SourceSection, enclosingHeader) && GetPiece(l).IsFinished) {
 													break;
 												}
 											}

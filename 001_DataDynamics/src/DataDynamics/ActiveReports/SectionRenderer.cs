@@ -1228,8 +1228,8 @@ namespace DataDynamics.ActiveReports
 											// Are we to check for keep together?
 											if ( (report.LayoutActionValue & 4) != 0)
 											{
-												bool lok = report.DataBinding.MoveNext();
-												if(!lok)
+												bool hasNext = report.DataBinding.MoveNext();
+												if(!hasNext)
 												{
 													if(Sections.isInitialized)
 														break;

@@ -285,7 +285,7 @@ namespace App.Documents.Formatting
         /// </summary>
         public void EmitTabChanges(ParaFormat pBase, cp cp, System.Collections.ArrayList destTabPos, System.Collections.ArrayList destTabDesc)
         {
-            FormattingRun epx = FindRun(cp);
+            FormattingRun sourceRun = FindRun(cp);
 
             // 1、得到源文档和目标文档中的制表符相关信息
             int n;
@@ -393,7 +393,7 @@ namespace App.Documents.Formatting
             }
 
             // 6 最终生成PList并与runs的epx.Modifiers连接
-            epx.Modifiers.SetTabChanges(pData);
+            sourceRun.Modifiers.SetTabChanges(pData);
         }
 
         /////////////////////

@@ -1139,16 +1139,16 @@ namespace App.Documents.Formatting
 						}
 
 						// advance the pointers and continue
-						char zam = cachedString[charCountAdvance - 1];
-						if (zam == '\n' || zam == '\r')
+						char endChar = cachedString[charCountAdvance - 1];
+						if (endChar == '\n' || endChar == '\r')
 						{
 							if (!convertLine)
 								bIsNewLine = true;
 						}
 						else if (charCountAdvance < cachedString.Length - 1)
 						{
-							zam = cachedString[charCountAdvance];
-							if (zam == '\n' || zam == '\r')
+							endChar = cachedString[charCountAdvance];
+							if (endChar == '\n' || endChar == '\r')
 							{
 								charCountAdvance++;
 							}
