@@ -1226,7 +1226,7 @@ namespace DataDynamics.ActiveReports
 												pageFooterFields.FetchValues(report);
 
 											// Are we to check for keep together?
-											if ( (report.LayoutActionValue & 4) != 0)
+											if ( (report.LayoutActionValue & (int)LayoutAction.NextRecord) != 0)
 											{
 												bool hasNext = report.DataBinding.MoveNext();
 												if(!hasNext)
@@ -1673,7 +1673,7 @@ namespace DataDynamics.ActiveReports
 					}
 					else if(eSum == SummaryType.PageCount)
 					{
-						if(pAction.GetSummaryRunning() != 0)
+						if(pAction.GetSummaryRunning() != SummaryRunning.None)
 						{
 							// A running page count is pending only for a piece at the start of its
 							// section (StartOffset 0 or -1), not for continuation pieces.
@@ -2107,10 +2107,10 @@ namespace DataDynamics.ActiveReports
 				{
 					if(ppTotal.groupIndex != -1)
 					{
-						// Running counts (GetSummaryRunning != 0) are updated only on the running pass, and the
+						// Running counts (GetSummaryRunning() != SummaryRunning.None) are updated only on the running pass, and the
 						// others only on the group pass, so each total is set by exactly one kind
 						// of call.
-						if(bRunning && (ppTotal.GetSummaryRunning() != 0))
+						if(bRunning && (ppTotal.GetSummaryRunning() != SummaryRunning.None))
 						{
 							// A group page count is the number of pages since that group started,
 							// counting both ends. For example, a group that started at index 4 and
@@ -2118,7 +2118,7 @@ namespace DataDynamics.ActiveReports
 							double iCnt = report.GetPageIndex () - groupStartPages [ ppTotal.groupIndex ] + 1;
 							((IControlLayout)ppTotal.control).SetDefaultBoundValue(iCnt);
 						}
-						else if(!bRunning && (ppTotal.GetSummaryRunning() == 0))
+						else if(!bRunning && (ppTotal.GetSummaryRunning() == SummaryRunning.None))
 						{
 							double iCnt = report.GetPageIndex () - groupStartPages [ ppTotal.groupIndex ] + 1;
 							((IControlLayout)ppTotal.control).SetDefaultBoundValue(iCnt);
