@@ -21,8 +21,8 @@ namespace DataDynamics.ActiveReports {
 		RectangleF printableArea;
 		bool suppressFlow = false;
 		private ColumnState state;
-		LayoutPiece2[] currentGroupHeaders = null;
-		LayoutPiece2[] savedGroupHeaders = null;
+		SectionPiece[] currentGroupHeaders = null;
+		SectionPiece[] savedGroupHeaders = null;
 		ArrayList repeatMappings = new ArrayList();
 		ArrayList pieces = new ArrayList();
 		Document.Page page = null;
@@ -78,13 +78,13 @@ namespace DataDynamics.ActiveReports {
 			int count = pieces.Count;
 			int i;
 			for (i = 0; i < count; i++) {
-				LayoutPiece2 piece = (LayoutPiece2) pieces[i];
+				SectionPiece piece = (SectionPiece) pieces[i];
 				piece.IsRendered = false;
 				piece.ExecutionId = UnassignedId;
 			}
 			count = renderedPieces.Count;
 			for (i = 0; i < count; i++) {
-				LayoutPiece2 piece = (LayoutPiece2) renderedPieces[i];
+				SectionPiece piece = (SectionPiece) renderedPieces[i];
 				piece.IsRendered = false;
 			}
 			ResetResumeIndex();
@@ -102,7 +102,7 @@ namespace DataDynamics.ActiveReports {
 			RestoreGroupHeaders();			
 			ClearRenderedPieces();
 			int i, count;
-			LayoutPiece2 _piece;
+			SectionPiece _piece;
 			Section section;
 			ArrayList subReportSections = new ArrayList();
 			ArrayList pieceIndexes = new ArrayList();
@@ -213,7 +213,7 @@ namespace DataDynamics.ActiveReports {
 						uint execId = (uint) execids[k];
 						int index = (int) pieceIndexes[k];
 						for( int j = index, pieceCount = pieces.Count ; j < pieceCount ; j ++ ) {
-							LayoutPiece2 next = GetPiece(j);
+							SectionPiece next = GetPiece(j);
 							if( next.SectionInstanceId != execId ) {
 								break;
 							}
@@ -238,7 +238,7 @@ namespace DataDynamics.ActiveReports {
 			int count = GetPieceCount();
 			int i;
 			for (i = 0; i < count; i++) {
-				LayoutPiece2 piece = GetPiece(i);
+				SectionPiece piece = GetPiece(i);
 				switch (piece.SourceSection.Type)
 				{
 					case SectionType.PageHeader:
@@ -255,11 +255,11 @@ namespace DataDynamics.ActiveReports {
 		public int GetPieceCount() {
 			return pieces.Count;
 		}
-		public LayoutPiece2 GetPiece(int index){
-			return (LayoutPiece2) pieces[index];
+		public SectionPiece GetPiece(int index){
+			return (SectionPiece) pieces[index];
 		}
 
-		public void AddPiece(LayoutPiece2 piece){
+		public void AddPiece(SectionPiece piece){
 			pieces.Add(piece);
 		}
 		/// <summary>
@@ -268,7 +268,7 @@ namespace DataDynamics.ActiveReports {
 		/// </summary>
 		public bool DrawRenderedPieces() {
 			int i, count;			
-			LayoutPiece2 piece;
+			SectionPiece piece;
 			Section section;
 			bool multiPageSection = false;
 			state.NeedsRelayout = true;
@@ -278,7 +278,7 @@ namespace DataDynamics.ActiveReports {
 			RenderContext renderContext = new RenderContext();
 			ClipRequest b = new ClipRequest();
 			for (i = 0; i < count; i++) {
-				piece = (LayoutPiece2) renderedPieces[i];
+				piece = (SectionPiece) renderedPieces[i];
 				section = piece.SourceSection;
 				if (piece.IsLaidOut) {
 					float pieceHeight = piece.GetLayoutHeight();
@@ -389,7 +389,7 @@ namespace DataDynamics.ActiveReports {
 			int count = GetPieceCount();
 			for (num = 0; num < count; num++)
 			{
-				LayoutPiece2 _piece = GetPiece(num);
+				SectionPiece _piece = GetPiece(num);
 				if (_piece.ExecutionId == execID2OfProcess)
 				{
 					_piece.IsLaidOut = false;
@@ -397,7 +397,7 @@ namespace DataDynamics.ActiveReports {
 			}
 		}
 		public bool IsEmptyLayout() {
-			LayoutPiece2 _piece;
+			SectionPiece _piece;
 			{
 				int count = GetPieceCount();
 				int i;
@@ -419,7 +419,7 @@ namespace DataDynamics.ActiveReports {
 				int count = renderedPieces.Count;
 				int i;
 				for (i = 0; i < count; i++) {
-					_piece = (LayoutPiece2) renderedPieces[i];
+					_piece = (SectionPiece) renderedPieces[i];
 					switch (_piece.SourceSection.Type)
 					{
 						case SectionType.PageHeader:
@@ -487,7 +487,7 @@ namespace DataDynamics.ActiveReports {
 				section.isFormatted = true;
 			}
 			{
-				LayoutPiece2 piece;
+				SectionPiece piece;
 				int i;
 				int count = pieces.Count;
 				for (i = 0; i < count; i++) {
@@ -539,7 +539,7 @@ namespace DataDynamics.ActiveReports {
 			RenderContext c = new RenderContext();
 			ClipRequest d = new ClipRequest();
 			BeginStateTracking();
-			LayoutPiece2 piece;
+			SectionPiece piece;
 			int i , count;
 			Section section;
 			bool sectionFirstFromablePage = false;
@@ -633,7 +633,7 @@ namespace DataDynamics.ActiveReports {
 									if (GetPiece(j).SectionInstanceId != piece.SectionInstanceId) {
 										break;
 									}
-									LayoutPiece2 temp = GetPiece(j);
+									SectionPiece temp = GetPiece(j);
 									piece.NeedsEndCallback = temp.NeedsEndCallback;
 									pieces.RemoveAt(j);
 									count--;
@@ -979,7 +979,7 @@ namespace DataDynamics.ActiveReports {
 			int groupCount = 0;
 			bool blkRepeat = false;
 			for (i = 0; i <= maxIndex; i++) {
-				LayoutPiece2 piece = GetPiece(i);
+				SectionPiece piece = GetPiece(i);
 				if (piece.IsLaidOut) {
 					if (piece.Kind == SectionType.GroupHeader) {
 						groupCount++;
@@ -1007,7 +1007,7 @@ namespace DataDynamics.ActiveReports {
 		/// <param name="pieceIndex">piece index in the layout collection</param>
 		/// <returns>true when the layout has to be started again</returns>
 		private bool LayoutPiece(int pieceIndex) {
-			LayoutPiece2 piece;
+			SectionPiece piece;
 			Section section;
 			SectionType typ;
 			NewPage newPage;
@@ -1453,7 +1453,7 @@ namespace DataDynamics.ActiveReports {
 						// by one, it starts at the boundary and holds FullHeight - boundary.
 						// Example: FullHeight 500, StartOffset 0, boundary 300 gives this piece
 						// 300 and the copy 200.
-						LayoutPiece2 pcecoy = new LayoutPiece2();
+						SectionPiece pcecoy = new SectionPiece();
 						piece.CopyTo(pcecoy);
 						if (capacityLimited) {
 							piece.ForcesPageBreak = true;
@@ -1475,7 +1475,7 @@ namespace DataDynamics.ActiveReports {
 						pieces.Insert(pieceIndex + 1, pcecoy);
 					}
 				} else if (blkRepeat && piece.IsFinished == false) {
-					LayoutPiece2 pcecoy = new LayoutPiece2();
+					SectionPiece pcecoy = new SectionPiece();
 					piece.CopyTo(pcecoy);
 					if (capacityLimited) {
 						piece.ForcesPageBreak = true;
@@ -1894,7 +1894,7 @@ namespace DataDynamics.ActiveReports {
 			}
 			int count2 = owner.groupCount;
 			count = pieces.Count;
-			LayoutPiece2 piece;
+			SectionPiece piece;
 			for (i = 0; i < count; i++) {
 				piece = GetPiece(i);
 				if (piece.Kind != SectionType.ReportHeader && piece.Kind != SectionType.PageHeader) {
@@ -1921,7 +1921,7 @@ namespace DataDynamics.ActiveReports {
 				repeat[i] = false;
 			}
 			for (i = 0; i < count2; i++) {
-				LayoutPiece2 frm = savedGroupHeaders[i];
+				SectionPiece frm = savedGroupHeaders[i];
 				if( frm != null)
 				{
 					if (frm.RepeatMode == RepeatStyle.OnPageIncludeNoDetail || hasDetail == true) {
@@ -1965,9 +1965,9 @@ namespace DataDynamics.ActiveReports {
 							break;
 						}
 					}
-					LayoutPiece2 frm = savedGroupHeaders[i];
+					SectionPiece frm = savedGroupHeaders[i];
 					if( frm != null) {
-						LayoutPiece2 newPiece = GetRepeatPiece(owner, frm);
+						SectionPiece newPiece = GetRepeatPiece(owner, frm);
 						newPiece.IsRepeatCopy = true;
 						if (newPiece.SourceSection.Visible) {
 							pieces.Insert(j, newPiece);
@@ -1990,7 +1990,7 @@ namespace DataDynamics.ActiveReports {
 		private bool InsertColumnRepeatHeaders(int layoutIndex)
 		{			
 			int destLayoutIndex = layoutIndex;
-			LayoutPiece2 item;
+			SectionPiece item;
 			int num;
 			if (currentGroupHeaders == null || currentGroupHeaders.Length == 0) {
 				return false;
@@ -2026,11 +2026,11 @@ namespace DataDynamics.ActiveReports {
 				item = currentGroupHeaders[num];
 				if ((item != null) && (item.RepeatMode & RepeatStyle.OnColumn) != 0)
 				{
-					LayoutPiece2 pieceRef = GetRepeatPiece(owner, item);
+					SectionPiece pieceRef = GetRepeatPiece(owner, item);
 					if ((pieceRef != null) &&
 							(((pieceRef.RepeatMode & RepeatStyle.OnColumn) != 0)) )
 					{
-						LayoutPiece2 pcecoy = new LayoutPiece2();
+						SectionPiece pcecoy = new SectionPiece();
 						pieceRef.CopyTo(pcecoy);							
 						pcecoy.IsRepeatCopy = true;							
 						pcecoy.NeedsEndCallback = pieceRef.NeedsEndCallback;
@@ -2052,7 +2052,7 @@ namespace DataDynamics.ActiveReports {
 		/// reused, otherwise a new copy is rendered, its height measured and its state saved. The
 		/// section's live state is put back before returning.
 		/// </summary>
-		private LayoutPiece2 GetRepeatPiece(SectionRenderer process, LayoutPiece2 pRef) {
+		private SectionPiece GetRepeatPiece(SectionRenderer process, SectionPiece pRef) {
 			int i, count;
 			PieceMapping item;
 			int num = 0;
@@ -2071,7 +2071,7 @@ namespace DataDynamics.ActiveReports {
 			item.SourcePiece = pRef;
 			item.Occurrence = num + 1;
 			item.IsClaimed = true;
-			LayoutPiece2 piece = new LayoutPiece2();
+			SectionPiece piece = new SectionPiece();
 			pRef.CopyTo(piece);
 			piece.IsRepeatCopy = true;
 			// Repeat copies break to a new column by default.
@@ -2147,7 +2147,7 @@ namespace DataDynamics.ActiveReports {
 			}
 			dirty = true;
 			GetAvailableHeight();
-			LayoutPiece2 piece = new LayoutPiece2();
+			SectionPiece piece = new SectionPiece();
 			piece.ExecutionId = UnassignedId;
 			piece.SourceSection = section;
 			piece.FullHeight = section.Height;
@@ -2170,8 +2170,8 @@ namespace DataDynamics.ActiveReports {
 			SectionType type2 = piece.Kind;
 			if (type2 == SectionType.GroupHeader) {
 				if (savedGroupHeaders == null || savedGroupHeaders.Length == 0) {
-					savedGroupHeaders = new LayoutPiece2[owner.groupCount];
-					currentGroupHeaders = new LayoutPiece2[owner.groupCount];
+					savedGroupHeaders = new SectionPiece[owner.groupCount];
+					currentGroupHeaders = new SectionPiece[owner.groupCount];
 					for (int i = 0; i < owner.groupCount; i++) {
 						savedGroupHeaders[i] = null;
 						currentGroupHeaders[i] = null;
@@ -2324,7 +2324,7 @@ namespace DataDynamics.ActiveReports {
 			}
 
 			int count;
-			LayoutPiece2 piece;
+			SectionPiece piece;
 			if (save) {
 				count = renderedPieces.Count;
 			} else {
@@ -2333,10 +2333,10 @@ namespace DataDynamics.ActiveReports {
 			}
 			for (int i = 0; i < count; i++) {
 				if (save) {					
-					piece = (LayoutPiece2) renderedPieces[i];
+					piece = (SectionPiece) renderedPieces[i];
 					pCommitArray.Add(piece);
 				} else {
-					piece = (LayoutPiece2) pCommitArray[i];					
+					piece = (SectionPiece) pCommitArray[i];					
 					renderedPieces.Add(piece);
 				}
 			}
@@ -2374,7 +2374,7 @@ namespace DataDynamics.ActiveReports {
 			}
 		}
 
-		internal class LayoutPiece2 {
+		internal class SectionPiece {
 			public bool HasSavedState;
 			public SharedState savedState;
 			public bool IsFinished;
@@ -2407,12 +2407,12 @@ namespace DataDynamics.ActiveReports {
 			public uint ExecutionId;
 			public bool NeedsEndCallback;
 
-			public LayoutPiece2() {
+			public SectionPiece() {
 				NeedsEndCallback = true;
 				ExecutionId = uint.MaxValue;
 			}
 
-			~LayoutPiece2() {
+			~SectionPiece() {
 				if (savedState != null) {
 					((IDisposable)savedState).Dispose();
 				}
@@ -2430,7 +2430,7 @@ namespace DataDynamics.ActiveReports {
 			/// SplitIndex is set to uint.MaxValue on purpose; callers that need a real index set it
 			/// after copying. ExecutionId, Bounds, IsLaidOut and NeedsEndCallback are not copied.
 			/// </summary>
-			public void CopyTo(LayoutPiece2 pDest) {
+			public void CopyTo(SectionPiece pDest) {
 				pDest.IsFinished = this.IsFinished;
 				pDest.HasSavedState = this.HasSavedState;
 				if (this.HasSavedState && this.savedState != null) {
@@ -2464,10 +2464,10 @@ namespace DataDynamics.ActiveReports {
 		}
 		
 		internal class PieceMapping {
-			public LayoutPiece2 SourcePiece;
+			public SectionPiece SourcePiece;
 			public int Occurrence;
 			public bool IsClaimed;
-			public LayoutPiece2 RepeatPiece;
+			public SectionPiece RepeatPiece;
 			public PieceMapping() {
 				SourcePiece = null;
 				RepeatPiece = null;

@@ -1553,7 +1553,7 @@ namespace DataDynamics.ActiveReports
 			// A page footer that is already laid out on this page is not added again.
 			for ( int i = layout.GetPieceCount() - 1 ; i >= 0 ; i-- )
 			{
-				LayoutEngine.LayoutPiece2 pItem	= layout.GetPiece ( i );
+				LayoutEngine.SectionPiece pItem	= layout.GetPiece ( i );
 
 				if(pItem.Kind == SectionType.PageFooter)
 					return;
@@ -1581,7 +1581,7 @@ namespace DataDynamics.ActiveReports
 				layout.SetBottomMargin(PageFooterSection.Height);
 		}
 
-		internal SummaryState CreateSummaryState(bool bTemp, LayoutEngine.LayoutPiece2 pItem, LayoutEngine.RenderContext pRegion)
+		internal SummaryState CreateSummaryState(bool bTemp, LayoutEngine.SectionPiece pItem, LayoutEngine.RenderContext pRegion)
 		{
 			if ( summaryStates == null )
 				summaryStates = new System.Collections.ArrayList();
@@ -1597,7 +1597,7 @@ namespace DataDynamics.ActiveReports
 
 				for ( ptr = 0 ; ptr < end ; ptr++ )
 				{
-					LayoutEngine.LayoutPiece2 pStoredAction = ((SummaryState)summaryStates[ptr]).Piece;
+					LayoutEngine.SectionPiece pStoredAction = ((SummaryState)summaryStates[ptr]).Piece;
 
 					if ( pItem == pStoredAction )
 						break;
@@ -1981,7 +1981,7 @@ namespace DataDynamics.ActiveReports
 
 		void DrawSummaryState(Graphics gRef, SummaryState ptr)
 		{
-			LayoutEngine.LayoutPiece2 pItem = ptr.Piece;
+			LayoutEngine.SectionPiece pItem = ptr.Piece;
 
 			// Only pieces whose flag bit 1 is set are drawn. Temporary records are never drawn.
 			if ( ( pItem.Flags & 1) == 0 )
@@ -2483,12 +2483,12 @@ namespace DataDynamics.ActiveReports
 				for (int ptr = 0; ptr < count; ptr++) {
 
 					if (save) {
-						LayoutEngine.LayoutPiece2 pItem;	
+						LayoutEngine.SectionPiece pItem;	
 						pItem = layout.GetPiece(ptr);
 						pEnv.Pieces.Add(pItem);
 					} else {
-						LayoutEngine.LayoutPiece2 pItem;					
-						pItem = (LayoutEngine.LayoutPiece2) pEnv.Pieces[ptr];
+						LayoutEngine.SectionPiece pItem;					
+						pItem = (LayoutEngine.SectionPiece) pEnv.Pieces[ptr];
 						layout.AddPiece(pItem);
 					}
 				}
@@ -2620,7 +2620,7 @@ namespace DataDynamics.ActiveReports
 			public int
 				   SectionIndex;
 
-			public LayoutEngine.LayoutPiece2
+			public LayoutEngine.SectionPiece
 				   Piece;
 
 			public bool
@@ -2724,11 +2724,11 @@ namespace DataDynamics.ActiveReports
 			public void ClearPieces()
 			{
 				int i,count = Pieces.Count;
-				LayoutEngine.LayoutPiece2 pItem;
+				LayoutEngine.SectionPiece pItem;
 
 				for(i = 0 ; i < count ; i++)
 				{
-					pItem = (LayoutEngine.LayoutPiece2)Pieces[i];
+					pItem = (LayoutEngine.SectionPiece)Pieces[i];
 				}
 
 				Pieces.Clear();
