@@ -939,7 +939,7 @@ namespace DataDynamics.ActiveReports
 		public int Find(string str, int start, FindOptions findOptions)
 		{
 			// Casts the options value by value, so the two enums must keep the same numbers.
-			return RichText.FindStringWith(str, start, (RichTextDocument.FindOptions2) findOptions);
+			return RichText.FindStringWith(str, start, (RichTextDocument.FindOptions) findOptions);
 		}
 
 		public void Clear()

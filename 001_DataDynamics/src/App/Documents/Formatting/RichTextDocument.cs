@@ -1576,7 +1576,7 @@ namespace App.Documents.Formatting
 		}
 
 		// ***********************************************************************
-		public int FindStringWith(string str, int start, FindOptions2 findOptions)
+		public int FindStringWith(string str, int start, FindOptions findOptions)
 		{
 			return this.m_bufDoc.Find(str, start, findOptions);
 		}
@@ -2531,7 +2531,7 @@ namespace App.Documents.Formatting
 		}
 
 		// ***********************************************************************
-		public enum FindOptions2
+		public enum FindOptions
 		{
 			None,
 			MatchCase,

@@ -40,12 +40,12 @@ namespace App.Documents.Formatting
 		/// Finds s from start (backwards from start when Backwards), ignoring case unless
 		/// MatchCase, and only as a whole word when WholeWord. -1 when not found.
 		/// </summary>
-		public int Find(string s, int start, RichTextDocument.FindOptions2 options)
+		public int Find(string s, int start, RichTextDocument.FindOptions options)
 		{
 			string all = text.ToString();
-			System.StringComparison comparison = options == RichTextDocument.FindOptions2.MatchCase ? System.StringComparison.Ordinal : System.StringComparison.OrdinalIgnoreCase;
-			int pos = options == RichTextDocument.FindOptions2.Backwards ? all.LastIndexOf(s, System.Math.Min(start, all.Length - 1), comparison) : all.IndexOf(s, start, comparison);
-			while (pos >= 0 && options == RichTextDocument.FindOptions2.WholeWord
+			System.StringComparison comparison = options == RichTextDocument.FindOptions.MatchCase ? System.StringComparison.Ordinal : System.StringComparison.OrdinalIgnoreCase;
+			int pos = options == RichTextDocument.FindOptions.Backwards ? all.LastIndexOf(s, System.Math.Min(start, all.Length - 1), comparison) : all.IndexOf(s, start, comparison);
+			while (pos >= 0 && options == RichTextDocument.FindOptions.WholeWord
 				&& ((pos > 0 && char.IsLetterOrDigit(all[pos - 1])) || (pos + s.Length < all.Length && char.IsLetterOrDigit(all[pos + s.Length]))))
 			{
 				pos = all.IndexOf(s, pos + 1, comparison);
