@@ -47,7 +47,7 @@ namespace DataDynamics.ActiveReports
         private LayoutColumnCollection m_cellSlots;
         private PointF m_origin;
         private SizeF m_size;
-        private GridLayout2 m_layout;
+        private GridLayout m_layout;
         public PropertyChangedEventHandler PropertyChangedHandler;
         private object m_parent;
         private object m_tag;
@@ -3079,13 +3079,13 @@ namespace DataDynamics.ActiveReports
 
         #endregion
 
-        #region GridLayout2 structure
+        #region GridLayout structure
 
         /// <summary>
         /// A mutable struct held in a field. Reset and LoadMetrics change m_layout in place, so
         /// copying it into a local and calling them there would lose the changes.
         /// </summary>
-        private struct GridLayout2
+        private struct GridLayout
         {
             public ArrayList VisibleRows;
             public int VisibleRowCount;
