@@ -232,7 +232,7 @@ namespace Rtf
 			int styleCount = document.Styles.Count;
 			for(idx = 0;idx < styleCount;idx++) 
 			{
-				Style2 formation;
+				DocumentStyle formation;
 				bool endsWithWord = true;
 				formation = styleDiffs[idx];
 				WriteIndent(1);

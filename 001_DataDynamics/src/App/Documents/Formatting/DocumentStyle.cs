@@ -4,7 +4,7 @@ namespace App.Documents.Formatting
 	/// Style record. The Code constants are plain numeric identifiers, and each Alt constant
 	/// repeats the value of its named counterpart.
 	/// </summary>
-	internal class Style2
+	internal class DocumentStyle
 	{
 		internal const int Code0 = 0;
 		internal const int Code1 = 1;
@@ -131,7 +131,7 @@ namespace App.Documents.Formatting
 		public int BaseStyleIndex;
 		public int OutlineLevel;
 
-		public Style2()
+		public DocumentStyle()
 		{
 			ParagraphProps = new ParaFormat();
 		}

@@ -305,7 +305,7 @@ namespace App.Documents.Formatting
 		public void SyncParaFormat(ParaFormat paragraphFormat)
 		{
 			ParaFormat curFmtPara;
-			Style2 mPara;
+			DocumentStyle mPara;
 			FormattingRunList.FormattingRun curParaInfo = this.m_bufFmtPara.FindRun(this.m_iPos);
 			curParaInfo.StyleIndex = paragraphFormat.m_styleIndex;
 			mPara = this.m_Styles[curParaInfo.StyleIndex];

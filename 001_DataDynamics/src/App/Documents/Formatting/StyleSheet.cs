@@ -29,14 +29,14 @@ namespace App.Documents.Formatting
 		// Private Methods
 		//
 
-		private Style2 CreateDefaultStyle()
+		private DocumentStyle CreateDefaultStyle()
 		{
-			Style2 sepStyle = new Style2();
+			DocumentStyle sepStyle = new DocumentStyle();
 			sepStyle.Id = 0;
 			sepStyle.BaseStyleIndex = 4095;
 			sepStyle.OutlineLevel = 0;
 			sepStyle.Name = "Normal";
-			sepStyle.Kind = Style2.StyleKind.Paragraph;
+			sepStyle.Kind = DocumentStyle.StyleKind.Paragraph;
 			sepStyle.ParagraphProps.m_rightIndent = 0;
 			sepStyle.ParagraphProps.m_leftIndent = 0;
 			sepStyle.ParagraphProps.m_firstLineIndent = 0;
@@ -72,7 +72,7 @@ namespace App.Documents.Formatting
 			// at font index 0, matching FontIndex = 0.
 			Reset();
 
-			Style2 style = CreateDefaultStyle();
+			DocumentStyle style = CreateDefaultStyle();
 
 			AddFont("Times New Roman", 10);
 			styles.Add(style);
@@ -89,16 +89,16 @@ namespace App.Documents.Formatting
 			fonts = new ArrayList();
 		}
 
-		public Style2 this[int index]
+		public DocumentStyle this[int index]
 		{
-			get{return (Style2)styles[index];}
+			get{return (DocumentStyle)styles[index];}
 		}
 
 		public int FindStyleIndex(string styleName)
 		{
 			for(int i = styles.Count, j = 0; j < i; j++)	
 			{
-				if(((Style2)this[j]).Name == styleName)
+				if(((DocumentStyle)this[j]).Name == styleName)
 					return j;
 			}
 			return -1;
@@ -108,19 +108,19 @@ namespace App.Documents.Formatting
 		/// Returns the base style only when it is valid and within range; otherwise it returns
 		/// null.
 		/// </summary>
-		public Style2 ResolveStyle(Style2 style)
+		public DocumentStyle ResolveStyle(DocumentStyle style)
 		{
 			if(style.IsValid() && style.BaseStyleIndex >= 0 && style.BaseStyleIndex < styles.Count)
-				return (Style2)styles[style.BaseStyleIndex];
+				return (DocumentStyle)styles[style.BaseStyleIndex];
 			return null;
 		}
 
 		public int AddStyle(string name, int id)
 		{
-			Style2 style = new Style2();
+			DocumentStyle style = new DocumentStyle();
 			style.Name = name;
             if (id == -1)
-                id = Style2.AutoStyleId;
+                id = DocumentStyle.AutoStyleId;
 			style.Id = id;
 			// Returns the new style's index in the list.
 			return styles.Add(style);
