@@ -98,7 +98,7 @@ namespace App.Documents.Formatting
 		{
 			for(int i = styles.Count, j = 0; j < i; j++)	
 			{
-				if(((DocumentStyle)this[j]).Name == styleName)
+				if(this[j].Name == styleName)
 					return j;
 			}
 			return -1;
