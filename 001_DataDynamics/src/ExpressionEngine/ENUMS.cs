@@ -416,7 +416,7 @@ namespace App.Rtf
         rtfStyle = Style,
     }
 
-    internal enum Justification
+    internal enum RtfInputState
     {
         Normal = 0,
         Binary = 1,
@@ -430,7 +430,7 @@ namespace App.Rtf
         Item2 = 2,
     }
 
-    internal enum ImageKind
+    internal enum RtfKeywordKind
     {
         Char = 0,
         DirectChar = 1,
@@ -446,7 +446,7 @@ namespace App.Rtf
         docDefTypeDef = DocumentProperty,
     }
 
-    internal enum BreakKind
+    internal enum RtfDestination
     {
         Normal = 0,
         Skip = 1,

@@ -43,8 +43,8 @@ private ScanInfo scanInfo = new ScanInfo();
 private bool checkBraces = false;
 private bool skipping = false;
 private int groupDepth = 0;
-private Justification inputState = Justification.Normal;
-private BreakKind destination = BreakKind.Normal;
+private RtfInputState inputState = RtfInputState.Normal;
+private RtfDestination destination = RtfDestination.Normal;
 private long binaryBytesLeft;
 private bool leadByteSeen = false;
 private byte leadByte = 0;
@@ -116,8 +116,8 @@ internal class GroupState
 internal CharFormat savedCharFormat = new CharFormat();
 internal ParaFormat savedParaFormat = new ParaFormat();
 internal ScanInfo savedFormat;
-internal BreakKind savedDestination;
-internal Justification savedSkipState;
+internal RtfDestination savedDestination;
+internal RtfInputState savedSkipState;
 internal int savedFontIndex;
 internal int savedUnicodeSkip;
 internal int savedListLevel;
@@ -409,20 +409,20 @@ return 1252;
 }
 private RtfErrorCode parseChar(char ch)
 {
-if (inputState == Justification.Binary)
+if (inputState == RtfInputState.Binary)
 {
 // The binary count goes down once for each byte. When it reaches zero or less, the input returns
 // to normal mode, so the byte that ends the run is still treated as data.
 if ((binaryBytesLeft = (--binaryBytesLeft)) <= 0)
 {
-inputState = Justification.Normal;
+inputState = RtfInputState.Normal;
 }
 }
 switch (destination)
 {
-case BreakKind.Skip:
+case RtfDestination.Skip:
 return RtfErrorCode.Ok;
-case BreakKind.Normal:
+case RtfDestination.Normal:
 FontEntry fontItem;
 Encoding encoding;
 Color parsedColor;
@@ -454,7 +454,7 @@ ch = encoding.GetChars(new byte[] {
 }
 leadByteSeen = false;
 return insertChar(ch);
-case BreakKind.ColorTable:
+case RtfDestination.ColorTable:
 // In the colour table only ';' is allowed as text. Each ';' closes one entry, and an entry with no
 // \red keyword becomes black. Any other character aborts the parse.
 if (ch == ';')
@@ -474,7 +474,7 @@ else
 throw new LayoutException(ResourceStrings.GetString("RTFDecoderException1", "Unknown item RTF color table"));
 }
 break;
-case BreakKind.StyleSheet:
+case RtfDestination.StyleSheet:
 if (ch == ';')
 {
 currentStyleEntry.styleName = text.ToString().Trim();
@@ -488,7 +488,7 @@ else
 text.Append(ch);
 }
 break;
-case BreakKind.FontTable:
+case RtfDestination.FontTable:
 if (ch == ';')
 {
 if (currentFont == null)
@@ -514,11 +514,11 @@ else
 text.Append(ch);
 }
 break;
-case BreakKind.Info:
+case RtfDestination.Info:
 return RtfErrorCode.Ok;
-case BreakKind.ListTable:
+case RtfDestination.ListTable:
 return RtfErrorCode.Ok;
-case BreakKind.Picture:
+case RtfDestination.Picture:
 if (picture == null || picture.BaseStream == null)
 {
 throw new System.Exception();
@@ -595,8 +595,8 @@ private void reset()
 rtfHeaderSeen = false;
 skipping = false;
 groupDepth = 0;
-destination = BreakKind.Normal;
-inputState = Justification.Normal;
+destination = RtfDestination.Normal;
+inputState = RtfInputState.Normal;
 leadByteSeen = false;
 ansiCodePage = 0;
 red = -1;
@@ -682,7 +682,7 @@ raiseError(RtfErrorCode.StackUnderflow);
 }
 // In binary mode every character, braces and backslashes included, goes to parseChar as data until
 // the byte count set for the binary run is used up.
-if (inputState == Justification.Binary)
+if (inputState == RtfInputState.Binary)
 {
 ec = parseChar(ch);
 if (ec != RtfErrorCode.Ok)
@@ -741,16 +741,16 @@ if (!skipping)
 {
 switch (inputState)
 {
-case Justification.Normal:
+case RtfInputState.Normal:
 ec = parseChar(ch);
 if (ec != RtfErrorCode.Ok)
 {
 raiseError(ec);
 }
 break;
-case Justification.Hex:
+case RtfInputState.Hex:
 {
-if (destination == BreakKind.Picture)
+if (destination == RtfDestination.Picture)
 {
 // The hex digit just read is given back so that the picture decoder starts from the first digit of
 // the data and reads the whole run in one go.
@@ -981,7 +981,7 @@ char newChar = '\0';
 bool fContinue = false;
 // In the font table, an \'hh byte can start a double-byte pair with a second \'hh escape straight
 // after it. The two bytes are decoded together through the code page of the font's charset.
-if (destination == BreakKind.FontTable && !skippingUnicode && !this.leadByteSeen)
+if (destination == RtfDestination.FontTable && !skippingUnicode && !this.leadByteSeen)
 {
 RtfErrorCode errcode;
 int finalLanguageCode = 1;
@@ -1003,7 +1003,7 @@ fContinue = true;
 }
 // Inside the font table the decoded character always goes through parseChar, so that it is added
 // to the font name instead of being written to the document.
-if (destination == BreakKind.FontTable)
+if (destination == RtfDestination.FontTable)
 {
 fContinue = false;
 }
@@ -1063,23 +1063,23 @@ if (szKeyword[0] != '*')
 {
 switch (destination)
 {
-case BreakKind.ColorTable:
+case RtfDestination.ColorTable:
 return parseColorKeyword(szKeyword, param, fParam);
-case BreakKind.FontTable:
+case RtfDestination.FontTable:
 RtfKeywords.KeywordEntry dokw = new RtfKeywords.KeywordEntry();
 // A destination keyword inside the font table falls through to the general table below, so that
 // groups such as a nested destination can change the destination.
-if (RtfKeywords.TryGetKeyword(szKeyword, ref dokw) && dokw.Kind == ImageKind.Destination)
+if (RtfKeywords.TryGetKeyword(szKeyword, ref dokw) && dokw.Kind == RtfKeywordKind.Destination)
 {
 break;
 }
 return parseFontKeyword(szKeyword, param, fParam);
-case BreakKind.StyleSheet:
+case RtfDestination.StyleSheet:
 return parseStyleKeyword(szKeyword, param, fParam);
-case BreakKind.Picture:
+case RtfDestination.Picture:
 return parsePictureKeyword(szKeyword, param, fParam);
-case BreakKind.Info:
-case BreakKind.ListTable:
+case RtfDestination.Info:
+case RtfDestination.ListTable:
 return parseInfoKeyword(szKeyword, param, fParam);
 }
 }
@@ -1090,7 +1090,7 @@ if (!RtfKeywords.TryGetKeyword(szKeyword, ref ki))
 // skipped. An unknown keyword without a star is simply dropped.
 if (szKeyword[0] == '*')
 {
-destination = BreakKind.Skip;
+destination = RtfDestination.Skip;
 skipping = true;
 }
 return RtfErrorCode.Ok;
@@ -1100,22 +1100,22 @@ else
 skipping = false;
 switch (ki.Kind)
 {
-case ImageKind.Property:
+case RtfKeywordKind.Property:
 if (ki.HasValue == true && fParam == false)
 {
 param = ki.DefaultValue;
 }
 lastKeyword = ki;
 return applyProperty(ki.Id, param);
-case ImageKind.Char:
+case RtfKeywordKind.Char:
 return parseChar(System.Convert.ToChar(ki.DefaultValue));
-case ImageKind.DirectChar:
+case RtfKeywordKind.DirectChar:
 return insertChar(System.Convert.ToChar(ki.DefaultValue));
-case ImageKind.Destination:
+case RtfKeywordKind.Destination:
 return changeDestination(ki.Id);
-case ImageKind.Special:
+case RtfKeywordKind.Special:
 return handleSpecial(ref ki);
-case ImageKind.DocumentProperty:
+case RtfKeywordKind.DocumentProperty:
 switch (ki.Id)
 {
 case SymbolCode.Rtf:
@@ -1162,33 +1162,33 @@ private RtfErrorCode changeDestination(SymbolCode propID)
 {
 // Once a group is being skipped, nested destinations stay skipped too. Otherwise a font or colour
 // table inside an ignored group would be merged.
-if (destination == BreakKind.Skip)
+if (destination == RtfDestination.Skip)
 {
 return RtfErrorCode.Ok;
 }
 switch (propID)
 {
 case SymbolCode.Picture:
-this.destination = BreakKind.Picture;
+this.destination = RtfDestination.Picture;
 picture = new ImageState();
 picture.BaseStream = new MemoryStream();
 break;
 case SymbolCode.FontTable:
-this.destination = BreakKind.FontTable;
+this.destination = RtfDestination.FontTable;
 break;
 case SymbolCode.ColorTable:
-this.destination = BreakKind.ColorTable;
+this.destination = RtfDestination.ColorTable;
 this.red = -1;
 break;
 case SymbolCode.StyleSheet:
-this.destination = BreakKind.StyleSheet;
+this.destination = RtfDestination.StyleSheet;
 this.currentStyle = 0;
 this.styles = new ArrayList();
 currentStyleEntry = new StyleEntry();
 currentStyleEntry.styleId = 0;
 break;
 default:
-this.destination = BreakKind.Skip;
+this.destination = RtfDestination.Skip;
 break;
 }
 return RtfErrorCode.Ok;
@@ -1203,7 +1203,7 @@ return applyPropertyTo(currentStyleEntry.styleParaFormat, currentStyleEntry.styl
 }
 private RtfErrorCode applyPropertyTo(ParaFormat pap, CharFormat chp, SymbolCode iprop, int val)
 {
-if (destination == BreakKind.Skip)
+if (destination == RtfDestination.Skip)
 {
 return RtfErrorCode.Ok;
 }
@@ -1632,7 +1632,7 @@ break;
 }
 break;
 case SymbolCode.RowPadding:
-if (lastKeyword.Kind == ImageKind.Property)
+if (lastKeyword.Kind == RtfKeywordKind.Property)
 {
 unitValue = new DataDynamics.ActiveReports.NumericUnit();
 unitValue.Value = (float) val;
@@ -1657,7 +1657,7 @@ break;
 }
 break;
 case SymbolCode.RowPaddingUnit:
-if (lastKeyword.Kind == ImageKind.Property)
+if (lastKeyword.Kind == RtfKeywordKind.Property)
 {
 switch ((int) val)
 {
@@ -1689,7 +1689,7 @@ break;
 }
 break;
 case SymbolCode.CellPadding:
-if (lastKeyword.Kind == ImageKind.Property)
+if (lastKeyword.Kind == RtfKeywordKind.Property)
 {
 unitValue = new DataDynamics.ActiveReports.NumericUnit();
 unitValue.Value = (float) val;
@@ -1711,7 +1711,7 @@ break;
 }
 break;
 case SymbolCode.CellPaddingUnit:
-if (lastKeyword.Kind == ImageKind.Property)
+if (lastKeyword.Kind == RtfKeywordKind.Property)
 {
 switch ((int) val)
 {
@@ -1743,7 +1743,7 @@ break;
 }
 break;
 case SymbolCode.RowInset:
-if (lastKeyword.Kind == ImageKind.Property)
+if (lastKeyword.Kind == RtfKeywordKind.Property)
 {
 unitValue = new DataDynamics.ActiveReports.NumericUnit();
 unitValue.Value = (float) val;
@@ -1765,7 +1765,7 @@ break;
 }
 break;
 case SymbolCode.RowInsetUnit:
-if (lastKeyword.Kind == ImageKind.Property)
+if (lastKeyword.Kind == RtfKeywordKind.Property)
 {
 switch ((int) val)
 {
@@ -2348,20 +2348,20 @@ iStyle = i;
 colorMap.Add((short) i, (short) iStyle);
 }
 }
-private RtfErrorCode endDestination(BreakKind rds)
+private RtfErrorCode endDestination(RtfDestination rds)
 {
 switch (rds)
 {
-case BreakKind.StyleSheet:
+case RtfDestination.StyleSheet:
 mergeStyles();
 break;
-case BreakKind.FontTable:
+case RtfDestination.FontTable:
 mergeFonts();
 break;
-case BreakKind.ColorTable:
+case RtfDestination.ColorTable:
 mergeColors();
 break;
-case BreakKind.Picture:
+case RtfDestination.Picture:
 closeTable();
 if (writer != null)
 {
@@ -2421,7 +2421,7 @@ markCharFormatChanged();
 private RtfErrorCode handleSpecial(ref RtfKeywords.KeywordEntry keywordItem)
 {
 // In a skipped group only \bin is still acted on, so that binary data is never read as keywords.
-if (destination == BreakKind.Skip)
+if (destination == RtfDestination.Skip)
 {
 if (keywordItem.Id != SymbolCode.Bin)
 {
@@ -2431,14 +2431,14 @@ return RtfErrorCode.Ok;
 switch (keywordItem.Id)
 {
 case SymbolCode.Bin:
-inputState = Justification.Binary;
+inputState = RtfInputState.Binary;
 break;
 case SymbolCode.SkipDestination:
-destination = BreakKind.Skip;
+destination = RtfDestination.Skip;
 skipping = true;
 break;
 case SymbolCode.Hex:
-inputState = Justification.Hex;
+inputState = RtfInputState.Hex;
 break;
 case SymbolCode.Par:
 closeTable();
@@ -2495,7 +2495,7 @@ if (!RtfKeywords.TryGetKeyword(szKeyword, ref ki))
 {
 if (szKeyword[0] == '*')
 {
-destination = BreakKind.Skip;
+destination = RtfDestination.Skip;
 skipping = true;
 }
 return RtfErrorCode.Ok;
@@ -2505,21 +2505,21 @@ else
 skipping = false;
 switch (ki.Kind)
 {
-case ImageKind.Property:
+case RtfKeywordKind.Property:
 if (ki.HasValue == true && fParam == false)
 {
 param = ki.DefaultValue;
 }
 return applyStyleProperty(ki.Id, param);
-case ImageKind.Char:
+case RtfKeywordKind.Char:
 return parseChar(System.Convert.ToChar(ki.DefaultValue));
-case ImageKind.DirectChar:
+case RtfKeywordKind.DirectChar:
 return insertChar(System.Convert.ToChar(ki.DefaultValue));
-case ImageKind.Destination:
+case RtfKeywordKind.Destination:
 return changeDestination(ki.Id);
-case ImageKind.Special:
+case RtfKeywordKind.Special:
 return handleSpecial(ref ki);
-case ImageKind.DocumentProperty:
+case RtfKeywordKind.DocumentProperty:
 default:
 return RtfErrorCode.Ok;
 }
@@ -2640,37 +2640,37 @@ switch (pictureSymbols[i])
 case SymbolCode.EmfBlip:
 picture.Kind = ImageState.SegmentKind.Emf;
 picture.Columns = val;
-inputState = Justification.Hex;
+inputState = RtfInputState.Hex;
 break;
 case SymbolCode.PngBlip:
 picture.Kind = ImageState.SegmentKind.Png;
-inputState = Justification.Hex;
+inputState = RtfInputState.Hex;
 break;
 case SymbolCode.JpegBlip:
 picture.Kind = ImageState.SegmentKind.Jpeg;
-inputState = Justification.Hex;
+inputState = RtfInputState.Hex;
 break;
 case SymbolCode.MacPict:
 picture.Kind = ImageState.SegmentKind.MacPict;
-inputState = Justification.Hex;
+inputState = RtfInputState.Hex;
 break;
 case SymbolCode.PmMetafile:
 picture.Kind = ImageState.SegmentKind.PmMetafile;
 picture.Columns = val;
-inputState = Justification.Hex;
+inputState = RtfInputState.Hex;
 break;
 case SymbolCode.WMetafile:
 picture.Kind = ImageState.SegmentKind.WindowsMetafile;
 picture.Columns = val;
-inputState = Justification.Hex;
+inputState = RtfInputState.Hex;
 break;
 case SymbolCode.DiBitmap:
 picture.Kind = ImageState.SegmentKind.Dib;
-inputState = Justification.Hex;
+inputState = RtfInputState.Hex;
 break;
 case SymbolCode.WBitmap:
 picture.Kind = ImageState.SegmentKind.Bitmap;
-inputState = Justification.Hex;
+inputState = RtfInputState.Hex;
 break;
 case SymbolCode.WbmBitsPixel:
 picture.Rows = val;
@@ -2721,7 +2721,7 @@ case SymbolCode.PicBpp:
 picture.Version = (byte) val;
 break;
 case SymbolCode.PicBin:
-inputState = Justification.Hex;
+inputState = RtfInputState.Hex;
 break;
 default:
 break;
