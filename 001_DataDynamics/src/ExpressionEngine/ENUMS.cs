@@ -1203,7 +1203,7 @@ namespace App.Styling
     /// The codes come in separate groups with gaps between them; new codes must keep existing
     /// numbers unchanged.
     /// </summary>
-    internal enum ErrorCode
+    internal enum CssUnit
     {
         Undefined = 0,
         Auto = 1,

@@ -16,7 +16,7 @@ namespace App.Styling
 			{
 				result = cssColor.GetColorValue();
 			}
-			else if (ErrorCode.Ident == cssColor.Kind)
+			else if (CssUnit.Ident == cssColor.Kind)
 			{
 				if (27 == cssColor.GetIntValue())
 				{
@@ -72,7 +72,7 @@ namespace App.Styling
 			float result;
 			switch (cssFontSize.Kind)
 			{
-			case ErrorCode.Ident:
+			case CssUnit.Ident:
 				switch (cssFontSize.GetIntValue())
 				{
 				case 0:
@@ -105,7 +105,7 @@ namespace App.Styling
 				default:
 					throw new ApplicationException(ResourceStrings.GetString("CSSException6", "Font-size was specified in an unknown enumerated unit, not enough data to convert value."));
 				}
-			case ErrorCode.Inch:
+			case CssUnit.Inch:
 			{
 				float num = Units.InchesToTwips(cssFontSize.GetFloatValue());
 				// Twips are turned into points with a scale of 1, for example 1 inch goes to 1440
@@ -113,22 +113,22 @@ namespace App.Styling
 				result = Units.TwipsToUnits(num, 1f);
 				return result;
 			}
-			case ErrorCode.Centimeter:
+			case CssUnit.Centimeter:
 			{
 				float num = Units.CentimetersToTwips(cssFontSize.GetFloatValue());
 				result = Units.TwipsToUnits(num, 1f);
 				return result;
 			}
-			case ErrorCode.Millimeter:
+			case CssUnit.Millimeter:
 			{
 				float num = Units.MillimetersToTwips(cssFontSize.GetFloatValue());
 				result = Units.TwipsToUnits(num, 1f);
 				return result;
 			}
-			case ErrorCode.Point:
+			case CssUnit.Point:
 				result = cssFontSize.GetFloatValue();
 				return result;
-			case ErrorCode.Em:
+			case CssUnit.Em:
 				if (parentStyle != null)
 				{
 					// Parent Width is used as the parent font size (ApplyFontChanges stores
@@ -137,13 +137,13 @@ namespace App.Styling
 					return result;
 				}
 				throw new ApplicationException(ResourceStrings.GetString("CSSException5", "Size was specified in EM height (relative to parent), not enough data to convert value."));
-			case ErrorCode.Pixel:
+			case CssUnit.Pixel:
 				// Treats 96 pixels as 72 points, so 16px gives 12pt.
 				result = cssFontSize.GetFloatValue() * 0.75f;
 				return result;
-			case ErrorCode.Ex:
+			case CssUnit.Ex:
 				throw new ApplicationException(ResourceStrings.GetString("CSSException7", "Font-size was specified in XHeight, not enough data to convert value."));
-			case ErrorCode.Percent:
+			case CssUnit.Percent:
 				if (parentStyle != null)
 				{
 					// The percent is multiplied unscaled, so the stored percent must already be a
@@ -166,21 +166,21 @@ namespace App.Styling
 				{
 					if (spacing != CssFontStyle.Oblique)
 					{
-						result = new CssValue(ErrorCode.Inherit);
+						result = new CssValue(CssUnit.Inherit);
 					}
 					else
 					{
-						result = new CssValue(2, ErrorCode.Ident);
+						result = new CssValue(2, CssUnit.Ident);
 					}
 				}
 				else
 				{
-					result = new CssValue(1, ErrorCode.Ident);
+					result = new CssValue(1, CssUnit.Ident);
 				}
 			}
 			else
 			{
-				result = new CssValue(ErrorCode.Normal);
+				result = new CssValue(CssUnit.Normal);
 			}
 			return result;
 		}
@@ -188,9 +188,9 @@ namespace App.Styling
 		public static CssFontStyle ToFontStyle(CssValue cssVal)
 		{
 			CssFontStyle result;
-			if (cssVal.Kind != ErrorCode.Normal)
+			if (cssVal.Kind != CssUnit.Normal)
 			{
-				if (cssVal.Kind != ErrorCode.Ident)
+				if (cssVal.Kind != CssUnit.Ident)
 				{
 					result = CssFontStyle.Inherit;
 				}
@@ -227,35 +227,35 @@ namespace App.Styling
 			case CssFontWeight.Bold:
 				// Bold is written as 700 but ToFontWeight also maps identifier 2 to Bold, so
 				// either code reads back as Bold.
-				return new CssValue(700, ErrorCode.Ident);
+				return new CssValue(700, CssUnit.Ident);
 			case CssFontWeight.Bolder:
-				return new CssValue(1, ErrorCode.Ident);
+				return new CssValue(1, CssUnit.Ident);
 			case CssFontWeight.Inherit:
-				return new CssValue(ErrorCode.Inherit);
+				return new CssValue(CssUnit.Inherit);
 			case CssFontWeight.Lighter:
-				return new CssValue(-1, ErrorCode.Ident);
+				return new CssValue(-1, CssUnit.Ident);
 			case CssFontWeight.Normal:
-				return new CssValue(ErrorCode.Normal);
+				return new CssValue(CssUnit.Normal);
 			case CssFontWeight.W100:
-				return new CssValue(100, ErrorCode.Number);
+				return new CssValue(100, CssUnit.Number);
 			case CssFontWeight.W200:
-				return new CssValue(200, ErrorCode.Number);
+				return new CssValue(200, CssUnit.Number);
 			case CssFontWeight.W300:
-				return new CssValue(300, ErrorCode.Number);
+				return new CssValue(300, CssUnit.Number);
 			case CssFontWeight.W400:
-				return new CssValue(400, ErrorCode.Number);
+				return new CssValue(400, CssUnit.Number);
 			case CssFontWeight.W500:
-				return new CssValue(500, ErrorCode.Number);
+				return new CssValue(500, CssUnit.Number);
 			case CssFontWeight.W600:
-				return new CssValue(600, ErrorCode.Number);
+				return new CssValue(600, CssUnit.Number);
 			case CssFontWeight.W700:
-				return new CssValue(700, ErrorCode.Number);
+				return new CssValue(700, CssUnit.Number);
 			case CssFontWeight.W800:
-				return new CssValue(800, ErrorCode.Number);
+				return new CssValue(800, CssUnit.Number);
 			case CssFontWeight.W900:
-				return new CssValue(900, ErrorCode.Number);
+				return new CssValue(900, CssUnit.Number);
 			default:
-				return new CssValue(ErrorCode.Inherit);
+				return new CssValue(CssUnit.Inherit);
 			}
 		}
 
@@ -263,7 +263,7 @@ namespace App.Styling
 		{
 			switch (cssVal.Kind)
 			{
-			case ErrorCode.Ident:
+			case CssUnit.Ident:
 				switch (cssVal.GetIntValue())
 				{
 				case 2:
@@ -279,7 +279,7 @@ namespace App.Styling
 				default:
 					return CssFontWeight.Inherit;
 				}
-			case ErrorCode.Number:
+			case CssUnit.Number:
 				switch (cssVal.GetIntValue())
 				{
 				case 100:
@@ -303,7 +303,7 @@ namespace App.Styling
 				default:
 					return CssFontWeight.Inherit;
 				}
-			case ErrorCode.Normal:
+			case CssUnit.Normal:
 				return CssFontWeight.Normal;
 			default:
 				return CssFontWeight.Inherit;
@@ -326,11 +326,11 @@ namespace App.Styling
 
 		public static CssHorizontalAlign ToHorizontalAlign(CssValue cssAlign)
 		{
-			if (cssAlign.Kind == ErrorCode.Inherit)
+			if (cssAlign.Kind == CssUnit.Inherit)
 			{
 				return CssHorizontalAlign.Inherit;
 			}
-			if (ErrorCode.Ident == cssAlign.Kind)
+			if (CssUnit.Ident == cssAlign.Kind)
 			{
 				switch (cssAlign.GetIntValue())
 				{
@@ -361,11 +361,11 @@ namespace App.Styling
 			// only if CssTextDecoration uses those same bit values.
 			if (tdValue == CssTextDecoration.None)
 			{
-				result = new CssValue(0, ErrorCode.Ident);
+				result = new CssValue(0, CssUnit.Ident);
 			}
 			else if (tdValue == CssTextDecoration.Inherit)
 			{
-				result = new CssValue(ErrorCode.Inherit);
+				result = new CssValue(CssUnit.Inherit);
 			}
 			else
 			{
@@ -386,7 +386,7 @@ namespace App.Styling
 				{
 					num |= 1;
 				}
-				result = new CssValue(num, ErrorCode.Ident);
+				result = new CssValue(num, CssUnit.Ident);
 			}
 			return result;
 		}
@@ -394,7 +394,7 @@ namespace App.Styling
 		public static CssTextDecoration ToTextDecoration(CssValue cssTD)
 		{
 			CssTextDecoration result;
-			if (ErrorCode.None == cssTD.Kind)
+			if (CssUnit.None == cssTD.Kind)
 			{
 				result = CssTextDecoration.None;
 			}
@@ -410,17 +410,17 @@ namespace App.Styling
 			switch (taValue)
 			{
 			case CssHorizontalAlign.Center:
-				return new CssValue(3, ErrorCode.Ident);
+				return new CssValue(3, CssUnit.Ident);
 			case CssHorizontalAlign.Inherit:
-				return new CssValue(ErrorCode.Inherit);
+				return new CssValue(CssUnit.Inherit);
 			case CssHorizontalAlign.Justify:
-				return new CssValue(4, ErrorCode.Ident);
+				return new CssValue(4, CssUnit.Ident);
 			case CssHorizontalAlign.Left:
-				return new CssValue(1, ErrorCode.Ident);
+				return new CssValue(1, CssUnit.Ident);
 			case CssHorizontalAlign.Right:
-				return new CssValue(2, ErrorCode.Ident);
+				return new CssValue(2, CssUnit.Ident);
 			default:
-				return new CssValue(ErrorCode.Inherit);
+				return new CssValue(CssUnit.Inherit);
 			}
 		}
 
@@ -429,32 +429,32 @@ namespace App.Styling
 			switch (vaValue)
 			{
 			case CssVerticalAlign.Baseline:
-				return new CssValue(10, ErrorCode.Ident);
+				return new CssValue(10, CssUnit.Ident);
 			case CssVerticalAlign.TextBottom:
-				return new CssValue(17, ErrorCode.Ident);
+				return new CssValue(17, CssUnit.Ident);
 			case CssVerticalAlign.Inherit:
-				return new CssValue(ErrorCode.Inherit);
+				return new CssValue(CssUnit.Inherit);
 			case CssVerticalAlign.Middle:
-				return new CssValue(15, ErrorCode.Ident);
+				return new CssValue(15, CssUnit.Ident);
 			case CssVerticalAlign.Sub:
-				return new CssValue(11, ErrorCode.Ident);
+				return new CssValue(11, CssUnit.Ident);
 			case CssVerticalAlign.Super:
-				return new CssValue(12, ErrorCode.Ident);
+				return new CssValue(12, CssUnit.Ident);
 			case CssVerticalAlign.Bottom:
-				return new CssValue(16, ErrorCode.Ident);
+				return new CssValue(16, CssUnit.Ident);
 			case CssVerticalAlign.TextTop:
-				return new CssValue(14, ErrorCode.Ident);
+				return new CssValue(14, CssUnit.Ident);
 			case CssVerticalAlign.Top:
-				return new CssValue(13, ErrorCode.Ident);
+				return new CssValue(13, CssUnit.Ident);
 			default:
-				return new CssValue(ErrorCode.Inherit);
+				return new CssValue(CssUnit.Inherit);
 			}
 		}
 
 		public static CssVerticalAlign ToVerticalAlign(CssValue cssVAlign)
 		{
 			CssVerticalAlign result;
-			if (ErrorCode.Ident == cssVAlign.Kind)
+			if (CssUnit.Ident == cssVAlign.Kind)
 			{
 				switch (cssVAlign.GetIntValue())
 				{
@@ -500,26 +500,26 @@ namespace App.Styling
 					{
 						if (direction != Direction.Pre)
 						{
-							result = new CssValue(ErrorCode.Inherit);
+							result = new CssValue(CssUnit.Inherit);
 						}
 						else
 						{
-							result = new CssValue(1, ErrorCode.Ident);
+							result = new CssValue(1, CssUnit.Ident);
 						}
 					}
 					else
 					{
-						result = new CssValue(2, ErrorCode.Ident);
+						result = new CssValue(2, CssUnit.Ident);
 					}
 				}
 				else
 				{
-					result = new CssValue(ErrorCode.Normal);
+					result = new CssValue(CssUnit.Normal);
 				}
 			}
 			else
 			{
-				result = new CssValue(ErrorCode.Inherit);
+				result = new CssValue(CssUnit.Inherit);
 			}
 			return result;
 		}
@@ -589,7 +589,7 @@ namespace App.Styling
 
 		public static Direction ToWhiteSpace(CssValue cssWhiteSpace)
 		{
-			if (ErrorCode.Ident == cssWhiteSpace.Kind)
+			if (CssUnit.Ident == cssWhiteSpace.Kind)
 			{
 				int result = cssWhiteSpace.GetIntValue();
 				// Identifiers other than 1 and 2 fall through and return Inherit.
@@ -605,7 +605,7 @@ namespace App.Styling
 					return Direction.Pre;
 				}
 			}
-			if (ErrorCode.Normal == cssWhiteSpace.Kind)
+			if (CssUnit.Normal == cssWhiteSpace.Kind)
 			{
 				return Direction.Normal;
 			}

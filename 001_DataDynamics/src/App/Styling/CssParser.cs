@@ -102,16 +102,16 @@ namespace App.Styling
 			switch (lower)
 			{
 				case "inherit":
-					return new CssValue(ErrorCode.Inherit);
+					return new CssValue(CssUnit.Inherit);
 				case "auto":
-					return new CssValue(ErrorCode.Auto);
+					return new CssValue(CssUnit.Auto);
 				case "normal":
-					return new CssValue(ErrorCode.Normal);
+					return new CssValue(CssUnit.Normal);
 			}
 			if (StyleHelper.TryGetKeywordValue(property, lower, out keyword))
-				return new CssValue(keyword, ErrorCode.Ident);
+				return new CssValue(keyword, CssUnit.Ident);
 			if (property == CssPropertyId.Language) // the font's character set, read back as text
-				return new CssValue(Unquote(text), ErrorCode.String);
+				return new CssValue(Unquote(text), CssUnit.String);
 			if (property == CssPropertyId.TextDecoration)
 			{
 				// Several decorations combine as flags, e.g. "underline line-through" gives 5.
@@ -119,40 +119,40 @@ namespace App.Styling
 				foreach (string word in lower.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
 				{
 					if (!StyleHelper.TryGetKeywordValue(property, word, out keyword))
-						return new CssValue(text, ErrorCode.String);
+						return new CssValue(text, CssUnit.String);
 					flags |= keyword;
 				}
-				return new CssValue(flags, ErrorCode.Ident);
+				return new CssValue(flags, CssUnit.Ident);
 			}
 			if (lower == "none")
-				return new CssValue(ErrorCode.None);
+				return new CssValue(CssUnit.None);
 			if (IsColorProperty(property))
 			{
 				Color color;
 				if (TryParseColor(lower, out color))
-					return new CssValue(ErrorCode.ColorString, color, text);
+					return new CssValue(CssUnit.ColorString, color, text);
 			}
 			if (lower.StartsWith("url(") && lower.EndsWith(")"))
-				return new CssValue(Unquote(text.Substring(4, text.Length - 5)), ErrorCode.Url);
+				return new CssValue(Unquote(text.Substring(4, text.Length - 5)), CssUnit.Url);
 			Match number = numberPattern.Match(lower);
 			if (number.Success)
 			{
 				float amount = float.Parse(number.Groups[1].Value, CultureInfo.InvariantCulture);
 				switch (number.Groups[2].Value)
 				{
-					case "": return amount == (int)amount ? new CssValue((int)amount, ErrorCode.Number) : new CssValue(amount, ErrorCode.Float);
-					case "%": { CssValue percent = new CssValue(ErrorCode.Percent); percent.SetPercent(amount / 100f); return percent; }
-					case "pt": return new CssValue(amount, ErrorCode.Point);
-					case "px": return new CssValue(amount, ErrorCode.Pixel);
-					case "in": return new CssValue(amount, ErrorCode.Inch);
-					case "cm": return new CssValue(amount, ErrorCode.Centimeter);
-					case "mm": return new CssValue(amount, ErrorCode.Millimeter);
-					case "pc": return new CssValue(amount, ErrorCode.Pica);
-					case "em": return new CssValue(amount, ErrorCode.Em);
-					case "ex": return new CssValue(amount, ErrorCode.Ex);
+					case "": return amount == (int)amount ? new CssValue((int)amount, CssUnit.Number) : new CssValue(amount, CssUnit.Float);
+					case "%": { CssValue percent = new CssValue(CssUnit.Percent); percent.SetPercent(amount / 100f); return percent; }
+					case "pt": return new CssValue(amount, CssUnit.Point);
+					case "px": return new CssValue(amount, CssUnit.Pixel);
+					case "in": return new CssValue(amount, CssUnit.Inch);
+					case "cm": return new CssValue(amount, CssUnit.Centimeter);
+					case "mm": return new CssValue(amount, CssUnit.Millimeter);
+					case "pc": return new CssValue(amount, CssUnit.Pica);
+					case "em": return new CssValue(amount, CssUnit.Em);
+					case "ex": return new CssValue(amount, CssUnit.Ex);
 				}
 			}
-			return new CssValue(Unquote(text), ErrorCode.String);
+			return new CssValue(Unquote(text), CssUnit.String);
 		}
 
 		private static string Unquote(string text)

@@ -10,10 +10,10 @@ namespace App.Styling
 	/// </summary>
 	internal struct CssValue
 	{
-		internal ErrorCode Unit;
+		internal CssUnit Unit;
 		private CssValueStorage storage;
 
-		public ErrorCode Kind
+		public CssUnit Kind
 		{
 			get
 			{
@@ -25,27 +25,27 @@ namespace App.Styling
 			}
 		}
 
-		public CssValue(ErrorCode aUnit)
+		public CssValue(CssUnit aUnit)
 		{
 			this.Unit = aUnit;
 			// Storage must be assigned before any member use because this is a struct constructor.
 			this.storage = default(CssValueStorage);
 		}
 
-		public CssValue(int aValue, ErrorCode aUnit)
+		public CssValue(int aValue, CssUnit aUnit)
 		{
 			this.Unit = aUnit;
 			this.storage = default(CssValueStorage);
-			if (ErrorCode.Number == aUnit || ErrorCode.Ident == aUnit)
+			if (CssUnit.Number == aUnit || CssUnit.Ident == aUnit)
 			{
 				this.storage.IntValue = aValue;
 				return;
 			}
-			this.Unit = ErrorCode.Undefined;
+			this.Unit = CssUnit.Undefined;
 			this.storage.IntValue = 0;
 		}
 
-		public CssValue(float aValue, ErrorCode aUnit)
+		public CssValue(float aValue, CssUnit aUnit)
 		{
 			this.Unit = aUnit;
 			this.storage = default(CssValueStorage);
@@ -57,11 +57,11 @@ namespace App.Styling
 				this.storage.FloatValue = aValue;
 				return;
 			}
-			this.Unit = ErrorCode.Undefined;
+			this.Unit = CssUnit.Undefined;
 			this.storage.IntValue = 0;
 		}
 
-		public CssValue(string aValue, ErrorCode aUnit)
+		public CssValue(string aValue, CssUnit aUnit)
 		{
 			this.Unit = aUnit;
 			this.storage = default(CssValueStorage);
@@ -72,7 +72,7 @@ namespace App.Styling
 				this.storage.StringValue = aValue;
 				return;
 			}
-			this.Unit = ErrorCode.Undefined;
+			this.Unit = CssUnit.Undefined;
 			this.storage.IntValue = 0;
 		}
 
@@ -80,7 +80,7 @@ namespace App.Styling
 		/// No unit check here: the colour and its source text are stored for whatever unit is
 		/// given.
 		/// </summary>
-		public CssValue(ErrorCode eColorUnit, Color aValue, string sOriginalSyntax)
+		public CssValue(CssUnit eColorUnit, Color aValue, string sOriginalSyntax)
 		{
 			this.Unit = eColorUnit;
 			this.storage = default(CssValueStorage);
@@ -99,17 +99,17 @@ namespace App.Styling
 
 		public bool IsLengthUnit()
 		{
-			return ErrorCode.Inch <= this.Unit && !(ErrorCode.Pixel < this.Unit);
+			return CssUnit.Inch <= this.Unit && !(CssUnit.Pixel < this.Unit);
 		}
 
 		public bool IsFixedLength()
 		{
-			return ErrorCode.Inch <= this.Unit && !(ErrorCode.Cicero < this.Unit);
+			return CssUnit.Inch <= this.Unit && !(CssUnit.Cicero < this.Unit);
 		}
 
 		public bool IsRelativeSize()
 		{
-			return ErrorCode.Em <= this.Unit && !(ErrorCode.Pixel < this.Unit);
+			return CssUnit.Em <= this.Unit && !(CssUnit.Pixel < this.Unit);
 		}
 
 		public bool IsAngleUnit()
@@ -129,7 +129,7 @@ namespace App.Styling
 
 		public int GetIntValue()
 		{
-			if (this.Unit == ErrorCode.Number || this.Unit == ErrorCode.Ident)
+			if (this.Unit == CssUnit.Number || this.Unit == CssUnit.Ident)
 			{
 				return this.storage.IntValue;
 			}
@@ -138,7 +138,7 @@ namespace App.Styling
 
 		public float GetPercent()
 		{
-			if (this.Unit == ErrorCode.Percent)
+			if (this.Unit == CssUnit.Percent)
 			{
 				return this.storage.FloatValue;
 			}
@@ -178,29 +178,29 @@ namespace App.Styling
 			{
 				switch (this.Unit)
 				{
-				case ErrorCode.Inch:
+				case CssUnit.Inch:
 					return Units.InchesToTwips(this.storage.FloatValue);
-				case ErrorCode.Foot:
+				case CssUnit.Foot:
 					return Units.FeetToTwips(this.storage.FloatValue);
-				case ErrorCode.Mile:
+				case CssUnit.Mile:
 					return Units.MilesToTwips(this.storage.FloatValue);
-				case ErrorCode.Millimeter:
+				case CssUnit.Millimeter:
 					return Units.MillimetersToTwips(this.storage.FloatValue);
-				case ErrorCode.Centimeter:
+				case CssUnit.Centimeter:
 					return Units.CentimetersToTwips(this.storage.FloatValue);
-				case ErrorCode.Meter:
+				case CssUnit.Meter:
 					return Units.MetersToTwips(this.storage.FloatValue);
-				case ErrorCode.Kilometer:
+				case CssUnit.Kilometer:
 					return Units.KilometersToTwips(this.storage.FloatValue);
-				case ErrorCode.Point:
+				case CssUnit.Point:
 					return Units.PointsToTwips(this.storage.FloatValue);
-				case ErrorCode.Pica:
+				case CssUnit.Pica:
 					return Units.PicasToTwips(this.storage.FloatValue);
-				case ErrorCode.Didot:
+				case CssUnit.Didot:
 					return Units.DidotsToTwips(this.storage.FloatValue);
-				case ErrorCode.Cicero:
+				case CssUnit.Cicero:
 					return Units.CiceroToTwips(this.storage.FloatValue);
-				case ErrorCode.Pixel:
+				case CssUnit.Pixel:
 					return Units.PixelsToTwips(this.storage.FloatValue, aTwipsPerPixel);
 				}
 			}
@@ -218,40 +218,40 @@ namespace App.Styling
 			{
 				switch (this.Unit)
 				{
-				case ErrorCode.Inch:
+				case CssUnit.Inch:
 					num = Units.InchesToTwips(this.storage.FloatValue);
 					break;
-				case ErrorCode.Foot:
+				case CssUnit.Foot:
 					num = Units.FeetToTwips(this.storage.FloatValue);
 					break;
-				case ErrorCode.Mile:
+				case CssUnit.Mile:
 					num = Units.MilesToTwips(this.storage.FloatValue);
 					break;
-				case ErrorCode.Millimeter:
+				case CssUnit.Millimeter:
 					num = Units.MillimetersToTwips(this.storage.FloatValue);
 					break;
-				case ErrorCode.Centimeter:
+				case CssUnit.Centimeter:
 					num = Units.CentimetersToTwips(this.storage.FloatValue);
 					break;
-				case ErrorCode.Meter:
+				case CssUnit.Meter:
 					num = Units.MetersToTwips(this.storage.FloatValue);
 					break;
-				case ErrorCode.Kilometer:
+				case CssUnit.Kilometer:
 					num = Units.KilometersToTwips(this.storage.FloatValue);
 					break;
-				case ErrorCode.Point:
+				case CssUnit.Point:
 					num = Units.PointsToTwips(this.storage.FloatValue);
 					break;
-				case ErrorCode.Pica:
+				case CssUnit.Pica:
 					num = Units.PicasToTwips(this.storage.FloatValue);
 					break;
-				case ErrorCode.Didot:
+				case CssUnit.Didot:
 					num = Units.DidotsToTwips(this.storage.FloatValue);
 					break;
-				case ErrorCode.Cicero:
+				case CssUnit.Cicero:
 					num = Units.CiceroToTwips(this.storage.FloatValue);
 					break;
-				case ErrorCode.Pixel:
+				case CssUnit.Pixel:
 					return this.storage.FloatValue;
 				default:
 					return 0f;
@@ -262,12 +262,12 @@ namespace App.Styling
 			return 0f;
 		}
 
-		public void SetIntValue(int aValue, ErrorCode aUnit)
+		public void SetIntValue(int aValue, CssUnit aUnit)
 		{
 			// Reset runs first, so an invalid unit leaves the value Undefined rather than keeping
 			// the old contents.
 			this.Reset();
-			if (ErrorCode.Number == aUnit || ErrorCode.Ident == aUnit)
+			if (CssUnit.Number == aUnit || CssUnit.Ident == aUnit)
 			{
 				this.Unit = aUnit;
 				this.storage.IntValue = aValue;
@@ -277,7 +277,7 @@ namespace App.Styling
 		public void SetPercent(float aValue)
 		{
 			this.Reset();
-			this.Unit = ErrorCode.Percent;
+			this.Unit = CssUnit.Percent;
 			this.storage.FloatValue = aValue;
 		}
 
@@ -286,14 +286,14 @@ namespace App.Styling
 		/// </summary>
 		public void Reset()
 		{
-			this.Unit = ErrorCode.Undefined;
+			this.Unit = CssUnit.Undefined;
 			this.storage.StringValue = string.Empty;
 			this.storage.ColorValue = Color.Transparent;
 			this.storage.IntValue = 0;
 			this.storage.FloatValue = 0f;
 		}
 
-		public void SetFloatValue(float aValue, ErrorCode aUnit)
+		public void SetFloatValue(float aValue, CssUnit aUnit)
 		{
 			this.Reset();
 			if (91 <= (int)aUnit)
@@ -303,7 +303,7 @@ namespace App.Styling
 			}
 		}
 
-		public void SetStringValue(string aValue, ErrorCode aUnit)
+		public void SetStringValue(string aValue, CssUnit aUnit)
 		{
 			this.Reset();
 			if (10 <= (int)aUnit && (int)aUnit <= 14)
@@ -313,7 +313,7 @@ namespace App.Styling
 			}
 		}
 
-		public void SetColorValue(ErrorCode eColorUnit, Color aValue, string sOriginalSyntax)
+		public void SetColorValue(CssUnit eColorUnit, Color aValue, string sOriginalSyntax)
 		{
 			this.Reset();
 			this.Unit = eColorUnit;
@@ -324,25 +324,25 @@ namespace App.Styling
 		public void SetKeywordOne()
 		{
 			this.Reset();
-			this.Unit = ErrorCode.Auto;
+			this.Unit = CssUnit.Auto;
 		}
 
 		public void SetKeywordTwo()
 		{
 			this.Reset();
-			this.Unit = ErrorCode.Inherit;
+			this.Unit = CssUnit.Inherit;
 		}
 
 		public void SetKeywordThree()
 		{
 			this.Reset();
-			this.Unit = ErrorCode.None;
+			this.Unit = CssUnit.None;
 		}
 
 		public void SetKeywordFour()
 		{
 			this.Reset();
-			this.Unit = ErrorCode.Normal;
+			this.Unit = CssUnit.Normal;
 		}
 
 		public string ToDebugString()
@@ -376,7 +376,7 @@ namespace App.Styling
 				this.SetColorValue(aSource.Kind, aSource.GetColorValue(), aSource.GetStringValue());
 				return;
 			}
-			if (aSource.Kind == ErrorCode.Percent)
+			if (aSource.Kind == CssUnit.Percent)
 			{
 				this.SetPercent(aSource.GetPercent());
 				return;

@@ -111,7 +111,7 @@ namespace App.Styling
 				{
 					// This is true when the value is absent (None) or marked inherit, so "Has"
 					// means the value comes from elsewhere, not that it is set here.
-					return (ErrorCode.None == declarationData.Font.FontFamily.Kind) || (ErrorCode.ExplicitValueInherit == declarationData.Font.FontFamily.Kind);
+					return (CssUnit.None == declarationData.Font.FontFamily.Kind) || (CssUnit.ExplicitValueInherit == declarationData.Font.FontFamily.Kind);
 				}
 
 				if(parentStyle != null)
@@ -132,7 +132,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					if((ErrorCode.None != declarationData.Font.FontFamily.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.FontFamily.Kind))
+					if((CssUnit.None != declarationData.Font.FontFamily.Kind) && (CssUnit.ExplicitValueInherit != declarationData.Font.FontFamily.Kind))
 					{
 						return CssConverter.ToFontFamilyName(declarationData.Font.FontFamily);
 					}
@@ -153,7 +153,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(CssPropertyId.Font_Family, new CssValue(value, ErrorCode.String));
+				declarationData.SetProperty(CssPropertyId.Font_Family, new CssValue(value, CssUnit.String));
 			}
 		}
 
@@ -168,7 +168,7 @@ namespace App.Styling
 				if(declarationData != null)
 				{
 					// CssPropertyId.Language (the font's character set) is kept in the Content store's Extension5 slot.
-					if((ErrorCode.None != declarationData.Content.Extension5.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Content.Extension5.Kind))
+					if((CssUnit.None != declarationData.Content.Extension5.Kind) && (CssUnit.ExplicitValueInherit != declarationData.Content.Extension5.Kind))
 					{
 						return declarationData.Content.Extension5.GetStringValue();
 					}
@@ -187,7 +187,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(CssPropertyId.Language, new CssValue(value, ErrorCode.String));
+				declarationData.SetProperty(CssPropertyId.Language, new CssValue(value, CssUnit.String));
 			}
 		}
 
@@ -202,7 +202,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Font.FontSize.Kind) || (ErrorCode.ExplicitValueInherit == declarationData.Font.FontSize.Kind));
+					return ((CssUnit.None == declarationData.Font.FontSize.Kind) || (CssUnit.ExplicitValueInherit == declarationData.Font.FontSize.Kind));
 				}
 
 				return parentStyle != null;
@@ -213,7 +213,7 @@ namespace App.Styling
 				// resetting Kind rather than removing the property.
 				if(value == true && declarationData != null)
 				{
-					declarationData.Font.FontSize.Kind = ErrorCode.None;
+					declarationData.Font.FontSize.Kind = CssUnit.None;
 				}
 			}
 		}
@@ -228,7 +228,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					if((ErrorCode.None != declarationData.Font.FontSize.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.FontSize.Kind))
+					if((CssUnit.None != declarationData.Font.FontSize.Kind) && (CssUnit.ExplicitValueInherit != declarationData.Font.FontSize.Kind))
 					{
 						// The parent is passed in so relative sizes can be resolved against it.
 						return CssConverter.ToFontSizePoints(declarationData.Font.FontSize, parentStyle);
@@ -260,7 +260,7 @@ namespace App.Styling
 				{
 					declarationData = new StyleDeclaration();
 				}
-				declarationData.SetProperty(CssPropertyId.Font_Size, new CssValue(value, ErrorCode.Points));
+				declarationData.SetProperty(CssPropertyId.Font_Size, new CssValue(value, CssUnit.Points));
 			}
 		}
 
@@ -275,8 +275,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Font.FontStyle.Kind) 
-						|| (ErrorCode.ExplicitValueInherit == declarationData.Font.FontStyle.Kind));
+					return ((CssUnit.None == declarationData.Font.FontStyle.Kind) 
+						|| (CssUnit.ExplicitValueInherit == declarationData.Font.FontStyle.Kind));
 				}
 				else if (parentStyle != null)
 				{
@@ -298,8 +298,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Font.FontWeight.Kind) 
-						|| (ErrorCode.ExplicitValueInherit == declarationData.Font.FontWeight.Kind));
+					return ((CssUnit.None == declarationData.Font.FontWeight.Kind) 
+						|| (CssUnit.ExplicitValueInherit == declarationData.Font.FontWeight.Kind));
 				}
 				else if (parentStyle != null)
 				{
@@ -320,8 +320,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Border.TextDecoration.Kind)
-						|| (ErrorCode.ExplicitValueInherit == declarationData.Border.TextDecoration.Kind));
+					return ((CssUnit.None == declarationData.Border.TextDecoration.Kind)
+						|| (CssUnit.ExplicitValueInherit == declarationData.Border.TextDecoration.Kind));
 				}
 				else if (parentStyle != null)
 				{
@@ -343,7 +343,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					if((ErrorCode.None != declarationData.Font.FontStyle.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Font.FontStyle.Kind))
+					if((CssUnit.None != declarationData.Font.FontStyle.Kind) && (CssUnit.ExplicitValueInherit != declarationData.Font.FontStyle.Kind))
 					{
 						return CssConverter.ToFontStyle(declarationData.Font.FontStyle);
 					}
@@ -385,8 +385,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					if((ErrorCode.None != declarationData.Font.FontWeight.Kind)
-						&& (ErrorCode.ExplicitValueInherit != declarationData.Font.FontWeight.Kind))
+					if((CssUnit.None != declarationData.Font.FontWeight.Kind)
+						&& (CssUnit.ExplicitValueInherit != declarationData.Font.FontWeight.Kind))
 					{
 						return CssConverter.ToFontWeight(declarationData.Font.FontWeight);
 					}
@@ -423,7 +423,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					if((ErrorCode.None != declarationData.Border.TextDecoration.Kind) && (ErrorCode.ExplicitValueInherit != declarationData.Border.TextDecoration.Kind))
+					if((CssUnit.None != declarationData.Border.TextDecoration.Kind) && (CssUnit.ExplicitValueInherit != declarationData.Border.TextDecoration.Kind))
 					{
 						return CssConverter.ToTextDecoration(declarationData.Border.TextDecoration);
 					}
@@ -563,8 +563,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Background.BackgroundColor.Kind) 
-						|| (ErrorCode.ExplicitValueInherit == declarationData.Background.BackgroundColor.Kind));
+					return ((CssUnit.None == declarationData.Background.BackgroundColor.Kind) 
+						|| (CssUnit.ExplicitValueInherit == declarationData.Background.BackgroundColor.Kind));
 				}
 				else if (parentStyle != null)
 				{
@@ -588,11 +588,11 @@ namespace App.Styling
 				if(declarationData != null)
 				{
 					bool boolTest = false;
-					if(ErrorCode.None == oCurrentColorDatum.Kind)
+					if(CssUnit.None == oCurrentColorDatum.Kind)
 					{
 						boolTest = true;
 					}
-					else if(ErrorCode.ExplicitValueInherit == oCurrentColorDatum.Kind)
+					else if(CssUnit.ExplicitValueInherit == oCurrentColorDatum.Kind)
 					{
 						boolTest = true;
 					}
@@ -630,12 +630,12 @@ namespace App.Styling
 				// the parent or to Transparent.
 				if(value == System.Drawing.Color.Transparent)
 				{
-					declarationData.Background.BackgroundColor.Kind = ErrorCode.None;
+					declarationData.Background.BackgroundColor.Kind = CssUnit.None;
 					return;
 				}
 						
 				string sCurrentColor = System.Drawing.ColorTranslator.ToHtml(value);
-				declarationData.SetProperty(CssPropertyId.Background_Color,  new CssValue(ErrorCode.ColorString, value, sCurrentColor));
+				declarationData.SetProperty(CssPropertyId.Background_Color,  new CssValue(CssUnit.ColorString, value, sCurrentColor));
 			}
 		}
 
@@ -650,8 +650,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((ErrorCode.None == declarationData.Background.Color.Kind) 
-						|| (ErrorCode.ExplicitValueInherit == declarationData.Background.Color.Kind));
+					return ((CssUnit.None == declarationData.Background.Color.Kind) 
+						|| (CssUnit.ExplicitValueInherit == declarationData.Background.Color.Kind));
 				}
 				else if (parentStyle != null)
 				{
@@ -675,7 +675,7 @@ namespace App.Styling
 				CssValue oCurrentBackColorDatum = declarationData.Background.Color;
 				if(declarationData != null)
 				{
-					bool boolTest = (ErrorCode.None == oCurrentBackColorDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentBackColorDatum.Kind);
+					bool boolTest = (CssUnit.None == oCurrentBackColorDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentBackColorDatum.Kind);
 					if(!boolTest)
 					{
 						return CssConverter.ToColorOrTransparent(oCurrentBackColorDatum);
@@ -705,7 +705,7 @@ namespace App.Styling
 					declarationData = new StyleDeclaration();
 				}
 				string sCurrentColor = System.Drawing.ColorTranslator.ToHtml(value);
-				declarationData.SetProperty(CssPropertyId.Color, new CssValue(ErrorCode.ColorString, value, sCurrentColor));
+				declarationData.SetProperty(CssPropertyId.Color, new CssValue(CssUnit.ColorString, value, sCurrentColor));
 			}
 		}
 		
@@ -721,7 +721,7 @@ namespace App.Styling
 				if(declarationData != null)
 				{
 					CssValue oCurrentVertAlignDatum = declarationData.Border.TextAlign;
-					return (ErrorCode.ExplicitValueInherit == oCurrentVertAlignDatum.Kind) || (ErrorCode.None == oCurrentVertAlignDatum.Kind);
+					return (CssUnit.ExplicitValueInherit == oCurrentVertAlignDatum.Kind) || (CssUnit.None == oCurrentVertAlignDatum.Kind);
 				}
 				else if (parentStyle != null)
 				{
@@ -750,7 +750,7 @@ namespace App.Styling
 				}
 				
 				CssValue oCurrentVertAlignDatum = declarationData.Border.TextAlign;
-				bool boolTest = (ErrorCode.ExplicitValueInherit == oCurrentVertAlignDatum.Kind) || (ErrorCode.None == oCurrentVertAlignDatum.Kind);
+				bool boolTest = (CssUnit.ExplicitValueInherit == oCurrentVertAlignDatum.Kind) || (CssUnit.None == oCurrentVertAlignDatum.Kind);
 				if(!boolTest)
 				{
 					// Vertical-align reads go through the converter named ToHorizontalAlign; it
@@ -784,7 +784,7 @@ namespace App.Styling
 				if(declarationData != null)
 				{
 					CssValue oCurrentWhiteSpaceDatum = declarationData.Border.VerticalAlign;
-					return (ErrorCode.None == oCurrentWhiteSpaceDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
+					return (CssUnit.None == oCurrentWhiteSpaceDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
 				}
 				else if (parentStyle != null)
 				{
@@ -810,7 +810,7 @@ namespace App.Styling
 				}
 
 				CssValue oCurrentWhiteSpaceDatum = declarationData.Border.VerticalAlign;
-				bool boolTest = (ErrorCode.None == oCurrentWhiteSpaceDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
+				bool boolTest = (CssUnit.None == oCurrentWhiteSpaceDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
 				if(!boolTest)
 				{
 					return CssConverter.ToVerticalAlign(declarationData.Border.VerticalAlign);
@@ -845,7 +845,7 @@ namespace App.Styling
 				}
 
 				CssValue oCurrentTextAlignDatum = declarationData.Border.WhiteSpace;
-				bool boolTest = (ErrorCode.None == oCurrentTextAlignDatum.Kind) || (ErrorCode.ExplicitValueInherit == oCurrentTextAlignDatum.Kind);
+				bool boolTest = (CssUnit.None == oCurrentTextAlignDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentTextAlignDatum.Kind);
 				if(!boolTest)
 				{
 					return CssConverter.ToWhiteSpace(oCurrentTextAlignDatum);
@@ -853,7 +853,7 @@ namespace App.Styling
 
 				// These are only reached for None or inherit kinds, because every other kind has
 				// already been converted above.
-				if(ErrorCode.UnknownParcel == oCurrentTextAlignDatum.Kind)
+				if(CssUnit.UnknownParcel == oCurrentTextAlignDatum.Kind)
 				{
 					// A raw integer parcel maps 2 to Right and 1 to Center; any other value falls
 					// through to inheritance.
@@ -866,7 +866,7 @@ namespace App.Styling
 					}
 				}
 
-				if(ErrorCode.Number == oCurrentTextAlignDatum.Kind)
+				if(CssUnit.Number == oCurrentTextAlignDatum.Kind)
 				{
 					return Direction.None;
 				}

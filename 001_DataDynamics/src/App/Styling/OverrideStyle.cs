@@ -482,18 +482,18 @@ namespace App.Styling
 					switch(property)	
 					{
 						case CssPropertyId.Background_Color:
-							declarationData.SetProperty(property,new CssValue(ErrorCode.ColorString,modData.Color,modData.Name));
+							declarationData.SetProperty(property,new CssValue(CssUnit.ColorString,modData.Color,modData.Name));
 							break;
 						case CssPropertyId.Color:
 							System.Drawing.Color oC = modData.Color;
 							ColorTranslator.ToHtml(oC);
-							declarationData.SetProperty(property,new CssValue(ErrorCode.ColorString,modData.Color,modData.Name));
+							declarationData.SetProperty(property,new CssValue(CssUnit.ColorString,modData.Color,modData.Name));
 							break;
 						case CssPropertyId.Font_Family:
-							declarationData.SetProperty(property,new CssValue(modData.Name, ErrorCode.String));
+							declarationData.SetProperty(property,new CssValue(modData.Name, CssUnit.String));
 							break;
 						case CssPropertyId.Font_Size:
-							declarationData.SetProperty(property,new CssValue(modData.Size, ErrorCode.Points));
+							declarationData.SetProperty(property,new CssValue(modData.Size, CssUnit.Points));
 							break;
 						case CssPropertyId.Font_Style:
 							declarationData.SetProperty(property,CssConverter.FromFontStyle((CssFontStyle)modData.Index));
@@ -514,7 +514,7 @@ namespace App.Styling
 							declarationData.SetProperty(property,CssConverter.FromVerticalAlign((CssVerticalAlign)modData.Index));
 							break;
 						case CssPropertyId.Language:
-							declarationData.SetProperty(property,new CssValue(modData.Name, ErrorCode.String));
+							declarationData.SetProperty(property,new CssValue(modData.Name, CssUnit.String));
 							break;
 					}
 				}

@@ -51,7 +51,7 @@ namespace App.Styling
 			this.PropertyOrder = new ArrayList();
 			// The background colour starts as Undefined, so the Background shorthand leaves it out
 			// until it is set.
-			this.Background.BackgroundColor.Kind = ErrorCode.Undefined;
+			this.Background.BackgroundColor.Kind = CssUnit.Undefined;
 		}
 		/// <summary>
 		/// Clears every group, the order list and the custom entries. Because the parent is reset
@@ -785,7 +785,7 @@ namespace App.Styling
 			}
 			// An Undefined value is stored but not recorded in the order, so ToString skips it. A
 			// property that was listed before keeps its earlier place in the list.
-			if (aValue.Kind != ErrorCode.Undefined)
+			if (aValue.Kind != CssUnit.Undefined)
 			{
 				this.AddToOrder((int)aProperty);
 			}
@@ -847,7 +847,7 @@ namespace App.Styling
 		public CssValue GetProperty(CssPropertyId aProperty)
 		{
 			// Stays Undefined only if a listed group has no inner case for aProperty.
-			CssValue result = new CssValue(ErrorCode.Undefined);
+			CssValue result = new CssValue(CssUnit.Undefined);
 			switch (aProperty)
 			{
 			case CssPropertyId.FontFamily:
@@ -1559,28 +1559,28 @@ namespace App.Styling
 		/// </summary>
 		private bool AppendValue(CssPropertyId aProperty, CssValue aValue, ref StringBuilder aResult)
 		{
-			ErrorCode kind = aValue.Kind;
-			if (kind == ErrorCode.Undefined)
+			CssUnit kind = aValue.Kind;
+			if (kind == CssUnit.Undefined)
 			{
 				return false;
 			}
 			// Kinds from String to Counters carry text. Url, Attr, Counter and Counters also open
 			// a function here, and the switch at the end writes the matching ')'. For example, a
 			// Url kind with text a.png becomes "url(a.png)".
-			if (kind >= ErrorCode.String && kind <= ErrorCode.Counters)
+			if (kind >= CssUnit.String && kind <= CssUnit.Counters)
 			{
 				switch (kind)
 				{
-				case ErrorCode.Url:
+				case CssUnit.Url:
 					aResult.Append("url(");
 					break;
-				case ErrorCode.Attr:
+				case CssUnit.Attr:
 					aResult.Append("attr(");
 					break;
-				case ErrorCode.Counter:
+				case CssUnit.Counter:
 					aResult.Append("counter(");
 					break;
-				case ErrorCode.Counters:
+				case CssUnit.Counters:
 					aResult.Append("counters(");
 					break;
 				}
@@ -1589,7 +1589,7 @@ namespace App.Styling
 			}
 			else
 			{
-				if (ErrorCode.Integer == kind)
+				if (CssUnit.Integer == kind)
 				{
 					// Integer colours are written by name when StyleHelper knows one; otherwise
 					// the raw integer is written.
@@ -1612,7 +1612,7 @@ namespace App.Styling
 				}
 				else
 				{
-					if (ErrorCode.Keyword == kind)
+					if (CssUnit.Keyword == kind)
 					{
 						if (CssPropertyId.TextDecoration == aProperty)
 						{
@@ -1660,7 +1660,7 @@ namespace App.Styling
 						}
 						else
 						{
-							if (ErrorCode.Percent == kind)
+							if (CssUnit.Percent == kind)
 							{
 								// Percent values are stored as fractions and scaled here. For
 								// example, 0.25 becomes 25, and the switch below adds "%".
@@ -1671,7 +1671,7 @@ namespace App.Styling
 								// Kinds ordered after Percent are numeric units. The number goes
 								// here and the switch below appends its unit, so 12 with Point
 								// becomes "12pt".
-								if (ErrorCode.Percent < kind)
+								if (CssUnit.Percent < kind)
 								{
 									aResult.Append(aValue.GetFloatValue());
 								}
@@ -1684,97 +1684,97 @@ namespace App.Styling
 			// unit kinds write their suffix. Kinds not listed add nothing.
 			switch (kind)
 			{
-			case ErrorCode.Auto:
+			case CssUnit.Auto:
 				aResult.Append("auto");
 				break;
-			case ErrorCode.Inherit:
+			case CssUnit.Inherit:
 				aResult.Append("inherit");
 				break;
-			case ErrorCode.None:
+			case CssUnit.None:
 				aResult.Append("none");
 				break;
-			case ErrorCode.Normal:
+			case CssUnit.Normal:
 				aResult.Append("normal");
 				break;
-			case ErrorCode.Url:
-			case ErrorCode.Attr:
-			case ErrorCode.Counter:
-			case ErrorCode.Counters:
+			case CssUnit.Url:
+			case CssUnit.Attr:
+			case CssUnit.Counter:
+			case CssUnit.Counters:
 				aResult.Append(')');
 				break;
-			case ErrorCode.Percent:
+			case CssUnit.Percent:
 				aResult.Append("%");
 				break;
-			case ErrorCode.Inch:
+			case CssUnit.Inch:
 				aResult.Append("in");
 				break;
-			case ErrorCode.Foot:
+			case CssUnit.Foot:
 				aResult.Append("ft");
 				break;
-			case ErrorCode.Mile:
+			case CssUnit.Mile:
 				aResult.Append("mi");
 				break;
-			case ErrorCode.Millimeter:
+			case CssUnit.Millimeter:
 				aResult.Append("mm");
 				break;
-			case ErrorCode.Centimeter:
+			case CssUnit.Centimeter:
 				aResult.Append("cm");
 				break;
-			case ErrorCode.Meter:
+			case CssUnit.Meter:
 				aResult.Append("m");
 				break;
-			case ErrorCode.Kilometer:
+			case CssUnit.Kilometer:
 				aResult.Append("km");
 				break;
-			case ErrorCode.Point:
+			case CssUnit.Point:
 				aResult.Append("pt");
 				break;
-			case ErrorCode.Pica:
+			case CssUnit.Pica:
 				aResult.Append("pc");
 				break;
-			case ErrorCode.Didot:
+			case CssUnit.Didot:
 				aResult.Append("dt");
 				break;
-			case ErrorCode.Cicero:
+			case CssUnit.Cicero:
 				aResult.Append("cc");
 				break;
-			case ErrorCode.Em:
+			case CssUnit.Em:
 				aResult.Append("em");
 				break;
-			case ErrorCode.En:
+			case CssUnit.En:
 				aResult.Append("en");
 				break;
-			case ErrorCode.Ex:
+			case CssUnit.Ex:
 				aResult.Append("ex");
 				break;
-			case ErrorCode.Cap:
+			case CssUnit.Cap:
 				aResult.Append("cap");
 				break;
-			case ErrorCode.Ch:
+			case CssUnit.Ch:
 				aResult.Append("ch");
 				break;
-			case ErrorCode.Pixel:
+			case CssUnit.Pixel:
 				aResult.Append("px");
 				break;
-			case ErrorCode.Degree:
+			case CssUnit.Degree:
 				aResult.Append("deg");
 				break;
-			case ErrorCode.Grad:
+			case CssUnit.Grad:
 				aResult.Append("grad");
 				break;
-			case ErrorCode.Radian:
+			case CssUnit.Radian:
 				aResult.Append("rad");
 				break;
-			case ErrorCode.Hertz:
+			case CssUnit.Hertz:
 				aResult.Append("Hz");
 				break;
-			case ErrorCode.Kilohertz:
+			case CssUnit.Kilohertz:
 				aResult.Append("kHz");
 				break;
-			case ErrorCode.Second:
+			case CssUnit.Second:
 				aResult.Append("s");
 				break;
-			case ErrorCode.Millisecond:
+			case CssUnit.Millisecond:
 				aResult.Append("ms");
 				break;
 			}
@@ -1853,7 +1853,7 @@ namespace App.Styling
 				}
 				// The position is written only as an X and Y pair. If either is Undefined, both
 				// are left out.
-				if (this.Background.BackgroundXPosition.Kind != ErrorCode.Undefined && this.Background.BackgroundYPosition.Kind != ErrorCode.Undefined)
+				if (this.Background.BackgroundXPosition.Kind != CssUnit.Undefined && this.Background.BackgroundYPosition.Kind != CssUnit.Undefined)
 				{
 					this.AppendProperty(CssPropertyId.BackgroundXPosition, ref stringBuilder);
 					stringBuilder.Append(' ');
@@ -1861,7 +1861,7 @@ namespace App.Styling
 				}
 				break;
 			case CssPropertyId.BackgroundPosition:
-				if (this.Background.BackgroundXPosition.Kind != ErrorCode.Undefined && this.Background.BackgroundYPosition.Kind != ErrorCode.Undefined)
+				if (this.Background.BackgroundXPosition.Kind != CssUnit.Undefined && this.Background.BackgroundYPosition.Kind != CssUnit.Undefined)
 				{
 					this.AppendProperty(CssPropertyId.BackgroundXPosition, ref stringBuilder);
 					stringBuilder.Append(' ');
@@ -2009,7 +2009,7 @@ namespace App.Styling
 				{
 					// A counter amount is written only when the name was written and the amount is
 					// defined. For example, a counter named c with amount 2 gives "c 2".
-					if (this.AppendValue(CssPropertyId.CounterIncrement, counter.Name, ref stringBuilder) && counter.Amount.Kind != ErrorCode.Undefined)
+					if (this.AppendValue(CssPropertyId.CounterIncrement, counter.Name, ref stringBuilder) && counter.Amount.Kind != CssUnit.Undefined)
 					{
 						stringBuilder.Append(' ');
 						this.AppendValue(CssPropertyId.CounterIncrement, counter.Amount, ref stringBuilder);
@@ -2036,7 +2036,7 @@ namespace App.Styling
 				bool more = true;
 				do
 				{
-					if (this.AppendValue(CssPropertyId.CounterReset, counter.Name, ref stringBuilder) && counter.Amount.Kind != ErrorCode.Undefined)
+					if (this.AppendValue(CssPropertyId.CounterReset, counter.Name, ref stringBuilder) && counter.Amount.Kind != CssUnit.Undefined)
 					{
 						stringBuilder.Append(' ');
 						this.AppendValue(CssPropertyId.CounterReset, counter.Amount, ref stringBuilder);
@@ -2059,7 +2059,7 @@ namespace App.Styling
 			}
 			case CssPropertyId.Cue:
 				// Both parts must be defined. They are written as after, then before.
-				if (this.Text.CueAfter.Kind != ErrorCode.Undefined && this.Text.CueBefore.Kind != ErrorCode.Undefined)
+				if (this.Text.CueAfter.Kind != CssUnit.Undefined && this.Text.CueBefore.Kind != CssUnit.Undefined)
 				{
 					this.AppendProperty(CssPropertyId.CueAfter, ref stringBuilder);
 					stringBuilder.Append(' ');
@@ -2093,7 +2093,7 @@ namespace App.Styling
 				// The font shorthand is written only when a size is set. Style, variant and weight
 				// are optional and each is followed by a space only when written. The family
 				// always follows the size after one space.
-				if (this.Font.FontSize.Kind != ErrorCode.Undefined)
+				if (this.Font.FontSize.Kind != CssUnit.Undefined)
 				{
 					if (this.AppendProperty(CssPropertyId.FontStyle, ref stringBuilder))
 					{
@@ -2110,7 +2110,7 @@ namespace App.Styling
 					this.AppendProperty(CssPropertyId.FontSize, ref stringBuilder);
 					// A defined line height follows the size after a slash. For example, 12pt with
 					// a line height of 14pt gives "12pt/14pt".
-					if (this.Border.LineHeight.Kind != ErrorCode.Undefined)
+					if (this.Border.LineHeight.Kind != CssUnit.Undefined)
 					{
 						stringBuilder.Append('/');
 						this.AppendProperty(CssPropertyId.LineHeight, ref stringBuilder);
@@ -2127,7 +2127,7 @@ namespace App.Styling
 				NumberFormatInfo format = new CultureInfo("en-US", false).NumberFormat;
 				float size = this.Font.FontSize.GetFloatValue();
 				text = size.ToString(format);
-				if (this.Font.FontSize.Kind == ErrorCode.Percent)
+				if (this.Font.FontSize.Kind == CssUnit.Percent)
 				{
 					// Percent sizes are stored as fractions. For example, 1.2 becomes "120%".
 					size = this.Font.FontSize.GetPercent() * 100f;
@@ -2135,7 +2135,7 @@ namespace App.Styling
 				}
 				switch (this.Font.FontSize.Kind)
 				{
-				case ErrorCode.Keyword:
+				case CssUnit.Keyword:
 					// Size keywords 0 to 8 run from xx-small up to xx-large, followed by larger
 					// and smaller. Any other index writes nothing.
 					switch (this.Font.FontSize.GetIntValue())
@@ -2169,35 +2169,35 @@ namespace App.Styling
 						break;
 					}
 					break;
-				case ErrorCode.Percent:
+				case CssUnit.Percent:
 					stringBuilder.Append(text);
 					stringBuilder.Append("%");
 					break;
-				case ErrorCode.Inch:
+				case CssUnit.Inch:
 					stringBuilder.Append(text);
 					stringBuilder.Append("in");
 					break;
-				case ErrorCode.Millimeter:
+				case CssUnit.Millimeter:
 					stringBuilder.Append(text);
 					stringBuilder.Append("mm");
 					break;
-				case ErrorCode.Centimeter:
+				case CssUnit.Centimeter:
 					stringBuilder.Append(text);
 					stringBuilder.Append("cm");
 					break;
-				case ErrorCode.Point:
+				case CssUnit.Point:
 					stringBuilder.Append(text);
 					stringBuilder.Append("pt");
 					break;
-				case ErrorCode.Em:
+				case CssUnit.Em:
 					stringBuilder.Append(text);
 					stringBuilder.Append("em");
 					break;
-				case ErrorCode.Pixel:
+				case CssUnit.Pixel:
 					stringBuilder.Append(text);
 					stringBuilder.Append("px");
 					break;
-				case ErrorCode.Ex:
+				case CssUnit.Ex:
 					stringBuilder.Append(text);
 					stringBuilder.Append("ex");
 					break;
@@ -2274,7 +2274,7 @@ namespace App.Styling
 				}
 				break;
 			case CssPropertyId.Pause:
-				if (this.Text.PauseAfter.Kind != ErrorCode.Undefined && this.Text.PauseBefore.Kind != ErrorCode.Undefined)
+				if (this.Text.PauseAfter.Kind != CssUnit.Undefined && this.Text.PauseBefore.Kind != CssUnit.Undefined)
 				{
 					this.AppendProperty(CssPropertyId.PauseAfter, ref stringBuilder);
 					stringBuilder.Append(' ');
@@ -2282,7 +2282,7 @@ namespace App.Styling
 				}
 				break;
 			case CssPropertyId.Size:
-				if (this.Table.SizeWidth.Kind != ErrorCode.Undefined && this.Table.SizeHeight.Kind != ErrorCode.Undefined)
+				if (this.Table.SizeWidth.Kind != CssUnit.Undefined && this.Table.SizeHeight.Kind != CssUnit.Undefined)
 				{
 					this.AppendProperty(CssPropertyId.SizeWidth, ref stringBuilder);
 					stringBuilder.Append(' ');
@@ -2296,7 +2296,7 @@ namespace App.Styling
 					BorderLink shadow = this.Border.TextShadow;
 					// The chain is written only when all four parts of the first shadow are
 					// defined.
-					if (shadow.Color.Kind != ErrorCode.Undefined && shadow.Radius.Kind != ErrorCode.Undefined && shadow.XOffset.Kind != ErrorCode.Undefined && shadow.YOffset.Kind != ErrorCode.Undefined)
+					if (shadow.Color.Kind != CssUnit.Undefined && shadow.Radius.Kind != CssUnit.Undefined && shadow.XOffset.Kind != CssUnit.Undefined && shadow.YOffset.Kind != CssUnit.Undefined)
 					{
 						bool more = true;
 						while (more)
@@ -2335,10 +2335,10 @@ namespace App.Styling
 				break;
 			case CssPropertyId.PlayDuring:
 				// The mode is written only after a defined PlayDuring value.
-				if (this.Text.PlayDuring.Kind != ErrorCode.Undefined)
+				if (this.Text.PlayDuring.Kind != CssUnit.Undefined)
 				{
 					this.AppendProperty(CssPropertyId.PlayDuring, ref stringBuilder);
-					if (this.Text.PlayDuringMode.Kind != ErrorCode.Undefined)
+					if (this.Text.PlayDuringMode.Kind != CssUnit.Undefined)
 					{
 						stringBuilder.Append(' ');
 						this.AppendProperty(CssPropertyId.PlayDuringMode, ref stringBuilder);
@@ -2398,7 +2398,7 @@ namespace App.Styling
 		{
 			if (this.Parent != null)
 			{
-				if (this.Parent.GetProperty(aProperty).Kind != ErrorCode.Undefined)
+				if (this.Parent.GetProperty(aProperty).Kind != CssUnit.Undefined)
 				{
 					bImportant = true;
 					return;
@@ -2490,7 +2490,7 @@ namespace App.Styling
 		/// </summary>
 		private bool HasAllSides(FourSideGroup theMember)
 		{
-			return theMember.Top.Kind != ErrorCode.Undefined && theMember.Right.Kind != ErrorCode.Undefined && theMember.Bottom.Kind != ErrorCode.Undefined && ErrorCode.Undefined != theMember.Left.Kind;
+			return theMember.Top.Kind != CssUnit.Undefined && theMember.Right.Kind != CssUnit.Undefined && theMember.Bottom.Kind != CssUnit.Undefined && CssUnit.Undefined != theMember.Left.Kind;
 		}
 	}
 }
