@@ -6,7 +6,7 @@ using NotifyModel;
 namespace Options
 {
 	/// <summary>
-	/// PDF417 settings of the engine's GroupBarCode: data columns (Column), rows (Row), error
+	/// PDF417 settings of the engine's PDF417BarCode: data columns (Column), rows (Row), error
 	/// correction level (ErrorLevel, 0-8), each -1 for automatic, and the truncated form (Truncated).
 	/// Each change marks the owning bar code for a rebuild.
 	/// </summary>

@@ -6,7 +6,7 @@ using NotifyModel;
 namespace Options
 {
 	/// <summary>
-	/// QR Code settings of the engine's ModeBarCode: the model (Model), error level (ErrorLevel, 0 = M,
+	/// QR Code settings of the engine's QRCodeBarCode: the model (Model), error level (ErrorLevel, 0 = M,
 	/// 1 = L, 2 = H, 3 = Q as in the format bits), version (Version, -1 = smallest that fits), mask
 	/// (Mask, -1 = best), and structured append (Connection on, ConnectionNo = index of the symbol to draw).
 	/// Each change marks the owning bar code for a rebuild.

@@ -23,7 +23,7 @@ namespace QRCodeSegments
 				switch (Type)
 				{
 					case WriterStyle.QRCode:
-						code = new ModeBarCode();
+						code = new QRCodeBarCode();
 						global::Options.ModeOptions mode = (global::Options.ModeOptions)code.Options;
 						mode.Model = (global::Options.ModeOptions.OptionMode)Model;
 						mode.ErrorLevel = QuietZone;
@@ -33,7 +33,7 @@ namespace QRCodeSegments
 						mode.ConnectionNo = ConnectionNumber;
 						break;
 					case WriterStyle.Pdf417:
-						code = new GroupBarCode();
+						code = new PDF417BarCode();
 						global::Options.GroupOptions group = (global::Options.GroupOptions)code.Options;
 						group.Column = Column;
 						group.Row = Row;

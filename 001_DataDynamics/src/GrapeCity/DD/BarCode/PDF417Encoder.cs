@@ -5,7 +5,7 @@ using System.Drawing;
 namespace GrapeCity.DD.BarCode
 {
 	/// <summary>
-	/// PDF417 encoder of GroupBarCode. The data (code page 932 bytes) is compacted into
+	/// PDF417 encoder of PDF417BarCode. The data (code page 932 bytes) is compacted into
 	/// codewords (numeric compaction for runs of 13 or more digits, text compaction for runs of
 	/// 5 or more text characters or a text tail, byte compaction for the rest), prefixed with
 	/// the length descriptor, padded to fill the rows, and followed by the Reed-Solomon error
@@ -14,7 +14,7 @@ namespace GrapeCity.DD.BarCode
 	/// pattern; the truncated form ends after the data with a one-module stop bar. Rows are 3
 	/// modules high, the quiet zone 2 modules.
 	/// </summary>
-	internal class GroupEncoder : BarCodeBase
+	internal class PDF417Encoder : BarCodeBase
 	{
 		/// <summary>Data columns 1-30, -1 for automatic.</summary>
 		public int requestedColumns = -1;

@@ -5,13 +5,13 @@ using System.Drawing;
 namespace GrapeCity.DD.BarCode
 {
 	/// <summary>
-	/// QR Code encoder of ModeBarCode. The data (code page 932 bytes) goes into one segment in
+	/// QR Code encoder of QRCodeBarCode. The data (code page 932 bytes) goes into one segment in
 	/// the densest mode that holds all of it (numeric, alphanumeric, kanji or byte), gets
 	/// Reed-Solomon error correction for the level, and is placed with the mask that scores the
 	/// lowest penalty unless one is set. With structured append (structuredAppend) the data is cut into up to
 	/// 16 symbols of one version and symbol symbolIndex of them is drawn. The quiet zone is 4 modules.
 	/// </summary>
-	internal abstract class ModeEncoder : BarCodeBase
+	internal abstract class QRCodeEncoder : BarCodeBase
 	{
 		/// <summary>Error level as in the format bits: 0 M, 1 L, 2 H, 3 Q.</summary>
 		public int errorLevel;
@@ -700,9 +700,9 @@ namespace GrapeCity.DD.BarCode
 	}
 
 	/// <summary>
-	/// QR Code model 2, the encoder of ModeBarCode's ModeTwo.
+	/// QR Code model 2, the encoder of QRCodeBarCode's ModeTwo.
 	/// </summary>
-	internal class ModeTwoEncoder : ModeEncoder
+	internal class QRCodeModel2Encoder : QRCodeEncoder
 	{
 	}
 
@@ -711,7 +711,7 @@ namespace GrapeCity.DD.BarCode
 	/// alignment patterns, extension patterns, its own error correction blocks) is not built by
 	/// this engine, so it refuses the data.
 	/// </summary>
-	internal class ModeOneEncoder : ModeEncoder
+	internal class QRCodeModel1Encoder : QRCodeEncoder
 	{
 		protected override void OnCodeConv()
 		{

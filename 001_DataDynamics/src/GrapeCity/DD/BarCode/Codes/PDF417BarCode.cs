@@ -1,8 +1,8 @@
 namespace GrapeCity.DD.BarCode.Codes
 {
-	internal class GroupBarCode : ImplementIBarCode
+	internal class PDF417BarCode : ImplementIBarCode
 	{
-		public GroupBarCode()
+		public PDF417BarCode()
 		{
 			global::Options.GroupOptions groupOptions = new global::Options.GroupOptions();
 			groupOptions.SetNotifier("Options", this);
@@ -14,7 +14,7 @@ namespace GrapeCity.DD.BarCode.Codes
 		/// </summary>
 		protected override object OnCreateBarCode()
 		{
-			GroupEncoder encoder = new GroupEncoder();
+			PDF417Encoder encoder = new PDF417Encoder();
 			global::Options.GroupOptions groupOptions = (global::Options.GroupOptions)Options;
 			encoder.requestedColumns = groupOptions.Column;
 			encoder.requestedRows = groupOptions.Row;

@@ -1,8 +1,8 @@
 namespace GrapeCity.DD.BarCode.Codes
 {
-	internal class ModeBarCode : ImplementIBarCode
+	internal class QRCodeBarCode : ImplementIBarCode
 	{
-		public ModeBarCode()
+		public QRCodeBarCode()
 		{
 			global::Options.ModeOptions modeOptions = new global::Options.ModeOptions();
 			modeOptions.SetNotifier("Options", this);
@@ -12,15 +12,15 @@ namespace GrapeCity.DD.BarCode.Codes
 		protected override object OnCreateBarCode()
 		{
 			global::Options.ModeOptions modeOptions = (global::Options.ModeOptions)Options;
-			ModeEncoder encoder = null;
-			// ModeTwo selects the second encoder; every other mode value uses ModeOneEncoder.
+			QRCodeEncoder encoder = null;
+			// ModeTwo selects the second encoder; every other mode value uses QRCodeModel1Encoder.
 			if (modeOptions.Model == global::Options.ModeOptions.OptionMode.ModeTwo)
 			{
-				encoder = new ModeTwoEncoder();
+				encoder = new QRCodeModel2Encoder();
 			}
 			else
 			{
-				encoder = new ModeOneEncoder();
+				encoder = new QRCodeModel1Encoder();
 			}
 			encoder.errorLevel = modeOptions.ErrorLevel;
 			encoder.requestedVersion = modeOptions.Version;
