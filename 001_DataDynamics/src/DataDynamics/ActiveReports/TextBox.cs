@@ -356,7 +356,7 @@ namespace DataDynamics.ActiveReports
 						// Here value is null, so the `as` cast stores null again; the formatter is
 						// then called with a null value and the format.
 						this.value = value as System.DBNull;
-						this.Text = ad.ValueFormatter.Format(this.value, this.fOutputFormat);
+						this.Text = ValueFormatter.Format(this.value, this.fOutputFormat);
 					}
 				}
 				else
@@ -374,7 +374,7 @@ namespace DataDynamics.ActiveReports
 							{
 								double v;
 								if (double.TryParse((string)value, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out v))
-									Text = ad.ValueFormatter.Format(v, this.fOutputFormat);
+									Text = ValueFormatter.Format(v, this.fOutputFormat);
 								else
 									Text = ((string)value);
 							}
@@ -394,11 +394,11 @@ namespace DataDynamics.ActiveReports
 								else
 								{
 									this.value = value as System.DBNull;
-									this.Text = ad.ValueFormatter.Format(this.value, this.fOutputFormat);
+									this.Text = ValueFormatter.Format(this.value, this.fOutputFormat);
 								}
 							}
 							else
-								Text = ad.ValueFormatter.Format(value, this.fOutputFormat);
+								Text = ValueFormatter.Format(value, this.fOutputFormat);
 						}
 					}
 				}

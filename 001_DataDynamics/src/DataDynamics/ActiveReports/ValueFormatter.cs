@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 
-namespace ad
+namespace DataDynamics.ActiveReports
 {
 	/// <summary>
 	/// Formats a TextBox's value with its OutputFormat, a .NET format string such as "#,##0.00",

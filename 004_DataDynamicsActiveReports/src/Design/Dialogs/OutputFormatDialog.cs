@@ -243,7 +243,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			}
 
 			// Update the sample text with the current format string
-			this.lblSample.Text = ad.ValueFormatter.Format(sampleValue, temporaryFormat);
+			this.lblSample.Text = ValueFormatter.Format(sampleValue, temporaryFormat);
 		}
 
 		private void FillCurrencySymbols()
