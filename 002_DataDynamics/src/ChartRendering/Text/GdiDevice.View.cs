@@ -30,23 +30,23 @@ namespace ChartRendering.Text
 		{
 			Bar space = hps;
 			Rectangle view = hpt;
-			qm toCenter = qm.Translation(-space.Width / 2f, -space.Height / 2f, -space.Depth / 2f);
-			qm rotation = hpz == ProjectionType.Identical ? qm.Identity : qm.Rotation(hpu * Math.PI / 180, hpv * Math.PI / 180);
-			qm shear = hpz == ProjectionType.Perspective ? qm.Identity
-				: new qm(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, -hpw, -hpx, 1, 0, 0, 0, 0, 1 });
-			qm toScreen = new qm(new float[] { 1, 0, 0, 0, 0, -1, 0, 0, 0, 0, 1, 0,
+			Matrix3d toCenter = Matrix3d.Translation(-space.Width / 2f, -space.Height / 2f, -space.Depth / 2f);
+			Matrix3d rotation = hpz == ProjectionType.Identical ? Matrix3d.Identity : Matrix3d.Rotation(hpu * Math.PI / 180, hpv * Math.PI / 180);
+			Matrix3d shear = hpz == ProjectionType.Perspective ? Matrix3d.Identity
+				: new Matrix3d(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, -hpw, -hpx, 1, 0, 0, 0, 0, 1 });
+			Matrix3d toScreen = new Matrix3d(new float[] { 1, 0, 0, 0, 0, -1, 0, 0, 0, 0, 1, 0,
 				view.X + view.Width / 2f, view.Y + view.Height / 2f, 0, 1 });
 
 			float size = (float)Math.Sqrt((double)space.Width * space.Width + (double)space.Height * space.Height + (double)space.Depth * space.Depth);
 			float distance = Math.Max(1f, size) * 100f / (hpy > 0 ? hpy : 50f);
 
-			ViewMatrix = qm.gby(toCenter, rotation);
-			qm projected = qm.gby(ViewMatrix, shear);
+			ViewMatrix = Matrix3d.Multiply(toCenter, rotation);
+			Matrix3d projected = Matrix3d.Multiply(ViewMatrix, shear);
 			if (hpz == ProjectionType.Perspective)
-				ProjectionMatrix = qm.gby(ViewMatrix, new qm(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, -1f / distance, 0, 0, 0, 1 }));
+				ProjectionMatrix = Matrix3d.Multiply(ViewMatrix, new Matrix3d(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, -1f / distance, 0, 0, 0, 1 }));
 			else
 				ProjectionMatrix = projected;
-			CameraMatrix = qm.gby(projected, toScreen);
+			CameraMatrix = Matrix3d.Multiply(projected, toScreen);
 
 			// The observer looks along the projection direction, from the viewer's side (+z).
 			GraphicsPlane eye = hpz == ProjectionType.Perspective
@@ -60,7 +60,7 @@ namespace ChartRendering.Text
 				eye.hus * r[8] + eye.hut * r[9] + eye.huu * r[10]);
 			ObserverPoint = GraphicsPlane.Sum(back, new GraphicsPlane(space.Width / 2f, space.Height / 2f, space.Depth / 2f));
 			if (PlaneMatrix == null)
-				PlaneMatrix = qm.Identity;
+				PlaneMatrix = Matrix3d.Identity;
 			if (ScreenTransform == null)
 				ScreenTransform = new Matrix();
 		}

@@ -152,7 +152,7 @@ namespace ChartRendering.Text
 		{
 			base.SaveState(state);
 			// SaveState pushes after the base class, so Restore must pop this value first. The
-			// struct is boxed as a copy, but its Matrix and qm members are still shared
+			// struct is boxed as a copy, but its Matrix and Matrix3d members are still shared
 			// references.
 			state.Push(viewState);
 		}
@@ -163,11 +163,11 @@ namespace ChartRendering.Text
 			base.Restore(state);
 		}
 
-		private static double ProjectOnAxis(qp v, qp x)
+		private static double ProjectOnAxis(Vector2d v, Vector2d x)
 		{
-			// This is the dot product of the two xy parts divided by v.hur. If v is (3,4) with hur
+			// This is the dot product of the two xy parts divided by v.Length. If v is (3,4) with Length
 			// 5 and x is (6,8), the result is (18 + 32) / 5 = 10.
-			return (v.hup * x.hup + v.huq * x.huq) / v.hur;
+			return (v.X * x.X + v.Y * x.Y) / v.Length;
 		}
 
 		public override bool SetPlane(GraphicsPlane origin, GraphicsPlane ortX, GraphicsPlane ortY)
@@ -188,15 +188,15 @@ namespace ChartRendering.Text
 			values[14] = origin.huu;
 			values[15] = 1f;
 
-			PlaneMatrix = new qm(values);
+			PlaneMatrix = new Matrix3d(values);
 
-			qm combined = qm.gby(PlaneMatrix, CameraMatrix);
+			Matrix3d combined = Matrix3d.Multiply(PlaneMatrix, CameraMatrix);
 			// Only the 2D affine part (m11, m12, m21, m22, m41, m42) goes to the GDI+ matrix. Z
 			// and perspective terms are dropped.
 			ScreenTransform = new Matrix(
-				combined.htp, combined.htq,
-				combined.htt, combined.htu,
-				combined.hub, combined.huc);
+				combined.M11, combined.M12,
+				combined.M21, combined.M22,
+				combined.M41, combined.M42);
 
 			return ScreenTransform.IsInvertible;
 		}
@@ -209,7 +209,7 @@ namespace ChartRendering.Text
 					return vector3d;
 				case ProjectionType.Orthogonal:
 				case ProjectionType.Perspective:
-					return qm.gcb(vector3d, ProjectionMatrix);
+					return Matrix3d.Transform(vector3d, ProjectionMatrix);
 				default:
 					// Any other projection type throws.
 					throw new NotImplementedException("The device does not support this type of projection!");
@@ -223,14 +223,14 @@ namespace ChartRendering.Text
 
 		private GraphicsPlane[] ToWorldPoints(PointF[] points2d)
 		{
-			qm planeMatrix = PlaneMatrix;
+			Matrix3d planeMatrix = PlaneMatrix;
 			GraphicsPlane[] result = new GraphicsPlane[points2d.Length];
 
 			for (int i = 0; i < result.Length; i++)
 			{
 				// Plane points are lifted at local z = 0 before PlaneMatrix is applied.
 				GraphicsPlane point = new GraphicsPlane(points2d[i].X, points2d[i].Y, 0f);
-				result[i] = qm.gcb(point, planeMatrix);
+				result[i] = Matrix3d.Transform(point, planeMatrix);
 			}
 
 			return result;
@@ -744,7 +744,7 @@ namespace ChartRendering.Text
 			return GraphicsPlane.gfn(projectedV1, projectedV2).huu >= 0f;
 		}
 
-		internal qm PlaneMatrix
+		internal Matrix3d PlaneMatrix
 		{
 			get
 			{
@@ -756,7 +756,7 @@ namespace ChartRendering.Text
 			}
 		}
 
-		internal qm ProjectionMatrix
+		internal Matrix3d ProjectionMatrix
 		{
 			get
 			{
@@ -780,7 +780,7 @@ namespace ChartRendering.Text
 			}
 		}
 
-		private qm ViewMatrix
+		private Matrix3d ViewMatrix
 		{
 			get
 			{
@@ -792,7 +792,7 @@ namespace ChartRendering.Text
 			}
 		}
 
-		private qm CameraMatrix
+		private Matrix3d CameraMatrix
 		{
 			get
 			{
@@ -822,13 +822,13 @@ namespace ChartRendering.Text
 		{
 			public GraphicsPlane observer;
 
-			public qm planeMatrix;
+			public Matrix3d planeMatrix;
 
-			public qm projectionMatrix;
+			public Matrix3d projectionMatrix;
 
-			public qm viewMatrix;
+			public Matrix3d viewMatrix;
 
-			public qm cameraMatrix;
+			public Matrix3d cameraMatrix;
 
 			public Matrix screenTransform;
 		} 
@@ -1276,21 +1276,21 @@ namespace ChartRendering.Text
 					int n = points.Length;
 					double[] result = new double[n];
 
-					qp bP0 =
-						qp.geo(points[n - 1]);
+					Vector2d bP0 =
+						Vector2d.FromPoint(points[n - 1]);
 					
 					// Positions are measured from the first point along the axis through the first
 					// and last points. They feed the gradient blend offsets.
-					qp fP0 =
-						qp.geo(points[0]);
+					Vector2d fP0 =
+						Vector2d.FromPoint(points[0]);
 
-					qp axis = qp.gel(bP0, fP0);
-					axis = qp.gei(axis, axis.hur);
+					Vector2d axis = Vector2d.Subtract(bP0, fP0);
+					axis = Vector2d.Divide(axis, axis.Length);
 
 					for (int i = 0; i < n; i++)
 					{
-						qp fPi = qp.geo(points[i]);
-						qp radiusVector = qp.gel(fPi, fP0);
+						Vector2d fPi = Vector2d.FromPoint(points[i]);
+						Vector2d radiusVector = Vector2d.Subtract(fPi, fP0);
 
 						result[i] = GdiDevice.ProjectOnAxis(axis, radiusVector);
 					}
@@ -1754,13 +1754,13 @@ namespace ChartRendering.Text
 						sector.hth + sector.hti;
 				}
 
-				qp point =
-					new qp(
+				Vector2d point =
+					new Vector2d(
 					sector.htf.Width / 2f * (float)Math.Cos(phi),
 					sector.htf.Height / 2f * (float)Math.Sin(phi));
 
-				qp cPoint =
-					new qp(
+				Vector2d cPoint =
+					new Vector2d(
 					sector.hte.Width / 2f * (float)Math.Cos(phi),
 					sector.hte.Height / 2f * (float)Math.Sin(phi));
 
@@ -1775,12 +1775,12 @@ namespace ChartRendering.Text
 
 				GraphicsPlane planeOrtY =
 					GraphicsPlane.gfr(
-					GraphicsPlane.gfj(center, cPoint.hup), GraphicsPlane.gfj(centerAxisX, cPoint.huq));
+					GraphicsPlane.gfj(center, cPoint.X), GraphicsPlane.gfj(centerAxisX, cPoint.Y));
 
 				planeOrtY = GraphicsPlane.gfl(planeOrtY, planeOrtY.huv);
 
-				float height = point.hur;
-				float cHeight = cPoint.hur;
+				float height = point.Length;
+				float cHeight = cPoint.Length;
 
 				GraphicsPlane planeOrigin;
 				PointF[] plane;
@@ -2291,30 +2291,30 @@ namespace ChartRendering.Text
 				float rx, float ry, GdiDevice device,
 				out double phi1, out double phi2)
 			{
-				qm worldToLocal = device.PlaneMatrix;
-				qm localToWorld = device.ProjectionMatrix;
+				Matrix3d worldToLocal = device.PlaneMatrix;
+				Matrix3d localToWorld = device.ProjectionMatrix;
 
-				qm viewTransform =
-					qm.gby(worldToLocal, localToWorld);
+				Matrix3d viewTransform =
+					Matrix3d.Multiply(worldToLocal, localToWorld);
 
-				GraphicsPlane localCenter = qm.gcb(center, localToWorld);
-				GraphicsPlane localTop = qm.gcb(top, localToWorld);
+				GraphicsPlane localCenter = Matrix3d.Transform(center, localToWorld);
+				GraphicsPlane localTop = Matrix3d.Transform(top, localToWorld);
 
 				double yorlocal = (localTop.hus - localCenter.hus);
 				double xorlocal = (localTop.hut - localCenter.hut);
 
-				double m11 = viewTransform.htp;
-				double m12 = viewTransform.htq;
-				double m13 = viewTransform.hts;
-				double m21 = viewTransform.htt;
-				double m22 = viewTransform.htu;
-				double m23 = viewTransform.htw;
-				double m31 = viewTransform.htx;
-				double m32 = viewTransform.hty;
-				double m33 = viewTransform.hua;
-				double m41 = viewTransform.hub;
-				double m42 = viewTransform.huc;
-				double m43 = viewTransform.hue;
+				double m11 = viewTransform.M11;
+				double m12 = viewTransform.M12;
+				double m13 = viewTransform.M14;
+				double m21 = viewTransform.M21;
+				double m22 = viewTransform.M22;
+				double m23 = viewTransform.M24;
+				double m31 = viewTransform.M31;
+				double m32 = viewTransform.M32;
+				double m33 = viewTransform.M34;
+				double m41 = viewTransform.M41;
+				double m42 = viewTransform.M42;
+				double m43 = viewTransform.M44;
 
 				double anglesFormula1;
 				double anglesFormula2;
@@ -2432,29 +2432,29 @@ namespace ChartRendering.Text
 				float rx, float ry, GdiDevice device,
 				out double phi1, out double phi2)
 			{
-				qm worldToLocal = device.PlaneMatrix;
-				qm localToWorld = device.ProjectionMatrix;
+				Matrix3d worldToLocal = device.PlaneMatrix;
+				Matrix3d localToWorld = device.ProjectionMatrix;
 
-				qm viewTransform =
-					qm.gby(worldToLocal, localToWorld);
+				Matrix3d viewTransform =
+					Matrix3d.Multiply(worldToLocal, localToWorld);
 
-				GraphicsPlane localTop = qm.gcb(top, localToWorld);
+				GraphicsPlane localTop = Matrix3d.Transform(top, localToWorld);
 
 				float xc = localTop.hus;
 				float yc = localTop.hut;
 
-				double m11 = viewTransform.htp;
-				double m12 = viewTransform.htq;
-				double m13 = viewTransform.hts;
-				double m21 = viewTransform.htt;
-				double m22 = viewTransform.htu;
-				double m23 = viewTransform.htw;
-				double m31 = viewTransform.htx;
-				double m32 = viewTransform.hty;
-				double m33 = viewTransform.hua;
-				double m41 = viewTransform.hub;
-				double m42 = viewTransform.huc;
-				double m43 = viewTransform.hue;
+				double m11 = viewTransform.M11;
+				double m12 = viewTransform.M12;
+				double m13 = viewTransform.M14;
+				double m21 = viewTransform.M21;
+				double m22 = viewTransform.M22;
+				double m23 = viewTransform.M24;
+				double m31 = viewTransform.M31;
+				double m32 = viewTransform.M32;
+				double m33 = viewTransform.M34;
+				double m41 = viewTransform.M41;
+				double m42 = viewTransform.M42;
+				double m43 = viewTransform.M44;
 
 				double anglesFormula_Sin;
 				double anglesFormula_Cos;
@@ -2561,12 +2561,12 @@ namespace ChartRendering.Text
 					GraphicsPlane.gfj(GraphicsPlane.gfj(device.hqb, this.radiusX), this.topRadiusFactor));
 
 				cLocalCenter = GraphicsPlane.gft(
-					qm.gcb(cLocalCenter, device.ProjectionMatrix),
-					qm.gcb(globeCenter, device.ProjectionMatrix));
+					Matrix3d.Transform(cLocalCenter, device.ProjectionMatrix),
+					Matrix3d.Transform(globeCenter, device.ProjectionMatrix));
 
 				fLocalCenter = GraphicsPlane.gft(
-					qm.gcb(fLocalCenter, device.ProjectionMatrix),
-					qm.gcb(fGlobeCenter, device.ProjectionMatrix));
+					Matrix3d.Transform(fLocalCenter, device.ProjectionMatrix),
+					Matrix3d.Transform(fGlobeCenter, device.ProjectionMatrix));
 
 				// Z is zeroed so the two lengths compare the projected top and bottom radii on
 				// screen only.

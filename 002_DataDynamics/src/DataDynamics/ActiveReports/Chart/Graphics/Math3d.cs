@@ -4,34 +4,34 @@ using System.Drawing;
 namespace DataDynamics.ActiveReports.Chart.Graphics
 {
 	/// <summary>
-	/// A 4x4 matrix for row vectors ([x y z 1]·M), stored row by row: htp htq htr hts / htt htu htv
-	/// htw / htx hty htz hua / hub huc hud hue.
+	/// A 4x4 matrix for row vectors ([x y z 1]·M), stored row by row: M11 M12 M13 M14 / M21 M22 M23
+	/// M24 / M31 M32 M33 M34 / M41 M42 M43 M44.
 	/// </summary>
-	internal sealed class qm
+	internal sealed class Matrix3d
 	{
-		public float htp, htq, htr, hts, htt, htu, htv, htw, htx, hty, htz, hua, hub, huc, hud, hue;
+		public float M11, M12, M13, M14, M21, M22, M23, M24, M31, M32, M33, M34, M41, M42, M43, M44;
 
-		public qm(float[] v)
+		public Matrix3d(float[] v)
 		{
-			htp = v[0]; htq = v[1]; htr = v[2]; hts = v[3];
-			htt = v[4]; htu = v[5]; htv = v[6]; htw = v[7];
-			htx = v[8]; hty = v[9]; htz = v[10]; hua = v[11];
-			hub = v[12]; huc = v[13]; hud = v[14]; hue = v[15];
+			M11 = v[0]; M12 = v[1]; M13 = v[2]; M14 = v[3];
+			M21 = v[4]; M22 = v[5]; M23 = v[6]; M24 = v[7];
+			M31 = v[8]; M32 = v[9]; M33 = v[10]; M34 = v[11];
+			M41 = v[12]; M42 = v[13]; M43 = v[14]; M44 = v[15];
 		}
 
 		public float[] Values
 		{
-			get { return new float[] { htp, htq, htr, hts, htt, htu, htv, htw, htx, hty, htz, hua, hub, huc, hud, hue }; }
+			get { return new float[] { M11, M12, M13, M14, M21, M22, M23, M24, M31, M32, M33, M34, M41, M42, M43, M44 }; }
 		}
 
-		public static qm Identity
+		public static Matrix3d Identity
 		{
-			get { return new qm(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 }); }
+			get { return new Matrix3d(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 }); }
 		}
 
-		public static qm Translation(float x, float y, float z)
+		public static Matrix3d Translation(float x, float y, float z)
 		{
-			return new qm(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, x, y, z, 1 });
+			return new Matrix3d(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, x, y, z, 1 });
 		}
 
 		/// <summary>
@@ -39,16 +39,16 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		/// stay vertical; a positive b turns the front to the left and a positive a turns it down
 		/// (Projection.IsFacingViewer).
 		/// </summary>
-		public static qm Rotation(double a, double b)
+		public static Matrix3d Rotation(double a, double b)
 		{
 			float ca = (float)Math.Cos(a), sa = (float)Math.Sin(a), cb = (float)Math.Cos(b), sb = (float)Math.Sin(b);
-			qm rx = new qm(new float[] { 1, 0, 0, 0, 0, ca, sa, 0, 0, -sa, ca, 0, 0, 0, 0, 1 });
-			qm ry = new qm(new float[] { cb, 0, sb, 0, 0, 1, 0, 0, -sb, 0, cb, 0, 0, 0, 0, 1 });
-			return gby(ry, rx);
+			Matrix3d rx = new Matrix3d(new float[] { 1, 0, 0, 0, 0, ca, sa, 0, 0, -sa, ca, 0, 0, 0, 0, 1 });
+			Matrix3d ry = new Matrix3d(new float[] { cb, 0, sb, 0, 0, 1, 0, 0, -sb, 0, cb, 0, 0, 0, 0, 1 });
+			return Multiply(ry, rx);
 		}
 
 		/// <summary>The product a·b (a applied first).</summary>
-		public static qm gby(qm a, qm b)
+		public static Matrix3d Multiply(Matrix3d a, Matrix3d b)
 		{
 			float[] x = a.Values, y = b.Values, r = new float[16];
 			for (int i = 0; i < 4; i++)
@@ -59,16 +59,16 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 						s += x[i * 4 + k] * y[k * 4 + j];
 					r[i * 4 + j] = s;
 				}
-			return new qm(r);
+			return new Matrix3d(r);
 		}
 
 		/// <summary>The point v transformed by m, divided by w when m is projective.</summary>
-		public static GraphicsPlane gcb(GraphicsPlane v, qm m)
+		public static GraphicsPlane Transform(GraphicsPlane v, Matrix3d m)
 		{
-			float x = v.hus * m.htp + v.hut * m.htt + v.huu * m.htx + m.hub;
-			float y = v.hus * m.htq + v.hut * m.htu + v.huu * m.hty + m.huc;
-			float z = v.hus * m.htr + v.hut * m.htv + v.huu * m.htz + m.hud;
-			float w = v.hus * m.hts + v.hut * m.htw + v.huu * m.hua + m.hue;
+			float x = v.hus * m.M11 + v.hut * m.M21 + v.huu * m.M31 + m.M41;
+			float y = v.hus * m.M12 + v.hut * m.M22 + v.huu * m.M32 + m.M42;
+			float z = v.hus * m.M13 + v.hut * m.M23 + v.huu * m.M33 + m.M43;
+			float w = v.hus * m.M14 + v.hut * m.M24 + v.huu * m.M34 + m.M44;
 			if (w != 0 && w != 1)
 				return new GraphicsPlane(x / w, y / w, z / w);
 			return new GraphicsPlane(x, y, z);
@@ -76,24 +76,24 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 	}
 
 	/// <summary>A 2D vector with its length.</summary>
-	internal struct qp
+	internal struct Vector2d
 	{
-		public float hup;
-		public float huq;
+		public float X;
+		public float Y;
 
-		public qp(float x, float y)
+		public Vector2d(float x, float y)
 		{
-			hup = x;
-			huq = y;
+			X = x;
+			Y = y;
 		}
 
-		public float hur
+		public float Length
 		{
-			get { return (float)Math.Sqrt(hup * hup + huq * huq); }
+			get { return (float)Math.Sqrt(X * X + Y * Y); }
 		}
 
-		public static qp geo(PointF p) { return new qp(p.X, p.Y); }
-		public static qp gel(qp a, qp b) { return new qp(a.hup - b.hup, a.huq - b.huq); }
-		public static qp gei(qp a, float divisor) { return new qp(a.hup / divisor, a.huq / divisor); }
+		public static Vector2d FromPoint(PointF p) { return new Vector2d(p.X, p.Y); }
+		public static Vector2d Subtract(Vector2d a, Vector2d b) { return new Vector2d(a.X - b.X, a.Y - b.Y); }
+		public static Vector2d Divide(Vector2d a, float divisor) { return new Vector2d(a.X / divisor, a.Y / divisor); }
 	}
 }
