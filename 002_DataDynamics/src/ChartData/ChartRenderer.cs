@@ -61,7 +61,7 @@ namespace ChartData
 		{
 			// Returns without touching the device unless Chart or Labels is requested.
 			if((drawnItems & (HitTestMode.Chart | HitTestMode.Labels))==0)return;
-			using(new GraphicsDevice.ok(this.Device))
+			using(new GraphicsDevice.DeviceScope(this.Device))
 			{
 				// The origin is placed at the bottom of the chart rectangle, so Y grows upward in
 				// chart units.

@@ -120,7 +120,7 @@ namespace Charting
 		private void AreaSide(GraphicsDevice device, BarStyle seriesStyle, PointF zeroPoint, PointF endingPoint)
 		{
 			// The state object is disposed in finally, whatever SetPlane or drawing throws.
-			GraphicsDevice.ok _infoMap = new GraphicsDevice.ok ( device );
+			GraphicsDevice.DeviceScope _infoMap = new GraphicsDevice.DeviceScope ( device );
 
 			try
 			{				
@@ -161,7 +161,7 @@ namespace Charting
 		/// <param name="p2"></param>
 		private void AreaHSide(GraphicsDevice device, BarStyle seriesStyle, PointF p1, PointF p2)
 		{
-			GraphicsDevice.ok _infoMap = new GraphicsDevice.ok( device );
+			GraphicsDevice.DeviceScope _infoMap = new GraphicsDevice.DeviceScope( device );
 			
 			try
 			{				

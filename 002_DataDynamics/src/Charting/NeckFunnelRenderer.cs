@@ -164,7 +164,7 @@ namespace Charting
 				}
 
 				// Keeps the device plane settings from leaking into later segments.
-				using (var state = new GraphicsDevice.ok(device))
+				using (var state = new GraphicsDevice.DeviceScope(device))
 				{
 					// Set transformed local z-axis - z-up to positive neck!
 					if (!zLargerWidth)
@@ -320,7 +320,7 @@ namespace Charting
 
 			protected override void DrawInternal(GraphicsDevice device)
 			{
-				using (new GraphicsDevice.ok(device))
+				using (new GraphicsDevice.DeviceScope(device))
 				{
 					GraphicsPlane coordSys = device.hqb, 
 						yAxis = device.hqc,

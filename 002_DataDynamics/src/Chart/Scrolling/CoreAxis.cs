@@ -409,7 +409,7 @@ namespace Chart.Scrolling
 		{
 			if (!bmx)
 				return;
-			using (new GraphicsDevice.ok(device))
+			using (new GraphicsDevice.DeviceScope(device))
 			{
 				if (bop)
 				{
@@ -445,7 +445,7 @@ namespace Chart.Scrolling
 		/// <summary>Draws a custom axis in its lane beside its parent.</summary>
 		private void DrawAlong(GraphicsDevice device)
 		{
-			using (new GraphicsDevice.ok(device))
+			using (new GraphicsDevice.DeviceScope(device))
 			{
 				device.SetPlane(GraphicsPlane.Sum(device.hqa, GraphicsPlane.Multiply(device.hqc, lane)), device.hqb, device.hqc);
 				bmz(device);

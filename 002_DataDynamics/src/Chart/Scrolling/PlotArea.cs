@@ -335,7 +335,7 @@ namespace Chart.Scrolling
 		/// <param name="device">Rendering device used to display the chart.</param>
 		public override void Prepare(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device)
 		{
-			using (new DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice.ok(device))
+			using (new DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice.DeviceScope(device))
 			{
 				ApplyView(device);
 				device.hps = new DataDynamics.ActiveReports.Chart.Graphics.Bar(100, 100, 100);

@@ -200,7 +200,7 @@ namespace Chart.Scrolling
 				{
 					// Inside this scope the device rectangle is moved to the origin and the plane
 					// is flipped on its height, so LabelAnchor is read in that frame.
-					using(new GraphicsDevice.ok(device))
+					using(new GraphicsDevice.DeviceScope(device))
 					{
 						device.hqf = 0;
 						device.hpt = new Rectangle(Point.Empty, device.hpt.Size);

@@ -81,7 +81,7 @@ namespace ChartRendering.Shapes
             {
                 return;
             }
-            using (GraphicsDevice.ok state = new GraphicsDevice.ok(device))
+            using (GraphicsDevice.DeviceScope state = new GraphicsDevice.DeviceScope(device))
             {
                 // The origin is the device origin moved by the bounds X and Y along the device
                 // axes, plus offset along gev.

@@ -87,7 +87,7 @@ namespace ChartRendering.Shapes
 
         protected override void DrawInternal(GraphicsDevice device)
         {
-            using (GraphicsDevice.ok state = new GraphicsDevice.ok(device))
+            using (GraphicsDevice.DeviceScope state = new GraphicsDevice.DeviceScope(device))
             {
                 GraphicsPlane axisX = device.hqb;
                 GraphicsPlane axisY = device.hqc;

@@ -288,7 +288,7 @@ namespace ChartRendering.Shapes
 		{
 			if (fill == null || hsk < 3)
 				return;
-			using (new GraphicsDevice.ok(device))
+			using (new GraphicsDevice.DeviceScope(device))
 			{
 				GraphicsPlane ax = device.hqb, ay = device.hqc, az = GraphicsPlane.Negate(device.hqd);
 				float r = Math.Abs(bounds.Width) / 2 * hsi;

@@ -36,11 +36,6 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 			}
 		}
 
-		internal sealed class ok : DeviceScope
-		{
-			public ok(GraphicsDevice device) : base(device) { }
-		}
-
 		#endregion
 
 		#region State
