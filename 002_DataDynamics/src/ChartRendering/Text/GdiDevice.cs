@@ -704,7 +704,7 @@ namespace ChartRendering.Text
 				{
 					using (PathGradientBrush brush = new PathGradientBrush(path))
 					{
-						brush.CenterColor = qi.fzm(colors);
+						brush.CenterColor = ColorMath.Average(colors);
 						brush.SurroundColors = colors;
 						graphics.FillPolygon(brush, polygon);
 					}

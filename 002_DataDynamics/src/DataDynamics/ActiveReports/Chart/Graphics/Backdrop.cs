@@ -185,7 +185,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 
 		internal void FitToRectangle(PointF[] points)
 		{
-			bounds = GraphicsMath.fzo(points);
+			bounds = GraphicsMath.BoundingBox(points);
 		}
 
 		internal void SetBoundRect(RectangleF rect)

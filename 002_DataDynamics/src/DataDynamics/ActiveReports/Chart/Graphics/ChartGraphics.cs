@@ -211,7 +211,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		public virtual TextMeasure MeasureText(string text, PointF anchorPoint, ChartTextStyle textStyle)
 		{
 			var res = MeasureTextEx(text, anchorPoint, textStyle);
-			return new TextMeasure(GraphicsMath.fzo(res.Points), res.Bounds);
+			return new TextMeasure(GraphicsMath.BoundingBox(res.Points), res.Bounds);
 		}
 	}
 }

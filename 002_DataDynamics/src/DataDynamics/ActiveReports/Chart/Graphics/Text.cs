@@ -57,7 +57,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		}
 
 		/// <summary>The smallest rectangle holding all the points.</summary>
-		public static RectangleF fzo(PointF[] points)
+		public static RectangleF BoundingBox(PointF[] points)
 		{
 			if (points == null || points.Length == 0)
 				return RectangleF.Empty;
@@ -73,14 +73,14 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		}
 	}
 
-	internal sealed class qi
+	internal sealed class ColorMath
 	{
-		private qi()
+		private ColorMath()
 		{
 		}
 
 		/// <summary>The mean of the colours, channel by channel.</summary>
-		public static Color fzm(Color[] colors)
+		public static Color Average(Color[] colors)
 		{
 			int a = 0, r = 0, g = 0, b = 0;
 			foreach (Color c in colors)
