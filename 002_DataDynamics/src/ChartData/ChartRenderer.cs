@@ -78,7 +78,7 @@ namespace ChartData
 				{
 					this.PlotArea.Prepare(this.Device);
 					this.PlotArea.SetBoundRect(this.Device, chartRect);
-					this.PlotArea.bmz(this.Device);
+					this.PlotArea.Draw(this.Device);
 					// ShowLabels reads the same field as this test. When it is false, the border
 					// step runs after the plot area.
 					if(!this.allowChartEmbedding_)
@@ -158,7 +158,7 @@ namespace ChartData
 		private bool DrawTooltips(Chart.Scrolling.CompositeElement region, GraphicsDevice device)
 		{
 			if(region.Layout==null) return false;
-			foreach(Chart.Scrolling.ChartArea2 item in region.Layout.Children)
+			foreach(Chart.Scrolling.HideableElement item in region.Layout.Children)
 			{
 				Chart.Scrolling.PlotArea subregion = item as Chart.Scrolling.PlotArea;
 				if(subregion != null)

@@ -39,12 +39,6 @@ namespace Layout
 			set { handler = value; }
 		}
 
-		public IMouseHandler gww
-		{
-			get { return handler; }
-			set { handler = value; }
-		}
-
 		internal void Draw(GraphicsDevice device, CoreAxis axisX, CoreAxis axisY)
 		{
 			RaisePreDraw(device);

@@ -9,7 +9,7 @@ namespace Chart.Scrolling
 	/// <summary>
 	/// This class display a backdrop.
 	/// </summary>
-	internal sealed class BackdropElement : gk, ICloneable
+	internal sealed class BackdropElement : DrawableElement, ICloneable
 	{
 		private BackdropElement() { } // undiscoverable default constructor
 
@@ -59,12 +59,12 @@ namespace Chart.Scrolling
 			// Nothing is drawn without a backdrop, or for a picture style that has no picture.
 			if (backdrop == null || backdrop.Style == BackdropStyle.Picture && backdrop.GraphicsPicture == null)
 				return;
-			// Registers the drawing with the gww handler only when one is set.
-			if (gww != null)
+			// Registers the drawing with the MouseHandler handler only when one is set.
+			if (MouseHandler != null)
 				device.RegisteredDrawStart();
-			device.fkq(new BackdropItem2((Line)null, backdrop, bmy.X, bmy.Y, bmy.Width, bmy.Height));
-			if (gww != null)
-				device.RegisteredDrawEnd(gww);
+			device.fkq(new BackdropItem2((Line)null, backdrop, Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height));
+			if (MouseHandler != null)
+				device.RegisteredDrawEnd(MouseHandler);
 		}
 
 		/// <summary>
@@ -76,8 +76,8 @@ namespace Chart.Scrolling
 		public override void SetBoundRect(GraphicsDevice device, RectangleF rc)
 		{
 			base.SetBoundRect(device, rc);
-			// The backdrop is fitted to the rectangle after the base class has stored it in bmy.
-			Backdrop.FitToRectangle(bmy);
+			// The backdrop is fitted to the rectangle after the base class has stored it in Bounds.
+			Backdrop.FitToRectangle(Bounds);
 		}
 
 		#region ICloneable Members

@@ -9,7 +9,7 @@ namespace Chart.Scrolling
 	/// <summary>
 	/// This class compute and display the border around a graph, add a drop shadow, etc.
 	/// </summary>
-	internal abstract class BoundedElement : gk
+	internal abstract class BoundedElement : DrawableElement
 	{
 		public override void Prepare(GraphicsDevice device)
 		{
@@ -127,7 +127,7 @@ namespace Chart.Scrolling
 			{
 				Line line = Line;
 				Backdrop backdrop = new Backdrop(System.Drawing.Color.Transparent);
-				RectangleF actual_bounding = bmy;
+				RectangleF actual_bounding = Bounds;
 				// Moves the rectangle in by half the pen width, so a centred pen stays inside the
 				// bounds.
 				float old_Weight = -0.5f * Line.Weight;
@@ -157,7 +157,7 @@ namespace Chart.Scrolling
 			if (fitsBounds && shadowWeight > 0 && shadowColor != Color.Transparent)
 			{
 				Line shadowLine = new Line(ShadowColor, ShadowWeight);
-				RectangleF shadowRect = bmy;
+				RectangleF shadowRect = Bounds;
 				shadowRect.Offset(ShadowWeight, ShadowWeight);
 				// The shadow is an L along the right and bottom edges, offset by its weight from
 				// the bounds.

@@ -8,7 +8,7 @@ namespace Chart.Scrolling
 	/// <summary>
 	/// An element made of a backdrop, a border and a layout of child items.
 	/// </summary>	
-	internal class CompositeElement : ChartArea2, IMarkerMetrics, IBorderOwner
+	internal class CompositeElement : HideableElement, IMarkerMetrics, IBorderOwner
 	{
 		#region members
 		private System.Drawing.SizeF contentSize = (SizeF)Size.Empty;
@@ -132,12 +132,12 @@ namespace Chart.Scrolling
 		/// </summary>
 		protected override void draw(GraphicsDevice device)
 		{
-			if (!bmx)
+			if (!Visible)
 				return;
 
 			// Draw background first.
 			if (Backdrop != null)
-				Backdrop.bmz(device);
+				Backdrop.Draw(device);
 			// Draw layout children; those with custom alignment are drawn last.
 
 			if (Layout != null)
@@ -145,11 +145,11 @@ namespace Chart.Scrolling
 				System.Collections.ArrayList nAxisBack = new System.Collections.ArrayList();
 				// Items with custom alignment are held back and drawn after the others, so they
 				// appear on top.
-				foreach (ChartArea2 nAxis in Layout.Children)
+				foreach (HideableElement nAxis in Layout.Children)
 				{
-					if (!nAxis.bmx)
+					if (!nAxis.Visible)
 						continue;
-					RectangleF rectAxis = nAxis.gyc;
+					RectangleF rectAxis = nAxis.Bounds;
 					if (rectAxis.Width <= 0 || rectAxis.Height <= 0)
 						continue;
 					if (Layout.HasCustomAlignment(nAxis))
@@ -157,15 +157,15 @@ namespace Chart.Scrolling
 						nAxisBack.Add(nAxis);
 						continue;
 					}
-					nAxis.bmz(device);
+					nAxis.Draw(device);
 				}
-				foreach (ChartArea2 nAxis in nAxisBack)
-					nAxis.bmz(device);
+				foreach (HideableElement nAxis in nAxisBack)
+					nAxis.Draw(device);
 			}
 
 			// Draw the frame last.
 			if (Frame != null)
-				Frame.bmz(device);
+				Frame.Draw(device);
 		}
 
 		/// <summary>
@@ -184,9 +184,9 @@ namespace Chart.Scrolling
 			}
 			if (Backdrop != null)
 				Backdrop.SetBoundRect(device, rc);
-			bmy = rc;
+			Bounds = rc;
 			if (Layout != null)
-				Layout.ArrangeItems(device, bmy);
+				Layout.ArrangeItems(device, Bounds);
 		}
 
 		/// <summary>

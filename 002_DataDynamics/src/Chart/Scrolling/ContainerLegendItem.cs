@@ -23,7 +23,7 @@ namespace Chart.Scrolling
 		/// <summary>The bounds the layout gave the item.</summary>
 		protected RectangleF AbsBounds
 		{
-			get { return bmy; }
+			get { return Bounds; }
 		}
 
 		public override float OffsetX

@@ -63,7 +63,7 @@ namespace Chart.Scrolling
 	/// line, ticks, labels, title, arrow and scroll bar on the plane the plot area sets for it (x
 	/// along the axis, y away from the plot on the label side).
 	/// </summary>
-	internal class CoreAxis : ChartArea2, ICoordinateTransform
+	internal class CoreAxis : HideableElement, ICoordinateTransform
 	{
 		#region Fields
 
@@ -114,7 +114,7 @@ namespace Chart.Scrolling
 
 		#endregion
 
-		protected CoreAxis(ChartArea2 parent, ShadeLevel axisDirection)
+		protected CoreAxis(HideableElement parent, ShadeLevel axisDirection)
 		{
 			direction = axisDirection;
 			parentAxis = parent as CoreAxis;
@@ -354,7 +354,7 @@ namespace Chart.Scrolling
 			recalcScaleFactor();
 			boh = 0;
 			boi = new AxisMargins();
-			if (!bmx)
+			if (!Visible)
 				return;
 			ArrayList positions;
 			float across = 0, along = 0;
@@ -382,7 +382,7 @@ namespace Chart.Scrolling
 				{
 					custom.Place(device, this);
 					custom.lane = boh;
-					if (custom.bmx)
+					if (custom.Visible)
 						boh += custom.boh;
 				}
 		}
@@ -407,7 +407,7 @@ namespace Chart.Scrolling
 
 		protected override void draw(GraphicsDevice device)
 		{
-			if (!bmx)
+			if (!Visible)
 				return;
 			using (new GraphicsDevice.DeviceScope(device))
 			{
@@ -448,7 +448,7 @@ namespace Chart.Scrolling
 			using (new GraphicsDevice.DeviceScope(device))
 			{
 				device.SetPlane(GraphicsPlane.Sum(device.hqa, GraphicsPlane.Multiply(device.hqc, lane)), device.hqb, device.hqc);
-				bmz(device);
+				Draw(device);
 			}
 		}
 

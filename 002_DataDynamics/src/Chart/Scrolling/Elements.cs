@@ -4,18 +4,12 @@ using DataDynamics.ActiveReports.Chart.Graphics;
 namespace Chart.Scrolling
 {
 	/// <summary>A drawable element with bounds: it is prepared, given its bounds, then drawn.</summary>
-	internal abstract class gk : ChartElement
+	internal abstract class DrawableElement : ChartElement
 	{
 		/// <summary>Bounds given by the layout.</summary>
-		public RectangleF bmy;
+		public RectangleF Bounds;
 
 		/// <summary>The mouse handler the drawn regions are registered for.</summary>
-		public IMouseHandler gww
-		{
-			get { return RenderState; }
-			set { RenderState = value; }
-		}
-
 		public IMouseHandler MouseHandler
 		{
 			get { return RenderState; }
@@ -31,11 +25,11 @@ namespace Chart.Scrolling
 
 		public virtual void SetBoundRect(GraphicsDevice device, RectangleF rc)
 		{
-			bmy = rc;
+			Bounds = rc;
 		}
 
 		/// <summary>Draws the element between its PreDraw and PostDraw notifications.</summary>
-		public void bmz(GraphicsDevice device)
+		public void Draw(GraphicsDevice device)
 		{
 			RaisePreDraw(device);
 			try
@@ -50,19 +44,14 @@ namespace Chart.Scrolling
 	}
 
 	/// <summary>An element of the chart layout that can be hidden.</summary>
-	internal abstract class ChartArea2 : gk
+	internal abstract class HideableElement : DrawableElement
 	{
-		public bool bmx = true;
+		public bool visible = true;
 
 		public bool Visible
 		{
-			get { return bmx; }
-			set { bmx = value; }
-		}
-
-		public RectangleF gyc
-		{
-			get { return bmy; }
+			get { return visible; }
+			set { visible = value; }
 		}
 
 		protected virtual void PreparePlaneSettings(GraphicsDevice device)

@@ -105,7 +105,7 @@ namespace Chart.Scrolling
 
 			RectangleF cr = new RectangleF(layoutRect.Location, SizeF.Empty);
 
-			foreach(ChartArea2 c in components)
+			foreach(HideableElement c in components)
 			{
 				if(c.Visible == false)
 					continue;
@@ -342,7 +342,7 @@ namespace Chart.Scrolling
 		public void caz(GraphicsDevice device)
 		{
 			float along = 0, across = 0;
-			foreach (ChartArea2 c in components)
+			foreach (HideableElement c in components)
 			{
 				if (!c.Visible)
 					continue;
@@ -372,7 +372,7 @@ namespace Chart.Scrolling
 		/// <summary>
 		/// Returns false for components never registered with this layout.
 		/// </summary>
-		internal bool HasCustomAlignment(ChartArea2 component)
+		internal bool HasCustomAlignment(HideableElement component)
 		{
 			int index = components.IndexOf(component);
 
@@ -395,7 +395,7 @@ namespace Chart.Scrolling
 
 				if(layoutOrientation == LegendOrientation.Horizontal)
 				{
-					foreach(ChartArea2 component in components)
+					foreach(HideableElement component in components)
 					{
 						if(component.Visible && (HasCustomAlignment(component) == false))
 						{
@@ -409,7 +409,7 @@ namespace Chart.Scrolling
 				{
 					available = 100000;
 
-					foreach(ChartArea2 component in components)
+					foreach(HideableElement component in components)
 					{
 						if(component.Visible && (HasCustomAlignment(component) == false))
 						{
@@ -435,7 +435,7 @@ namespace Chart.Scrolling
 
 				if(layoutOrientation == LegendOrientation.Vertical)
 				{
-					foreach(ChartArea2 component in components)
+					foreach(HideableElement component in components)
 					{
 						if(component.Visible && (HasCustomAlignment(component) == false))
 						{
@@ -449,7 +449,7 @@ namespace Chart.Scrolling
 				{
 					available = 100000;
 
-					foreach (ChartArea2 component in components)
+					foreach (HideableElement component in components)
 					{
 						if(component.Visible && (HasCustomAlignment(component) == false))
 						{

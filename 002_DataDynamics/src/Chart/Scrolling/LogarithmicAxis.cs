@@ -6,15 +6,15 @@ namespace Chart.Scrolling
 	{
 		#region ctors
 
-		public LogarithmicAxis(ChartArea2 parent, ShadeLevel axisDirection) :
+		public LogarithmicAxis(HideableElement parent, ShadeLevel axisDirection) :
 			base(parent, axisDirection)
 		{ }
 
-		public LogarithmicAxis(ChartArea2 parent, ShadeLevel axisDirection, float worldX1, float worldX2) :
+		public LogarithmicAxis(HideableElement parent, ShadeLevel axisDirection, float worldX1, float worldX2) :
 			this(parent, axisDirection)
 		{ }
 
-		public LogarithmicAxis(ChartArea2 parent) :
+		public LogarithmicAxis(HideableElement parent) :
 			this(parent, ShadeLevel.XAxis)
 		{ }
 

@@ -341,8 +341,8 @@ namespace Chart.Scrolling
 				device.hps = new DataDynamics.ActiveReports.Chart.Graphics.Bar(100, 100, 100);
 				device.hpt = new Rectangle(0, 0, 100, 100);
 				// set axes ranges depending on what series are present
-				xAxis.boo = backWall.bmx ? backWall.Thickness : 0;
-				yAxis.boo = sideWall.bmx ? sideWall.Thickness : 0;
+				xAxis.boo = backWall.Visible ? backWall.Thickness : 0;
+				yAxis.boo = sideWall.Visible ? sideWall.Thickness : 0;
 				// All axes start from a fixed 0..1000 range, so any limit that is not auto-scaled
 				// keeps this value.
 				zAxis.bow(0, 1000);
@@ -918,7 +918,7 @@ namespace Chart.Scrolling
 				float maxRight = 0;
 				foreach (CoreAxis axis in new CoreAxis[] { XAxis, YAxis, TopAxis, RightAxis })
 				{
-					if (axis.bmx)
+					if (axis.Visible)
 					{
 						// Each axis is paired with the axis it runs against: x with y, top with
 						// right.
@@ -1010,7 +1010,7 @@ namespace Chart.Scrolling
 				ApplyView(device);
 				// Keeps a 12-unit margin inside the element bounds. If the first layout fails,
 				// nothing is drawn.
-				RectangleF bounds = RectangleF.Inflate(this.bmy, -12f, -12f);
+				RectangleF bounds = RectangleF.Inflate(this.Bounds, -12f, -12f);
 				if (!cho(device, bounds))
 				{
 					return;
@@ -1063,21 +1063,21 @@ namespace Chart.Scrolling
 					// draw the grid
 					if (IsWallVisible(device, floorWall))
 					{
-						floorWall.bmz(device);
+						floorWall.Draw(device);
 						DrawAxis(device, topAxis, yAxis, true);
 						DrawAxis(device, rightAxis, xAxis, true);
 					}
 					if (IsWallVisible(device, backWall))
 					{
-						backWall.bmz(device);
+						backWall.Draw(device);
 					}
 					if (IsWallVisible(device, sideWall))
 					{
-						sideWall.bmz(device);
+						sideWall.Draw(device);
 					}
 					sideWall.gridLines = floorWall.gridLines = backWall.gridLines = null;
 				}
-				device.SetClip(ClipToBounds ? bmy : bounds);
+				device.SetClip(ClipToBounds ? Bounds : bounds);
 				System.Collections.ArrayList list = new System.Collections.ArrayList();
 				foreach (SeriesLabelLayer item in layers)
 				{
@@ -1100,22 +1100,22 @@ namespace Chart.Scrolling
 						plotBase.Draw(ref clipParams);
 						depth = plotBase.ZOrder;
 					}
-					device.SetClip(this.bmy);
+					device.SetClip(this.Bounds);
 					if (!hideWalls)
 					{
 						if (!IsWallVisible(device, floorWall))
 						{
-							floorWall.bmz(device);
+							floorWall.Draw(device);
 							DrawAxis(device, topAxis, yAxis, true);
 							DrawAxis(device, rightAxis, xAxis, true);
 						}
 						if (!IsWallVisible(device, backWall))
 						{
-							backWall.bmz(device);
+							backWall.Draw(device);
 						}
 						if (!IsWallVisible(device, sideWall))
 						{
-							sideWall.bmz(device);
+							sideWall.Draw(device);
 						}
 					}
 					// draw axes
@@ -1172,7 +1172,7 @@ namespace Chart.Scrolling
 				DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gfj(DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.ges, plotSize.Width);
 
 			device.SetPlane(scale, axis.gzn, DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gfj(adjacentAxis.gzn, axis.gyy ? 1 : -1));
-			axis.bmz(device);
+			axis.Draw(device);
 			if (invertInsideValue)
 			{
 				axis.gyy = !axis.gyy;

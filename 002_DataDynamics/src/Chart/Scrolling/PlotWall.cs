@@ -11,7 +11,7 @@ namespace Chart.Scrolling
 	/// <summary>
 	/// Summary description for Wall.
 	/// </summary>
-	internal class PlotWall: ChartArea2
+	internal class PlotWall: HideableElement
 	{
 		#region Fields
 
@@ -104,7 +104,7 @@ namespace Chart.Scrolling
 
 		protected override void draw(ip.GraphicsDevice device)
 		{
-            if (!bmx)
+            if (!Visible)
                 return;
 
 			ip.GraphicsPlane xAxis=ip.GraphicsPlane.gfn(firstAxis.gzn, secondAxis.gzn);
@@ -208,7 +208,7 @@ namespace Chart.Scrolling
 
             foreach (WallGridLine plane in gridLines)
             {
-                if (!plane.bmx || drawOnTopOfGrid != plane.DrawOnTop)
+                if (!plane.Visible || drawOnTopOfGrid != plane.DrawOnTop)
                     continue;
                 // Skipped when the line's primary axis is orthogonal to both wall axes.
                 if (AreOrthogonal(this.firstAxis, plane.primaryAxis) && AreOrthogonal(this.secondAxis, plane.primaryAxis)) continue;
@@ -264,7 +264,7 @@ namespace Chart.Scrolling
 							else
 								rect = new RectangleF(axis.gzh, dim, axis.gzg + 1, size);
 							plane.SetBoundRect(device, rect);
-							plane.bmz(device);
+							plane.Draw(device);
 						}
 					}
                 }
@@ -276,7 +276,7 @@ namespace Chart.Scrolling
 		/// </summary>
 		private void DrawAxisGridLines(ip.GraphicsDevice device, CoreAxis axis, float gridLineWidth, bool isAxis1)
 		{
-            if (!axis.bmx)
+            if (!axis.Visible)
                 return;
 
             if (axis.boe != null)

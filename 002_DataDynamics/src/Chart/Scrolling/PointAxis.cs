@@ -27,7 +27,7 @@ namespace Chart.Scrolling
 		}
 
 		#region object constructor
-		public PointAxis(ChartArea2 parent, ShadeLevel axisDirection) : base(parent, axisDirection)
+		public PointAxis(HideableElement parent, ShadeLevel axisDirection) : base(parent, axisDirection)
 		{
 		}
 		#endregion 

@@ -32,7 +32,7 @@ namespace Chart.Scrolling
 		public TextLabel(): base()
 		{
             // The text command starts with an empty string, so nothing is drawn until Text is set.
-            textCommand = new TextDrawCommand(new ChartTextStyle(), bmy.Location, string.Empty);
+            textCommand = new TextDrawCommand(new ChartTextStyle(), Bounds.Location, string.Empty);
 		}
 
 		#endregion
@@ -58,7 +58,7 @@ namespace Chart.Scrolling
 					Border.RecalcBoundRect(ref s, true);
 				// A 3 pixel tolerance keeps text at its own size unless it is clearly larger than
 				// the bounds.
-				if(s.Width>bmy.Width+3 || s.Height>bmy.Height+3)
+				if(s.Width>Bounds.Width+3 || s.Height>Bounds.Height+3)
 				{
                     ts = new LabelTextStyle();
                     ts.OutlineWidth = gyd.OutlineWidth;
@@ -66,7 +66,7 @@ namespace Chart.Scrolling
 					ts.Font=gyd.Font;
 					// The +1 guards against division by zero; 100 over 200 gives a ratio of about
 					// 0.5, which halves the font size.
-					float ratio=Math.Min(bmy.Width/(s.Width+1), bmy.Height/(s.Height+1));
+					float ratio=Math.Min(Bounds.Width/(s.Width+1), Bounds.Height/(s.Height+1));
 					Font tmp=ts.Font;
 					try
 					{
@@ -83,7 +83,7 @@ namespace Chart.Scrolling
 				textCommand.htj = ts.ToGraphicsStyle();
 				textCommand.htj.hul=TextAnchor.Center;
 				RectangleF os=device.MeasureText(textCommand).huf;
-				RectangleF r=gyc;
+				RectangleF r=Bounds;
 				PointF pos=new PointF((float)Math.Floor(r.Left+r.Width/2), (float)Math.Floor(r.Top+r.Height/2));
 	
 

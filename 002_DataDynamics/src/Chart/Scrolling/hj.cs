@@ -590,23 +590,23 @@ namespace Chart.Scrolling
 	internal class ObjectCollection2 : CollectionBase 
 	{
 
-		public int Add(ChartArea2 anObject)
+		public int Add(HideableElement anObject)
 		{
 			// Return the zero-based index of the new Object.
 			return List.Add(anObject);
 		}
 
-		public void Remove(ChartArea2 anObject)
+		public void Remove(HideableElement anObject)
 		{
 			List.Remove(anObject);
 		}
 
-		public ChartArea2 GetAt(int index)
+		public HideableElement GetAt(int index)
 		{
-			return (ChartArea2)List[index];
+			return (HideableElement)List[index];
 		}
 
-		public int IndexOf(ChartArea2 value)
+		public int IndexOf(HideableElement value)
 		{
 			return List.IndexOf(value);
 		}
@@ -649,7 +649,7 @@ namespace Chart.Scrolling
 
 		protected override void draw(GraphicsDevice device)
 		{
-			this.dbHandler_.DrawBorder(this.bmy, device);
+			this.dbHandler_.DrawBorder(this.Bounds, device);
 		}
 		#endregion
 

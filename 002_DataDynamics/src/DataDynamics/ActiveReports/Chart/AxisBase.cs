@@ -635,8 +635,8 @@ namespace DataDynamics.ActiveReports.Chart
 			if (this.AxisType != AxisType.Categorical
 				|| (this.AxisType == AxisType.Categorical && isYAxis(this)))
 			{
-				// This cast assumes that parentAxis is null or a ChartArea2.
-				LogarithmicAxis logAxis = new LogarithmicAxis((ChartArea2)parentAxis, this.Direction);
+				// This cast assumes that parentAxis is null or a HideableElement.
+				LogarithmicAxis logAxis = new LogarithmicAxis((HideableElement)parentAxis, this.Direction);
 				logAxis.ShowScaleInTitle = this.DisplayScale;
 				logAxis.LabelScale = this.Scale;
 				logAxis.LogBase = this.AxisType == AxisType.Logarithmic ? 2d : 0d;
@@ -667,7 +667,7 @@ namespace DataDynamics.ActiveReports.Chart
 				result.gzj.cwl(this.Labels.GetLabels());
 			}
 			result.gyy = this.labelsInside;
-			result.bmx = this.visible;
+			result.Visible = this.visible;
 			result.gyf = 0;
 			// A NaN or infinite Min or Max sets a flag for that bound so it is treated as
 			// automatic.
@@ -691,7 +691,7 @@ namespace DataDynamics.ActiveReports.Chart
 			// The axis is attached to its core object only when mouse handling is needed.
 			if (((IMouseEnabled)this).NeedMouseHandling())
 			{
-				result.gww = this;
+				result.MouseHandler = this;
 			}
 			return result;
 

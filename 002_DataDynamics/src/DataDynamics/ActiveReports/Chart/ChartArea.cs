@@ -217,7 +217,7 @@ namespace DataDynamics.ActiveReports.Chart
 				area.LightSource = new GraphicsPlane(light.Source.X, light.Source.Y, light.Source.Z);
 				ApplySwap(area);
 				if (((IMouseEnabled)this).NeedMouseHandling())
-					area.gww = this;
+					area.MouseHandler = this;
 				this.core = area;
 				coreGeneration = generation;
 				((IGraphItem)this).IsDirty = false;

@@ -759,7 +759,7 @@ namespace DataDynamics.ActiveReports.Chart
 			}// for col
 		}
 
-		internal ChartCore.ChartArea2 CreateLegendRegion(Legend legend, ChartCore.CompositeElement coreObject,bool isHorizontal)
+		internal ChartCore.HideableElement CreateLegendRegion(Legend legend, ChartCore.CompositeElement coreObject,bool isHorizontal)
 		{
 			ChartCore.Legend2 itemsHolder = FindRegionItemOfType(coreObject, typeof (ChartCore.Legend2)) as ChartCore.Legend2;
 
@@ -830,7 +830,7 @@ namespace DataDynamics.ActiveReports.Chart
 				if (legend.DockInsideArea && 
 					legend.DockArea==areaDocked)
 				{
-					ChartCore.ChartArea2 iLegend = (ChartCore.ChartArea2)legend.GetCoreObject(m_GlobalCacheKey);
+					ChartCore.HideableElement iLegend = (ChartCore.HideableElement)legend.GetCoreObject(m_GlobalCacheKey);
 					IChartAreaHost legOpts=legend;
 
 					iLegend = CreateLegendRegion(legend, iLegend as ChartCore.CompositeElement, 
@@ -876,7 +876,7 @@ namespace DataDynamics.ActiveReports.Chart
 						ChartCore.LegendLayout.LegendOrientation.Horizontal:ChartCore.LegendLayout.LegendOrientation.Vertical;
 
 					DrawCustomizableItem sharpItem=dockableItem as DrawCustomizableItem;
-					ChartCore.ChartArea2 iTitleOrLegend=(ChartCore.ChartArea2)sharpItem.GetCoreObject(m_GlobalCacheKey);
+					ChartCore.HideableElement iTitleOrLegend=(ChartCore.HideableElement)sharpItem.GetCoreObject(m_GlobalCacheKey);
 
 					if (iTitleOrLegend is ChartCore.TextLabel)
 					{

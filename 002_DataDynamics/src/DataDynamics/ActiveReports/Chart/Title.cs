@@ -410,12 +410,12 @@ namespace DataDynamics.ActiveReports.Chart
 			coreTitle.Border = Border.aei(generation);
 			coreTitle.gyd = Font.GetCoreObject( generation );
 			coreTitle.Text = Text;
-			coreTitle.bmx = Visible;
+			coreTitle.Visible = Visible;
 			coreTitle.Alignment = (global::Chart.Scrolling.IndexLevel) Alignment;
 			// The title is attached to the core label only when it needs mouse events.
 			if( ((IMouseEnabled)this).NeedMouseHandling() )
 			{
-				coreTitle.gww = this;
+				coreTitle.MouseHandler = this;
 			}
 			if(CustomBorderDrawer != null)
 			{

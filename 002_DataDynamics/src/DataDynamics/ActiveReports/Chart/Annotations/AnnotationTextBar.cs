@@ -338,9 +338,9 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 				indAnnoEarthbed.gxr		= Text;
 				indAnnoEarthbed.gxb		= Width;
 				// The bar is handed to the core object only when it needs mouse handling;
-				// otherwise gww keeps whatever CoreAnnotationText sets by default.
+				// otherwise MouseHandler keeps whatever CoreAnnotationText sets by default.
 				if (((IMouseEnabled)this).NeedMouseHandling ())
-					indAnnoEarthbed.gww	=	this;
+					indAnnoEarthbed.MouseHandler	=	this;
 				((IGraphItem)this).IsDirty						=	false;
 				indAnnoEarthbedDirty		=	generation;
 			}
