@@ -10,13 +10,13 @@ namespace ChartData
 	{
 		#region Private Members
 
-		private readonly Chart.Scrolling.GridStyle2 style;
+		private readonly Chart.Scrolling.RenkoStyle style;
 
 		#endregion Private Members
 
 		#region Constructors
 
-		public RenkoTransform(Chart.Scrolling.GridStyle2 styleRenko, Chart.Scrolling.IPointNameProvider labelProvider, IDataSeries seriesDataProvider):base(labelProvider, seriesDataProvider)
+		public RenkoTransform(Chart.Scrolling.RenkoStyle styleRenko, Chart.Scrolling.IPointNameProvider labelProvider, IDataSeries seriesDataProvider):base(labelProvider, seriesDataProvider)
 		{
 			style = styleRenko;
 		}

@@ -152,7 +152,7 @@ namespace Charting
 		/// </summary>
 		protected virtual GraphicShape CreateKagiShape(PointF[] points, SwingDirection direction, k.ChartSeries sv)
 		{
-			k.BorderStyle3 style = sv.SeriesStyle as k.BorderStyle3;
+			k.KagiStyle style = sv.SeriesStyle as k.KagiStyle;
 			// Down uses OuterLine and Up uses InnerLine. A missing line falls back to blue for
 			// down and coral for up.
 			Line line = (direction == SwingDirection.Down ) ? style.OuterLine : style.InnerLine;
@@ -177,7 +177,7 @@ namespace Charting
 		/// </summary>
 		public override k.LegendItemBase[] CreateLegendItems(k.ChartSeries seriesView)
 		{
-			k.BorderStyle3 style = seriesView.SeriesStyle as k.BorderStyle3;
+			k.KagiStyle style = seriesView.SeriesStyle as k.KagiStyle;
 			
 			return this.CreateSwingLegendItems(
 				k.ValueAxisScale.Line,

@@ -112,7 +112,7 @@ namespace Charting
 		protected virtual GraphicShape CreateRenkoShape(RectangleF bounds, SwingDirection direction,
 			k.StyleBase baseStyle)
 		{
-			k.GridStyle2 style = baseStyle as k.GridStyle2;
+			k.RenkoStyle style = baseStyle as k.RenkoStyle;
 
 			// Down uses MajorBackdrop and Up uses MinorBackdrop. The fallbacks are coral for down
 			// and blue for up.
@@ -147,7 +147,7 @@ namespace Charting
 		/// <returns>Legend items.</returns>
 		public override k.LegendItemBase[] CreateLegendItems( k.ChartSeries seriesView )
 		{
-			k.GridStyle2 style = seriesView.SeriesStyle as k.GridStyle2;
+			k.RenkoStyle style = seriesView.SeriesStyle as k.RenkoStyle;
 			
 			// Upswing comes first; both items use GridLine as the outline.
 			return this.CreateSwingLegendItems(
@@ -181,7 +181,7 @@ namespace Charting
 		protected override GraphicShape CreateRenkoShape(RectangleF bounds, SwingDirection direction,
 			k.StyleBase baseStyle)
 		{
-			k.GridStyle2 style = baseStyle as k.GridStyle2;
+			k.RenkoStyle style = baseStyle as k.RenkoStyle;
 			
 			// Unlike the flat view, the backdrop is used as is, without cloning or fitting to the
 			// bounds.

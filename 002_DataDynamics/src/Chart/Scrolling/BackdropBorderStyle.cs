@@ -5,7 +5,7 @@ namespace Chart.Scrolling
 {
 	#region class BackdropBorderStyle
 
-	internal sealed class BackdropBorderStyle: BorderStyle3
+	internal sealed class BackdropBorderStyle: KagiStyle
 	{
 		#region Fields
 

@@ -2,9 +2,9 @@ using dp=DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace Chart.Scrolling
 {
-	#region Class BorderStyle3
+	#region Class KagiStyle
 
-	internal class BorderStyle3: StyleBase
+	internal class KagiStyle: StyleBase
 	{
 		#region Nested
 
@@ -23,7 +23,7 @@ namespace Chart.Scrolling
 		/// <summary>
 		/// Enabled by default, and the inner and outer lines stay null until assigned.
 		/// </summary>
-		private BorderStyle3.ToggleMode mode=ToggleMode.Enabled;
+		private KagiStyle.ToggleMode mode=ToggleMode.Enabled;
         /// <summary>
         /// Thickness is stored as given, with no range check.
         /// </summary>
@@ -35,7 +35,7 @@ namespace Chart.Scrolling
 
 		#region Properties
 
-		public BorderStyle3.ToggleMode Mode
+		public KagiStyle.ToggleMode Mode
 		{
 			get{return mode;}
 			set{mode=value;}

@@ -2,9 +2,9 @@ using dp=DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace Chart.Scrolling
 {
-	#region Class GridStyle2
+	#region Class RenkoStyle
 
-	internal sealed class GridStyle2: StyleBase
+	internal sealed class RenkoStyle: StyleBase
 	{
 		#region Fields
 

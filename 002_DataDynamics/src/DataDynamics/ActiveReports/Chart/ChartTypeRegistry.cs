@@ -462,7 +462,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(KagiChartSeries),
 				true,
 				1,
-				typeof(BorderStyle3),
+				typeof(KagiStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.ReversalAmount), typeof(String),false),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.UpswingLine), typeof(Line),false),
@@ -497,7 +497,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(RenkoChartSeries),
 				true,
 				1,
-				typeof(GridStyle2),
+				typeof(RenkoStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Line), typeof(Line),false),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BoxSize), typeof(float),new NumericRangeValidator(0,false),false),
@@ -514,7 +514,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(Renko3DChartSeries),
 				true,
 				1,
-				typeof(GridStyle2),
+				typeof(RenkoStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Line), typeof(Line),false),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BoxSize), typeof(float),new NumericRangeValidator(0,false),false),

@@ -1820,12 +1820,12 @@ namespace DataDynamics.ActiveReports.Chart
                     break;
                 case ChartType.Kagi:
                 case ChartType.Kagi3D:
-                    BorderStyle3 kagiStyle = seriesView.SeriesStyle as BorderStyle3;
+                    KagiStyle kagiStyle = seriesView.SeriesStyle as KagiStyle;
                     transform = new KagiTransform(kagiStyle, seriesView.LabelProvider, source);
                     break;
                 case ChartType.Renko:
                 case ChartType.Renko3D:
-                    GridStyle2 renkoStyle = seriesView.SeriesStyle as GridStyle2;
+                    RenkoStyle renkoStyle = seriesView.SeriesStyle as RenkoStyle;
                     transform = new RenkoTransform(renkoStyle, seriesView.LabelProvider, source);
                     break;
                 case ChartType.PointAndFigure:
@@ -2067,7 +2067,7 @@ namespace DataDynamics.ActiveReports.Chart
                     ocs.GridSpacing = (float)styleProps[GetPropertyKey(CustomPropertyType.TickLen)];
                 }
             }
-            BorderStyle3 kys = styleBase as BorderStyle3;
+            KagiStyle kys = styleBase as KagiStyle;
             if (kys != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.UpswingLine))
@@ -2085,12 +2085,12 @@ namespace DataDynamics.ActiveReports.Chart
                     string s = styleProps[GetPropertyKey(CustomPropertyType.ReversalAmount)].ToString().Trim();
                     if (s.EndsWith("%"))
                     {
-                        kys.Mode = BorderStyle3.ToggleMode.Percent;
+                        kys.Mode = KagiStyle.ToggleMode.Percent;
                         kys.Thickness = Convert.ToSingle(s.TrimEnd('%'));
                     }
                     else
                     {
-                        kys.Mode = BorderStyle3.ToggleMode.Absolute;
+                        kys.Mode = KagiStyle.ToggleMode.Absolute;
                         kys.Thickness = Convert.ToSingle(s);
                     }
                 }
@@ -2111,7 +2111,7 @@ namespace DataDynamics.ActiveReports.Chart
                     hkys.OuterBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyDownswingBackdrop)] as Graphics.Backdrop;
                 }
             }
-            GridStyle2 rkys = styleBase as GridStyle2;
+            RenkoStyle rkys = styleBase as RenkoStyle;
             if (rkys != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.BoxSize))
