@@ -9,7 +9,7 @@ namespace Buffers {
         /// window. Entries left at PointF.Empty are skipped when drawing.
         /// </summary>
         protected System.Drawing.PointF[][] seriesPoints = null;
-        private readonly Chart.Scrolling.SeriesLabelLayer layer = null;
+        private readonly Chart.Scrolling.ChartLayer layer = null;
         private float zDepth = 0;
         private int zScale = 0;
         #endregion
@@ -20,7 +20,7 @@ namespace Buffers {
         /// <param name="layer">Graph layer</param>
         /// <param name="zDepth">Relative Z-axis depth</param>
         /// <param name="zScale">Relative Z-axis scale</param>
-        public MarkerRenderer(Chart.Scrolling.SeriesLabelLayer layer, float zDepth, int zScale) {
+        public MarkerRenderer(Chart.Scrolling.ChartLayer layer, float zDepth, int zScale) {
             this.layer = layer;
             this.zDepth = zDepth;
             this.zScale = zScale;

@@ -163,7 +163,7 @@ namespace ChartData
 				Chart.Scrolling.PlotArea subregion = item as Chart.Scrolling.PlotArea;
 				if(subregion != null)
 				{
-					foreach(Chart.Scrolling.SeriesLabelLayer ar in subregion.Series)
+					foreach(Chart.Scrolling.ChartLayer ar in subregion.Series)
 					{
 						if(ar.DrawLabel(device))
 						{

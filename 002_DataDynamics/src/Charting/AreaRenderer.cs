@@ -16,13 +16,13 @@ namespace Charting
 		protected float minY = float.MaxValue;
 		protected float maxY = float.MinValue;
 
-		public AreaRenderer(SeriesLabelLayer layer)
+		public AreaRenderer(ChartLayer layer)
 			: base(layer)
 		{
 			
 		}
 
-		protected AreaRenderer(SeriesLabelLayer layer, bool renderBackToFront):base(layer, renderBackToFront ){}
+		protected AreaRenderer(ChartLayer layer, bool renderBackToFront):base(layer, renderBackToFront ){}
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{

@@ -30,7 +30,7 @@ namespace Charting
 		#endregion
 
 		#region Class Contructor
-		protected BarLayerBase(SeriesLabelLayer layer) : base(layer) { }
+		protected BarLayerBase(ChartLayer layer) : base(layer) { }
 		#endregion
 
 		#region Abstract methods
@@ -195,7 +195,7 @@ namespace Charting
 		/// Конструктор
 		/// </summary>
 		/// <param name="layer">LayerView - представление слоя</param>
-		public PlainBarLayer (SeriesLabelLayer layer) : base(layer) { }
+		public PlainBarLayer (ChartLayer layer) : base(layer) { }
 		
 		#endregion
 

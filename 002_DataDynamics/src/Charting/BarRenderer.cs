@@ -9,7 +9,7 @@ namespace Charting
 {
 	internal class BarRenderer : BarLayerBase
 	{
-		public BarRenderer(SeriesLabelLayer layer) : base(layer)
+		public BarRenderer(ChartLayer layer) : base(layer)
 		{
 		}
 

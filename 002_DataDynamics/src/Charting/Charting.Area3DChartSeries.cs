@@ -10,7 +10,7 @@ namespace Charting
 {
 	internal sealed class Area3DChartSeries : AreaRenderer
 	{
-		public Area3DChartSeries(SeriesLabelLayer layer) : base(layer,true)
+		public Area3DChartSeries(ChartLayer layer) : base(layer,true)
 		{
 		}
 

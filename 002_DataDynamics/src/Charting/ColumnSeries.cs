@@ -16,11 +16,11 @@ namespace Charting
 	{
 		private float barWidthRatio = 0.9f;
         
-		protected ColumnSeries (Chart.Scrolling.SeriesLabelLayer layer, bool sortShapes) : base (layer, sortShapes)
+		protected ColumnSeries (Chart.Scrolling.ChartLayer layer, bool sortShapes) : base (layer, sortShapes)
 		{
 		}
 
-		public ColumnSeries (Chart.Scrolling.SeriesLabelLayer layer) : base (layer, false)
+		public ColumnSeries (Chart.Scrolling.ChartLayer layer) : base (layer, false)
 		{
 		}
 

@@ -16,7 +16,7 @@ namespace Charting
         private float bap = 0.5f;
 
         #region Class Contructor
-		public CurveAreaLayer(SeriesLabelLayer layer) : base(layer, true) {}
+		public CurveAreaLayer(ChartLayer layer) : base(layer, true) {}
 		#endregion
 
 		#region Protected Methods

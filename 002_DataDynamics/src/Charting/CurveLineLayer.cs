@@ -14,7 +14,7 @@ namespace Charting
 	internal sealed class CurveLineLayer : LineAreaRenderer, IRangeCalculator
 	{
 		#region Class constructor
-		public CurveLineLayer (SeriesLabelLayer layer) : base(layer) {}
+		public CurveLineLayer (ChartLayer layer) : base(layer) {}
 		#endregion
 
 		#region Virtual methods of SeriesRenderer

@@ -15,7 +15,7 @@ namespace Charting
 	{
 		private float m_DoughnutSize = 0.2F;	// Relative width of the Doughnut
 
-		public DonutSeriesRenderer(SeriesLabelLayer layer) : base(layer)
+		public DonutSeriesRenderer(ChartLayer layer) : base(layer)
 		{
 		}
 

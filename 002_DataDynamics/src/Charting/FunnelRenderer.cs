@@ -14,7 +14,7 @@ namespace Charting
 		/// Draws a funnel as one trapezoid per value; segments may narrow into a neck whose size
 		/// comes from the series style.
 		/// </summary>
-		public FunnelRenderer(SeriesLabelLayer layer) : base(layer)
+		public FunnelRenderer(ChartLayer layer) : base(layer)
 		{
 		}
 
@@ -48,7 +48,7 @@ namespace Charting
 		/// Chooses the proportional layout (segment height follows the value) or the standard
 		/// layout (equal heights, widths follow values).
 		/// </summary>
-		protected override void DrawSeriesView(GraphicsDevice device, SeriesLabelLayer chartLayer, 
+		protected override void DrawSeriesView(GraphicsDevice device, ChartLayer chartLayer, 
 			PointF center, float layerWidth, float layerHeight, ChartSeries sv)
 		{
 			MarkerStyle2 seriesStyle = sv.SeriesStyle as MarkerStyle2;
@@ -78,7 +78,7 @@ namespace Charting
 		/// Segment heights are proportional to the values, and the outline narrows linearly until
 		/// it reaches the neck. At least one point with a positive max is needed.
 		/// </summary>
-		protected void DrawProportionalFunnel(GraphicsDevice device, SeriesLabelLayer chartLayer, PointF center, 
+		protected void DrawProportionalFunnel(GraphicsDevice device, ChartLayer chartLayer, PointF center, 
 			float layerWidth, float layerHeight, ChartSeries sv)
 		{
 			#region 'Prepare test data'
@@ -205,7 +205,7 @@ namespace Charting
 		/// Each segment spans two adjacent points. Its top width comes from one value and its
 		/// bottom width from the next, relative to the max, so at least two points are needed.
 		/// </summary>
-		protected void DrawStandardFunnel(GraphicsDevice device, SeriesLabelLayer chartLayer, PointF center, 
+		protected void DrawStandardFunnel(GraphicsDevice device, ChartLayer chartLayer, PointF center, 
 			float layerWidth, float layerHeight, ChartSeries sv)
 		{
 			#region 'Prepare test data'

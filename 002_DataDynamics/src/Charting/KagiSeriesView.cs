@@ -16,10 +16,10 @@ namespace Charting
 		#region Constructors and initializing
 
 		//Protected constructor
-		protected KagiChartSeries( k.SeriesLabelLayer layer, bool sortShapes ) : base( layer, sortShapes ){}
+		protected KagiChartSeries( k.ChartLayer layer, bool sortShapes ) : base( layer, sortShapes ){}
 
 		// Construct chart layer.
-		public KagiChartSeries( k.SeriesLabelLayer layer ) : this( layer, false ) { }
+		public KagiChartSeries( k.ChartLayer layer ) : this( layer, false ) { }
 
 		#endregion
 
@@ -201,7 +201,7 @@ namespace Charting
 		#region Constructors and initializing
 
 		//Internal constructor
-		public Kagi3DChartSeries( k.SeriesLabelLayer layer ) : base( layer, true ) { }
+		public Kagi3DChartSeries( k.ChartLayer layer ) : base( layer, true ) { }
 
 		#endregion
 

@@ -11,7 +11,7 @@ namespace Charting
 		protected int firstPoint = 0;
 		protected int pointCount = 0;
 		protected int seriesCount = 0;
-		protected LayerSeriesRenderer( SeriesLabelLayer layer ):base( layer ) {}
+		protected LayerSeriesRenderer( ChartLayer layer ):base( layer ) {}
 
 		/// <summary>
 		/// Computes the visible point window from the X axis and draws nothing when there are no

@@ -14,7 +14,7 @@ namespace Charting
 		protected OhlcShape drawState = null;
 		protected ChartSeries currentSeriesView = null;
 
-		public LegendedSeriesRenderer(SeriesLabelLayer layer) : base(layer)
+		public LegendedSeriesRenderer(ChartLayer layer) : base(layer)
 		{
 		}
 

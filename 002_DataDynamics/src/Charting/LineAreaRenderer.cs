@@ -18,8 +18,8 @@ namespace Charting
 		private float barWidth;
 		private float barSpacing;
 
-		protected LineAreaRenderer(SeriesLabelLayer layer):base(layer){}
-		protected LineAreaRenderer(SeriesLabelLayer layer, bool renderBackToFront):this(layer)
+		protected LineAreaRenderer(ChartLayer layer):base(layer){}
+		protected LineAreaRenderer(ChartLayer layer, bool renderBackToFront):this(layer)
 		{
 			this.renderBackToFront = renderBackToFront;
 		}

@@ -14,7 +14,7 @@ namespace Charting
 		/// <summary>
 		/// Initializes an instance of LineChartSeries.
 		/// </summary>
-		public LineChartSeries(k.SeriesLabelLayer layer) : base (layer)
+		public LineChartSeries(k.ChartLayer layer) : base (layer)
 		{
 			
 		}

@@ -15,7 +15,7 @@ namespace Charting
 	internal class LineLayerBase : SeriesRenderer
 	{
 		#region Class Constructor
-		public LineLayerBase (SeriesLabelLayer layer) : base(layer) {}
+		public LineLayerBase (ChartLayer layer) : base(layer) {}
 		#endregion
 
 		#region Overrriden methods

@@ -10,7 +10,7 @@ namespace Charting
 	/// </summary>
 	internal sealed class LineSeriesRenderer : LineLayerBase
 	{
-		public LineSeriesRenderer(SeriesLabelLayer layer) : base(layer)
+		public LineSeriesRenderer(ChartLayer layer) : base(layer)
 		{
 			
 		}

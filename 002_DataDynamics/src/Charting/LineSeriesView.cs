@@ -13,7 +13,7 @@ namespace Charting
 		/// <summary>
 		/// Initializes an instance of LineXY3DChartSeries.
 		/// </summary>
-		public LineXY3DChartSeries(k.SeriesLabelLayer layer) : base (layer)
+		public LineXY3DChartSeries(k.ChartLayer layer) : base (layer)
 		{
 			
 		}
@@ -61,7 +61,7 @@ namespace Charting
 		/// <summary>
 		/// Initializes an instance of PlotXYChartSeries.
 		/// </summary>
-		public PlotXYChartSeries(k.SeriesLabelLayer layer) : base (layer)
+		public PlotXYChartSeries(k.ChartLayer layer) : base (layer)
 		{
 			
 		}

@@ -8,7 +8,7 @@ namespace Charting
 {
 	internal sealed class MarkerBarRenderer : BarRenderer
 	{
-		public MarkerBarRenderer(SeriesLabelLayer layer) : base(layer)
+		public MarkerBarRenderer(ChartLayer layer) : base(layer)
 		{
 		}
 

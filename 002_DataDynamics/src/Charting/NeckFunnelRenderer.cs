@@ -15,7 +15,7 @@ namespace Charting
 		/// A 3D funnel: each segment becomes a tapered bar or cone, or a cone with a neck, and the
 		/// segments are sorted by depth before drawing.
 		/// </summary>
-		public NeckFunnelRenderer(SeriesLabelLayer layer) : base(layer)
+		public NeckFunnelRenderer(ChartLayer layer) : base(layer)
 		{
 		}
 

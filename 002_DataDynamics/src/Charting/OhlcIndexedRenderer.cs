@@ -8,7 +8,7 @@ namespace Charting
 {
 	internal sealed class OhlcIndexedRenderer : OhlcSeriesRenderer
 	{
-		public OhlcIndexedRenderer(SeriesLabelLayer layer) : base(layer)
+		public OhlcIndexedRenderer(ChartLayer layer) : base(layer)
 		{
 		}
 

@@ -18,7 +18,7 @@ namespace Charting
 		private double m_minSize = 0d;
 		private double m_resizeValue = 1d;
 
-		public OhlcSeriesRenderer(SeriesLabelLayer layer) : base(layer)
+		public OhlcSeriesRenderer(ChartLayer layer) : base(layer)
 		{
 		}
 

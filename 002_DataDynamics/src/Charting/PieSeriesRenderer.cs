@@ -14,7 +14,7 @@ namespace Charting
 	/// </summary>
 	internal partial class PieSeriesRenderer : SeriesRenderer
 	{
-		public PieSeriesRenderer(SeriesLabelLayer layer) : base(layer)
+		public PieSeriesRenderer(ChartLayer layer) : base(layer)
 		{
 		}
 

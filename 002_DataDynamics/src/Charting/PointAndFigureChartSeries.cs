@@ -15,7 +15,7 @@ namespace Charting
 		/// <summary>
 		/// Initializes an instance of PointAndFigureChartSeries.
 		/// </summary>
-		public PointAndFigureChartSeries(k.SeriesLabelLayer layer) : base(layer, false){}
+		public PointAndFigureChartSeries(k.ChartLayer layer) : base(layer, false){}
 
 		/// <summary>
 		/// Returns the series index used for the given scale mode.

@@ -13,7 +13,7 @@ namespace Charting
 	/// </summary>
 	internal abstract class PointMarkerLayer : LayerSeriesRenderer
 	{
-		protected PointMarkerLayer(SeriesLabelLayer layer) : base(layer)
+		protected PointMarkerLayer(ChartLayer layer) : base(layer)
 		{
 		}
 

@@ -13,7 +13,7 @@ namespace Charting
 		private CandleShape m_item = null;
 		private ChartSeries m_sv = null;
 
-		public PointMarkerRenderer(SeriesLabelLayer layer) : base(layer)
+		public PointMarkerRenderer(ChartLayer layer) : base(layer)
 		{
 		}
 

@@ -12,7 +12,7 @@ namespace Charting
 	/// </summary>
 	internal sealed class PolylineLayer : LineLayerBase 
 	{
-		public PolylineLayer(SeriesLabelLayer layer) : base(layer) {}
+		public PolylineLayer(ChartLayer layer) : base(layer) {}
 
 		#region Overrriden methods of LineLayerBase
 

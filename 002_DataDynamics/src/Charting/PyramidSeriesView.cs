@@ -16,7 +16,7 @@ namespace Charting
 		/// <summary>
 		/// Construct pyramid. 
 		/// </summary>
-		public PyramidChartSeries(k.SeriesLabelLayer layer):base(layer){}
+		public PyramidChartSeries(k.ChartLayer layer):base(layer){}
 
 		#region PyramidView Members
 
@@ -25,7 +25,7 @@ namespace Charting
 		/// Slices are stacked from the top of the layer, each as tall as its scaled value and
 		/// narrowing as earlier slices use up the scale.
 		/// </summary>
-		protected override void DrawSeriesView(GraphicsDevice device, k.SeriesLabelLayer chartLayer, PointF center, float layerWidth, float layerHeight, k.ChartSeries sv)
+		protected override void DrawSeriesView(GraphicsDevice device, k.ChartLayer chartLayer, PointF center, float layerWidth, float layerHeight, k.ChartSeries sv)
 		{
 			double maxValue;
 			SliceSeriesRenderer.Slice[] toDrawParams = this.GetSlices(sv, out maxValue);
@@ -184,7 +184,7 @@ namespace Charting
 	{
 		#region Construction and initializing
 		//Public constructor
-		public Pyramid3DChartSeries(k.SeriesLabelLayer layer):base(layer)
+		public Pyramid3DChartSeries(k.ChartLayer layer):base(layer)
 		{ }
 		#endregion
 

@@ -94,7 +94,7 @@ namespace Charting
 		/// The label of a funnel or pyramid segment: in the segment, or outside beside the layer with
 		/// a callout line from the segment's edge.
 		/// </summary>
-		protected ICollection CreateSegmentLabel(PointF center, RectangleF bounds, float layerWidth, ChartSeries sv, int pointIndex, SeriesLabelLayer chartLayer)
+		protected ICollection CreateSegmentLabel(PointF center, RectangleF bounds, float layerWidth, ChartSeries sv, int pointIndex, ChartLayer chartLayer)
 		{
 			ArrayList shapes = new ArrayList();
 			PointLabel label = sv.DefaultShape.LabelStyle;
@@ -122,13 +122,13 @@ namespace Charting
 
 	internal partial class FunnelRenderer
 	{
-		private ICollection bcu(PointF center, RectangleF bounds, float factor, float layerWidth, ChartSeries sv, MarkerStyle2 style, int pointIndex, SeriesLabelLayer chartLayer)
+		private ICollection bcu(PointF center, RectangleF bounds, float factor, float layerWidth, ChartSeries sv, MarkerStyle2 style, int pointIndex, ChartLayer chartLayer)
 		{
 			return CreateSegmentLabel(center, bounds, layerWidth, sv, pointIndex, chartLayer);
 		}
 
 		/// <summary>The label at the edge of a proportional funnel: at height y of the bounds.</summary>
-		private ICollection bcv(PointF center, RectangleF bounds, float factor, float y, float layerWidth, ChartSeries sv, MarkerStyle2 style, int pointIndex, SeriesLabelLayer chartLayer)
+		private ICollection bcv(PointF center, RectangleF bounds, float factor, float y, float layerWidth, ChartSeries sv, MarkerStyle2 style, int pointIndex, ChartLayer chartLayer)
 		{
 			return CreateSegmentLabel(center, new RectangleF(bounds.X, bounds.Y + y, bounds.Width, 0), layerWidth, sv, pointIndex, chartLayer);
 		}
@@ -136,7 +136,7 @@ namespace Charting
 
 	internal partial class PyramidChartSeries
 	{
-		private ICollection CreatePointNumbers(PointF center, RectangleF bounds, float topFactor, float layerWidth, ChartSeries sv, MarkerStyle2 style, int pointIndex, SeriesLabelLayer chartLayer)
+		private ICollection CreatePointNumbers(PointF center, RectangleF bounds, float topFactor, float layerWidth, ChartSeries sv, MarkerStyle2 style, int pointIndex, ChartLayer chartLayer)
 		{
 			return CreateSegmentLabel(center, bounds, layerWidth, sv, pointIndex, chartLayer);
 		}
@@ -246,7 +246,7 @@ namespace Charting
 	/// <summary>A line drawn as a 3D ribbon of the series' width along the category axis.</summary>
 	internal sealed class Line3DChartSeries : LineAreaRenderer
 	{
-		public Line3DChartSeries(SeriesLabelLayer layer) : base(layer, true)
+		public Line3DChartSeries(ChartLayer layer) : base(layer, true)
 		{
 		}
 

@@ -21,10 +21,10 @@ namespace Charting
 		#region Constructors and initializing
 
 		//Protected constructor
-		protected RenkoChartSeries( k.SeriesLabelLayer layer, bool performShapeSort ) : base( layer, performShapeSort ) { }
+		protected RenkoChartSeries( k.ChartLayer layer, bool performShapeSort ) : base( layer, performShapeSort ) { }
 
 		// Construct chart layer.
-		public RenkoChartSeries( k.SeriesLabelLayer layer ) : this( layer, false ){ }
+		public RenkoChartSeries( k.ChartLayer layer ) : this( layer, false ){ }
 
 		#endregion
 
@@ -172,7 +172,7 @@ namespace Charting
 		#region Constructors and initializing
 
 		//Internal constructor
-		public Renko3DChartSeries( k.SeriesLabelLayer layer ) : base( layer, true ){ }
+		public Renko3DChartSeries( k.ChartLayer layer ) : base( layer, true ){ }
 
 		#endregion
 

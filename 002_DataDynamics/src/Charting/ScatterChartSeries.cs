@@ -7,7 +7,7 @@ namespace Charting
 	/// </summary>
 	internal sealed class ScatterChartSeries : LineAreaRenderer
 	{
-		public ScatterChartSeries(k.SeriesLabelLayer layer):base(layer){}
+		public ScatterChartSeries(k.ChartLayer layer):base(layer){}
 
 		#region ISeriesViewRenderer Members
 		/// <summary>

@@ -20,14 +20,14 @@ namespace Charting
 
 		protected System.Drawing.PointF[][] seriesPoints = null;
 
-		private readonly SeriesLabelLayer layer = null;
+		private readonly ChartLayer layer = null;
 
-		protected SeriesRenderer(SeriesLabelLayer layer)
+		protected SeriesRenderer(ChartLayer layer)
 		{
 			this.layer = layer;
 		}
 
-		public SeriesLabelLayer Layer
+		public ChartLayer Layer
 		{
 			get { return layer; }
 		}
@@ -98,7 +98,7 @@ namespace Charting
 		}
 
 		/// <summary>The layer the renderer draws.</summary>
-		protected SeriesLabelLayer ChartEnvironment
+		protected ChartLayer ChartEnvironment
 		{
 			get { return Layer; }
 		}

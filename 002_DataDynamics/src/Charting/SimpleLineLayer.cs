@@ -14,7 +14,7 @@ namespace Charting
 	internal sealed partial class SimpleLineLayer : LineAreaRenderer, IRangeCalculator
 	{
 		#region Constructors
-		public SimpleLineLayer( SeriesLabelLayer layer) : base(layer) {}
+		public SimpleLineLayer( ChartLayer layer) : base(layer) {}
 		#endregion
 
 		#region IDataProvider Members

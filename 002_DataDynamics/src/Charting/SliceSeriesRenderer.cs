@@ -14,10 +14,10 @@ namespace Charting
 	internal abstract partial class SliceSeriesRenderer : SeriesRenderer
 	{
 
-		abstract protected void DrawSeriesView(GraphicsDevice device, SeriesLabelLayer chartLayer, PointF center,
+		abstract protected void DrawSeriesView(GraphicsDevice device, ChartLayer chartLayer, PointF center,
 			float layerWidth, float layerHeight, ChartSeries sv);
 
-		protected SliceSeriesRenderer(SeriesLabelLayer layer) : base(layer)
+		protected SliceSeriesRenderer(ChartLayer layer) : base(layer)
 		{
 		}
 

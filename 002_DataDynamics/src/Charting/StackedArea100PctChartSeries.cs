@@ -11,6 +11,6 @@ namespace Charting
 		/// <summary>
 		/// Passes true, so IsStacked100Pct reports the 100% mode.
 		/// </summary>
-		public StackedArea100PctChartSeries(k.SeriesLabelLayer layer):base(layer, true){}
+		public StackedArea100PctChartSeries(k.ChartLayer layer):base(layer, true){}
 	}
 }

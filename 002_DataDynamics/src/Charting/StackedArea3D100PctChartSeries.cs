@@ -7,7 +7,7 @@ namespace Charting
 	/// </summary>
 	internal sealed class StackedArea3D100PctChartSeries : StackedArea3DChartSeries 
 	{
-		public StackedArea3D100PctChartSeries( SeriesLabelLayer layer )
+		public StackedArea3D100PctChartSeries( ChartLayer layer )
 			: base( layer,true )
 		{
 		}

@@ -8,11 +8,11 @@ namespace Charting
 {
 	internal partial class StackedArea3DChartSeries : StackedAreaChartSeries
 	{
-		public StackedArea3DChartSeries( SeriesLabelLayer layer ) : base( layer,false )
+		public StackedArea3DChartSeries( ChartLayer layer ) : base( layer,false )
 		{
 		}
 
-		protected StackedArea3DChartSeries( SeriesLabelLayer layer,bool isStacked100 ) : base( layer,isStacked100 )
+		protected StackedArea3DChartSeries( ChartLayer layer,bool isStacked100 ) : base( layer,isStacked100 )
 		{
 		}
 
@@ -130,7 +130,7 @@ namespace Charting
 		/// Draws each series band as one closed polygon on the current plane. Series without a
 		/// BarStyle are skipped.
 		/// </summary>
-		private void DrawBackForStackedAreaSeries( GraphicsDevice device,SeriesLabelLayer layer,AreaPoints points )
+		private void DrawBackForStackedAreaSeries( GraphicsDevice device,ChartLayer layer,AreaPoints points )
 		{
 			float[] xValues = points.XValues;
 			float[][] yValues = points.YValues;
@@ -351,7 +351,7 @@ namespace Charting
 			/// For each band, builds its lower and upper sloped walls, sorts them, and draws them
 			/// between the end caps.
 			/// </summary>
-			public void DrawSegment( GraphicsDevice device,SeriesLabelLayer layer )
+			public void DrawSegment( GraphicsDevice device,ChartLayer layer )
 			{
 				GraphicsPlane t = device.Transform;
 				GraphicsPlane axisX = device.VectorX;

@@ -7,12 +7,12 @@ namespace Charting
 	/// </summary>
 	internal partial class StackedAreaChartSeries : StackedSeries
 	{
-		public StackedAreaChartSeries(k.SeriesLabelLayer layer):base(layer, false){}
+		public StackedAreaChartSeries(k.ChartLayer layer):base(layer, false){}
 
 		/// <summary>
 		/// Lets the 100% subclass pass true for IsStacked100Pct.
 		/// </summary>
-		protected StackedAreaChartSeries(k.SeriesLabelLayer layer, bool isStacked100):base(layer, isStacked100){}
+		protected StackedAreaChartSeries(k.ChartLayer layer, bool isStacked100):base(layer, isStacked100){}
 
 		#region AreaView Members
 

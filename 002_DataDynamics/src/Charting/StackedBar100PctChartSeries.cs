@@ -7,7 +7,7 @@ namespace Charting
 		/// <summary>
 		/// Same drawing as StackedBarChartSeries; the true flag selects 100% stacking.
 		/// </summary>
-		public StackedBar100PctChartSeries( SeriesLabelLayer layer ) : base( layer,true )
+		public StackedBar100PctChartSeries( ChartLayer layer ) : base( layer,true )
 		{
 		}
 	}

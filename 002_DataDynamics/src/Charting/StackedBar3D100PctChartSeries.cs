@@ -7,7 +7,7 @@ namespace Charting
 		/// <summary>
 		/// Same drawing as StackedBar3DChartSeries; the true flag selects 100% stacking.
 		/// </summary>
-		public StackedBar3D100PctChartSeries( SeriesLabelLayer layer ) : base( layer,true )
+		public StackedBar3D100PctChartSeries( ChartLayer layer ) : base( layer,true )
 		{
 		}
 	}

@@ -8,11 +8,11 @@ namespace Charting
 {
 	internal class StackedBar3DChartSeries : StackedBarChartSeries
 	{
-		public StackedBar3DChartSeries( SeriesLabelLayer layer ) : base( layer,false )
+		public StackedBar3DChartSeries( ChartLayer layer ) : base( layer,false )
 		{
 		}
 
-		protected StackedBar3DChartSeries( SeriesLabelLayer layer,bool isStacked100Pct ) : base( layer,isStacked100Pct )
+		protected StackedBar3DChartSeries( ChartLayer layer,bool isStacked100Pct ) : base( layer,isStacked100Pct )
 		{
 		}
 

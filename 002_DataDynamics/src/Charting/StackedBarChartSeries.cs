@@ -12,12 +12,12 @@ namespace Charting
 	{
 		private float _barWidthPercentage = 100;
 
-		public StackedBarChartSeries( SeriesLabelLayer layer )
+		public StackedBarChartSeries( ChartLayer layer )
 			: base( layer,false )
 		{
 		}
 
-		protected StackedBarChartSeries( SeriesLabelLayer layer,bool isStacked100Pct )
+		protected StackedBarChartSeries( ChartLayer layer,bool isStacked100Pct )
 			: base( layer,isStacked100Pct )
 		{
 		}

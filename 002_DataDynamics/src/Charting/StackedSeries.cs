@@ -25,7 +25,7 @@ namespace Charting
 		/// </summary>
 		/// <param name="layer">parent layer</param>
 		/// <param name="isStacked100Pct">is series stacked 100 of simple one</param>
-		protected StackedSeries(k.SeriesLabelLayer layer, bool isStacked100Pct) : base(layer) 
+		protected StackedSeries(k.ChartLayer layer, bool isStacked100Pct) : base(layer) 
 		{
 			mIsStacked100Pct = isStacked100Pct;
 		}
@@ -69,7 +69,7 @@ namespace Charting
 		/// Positive values add to max and negative values to min across the filtered series, so the
 		/// range always includes 0. Series that are too short or empty at pointIndex are skipped.
 		/// </summary>
-		public static void GetStackedRange(k.SeriesLabelLayer layer, int pointIndex, out double min, out double max)
+		public static void GetStackedRange(k.ChartLayer layer, int pointIndex, out double min, out double max)
 		{
 			k.LogarithmicAxis scale = layer.AxisY as k.LogarithmicAxis;
 			min = max = 0;

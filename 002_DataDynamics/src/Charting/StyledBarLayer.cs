@@ -15,7 +15,7 @@ namespace Charting
 	internal sealed class StyledBarLayer : BarLayerBase
 	{
 		#region Class Constructor
-		public StyledBarLayer (SeriesLabelLayer layer) : base(layer) { }
+		public StyledBarLayer (ChartLayer layer) : base(layer) { }
 		#endregion
 
 		#region Function GetPointShape

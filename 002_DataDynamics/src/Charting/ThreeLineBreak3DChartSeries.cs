@@ -7,7 +7,7 @@ namespace Charting
 {
 	internal sealed partial class ThreeLineBreak3DChartSeries : ColumnSeries
 	{
-		public ThreeLineBreak3DChartSeries( SeriesLabelLayer layer ) : base( layer,true )
+		public ThreeLineBreak3DChartSeries( ChartLayer layer ) : base( layer,true )
 		{
 		}
 

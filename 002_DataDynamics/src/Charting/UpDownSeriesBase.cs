@@ -18,7 +18,7 @@ namespace Charting
 		protected abstract void drawSeriesView(GraphicsDevice device, ChartSeries seriesView, int seriesNo);
 
 		private readonly bool sortShapes = false;
-		protected UpDownSeriesBase(SeriesLabelLayer layer, bool performShapeSort) : base(layer)
+		protected UpDownSeriesBase(ChartLayer layer, bool performShapeSort) : base(layer)
 		{
 			this.sortShapes = performShapeSort;
 		}

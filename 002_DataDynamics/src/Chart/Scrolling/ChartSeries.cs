@@ -23,7 +23,7 @@ namespace Chart.Scrolling
 		private bool highlighted = false;
 		private string name;
 
-		private SeriesLabelLayer parentLayer = null;
+		private ChartLayer parentLayer = null;
 		#endregion	
 
 		#region Constructors
@@ -148,7 +148,7 @@ namespace Chart.Scrolling
 			set { SeriesStyle.Label = value; }
 		}
 
-		internal SeriesLabelLayer ParentLayer
+		internal ChartLayer ParentLayer
 		{
 			get { return parentLayer; }
 			set { parentLayer = value; }

@@ -9,11 +9,11 @@ namespace Chart.Scrolling
 	{
 		#region Fields
 
-		SeriesLabelLayer parentLayer = null;
+		ChartLayer parentLayer = null;
 		#endregion
 
 		#region constructors 
-		public ChartSeriesCollection(SeriesLabelLayer parentLayer)
+		public ChartSeriesCollection(ChartLayer parentLayer)
 		{
 			this.parentLayer = parentLayer;
 		}

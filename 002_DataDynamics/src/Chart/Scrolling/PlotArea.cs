@@ -407,7 +407,7 @@ namespace Chart.Scrolling
 		private void CollectAutoScaleAxes(System.Collections.Hashtable autoScaleAxes)
 		{
 			// Gather axes for autoscaling into a hashtable (avoids duplicates).
-			foreach (SeriesLabelLayer plotBase in layers)
+			foreach (ChartLayer plotBase in layers)
 			{
 				if (plotBase.Visible)
 				{
@@ -626,7 +626,7 @@ namespace Chart.Scrolling
 					// chart made purely of pies keeps 0..1.
 					bool regularBase = false;
 					minB = maxB = 0;
-					foreach (SeriesLabelLayer plotBase in this.Series)
+					foreach (ChartLayer plotBase in this.Series)
 					{
 						if ((plotBase.Renderer is Charting.PieSeriesRenderer) || (plotBase.Renderer is Charting.SliceSeriesRenderer))
 						{
@@ -668,7 +668,7 @@ namespace Chart.Scrolling
 					bool regularBase = false;
 					double minY = 0, maxY = 0;
 					bool stack100 = false;
-					foreach (SeriesLabelLayer plotBase in Series)
+					foreach (ChartLayer plotBase in Series)
 					{
 						if ((plotBase.Renderer is Charting.PieSeriesRenderer) || (plotBase.Renderer is Charting.SliceSeriesRenderer))
 						{
@@ -698,7 +698,7 @@ namespace Chart.Scrolling
 					{
 						// Every owner layer was given a min/max entry above, because owners come
 						// from the visible layers gathered in CollectAutoScaleAxes.
-						SeriesLabelLayer plotBase = data.ItemOwners[i] as SeriesLabelLayer;
+						ChartLayer plotBase = data.ItemOwners[i] as ChartLayer;
 						Charting.IRangeCalculator valCol = plotBase.Renderer as Charting.IRangeCalculator;
 						double mins, maxs;
 						if (valCol != null)
@@ -1079,7 +1079,7 @@ namespace Chart.Scrolling
 				}
 				device.SetClip(ClipToBounds ? Bounds : bounds);
 				System.Collections.ArrayList list = new System.Collections.ArrayList();
-				foreach (SeriesLabelLayer item in layers)
+				foreach (ChartLayer item in layers)
 				{
 					if (item.Visible)
 					{
@@ -1088,13 +1088,13 @@ namespace Chart.Scrolling
 				}
 				// Layers are drawn in Z order. Spacing passes each layer's depth gap to the
 				// previous one.
-				list.Sort(new SeriesLabelLayer.LayerZOrderComparer(true));
+				list.Sort(new ChartLayer.LayerZOrderComparer(true));
 				float depth = 0;
 				{
 					Buffers.RenderBuffer clipParams = new Buffers.RenderBuffer();
 					clipParams.Source = device;
 					clipParams.Index = plotSize.Depth;
-					foreach (SeriesLabelLayer plotBase in list)
+					foreach (ChartLayer plotBase in list)
 					{
 						clipParams.Spacing = plotBase.ZOrder - depth;
 						plotBase.Draw(ref clipParams);

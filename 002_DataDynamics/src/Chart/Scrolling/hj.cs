@@ -14,7 +14,7 @@ namespace Chart.Scrolling
 	/// Layers may be stacked in chart Z depth.
 	/// </summary>
 	/// <exclude/>
-	internal class SeriesLabelLayer : RenderableElement
+	internal class ChartLayer : RenderableElement
 	{
 		/// <summary>
 		/// Orders layers by ZOrder, ascending when built with true and descending when built with
@@ -29,8 +29,8 @@ namespace Chart.Scrolling
 			}
 			public int Compare(object x, object y) 
 			{
-				SeriesLabelLayer xl = x as SeriesLabelLayer;
-				SeriesLabelLayer yl = y as SeriesLabelLayer;
+				ChartLayer xl = x as ChartLayer;
+				ChartLayer yl = y as ChartLayer;
 				if(xl == null) return -1;
 				if(yl == null) return 1;
 				// Math.Sign reduces the float difference to -1, 0 or 1, so fractional Z gaps such
@@ -46,7 +46,7 @@ namespace Chart.Scrolling
 		/// </summary>
 		/// <param name="axisX">X axis of this layer.</param>
 		/// <param name="axisY">Y axis of this layer.</param>
-		public SeriesLabelLayer(CoreAxis axisX, CoreAxis axisY, float z)
+		public ChartLayer(CoreAxis axisX, CoreAxis axisY, float z)
 		{
 			this.axisX_ = axisX;
 			this.axisY_ = axisY;
@@ -473,22 +473,22 @@ namespace Chart.Scrolling
 			this.parent = parent;
 		}
 
-		public int AddLayer(SeriesLabelLayer newLayer)
+		public int AddLayer(ChartLayer newLayer)
 		{
 			return List.Add(newLayer);
 		}
 
-		public void RemoveLayer(SeriesLabelLayer layer)
+		public void RemoveLayer(ChartLayer layer)
 		{
 			List.Remove(layer);
 		}
 
-		public SeriesLabelLayer GetLayer(int index)
+		public ChartLayer GetLayer(int index)
 		{
-			return (SeriesLabelLayer)List[index];
+			return (ChartLayer)List[index];
 		}
 
-		public int IndexOfLayer(SeriesLabelLayer layer)
+		public int IndexOfLayer(ChartLayer layer)
 		{
 			return List.IndexOf(layer);
 		}
@@ -497,12 +497,12 @@ namespace Chart.Scrolling
 		public void ForwardOrder()
 		{
 			SpreadUnsetZOrder();
-			InnerList.Sort(new SeriesLabelLayer.LayerZOrderComparer(true));
+			InnerList.Sort(new ChartLayer.LayerZOrderComparer(true));
 		}
 
 		protected override void OnInsertComplete(int index, object value)
 		{
-			SeriesLabelLayer newLayer = value as SeriesLabelLayer;
+			ChartLayer newLayer = value as ChartLayer;
 			if(newLayer != null)
 			{
 				// Every layer inserted through the list takes this collection's PlotArea as its
@@ -519,7 +519,7 @@ namespace Chart.Scrolling
 		public void SpreadUnsetZOrder()
 		{
 			ArrayList unsetLayers = new ArrayList();
-			foreach(SeriesLabelLayer layer in this)
+			foreach(ChartLayer layer in this)
 			{
 				if(float.IsNaN(layer.ZOrder))
 				{
@@ -533,7 +533,7 @@ namespace Chart.Scrolling
 			float step = 1f / unsetLayers.Count;
 			for(int i = 0; i < unsetLayers.Count; i++)
 			{
-				SeriesLabelLayer layer = (SeriesLabelLayer)unsetLayers[i];
+				ChartLayer layer = (ChartLayer)unsetLayers[i];
 				layer.ZOrder = step * (i + 0.5f);
 			}
 		}

@@ -404,7 +404,7 @@ namespace DataDynamics.ActiveReports.Chart
             SharpGraph control = e.Control as SharpGraph;
             if (control != null && (control.UIOptions & UIOptions.UseCustomTooltips) == 0)
             {
-                SeriesLabelLayer layer = coreSeriesView.ParentLayer;
+                ChartLayer layer = coreSeriesView.ParentLayer;
                 int pointIndex = e.PointIndex;
                 if (pointIndex < 0)
                 {
@@ -1663,7 +1663,7 @@ namespace DataDynamics.ActiveReports.Chart
         {
             throw new InvalidOperationException("call is not valid for this object type");
         }
-        internal SeriesLabelLayer CreateCoreLayer(SharpGraph control, int generation)
+        internal ChartLayer CreateCoreLayer(SharpGraph control, int generation)
         {
             ChartTypeConfig cfg = ChartTypeRegistry.GetChartTypeConfig(type);
             if (cfg == null)
@@ -1680,11 +1680,11 @@ namespace DataDynamics.ActiveReports.Chart
 
             float zorder = ZOrder;
 
-            SeriesLabelLayer layer = new SeriesLabelLayer((CoreAxis)AxisX.GetCoreObject(generation), (CoreAxis)AxisY.GetCoreObject(generation), zorder);
+            ChartLayer layer = new ChartLayer((CoreAxis)AxisX.GetCoreObject(generation), (CoreAxis)AxisY.GetCoreObject(generation), zorder);
 
             if (cfg.CoreRendererType != null)
             {
-                System.Reflection.ConstructorInfo cinf = cfg.CoreRendererType.GetConstructor(new Type[] { typeof(SeriesLabelLayer) });
+                System.Reflection.ConstructorInfo cinf = cfg.CoreRendererType.GetConstructor(new Type[] { typeof(ChartLayer) });
                 layer.Renderer = (SeriesRenderer)cinf.Invoke(new object[] { layer });
 
             }
@@ -1705,7 +1705,7 @@ namespace DataDynamics.ActiveReports.Chart
         /// The view is rebuilt when the series is dirty or a new non-zero generation is requested.
         /// Generation 0 reuses the cached view unless dirty.
         /// </summary>
-        internal ChartSeries GetCoreSeriesView(int generation, int colorIndex, SeriesLabelLayer layer)
+        internal ChartSeries GetCoreSeriesView(int generation, int colorIndex, ChartLayer layer)
         {
             if (((IGraphItem)this).IsDirty || generation != 0 && generation != lastGeneration)
             {

@@ -989,7 +989,7 @@ namespace DataDynamics.ActiveReports.Chart
 				// key = series.AxisX, series.AxisY, series.Type, z-order
 				SeriesGroupKey axisMapKey=
 					new SeriesGroupKey(series.AxisX, series.AxisY, serType, iChartArea.HideWalls?0.5f:series.ZOrder);
-				ChartCore.SeriesLabelLayer iPlot=(ChartCore.SeriesLabelLayer)rangeMap[axisMapKey];
+				ChartCore.ChartLayer iPlot=(ChartCore.ChartLayer)rangeMap[axisMapKey];
 				// ClusteredBar never shares a layer: each such series gets its own layer, and the
 				// map entry is overwritten with the newest one.
 				if (iPlot==null || series.Type==ChartType.ClusteredBar)
@@ -1045,7 +1045,7 @@ namespace DataDynamics.ActiveReports.Chart
 			// collect legend
 			for (int axisIndex=0;axisIndex<iChartArea.Series.Count;++axisIndex)
 			{
-				ChartCore.SeriesLabelLayer iPlot=iChartArea.Series.GetLayer(axisIndex);
+				ChartCore.ChartLayer iPlot=iChartArea.Series.GetLayer(axisIndex);
 				foreach (ChartCore.ChartSeries iSeriesItems in iPlot.Renderer.GetFilteredSeriesColl())
 				{
 					Series series=null;
