@@ -108,7 +108,7 @@ namespace Buffers {
         public void Render(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device) {
             // The plane depth is the layer's Z order times zScale, so layers with a higher Z order
             // draw further along Z.
-            device.SetPlane(new DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane(0, 0, layer.ZOrder * zScale), layer.AxisX.Scale, layer.AxisY.Scale);
+            device.SetPlane(new DataDynamics.ActiveReports.Chart.Graphics.Vector3d(0, 0, layer.ZOrder * zScale), layer.AxisX.Scale, layer.AxisY.Scale);
             device.AntiAlias = true;
                 DrawAllSeries(device);
         }

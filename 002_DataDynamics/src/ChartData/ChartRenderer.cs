@@ -66,12 +66,12 @@ namespace ChartData
 				// The origin is placed at the bottom of the chart rectangle, so Y grows upward in
 				// chart units.
 				this.Device.SetPlane( 
-						new GraphicsPlane(
+						new Vector3d(
 						0,
 						chartRect.Height,
 						0
 						),
-						GraphicsPlane.ges, GraphicsPlane.gfh(GraphicsPlane.geu)
+						Vector3d.UnitX, Vector3d.Negate(Vector3d.UnitY)
 						);
 
 				if((drawnItems & HitTestMode.Chart)!=0)
@@ -99,12 +99,12 @@ namespace ChartData
 		public void DrawError(Exception e, RectangleF chartRect)
 		{
 			Device.SetPlane( 
-				new GraphicsPlane(
+				new Vector3d(
 				0,
 				chartRect.Height,
 				0
 				),
-				GraphicsPlane.ges, GraphicsPlane.gfh(GraphicsPlane.geu)
+				Vector3d.UnitX, Vector3d.Negate(Vector3d.UnitY)
 				);
 
 			Line borderLine = new Line(Color.Red, 2);

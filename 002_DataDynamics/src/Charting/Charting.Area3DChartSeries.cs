@@ -78,7 +78,7 @@ namespace Charting
 				{
 					// The anchor is the untrimmed first point of fillPath, not points[0].
 					PointF p1 = (PointF)fillPath[0];
-					bool horz = !device.IsPlaneSet(GraphicsPlane.UnitX);
+					bool horz = !device.IsPlaneSet(Vector3d.UnitX);
 					PointF p2 = points[horz ? (mode==0?count-1:0) : (mode==0?0:count-1)];
 
 					// Top or bottom
@@ -89,7 +89,7 @@ namespace Charting
 				}
 				else if( mode==3 || mode==-1 )
 				{
-					if( (mode==3 && device.IsPlaneSet(GraphicsPlane.Negate(GraphicsPlane.I))) || (mode==-1 && device.IsPlaneSet(GraphicsPlane.I)) )
+					if( (mode==3 && device.IsPlaneSet(Vector3d.Negate(Vector3d.I))) || (mode==-1 && device.IsPlaneSet(Vector3d.I)) )
 					{
 						PointF p1 = (PointF)fillPath[0];
 						PointF p2 = points[count-1];
@@ -114,7 +114,7 @@ namespace Charting
 			float _iBarD2Width = this.ElementWidth;
 			using (GraphicsDevice.DeviceScope g=new GraphicsDevice.DeviceScope(device))
 			{
-				device.SetPlane(GraphicsPlane.Add(GraphicsPlane.Add(device.H,GraphicsPlane.Scale(device.V,endingPoint.X)),GraphicsPlane.Scale(device.D,zeroPoint.Y)),GraphicsPlane.Negate(device.I),device.D);
+				device.SetPlane(Vector3d.Add(Vector3d.Add(device.H,Vector3d.Scale(device.V,endingPoint.X)),Vector3d.Scale(device.D,zeroPoint.Y)),Vector3d.Negate(device.I),device.D);
 
 				RectangleF recZeroLine = new RectangleF(0,0,_iBarD2Width*seriesStyle.Gap,maxY-minY);
 
@@ -141,7 +141,7 @@ namespace Charting
 			float _iBarD2Width = this.ElementWidth;
 			using (GraphicsDevice.DeviceScope g=new GraphicsDevice.DeviceScope(device))
 			{
-				device.SetPlane(GraphicsPlane.Add(device.H,GraphicsPlane.Scale(device.V,p1.X)),device.V,GraphicsPlane.Negate(device.I));
+				device.SetPlane(Vector3d.Add(device.H,Vector3d.Scale(device.V,p1.X)),device.V,Vector3d.Negate(device.I));
 
 				RectangleF recZeroLine = new RectangleF(0,0,System.Math.Abs(p2.X-p1.X),_iBarD2Width*seriesStyle.Gap);
 

@@ -112,12 +112,12 @@ namespace Charting
 			Layer.AxisX.GetPointBounds (firstPoint, out minX, out maxX);
 			float apointbw = (maxX - minX) * barWidthRatio;
 
-			DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane Q =
-				DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gfr 
+			DataDynamics.ActiveReports.Chart.Graphics.Vector3d Q =
+				DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Sum 
 				(
 					device.hqa,
-					DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gfl (
-						DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gfj (device.hqd, apointbw), 2
+					DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Divide (
+						DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply (device.hqd, apointbw), 2
 					)
 				);
 			device.SetPlane (Q, device.hqb, device.hqc);

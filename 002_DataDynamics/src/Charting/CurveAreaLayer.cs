@@ -89,7 +89,7 @@ namespace Charting
 					PointF topPoint = (PointF)fillPath[0];
 					// The side point is taken from the opposite end when the device reports that Y
 					// flips, so each side lands on the matching edge.
-					PointF trashPoint = pPoints[(!device.flc(GraphicsPlane.ges)) ? ((i==0) ? (p1-1) : 0) : ((i==0) ? 0 : (p1-1))]; // Если axisY переворачивает, то берем правый, иначе левый
+					PointF trashPoint = pPoints[(!device.flc(Vector3d.UnitX)) ? ((i==0) ? (p1-1) : 0) : ((i==0) ? 0 : (p1-1))]; // Если axisY переворачивает, то берем правый, иначе левый
 					// No side is drawn when the end point is level with the start.
 					if(trashPoint.Y != topPoint.Y)
 						this.AreaSide(device, seriesStyle, topPoint, trashPoint);
@@ -98,7 +98,7 @@ namespace Charting
 				{
 					// Only one of the two horizontal edges is drawn, before or after the strip,
 					// depending on the plane test.
-					if(i == 3 && device.flc(GraphicsPlane.gfh(GraphicsPlane.geu)) || i == -1 && device.flc(GraphicsPlane.geu))
+					if(i == 3 && device.flc(Vector3d.Negate(Vector3d.UnitY)) || i == -1 && device.flc(Vector3d.UnitY))
 					{	//Рисуем стороны фигуры
 						PointF topPoint = (PointF)fillPath[0];
 						PointF trashPoint = pPoints[p1-1];
@@ -124,8 +124,8 @@ namespace Charting
 
 			try
 			{				
-				device.SetPlane( GraphicsPlane.gfr(device.hqa, new GraphicsPlane( endingPoint.X, zeroPoint.Y, 0 )),
-					GraphicsPlane.gfh(GraphicsPlane.gev), GraphicsPlane.geu );
+				device.SetPlane( Vector3d.Sum(device.hqa, new Vector3d( endingPoint.X, zeroPoint.Y, 0 )),
+					Vector3d.Negate(Vector3d.UnitZ), Vector3d.UnitY );
 
 				
 				RectangleF rcBackdrop = new RectangleF( 0, 0, seriesStyle.Gap, maxY - minY );
@@ -165,8 +165,8 @@ namespace Charting
 			
 			try
 			{				
-				device.SetPlane( GraphicsPlane.gfr(device.hqa, new GraphicsPlane( p1.X, 0, 0 )),
-					GraphicsPlane.ges, GraphicsPlane.gfh(GraphicsPlane.gev) );
+				device.SetPlane( Vector3d.Sum(device.hqa, new Vector3d( p1.X, 0, 0 )),
+					Vector3d.UnitX, Vector3d.Negate(Vector3d.UnitZ) );
 				
 				
 				RectangleF rcBackdrop = new RectangleF( 0, 0, Math.Abs(p2.X - p1.X), seriesStyle.Gap );

@@ -108,14 +108,14 @@ namespace Charting
 			using(GraphicsDevice.DeviceScope matrix = new GraphicsDevice.DeviceScope(device))
 			{
 				// We need to perform global shift for doughnut
-				GraphicsPlane plane = device.GlobalPlane;
-				GraphicsPlane planeX = device.LocalPlaneX;
-				GraphicsPlane planeY = device.LocalPlaneY;
-				GraphicsPlane planeZ = device.LocalPlaneZ;
-				plane = GraphicsPlane.Add(plane, GraphicsPlane.Subtract(
-					GraphicsPlane.Add(GraphicsPlane.Multiply(planeX, center.X), GraphicsPlane.Multiply(planeY, center.Y)),
-					GraphicsPlane.Multiply(planeZ, sliceWidth)));
-				device.SetPlane(plane, GraphicsPlane.UnitX, GraphicsPlane.UnitY);
+				Vector3d plane = device.GlobalPlane;
+				Vector3d planeX = device.LocalPlaneX;
+				Vector3d planeY = device.LocalPlaneY;
+				Vector3d planeZ = device.LocalPlaneZ;
+				plane = Vector3d.Add(plane, Vector3d.Subtract(
+					Vector3d.Add(Vector3d.Multiply(planeX, center.X), Vector3d.Multiply(planeY, center.Y)),
+					Vector3d.Multiply(planeZ, sliceWidth)));
+				device.SetPlane(plane, Vector3d.UnitX, Vector3d.UnitY);
 				// Draw Doughnut
 				device.DrawShapes(sliceInfos.Values);
 			}

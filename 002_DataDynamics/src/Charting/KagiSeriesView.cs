@@ -31,7 +31,7 @@ namespace Charting
 		/// </summary>
 		protected override void drawSeriesView(GraphicsDevice device, k.ChartSeries seriesView, int seriesNo)
 		{
-			GraphicsPlane layerPlane = device.Current;
+			Vector3d layerPlane = device.Current;
 			// Moves the current plane by half of ContextWidth * ContextHeight along Z, and sets it
 			// back on the device before any shape is built.
 			layerPlane.Z += this.Layer.ContextWidth * this.Layer.ContextHeight / 2f;

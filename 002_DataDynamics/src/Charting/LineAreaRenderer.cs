@@ -12,8 +12,8 @@ namespace Charting
 		private readonly bool renderBackToFront = false;
 		private double baseline = double.NaN;
 
-		private GraphicsPlane originalPlane;
-		private GraphicsPlane currentPlane;
+		private Vector3d originalPlane;
+		private Vector3d currentPlane;
 
 		private float barWidth;
 		private float barSpacing;

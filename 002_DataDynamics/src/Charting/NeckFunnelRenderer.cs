@@ -116,9 +116,9 @@ namespace Charting
 				// - normal z-up
 				// - rotate z with rectangle width
 				// - translate with rectangle height
-				GraphicsPlane modelMatrix = device.hqa;
-				GraphicsPlane xAxis = device.hqb;
-				GraphicsPlane yAxis = device.hqc;
+				Vector3d modelMatrix = device.hqa;
+				Vector3d xAxis = device.hqb;
+				Vector3d yAxis = device.hqc;
 
 				RectangleF localBounds;
 				float localFactor;
@@ -129,18 +129,18 @@ namespace Charting
 					localBounds = new RectangleF(-bottomWidth/2f, 0.0f, bottomWidth, this.bounds.Height);
 					localFactor = topWidth / bottomWidth;
 					// VERTICAL CASE: rotate about axis 1
-					modelMatrix = GraphicsPlane.gfr(modelMatrix, 
-						GraphicsPlane.gfr(GraphicsPlane.gfj(xAxis, this.bounds.X + this.bounds.Width/2f),
-						GraphicsPlane.gfj(yAxis, this.bounds.Y)));
+					modelMatrix = Vector3d.Sum(modelMatrix, 
+						Vector3d.Sum(Vector3d.Multiply(xAxis, this.bounds.X + this.bounds.Width/2f),
+						Vector3d.Multiply(yAxis, this.bounds.Y)));
 				}	
 				else
 				{
 					localBounds = new RectangleF(-topWidth/2f, 0.0f, topWidth, this.bounds.Height);
 					localFactor = bottomWidth / topWidth;
 					// HORIZONTAL CASE: rotate about axis 0
-					modelMatrix = GraphicsPlane.gfr(modelMatrix, 
-						GraphicsPlane.gfr(GraphicsPlane.gfj(xAxis, this.bounds.X + this.bounds.Width/2f),
-						GraphicsPlane.gfj(yAxis, this.bounds.Y + this.bounds.Height)));
+					modelMatrix = Vector3d.Sum(modelMatrix, 
+						Vector3d.Sum(Vector3d.Multiply(xAxis, this.bounds.X + this.bounds.Width/2f),
+						Vector3d.Multiply(yAxis, this.bounds.Y + this.bounds.Height)));
 				}
 					
 				
@@ -170,7 +170,7 @@ namespace Charting
 					if (!zLargerWidth)
 						device.SetPlane(modelMatrix, xAxis, yAxis);
 					else
-						device.SetPlane(modelMatrix, GraphicsPlane.gfh(xAxis), GraphicsPlane.gfh(yAxis));
+						device.SetPlane(modelMatrix, Vector3d.Negate(xAxis), Vector3d.Negate(yAxis));
 
 					device.fkq(shape);
 				}				
@@ -263,7 +263,7 @@ namespace Charting
 
 			internal sealed class SegmentYComparer : System.Collections.IComparer
 			{
-				private GraphicsPlane viewPlane;
+				private Vector3d viewPlane;
 				public SegmentYComparer(GraphicsDevice device)
 				{
 					this.viewPlane = device.flb();
@@ -322,9 +322,9 @@ namespace Charting
 			{
 				using (new GraphicsDevice.DeviceScope(device))
 				{
-					GraphicsPlane coordSys = device.hqb, 
+					Vector3d coordSys = device.hqb, 
 						yAxis = device.hqc,
-						zAxis = GraphicsPlane.gfh(device.hqd);
+						zAxis = Vector3d.Negate(device.hqd);
 
 					// square bounds of the neck
 					RectangleF neckBounds = new RectangleF(-neckWidth/2f, -neckWidth/2f, neckWidth, neckWidth);
@@ -332,18 +332,18 @@ namespace Charting
 					float neckRadius = neckWidth / bounds.Width;
 					float baseHeight = bounds.Height;
 
-					GraphicsPlane model = device.hqa;
-					model = GraphicsPlane.gfr(model, GraphicsPlane.gfj(coordSys, bounds.X + bounds.Width/2f));
-					model = GraphicsPlane.gfr(model, GraphicsPlane.gfj(yAxis, bounds.Y));
+					Vector3d model = device.hqa;
+					model = Vector3d.Sum(model, Vector3d.Multiply(coordSys, bounds.X + bounds.Width/2f));
+					model = Vector3d.Sum(model, Vector3d.Multiply(yAxis, bounds.Y));
 						
 						// Drawing order of the base disc
-						int triItemA = device.fld(model, coordSys, GraphicsPlane.gfh(zAxis)) ? 3 : 0;
+						int triItemA = device.fld(model, coordSys, Vector3d.Negate(zAxis)) ? 3 : 0;
 						
 						// Drawing order of the top disc of the neck
-						int triItemB = device.fld(GraphicsPlane.gfr(model, GraphicsPlane.gfj(yAxis, baseHeight)), coordSys, zAxis) ? 3 : 0;
+						int triItemB = device.fld(Vector3d.Sum(model, Vector3d.Multiply(yAxis, baseHeight)), coordSys, zAxis) ? 3 : 0;
 						
 						// Order of the truncated base plane and the cylinder!
-						bool cylinderFirst = device.fld(GraphicsPlane.gfr(model, GraphicsPlane.gfj(yAxis, baseHeight - neckHeight)), coordSys, zAxis);					
+						bool cylinderFirst = device.fld(Vector3d.Sum(model, Vector3d.Multiply(yAxis, baseHeight - neckHeight)), coordSys, zAxis);					
 						// Slots 1 and 2 are swapped according to which of the frustum and the neck
 						// cylinder is nearer to the viewer.
 						int cylinderX = cylinderFirst ? 1 : 2;		// For the cylinder
@@ -354,13 +354,13 @@ namespace Charting
 
 						if (i == triItemA)
 						{
-							device.SetPlane(model, coordSys, GraphicsPlane.gfh(zAxis));
+							device.SetPlane(model, coordSys, Vector3d.Negate(zAxis));
 							device.fky(outline, fill, new PointF(0,0), 0f, 0f, baseBounds.Width/2f, baseBounds.Width/2f, 0.0f, 6.2831855f, false);
 						}
 						// The neck cap is skipped when its diameter is under one pixel.
 						if (i == triItemB && neckWidth > 1f)
 						{
-							device.SetPlane(GraphicsPlane.gfr(model, GraphicsPlane.gfj(yAxis, baseHeight)), coordSys, zAxis);
+							device.SetPlane(Vector3d.Sum(model, Vector3d.Multiply(yAxis, baseHeight)), coordSys, zAxis);
 							device.fky(outline, fill, new PointF(0,0), 0f, 0f, neckWidth/2f, neckWidth/2f, 0.0f, 6.2831855f, false);
 
 						}
@@ -375,7 +375,7 @@ namespace Charting
 						// Cylinders under a pixel in height or width are skipped.
 						if (i == neckIndex && neckHeight > 1f && neckBounds.Width > 1f && neckBounds.Height > 1f)
 						{
-							device.SetPlane(GraphicsPlane.gfr(model, GraphicsPlane.gfj(yAxis, baseHeight - neckHeight)), coordSys, zAxis);
+							device.SetPlane(Vector3d.Sum(model, Vector3d.Multiply(yAxis, baseHeight - neckHeight)), coordSys, zAxis);
 
 							device.fkx(null, fill, new PointF(0,0),
 								neckBounds, neckHeight, 0.0f, 6.2831855f, 0.99f);

@@ -262,7 +262,7 @@ namespace Charting
 			//Orders segments so that the ones farther from the current plane come first
 			internal sealed class PyramidDepthComparer : IComparer
 			{
-				private GraphicsPlane currentPlane;
+				private Vector3d currentPlane;
 				public PyramidDepthComparer(GraphicsDevice device)
 				{
 					this.currentPlane = device.GetCurrentPlane();

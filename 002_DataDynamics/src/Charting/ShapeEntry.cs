@@ -35,8 +35,8 @@ namespace Charting
 		/// </summary>
 		internal sealed class ZOrderComparer : IComparer
 		{
-            private readonly GraphicsPlane _observerPosition;
-			public ZOrderComparer( GraphicsPlane observerPosition, bool swapXY )
+            private readonly Vector3d _observerPosition;
+			public ZOrderComparer( Vector3d observerPosition, bool swapXY )
 			{
 				this._observerPosition = observerPosition;
 				if ( swapXY )

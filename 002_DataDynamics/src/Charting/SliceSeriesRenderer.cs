@@ -58,7 +58,7 @@ namespace Charting
 				center.X += pieSize.Width;
             using (GraphicsDevice.DeviceScope matrix = new GraphicsDevice.DeviceScope(device))
             {
-                GraphicsPlane plane = device.GlobalPlane;
+                Vector3d plane = device.GlobalPlane;
                 // The plane is shifted horizontally by half the context height before drawing.
                 plane.x = Layer.ContextHeight * 0.5f;
                 device.SetPlane(plane, device.LocalPlaneX, device.LocalPlaneY);

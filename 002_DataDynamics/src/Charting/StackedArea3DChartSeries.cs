@@ -75,7 +75,7 @@ namespace Charting
 				}
 			}
 
-			GraphicsPlane transform = device.Transform;
+			Vector3d transform = device.Transform;
 			// The walls extend lineWidth back from the plane, so moving it forward by half centres
 			// the slab on the original plane.
 			transform.Move += lineWidth/2;
@@ -85,13 +85,13 @@ namespace Charting
 			// over them.
 			fillFaces.Sort( new AreaSegment.AreaSegmentComparer( device ) );
 
-			GraphicsPlane axisX = device.VectorX;
-			GraphicsPlane axisY = device.VectorY;
-			GraphicsPlane axisZ = device.VectorZ;
+			Vector3d axisX = device.VectorX;
+			Vector3d axisY = device.VectorY;
+			Vector3d axisZ = device.VectorZ;
 
 			bool upperIsInverted = device.IsBackPlane( transform,axisX,axisY );
 			// Same test for the back plane, one full depth behind the front plane.
-			bool lowerIsInverted = device.IsBackPlane( GraphicsPlane.Sum( transform,GraphicsPlane.Multiply( axisZ,-lineWidth ) ),axisX,axisY );
+			bool lowerIsInverted = device.IsBackPlane( Vector3d.Sum( transform,Vector3d.Multiply( axisZ,-lineWidth ) ),axisX,axisY );
 		
 			int firstBase = upperIsInverted ? 1 : 0;
 			int	secondBase = lowerIsInverted ? 0 : 1;
@@ -104,7 +104,7 @@ namespace Charting
 			{
 				if( i == secondBase )
 				{
-					device.SetPlane( GraphicsPlane.Sum( transform,GraphicsPlane.Multiply( axisZ,-lineWidth ) ),axisX,axisY );
+					device.SetPlane( Vector3d.Sum( transform,Vector3d.Multiply( axisZ,-lineWidth ) ),axisX,axisY );
 					DrawBackForStackedAreaSeries( device,ChartEnvironment,backdropPoints );
 				}
 				if( i == 1 )
@@ -166,19 +166,19 @@ namespace Charting
 		/// </summary>
 		private sealed class AreaFace
 		{
-			private GraphicsPlane topLeft;
-			private GraphicsPlane ortX;
-			private GraphicsPlane ortY;
-			private GraphicsPlane normal;
+			private Vector3d topLeft;
+			private Vector3d ortX;
+			private Vector3d ortY;
+			private Vector3d normal;
 			private float lenX;
 			private float lenY;
 
 			private BarStyle style;
-			private GraphicsPlane[] points;
+			private Vector3d[] points;
 
-			private GraphicsPlane upCenter;
+			private Vector3d upCenter;
 
-			public GraphicsPlane[] Corners
+			public Vector3d[] Corners
 			{
 				get
 				{
@@ -186,7 +186,7 @@ namespace Charting
 				}
 			}
 
-			public GraphicsPlane Center
+			public Vector3d Center
 			{
 				get
 				{
@@ -194,7 +194,7 @@ namespace Charting
 				}
 			}
 
-			public AreaFace( GraphicsPlane o,GraphicsPlane ortX,GraphicsPlane ortY,
+			public AreaFace( Vector3d o,Vector3d ortX,Vector3d ortY,
 				float lenX,float lenY,BarStyle style )
 			{
 				this.topLeft = o;
@@ -202,29 +202,29 @@ namespace Charting
 				this.ortY = ortY;
 				// The normal follows ortX × ortY, so flipping one axis and its length keeps the
 				// rectangle but reverses which side GetSide calls positive.
-				this.normal = GraphicsPlane.VectorProduct( ortX,ortY );
+				this.normal = Vector3d.VectorProduct( ortX,ortY );
 				this.lenX = lenX;
 				this.lenY = lenY;
 				this.style = style;
 
-				this.points = new GraphicsPlane[4];
+				this.points = new Vector3d[4];
 				points[ 0 ] = topLeft;
 				// Corner 1 is opposite corner 0, so their midpoint below is the rectangle's
 				// centre.
-				points[ 1 ] = GraphicsPlane.Sum( GraphicsPlane.Sum( topLeft,GraphicsPlane.Multiply( ortX,lenX ) ),GraphicsPlane.Multiply( ortY,lenY ) );
-				points[ 2 ] = GraphicsPlane.Sum( topLeft,GraphicsPlane.Multiply( ortX,lenX ) );
-				points[ 3 ] = GraphicsPlane.Sum( topLeft,GraphicsPlane.Multiply( ortY,lenY ) );
+				points[ 1 ] = Vector3d.Sum( Vector3d.Sum( topLeft,Vector3d.Multiply( ortX,lenX ) ),Vector3d.Multiply( ortY,lenY ) );
+				points[ 2 ] = Vector3d.Sum( topLeft,Vector3d.Multiply( ortX,lenX ) );
+				points[ 3 ] = Vector3d.Sum( topLeft,Vector3d.Multiply( ortY,lenY ) );
 
-				this.upCenter = GraphicsPlane.Multiply( GraphicsPlane.Sum( points[ 0 ],points[ 1 ] ),0.5f );
+				this.upCenter = Vector3d.Multiply( Vector3d.Sum( points[ 0 ],points[ 1 ] ),0.5f );
 			}
 
 			/// <summary>
 			/// Returns -1, 0 or 1 for the side of this face's plane that point lies on. 0 means on
 			/// the plane.
 			/// </summary>
-			public int GetSide( GraphicsPlane point )
+			public int GetSide( Vector3d point )
 			{
-				float scalar = GraphicsPlane.ScalarProduct( this.normal,GraphicsPlane.Sum( GraphicsPlane.Negate( this.topLeft ),point ) );
+				float scalar = Vector3d.ScalarProduct( this.normal,Vector3d.Sum( Vector3d.Negate( this.topLeft ),point ) );
 				return Math.Sign( scalar );
 			}
 
@@ -249,7 +249,7 @@ namespace Charting
 
 			internal sealed class AreaFaceComparer : IComparer
 			{
-				private GraphicsPlane rayEye;
+				private Vector3d rayEye;
 
 				public AreaFaceComparer( GraphicsDevice device )
 				{
@@ -271,12 +271,12 @@ namespace Charting
 					int scy1 = yBand.GetSide( rayEye );
 					// The names are crossed: xVets holds yBand's corners and yVets holds xBand's
 					// corners.
-					GraphicsPlane [] xVets = yBand.Corners;
-					GraphicsPlane [] yVets = xBand.Corners;
+					Vector3d [] xVets = yBand.Corners;
+					Vector3d [] yVets = xBand.Corners;
 					bool isEqual = true;
 					for ( int i = 0; i < yVets.Length && isEqual != false; i++ )
 					{
-						isEqual = GraphicsPlane.IsEqual( yVets[ i ],xVets[ i ] );
+						isEqual = Vector3d.IsEqual( yVets[ i ],xVets[ i ] );
 					}
 					// For coincident faces, the one whose positive side holds the eye goes first.
 					if ( isEqual && scx1 != scy1 )
@@ -353,10 +353,10 @@ namespace Charting
 			/// </summary>
 			public void DrawSegment( GraphicsDevice device,ChartLayer layer )
 			{
-				GraphicsPlane t = device.Transform;
-				GraphicsPlane axisX = device.VectorX;
-				GraphicsPlane axisY = device.VectorY;
-				GraphicsPlane axisZ = device.VectorZ;
+				Vector3d t = device.Transform;
+				Vector3d axisX = device.VectorX;
+				Vector3d axisY = device.VectorY;
+				Vector3d axisZ = device.VectorZ;
 
 				ArrayList fillFaces = new ArrayList();
 
@@ -364,20 +364,20 @@ namespace Charting
 				{
 					BarStyle style = layer.SeriesCollection[ i ].SeriesStyle as BarStyle;
 
-					GraphicsPlane topLeft = GraphicsPlane.Sum( GraphicsPlane.Sum( GraphicsPlane.Multiply( axisX,left ),GraphicsPlane.Multiply( axisY,leftValues[ i ] ) ),GraphicsPlane.Multiply( axisZ,t.Move ) );
-					GraphicsPlane ortY = GraphicsPlane.Sum( GraphicsPlane.Multiply( axisX,right-left ),GraphicsPlane.Multiply( axisY,rightValues[ i ]-leftValues[ i ] ) );
+					Vector3d topLeft = Vector3d.Sum( Vector3d.Sum( Vector3d.Multiply( axisX,left ),Vector3d.Multiply( axisY,leftValues[ i ] ) ),Vector3d.Multiply( axisZ,t.Move ) );
+					Vector3d ortY = Vector3d.Sum( Vector3d.Multiply( axisX,right-left ),Vector3d.Multiply( axisY,rightValues[ i ]-leftValues[ i ] ) );
 					float height = ortY.Length;
-					ortY = GraphicsPlane.Normalize( ortY,height );
+					ortY = Vector3d.Normalize( ortY,height );
 					// Lower wall: extends -depth along Z.
 					fillFaces.Add( new AreaFace( topLeft,ortY,axisZ,height,-depth,style ) );
 
-					topLeft = GraphicsPlane.Sum( GraphicsPlane.Sum( GraphicsPlane.Multiply( axisX,left ),GraphicsPlane.Multiply( axisY,leftValues[ i+1 ] ) ),GraphicsPlane.Multiply( axisZ,t.Move ) );
-					ortY = GraphicsPlane.Sum( GraphicsPlane.Multiply( axisX,right-left ),GraphicsPlane.Multiply( axisY,rightValues[ i+1 ]-leftValues[ i+1 ] ) );
+					topLeft = Vector3d.Sum( Vector3d.Sum( Vector3d.Multiply( axisX,left ),Vector3d.Multiply( axisY,leftValues[ i+1 ] ) ),Vector3d.Multiply( axisZ,t.Move ) );
+					ortY = Vector3d.Sum( Vector3d.Multiply( axisX,right-left ),Vector3d.Multiply( axisY,rightValues[ i+1 ]-leftValues[ i+1 ] ) );
 					height = ortY.Length;
-					ortY = GraphicsPlane.Normalize( ortY,height );
+					ortY = Vector3d.Normalize( ortY,height );
 					// Upper wall: the same extent built with -Z and +depth, which reverses its
 					// normal relative to the lower wall.
-					fillFaces.Add( new AreaFace( topLeft,ortY,GraphicsPlane.Negate( axisZ ),height,depth,style ) );
+					fillFaces.Add( new AreaFace( topLeft,ortY,Vector3d.Negate( axisZ ),height,depth,style ) );
 				}
 
 				fillFaces.Sort( new AreaFace.AreaFaceComparer( device ) );
@@ -386,9 +386,9 @@ namespace Charting
 				{
 					// Each end cap is drawn in pass 0, before the walls, or pass 1, after them,
 					// depending on whether its plane faces away.
-					int leftSide = device.IsBackPlane( GraphicsPlane.Sum( t,GraphicsPlane.Multiply( axisX,left ) ),axisZ,axisY ) ? 1 : 0;
-					int rightSide = device.IsBackPlane( GraphicsPlane.Sum( t,GraphicsPlane.Multiply( axisX,right ) ),GraphicsPlane.Negate( axisZ ),axisY ) ? 1 : 0;
-					bool isInvertedFilled = device.IsBackPlane( GraphicsPlane.Sum( GraphicsPlane.Sum( t,GraphicsPlane.Multiply( axisX,left ) ),GraphicsPlane.Multiply( axisY,leftValues[ 0 ] ) ),axisX,GraphicsPlane.Negate( axisZ ) );
+					int leftSide = device.IsBackPlane( Vector3d.Sum( t,Vector3d.Multiply( axisX,left ) ),axisZ,axisY ) ? 1 : 0;
+					int rightSide = device.IsBackPlane( Vector3d.Sum( t,Vector3d.Multiply( axisX,right ) ),Vector3d.Negate( axisZ ),axisY ) ? 1 : 0;
+					bool isInvertedFilled = device.IsBackPlane( Vector3d.Sum( Vector3d.Sum( t,Vector3d.Multiply( axisX,left ) ),Vector3d.Multiply( axisY,leftValues[ 0 ] ) ),axisX,Vector3d.Negate( axisZ ) );
 
 					// Caps are visited bottom band up, or top band down; lastBase is exclusive.
 					// With levelCount 4, that is bands 0,1,2 or 2,1,0.
@@ -417,7 +417,7 @@ namespace Charting
 								// The left cap starts one depth behind and runs along +Z. The
 								// right cap starts at the front and runs along -Z, so the two get
 								// opposite winding.
-								device.SetPlane( GraphicsPlane.Sum( GraphicsPlane.Sum( t,GraphicsPlane.Multiply( axisX,left ) ),GraphicsPlane.Multiply( axisZ,-depth ) ),axisZ,axisY );
+								device.SetPlane( Vector3d.Sum( Vector3d.Sum( t,Vector3d.Multiply( axisX,left ) ),Vector3d.Multiply( axisZ,-depth ) ),axisZ,axisY );
 								device.DrawPolygon( style.Fill.OwnedBackdrop,pf );
 								device.DrawPolyline( style.Border,pf,true,false );
 							}
@@ -432,7 +432,7 @@ namespace Charting
 											new PointF( 0,rightValues[ j+1 ] )
 										};
 
-								device.SetPlane( GraphicsPlane.Sum( t,GraphicsPlane.Multiply( axisX,right ) ),GraphicsPlane.Negate( axisZ ),axisY );
+								device.SetPlane( Vector3d.Sum( t,Vector3d.Multiply( axisX,right ) ),Vector3d.Negate( axisZ ),axisY );
 								device.DrawPolygon( style.Fill.OwnedBackdrop,pf );
 								device.DrawPolyline( style.Border,pf,true,false );
 							}
@@ -453,7 +453,7 @@ namespace Charting
 
 			internal sealed class AreaSegmentComparer : IComparer
 			{
-				private readonly GraphicsPlane rayEye;
+				private readonly Vector3d rayEye;
 
 				public AreaSegmentComparer( GraphicsDevice device )
 				{

@@ -138,7 +138,7 @@ namespace Charting
 		#region shapeSort
 		private sealed class ShapeXComparer : IComparer
 		{
-			private GraphicsPlane viewPlane;
+			private Vector3d viewPlane;
 			public ShapeXComparer(GraphicsDevice device)
 			{
 				this.viewPlane = device.flb ();

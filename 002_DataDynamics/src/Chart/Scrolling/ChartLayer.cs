@@ -150,7 +150,7 @@ namespace Chart.Scrolling
 				// The plane depth is ZOrder scaled by the buffer Index, so a layer at Z 0.5 with
 				// Index 40 is set at depth 20.
 				layerDrawContext.Source.SetPlane(
-					new GraphicsPlane(0f, 0f, this.ZOrder*layerDrawContext.Index),
+					new Vector3d(0f, 0f, this.ZOrder*layerDrawContext.Index),
 					this.axisX_.gzn, this.axisY_.gzn
 					);
 
@@ -204,7 +204,7 @@ namespace Chart.Scrolling
 					{
 						device.hqf = 0;
 						device.hpt = new Rectangle(Point.Empty, device.hpt.Size);
-						device.SetPlane(GraphicsPlane.gfj(GraphicsPlane.geu, device.hpt.Height), GraphicsPlane.ges, GraphicsPlane.gfh(GraphicsPlane.geu));
+						device.SetPlane(Vector3d.Multiply(Vector3d.UnitY, device.hpt.Height), Vector3d.UnitX, Vector3d.Negate(Vector3d.UnitY));
 						this.Label.DrawLabel(device, this.LabelAnchor, toolTipText, 0);
 					}
 					ret = true;

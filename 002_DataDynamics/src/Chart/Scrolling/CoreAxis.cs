@@ -137,24 +137,24 @@ namespace Chart.Scrolling
 		public ShadeLevel Direction { get { return gye; } }
 
 		/// <summary>Unit vector of the axis direction in world space.</summary>
-		public GraphicsPlane gzn
+		public Vector3d gzn
 		{
 			get
 			{
 				switch (direction)
 				{
 					case ShadeLevel.ValueAxis:
-						return GraphicsPlane.geu;
+						return Vector3d.UnitY;
 					case ShadeLevel.DepthAxis:
-						return GraphicsPlane.gev;
+						return Vector3d.UnitZ;
 					default:
-						return GraphicsPlane.ges;
+						return Vector3d.UnitX;
 				}
 			}
 		}
 
-		public GraphicsPlane Axis { get { return gzn; } }
-		public GraphicsPlane Scale { get { return gzn; } }
+		public Vector3d Axis { get { return gzn; } }
+		public Vector3d Scale { get { return gzn; } }
 
 		/// <summary>Parent axis of a custom axis, null for a primary one.</summary>
 		public CoreAxis gzb { get { return parentAxis; } }
@@ -414,7 +414,7 @@ namespace Chart.Scrolling
 				if (bop)
 				{
 					float cross = boq * (gyy ? 1 : -1);
-					device.SetPlane(GraphicsPlane.Sum(device.hqa, GraphicsPlane.Multiply(device.hqc, cross)), device.hqb, device.hqc);
+					device.SetPlane(Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqc, cross)), device.hqb, device.hqc);
 				}
 				using (new ChartData.ChartUtil.RegisteredDrawScope(this, device))
 				{
@@ -447,7 +447,7 @@ namespace Chart.Scrolling
 		{
 			using (new GraphicsDevice.DeviceScope(device))
 			{
-				device.SetPlane(GraphicsPlane.Sum(device.hqa, GraphicsPlane.Multiply(device.hqc, lane)), device.hqb, device.hqc);
+				device.SetPlane(Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqc, lane)), device.hqb, device.hqc);
 				Draw(device);
 			}
 		}

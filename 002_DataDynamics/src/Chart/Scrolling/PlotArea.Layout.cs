@@ -11,7 +11,7 @@ namespace Chart.Scrolling
 			layers = new LayerCollection(this);
 			decorations = new WallGridLineCollection();
 			projection = ProjectionType.Identical;
-			lightSource = new GraphicsPlane(10, 40, 20);
+			lightSource = new Vector3d(10, 40, 20);
 			plotSize = new Bar(100, 100, 0);
 		}
 

@@ -313,7 +313,7 @@ namespace Chart.Scrolling
 			set { smoothEdges = value; }
 		}
 
-		public DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane LightSource
+		public DataDynamics.ActiveReports.Chart.Graphics.Vector3d LightSource
 		{
 			get { return lightSource; }
 			set { lightSource = value; }
@@ -861,7 +861,7 @@ namespace Chart.Scrolling
 			{
 				return RectangleF.Empty;
 			}
-			DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane offset = DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.ger;
+			DataDynamics.ActiveReports.Chart.Graphics.Vector3d offset = DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Zero;
 			// The face at the near depth, in plot space, is projected on one plane and its copy at
 			// full depth on another. The eight corners bound the projected box.
 			PointF[] segment = new PointF[]{
@@ -871,9 +871,9 @@ namespace Chart.Scrolling
 													(new PointF((float)offset.hus,(float)offset.hut + spaceSize.Height))
 													};
 			PointF[] front = (PointF[])segment.Clone();
-			device.SetPlane(DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gfj(DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gev, offset.huu), DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.ges, DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.geu);
+			device.SetPlane(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitZ, offset.huu), DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY);
 			segment = (PointF[])device.fmr(segment);
-			device.SetPlane(DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gfj(DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gev, offset.huu + spaceSize.Depth), DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.ges, DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.geu);
+			device.SetPlane(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitZ, offset.huu + spaceSize.Depth), DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY);
 			front = (PointF[])device.fmr(front);
 			PointF[] all = new PointF[8];
 			segment.CopyTo(all, 0);
@@ -925,7 +925,7 @@ namespace Chart.Scrolling
 						CoreAxis otherAxis = axis == XAxis ? YAxis : axis == TopAxis ? RightAxis : axis == YAxis ? XAxis : axis == RightAxis ? TopAxis : null;
 						// Compares against the field rightAxis, not the property.
 						bool topBottom = axis == TopAxis || axis == rightAxis;
-						if (DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gff(axis.gzn, DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.ges))
+						if (DataDynamics.ActiveReports.Chart.Graphics.Vector3d.IsEqual(axis.gzn, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX))
 						{
 							// Where the axis draws depends on the side its partner is on, flipped
 							// for the secondary axes. Its label space goes on that edge and its
@@ -947,7 +947,7 @@ namespace Chart.Scrolling
 								addRightDistance += GetTickSpace(axis);
 							}
 						}
-						else if (DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gff(axis.gzn, DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.geu))
+						else if (DataDynamics.ActiveReports.Chart.Graphics.Vector3d.IsEqual(axis.gzn, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY))
 						{
 							if (otherAxis.gzm ^ topBottom)
 							{
@@ -1166,12 +1166,12 @@ namespace Chart.Scrolling
 
 			// Primary axes are placed at full depth; the top and right axes are placed at the far
 			// height or width, swapped when SwapAxes is set.
-			DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane scale = skipAdjustment ? DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gfj(DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gev, plotSize.Depth) :
+			DataDynamics.ActiveReports.Chart.Graphics.Vector3d scale = skipAdjustment ? DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitZ, plotSize.Depth) :
 				axis == topAxis ^ swapAxes ?
-				DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gfj(DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.geu, plotSize.Height) :
-				DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gfj(DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.ges, plotSize.Width);
+				DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY, plotSize.Height) :
+				DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX, plotSize.Width);
 
-			device.SetPlane(scale, axis.gzn, DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.gfj(adjacentAxis.gzn, axis.gyy ? 1 : -1));
+			device.SetPlane(scale, axis.gzn, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(adjacentAxis.gzn, axis.gyy ? 1 : -1));
 			axis.Draw(device);
 			if (invertInsideValue)
 			{
@@ -1183,7 +1183,7 @@ namespace Chart.Scrolling
 		public static bool IsWallVisible(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, PlotWall wall)
 		{
 			// Swapped axes (hqe) mirror the plot, which turns every wall's orientation around.
-			return device.fld(DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane.ger, wall.FirstAxis.gzn, wall.SecondAxis.gzn) ^ device.hqe;
+			return device.fld(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Zero, wall.FirstAxis.gzn, wall.SecondAxis.gzn) ^ device.hqe;
 		}
 
 		#endregion Methods
@@ -1209,7 +1209,7 @@ namespace Chart.Scrolling
 		private float shading;
 		private bool smoothEdges;
 
-		private DataDynamics.ActiveReports.Chart.Graphics.GraphicsPlane lightSource;
+		private DataDynamics.ActiveReports.Chart.Graphics.Vector3d lightSource;
 
 		private LayerCollection layers;
 		private WallGridLineCollection decorations;

@@ -107,9 +107,9 @@ namespace Chart.Scrolling
             if (!Visible)
                 return;
 
-			ip.GraphicsPlane xAxis=ip.GraphicsPlane.gfn(firstAxis.gzn, secondAxis.gzn);
+			ip.Vector3d xAxis=ip.Vector3d.VectorProduct(firstAxis.gzn, secondAxis.gzn);
 			if(device.hqe)
-				xAxis=ip.GraphicsPlane.gfh(xAxis);
+				xAxis=ip.Vector3d.Negate(xAxis);
 
 			// The grid is skipped only when the plane value is zero and the projection is
 			// Identical.
@@ -122,7 +122,7 @@ namespace Chart.Scrolling
 				{
 					Backdrop.Backdrop.IsInvertedY = true;
 				}
-				device.SetPlane(ip.GraphicsPlane.ger, firstAxis.gzn, secondAxis.gzn);
+				device.SetPlane(ip.Vector3d.Zero, firstAxis.gzn, secondAxis.gzn);
 				float thickness=0.0F;
 				if(Backdrop!=null)
 				{
@@ -139,7 +139,7 @@ namespace Chart.Scrolling
 					{
 						bdps=new BoxShape(null, bd, rect);
 						thickness=wallThickness;
-						bool treeD = (ip.GraphicsPlane.gfp(ip.GraphicsPlane.gfn(firstAxis.gzn, secondAxis.gzn), ip.GraphicsPlane.gev)!=0.0F);
+						bool treeD = (ip.Vector3d.ScalarProduct(ip.Vector3d.VectorProduct(firstAxis.gzn, secondAxis.gzn), ip.Vector3d.UnitZ)!=0.0F);
 						// In orthogonal projection with depth, the thickness is divided by 1 plus
 						// the length of (hpw, hpx); with 3 and 4 it becomes thickness/6.
 						if(device.hpz==ip.ProjectionType.Orthogonal && treeD)
@@ -158,20 +158,20 @@ namespace Chart.Scrolling
 				if(thickness>0.0F && device.hpz!=ip.ProjectionType.Identical)
 				{
 					//left plane
-					ip.GraphicsPlane yAxis=ip.GraphicsPlane.gfn(secondAxis.gzn, firstAxis.gzn);
+					ip.Vector3d yAxis=ip.Vector3d.VectorProduct(secondAxis.gzn, firstAxis.gzn);
 					if(device.hqe)
-						yAxis=ip.GraphicsPlane.gfh(yAxis);		
-					ip.GraphicsPlane yz=ip.GraphicsPlane.gfj(firstAxis.gzn, firstAxis.gzg);
+						yAxis=ip.Vector3d.Negate(yAxis);		
+					ip.Vector3d yz=ip.Vector3d.Multiply(firstAxis.gzn, firstAxis.gzg);
 					// Each side plane is set and its grid lines drawn only when fld accepts the
 					// plane.
-					if(device.fld(yz, secondAxis.gzn, ip.GraphicsPlane.gfh(yAxis)))
+					if(device.fld(yz, secondAxis.gzn, ip.Vector3d.Negate(yAxis)))
 					{
 						device.SetPlane(yz, secondAxis.gzn,yAxis);
 						DrawAxisGridLines(device, secondAxis, thickness, true);
 					}
 		
 					//bottom plane
-					ip.GraphicsPlane xz=ip.GraphicsPlane.gfj(secondAxis.gzn, secondAxis.gzg);
+					ip.Vector3d xz=ip.Vector3d.Multiply(secondAxis.gzn, secondAxis.gzg);
 					if(device.fld(xz, firstAxis.gzn, yAxis))
 					{
 						device.SetPlane(xz, firstAxis.gzn, yAxis);
@@ -182,7 +182,7 @@ namespace Chart.Scrolling
 
 			if(drawGrid && PlotArea.IsWallVisible(device, this))
 			{
-				device.SetPlane(ip.GraphicsPlane.ger, firstAxis.gzn, secondAxis.gzn);
+				device.SetPlane(ip.Vector3d.Zero, firstAxis.gzn, secondAxis.gzn);
 				// Lines that are not on top are drawn before the axis grid lines, and lines on top
 				// after them.
 				DrawWallGridLines(device, false);
@@ -318,14 +318,14 @@ namespace Chart.Scrolling
 
 		protected override void PreparePlaneSettings(ip.GraphicsDevice device)
         {
-            device.SetPlane(ip.GraphicsPlane.ger, firstAxis.gzn, secondAxis.gzn);
+            device.SetPlane(ip.Vector3d.Zero, firstAxis.gzn, secondAxis.gzn);
         }
 
         private bool AreOrthogonal(CoreAxis axis1, CoreAxis axis2)
         {
             // The axes are treated as orthogonal when the absolute product is at most
             // float.Epsilon.
-            return Math.Abs(ip.GraphicsPlane.gfp(axis1.gzn, axis2.gzn)) <= float.Epsilon;
+            return Math.Abs(ip.Vector3d.ScalarProduct(axis1.gzn, axis2.gzn)) <= float.Epsilon;
         }
 
 		#endregion

@@ -84,31 +84,31 @@ namespace ChartRendering.Shapes
             using (GraphicsDevice.DeviceScope state = new GraphicsDevice.DeviceScope(device))
             {
                 // The origin is the device origin moved by the bounds X and Y along the device
-                // axes, plus offset along gev.
-                GraphicsPlane origin = GraphicsPlane.gfr(GraphicsPlane.gfr(GraphicsPlane.gfr(device.hqa, GraphicsPlane.gfj(device.hqb, this.bounds.X)), GraphicsPlane.gfj(device.hqc, this.bounds.Y)), GraphicsPlane.gfj(GraphicsPlane.gev, this.offset));
-                GraphicsPlane widthAxis = GraphicsPlane.gfj(device.hqb, this.bounds.Width);
-                GraphicsPlane heightAxis = GraphicsPlane.gfj(device.hqc, this.bounds.Height);
+                // axes, plus offset along UnitZ.
+                Vector3d origin = Vector3d.Sum(Vector3d.Sum(Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqb, this.bounds.X)), Vector3d.Multiply(device.hqc, this.bounds.Y)), Vector3d.Multiply(Vector3d.UnitZ, this.offset));
+                Vector3d widthAxis = Vector3d.Multiply(device.hqb, this.bounds.Width);
+                Vector3d heightAxis = Vector3d.Multiply(device.hqc, this.bounds.Height);
                 // The depth axis runs perpendicular to the width and height axes. It is scaled to
                 // a length of depth, then reversed when hqe is set.
-                GraphicsPlane depthAxis = GraphicsPlane.gfh(GraphicsPlane.gfn(widthAxis, heightAxis));
-                if (depthAxis.huv == 0f)
+                Vector3d depthAxis = Vector3d.Negate(Vector3d.VectorProduct(widthAxis, heightAxis));
+                if (depthAxis.Length == 0f)
                 {
-                    depthAxis = GraphicsPlane.gfh(GraphicsPlane.gfn(device.hqb, device.hqc));
+                    depthAxis = Vector3d.Negate(Vector3d.VectorProduct(device.hqb, device.hqc));
                 }
-                depthAxis = GraphicsPlane.gfj(depthAxis, this.depth / depthAxis.huv);
+                depthAxis = Vector3d.Multiply(depthAxis, this.depth / depthAxis.Length);
                 if (device.hqe)
                 {
-                    depthAxis = GraphicsPlane.gfh(depthAxis);
+                    depthAxis = Vector3d.Negate(depthAxis);
                 }
                 // The faces are top, bottom, front, right, back and left. The order matters
                 // because ApplyPlaneFill picks gradient end faces by index.
                 BoxShape.PlaneFrame[] planes = new BoxShape.PlaneFrame[6];
-                planes[0] = new BoxShape.PlaneFrame(GraphicsPlane.gfr(origin, heightAxis), widthAxis, depthAxis);
-                planes[1] = new BoxShape.PlaneFrame(GraphicsPlane.gfr(origin, depthAxis), widthAxis, GraphicsPlane.gfh(depthAxis));
+                planes[0] = new BoxShape.PlaneFrame(Vector3d.Sum(origin, heightAxis), widthAxis, depthAxis);
+                planes[1] = new BoxShape.PlaneFrame(Vector3d.Sum(origin, depthAxis), widthAxis, Vector3d.Negate(depthAxis));
                 planes[2] = new BoxShape.PlaneFrame(origin, widthAxis, heightAxis);
-                planes[3] = new BoxShape.PlaneFrame(GraphicsPlane.gfr(origin, widthAxis), depthAxis, heightAxis);
-                planes[4] = new BoxShape.PlaneFrame(GraphicsPlane.gfr(GraphicsPlane.gfr(origin, widthAxis), depthAxis), GraphicsPlane.gfh(widthAxis), heightAxis);
-                planes[5] = new BoxShape.PlaneFrame(GraphicsPlane.gfr(origin, depthAxis), GraphicsPlane.gfh(depthAxis), heightAxis);
+                planes[3] = new BoxShape.PlaneFrame(Vector3d.Sum(origin, widthAxis), depthAxis, heightAxis);
+                planes[4] = new BoxShape.PlaneFrame(Vector3d.Sum(Vector3d.Sum(origin, widthAxis), depthAxis), Vector3d.Negate(widthAxis), heightAxis);
+                planes[5] = new BoxShape.PlaneFrame(Vector3d.Sum(origin, depthAxis), Vector3d.Negate(depthAxis), heightAxis);
                 bool hasTransparency = this.fillStyle.HasTransparency;
                 // Each face is drawn as a 1000x1000 backdrop in a plane whose axes are divided by
                 // 1000, so one fill shape fits every face.
@@ -125,7 +125,7 @@ namespace ChartRendering.Shapes
                         BoxShape.PlaneFrame plane = planes[i];
                         if (!device.fld(plane.origin, plane.axisX, plane.axisY))
                         {
-                            device.SetPlane(plane.origin, GraphicsPlane.gfl(plane.axisX, 1000f), GraphicsPlane.gfl(plane.axisY, 1000f));
+                            device.SetPlane(plane.origin, Vector3d.Divide(plane.axisX, 1000f), Vector3d.Divide(plane.axisY, 1000f));
                             this.ApplyPlaneFill(planeShape, i);
                             device.fkq(planeShape);
                         }
@@ -136,7 +136,7 @@ namespace ChartRendering.Shapes
                     BoxShape.PlaneFrame plane2 = planes[j];
                     if (device.fld(plane2.origin, plane2.axisX, plane2.axisY))
                     {
-                        device.SetPlane(plane2.origin, GraphicsPlane.gfl(plane2.axisX, 1000f), GraphicsPlane.gfl(plane2.axisY, 1000f));
+                        device.SetPlane(plane2.origin, Vector3d.Divide(plane2.axisX, 1000f), Vector3d.Divide(plane2.axisY, 1000f));
                         this.ApplyPlaneFill(planeShape, j);
                         device.fkq(planeShape);
                     }
@@ -183,13 +183,13 @@ namespace ChartRendering.Shapes
 
         private sealed class PlaneFrame
         {
-            public readonly GraphicsPlane origin;
+            public readonly Vector3d origin;
 
-            public readonly GraphicsPlane axisX;
+            public readonly Vector3d axisX;
 
-            public readonly GraphicsPlane axisY;
+            public readonly Vector3d axisY;
 
-            public PlaneFrame(GraphicsPlane origin, GraphicsPlane ox, GraphicsPlane oy)
+            public PlaneFrame(Vector3d origin, Vector3d ox, Vector3d oy)
             {
                 this.origin = origin;
                 this.axisX = ox;

@@ -89,25 +89,25 @@ namespace ChartRendering.Shapes
         {
             using (GraphicsDevice.DeviceScope state = new GraphicsDevice.DeviceScope(device))
             {
-                GraphicsPlane axisX = device.hqb;
-                GraphicsPlane axisY = device.hqc;
-                GraphicsPlane normal = GraphicsPlane.gfh(device.hqd);
+                Vector3d axisX = device.hqb;
+                Vector3d axisY = device.hqc;
+                Vector3d normal = Vector3d.Negate(device.hqd);
                 float radiusX = this.bounds.Width / 2f;
                 // The Y radius is derived from the width, not the height. For example, a width of
                 // 40 and a depth of 0.5 give radii of 20 and 10.
                 float radiusY = this.bounds.Width / 2f * this.depth;
                 float height = this.bounds.Height;
                 Line line = this.lineStyle;
-                GraphicsPlane center = device.hqa;
-                center = GraphicsPlane.gfr(center, GraphicsPlane.gfj(axisX, this.bounds.X + radiusX));
-                center = GraphicsPlane.gfr(center, GraphicsPlane.gfj(axisY, this.bounds.Y));
+                Vector3d center = device.hqa;
+                center = Vector3d.Sum(center, Vector3d.Multiply(axisX, this.bounds.X + radiusX));
+                center = Vector3d.Sum(center, Vector3d.Multiply(axisY, this.bounds.Y));
                 bool shrinkTop = this.topRadiusFactor <= 1f;
                 float topScale = shrinkTop ? this.topRadiusFactor : 1f;
                 float baseScale = shrinkTop ? 1f : (1f / this.topRadiusFactor);
                 // Each cap goes to pass 0 or 1 depending on the fld test, and the side always goes
                 // to pass 0. A cap that fld accepts is therefore drawn after the side.
-                int firstCapPass = device.fld(center, axisX, GraphicsPlane.gfh(normal)) ? 1 : 0;
-                int secondCapPass = device.fld(GraphicsPlane.gfr(center, GraphicsPlane.gfj(axisY, height)), axisX, normal) ? 1 : 0;
+                int firstCapPass = device.fld(center, axisX, Vector3d.Negate(normal)) ? 1 : 0;
+                int secondCapPass = device.fld(Vector3d.Sum(center, Vector3d.Multiply(axisY, height)), axisX, normal) ? 1 : 0;
                 int sidePass = 0;
                 RectangleF baseBounds = new RectangleF(-radiusX * baseScale, -radiusY * baseScale, 2f * radiusX * baseScale, 2f * radiusY * baseScale);
                 RectangleF topBounds = new RectangleF(-radiusX * topScale, -radiusY * topScale, 2f * radiusX * topScale, 2f * radiusY * topScale);
@@ -117,7 +117,7 @@ namespace ChartRendering.Shapes
                     {
                         Backdrop firstCapFill = this.GetPartFill(ConeShape.ConePart.Top);
                         firstCapFill.FitToRectangle(baseBounds);
-                        device.SetPlane(center, axisX, GraphicsPlane.gfh(normal));
+                        device.SetPlane(center, axisX, Vector3d.Negate(normal));
                         // This cap is drawn with baseBounds, so baseScale changes its size, its
                         // fill fitting and the side.
                         device.fky(line, firstCapFill, new PointF(0f, 0f), 0f, 0f, baseBounds.Width / 2f, baseBounds.Height / 2f, 0f, 6.2831855f, false);
@@ -130,7 +130,7 @@ namespace ChartRendering.Shapes
                         // skipped.
                         if (topScale != 0f)
                         {
-                            device.SetPlane(GraphicsPlane.gfr(center, GraphicsPlane.gfj(axisY, height)), axisX, normal);
+                            device.SetPlane(Vector3d.Sum(center, Vector3d.Multiply(axisY, height)), axisX, normal);
                             device.fky(line, secondCapFill, new PointF(0f, 0f), 0f, 0f, topBounds.Width / 2f, topBounds.Height / 2f, 0f, 6.2831855f, false);
                         }
                     }

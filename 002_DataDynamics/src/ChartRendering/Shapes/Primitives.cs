@@ -290,26 +290,26 @@ namespace ChartRendering.Shapes
 				return;
 			using (new GraphicsDevice.DeviceScope(device))
 			{
-				GraphicsPlane ax = device.hqb, ay = device.hqc, az = GraphicsPlane.Negate(device.hqd);
+				Vector3d ax = device.hqb, ay = device.hqc, az = Vector3d.Negate(device.hqd);
 				float r = Math.Abs(bounds.Width) / 2 * hsi;
 				float rt = r * Math.Max(0, hsl);
-				GraphicsPlane bottom = GraphicsPlane.Sum(device.hqa, GraphicsPlane.Sum(GraphicsPlane.Multiply(ax, bounds.X + bounds.Width / 2), GraphicsPlane.Multiply(ay, bounds.Y)));
-				GraphicsPlane top = GraphicsPlane.Sum(bottom, GraphicsPlane.Multiply(ay, bounds.Height));
-				GraphicsPlane[] b = new GraphicsPlane[hsk], t = new GraphicsPlane[hsk];
+				Vector3d bottom = Vector3d.Sum(device.hqa, Vector3d.Sum(Vector3d.Multiply(ax, bounds.X + bounds.Width / 2), Vector3d.Multiply(ay, bounds.Y)));
+				Vector3d top = Vector3d.Sum(bottom, Vector3d.Multiply(ay, bounds.Height));
+				Vector3d[] b = new Vector3d[hsk], t = new Vector3d[hsk];
 				for (int k = 0; k < hsk; k++)
 				{
 					double a = hsm + 2 * Math.PI * k / hsk;
-					GraphicsPlane dir = GraphicsPlane.Sum(GraphicsPlane.Multiply(ax, (float)Math.Cos(a)), GraphicsPlane.Multiply(az, (float)Math.Sin(a)));
-					b[k] = GraphicsPlane.Sum(bottom, GraphicsPlane.Multiply(dir, r));
-					t[k] = GraphicsPlane.Sum(top, GraphicsPlane.Multiply(dir, rt));
+					Vector3d dir = Vector3d.Sum(Vector3d.Multiply(ax, (float)Math.Cos(a)), Vector3d.Multiply(az, (float)Math.Sin(a)));
+					b[k] = Vector3d.Sum(bottom, Vector3d.Multiply(dir, r));
+					t[k] = Vector3d.Sum(top, Vector3d.Multiply(dir, rt));
 				}
-				GraphicsPlane up = GraphicsPlane.Multiply(ay, Math.Sign(bounds.Height == 0 ? 1 : bounds.Height));
-				DrawFace(device, b, GraphicsPlane.Negate(up));
+				Vector3d up = Vector3d.Multiply(ay, Math.Sign(bounds.Height == 0 ? 1 : bounds.Height));
+				DrawFace(device, b, Vector3d.Negate(up));
 				for (int k = 0; k < hsk; k++)
 				{
 					int n = (k + 1) % hsk;
-					GraphicsPlane mid = GraphicsPlane.Multiply(GraphicsPlane.Sum(b[k], b[n]), 0.5f);
-					DrawFace(device, new GraphicsPlane[] { b[k], b[n], t[n], t[k] }, GraphicsPlane.Subtract(mid, bottom));
+					Vector3d mid = Vector3d.Multiply(Vector3d.Sum(b[k], b[n]), 0.5f);
+					DrawFace(device, new Vector3d[] { b[k], b[n], t[n], t[k] }, Vector3d.Subtract(mid, bottom));
 				}
 				if (rt > 0)
 					DrawFace(device, t, up);
@@ -317,31 +317,31 @@ namespace ChartRendering.Shapes
 		}
 
 		/// <summary>Draws a planar face if its outer side is turned to the observer.</summary>
-		private void DrawFace(GraphicsDevice device, GraphicsPlane[] corners, GraphicsPlane outward)
+		private void DrawFace(GraphicsDevice device, Vector3d[] corners, Vector3d outward)
 		{
-			GraphicsPlane p0 = corners[0];
-			GraphicsPlane ex = GraphicsPlane.Subtract(corners[1], p0);
+			Vector3d p0 = corners[0];
+			Vector3d ex = Vector3d.Subtract(corners[1], p0);
 			if (ex.Length == 0)
-				ex = GraphicsPlane.Subtract(corners[2], corners[1]);
+				ex = Vector3d.Subtract(corners[2], corners[1]);
 			if (ex.Length == 0)
 				return;
-			ex = GraphicsPlane.Unit(ex);
-			GraphicsPlane ey = GraphicsPlane.Subtract(corners[corners.Length - 1], p0);
+			ex = Vector3d.Unit(ex);
+			Vector3d ey = Vector3d.Subtract(corners[corners.Length - 1], p0);
 			if (ey.Length == 0)
-				ey = GraphicsPlane.Subtract(corners[corners.Length - 2], p0);
-			ey = GraphicsPlane.Subtract(ey, GraphicsPlane.Multiply(ex, GraphicsPlane.ScalarProduct(ey, ex)));
+				ey = Vector3d.Subtract(corners[corners.Length - 2], p0);
+			ey = Vector3d.Subtract(ey, Vector3d.Multiply(ex, Vector3d.ScalarProduct(ey, ex)));
 			if (ey.Length == 0)
 				return;
-			ey = GraphicsPlane.Unit(ey);
-			if (GraphicsPlane.ScalarProduct(GraphicsPlane.VectorProduct(ex, ey), outward) < 0)
-				ey = GraphicsPlane.Negate(ey);
+			ey = Vector3d.Unit(ey);
+			if (Vector3d.ScalarProduct(Vector3d.VectorProduct(ex, ey), outward) < 0)
+				ey = Vector3d.Negate(ey);
 			if (!device.fld(p0, ex, ey))
 				return;
 			PointF[] local = new PointF[corners.Length];
 			for (int i = 0; i < corners.Length; i++)
 			{
-				GraphicsPlane d = GraphicsPlane.Subtract(corners[i], p0);
-				local[i] = new PointF(GraphicsPlane.ScalarProduct(d, ex), GraphicsPlane.ScalarProduct(d, ey));
+				Vector3d d = Vector3d.Subtract(corners[i], p0);
+				local[i] = new PointF(Vector3d.ScalarProduct(d, ex), Vector3d.ScalarProduct(d, ey));
 			}
 			device.SetPlane(p0, ex, ey);
 			fill.FitToRectangle(local);

@@ -49,16 +49,16 @@ namespace ChartRendering.Text
 			CameraMatrix = Matrix3d.Multiply(projected, toScreen);
 
 			// The observer looks along the projection direction, from the viewer's side (+z).
-			GraphicsPlane eye = hpz == ProjectionType.Perspective
-				? new GraphicsPlane(0, 0, distance)
-				: GraphicsPlane.Multiply(GraphicsPlane.Unit(new GraphicsPlane(hpw, hpx, 1)), 100000f);
+			Vector3d eye = hpz == ProjectionType.Perspective
+				? new Vector3d(0, 0, distance)
+				: Vector3d.Multiply(Vector3d.Unit(new Vector3d(hpw, hpx, 1)), 100000f);
 			float[] r = rotation.Values;
 			// The inverse of a rotation is its transpose.
-			GraphicsPlane back = new GraphicsPlane(
+			Vector3d back = new Vector3d(
 				eye.hus * r[0] + eye.hut * r[1] + eye.huu * r[2],
 				eye.hus * r[4] + eye.hut * r[5] + eye.huu * r[6],
 				eye.hus * r[8] + eye.hut * r[9] + eye.huu * r[10]);
-			ObserverPoint = GraphicsPlane.Sum(back, new GraphicsPlane(space.Width / 2f, space.Height / 2f, space.Depth / 2f));
+			ObserverPoint = Vector3d.Sum(back, new Vector3d(space.Width / 2f, space.Height / 2f, space.Depth / 2f));
 			if (PlaneMatrix == null)
 				PlaneMatrix = Matrix3d.Identity;
 			if (ScreenTransform == null)
@@ -71,7 +71,7 @@ namespace ChartRendering.Text
 		}
 
 		/// <summary>Screen points of points already projected by ProjectionMatrix.</summary>
-		internal PointF[] fmq(GraphicsPlane[] projected)
+		internal PointF[] fmq(Vector3d[] projected)
 		{
 			Rectangle view = hpt;
 			PointF[] result = new PointF[projected.Length];
@@ -102,10 +102,10 @@ namespace ChartRendering.Text
 		private void fnd(Backdrop fillStyle, PolarPolygon polygon)
 		{
 			double middle = (polygon.StartAngle + polygon.EndAngle) / 2;
-			GraphicsPlane normal = GraphicsPlane.Unit(GraphicsPlane.Sum(
-				GraphicsPlane.Multiply(hqb, (float)(Math.Cos(middle) / Math.Max(polygon.RadiusX, 0.001f))),
-				GraphicsPlane.Multiply(hqc, (float)(Math.Sin(middle) / Math.Max(polygon.RadiusY, 0.001f)))));
-			GraphicsPlane light = hqi ? hqh : GraphicsPlane.Unit(GraphicsPlane.Subtract(hqg, hqa));
+			Vector3d normal = Vector3d.Unit(Vector3d.Sum(
+				Vector3d.Multiply(hqb, (float)(Math.Cos(middle) / Math.Max(polygon.RadiusX, 0.001f))),
+				Vector3d.Multiply(hqc, (float)(Math.Sin(middle) / Math.Max(polygon.RadiusY, 0.001f)))));
+			Vector3d light = hqi ? hqh : Vector3d.Unit(Vector3d.Subtract(hqg, hqa));
 			float power = LightingModel.ComputeLightPower(light, normal, hqf);
 			Backdrop shade = fillStyle.GraphicsBackdropStyle == BackdropStyle.Solid
 				? new Backdrop(LightingModel.ApplyLight(fillStyle.GraphicsColor1, power))
@@ -144,10 +144,10 @@ namespace ChartRendering.Text
 					vertices = points;
 					lastPoint = second;
 					centroid = new PointF((first.X + second.X) / 2, (first.Y + second.Y) / 2);
-					GraphicsPlane direction = GraphicsPlane.Sum(
-						GraphicsPlane.Multiply(renderer.axisX, second.X - first.X),
-						GraphicsPlane.Multiply(renderer.axisY, second.Y - first.Y));
-					orientation = renderer.device.fld(new GraphicsPlane(first.X, first.Y, renderer.origin.huu), renderer.axisZ, direction);
+					Vector3d direction = Vector3d.Sum(
+						Vector3d.Multiply(renderer.axisX, second.X - first.X),
+						Vector3d.Multiply(renderer.axisY, second.Y - first.Y));
+					orientation = renderer.device.fld(new Vector3d(first.X, first.Y, renderer.origin.huu), renderer.axisZ, direction);
 					side = second.Y - first.Y >= 0 ? Side.Inner : Side.Outer;
 				}
 			}

@@ -23,11 +23,11 @@ namespace ChartRendering.Text
 
 		private ChartGraphics graphics;
 
-		internal static readonly GraphicsPlane UnitVectorX;
+		internal static readonly Vector3d UnitVectorX;
 
-		internal static readonly GraphicsPlane UnitVectorY;
+		internal static readonly Vector3d UnitVectorY;
 
-		private GraphicsPlane referencePoint = GraphicsPlane.ger;
+		private Vector3d referencePoint = Vector3d.Zero;
 
 		private HotSpotMap registeredHandler = null;
 
@@ -170,7 +170,7 @@ namespace ChartRendering.Text
 			return (v.X * x.X + v.Y * x.Y) / v.Length;
 		}
 
-		public override bool SetPlane(GraphicsPlane origin, GraphicsPlane ortX, GraphicsPlane ortY)
+		public override bool SetPlane(Vector3d origin, Vector3d ortX, Vector3d ortY)
 		{
 			base.SetPlane(origin, ortX, ortY);
 
@@ -201,7 +201,7 @@ namespace ChartRendering.Text
 			return ScreenTransform.IsInvertible;
 		}
 
-		private GraphicsPlane Project(GraphicsPlane vector3d)
+		private Vector3d Project(Vector3d vector3d)
 		{
 			switch (hpz)
 			{
@@ -216,20 +216,20 @@ namespace ChartRendering.Text
 			}
 		}
 
-		protected override GraphicsPlane GetObserverPointInternal()
+		protected override Vector3d GetObserverPointInternal()
 		{
 			return ObserverPoint;
 		}
 
-		private GraphicsPlane[] ToWorldPoints(PointF[] points2d)
+		private Vector3d[] ToWorldPoints(PointF[] points2d)
 		{
 			Matrix3d planeMatrix = PlaneMatrix;
-			GraphicsPlane[] result = new GraphicsPlane[points2d.Length];
+			Vector3d[] result = new Vector3d[points2d.Length];
 
 			for (int i = 0; i < result.Length; i++)
 			{
 				// Plane points are lifted at local z = 0 before PlaneMatrix is applied.
-				GraphicsPlane point = new GraphicsPlane(points2d[i].X, points2d[i].Y, 0f);
+				Vector3d point = new Vector3d(points2d[i].X, points2d[i].Y, 0f);
 				result[i] = Matrix3d.Transform(point, planeMatrix);
 			}
 
@@ -258,7 +258,7 @@ namespace ChartRendering.Text
 			{
 				// In perspective mode, points are lifted onto the plane in 3D and projected one by
 				// one instead of using ScreenTransform.
-				GraphicsPlane[] vectors = ToWorldPoints(result);
+				Vector3d[] vectors = ToWorldPoints(result);
 
 				for (int i = 0; i < points.Length; i++)
 				{
@@ -715,33 +715,33 @@ namespace ChartRendering.Text
 			}
 		}
 
-		protected override bool IsVectorOrientedToObserverInternal(GraphicsPlane planeNormal)
+		protected override bool IsVectorOrientedToObserverInternal(Vector3d planeNormal)
 		{
-			GraphicsPlane firstAxis;
+			Vector3d firstAxis;
 			// (y, -x, 0) is perpendicular to a normal (x, y, z). When x and y are both zero, (0,
 			// z, -y) is used instead.
 			if (planeNormal.hus != 0f || planeNormal.hut != 0f)
 			{
-				firstAxis = new GraphicsPlane(planeNormal.hut, -planeNormal.hus, 0f);
+				firstAxis = new Vector3d(planeNormal.hut, -planeNormal.hus, 0f);
 			}
 			else
 			{
-				firstAxis = new GraphicsPlane(0f, planeNormal.huu, -planeNormal.hut);
+				firstAxis = new Vector3d(0f, planeNormal.huu, -planeNormal.hut);
 			}
 
-			GraphicsPlane secondAxis = GraphicsPlane.gfn(planeNormal, firstAxis);
+			Vector3d secondAxis = Vector3d.VectorProduct(planeNormal, firstAxis);
 
 			return IsPlaneOrientedToObserverInternal(hqa, firstAxis, secondAxis);
 		}
 
-		protected override bool IsPlaneOrientedToObserverInternal(GraphicsPlane origin, GraphicsPlane v1, GraphicsPlane v2)
+		protected override bool IsPlaneOrientedToObserverInternal(Vector3d origin, Vector3d v1, Vector3d v2)
 		{
-			GraphicsPlane projectedOrigin = Project(origin);
-			GraphicsPlane projectedV1 = GraphicsPlane.gft(Project(GraphicsPlane.gfr(origin, v1)), projectedOrigin);
-			GraphicsPlane projectedV2 = GraphicsPlane.gft(Project(GraphicsPlane.gfr(origin, v2)), projectedOrigin);
+			Vector3d projectedOrigin = Project(origin);
+			Vector3d projectedV1 = Vector3d.Subtract(Project(Vector3d.Sum(origin, v1)), projectedOrigin);
+			Vector3d projectedV2 = Vector3d.Subtract(Project(Vector3d.Sum(origin, v2)), projectedOrigin);
 
 			// A zero result counts as facing the observer.
-			return GraphicsPlane.gfn(projectedV1, projectedV2).huu >= 0f;
+			return Vector3d.VectorProduct(projectedV1, projectedV2).huu >= 0f;
 		}
 
 		internal Matrix3d PlaneMatrix
@@ -768,7 +768,7 @@ namespace ChartRendering.Text
 			}
 		}
 
-		private GraphicsPlane ObserverPoint
+		private Vector3d ObserverPoint
 		{
 			get
 			{
@@ -820,7 +820,7 @@ namespace ChartRendering.Text
 
 		private struct ViewState
 		{
-			public GraphicsPlane observer;
+			public Vector3d observer;
 
 			public Matrix3d planeMatrix;
 
@@ -860,11 +860,11 @@ namespace ChartRendering.Text
 			#region region protected methods
 
 			public static float ComputeLightPower(
-				GraphicsPlane v, GraphicsPlane normal, float directionalLightRatio)
+				Vector3d v, Vector3d normal, float directionalLightRatio)
 			{
-				// A negative value of gfp is clamped to 0, so faces turned away keep only 1 -
+				// A negative value of ScalarProduct is clamped to 0, so faces turned away keep only 1 -
 				// ratio. Power is 1 + ratio·(c - 1). For example, ratio 0.6 and c 0.5 give 0.7.
-				float cosine = GraphicsPlane.gfp(normal, v);
+				float cosine = Vector3d.ScalarProduct(normal, v);
 
 				if (cosine < 0)
 				{
@@ -916,17 +916,17 @@ namespace ChartRendering.Text
 		{
 			#region region private field
 
-			private GraphicsPlane axisX;
+			private Vector3d axisX;
 
-			private GraphicsPlane axisY;
+			private Vector3d axisY;
 
-			private GraphicsPlane normal;
+			private Vector3d normal;
 
 			private float directionalRatio;
 
 			private bool isInfiniteLight;
 
-			private GraphicsPlane lightVector;
+			private Vector3d lightVector;
 
 			private float infiniteLightPower;
 
@@ -937,23 +937,23 @@ namespace ChartRendering.Text
 			}
 
 			public PlaneLighting(
-				GdiDevice device, GraphicsPlane origin, GraphicsPlane ortX, GraphicsPlane ortY)
+				GdiDevice device, Vector3d origin, Vector3d ortX, Vector3d ortY)
 			{
 				axisX = ortX;
 				axisY = ortY;
-				normal = GraphicsPlane.gfn(ortX, ortY);
-				normal = GraphicsPlane.gfl(normal, normal.huv);
+				normal = Vector3d.VectorProduct(ortX, ortY);
+				normal = Vector3d.Divide(normal, normal.Length);
 
 				if (device.hqe)
 				{
-					normal = GraphicsPlane.gfh(normal);
+					normal = Vector3d.Negate(normal);
 				}
 
 				directionalRatio = device.hqf;
 				isInfiniteLight = device.hqi;
 				// The light vector is taken once against the plane origin, so each finite-light
 				// query only adds the point's in-plane offset.
-				lightVector = GraphicsPlane.gfr(device.hqg, GraphicsPlane.gfh(origin));
+				lightVector = Vector3d.Sum(device.hqg, Vector3d.Negate(origin));
 
 				if (isInfiniteLight)
 				{
@@ -973,13 +973,13 @@ namespace ChartRendering.Text
 			/// </summary>
 			public override float GetFiniteLightPower(PointF point)
 			{
-				GraphicsPlane lightSource =
-					GraphicsPlane.gfr(
+				Vector3d lightSource =
+					Vector3d.Sum(
 					lightVector,
-					GraphicsPlane.gfh(
-					GraphicsPlane.gfr(GraphicsPlane.gfj(axisX, point.X), GraphicsPlane.gfj(axisY, point.Y))));
+					Vector3d.Negate(
+					Vector3d.Sum(Vector3d.Multiply(axisX, point.X), Vector3d.Multiply(axisY, point.Y))));
 				
-				lightSource = GraphicsPlane.gfl(lightSource, lightSource.huv);
+				lightSource = Vector3d.Divide(lightSource, lightSource.Length);
 
 				return ComputeLightPower(lightSource, normal, directionalRatio);
 			}
@@ -995,13 +995,13 @@ namespace ChartRendering.Text
 
 			private GdiDevice device;
 
-			private GraphicsPlane origin;
+			private Vector3d origin;
 
-			private GraphicsPlane axisX;
+			private Vector3d axisX;
 
-			private GraphicsPlane axisY;
+			private Vector3d axisY;
 
-			private GraphicsPlane axisZ;
+			private Vector3d axisZ;
 
 			#endregion
 
@@ -1135,14 +1135,14 @@ namespace ChartRendering.Text
 
 				public bool TryExtend(PointF xi)
 				{
-					GraphicsPlane directionPoint =
-						 new GraphicsPlane(
+					Vector3d directionPoint =
+						 new Vector3d(
 						lastPoint.X, lastPoint.Y, renderer.origin.huu);
 
-					GraphicsPlane sectorVector =
-						GraphicsPlane.gfr(
-						GraphicsPlane.gfj(renderer.axisX, xi.X - lastPoint.X),
-						GraphicsPlane.gfj(renderer.axisY, xi.Y - lastPoint.Y));
+					Vector3d sectorVector =
+						Vector3d.Sum(
+						Vector3d.Multiply(renderer.axisX, xi.X - lastPoint.X),
+						Vector3d.Multiply(renderer.axisY, xi.Y - lastPoint.Y));
 
 					bool orient =
 						renderer.device.fld(directionPoint, renderer.axisZ, sectorVector);
@@ -1182,24 +1182,24 @@ namespace ChartRendering.Text
 
 				#region region private methods
 
-				private GraphicsPlane ComputeNormal(PointF x1, PointF x2)
+				private Vector3d ComputeNormal(PointF x1, PointF x2)
 				{
-					GraphicsPlane segment =
-						GraphicsPlane.gfr(
-						GraphicsPlane.gfj(renderer.axisX, x2.X - x1.X),
-						GraphicsPlane.gfj(renderer.axisY, x2.Y - x1.Y));
+					Vector3d segment =
+						Vector3d.Sum(
+						Vector3d.Multiply(renderer.axisX, x2.X - x1.X),
+						Vector3d.Multiply(renderer.axisY, x2.Y - x1.Y));
 
-					segment = GraphicsPlane.gfl(segment, segment.huv);
+					segment = Vector3d.Divide(segment, segment.Length);
 
-					GraphicsPlane orthNormal =
-						GraphicsPlane.gfn(renderer.axisZ, segment);
+					Vector3d orthNormal =
+						Vector3d.VectorProduct(renderer.axisZ, segment);
 
-					orthNormal = GraphicsPlane.gfl(orthNormal, orthNormal.huv);
+					orthNormal = Vector3d.Divide(orthNormal, orthNormal.Length);
 
-					// The normal is flipped through gfh unless orientation is true.
+					// The normal is flipped through Negate unless orientation is true.
 					if (!orientation)
 					{
-						return GraphicsPlane.gfh(orthNormal);
+						return Vector3d.Negate(orthNormal);
 					}
 
 					return orthNormal;
@@ -1224,7 +1224,7 @@ namespace ChartRendering.Text
 							break;
 						}
 
-						GraphicsPlane normal = ComputeNormal(point1, point2);
+						Vector3d normal = ComputeNormal(point1, point2);
 
 						if (device.hqi)
 						{
@@ -1233,13 +1233,13 @@ namespace ChartRendering.Text
 						}
 						else
 						{
-							GraphicsPlane point = GraphicsPlane.gfr(
-								GraphicsPlane.gfr(
-								renderer.origin, GraphicsPlane.gfj(renderer.axisX, point1.X)), GraphicsPlane.gfj(renderer.axisY, point1.Y));
+							Vector3d point = Vector3d.Sum(
+								Vector3d.Sum(
+								renderer.origin, Vector3d.Multiply(renderer.axisX, point1.X)), Vector3d.Multiply(renderer.axisY, point1.Y));
 
-							GraphicsPlane lightSource = GraphicsPlane.gfr(device.hqg, GraphicsPlane.gfh(point));
-							lightSource = GraphicsPlane.gfl(lightSource, lightSource.huv);
-							normal = GraphicsPlane.gfl(normal, normal.huv);
+							Vector3d lightSource = Vector3d.Sum(device.hqg, Vector3d.Negate(point));
+							lightSource = Vector3d.Divide(lightSource, lightSource.Length);
+							normal = Vector3d.Divide(normal, normal.Length);
 
 							result[i] =
 								LightingModel.ComputeLightPower(lightSource, normal, device.hqf);
@@ -1311,20 +1311,20 @@ namespace ChartRendering.Text
 
 					PointF[] fPoints = (PointF[])this.vertices;
 
-					GraphicsPlane currentOrigin =
-						GraphicsPlane.gfr(
-						GraphicsPlane.gfr(
-						renderer.origin, GraphicsPlane.gfj(renderer.axisX, fPoints[0].X)),
-						GraphicsPlane.gfj(renderer.axisY, fPoints[0].Y));
+					Vector3d currentOrigin =
+						Vector3d.Sum(
+						Vector3d.Sum(
+						renderer.origin, Vector3d.Multiply(renderer.axisX, fPoints[0].X)),
+						Vector3d.Multiply(renderer.axisY, fPoints[0].Y));
 
-					GraphicsPlane currentOrtX =
-						GraphicsPlane.gfr(
-						GraphicsPlane.gfj(renderer.axisX, fPoints[fPoints.Length - 1].X - fPoints[0].X),
-						GraphicsPlane.gfj(renderer.axisY, fPoints[fPoints.Length - 1].Y - fPoints[0].Y));
+					Vector3d currentOrtX =
+						Vector3d.Sum(
+						Vector3d.Multiply(renderer.axisX, fPoints[fPoints.Length - 1].X - fPoints[0].X),
+						Vector3d.Multiply(renderer.axisY, fPoints[fPoints.Length - 1].Y - fPoints[0].Y));
 
-					float currentOrtYLength = currentOrtX.huv;
+					float currentOrtYLength = currentOrtX.Length;
 
-					currentOrtX = GraphicsPlane.gfl(currentOrtX, currentOrtYLength);
+					currentOrtX = Vector3d.Divide(currentOrtX, currentOrtYLength);
 
 					RectangleF bounds;
 
@@ -1338,7 +1338,7 @@ namespace ChartRendering.Text
 						device.SetPlane(
 							currentOrigin,
 							currentOrtX,
-							GraphicsPlane.gfh(renderer.axisZ));
+							Vector3d.Negate(renderer.axisZ));
 
 						Backdrop rectangleStyle = fillStyle.Clone() as Backdrop;
 
@@ -1429,7 +1429,7 @@ namespace ChartRendering.Text
 						backLine = device.TransformPoints(frontLine);
 
 						device.SetPlane(
-							GraphicsPlane.gft(renderer.origin, GraphicsPlane.gfj(renderer.axisZ, width)), renderer.axisX, renderer.axisY);
+							Vector3d.Subtract(renderer.origin, Vector3d.Multiply(renderer.axisZ, width)), renderer.axisX, renderer.axisY);
 						
 						frontLine = device.TransformPoints(frontLine);
 
@@ -1482,7 +1482,7 @@ namespace ChartRendering.Text
 
 			internal sealed class DepthComparer : IComparer
 			{
-				private readonly GraphicsPlane observer;
+				private readonly Vector3d observer;
 
 				public DepthComparer(GraphicsDevice device)
 				{
@@ -1544,11 +1544,11 @@ namespace ChartRendering.Text
 
 			private void DrawFlatFaces(ICollection polygons, bool isVisible)
 			{					
-				GraphicsPlane planeOrigin =
+				Vector3d planeOrigin =
 					device.hqb;
-				GraphicsPlane planeOrtX =
+				Vector3d planeOrtX =
 					device.hqc;
-				GraphicsPlane planeOrtY =
+				Vector3d planeOrtY =
 					device.hqd;
 
 				bool vectorOrtX =
@@ -1593,9 +1593,9 @@ namespace ChartRendering.Text
 						else
 						{
 							this.device.SetPlane(
-										GraphicsPlane.gfr(
+										Vector3d.Sum(
 											userData.Origin,
-											GraphicsPlane.gfj(planeOrtY, sector.htg)),
+											Vector3d.Multiply(planeOrtY, sector.htg)),
 										planeOrigin,
 										planeOrtX);
 
@@ -1764,34 +1764,34 @@ namespace ChartRendering.Text
 					sector.hte.Width / 2f * (float)Math.Cos(phi),
 					sector.hte.Height / 2f * (float)Math.Sin(phi));
 
-				GraphicsPlane center =
+				Vector3d center =
 					this.device.hqb;
 
-				GraphicsPlane centerAxisX =
+				Vector3d centerAxisX =
 					this.device.hqc;
 
-				GraphicsPlane centerAxisZ =
+				Vector3d centerAxisZ =
 					this.device.hqd;
 
-				GraphicsPlane planeOrtY =
-					GraphicsPlane.gfr(
-					GraphicsPlane.gfj(center, cPoint.X), GraphicsPlane.gfj(centerAxisX, cPoint.Y));
+				Vector3d planeOrtY =
+					Vector3d.Sum(
+					Vector3d.Multiply(center, cPoint.X), Vector3d.Multiply(centerAxisX, cPoint.Y));
 
-				planeOrtY = GraphicsPlane.gfl(planeOrtY, planeOrtY.huv);
+				planeOrtY = Vector3d.Divide(planeOrtY, planeOrtY.Length);
 
 				float height = point.Length;
 				float cHeight = cPoint.Length;
 
-				GraphicsPlane planeOrigin;
+				Vector3d planeOrigin;
 				PointF[] plane;
 				Backdrop offsetStyle;
 				using (GraphicsDevice.DeviceScope lc = new DeviceScope(this.device))
 				{
 					planeOrigin =
-						GraphicsPlane.gfr(
-						GraphicsPlane.gfr(
-						this.device.hqa, GraphicsPlane.gfj(center, sector.htd.X)),
-						GraphicsPlane.gfj(centerAxisX, sector.htd.Y));
+						Vector3d.Sum(
+						Vector3d.Sum(
+						this.device.hqa, Vector3d.Multiply(center, sector.htd.X)),
+						Vector3d.Multiply(centerAxisX, sector.htd.Y));
 
 					if (element == FaceElement.TopFace)
 					{
@@ -1906,8 +1906,8 @@ namespace ChartRendering.Text
 			{
 				ArrayList result = new ArrayList();
 
-				GraphicsPlane center = this.device.hqb;
-				GraphicsPlane centerAxisX = this.device.hqc;
+				Vector3d center = this.device.hqb;
+				Vector3d centerAxisX = this.device.hqc;
 
 				foreach (AnnularSectorPrimitive sector in sectors)
 				{
@@ -1916,11 +1916,11 @@ namespace ChartRendering.Text
 						continue;
 					}
 
-					GraphicsPlane globalCenter =
-						GraphicsPlane.gfr(
-						GraphicsPlane.gfr(
-						this.device.hqa, GraphicsPlane.gfj(center, sector.htd.X)),
-						GraphicsPlane.gfj(centerAxisX, sector.htd.Y));
+					Vector3d globalCenter =
+						Vector3d.Sum(
+						Vector3d.Sum(
+						this.device.hqa, Vector3d.Multiply(center, sector.htd.X)),
+						Vector3d.Multiply(centerAxisX, sector.htd.Y));
 
 					SectorFace userData = new SectorFace(sector);
 					userData.Origin = globalCenter;
@@ -2078,7 +2078,7 @@ namespace ChartRendering.Text
 
 				#region transformed info 
 
-				public GraphicsPlane Origin;
+				public Vector3d Origin;
 
 				#endregion
 
@@ -2287,7 +2287,7 @@ namespace ChartRendering.Text
 			#region static public
 
 			public static void ComputeUprightAngles(
-				GraphicsPlane center, GraphicsPlane top,
+				Vector3d center, Vector3d top,
 				float rx, float ry, GdiDevice device,
 				out double phi1, out double phi2)
 			{
@@ -2297,8 +2297,8 @@ namespace ChartRendering.Text
 				Matrix3d viewTransform =
 					Matrix3d.Multiply(worldToLocal, localToWorld);
 
-				GraphicsPlane localCenter = Matrix3d.Transform(center, localToWorld);
-				GraphicsPlane localTop = Matrix3d.Transform(top, localToWorld);
+				Vector3d localCenter = Matrix3d.Transform(center, localToWorld);
+				Vector3d localTop = Matrix3d.Transform(top, localToWorld);
 
 				double yorlocal = (localTop.hus - localCenter.hus);
 				double xorlocal = (localTop.hut - localCenter.hut);
@@ -2392,12 +2392,12 @@ namespace ChartRendering.Text
 					phi2 = phisin + phicos + Math.PI;
 				}
 
-				GraphicsPlane phi1dir =
-					GraphicsPlane.gfr(GraphicsPlane.gfj(device.hqb, (float)(rx * Math.Cos(phi1))),
-						GraphicsPlane.gfj(device.hqc, (float)(ry * Math.Sin(phi1))));
+				Vector3d phi1dir =
+					Vector3d.Sum(Vector3d.Multiply(device.hqb, (float)(rx * Math.Cos(phi1))),
+						Vector3d.Multiply(device.hqc, (float)(ry * Math.Sin(phi1))));
 
-				GraphicsPlane outsectordir =
-					GraphicsPlane.gft(top, center);
+				Vector3d outsectordir =
+					Vector3d.Subtract(top, center);
 
 				bool swap = !device.fld(
 					center, phi1dir, outsectordir);
@@ -2428,7 +2428,7 @@ namespace ChartRendering.Text
 			}
 
 			public static void ComputeInvertedAngles(
-				GraphicsPlane center, GraphicsPlane top,
+				Vector3d center, Vector3d top,
 				float rx, float ry, GdiDevice device,
 				out double phi1, out double phi2)
 			{
@@ -2438,7 +2438,7 @@ namespace ChartRendering.Text
 				Matrix3d viewTransform =
 					Matrix3d.Multiply(worldToLocal, localToWorld);
 
-				GraphicsPlane localTop = Matrix3d.Transform(top, localToWorld);
+				Vector3d localTop = Matrix3d.Transform(top, localToWorld);
 
 				float xc = localTop.hus;
 				float yc = localTop.hut;
@@ -2540,31 +2540,31 @@ namespace ChartRendering.Text
 				GdiDevice device,
 				out double phi1, out double phi2)
 			{
-				GraphicsPlane globeCenter =
-					GraphicsPlane.gfr(
-					GraphicsPlane.gfr(device.hqa, GraphicsPlane.gfj(device.hqb, this.center.X)),
-					GraphicsPlane.gfj(device.hqc, this.center.Y));
+				Vector3d globeCenter =
+					Vector3d.Sum(
+					Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqb, this.center.X)),
+					Vector3d.Multiply(device.hqc, this.center.Y));
 
-				GraphicsPlane cLocalCenter =
-					GraphicsPlane.gfr(globeCenter, GraphicsPlane.gfj(device.hqb, this.radiusX));
+				Vector3d cLocalCenter =
+					Vector3d.Sum(globeCenter, Vector3d.Multiply(device.hqb, this.radiusX));
 
-				GraphicsPlane fGlobeCenter =
-					GraphicsPlane.gfr(
-					GraphicsPlane.gfr(
-					GraphicsPlane.gfr(device.hqa, GraphicsPlane.gfj(device.hqb, this.center.X)),
-					GraphicsPlane.gfj(device.hqc, this.center.Y)),
-					GraphicsPlane.gfj(device.hqd, this.height));
+				Vector3d fGlobeCenter =
+					Vector3d.Sum(
+					Vector3d.Sum(
+					Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqb, this.center.X)),
+					Vector3d.Multiply(device.hqc, this.center.Y)),
+					Vector3d.Multiply(device.hqd, this.height));
 
-				GraphicsPlane fLocalCenter =
-					GraphicsPlane.gfr(
+				Vector3d fLocalCenter =
+					Vector3d.Sum(
 					fGlobeCenter,
-					GraphicsPlane.gfj(GraphicsPlane.gfj(device.hqb, this.radiusX), this.topRadiusFactor));
+					Vector3d.Multiply(Vector3d.Multiply(device.hqb, this.radiusX), this.topRadiusFactor));
 
-				cLocalCenter = GraphicsPlane.gft(
+				cLocalCenter = Vector3d.Subtract(
 					Matrix3d.Transform(cLocalCenter, device.ProjectionMatrix),
 					Matrix3d.Transform(globeCenter, device.ProjectionMatrix));
 
-				fLocalCenter = GraphicsPlane.gft(
+				fLocalCenter = Vector3d.Subtract(
 					Matrix3d.Transform(fLocalCenter, device.ProjectionMatrix),
 					Matrix3d.Transform(fGlobeCenter, device.ProjectionMatrix));
 
@@ -2573,8 +2573,8 @@ namespace ChartRendering.Text
 				cLocalCenter.huu = 0;
 				fLocalCenter.huu = 0;
 
-				float cLength = cLocalCenter.huv;
-				float fLength = fLocalCenter.huv;
+				float cLength = cLocalCenter.Length;
+				float fLength = fLocalCenter.Length;
 
 				float length =
 					fLength / cLength;
@@ -2594,11 +2594,11 @@ namespace ChartRendering.Text
 						this.height / (1 - topRadiusFactor);
 
 					fGlobeCenter =
-						GraphicsPlane.gfr(
-						GraphicsPlane.gfr(
-						GraphicsPlane.gfr(device.hqa, GraphicsPlane.gfj(device.hqb, this.center.X)),
-						GraphicsPlane.gfj(device.hqc, this.center.Y)),
-						GraphicsPlane.gfj(device.hqd, ncHeight));
+						Vector3d.Sum(
+						Vector3d.Sum(
+						Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqb, this.center.X)),
+						Vector3d.Multiply(device.hqc, this.center.Y)),
+						Vector3d.Multiply(device.hqd, ncHeight));
 
 					ComputeInvertedAngles(
 						globeCenter, fGlobeCenter,
@@ -2615,9 +2615,9 @@ namespace ChartRendering.Text
 					globeCenter = fGlobeCenter;
 
 					fGlobeCenter =
-						GraphicsPlane.gft(
+						Vector3d.Subtract(
 						globeCenter,
-						GraphicsPlane.gfj(device.hqd, nfHeight));
+						Vector3d.Multiply(device.hqd, nfHeight));
 
 					bool temp = device.hqe;
 					device.hqe = !device.hqe;
@@ -2670,15 +2670,15 @@ namespace ChartRendering.Text
 
 				using (GraphicsDevice.DeviceScope lc = new DeviceScope(device))
 				{
-					GraphicsPlane obsCenter = device.hqa;
-					GraphicsPlane obsAxisX = device.hqb;
-					GraphicsPlane obsAxisY = device.hqc;
-					GraphicsPlane obsAxisZ = device.hqd;
+					Vector3d obsCenter = device.hqa;
+					Vector3d obsAxisX = device.hqb;
+					Vector3d obsAxisY = device.hqc;
+					Vector3d obsAxisZ = device.hqd;
 
 					device.SetPlane(
-						GraphicsPlane.gfr(
+						Vector3d.Sum(
 							obsCenter,
-							GraphicsPlane.gfj(obsAxisZ, height)),
+							Vector3d.Multiply(obsAxisZ, height)),
 						obsAxisX,
 						obsAxisY);
 

@@ -214,7 +214,7 @@ namespace DataDynamics.ActiveReports.Chart
 				area.DepthRatio = HasThreeDSeries() ? zDepthRatio : 0;
 				area.Shading = light.Type == LightType.Ambient ? 0 : light.DirectionalRatio;
 				area.SmoothEdges = light.Type == LightType.InfiniteDirectional;
-				area.LightSource = new GraphicsPlane(light.Source.X, light.Source.Y, light.Source.Z);
+				area.LightSource = new Vector3d(light.Source.X, light.Source.Y, light.Source.Z);
 				ApplySwap(area);
 				if (((IMouseEnabled)this).NeedMouseHandling())
 					area.MouseHandler = this;

@@ -46,14 +46,14 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		private ProjectionType projection = ProjectionType.Identical;
 		private float shading;
 		private bool infiniteLight;
-		private GraphicsPlane lightSource = new GraphicsPlane(10, 40, 20);
+		private Vector3d lightSource = new Vector3d(10, 40, 20);
 		private bool swapAxes;
 		private bool maskFlag;
 		private bool viewChanged = true;
-		private GraphicsPlane origin = GraphicsPlane.ger;
-		private GraphicsPlane axisX = GraphicsPlane.UnitX;
-		private GraphicsPlane axisY = GraphicsPlane.UnitY;
-		private GraphicsPlane axisZ = GraphicsPlane.UnitZ;
+		private Vector3d origin = Vector3d.Zero;
+		private Vector3d axisX = Vector3d.UnitX;
+		private Vector3d axisY = Vector3d.UnitY;
+		private Vector3d axisZ = Vector3d.UnitZ;
 		private ColorFilter colorFilter;
 		private PrintModeValues printMode = PrintModeValues.None;
 		private Stack antiAliasState = new Stack();
@@ -89,9 +89,9 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		/// <summary>Light comes from infinitely far (parallel rays).</summary>
 		internal bool hqi { get { return infiniteLight; } set { infiniteLight = value; } }
 		/// <summary>Position of the light source.</summary>
-		internal GraphicsPlane hqg { get { return lightSource; } set { lightSource = value; } }
+		internal Vector3d hqg { get { return lightSource; } set { lightSource = value; } }
 		/// <summary>Direction of the light, a unit vector toward the source.</summary>
-		internal GraphicsPlane hqh { get { return GraphicsPlane.Unit(lightSource); } }
+		internal Vector3d hqh { get { return Vector3d.Unit(lightSource); } }
 		/// <summary>X and Y are swapped on the plot (horizontal bars).</summary>
 		internal bool hqe { get { return swapAxes; } set { swapAxes = value; } }
 		internal bool IsPermute { get { return hqe; } }
@@ -143,35 +143,35 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		#region Plane
 
 		/// <summary>Origin of the current plane in world space.</summary>
-		internal GraphicsPlane hqa { get { return origin; } }
+		internal Vector3d hqa { get { return origin; } }
 		/// <summary>X axis of the current plane.</summary>
-		internal GraphicsPlane hqb { get { return axisX; } }
+		internal Vector3d hqb { get { return axisX; } }
 		/// <summary>Y axis of the current plane.</summary>
-		internal GraphicsPlane hqc { get { return axisY; } }
+		internal Vector3d hqc { get { return axisY; } }
 		/// <summary>Unit normal of the current plane (toward the observer for a front plane).</summary>
-		internal GraphicsPlane hqd { get { return axisZ; } }
+		internal Vector3d hqd { get { return axisZ; } }
 
-		internal GraphicsPlane H { get { return hqa; } }
-		internal GraphicsPlane Current { get { return hqa; } }
-		internal GraphicsPlane Transform { get { return hqa; } }
-		internal GraphicsPlane GlobalPlane { get { return hqa; } }
-		internal GraphicsPlane V { get { return hqb; } }
-		internal GraphicsPlane CurrentRow { get { return hqb; } }
-		internal GraphicsPlane VectorX { get { return hqb; } }
-		internal GraphicsPlane LocalPlaneX { get { return hqb; } }
-		internal GraphicsPlane D { get { return hqc; } }
-		internal GraphicsPlane CurrentCol { get { return hqc; } }
-		internal GraphicsPlane VectorY { get { return hqc; } }
-		internal GraphicsPlane LocalPlaneY { get { return hqc; } }
-		internal GraphicsPlane I { get { return hqd; } }
-		internal GraphicsPlane VectorZ { get { return hqd; } }
-		internal GraphicsPlane LocalPlaneZ { get { return hqd; } }
+		internal Vector3d H { get { return hqa; } }
+		internal Vector3d Current { get { return hqa; } }
+		internal Vector3d Transform { get { return hqa; } }
+		internal Vector3d GlobalPlane { get { return hqa; } }
+		internal Vector3d V { get { return hqb; } }
+		internal Vector3d CurrentRow { get { return hqb; } }
+		internal Vector3d VectorX { get { return hqb; } }
+		internal Vector3d LocalPlaneX { get { return hqb; } }
+		internal Vector3d D { get { return hqc; } }
+		internal Vector3d CurrentCol { get { return hqc; } }
+		internal Vector3d VectorY { get { return hqc; } }
+		internal Vector3d LocalPlaneY { get { return hqc; } }
+		internal Vector3d I { get { return hqd; } }
+		internal Vector3d VectorZ { get { return hqd; } }
+		internal Vector3d LocalPlaneZ { get { return hqd; } }
 
 		/// <summary>
 		/// Makes the plane (origin, ortX, ortY) current; points are then given as (x, y) in it. Returns
 		/// whether the plane maps to the screen (false for a degenerate plane).
 		/// </summary>
-		public virtual bool SetPlane(GraphicsPlane origin, GraphicsPlane ortX, GraphicsPlane ortY)
+		public virtual bool SetPlane(Vector3d origin, Vector3d ortX, Vector3d ortY)
 		{
 			if (viewChanged)
 			{
@@ -181,7 +181,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 			this.origin = origin;
 			axisX = ortX;
 			axisY = ortY;
-			axisZ = GraphicsPlane.Unit(GraphicsPlane.VectorProduct(ortX, ortY));
+			axisZ = Vector3d.Unit(Vector3d.VectorProduct(ortX, ortY));
 			return true;
 		}
 
@@ -209,12 +209,12 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 			projection = (ProjectionType)s[7];
 			shading = (float)s[8];
 			infiniteLight = (bool)s[9];
-			lightSource = (GraphicsPlane)s[10];
+			lightSource = (Vector3d)s[10];
 			swapAxes = (bool)s[11];
-			origin = (GraphicsPlane)s[12];
-			axisX = (GraphicsPlane)s[13];
-			axisY = (GraphicsPlane)s[14];
-			axisZ = (GraphicsPlane)s[15];
+			origin = (Vector3d)s[12];
+			axisX = (Vector3d)s[13];
+			axisY = (Vector3d)s[14];
+			axisZ = (Vector3d)s[15];
 			viewChanged = (bool)s[16];
 		}
 
@@ -225,7 +225,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		}
 
 		/// <summary>Position of the observer in world space.</summary>
-		internal GraphicsPlane flb()
+		internal Vector3d flb()
 		{
 			if (viewChanged)
 			{
@@ -235,24 +235,24 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 			return GetObserverPointInternal();
 		}
 
-		internal GraphicsPlane GetEyeVector() { return flb(); }
-		internal GraphicsPlane GetCurrentPlane() { return flb(); }
+		internal Vector3d GetEyeVector() { return flb(); }
+		internal Vector3d GetCurrentPlane() { return flb(); }
 
 		/// <summary>Whether the plane through origin spanned by v1, v2 shows its front to the observer.</summary>
-		internal bool fld(GraphicsPlane origin, GraphicsPlane v1, GraphicsPlane v2)
+		internal bool fld(Vector3d origin, Vector3d v1, Vector3d v2)
 		{
 			return IsPlaneOrientedToObserverInternal(origin, v1, v2);
 		}
 
-		internal bool IsBackPlane(GraphicsPlane origin, GraphicsPlane v1, GraphicsPlane v2) { return fld(origin, v1, v2); }
+		internal bool IsBackPlane(Vector3d origin, Vector3d v1, Vector3d v2) { return fld(origin, v1, v2); }
 
 		/// <summary>Whether a plane with this normal, through the current origin, faces the observer.</summary>
-		internal bool flc(GraphicsPlane normal)
+		internal bool flc(Vector3d normal)
 		{
 			return IsVectorOrientedToObserverInternal(normal);
 		}
 
-		internal bool IsPlaneSet(GraphicsPlane normal) { return flc(normal); }
+		internal bool IsPlaneSet(Vector3d normal) { return flc(normal); }
 
 		#endregion
 
@@ -400,7 +400,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		protected abstract void DrawTextInternal(ChartTextStyle textStyle, PointF anchorPoint, string textValue, Line boundStrokeStyle, Backdrop boundFillStyle);
 		protected abstract void PushAAMode(AntiAliasMode mode);
 		protected abstract void PopAAMode();
-		protected abstract GraphicsPlane GetObserverPointInternal();
+		protected abstract Vector3d GetObserverPointInternal();
 		protected abstract void DrawInternal(ICollection collection);
 		protected abstract void DrawPolylineInternal(Line style, PointF[] polyline, bool isClosed, bool isCentered);
 		protected abstract void DrawEllipseInternal(Line lineStyle, PointF center, float rx, float ry);
@@ -409,8 +409,8 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		protected abstract void DrawPolarPolygonInternal(Line lineStyle, Backdrop fillStyle, PointF center, RectangleF bounds, float height, float startAngle, float sweepAngle, float topRadiusFactor);
 		protected abstract void DrawSectorInternal(Line lineStyle, Backdrop fillStyle, PointF center, float innerRx, float innerRy, float outerRx, float outerRy, float startAngle, float sweepAngle);
 		protected abstract void DrawSpline3dInternal(Line lineStyle, Backdrop fillStyle, float width, float tension, PointF[] pointData);
-		protected abstract bool IsVectorOrientedToObserverInternal(GraphicsPlane planeNormal);
-		protected abstract bool IsPlaneOrientedToObserverInternal(GraphicsPlane origin, GraphicsPlane v1, GraphicsPlane v2);
+		protected abstract bool IsVectorOrientedToObserverInternal(Vector3d planeNormal);
+		protected abstract bool IsPlaneOrientedToObserverInternal(Vector3d origin, Vector3d v1, Vector3d v2);
 
 		#endregion
 	}

@@ -6,27 +6,24 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 	/// A 3D vector of the chart's world space (x to the right, y up, z into the depth). Callers use
 	/// both the readable names and the short ones; each short name is an alias of a readable one.
 	/// </summary>
-	internal struct GraphicsPlane
+	internal struct Vector3d
 	{
 		public float hus;
 		public float hut;
 		public float huu;
 
-		public GraphicsPlane(float x, float y, float z)
+		public Vector3d(float x, float y, float z)
 		{
 			hus = x;
 			hut = y;
 			huu = z;
 		}
 
-		public static readonly GraphicsPlane ger = new GraphicsPlane(0f, 0f, 0f);
-		public static readonly GraphicsPlane UnitX = new GraphicsPlane(1f, 0f, 0f);
-		public static readonly GraphicsPlane UnitY = new GraphicsPlane(0f, 1f, 0f);
-		public static readonly GraphicsPlane UnitZ = new GraphicsPlane(0f, 0f, 1f);
-		public static readonly GraphicsPlane ges = UnitX;
-		public static readonly GraphicsPlane geu = UnitY;
-		public static readonly GraphicsPlane I = UnitY;
-		public static readonly GraphicsPlane gev = UnitZ;
+		public static readonly Vector3d Zero = new Vector3d(0f, 0f, 0f);
+		public static readonly Vector3d UnitX = new Vector3d(1f, 0f, 0f);
+		public static readonly Vector3d UnitY = new Vector3d(0f, 1f, 0f);
+		public static readonly Vector3d UnitZ = new Vector3d(0f, 0f, 1f);
+		public static readonly Vector3d I = UnitY;
 
 		public float X { get { return hus; } set { hus = value; } }
 		/// <summary>Depth alias (SliceSeriesRenderer moves its plane to half the plot depth through it).</summary>
@@ -35,75 +32,66 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		public float Z { get { return huu; } set { huu = value; } }
 		/// <summary>Depth of a plane origin; moving it shifts the plane along z.</summary>
 		public float Move { get { return huu; } set { huu = value; } }
-		public float Length { get { return huv; } }
 
 		/// <summary>Length of the vector.</summary>
-		public float huv
+		public float Length
 		{
 			get { return (float)Math.Sqrt(hus * hus + hut * hut + huu * huu); }
 		}
 
-		public static GraphicsPlane Sum(GraphicsPlane a, GraphicsPlane b)
+		public static Vector3d Sum(Vector3d a, Vector3d b)
 		{
-			return new GraphicsPlane(a.hus + b.hus, a.hut + b.hut, a.huu + b.huu);
+			return new Vector3d(a.hus + b.hus, a.hut + b.hut, a.huu + b.huu);
 		}
 
-		public static GraphicsPlane Subtract(GraphicsPlane a, GraphicsPlane b)
+		public static Vector3d Subtract(Vector3d a, Vector3d b)
 		{
-			return new GraphicsPlane(a.hus - b.hus, a.hut - b.hut, a.huu - b.huu);
+			return new Vector3d(a.hus - b.hus, a.hut - b.hut, a.huu - b.huu);
 		}
 
-		public static GraphicsPlane Multiply(GraphicsPlane a, float factor)
+		public static Vector3d Multiply(Vector3d a, float factor)
 		{
-			return new GraphicsPlane(a.hus * factor, a.hut * factor, a.huu * factor);
+			return new Vector3d(a.hus * factor, a.hut * factor, a.huu * factor);
 		}
 
-		public static GraphicsPlane Divide(GraphicsPlane a, float divisor)
+		public static Vector3d Divide(Vector3d a, float divisor)
 		{
-			return new GraphicsPlane(a.hus / divisor, a.hut / divisor, a.huu / divisor);
+			return new Vector3d(a.hus / divisor, a.hut / divisor, a.huu / divisor);
 		}
 
-		public static GraphicsPlane Negate(GraphicsPlane a)
+		public static Vector3d Negate(Vector3d a)
 		{
-			return new GraphicsPlane(-a.hus, -a.hut, -a.huu);
+			return new Vector3d(-a.hus, -a.hut, -a.huu);
 		}
 
-		public static float ScalarProduct(GraphicsPlane a, GraphicsPlane b)
+		public static float ScalarProduct(Vector3d a, Vector3d b)
 		{
 			return a.hus * b.hus + a.hut * b.hut + a.huu * b.huu;
 		}
 
-		public static GraphicsPlane VectorProduct(GraphicsPlane a, GraphicsPlane b)
+		public static Vector3d VectorProduct(Vector3d a, Vector3d b)
 		{
-			return new GraphicsPlane(a.hut * b.huu - a.huu * b.hut, a.huu * b.hus - a.hus * b.huu, a.hus * b.hut - a.hut * b.hus);
+			return new Vector3d(a.hut * b.huu - a.huu * b.hut, a.huu * b.hus - a.hus * b.huu, a.hus * b.hut - a.hut * b.hus);
 		}
 
 		/// <summary>The unit vector of a vector whose length is given (callers have it already); a zero length leaves it.</summary>
-		public static GraphicsPlane Normalize(GraphicsPlane a, float length)
+		public static Vector3d Normalize(Vector3d a, float length)
 		{
 			return length == 0f ? a : Divide(a, length);
 		}
 
 		/// <summary>The unit vector of a.</summary>
-		public static GraphicsPlane Unit(GraphicsPlane a)
+		public static Vector3d Unit(Vector3d a)
 		{
-			return Normalize(a, a.huv);
+			return Normalize(a, a.Length);
 		}
 
-		public static bool IsEqual(GraphicsPlane a, GraphicsPlane b)
+		public static bool IsEqual(Vector3d a, Vector3d b)
 		{
 			return a.hus == b.hus && a.hut == b.hut && a.huu == b.huu;
 		}
 
-		public static GraphicsPlane Add(GraphicsPlane a, GraphicsPlane b) { return Sum(a, b); }
-		public static GraphicsPlane gfr(GraphicsPlane a, GraphicsPlane b) { return Sum(a, b); }
-		public static GraphicsPlane gft(GraphicsPlane a, GraphicsPlane b) { return Subtract(a, b); }
-		public static GraphicsPlane Scale(GraphicsPlane a, float factor) { return Multiply(a, factor); }
-		public static GraphicsPlane gfj(GraphicsPlane a, float factor) { return Multiply(a, factor); }
-		public static GraphicsPlane gfl(GraphicsPlane a, float divisor) { return Divide(a, divisor); }
-		public static GraphicsPlane gfh(GraphicsPlane a) { return Negate(a); }
-		public static float gfp(GraphicsPlane a, GraphicsPlane b) { return ScalarProduct(a, b); }
-		public static GraphicsPlane gfn(GraphicsPlane a, GraphicsPlane b) { return VectorProduct(a, b); }
-		public static bool gff(GraphicsPlane a, GraphicsPlane b) { return IsEqual(a, b); }
+		public static Vector3d Add(Vector3d a, Vector3d b) { return Sum(a, b); }
+		public static Vector3d Scale(Vector3d a, float factor) { return Multiply(a, factor); }
 	}
 }
