@@ -99,7 +99,7 @@ namespace Chart.Scrolling
 		public bool boj;
 		public double gyt = double.NaN;
 		public BorderSides gyf;
-		public ScrollBar2 gzl;
+		public ChartScrollBar gzl;
 		/// <summary>Number of major divisions aimed at by automatic scaling.</summary>
 		public int gzk = 6;
 		/// <summary>Labels are put on the far side (used for the layout of the paired axis).</summary>

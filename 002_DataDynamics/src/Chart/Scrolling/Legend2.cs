@@ -4,9 +4,9 @@ using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace Chart.Scrolling
 {
-	internal class Legend2 : CompositeElement
+	internal class LegendItemsArea : CompositeElement
 	{
-		public Legend2()
+		public LegendItemsArea()
 		{
 		}
 

@@ -9,7 +9,7 @@ namespace Chart.Scrolling
 	/// <summary>
 	/// This class displays position sliders and allows its user to change online diagram viewport.
 	/// </summary>
-	internal class ScrollBar2
+	internal class ChartScrollBar
 	{
 		#region Nested classes
 		/// <summary>
@@ -18,12 +18,12 @@ namespace Chart.Scrolling
 		/// </summary>
 		private abstract class MouseHandler : IMouseHandler
 		{
-			protected ScrollBar2 owner;
+			protected ChartScrollBar owner;
 			public abstract void OnMouseDown(GraphMouseEventArgs e);
 
 			private MouseHandler() {}
 
-			public MouseHandler(ScrollBar2 parent)
+			public MouseHandler(ChartScrollBar parent)
 			{
 				owner = parent;
 			}
@@ -50,7 +50,7 @@ namespace Chart.Scrolling
 
 		private class PageBackHandler : MouseHandler
 		{
-			public PageBackHandler(ScrollBar2 parent) : base(parent) { }
+			public PageBackHandler(ChartScrollBar parent) : base(parent) { }
 			public override void OnMouseDown(GraphMouseEventArgs e)
 			{
 				owner.Scroll(ScrollCommand.Page);
@@ -58,7 +58,7 @@ namespace Chart.Scrolling
 		}
 		private class PageForwardHandler : MouseHandler
 		{
-			public PageForwardHandler(ScrollBar2 parent) : base(parent) { }
+			public PageForwardHandler(ChartScrollBar parent) : base(parent) { }
 			public override void OnMouseDown(GraphMouseEventArgs e)
 			{
 				// Forward and Page are separate flag bits, so this command both moves forward and
@@ -68,7 +68,7 @@ namespace Chart.Scrolling
 		}
 		private class StepBackHandler : MouseHandler
 		{
-			public StepBackHandler(ScrollBar2 parent) : base(parent) { }
+			public StepBackHandler(ChartScrollBar parent) : base(parent) { }
 			public override void OnMouseDown(GraphMouseEventArgs e)
 			{
 				owner.Scroll(ScrollCommand.Backward);
@@ -76,7 +76,7 @@ namespace Chart.Scrolling
 		}
 		private class StepForwardHandler : MouseHandler
 		{
-			public StepForwardHandler(ScrollBar2 parent) : base(parent) { }
+			public StepForwardHandler(ChartScrollBar parent) : base(parent) { }
 			public override void OnMouseDown(GraphMouseEventArgs e)
 			{
 				owner.Scroll(ScrollCommand.Forward);
@@ -85,7 +85,7 @@ namespace Chart.Scrolling
 		private class ThumbHandler : MouseHandler
 		{
 			private bool dragging = false;
-			public ThumbHandler(ScrollBar2 parent) : base(parent) { }
+			public ThumbHandler(ChartScrollBar parent) : base(parent) { }
 			public override void OnMouseDown(GraphMouseEventArgs e)
 			{
 				// Only the left button starts a drag; any other button cancels a drag already in
@@ -203,7 +203,7 @@ namespace Chart.Scrolling
 		/// <summary>
 		/// Create new instance of this class.
 		/// </summary>
-		public ScrollBar2()
+		public ChartScrollBar()
 		{
 			// Create step commands.
 			stepBackHandler = new StepBackHandler(this);

@@ -15,7 +15,7 @@ namespace DataDynamics.ActiveReports.Chart
 		private bool visible, enabled;
 		private Color backColor = Color.WhiteSmoke, buttonColor = Color.LightGray, outlineColor = Color.Gray;
 		private int width = 12;
-		private Scrolling.ScrollBar2 core;
+		private Scrolling.ChartScrollBar core;
 		private int coreGeneration;
 
 		[DefaultValue(double.NaN)]
@@ -52,11 +52,11 @@ namespace DataDynamics.ActiveReports.Chart
 		}
 
 		/// <summary>The engine's scroll bar; scrolling it moves ScrollPosition and redraws the chart.</summary>
-		internal Scrolling.ScrollBar2 acg(int generation)
+		internal Scrolling.ChartScrollBar acg(int generation)
 		{
 			if (((IGraphItem)this).IsDirty || core == null || (generation != 0 && generation != coreGeneration))
 			{
-				core = new Scrolling.ScrollBar2();
+				core = new Scrolling.ChartScrollBar();
 				core.IsVisible = visible;
 				core.IsEnabled = enabled && !double.IsNaN(length);
 				core.PageSize = double.IsNaN(length) ? 0 : length;
@@ -66,7 +66,7 @@ namespace DataDynamics.ActiveReports.Chart
 				core.ThumbColor = buttonColor;
 				core.LineColor = outlineColor;
 				core.Thickness = width;
-				core.PositionChanged += delegate(object source, Scrolling.ScrollBar2.PositionChangedEventArgs e) { ScrollPosition = e.Position; };
+				core.PositionChanged += delegate(object source, Scrolling.ChartScrollBar.PositionChangedEventArgs e) { ScrollPosition = e.Position; };
 				coreGeneration = generation;
 				((IGraphItem)this).IsDirty = false;
 			}

@@ -395,7 +395,7 @@ namespace DataDynamics.ActiveReports.Chart
 					gr.Style = new CustomBorderDrawerAdapter(CustomBorderDrawer);
 				}
 
-				Scrolling.Legend2 gl = new Scrolling.Legend2();
+				Scrolling.LegendItemsArea gl = new Scrolling.LegendItemsArea();
 				gl.LabelsFont = LabelsFont.GetCoreObject(generation);
 				gl.CustomItems = LegendItems.GetCoreItems(generation);
 				gl.ColumnCount = _gridLayout.Columns;

@@ -606,9 +606,9 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 			foreach (Legend legend in Legends)
 			{
-				// This assumes that every legend core object contains a Legend2 child. Otherwise
+				// This assumes that every legend core object contains a LegendItemsArea child. Otherwise
 				// the cast result is null and Clear throws.
-				ChartCore.Legend2 iLegendArea = (ChartCore.Legend2)FindRegionItemOfType(legend.GetCoreObject(m_GlobalCacheKey) as ChartCore.CompositeElement, typeof(ChartCore.Legend2));
+				ChartCore.LegendItemsArea iLegendArea = (ChartCore.LegendItemsArea)FindRegionItemOfType(legend.GetCoreObject(m_GlobalCacheKey) as ChartCore.CompositeElement, typeof(ChartCore.LegendItemsArea));
 				iLegendArea.SeriesViews.Clear();
 			}
 
@@ -761,7 +761,7 @@ namespace DataDynamics.ActiveReports.Chart
 
 		internal ChartCore.HideableElement CreateLegendRegion(Legend legend, ChartCore.CompositeElement coreObject,bool isHorizontal)
 		{
-			ChartCore.Legend2 itemsHolder = FindRegionItemOfType(coreObject, typeof (ChartCore.Legend2)) as ChartCore.Legend2;
+			ChartCore.LegendItemsArea itemsHolder = FindRegionItemOfType(coreObject, typeof (ChartCore.LegendItemsArea)) as ChartCore.LegendItemsArea;
 
 			itemsHolder.RoundRobin = isHorizontal;
 			// Columns win over Rows. When neither is set, the default is 2 items per column for a
@@ -1065,7 +1065,7 @@ namespace DataDynamics.ActiveReports.Chart
 					}
                     if (seriaFound && series.Legend!=null)
 					{
-                        ChartCore.Legend2 iLegendArea = (ChartCore.Legend2)FindRegionItemOfType(series.Legend.GetCoreObject(m_GlobalCacheKey) as ChartCore.CompositeElement, typeof(ChartCore.Legend2));
+                        ChartCore.LegendItemsArea iLegendArea = (ChartCore.LegendItemsArea)FindRegionItemOfType(series.Legend.GetCoreObject(m_GlobalCacheKey) as ChartCore.CompositeElement, typeof(ChartCore.LegendItemsArea));
                         iLegendArea.SeriesViews.Add(iSeriesItems);
 					}
 				}
