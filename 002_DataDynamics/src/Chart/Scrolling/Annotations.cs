@@ -3,9 +3,8 @@ using System.Collections;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartRendering.Shapes;
-using Chart.Scrolling;
 
-namespace Layout
+namespace Chart.Scrolling
 {
 	/// <summary>Corner or centre of a text annotation that sits on its anchor point.</summary>
 	internal enum GridPosition { TopLeft, TopRight, BottomLeft, BottomRight, Center }

@@ -456,7 +456,7 @@ namespace Chart.Scrolling
 		private CoreAxis axisY_ = null;
 		private float z_ = 0f;
 		private Charting.SeriesRenderer series_ = null;
-		public Layout.BackdropRenderer Backdrop = null;
+		public BackdropRenderer Backdrop = null;
 		private bool visible = true;
 		internal ChartSeries Series = null;
 		internal PointLabel Label = null;

@@ -16,7 +16,7 @@ using HitTestMode = global::ChartData.HitTestMode;
 using GdiChartGraphics = global::ChartRendering.Text.GdiChartGraphics;
 using GdiDevice = global::ChartRendering.Text.GdiDevice;
 using ChartCore = global::Chart.Scrolling;
-using BackdropRenderer = global::Layout.BackdropRenderer;
+using BackdropRenderer = global::Chart.Scrolling.BackdropRenderer;
 
 namespace DataDynamics.ActiveReports.Chart
 {

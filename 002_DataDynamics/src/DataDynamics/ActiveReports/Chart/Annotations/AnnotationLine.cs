@@ -6,7 +6,7 @@ using prg=DataDynamics.ActiveReports.Chart.Globalization;
 using Gr=DataDynamics.ActiveReports.Chart.Graphics;
 using an=DataDynamics.ActiveReports.Chart.Annotations;
 using cs=global::Chart.Scrolling;
-using ly=global::Layout;
+using ly=global::Chart.Scrolling;
 using DataDynamics.ActiveReports.Chart.InternalC;
 
 namespace DataDynamics.ActiveReports.Chart.Annotations

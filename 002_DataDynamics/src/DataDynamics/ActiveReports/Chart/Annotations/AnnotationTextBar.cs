@@ -11,7 +11,6 @@ using DataDynamics.ActiveReports.Chart.Graphics;
 using DataDynamics.ActiveReports.Chart.InternalC;
 
 using Chart.Scrolling;
-using Layout;
 #endregion
 
 namespace DataDynamics.ActiveReports.Chart.Annotations
