@@ -383,7 +383,7 @@ namespace Tests
 			// reversal must fall two boxes below the top (to 10 or less), so 9 adds one brick down
 			// to 10 and 9.5 adds nothing.
 			double[] prices = { 10, 11, 15, 13, 9, 9.5 };
-			Chart.Scrolling.RenkoStyle style = new Chart.Scrolling.RenkoStyle();
+			ChartCore.RenkoStyle style = new ChartCore.RenkoStyle();
 			style.Spacing = 2f;
 			ChartData.RenkoTransform renko = new ChartData.RenkoTransform(style, null, new PriceSeries(prices));
 			ChartData.IDataSeries bricks = renko.SeriesDataProvider;

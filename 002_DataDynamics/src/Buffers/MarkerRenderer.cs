@@ -9,7 +9,7 @@ namespace Buffers {
         /// window. Entries left at PointF.Empty are skipped when drawing.
         /// </summary>
         protected System.Drawing.PointF[][] seriesPoints = null;
-        private readonly Chart.Scrolling.ChartLayer layer = null;
+        private readonly ChartCore.ChartLayer layer = null;
         private float zDepth = 0;
         private int zScale = 0;
         #endregion
@@ -20,7 +20,7 @@ namespace Buffers {
         /// <param name="layer">Graph layer</param>
         /// <param name="zDepth">Relative Z-axis depth</param>
         /// <param name="zScale">Relative Z-axis scale</param>
-        public MarkerRenderer(Chart.Scrolling.ChartLayer layer, float zDepth, int zScale) {
+        public MarkerRenderer(ChartCore.ChartLayer layer, float zDepth, int zScale) {
             this.layer = layer;
             this.zDepth = zDepth;
             this.zScale = zScale;
@@ -40,7 +40,7 @@ namespace Buffers {
 
             // Only enabled series are returned. The position in this list, not in the full
             // collection, is the index into seriesPoints.
-            foreach (Chart.Scrolling.ChartSeries sv in layer.SeriesCollection) {
+            foreach (ChartCore.ChartSeries sv in layer.SeriesCollection) {
                 if (sv.IsEnabled)
                     coll.Add(sv);
             }
@@ -66,7 +66,7 @@ namespace Buffers {
            
             // Series are paired with seriesPoints by enumeration order. The filtered collection
             // must therefore not hold more series than were allocated.
-            foreach(Chart.Scrolling.ChartSeries sv in GetFilteredSeriesColl()){
+            foreach(ChartCore.ChartSeries sv in GetFilteredSeriesColl()){
                 DrawSeriesMarkers(device, sv, seriesPoints[i++]);
             }
         }
@@ -74,11 +74,11 @@ namespace Buffers {
         /// <param name="device">Destination rendering device</param>
         /// <param name="sv">Series to draw</param>
         /// <param name="markerPoints">Point positions</param>
-        protected void DrawSeriesMarkers(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, Chart.Scrolling.ChartSeries sv, System.Drawing.PointF[] markerPoints) {
+        protected void DrawSeriesMarkers(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, ChartCore.ChartSeries sv, System.Drawing.PointF[] markerPoints) {
             // On a point axis the scroll position gives the first visible point, so
             // markerPoints[0] belongs to that point. For example, a scroll position of 3.7 starts
             // at point 3.
-            int first = (layer.AxisX is Chart.Scrolling.PointAxis) ? (int)layer.AxisX.ScrollPosition : 0;
+            int first = (layer.AxisX is ChartCore.PointAxis) ? (int)layer.AxisX.ScrollPosition : 0;
             first = System.Math.Max(0, first);
             // The loop is bounded by both the stored slots and the points left after scrolling.
             // For example, with 10 slots, 25 points and first = 20, only 5 markers are drawn. If
@@ -86,7 +86,7 @@ namespace Buffers {
             int last = System.Math.Min(markerPoints.Length, sv.FirstPoint.Count - first);
             for (int i = 0; i < last; i++) {
                 int pointNo = first + i;
-                Chart.Scrolling.LegendMarker marker = sv.PointStyles[pointNo].Marker;
+                ChartCore.LegendMarker marker = sv.PointStyles[pointNo].Marker;
                 // A per-point marker overrides the series default. If both are null, the point is
                 // skipped.
                 if (marker == null)

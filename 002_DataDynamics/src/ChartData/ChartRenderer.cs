@@ -19,7 +19,7 @@ namespace ChartData
 		/// </summary>
 		public ChartRenderer()
 		{
-			this.detailsPane_ = new Chart.Scrolling.EngineElement(this);
+			this.detailsPane_ = new ChartCore.EngineElement(this);
 		}
 
 		#endregion //Constructors and Destructors
@@ -41,7 +41,7 @@ namespace ChartData
 		///		object that is used to store and draw
 		///		main chart detals.
 		/// </summary>
-		internal Chart.Scrolling.EngineElement PlotArea
+		internal ChartCore.EngineElement PlotArea
 		{
 			get
 			{
@@ -155,15 +155,15 @@ namespace ChartData
 		/// Walks the layout depth-first and stops at the first layer that draws a label, so at most
 		/// one label is drawn per call.
 		/// </summary>
-		private bool DrawTooltips(Chart.Scrolling.CompositeElement region, GraphicsDevice device)
+		private bool DrawTooltips(ChartCore.CompositeElement region, GraphicsDevice device)
 		{
 			if(region.Layout==null) return false;
-			foreach(Chart.Scrolling.HideableElement item in region.Layout.Children)
+			foreach(ChartCore.HideableElement item in region.Layout.Children)
 			{
-				Chart.Scrolling.PlotArea subregion = item as Chart.Scrolling.PlotArea;
+				ChartCore.PlotArea subregion = item as ChartCore.PlotArea;
 				if(subregion != null)
 				{
-					foreach(Chart.Scrolling.ChartLayer ar in subregion.Series)
+					foreach(ChartCore.ChartLayer ar in subregion.Series)
 					{
 						if(ar.DrawLabel(device))
 						{
@@ -173,7 +173,7 @@ namespace ChartData
 				}
 				else
 				{
-					Chart.Scrolling.CompositeElement subpane = item as Chart.Scrolling.CompositeElement;
+					ChartCore.CompositeElement subpane = item as ChartCore.CompositeElement;
 					if(subpane != null && DrawTooltips(subpane, device))
 					{
 						return true;
@@ -190,7 +190,7 @@ namespace ChartData
 		#region Fields
 		private GraphicsDevice iEngineDevice;
 		private bool allowChartEmbedding_ = true;
-		private Chart.Scrolling.EngineElement detailsPane_;
+		private ChartCore.EngineElement detailsPane_;
 
 		#endregion
 

@@ -9,12 +9,12 @@ namespace ChartData
 	/// Subclasses supply the values and the source indexes; results are computed lazily once and
 	/// then cached.
 	/// </summary>
-	internal abstract class ComputedSeriesData: Chart.Scrolling.IPointNameProvider
+	internal abstract class ComputedSeriesData: ChartCore.IPointNameProvider
     {
         #region Fields
 
         protected readonly IDataSeries seriesData;
-        protected readonly Chart.Scrolling.IPointNameProvider labelProvider;
+        protected readonly ChartCore.IPointNameProvider labelProvider;
 
         private IDataSeries valuesProvider = null;
         private IDataSeries indexesProvider = null;
@@ -25,7 +25,7 @@ namespace ChartData
 
         #region Constructor
 
-        public ComputedSeriesData(Chart.Scrolling.IPointNameProvider labelProvider, IDataSeries seriesDataProvider)
+        public ComputedSeriesData(ChartCore.IPointNameProvider labelProvider, IDataSeries seriesDataProvider)
         {
             seriesData = seriesDataProvider;
             this.labelProvider = labelProvider;
@@ -56,7 +56,7 @@ namespace ChartData
             }
         }
 
-        public Chart.Scrolling.IPointNameProvider LabelSource
+        public ChartCore.IPointNameProvider LabelSource
         {
 			get {return this;}
         }

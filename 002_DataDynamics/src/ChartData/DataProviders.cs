@@ -479,14 +479,14 @@ namespace ChartData
 				drawParameters = drawParams;
 			}
 
-			public RegisteredDrawScope(Chart.Scrolling.ChartElement drawnObject, DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device) : this(drawnObject != null ? drawnObject.RenderState : null, device) { }
+			public RegisteredDrawScope(ChartCore.ChartElement drawnObject, DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device) : this(drawnObject != null ? drawnObject.RenderState : null, device) { }
 
-			public RegisteredDrawScope(Chart.Scrolling.ChartElement drawnObject, DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, DataDynamics.ActiveReports.Chart.Graphics.DrawParameters drawParams) : this(drawnObject, device)
+			public RegisteredDrawScope(ChartCore.ChartElement drawnObject, DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, DataDynamics.ActiveReports.Chart.Graphics.DrawParameters drawParams) : this(drawnObject, device)
 			{
 				drawParameters = drawParams;
 			}
 
-			public RegisteredDrawScope(Chart.Scrolling.ChartElement drawnObject, DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, int itemIndex) : this(drawnObject, device)
+			public RegisteredDrawScope(ChartCore.ChartElement drawnObject, DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, int itemIndex) : this(drawnObject, device)
 			{
 				drawItemIndex = itemIndex;
 				hasItemIndex = true;

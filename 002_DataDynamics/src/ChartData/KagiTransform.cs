@@ -10,13 +10,13 @@ namespace ChartData
 	{
 		#region Private Members
 
-		private readonly Chart.Scrolling.KagiStyle style;
+		private readonly ChartCore.KagiStyle style;
 
 		#endregion Private Members
 
 		#region Constructor
 
-		public KagiTransform(Chart.Scrolling.KagiStyle styleKagi, Chart.Scrolling.IPointNameProvider labelProvider, IDataSeries seriesDataProvider) : 
+		public KagiTransform(ChartCore.KagiStyle styleKagi, ChartCore.IPointNameProvider labelProvider, IDataSeries seriesDataProvider) : 
 			base(labelProvider, seriesDataProvider)
 		{
 			style = styleKagi;
@@ -59,7 +59,7 @@ namespace ChartData
 
 				// In Count mode the reversal step is a percentage of the current level. With val =
 				// 200 and Thickness 5, the step is 10.
-				if(style.Mode == Chart.Scrolling.KagiStyle.ToggleMode.Percent)
+				if(style.Mode == ChartCore.KagiStyle.ToggleMode.Percent)
 					step = val * style.Thickness / 100;
 
 				if (isUpswing)
@@ -132,7 +132,7 @@ namespace ChartData
 			double first = series[0];
 
 			double upShift = style.Thickness;
-			if(style.Mode == Chart.Scrolling.KagiStyle.ToggleMode.Percent)
+			if(style.Mode == ChartCore.KagiStyle.ToggleMode.Percent)
 				upShift = first * style.Thickness / 100;
 			double downShift = upShift;
 

@@ -17,7 +17,7 @@ namespace ChartData
 
 		#region Constructor
 
-		public LineBreakTransform(int newLineBreak, Chart.Scrolling.IPointNameProvider labelProvider, IDataSeries seriesDataProvider) :
+		public LineBreakTransform(int newLineBreak, ChartCore.IPointNameProvider labelProvider, IDataSeries seriesDataProvider) :
 			base(labelProvider, seriesDataProvider)
 		{
 			cut = newLineBreak;

@@ -82,7 +82,7 @@ namespace ChartData
 
 		#region Constructors
 
-		public PointFigureTransform(Chart.Scrolling.TickStyle stylePaf, Chart.Scrolling.IPointNameProvider labelProvider, IDataSeries lowSeriesDataProvider, IDataSeries highSeriesDataProvider) : 
+		public PointFigureTransform(ChartCore.TickStyle stylePaf, ChartCore.IPointNameProvider labelProvider, IDataSeries lowSeriesDataProvider, IDataSeries highSeriesDataProvider) : 
 			base(labelProvider, lowSeriesDataProvider)
 		{
 			highSeriesData = highSeriesDataProvider;

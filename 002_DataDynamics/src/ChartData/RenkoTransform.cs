@@ -10,13 +10,13 @@ namespace ChartData
 	{
 		#region Private Members
 
-		private readonly Chart.Scrolling.RenkoStyle style;
+		private readonly ChartCore.RenkoStyle style;
 
 		#endregion Private Members
 
 		#region Constructors
 
-		public RenkoTransform(Chart.Scrolling.RenkoStyle styleRenko, Chart.Scrolling.IPointNameProvider labelProvider, IDataSeries seriesDataProvider):base(labelProvider, seriesDataProvider)
+		public RenkoTransform(ChartCore.RenkoStyle styleRenko, ChartCore.IPointNameProvider labelProvider, IDataSeries seriesDataProvider):base(labelProvider, seriesDataProvider)
 		{
 			style = styleRenko;
 		}

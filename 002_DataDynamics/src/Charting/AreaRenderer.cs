@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using System.Drawing;
-using Chart.Scrolling;
+using ChartCore;
 
 
 namespace Charting

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-using Chart.Scrolling;
+using ChartCore;
 using ChartRendering.Shapes;
 using DataDynamics.ActiveReports.Chart.Graphics;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace Charting
 {

@@ -16,15 +16,15 @@ namespace Charting
 	{
 		private float barWidthRatio = 0.9f;
         
-		protected ColumnSeries (Chart.Scrolling.ChartLayer layer, bool sortShapes) : base (layer, sortShapes)
+		protected ColumnSeries (ChartCore.ChartLayer layer, bool sortShapes) : base (layer, sortShapes)
 		{
 		}
 
-		public ColumnSeries (Chart.Scrolling.ChartLayer layer) : base (layer, false)
+		public ColumnSeries (ChartCore.ChartLayer layer) : base (layer, false)
 		{
 		}
 
-		protected override void drawSeriesView (DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, Chart.Scrolling.ChartSeries seriesView, int seriesNo)
+		protected override void drawSeriesView (DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, ChartCore.ChartSeries seriesView, int seriesNo)
 		{
 			ChartData.IDataSeries data = seriesView.FirstPoint;
 			ArrayList boxes = new ArrayList ();
@@ -123,26 +123,26 @@ namespace Charting
 			device.SetPlane (Q, device.hqb, device.hqc);
 		}
 
-		protected virtual DataDynamics.ActiveReports.Chart.Graphics.GraphicShape CreateLineBox (RectangleF bounds, SwingDirection direction, Chart.Scrolling.StyleBase baseStyle)
+		protected virtual DataDynamics.ActiveReports.Chart.Graphics.GraphicShape CreateLineBox (RectangleF bounds, SwingDirection direction, ChartCore.StyleBase baseStyle)
 		{
 			// The series style must be a LabelStyle, because a null result is dereferenced at
 			// once.
-			Chart.Scrolling.LabelStyle style = baseStyle as Chart.Scrolling.LabelStyle;
+			ChartCore.LabelStyle style = baseStyle as ChartCore.LabelStyle;
 			// Falling steps use the shadow backdrop, while rising steps use the fill backdrop.
 			DataDynamics.ActiveReports.Chart.Graphics.Backdrop backdrop = direction == SwingDirection.Down ? style.ShadowBackdrop : style.FillBackdrop;
 			return new ChartRendering.Shapes.BackdropItem2 (style.Border, backdrop, bounds);
 		}
 
-		public override Chart.Scrolling.LegendItemBase[] CreateLegendItems (Chart.Scrolling.ChartSeries seriesView)
+		public override ChartCore.LegendItemBase[] CreateLegendItems (ChartCore.ChartSeries seriesView)
 		{
-			Chart.Scrolling.LabelStyle style = (seriesView.SeriesStyle as Chart.Scrolling.LabelStyle);
+			ChartCore.LabelStyle style = (seriesView.SeriesStyle as ChartCore.LabelStyle);
 			return CreateSwingLegendItems (
-				Chart.Scrolling.ValueAxisScale.Rectangle,
+				ChartCore.ValueAxisScale.Rectangle,
 				style.Border,
-				new Chart.Scrolling.BackdropElement (style.FillBackdrop),
-				Chart.Scrolling.ValueAxisScale.Rectangle,
+				new ChartCore.BackdropElement (style.FillBackdrop),
+				ChartCore.ValueAxisScale.Rectangle,
 				style.Border,
-				new Chart.Scrolling.BackdropElement (style.ShadowBackdrop),
+				new ChartCore.BackdropElement (style.ShadowBackdrop),
 				SeriesRenderer.GetSeriesLabel (seriesView)
 			);
 		}
@@ -169,7 +169,7 @@ namespace Charting
 	}
 }
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	internal abstract class ObjectBase
 	{

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
-using Chart.Scrolling;
+using ChartCore;
 using ChartRendering.Shapes;
 
 namespace Charting

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 
-using Chart.Scrolling;
+using ChartCore;
 using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace Charting

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using Buffers;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace Charting
 {

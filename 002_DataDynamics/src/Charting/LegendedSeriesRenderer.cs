@@ -1,4 +1,4 @@
-using Chart.Scrolling;
+using ChartCore;
 using ChartData;
 using DataDynamics.ActiveReports.Chart.Graphics;
 

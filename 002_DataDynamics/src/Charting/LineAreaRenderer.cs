@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace Charting
 {

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using k = Chart.Scrolling;
+using k = ChartCore;
 using u = ChartRendering.Shapes;
 
 namespace Charting

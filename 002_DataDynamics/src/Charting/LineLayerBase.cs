@@ -4,7 +4,7 @@ using System.Drawing;
 using ChartData;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using Buffers;
-using Chart.Scrolling;
+using ChartCore;
 using ChartRendering.Shapes;
 
 namespace Charting

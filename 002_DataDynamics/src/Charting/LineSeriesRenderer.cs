@@ -1,6 +1,6 @@
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using Chart.Scrolling;
+using ChartCore;
 using ChartRendering.Shapes;
 
 namespace Charting

@@ -1,6 +1,6 @@
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using k = Chart.Scrolling;
+using k = ChartCore;
 using u = ChartRendering.Shapes;
 
 namespace Charting

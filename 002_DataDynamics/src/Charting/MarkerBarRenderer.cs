@@ -1,6 +1,6 @@
 using System.Drawing;
 
-using Chart.Scrolling;
+using ChartCore;
 using ChartRendering.Shapes;
 using DataDynamics.ActiveReports.Chart.Graphics;
 

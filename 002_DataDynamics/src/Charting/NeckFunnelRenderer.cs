@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 
-using Chart.Scrolling;
+using ChartCore;
 using ChartRendering.Shapes;
 using DataDynamics.ActiveReports.Chart;
 using DataDynamics.ActiveReports.Chart.Graphics;

@@ -2,7 +2,7 @@ using System;
 using System.Globalization;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace Charting
 {

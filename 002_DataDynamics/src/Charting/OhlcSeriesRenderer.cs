@@ -5,7 +5,7 @@ using System.Globalization;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using Buffers;
 using ChartData;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace Charting
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ac = ChartData;
-using k = Chart.Scrolling;
+using k = ChartCore;
 
 namespace Charting
 {

@@ -4,7 +4,7 @@ using System.Collections;
 using System.Globalization;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace Charting
 {

@@ -1,6 +1,6 @@
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace Charting
 {

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
-using Chart.Scrolling;
+using ChartCore;
 using ChartRendering.Shapes;
 
 namespace Charting

@@ -5,7 +5,7 @@ using DataDynamics.ActiveReports.Chart.Graphics;
 using System.Drawing;
 using Buffers;
 using ChartData;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace Charting
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace Charting
 {

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
-using Chart.Scrolling;
+using ChartCore;
 using ChartRendering.Shapes;
 
 namespace Charting

@@ -4,7 +4,7 @@ using System.Collections;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using Buffers;
 using ChartData;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace Charting
 {

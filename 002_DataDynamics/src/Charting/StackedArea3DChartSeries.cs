@@ -1,6 +1,6 @@
 using System.Collections;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using Chart.Scrolling;
+using ChartCore;
 using System.Drawing;
 using System;
 

@@ -1,4 +1,4 @@
-using k=Chart.Scrolling;
+using k=ChartCore;
 
 namespace Charting
 {

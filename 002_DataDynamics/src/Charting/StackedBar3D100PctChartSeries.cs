@@ -1,4 +1,4 @@
-using Chart.Scrolling;
+using ChartCore;
 
 namespace Charting
 {

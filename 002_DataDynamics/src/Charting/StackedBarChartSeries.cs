@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using ChartData;
-using Chart.Scrolling;
+using ChartCore;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartRendering.Shapes;
 

@@ -1,6 +1,6 @@
 using System;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using k=Chart.Scrolling;
+using k=ChartCore;
 
 namespace Charting
 {

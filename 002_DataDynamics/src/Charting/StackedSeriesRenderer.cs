@@ -7,7 +7,7 @@ namespace Charting
 	/// </summary>
 	internal sealed class StackedSeriesRenderer : LegendedSeriesRenderer
 	{
-		public StackedSeriesRenderer(Chart.Scrolling.ChartLayer layer) : base(layer)
+		public StackedSeriesRenderer(ChartCore.ChartLayer layer) : base(layer)
 		{
 		}
 

@@ -1,5 +1,5 @@
 using DataDynamics.ActiveReports.Chart.Graphics;
-using Chart.Scrolling;
+using ChartCore;
 using ChartRendering.Shapes;
 using System.Drawing;
 

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Data;
 using System.Drawing;
 
-using Chart.Scrolling;
+using ChartCore;
 using DataDynamics.ActiveReports.Chart;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using DataDynamics.ActiveReports.Chart.Globalization;

@@ -4,7 +4,7 @@ using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartRendering.Shapes;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>Corner or centre of a text annotation that sits on its anchor point.</summary>
 	internal enum GridPosition { TopLeft, TopRight, BottomLeft, BottomRight, Center }

@@ -1,7 +1,7 @@
 using System;
 using dp=DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	#region class BackdropBorderStyle
 

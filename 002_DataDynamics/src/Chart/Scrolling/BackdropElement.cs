@@ -4,7 +4,7 @@ using System.Drawing.Imaging;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartRendering.Shapes;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>
 	/// This class display a backdrop.

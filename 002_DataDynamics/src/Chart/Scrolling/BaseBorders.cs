@@ -4,7 +4,7 @@ using System.Drawing.Drawing2D;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartRendering.Shapes;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>
 	/// This class compute and display the border around a graph, add a drop shadow, etc.

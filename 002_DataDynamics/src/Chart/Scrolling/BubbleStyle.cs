@@ -1,6 +1,6 @@
 using System;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	#region Class BubbleStyle
 

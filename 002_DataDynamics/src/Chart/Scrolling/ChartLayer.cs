@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>
 	/// Holds one graphical layer with its own two axes and series collection.

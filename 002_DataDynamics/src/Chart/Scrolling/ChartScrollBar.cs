@@ -4,7 +4,7 @@ using DataDynamics.ActiveReports.Chart;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartRendering.Shapes;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>
 	/// This class displays position sliders and allows its user to change online diagram viewport.

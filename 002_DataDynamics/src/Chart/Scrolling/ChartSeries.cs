@@ -2,7 +2,7 @@ using System;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	#region Class ChartSeries
 

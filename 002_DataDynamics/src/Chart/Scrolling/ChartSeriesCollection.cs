@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	#region Class ChartSeriesCollection
 

@@ -3,7 +3,7 @@ using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>
 	/// An element made of a backdrop, a border and a layout of child items.

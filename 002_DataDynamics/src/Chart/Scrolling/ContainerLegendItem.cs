@@ -4,7 +4,7 @@ using ChartRendering.Shapes;
 using Charting;
 using DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	internal abstract class LegendItemBase : CompositeElement
 	{

@@ -5,7 +5,7 @@ using System.Globalization;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartRendering.Shapes;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>Which ends of an axis are scaled automatically, and whether its steps are rounded (smart labels).</summary>
 	[Flags]

@@ -1,7 +1,7 @@
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>A drawable element with bounds: it is prepared, given its bounds, then drawn.</summary>
 	internal abstract class DrawableElement : ChartElement

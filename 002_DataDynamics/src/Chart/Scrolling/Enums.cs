@@ -1,4 +1,4 @@
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>
 	/// Placement of a label or a laid-out item. Title, label and legend code use different names for

@@ -3,7 +3,7 @@ using System;
 
 using DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>
 	///		Holds placement information for a label.

@@ -1,6 +1,6 @@
 using dp=DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	#region class LabelStyle
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	internal class LegendItemsArea : CompositeElement
 	{

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Collections;
 using DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	//Layout Manager 4 "box"
 	internal class LegendLayout : IMarkerMetrics

@@ -1,7 +1,7 @@
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	internal class LegendMarker : ChartElement
 	{

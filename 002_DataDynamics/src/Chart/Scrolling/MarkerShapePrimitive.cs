@@ -3,7 +3,7 @@ using System;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	internal partial class MarkerShapePrimitive : GraphicShape
 	{

@@ -1,4 +1,4 @@
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	#region Class OffsetStyle
 

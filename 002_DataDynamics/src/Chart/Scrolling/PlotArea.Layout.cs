@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	internal sealed partial class PlotArea
 	{

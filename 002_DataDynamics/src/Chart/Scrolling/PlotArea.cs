@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>
 	/// Plot area of a chart that lays out the axes, walls and series layers in 3D space.

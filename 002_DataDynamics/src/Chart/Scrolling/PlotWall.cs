@@ -4,7 +4,7 @@ using ip=DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
 using ChartRendering.Shapes;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	#region Class PlotWall
 

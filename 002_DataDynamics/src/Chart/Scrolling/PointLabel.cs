@@ -4,7 +4,7 @@ using System.Drawing;
 
 using DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>
 	///		Holds information about plain text item with formatted value

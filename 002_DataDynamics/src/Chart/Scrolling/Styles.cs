@@ -1,6 +1,6 @@
 using System;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	/// <summary>
 	/// Base style with a label and visibility.

@@ -3,7 +3,7 @@ using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartRendering.Shapes;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	#region Class TextLabel
 

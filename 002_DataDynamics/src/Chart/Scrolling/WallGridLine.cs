@@ -1,6 +1,6 @@
 using ip=DataDynamics.ActiveReports.Chart.Graphics;
 
-namespace Chart.Scrolling
+namespace ChartCore
 {
 	#region Class WallGridLine
 

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.ComponentModel.Design.Serialization;
 using DataDynamics.ActiveReports.Chart.InternalC;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace DataDynamics.ActiveReports.Chart
 {

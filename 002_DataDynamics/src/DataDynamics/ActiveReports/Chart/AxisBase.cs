@@ -3,7 +3,7 @@ using DataDynamics.ActiveReports.Chart.Globalization;
 using System.ComponentModel;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using DataDynamics.ActiveReports.Chart.InternalC;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace DataDynamics.ActiveReports.Chart
 {

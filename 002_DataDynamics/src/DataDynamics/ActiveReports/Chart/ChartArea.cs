@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using DataDynamics.ActiveReports.Chart.InternalC;
-using Scrolling = global::Chart.Scrolling;
 
 namespace DataDynamics.ActiveReports.Chart
 {
@@ -15,7 +14,7 @@ namespace DataDynamics.ActiveReports.Chart
 		private bool visible, enabled;
 		private Color backColor = Color.WhiteSmoke, buttonColor = Color.LightGray, outlineColor = Color.Gray;
 		private int width = 12;
-		private Scrolling.ChartScrollBar core;
+		private ChartCore.ChartScrollBar core;
 		private int coreGeneration;
 
 		[DefaultValue(double.NaN)]
@@ -52,11 +51,11 @@ namespace DataDynamics.ActiveReports.Chart
 		}
 
 		/// <summary>The engine's scroll bar; scrolling it moves ScrollPosition and redraws the chart.</summary>
-		internal Scrolling.ChartScrollBar acg(int generation)
+		internal ChartCore.ChartScrollBar acg(int generation)
 		{
 			if (((IGraphItem)this).IsDirty || core == null || (generation != 0 && generation != coreGeneration))
 			{
-				core = new Scrolling.ChartScrollBar();
+				core = new ChartCore.ChartScrollBar();
 				core.IsVisible = visible;
 				core.IsEnabled = enabled && !double.IsNaN(length);
 				core.PageSize = double.IsNaN(length) ? 0 : length;
@@ -66,7 +65,7 @@ namespace DataDynamics.ActiveReports.Chart
 				core.ThumbColor = buttonColor;
 				core.LineColor = outlineColor;
 				core.Thickness = width;
-				core.PositionChanged += delegate(object source, Scrolling.ChartScrollBar.PositionChangedEventArgs e) { ScrollPosition = e.Position; };
+				core.PositionChanged += delegate(object source, ChartCore.ChartScrollBar.PositionChangedEventArgs e) { ScrollPosition = e.Position; };
 				coreGeneration = generation;
 				((IGraphItem)this).IsDirty = false;
 			}
@@ -91,7 +90,7 @@ namespace DataDynamics.ActiveReports.Chart
 		private bool swapAxesDirection;
 		private bool swapped;
 		private WallRangesCollection wallRanges;
-		private Scrolling.PlotArea core;
+		private ChartCore.PlotArea core;
 		private int coreGeneration;
 
 		public ChartArea() : this(true)
@@ -156,15 +155,15 @@ namespace DataDynamics.ActiveReports.Chart
 				ApplySwap(core);
 		}
 
-		private void ApplySwap(Scrolling.PlotArea area)
+		private void ApplySwap(ChartCore.PlotArea area)
 		{
 			area.SwapAxes = swapped;
-			foreach (Scrolling.CoreAxis x in new Scrolling.CoreAxis[] { area.XAxis, area.TopAxis })
+			foreach (ChartCore.CoreAxis x in new ChartCore.CoreAxis[] { area.XAxis, area.TopAxis })
 				if (x != null)
-					x.gye = swapped ? Scrolling.ShadeLevel.ValueAxis : Scrolling.ShadeLevel.XAxis;
-			foreach (Scrolling.CoreAxis y in new Scrolling.CoreAxis[] { area.YAxis, area.RightAxis })
+					x.gye = swapped ? ChartCore.ShadeLevel.ValueAxis : ChartCore.ShadeLevel.XAxis;
+			foreach (ChartCore.CoreAxis y in new ChartCore.CoreAxis[] { area.YAxis, area.RightAxis })
 				if (y != null)
-					y.gye = swapped ? Scrolling.ShadeLevel.XAxis : Scrolling.ShadeLevel.ValueAxis;
+					y.gye = swapped ? ChartCore.ShadeLevel.XAxis : ChartCore.ShadeLevel.ValueAxis;
 		}
 
 		/// <summary>Whether a series of a 3D chart type is drawn in this area.</summary>
@@ -182,16 +181,16 @@ namespace DataDynamics.ActiveReports.Chart
 			return false;
 		}
 
-		internal override Scrolling.ObjectBase ToCoreObject(int generation)
+		internal override ChartCore.ObjectBase ToCoreObject(int generation)
 		{
 			if (((IGraphItem)this).IsDirty || core == null || (generation != 0 && generation != coreGeneration))
 			{
-				Scrolling.PlotArea area = new Scrolling.PlotArea();
-				area.Backdrop = (Scrolling.BackdropElement)backdrop.GetCoreObject(generation);
+				ChartCore.PlotArea area = new ChartCore.PlotArea();
+				area.Backdrop = (ChartCore.BackdropElement)backdrop.GetCoreObject(generation);
 				area.Border = border.ToCoreObject(generation);
-				Scrolling.CoreAxis[] core = new Scrolling.CoreAxis[5];
+				ChartCore.CoreAxis[] core = new ChartCore.CoreAxis[5];
 				for (int i = 0; i < 5; i++)
-					core[i] = (Scrolling.CoreAxis)axes[i].GetCoreObject(generation);
+					core[i] = (ChartCore.CoreAxis)axes[i].GetCoreObject(generation);
 				// Custom axes hang themselves on their parent axis when they are built.
 				for (int i = 5; i < axes.Count; i++)
 					axes[i].GetCoreObject(generation);

@@ -5,7 +5,7 @@ using System.Collections;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using DataDynamics.ActiveReports.Chart;
 using Charting;
-using Chart.Scrolling;
+using ChartCore;
 
 namespace DataDynamics.ActiveReports.Chart
 {

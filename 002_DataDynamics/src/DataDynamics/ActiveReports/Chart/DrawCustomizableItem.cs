@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using Chart.Scrolling;
+using ChartCore;
 using ChartData;
 
 namespace DataDynamics.ActiveReports.Chart

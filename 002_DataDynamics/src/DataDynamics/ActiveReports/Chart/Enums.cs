@@ -23,37 +23,37 @@ namespace DataDynamics.ActiveReports.Chart
 		Shape, StartAngle, Tension, Thickness, TickLen, Tooltip, UpswingLine, VertexNumber, WickLine, Width
 	}
 
-	/// <summary>Text and legend alignment; the values match Chart.Scrolling.IndexLevel, which it is cast to.</summary>
+	/// <summary>Text and legend alignment; the values match ChartCore.IndexLevel, which it is cast to.</summary>
 	public enum Alignment { Center = 1, Left, Right, Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight }
 
 	/// <summary>Side a title or legend docks to.</summary>
 	public enum DockType { Top, Left, Bottom, Right }
 
-	/// <summary>Axis arrow heads; the values match Chart.Scrolling.Priority.</summary>
+	/// <summary>Axis arrow heads; the values match ChartCore.Priority.</summary>
 	public enum ArrowType { None, Triangle, Lines }
 
 	/// <summary>How axis values are scaled.</summary>
 	public enum AxisType { Numerical, Categorical, Logarithmic }
 
-	/// <summary>Marker shapes; the values match Chart.Scrolling.LegendMarker.MarkerShape.</summary>
+	/// <summary>Marker shapes; the values match ChartCore.LegendMarker.MarkerShape.</summary>
 	public enum MarkerStyle { None, FilledCircle, Square, Circle, TriangleUp, TriangleDown, Diamond, Triangle, Cross }
 
-	/// <summary>Legend item markers; the values match Chart.Scrolling.ValueAxisScale.</summary>
+	/// <summary>Legend item markers; the values match ChartCore.ValueAxisScale.</summary>
 	public enum StdLegendMarker { None, Line, Bar, Area }
 
 	/// <summary>Named colour palettes (resource "color-Name" in ControlTemplates).</summary>
 	public enum ColorPalette { None, Default, Iceburg }
 
-	/// <summary>Shape of 3D bars; the values match Chart.Scrolling.SizeStep.</summary>
+	/// <summary>Shape of 3D bars; the values match ChartCore.SizeStep.</summary>
 	public enum BarType { Bar, Pyramid, Cone, Cylinder }
 
-	/// <summary>Base of 3D pyramid segments; the values match Chart.Scrolling.PointLabelMode.</summary>
+	/// <summary>Base of 3D pyramid segments; the values match ChartCore.PointLabelMode.</summary>
 	public enum BaseStyle { Circular, Square }
 
-	/// <summary>Side of outside labels; the values match Chart.Scrolling.SeriesSortOrder.</summary>
+	/// <summary>Side of outside labels; the values match ChartCore.SeriesSortOrder.</summary>
 	public enum LabelsPlacement { Left, Right }
 
-	/// <summary>What a funnel's Y values set; the values match Chart.Scrolling.LegendPosition.</summary>
+	/// <summary>What a funnel's Y values set; the values match ChartCore.LegendPosition.</summary>
 	public enum FunnelStyle { YIsHeight, YIsWidth }
 
 	/// <summary>What a series puts in the legend.</summary>
@@ -80,6 +80,6 @@ namespace DataDynamics.ActiveReports.Chart
 
 namespace DataDynamics.ActiveReports.Chart.Annotations
 {
-	/// <summary>Corner of a text annotation at its anchor; the values match Chart.Scrolling.GridPosition.</summary>
+	/// <summary>Corner of a text annotation at its anchor; the values match ChartCore.GridPosition.</summary>
 	public enum AnchorPlacementType { TopLeft, TopRight, BottomLeft, BottomRight, Center }
 }

@@ -25,7 +25,7 @@ namespace DataDynamics.ActiveReports.Chart
 		private Font	_font;
 		private float	_angle;
 
-		internal global::Chart.Scrolling.LabelTextStyle CoreObject = null;
+		internal global::ChartCore.LabelTextStyle CoreObject = null;
 		int _generationNumber = 0;
 
 		/// <summary>
@@ -164,14 +164,14 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 		}
 
-		internal global::Chart.Scrolling.LabelTextStyle GetCoreObject(int generation)
+		internal global::ChartCore.LabelTextStyle GetCoreObject(int generation)
 		{
 			// The cached style is rebuilt when a property changed, when none exists yet, or when a
 			// nonzero generation differs from the one it was built for; generation 0 reuses the
 			// cache.
 			if (((IGraphItem)this).IsDirty || CoreObject == null || (generation != 0 && generation != _generationNumber))
 			{
-				CoreObject = new global::Chart.Scrolling.LabelTextStyle();
+				CoreObject = new global::ChartCore.LabelTextStyle();
 				CoreObject.TextColor = Color;
 				CoreObject.Font = Font;
 				// The angle is passed on through the style's OutlineWidth member.

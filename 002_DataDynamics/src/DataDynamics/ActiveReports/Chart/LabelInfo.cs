@@ -26,7 +26,7 @@ namespace DataDynamics.ActiveReports.Chart
 		private FontInfo		_font;
 		private string			_format;
 		private Alignment		_alignment;
-		private global::Chart.Scrolling.PointLabel which;
+		private global::ChartCore.PointLabel which;
 		private string	_internalFormat = null;
 		private int		_generationNumber = 0;
 
@@ -210,24 +210,24 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 		}
 
-		internal override global::Chart.Scrolling.ObjectBase ToCoreObject(int generation)
+		internal override global::ChartCore.ObjectBase ToCoreObject(int generation)
 		{
 			// Same cache rule as FontInfo: rebuilt when dirty, missing, or for a different nonzero
 			// generation.
 			if (((IGraphItem)this).IsDirty || which == null || (generation != 0 && generation != _generationNumber))
 			{
-				which = new global::Chart.Scrolling.PointLabel();
+				which = new global::ChartCore.PointLabel();
 				which.Outline = _border;
 				// Child styles are built with the same generation so they are rebuilt together
 				// with the label.
-				which.Fill = (global::Chart.Scrolling.BackdropElement) _backdrop.GetCoreObject(generation);
+				which.Fill = (global::ChartCore.BackdropElement) _backdrop.GetCoreObject(generation);
 				which.Style = _font.GetCoreObject(generation);
 				if (_internalFormat != null)
 					which.Text = _internalFormat;
 				else
 					which.Text = _format;
 				// Cast by numeric value, so the two enumerations must keep matching values.
-				which.Alignment = (global::Chart.Scrolling.IndexLevel) _alignment;
+				which.Alignment = (global::ChartCore.IndexLevel) _alignment;
 				((IGraphItem)this).IsDirty = false;
 				_generationNumber = generation;
 			}

@@ -12,7 +12,6 @@ namespace DataDynamics.ActiveReports.Chart
 	using DataDynamics.ActiveReports.Chart.Graphics;
 	using DataDynamics.ActiveReports.Chart.InternalC;
 
-	using Scrolling = global::Chart.Scrolling;
     #endregion
 
 	/// <summary>
@@ -80,7 +79,7 @@ namespace DataDynamics.ActiveReports.Chart
 		/// Cached core object. It is rebuilt only when the legend is dirty, when no cache exists
 		/// yet, or when a non-zero generation differs from the cached one.
 		/// </summary>
-		private Scrolling.CompositeElement _coreCache;
+		private ChartCore.CompositeElement _coreCache;
 		private int _coreCacheGeneration = 0;
 		#endregion
 
@@ -379,15 +378,15 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 		}
 
-		internal override Scrolling.ObjectBase ToCoreObject(int generation)
+		internal override ChartCore.ObjectBase ToCoreObject(int generation)
 		{
 			// Generation 0 means "any generation", so a clean cache is reused. A non-zero
 			// generation forces a rebuild whenever it differs from the one the cache was built
 			// for.
 			if (((IGraphItem)this).IsDirty || _coreCache == null || (generation != 0 && generation != _coreCacheGeneration))
 			{
-				Scrolling.CompositeElement gr = new Scrolling.CompositeElement();
-				gr.Backdrop = (Scrolling.BackdropElement)_backdrop.GetCoreObject(generation);
+				ChartCore.CompositeElement gr = new ChartCore.CompositeElement();
+				gr.Backdrop = (ChartCore.BackdropElement)_backdrop.GetCoreObject(generation);
 				gr.Border = _border.ToCoreObject(generation);
 				gr.Visible = _bVisible;
 				if (CustomBorderDrawer != null)
@@ -395,23 +394,23 @@ namespace DataDynamics.ActiveReports.Chart
 					gr.Style = new CustomBorderDrawerAdapter(CustomBorderDrawer);
 				}
 
-				Scrolling.LegendItemsArea gl = new Scrolling.LegendItemsArea();
+				ChartCore.LegendItemsArea gl = new ChartCore.LegendItemsArea();
 				gl.LabelsFont = LabelsFont.GetCoreObject(generation);
 				gl.CustomItems = LegendItems.GetCoreItems(generation);
 				gl.ColumnCount = _gridLayout.Columns;
 				gl.ItemsPerColumn = _gridLayout.Rows;
 				// Vertical stacking order is header, then items, then footer, all centered.
 				// Changing the order of the SetAlignment calls below changes this stacking.
-				gr.Layout = new Scrolling.LegendLayout(Scrolling.LegendLayout.LegendOrientation.Vertical);
+				gr.Layout = new ChartCore.LegendLayout(ChartCore.LegendLayout.LegendOrientation.Vertical);
 				if ((object)_header != null)
 				{
-					gr.Layout.SetAlignment((Scrolling.CompositeElement)_header.GetCoreObject(generation) , Scrolling.LegendLayout.LegendAlignment.Center);
+					gr.Layout.SetAlignment((ChartCore.CompositeElement)_header.GetCoreObject(generation) , ChartCore.LegendLayout.LegendAlignment.Center);
 				}
 
-				gr.Layout.SetAlignment(gl , Scrolling.LegendLayout.LegendAlignment.Center);
+				gr.Layout.SetAlignment(gl , ChartCore.LegendLayout.LegendAlignment.Center);
 				if ((object)_footer != null)
 				{
-					gr.Layout.SetAlignment((Scrolling.CompositeElement)_footer.GetCoreObject(generation) , Scrolling.LegendLayout.LegendAlignment.Center);
+					gr.Layout.SetAlignment((ChartCore.CompositeElement)_footer.GetCoreObject(generation) , ChartCore.LegendLayout.LegendAlignment.Center);
 				}
 
 				_coreCache = gr;

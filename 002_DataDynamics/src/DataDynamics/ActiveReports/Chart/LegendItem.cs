@@ -9,7 +9,6 @@ namespace DataDynamics.ActiveReports.Chart
 	using DataDynamics.ActiveReports.Chart.Graphics;
 	using DataDynamics.ActiveReports.Chart.InternalC;
 
-	using Scrolling = global::Chart.Scrolling;
 	#endregion
 
 	/// <summary>
@@ -44,7 +43,7 @@ namespace DataDynamics.ActiveReports.Chart
 		private Graphics.Backdrop _backdrop = null;
 		private Border _border = null;
 		private Marker _marker = null;
-		private Scrolling.LabelAttributes _coreCache = null;
+		private ChartCore.LabelAttributes _coreCache = null;
 		private int _coreCacheGeneration = 0;
 		#endregion
 
@@ -130,21 +129,21 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 		}
 
-		internal Scrolling.LabelAttributes GetCoreItem(int generation)
+		internal ChartCore.LabelAttributes GetCoreItem(int generation)
 		{
 			if (((IGraphItem)this).IsDirty || _coreCache == null || (generation != 0 && generation != _coreCacheGeneration))
 			{
-				Scrolling.LabelAttributes item = new Scrolling.LabelAttributes();
+				ChartCore.LabelAttributes item = new ChartCore.LabelAttributes();
 				item.Text = Text;
 				// This cast relies on StdLegendMarker sharing its numeric values with the core
 				// enum. Reordering either enum changes which marker is drawn.
-				item.Kind = (Scrolling.ValueAxisScale)Style;
-				item.Marker = (Scrolling.LegendMarker)Marker.GetCoreObject(generation);
+				item.Kind = (ChartCore.ValueAxisScale)Style;
+				item.Marker = (ChartCore.LegendMarker)Marker.GetCoreObject(generation);
 				item.Format = Border.ToCoreObject(generation);
 				// The Line object itself is handed over, not a core copy, so later changes to the
 				// line are shared with the cached core item.
 				item.Outline = Line;
-				item.Fill = (Scrolling.BackdropElement)Backdrop.GetCoreObject(generation);
+				item.Fill = (ChartCore.BackdropElement)Backdrop.GetCoreObject(generation);
 				_coreCache = item;
 				((IGraphItem)this).IsDirty = false;
 				_coreCacheGeneration = generation;

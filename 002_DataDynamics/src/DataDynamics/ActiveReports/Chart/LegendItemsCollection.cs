@@ -8,7 +8,6 @@ namespace DataDynamics.ActiveReports.Chart
 
 	using DataDynamics.ActiveReports.Chart.InternalC;
 
-	using Scrolling = global::Chart.Scrolling;
 	#endregion
 
 	[TypeConverter(typeof(StdCollectionTypeConverter))]
@@ -162,12 +161,12 @@ namespace DataDynamics.ActiveReports.Chart
 
 		#region Internals
 
-		internal Scrolling.LabelAttributesCollection GetCoreItems(int generation)
+		internal ChartCore.LabelAttributesCollection GetCoreItems(int generation)
 		{
-			Scrolling.LabelAttributesCollection obj = new Scrolling.LabelAttributesCollection();
+			ChartCore.LabelAttributesCollection obj = new ChartCore.LabelAttributesCollection();
 			foreach (LegendItem item in this)
 			{
-				Scrolling.LabelAttributes li = item.GetCoreItem(generation);
+				ChartCore.LabelAttributes li = item.GetCoreItem(generation);
 				// Null core items are skipped, so the core collection can be shorter than this
 				// one.
 				if (li != null)

@@ -95,7 +95,7 @@ namespace DataDynamics.ActiveReports.Chart {
 
         public Marker(AntiAliasMode antiAliasMode) : this(5, MarkerStyle.Triangle, new Backdrop(), new Line(), new LabelInfo(), antiAliasMode) {
         }
-        private global::Chart.Scrolling.LegendMarker _coreMarkerDirect = null;
+        private global::ChartCore.LegendMarker _coreMarkerDirect = null;
         private int _generation = 0;
 
         public Marker(int size, MarkerStyle style, Backdrop backdrop, Line line, LabelInfo label) {
@@ -207,19 +207,19 @@ namespace DataDynamics.ActiveReports.Chart {
         /// terms.
         /// </summary>
         /// <returns>GetCoreMarker core object representing this <see cref="Marker"/> object.</returns>
-        internal override global::Chart.Scrolling.ObjectBase ToCoreObject(int generation) {
+        internal override global::ChartCore.ObjectBase ToCoreObject(int generation) {
             // Same cache rule as planes: rebuild when dirty, when missing, or when a nonzero
             // generation differs.
             if (((IGraphItem)this).IsDirty || _coreMarkerDirect == null || (generation != 0 && generation != _generation)) {
-                _coreMarkerDirect = new global::Chart.Scrolling.LegendMarker();
+                _coreMarkerDirect = new global::ChartCore.LegendMarker();
 
                 _coreMarkerDirect.Size = _size;
                 // The cast relies on MarkerStyle and MarkerShape sharing numeric values.
-                _coreMarkerDirect.Shape = (global::Chart.Scrolling.LegendMarker.MarkerShape)_style;
-                _coreMarkerDirect.FillStyle = (global::Chart.Scrolling.BackdropElement)_backdrop.GetCoreObject(generation);
+                _coreMarkerDirect.Shape = (global::ChartCore.LegendMarker.MarkerShape)_style;
+                _coreMarkerDirect.FillStyle = (global::ChartCore.BackdropElement)_backdrop.GetCoreObject(generation);
                 // The outline holds the Line item itself, not a core copy.
                 _coreMarkerDirect.Outline = _line;
-                _coreMarkerDirect.LabelStyle = (global::Chart.Scrolling.PointLabel)_label.ToCoreObject(generation);
+                _coreMarkerDirect.LabelStyle = (global::ChartCore.PointLabel)_label.ToCoreObject(generation);
                 _coreMarkerDirect.Visible = true;
 
                 if (((IMouseEnabled)this).NeedMouseHandling())

@@ -7,7 +7,6 @@ using System.Xml;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using DataDynamics.ActiveReports.Chart.InternalC;
 using ChartData;
-using Scrolling = global::Chart.Scrolling;
 
 namespace DataDynamics.ActiveReports.Chart
 {
@@ -556,7 +555,7 @@ namespace DataDynamics.ActiveReports.Chart
 		}
 
 		/// <summary>The names of the points: their X values.</summary>
-		private sealed class SeriesDataSource : Scrolling.IPointNameProvider
+		private sealed class SeriesDataSource : ChartCore.IPointNameProvider
 		{
 			private readonly Series series;
 
@@ -576,27 +575,27 @@ namespace DataDynamics.ActiveReports.Chart
 		/// The style of a point: its own properties over the series' ones, and for types coloured
 		/// point by point, the palette colour of the point.
 		/// </summary>
-		private sealed class SeriesLayerBinding : Scrolling.IPointStyleProvider
+		private sealed class SeriesLayerBinding : ChartCore.IPointStyleProvider
 		{
 			private readonly Series series;
-			private readonly Scrolling.StyleBase seriesStyle;
-			private readonly Scrolling.LegendMarker marker;
+			private readonly ChartCore.StyleBase seriesStyle;
+			private readonly ChartCore.LegendMarker marker;
 
-			public SeriesLayerBinding(Series series, Scrolling.StyleBase seriesStyle, Scrolling.LegendMarker marker)
+			public SeriesLayerBinding(Series series, ChartCore.StyleBase seriesStyle, ChartCore.LegendMarker marker)
 			{
 				this.series = series;
 				this.seriesStyle = seriesStyle;
 				this.marker = marker;
 			}
 
-			public Scrolling.PointStyle GetPointStyle(int pointIndex)
+			public ChartCore.PointStyle GetPointStyle(int pointIndex)
 			{
 				DataPointsCollection points = series.points;
 				CustomProperties own = points != null && pointIndex < points.Count ? points[pointIndex].Properties : null;
 				bool hasOwn = own != null && own.Keys.Count > 0;
 				bool perPoint = series.ChartConfig.ApplyColorPaletteOnDataPoint;
 				if (!hasOwn && !perPoint)
-					return new Scrolling.PointStyle(seriesStyle, marker);
+					return new ChartCore.PointStyle(seriesStyle, marker);
 				CustomProperties merged = (CustomProperties)series.Properties.Clone();
 				if (hasOwn)
 					foreach (string key in own.Keys)
@@ -604,12 +603,12 @@ namespace DataDynamics.ActiveReports.Chart
 				SeriesCollection owner = ((IGraphItem)series).Parent as SeriesCollection;
 				int colorIndex = perPoint ? pointIndex : owner != null ? owner.IndexOf(series) : 0;
 				CustomProperties styleProps;
-				Scrolling.StyleBase style = GetCoreStylePalette(series.Type, merged, colorIndex, out styleProps);
-				Scrolling.LegendMarker pointMarker = marker;
+				ChartCore.StyleBase style = GetCoreStylePalette(series.Type, merged, colorIndex, out styleProps);
+				ChartCore.LegendMarker pointMarker = marker;
 				Marker ownMarker = hasOwn ? own[GetPropertyKey(CustomPropertyType.Marker)] as Marker : null;
 				if (ownMarker != null)
-					pointMarker = (Scrolling.LegendMarker)ownMarker.ToCoreObject(0);
-				return new Scrolling.PointStyle(style, pointMarker);
+					pointMarker = (ChartCore.LegendMarker)ownMarker.ToCoreObject(0);
+				return new ChartCore.PointStyle(style, pointMarker);
 			}
 		}
 	}

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Xml;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using DataDynamics.ActiveReports.Chart.InternalC;
-using Scrolling = global::Chart.Scrolling;
 
 namespace DataDynamics.ActiveReports.Chart
 {
@@ -149,7 +148,7 @@ namespace DataDynamics.ActiveReports.Chart
 		private Line line;
 		private int shadowWeight;
 		private Color shadowColor = Color.Gray;
-		private Scrolling.LineBorder coreBorder;
+		private ChartCore.LineBorder coreBorder;
 		private int coreGeneration;
 
 		public Border() : this(new Line(Color.Black, 0), 0, Color.Gray)
@@ -188,11 +187,11 @@ namespace DataDynamics.ActiveReports.Chart
 			set { shadowColor = value; NotifyOnAnyPropertyChange(value); }
 		}
 
-		internal Scrolling.LineBorder ToCoreObject(int generation)
+		internal ChartCore.LineBorder ToCoreObject(int generation)
 		{
 			if (((IGraphItem)this).IsDirty || coreBorder == null || (generation != 0 && generation != coreGeneration))
 			{
-				coreBorder = new Scrolling.LineBorder(line, shadowWeight);
+				coreBorder = new ChartCore.LineBorder(line, shadowWeight);
 				coreBorder.ShadowColor = shadowColor;
 				coreGeneration = generation;
 				((IGraphItem)this).IsDirty = false;
@@ -200,9 +199,9 @@ namespace DataDynamics.ActiveReports.Chart
 			return coreBorder;
 		}
 
-		internal Scrolling.LineBorder GetCoreBorder(int generation) { return ToCoreObject(generation); }
-		internal Scrolling.LineBorder ToCoreBorder(int generation) { return ToCoreObject(generation); }
-		internal Scrolling.LineBorder aei(int generation) { return ToCoreObject(generation); }
+		internal ChartCore.LineBorder GetCoreBorder(int generation) { return ToCoreObject(generation); }
+		internal ChartCore.LineBorder ToCoreBorder(int generation) { return ToCoreObject(generation); }
+		internal ChartCore.LineBorder aei(int generation) { return ToCoreObject(generation); }
 
 		public override object Clone()
 		{
@@ -386,12 +385,12 @@ namespace DataDynamics.ActiveReports.Chart
 			((IGraphItem)this).IsDirty = true;
 		}
 
-		internal Scrolling.AxisList ToCoreCollection(int generation)
+		internal ChartCore.AxisList ToCoreCollection(int generation)
 		{
-			Scrolling.AxisList list = new Scrolling.AxisList();
+			ChartCore.AxisList list = new ChartCore.AxisList();
 			foreach (AxisBase axis in List)
 			{
-				Scrolling.CoreAxis core = axis.GetCoreObject(generation) as Scrolling.CoreAxis;
+				ChartCore.CoreAxis core = axis.GetCoreObject(generation) as ChartCore.CoreAxis;
 				if (core != null)
 					list.bro(core);
 			}
@@ -402,7 +401,7 @@ namespace DataDynamics.ActiveReports.Chart
 		internal static AxesCollection CreateStandard()
 		{
 			AxesCollection axes = new AxesCollection(true);
-			Scrolling.ShadeLevel[] directions = { Scrolling.ShadeLevel.XAxis, Scrolling.ShadeLevel.XAxis, Scrolling.ShadeLevel.ValueAxis, Scrolling.ShadeLevel.ValueAxis, Scrolling.ShadeLevel.DepthAxis };
+			ChartCore.ShadeLevel[] directions = { ChartCore.ShadeLevel.XAxis, ChartCore.ShadeLevel.XAxis, ChartCore.ShadeLevel.ValueAxis, ChartCore.ShadeLevel.ValueAxis, ChartCore.ShadeLevel.DepthAxis };
 			string[] names = { "AxisX", "AxisX2", "AxisY", "AxisY2", "AxisZ" };
 			for (int i = 0; i < names.Length; i++)
 			{

@@ -73,7 +73,7 @@ namespace DataDynamics.ActiveReports.Chart {
         public PlaneItem(Backdrop backdrop, float width, AntiAliasMode antiAliasMode)
             : this(backdrop, true, width, antiAliasMode) {
         }
-        private global::Chart.Scrolling.PlotWall _coreWallDirect = null;
+        private global::ChartCore.PlotWall _coreWallDirect = null;
         private int _generation = 0;
         /// <summary>Initializes object with the specified backdrop, visibility and width</summary>
         /// <param name="backdrop">Backdrop parameters</param>
@@ -168,14 +168,14 @@ namespace DataDynamics.ActiveReports.Chart {
         /// Returns core wall object that represents this item in terms of the Graphics Core.
         /// </summary>
         /// <returns>Core wall object.</returns>
-        internal global::Chart.Scrolling.PlotWall BuildCorePlane(global::Chart.Scrolling.CoreAxis axis1, global::Chart.Scrolling.CoreAxis axis2, int generation) {
+        internal global::ChartCore.PlotWall BuildCorePlane(global::ChartCore.CoreAxis axis1, global::ChartCore.CoreAxis axis2, int generation) {
             // The cached wall is rebuilt when the item is dirty, when no wall exists, or when a
             // nonzero generation differs from the one used to build it. Generation 0 never forces
             // a rebuild.
             if (((IGraphItem)this).IsDirty || _coreWallDirect == null || (generation != 0 && generation != _generation)) {
-                _coreWallDirect = new global::Chart.Scrolling.PlotWall(axis1, axis2);
+                _coreWallDirect = new global::ChartCore.PlotWall(axis1, axis2);
                 _coreWallDirect.Visible = this.Visible;
-                _coreWallDirect.Backdrop = (global::Chart.Scrolling.BackdropElement)this.Backdrop.GetCoreObject(generation);
+                _coreWallDirect.Backdrop = (global::ChartCore.BackdropElement)this.Backdrop.GetCoreObject(generation);
                 _coreWallDirect.Thickness = this.Width;
                 // The item becomes the render state only when mouse handling is needed, so hit
                 // tests can map back to it.
@@ -216,11 +216,11 @@ namespace DataDynamics.ActiveReports.Chart {
             return Backdrop.GetHashCode() ^ Visible.GetHashCode() ^ Width.GetHashCode();
         }
         #region Private
-        internal override global::Chart.Scrolling.ObjectBase GetCoreObject(int generation) {
+        internal override global::ChartCore.ObjectBase GetCoreObject(int generation) {
             // Planes are built only through BuildCorePlane because a wall needs its two axes.
             throw new InvalidOperationException("This method is not supported, see getCoreWall instead.");
         }
-        internal override global::Chart.Scrolling.ObjectBase ToCoreObject(int generation) {
+        internal override global::ChartCore.ObjectBase ToCoreObject(int generation) {
             throw new InvalidOperationException("This method is not supported, see getCoreWall instead.");
         }
         #endregion

@@ -9,7 +9,7 @@ using DataDynamics.ActiveReports.Chart.InternalC;
 using DataDynamics.ActiveReports.Chart.Globalization;
 using DataDynamics.ActiveReports.Chart.Annotations;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using Chart.Scrolling;
+using ChartCore;
 using ChartData;
 using Charting;
 

@@ -15,8 +15,7 @@ using ChartRenderer = global::ChartData.ChartRenderer;
 using HitTestMode = global::ChartData.HitTestMode;
 using GdiChartGraphics = global::ChartRendering.Text.GdiChartGraphics;
 using GdiDevice = global::ChartRendering.Text.GdiDevice;
-using ChartCore = global::Chart.Scrolling;
-using BackdropRenderer = global::Chart.Scrolling.BackdropRenderer;
+using BackdropRenderer = global::ChartCore.BackdropRenderer;
 
 namespace DataDynamics.ActiveReports.Chart
 {

@@ -92,7 +92,7 @@ namespace DataDynamics.ActiveReports.Chart
 		private double _step;
 		private float _length;
 		private bool _visible;
-		private global::Chart.Scrolling.AxisTick _nativeTick = null;
+		private global::ChartCore.AxisTick _nativeTick = null;
 		private int m_ToCoreGeneration = 0;
 
 		/// <summary>
@@ -274,12 +274,12 @@ namespace DataDynamics.ActiveReports.Chart
 		/// nonzero generation other than the one it was built for; generation 0 never forces a
 		/// rebuild by itself.
 		/// </summary>
-		internal global::Chart.Scrolling.AxisTick ToCoreTick( int generation )
+		internal global::ChartCore.AxisTick ToCoreTick( int generation )
 		{
 			if( ((IGraphItem)this).IsDirty || _nativeTick == null ||
 				( generation != 0 && generation != m_ToCoreGeneration ) )
 			{
-				_nativeTick = new global::Chart.Scrolling.AxisTick ();
+				_nativeTick = new global::ChartCore.AxisTick ();
 				_nativeTick.gxv = GridLine;
 				_nativeTick.gxu = Line;
 				_nativeTick.gxw = Step;

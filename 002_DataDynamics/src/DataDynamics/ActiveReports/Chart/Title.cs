@@ -93,7 +93,7 @@ namespace DataDynamics.ActiveReports.Chart
 		private ICustomBorderDrawer _customBorderDrawer = null;
 		internal bool dockAreaSet = false;
 
-		internal global::Chart.Scrolling.TextLabel coreTitle = null;
+		internal global::ChartCore.TextLabel coreTitle = null;
 
 		// Store generation count to detect if cached coreTitle object is valid (uptodate)
 		private int m_ToCoreGeneration = 0;
@@ -384,7 +384,7 @@ namespace DataDynamics.ActiveReports.Chart
 
 		#endregion
 
-		internal override global::Chart.Scrolling.ObjectBase ToCoreObject(int generation)
+		internal override global::ChartCore.ObjectBase ToCoreObject(int generation)
 		{
 			// Same rebuild rule as for the tick: dirty, not built, or a different nonzero
 			// generation.
@@ -393,7 +393,7 @@ namespace DataDynamics.ActiveReports.Chart
 				( generation != 0 && generation != m_ToCoreGeneration ) 
 				)
 			{
-				coreTitle = new global::Chart.Scrolling.TextLabel();
+				coreTitle = new global::ChartCore.TextLabel();
 				PopulateCoreTitle(coreTitle, generation);
 
 				((IGraphItem)this).IsDirty = false;
@@ -404,14 +404,14 @@ namespace DataDynamics.ActiveReports.Chart
 			return coreTitle;
 		}
 
-		internal void PopulateCoreTitle( global::Chart.Scrolling.TextLabel coreTitle, int generation )
+		internal void PopulateCoreTitle( global::ChartCore.TextLabel coreTitle, int generation )
 		{
-			coreTitle.Backdrop = (global::Chart.Scrolling.BackdropElement)this.Backdrop.GetCoreObject( generation );
+			coreTitle.Backdrop = (global::ChartCore.BackdropElement)this.Backdrop.GetCoreObject( generation );
 			coreTitle.Border = Border.aei(generation);
 			coreTitle.gyd = Font.GetCoreObject( generation );
 			coreTitle.Text = Text;
 			coreTitle.Visible = Visible;
-			coreTitle.Alignment = (global::Chart.Scrolling.IndexLevel) Alignment;
+			coreTitle.Alignment = (global::ChartCore.IndexLevel) Alignment;
 			// The title is attached to the core label only when it needs mouse events.
 			if( ((IMouseEnabled)this).NeedMouseHandling() )
 			{

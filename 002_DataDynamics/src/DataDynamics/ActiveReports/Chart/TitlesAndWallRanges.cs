@@ -6,7 +6,7 @@ using prg=DataDynamics.ActiveReports.Chart.Globalization;
 using gcg=DataDynamics.ActiveReports.Chart.Graphics;
 using cnv=DataDynamics.ActiveReports.Chart.Exchange;
 using an=DataDynamics.ActiveReports.Chart.Annotations;
-using cs=global::Chart.Scrolling;
+using cs=global::ChartCore;
 using DataDynamics.ActiveReports.Chart.InternalC;
 
 namespace DataDynamics.ActiveReports.Chart

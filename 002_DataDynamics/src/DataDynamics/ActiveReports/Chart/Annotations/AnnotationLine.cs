@@ -5,8 +5,8 @@ using System.Drawing.Design;
 using prg=DataDynamics.ActiveReports.Chart.Globalization;
 using Gr=DataDynamics.ActiveReports.Chart.Graphics;
 using an=DataDynamics.ActiveReports.Chart.Annotations;
-using cs=global::Chart.Scrolling;
-using ly=global::Chart.Scrolling;
+using cs=global::ChartCore;
+using ly=global::ChartCore;
 using DataDynamics.ActiveReports.Chart.InternalC;
 
 namespace DataDynamics.ActiveReports.Chart.Annotations

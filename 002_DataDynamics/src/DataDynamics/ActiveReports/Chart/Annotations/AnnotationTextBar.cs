@@ -10,7 +10,7 @@ using DataDynamics.ActiveReports.Chart.Annotations;
 using DataDynamics.ActiveReports.Chart.Graphics;
 using DataDynamics.ActiveReports.Chart.InternalC;
 
-using Chart.Scrolling;
+using ChartCore;
 #endregion
 
 namespace DataDynamics.ActiveReports.Chart.Annotations

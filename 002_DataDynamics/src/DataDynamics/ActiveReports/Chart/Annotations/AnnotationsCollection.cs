@@ -11,7 +11,7 @@ using Gr=DataDynamics.ActiveReports.Chart.Graphics;
 using gcg=DataDynamics.ActiveReports.Chart.Graphics;
 using an=DataDynamics.ActiveReports.Chart.Annotations;
 using prs=DataDynamics.ActiveReports.Chart.Exchange;
-using ly=global::Chart.Scrolling;
+using ly=global::ChartCore;
 
 namespace DataDynamics.ActiveReports.Chart.Annotations
 {

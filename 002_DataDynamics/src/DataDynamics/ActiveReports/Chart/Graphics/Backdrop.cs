@@ -22,7 +22,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		private PicturePutStyle pictureAlignment = PicturePutStyle.Stretched;
 		private RectangleF bounds = new RectangleF(0, 0, 100, 100);
 		private bool isInvertedY;
-		private global::Chart.Scrolling.BackdropElement coreObject;
+		private global::ChartCore.BackdropElement coreObject;
 		private int coreGeneration;
 
 		public Backdrop()
@@ -195,11 +195,11 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 
 		#endregion
 
-		internal global::Chart.Scrolling.ObjectBase GetCoreObject(int generation)
+		internal global::ChartCore.ObjectBase GetCoreObject(int generation)
 		{
 			if (((IGraphItem)this).IsDirty || coreObject == null || (generation != 0 && generation != coreGeneration))
 			{
-				coreObject = new global::Chart.Scrolling.BackdropElement(this);
+				coreObject = new global::ChartCore.BackdropElement(this);
 				coreGeneration = generation;
 				((IGraphItem)this).IsDirty = false;
 			}
