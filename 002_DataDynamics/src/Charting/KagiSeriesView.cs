@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using ac=ChartData;
-using k=ChartCore;
-using u=ChartRendering.Shapes;
 
 namespace Charting
 {
@@ -16,10 +13,10 @@ namespace Charting
 		#region Constructors and initializing
 
 		//Protected constructor
-		protected KagiChartSeries( k.ChartLayer layer, bool sortShapes ) : base( layer, sortShapes ){}
+		protected KagiChartSeries( ChartCore.ChartLayer layer, bool sortShapes ) : base( layer, sortShapes ){}
 
 		// Construct chart layer.
-		public KagiChartSeries( k.ChartLayer layer ) : this( layer, false ) { }
+		public KagiChartSeries( ChartCore.ChartLayer layer ) : this( layer, false ) { }
 
 		#endregion
 
@@ -29,7 +26,7 @@ namespace Charting
 		/// Walks the visible points and starts a new polyline each time a value leaves the band of
 		/// the previous two values. Each polyline is drawn in the style of its swing direction.
 		/// </summary>
-		protected override void drawSeriesView(GraphicsDevice device, k.ChartSeries seriesView, int seriesNo)
+		protected override void drawSeriesView(GraphicsDevice device, ChartCore.ChartSeries seriesView, int seriesNo)
 		{
 			Vector3d layerPlane = device.Current;
 			// Moves the current plane by half of ContextWidth * ContextHeight along Z, and sets it
@@ -37,7 +34,7 @@ namespace Charting
 			layerPlane.Z += this.Layer.ContextWidth * this.Layer.ContextHeight / 2f;
 			device.SetPlane(layerPlane, device.CurrentRow, device.CurrentCol);
 
-			ac.IDataSeries ct = seriesView.FirstPoint;
+			ChartData.IDataSeries ct = seriesView.FirstPoint;
 
 			int first, last;
 			this.Layer.AxisX.GetPointsRange(out first, out last);
@@ -141,7 +138,7 @@ namespace Charting
 
 			// Drawing inside this scope ties the shapes to the series container for mouse
 			// tracking.
-			using(new ac.ChartUtil.RegisteredDrawScope(seriesView.Container, device, new DataDynamics.ActiveReports.Chart.Graphics.DrawParameters(-1, this.Layer.AxisX)))
+			using(new ChartData.ChartUtil.RegisteredDrawScope(seriesView.Container, device, new DataDynamics.ActiveReports.Chart.Graphics.DrawParameters(-1, this.Layer.AxisX)))
 			{
 				device.DrawCascadeShapes(shapes);
 			}
@@ -150,15 +147,15 @@ namespace Charting
 		/// <summary>
 		/// Create new line shape for specific direction.
 		/// </summary>
-		protected virtual GraphicShape CreateKagiShape(PointF[] points, SwingDirection direction, k.ChartSeries sv)
+		protected virtual GraphicShape CreateKagiShape(PointF[] points, SwingDirection direction, ChartCore.ChartSeries sv)
 		{
-			k.KagiStyle style = sv.SeriesStyle as k.KagiStyle;
+			ChartCore.KagiStyle style = sv.SeriesStyle as ChartCore.KagiStyle;
 			// Down uses OuterLine and Up uses InnerLine. A missing line falls back to blue for
 			// down and coral for up.
 			Line line = (direction == SwingDirection.Down ) ? style.OuterLine : style.InnerLine;
 			if (line == null)
 				line = CreateDefaultLine(direction);
-			return new u.LineDrawCommand(line, points);
+			return new ChartRendering.Shapes.LineDrawCommand(line, points);
 		}
 
 		/// <summary>
@@ -175,15 +172,15 @@ namespace Charting
 		/// <summary>
 		/// The legend uses the same lines and fallbacks as drawing, listing the upswing first.
 		/// </summary>
-		public override k.LegendItemBase[] CreateLegendItems(k.ChartSeries seriesView)
+		public override ChartCore.LegendItemBase[] CreateLegendItems(ChartCore.ChartSeries seriesView)
 		{
-			k.KagiStyle style = seriesView.SeriesStyle as k.KagiStyle;
+			ChartCore.KagiStyle style = seriesView.SeriesStyle as ChartCore.KagiStyle;
 			
 			return this.CreateSwingLegendItems(
-				k.ValueAxisScale.Line,
+				ChartCore.ValueAxisScale.Line,
 				style.InnerLine == null ? CreateDefaultLine(SwingDirection.Up) : style.InnerLine,
 				null,
-				k.ValueAxisScale.Line,
+				ChartCore.ValueAxisScale.Line,
 				style.OuterLine == null ? CreateDefaultLine(SwingDirection.Down) : style.OuterLine,
 				null,
 				SeriesRenderer.GetSeriesLabel(seriesView) );
@@ -201,7 +198,7 @@ namespace Charting
 		#region Constructors and initializing
 
 		//Internal constructor
-		public Kagi3DChartSeries( k.ChartLayer layer ) : base( layer, true ) { }
+		public Kagi3DChartSeries( ChartCore.ChartLayer layer ) : base( layer, true ) { }
 
 		#endregion
 
@@ -210,9 +207,9 @@ namespace Charting
 		/// <summary>
 		/// Create new KagiShape for specific direction.
 		/// </summary>
-		protected override GraphicShape CreateKagiShape(PointF[] points, SwingDirection direction, k.ChartSeries sv)
+		protected override GraphicShape CreateKagiShape(PointF[] points, SwingDirection direction, ChartCore.ChartSeries sv)
 		{
-			k.BackdropBorderStyle style = sv.SeriesStyle as k.BackdropBorderStyle;
+			ChartCore.BackdropBorderStyle style = sv.SeriesStyle as ChartCore.BackdropBorderStyle;
 
 			// Besides the line, the 3D shape takes a fill: OuterBackdrop for down and
 			// InnerBackdrop for up, with the same colour fallbacks.

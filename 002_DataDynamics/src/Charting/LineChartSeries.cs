@@ -1,8 +1,6 @@
 using System.Collections;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using k = ChartCore;
-using u = ChartRendering.Shapes;
 
 namespace Charting
 {
@@ -14,7 +12,7 @@ namespace Charting
 		/// <summary>
 		/// Initializes an instance of LineChartSeries.
 		/// </summary>
-		public LineChartSeries(k.ChartLayer layer) : base (layer)
+		public LineChartSeries(ChartCore.ChartLayer layer) : base (layer)
 		{
 			
 		}
@@ -25,23 +23,23 @@ namespace Charting
 		/// <param name="device">Device context to draw on.</param>
 		/// <param name="linePath">Points to draw line of.</param>
 		/// <param name="sv">Series to draw.</param>
-		protected override void DrawLine(GraphicsDevice device, ArrayList linePath,  k.ChartSeries sv )
+		protected override void DrawLine(GraphicsDevice device, ArrayList linePath,  ChartCore.ChartSeries sv )
 		{
-			k.BorderStyle2 style = sv.SeriesStyle as k.BorderStyle2;
+			ChartCore.BorderStyle2 style = sv.SeriesStyle as ChartCore.BorderStyle2;
 			// Nothing is drawn without a BorderStyle2 border, with fewer than two points, or with
 			// a zero edge weight.
 			if (style == null || style.Border == null || linePath.Count < 2 || style.Edge.Weight == 0)
 				return;
 
 			// The whole path is drawn as one polyline.
-			device.Draw(new u.LineDrawCommand(style.Border, (PointF[])linePath.ToArray(typeof(PointF))));
+			device.Draw(new ChartRendering.Shapes.LineDrawCommand(style.Border, (PointF[])linePath.ToArray(typeof(PointF))));
 
 		}
 
 		#region ISeriesViewRenderer Members
-		public override k.LegendItemBase[] CreateLegendItems(k.ChartSeries seriesView)
+		public override ChartCore.LegendItemBase[] CreateLegendItems(ChartCore.ChartSeries seriesView)
 		{
-			return this.CreateLegendItemsFor(seriesView, k.ValueAxisScale.Line);
+			return this.CreateLegendItemsFor(seriesView, ChartCore.ValueAxisScale.Line);
 		}
 		#endregion
 	}

@@ -1,7 +1,5 @@
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using k = ChartCore;
-using u = ChartRendering.Shapes;
 
 namespace Charting
 {
@@ -13,7 +11,7 @@ namespace Charting
 		/// <summary>
 		/// Initializes an instance of LineXY3DChartSeries.
 		/// </summary>
-		public LineXY3DChartSeries(k.ChartLayer layer) : base (layer)
+		public LineXY3DChartSeries(ChartCore.ChartLayer layer) : base (layer)
 		{
 			
 		}
@@ -22,14 +20,14 @@ namespace Charting
 		/// Creates the polygon shape used to draw line segments.
 		/// </summary>
 		/// <param name="style">Style of the series.</param>
-		protected override GraphicShape GetLineGraphicsShape(k.StyleBase style)
+		protected override GraphicShape GetLineGraphicsShape(ChartCore.StyleBase style)
 		{
-			k.BarStyle barStyle = style as k.BarStyle;
-			u.AreaPolygon polygon = null;
+			ChartCore.BarStyle barStyle = style as ChartCore.BarStyle;
+			ChartRendering.Shapes.AreaPolygon polygon = null;
 			// Only a BarStyle yields a polygon; any other style returns null.
 			if (barStyle != null)
 			{
-				polygon = new u.AreaPolygon(barStyle.Border, barStyle.Fill.Backdrop, barStyle.Gap, barStyle.Width, null);
+				polygon = new ChartRendering.Shapes.AreaPolygon(barStyle.Border, barStyle.Fill.Backdrop, barStyle.Gap, barStyle.Width, null);
 			}
 			return polygon;
 		}
@@ -42,7 +40,7 @@ namespace Charting
 		/// <param name="points">Points to draw line of.</param>
 		protected override void DrawLineSegment(GraphicsDevice device, GraphicShape lineShape, PointF[] points)
 		{
-			u.AreaPolygon polyline = lineShape as u.AreaPolygon;
+			ChartRendering.Shapes.AreaPolygon polyline = lineShape as ChartRendering.Shapes.AreaPolygon;
 			// A single point cannot form a segment. The one polygon is reused, and its Points are
 			// replaced for every segment.
 			if (points.Length > 1 && polyline != null)
@@ -61,7 +59,7 @@ namespace Charting
 		/// <summary>
 		/// Initializes an instance of PlotXYChartSeries.
 		/// </summary>
-		public PlotXYChartSeries(k.ChartLayer layer) : base (layer)
+		public PlotXYChartSeries(ChartCore.ChartLayer layer) : base (layer)
 		{
 			
 		}
@@ -78,9 +76,9 @@ namespace Charting
 		/// <summary>
 		/// No line sample appears in the legend because this view draws no segments.
 		/// </summary>
-		public override k.LegendItemBase[] CreateLegendItems(k.ChartSeries seriesView)
+		public override ChartCore.LegendItemBase[] CreateLegendItems(ChartCore.ChartSeries seriesView)
 		{
-			return this.CreateLegendItemsFor(seriesView, k.ValueAxisScale.None);
+			return this.CreateLegendItemsFor(seriesView, ChartCore.ValueAxisScale.None);
 		}
 		#endregion
 	}

@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using ac = ChartData;
-using k = ChartCore;
 
 namespace Charting
 {
@@ -15,7 +13,7 @@ namespace Charting
 		/// <summary>
 		/// Initializes an instance of PointAndFigureChartSeries.
 		/// </summary>
-		public PointAndFigureChartSeries(k.ChartLayer layer) : base(layer, false){}
+		public PointAndFigureChartSeries(ChartCore.ChartLayer layer) : base(layer, false){}
 
 		/// <summary>
 		/// Returns the series index used for the given scale mode.
@@ -64,16 +62,16 @@ namespace Charting
 		/// <param name="device">Graphics device instance.</param>
 		/// <param name="seriesView">Series view object.</param>
 		/// <param name="seriesNo">Series index.</param>
-		protected override void drawSeriesView(GraphicsDevice device, k.ChartSeries seriesView, int seriesNo)
+		protected override void drawSeriesView(GraphicsDevice device, ChartCore.ChartSeries seriesView, int seriesNo)
 		{
 			// Columns alternate direction, starting with Up unless the first column is swapped
 			// below.
 			bool even = true;
 			ArrayList shapes = new ArrayList();
-			ac.IDataSeries Xseries = seriesView.Points[0];
-			ac.IDataSeries Yseries = seriesView.Points[1];
+			ChartData.IDataSeries Xseries = seriesView.Points[0];
+			ChartData.IDataSeries Yseries = seriesView.Points[1];
 
-			k.TickStyle style = seriesView.SeriesStyle as k.TickStyle;
+			ChartCore.TickStyle style = seriesView.SeriesStyle as ChartCore.TickStyle;
 			float barScale	=	style.Length;
 			int first, last;
 			//we need only visible points.
@@ -144,9 +142,9 @@ namespace Charting
 				shape.Draw(device);
 		}
 		//Creates EquivolumeShape instance
-		private GraphicShape CreateXAreaLayoutShape(RectangleF bounds, SwingDirection direction, int figureNum,k.ChartSeries sv)
+		private GraphicShape CreateXAreaLayoutShape(RectangleF bounds, SwingDirection direction, int figureNum,ChartCore.ChartSeries sv)
 		{
-			k.TickStyle style = sv.SeriesStyle as k.TickStyle;
+			ChartCore.TickStyle style = sv.SeriesStyle as ChartCore.TickStyle;
 			// Down uses MinorLine and Up uses MajorLine. The fallbacks are coral for down and blue
 			// for up, the reverse of the Kagi colours.
 			Line line = (direction == SwingDirection.Down) ? style.MinorLine : style.MajorLine;
@@ -166,42 +164,42 @@ namespace Charting
 
 		#region ISeriesViewRenderer Members
 
-		public override k.LegendItemBase[] CreateLegendItems( k.ChartSeries seriesView )
+		public override ChartCore.LegendItemBase[] CreateLegendItems( ChartCore.ChartSeries seriesView )
 		{
 			// Two items are built, upswing then downswing, sharing one transparent backdrop.
 			// Labels get the series name as a prefix when it is not empty.
 			ArrayList notes = new ArrayList();
-			k.TickStyle style = seriesView.SeriesStyle as k.TickStyle;
+			ChartCore.TickStyle style = seriesView.SeriesStyle as ChartCore.TickStyle;
 			string seriesName = SeriesRenderer.GetSeriesLabel(seriesView);
 			string defStr1 = DataDynamics.ActiveReports.Chart.Globalization.ResourceLoader.GetString("Description_Upswing_Line");
 			string defStr2 = DataDynamics.ActiveReports.Chart.Globalization.ResourceLoader.GetString("Description_Downswing_Line");
 
-			k.BackdropElement bkg = new k.BackdropElement(new Backdrop());
+			ChartCore.BackdropElement bkg = new ChartCore.BackdropElement(new Backdrop());
 
 			bkg.Backdrop.Style = BackdropStyle.Transparent;
-			k.LegendMarker style1 = new k.LegendMarker();
+			ChartCore.LegendMarker style1 = new ChartCore.LegendMarker();
 			style1.Outline = style.MajorLine == null ? CreateDefaultLine(SwingDirection.Up) : style.MajorLine;
 			style1.FillStyle = bkg;
-			style1.Shape = k.LegendMarker.MarkerShape.Line;
+			style1.Shape = ChartCore.LegendMarker.MarkerShape.Line;
 			style1.Visible = true;
 
-			k.LegendItemBase note1 = new k.LegendItem2(k.ValueAxisScale.None, null, seriesName == string.Empty ? defStr1 :
+			ChartCore.LegendItemBase note1 = new ChartCore.LegendItem2(ChartCore.ValueAxisScale.None, null, seriesName == string.Empty ? defStr1 :
 				seriesName + ": " + defStr1, style1);
 			notes.Add(note1);
 
-			k.LegendMarker style2 = new k.LegendMarker();
+			ChartCore.LegendMarker style2 = new ChartCore.LegendMarker();
 			style2.Outline =  style.MinorLine == null ? CreateDefaultLine(SwingDirection.Down) : style.MinorLine;
 			style2.FillStyle = bkg;
 			// The downswing marker uses the Area shape, while the upswing marker uses Line.
-			style2.Shape = k.LegendMarker.MarkerShape.Area;
+			style2.Shape = ChartCore.LegendMarker.MarkerShape.Area;
 			style2.Visible = true;
 
-			k.LegendItemBase note2 = new k.LegendItem2(k.ValueAxisScale.None,
+			ChartCore.LegendItemBase note2 = new ChartCore.LegendItem2(ChartCore.ValueAxisScale.None,
 				null, seriesName == string.Empty ? defStr2 :
 				seriesName + ": " + defStr2, style2);
 			notes.Add(note2);
 
-			return notes.ToArray(typeof(k.LegendItemBase)) as k.LegendItemBase[];
+			return notes.ToArray(typeof(ChartCore.LegendItemBase)) as ChartCore.LegendItemBase[];
 		}
 		#endregion
 

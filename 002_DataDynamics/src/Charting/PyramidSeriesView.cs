@@ -2,8 +2,6 @@ using System;
 using System.Collections;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using k = ChartCore;
-using u = ChartRendering.Shapes;
 
 namespace Charting
 {
@@ -16,7 +14,7 @@ namespace Charting
 		/// <summary>
 		/// Construct pyramid. 
 		/// </summary>
-		public PyramidChartSeries(k.ChartLayer layer):base(layer){}
+		public PyramidChartSeries(ChartCore.ChartLayer layer):base(layer){}
 
 		#region PyramidView Members
 
@@ -25,7 +23,7 @@ namespace Charting
 		/// Slices are stacked from the top of the layer, each as tall as its scaled value and
 		/// narrowing as earlier slices use up the scale.
 		/// </summary>
-		protected override void DrawSeriesView(GraphicsDevice device, k.ChartLayer chartLayer, PointF center, float layerWidth, float layerHeight, k.ChartSeries sv)
+		protected override void DrawSeriesView(GraphicsDevice device, ChartCore.ChartLayer chartLayer, PointF center, float layerWidth, float layerHeight, ChartCore.ChartSeries sv)
 		{
 			double maxValue;
 			SliceSeriesRenderer.Slice[] toDrawParams = this.GetSlices(sv, out maxValue);
@@ -40,7 +38,7 @@ namespace Charting
 				return;
 			}
 			
-			k.MarkerStyle2 pStyle = sv.SeriesStyle as k.MarkerStyle2;
+			ChartCore.MarkerStyle2 pStyle = sv.SeriesStyle as ChartCore.MarkerStyle2;
 			float horizScale = 1;
 			float vertScale = (float) maxValue;
 			float spaceScale = 0f;
@@ -106,7 +104,7 @@ namespace Charting
 		#region For inheritors
 		//This method assumes that ordered array of pyramid segments will be drawn.
 		//So inheritors must override at least one of this methods.
-		protected virtual GraphicShape CreatePyramidSegment(RectangleF bounds, float topFactor, int itemIndex, k.ChartSeries sv)
+		protected virtual GraphicShape CreatePyramidSegment(RectangleF bounds, float topFactor, int itemIndex, ChartCore.ChartSeries sv)
 		{
 			// The item index and container go to the shape for mouse tracking.
 			PyramidSegment shape = new PyramidSegment(bounds, topFactor, itemIndex, sv.Container);
@@ -184,13 +182,13 @@ namespace Charting
 	{
 		#region Construction and initializing
 		//Public constructor
-		public Pyramid3DChartSeries(k.ChartLayer layer):base(layer)
+		public Pyramid3DChartSeries(ChartCore.ChartLayer layer):base(layer)
 		{ }
 		#endregion
 
 		#region Abstract members implementation
 		//Creates 3D pyramid segments.
-		protected override GraphicShape CreatePyramidSegment(RectangleF bounds, float topFactor, int itemIndex, k.ChartSeries sv)
+		protected override GraphicShape CreatePyramidSegment(RectangleF bounds, float topFactor, int itemIndex, ChartCore.ChartSeries sv)
 		{
 			SortedPyramidSegment shape = new SortedPyramidSegment(bounds, topFactor, itemIndex, sv);
 			
@@ -214,7 +212,7 @@ namespace Charting
 			private RectangleF bounds;
 			private float topFactor;
 			private PointF center;
-			private k.PointLabelMode labelStyle;
+			private ChartCore.PointLabelMode labelStyle;
 			private float alp;
 																					
 			private Line line;
@@ -239,9 +237,9 @@ namespace Charting
 				GraphicShape shape;
 				// The Outside label mode draws a 3D bar with pitch 4; every other mode draws a
 				// cone.
-				if (this.labelStyle == k.PointLabelMode.Outside)
+				if (this.labelStyle == ChartCore.PointLabelMode.Outside)
 				{
-					u.Bar3DShape bar = new u.Bar3DShape(this.OutlineStyle, this.FillBackdrop, this.bounds);
+					ChartRendering.Shapes.Bar3DShape bar = new ChartRendering.Shapes.Bar3DShape(this.OutlineStyle, this.FillBackdrop, this.bounds);
 					bar.TopRadius = this.topFactor;
 					bar.BottomRadius = alp;
 					bar.Pitch = 4;
@@ -250,7 +248,7 @@ namespace Charting
 				}
 				else
 				{
-					u.ConeShape cone = new u.ConeShape(this.OutlineStyle, this.FillBackdrop, this.bounds);
+					ChartRendering.Shapes.ConeShape cone = new ChartRendering.Shapes.ConeShape(this.OutlineStyle, this.FillBackdrop, this.bounds);
 					cone.TopRadiusFactor = this.topFactor;
 					cone.Depth = 1f;
 					shape = cone;

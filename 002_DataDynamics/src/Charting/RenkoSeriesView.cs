@@ -1,9 +1,6 @@
 using System.Collections;
 using System.Drawing;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using ac=ChartData;
-using k=ChartCore;
-using u=ChartRendering.Shapes;
 
 namespace Charting
 {
@@ -21,10 +18,10 @@ namespace Charting
 		#region Constructors and initializing
 
 		//Protected constructor
-		protected RenkoChartSeries( k.ChartLayer layer, bool performShapeSort ) : base( layer, performShapeSort ) { }
+		protected RenkoChartSeries( ChartCore.ChartLayer layer, bool performShapeSort ) : base( layer, performShapeSort ) { }
 
 		// Construct chart layer.
-		public RenkoChartSeries( k.ChartLayer layer ) : this( layer, false ){ }
+		public RenkoChartSeries( ChartCore.ChartLayer layer ) : this( layer, false ){ }
 
 		#endregion
 
@@ -35,11 +32,11 @@ namespace Charting
 		/// <param name="device">Device context to draw on.</param>
 		/// <param name="seriesView">Parent series view object.</param>
 		/// <param name="seriesNo">Overall index of the series.</param>
-		protected override void drawSeriesView(GraphicsDevice device, k.ChartSeries seriesView, int seriesNo)
+		protected override void drawSeriesView(GraphicsDevice device, ChartCore.ChartSeries seriesView, int seriesNo)
 		{
 			// Every point after the first becomes one brick, spanning from the previous extreme to
 			// the current value.
-			ac.IDataSeries ct = seriesView.FirstPoint;
+			ChartData.IDataSeries ct = seriesView.FirstPoint;
 
 			int first, last;
 			this.Layer.AxisX.GetPointsRange(out first, out last);
@@ -102,7 +99,7 @@ namespace Charting
 			}
 
 			this.SortShapes(shapes, device);
-			using(new ac.ChartUtil.RegisteredDrawScope(seriesView.Container, device, new DataDynamics.ActiveReports.Chart.Graphics.DrawParameters(-1, this.Layer.AxisX)))
+			using(new ChartData.ChartUtil.RegisteredDrawScope(seriesView.Container, device, new DataDynamics.ActiveReports.Chart.Graphics.DrawParameters(-1, this.Layer.AxisX)))
 			{
 				device.DrawCascadeShapes(shapes);
 			}
@@ -110,9 +107,9 @@ namespace Charting
 
 		//Create new Renko shape for specific direction.
 		protected virtual GraphicShape CreateRenkoShape(RectangleF bounds, SwingDirection direction,
-			k.StyleBase baseStyle)
+			ChartCore.StyleBase baseStyle)
 		{
-			k.RenkoStyle style = baseStyle as k.RenkoStyle;
+			ChartCore.RenkoStyle style = baseStyle as ChartCore.RenkoStyle;
 
 			// Down uses MajorBackdrop and Up uses MinorBackdrop. The fallbacks are coral for down
 			// and blue for up.
@@ -128,7 +125,7 @@ namespace Charting
 				body.IsInvertedY = true;
 				body.FitToRectangle(bounds);
 			}
-			return new u.BackdropItem2(style.GridLine, body, bounds);
+			return new ChartRendering.Shapes.BackdropItem2(style.GridLine, body, bounds);
 		}
 
 		//Create default backdrop for specific direction.
@@ -145,18 +142,18 @@ namespace Charting
 		/// </summary>
 		/// <param name="seriesView">Parent series view object.</param>
 		/// <returns>Legend items.</returns>
-		public override k.LegendItemBase[] CreateLegendItems( k.ChartSeries seriesView )
+		public override ChartCore.LegendItemBase[] CreateLegendItems( ChartCore.ChartSeries seriesView )
 		{
-			k.RenkoStyle style = seriesView.SeriesStyle as k.RenkoStyle;
+			ChartCore.RenkoStyle style = seriesView.SeriesStyle as ChartCore.RenkoStyle;
 			
 			// Upswing comes first; both items use GridLine as the outline.
 			return this.CreateSwingLegendItems(
-				k.ValueAxisScale.Bar,
+				ChartCore.ValueAxisScale.Bar,
 				style.GridLine,
-				new k.BackdropElement( style.MinorBackdrop == null ? GetDefaultBackdrop( SwingDirection.Up ) : style.MinorBackdrop ),
-				k.ValueAxisScale.Bar,
+				new ChartCore.BackdropElement( style.MinorBackdrop == null ? GetDefaultBackdrop( SwingDirection.Up ) : style.MinorBackdrop ),
+				ChartCore.ValueAxisScale.Bar,
 				style.GridLine,
-				new k.BackdropElement( style.MajorBackdrop == null ? GetDefaultBackdrop( SwingDirection.Down ) : style.MajorBackdrop ),
+				new ChartCore.BackdropElement( style.MajorBackdrop == null ? GetDefaultBackdrop( SwingDirection.Down ) : style.MajorBackdrop ),
 				SeriesRenderer.GetSeriesLabel( seriesView ) );
 		}
 		#endregion
@@ -172,16 +169,16 @@ namespace Charting
 		#region Constructors and initializing
 
 		//Internal constructor
-		public Renko3DChartSeries( k.ChartLayer layer ) : base( layer, true ){ }
+		public Renko3DChartSeries( ChartCore.ChartLayer layer ) : base( layer, true ){ }
 
 		#endregion
 
 		#region Abstract members implementation
 		//Creates brick shape.
 		protected override GraphicShape CreateRenkoShape(RectangleF bounds, SwingDirection direction,
-			k.StyleBase baseStyle)
+			ChartCore.StyleBase baseStyle)
 		{
-			k.RenkoStyle style = baseStyle as k.RenkoStyle;
+			ChartCore.RenkoStyle style = baseStyle as ChartCore.RenkoStyle;
 			
 			// Unlike the flat view, the backdrop is used as is, without cloning or fitting to the
 			// bounds.

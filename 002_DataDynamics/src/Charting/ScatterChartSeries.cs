@@ -1,4 +1,3 @@
-using k=ChartCore;
 
 namespace Charting
 {
@@ -7,15 +6,15 @@ namespace Charting
 	/// </summary>
 	internal sealed class ScatterChartSeries : LineAreaRenderer
 	{
-		public ScatterChartSeries(k.ChartLayer layer):base(layer){}
+		public ScatterChartSeries(ChartCore.ChartLayer layer):base(layer){}
 
 		#region ISeriesViewRenderer Members
 		/// <summary>
 		/// The legend shows no line sample.
 		/// </summary>
-		public override k.LegendItemBase[] CreateLegendItems(k.ChartSeries seriesView)
+		public override ChartCore.LegendItemBase[] CreateLegendItems(ChartCore.ChartSeries seriesView)
 		{
-			return this.CreateLegendItemsFor(seriesView, k.ValueAxisScale.None);
+			return this.CreateLegendItemsFor(seriesView, ChartCore.ValueAxisScale.None);
 		}
 		#endregion
 	}

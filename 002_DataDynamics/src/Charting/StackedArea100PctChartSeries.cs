@@ -1,4 +1,3 @@
-using k = ChartCore;
 
 
 namespace Charting
@@ -11,6 +10,6 @@ namespace Charting
 		/// <summary>
 		/// Passes true, so IsStacked100Pct reports the 100% mode.
 		/// </summary>
-		public StackedArea100PctChartSeries(k.ChartLayer layer):base(layer, true){}
+		public StackedArea100PctChartSeries(ChartCore.ChartLayer layer):base(layer, true){}
 	}
 }

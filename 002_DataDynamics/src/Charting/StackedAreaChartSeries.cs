@@ -1,4 +1,3 @@
-using k=ChartCore;
 
 namespace Charting
 {
@@ -7,19 +6,19 @@ namespace Charting
 	/// </summary>
 	internal partial class StackedAreaChartSeries : StackedSeries
 	{
-		public StackedAreaChartSeries(k.ChartLayer layer):base(layer, false){}
+		public StackedAreaChartSeries(ChartCore.ChartLayer layer):base(layer, false){}
 
 		/// <summary>
 		/// Lets the 100% subclass pass true for IsStacked100Pct.
 		/// </summary>
-		protected StackedAreaChartSeries(k.ChartLayer layer, bool isStacked100):base(layer, isStacked100){}
+		protected StackedAreaChartSeries(ChartCore.ChartLayer layer, bool isStacked100):base(layer, isStacked100){}
 
 		#region AreaView Members
 
-		public override k.LegendItemBase[] CreateLegendItems( k.ChartSeries seriesView )
+		public override ChartCore.LegendItemBase[] CreateLegendItems( ChartCore.ChartSeries seriesView )
 		{	
 			// The legend shows an area sample.
-			return this.CreateLegendItemsFor(seriesView, k.ValueAxisScale.Area);
+			return this.CreateLegendItemsFor(seriesView, ChartCore.ValueAxisScale.Area);
 		}
 		#endregion
 	}

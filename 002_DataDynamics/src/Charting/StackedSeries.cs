@@ -1,6 +1,5 @@
 using System;
 using DataDynamics.ActiveReports.Chart.Graphics;
-using k=ChartCore;
 
 namespace Charting
 {
@@ -25,7 +24,7 @@ namespace Charting
 		/// </summary>
 		/// <param name="layer">parent layer</param>
 		/// <param name="isStacked100Pct">is series stacked 100 of simple one</param>
-		protected StackedSeries(k.ChartLayer layer, bool isStacked100Pct) : base(layer) 
+		protected StackedSeries(ChartCore.ChartLayer layer, bool isStacked100Pct) : base(layer) 
 		{
 			mIsStacked100Pct = isStacked100Pct;
 		}
@@ -42,7 +41,7 @@ namespace Charting
 		protected override void DrawLayer(GraphicsDevice device)
 		{
 			System.Collections.ArrayList series = new System.Collections.ArrayList();
-			foreach (k.ChartSeries sv in GetFilteredSeriesColl())
+			foreach (ChartCore.ChartSeries sv in GetFilteredSeriesColl())
 				series.Add(sv);
 			double[,] data = new double[series.Count, pointCount];
 			for (int i = 0; i < pointCount; i++)
@@ -50,7 +49,7 @@ namespace Charting
 				double total = 0;
 				for (int s = 0; s < series.Count; s++)
 				{
-					ChartData.StatisticsDataProvider values = ((k.ChartSeries)series[s]).FirstPoint;
+					ChartData.StatisticsDataProvider values = ((ChartCore.ChartSeries)series[s]).FirstPoint;
 					int index = firstPoint + i;
 					data[s, i] = index < values.Count && !values.IsEmpty(index) ? values[index] : 0;
 					total += Math.Abs(data[s, i]);
@@ -69,12 +68,12 @@ namespace Charting
 		/// Positive values add to max and negative values to min across the filtered series, so the
 		/// range always includes 0. Series that are too short or empty at pointIndex are skipped.
 		/// </summary>
-		public static void GetStackedRange(k.ChartLayer layer, int pointIndex, out double min, out double max)
+		public static void GetStackedRange(ChartCore.ChartLayer layer, int pointIndex, out double min, out double max)
 		{
-			k.LogarithmicAxis scale = layer.AxisY as k.LogarithmicAxis;
+			ChartCore.LogarithmicAxis scale = layer.AxisY as ChartCore.LogarithmicAxis;
 			min = max = 0;
 			System.Collections.IEnumerable en = layer.Renderer.GetFilteredSeriesColl();
-			foreach (k.ChartSeries sv in en)
+			foreach (ChartCore.ChartSeries sv in en)
 			{
 				double value;
 				if (sv.FirstPoint.Count > pointIndex && !sv.FirstPoint.IsEmpty(pointIndex))

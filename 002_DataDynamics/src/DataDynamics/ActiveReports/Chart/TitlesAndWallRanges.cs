@@ -6,7 +6,6 @@ using prg=DataDynamics.ActiveReports.Chart.Globalization;
 using gcg=DataDynamics.ActiveReports.Chart.Graphics;
 using cnv=DataDynamics.ActiveReports.Chart.Exchange;
 using an=DataDynamics.ActiveReports.Chart.Annotations;
-using cs=global::ChartCore;
 using DataDynamics.ActiveReports.Chart.InternalC;
 
 namespace DataDynamics.ActiveReports.Chart
@@ -433,19 +432,19 @@ namespace DataDynamics.ActiveReports.Chart
 		/// differs from the cached one. Generation 0 never forces a rebuild by itself. Because the
 		/// dirty getter always returns true, this check rebuilds on every call.
 		/// </summary>
-		internal override cs.ObjectBase ToCoreObject(int generation)
+		internal override ChartCore.ObjectBase ToCoreObject(int generation)
 		{
 			if(((IGraphItem)this).IsDirty || _2dXmlObject==null
 				|| generation!=0 && generation!=_2dXmlGeneration)
 			{
-				_2dXmlObject=new cs.WallGridLine();
+				_2dXmlObject=new ChartCore.WallGridLine();
 				_2dXmlObject.Border=Border.ToCoreBorder(generation);
-				_2dXmlObject.Backdrop=(cs.BackdropElement)Backdrop.GetCoreObject(generation);
+				_2dXmlObject.Backdrop=(ChartCore.BackdropElement)Backdrop.GetCoreObject(generation);
 				_2dXmlObject.Visible = Visible;
 				_2dXmlObject.Axes=_adjacentAxes.ToCoreCollection(generation);
 				_2dXmlObject.DrawOnTop = DrawOnTopOfGridLines;
 				_2dXmlObject.EndValue = EndValue;
-				_2dXmlObject.Axis=PrimaryAxis==null?null:(cs.CoreAxis)PrimaryAxis.GetCoreObject(generation);
+				_2dXmlObject.Axis=PrimaryAxis==null?null:(ChartCore.CoreAxis)PrimaryAxis.GetCoreObject(generation);
 				_2dXmlObject.StartValue = StartValue;
 				if(((IMouseEnabled)this).NeedMouseHandling())
 				{
@@ -495,7 +494,7 @@ namespace DataDynamics.ActiveReports.Chart
 		#endregion
 
 		#region
-		private cs.WallGridLine _2dXmlObject=null;
+		private ChartCore.WallGridLine _2dXmlObject=null;
 		private int _2dXmlGeneration=0;
 		#endregion
 	}
@@ -657,12 +656,12 @@ namespace DataDynamics.ActiveReports.Chart
 		/// <summary>
 		/// Null core objects are skipped, so the result can be shorter than the collection.
 		/// </summary>
-		internal cs.WallGridLineCollection ToCoreCollection(int generation)
+		internal ChartCore.WallGridLineCollection ToCoreCollection(int generation)
 		{
-			cs.WallGridLineCollection wrs = new cs.WallGridLineCollection();
+			ChartCore.WallGridLineCollection wrs = new ChartCore.WallGridLineCollection();
 			foreach(WallRange w in this)
 			{
-				cs.WallGridLine _2dwr=(cs.WallGridLine)w.GetCoreObject(generation);
+				ChartCore.WallGridLine _2dwr=(ChartCore.WallGridLine)w.GetCoreObject(generation);
 				if(_2dwr!=null)
 					wrs.Add(_2dwr);
 			}

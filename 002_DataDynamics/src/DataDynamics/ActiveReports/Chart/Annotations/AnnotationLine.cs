@@ -5,8 +5,6 @@ using System.Drawing.Design;
 using prg=DataDynamics.ActiveReports.Chart.Globalization;
 using Gr=DataDynamics.ActiveReports.Chart.Graphics;
 using an=DataDynamics.ActiveReports.Chart.Annotations;
-using cs=global::ChartCore;
-using ly=global::ChartCore;
 using DataDynamics.ActiveReports.Chart.InternalC;
 
 namespace DataDynamics.ActiveReports.Chart.Annotations
@@ -166,22 +164,22 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 		private int _end_inx=0;
 		#endregion
 		#region Core Obj + Locals
-		private ly.CoreAnnotationLine _2dObject=null;
+		private ChartCore.CoreAnnotationLine _2dObject=null;
 		private int _2dObject_Generation=0;
 		#endregion
 		#region Core Obj Creation
 		/// <summary>
 		/// Anti-aliasing is applied on every call, even when the cached object is reused.
 		/// </summary>
-		internal override cs.ObjectBase ToCoreObject(int generation)
+		internal override ChartCore.ObjectBase ToCoreObject(int generation)
 		{
 			if(((IGraphItem)this).IsDirty || _2dObject==null
 				|| generation!=0 && generation!=_2dObject_Generation)
 			{
-				_2dObject= new ly.CoreAnnotationLine();
+				_2dObject= new ChartCore.CoreAnnotationLine();
 				_2dObject.Line=Line;
-				_2dObject.StartPoint=new ly.CorePoint2d(this.StartPoint.X,this.StartPoint.Y);
-				_2dObject.EndPoint=new ly.CorePoint2d(this.EndPoint.X,this.EndPoint.Y);
+				_2dObject.StartPoint=new ChartCore.CorePoint2d(this.StartPoint.X,this.StartPoint.Y);
+				_2dObject.EndPoint=new ChartCore.CorePoint2d(this.EndPoint.X,this.EndPoint.Y);
 				if(((IMouseEnabled)this).NeedMouseHandling())
 					_2dObject.MouseHandler=this;
 				((IGraphItem)this).IsDirty=false;

@@ -11,7 +11,6 @@ using Gr=DataDynamics.ActiveReports.Chart.Graphics;
 using gcg=DataDynamics.ActiveReports.Chart.Graphics;
 using an=DataDynamics.ActiveReports.Chart.Annotations;
 using prs=DataDynamics.ActiveReports.Chart.Exchange;
-using ly=global::ChartCore;
 
 namespace DataDynamics.ActiveReports.Chart.Annotations
 {
@@ -267,22 +266,22 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 		/// every line is added and connected, so line endpoints attach to text bars that already
 		/// exist.
 		/// </summary>
-		internal ly.BackdropRenderer GetNativeHolder(int generation)
+		internal ChartCore.BackdropRenderer GetNativeHolder(int generation)
 		{
 			return ToCoreCollection(generation);
 		}
 
-		internal ly.BackdropRenderer ToCoreCollection(int generation)
+		internal ChartCore.BackdropRenderer ToCoreCollection(int generation)
 		{
 			if(this.Count==0)return null;
 			if(((IGraphItem)this).IsDirty || _2dAnnCol==null
 				|| generation!=0 && generation!=_2dAnnCol_Generation)
 			{
-				_2dAnnCol=new ly.BackdropRenderer();
+				_2dAnnCol=new ChartCore.BackdropRenderer();
 				foreach(an::Annotation ann in this)
 				{
-					ly.CoreAnnotation _2dAnn=(ly.CoreAnnotation)ann.GetCoreObject(generation);
-					if(_2dAnn is ly.CoreConnectableAnnotation)
+					ChartCore.CoreAnnotation _2dAnn=(ChartCore.CoreAnnotation)ann.GetCoreObject(generation);
+					if(_2dAnn is ChartCore.CoreConnectableAnnotation)
 						_2dAnnCol.Annotations.Add(_2dAnn);
 				}
 				foreach(an::Annotation ann in this)
@@ -290,15 +289,15 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 					if(ann is an::AnnotationLine)
 					{
 						an::AnnotationLine al=(an::AnnotationLine)ann;
-						ly.CoreAnnotationLine _2dAnnLine=(ly.CoreAnnotationLine)al.GetCoreObject(generation);
+						ChartCore.CoreAnnotationLine _2dAnnLine=(ChartCore.CoreAnnotationLine)al.GetCoreObject(generation);
 						_2dAnnCol.Annotations.Add(_2dAnnLine);
 						// Core objects are cached per annotation, so this returns the same
 						// instance already added above, provided the connected text bar belongs to
 						// this collection.
-						ly.CoreConnectableAnnotation start=al.StartConnection!=null
-							?(ly.CoreConnectableAnnotation)al.StartConnection.GetCoreObject(generation):null;
-						ly.CoreConnectableAnnotation end=al.EndConnection!=null
-							?(ly.CoreConnectableAnnotation)al.EndConnection.GetCoreObject(generation):null;
+						ChartCore.CoreConnectableAnnotation start=al.StartConnection!=null
+							?(ChartCore.CoreConnectableAnnotation)al.StartConnection.GetCoreObject(generation):null;
+						ChartCore.CoreConnectableAnnotation end=al.EndConnection!=null
+							?(ChartCore.CoreConnectableAnnotation)al.EndConnection.GetCoreObject(generation):null;
 						if(start!=null)start.Connect(_2dAnnLine.StartPoint,al.StartConnectionIndex);
 						if(end!=null)end.Connect(_2dAnnLine.EndPoint,al.EndConnectionIndex);
 					}
@@ -310,7 +309,7 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 		}
 		#endregion
 		#region locals
-		private ly.BackdropRenderer _2dAnnCol=null;
+		private ChartCore.BackdropRenderer _2dAnnCol=null;
 		private int _2dAnnCol_Generation=0;
 		#endregion
 
