@@ -642,8 +642,8 @@ namespace Tests
 					{
 						ChartData.ChartRenderer renderer = new ChartData.ChartRenderer();
 						renderer.Device = new ChartRendering.Text.GdiDevice(new ChartRendering.Text.GdiChartGraphics(g));
-						renderer.Device.hps = new DataDynamics.ActiveReports.Chart.Graphics.Bar(240, 180, 100);
-						renderer.Device.hpt = new Rectangle(0, 0, 240, 180);
+						renderer.Device.Volume = new DataDynamics.ActiveReports.Chart.Graphics.Bar(240, 180, 100);
+						renderer.Device.Viewport = new Rectangle(0, 0, 240, 180);
 						chart.PrepareCoreEngine(renderer);
 						Assert.DoesNotThrow(delegate { renderer.Render(new RectangleF(0, 0, 240, 180)); }, type.ToString());
 					}

@@ -154,24 +154,24 @@ namespace ChartCore
 					this.axisX_.gzn, this.axisY_.gzn
 					);
 
-				// The previous hqj value is saved, forced to true for the renderer, and restored
+				// The previous InSeriesLayer value is saved, forced to true for the renderer, and restored
 				// afterwards. If the renderer throws, the restore is skipped.
-				bool addMask = layerDrawContext.Source.hqj;
-				layerDrawContext.Source.hqj = true;
+				bool addMask = layerDrawContext.Source.InSeriesLayer;
+				layerDrawContext.Source.InSeriesLayer = true;
 
 				this.Renderer.Draw(layerDrawContext.Source, ref layerDrawContext);
 
-				layerDrawContext.Source.hqj = addMask;
+				layerDrawContext.Source.InSeriesLayer = addMask;
 
 
-				// The backdrop is drawn after the series with hqf set to zero, and the saved hqf
+				// The backdrop is drawn after the series with Shading set to zero, and the saved Shading
 				// is put back afterwards.
 				if(this.Backdrop != null)
 				{
-					float saveZ = layerDrawContext.Source.hqf;
-					layerDrawContext.Source.hqf = 0;
+					float saveZ = layerDrawContext.Source.Shading;
+					layerDrawContext.Source.Shading = 0;
 					this.Backdrop.blc(layerDrawContext.Source, this.AxisX, this.AxisY);
-					layerDrawContext.Source.hqf = saveZ;
+					layerDrawContext.Source.Shading = saveZ;
 				}
 			}
 			finally
@@ -185,7 +185,7 @@ namespace ChartCore
 		#region Internal methods and properties
 		#region Tooltip generation
 		/// <summary>
-		/// Returns true only when a non-empty label was drawn for Series at pointIndex. hqf is
+		/// Returns true only when a non-empty label was drawn for Series at pointIndex. Shading is
 		/// restored whether or not drawing happened.
 		/// </summary>
 		internal bool DrawLabel(GraphicsDevice device)
@@ -193,8 +193,8 @@ namespace ChartCore
 			bool ret = false;
 			if(this.Series != null)
 			{
-				float saveZ = device.hqf;
-				device.hqf = 0;
+				float saveZ = device.Shading;
+				device.Shading = 0;
 				string toolTipText = this.FormatLabel(this.Series, this.pointIndex, this.Label.Text);
 				if(toolTipText != null && toolTipText.Length > 0)
 				{
@@ -202,14 +202,14 @@ namespace ChartCore
 					// is flipped on its height, so LabelAnchor is read in that frame.
 					using(new GraphicsDevice.DeviceScope(device))
 					{
-						device.hqf = 0;
-						device.hpt = new Rectangle(Point.Empty, device.hpt.Size);
-						device.SetPlane(Vector3d.Multiply(Vector3d.UnitY, device.hpt.Height), Vector3d.UnitX, Vector3d.Negate(Vector3d.UnitY));
+						device.Shading = 0;
+						device.Viewport = new Rectangle(Point.Empty, device.Viewport.Size);
+						device.SetPlane(Vector3d.Multiply(Vector3d.UnitY, device.Viewport.Height), Vector3d.UnitX, Vector3d.Negate(Vector3d.UnitY));
 						this.Label.DrawLabel(device, this.LabelAnchor, toolTipText, 0);
 					}
 					ret = true;
 				}
-				device.hqf = saveZ;
+				device.Shading = saveZ;
 			}
 			return ret;
 		}

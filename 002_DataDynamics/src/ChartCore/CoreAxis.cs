@@ -414,7 +414,7 @@ namespace ChartCore
 				if (bop)
 				{
 					float cross = boq * (gyy ? 1 : -1);
-					device.SetPlane(Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqc, cross)), device.hqb, device.hqc);
+					device.SetPlane(Vector3d.Sum(device.Origin, Vector3d.Multiply(device.AxisY, cross)), device.AxisX, device.AxisY);
 				}
 				using (new ChartData.ChartUtil.RegisteredDrawScope(this, device))
 				{
@@ -447,7 +447,7 @@ namespace ChartCore
 		{
 			using (new GraphicsDevice.DeviceScope(device))
 			{
-				device.SetPlane(Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqc, lane)), device.hqb, device.hqc);
+				device.SetPlane(Vector3d.Sum(device.Origin, Vector3d.Multiply(device.AxisY, lane)), device.AxisX, device.AxisY);
 				Draw(device);
 			}
 		}

@@ -30,8 +30,8 @@ namespace ChartCore
 			for (int i = 0; i < 3 && gdi != null; i++)
 			{
 				Bar size = new Bar(Math.Max(1, (int)width), Math.Max(1, (int)height), (int)(Math.Min(width, height) * depthRatio));
-				device.hps = size;
-				device.hpt = Rectangle.Ceiling(area);
+				device.Volume = size;
+				device.Viewport = Rectangle.Ceiling(area);
 				RectangleF projected = GetProjectedBounds(gdi, size);
 				if (projected.Width <= 0 || projected.Height <= 0)
 					break;
@@ -44,8 +44,8 @@ namespace ChartCore
 			{
 				// A perspective view is not symmetric about the space's centre: the projection is
 				// moved so that its bounds stand in the middle of the area.
-				device.hps = plotSize;
-				device.hpt = Rectangle.Ceiling(area);
+				device.Volume = plotSize;
+				device.Viewport = Rectangle.Ceiling(area);
 				RectangleF projected = GetProjectedBounds(gdi, plotSize);
 				plotBounds.Offset(area.X + area.Width / 2 - projected.X - projected.Width / 2, area.Y + area.Height / 2 - projected.Y - projected.Height / 2);
 			}

@@ -338,8 +338,8 @@ namespace ChartCore
 			using (new DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice.DeviceScope(device))
 			{
 				ApplyView(device);
-				device.hps = new DataDynamics.ActiveReports.Chart.Graphics.Bar(100, 100, 100);
-				device.hpt = new Rectangle(0, 0, 100, 100);
+				device.Volume = new DataDynamics.ActiveReports.Chart.Graphics.Bar(100, 100, 100);
+				device.Viewport = new Rectangle(0, 0, 100, 100);
 				// set axes ranges depending on what series are present
 				xAxis.boo = backWall.Visible ? backWall.Thickness : 0;
 				yAxis.boo = sideWall.Visible ? sideWall.Thickness : 0;
@@ -389,16 +389,16 @@ namespace ChartCore
 		/// </summary>
 		private void ApplyView(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device)
 		{
-			device.hpu = ViewAngleX;
-			device.hpv = ViewAngleY;
-			device.hpw = viewOffsetX;
-			device.hpx = viewOffsetY;
-			device.hpy = ViewDepth;
-			device.hpz = projection;
-			device.hqf = shading;
-			device.hqi = smoothEdges;
-			device.hqg = lightSource;
-			device.hqe = swapAxes;
+			device.AngleX = ViewAngleX;
+			device.AngleY = ViewAngleY;
+			device.OffsetX = viewOffsetX;
+			device.OffsetY = viewOffsetY;
+			device.ViewDepth = ViewDepth;
+			device.ProjectionType = projection;
+			device.Shading = shading;
+			device.InfiniteLight = smoothEdges;
+			device.LightSource = lightSource;
+			device.SwapAxes = swapAxes;
 		}
 
 		/// <summary>
@@ -822,8 +822,8 @@ namespace ChartCore
 					calcWidth, calcHeight,
 					(int)(System.Math.Min(calcWidth, calcHeight) * (projection != DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Orthogonal ? depthRatio : 0.0f))
 					);
-				device.hps = spaceSize;
-				device.hpt = Rectangle.Ceiling(newCalcArea);
+				device.Volume = spaceSize;
+				device.Viewport = Rectangle.Ceiling(newCalcArea);
 
 				// This cast throws for any device that is not a GdiDevice.
 				RectangleF range1 = GetProjectedBounds((ChartRendering.Text.GdiDevice)device, spaceSize);
@@ -855,9 +855,9 @@ namespace ChartCore
 			{
 				// When clipping is on, the device rectangle itself is the bound and no projection
 				// is done.
-				return device.hpt;
+				return device.Viewport;
 			}
-			if (device.hpt.Width <= 1 || device.hpt.Height <= 1)
+			if (device.Viewport.Width <= 1 || device.Viewport.Height <= 1)
 			{
 				return RectangleF.Empty;
 			}
@@ -901,7 +901,7 @@ namespace ChartCore
 		private void AdjustBounds(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, ref RectangleF bounds)
 		{
 			// Degenerate device areas of 1 pixel or less leave the bounds unchanged.
-			if (device.hpt.Width <= 1 || device.hpt.Height <= 1)
+			if (device.Viewport.Width <= 1 || device.Viewport.Height <= 1)
 			{
 				return;
 			}
@@ -1004,7 +1004,7 @@ namespace ChartCore
 		protected override void draw(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device)
 		{
 			base.draw(device);
-			object clipMask = device.hql;
+			object clipMask = device.State;
 			try
 			{
 				ApplyView(device);
@@ -1052,8 +1052,8 @@ namespace ChartCore
 				{
 					yAxis.boq = xAxis.ToWorldFromValue(yAxis.gyo);
 				}
-				device.hps = plotSize;
-				device.hpt = Rectangle.Ceiling(plotBounds);
+				device.Volume = plotSize;
+				device.Viewport = Rectangle.Ceiling(plotBounds);
 				// draw the walls that lie behind the series
 				if (!hideWalls)
 				{
@@ -1142,7 +1142,7 @@ namespace ChartCore
 			{
 				// The clip and clip mask are restored on every path, including the early return.
 				device.SetClip(RectangleF.Empty);
-				device.hql = clipMask;
+				device.State = clipMask;
 			}
 		}
 
@@ -1182,8 +1182,8 @@ namespace ChartCore
 
 		public static bool IsWallVisible(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, PlotWall wall)
 		{
-			// Swapped axes (hqe) mirror the plot, which turns every wall's orientation around.
-			return device.fld(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Zero, wall.FirstAxis.gzn, wall.SecondAxis.gzn) ^ device.hqe;
+			// Swapped axes (SwapAxes) mirror the plot, which turns every wall's orientation around.
+			return device.fld(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Zero, wall.FirstAxis.gzn, wall.SecondAxis.gzn) ^ device.SwapAxes;
 		}
 
 		#endregion Methods

@@ -108,12 +108,12 @@ namespace ChartCore
                 return;
 
 			ip.Vector3d xAxis=ip.Vector3d.VectorProduct(firstAxis.gzn, secondAxis.gzn);
-			if(device.hqe)
+			if(device.SwapAxes)
 				xAxis=ip.Vector3d.Negate(xAxis);
 
 			// The grid is skipped only when the plane value is zero and the projection is
 			// Identical.
-			bool drawGrid = (xAxis.huu!=0.0F || device.hpz!=ip.ProjectionType.Identical);
+			bool drawGrid = (xAxis.huu!=0.0F || device.ProjectionType!=ip.ProjectionType.Identical);
 
 			using(new ChartUtil.RegisteredDrawScope(this, device))
 			{
@@ -135,15 +135,15 @@ namespace ChartCore
 					// A box with depth is drawn only when the thickness is positive and the
 					// projection is not Identical; otherwise a flat backdrop is used, and only
 					// when the grid is drawn.
-					if(wallThickness>0.0F && device.hpz!=ip.ProjectionType.Identical)			
+					if(wallThickness>0.0F && device.ProjectionType!=ip.ProjectionType.Identical)			
 					{
 						bdps=new BoxShape(null, bd, rect);
 						thickness=wallThickness;
 						bool treeD = (ip.Vector3d.ScalarProduct(ip.Vector3d.VectorProduct(firstAxis.gzn, secondAxis.gzn), ip.Vector3d.UnitZ)!=0.0F);
 						// In orthogonal projection with depth, the thickness is divided by 1 plus
-						// the length of (hpw, hpx); with 3 and 4 it becomes thickness/6.
-						if(device.hpz==ip.ProjectionType.Orthogonal && treeD)
-							thickness/=1f+(float)Math.Sqrt(device.hpw*device.hpw + device.hpx*device.hpx);
+						// the length of (OffsetX, OffsetY); with 3 and 4 it becomes thickness/6.
+						if(device.ProjectionType==ip.ProjectionType.Orthogonal && treeD)
+							thickness/=1f+(float)Math.Sqrt(device.OffsetX*device.OffsetX + device.OffsetY*device.OffsetY);
 						((BoxShape) bdps).Depth = thickness;
 					}
 					else
@@ -155,11 +155,11 @@ namespace ChartCore
 						bdps.Draw(device);
 				}
 				// The side planes are drawn only after a box gave the wall a positive thickness.
-				if(thickness>0.0F && device.hpz!=ip.ProjectionType.Identical)
+				if(thickness>0.0F && device.ProjectionType!=ip.ProjectionType.Identical)
 				{
 					//left plane
 					ip.Vector3d yAxis=ip.Vector3d.VectorProduct(secondAxis.gzn, firstAxis.gzn);
-					if(device.hqe)
+					if(device.SwapAxes)
 						yAxis=ip.Vector3d.Negate(yAxis);		
 					ip.Vector3d yz=ip.Vector3d.Multiply(firstAxis.gzn, firstAxis.gzg);
 					// Each side plane is set and its grid lines drawn only when fld accepts the

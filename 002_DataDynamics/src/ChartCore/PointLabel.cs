@@ -101,7 +101,7 @@ namespace ChartCore
 				TextAnchor anchor;
 				int dx, dy;
 				GetAnchorAndOffset(Alignment, out anchor, out dx, out dy);
-				bool reverted = device.hqe;
+				bool reverted = device.SwapAxes;
 				// A reverted device swaps the axes, so the offset directions and the measured size
 				// are swapped to match.
 				if(reverted) { int z = dx; dx = dy; dy = z; }

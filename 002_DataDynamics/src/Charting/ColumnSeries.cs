@@ -115,12 +115,12 @@ namespace Charting
 			DataDynamics.ActiveReports.Chart.Graphics.Vector3d Q =
 				DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Sum 
 				(
-					device.hqa,
+					device.Origin,
 					DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Divide (
-						DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply (device.hqd, apointbw), 2
+						DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply (device.AxisZ, apointbw), 2
 					)
 				);
-			device.SetPlane (Q, device.hqb, device.hqc);
+			device.SetPlane (Q, device.AxisX, device.AxisY);
 		}
 
 		protected virtual DataDynamics.ActiveReports.Chart.Graphics.GraphicShape CreateLineBox (RectangleF bounds, SwingDirection direction, ChartCore.StyleBase baseStyle)

@@ -124,7 +124,7 @@ namespace Charting
 
 			try
 			{				
-				device.SetPlane( Vector3d.Sum(device.hqa, new Vector3d( endingPoint.X, zeroPoint.Y, 0 )),
+				device.SetPlane( Vector3d.Sum(device.Origin, new Vector3d( endingPoint.X, zeroPoint.Y, 0 )),
 					Vector3d.Negate(Vector3d.UnitZ), Vector3d.UnitY );
 
 				
@@ -139,10 +139,10 @@ namespace Charting
 				else
 					fillBKD.FitToRectangle( rcBackdrop );
 
-				BackdropItem2 hqb = new BackdropItem2(   seriesStyle.Border, fillBKD, 
+				BackdropItem2 side = new BackdropItem2(   seriesStyle.Border, fillBKD, 
 					0, 0, seriesStyle.Gap, endingPoint.Y - zeroPoint.Y  );
 
-				device.fkq( hqb );
+				device.fkq( side );
 			}
 			finally
 			{
@@ -165,7 +165,7 @@ namespace Charting
 			
 			try
 			{				
-				device.SetPlane( Vector3d.Sum(device.hqa, new Vector3d( p1.X, 0, 0 )),
+				device.SetPlane( Vector3d.Sum(device.Origin, new Vector3d( p1.X, 0, 0 )),
 					Vector3d.UnitX, Vector3d.Negate(Vector3d.UnitZ) );
 				
 				
@@ -178,11 +178,11 @@ namespace Charting
 				else
 					fillBKD.FitToRectangle( rcBackdrop );
 				
-				BackdropItem2 hqb = new BackdropItem2(  
+				BackdropItem2 side = new BackdropItem2(  
 					seriesStyle.Border, fillBKD, 
 					0, 0, p2.X - p1.X, seriesStyle.Gap );
 				
-				device.fkq( hqb );
+				device.fkq( side );
 			}
 			finally
 			{

@@ -173,7 +173,7 @@ namespace Charting
 		protected void SetupPlanes(GraphicsDevice device)
 		{
 			// Width and step of bar
-			this.originalPlane = device.hqa;
+			this.originalPlane = device.Origin;
 			float totalWidth = 0;
 			foreach (ChartSeries sv in this.Layer.SeriesCollection)
 			{

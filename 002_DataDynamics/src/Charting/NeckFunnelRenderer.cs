@@ -116,9 +116,9 @@ namespace Charting
 				// - normal z-up
 				// - rotate z with rectangle width
 				// - translate with rectangle height
-				Vector3d modelMatrix = device.hqa;
-				Vector3d xAxis = device.hqb;
-				Vector3d yAxis = device.hqc;
+				Vector3d modelMatrix = device.Origin;
+				Vector3d xAxis = device.AxisX;
+				Vector3d yAxis = device.AxisY;
 
 				RectangleF localBounds;
 				float localFactor;
@@ -322,9 +322,9 @@ namespace Charting
 			{
 				using (new GraphicsDevice.DeviceScope(device))
 				{
-					Vector3d coordSys = device.hqb, 
-						yAxis = device.hqc,
-						zAxis = Vector3d.Negate(device.hqd);
+					Vector3d coordSys = device.AxisX, 
+						yAxis = device.AxisY,
+						zAxis = Vector3d.Negate(device.AxisZ);
 
 					// square bounds of the neck
 					RectangleF neckBounds = new RectangleF(-neckWidth/2f, -neckWidth/2f, neckWidth, neckWidth);
@@ -332,7 +332,7 @@ namespace Charting
 					float neckRadius = neckWidth / bounds.Width;
 					float baseHeight = bounds.Height;
 
-					Vector3d model = device.hqa;
+					Vector3d model = device.Origin;
 					model = Vector3d.Sum(model, Vector3d.Multiply(coordSys, bounds.X + bounds.Width/2f));
 					model = Vector3d.Sum(model, Vector3d.Multiply(yAxis, bounds.Y));
 						

@@ -85,18 +85,18 @@ namespace ChartRendering.Shapes
             {
                 // The origin is the device origin moved by the bounds X and Y along the device
                 // axes, plus offset along UnitZ.
-                Vector3d origin = Vector3d.Sum(Vector3d.Sum(Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqb, this.bounds.X)), Vector3d.Multiply(device.hqc, this.bounds.Y)), Vector3d.Multiply(Vector3d.UnitZ, this.offset));
-                Vector3d widthAxis = Vector3d.Multiply(device.hqb, this.bounds.Width);
-                Vector3d heightAxis = Vector3d.Multiply(device.hqc, this.bounds.Height);
+                Vector3d origin = Vector3d.Sum(Vector3d.Sum(Vector3d.Sum(device.Origin, Vector3d.Multiply(device.AxisX, this.bounds.X)), Vector3d.Multiply(device.AxisY, this.bounds.Y)), Vector3d.Multiply(Vector3d.UnitZ, this.offset));
+                Vector3d widthAxis = Vector3d.Multiply(device.AxisX, this.bounds.Width);
+                Vector3d heightAxis = Vector3d.Multiply(device.AxisY, this.bounds.Height);
                 // The depth axis runs perpendicular to the width and height axes. It is scaled to
-                // a length of depth, then reversed when hqe is set.
+                // a length of depth, then reversed when SwapAxes is set.
                 Vector3d depthAxis = Vector3d.Negate(Vector3d.VectorProduct(widthAxis, heightAxis));
                 if (depthAxis.Length == 0f)
                 {
-                    depthAxis = Vector3d.Negate(Vector3d.VectorProduct(device.hqb, device.hqc));
+                    depthAxis = Vector3d.Negate(Vector3d.VectorProduct(device.AxisX, device.AxisY));
                 }
                 depthAxis = Vector3d.Multiply(depthAxis, this.depth / depthAxis.Length);
-                if (device.hqe)
+                if (device.SwapAxes)
                 {
                     depthAxis = Vector3d.Negate(depthAxis);
                 }
@@ -118,7 +118,7 @@ namespace ChartRendering.Shapes
                 // With a transparent fill and depth sorting on, the faces that fld rejects are
                 // drawn first so they show through. The faces it accepts are then drawn over them
                 // in the second loop.
-                if (hasTransparency && device.hpz != ProjectionType.Identical)
+                if (hasTransparency && device.ProjectionType != ProjectionType.Identical)
                 {
                     for (int i = 0; i < planes.Length; i++)
                     {

@@ -89,16 +89,16 @@ namespace ChartRendering.Shapes
         {
             using (GraphicsDevice.DeviceScope state = new GraphicsDevice.DeviceScope(device))
             {
-                Vector3d axisX = device.hqb;
-                Vector3d axisY = device.hqc;
-                Vector3d normal = Vector3d.Negate(device.hqd);
+                Vector3d axisX = device.AxisX;
+                Vector3d axisY = device.AxisY;
+                Vector3d normal = Vector3d.Negate(device.AxisZ);
                 float radiusX = this.bounds.Width / 2f;
                 // The Y radius is derived from the width, not the height. For example, a width of
                 // 40 and a depth of 0.5 give radii of 20 and 10.
                 float radiusY = this.bounds.Width / 2f * this.depth;
                 float height = this.bounds.Height;
                 Line line = this.lineStyle;
-                Vector3d center = device.hqa;
+                Vector3d center = device.Origin;
                 center = Vector3d.Sum(center, Vector3d.Multiply(axisX, this.bounds.X + radiusX));
                 center = Vector3d.Sum(center, Vector3d.Multiply(axisY, this.bounds.Y));
                 bool shrinkTop = this.topRadiusFactor <= 1f;

@@ -290,10 +290,10 @@ namespace ChartRendering.Shapes
 				return;
 			using (new GraphicsDevice.DeviceScope(device))
 			{
-				Vector3d ax = device.hqb, ay = device.hqc, az = Vector3d.Negate(device.hqd);
+				Vector3d ax = device.AxisX, ay = device.AxisY, az = Vector3d.Negate(device.AxisZ);
 				float r = Math.Abs(bounds.Width) / 2 * hsi;
 				float rt = r * Math.Max(0, hsl);
-				Vector3d bottom = Vector3d.Sum(device.hqa, Vector3d.Sum(Vector3d.Multiply(ax, bounds.X + bounds.Width / 2), Vector3d.Multiply(ay, bounds.Y)));
+				Vector3d bottom = Vector3d.Sum(device.Origin, Vector3d.Sum(Vector3d.Multiply(ax, bounds.X + bounds.Width / 2), Vector3d.Multiply(ay, bounds.Y)));
 				Vector3d top = Vector3d.Sum(bottom, Vector3d.Multiply(ay, bounds.Height));
 				Vector3d[] b = new Vector3d[hsk], t = new Vector3d[hsk];
 				for (int k = 0; k < hsk; k++)

@@ -24,34 +24,34 @@ namespace ChartRendering.Text
 		/// about its centre (not for the Identical projection), sheared by the depth offsets (oblique
 		/// projection, not for Perspective) or seen in perspective, and its
 		/// centre is put on the centre of the viewport; one world unit is one pixel. In perspective the
-		/// observer stands 100/hpy times the space diagonal away.
+		/// observer stands 100/ViewDepth times the space diagonal away.
 		/// </summary>
 		protected override void UpdateView()
 		{
-			Bar space = hps;
-			Rectangle view = hpt;
+			Bar space = Volume;
+			Rectangle view = Viewport;
 			Matrix3d toCenter = Matrix3d.Translation(-space.Width / 2f, -space.Height / 2f, -space.Depth / 2f);
-			Matrix3d rotation = hpz == ProjectionType.Identical ? Matrix3d.Identity : Matrix3d.Rotation(hpu * Math.PI / 180, hpv * Math.PI / 180);
-			Matrix3d shear = hpz == ProjectionType.Perspective ? Matrix3d.Identity
-				: new Matrix3d(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, -hpw, -hpx, 1, 0, 0, 0, 0, 1 });
+			Matrix3d rotation = ProjectionType == ProjectionType.Identical ? Matrix3d.Identity : Matrix3d.Rotation(AngleX * Math.PI / 180, AngleY * Math.PI / 180);
+			Matrix3d shear = ProjectionType == ProjectionType.Perspective ? Matrix3d.Identity
+				: new Matrix3d(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, -OffsetX, -OffsetY, 1, 0, 0, 0, 0, 1 });
 			Matrix3d toScreen = new Matrix3d(new float[] { 1, 0, 0, 0, 0, -1, 0, 0, 0, 0, 1, 0,
 				view.X + view.Width / 2f, view.Y + view.Height / 2f, 0, 1 });
 
 			float size = (float)Math.Sqrt((double)space.Width * space.Width + (double)space.Height * space.Height + (double)space.Depth * space.Depth);
-			float distance = Math.Max(1f, size) * 100f / (hpy > 0 ? hpy : 50f);
+			float distance = Math.Max(1f, size) * 100f / (ViewDepth > 0 ? ViewDepth : 50f);
 
 			ViewMatrix = Matrix3d.Multiply(toCenter, rotation);
 			Matrix3d projected = Matrix3d.Multiply(ViewMatrix, shear);
-			if (hpz == ProjectionType.Perspective)
+			if (ProjectionType == ProjectionType.Perspective)
 				ProjectionMatrix = Matrix3d.Multiply(ViewMatrix, new Matrix3d(new float[] { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, -1f / distance, 0, 0, 0, 1 }));
 			else
 				ProjectionMatrix = projected;
 			CameraMatrix = Matrix3d.Multiply(projected, toScreen);
 
 			// The observer looks along the projection direction, from the viewer's side (+z).
-			Vector3d eye = hpz == ProjectionType.Perspective
+			Vector3d eye = ProjectionType == ProjectionType.Perspective
 				? new Vector3d(0, 0, distance)
-				: Vector3d.Multiply(Vector3d.Unit(new Vector3d(hpw, hpx, 1)), 100000f);
+				: Vector3d.Multiply(Vector3d.Unit(new Vector3d(OffsetX, OffsetY, 1)), 100000f);
 			float[] r = rotation.Values;
 			// The inverse of a rotation is its transpose.
 			Vector3d back = new Vector3d(
@@ -73,7 +73,7 @@ namespace ChartRendering.Text
 		/// <summary>Screen points of points already projected by ProjectionMatrix.</summary>
 		internal PointF[] fmq(Vector3d[] projected)
 		{
-			Rectangle view = hpt;
+			Rectangle view = Viewport;
 			PointF[] result = new PointF[projected.Length];
 			for (int i = 0; i < projected.Length; i++)
 				result[i] = new PointF(view.X + view.Width / 2f + projected[i].hus, view.Y + view.Height / 2f - projected[i].hut);
@@ -90,7 +90,7 @@ namespace ChartRendering.Text
 		internal Matrix fmt(Backdrop fillStyle)
 		{
 			RectangleF bounds = fillStyle.Bounds;
-			if (hpz != ProjectionType.Perspective || bounds.Width <= 0 || bounds.Height <= 0)
+			if (ProjectionType != ProjectionType.Perspective || bounds.Width <= 0 || bounds.Height <= 0)
 				return ScreenTransform.Clone();
 			PointF[] corners = TransformPoints(new PointF[] {
 				bounds.Location, new PointF(bounds.Right, bounds.Top), new PointF(bounds.Left, bounds.Bottom) });
@@ -103,10 +103,10 @@ namespace ChartRendering.Text
 		{
 			double middle = (polygon.StartAngle + polygon.EndAngle) / 2;
 			Vector3d normal = Vector3d.Unit(Vector3d.Sum(
-				Vector3d.Multiply(hqb, (float)(Math.Cos(middle) / Math.Max(polygon.RadiusX, 0.001f))),
-				Vector3d.Multiply(hqc, (float)(Math.Sin(middle) / Math.Max(polygon.RadiusY, 0.001f)))));
-			Vector3d light = hqi ? hqh : Vector3d.Unit(Vector3d.Subtract(hqg, hqa));
-			float power = LightingModel.ComputeLightPower(light, normal, hqf);
+				Vector3d.Multiply(AxisX, (float)(Math.Cos(middle) / Math.Max(polygon.RadiusX, 0.001f))),
+				Vector3d.Multiply(AxisY, (float)(Math.Sin(middle) / Math.Max(polygon.RadiusY, 0.001f)))));
+			Vector3d light = InfiniteLight ? LightDirection : Vector3d.Unit(Vector3d.Subtract(LightSource, Origin));
+			float power = LightingModel.ComputeLightPower(light, normal, Shading);
 			Backdrop shade = fillStyle.GraphicsBackdropStyle == BackdropStyle.Solid
 				? new Backdrop(LightingModel.ApplyLight(fillStyle.GraphicsColor1, power))
 				: new Backdrop(LightingModel.ShadeToColor(power));
@@ -121,7 +121,7 @@ namespace ChartRendering.Text
 				drawer(lineStyle, fillStyle, sector);
 				return;
 			}
-			float power = hqi ? lighting.GetInfiniteLightPower() : lighting.GetFiniteLightPower(sector.center);
+			float power = InfiniteLight ? lighting.GetInfiniteLightPower() : lighting.GetFiniteLightPower(sector.center);
 			if (fillStyle.GraphicsBackdropStyle == BackdropStyle.Solid)
 			{
 				drawer(lineStyle, new Backdrop(LightingModel.ApplyLight(fillStyle.GraphicsColor1, power)), sector);

@@ -203,7 +203,7 @@ namespace ChartRendering.Text
 
 		private Vector3d Project(Vector3d vector3d)
 		{
-			switch (hpz)
+			switch (ProjectionType)
 			{
 				case ProjectionType.Identical:
 					return vector3d;
@@ -242,19 +242,19 @@ namespace ChartRendering.Text
 			// array must stay untouched.
 			PointF[] result = points.Clone() as PointF[];
 
-			if (hpz == ProjectionType.Identical)
+			if (ProjectionType == ProjectionType.Identical)
 			{
 				ScreenTransform.TransformPoints(result);
 				return result;
 			}
 
-			if (hpz == ProjectionType.Orthogonal)
+			if (ProjectionType == ProjectionType.Orthogonal)
 			{
 				ScreenTransform.TransformPoints(result);
 				return result;
 			}
 
-			if (hpz == ProjectionType.Perspective)
+			if (ProjectionType == ProjectionType.Perspective)
 			{
 				// In perspective mode, points are lifted onto the plane in 3D and projected one by
 				// one instead of using ScreenTransform.
@@ -419,9 +419,9 @@ namespace ChartRendering.Text
 			}
 
 			PlaneLighting lighting = null;
-			if (hqf != 0f)
+			if (Shading != 0f)
 			{
-				lighting = new PlaneLighting(this, hqa, hqb, hqc);
+				lighting = new PlaneLighting(this, Origin, AxisX, AxisY);
 			}
 
 			DrawLitPolygon(lineStyle, fillStyle, polygon,
@@ -477,9 +477,9 @@ namespace ChartRendering.Text
 				center, innerRx, innerRy, outerRx, outerRy, startAngle, sweepAngle);
 
 			PlaneLighting lighting = null;
-			if (hqf != 0f)
+			if (Shading != 0f)
 			{
-				lighting = new PlaneLighting(this, hqa, hqb, hqc);
+				lighting = new PlaneLighting(this, Origin, AxisX, AxisY);
 			}
 
 			DrawLitSector(lineStyle, fillStyle, sector, new SectorDrawer(DrawSectorShape), lighting);
@@ -500,15 +500,15 @@ namespace ChartRendering.Text
 		{
 			PointF[] points = TransformPoints(polygon);
 
-			if (hqf == 0f)
+			if (Shading == 0f)
 			{
 				polygonDrawer(lineStyle, fillStyle, points);
 				return;
 			}
 
-			if (hqi)
+			if (InfiniteLight)
 			{
-				// With hqi, one power lights the whole face. Solid fills are tinted, and patterns
+				// With InfiniteLight, one power lights the whole face. Solid fills are tinted, and patterns
 				// have both colors tinted. Other fills are drawn as they are and then covered with
 				// a translucent black overlay.
 				float power = lightCalculator.GetInfiniteLightPower();
@@ -571,7 +571,7 @@ namespace ChartRendering.Text
 			Line lineStyle, Backdrop fillStyle, PolarPolygon polygon,
 			PolarPolygonDrawer polygonDrawer, PolarLightmapDrawer polygonLightmapDrawer)
 		{
-			if (hqf == 0f)
+			if (Shading == 0f)
 			{
 				polygonDrawer(lineStyle, fillStyle, polygon);
 				return;
@@ -731,7 +731,7 @@ namespace ChartRendering.Text
 
 			Vector3d secondAxis = Vector3d.VectorProduct(planeNormal, firstAxis);
 
-			return IsPlaneOrientedToObserverInternal(hqa, firstAxis, secondAxis);
+			return IsPlaneOrientedToObserverInternal(Origin, firstAxis, secondAxis);
 		}
 
 		protected override bool IsPlaneOrientedToObserverInternal(Vector3d origin, Vector3d v1, Vector3d v2)
@@ -944,21 +944,21 @@ namespace ChartRendering.Text
 				normal = Vector3d.VectorProduct(ortX, ortY);
 				normal = Vector3d.Divide(normal, normal.Length);
 
-				if (device.hqe)
+				if (device.SwapAxes)
 				{
 					normal = Vector3d.Negate(normal);
 				}
 
-				directionalRatio = device.hqf;
-				isInfiniteLight = device.hqi;
+				directionalRatio = device.Shading;
+				isInfiniteLight = device.InfiniteLight;
 				// The light vector is taken once against the plane origin, so each finite-light
 				// query only adds the point's in-plane offset.
-				lightVector = Vector3d.Sum(device.hqg, Vector3d.Negate(origin));
+				lightVector = Vector3d.Sum(device.LightSource, Vector3d.Negate(origin));
 
 				if (isInfiniteLight)
 				{
-					// This stays 0 unless hqi is set.
-					infiniteLightPower = ComputeLightPower(device.hqh, normal, directionalRatio);
+					// This stays 0 unless InfiniteLight is set.
+					infiniteLightPower = ComputeLightPower(device.LightDirection, normal, directionalRatio);
 				}
 			}
 
@@ -1010,10 +1010,10 @@ namespace ChartRendering.Text
 				// The plane axes are captured here, so later SetPlane calls do not move the
 				// ribbon.
 				this.device = device;
-				origin = device.hqa;
-				axisX = device.hqb;
-				axisY = device.hqc;
-				axisZ = device.hqd;
+				origin = device.Origin;
+				axisX = device.AxisX;
+				axisY = device.AxisY;
+				axisZ = device.AxisZ;
 			}
 
 			#region region internal methods
@@ -1226,10 +1226,10 @@ namespace ChartRendering.Text
 
 						Vector3d normal = ComputeNormal(point1, point2);
 
-						if (device.hqi)
+						if (device.InfiniteLight)
 						{
 							result[i] =
-								LightingModel.ComputeLightPower(device.hqh, normal, device.hqf);
+								LightingModel.ComputeLightPower(device.LightDirection, normal, device.Shading);
 						}
 						else
 						{
@@ -1237,12 +1237,12 @@ namespace ChartRendering.Text
 								Vector3d.Sum(
 								renderer.origin, Vector3d.Multiply(renderer.axisX, point1.X)), Vector3d.Multiply(renderer.axisY, point1.Y));
 
-							Vector3d lightSource = Vector3d.Sum(device.hqg, Vector3d.Negate(point));
+							Vector3d lightSource = Vector3d.Sum(device.LightSource, Vector3d.Negate(point));
 							lightSource = Vector3d.Divide(lightSource, lightSource.Length);
 							normal = Vector3d.Divide(normal, normal.Length);
 
 							result[i] =
-								LightingModel.ComputeLightPower(lightSource, normal, device.hqf);
+								LightingModel.ComputeLightPower(lightSource, normal, device.Shading);
 						}
 					}
 
@@ -1448,9 +1448,9 @@ namespace ChartRendering.Text
 					device.StrokePolyline(lineStyle,
 						frontLine, false, false);
 
-					// When hqf is above zero the piece gets a lit gradient; otherwise it gets a
+					// When Shading is above zero the piece gets a lit gradient; otherwise it gets a
 					// flat fill with no outline.
-					if (device.hqf > 0 && fillStyle != null)
+					if (device.Shading > 0 && fillStyle != null)
 					{
 						FillLit(device, fillStyle,
 							backLine, frontLine, width);
@@ -1488,8 +1488,8 @@ namespace ChartRendering.Text
 				{
 					observer = device.flb();
 
-					// When hqe is set, the observer's X and Y are swapped before any comparison.
-					if (device.hqe)
+					// When SwapAxes is set, the observer's X and Y are swapped before any comparison.
+					if (device.SwapAxes)
 					{
 						float t = observer.hus;
 						observer.hus = observer.hut;
@@ -1545,14 +1545,14 @@ namespace ChartRendering.Text
 			private void DrawFlatFaces(ICollection polygons, bool isVisible)
 			{					
 				Vector3d planeOrigin =
-					device.hqb;
+					device.AxisX;
 				Vector3d planeOrtX =
-					device.hqc;
+					device.AxisY;
 				Vector3d planeOrtY =
-					device.hqd;
+					device.AxisZ;
 
 				bool vectorOrtX =
-					device.fld(device.hqa, planeOrigin, planeOrtX);
+					device.fld(device.Origin, planeOrigin, planeOrtX);
 
 				// The XOR with isVisible picks which flat face this pass draws. One is at the
 				// sector origin with the outer-wall fill. The other is shifted by htg along
@@ -1765,13 +1765,13 @@ namespace ChartRendering.Text
 					sector.hte.Height / 2f * (float)Math.Sin(phi));
 
 				Vector3d center =
-					this.device.hqb;
+					this.device.AxisX;
 
 				Vector3d centerAxisX =
-					this.device.hqc;
+					this.device.AxisY;
 
 				Vector3d centerAxisZ =
-					this.device.hqd;
+					this.device.AxisZ;
 
 				Vector3d planeOrtY =
 					Vector3d.Sum(
@@ -1790,7 +1790,7 @@ namespace ChartRendering.Text
 					planeOrigin =
 						Vector3d.Sum(
 						Vector3d.Sum(
-						this.device.hqa, Vector3d.Multiply(center, sector.htd.X)),
+						this.device.Origin, Vector3d.Multiply(center, sector.htd.X)),
 						Vector3d.Multiply(centerAxisX, sector.htd.Y));
 
 					if (element == FaceElement.TopFace)
@@ -1906,8 +1906,8 @@ namespace ChartRendering.Text
 			{
 				ArrayList result = new ArrayList();
 
-				Vector3d center = this.device.hqb;
-				Vector3d centerAxisX = this.device.hqc;
+				Vector3d center = this.device.AxisX;
+				Vector3d centerAxisX = this.device.AxisY;
 
 				foreach (AnnularSectorPrimitive sector in sectors)
 				{
@@ -1919,7 +1919,7 @@ namespace ChartRendering.Text
 					Vector3d globalCenter =
 						Vector3d.Sum(
 						Vector3d.Sum(
-						this.device.hqa, Vector3d.Multiply(center, sector.htd.X)),
+						this.device.Origin, Vector3d.Multiply(center, sector.htd.X)),
 						Vector3d.Multiply(centerAxisX, sector.htd.Y));
 
 					SectorFace userData = new SectorFace(sector);
@@ -2320,7 +2320,7 @@ namespace ChartRendering.Text
 				double anglesFormula2;
 				double commonPart;
 
-				if (device.hpz == ProjectionType.Orthogonal)
+				if (device.ProjectionType == ProjectionType.Orthogonal)
 				{
 					anglesFormula1 =
 						rx * (xorlocal * m11 - yorlocal * m12);
@@ -2393,8 +2393,8 @@ namespace ChartRendering.Text
 				}
 
 				Vector3d phi1dir =
-					Vector3d.Sum(Vector3d.Multiply(device.hqb, (float)(rx * Math.Cos(phi1))),
-						Vector3d.Multiply(device.hqc, (float)(ry * Math.Sin(phi1))));
+					Vector3d.Sum(Vector3d.Multiply(device.AxisX, (float)(rx * Math.Cos(phi1))),
+						Vector3d.Multiply(device.AxisY, (float)(ry * Math.Sin(phi1))));
 
 				Vector3d outsectordir =
 					Vector3d.Subtract(top, center);
@@ -2460,7 +2460,7 @@ namespace ChartRendering.Text
 				double anglesFormula_Cos;
 				double resultExpr;
 
-				if (device.hpz == ProjectionType.Orthogonal)
+				if (device.ProjectionType == ProjectionType.Orthogonal)
 				{
 					anglesFormula_Sin =
 						rx * (
@@ -2518,7 +2518,7 @@ namespace ChartRendering.Text
 				double phisin = Math.Asin(-resultExpr / length);
 				double phicos = Math.Asin(anglesFormula_Cos / length);
 
-				if (!device.hqe)
+				if (!device.SwapAxes)
 				{
 					phi1 = phicos - phisin;
 					phi2 = phisin + phicos + Math.PI;
@@ -2542,23 +2542,23 @@ namespace ChartRendering.Text
 			{
 				Vector3d globeCenter =
 					Vector3d.Sum(
-					Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqb, this.center.X)),
-					Vector3d.Multiply(device.hqc, this.center.Y));
+					Vector3d.Sum(device.Origin, Vector3d.Multiply(device.AxisX, this.center.X)),
+					Vector3d.Multiply(device.AxisY, this.center.Y));
 
 				Vector3d cLocalCenter =
-					Vector3d.Sum(globeCenter, Vector3d.Multiply(device.hqb, this.radiusX));
+					Vector3d.Sum(globeCenter, Vector3d.Multiply(device.AxisX, this.radiusX));
 
 				Vector3d fGlobeCenter =
 					Vector3d.Sum(
 					Vector3d.Sum(
-					Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqb, this.center.X)),
-					Vector3d.Multiply(device.hqc, this.center.Y)),
-					Vector3d.Multiply(device.hqd, this.height));
+					Vector3d.Sum(device.Origin, Vector3d.Multiply(device.AxisX, this.center.X)),
+					Vector3d.Multiply(device.AxisY, this.center.Y)),
+					Vector3d.Multiply(device.AxisZ, this.height));
 
 				Vector3d fLocalCenter =
 					Vector3d.Sum(
 					fGlobeCenter,
-					Vector3d.Multiply(Vector3d.Multiply(device.hqb, this.radiusX), this.topRadiusFactor));
+					Vector3d.Multiply(Vector3d.Multiply(device.AxisX, this.radiusX), this.topRadiusFactor));
 
 				cLocalCenter = Vector3d.Subtract(
 					Matrix3d.Transform(cLocalCenter, device.ProjectionMatrix),
@@ -2596,9 +2596,9 @@ namespace ChartRendering.Text
 					fGlobeCenter =
 						Vector3d.Sum(
 						Vector3d.Sum(
-						Vector3d.Sum(device.hqa, Vector3d.Multiply(device.hqb, this.center.X)),
-						Vector3d.Multiply(device.hqc, this.center.Y)),
-						Vector3d.Multiply(device.hqd, ncHeight));
+						Vector3d.Sum(device.Origin, Vector3d.Multiply(device.AxisX, this.center.X)),
+						Vector3d.Multiply(device.AxisY, this.center.Y)),
+						Vector3d.Multiply(device.AxisZ, ncHeight));
 
 					ComputeInvertedAngles(
 						globeCenter, fGlobeCenter,
@@ -2608,7 +2608,7 @@ namespace ChartRendering.Text
 				else if (length > 1)
 				{
 					// When the top looks larger, nfHeight is height·f/(f - 1), so f 2 with height
-					// 10 gives 20. hqe is flipped for this call and set back afterwards.
+					// 10 gives 20. SwapAxes is flipped for this call and set back afterwards.
 					float nfHeight =
 						this.height * this.topRadiusFactor / (this.topRadiusFactor - 1);
 
@@ -2617,15 +2617,15 @@ namespace ChartRendering.Text
 					fGlobeCenter =
 						Vector3d.Subtract(
 						globeCenter,
-						Vector3d.Multiply(device.hqd, nfHeight));
+						Vector3d.Multiply(device.AxisZ, nfHeight));
 
-					bool temp = device.hqe;
-					device.hqe = !device.hqe;
+					bool temp = device.SwapAxes;
+					device.SwapAxes = !device.SwapAxes;
 					ComputeInvertedAngles(
 						globeCenter, fGlobeCenter,
 						this.radiusX, this.radiusY, device,
 						out phi1, out phi2);
-					device.hqe = temp;
+					device.SwapAxes = temp;
 				}
 				else
 				{
@@ -2670,10 +2670,10 @@ namespace ChartRendering.Text
 
 				using (GraphicsDevice.DeviceScope lc = new DeviceScope(device))
 				{
-					Vector3d obsCenter = device.hqa;
-					Vector3d obsAxisX = device.hqb;
-					Vector3d obsAxisY = device.hqc;
-					Vector3d obsAxisZ = device.hqd;
+					Vector3d obsCenter = device.Origin;
+					Vector3d obsAxisX = device.AxisX;
+					Vector3d obsAxisY = device.AxisY;
+					Vector3d obsAxisZ = device.AxisZ;
 
 					device.SetPlane(
 						Vector3d.Sum(
@@ -2682,7 +2682,7 @@ namespace ChartRendering.Text
 						obsAxisX,
 						obsAxisY);
 
-					// The top arc is on a plane shifted by height along hqd, reversed and joined
+					// The top arc is on a plane shifted by height along AxisZ, reversed and joined
 					// to the bottom arc. A factor of 0 closes the outline at the centre point
 					// instead.
 					if (topRadiusFactor > 0)

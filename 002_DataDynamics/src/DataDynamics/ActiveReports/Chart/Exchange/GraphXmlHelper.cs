@@ -44,10 +44,10 @@ namespace DataDynamics.ActiveReports.Chart.Exchange
 			ChartRenderer il = new ChartRenderer();
 			il.Device = sgd;
 
-			// The device's hps and hpt are set before the engine is prepared, so rendering sees
+			// The device's Volume and Viewport are set before the engine is prepared, so rendering sees
 			// the target size.
-			sgd.hps = new DataDynamics.ActiveReports.Chart.Graphics.Bar( width, height, 100 );
-			sgd.hpt = new Rectangle(0, 0, width, height);
+			sgd.Volume = new DataDynamics.ActiveReports.Chart.Graphics.Bar( width, height, 100 );
+			sgd.Viewport = new Rectangle(0, 0, width, height);
 
 			sharpGraphControl.PrepareCoreEngine(il);
 			il.Render(new System.Drawing.RectangleF(0, 0, width, height));

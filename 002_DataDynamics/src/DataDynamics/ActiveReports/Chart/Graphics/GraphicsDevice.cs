@@ -65,40 +65,38 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		}
 
 		/// <summary>Size of the 3D space (width, height, depth).</summary>
-		internal Bar hps { get { return volume; } set { SetView(ref volume, value); } }
-		internal Bar Volume { get { return hps; } set { hps = value; } }
+		internal Bar Volume { get { return volume; } set { SetView(ref volume, value); } }
 
 		/// <summary>Screen rectangle the space is projected into.</summary>
-		internal Rectangle hpt { get { return viewport; } set { SetView(ref viewport, value); } }
-		internal Rectangle Viewport { get { return hpt; } set { hpt = value; } }
+		internal Rectangle Viewport { get { return viewport; } set { SetView(ref viewport, value); } }
 
 		/// <summary>Rotation about the x axis, in degrees.</summary>
-		internal float hpu { get { return angleX; } set { SetView(ref angleX, value); } }
+		internal float AngleX { get { return angleX; } set { SetView(ref angleX, value); } }
 		/// <summary>Rotation about the y axis, in degrees.</summary>
-		internal float hpv { get { return angleY; } set { SetView(ref angleY, value); } }
+		internal float AngleY { get { return angleY; } set { SetView(ref angleY, value); } }
 		/// <summary>Horizontal shift of the picture per unit of depth.</summary>
-		internal float hpw { get { return offsetX; } set { SetView(ref offsetX, value); } }
+		internal float OffsetX { get { return offsetX; } set { SetView(ref offsetX, value); } }
 		/// <summary>Vertical shift of the picture per unit of depth.</summary>
-		internal float hpx { get { return offsetY; } set { SetView(ref offsetY, value); } }
+		internal float OffsetY { get { return offsetY; } set { SetView(ref offsetY, value); } }
 		/// <summary>Distance of the observer in perspective projection.</summary>
-		internal float hpy { get { return viewDepth; } set { SetView(ref viewDepth, value); } }
-		internal ProjectionType hpz { get { return projection; } set { SetView(ref projection, value); } }
+		internal float ViewDepth { get { return viewDepth; } set { SetView(ref viewDepth, value); } }
+		internal ProjectionType ProjectionType { get { return projection; } set { SetView(ref projection, value); } }
 
 		/// <summary>Share of directional light (0 switches lighting off).</summary>
-		internal float hqf { get { return shading; } set { shading = value; } }
+		internal float Shading { get { return shading; } set { shading = value; } }
 		/// <summary>Light comes from infinitely far (parallel rays).</summary>
-		internal bool hqi { get { return infiniteLight; } set { infiniteLight = value; } }
+		internal bool InfiniteLight { get { return infiniteLight; } set { infiniteLight = value; } }
 		/// <summary>Position of the light source.</summary>
-		internal Vector3d hqg { get { return lightSource; } set { lightSource = value; } }
+		internal Vector3d LightSource { get { return lightSource; } set { lightSource = value; } }
 		/// <summary>Direction of the light, a unit vector toward the source.</summary>
-		internal Vector3d hqh { get { return Vector3d.Unit(lightSource); } }
+		internal Vector3d LightDirection { get { return Vector3d.Unit(lightSource); } }
 		/// <summary>X and Y are swapped on the plot (horizontal bars).</summary>
-		internal bool hqe { get { return swapAxes; } set { swapAxes = value; } }
-		internal bool IsPermute { get { return hqe; } }
+		internal bool SwapAxes { get { return swapAxes; } set { swapAxes = value; } }
+		internal bool IsPermute { get { return SwapAxes; } }
 		/// <summary>Drawing happens inside a series layer.</summary>
-		internal bool hqj { get { return maskFlag; } set { maskFlag = value; } }
+		internal bool InSeriesLayer { get { return maskFlag; } set { maskFlag = value; } }
 		/// <summary>A snapshot of the device state; setting a snapshot taken earlier restores that state.</summary>
-		internal object hql
+		internal object State
 		{
 			get
 			{
@@ -143,29 +141,29 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		#region Plane
 
 		/// <summary>Origin of the current plane in world space.</summary>
-		internal Vector3d hqa { get { return origin; } }
+		internal Vector3d Origin { get { return origin; } }
 		/// <summary>X axis of the current plane.</summary>
-		internal Vector3d hqb { get { return axisX; } }
+		internal Vector3d AxisX { get { return axisX; } }
 		/// <summary>Y axis of the current plane.</summary>
-		internal Vector3d hqc { get { return axisY; } }
+		internal Vector3d AxisY { get { return axisY; } }
 		/// <summary>Unit normal of the current plane (toward the observer for a front plane).</summary>
-		internal Vector3d hqd { get { return axisZ; } }
+		internal Vector3d AxisZ { get { return axisZ; } }
 
-		internal Vector3d H { get { return hqa; } }
-		internal Vector3d Current { get { return hqa; } }
-		internal Vector3d Transform { get { return hqa; } }
-		internal Vector3d GlobalPlane { get { return hqa; } }
-		internal Vector3d V { get { return hqb; } }
-		internal Vector3d CurrentRow { get { return hqb; } }
-		internal Vector3d VectorX { get { return hqb; } }
-		internal Vector3d LocalPlaneX { get { return hqb; } }
-		internal Vector3d D { get { return hqc; } }
-		internal Vector3d CurrentCol { get { return hqc; } }
-		internal Vector3d VectorY { get { return hqc; } }
-		internal Vector3d LocalPlaneY { get { return hqc; } }
-		internal Vector3d I { get { return hqd; } }
-		internal Vector3d VectorZ { get { return hqd; } }
-		internal Vector3d LocalPlaneZ { get { return hqd; } }
+		internal Vector3d H { get { return Origin; } }
+		internal Vector3d Current { get { return Origin; } }
+		internal Vector3d Transform { get { return Origin; } }
+		internal Vector3d GlobalPlane { get { return Origin; } }
+		internal Vector3d V { get { return AxisX; } }
+		internal Vector3d CurrentRow { get { return AxisX; } }
+		internal Vector3d VectorX { get { return AxisX; } }
+		internal Vector3d LocalPlaneX { get { return AxisX; } }
+		internal Vector3d D { get { return AxisY; } }
+		internal Vector3d CurrentCol { get { return AxisY; } }
+		internal Vector3d VectorY { get { return AxisY; } }
+		internal Vector3d LocalPlaneY { get { return AxisY; } }
+		internal Vector3d I { get { return AxisZ; } }
+		internal Vector3d VectorZ { get { return AxisZ; } }
+		internal Vector3d LocalPlaneZ { get { return AxisZ; } }
 
 		/// <summary>
 		/// Makes the plane (origin, ortX, ortY) current; points are then given as (x, y) in it. Returns
