@@ -144,13 +144,13 @@ namespace ChartCore
 				if ((newInt_Width > 0) && (newInt_Height > 0))
 				{
 					BackdropItem2 shape_ = new BackdropItem2(line, backdrop, (int)actual_bounding.X, (int)actual_bounding.Y, newInt_Width, newInt_Height);
-					device.fkq(shape_);
+					device.DrawShape(shape_);
 				}
 				else if (newInt_Width > 0)
-					device.fks(line, new PointF[]{new Point((int)actual_bounding.X, (int)actual_bounding.Y),
+					device.DrawPolyline(line, new PointF[]{new Point((int)actual_bounding.X, (int)actual_bounding.Y),
 												  new Point((int)actual_bounding.X + newInt_Width, (int)actual_bounding.Y)}, false);
 				else
-					device.fks(line, new PointF[]{new Point((int)actual_bounding.X, (int)actual_bounding.Y),
+					device.DrawPolyline(line, new PointF[]{new Point((int)actual_bounding.X, (int)actual_bounding.Y),
 												  new Point((int)actual_bounding.X, (int)actual_bounding.Y + newInt_Height)}, false);
 			}
 			// Draw the shadow as a polyline.
@@ -164,7 +164,7 @@ namespace ChartCore
 				shadowRect.Width -= 1.5f * ShadowWeight;
 				shadowRect.Height -= 1.5f * ShadowWeight;
 
-				device.fkr(new GraphicShape[]{ new LineDrawCommand(shadowLine, new PointF[]{new PointF(shadowRect.Right, shadowRect.Top),
+				device.DrawShapes(new GraphicShape[]{ new LineDrawCommand(shadowLine, new PointF[]{new PointF(shadowRect.Right, shadowRect.Top),
 																	 new PointF(shadowRect.Right, shadowRect.Bottom),
 																	 new PointF(shadowRect.Left, shadowRect.Bottom)}) });
 			}

@@ -480,7 +480,7 @@ namespace ChartCore
 				{
 					BackdropItem2 workRectBack = new BackdropItem2(line, backdrop, rect.X, rect.Y, nRectWork.X - rect.X, rect.Height);
 					device.RegisteredDrawStart();
-					device.fkq(workRectBack);
+					device.DrawShape(workRectBack);
 					device.RegisteredDrawEnd(pageBackHandler);
 				}
 				// The area after the thumb pages forward, drawn only when the thumb stops short of
@@ -489,7 +489,7 @@ namespace ChartCore
 				{
 					BackdropItem2 nRectBack = new BackdropItem2(line, backdrop, nRectWork.Right, rect.Y, rect.Right - nRectWork.Right, rect.Height);
 					device.RegisteredDrawStart();
-					device.fkq(nRectBack);
+					device.DrawShape(nRectBack);
 					device.RegisteredDrawEnd(pageForwardHandler);
 				}
 			}
@@ -505,7 +505,7 @@ namespace ChartCore
 		{
 			Line line = new Line(lineColor, 1);
 			BackdropItem2 rectObj = new BackdropItem2(line, new Backdrop(thumbColor), rect.X, rect.Y, rect.Width, rect.Height);
-			device.fkq(rectObj);
+			device.DrawShape(rectObj);
 
 			// At a thickness of 6 or less there is no room for decoration, so only the plain
 			// filled rectangle is drawn.
@@ -515,7 +515,7 @@ namespace ChartCore
 			{
 				LineDrawCommand poly = new LineDrawCommand(line, new PointF(rect.X + 3, rect.Y + rect.Height / 2),
 					new PointF(rect.Right - 3,	rect.Y + rect.Height / 2));
-				device.fkq(poly);
+				device.DrawShape(poly);
 			}
 			else if (type == ThumbGlyph.Grip)
 			{
@@ -527,7 +527,7 @@ namespace ChartCore
 						new PointF(rect.X + rect.Width/2 + 3 * (segmentsCount-1), rect.Y + 3),
 						new PointF(rect.X + rect.Width/2 + 3 * (segmentsCount-1), rect.Bottom - 3)
 					};
-					device.fkq(grip);
+					device.DrawShape(grip);
 				}
 			}
 			else if (type == ThumbGlyph.LeftArrow)
@@ -541,7 +541,7 @@ namespace ChartCore
 					new PointF(rect.X + rect.Width / 2 + groveThickness, rect.Y + rect.Height / 2 + 2 * groveThickness)
 				});
 				polySec.hsc = line;
-				device.fkq(polySec);
+				device.DrawShape(polySec);
 			}
 			else if (type == ThumbGlyph.RightArrow)
 			{
@@ -551,7 +551,7 @@ namespace ChartCore
 					new PointF(rect.X + rect.Width / 2 + maxArrowSide, rect.Y + rect.Height / 2),
 					new PointF(rect.X + rect.Width / 2 - maxArrowSide, rect.Y + rect.Height / 2 + 2 * maxArrowSide)
 				});
-				device.fkq(polyArrow);
+				device.DrawShape(polyArrow);
 			}
 		}
 

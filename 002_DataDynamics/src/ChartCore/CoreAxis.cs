@@ -456,7 +456,7 @@ namespace ChartCore
 		{
 			if (gyu != null && gyu.Weight > 0 && gyu.Style != LineStyle.None)
 			{
-				device.fks(gyu, new PointF[] { new PointF(lowestWorldCoord, 0), new PointF(highestWorldCoord, 0) }, false);
+				device.DrawPolyline(gyu, new PointF[] { new PointF(lowestWorldCoord, 0), new PointF(highestWorldCoord, 0) }, false);
 				if (gyv != Priority.None)
 				{
 					float size = 4 + 2 * gyu.Weight, end = highestWorldCoord;
@@ -464,7 +464,7 @@ namespace ChartCore
 					if (gyv == Priority.Triangle)
 						device.DrawPolygon(gyu, new Backdrop(gyu.Color), head);
 					else
-						device.fks(gyu, head, false);
+						device.DrawPolyline(gyu, head, false);
 				}
 			}
 			foreach (AxisTick tick in new AxisTick[] { gys, gyr })
@@ -478,7 +478,7 @@ namespace ChartCore
 				for (int i = 0; i < count; i++, val += tick.gxw)
 				{
 					float pos = ToWorldFromValue(val);
-					device.fks(tick.gxu, new PointF[] { new PointF(pos, 0), new PointF(pos, tick.gxx) }, false);
+					device.DrawPolyline(tick.gxu, new PointF[] { new PointF(pos, 0), new PointF(pos, tick.gxx) }, false);
 				}
 			}
 		}

@@ -1183,7 +1183,7 @@ namespace ChartCore
 		public static bool IsWallVisible(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, PlotWall wall)
 		{
 			// Swapped axes (SwapAxes) mirror the plot, which turns every wall's orientation around.
-			return device.fld(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Zero, wall.FirstAxis.gzn, wall.SecondAxis.gzn) ^ device.SwapAxes;
+			return device.IsPlaneOrientedToObserver(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Zero, wall.FirstAxis.gzn, wall.SecondAxis.gzn) ^ device.SwapAxes;
 		}
 
 		#endregion Methods

@@ -162,9 +162,9 @@ namespace ChartCore
 					if(device.SwapAxes)
 						yAxis=ip.Vector3d.Negate(yAxis);		
 					ip.Vector3d yz=ip.Vector3d.Multiply(firstAxis.gzn, firstAxis.gzg);
-					// Each side plane is set and its grid lines drawn only when fld accepts the
+					// Each side plane is set and its grid lines drawn only when IsPlaneOrientedToObserver accepts the
 					// plane.
-					if(device.fld(yz, secondAxis.gzn, ip.Vector3d.Negate(yAxis)))
+					if(device.IsPlaneOrientedToObserver(yz, secondAxis.gzn, ip.Vector3d.Negate(yAxis)))
 					{
 						device.SetPlane(yz, secondAxis.gzn,yAxis);
 						DrawAxisGridLines(device, secondAxis, thickness, true);
@@ -172,7 +172,7 @@ namespace ChartCore
 		
 					//bottom plane
 					ip.Vector3d xz=ip.Vector3d.Multiply(secondAxis.gzn, secondAxis.gzg);
-					if(device.fld(xz, firstAxis.gzn, yAxis))
+					if(device.IsPlaneOrientedToObserver(xz, firstAxis.gzn, yAxis))
 					{
 						device.SetPlane(xz, firstAxis.gzn, yAxis);
 						DrawAxisGridLines(device, firstAxis, thickness, true);
@@ -312,7 +312,7 @@ namespace ChartCore
                 if (Math.Abs(pos - s_p) < 2) continue;
                 s_p = pos;
                 line.hsd = !isAxis1 ? new PointF[] { new PointF(0, pos), new PointF(gridLineWidth, pos) } : new PointF[] { new PointF(pos, 0), new PointF(pos, gridLineWidth) };
-                device.fkq(line);
+                device.DrawShape(line);
             }//for
         }
 

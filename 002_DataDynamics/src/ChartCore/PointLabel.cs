@@ -93,9 +93,9 @@ namespace ChartCore
 		/// </summary>
 		public void DrawLabel( GraphicsDevice device, PointF point, string label, float markerSize )
 		{
-			// Drawing is bracketed by fkl and fkm with the same AntiAliasMode. Both run even when
+			// Drawing is bracketed by PushAntiAliasMode and PopAntiAliasMode with the same AntiAliasMode. Both run even when
 			// there is nothing to draw.
-			device.fkl(this.AntiAliasMode);
+			device.PushAntiAliasMode(this.AntiAliasMode);
 			if(label != null && label.Length > 0 && this.style != null )
 			{
 				TextAnchor anchor;
@@ -149,10 +149,10 @@ namespace ChartCore
 					textItem.htn = Fill.Backdrop;
 				}
 
-				device.fkq(textItem);
+				device.DrawShape(textItem);
 
 			}
-			device.fkm(this.AntiAliasMode);
+			device.PopAntiAliasMode(this.AntiAliasMode);
 		}
 		
 		

@@ -106,7 +106,7 @@ namespace ChartCore
 							
 				// Drawing is skipped when scaling the font failed.
 				if(!ex)
-					device.fkq(textCommand);
+					device.DrawShape(textCommand);
 			}
 
 			if(RenderState!=null)

@@ -137,7 +137,7 @@ namespace ChartData
 				location.Y += this.Device.MeasureText(textItem2).huf.Height;
 				ChartRendering.Shapes.TextDrawCommand textItem3 = new ChartRendering.Shapes.TextDrawCommand(exceptionTraceLayout, location, e.StackTrace);
 
-				this.Device.fkr(new GraphicShape[]
+				this.Device.DrawShapes(new GraphicShape[]
 				{
 					new ChartRendering.Shapes.BackdropItem2(borderLine, borderBackdrop, chartRect),
 					textItem0,

@@ -66,10 +66,10 @@ namespace Charting
 					Backdrop bd = l.Fill.haa;
 
 					if (bd != null)
-						device.fkw(bd, bounds);
+						device.DrawPolygon(bd, bounds);
 
 					if (l.Edge != null)
-						device.fks(l.Edge, bounds, true);
+						device.DrawPolyline(l.Edge, bounds, true);
 				}
 			}
 		}

@@ -91,12 +91,12 @@ namespace Charting
 			bool swapXY = Layer.AxisX.gye == ShadeLevel.gxc;
 			// Shapes are sorted so the ones farther from the viewer come first and nearer ones
 			// paint over them.
-			shapes.Sort(new ShapeEntry.ZOrderComparer(device.flb(), swapXY));
+			shapes.Sort(new ShapeEntry.ZOrderComparer(device.GetEyeVector(), swapXY));
 			foreach (ShapeEntry entry in shapes)
 			{
 				using (new ChartUtil.RegisteredDrawScope(entry.SeriesView.Container, device, entry.ItemIndex))
 				{
-					device.fkq(entry.Shape);
+					device.DrawShape(entry.Shape);
 				}
 			}
 			// Markers are handed to the draw context so they are drawn after all the shapes and

@@ -106,7 +106,7 @@ namespace Charting
 			
 			// Shapes are sorted before they are handed to the device in one batch.
 			SortShapes (boxes, device);
-			device.fkr (boxes);
+			device.DrawShapes (boxes);
 
 			float minX, maxX;
 			Layer.AxisX.GetPointBounds (firstPoint, out minX, out maxX);
@@ -226,7 +226,7 @@ namespace ChartCore
 		protected void RaisePreDraw(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device)
 		{
 			// The anti-alias mode is applied before the handlers run.
-			device.fkl (AntiAliasMode);
+			device.PushAntiAliasMode (AntiAliasMode);
 
 			if (preDraw != null)
 			{
@@ -246,7 +246,7 @@ namespace ChartCore
 			finally
 			{
 				// Always runs, even when a PostDraw handler throws.
-				device.fkm (AntiAliasMode);
+				device.PopAntiAliasMode (AntiAliasMode);
 			}
 		}
 	}

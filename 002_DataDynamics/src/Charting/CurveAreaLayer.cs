@@ -80,7 +80,7 @@ namespace Charting
 				{
 					//Рисуем верх фигуры
 					if ((newStripe.hrw != null) || (newStripe.hrx != null))
-						device.fkq(newStripe);
+						device.DrawShape(newStripe);
 					this.GetAreaTop(device, seriesStyle.Border, pBackDrop, pPoints);
 				}
 				else if(i == 0 || i == 2)
@@ -89,7 +89,7 @@ namespace Charting
 					PointF topPoint = (PointF)fillPath[0];
 					// The side point is taken from the opposite end when the device reports that Y
 					// flips, so each side lands on the matching edge.
-					PointF trashPoint = pPoints[(!device.flc(Vector3d.UnitX)) ? ((i==0) ? (p1-1) : 0) : ((i==0) ? 0 : (p1-1))]; // Если axisY переворачивает, то берем правый, иначе левый
+					PointF trashPoint = pPoints[(!device.IsVectorOrientedToObserver(Vector3d.UnitX)) ? ((i==0) ? (p1-1) : 0) : ((i==0) ? 0 : (p1-1))]; // Если axisY переворачивает, то берем правый, иначе левый
 					// No side is drawn when the end point is level with the start.
 					if(trashPoint.Y != topPoint.Y)
 						this.AreaSide(device, seriesStyle, topPoint, trashPoint);
@@ -98,7 +98,7 @@ namespace Charting
 				{
 					// Only one of the two horizontal edges is drawn, before or after the strip,
 					// depending on the plane test.
-					if(i == 3 && device.flc(Vector3d.Negate(Vector3d.UnitY)) || i == -1 && device.flc(Vector3d.UnitY))
+					if(i == 3 && device.IsVectorOrientedToObserver(Vector3d.Negate(Vector3d.UnitY)) || i == -1 && device.IsVectorOrientedToObserver(Vector3d.UnitY))
 					{	//Рисуем стороны фигуры
 						PointF topPoint = (PointF)fillPath[0];
 						PointF trashPoint = pPoints[p1-1];
@@ -142,7 +142,7 @@ namespace Charting
 				BackdropItem2 side = new BackdropItem2(   seriesStyle.Border, fillBKD, 
 					0, 0, seriesStyle.Gap, endingPoint.Y - zeroPoint.Y  );
 
-				device.fkq( side );
+				device.DrawShape( side );
 			}
 			finally
 			{
@@ -182,7 +182,7 @@ namespace Charting
 					seriesStyle.Border, fillBKD, 
 					0, 0, p2.X - p1.X, seriesStyle.Gap );
 				
-				device.fkq( side );
+				device.DrawShape( side );
 			}
 			finally
 			{
@@ -225,7 +225,7 @@ namespace Charting
 			}
 
 			// Передаем инфо в устройство
-			device.fkw(fillStyle, pArrPoints);
+			device.DrawPolygon(fillStyle, pArrPoints);
 		}
 		#endregion
 	

@@ -107,7 +107,7 @@ namespace Charting
 				newStripe.hrw = null;
 
 			if ((newStripe.hrw != null) || (newStripe.hrx != null))
-				device.fkq(newStripe);
+				device.DrawShape(newStripe);
 		}
 		#endregion
 

@@ -198,7 +198,7 @@ namespace Charting
 
 			// Render all markers if present
 			if (lines.Count > 0)
-				device.fkr(lines);
+				device.DrawShapes(lines);
 		}
 
 		/// <summary>
@@ -330,7 +330,7 @@ namespace Charting
 			
 			// Render all markers if present
 			if (lines.Count > 0)
-				device.fkr(lines);
+				device.DrawShapes(lines);
 		}
 
 		/// <summary>
@@ -444,11 +444,11 @@ namespace Charting
 				// Draw backdrop and border
 				if (this.Fill != null && !this.Fill.IsInvisible)
 				{
-					device.fkw(this.Fill, pts);
+					device.DrawPolygon(this.Fill, pts);
 				}
 				if (this.Outline != null)
 				{
-					device.fks(this.Outline, pts, true);
+					device.DrawPolyline(this.Outline, pts, true);
 				}
 			}
 		}

@@ -136,7 +136,7 @@ namespace Charting
 					// One shape object is reused for every segment; its points are replaced before
 					// each draw.
 					tmpLineCv.hsd = points;
-					device.fkq(tmpLineCv);
+					device.DrawShape(tmpLineCv);
 				}
 			}
 		}

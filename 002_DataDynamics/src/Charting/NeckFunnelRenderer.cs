@@ -172,7 +172,7 @@ namespace Charting
 					else
 						device.SetPlane(modelMatrix, Vector3d.Negate(xAxis), Vector3d.Negate(yAxis));
 
-					device.fkq(shape);
+					device.DrawShape(shape);
 				}				
 			}
 
@@ -266,7 +266,7 @@ namespace Charting
 				private Vector3d viewPlane;
 				public SegmentYComparer(GraphicsDevice device)
 				{
-					this.viewPlane = device.flb();
+					this.viewPlane = device.GetEyeVector();
 				}
 				#region IComparer Members
 
@@ -337,13 +337,13 @@ namespace Charting
 					model = Vector3d.Sum(model, Vector3d.Multiply(yAxis, bounds.Y));
 						
 						// Drawing order of the base disc
-						int triItemA = device.fld(model, coordSys, Vector3d.Negate(zAxis)) ? 3 : 0;
+						int triItemA = device.IsPlaneOrientedToObserver(model, coordSys, Vector3d.Negate(zAxis)) ? 3 : 0;
 						
 						// Drawing order of the top disc of the neck
-						int triItemB = device.fld(Vector3d.Sum(model, Vector3d.Multiply(yAxis, baseHeight)), coordSys, zAxis) ? 3 : 0;
+						int triItemB = device.IsPlaneOrientedToObserver(Vector3d.Sum(model, Vector3d.Multiply(yAxis, baseHeight)), coordSys, zAxis) ? 3 : 0;
 						
 						// Order of the truncated base plane and the cylinder!
-						bool cylinderFirst = device.fld(Vector3d.Sum(model, Vector3d.Multiply(yAxis, baseHeight - neckHeight)), coordSys, zAxis);					
+						bool cylinderFirst = device.IsPlaneOrientedToObserver(Vector3d.Sum(model, Vector3d.Multiply(yAxis, baseHeight - neckHeight)), coordSys, zAxis);					
 						// Slots 1 and 2 are swapped according to which of the frustum and the neck
 						// cylinder is nearer to the viewer.
 						int cylinderX = cylinderFirst ? 1 : 2;		// For the cylinder
@@ -355,13 +355,13 @@ namespace Charting
 						if (i == triItemA)
 						{
 							device.SetPlane(model, coordSys, Vector3d.Negate(zAxis));
-							device.fky(outline, fill, new PointF(0,0), 0f, 0f, baseBounds.Width/2f, baseBounds.Width/2f, 0.0f, 6.2831855f, false);
+							device.DrawSector(outline, fill, new PointF(0,0), 0f, 0f, baseBounds.Width/2f, baseBounds.Width/2f, 0.0f, 6.2831855f, false);
 						}
 						// The neck cap is skipped when its diameter is under one pixel.
 						if (i == triItemB && neckWidth > 1f)
 						{
 							device.SetPlane(Vector3d.Sum(model, Vector3d.Multiply(yAxis, baseHeight)), coordSys, zAxis);
-							device.fky(outline, fill, new PointF(0,0), 0f, 0f, neckWidth/2f, neckWidth/2f, 0.0f, 6.2831855f, false);
+							device.DrawSector(outline, fill, new PointF(0,0), 0f, 0f, neckWidth/2f, neckWidth/2f, 0.0f, 6.2831855f, false);
 
 						}
 
@@ -369,7 +369,7 @@ namespace Charting
 						{
 							device.SetPlane(model, coordSys, zAxis);
 
-							device.fkx(null, fill, new PointF(0,0),
+							device.DrawPolarPolygon(null, fill, new PointF(0,0),
 								baseBounds, baseHeight - neckHeight, 0.0f, 6.2831855f, neckRadius);
 						}
 						// Cylinders under a pixel in height or width are skipped.
@@ -377,7 +377,7 @@ namespace Charting
 						{
 							device.SetPlane(Vector3d.Sum(model, Vector3d.Multiply(yAxis, baseHeight - neckHeight)), coordSys, zAxis);
 
-							device.fkx(null, fill, new PointF(0,0),
+							device.DrawPolarPolygon(null, fill, new PointF(0,0),
 								neckBounds, neckHeight, 0.0f, 6.2831855f, 0.99f);
 
 						}

@@ -51,7 +51,7 @@ namespace Charting
 					// The same Polyline is reused for each segment with new points, keeping the
 					// width and style set once in GetLineGraphicsShape.
 					tmpLineCv.Points = points;
-					device.fkq ( tmpLineCv );
+					device.DrawShape ( tmpLineCv );
 				}
 			}
 		}

@@ -45,7 +45,7 @@ namespace Charting
 					newLine.Width = lineStyle.Offset;	
 					// A line whose style ends up null is not drawn.
 					if (newLine.LineStyle != null)
-                        device.fkq(newLine);
+                        device.DrawShape(newLine);
 				}
 		}
 		#endregion

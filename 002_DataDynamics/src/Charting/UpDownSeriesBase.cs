@@ -141,7 +141,7 @@ namespace Charting
 			private Vector3d viewPlane;
 			public ShapeXComparer(GraphicsDevice device)
 			{
-				this.viewPlane = device.flb ();
+				this.viewPlane = device.GetEyeVector ();
 			}
 
 			#region IComparer Members

@@ -115,7 +115,7 @@ namespace ChartRendering.Shapes
                 RectangleF planeBounds = new RectangleF(0f, 0f, 1000f, 1000f);
                 BackdropItem2 planeShape = new BackdropItem2(this.lineStyle, this.fillStyle, planeBounds);
                 this.fillStyle.FitToRectangle(planeBounds);
-                // With a transparent fill and depth sorting on, the faces that fld rejects are
+                // With a transparent fill and depth sorting on, the faces that IsPlaneOrientedToObserver rejects are
                 // drawn first so they show through. The faces it accepts are then drawn over them
                 // in the second loop.
                 if (hasTransparency && device.ProjectionType != ProjectionType.Identical)
@@ -123,22 +123,22 @@ namespace ChartRendering.Shapes
                     for (int i = 0; i < planes.Length; i++)
                     {
                         BoxShape.PlaneFrame plane = planes[i];
-                        if (!device.fld(plane.origin, plane.axisX, plane.axisY))
+                        if (!device.IsPlaneOrientedToObserver(plane.origin, plane.axisX, plane.axisY))
                         {
                             device.SetPlane(plane.origin, Vector3d.Divide(plane.axisX, 1000f), Vector3d.Divide(plane.axisY, 1000f));
                             this.ApplyPlaneFill(planeShape, i);
-                            device.fkq(planeShape);
+                            device.DrawShape(planeShape);
                         }
                     }
                 }
                 for (int j = 0; j < planes.Length; j++)
                 {
                     BoxShape.PlaneFrame plane2 = planes[j];
-                    if (device.fld(plane2.origin, plane2.axisX, plane2.axisY))
+                    if (device.IsPlaneOrientedToObserver(plane2.origin, plane2.axisX, plane2.axisY))
                     {
                         device.SetPlane(plane2.origin, Vector3d.Divide(plane2.axisX, 1000f), Vector3d.Divide(plane2.axisY, 1000f));
                         this.ApplyPlaneFill(planeShape, j);
-                        device.fkq(planeShape);
+                        device.DrawShape(planeShape);
                     }
                 }
             }

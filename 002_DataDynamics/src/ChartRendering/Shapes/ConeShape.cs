@@ -104,10 +104,10 @@ namespace ChartRendering.Shapes
                 bool shrinkTop = this.topRadiusFactor <= 1f;
                 float topScale = shrinkTop ? this.topRadiusFactor : 1f;
                 float baseScale = shrinkTop ? 1f : (1f / this.topRadiusFactor);
-                // Each cap goes to pass 0 or 1 depending on the fld test, and the side always goes
-                // to pass 0. A cap that fld accepts is therefore drawn after the side.
-                int firstCapPass = device.fld(center, axisX, Vector3d.Negate(normal)) ? 1 : 0;
-                int secondCapPass = device.fld(Vector3d.Sum(center, Vector3d.Multiply(axisY, height)), axisX, normal) ? 1 : 0;
+                // Each cap goes to pass 0 or 1 depending on the IsPlaneOrientedToObserver test, and the side always goes
+                // to pass 0. A cap that IsPlaneOrientedToObserver accepts is therefore drawn after the side.
+                int firstCapPass = device.IsPlaneOrientedToObserver(center, axisX, Vector3d.Negate(normal)) ? 1 : 0;
+                int secondCapPass = device.IsPlaneOrientedToObserver(Vector3d.Sum(center, Vector3d.Multiply(axisY, height)), axisX, normal) ? 1 : 0;
                 int sidePass = 0;
                 RectangleF baseBounds = new RectangleF(-radiusX * baseScale, -radiusY * baseScale, 2f * radiusX * baseScale, 2f * radiusY * baseScale);
                 RectangleF topBounds = new RectangleF(-radiusX * topScale, -radiusY * topScale, 2f * radiusX * topScale, 2f * radiusY * topScale);
@@ -120,7 +120,7 @@ namespace ChartRendering.Shapes
                         device.SetPlane(center, axisX, Vector3d.Negate(normal));
                         // This cap is drawn with baseBounds, so baseScale changes its size, its
                         // fill fitting and the side.
-                        device.fky(line, firstCapFill, new PointF(0f, 0f), 0f, 0f, baseBounds.Width / 2f, baseBounds.Height / 2f, 0f, 6.2831855f, false);
+                        device.DrawSector(line, firstCapFill, new PointF(0f, 0f), 0f, 0f, baseBounds.Width / 2f, baseBounds.Height / 2f, 0f, 6.2831855f, false);
                     }
                     if (i == secondCapPass)
                     {
@@ -131,7 +131,7 @@ namespace ChartRendering.Shapes
                         if (topScale != 0f)
                         {
                             device.SetPlane(Vector3d.Sum(center, Vector3d.Multiply(axisY, height)), axisX, normal);
-                            device.fky(line, secondCapFill, new PointF(0f, 0f), 0f, 0f, topBounds.Width / 2f, topBounds.Height / 2f, 0f, 6.2831855f, false);
+                            device.DrawSector(line, secondCapFill, new PointF(0f, 0f), 0f, 0f, topBounds.Width / 2f, topBounds.Height / 2f, 0f, 6.2831855f, false);
                         }
                     }
                     // The side is skipped when the height is zero or negative.
@@ -141,7 +141,7 @@ namespace ChartRendering.Shapes
                         sideFill.FitToRectangle(this.bounds);
                         device.SetPlane(center, axisX, normal);
                         // The side is drawn without an outline, only the fill.
-                        device.fkx(null, sideFill, new PointF(0f, 0f), baseBounds, height, 0f, 6.2831855f, this.topRadiusFactor);
+                        device.DrawPolarPolygon(null, sideFill, new PointF(0f, 0f), baseBounds, height, 0f, 6.2831855f, this.topRadiusFactor);
                     }
                 }
             }

@@ -58,7 +58,7 @@ namespace ChartRendering.Shapes
             if (this.points != null && this.points.Length > 1)
             {
                 // Uses the Width property, which defaults to DefaultWidth when no value is set.
-                device.fkv(this.LineStyle, this.Width, this.points);
+                device.DrawCurve(this.LineStyle, this.Width, this.points);
             }
         }
 

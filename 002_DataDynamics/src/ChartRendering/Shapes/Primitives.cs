@@ -53,9 +53,9 @@ namespace ChartRendering.Shapes
 			if (hsb != null)
 				device.DrawPolygon(outline, hsb, corners);
 			else if (outline != null)
-				device.fks(outline, corners, true);
+				device.DrawPolyline(outline, corners, true);
 			if (!chord.IsEmpty && line != null)
-				device.fks(line, new PointF[] { new PointF(bounds.Left, chord.Y), new PointF(bounds.Right, chord.Y) }, false);
+				device.DrawPolyline(line, new PointF[] { new PointF(bounds.Left, chord.Y), new PointF(bounds.Right, chord.Y) }, false);
 		}
 	}
 
@@ -91,7 +91,7 @@ namespace ChartRendering.Shapes
 		protected override void DrawInternal(GraphicsDevice device)
 		{
 			if (hsc != null && hsd != null && hsd.Length > 1)
-				device.fks(hsc, hsd, false);
+				device.DrawPolyline(hsc, hsd, false);
 		}
 	}
 
@@ -189,7 +189,7 @@ namespace ChartRendering.Shapes
 		protected override void DrawInternal(GraphicsDevice device)
 		{
 			if (x > 0 && y > 0)
-				device.fky(line, fill, gradient, radx, rady, x, y, startAngle, angle, false);
+				device.DrawSector(line, fill, gradient, radx, rady, x, y, startAngle, angle, false);
 		}
 	}
 
@@ -241,7 +241,7 @@ namespace ChartRendering.Shapes
 
 		protected override void DrawInternal(GraphicsDevice device)
 		{
-			device.fkr(new GraphicShape[] { this });
+			device.DrawShapes(new GraphicShape[] { this });
 		}
 	}
 }
@@ -335,7 +335,7 @@ namespace ChartRendering.Shapes
 			ey = Vector3d.Unit(ey);
 			if (Vector3d.ScalarProduct(Vector3d.VectorProduct(ex, ey), outward) < 0)
 				ey = Vector3d.Negate(ey);
-			if (!device.fld(p0, ex, ey))
+			if (!device.IsPlaneOrientedToObserver(p0, ex, ey))
 				return;
 			PointF[] local = new PointF[corners.Length];
 			for (int i = 0; i < corners.Length; i++)

@@ -147,7 +147,7 @@ namespace ChartRendering.Text
 					Vector3d direction = Vector3d.Sum(
 						Vector3d.Multiply(renderer.axisX, second.X - first.X),
 						Vector3d.Multiply(renderer.axisY, second.Y - first.Y));
-					orientation = renderer.device.fld(new Vector3d(first.X, first.Y, renderer.origin.huu), renderer.axisZ, direction);
+					orientation = renderer.device.IsPlaneOrientedToObserver(new Vector3d(first.X, first.Y, renderer.origin.huu), renderer.axisZ, direction);
 					side = second.Y - first.Y >= 0 ? Side.Inner : Side.Outer;
 				}
 			}

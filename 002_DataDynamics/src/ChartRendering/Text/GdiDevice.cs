@@ -1145,7 +1145,7 @@ namespace ChartRendering.Text
 						Vector3d.Multiply(renderer.axisY, xi.Y - lastPoint.Y));
 
 					bool orient =
-						renderer.device.fld(directionPoint, renderer.axisZ, sectorVector);
+						renderer.device.IsPlaneOrientedToObserver(directionPoint, renderer.axisZ, sectorVector);
 
 					Side pointSide = (xi.Y - lastPoint.Y >= 0)
 						? Side.Inner
@@ -1153,7 +1153,7 @@ namespace ChartRendering.Text
 
 					ArrayList vertexList = (ArrayList)vertices;
 
-					// A segment ends when the facing reported by fld changes, or when the Y
+					// A segment ends when the facing reported by IsPlaneOrientedToObserver changes, or when the Y
 					// direction of travel flips. The Inner side covers rising or level Y. The
 					// rejected point is kept as nextPoint so the last vertex can still be shaded
 					// toward it.
@@ -1486,7 +1486,7 @@ namespace ChartRendering.Text
 
 				public DepthComparer(GraphicsDevice device)
 				{
-					observer = device.flb();
+					observer = device.GetEyeVector();
 
 					// When SwapAxes is set, the observer's X and Y are swapped before any comparison.
 					if (device.SwapAxes)
@@ -1552,7 +1552,7 @@ namespace ChartRendering.Text
 					device.AxisZ;
 
 				bool vectorOrtX =
-					device.fld(device.Origin, planeOrigin, planeOrtX);
+					device.IsPlaneOrientedToObserver(device.Origin, planeOrigin, planeOrtX);
 
 				// The XOR with isVisible picks which flat face this pass draws. One is at the
 				// sector origin with the outer-wall fill. The other is shifted by htg along
@@ -1574,7 +1574,7 @@ namespace ChartRendering.Text
 						AnnularSectorPrimitive sector = userData.Sector;
 
 						// A sector with a mouse handler is drawn between RegisteredDrawStart and
-						// fkp, so only what is drawn for it is captured.
+						// RegisteredItemDrawEnd, so only what is drawn for it is captured.
 						if (sector.MouseHandler != null)
 						{
 							this.device.RegisteredDrawStart();
@@ -1617,7 +1617,7 @@ namespace ChartRendering.Text
 
 						if (sector.MouseHandler != null)
 						{
-							this.device.fkp(sector.MouseHandler, sector.ItemIndex);
+							this.device.RegisteredItemDrawEnd(sector.MouseHandler, sector.ItemIndex);
 						}
 					}
 				}
@@ -1736,7 +1736,7 @@ namespace ChartRendering.Text
 
 				if (sector.MouseHandler != null)
 				{
-					this.device.fkp(sector.MouseHandler, sector.ItemIndex);
+					this.device.RegisteredItemDrawEnd(sector.MouseHandler, sector.ItemIndex);
 				}
 			}
 
@@ -2399,10 +2399,10 @@ namespace ChartRendering.Text
 				Vector3d outsectordir =
 					Vector3d.Subtract(top, center);
 
-				bool swap = !device.fld(
+				bool swap = !device.IsPlaneOrientedToObserver(
 					center, phi1dir, outsectordir);
 
-				// When fld reports false for the phi1 direction, the two angles swap, and phi2 is
+				// When IsPlaneOrientedToObserver reports false for the phi1 direction, the two angles swap, and phi2 is
 				// lifted by 2π if needed to stay at or above phi1.
 				if (swap)
 				{

@@ -223,7 +223,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		}
 
 		/// <summary>Position of the observer in world space.</summary>
-		internal Vector3d flb()
+		internal Vector3d GetEyeVector()
 		{
 			if (viewChanged)
 			{
@@ -233,33 +233,30 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 			return GetObserverPointInternal();
 		}
 
-		internal Vector3d GetEyeVector() { return flb(); }
-		internal Vector3d GetCurrentPlane() { return flb(); }
+		internal Vector3d GetCurrentPlane() { return GetEyeVector(); }
 
 		/// <summary>Whether the plane through origin spanned by v1, v2 shows its front to the observer.</summary>
-		internal bool fld(Vector3d origin, Vector3d v1, Vector3d v2)
+		internal bool IsPlaneOrientedToObserver(Vector3d origin, Vector3d v1, Vector3d v2)
 		{
 			return IsPlaneOrientedToObserverInternal(origin, v1, v2);
 		}
 
-		internal bool IsBackPlane(Vector3d origin, Vector3d v1, Vector3d v2) { return fld(origin, v1, v2); }
+		internal bool IsBackPlane(Vector3d origin, Vector3d v1, Vector3d v2) { return IsPlaneOrientedToObserver(origin, v1, v2); }
 
 		/// <summary>Whether a plane with this normal, through the current origin, faces the observer.</summary>
-		internal bool flc(Vector3d normal)
+		internal bool IsVectorOrientedToObserver(Vector3d normal)
 		{
 			return IsVectorOrientedToObserverInternal(normal);
 		}
 
-		internal bool IsPlaneSet(Vector3d normal) { return flc(normal); }
+		internal bool IsPlaneSet(Vector3d normal) { return IsVectorOrientedToObserver(normal); }
 
 		#endregion
 
 		#region Anti-aliasing
 
-		internal void fkl(AntiAliasMode mode) { PushAAMode(mode); }
-		internal void fkm(AntiAliasMode mode) { PopAAMode(); }
-		internal void PushAntiAliasMode(AntiAliasMode mode) { fkl(mode); }
-		internal void PopAntiAliasMode(AntiAliasMode mode) { fkm(mode); }
+		internal void PushAntiAliasMode(AntiAliasMode mode) { PushAAMode(mode); }
+		internal void PopAntiAliasMode(AntiAliasMode mode) { PopAAMode(); }
 
 		#endregion
 
@@ -270,7 +267,6 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 			RegisteredDrawEnd(handler, new DrawParameters(itemIndex, null));
 		}
 
-		internal void fkp(IMouseHandler handler, int itemIndex) { RegisteredItemDrawEnd(handler, itemIndex); }
 		internal void AttachInteractionHandlerToRegisteredDrawing(IMouseHandler handler, int itemIndex) { RegisteredItemDrawEnd(handler, itemIndex); }
 
 		#endregion
@@ -288,35 +284,32 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		}
 
 		/// <summary>Draws one shape.</summary>
-		internal void fkq(GraphicShape shape)
+		internal void DrawShape(GraphicShape shape)
 		{
 			if (shape != null)
 				shape.Draw(this);
 		}
 
-		internal void DrawShape(GraphicShape shape) { fkq(shape); }
-		internal void Draw(GraphicShape shape) { fkq(shape); }
-		internal void Path(GraphicShape shape) { fkq(shape); }
-		internal void FillElement3D(GraphicShape shape) { fkq(shape); }
+		internal void Draw(GraphicShape shape) { DrawShape(shape); }
+		internal void Path(GraphicShape shape) { DrawShape(shape); }
+		internal void FillElement3D(GraphicShape shape) { DrawShape(shape); }
 
 		/// <summary>Draws shapes in the order given (pie sectors are ordered together).</summary>
-		internal void fkr(ICollection shapes)
+		internal void DrawShapes(ICollection shapes)
 		{
 			DrawInternal(shapes);
 		}
 
-		internal void DrawShapes(ICollection shapes) { fkr(shapes); }
-		internal void DrawCascadeShapes(ICollection shapes) { fkr(shapes); }
+		internal void DrawCascadeShapes(ICollection shapes) { DrawShapes(shapes); }
 
 		/// <summary>Strokes a polyline, closed or open.</summary>
-		internal void fks(Line line, PointF[] points, bool isClosed)
+		internal void DrawPolyline(Line line, PointF[] points, bool isClosed)
 		{
 			DrawPolylineInternal(Filter(line), points, isClosed, true);
 		}
 
-		internal void DrawLine(Line line, PointF[] points, bool isClosed) { fks(line, points, isClosed); }
-		internal void DrawPath(Line line, PointF[] points, bool isClosed) { fks(line, points, isClosed); }
-		internal void DrawPolyline(Line line, PointF[] points, bool isClosed) { fks(line, points, isClosed); }
+		internal void DrawLine(Line line, PointF[] points, bool isClosed) { DrawPolyline(line, points, isClosed); }
+		internal void DrawPath(Line line, PointF[] points, bool isClosed) { DrawPolyline(line, points, isClosed); }
 
 		internal void DrawPolyline(Line line, PointF[] points, bool isClosed, bool isCentered)
 		{
@@ -326,25 +319,24 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		internal void DrawLines(Line line, PointF[] points, bool isClosed, bool isCentered) { DrawPolyline(line, points, isClosed, isCentered); }
 
 		/// <summary>Strokes a cardinal spline through the points.</summary>
-		internal void fkv(Line line, float tension, PointF[] points)
+		internal void DrawCurve(Line line, float tension, PointF[] points)
 		{
 			DrawCurveInternal(Filter(line), tension, points);
 		}
 
 		/// <summary>Fills a polygon.</summary>
-		internal void fkw(Backdrop fill, PointF[] polygon)
+		internal void DrawPolygon(Backdrop fill, PointF[] polygon)
 		{
 			DrawPolygonInternal(null, Filter(fill), polygon);
 		}
 
-		internal void fkw(Backdrop fill, RectangleF bounds)
+		internal void DrawPolygon(Backdrop fill, RectangleF bounds)
 		{
-			fkw(fill, new PointF[] { bounds.Location, new PointF(bounds.Right, bounds.Top), new PointF(bounds.Right, bounds.Bottom), new PointF(bounds.Left, bounds.Bottom) });
+			DrawPolygon(fill, new PointF[] { bounds.Location, new PointF(bounds.Right, bounds.Top), new PointF(bounds.Right, bounds.Bottom), new PointF(bounds.Left, bounds.Bottom) });
 		}
 
-		internal void DrawPolygon(Backdrop fill, PointF[] polygon) { fkw(fill, polygon); }
-		internal void DrawRectangle(Backdrop fill, PointF[] polygon) { fkw(fill, polygon); }
-		internal void FillPath(Backdrop fill, PointF[] polygon) { fkw(fill, polygon); }
+		internal void DrawRectangle(Backdrop fill, PointF[] polygon) { DrawPolygon(fill, polygon); }
+		internal void FillPath(Backdrop fill, PointF[] polygon) { DrawPolygon(fill, polygon); }
 
 		internal void DrawPolygon(Line line, Backdrop fill, PointF[] polygon)
 		{
@@ -352,20 +344,20 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		}
 
 		/// <summary>Draws the side of a cylinder or cone standing on the plane (angles in radians).</summary>
-		internal void fkx(Line line, Backdrop fill, PointF center, RectangleF bounds, float height, float startAngle, float sweepAngle, float topRadiusFactor)
+		internal void DrawPolarPolygon(Line line, Backdrop fill, PointF center, RectangleF bounds, float height, float startAngle, float sweepAngle, float topRadiusFactor)
 		{
 			DrawPolarPolygonInternal(Filter(line), Filter(fill), center, bounds, height, startAngle, sweepAngle, topRadiusFactor);
 		}
 
 		/// <summary>Draws a ring sector, an ellipse when the inner radii are 0 and the sweep is 2π.</summary>
-		internal void fky(Line line, Backdrop fill, PointF center, float innerRx, float innerRy, float outerRx, float outerRy, float startAngle, float sweepAngle, bool isFlat)
+		internal void DrawSector(Line line, Backdrop fill, PointF center, float innerRx, float innerRy, float outerRx, float outerRy, float startAngle, float sweepAngle, bool isFlat)
 		{
 			DrawSectorInternal(Filter(line), Filter(fill), center, innerRx, innerRy, outerRx, outerRy, startAngle, sweepAngle);
 		}
 
 		internal void DrawEllipse(Line line, Backdrop fill, PointF center, float innerRx, float innerRy, float outerRx, float outerRy, float startAngle, float sweepAngle, bool isFlat)
 		{
-			fky(line, fill, center, innerRx, innerRy, outerRx, outerRy, startAngle, sweepAngle, isFlat);
+			DrawSector(line, fill, center, innerRx, innerRy, outerRx, outerRy, startAngle, sweepAngle, isFlat);
 		}
 
 		internal void DrawEllipse(Line line, PointF center, float rx, float ry)
