@@ -33,9 +33,9 @@ namespace ChartCore
 		{ get { return 0; } }
 	}
 
-	internal partial class LegendItem2 : LegendItemBase
+	internal partial class MarkerLegendItem : LegendItemBase
 	{
-		public LegendItem2(ValueAxisScale markerStyle, ChartSeries seriesView, string text) :
+		public MarkerLegendItem(ValueAxisScale markerStyle, ChartSeries seriesView, string text) :
 			this(markerStyle, seriesView.SeriesStyle as BorderStyle2, text, seriesView.DefaultShape)
 		{}
 
@@ -49,7 +49,7 @@ namespace ChartCore
 			markerSize = new Size((int)(itemHeight * 1.6f), Math.Max(2, itemHeight - 4));
 		}
 
-		public LegendItem2(ValueAxisScale markerStyle, BorderStyle2 seriesStyle, string text, LegendMarker marker)
+		public MarkerLegendItem(ValueAxisScale markerStyle, BorderStyle2 seriesStyle, string text, LegendMarker marker)
 		{
 			info = new LabelAttributes();
 
@@ -69,7 +69,7 @@ namespace ChartCore
 				info.Fill = ((BarStyle)seriesStyle).Paint;
 		}
 		
-		public LegendItem2(LabelAttributes legendItem)
+		public MarkerLegendItem(LabelAttributes legendItem)
 		{
 			info = legendItem;
 		}
@@ -249,7 +249,7 @@ namespace ChartCore
 		}
 	}
 
-	internal sealed class CandlestickLegendItem : LegendItem2
+	internal sealed class CandlestickLegendItem : MarkerLegendItem
 	{
 		private ChartSeries barSeries = null;
 
@@ -271,7 +271,7 @@ namespace ChartCore
 		}
 	}
 
-	internal sealed class HlocLegendItem : LegendItem2
+	internal sealed class HlocLegendItem : MarkerLegendItem
 	{
 		public HlocLegendItem(ChartSeries seriesView, string legendText, bool fullHLOC) : 
 			base(ValueAxisScale.None, seriesView, legendText)

@@ -122,7 +122,7 @@ namespace ChartCore
 			{
 				foreach(LabelAttributes customItem in legendCustomItems)
 				{
-					legendItemControls.Add(new LegendItem2(customItem));
+					legendItemControls.Add(new MarkerLegendItem(customItem));
 				}
 			}
 

@@ -44,7 +44,7 @@ namespace Charting
 				templateFortyData.Format	= new LineBorder(seriesStyle1.Edge, 0);
 				templateFortyData.Outline	= seriesStyle1.Border; 
 			}
-			return new LegendItem2 (templateFortyData);
+			return new MarkerLegendItem (templateFortyData);
 		}
 		#endregion
 

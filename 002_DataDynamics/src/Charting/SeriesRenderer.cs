@@ -65,7 +65,7 @@ namespace Charting
 		/// </summary>
 		public virtual LegendItemBase CreateLegendItem(ValueAxisScale markerStyle, StyleBase seriesStyle, string text, LegendMarker marker)
 		{
-			return new LegendItem2(markerStyle, seriesStyle as BorderStyle2, text, marker);
+			return new MarkerLegendItem(markerStyle, seriesStyle as BorderStyle2, text, marker);
 		}
 
 		/// <summary>

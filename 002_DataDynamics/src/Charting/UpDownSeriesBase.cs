@@ -119,7 +119,7 @@ namespace Charting
 				seriesStyleUp.Border = upLine;
 				seriesStyleUp.Fill = upBackdrop;
 			}
-			LegendItemBase up1 = new LegendItem2(upMarkerType, seriesStyleUp, legendText == string.Empty ? up : legendText + ": " + up, null);
+			LegendItemBase up1 = new MarkerLegendItem(upMarkerType, seriesStyleUp, legendText == string.Empty ? up : legendText + ": " + up, null);
 			
 			res.Add(up1);
 			
@@ -128,7 +128,7 @@ namespace Charting
 				seriesStyleDown.Border = downLine;
 				seriesStyleDown.Fill = downBackdrop;
 			}
-			LegendItemBase down1 = new LegendItem2(downMarkerType, seriesStyleDown, legendText == string.Empty ? down : legendText + ": " + down, null);
+			LegendItemBase down1 = new MarkerLegendItem(downMarkerType, seriesStyleDown, legendText == string.Empty ? down : legendText + ": " + down, null);
 			
 			res.Add(down1);
 			
