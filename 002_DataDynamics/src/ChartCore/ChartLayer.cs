@@ -151,7 +151,7 @@ namespace ChartCore
 				// Index 40 is set at depth 20.
 				layerDrawContext.Source.SetPlane(
 					new Vector3d(0f, 0f, this.ZOrder*layerDrawContext.Index),
-					this.axisX_.gzn, this.axisY_.gzn
+					this.axisX_.Axis, this.axisY_.Axis
 					);
 
 				// The previous InSeriesLayer value is saved, forced to true for the renderer, and restored

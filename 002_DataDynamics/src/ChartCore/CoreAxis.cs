@@ -17,7 +17,7 @@ namespace ChartCore
 	/// <summary>Space the end labels of an axis need beyond the plot (left, right, top, bottom).</summary>
 	internal struct AxisMargins
 	{
-		public float gxy, gxz, gya, gyb;
+		public float Left, Right, Top, Bottom;
 	}
 
 	/// <summary>Explicit axis labels by tick number; a missing one is an empty string.</summary>
@@ -25,7 +25,7 @@ namespace ChartCore
 	{
 		private string[] labels = new string[0];
 
-		public void cwl(string[] values)
+		public void SetLabels(string[] values)
 		{
 			labels = values ?? new string[0];
 		}
@@ -41,16 +41,16 @@ namespace ChartCore
 	/// <summary>Ticks of an axis: mark line and length, grid line, step and visibility.</summary>
 	internal sealed class AxisTick
 	{
-		public bool gxt = true;
-		public Line gxu = new Line();
-		public Line gxv;
-		public double gxw = 1;
-		public float gxx = 3;
+		public bool Visible = true;
+		public Line MarkLine = new Line();
+		public Line GridLine;
+		public double Step = 1;
+		public float MarkLength = 3;
 	}
 
 	internal sealed class AxisList : CollectionBase
 	{
-		public void bro(CoreAxis axis)
+		public void Add(CoreAxis axis)
 		{
 			List.Add(axis);
 		}
@@ -74,36 +74,36 @@ namespace ChartCore
 		private CoreAxis parentAxis;
 		private ArrayList customAxes;
 
-		public AxisTick gyr = new AxisTick();
-		public AxisTick gys = new AxisTick();
-		public AxisLabels gzj = new AxisLabels();
-		public string gyx = "{0}";
-		public string gyp = string.Empty;
-		public LabelTextStyle gyq = new LabelTextStyle();
-		public LabelTextStyle gyw = new LabelTextStyle();
-		public Line gyu = new Line();
-		public Priority gyv = Priority.None;
+		public AxisTick MajorTick = new AxisTick();
+		public AxisTick MinorTick = new AxisTick();
+		public AxisLabels Labels = new AxisLabels();
+		public string LabelFormat = "{0}";
+		public string Title = string.Empty;
+		public LabelTextStyle TitleStyle = new LabelTextStyle();
+		public LabelTextStyle LabelStyle = new LabelTextStyle();
+		public Line AxisLine = new Line();
+		public Priority Arrow = Priority.None;
 		/// <summary>Gap between ticks and labels; 0 hides the labels.</summary>
-		public int gyz = 1;
+		public int LabelGap = 1;
 		/// <summary>Labels go to the inner side of the plot.</summary>
-		public bool gyy;
+		public bool LabelsInside;
 		/// <summary>Labels are staggered on two rows.</summary>
-		public bool gza;
+		public bool StaggerLabels;
 		/// <summary>Value of the other axis where this axis crosses it (NaN: at its start).</summary>
-		public double gyo = double.NaN;
+		public double CrossingValue = double.NaN;
 		public bool bop;
 		public float boq;
 		/// <summary>Thickness of the wall the axis runs along.</summary>
-		public float boo;
+		public float WallThickness;
 		/// <summary>A secondary (top or right) axis.</summary>
-		public bool boj;
-		public double gyt = double.NaN;
-		public BorderSides gyf;
-		public ChartScrollBar gzl;
+		public bool IsSecondary;
+		public double TickOffset = double.NaN;
+		public BorderSides AutoScale;
+		public ChartScrollBar ScrollBar;
 		/// <summary>Number of major divisions aimed at by automatic scaling.</summary>
-		public int gzk = 6;
+		public int MajorDivisions = 6;
 		/// <summary>Labels are put on the far side (used for the layout of the paired axis).</summary>
-		public bool gzm;
+		public bool LabelsOnFarSide;
 		/// <summary>Space the axis needs across its direction (its custom axes' lanes included), and beyond its ends.</summary>
 		public float boh;
 		/// <summary>Space of the axis's own ticks, labels and title; a custom axis's distance from its parent's line.</summary>
@@ -128,16 +128,14 @@ namespace ChartCore
 
 		#region Direction and geometry
 
-		public ShadeLevel gye
+		public ShadeLevel Direction
 		{
 			get { return direction; }
 			set { direction = value; }
 		}
 
-		public ShadeLevel Direction { get { return gye; } }
-
 		/// <summary>Unit vector of the axis direction in world space.</summary>
-		public Vector3d gzn
+		public Vector3d Axis
 		{
 			get
 			{
@@ -153,29 +151,27 @@ namespace ChartCore
 			}
 		}
 
-		public Vector3d Axis { get { return gzn; } }
-		public Vector3d Scale { get { return gzn; } }
+		public Vector3d Scale { get { return Axis; } }
 
 		/// <summary>Parent axis of a custom axis, null for a primary one.</summary>
-		public CoreAxis gzb { get { return parentAxis; } }
-		public bool gym { get { return parentAxis == null; } }
+		public CoreAxis ParentAxis { get { return parentAxis; } }
+		public bool IsPrimary { get { return parentAxis == null; } }
 		/// <summary>Custom axes drawn along this one.</summary>
-		public ICollection boe { get { return customAxes; } }
+		public ICollection CustomAxes { get { return customAxes; } }
 
 		/// <summary>Sets the world coordinates the visible range is mapped to.</summary>
-		public void bow(float worldMin, float worldMax)
+		public void SetWorldRange(float worldMin, float worldMax)
 		{
 			lowestWorldCoord = worldMin;
 			highestWorldCoord = worldMax;
 			recalcScaleFactor();
 		}
 
-		public float gzh { get { return lowestWorldCoord; } }
-		public float gzg { get { return highestWorldCoord - lowestWorldCoord; } }
+		public float WorldStart { get { return lowestWorldCoord; } }
+		public float Size { get { return highestWorldCoord - lowestWorldCoord; } }
 		/// <summary>Length of grid lines drawn across this axis.</summary>
-		public float gzi { get { return gzg; } }
-		public float Size { get { return gzg; } }
-		public float Extent { get { return gzg; } }
+		public float GridLineLength { get { return Size; } }
+		public float Extent { get { return Size; } }
 
 		#endregion
 
@@ -198,8 +194,8 @@ namespace ChartCore
 		{
 			get
 			{
-				if (gzl != null && gzl.IsEnabled && gzl.PageSize > 0 && !double.IsNaN(gzl.Position))
-					return Math.Max(min, Math.Min(gzl.Position, max - gzl.PageSize));
+				if (ScrollBar != null && ScrollBar.IsEnabled && ScrollBar.PageSize > 0 && !double.IsNaN(ScrollBar.Position))
+					return Math.Max(min, Math.Min(ScrollBar.Position, max - ScrollBar.PageSize));
 				return min;
 			}
 		}
@@ -209,8 +205,8 @@ namespace ChartCore
 		{
 			get
 			{
-				if (gzl != null && gzl.IsEnabled && gzl.PageSize > 0 && !double.IsNaN(gzl.Position))
-					return Math.Min(max, gyi + gzl.PageSize);
+				if (ScrollBar != null && ScrollBar.IsEnabled && ScrollBar.PageSize > 0 && !double.IsNaN(ScrollBar.Position))
+					return Math.Min(max, gyi + ScrollBar.PageSize);
 				return max;
 			}
 		}
@@ -224,11 +220,8 @@ namespace ChartCore
 		protected double worldRangeMax { get { return gyj; } }
 
 		public double bon { get { return multiplyer; } }
-		public AxisTick bnt { get { return gyr; } }
-		public AxisLabels bnl { get { return gzj; } }
-		public AxisLabels pointLabels { get { return gzj; } }
-		public string bnz { get { return gyx; } }
-		public string defPointFormat { get { return gyx; } }
+		public AxisLabels pointLabels { get { return Labels; } }
+		public string defPointFormat { get { return LabelFormat; } }
 
 		protected virtual void recalcScaleFactor()
 		{
@@ -238,7 +231,7 @@ namespace ChartCore
 
 		public virtual float ScaleFactor { get { return (float)multiplyer; } }
 		/// <summary>The world width the axis spans: all its categories together.</summary>
-		public float CategoryWidth { get { return gzg; } }
+		public float CategoryWidth { get { return Size; } }
 
 		public virtual float ToWorldFromValue(double val)
 		{
@@ -275,19 +268,19 @@ namespace ChartCore
 
 		protected virtual string getPointLabel(int tickNumber, double tickValue)
 		{
-			string label = gzj[tickNumber];
-			return label.Length > 0 ? label : string.Format(CultureInfo.CurrentCulture, gyx, tickValue);
+			string label = Labels[tickNumber];
+			return label.Length > 0 ? label : string.Format(CultureInfo.CurrentCulture, LabelFormat, tickValue);
 		}
 
 		protected virtual string getAxisTitle()
 		{
-			return gyp;
+			return Title;
 		}
 
 		/// <summary>The first tick value of the visible range and the number of ticks in it.</summary>
 		public void brh(AxisTick tick, out double val, out int nTicks)
 		{
-			double step = tick.gxw;
+			double step = tick.Step;
 			if (step <= 0 || double.IsNaN(step))
 			{
 				val = gyi;
@@ -304,25 +297,25 @@ namespace ChartCore
 
 		private bool IsHorizontal
 		{
-			get { return Math.Abs(gzn.hus) >= Math.Abs(gzn.hut); }
+			get { return Math.Abs(Axis.hus) >= Math.Abs(Axis.hut); }
 		}
 
 		private float TickLength
 		{
-			get { return gyr.gxt && gyr.gxu != null && gyr.gxu.Weight > 0 ? gyr.gxx : 0; }
+			get { return MajorTick.Visible && MajorTick.MarkLine != null && MajorTick.MarkLine.Weight > 0 ? MajorTick.MarkLength : 0; }
 		}
 
 		private IList GetLabels(out ArrayList positions)
 		{
 			ArrayList labels = new ArrayList();
 			positions = new ArrayList();
-			if (gyz <= 0 || gyr.gxw <= 0)
+			if (LabelGap <= 0 || MajorTick.Step <= 0)
 				return labels;
 			double val;
 			int count;
-			brh(gyr, out val, out count);
+			brh(MajorTick, out val, out count);
 			count = Math.Min(count, 1000);
-			for (int i = 0; i < count; i++, val += gyr.gxw)
+			for (int i = 0; i < count; i++, val += MajorTick.Step)
 			{
 				float pos = getAnchorPointX(val);
 				if (pos < lowestWorldCoord - 0.5f || pos > highestWorldCoord + 0.5f)
@@ -344,12 +337,12 @@ namespace ChartCore
 		/// <summary>Measures the space the labels and the title take.</summary>
 		public override void Prepare(GraphicsDevice device)
 		{
-			if (gzb != null)
+			if (ParentAxis != null)
 			{
 				if (gyk)
-					min = gzb.gyg;
+					min = ParentAxis.gyg;
 				if (gyl)
-					max = gzb.gyh;
+					max = ParentAxis.gyh;
 			}
 			recalcScaleFactor();
 			boh = 0;
@@ -360,20 +353,20 @@ namespace ChartCore
 			float across = 0, along = 0;
 			foreach (string text in GetLabels(out positions))
 			{
-				SizeF size = Measure(device, gyw, text);
+				SizeF size = Measure(device, LabelStyle, text);
 				across = Math.Max(across, IsHorizontal ? size.Height : size.Width);
 				along = Math.Max(along, IsHorizontal ? size.Width : size.Height);
 			}
-			if (gza)
+			if (StaggerLabels)
 				across *= 2;
-			boh = TickLength + (across > 0 ? gyz + across : 0);
+			boh = TickLength + (across > 0 ? LabelGap + across : 0);
 			string title = getAxisTitle();
 			if (title != null && title.Length > 0)
-				boh += Measure(device, gyq, title).Height + 2;
+				boh += Measure(device, TitleStyle, title).Height + 2;
 			if (IsHorizontal)
-				boi.gxy = boi.gxz = along / 2;
+				boi.Left = boi.Right = along / 2;
 			else
-				boi.gya = boi.gyb = along / 2;
+				boi.Top = boi.Bottom = along / 2;
 			// Each custom axis gets its range now (the walls draw its grid lines before the axes
 			// draw) and a lane of its own beyond this axis's labels.
 			ownSpace = boh;
@@ -413,7 +406,7 @@ namespace ChartCore
 			{
 				if (bop)
 				{
-					float cross = boq * (gyy ? 1 : -1);
+					float cross = boq * (LabelsInside ? 1 : -1);
 					device.SetPlane(Vector3d.Sum(device.Origin, Vector3d.Multiply(device.AxisY, cross)), device.AxisX, device.AxisY);
 				}
 				using (new ChartData.ChartUtil.RegisteredDrawScope(this, device))
@@ -421,11 +414,11 @@ namespace ChartCore
 					DrawLineAndTicks(device);
 					DrawLabels(device);
 				}
-				if (gzl != null && gzl.IsVisible)
+				if (ScrollBar != null && ScrollBar.IsVisible)
 				{
-					gzl.SetRange(gyg, gyh);
-					gzl.ResetToRange();
-					gzl.Draw(device, new RectangleF(lowestWorldCoord, -gzl.Thickness, gzg, gzl.Thickness), this);
+					ScrollBar.SetRange(gyg, gyh);
+					ScrollBar.ResetToRange();
+					ScrollBar.Draw(device, new RectangleF(lowestWorldCoord, -ScrollBar.Thickness, Size, ScrollBar.Thickness), this);
 				}
 				if (customAxes != null)
 					foreach (CoreAxis custom in customAxes)
@@ -438,7 +431,7 @@ namespace ChartCore
 		{
 			double start = double.IsNaN(gzc) ? parent.gyi : gzc;
 			double end = double.IsNaN(gzf) ? parent.gyj : start + gzf;
-			bow(parent.ToWorldFromValue(start), parent.ToWorldFromValue(end));
+			SetWorldRange(parent.ToWorldFromValue(start), parent.ToWorldFromValue(end));
 			Prepare(device);
 		}
 
@@ -454,31 +447,31 @@ namespace ChartCore
 
 		private void DrawLineAndTicks(GraphicsDevice device)
 		{
-			if (gyu != null && gyu.Weight > 0 && gyu.Style != LineStyle.None)
+			if (AxisLine != null && AxisLine.Weight > 0 && AxisLine.Style != LineStyle.None)
 			{
-				device.DrawPolyline(gyu, new PointF[] { new PointF(lowestWorldCoord, 0), new PointF(highestWorldCoord, 0) }, false);
-				if (gyv != Priority.None)
+				device.DrawPolyline(AxisLine, new PointF[] { new PointF(lowestWorldCoord, 0), new PointF(highestWorldCoord, 0) }, false);
+				if (Arrow != Priority.None)
 				{
-					float size = 4 + 2 * gyu.Weight, end = highestWorldCoord;
+					float size = 4 + 2 * AxisLine.Weight, end = highestWorldCoord;
 					PointF[] head = new PointF[] { new PointF(end - size * 2, -size), new PointF(end + size, 0), new PointF(end - size * 2, size) };
-					if (gyv == Priority.Triangle)
-						device.DrawPolygon(gyu, new Backdrop(gyu.Color), head);
+					if (Arrow == Priority.Triangle)
+						device.DrawPolygon(AxisLine, new Backdrop(AxisLine.Color), head);
 					else
-						device.DrawPolyline(gyu, head, false);
+						device.DrawPolyline(AxisLine, head, false);
 				}
 			}
-			foreach (AxisTick tick in new AxisTick[] { gys, gyr })
+			foreach (AxisTick tick in new AxisTick[] { MinorTick, MajorTick })
 			{
-				if (!tick.gxt || tick.gxu == null || tick.gxu.Weight <= 0 || tick.gxx <= 0)
+				if (!tick.Visible || tick.MarkLine == null || tick.MarkLine.Weight <= 0 || tick.MarkLength <= 0)
 					continue;
 				double val;
 				int count;
 				brh(tick, out val, out count);
 				count = Math.Min(count, 5000);
-				for (int i = 0; i < count; i++, val += tick.gxw)
+				for (int i = 0; i < count; i++, val += tick.Step)
 				{
 					float pos = ToWorldFromValue(val);
-					device.DrawPolyline(tick.gxu, new PointF[] { new PointF(pos, 0), new PointF(pos, tick.gxx) }, false);
+					device.DrawPolyline(tick.MarkLine, new PointF[] { new PointF(pos, 0), new PointF(pos, tick.MarkLength) }, false);
 				}
 			}
 		}
@@ -487,24 +480,24 @@ namespace ChartCore
 		{
 			ArrayList positions;
 			IList labels = GetLabels(out positions);
-			float offset = TickLength + gyz;
+			float offset = TickLength + LabelGap;
 			float rowHeight = 0;
-			if (gza)
+			if (StaggerLabels)
 				foreach (string text in labels)
-					rowHeight = Math.Max(rowHeight, IsHorizontal ? Measure(device, gyw, text).Height : Measure(device, gyw, text).Width);
+					rowHeight = Math.Max(rowHeight, IsHorizontal ? Measure(device, LabelStyle, text).Height : Measure(device, LabelStyle, text).Width);
 			for (int i = 0; i < labels.Count; i++)
-				DrawText(device, gyw, new PointF((float)positions[i], offset + (gza && i % 2 == 1 ? rowHeight : 0)), (string)labels[i], 0);
+				DrawText(device, LabelStyle, new PointF((float)positions[i], offset + (StaggerLabels && i % 2 == 1 ? rowHeight : 0)), (string)labels[i], 0);
 			string title = getAxisTitle();
 			if (title == null || title.Length == 0)
 				return;
-			float extent = ownSpace - Measure(device, gyq, title).Height - 2;
+			float extent = ownSpace - Measure(device, TitleStyle, title).Height - 2;
 			PointF titlePoint = new PointF((lowestWorldCoord + highestWorldCoord) / 2, Math.Max(offset, extent) + 2);
 			if (IsHorizontal)
-				DrawText(device, gyq, titlePoint, title, 0);
+				DrawText(device, TitleStyle, titlePoint, title, 0);
 			else
 			{
-				titlePoint.Y += Measure(device, gyq, title).Height / 2;
-				DrawText(device, gyq, titlePoint, title, -90);
+				titlePoint.Y += Measure(device, TitleStyle, title).Height / 2;
+				DrawText(device, TitleStyle, titlePoint, title, -90);
 			}
 		}
 

@@ -341,29 +341,29 @@ namespace ChartCore
 				device.Volume = new DataDynamics.ActiveReports.Chart.Graphics.Bar(100, 100, 100);
 				device.Viewport = new Rectangle(0, 0, 100, 100);
 				// set axes ranges depending on what series are present
-				xAxis.boo = backWall.Visible ? backWall.Thickness : 0;
-				yAxis.boo = sideWall.Visible ? sideWall.Thickness : 0;
+				xAxis.WallThickness = backWall.Visible ? backWall.Thickness : 0;
+				yAxis.WallThickness = sideWall.Visible ? sideWall.Thickness : 0;
 				// All axes start from a fixed 0..1000 range, so any limit that is not auto-scaled
 				// keeps this value.
-				zAxis.bow(0, 1000);
+				zAxis.SetWorldRange(0, 1000);
 				// By default: Axes ranges along with tick properties are set to some fixed initial values.
 
-				xAxis.bow(0, 1000);
-				yAxis.bow(0, 1000);
-				topAxis.bow(0, 1000);
-				rightAxis.bow(0, 1000);
+				xAxis.SetWorldRange(0, 1000);
+				yAxis.SetWorldRange(0, 1000);
+				topAxis.SetWorldRange(0, 1000);
+				rightAxis.SetWorldRange(0, 1000);
 				// Runs after the fixed ranges are set, so axes whose flags turn off auto min or
 				// max fall back to 0..1000.
 				AutoScaleAxes();	// Auto min/max calculations must be executed before the axes are prepared
 				// The x-axis is marked for a crossing position only when its crossing value is a
 				// number lying inside the y range and is not the y minimum. Crossing exactly at
 				// the minimum is left to the default placement.
-				xAxis.bop = !double.IsNaN(xAxis.gyo) && ChartData.ChartUtil.IsInRange(xAxis.gyo, yAxis.gyi, yAxis.gyj) &&
-					!(xAxis.gyo == yAxis.gyi);
-				yAxis.bop = !double.IsNaN(yAxis.gyo) && ChartData.ChartUtil.IsInRange(yAxis.gyo, xAxis.gyi, xAxis.gyj) &&
-					!(yAxis.gyo == xAxis.gyi);
-				topAxis.boj = true;
-				rightAxis.boj = true;
+				xAxis.bop = !double.IsNaN(xAxis.CrossingValue) && ChartData.ChartUtil.IsInRange(xAxis.CrossingValue, yAxis.gyi, yAxis.gyj) &&
+					!(xAxis.CrossingValue == yAxis.gyi);
+				yAxis.bop = !double.IsNaN(yAxis.CrossingValue) && ChartData.ChartUtil.IsInRange(yAxis.CrossingValue, xAxis.gyi, xAxis.gyj) &&
+					!(yAxis.CrossingValue == xAxis.gyi);
+				topAxis.IsSecondary = true;
+				rightAxis.IsSecondary = true;
 				// Axes are prepared before the walls, so the walls see their final ranges.
 				xAxis.Prepare(device);
 				topAxis.Prepare(device);
@@ -411,15 +411,15 @@ namespace ChartCore
 			{
 				if (plotBase.Visible)
 				{
-					if (plotBase.AxisX.gyf != 0 || plotBase.AxisY.gyf != 0)
+					if (plotBase.AxisX.AutoScale != 0 || plotBase.AxisY.AutoScale != 0)
 					{
 						// The axis must be autoscaled somehow.
 						System.Collections.ArrayList axes = new System.Collections.ArrayList(2);
-						if (plotBase.AxisX.gyf != 0)
+						if (plotBase.AxisX.AutoScale != 0)
 						{
 							axes.Add(plotBase.AxisX);
 						}
-						if (plotBase.AxisY.gyf != 0)
+						if (plotBase.AxisY.AutoScale != 0)
 						{
 							axes.Add(plotBase.AxisY);
 						}
@@ -562,7 +562,7 @@ namespace ChartCore
 		private void ScaleAxis(LogarithmicAxis axis, double min, double max)
 		{
 			int roundedFraction;	// not used
-			int divisions = axis.gzk;
+			int divisions = axis.MajorDivisions;
 			// The span is widened first to 1, 2 or 5 times a power of ten. Example: min 3, max 87
 			// gives span 84, widened to 100; with 5 divisions, 100/4 = 25, rounded to a step of
 			// 20.
@@ -571,15 +571,15 @@ namespace ChartCore
 			// Divisions of 1 or less give a step of 1 or a negative range, and RoundStep then
 			// returns 1.
 			double step = RoundStep(range / (divisions - 1), true, out minorDiv);
-			if (axis.gyr != null)
+			if (axis.MajorTick != null)
 			{
-				axis.gyr.gxw = step;
+				axis.MajorTick.Step = step;
 			}
-			if (axis.gys != null)
+			if (axis.MinorTick != null)
 			{
 				// The minor interval is the major step divided by its leading factor. A step of 20
 				// gives factor 2 and minor ticks every 10.
-				axis.gys.gxw = step / minorDiv;
+				axis.MinorTick.Step = step / minorDiv;
 			}
 			// The axis ends are snapped outward to whole steps. Example: 3..87 with step 20 gives
 			// 0..100.
@@ -600,7 +600,7 @@ namespace ChartCore
 				format.Append('.');
 				format.Append('#', sig);
 			}
-			axis.gyx = "{0:" + format.ToString() + "}";
+			axis.LabelFormat = "{0:" + format.ToString() + "}";
 			axis.LabelScale = mult;
 		}
 
@@ -648,11 +648,11 @@ namespace ChartCore
 					}
 					// Where the flag for auto minimum or auto maximum is clear, the axis keeps its
 					// current end.
-					if ((axis.gyf & BorderSides.hhb) == 0)
+					if ((axis.AutoScale & BorderSides.hhb) == 0)
 					{
 						minB = axis.gyg;
 					}
-					if ((axis.gyf & BorderSides.hhd) == 0)
+					if ((axis.AutoScale & BorderSides.hhd) == 0)
 					{
 						maxB = axis.gyh;
 					}
@@ -759,15 +759,15 @@ namespace ChartCore
 						minB -= delt;
 					}
 					maxB += delt;
-					if ((axis.gyf & BorderSides.hhb) == 0)
+					if ((axis.AutoScale & BorderSides.hhb) == 0)
 					{
 						minB = axis.gyg;
 					}
-					if ((axis.gyf & BorderSides.hhd) == 0)
+					if ((axis.AutoScale & BorderSides.hhd) == 0)
 					{
 						maxB = axis.gyh;
 					}
-					if ((axis.gyf & BorderSides.hhe) != 0)
+					if ((axis.AutoScale & BorderSides.hhe) != 0)
 					{
 						// This cast throws when an axis whose flags ask for log scaling is not a
 						// LogarithmicAxis.
@@ -777,9 +777,9 @@ namespace ChartCore
 					{
 						// Axis interval should not be less than 1
 						double interv = 1;
-						if ((axis.gyr != null) && (axis.gyr.gxw > 0))
+						if ((axis.MajorTick != null) && (axis.MajorTick.Step > 0))
 						{
-							interv = axis.gyr.gxw;
+							interv = axis.MajorTick.Step;
 						}
 						// Snaps outward to whole major intervals; the interval is 1 unless a
 						// positive major tick interval is set. Example: -0.5..202 gives -1..202.
@@ -925,12 +925,12 @@ namespace ChartCore
 						CoreAxis otherAxis = axis == XAxis ? YAxis : axis == TopAxis ? RightAxis : axis == YAxis ? XAxis : axis == RightAxis ? TopAxis : null;
 						// Compares against the field rightAxis, not the property.
 						bool topBottom = axis == TopAxis || axis == rightAxis;
-						if (DataDynamics.ActiveReports.Chart.Graphics.Vector3d.IsEqual(axis.gzn, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX))
+						if (DataDynamics.ActiveReports.Chart.Graphics.Vector3d.IsEqual(axis.Axis, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX))
 						{
 							// Where the axis draws depends on the side its partner is on, flipped
 							// for the secondary axes. Its label space goes on that edge and its
 							// tick space on the other axis of the plane.
-							if (otherAxis.gzm ^ topBottom) // top
+							if (otherAxis.LabelsOnFarSide ^ topBottom) // top
 							{
 								subDistance += axis.boh;
 							}
@@ -938,7 +938,7 @@ namespace ChartCore
 							{
 								addDistance += axis.boh;
 							}
-							if (axis.gzm)
+							if (axis.LabelsOnFarSide)
 							{
 								subLeftDistance += GetTickSpace(axis);
 							}
@@ -947,9 +947,9 @@ namespace ChartCore
 								addRightDistance += GetTickSpace(axis);
 							}
 						}
-						else if (DataDynamics.ActiveReports.Chart.Graphics.Vector3d.IsEqual(axis.gzn, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY))
+						else if (DataDynamics.ActiveReports.Chart.Graphics.Vector3d.IsEqual(axis.Axis, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY))
 						{
-							if (otherAxis.gzm ^ topBottom)
+							if (otherAxis.LabelsOnFarSide ^ topBottom)
 							{
 								addRightDistance += axis.boh;
 							}
@@ -957,7 +957,7 @@ namespace ChartCore
 							{
 								subLeftDistance += axis.boh;
 							}
-							if (!axis.gzm) // Top
+							if (!axis.LabelsOnFarSide) // Top
 							{
 								subDistance += (int)GetTickSpace(axis);
 							}
@@ -967,10 +967,10 @@ namespace ChartCore
 							}
 						}
 
-						maxLeft = System.Math.Max(maxLeft, axis.boi.gxy);
-						maxRight = System.Math.Max(maxRight, axis.boi.gxz);
-						maxTop = System.Math.Max(maxTop, axis.boi.gya);
-						maxBottom = System.Math.Max(maxBottom, axis.boi.gyb);
+						maxLeft = System.Math.Max(maxLeft, axis.boi.Left);
+						maxRight = System.Math.Max(maxRight, axis.boi.Right);
+						maxTop = System.Math.Max(maxTop, axis.boi.Top);
+						maxBottom = System.Math.Max(maxBottom, axis.boi.Bottom);
 					}
 				}
 				// Each edge takes the larger of the summed axis space and the largest margin any
@@ -988,11 +988,11 @@ namespace ChartCore
 		private float GetTickSpace(CoreAxis axis)
 		{
 			float width = 0;
-			if (axis.gym)
+			if (axis.IsPrimary)
 			{
 				// Tick space is 3 times the tick weight, at least 2, times 1.9. Example: weight 1
 				// gives 3*2*1.9 = 11.4. Axes without ticks give 0.
-				width = 3 * System.Math.Max((float)axis.gyu.Weight, 2.0f);
+				width = 3 * System.Math.Max((float)axis.AxisLine.Weight, 2.0f);
 			}
 			return width * 1.9f;
 		}
@@ -1015,8 +1015,8 @@ namespace ChartCore
 				{
 					return;
 				}
-				topAxis.boj = true;
-				rightAxis.boj = true;
+				topAxis.IsSecondary = true;
+				rightAxis.IsSecondary = true;
 				float width = (!swapAxes) ? plotSize.Width : plotSize.Height;
 				float height = (!swapAxes) ? plotSize.Height : plotSize.Width;
 				float oldwidth;
@@ -1026,11 +1026,11 @@ namespace ChartCore
 				{
 					oldwidth = width;
 					oldheight = height;
-					xAxis.bow(0, width);
-					yAxis.bow(0, height);
-					topAxis.bow(0, width);
-					rightAxis.bow(0, height);
-					zAxis.bow(0, plotSize.Depth);
+					xAxis.SetWorldRange(0, width);
+					yAxis.SetWorldRange(0, height);
+					topAxis.SetWorldRange(0, width);
+					rightAxis.SetWorldRange(0, height);
+					zAxis.SetWorldRange(0, plotSize.Depth);
 					xAxis.Prepare(device);
 					yAxis.Prepare(device);
 					topAxis.Prepare(device);
@@ -1046,11 +1046,11 @@ namespace ChartCore
 				// the final axis scaling.
 				if (xAxis.bop)
 				{
-					xAxis.boq = yAxis.ToWorldFromValue(xAxis.gyo);
+					xAxis.boq = yAxis.ToWorldFromValue(xAxis.CrossingValue);
 				}
 				if (yAxis.bop)
 				{
-					yAxis.boq = xAxis.ToWorldFromValue(yAxis.gyo);
+					yAxis.boq = xAxis.ToWorldFromValue(yAxis.CrossingValue);
 				}
 				device.Volume = plotSize;
 				device.Viewport = Rectangle.Ceiling(plotBounds);
@@ -1160,7 +1160,7 @@ namespace ChartCore
 			// state is unchanged after the call.
 			if (invertInsideValue)
 			{
-				axis.gyy = !axis.gyy;
+				axis.LabelsInside = !axis.LabelsInside;
 			}
 			bool skipAdjustment = axis != topAxis && axis != rightAxis;
 
@@ -1171,11 +1171,11 @@ namespace ChartCore
 				DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY, plotSize.Height) :
 				DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX, plotSize.Width);
 
-			device.SetPlane(scale, axis.gzn, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(adjacentAxis.gzn, axis.gyy ? 1 : -1));
+			device.SetPlane(scale, axis.Axis, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(adjacentAxis.Axis, axis.LabelsInside ? 1 : -1));
 			axis.Draw(device);
 			if (invertInsideValue)
 			{
-				axis.gyy = !axis.gyy;
+				axis.LabelsInside = !axis.LabelsInside;
 			}
 		}
 
@@ -1183,7 +1183,7 @@ namespace ChartCore
 		public static bool IsWallVisible(DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, PlotWall wall)
 		{
 			// Swapped axes (SwapAxes) mirror the plot, which turns every wall's orientation around.
-			return device.IsPlaneOrientedToObserver(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Zero, wall.FirstAxis.gzn, wall.SecondAxis.gzn) ^ device.SwapAxes;
+			return device.IsPlaneOrientedToObserver(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Zero, wall.FirstAxis.Axis, wall.SecondAxis.Axis) ^ device.SwapAxes;
 		}
 
 		#endregion Methods

@@ -44,8 +44,8 @@ namespace ChartCore
 			get{return firstAxis;}
 			set
 			{
-				// Throws on null as well, because value.gym is read before any null check.
-				if(!value.gym)
+				// Throws on null as well, because value.IsPrimary is read before any null check.
+				if(!value.IsPrimary)
 					throw new ArgumentException("Wall.Axis should be primary axis");
 				else
 					firstAxis=value;
@@ -57,7 +57,7 @@ namespace ChartCore
 			get{return secondAxis;}
 			set
 			{
-				if(!value.gym)
+				if(!value.IsPrimary)
 					throw new ArgumentException("Wall.Axis should be primary axis");
 				else
 					secondAxis=value;
@@ -69,8 +69,8 @@ namespace ChartCore
 			get{return oppositeFirstAxis;}
 			set
 			{
-				// Opposite axes may be null, but a non-null axis must still pass the gym check.
-				if (value != null && !value.gym)
+				// Opposite axes may be null, but a non-null axis must still pass the IsPrimary check.
+				if (value != null && !value.IsPrimary)
 					throw new ArgumentException("Wall.Axis should be primary axis");
 				else
 					oppositeFirstAxis = value;
@@ -82,7 +82,7 @@ namespace ChartCore
 			get{return oppositeSecondAxis;}
 			set
 			{
-				if (value != null && !value.gym)
+				if (value != null && !value.IsPrimary)
 					throw new ArgumentException("Wall.Axis should be primary axis");
 				else
 					oppositeSecondAxis = value;
@@ -107,7 +107,7 @@ namespace ChartCore
             if (!Visible)
                 return;
 
-			ip.Vector3d xAxis=ip.Vector3d.VectorProduct(firstAxis.gzn, secondAxis.gzn);
+			ip.Vector3d xAxis=ip.Vector3d.VectorProduct(firstAxis.Axis, secondAxis.Axis);
 			if(device.SwapAxes)
 				xAxis=ip.Vector3d.Negate(xAxis);
 
@@ -122,11 +122,11 @@ namespace ChartCore
 				{
 					Backdrop.Backdrop.IsInvertedY = true;
 				}
-				device.SetPlane(ip.Vector3d.Zero, firstAxis.gzn, secondAxis.gzn);
+				device.SetPlane(ip.Vector3d.Zero, firstAxis.Axis, secondAxis.Axis);
 				float thickness=0.0F;
 				if(Backdrop!=null)
 				{
-					RectangleF rect=new RectangleF(0, 0, firstAxis.gzg, secondAxis.gzg);
+					RectangleF rect=new RectangleF(0, 0, firstAxis.Size, secondAxis.Size);
 					// The backdrop is cloned, so fitting it to the wall rectangle leaves the
 					// shared backdrop unchanged.
 					ip.Backdrop bd=(ip.Backdrop)Backdrop.Backdrop.Clone();
@@ -139,7 +139,7 @@ namespace ChartCore
 					{
 						bdps=new BoxShape(null, bd, rect);
 						thickness=wallThickness;
-						bool treeD = (ip.Vector3d.ScalarProduct(ip.Vector3d.VectorProduct(firstAxis.gzn, secondAxis.gzn), ip.Vector3d.UnitZ)!=0.0F);
+						bool treeD = (ip.Vector3d.ScalarProduct(ip.Vector3d.VectorProduct(firstAxis.Axis, secondAxis.Axis), ip.Vector3d.UnitZ)!=0.0F);
 						// In orthogonal projection with depth, the thickness is divided by 1 plus
 						// the length of (OffsetX, OffsetY); with 3 and 4 it becomes thickness/6.
 						if(device.ProjectionType==ip.ProjectionType.Orthogonal && treeD)
@@ -158,23 +158,23 @@ namespace ChartCore
 				if(thickness>0.0F && device.ProjectionType!=ip.ProjectionType.Identical)
 				{
 					//left plane
-					ip.Vector3d yAxis=ip.Vector3d.VectorProduct(secondAxis.gzn, firstAxis.gzn);
+					ip.Vector3d yAxis=ip.Vector3d.VectorProduct(secondAxis.Axis, firstAxis.Axis);
 					if(device.SwapAxes)
 						yAxis=ip.Vector3d.Negate(yAxis);		
-					ip.Vector3d yz=ip.Vector3d.Multiply(firstAxis.gzn, firstAxis.gzg);
+					ip.Vector3d yz=ip.Vector3d.Multiply(firstAxis.Axis, firstAxis.Size);
 					// Each side plane is set and its grid lines drawn only when IsPlaneOrientedToObserver accepts the
 					// plane.
-					if(device.IsPlaneOrientedToObserver(yz, secondAxis.gzn, ip.Vector3d.Negate(yAxis)))
+					if(device.IsPlaneOrientedToObserver(yz, secondAxis.Axis, ip.Vector3d.Negate(yAxis)))
 					{
-						device.SetPlane(yz, secondAxis.gzn,yAxis);
+						device.SetPlane(yz, secondAxis.Axis,yAxis);
 						DrawAxisGridLines(device, secondAxis, thickness, true);
 					}
 		
 					//bottom plane
-					ip.Vector3d xz=ip.Vector3d.Multiply(secondAxis.gzn, secondAxis.gzg);
-					if(device.IsPlaneOrientedToObserver(xz, firstAxis.gzn, yAxis))
+					ip.Vector3d xz=ip.Vector3d.Multiply(secondAxis.Axis, secondAxis.Size);
+					if(device.IsPlaneOrientedToObserver(xz, firstAxis.Axis, yAxis))
 					{
-						device.SetPlane(xz, firstAxis.gzn, yAxis);
+						device.SetPlane(xz, firstAxis.Axis, yAxis);
 						DrawAxisGridLines(device, firstAxis, thickness, true);
 					}
 				}
@@ -182,20 +182,20 @@ namespace ChartCore
 
 			if(drawGrid && PlotArea.IsWallVisible(device, this))
 			{
-				device.SetPlane(ip.Vector3d.Zero, firstAxis.gzn, secondAxis.gzn);
+				device.SetPlane(ip.Vector3d.Zero, firstAxis.Axis, secondAxis.Axis);
 				// Lines that are not on top are drawn before the axis grid lines, and lines on top
 				// after them.
 				DrawWallGridLines(device, false);
 
                 if (firstAxis != null && secondAxis != null)
                 {
-                    DrawAxisGridLines(device, firstAxis, secondAxis.gzi, true);
+                    DrawAxisGridLines(device, firstAxis, secondAxis.GridLineLength, true);
                     if (oppositeFirstAxis != null)
-                        DrawAxisGridLines(device, oppositeFirstAxis, secondAxis.gzi, true);
+                        DrawAxisGridLines(device, oppositeFirstAxis, secondAxis.GridLineLength, true);
 
-                    DrawAxisGridLines(device, secondAxis, firstAxis.gzi, false);
+                    DrawAxisGridLines(device, secondAxis, firstAxis.GridLineLength, false);
                     if (oppositeSecondAxis != null)
-                        DrawAxisGridLines(device, oppositeSecondAxis, firstAxis.gzi, false);
+                        DrawAxisGridLines(device, oppositeSecondAxis, firstAxis.GridLineLength, false);
                 }
                 DrawWallGridLines(device, true);
             }
@@ -216,13 +216,13 @@ namespace ChartCore
                 // Only axes not parallel to the grid line's axis give it extent; unknown axes use
                 // both wall axes.
                 if (plane.primaryAxis == this.firstAxis || plane.primaryAxis == this.oppositeFirstAxis)
-                    nonParallelAxes.bro(this.secondAxis);
+                    nonParallelAxes.Add(this.secondAxis);
                 else if (plane.primaryAxis == this.secondAxis || plane.primaryAxis == this.oppositeSecondAxis)
-                    nonParallelAxes.bro(this.firstAxis);
+                    nonParallelAxes.Add(this.firstAxis);
                 else
                 {
-                    nonParallelAxes.bro(this.firstAxis);
-                    nonParallelAxes.bro(this.secondAxis);
+                    nonParallelAxes.Add(this.firstAxis);
+                    nonParallelAxes.Add(this.secondAxis);
                 }
                 AxisList axesToDraw = new AxisList();
                 // A list of explicit axes is narrowed to those sharing an axis group with a
@@ -231,12 +231,12 @@ namespace ChartCore
                 {
                     foreach (CoreAxis axis in plane.Axes)
                     {
-                        ShadeLevel axisGroup = axis.gye;
+                        ShadeLevel axisGroup = axis.Direction;
                         foreach (CoreAxis nonParallelAxis in nonParallelAxes)
                         {
-                            if (nonParallelAxis.gye == axisGroup)
+                            if (nonParallelAxis.Direction == axisGroup)
                             {
-                                axesToDraw.bro(axis);
+                                axesToDraw.Add(axis);
                                 break;
                             }
                         }
@@ -260,9 +260,9 @@ namespace ChartCore
 						{
 							RectangleF rect;
 							if (isAxis1)
-								rect = new RectangleF(dim, axis.gzh, size, axis.gzg + 1);
+								rect = new RectangleF(dim, axis.WorldStart, size, axis.Size + 1);
 							else
-								rect = new RectangleF(axis.gzh, dim, axis.gzg + 1, size);
+								rect = new RectangleF(axis.WorldStart, dim, axis.Size + 1, size);
 							plane.SetBoundRect(device, rect);
 							plane.Draw(device);
 						}
@@ -272,39 +272,39 @@ namespace ChartCore
         }
 
 		/// <summary>
-		/// Child axes in boe are drawn first, then the minor and major ticks of the axis.
+		/// Child axes in CustomAxes are drawn first, then the minor and major ticks of the axis.
 		/// </summary>
 		private void DrawAxisGridLines(ip.GraphicsDevice device, CoreAxis axis, float gridLineWidth, bool isAxis1)
 		{
             if (!axis.Visible)
                 return;
 
-            if (axis.boe != null)
+            if (axis.CustomAxes != null)
 			{
-				foreach(CoreAxis a in axis.boe)
+				foreach(CoreAxis a in axis.CustomAxes)
 					DrawAxisGridLines(device, a, gridLineWidth, isAxis1);			
 			}
-			DrawTickGridLines(device, axis.gys, axis, gridLineWidth, isAxis1);
-			DrawTickGridLines(device, axis.gyr, axis, gridLineWidth, isAxis1);
+			DrawTickGridLines(device, axis.MinorTick, axis, gridLineWidth, isAxis1);
+			DrawTickGridLines(device, axis.MajorTick, axis, gridLineWidth, isAxis1);
 		}
 
         private void DrawTickGridLines(ip.GraphicsDevice device, AxisTick tick, CoreAxis axis, float gridLineWidth, bool isAxis1)
         {
             // Nothing is drawn for a disabled tick, a non-positive step, a missing line, or a line
             // with zero weight, zero style, or transparent colour.
-            if (!tick.gxt || tick.gxw <= 0 || tick.gxv == null ||
-                tick.gxv.Weight <= 0 || tick.gxv.Style == 0 ||
-                tick.gxv.Color == System.Drawing.Color.Transparent)
+            if (!tick.Visible || tick.Step <= 0 || tick.GridLine == null ||
+                tick.GridLine.Weight <= 0 || tick.GridLine.Style == 0 ||
+                tick.GridLine.Color == System.Drawing.Color.Transparent)
                 return;
-            LineDrawCommand line = new LineDrawCommand(tick.gxv, null);
+            LineDrawCommand line = new LineDrawCommand(tick.GridLine, null);
             int nTicks;
             double val;
             axis.brh(tick, out val, out nTicks);
 
             float s_p = float.MinValue;
-            // The step gxw must be positive, or the loop would never end; the check above ensures
+            // The step Step must be positive, or the loop would never end; the check above ensures
             // it.
-            for (; val <= axis.gyj; val += tick.gxw)
+            for (; val <= axis.gyj; val += tick.Step)
             {
                 float pos = (float)(System.Math.Round(axis.ToWorldFromValue(val), 0));
                 // Positions closer than 2 to the last drawn line are skipped, which avoids
@@ -318,14 +318,14 @@ namespace ChartCore
 
 		protected override void PreparePlaneSettings(ip.GraphicsDevice device)
         {
-            device.SetPlane(ip.Vector3d.Zero, firstAxis.gzn, secondAxis.gzn);
+            device.SetPlane(ip.Vector3d.Zero, firstAxis.Axis, secondAxis.Axis);
         }
 
         private bool AreOrthogonal(CoreAxis axis1, CoreAxis axis2)
         {
             // The axes are treated as orthogonal when the absolute product is at most
             // float.Epsilon.
-            return Math.Abs(ip.Vector3d.ScalarProduct(axis1.gzn, axis2.gzn)) <= float.Epsilon;
+            return Math.Abs(ip.Vector3d.ScalarProduct(axis1.Axis, axis2.Axis)) <= float.Epsilon;
         }
 
 		#endregion

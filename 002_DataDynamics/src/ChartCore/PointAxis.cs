@@ -86,20 +86,20 @@ namespace ChartCore
 		protected override string getPointLabel(int tickNumber, double tickValue)
 		{
 			string str_ = string.Empty;
-			// Ticks within half of bnt.gxw of gyj get no label.
-			if ((gyj - tickValue) > 0.5 * bnt.gxw)
+			// Ticks within half of MajorTick.Step of gyj get no label.
+			if ((gyj - tickValue) > 0.5 * MajorTick.Step)
 			{
-				str_ = bnl[tickNumber];
+				str_ = Labels[tickNumber];
 				// An empty explicit label falls back first to the point's name, then to the
 				// one-based index.
 				if ((str_.Length == 0) && (points != null))
 				{
 					Object nRealArg = points.GetPointName((int)tickValue);
 					if (nRealArg != null)
-						str_ = String.Format(ChartUtil.OaDateFormatter.Instance, bnz, nRealArg);
+						str_ = String.Format(ChartUtil.OaDateFormatter.Instance, LabelFormat, nRealArg);
 				}
 				if (str_.Length == 0)
-					str_ = String.Format(ChartUtil.OaDateFormatter.Instance, bnz, tickValue + 1);
+					str_ = String.Format(ChartUtil.OaDateFormatter.Instance, LabelFormat, tickValue + 1);
 			}
 			// A single space means an explicitly blank label and is returned as empty.
 			return (str_ == " ") ? String.Empty : str_;

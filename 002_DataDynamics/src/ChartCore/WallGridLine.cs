@@ -67,7 +67,7 @@ namespace ChartCore
 		#region Rendering & Layout
 
 		/// <summary>
-		/// Walks up the gzb chain to find the top axis, which is used as the primary axis; it is
+		/// Walks up the ParentAxis chain to find the top axis, which is used as the primary axis; it is
 		/// null when no Axis is set.
 		/// </summary>
 		public override void Prepare(ip.GraphicsDevice device)
@@ -77,8 +77,8 @@ namespace ChartCore
             if (this.axis != null)
             {
                 CoreAxis current = this.axis;
-                while(current.gzb != null)
-                    current = current.gzb;
+                while(current.ParentAxis != null)
+                    current = current.ParentAxis;
                 this.primaryAxis = current;
             }
             if (Backdrop != null)

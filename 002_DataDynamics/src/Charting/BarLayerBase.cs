@@ -88,7 +88,7 @@ namespace Charting
 			}
 
 			// Сортируем фигуры: дальние рисуются первыми
-			bool swapXY = Layer.AxisX.gye == ShadeLevel.gxc;
+			bool swapXY = Layer.AxisX.Direction == ShadeLevel.gxc;
 			// Shapes are sorted so the ones farther from the viewer come first and nearer ones
 			// paint over them.
 			shapes.Sort(new ShapeEntry.ZOrderComparer(device.GetEyeVector(), swapXY));
@@ -165,7 +165,7 @@ namespace Charting
 		{
 			// An explicit value for the bar base wins; otherwise the base comes from one of the
 			// two axes, chosen by a flag on the X axis.
-			return !double.IsNaN(propHoleValue) ? propHoleValue : (axisX.bop ? axisX.gyo : axisY.gyi);
+			return !double.IsNaN(propHoleValue) ? propHoleValue : (axisX.bop ? axisX.CrossingValue : axisY.gyi);
 		}
 
 		protected virtual void ReleasePrecalcData()

@@ -202,15 +202,15 @@ namespace Charting
 			this.currentPlane.huu -= this.Layer.ContextHeight * this.Layer.ContextWidth / 2;
 
 			device.SetPlane( this.currentPlane,
-				this.Layer.AxisX.gzn,
-				this.Layer.AxisY.gzn );
+				this.Layer.AxisX.Axis,
+				this.Layer.AxisY.Axis );
 		}
 
 		protected void RestorePlane(GraphicsDevice device)
 		{
 			device.SetPlane( this.originalPlane,
-				this.Layer.AxisX.gzn,
-				this.Layer.AxisY.gzn );
+				this.Layer.AxisX.Axis,
+				this.Layer.AxisY.Axis );
 		}
 
 		protected void AdvancePlane(GraphicsDevice device, ChartSeries sv, int seriesNo)
@@ -220,8 +220,8 @@ namespace Charting
 			currentPlane.huu += barSpacing + barWidth * this.getWidth(sv);
 
 			device.SetPlane( this.currentPlane,
-				this.Layer.AxisX.gzn,
-				this.Layer.AxisY.gzn );
+				this.Layer.AxisX.Axis,
+				this.Layer.AxisY.Axis );
 		}
 
 		protected void DrawSeriesMarkers(GraphicsDevice device, ChartSeries sv, int seriesNo)

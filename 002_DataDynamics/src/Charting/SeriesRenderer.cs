@@ -160,8 +160,8 @@ namespace Charting
 				{
 					marker.LabelStyle.hbz = new System.Drawing.RectangleF(
 						0, 0,
-						this.Layer.AxisX.gzg,
-						this.Layer.AxisY.gzg
+						this.Layer.AxisX.Size,
+						this.Layer.AxisY.Size
 						);
 					// The scope registers what is drawn under this point index so hit testing can
 					// map it back.

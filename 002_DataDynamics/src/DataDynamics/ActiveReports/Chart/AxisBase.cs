@@ -648,46 +648,46 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 			result.gyg = min;
 			result.gyh = max;
-			result.gyp = this.Title;
-			result.gyq = this.TitleFont.GetCoreObject(generation);
-			result.gyr = this.majorTick.ToCoreTick(generation);
-			result.gyr.gxw = this.MajorTick.Step;
-			result.gys = this.minorTick.ToCoreTick(generation);
-			result.gys.gxw = this.MinorTick.Step;
-			result.gyu = this.Line;
-			result.gyv = (Priority)this.Arrow;
-			result.gyw = this.LabelFont.GetCoreObject(generation);
+			result.Title = this.Title;
+			result.TitleStyle = this.TitleFont.GetCoreObject(generation);
+			result.MajorTick = this.majorTick.ToCoreTick(generation);
+			result.MajorTick.Step = this.MajorTick.Step;
+			result.MinorTick = this.minorTick.ToCoreTick(generation);
+			result.MinorTick.Step = this.MinorTick.Step;
+			result.AxisLine = this.Line;
+			result.Arrow = (Priority)this.Arrow;
+			result.LabelStyle = this.LabelFont.GetCoreObject(generation);
 			// Hidden labels are sent as a gap of 0; visible labels use a gap of at least 1.
-			result.gyz = this.labelsVisible
+			result.LabelGap = this.labelsVisible
 				? Math.Max(this.LabelsGap, 1)
 				: 0;
-			result.gyx = this.LabelFormat;
+			result.LabelFormat = this.LabelFormat;
 			if (this.Labels != null)
 			{
-				result.gzj.cwl(this.Labels.GetLabels());
+				result.Labels.SetLabels(this.Labels.GetLabels());
 			}
-			result.gyy = this.labelsInside;
+			result.LabelsInside = this.labelsInside;
 			result.Visible = this.visible;
-			result.gyf = 0;
+			result.AutoScale = 0;
 			// A NaN or infinite Min or Max sets a flag for that bound so it is treated as
 			// automatic.
 			if (double.IsNaN(this.min) || double.IsInfinity(this.min))
 			{
-				result.gyf |= BorderSides.kpi;
+				result.AutoScale |= BorderSides.kpi;
 			}
 			if (double.IsNaN(this.max) || double.IsInfinity(this.max))
 			{
-				result.gyf |= BorderSides.kpj;
+				result.AutoScale |= BorderSides.kpj;
 			}
 			if (SmartLabels)
-                result.gyf |= BorderSides.kpk;
+                result.AutoScale |= BorderSides.kpk;
 			if(scroll != null)
 			{
-				result.gzl = this.scroll.acg(generation);
+				result.ScrollBar = this.scroll.acg(generation);
 			}
-			result.gyo = this.position;
-			result.gyt = this.ticksOffset;
-			result.gza = staggerLabels;
+			result.CrossingValue = this.position;
+			result.TickOffset = this.ticksOffset;
+			result.StaggerLabels = staggerLabels;
 			// The axis is attached to its core object only when mouse handling is needed.
 			if (((IMouseEnabled)this).NeedMouseHandling())
 			{

@@ -392,7 +392,7 @@ namespace DataDynamics.ActiveReports.Chart
 			{
 				ChartCore.CoreAxis core = axis.GetCoreObject(generation) as ChartCore.CoreAxis;
 				if (core != null)
-					list.bro(core);
+					list.Add(core);
 			}
 			return list;
 		}

@@ -280,11 +280,11 @@ namespace DataDynamics.ActiveReports.Chart
 				( generation != 0 && generation != m_ToCoreGeneration ) )
 			{
 				_nativeTick = new global::ChartCore.AxisTick ();
-				_nativeTick.gxv = GridLine;
-				_nativeTick.gxu = Line;
-				_nativeTick.gxw = Step;
-				_nativeTick.gxx = Length;
-				_nativeTick.gxt = Visible;
+				_nativeTick.GridLine = GridLine;
+				_nativeTick.MarkLine = Line;
+				_nativeTick.Step = Step;
+				_nativeTick.MarkLength = Length;
+				_nativeTick.Visible = Visible;
 
 				((IGraphItem)this).IsDirty = false;
 				m_ToCoreGeneration = generation;
