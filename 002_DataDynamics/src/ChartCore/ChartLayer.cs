@@ -658,7 +658,7 @@ namespace ChartCore
 	internal class LabelAttributes : System.ICloneable
 	{
 		private string aux_Name = String.Empty;
-		private ValueAxisScale aux_LockAxis = 0;
+		private LegendMarkerKind aux_LockAxis = 0;
 		private DataDynamics.ActiveReports.Chart.Graphics.Line aux_AuxLine = null;
 		private BackdropElement aux_AuxBackdrop = null;
 		private LineBorder aux_AuxTextLayout = null;
@@ -689,7 +689,7 @@ namespace ChartCore
 			}
 		}
 
-		public ValueAxisScale Kind
+		public LegendMarkerKind Kind
 		{
 			get
 			{

@@ -9,10 +9,10 @@ namespace ChartCore
 {
 	/// <summary>Which ends of an axis are scaled automatically, and whether its steps are rounded (smart labels).</summary>
 	[Flags]
-	internal enum BorderSides { None = 0, kpi = 1, hhb = 1, kpj = 2, hhd = 2, kpk = 4, hhe = 4 }
+	internal enum AxisAutoScale { None = 0, kpi = 1, hhb = 1, kpj = 2, hhd = 2, kpk = 4, hhe = 4 }
 
 	/// <summary>Arrow head at the end of an axis; the values match DataDynamics.ActiveReports.Chart.ArrowType.</summary>
-	internal enum Priority { None, Triangle, Lines }
+	internal enum AxisArrowType { None, Triangle, Lines }
 
 	/// <summary>Space the end labels of an axis need beyond the plot (left, right, top, bottom).</summary>
 	internal struct AxisMargins
@@ -67,7 +67,7 @@ namespace ChartCore
 	{
 		#region Fields
 
-		private ShadeLevel direction;
+		private AxisDirection direction;
 		private double min, max;
 		protected float lowestWorldCoord, highestWorldCoord = 100;
 		protected double multiplyer;
@@ -82,7 +82,7 @@ namespace ChartCore
 		public LabelTextStyle TitleStyle = new LabelTextStyle();
 		public LabelTextStyle LabelStyle = new LabelTextStyle();
 		public Line AxisLine = new Line();
-		public Priority Arrow = Priority.None;
+		public AxisArrowType Arrow = AxisArrowType.None;
 		/// <summary>Gap between ticks and labels; 0 hides the labels.</summary>
 		public int LabelGap = 1;
 		/// <summary>Labels go to the inner side of the plot.</summary>
@@ -98,7 +98,7 @@ namespace ChartCore
 		/// <summary>A secondary (top or right) axis.</summary>
 		public bool IsSecondary;
 		public double TickOffset = double.NaN;
-		public BorderSides AutoScale;
+		public AxisAutoScale AutoScale;
 		public ChartScrollBar ScrollBar;
 		/// <summary>Number of major divisions aimed at by automatic scaling.</summary>
 		public int MajorDivisions = 6;
@@ -114,7 +114,7 @@ namespace ChartCore
 
 		#endregion
 
-		protected CoreAxis(HideableElement parent, ShadeLevel axisDirection)
+		protected CoreAxis(HideableElement parent, AxisDirection axisDirection)
 		{
 			direction = axisDirection;
 			parentAxis = parent as CoreAxis;
@@ -128,7 +128,7 @@ namespace ChartCore
 
 		#region Direction and geometry
 
-		public ShadeLevel Direction
+		public AxisDirection Direction
 		{
 			get { return direction; }
 			set { direction = value; }
@@ -141,9 +141,9 @@ namespace ChartCore
 			{
 				switch (direction)
 				{
-					case ShadeLevel.ValueAxis:
+					case AxisDirection.ValueAxis:
 						return Vector3d.UnitY;
-					case ShadeLevel.DepthAxis:
+					case AxisDirection.DepthAxis:
 						return Vector3d.UnitZ;
 					default:
 						return Vector3d.UnitX;
@@ -450,11 +450,11 @@ namespace ChartCore
 			if (AxisLine != null && AxisLine.Weight > 0 && AxisLine.Style != LineStyle.None)
 			{
 				device.DrawPolyline(AxisLine, new PointF[] { new PointF(lowestWorldCoord, 0), new PointF(highestWorldCoord, 0) }, false);
-				if (Arrow != Priority.None)
+				if (Arrow != AxisArrowType.None)
 				{
 					float size = 4 + 2 * AxisLine.Weight, end = highestWorldCoord;
 					PointF[] head = new PointF[] { new PointF(end - size * 2, -size), new PointF(end + size, 0), new PointF(end - size * 2, size) };
-					if (Arrow == Priority.Triangle)
+					if (Arrow == AxisArrowType.Triangle)
 						device.DrawPolygon(AxisLine, new Backdrop(AxisLine.Color), head);
 					else
 						device.DrawPolyline(AxisLine, head, false);

@@ -4,7 +4,7 @@ namespace ChartCore
 	/// Placement of a label or a laid-out item. Title, label and legend code use different names for
 	/// the same nine places; the values match DataDynamics.ActiveReports.Chart.Alignment.
 	/// </summary>
-	internal enum IndexLevel
+	internal enum ItemPlacement
 	{
 		Default = 0, lDefault = 0,
 		Center = 1, MiddleCenter = 1, lCenter = 1,
@@ -23,7 +23,7 @@ namespace ChartCore
 	/// box crossed by the series line; the other names are the renderers' names for those kinds. The
 	/// values of None, Box, HLOC and Line match DataDynamics.ActiveReports.Chart.StdLegendMarker.
 	/// </summary>
-	internal enum ValueAxisScale
+	internal enum LegendMarkerKind
 	{
 		None = 0, Box = 1, HLOC = 2, Line = 3,
 		Bar = 2, HBar = 2, Rectangle = 2, Category = 2, Area = 2, hfx = 2, hdw = 2, hek = 2,
@@ -31,10 +31,10 @@ namespace ChartCore
 	}
 
 	/// <summary>Direction of an axis.</summary>
-	internal enum ShadeLevel { XAxis = 1, ValueAxis = 2, gxc = 2, DepthAxis = 3 }
+	internal enum AxisDirection { XAxis = 1, ValueAxis = 2, gxc = 2, DepthAxis = 3 }
 
 	/// <summary>Shape of a 3D bar (RadialStyle.Mode); the values match DataDynamics.ActiveReports.Chart.BarType.</summary>
-	internal enum SizeStep
+	internal enum BarShape
 	{
 		Cylinder = 0, hes = 0, hfb = 0, gsa = 0,
 		Pyramid = 1, hex = 1, hff = 1,
@@ -43,11 +43,11 @@ namespace ChartCore
 	}
 
 	/// <summary>Base of a 3D pyramid segment; the values match DataDynamics.ActiveReports.Chart.BaseStyle.</summary>
-	internal enum PointLabelMode { CircleClosed = 0, Outside = 1, het = 1 }
+	internal enum PyramidBase { CircleClosed = 0, Outside = 1, het = 1 }
 
 	/// <summary>Side of outside pie labels; the values match DataDynamics.ActiveReports.Chart.LabelsPlacement.</summary>
-	internal enum SeriesSortOrder { Closed = 0, Open = 1 }
+	internal enum PieLabelSide { Closed = 0, Open = 1 }
 
 	/// <summary>Funnel segment sizing; the values match DataDynamics.ActiveReports.Chart.FunnelStyle.</summary>
-	internal enum LegendPosition { Open = 0, hft = 1 }
+	internal enum FunnelSizing { Open = 0, hft = 1 }
 }

@@ -29,10 +29,10 @@ namespace ChartCore
 		/// <summary>
 		///		Initializes state of a new instance
 		///		of the <see cref="LabelPlacementInfo"/> structure 
-		///		with specified <see cref="IndexLevel"/> and
+		///		with specified <see cref="ItemPlacement"/> and
 		///		margins.
 		///	</summary>
-		public LabelPlacementInfo( IndexLevel alignment, int marginX, int marginY )
+		public LabelPlacementInfo( ItemPlacement alignment, int marginX, int marginY )
 		{
 			this.UseMargins = true;
 			this.Anchor = alignment;
@@ -43,7 +43,7 @@ namespace ChartCore
 		}
 		/// <summary>
 		///		<p>
-		///			Flag that specified whether <see cref="IndexLevel"/>
+		///			Flag that specified whether <see cref="ItemPlacement"/>
 		///			should be used instead of 
 		///			alignment.
 		///		</p>
@@ -61,12 +61,12 @@ namespace ChartCore
 		///		<p>
 		///			Requested anchoring specification.
 		///		<br/>
-		///		See <see cref="IndexLevel"/> for details.
+		///		See <see cref="ItemPlacement"/> for details.
 		///		</p>
 		/// </summary>
-		public IndexLevel Anchor;
+		public ItemPlacement Anchor;
 
-		public IndexLevel Position { get { return Anchor; } }
+		public ItemPlacement Position { get { return Anchor; } }
 		
 		/// <summary>
 		///		<p>

@@ -35,7 +35,7 @@ namespace ChartCore
 
 	internal partial class MarkerLegendItem : LegendItemBase
 	{
-		public MarkerLegendItem(ValueAxisScale markerStyle, ChartSeries seriesView, string text) :
+		public MarkerLegendItem(LegendMarkerKind markerStyle, ChartSeries seriesView, string text) :
 			this(markerStyle, seriesView.SeriesStyle as BorderStyle2, text, seriesView.DefaultShape)
 		{}
 
@@ -49,7 +49,7 @@ namespace ChartCore
 			markerSize = new Size((int)(itemHeight * 1.6f), Math.Max(2, itemHeight - 4));
 		}
 
-		public MarkerLegendItem(ValueAxisScale markerStyle, BorderStyle2 seriesStyle, string text, LegendMarker marker)
+		public MarkerLegendItem(LegendMarkerKind markerStyle, BorderStyle2 seriesStyle, string text, LegendMarker marker)
 		{
 			info = new LabelAttributes();
 
@@ -65,7 +65,7 @@ namespace ChartCore
 				info.Outline = seriesStyle.Border;
 			}
 
-			if(seriesStyle is BarStyle && markerStyle == ValueAxisScale.HLOC)
+			if(seriesStyle is BarStyle && markerStyle == LegendMarkerKind.HLOC)
 				info.Fill = ((BarStyle)seriesStyle).Paint;
 		}
 		
@@ -200,14 +200,14 @@ namespace ChartCore
 		{
 			GraphicShape drawCmd = null;
 
-			if(li.Kind == ValueAxisScale.Box && li.Outline != null)
+			if(li.Kind == LegendMarkerKind.Box && li.Outline != null)
 			{
 				// The box sample is a single horizontal line drawn through the middle of the
 				// marker rect.
 				rcMarker.Offset(0, markerSize.Height / 2);
 				drawCmd = new LineDrawCommand(li.Outline, rcMarker.Location, new PointF(rcMarker.Right, rcMarker.Top));
 			}
-			else if(li.Kind == ValueAxisScale.Line || li.Kind == ValueAxisScale.HLOC)
+			else if(li.Kind == LegendMarkerKind.Line || li.Kind == LegendMarkerKind.HLOC)
 			{
 				Line line = li.Format != null && li.Format.Line != null ? li.Format.Line.Clone() as Line : new Line();
 				// The line weight is capped at 4, and the rect is inset by half the weight so
@@ -224,7 +224,7 @@ namespace ChartCore
 					rc.Backdrop = li.Fill.Backdrop;
 				}
 
-				if(li.Kind == ValueAxisScale.Line)
+				if(li.Kind == LegendMarkerKind.Line)
 					rc.Chord = new PointF(rcMarker.X, rcMarker.Y + rcMarker.Height / 2);
 
 				drawCmd = rc;
@@ -254,7 +254,7 @@ namespace ChartCore
 		private ChartSeries barSeries = null;
 
 		public CandlestickLegendItem(ChartSeries seriesView, string legendText)
-			: base(ValueAxisScale.None, seriesView, legendText)
+			: base(LegendMarkerKind.None, seriesView, legendText)
 		{
 			barSeries = seriesView;
 		}
@@ -274,7 +274,7 @@ namespace ChartCore
 	internal sealed class HlocLegendItem : MarkerLegendItem
 	{
 		public HlocLegendItem(ChartSeries seriesView, string legendText, bool fullHLOC) : 
-			base(ValueAxisScale.None, seriesView, legendText)
+			base(LegendMarkerKind.None, seriesView, legendText)
 		{
 			series = seriesView;
 			this.fullHLOC = fullHLOC;

@@ -138,46 +138,46 @@ namespace ChartCore
 					RectangleF rect = new RectangleF(layoutRect.Location, size);
 
 					//HORZ
-					if(compAlign.Position == IndexLevel.lDefault		||
-					   compAlign.Position == IndexLevel.lLeftCenter	||
-					   compAlign.Position == IndexLevel.lLeftDown		||
-					   compAlign.Position == IndexLevel.lLeftUp)
+					if(compAlign.Position == ItemPlacement.lDefault		||
+					   compAlign.Position == ItemPlacement.lLeftCenter	||
+					   compAlign.Position == ItemPlacement.lLeftDown		||
+					   compAlign.Position == ItemPlacement.lLeftUp)
 					{
 						rect.Offset(compAlign.MarginX, 0);
 					} 
-					else if(compAlign.Position == IndexLevel.lRightCenter	||
-							  compAlign.Position == IndexLevel.lRightDown	||
-							  compAlign.Position == IndexLevel.lRightUp)
+					else if(compAlign.Position == ItemPlacement.lRightCenter	||
+							  compAlign.Position == ItemPlacement.lRightDown	||
+							  compAlign.Position == ItemPlacement.lRightUp)
 					{
 						rect.Offset(layoutRect.Width - rect.Width - compAlign.MarginX, 0);
 					}
 
 					//VERT
-					if(compAlign.Position == IndexLevel.lDefault		||
-					   compAlign.Position == IndexLevel.lCenterUp		||
-					   compAlign.Position == IndexLevel.lLeftUp		||
-					   compAlign.Position == IndexLevel.lRightUp)
+					if(compAlign.Position == ItemPlacement.lDefault		||
+					   compAlign.Position == ItemPlacement.lCenterUp		||
+					   compAlign.Position == ItemPlacement.lLeftUp		||
+					   compAlign.Position == ItemPlacement.lRightUp)
 					{
 						rect.Offset(0, compAlign.MarginY);
 					}
-					else if(compAlign.Position == IndexLevel.lCenterDown	||
-						   compAlign.Position == IndexLevel.lRightDown	||
-						   compAlign.Position == IndexLevel.lLeftDown)
+					else if(compAlign.Position == ItemPlacement.lCenterDown	||
+						   compAlign.Position == ItemPlacement.lRightDown	||
+						   compAlign.Position == ItemPlacement.lLeftDown)
 					{
 						rect.Offset(0, layoutRect.Height - rect.Height - compAlign.MarginY);
 					}
 								
 					//alignment
-					if(compAlign.Position == IndexLevel.lLeftCenter	||
-					   compAlign.Position == IndexLevel.lRightCenter	||
-					   compAlign.Position == IndexLevel.lCenter)
+					if(compAlign.Position == ItemPlacement.lLeftCenter	||
+					   compAlign.Position == ItemPlacement.lRightCenter	||
+					   compAlign.Position == ItemPlacement.lCenter)
 					{
 						rect.Offset(0, (layoutRect.Height - rect.Height) / 2);
 					}
 
-					if(compAlign.Position == IndexLevel.lCenterUp		||
-					   compAlign.Position == IndexLevel.lCenterDown	||	
-					   compAlign.Position == IndexLevel.lCenter)
+					if(compAlign.Position == ItemPlacement.lCenterUp		||
+					   compAlign.Position == ItemPlacement.lCenterDown	||	
+					   compAlign.Position == ItemPlacement.lCenter)
 					{
 						rect.Offset((layoutRect.Width - rect.Width) / 2, 0);
 					}					

@@ -6,16 +6,16 @@ namespace ChartCore
 	{
 		#region ctors
 
-		public LogarithmicAxis(HideableElement parent, ShadeLevel axisDirection) :
+		public LogarithmicAxis(HideableElement parent, AxisDirection axisDirection) :
 			base(parent, axisDirection)
 		{ }
 
-		public LogarithmicAxis(HideableElement parent, ShadeLevel axisDirection, float worldX1, float worldX2) :
+		public LogarithmicAxis(HideableElement parent, AxisDirection axisDirection, float worldX1, float worldX2) :
 			this(parent, axisDirection)
 		{ }
 
 		public LogarithmicAxis(HideableElement parent) :
-			this(parent, ShadeLevel.XAxis)
+			this(parent, AxisDirection.XAxis)
 		{ }
 
 		#endregion

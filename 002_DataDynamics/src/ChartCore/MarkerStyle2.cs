@@ -27,19 +27,19 @@ namespace ChartCore
 			set { offsetY = value; }
 		}
 
-		public PointLabelMode Symbol
+		public PyramidBase Symbol
 		{
 			get { return symbol; }
 			set { symbol = value; }
 		}
 
-		public SeriesSortOrder Fill2
+		public PieLabelSide Fill2
 		{
 			get { return fill; }
 			set { fill = value; }
 		}
 
-		public LegendPosition Stroke
+		public FunnelSizing Stroke
 		{
 			get { return stroke; }
 			set { stroke = value; }
@@ -80,9 +80,9 @@ namespace ChartCore
 		private bool visible = true;
 		private float offsetX = 0;
 		private float offsetY = 0;
-		private PointLabelMode symbol = PointLabelMode.CircleClosed;
-		private SeriesSortOrder fill = SeriesSortOrder.Closed;
-		private LegendPosition stroke = LegendPosition.Open;
+		private PyramidBase symbol = PyramidBase.CircleClosed;
+		private PieLabelSide fill = PieLabelSide.Closed;
+		private FunnelSizing stroke = FunnelSizing.Open;
 		/// <summary>
 		/// Width and height both default to 5, so the default marker is square.
 		/// </summary>

@@ -231,7 +231,7 @@ namespace ChartCore
                 {
                     foreach (CoreAxis axis in plane.Axes)
                     {
-                        ShadeLevel axisGroup = axis.Direction;
+                        AxisDirection axisGroup = axis.Direction;
                         foreach (CoreAxis nonParallelAxis in nonParallelAxes)
                         {
                             if (nonParallelAxis.Direction == axisGroup)

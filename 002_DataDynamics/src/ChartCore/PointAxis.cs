@@ -27,7 +27,7 @@ namespace ChartCore
 		}
 
 		#region object constructor
-		public PointAxis(HideableElement parent, ShadeLevel axisDirection) : base(parent, axisDirection)
+		public PointAxis(HideableElement parent, AxisDirection axisDirection) : base(parent, axisDirection)
 		{
 		}
 		#endregion 

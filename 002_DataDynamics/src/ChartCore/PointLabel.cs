@@ -41,7 +41,7 @@ namespace ChartCore
 		///		Returns or sets the label layout strategy, i.e. how to 
 		///		align the label with respect to it's position.
 		/// </summary>
-		public IndexLevel Alignment
+		public ItemPlacement Alignment
 		{
 			get{ return alignment; }
 			set{alignment = value;}
@@ -164,30 +164,30 @@ namespace ChartCore
 		/// down). The anchor is the opposite edge of the text. Center and Default keep a zero
 		/// offset.
 		/// </summary>
-		public static void GetAnchorAndOffset(IndexLevel align, out TextAnchor anchor, out int dx, out int dy)
+		public static void GetAnchorAndOffset(ItemPlacement align, out TextAnchor anchor, out int dx, out int dy)
 		{
 			dx = dy = 0;
 			switch(align)
 			{
-			case IndexLevel.Top:
+			case ItemPlacement.Top:
 				anchor = TextAnchor.BottomMiddle; dy = 1; return;
-			case IndexLevel.TopRight:
+			case ItemPlacement.TopRight:
 				anchor = TextAnchor.BottomLeft; dx = 1; dy = 1; return;
-			case IndexLevel.TopLeft:
+			case ItemPlacement.TopLeft:
 				anchor = TextAnchor.BottomRight; dx = -1; dy = 1; return;
-			case IndexLevel.Center:
+			case ItemPlacement.Center:
 				anchor = TextAnchor.Center; return;
-			case IndexLevel.Right:
+			case ItemPlacement.Right:
 				anchor = TextAnchor.MiddleLeft; dx = 1; return;
-			case IndexLevel.Left:
+			case ItemPlacement.Left:
 				anchor = TextAnchor.MiddleRight; dx = -1; return;
-			case IndexLevel.Bottom:
+			case ItemPlacement.Bottom:
 				anchor = TextAnchor.TopMiddle; dy = -1; return;
-			case IndexLevel.BottomRight:
+			case ItemPlacement.BottomRight:
 				anchor = TextAnchor.TopLeft; dx = 1; dy = -1; return;
-			case IndexLevel.BottomLeft:
+			case ItemPlacement.BottomLeft:
 				anchor = TextAnchor.TopRight; dx = -1; dy = -1; return;
-			case IndexLevel.Default:
+			case ItemPlacement.Default:
 				anchor = TextAnchor.BottomMiddle; return;
 			default:
 				// Any alignment value not listed here throws.
@@ -200,7 +200,7 @@ namespace ChartCore
 		#region *** Fields ***
 		private Line outline = null;
 		private BackdropElement fill = null;
-		private IndexLevel alignment = 0;
+		private ItemPlacement alignment = 0;
 		private LabelTextStyle style = new LabelTextStyle();
 		private string text = String.Empty;
 		private RectangleF bounds = RectangleF.Empty;

@@ -307,7 +307,7 @@ namespace ChartCore
 	/// </summary>
 	internal sealed class RadialStyle : BorderStyle2
 	{
-		private SizeStep mode = default(SizeStep);
+		private BarShape mode = default(BarShape);
 		private int vertexCount = 3;
 		private int density = 100;
 		private float angle = 0;
@@ -320,14 +320,14 @@ namespace ChartCore
 		/// <value>
 		/// The mode of the radial plot.
 		/// </value>
-		public SizeStep Mode
+		public BarShape Mode
 		{
 			get { return mode; }
 			set
 			{
 				mode = value;
 				// Choosing mode gsa also forces Density to 0.
-				if (mode == SizeStep.gsa)
+				if (mode == BarShape.gsa)
 				{
 					Density = 0;
 				}

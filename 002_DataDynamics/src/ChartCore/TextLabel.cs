@@ -16,7 +16,7 @@ namespace ChartCore
 
 		private TextDrawCommand textCommand = null;
 		private bool flipped=false;
-		private IndexLevel alignment=IndexLevel.MiddleCenter;
+		private ItemPlacement alignment=ItemPlacement.MiddleCenter;
 
 		/// <summary>Font and colour of the text.</summary>
 		public LabelTextStyle gyd = new LabelTextStyle();
@@ -92,14 +92,14 @@ namespace ChartCore
 				float w=(float)Math.Ceiling(r.Width/2-os.Width/2);
 				float h=(float)Math.Ceiling(r.Height/2-os.Height/2);
 
-				if(IsAnyOf(Alignment, IndexLevel.MiddleLeft, IndexLevel.BottomLeft, IndexLevel.TopLeft))
+				if(IsAnyOf(Alignment, ItemPlacement.MiddleLeft, ItemPlacement.BottomLeft, ItemPlacement.TopLeft))
 					pos.X-=w;
-				else if(IsAnyOf(Alignment, IndexLevel.MiddleRight, IndexLevel.TopRight, IndexLevel.BottomRight))
+				else if(IsAnyOf(Alignment, ItemPlacement.MiddleRight, ItemPlacement.TopRight, ItemPlacement.BottomRight))
 					pos.X+=w;
 
-				if(IsAnyOf(Alignment, IndexLevel.TopCenter, IndexLevel.TopLeft, IndexLevel.TopRight))
+				if(IsAnyOf(Alignment, ItemPlacement.TopCenter, ItemPlacement.TopLeft, ItemPlacement.TopRight))
 					pos.Y-=h;
-				else if(IsAnyOf(Alignment, IndexLevel.BottomCenter, IndexLevel.BottomLeft, IndexLevel.BottomRight))
+				else if(IsAnyOf(Alignment, ItemPlacement.BottomCenter, ItemPlacement.BottomLeft, ItemPlacement.BottomRight))
 					pos.Y+=h;
 
 				textCommand.htk=pos;
@@ -143,7 +143,7 @@ namespace ChartCore
 			set{textCommand.htl=value;}
 		}
 
-		public IndexLevel Alignment
+		public ItemPlacement Alignment
 		{
 			get{return alignment;}
 			set{alignment=value;}
@@ -167,7 +167,7 @@ namespace ChartCore
 		/// <summary>
 		/// Returns true when the alignment equals any of the three given values.
 		/// </summary>
-		private static bool IsAnyOf(IndexLevel align, IndexLevel value1, IndexLevel value2, IndexLevel value3)
+		private static bool IsAnyOf(ItemPlacement align, ItemPlacement value1, ItemPlacement value2, ItemPlacement value3)
         {
             return align == value1 || align == value2 || align == value3;
         }

@@ -164,7 +164,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView) 
 		{
-			return base.CreateLegendItemsFor(seriesView,ValueAxisScale.Rectangle);
+			return base.CreateLegendItemsFor(seriesView,LegendMarkerKind.Rectangle);
 		}
 	}
 }

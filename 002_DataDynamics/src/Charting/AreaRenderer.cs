@@ -27,7 +27,7 @@ namespace Charting
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
 			return base.CreateLegendItemsFor(seriesView,
-				ValueAxisScale.hek);
+				LegendMarkerKind.hek);
 		}
 
 		protected override void FillArea(GraphicsDevice device,

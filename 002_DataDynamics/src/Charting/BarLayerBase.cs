@@ -88,7 +88,7 @@ namespace Charting
 			}
 
 			// Сортируем фигуры: дальние рисуются первыми
-			bool swapXY = Layer.AxisX.Direction == ShadeLevel.gxc;
+			bool swapXY = Layer.AxisX.Direction == AxisDirection.gxc;
 			// Shapes are sorted so the ones farther from the viewer come first and nearer ones
 			// paint over them.
 			shapes.Sort(new ShapeEntry.ZOrderComparer(device.GetEyeVector(), swapXY));
@@ -107,7 +107,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return CreateLegendItemsFor(seriesView, ValueAxisScale.hfx);
+			return CreateLegendItemsFor(seriesView, LegendMarkerKind.hfx);
 		}
 
 		public override int SeriesIndex(ScaleMode idx)

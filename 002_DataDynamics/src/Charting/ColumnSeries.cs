@@ -137,10 +137,10 @@ namespace Charting
 		{
 			ChartCore.LabelStyle style = (seriesView.SeriesStyle as ChartCore.LabelStyle);
 			return CreateSwingLegendItems (
-				ChartCore.ValueAxisScale.Rectangle,
+				ChartCore.LegendMarkerKind.Rectangle,
 				style.Border,
 				new ChartCore.BackdropElement (style.FillBackdrop),
-				ChartCore.ValueAxisScale.Rectangle,
+				ChartCore.LegendMarkerKind.Rectangle,
 				style.Border,
 				new ChartCore.BackdropElement (style.ShadowBackdrop),
 				SeriesRenderer.GetSeriesLabel (seriesView)

@@ -25,10 +25,10 @@ namespace Charting
 		/// <returns></returns>
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return base.CreateLegendItemsFor ( seriesView, ValueAxisScale.hgf );
+			return base.CreateLegendItemsFor ( seriesView, LegendMarkerKind.hgf );
 		}
 		
-		public override LegendItemBase CreateLegendItem(ValueAxisScale markerStyle, StyleBase seriesStyle, string text, LegendMarker marker )
+		public override LegendItemBase CreateLegendItem(LegendMarkerKind markerStyle, StyleBase seriesStyle, string text, LegendMarker marker )
 		{
 			// Legend entry carries the marker kind, text and marker; fill, line and outline are
 			// added only for a BarStyle.

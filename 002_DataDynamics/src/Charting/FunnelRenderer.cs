@@ -52,7 +52,7 @@ namespace Charting
 			PointF center, float layerWidth, float layerHeight, ChartSeries sv)
 		{
 			MarkerStyle2 seriesStyle = sv.SeriesStyle as MarkerStyle2;
-			if (seriesStyle != null && seriesStyle.Stroke == LegendPosition.hft)
+			if (seriesStyle != null && seriesStyle.Stroke == FunnelSizing.hft)
 			{
 				this.DrawProportionalFunnel(device, chartLayer, center, layerWidth, layerHeight, sv);
 				return;
@@ -67,11 +67,11 @@ namespace Charting
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
 			MarkerStyle2 seriesStyle = seriesView.SeriesStyle as MarkerStyle2;
-			if (seriesStyle != null && seriesStyle.Stroke == LegendPosition.hft)
+			if (seriesStyle != null && seriesStyle.Stroke == FunnelSizing.hft)
 			{
 				seriesView.Highlighted = false;
 			}
-			return this.BuildLegendItems(seriesView, ValueAxisScale.hdw);			
+			return this.BuildLegendItems(seriesView, LegendMarkerKind.hdw);			
 		}
 
 		/// <summary>

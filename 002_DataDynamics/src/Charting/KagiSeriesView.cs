@@ -177,10 +177,10 @@ namespace Charting
 			ChartCore.KagiStyle style = seriesView.SeriesStyle as ChartCore.KagiStyle;
 			
 			return this.CreateSwingLegendItems(
-				ChartCore.ValueAxisScale.Line,
+				ChartCore.LegendMarkerKind.Line,
 				style.InnerLine == null ? CreateDefaultLine(SwingDirection.Up) : style.InnerLine,
 				null,
-				ChartCore.ValueAxisScale.Line,
+				ChartCore.LegendMarkerKind.Line,
 				style.OuterLine == null ? CreateDefaultLine(SwingDirection.Down) : style.OuterLine,
 				null,
 				SeriesRenderer.GetSeriesLabel(seriesView) );

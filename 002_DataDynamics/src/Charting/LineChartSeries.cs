@@ -39,7 +39,7 @@ namespace Charting
 		#region ISeriesViewRenderer Members
 		public override ChartCore.LegendItemBase[] CreateLegendItems(ChartCore.ChartSeries seriesView)
 		{
-			return this.CreateLegendItemsFor(seriesView, ChartCore.ValueAxisScale.Line);
+			return this.CreateLegendItemsFor(seriesView, ChartCore.LegendMarkerKind.Line);
 		}
 		#endregion
 	}

@@ -165,7 +165,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return base.CreateLegendItemsFor (seriesView, ValueAxisScale.hfw);
+			return base.CreateLegendItemsFor (seriesView, LegendMarkerKind.hfw);
 		}
 
 		#endregion

@@ -78,7 +78,7 @@ namespace Charting
 		/// </summary>
 		public override ChartCore.LegendItemBase[] CreateLegendItems(ChartCore.ChartSeries seriesView)
 		{
-			return this.CreateLegendItemsFor(seriesView, ChartCore.ValueAxisScale.None);
+			return this.CreateLegendItemsFor(seriesView, ChartCore.LegendMarkerKind.None);
 		}
 		#endregion
 	}

@@ -91,7 +91,7 @@ namespace Charting
 			private float topFactor;
 			private float bottomFactor;
 			private NeckFunnelRenderer renderer;
-			private PointLabelMode labelMode;
+			private PyramidBase labelMode;
 			private float shapeDepth;
 			private Line outline;
 			private Backdrop fill;					
@@ -180,7 +180,7 @@ namespace Charting
 			{
 				GraphicShape shape;
 #pragma warning disable 618
-				if (this.labelMode == PointLabelMode.het)
+				if (this.labelMode == PyramidBase.het)
 				{
 					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
 					{
@@ -208,7 +208,7 @@ namespace Charting
 			{
 				GraphicShape shape;
 #pragma warning disable 618
-				if (this.labelMode == PointLabelMode.het)
+				if (this.labelMode == PyramidBase.het)
 				{
 					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
 					{
@@ -236,7 +236,7 @@ namespace Charting
 			{
 				GraphicShape shape;
 #pragma warning disable 618
-				if (this.labelMode == PointLabelMode.het)
+				if (this.labelMode == PyramidBase.het)
 				{
 					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
 					{

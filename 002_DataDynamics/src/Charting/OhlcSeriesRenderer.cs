@@ -195,7 +195,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return CreateLegendItemsFor(seriesView, ValueAxisScale.Category);
+			return CreateLegendItemsFor(seriesView, LegendMarkerKind.Category);
 		}
 	}
 }

@@ -85,7 +85,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return BuildLegendItems(seriesView, ValueAxisScale.Category);
+			return BuildLegendItems(seriesView, LegendMarkerKind.Category);
 		}
 
 		/// <summary>

@@ -183,7 +183,7 @@ namespace Charting
 			style1.Shape = ChartCore.LegendMarker.MarkerShape.Line;
 			style1.Visible = true;
 
-			ChartCore.LegendItemBase note1 = new ChartCore.MarkerLegendItem(ChartCore.ValueAxisScale.None, null, seriesName == string.Empty ? defStr1 :
+			ChartCore.LegendItemBase note1 = new ChartCore.MarkerLegendItem(ChartCore.LegendMarkerKind.None, null, seriesName == string.Empty ? defStr1 :
 				seriesName + ": " + defStr1, style1);
 			notes.Add(note1);
 
@@ -194,7 +194,7 @@ namespace Charting
 			style2.Shape = ChartCore.LegendMarker.MarkerShape.Area;
 			style2.Visible = true;
 
-			ChartCore.LegendItemBase note2 = new ChartCore.MarkerLegendItem(ChartCore.ValueAxisScale.None,
+			ChartCore.LegendItemBase note2 = new ChartCore.MarkerLegendItem(ChartCore.LegendMarkerKind.None,
 				null, seriesName == string.Empty ? defStr2 :
 				seriesName + ": " + defStr2, style2);
 			notes.Add(note2);

@@ -104,7 +104,7 @@ namespace Charting
 			float y = bounds.Y + bounds.Height / 2;
 			if (style != null && style.Visible2)
 			{
-				bool left = style.Fill2 == SeriesSortOrder.Closed;
+				bool left = style.Fill2 == PieLabelSide.Closed;
 				PointF edge = new PointF(left ? bounds.Left : bounds.Right, y);
 				PointF at = new PointF(left ? center.X - layerWidth / 2 - 10 : center.X + layerWidth / 2 + 10, y);
 				shapes.Add(new LineDrawCommand(style.Outline ?? new Line(Color.Gray), edge, at));
@@ -268,7 +268,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return CreateLegendItemsFor(seriesView, ValueAxisScale.Line);
+			return CreateLegendItemsFor(seriesView, LegendMarkerKind.Line);
 		}
 	}
 

@@ -148,10 +148,10 @@ namespace Charting
 			
 			// Upswing comes first; both items use GridLine as the outline.
 			return this.CreateSwingLegendItems(
-				ChartCore.ValueAxisScale.Bar,
+				ChartCore.LegendMarkerKind.Bar,
 				style.GridLine,
 				new ChartCore.BackdropElement( style.MinorBackdrop == null ? GetDefaultBackdrop( SwingDirection.Up ) : style.MinorBackdrop ),
-				ChartCore.ValueAxisScale.Bar,
+				ChartCore.LegendMarkerKind.Bar,
 				style.GridLine,
 				new ChartCore.BackdropElement( style.MajorBackdrop == null ? GetDefaultBackdrop( SwingDirection.Down ) : style.MajorBackdrop ),
 				SeriesRenderer.GetSeriesLabel( seriesView ) );

@@ -63,7 +63,7 @@ namespace Charting
 		/// <summary>
 		/// A series style that is not a BorderStyle2 is passed on as null.
 		/// </summary>
-		public virtual LegendItemBase CreateLegendItem(ValueAxisScale markerStyle, StyleBase seriesStyle, string text, LegendMarker marker)
+		public virtual LegendItemBase CreateLegendItem(LegendMarkerKind markerStyle, StyleBase seriesStyle, string text, LegendMarker marker)
 		{
 			return new MarkerLegendItem(markerStyle, seriesStyle as BorderStyle2, text, marker);
 		}
@@ -108,7 +108,7 @@ namespace Charting
 			SetPoint(seriesNo, pointNo, pos);
 		}
 
-		protected LegendItemBase[] GetLegendItems(ChartSeries seriesView, ValueAxisScale legendMarkerShape)
+		protected LegendItemBase[] GetLegendItems(ChartSeries seriesView, LegendMarkerKind legendMarkerShape)
 		{
 			return CreateLegendItemsFor(seriesView, legendMarkerShape);
 		}
@@ -195,12 +195,12 @@ namespace Charting
 			this.DrawMarkersForSeries(device, this.seriesPoints);
 		}
 
-		protected LegendItemBase[] CreateLegendItemsFor(ChartSeries seriesView, ValueAxisScale legendMarkerShape)
+		protected LegendItemBase[] CreateLegendItemsFor(ChartSeries seriesView, LegendMarkerKind legendMarkerShape)
 		{
 			return BuildLegendItems(seriesView, legendMarkerShape);
 		}
 
-		protected LegendItemBase[] BuildLegendItems(ChartSeries seriesView, ValueAxisScale legendMarkerShape)
+		protected LegendItemBase[] BuildLegendItems(ChartSeries seriesView, LegendMarkerKind legendMarkerShape)
 		{
 			ArrayList legendItems = new ArrayList();
 

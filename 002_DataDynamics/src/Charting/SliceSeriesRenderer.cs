@@ -98,7 +98,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return BuildLegendItems(seriesView, ValueAxisScale.Category);
+			return BuildLegendItems(seriesView, LegendMarkerKind.Category);
 		}
 
 		public override IEnumerable GetFilteredSeriesColl()

@@ -18,7 +18,7 @@ namespace Charting
 		public override ChartCore.LegendItemBase[] CreateLegendItems( ChartCore.ChartSeries seriesView )
 		{	
 			// The legend shows an area sample.
-			return this.CreateLegendItemsFor(seriesView, ChartCore.ValueAxisScale.Area);
+			return this.CreateLegendItemsFor(seriesView, ChartCore.LegendMarkerKind.Area);
 		}
 		#endregion
 	}

@@ -37,12 +37,12 @@ namespace Charting
             
 			GraphicShape bar;
 			// Cylinder, Pyramid and Cone use Bar3DShape; every other mode uses ConeShape.
-			if(seriesStyle.Mode==SizeStep.Cylinder || seriesStyle.Mode==SizeStep.Pyramid || seriesStyle.Mode==SizeStep.Cone)
+			if(seriesStyle.Mode==BarShape.Cylinder || seriesStyle.Mode==BarShape.Pyramid || seriesStyle.Mode==BarShape.Cone)
 			{
 				Bar3DShape conel = new Bar3DShape( barContour,barBackdrop,rectBar );
 				int nSides;
 				float angle;
-				if(seriesStyle.Mode==SizeStep.Cone)
+				if(seriesStyle.Mode==BarShape.Cone)
 				{
 					nSides = seriesStyle.VertexCount;
 					angle = seriesStyle.Angle;
@@ -82,11 +82,11 @@ namespace Charting
 			int size;
 			switch(seriesStyle.Mode)
 			{
-				case SizeStep.Pyramid:
+				case BarShape.Pyramid:
 					size = 0;
 					break;
-				case SizeStep.Tube:
-				case SizeStep.Cone:
+				case BarShape.Tube:
+				case BarShape.Cone:
 					size = seriesStyle.Density;
 					break;
 				default:

@@ -104,7 +104,7 @@ namespace Charting
 				rect.Offset(offset+barWidth,0);
 			}
 
-			bool isClockWise = category.Direction != ShadeLevel.ValueAxis;
+			bool isClockWise = category.Direction != AxisDirection.ValueAxis;
 			fillFaces.Sort( new ShapeEntry.ZOrderComparer( device.GetEyeVector(),isClockWise ) );
 			foreach( ShapeEntry fFace in fillFaces )
 			{
@@ -140,7 +140,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return GetLegendItems(seriesView,ValueAxisScale.HBar);
+			return GetLegendItems(seriesView,LegendMarkerKind.HBar);
 		}
 
 		/// <summary>

@@ -108,7 +108,7 @@ namespace Charting
 		/// Always returns two items, up first and then down. When legendText is empty, each label
 		/// is just the localized swing name.
 		/// </summary>
-		public LegendItemBase[] CreateSwingLegendItems(ValueAxisScale upMarkerType, Line upLine, BackdropElement upBackdrop, ValueAxisScale downMarkerType, Line downLine, BackdropElement downBackdrop, string legendText)
+		public LegendItemBase[] CreateSwingLegendItems(LegendMarkerKind upMarkerType, Line upLine, BackdropElement upBackdrop, LegendMarkerKind downMarkerType, Line downLine, BackdropElement downBackdrop, string legendText)
 		{
 			var res = new ArrayList();
 			string up = ResourceLoader.GetString("Description_Upswing_Line");

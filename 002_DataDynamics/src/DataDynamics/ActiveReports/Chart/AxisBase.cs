@@ -103,7 +103,7 @@ namespace DataDynamics.ActiveReports.Chart
 
 		#region Fields
 
-		private ShadeLevel axisDirection;
+		private AxisDirection axisDirection;
 		private FontInfo titleFont;
 
 		private Tick majorTick;
@@ -337,7 +337,7 @@ namespace DataDynamics.ActiveReports.Chart
 			}
 		}
 
-		internal ShadeLevel Direction
+		internal AxisDirection Direction
 		{
 			get { return axisDirection; }
 			set
@@ -655,7 +655,7 @@ namespace DataDynamics.ActiveReports.Chart
 			result.MinorTick = this.minorTick.ToCoreTick(generation);
 			result.MinorTick.Step = this.MinorTick.Step;
 			result.AxisLine = this.Line;
-			result.Arrow = (Priority)this.Arrow;
+			result.Arrow = (AxisArrowType)this.Arrow;
 			result.LabelStyle = this.LabelFont.GetCoreObject(generation);
 			// Hidden labels are sent as a gap of 0; visible labels use a gap of at least 1.
 			result.LabelGap = this.labelsVisible
@@ -673,14 +673,14 @@ namespace DataDynamics.ActiveReports.Chart
 			// automatic.
 			if (double.IsNaN(this.min) || double.IsInfinity(this.min))
 			{
-				result.AutoScale |= BorderSides.kpi;
+				result.AutoScale |= AxisAutoScale.kpi;
 			}
 			if (double.IsNaN(this.max) || double.IsInfinity(this.max))
 			{
-				result.AutoScale |= BorderSides.kpj;
+				result.AutoScale |= AxisAutoScale.kpj;
 			}
 			if (SmartLabels)
-                result.AutoScale |= BorderSides.kpk;
+                result.AutoScale |= AxisAutoScale.kpk;
 			if(scroll != null)
 			{
 				result.ScrollBar = this.scroll.acg(generation);

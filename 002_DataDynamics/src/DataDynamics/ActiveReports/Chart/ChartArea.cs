@@ -160,10 +160,10 @@ namespace DataDynamics.ActiveReports.Chart
 			area.SwapAxes = swapped;
 			foreach (ChartCore.CoreAxis x in new ChartCore.CoreAxis[] { area.XAxis, area.TopAxis })
 				if (x != null)
-					x.Direction = swapped ? ChartCore.ShadeLevel.ValueAxis : ChartCore.ShadeLevel.XAxis;
+					x.Direction = swapped ? ChartCore.AxisDirection.ValueAxis : ChartCore.AxisDirection.XAxis;
 			foreach (ChartCore.CoreAxis y in new ChartCore.CoreAxis[] { area.YAxis, area.RightAxis })
 				if (y != null)
-					y.Direction = swapped ? ChartCore.ShadeLevel.XAxis : ChartCore.ShadeLevel.ValueAxis;
+					y.Direction = swapped ? ChartCore.AxisDirection.XAxis : ChartCore.AxisDirection.ValueAxis;
 		}
 
 		/// <summary>Whether a series of a 3D chart type is drawn in this area.</summary>

@@ -23,13 +23,13 @@ namespace DataDynamics.ActiveReports.Chart
 		Shape, StartAngle, Tension, Thickness, TickLen, Tooltip, UpswingLine, VertexNumber, WickLine, Width
 	}
 
-	/// <summary>Text and legend alignment; the values match ChartCore.IndexLevel, which it is cast to.</summary>
+	/// <summary>Text and legend alignment; the values match ChartCore.ItemPlacement, which it is cast to.</summary>
 	public enum Alignment { Center = 1, Left, Right, Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight }
 
 	/// <summary>Side a title or legend docks to.</summary>
 	public enum DockType { Top, Left, Bottom, Right }
 
-	/// <summary>Axis arrow heads; the values match ChartCore.Priority.</summary>
+	/// <summary>Axis arrow heads; the values match ChartCore.AxisArrowType.</summary>
 	public enum ArrowType { None, Triangle, Lines }
 
 	/// <summary>How axis values are scaled.</summary>
@@ -38,22 +38,22 @@ namespace DataDynamics.ActiveReports.Chart
 	/// <summary>Marker shapes; the values match ChartCore.LegendMarker.MarkerShape.</summary>
 	public enum MarkerStyle { None, FilledCircle, Square, Circle, TriangleUp, TriangleDown, Diamond, Triangle, Cross }
 
-	/// <summary>Legend item markers; the values match ChartCore.ValueAxisScale.</summary>
+	/// <summary>Legend item markers; the values match ChartCore.LegendMarkerKind.</summary>
 	public enum StdLegendMarker { None, Line, Bar, Area }
 
 	/// <summary>Named colour palettes (resource "color-Name" in ControlTemplates).</summary>
 	public enum ColorPalette { None, Default, Iceburg }
 
-	/// <summary>Shape of 3D bars; the values match ChartCore.SizeStep.</summary>
+	/// <summary>Shape of 3D bars; the values match ChartCore.BarShape.</summary>
 	public enum BarType { Bar, Pyramid, Cone, Cylinder }
 
-	/// <summary>Base of 3D pyramid segments; the values match ChartCore.PointLabelMode.</summary>
+	/// <summary>Base of 3D pyramid segments; the values match ChartCore.PyramidBase.</summary>
 	public enum BaseStyle { Circular, Square }
 
-	/// <summary>Side of outside labels; the values match ChartCore.SeriesSortOrder.</summary>
+	/// <summary>Side of outside labels; the values match ChartCore.PieLabelSide.</summary>
 	public enum LabelsPlacement { Left, Right }
 
-	/// <summary>What a funnel's Y values set; the values match ChartCore.LegendPosition.</summary>
+	/// <summary>What a funnel's Y values set; the values match ChartCore.FunnelSizing.</summary>
 	public enum FunnelStyle { YIsHeight, YIsWidth }
 
 	/// <summary>What a series puts in the legend.</summary>

@@ -227,7 +227,7 @@ namespace DataDynamics.ActiveReports.Chart
 				else
 					which.Text = _format;
 				// Cast by numeric value, so the two enumerations must keep matching values.
-				which.Alignment = (global::ChartCore.IndexLevel) _alignment;
+				which.Alignment = (global::ChartCore.ItemPlacement) _alignment;
 				((IGraphItem)this).IsDirty = false;
 				_generationNumber = generation;
 			}

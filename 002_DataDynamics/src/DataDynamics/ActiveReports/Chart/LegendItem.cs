@@ -137,7 +137,7 @@ namespace DataDynamics.ActiveReports.Chart
 				item.Text = Text;
 				// This cast relies on StdLegendMarker sharing its numeric values with the core
 				// enum. Reordering either enum changes which marker is drawn.
-				item.Kind = (ChartCore.ValueAxisScale)Style;
+				item.Kind = (ChartCore.LegendMarkerKind)Style;
 				item.Marker = (ChartCore.LegendMarker)Marker.GetCoreObject(generation);
 				item.Format = Border.ToCoreObject(generation);
 				// The Line object itself is handed over, not a core copy, so later changes to the

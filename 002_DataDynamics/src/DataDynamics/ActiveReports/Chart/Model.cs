@@ -401,7 +401,7 @@ namespace DataDynamics.ActiveReports.Chart
 		internal static AxesCollection CreateStandard()
 		{
 			AxesCollection axes = new AxesCollection(true);
-			ChartCore.ShadeLevel[] directions = { ChartCore.ShadeLevel.XAxis, ChartCore.ShadeLevel.XAxis, ChartCore.ShadeLevel.ValueAxis, ChartCore.ShadeLevel.ValueAxis, ChartCore.ShadeLevel.DepthAxis };
+			ChartCore.AxisDirection[] directions = { ChartCore.AxisDirection.XAxis, ChartCore.AxisDirection.XAxis, ChartCore.AxisDirection.ValueAxis, ChartCore.AxisDirection.ValueAxis, ChartCore.AxisDirection.DepthAxis };
 			string[] names = { "AxisX", "AxisX2", "AxisY", "AxisY2", "AxisZ" };
 			for (int i = 0; i < names.Length; i++)
 			{

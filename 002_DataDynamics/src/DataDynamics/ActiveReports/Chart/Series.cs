@@ -2008,7 +2008,7 @@ namespace DataDynamics.ActiveReports.Chart
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BarType))
                 {
-                    bs.Mode = (SizeStep)(int)styleProps[GetPropertyKey(CustomPropertyType.BarType)];
+                    bs.Mode = (BarShape)(int)styleProps[GetPropertyKey(CustomPropertyType.BarType)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BarTopPercent))
                 {
@@ -2237,15 +2237,15 @@ namespace DataDynamics.ActiveReports.Chart
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BaseStyle))
                 {
-                    pyrs.Symbol = (PointLabelMode)(int)styleProps[GetPropertyKey(CustomPropertyType.BaseStyle)];
+                    pyrs.Symbol = (PyramidBase)(int)styleProps[GetPropertyKey(CustomPropertyType.BaseStyle)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.OutsideLabelsPlacement))
                 {
-                    pyrs.Fill2 = (SeriesSortOrder)(int)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabelsPlacement)];
+                    pyrs.Fill2 = (PieLabelSide)(int)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabelsPlacement)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.FunnelStyle))
                 {
-                    pyrs.Stroke = (LegendPosition)(int)styleProps[GetPropertyKey(CustomPropertyType.FunnelStyle)];
+                    pyrs.Stroke = (FunnelSizing)(int)styleProps[GetPropertyKey(CustomPropertyType.FunnelStyle)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.NeckHeight))
                 {

@@ -666,7 +666,7 @@ namespace DataDynamics.ActiveReports.Chart
 				charMessageArea.Text=ResourceLoader.GetString("String_NoChartAreas");
 				charMessageArea.Flipped=false;
 				charMessageArea.Visible=true;
-				charMessageArea.Alignment=ChartCore.IndexLevel.Center;
+				charMessageArea.Alignment=ChartCore.ItemPlacement.Center;
 				
 				chartAreasHolder.Layout.SetAlignment(new ChartCore.ElasticSpace(), ChartCore.LegendLayout.LegendAlignment.Default);
 				chartAreasHolder.Layout.SetAlignment(charMessageArea, ChartCore.LegendLayout.LegendAlignment.Default);
@@ -835,10 +835,10 @@ namespace DataDynamics.ActiveReports.Chart
 					iLegend = CreateLegendRegion(legend, iLegend as ChartCore.CompositeElement, 
 						legOpts.DockType == DockType.Top || legOpts.DockType == DockType.Bottom);
 
-					// The legend Alignment value is cast directly to IndexLevel, so the two enums
+					// The legend Alignment value is cast directly to ItemPlacement, so the two enums
 					// must keep matching numeric values.
 					container.Layout.StoreAlignment(iLegend as ChartCore.CompositeElement, 
-						new ChartCore.LabelPlacementInfo((ChartCore.IndexLevel)legend.Alignment, legend.MarginX, legend.MarginY));
+						new ChartCore.LabelPlacementInfo((ChartCore.ItemPlacement)legend.Alignment, legend.MarginX, legend.MarginY));
 				}
 			}
 		}

@@ -411,7 +411,7 @@ namespace DataDynamics.ActiveReports.Chart
 			coreTitle.gyd = Font.GetCoreObject( generation );
 			coreTitle.Text = Text;
 			coreTitle.Visible = Visible;
-			coreTitle.Alignment = (global::ChartCore.IndexLevel) Alignment;
+			coreTitle.Alignment = (global::ChartCore.ItemPlacement) Alignment;
 			// The title is attached to the core label only when it needs mouse events.
 			if( ((IMouseEnabled)this).NeedMouseHandling() )
 			{
