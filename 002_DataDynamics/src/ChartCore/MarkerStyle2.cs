@@ -3,13 +3,13 @@ using dp=DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace ChartCore
 {
-	#region Class MarkerStyle2
+	#region Class FunnelPyramidStyle
 
-	internal sealed class MarkerStyle2 : BorderStyle2
+	internal sealed class FunnelPyramidStyle : BorderStyle2
 	{
 		#region Properties
 
-		public bool Visible2
+		public bool OutsideLabels
 		{
 			get { return visible; }
 			set { visible = value; }
@@ -33,7 +33,7 @@ namespace ChartCore
 			set { symbol = value; }
 		}
 
-		public PieLabelSide Fill2
+		public PieLabelSide OutsideLabelsPlacement
 		{
 			get { return fill; }
 			set { fill = value; }
@@ -98,7 +98,7 @@ namespace ChartCore
 
 		#region Constructor
 
-		public MarkerStyle2() : base()
+		public FunnelPyramidStyle() : base()
 		{
 		}
 

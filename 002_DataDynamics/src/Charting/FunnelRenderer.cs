@@ -51,7 +51,7 @@ namespace Charting
 		protected override void DrawSeriesView(GraphicsDevice device, ChartLayer chartLayer, 
 			PointF center, float layerWidth, float layerHeight, ChartSeries sv)
 		{
-			MarkerStyle2 seriesStyle = sv.SeriesStyle as MarkerStyle2;
+			FunnelPyramidStyle seriesStyle = sv.SeriesStyle as FunnelPyramidStyle;
 			if (seriesStyle != null && seriesStyle.Stroke == FunnelSizing.hft)
 			{
 				this.DrawProportionalFunnel(device, chartLayer, center, layerWidth, layerHeight, sv);
@@ -66,7 +66,7 @@ namespace Charting
 		/// </summary>
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			MarkerStyle2 seriesStyle = seriesView.SeriesStyle as MarkerStyle2;
+			FunnelPyramidStyle seriesStyle = seriesView.SeriesStyle as FunnelPyramidStyle;
 			if (seriesStyle != null && seriesStyle.Stroke == FunnelSizing.hft)
 			{
 				seriesView.Highlighted = false;
@@ -95,7 +95,7 @@ namespace Charting
 			#endregion
 
 			#region 'Prepare settings'
-			MarkerStyle2 seriesStyle = sv.SeriesStyle as MarkerStyle2;
+			FunnelPyramidStyle seriesStyle = sv.SeriesStyle as FunnelPyramidStyle;
 			float topOffset = 0.0f;
 			float bottomOffset = 0.0f;
 			float itemGap = 0.0f;
@@ -229,7 +229,7 @@ namespace Charting
 				maxValue = Math.Max(maxValue, points[i].Value);
 
 			#region 'Calculate funnel segment dimensions'
-			MarkerStyle2 seriesStyle = sv.SeriesStyle as MarkerStyle2;
+			FunnelPyramidStyle seriesStyle = sv.SeriesStyle as FunnelPyramidStyle;
 			float itemGap = 0.0f;
 			if (seriesStyle != null)
 			{

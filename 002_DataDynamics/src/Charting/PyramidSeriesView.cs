@@ -38,7 +38,7 @@ namespace Charting
 				return;
 			}
 			
-			ChartCore.MarkerStyle2 pStyle = sv.SeriesStyle as ChartCore.MarkerStyle2;
+			ChartCore.FunnelPyramidStyle pStyle = sv.SeriesStyle as ChartCore.FunnelPyramidStyle;
 			float horizScale = 1;
 			float vertScale = (float) maxValue;
 			float spaceScale = 0f;

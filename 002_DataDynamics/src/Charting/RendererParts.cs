@@ -71,8 +71,8 @@ namespace Charting
 		protected void CalcPieSize(GraphicsDevice device, ChartSeries sv, out SizeF pieSize)
 		{
 			pieSize = SizeF.Empty;
-			MarkerStyle2 style = sv.SeriesStyle as MarkerStyle2;
-			if (style == null || !style.Visible2 || sv.DefaultShape == null || sv.DefaultShape.LabelStyle == null
+			FunnelPyramidStyle style = sv.SeriesStyle as FunnelPyramidStyle;
+			if (style == null || !style.OutsideLabels || sv.DefaultShape == null || sv.DefaultShape.LabelStyle == null
 				|| sv.DefaultShape.LabelStyle.Text.Length == 0)
 				return;
 			for (int i = 0; i < sv.FirstPoint.Count; i++)
@@ -100,11 +100,11 @@ namespace Charting
 			PointLabel label = sv.DefaultShape.LabelStyle;
 			string text = chartLayer.FormatLabel(sv, pointIndex, label.Text);
 			ChartTextStyle textStyle = label.Style.ToGraphicsStyle();
-			MarkerStyle2 style = sv.SeriesStyle as MarkerStyle2;
+			FunnelPyramidStyle style = sv.SeriesStyle as FunnelPyramidStyle;
 			float y = bounds.Y + bounds.Height / 2;
-			if (style != null && style.Visible2)
+			if (style != null && style.OutsideLabels)
 			{
-				bool left = style.Fill2 == PieLabelSide.Closed;
+				bool left = style.OutsideLabelsPlacement == PieLabelSide.Closed;
 				PointF edge = new PointF(left ? bounds.Left : bounds.Right, y);
 				PointF at = new PointF(left ? center.X - layerWidth / 2 - 10 : center.X + layerWidth / 2 + 10, y);
 				shapes.Add(new LineDrawCommand(style.Outline ?? new Line(Color.Gray), edge, at));
@@ -122,13 +122,13 @@ namespace Charting
 
 	internal partial class FunnelRenderer
 	{
-		private ICollection bcu(PointF center, RectangleF bounds, float factor, float layerWidth, ChartSeries sv, MarkerStyle2 style, int pointIndex, ChartLayer chartLayer)
+		private ICollection bcu(PointF center, RectangleF bounds, float factor, float layerWidth, ChartSeries sv, FunnelPyramidStyle style, int pointIndex, ChartLayer chartLayer)
 		{
 			return CreateSegmentLabel(center, bounds, layerWidth, sv, pointIndex, chartLayer);
 		}
 
 		/// <summary>The label at the edge of a proportional funnel: at height y of the bounds.</summary>
-		private ICollection bcv(PointF center, RectangleF bounds, float factor, float y, float layerWidth, ChartSeries sv, MarkerStyle2 style, int pointIndex, ChartLayer chartLayer)
+		private ICollection bcv(PointF center, RectangleF bounds, float factor, float y, float layerWidth, ChartSeries sv, FunnelPyramidStyle style, int pointIndex, ChartLayer chartLayer)
 		{
 			return CreateSegmentLabel(center, new RectangleF(bounds.X, bounds.Y + y, bounds.Width, 0), layerWidth, sv, pointIndex, chartLayer);
 		}
@@ -136,7 +136,7 @@ namespace Charting
 
 	internal partial class PyramidChartSeries
 	{
-		private ICollection CreatePointNumbers(PointF center, RectangleF bounds, float topFactor, float layerWidth, ChartSeries sv, MarkerStyle2 style, int pointIndex, ChartLayer chartLayer)
+		private ICollection CreatePointNumbers(PointF center, RectangleF bounds, float topFactor, float layerWidth, ChartSeries sv, FunnelPyramidStyle style, int pointIndex, ChartLayer chartLayer)
 		{
 			return CreateSegmentLabel(center, bounds, layerWidth, sv, pointIndex, chartLayer);
 		}
@@ -334,7 +334,7 @@ namespace Charting
 				this.topFactor = topFactor;
 				this.bottomFactor = bottomFactor;
 				this.renderer = renderer;
-				MarkerStyle2 style = sv.SeriesStyle as MarkerStyle2;
+				FunnelPyramidStyle style = sv.SeriesStyle as FunnelPyramidStyle;
 				if (style != null)
 				{
 					labelMode = style.Symbol;
@@ -355,7 +355,7 @@ namespace Charting
 				this.bounds = bounds;
 				this.topFactor = topFactor;
 				center = new PointF(bounds.X + bounds.Width / 2, bounds.Y + bounds.Height / 2);
-				MarkerStyle2 style = sv.SeriesStyle as MarkerStyle2;
+				FunnelPyramidStyle style = sv.SeriesStyle as FunnelPyramidStyle;
 				if (style != null)
 				{
 					labelStyle = style.Symbol;

@@ -52,9 +52,9 @@ namespace Charting
 			float width = layerWidth - pieSize.Width;	
 			float height = layerHeight - pieSize.Height;
             PointF center = new PointF((Layer.AxisX.Size - pieSize.Width) / 2, pieSize.Height / 2);
-			MarkerStyle2 markerStyle = seriesView.SeriesStyle as MarkerStyle2;
-			// A Fill2 of 0 moves the centre right by the label width.
-			if(markerStyle != null && markerStyle.Fill2 == 0)
+			FunnelPyramidStyle markerStyle = seriesView.SeriesStyle as FunnelPyramidStyle;
+			// A OutsideLabelsPlacement of 0 moves the centre right by the label width.
+			if(markerStyle != null && markerStyle.OutsideLabelsPlacement == 0)
 				center.X += pieSize.Width;
             using (GraphicsDevice.DeviceScope matrix = new GraphicsDevice.DeviceScope(device))
             {
@@ -75,7 +75,7 @@ namespace Charting
 			double valueSum = sv.FirstPoint.Aggregate(FrameStyle.Sum);
 
 			ArrayList items = new ArrayList(Count);
-			MarkerStyle2 kInfo = sv.SeriesStyle as MarkerStyle2;
+			FunnelPyramidStyle kInfo = sv.SeriesStyle as FunnelPyramidStyle;
 			// Minimum slice value is a percentage of the total, so tiny slices stay visible; e.g.
 			// total 500 and OffsetX 2 give 10. The returned sum includes these raised values.
 			double minAngle = 0;
@@ -87,7 +87,7 @@ namespace Charting
 				if(!sv.FirstPoint.IsEmpty(i))
 				{
 					// Negative values are raised to the minimum too, which is 0 without a
-					// MarkerStyle2.
+					// FunnelPyramidStyle.
 					double itemValue = Math.Max(minAngle, sv.FirstPoint[i]);
 					items.Add(new Slice(i, itemValue));
 					dataSum += itemValue;

@@ -374,7 +374,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(FunnelRenderer),
 				true,
 				1,
-				typeof(MarkerStyle2),
+				typeof(FunnelPyramidStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop)),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line)),
@@ -397,7 +397,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(NeckFunnelRenderer),
 				true,
 				1,
-				typeof(MarkerStyle2),
+				typeof(FunnelPyramidStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop)),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line)),
@@ -420,7 +420,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(PyramidChartSeries),
 				true,
 				1,
-				typeof(MarkerStyle2),
+				typeof(FunnelPyramidStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop)),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line)),
@@ -439,7 +439,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(Pyramid3DChartSeries),
 				true,
 				1,
-				typeof(MarkerStyle2),
+				typeof(FunnelPyramidStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop)),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line)),

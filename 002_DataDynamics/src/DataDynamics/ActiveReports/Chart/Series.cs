@@ -2220,12 +2220,12 @@ namespace DataDynamics.ActiveReports.Chart
                     scs.BubbleSize = (double)styleProps[GetPropertyKey(CustomPropertyType.MaxValue)];
                 }
             }
-            MarkerStyle2 pyrs = styleBase as MarkerStyle2;
+            FunnelPyramidStyle pyrs = styleBase as FunnelPyramidStyle;
             if (pyrs != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.OutsideLabels))
                 {
-                    pyrs.Visible2 = (bool)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabels)];
+                    pyrs.OutsideLabels = (bool)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabels)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.MinPointHeight))
                 {
@@ -2241,7 +2241,7 @@ namespace DataDynamics.ActiveReports.Chart
                 }
                 if (HasProperty(styleProps, CustomPropertyType.OutsideLabelsPlacement))
                 {
-                    pyrs.Fill2 = (PieLabelSide)(int)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabelsPlacement)];
+                    pyrs.OutsideLabelsPlacement = (PieLabelSide)(int)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabelsPlacement)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.FunnelStyle))
                 {
