@@ -4,7 +4,7 @@ namespace ChartCore
 {
 	#region Class BubbleStyle
 
-	internal sealed class BubbleStyle: BorderStyle2
+	internal sealed class BubbleStyle: BorderFillStyle
 	{
 		#region Properties
 
@@ -55,7 +55,7 @@ namespace ChartCore
 		/// <summary>
 		/// Copies the settings of the given series style and then replaces only the shape.
 		/// </summary>
-		public BubbleStyle(BorderStyle2 seriesStyle, LegendMarker.MarkerShape bubbleShape) : base(seriesStyle)
+		public BubbleStyle(BorderFillStyle seriesStyle, LegendMarker.MarkerShape bubbleShape) : base(seriesStyle)
 		{
 			this.Shape = bubbleShape;
 		}

@@ -158,11 +158,11 @@ namespace ChartCore
 	
 		/// <summary>
 		/// A point's own style takes precedence over the series style; returns null unless the
-		/// chosen style is a BorderStyle2 with an Edge.
+		/// chosen style is a BorderFillStyle with an Edge.
 		/// </summary>
 		public Line GetPointLine(int pointIndex)
 		{
-			BorderStyle2 s=(PointStyles!=null && PointStyles.HasSeriesStyle(pointIndex)?PointStyles[pointIndex].hbj:SeriesStyle) as BorderStyle2;
+			BorderFillStyle s=(PointStyles!=null && PointStyles.HasSeriesStyle(pointIndex)?PointStyles[pointIndex].hbj:SeriesStyle) as BorderFillStyle;
 			if(s!=null && s.Edge!=null)
 				return s.Edge;
             return null;
@@ -174,7 +174,7 @@ namespace ChartCore
         /// </summary>
         public Backdrop GetPointBackdrop(int pointIndex, System.Drawing.RectangleF rectangleToFeet, bool invertY)
         {
-            BorderStyle2 s = (PointStyles != null && PointStyles.HasSeriesStyle(pointIndex) ? PointStyles[pointIndex].hbj : SeriesStyle) as BorderStyle2;
+            BorderFillStyle s = (PointStyles != null && PointStyles.HasSeriesStyle(pointIndex) ? PointStyles[pointIndex].hbj : SeriesStyle) as BorderFillStyle;
             if (s != null && s.Fill != null)
             {
                 Backdrop backdrop = s.Fill.Backdrop;

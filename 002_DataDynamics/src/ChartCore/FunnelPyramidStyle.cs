@@ -5,7 +5,7 @@ namespace ChartCore
 {
 	#region Class FunnelPyramidStyle
 
-	internal sealed class FunnelPyramidStyle : BorderStyle2
+	internal sealed class FunnelPyramidStyle : BorderFillStyle
 	{
 		#region Properties
 

@@ -36,7 +36,7 @@ namespace ChartCore
 	internal partial class MarkerLegendItem : LegendItemBase
 	{
 		public MarkerLegendItem(LegendMarkerKind markerStyle, ChartSeries seriesView, string text) :
-			this(markerStyle, seriesView.SeriesStyle as BorderStyle2, text, seriesView.DefaultShape)
+			this(markerStyle, seriesView.SeriesStyle as BorderFillStyle, text, seriesView.DefaultShape)
 		{}
 
 		private LabelAttributes info = null; 
@@ -49,7 +49,7 @@ namespace ChartCore
 			markerSize = new Size((int)(itemHeight * 1.6f), Math.Max(2, itemHeight - 4));
 		}
 
-		public MarkerLegendItem(LegendMarkerKind markerStyle, BorderStyle2 seriesStyle, string text, LegendMarker marker)
+		public MarkerLegendItem(LegendMarkerKind markerStyle, BorderFillStyle seriesStyle, string text, LegendMarker marker)
 		{
 			info = new LabelAttributes();
 
@@ -233,7 +233,7 @@ namespace ChartCore
 			return drawCmd;
 		}
 
-		internal static string FormatPointLabel(ChartSeries seriesView, BorderStyle2 pointStyle, int pointNo)
+		internal static string FormatPointLabel(ChartSeries seriesView, BorderFillStyle pointStyle, int pointNo)
 		{
 			string labelText = String.Empty;
 

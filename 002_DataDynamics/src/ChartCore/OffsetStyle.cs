@@ -2,7 +2,7 @@ namespace ChartCore
 {
 	#region Class OffsetStyle
 
-	internal sealed class OffsetStyle : BorderStyle2
+	internal sealed class OffsetStyle : BorderFillStyle
 	{
 		/// <summary>
 		/// Defaults to 0.5 and is not clamped, so any float is kept.

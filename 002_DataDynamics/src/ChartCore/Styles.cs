@@ -61,7 +61,7 @@ namespace ChartCore
 	/// <summary>
 	/// Style with a border line and a fill.
 	/// </summary>
-	internal class BorderStyle2 : StyleBase
+	internal class BorderFillStyle : StyleBase
 	{
 		private DataDynamics.ActiveReports.Chart.Graphics.Line border = null;
 		private BackdropElement fill = null;
@@ -95,18 +95,18 @@ namespace ChartCore
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="BorderStyle2"/> class.
+		/// Initializes a new instance of the <see cref="BorderFillStyle"/> class.
 		/// </summary>
-		public BorderStyle2()
+		public BorderFillStyle()
 		{
 		}
 
 		/// <summary>
-		/// Initializes a new instance of the <see cref="BorderStyle2"/> class
+		/// Initializes a new instance of the <see cref="BorderFillStyle"/> class
 		/// by copying fields from the other instance.
 		/// </summary>
 		/// <param name="style">The source style.</param>
-		public BorderStyle2(BorderStyle2 style)
+		public BorderFillStyle(BorderFillStyle style)
 		{
 			if (style != null)
 			{
@@ -119,7 +119,7 @@ namespace ChartCore
 	}
 
 
-	internal class BarStyle : BorderStyle2
+	internal class BarStyle : BorderFillStyle
 	{
 		/// <summary>
 		/// Gets or sets the fill style.
@@ -305,7 +305,7 @@ namespace ChartCore
 	/// <summary>
 	/// Contains properties related to rendering radial plots.
 	/// </summary>
-	internal sealed class RadialStyle : BorderStyle2
+	internal sealed class RadialStyle : BorderFillStyle
 	{
 		private BarShape mode = default(BarShape);
 		private int vertexCount = 3;
@@ -432,7 +432,7 @@ namespace ChartCore
 	/// <summary>
 	/// Contains rotation and appearance settings of a chart element.
 	/// </summary>
-	internal sealed class RotationStyle : BorderStyle2
+	internal sealed class RotationStyle : BorderFillStyle
 	{
 		private float brightness = 0;
 		private bool filled = true;

@@ -33,10 +33,10 @@ namespace Charting
 		protected override void FillArea(GraphicsDevice device,
 			ArrayList fillPath, ChartSeries sv)
 		{
-			// Only series whose style is a BorderStyle2 with a Fill get an area.
-			if (sv.SeriesStyle is BorderStyle2)
+			// Only series whose style is a BorderFillStyle with a Fill get an area.
+			if (sv.SeriesStyle is BorderFillStyle)
 			{
-				BorderStyle2 l = (BorderStyle2)sv.SeriesStyle;
+				BorderFillStyle l = (BorderFillStyle)sv.SeriesStyle;
 				if (l.Fill != null)
 				{
 					System.Drawing.PointF[] bounds = new PointF[fillPath.Count];

@@ -223,7 +223,7 @@ namespace Charting
 			bool barInvisible = !base.CalcBarRect ( sv, seriesNo, pointIndex, ref rcBar, ref ptMarkerPoint );
 			
 			// Получаем стиль: бэкдроп и атрибуты линии рамки
-			BorderStyle2 seriesStyle = sv.PointStyles[pointIndex].hbj as BorderStyle2;
+			BorderFillStyle seriesStyle = sv.PointStyles[pointIndex].hbj as BorderFillStyle;
 
 			bool lineIsNotZeroWeight = ( seriesStyle != null && seriesStyle.Edge != null && seriesStyle.Edge.Weight > 0 );
             Line borderAttrs = (!barInvisible && lineIsNotZeroWeight) ? seriesStyle.Edge : null;

@@ -59,7 +59,7 @@ namespace Charting
 		protected override void GetPointShape(ChartSeries sv, int seriesNo, int pointIndex, 
 			out GraphicShape shape, out PointF markerPointOut)
 		{
-			BorderStyle2 ptSt = sv.PointStyles[pointIndex].hbj as BorderStyle2;
+			BorderFillStyle ptSt = sv.PointStyles[pointIndex].hbj as BorderFillStyle;
 
 			// Calculate the rectangle that represents the bar (boundary)
 			RectangleF bR = RectangleF.Empty;

@@ -25,8 +25,8 @@ namespace Charting
 		/// <param name="sv">Series to draw.</param>
 		protected override void DrawLine(GraphicsDevice device, ArrayList linePath,  ChartCore.ChartSeries sv )
 		{
-			ChartCore.BorderStyle2 style = sv.SeriesStyle as ChartCore.BorderStyle2;
-			// Nothing is drawn without a BorderStyle2 border, with fewer than two points, or with
+			ChartCore.BorderFillStyle style = sv.SeriesStyle as ChartCore.BorderFillStyle;
+			// Nothing is drawn without a BorderFillStyle border, with fewer than two points, or with
 			// a zero edge weight.
 			if (style == null || style.Border == null || linePath.Count < 2 || style.Edge.Weight == 0)
 				return;

@@ -107,7 +107,7 @@ namespace Charting
 		/// <returns></returns>
 		protected virtual GraphicShape GetLineGraphicsShape( StyleBase style)
 		{
-			BorderStyle2 kpiStyle = style as BorderStyle2;
+			BorderFillStyle kpiStyle = style as BorderFillStyle;
 
 			//Прямая линия - нет функции
 			LineDrawCommand d2 = new LineDrawCommand();				

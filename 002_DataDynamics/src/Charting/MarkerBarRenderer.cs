@@ -18,7 +18,7 @@ namespace Charting
 		/// </summary>
 		protected override void GetPointShape(ChartSeries sv, int seriesNo, int pointIndex, out GraphicShape shape, out PointF markerPointOut)
 		{
-			BorderStyle2 ptSt = sv.PointStyles[pointIndex].hbj as BorderStyle2;
+			BorderFillStyle ptSt = sv.PointStyles[pointIndex].hbj as BorderFillStyle;
 			// Calculate the rectangle that represents the bar - boundary
 			RectangleF bR = RectangleF.Empty;
 			PointF markerPoint = PointF.Empty;

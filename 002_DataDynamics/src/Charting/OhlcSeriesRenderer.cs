@@ -48,7 +48,7 @@ namespace Charting
 				{
 					BubbleStyle style = sv.SeriesStyle as BubbleStyle;
 					if(style == null)
-						style = new BubbleStyle((BorderStyle2)null, LegendMarker.MarkerShape.Circle);
+						style = new BubbleStyle((BorderFillStyle)null, LegendMarker.MarkerShape.Circle);
 					
 					// Largest marker size is the shorter axis scaled by the style's Transparency
 					// value, e.g. axes 400 by 300 with 0.5 give 150.
@@ -105,7 +105,7 @@ namespace Charting
 
 				using (ChartUtil.RegisteredDrawScope tagger = new ChartUtil.RegisteredDrawScope(seriesView.Container, device, i))
 				{
-					BorderStyle2 border = seriesView.PointStyles[i].Style as BorderStyle2;
+					BorderFillStyle border = seriesView.PointStyles[i].Style as BorderFillStyle;
 					BubbleStyle style = border as BubbleStyle;
 					if (style == null)
 					{ 

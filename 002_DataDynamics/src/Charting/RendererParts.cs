@@ -223,7 +223,7 @@ namespace Charting
 					polygon[2 * count - 1 - i] = new PointF(x[i], value.ToWorldFromValue(lower[i]));
 					SetPointInfo(s, i, polygon[i]);
 				}
-				BorderStyle2 style = series.SeriesStyle as BorderStyle2;
+				BorderFillStyle style = series.SeriesStyle as BorderFillStyle;
 				if (style != null)
 					using (new ChartUtil.RegisteredDrawScope(series.Container, device))
 					{

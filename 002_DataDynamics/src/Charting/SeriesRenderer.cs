@@ -61,11 +61,11 @@ namespace Charting
 		}
 
 		/// <summary>
-		/// A series style that is not a BorderStyle2 is passed on as null.
+		/// A series style that is not a BorderFillStyle is passed on as null.
 		/// </summary>
 		public virtual LegendItemBase CreateLegendItem(LegendMarkerKind markerStyle, StyleBase seriesStyle, string text, LegendMarker marker)
 		{
-			return new MarkerLegendItem(markerStyle, seriesStyle as BorderStyle2, text, marker);
+			return new MarkerLegendItem(markerStyle, seriesStyle as BorderFillStyle, text, marker);
 		}
 
 		/// <summary>
@@ -205,7 +205,7 @@ namespace Charting
 			ArrayList legendItems = new ArrayList();
 
 			// A highlighted series lists each non-empty styled point, falling back to series
-			// defaults. Otherwise only visible BorderStyle2 point styles are listed, with one
+			// defaults. Otherwise only visible BorderFillStyle point styles are listed, with one
 			// series entry if none qualify.
 			if (seriesView.Highlighted)
 			// Different markers are not draw per each item in interval and thus
@@ -228,7 +228,7 @@ namespace Charting
 							// This dereference happens before the null check on the next line.
 							if (!bucketItem.SeriesStyle.Visible) continue;
 							if (bucketItem != null &&
-								bucketItem.SeriesStyle is BorderStyle2)
+								bucketItem.SeriesStyle is BorderFillStyle)
 							{
 								itemStyle = bucketItem.SeriesStyle;
 								text = bucketItem.SeriesStyle.Label;
@@ -265,7 +265,7 @@ namespace Charting
 						{
 							PointStyle bucketItem = seriesView.PointStyles[i];
 							if (bucketItem != null &&
-								bucketItem.SeriesStyle is BorderStyle2 &&
+								bucketItem.SeriesStyle is BorderFillStyle &&
 								bucketItem.SeriesStyle.Visible // Supposed to be shown in Legend
 								)
 							{

@@ -16,7 +16,7 @@ namespace Charting
 		{
 		}
 
-		protected override GraphicShape getBarShape(GraphicsDevice device,RectangleF rectBar,BorderStyle2 _seriesStyle)
+		protected override GraphicShape getBarShape(GraphicsDevice device,RectangleF rectBar,BorderFillStyle _seriesStyle)
 		{
 			RadialStyle seriesStyle = _seriesStyle as RadialStyle;
 			// The edge needs both dimensions ≥ 4 and a RadialStyle.

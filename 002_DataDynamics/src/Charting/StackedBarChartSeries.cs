@@ -90,7 +90,7 @@ namespace Charting
 							rect.Height = -rect.Height;
 						}
 
-						BorderStyle2 barStyle = seriesView.PointStyles[ pointIndex ].BarStyle as BorderStyle2;
+						BorderFillStyle barStyle = seriesView.PointStyles[ pointIndex ].BarStyle as BorderFillStyle;
 
 						PointF center = new PointF( ( rect.Left + rect.Right )/2,( rect.Top + rect.Bottom )/2 );
 						GraphicShape barShape = getBarShape( device,rect,barStyle );
@@ -119,7 +119,7 @@ namespace Charting
 		/// Returns null when there is no style, or when neither fill nor edge applies. The edge
 		/// needs width ≥ 4, and the fill needs a positive height.
 		/// </summary>
-		protected virtual GraphicShape getBarShape(GraphicsDevice device,RectangleF rectBar,BorderStyle2 seriesStyle)
+		protected virtual GraphicShape getBarShape(GraphicsDevice device,RectangleF rectBar,BorderFillStyle seriesStyle)
 		{
 			if(seriesStyle==null) return null;
 			Backdrop backdrop = null;

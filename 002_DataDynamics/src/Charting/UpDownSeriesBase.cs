@@ -114,7 +114,7 @@ namespace Charting
 			string up = ResourceLoader.GetString("Description_Upswing_Line");
 			string down = ResourceLoader.GetString("Description_Downswing_Line");
 
-			BorderStyle2 seriesStyleUp = new BorderStyle2();
+			BorderFillStyle seriesStyleUp = new BorderFillStyle();
 			{
 				seriesStyleUp.Border = upLine;
 				seriesStyleUp.Fill = upBackdrop;
@@ -123,7 +123,7 @@ namespace Charting
 			
 			res.Add(up1);
 			
-			BorderStyle2 seriesStyleDown = new BorderStyle2();
+			BorderFillStyle seriesStyleDown = new BorderFillStyle();
 			{
 				seriesStyleDown.Border = downLine;
 				seriesStyleDown.Fill = downBackdrop;

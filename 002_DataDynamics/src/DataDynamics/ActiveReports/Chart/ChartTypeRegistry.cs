@@ -70,7 +70,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(AreaRenderer),
 				true,
 				1,
-				typeof(BorderStyle2),
+				typeof(BorderFillStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop), false),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line), false),
@@ -104,7 +104,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(LineChartSeries),
 				true,
 				1,
-				typeof(BorderStyle2),
+				typeof(BorderFillStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Line), typeof(Line), false),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Marker), typeof(Marker)),
@@ -164,7 +164,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(PlainBarLayer),
 				true,
 				1,
-				typeof(BorderStyle2),
+				typeof(BorderFillStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop)),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line)),
@@ -202,7 +202,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(PlainBarLayer),
 				true,
 				1,
-				typeof(BorderStyle2),
+				typeof(BorderFillStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop)),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line)),
@@ -258,7 +258,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(BarRenderer),
 				true,
 				2,
-				typeof(BorderStyle2),
+				typeof(BorderFillStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop)),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line)),
@@ -638,7 +638,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(LineLayerBase),
 				false,
 				2,
-				typeof(BorderStyle2),
+				typeof(BorderFillStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Line), typeof(Line),false),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Marker), typeof(Marker)),
@@ -729,7 +729,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(StackedAreaChartSeries),
 				true,
 				1,
-				typeof(BorderStyle2),
+				typeof(BorderFillStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop),false),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line),false),
@@ -776,7 +776,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(StackedBarChartSeries),
 				true,
 				1,
-				typeof(BorderStyle2),
+				typeof(BorderFillStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop)),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line)),
@@ -811,7 +811,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(StackedArea100PctChartSeries),
 				true,
 				1,
-				typeof(BorderStyle2),
+				typeof(BorderFillStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop),false),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line),false),
@@ -826,7 +826,7 @@ namespace DataDynamics.ActiveReports.Chart
 				typeof(StackedBar100PctChartSeries),
 				true,
 				1,
-				typeof(BorderStyle2),
+				typeof(BorderFillStyle),
 				new KeyValuePair[] {
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.Backdrop), typeof(Backdrop)),
 									   new KeyValuePair(GetPropertyName(CustomPropertyType.BorderLine), typeof(Line)),

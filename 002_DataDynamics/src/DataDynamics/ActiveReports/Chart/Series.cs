@@ -1931,7 +1931,7 @@ namespace DataDynamics.ActiveReports.Chart
             }
             else
             {
-                styleBase = new BorderStyle2();
+                styleBase = new BorderFillStyle();
             }
 
             return GetCoreStylePalette(type, styleBase, styleProps, colorIndex, out palettedProps);
@@ -1959,7 +1959,7 @@ namespace DataDynamics.ActiveReports.Chart
                 styleProps.ColorPaletteHandler.ApplyColor(styleProps, colorPalletes);
             }
             
-            BorderStyle2 xys = styleBase as BorderStyle2;
+            BorderFillStyle xys = styleBase as BorderFillStyle;
             if (xys != null && !(styleBase is BarStyle))
             {
                 if (HasProperty(styleProps, CustomPropertyType.Backdrop))
