@@ -105,9 +105,9 @@ namespace ChartCore
 			{
 				ChartTextStyle style = gxq.ToGraphicsStyle();
 				style.Anchor = TextAnchor.Center;
-				style.hum = TextAlign.Center;
-				style.huo = gxd;
-				style.huh = (int)gxb;
+				style.Alignment = TextAlign.Center;
+				style.Rotation = gxd;
+				style.LayoutWidth = (int)gxb;
 				device.DrawShape(new TextDrawCommand(style, new PointF(box.X + box.Width / 2, box.Y + box.Height / 2), gxr));
 			}
 		}

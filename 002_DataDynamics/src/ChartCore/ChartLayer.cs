@@ -552,14 +552,14 @@ namespace ChartCore
 		public DataDynamics.ActiveReports.Chart.Graphics.ChartTextStyle ToGraphicsStyle()
 		{
 			DataDynamics.ActiveReports.Chart.Graphics.ChartTextStyle ret = new DataDynamics.ActiveReports.Chart.Graphics.ChartTextStyle();
-			ret.huo = Init_Angle;
-			ret.huj = Font;
-			ret.hun = Init_GridFontColor;
+			ret.Rotation = Init_Angle;
+			ret.Font = Font;
+			ret.Color = Init_GridFontColor;
 			return ret;
 		}
 		
 		/// <summary>
-		/// OutlineWidth reads and writes the same field that ToGraphicsStyle passes as huo.
+		/// OutlineWidth reads and writes the same field that ToGraphicsStyle passes as Rotation.
 		/// </summary>
 		public float OutlineWidth
 		{

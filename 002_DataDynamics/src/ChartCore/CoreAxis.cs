@@ -331,7 +331,7 @@ namespace ChartCore
 
 		private SizeF Measure(GraphicsDevice device, LabelTextStyle style, string text)
 		{
-			return device.MeasureText(new TextDrawCommand(style.ToGraphicsStyle(), PointF.Empty, text)).huf.Size;
+			return device.MeasureText(new TextDrawCommand(style.ToGraphicsStyle(), PointF.Empty, text)).RotatedBounds.Size;
 		}
 
 		/// <summary>Measures the space the labels and the title take.</summary>
@@ -394,7 +394,7 @@ namespace ChartCore
 		{
 			ChartTextStyle textStyle = style.ToGraphicsStyle();
 			textStyle.Anchor = angle == 0 ? GetAnchor(device, point) : TextAnchor.Center;
-			textStyle.huo = angle;
+			textStyle.Rotation = angle;
 			device.DrawShape(new TextDrawCommand(textStyle, point, text));
 		}
 

@@ -106,9 +106,9 @@ namespace ChartCore
 				// are swapped to match.
 				if(reverted) { int z = dx; dx = dy; dy = z; }
 				ChartTextStyle layout = this.style.ToGraphicsStyle();
-				layout.hul = anchor;
+				layout.Anchor = anchor;
 				ChartRendering.Shapes.TextDrawCommand textItem = new ChartRendering.Shapes.TextDrawCommand(layout, point, label);
-				System.Drawing.RectangleF rt2 = device.MeasureText(textItem).huf;
+				System.Drawing.RectangleF rt2 = device.MeasureText(textItem).RotatedBounds;
 				SizeF psz = new SizeF(reverted ? rt2.Height : rt2.Width, reverted ? rt2.Width : rt2.Height);
 				// The label stands away from the point by 60% of the marker size or 30% of the
 				// text height, whichever is larger. For example, marker 10 and text 20 give 6.

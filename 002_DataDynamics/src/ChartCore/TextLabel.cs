@@ -81,8 +81,8 @@ namespace ChartCore
 					}
 				}
 				textCommand.htj = ts.ToGraphicsStyle();
-				textCommand.htj.hul=TextAnchor.Center;
-				RectangleF os=device.MeasureText(textCommand).huf;
+				textCommand.htj.Anchor=TextAnchor.Center;
+				RectangleF os=device.MeasureText(textCommand).RotatedBounds;
 				RectangleF r=Bounds;
 				PointF pos=new PointF((float)Math.Floor(r.Left+r.Width/2), (float)Math.Floor(r.Top+r.Height/2));
 	
@@ -120,7 +120,7 @@ namespace ChartCore
 			if(Text!=null && Text.Length>0)
 			{
 				textCommand.htj=gyd.ToGraphicsStyle();
-				r=device.MeasureText(textCommand).huf;
+				r=device.MeasureText(textCommand).RotatedBounds;
 			}
 			// Both dimensions are rounded up, so 10.2 by 5.1 becomes 11 by 6, and empty text gives
 			// 0 by 0.

@@ -110,15 +110,15 @@ namespace ChartData
 			Line borderLine = new Line(Color.Red, 2);
 			Backdrop borderBackdrop = new Backdrop(Color.White);
 			ChartTextStyle exceptionMessageLayout = new ChartTextStyle();
-			exceptionMessageLayout.huj = new Font(FontFamily.GenericMonospace, 10);
+			exceptionMessageLayout.Font = new Font(FontFamily.GenericMonospace, 10);
 			ChartTextStyle exceptionTraceLayout = new ChartTextStyle();
-			exceptionTraceLayout.huj = new Font(FontFamily.GenericMonospace, 8);
+			exceptionTraceLayout.Font = new Font(FontFamily.GenericMonospace, 8);
 			ChartTextStyle headerLayout = new ChartTextStyle();
-			headerLayout.huj = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold);
+			headerLayout.Font = new Font(FontFamily.GenericSansSerif, 12, FontStyle.Bold);
 
 			// The wrap width of all three text styles is the full chart width. The rectangle then
 			// shrinks by one pixel so the two-pixel border stays inside it.
-			exceptionMessageLayout.huh = exceptionTraceLayout.huh = headerLayout.huh = (int)chartRect.Width;
+			exceptionMessageLayout.LayoutWidth = exceptionTraceLayout.LayoutWidth = headerLayout.LayoutWidth = (int)chartRect.Width;
 			chartRect.Width -= 1;
 			chartRect.Height-= 1;
 
@@ -130,11 +130,11 @@ namespace ChartData
 					);
 				// Each text block starts below the measured height of the one before it, with 20
 				// extra units after the message.
-				location.Y += this.Device.MeasureText(textItem0).huf.Height;
+				location.Y += this.Device.MeasureText(textItem0).RotatedBounds.Height;
 				ChartRendering.Shapes.TextDrawCommand textItem1 = new ChartRendering.Shapes.TextDrawCommand(exceptionMessageLayout, location, e.Message);
-				location.Y += this.Device.MeasureText(textItem1).huf.Height + 20;
+				location.Y += this.Device.MeasureText(textItem1).RotatedBounds.Height + 20;
 				ChartRendering.Shapes.TextDrawCommand textItem2 = new ChartRendering.Shapes.TextDrawCommand(headerLayout, location, "Stack Trace:");
-				location.Y += this.Device.MeasureText(textItem2).huf.Height;
+				location.Y += this.Device.MeasureText(textItem2).RotatedBounds.Height;
 				ChartRendering.Shapes.TextDrawCommand textItem3 = new ChartRendering.Shapes.TextDrawCommand(exceptionTraceLayout, location, e.StackTrace);
 
 				this.Device.DrawShapes(new GraphicShape[]

@@ -87,7 +87,7 @@ namespace Charting
 		{
 			PointLabel label = sv.DefaultShape.LabelStyle;
 			string text = Layer.FormatLabel(sv, pointIndex, label.Text);
-			return device.MeasureText(new TextDrawCommand(label.Style.ToGraphicsStyle(), PointF.Empty, text)).huf.Size;
+			return device.MeasureText(new TextDrawCommand(label.Style.ToGraphicsStyle(), PointF.Empty, text)).RotatedBounds.Size;
 		}
 
 		/// <summary>
@@ -160,7 +160,7 @@ namespace Charting
 			for (int i = 0; i < sv.FirstPoint.Count; i++)
 			{
 				string text = Layer.FormatLabel(sv, i, label.Text);
-				SizeF size = device.MeasureText(new TextDrawCommand(label.Style.ToGraphicsStyle(), PointF.Empty, text)).huf.Size;
+				SizeF size = device.MeasureText(new TextDrawCommand(label.Style.ToGraphicsStyle(), PointF.Empty, text)).RotatedBounds.Size;
 				pieSize.Width = Math.Max(pieSize.Width, size.Width);
 				pieSize.Height = Math.Max(pieSize.Height, size.Height);
 			}

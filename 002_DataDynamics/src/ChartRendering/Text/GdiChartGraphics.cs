@@ -140,10 +140,10 @@ namespace ChartRendering.Text
 			// The rotation below replaces the transform instead of composing with it. The saved
 			// transform is put back at the end.
 			var gm = graphics.Transform;
-			if (style.huo != 0)
+			if (style.Rotation != 0)
 			{
 				var gmTmp = new Matrix();
-				gmTmp.RotateAt(style.huo, anchorPoint);
+				gmTmp.RotateAt(style.Rotation, anchorPoint);
 				graphics.Transform = gmTmp;
 			}
 
@@ -151,10 +151,10 @@ namespace ChartRendering.Text
 			var rect = TextLayouts.MeasureTextBounds(text, anchorPoint, style, graphics);
 
 			// draw a text
-			using (Brush brText = new SolidBrush(style.hun))
+			using (Brush brText = new SolidBrush(style.Color))
 			{
 				var sf = TextLayouts.CreateStringFormat(style);
-				graphics.DrawString(text, style.huj, brText, rect, sf);
+				graphics.DrawString(text, style.Font, brText, rect, sf);
 			}
 
 			// update current bounds

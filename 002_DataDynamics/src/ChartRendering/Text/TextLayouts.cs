@@ -18,7 +18,7 @@ namespace ChartRendering.Text
         {
             StringFormat stringFormat = new StringFormat();
             StringFormatFlags stringFormatFlags = 0;
-            switch (textStyle.hum)
+            switch (textStyle.Alignment)
             {
                 case TextAlign.Center:
                     stringFormat.Alignment = StringAlignment.Center;
@@ -30,13 +30,13 @@ namespace ChartRendering.Text
                     stringFormat.Alignment = StringAlignment.Far;
                     break;
             }
-            if (textStyle.huk)
+            if (textStyle.Vertical)
             {
                 stringFormatFlags |= StringFormatFlags.DirectionVertical;
             }
-            // Clipping is turned off only when both hui and huh are zero, so text with no size
+            // Clipping is turned off only when both MaxHeight and LayoutWidth are zero, so text with no size
             // limit is never cut off.
-            if (textStyle.huh == 0 && textStyle.hui == 0)
+            if (textStyle.LayoutWidth == 0 && textStyle.MaxHeight == 0)
             {
                 stringFormatFlags |= StringFormatFlags.NoClip;
             }
@@ -62,11 +62,11 @@ namespace ChartRendering.Text
             corners[3].Y = textRectangle.Bottom;
             // Rotation is about the anchor point, not the rectangle centre, so the anchored corner
             // or edge stays put.
-            if (textStyle.huo != 0f)
+            if (textStyle.Rotation != 0f)
             {
                 using (Matrix matrix = new Matrix())
                 {
-                    matrix.RotateAt(textStyle.huo, anchorPoint);
+                    matrix.RotateAt(textStyle.Rotation, anchorPoint);
                     matrix.TransformPoints(corners);
                 }
             }
@@ -74,24 +74,24 @@ namespace ChartRendering.Text
         }
 
         /// <summary>
-        /// Returns a rectangle placed so that the anchor lands on the point named by hul. For
+        /// Returns a rectangle placed so that the anchor lands on the point named by Anchor. For
         /// example, with BottomRight and a size of 40x10 at (100,50), the rectangle starts at
         /// (60,40).
         /// </summary>
         public static RectangleF MeasureTextBounds(string text, PointF anchorPoint, ChartTextStyle textStyle, Graphics g)
         {
             StringFormat stringFormat = TextLayouts.CreateStringFormat(textStyle);
-            SizeF size = g.MeasureString(text, textStyle.huj, textStyle.huh, stringFormat);
-            // A nonzero hui caps the measured height; width still comes from the layout width huh.
-            if (textStyle.hui != 0)
+            SizeF size = g.MeasureString(text, textStyle.Font, textStyle.LayoutWidth, stringFormat);
+            // A nonzero MaxHeight caps the measured height; width still comes from the layout width LayoutWidth.
+            if (textStyle.MaxHeight != 0)
             {
-                size.Height = Math.Min(size.Height, (float)textStyle.hui);
+                size.Height = Math.Min(size.Height, (float)textStyle.MaxHeight);
             }
             float offsetX = 0f;
             float offsetY = 0f;
             // An anchor value outside these cases leaves both offsets at zero, which places the
             // text the same way as TopLeft.
-            switch (textStyle.hul)
+            switch (textStyle.Anchor)
             {
                 case TextAnchor.TopLeft:
                     offsetX = 0f;

@@ -428,7 +428,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		public ChartTextStyle Apply(ChartTextStyle style)
 		{
 			ChartTextStyle result = style.Clone();
-			result.hun = Apply(style.hun);
+			result.Color = Apply(style.Color);
 			return result;
 		}
 	}

@@ -13,22 +13,22 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 	internal sealed class ChartTextStyle
 	{
 		/// <summary>Layout width (0: unlimited).</summary>
-		public int huh;
+		public int LayoutWidth;
 		/// <summary>Maximum height (0: unlimited).</summary>
-		public int hui;
-		public Font huj = new Font(FontFamily.GenericSansSerif, 8);
+		public int MaxHeight;
+		public Font Font = new Font(FontFamily.GenericSansSerif, 8);
 		/// <summary>Vertical text.</summary>
-		public bool huk;
-		public TextAnchor hul = TextAnchor.TopLeft;
-		public TextAlign hum = TextAlign.Left;
-		public Color hun = Color.Black;
+		public bool Vertical;
+		public TextAnchor anchor = TextAnchor.TopLeft;
+		public TextAlign Alignment = TextAlign.Left;
+		public Color Color = Color.Black;
 		/// <summary>Rotation in degrees about the anchor.</summary>
-		public float huo;
+		public float Rotation;
 
 		public TextAnchor Anchor
 		{
-			get { return hul; }
-			set { hul = value; }
+			get { return anchor; }
+			set { anchor = value; }
 		}
 
 		public ChartTextStyle Clone()
@@ -40,12 +40,12 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 	/// <summary>Size of a measured text: the box around the rotated text, and the unrotated box.</summary>
 	internal sealed class TextMeasure
 	{
-		public readonly RectangleF huf;
+		public readonly RectangleF RotatedBounds;
 		public readonly RectangleF Bounds;
 
 		public TextMeasure(RectangleF rotatedBounds, RectangleF bounds)
 		{
-			huf = rotatedBounds;
+			RotatedBounds = rotatedBounds;
 			Bounds = bounds;
 		}
 	}
