@@ -76,13 +76,13 @@ namespace ChartRendering.Text
 			if (region != null && registeredHandler != null)
 			{
 				ShapeRegion shapeRegion = new ShapeRegion();
-				shapeRegion.fzq = region;
-				shapeRegion.fzr = handler;
-				shapeRegion.fzp = bounds;
-				shapeRegion.fzs = drawParams;
+				shapeRegion.Region = region;
+				shapeRegion.Handler = handler;
+				shapeRegion.Bounds = bounds;
+				shapeRegion.Parameters = drawParams;
 
-				// The inverse transform is attached only when drawParams carries gad.
-				if (drawParams != null && drawParams.gad != null)
+				// The inverse transform is attached only when drawParams carries CoordinateTransform.
+				if (drawParams != null && drawParams.CoordinateTransform != null)
 				{
 					// The matrix is cloned before Invert, because Invert changes the matrix in
 					// place and ScreenTransform is shared with saved view states. A transform that
@@ -97,10 +97,10 @@ namespace ChartRendering.Text
 						inverse = null;
 					}
 
-					shapeRegion.fzt = inverse;
+					shapeRegion.Transform = inverse;
 				}
 
-				registeredHandler.fzx(shapeRegion);
+				registeredHandler.Add(shapeRegion);
 			}
 		}
 

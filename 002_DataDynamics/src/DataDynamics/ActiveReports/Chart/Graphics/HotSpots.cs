@@ -27,37 +27,36 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 	internal sealed class DrawParameters
 	{
 		private readonly int seriesIndex;
-		internal readonly ICoordinateTransform gad;
+		internal readonly ICoordinateTransform CoordinateTransform;
 
 		public DrawParameters(int seriesIndex, ICoordinateTransform coordinateTransform)
 		{
 			this.seriesIndex = seriesIndex;
-			gad = coordinateTransform;
+			CoordinateTransform = coordinateTransform;
 		}
 
 		/// <summary>Index of the data point drawn (-1: none).</summary>
 		public int SeriesIndex { get { return seriesIndex; } }
 
-		public ICoordinateTransform activeGraphics { get { return gad; } }
+		public ICoordinateTransform activeGraphics { get { return CoordinateTransform; } }
 	}
 
 	/// <summary>A screen region drawn for a mouse handler.</summary>
 	internal sealed class ShapeRegion
 	{
-		internal Region fzq;
-		internal IMouseHandler fzr;
-		internal RectangleF fzp;
-		internal DrawParameters fzs;
-		internal Matrix fzt;
+		internal Region Region;
+		internal IMouseHandler Handler;
+		internal RectangleF Bounds;
+		internal DrawParameters Parameters;
+		internal Matrix Transform;
 
-		public IMouseHandler Handler { get { return fzr; } }
-		public DrawParameters Cluster { get { return fzs; } }
-		public DrawParameters View { get { return fzs; } }
-		public Matrix shapeTransform { get { return fzt; } }
+		public DrawParameters Cluster { get { return Parameters; } }
+		public DrawParameters View { get { return Parameters; } }
+		public Matrix shapeTransform { get { return Transform; } }
 
 		public bool Contains(float x, float y)
 		{
-			return fzp.Contains(x, y) && (fzq == null || fzq.IsVisible(x, y));
+			return Bounds.Contains(x, y) && (Region == null || Region.IsVisible(x, y));
 		}
 	}
 
@@ -66,7 +65,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 	{
 		private readonly ArrayList regions = new ArrayList();
 
-		internal void fzx(ShapeRegion region)
+		internal void Add(ShapeRegion region)
 		{
 			regions.Add(region);
 		}
