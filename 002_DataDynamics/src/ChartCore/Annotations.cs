@@ -80,35 +80,35 @@ namespace ChartCore
 	/// <summary>A text in a box.</summary>
 	internal sealed class CoreAnnotationText : CoreConnectableAnnotation
 	{
-		public GridPosition gxe = GridPosition.TopLeft;
+		public GridPosition AnchorPlacement = GridPosition.TopLeft;
 		/// <summary>Anchor point in axis values.</summary>
-		public float gwz, gxa;
-		public BackdropElement gwx;
-		public Line gwy;
-		public LabelTextStyle gxq = new LabelTextStyle();
+		public float AnchorX, AnchorY;
+		public BackdropElement Fill;
+		public Line BorderLine;
+		public LabelTextStyle TextStyle = new LabelTextStyle();
 		/// <summary>Width, height and rotation of the box.</summary>
-		public float gxb, gxc, gxd;
-		public string gxr = string.Empty;
+		public float Width, Height, Rotation;
+		public string Text = string.Empty;
 
 		protected override void DrawAnnotation(GraphicsDevice device, CoreAxis axisX, CoreAxis axisY)
 		{
-			PointF anchor = new PointF(axisX.ToWorldFromValue(gwz), axisY.ToWorldFromValue(gxa));
-			float left = gxe == GridPosition.TopRight || gxe == GridPosition.BottomRight ? anchor.X - gxb : gxe == GridPosition.Center ? anchor.X - gxb / 2 : anchor.X;
-			float bottom = gxe == GridPosition.TopLeft || gxe == GridPosition.TopRight ? anchor.Y - gxc : gxe == GridPosition.Center ? anchor.Y - gxc / 2 : anchor.Y;
-			RectangleF box = new RectangleF(left, bottom, gxb, gxc);
+			PointF anchor = new PointF(axisX.ToWorldFromValue(AnchorX), axisY.ToWorldFromValue(AnchorY));
+			float left = AnchorPlacement == GridPosition.TopRight || AnchorPlacement == GridPosition.BottomRight ? anchor.X - Width : AnchorPlacement == GridPosition.Center ? anchor.X - Width / 2 : anchor.X;
+			float bottom = AnchorPlacement == GridPosition.TopLeft || AnchorPlacement == GridPosition.TopRight ? anchor.Y - Height : AnchorPlacement == GridPosition.Center ? anchor.Y - Height / 2 : anchor.Y;
+			RectangleF box = new RectangleF(left, bottom, Width, Height);
 			PlaceConnections(box);
-			Backdrop fill = gwx != null ? gwx.Backdrop : null;
+			Backdrop fill = Fill != null ? Fill.Backdrop : null;
 			if (fill != null)
 				fill.FitToRectangle(box);
-			device.DrawShape(new BackdropItem2(gwy, fill, box));
-			if (gxr != null && gxr.Length > 0)
+			device.DrawShape(new BackdropItem2(BorderLine, fill, box));
+			if (Text != null && Text.Length > 0)
 			{
-				ChartTextStyle style = gxq.ToGraphicsStyle();
+				ChartTextStyle style = TextStyle.ToGraphicsStyle();
 				style.Anchor = TextAnchor.Center;
 				style.Alignment = TextAlign.Center;
-				style.Rotation = gxd;
-				style.LayoutWidth = (int)gxb;
-				device.DrawShape(new TextDrawCommand(style, new PointF(box.X + box.Width / 2, box.Y + box.Height / 2), gxr));
+				style.Rotation = Rotation;
+				style.LayoutWidth = (int)Width;
+				device.DrawShape(new TextDrawCommand(style, new PointF(box.X + box.Width / 2, box.Y + box.Height / 2), Text));
 			}
 		}
 	}
@@ -128,7 +128,7 @@ namespace ChartCore
 	}
 
 	/// <summary>The annotations of a layer, drawn over its series.</summary>
-	internal sealed class BackdropRenderer
+	internal sealed class CoreAnnotationCollection
 	{
 		private readonly ArrayList annotations = new ArrayList();
 
@@ -136,7 +136,7 @@ namespace ChartCore
 		public ArrayList Items { get { return annotations; } }
 
 		/// <summary>Draws the annotations on the layer's plane, text boxes before the lines tied to them.</summary>
-		internal void blc(GraphicsDevice device, CoreAxis axisX, CoreAxis axisY)
+		internal void Draw(GraphicsDevice device, CoreAxis axisX, CoreAxis axisY)
 		{
 			foreach (CoreAnnotation annotation in annotations)
 				if (annotation is CoreConnectableAnnotation)

@@ -170,7 +170,7 @@ namespace ChartCore
 				{
 					float saveZ = layerDrawContext.Source.Shading;
 					layerDrawContext.Source.Shading = 0;
-					this.Backdrop.blc(layerDrawContext.Source, this.AxisX, this.AxisY);
+					this.Backdrop.Draw(layerDrawContext.Source, this.AxisX, this.AxisY);
 					layerDrawContext.Source.Shading = saveZ;
 				}
 			}
@@ -456,7 +456,7 @@ namespace ChartCore
 		private CoreAxis axisY_ = null;
 		private float z_ = 0f;
 		private Charting.SeriesRenderer series_ = null;
-		public BackdropRenderer Backdrop = null;
+		public CoreAnnotationCollection Backdrop = null;
 		private bool visible = true;
 		internal ChartSeries Series = null;
 		internal PointLabel Label = null;

@@ -15,7 +15,7 @@ using ChartRenderer = global::ChartData.ChartRenderer;
 using HitTestMode = global::ChartData.HitTestMode;
 using GdiChartGraphics = global::ChartRendering.Text.GdiChartGraphics;
 using GdiDevice = global::ChartRendering.Text.GdiDevice;
-using BackdropRenderer = global::ChartCore.BackdropRenderer;
+using CoreAnnotationCollection = global::ChartCore.CoreAnnotationCollection;
 
 namespace DataDynamics.ActiveReports.Chart
 {
@@ -1004,7 +1004,7 @@ namespace DataDynamics.ActiveReports.Chart
 				// annotation
 				if (series.Annotations!=null)
 				{
-					BackdropRenderer annotationHolder=series.Annotations.GetNativeHolder(m_GlobalCacheKey);
+					CoreAnnotationCollection annotationHolder=series.Annotations.GetNativeHolder(m_GlobalCacheKey);
 					if (annotationHolder!=null)
 					{
 						if (iPlot.Backdrop==null)

@@ -326,16 +326,16 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 				)
 			{
 				indAnnoEarthbed			= new CoreAnnotationText ();
-				indAnnoEarthbed.gxe		= (GridPosition)AnchorPlacement;
-				indAnnoEarthbed.gwz		= AnchorPoint.X;
-				indAnnoEarthbed.gxa		= AnchorPoint.Y;
-				indAnnoEarthbed.gwx		= Backdrop != null ? (BackdropElement)Backdrop.GetCoreObject(generation) : null;
-				indAnnoEarthbed.gwy		= Line;
-				indAnnoEarthbed.gxq		= Font.GetCoreObject(generation);
-				indAnnoEarthbed.gxc		= Height;
-				indAnnoEarthbed.gxd		= RotationAngle;
-				indAnnoEarthbed.gxr		= Text;
-				indAnnoEarthbed.gxb		= Width;
+				indAnnoEarthbed.AnchorPlacement		= (GridPosition)AnchorPlacement;
+				indAnnoEarthbed.AnchorX		= AnchorPoint.X;
+				indAnnoEarthbed.AnchorY		= AnchorPoint.Y;
+				indAnnoEarthbed.Fill		= Backdrop != null ? (BackdropElement)Backdrop.GetCoreObject(generation) : null;
+				indAnnoEarthbed.BorderLine		= Line;
+				indAnnoEarthbed.TextStyle		= Font.GetCoreObject(generation);
+				indAnnoEarthbed.Height		= Height;
+				indAnnoEarthbed.Rotation		= RotationAngle;
+				indAnnoEarthbed.Text		= Text;
+				indAnnoEarthbed.Width		= Width;
 				// The bar is handed to the core object only when it needs mouse handling;
 				// otherwise MouseHandler keeps whatever CoreAnnotationText sets by default.
 				if (((IMouseEnabled)this).NeedMouseHandling ())

@@ -266,18 +266,18 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 		/// every line is added and connected, so line endpoints attach to text bars that already
 		/// exist.
 		/// </summary>
-		internal ChartCore.BackdropRenderer GetNativeHolder(int generation)
+		internal ChartCore.CoreAnnotationCollection GetNativeHolder(int generation)
 		{
 			return ToCoreCollection(generation);
 		}
 
-		internal ChartCore.BackdropRenderer ToCoreCollection(int generation)
+		internal ChartCore.CoreAnnotationCollection ToCoreCollection(int generation)
 		{
 			if(this.Count==0)return null;
 			if(((IGraphItem)this).IsDirty || _2dAnnCol==null
 				|| generation!=0 && generation!=_2dAnnCol_Generation)
 			{
-				_2dAnnCol=new ChartCore.BackdropRenderer();
+				_2dAnnCol=new ChartCore.CoreAnnotationCollection();
 				foreach(an::Annotation ann in this)
 				{
 					ChartCore.CoreAnnotation _2dAnn=(ChartCore.CoreAnnotation)ann.GetCoreObject(generation);
@@ -309,7 +309,7 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 		}
 		#endregion
 		#region locals
-		private ChartCore.BackdropRenderer _2dAnnCol=null;
+		private ChartCore.CoreAnnotationCollection _2dAnnCol=null;
 		private int _2dAnnCol_Generation=0;
 		#endregion
 
