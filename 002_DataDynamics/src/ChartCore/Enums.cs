@@ -31,7 +31,7 @@ namespace ChartCore
 	}
 
 	/// <summary>Direction of an axis.</summary>
-	internal enum AxisDirection { XAxis = 1, ValueAxis = 2, gxc = 2, DepthAxis = 3 }
+	internal enum AxisDirection { XAxis = 1, ValueAxis = 2, DepthAxis = 3 }
 
 	/// <summary>Shape of a 3D bar (RadialStyle.Mode); the values match DataDynamics.ActiveReports.Chart.BarType.</summary>
 	internal enum BarShape
@@ -43,11 +43,11 @@ namespace ChartCore
 	}
 
 	/// <summary>Base of a 3D pyramid segment; the values match DataDynamics.ActiveReports.Chart.BaseStyle.</summary>
-	internal enum PyramidBase { CircleClosed = 0, Outside = 1, het = 1 }
+	internal enum PyramidBase { Circular = 0, Square = 1 }
 
 	/// <summary>Side of outside pie labels; the values match DataDynamics.ActiveReports.Chart.LabelsPlacement.</summary>
-	internal enum PieLabelSide { Closed = 0, Open = 1 }
+	internal enum PieLabelSide { Left = 0, Right = 1 }
 
 	/// <summary>Funnel segment sizing; the values match DataDynamics.ActiveReports.Chart.FunnelStyle.</summary>
-	internal enum FunnelSizing { Open = 0, hft = 1 }
+	internal enum FunnelSizing { YIsHeight = 0, YIsWidth = 1 }
 }

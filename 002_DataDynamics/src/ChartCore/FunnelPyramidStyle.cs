@@ -80,9 +80,9 @@ namespace ChartCore
 		private bool visible = true;
 		private float offsetX = 0;
 		private float offsetY = 0;
-		private PyramidBase symbol = PyramidBase.CircleClosed;
-		private PieLabelSide fill = PieLabelSide.Closed;
-		private FunnelSizing stroke = FunnelSizing.Open;
+		private PyramidBase symbol = PyramidBase.Circular;
+		private PieLabelSide fill = PieLabelSide.Left;
+		private FunnelSizing stroke = FunnelSizing.YIsHeight;
 		/// <summary>
 		/// Width and height both default to 5, so the default marker is square.
 		/// </summary>

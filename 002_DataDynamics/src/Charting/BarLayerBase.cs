@@ -88,7 +88,7 @@ namespace Charting
 			}
 
 			// Сортируем фигуры: дальние рисуются первыми
-			bool swapXY = Layer.AxisX.Direction == AxisDirection.gxc;
+			bool swapXY = Layer.AxisX.Direction == AxisDirection.ValueAxis;
 			// Shapes are sorted so the ones farther from the viewer come first and nearer ones
 			// paint over them.
 			shapes.Sort(new ShapeEntry.ZOrderComparer(device.GetEyeVector(), swapXY));

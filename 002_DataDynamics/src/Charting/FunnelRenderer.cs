@@ -52,7 +52,7 @@ namespace Charting
 			PointF center, float layerWidth, float layerHeight, ChartSeries sv)
 		{
 			FunnelPyramidStyle seriesStyle = sv.SeriesStyle as FunnelPyramidStyle;
-			if (seriesStyle != null && seriesStyle.Stroke == FunnelSizing.hft)
+			if (seriesStyle != null && seriesStyle.Stroke == FunnelSizing.YIsWidth)
 			{
 				this.DrawProportionalFunnel(device, chartLayer, center, layerWidth, layerHeight, sv);
 				return;
@@ -67,7 +67,7 @@ namespace Charting
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
 			FunnelPyramidStyle seriesStyle = seriesView.SeriesStyle as FunnelPyramidStyle;
-			if (seriesStyle != null && seriesStyle.Stroke == FunnelSizing.hft)
+			if (seriesStyle != null && seriesStyle.Stroke == FunnelSizing.YIsWidth)
 			{
 				seriesView.Highlighted = false;
 			}

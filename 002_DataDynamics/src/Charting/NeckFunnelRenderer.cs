@@ -180,7 +180,7 @@ namespace Charting
 			{
 				GraphicShape shape;
 #pragma warning disable 618
-				if (this.labelMode == PyramidBase.het)
+				if (this.labelMode == PyramidBase.Square)
 				{
 					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
 					{
@@ -208,7 +208,7 @@ namespace Charting
 			{
 				GraphicShape shape;
 #pragma warning disable 618
-				if (this.labelMode == PyramidBase.het)
+				if (this.labelMode == PyramidBase.Square)
 				{
 					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
 					{
@@ -236,7 +236,7 @@ namespace Charting
 			{
 				GraphicShape shape;
 #pragma warning disable 618
-				if (this.labelMode == PyramidBase.het)
+				if (this.labelMode == PyramidBase.Square)
 				{
 					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
 					{

@@ -237,7 +237,7 @@ namespace Charting
 				GraphicShape shape;
 				// The Outside label mode draws a 3D bar with pitch 4; every other mode draws a
 				// cone.
-				if (this.labelStyle == ChartCore.PyramidBase.Outside)
+				if (this.labelStyle == ChartCore.PyramidBase.Square)
 				{
 					ChartRendering.Shapes.Bar3DShape bar = new ChartRendering.Shapes.Bar3DShape(this.OutlineStyle, this.FillBackdrop, this.bounds);
 					bar.TopRadius = this.topFactor;

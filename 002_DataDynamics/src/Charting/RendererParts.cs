@@ -104,7 +104,7 @@ namespace Charting
 			float y = bounds.Y + bounds.Height / 2;
 			if (style != null && style.OutsideLabels)
 			{
-				bool left = style.OutsideLabelsPlacement == PieLabelSide.Closed;
+				bool left = style.OutsideLabelsPlacement == PieLabelSide.Left;
 				PointF edge = new PointF(left ? bounds.Left : bounds.Right, y);
 				PointF at = new PointF(left ? center.X - layerWidth / 2 - 10 : center.X + layerWidth / 2 + 10, y);
 				shapes.Add(new LineDrawCommand(style.Outline ?? new Line(Color.Gray), edge, at));
