@@ -9,7 +9,7 @@ namespace ChartCore
 {
 	/// <summary>Which ends of an axis are scaled automatically, and whether its steps are rounded (smart labels).</summary>
 	[Flags]
-	internal enum AxisAutoScale { None = 0, kpi = 1, hhb = 1, kpj = 2, hhd = 2, kpk = 4, hhe = 4 }
+	internal enum AxisAutoScale { None = 0, Min = 1, Max = 2, SmartLabels = 4 }
 
 	/// <summary>Arrow head at the end of an axis; the values match DataDynamics.ActiveReports.Chart.ArrowType.</summary>
 	internal enum AxisArrowType { None, Triangle, Lines }

@@ -26,8 +26,7 @@ namespace ChartCore
 	internal enum LegendMarkerKind
 	{
 		None = 0, Box = 1, HLOC = 2, Line = 3,
-		Bar = 2, HBar = 2, Rectangle = 2, Category = 2, Area = 2, hfx = 2, hdw = 2, hek = 2,
-		hfw = 3, hgf = 3
+		Bar = 2, HBar = 2, Rectangle = 2, Category = 2, Area = 2
 	}
 
 	/// <summary>Direction of an axis.</summary>
@@ -36,10 +35,10 @@ namespace ChartCore
 	/// <summary>Shape of a 3D bar (RadialStyle.Mode); the values match DataDynamics.ActiveReports.Chart.BarType.</summary>
 	internal enum BarShape
 	{
-		Cylinder = 0, hes = 0, hfb = 0, gsa = 0,
-		Pyramid = 1, hex = 1, hff = 1,
-		Cone = 2, hey = 2, hfj = 2,
-		Tube = 3, hfk = 3
+		Cylinder = 0,
+		Pyramid = 1,
+		Cone = 2,
+		Tube = 3
 	}
 
 	/// <summary>Base of a 3D pyramid segment; the values match DataDynamics.ActiveReports.Chart.BaseStyle.</summary>

@@ -648,11 +648,11 @@ namespace ChartCore
 					}
 					// Where the flag for auto minimum or auto maximum is clear, the axis keeps its
 					// current end.
-					if ((axis.AutoScale & AxisAutoScale.hhb) == 0)
+					if ((axis.AutoScale & AxisAutoScale.Min) == 0)
 					{
 						minB = axis.gyg;
 					}
-					if ((axis.AutoScale & AxisAutoScale.hhd) == 0)
+					if ((axis.AutoScale & AxisAutoScale.Max) == 0)
 					{
 						maxB = axis.gyh;
 					}
@@ -759,15 +759,15 @@ namespace ChartCore
 						minB -= delt;
 					}
 					maxB += delt;
-					if ((axis.AutoScale & AxisAutoScale.hhb) == 0)
+					if ((axis.AutoScale & AxisAutoScale.Min) == 0)
 					{
 						minB = axis.gyg;
 					}
-					if ((axis.AutoScale & AxisAutoScale.hhd) == 0)
+					if ((axis.AutoScale & AxisAutoScale.Max) == 0)
 					{
 						maxB = axis.gyh;
 					}
-					if ((axis.AutoScale & AxisAutoScale.hhe) != 0)
+					if ((axis.AutoScale & AxisAutoScale.SmartLabels) != 0)
 					{
 						// This cast throws when an axis whose flags ask for log scaling is not a
 						// LogarithmicAxis.

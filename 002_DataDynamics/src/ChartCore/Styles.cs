@@ -326,8 +326,8 @@ namespace ChartCore
 			set
 			{
 				mode = value;
-				// Choosing mode gsa also forces Density to 0.
-				if (mode == BarShape.gsa)
+				// Choosing mode Cylinder also forces Density to 0.
+				if (mode == BarShape.Cylinder)
 				{
 					Density = 0;
 				}

@@ -27,7 +27,7 @@ namespace Charting
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
 			return base.CreateLegendItemsFor(seriesView,
-				LegendMarkerKind.hek);
+				LegendMarkerKind.HLOC);
 		}
 
 		protected override void FillArea(GraphicsDevice device,

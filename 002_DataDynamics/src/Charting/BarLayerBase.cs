@@ -107,7 +107,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return CreateLegendItemsFor(seriesView, LegendMarkerKind.hfx);
+			return CreateLegendItemsFor(seriesView, LegendMarkerKind.HLOC);
 		}
 
 		public override int SeriesIndex(ScaleMode idx)

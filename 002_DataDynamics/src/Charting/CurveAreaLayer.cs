@@ -234,7 +234,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return CreateLegendItemsFor(seriesView, LegendMarkerKind.hgf);
+			return CreateLegendItemsFor(seriesView, LegendMarkerKind.Line);
 		}
 
 		#endregion

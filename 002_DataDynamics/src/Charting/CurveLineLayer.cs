@@ -25,7 +25,7 @@ namespace Charting
 		/// <returns></returns>
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return base.CreateLegendItemsFor ( seriesView, LegendMarkerKind.hgf );
+			return base.CreateLegendItemsFor ( seriesView, LegendMarkerKind.Line );
 		}
 		
 		public override LegendItemBase CreateLegendItem(LegendMarkerKind markerStyle, StyleBase seriesStyle, string text, LegendMarker marker )

@@ -71,7 +71,7 @@ namespace Charting
 			{
 				seriesView.Highlighted = false;
 			}
-			return this.BuildLegendItems(seriesView, LegendMarkerKind.hdw);			
+			return this.BuildLegendItems(seriesView, LegendMarkerKind.HLOC);			
 		}
 
 		/// <summary>

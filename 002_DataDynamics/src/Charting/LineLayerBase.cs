@@ -165,7 +165,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return base.CreateLegendItemsFor (seriesView, LegendMarkerKind.hfw);
+			return base.CreateLegendItemsFor (seriesView, LegendMarkerKind.Line);
 		}
 
 		#endregion

@@ -64,8 +64,8 @@ namespace Charting
 				}
 				shape = box;
 			}
-			else if (seriesStyle.Mode == BarShape.hes || seriesStyle.Mode == BarShape.hex || 
-				seriesStyle.Mode == BarShape.hey)
+			else if (seriesStyle.Mode == BarShape.Cylinder || seriesStyle.Mode == BarShape.Pyramid || 
+				seriesStyle.Mode == BarShape.Cone)
 			{
 				shape = StyledBarLayer.Create3DBarShape(seriesStyle, bR, backdrop, line);
 			}
@@ -83,7 +83,7 @@ namespace Charting
 		/// </summary>
 		private static bool UsesDefaultMode(RadialStyle seriesStyle)
 		{
-			return seriesStyle == null || seriesStyle.Mode == BarShape.hes;
+			return seriesStyle == null || seriesStyle.Mode == BarShape.Cylinder;
 		}
 	}
 }

@@ -21,7 +21,7 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			return CreateLegendItemsFor(seriesView, LegendMarkerKind.hfw);
+			return CreateLegendItemsFor(seriesView, LegendMarkerKind.Line);
 		}
 
 		#endregion

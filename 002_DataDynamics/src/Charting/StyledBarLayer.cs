@@ -89,7 +89,7 @@ namespace Charting
 			{
 				// Reached only when kpiSeriesStyle is not null, since IsUseRectHistogram returns
 				// true for a null style.
-				if( kpiSeriesStyle.Mode == BarShape.hfb || kpiSeriesStyle.Mode == BarShape.hff || kpiSeriesStyle.Mode == BarShape.hfj )
+				if( kpiSeriesStyle.Mode == BarShape.Cylinder || kpiSeriesStyle.Mode == BarShape.Pyramid || kpiSeriesStyle.Mode == BarShape.Cone )
 				{
 					shape = Create3DBarShape ( kpiSeriesStyle, rcBar, backdrop, borderAttrs);
 				}
@@ -115,7 +115,7 @@ namespace Charting
 			float angle = 45;
 
 			// В случае индикатора параметры задаются стилем
-			if (seriesStyle.Mode == BarShape.hfj)
+			if (seriesStyle.Mode == BarShape.Cone)
 			{
 				sides = seriesStyle.VertexCount;
 				angle = seriesStyle.Angle;
@@ -136,11 +136,11 @@ namespace Charting
 			float fProportion;
 			switch (seriesStyle.Mode)
 			{
-				case BarShape.hff:
+				case BarShape.Pyramid:
 					fProportion = 0;
 					break;
-				case BarShape.hfk:
-				case BarShape.hfj:
+				case BarShape.Tube:
+				case BarShape.Cone:
 					fProportion = (float)seriesStyle.Density;
 					break;
 				default:
@@ -174,7 +174,7 @@ namespace Charting
 		private static bool IsUseRectHistogram ( RadialStyle seriesStyle )
 		{
 			// В случае null используем гистогарммы
-			return seriesStyle == null || seriesStyle.Mode == BarShape.hfb;
+			return seriesStyle == null || seriesStyle.Mode == BarShape.Cylinder;
 		}
 	}
 

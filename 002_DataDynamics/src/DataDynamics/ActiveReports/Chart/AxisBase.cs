@@ -673,14 +673,14 @@ namespace DataDynamics.ActiveReports.Chart
 			// automatic.
 			if (double.IsNaN(this.min) || double.IsInfinity(this.min))
 			{
-				result.AutoScale |= AxisAutoScale.kpi;
+				result.AutoScale |= AxisAutoScale.Min;
 			}
 			if (double.IsNaN(this.max) || double.IsInfinity(this.max))
 			{
-				result.AutoScale |= AxisAutoScale.kpj;
+				result.AutoScale |= AxisAutoScale.Max;
 			}
 			if (SmartLabels)
-                result.AutoScale |= AxisAutoScale.kpk;
+                result.AutoScale |= AxisAutoScale.SmartLabels;
 			if(scroll != null)
 			{
 				result.ScrollBar = this.scroll.acg(generation);
