@@ -523,7 +523,7 @@ namespace ChartCore
 				// Three short vertical lines, 3 units apart, centred on the thumb, form the grip.
 				for (int segmentsCount = 0; segmentsCount < 3; ++segmentsCount)
 				{
-					grip.hsd = new PointF[] {
+					grip.Points = new PointF[] {
 						new PointF(rect.X + rect.Width/2 + 3 * (segmentsCount-1), rect.Y + 3),
 						new PointF(rect.X + rect.Width/2 + 3 * (segmentsCount-1), rect.Bottom - 3)
 					};
@@ -540,7 +540,7 @@ namespace ChartCore
 					new PointF(rect.X + rect.Width / 2 - groveThickness, rect.Y + rect.Height / 2),
 					new PointF(rect.X + rect.Width / 2 + groveThickness, rect.Y + rect.Height / 2 + 2 * groveThickness)
 				});
-				polySec.hsc = line;
+				polySec.LineStyle = line;
 				device.DrawShape(polySec);
 			}
 			else if (type == ThumbGlyph.RightArrow)

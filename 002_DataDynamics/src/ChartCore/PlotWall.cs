@@ -311,7 +311,7 @@ namespace ChartCore
                 // overdrawn duplicate lines.
                 if (Math.Abs(pos - s_p) < 2) continue;
                 s_p = pos;
-                line.hsd = !isAxis1 ? new PointF[] { new PointF(0, pos), new PointF(gridLineWidth, pos) } : new PointF[] { new PointF(pos, 0), new PointF(pos, gridLineWidth) };
+                line.Points = !isAxis1 ? new PointF[] { new PointF(0, pos), new PointF(gridLineWidth, pos) } : new PointF[] { new PointF(pos, 0), new PointF(pos, gridLineWidth) };
                 device.DrawShape(line);
             }//for
         }

@@ -136,17 +136,17 @@ namespace ChartCore
 						offset.Y = bounds.Top - psz.Height*dy;
 					}
 				}
-				textItem.htk = offset;
+				textItem.AnchorPoint = offset;
 				if(Outline != null)
 				{
-					textItem.htm = Outline;
+					textItem.BoundLine = Outline;
 				}
 				if(Fill != null)
 				{
 					// The fill is fitted to the measured text rectangle, which was measured at the
 					// point before any offset.
 					Fill.Backdrop.FitToRectangle(rt2);
-					textItem.htn = Fill.Backdrop;
+					textItem.BoundFill = Fill.Backdrop;
 				}
 
 				device.DrawShape(textItem);

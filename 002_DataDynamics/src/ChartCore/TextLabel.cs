@@ -80,8 +80,8 @@ namespace ChartCore
 						ex=true;
 					}
 				}
-				textCommand.htj = ts.ToGraphicsStyle();
-				textCommand.htj.Anchor=TextAnchor.Center;
+				textCommand.Style = ts.ToGraphicsStyle();
+				textCommand.Style.Anchor=TextAnchor.Center;
 				RectangleF os=device.MeasureText(textCommand).RotatedBounds;
 				RectangleF r=Bounds;
 				PointF pos=new PointF((float)Math.Floor(r.Left+r.Width/2), (float)Math.Floor(r.Top+r.Height/2));
@@ -102,7 +102,7 @@ namespace ChartCore
 				else if(IsAnyOf(Alignment, ItemPlacement.BottomCenter, ItemPlacement.BottomLeft, ItemPlacement.BottomRight))
 					pos.Y+=h;
 
-				textCommand.htk=pos;
+				textCommand.AnchorPoint=pos;
 							
 				// Drawing is skipped when scaling the font failed.
 				if(!ex)
@@ -119,7 +119,7 @@ namespace ChartCore
 			RectangleF r=RectangleF.Empty;
 			if(Text!=null && Text.Length>0)
 			{
-				textCommand.htj=gyd.ToGraphicsStyle();
+				textCommand.Style=gyd.ToGraphicsStyle();
 				r=device.MeasureText(textCommand).RotatedBounds;
 			}
 			// Both dimensions are rounded up, so 10.2 by 5.1 becomes 11 by 6, and empty text gives
@@ -139,8 +139,8 @@ namespace ChartCore
 
 		public string Text
 		{
-			get{return textCommand.htl;}
-			set{textCommand.htl=value;}
+			get{return textCommand.Text;}
+			set{textCommand.Text=value;}
 		}
 
 		public ItemPlacement Alignment

@@ -71,15 +71,15 @@ namespace Charting
 			// The tension stored in bap is 0.5, the same value GetAreaTop passes to AddCurve, so
 			// the strip and its top follow one curve.
 			CurveShape newStripe = new CurveShape ( seriesStyle.Border, pBackDrop, seriesStyle.Gap, this.bap, pPoints );
-			if( newStripe.hrw != null && newStripe.hrw.Weight == 0 )
-				newStripe.hrw = null;
+			if( newStripe.Line != null && newStripe.Line.Weight == 0 )
+				newStripe.Line = null;
 
 			//Рисуем сторонки и верх фигуры
 			for(int i = -1; i < 4; i++)	//i < 4 т.к. допускается, что первая и последняя точки находятся вне плоскости по X.
 				if(i == 1)
 				{
 					//Рисуем верх фигуры
-					if ((newStripe.hrw != null) || (newStripe.hrx != null))
+					if ((newStripe.Line != null) || (newStripe.Fill != null))
 						device.DrawShape(newStripe);
 					this.GetAreaTop(device, seriesStyle.Border, pBackDrop, pPoints);
 				}

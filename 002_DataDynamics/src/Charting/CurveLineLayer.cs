@@ -103,10 +103,10 @@ namespace Charting
 			CurveShape newStripe = new CurveShape ( depthStyle.Border, pBackDrop, BarWidth * depthStyle.Gap, depthStyle.Depth, pPoints );
 			// A border of zero weight is removed, and the strip is drawn only if a border or fill
 			// is left.
-			if( newStripe.hrw != null && newStripe.hrw.Weight == 0 )
-				newStripe.hrw = null;
+			if( newStripe.Line != null && newStripe.Line.Weight == 0 )
+				newStripe.Line = null;
 
-			if ((newStripe.hrw != null) || (newStripe.hrx != null))
+			if ((newStripe.Line != null) || (newStripe.Fill != null))
 				device.DrawShape(newStripe);
 		}
 		#endregion

@@ -113,7 +113,7 @@ namespace Charting
 			LineDrawCommand d2 = new LineDrawCommand();				
 			//Стиль линии
 			if (kpiStyle != null)
-				d2.hsc = kpiStyle.Border;
+				d2.LineStyle = kpiStyle.Border;
 
 			return d2;
 		}
@@ -129,13 +129,13 @@ namespace Charting
 			// Segments of a single point are not drawn, but their markers are still recorded.
 			if (points.Length > 1)
 			{
-				if( (lineShape as LineDrawCommand).hsc != null )
+				if( (lineShape as LineDrawCommand).LineStyle != null )
 				{
 
 					LineDrawCommand tmpLineCv = lineShape as LineDrawCommand;
 					// One shape object is reused for every segment; its points are replaced before
 					// each draw.
-					tmpLineCv.hsd = points;
+					tmpLineCv.Points = points;
 					device.DrawShape(tmpLineCv);
 				}
 			}

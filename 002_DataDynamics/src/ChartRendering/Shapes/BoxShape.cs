@@ -155,15 +155,15 @@ namespace ChartRendering.Shapes
             {
                 if ((planeIndex == VerticalStartPlane && this.fillStyle.Gradient == GradientType.Vertical) || (planeIndex == HorizontalStartPlane && this.fillStyle.Gradient == GradientType.Horizontal))
                 {
-                    planeShape.hsb = new Backdrop(this.fillStyle.Color, this.fillStyle.Alpha);
+                    planeShape.Backdrop = new Backdrop(this.fillStyle.Color, this.fillStyle.Alpha);
                     return;
                 }
                 if ((planeIndex == VerticalEndPlane && this.fillStyle.Gradient == GradientType.Vertical) || (planeIndex == HorizontalEndPlane && this.fillStyle.Gradient == GradientType.Horizontal))
                 {
-                    planeShape.hsb = new Backdrop(this.fillStyle.Color2, this.fillStyle.Alpha);
+                    planeShape.Backdrop = new Backdrop(this.fillStyle.Color2, this.fillStyle.Alpha);
                     return;
                 }
-                planeShape.hsb = this.fillStyle;
+                planeShape.Backdrop = this.fillStyle;
             }
         }
 

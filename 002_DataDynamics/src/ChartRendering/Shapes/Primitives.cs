@@ -11,14 +11,14 @@ namespace ChartRendering.Shapes
 	internal sealed class BackdropItem2 : GraphicShape
 	{
 		private Line line;
-		internal Backdrop hsb;
+		internal Backdrop fill;
 		private RectangleF bounds;
 		private PointF chord = PointF.Empty;
 
 		public BackdropItem2(Line line, Backdrop fill, RectangleF bounds)
 		{
 			this.line = line;
-			hsb = fill;
+			this.fill = fill;
 			this.bounds = bounds;
 		}
 
@@ -29,8 +29,8 @@ namespace ChartRendering.Shapes
 
 		public Backdrop Backdrop
 		{
-			get { return hsb; }
-			set { hsb = value; }
+			get { return fill; }
+			set { fill = value; }
 		}
 
 		public PointF Chord
@@ -50,8 +50,8 @@ namespace ChartRendering.Shapes
 				bounds.Location, new PointF(bounds.Right, bounds.Top),
 				new PointF(bounds.Right, bounds.Bottom), new PointF(bounds.Left, bounds.Bottom) };
 			Line outline = chord.IsEmpty ? line : null;
-			if (hsb != null)
-				device.DrawPolygon(outline, hsb, corners);
+			if (fill != null)
+				device.DrawPolygon(outline, fill, corners);
 			else if (outline != null)
 				device.DrawPolyline(outline, corners, true);
 			if (!chord.IsEmpty && line != null)
@@ -62,8 +62,8 @@ namespace ChartRendering.Shapes
 	/// <summary>An open polyline.</summary>
 	internal sealed class LineDrawCommand : GraphicShape
 	{
-		internal Line hsc;
-		internal PointF[] hsd;
+		internal Line line;
+		internal PointF[] points;
 
 		public LineDrawCommand()
 		{
@@ -71,66 +71,66 @@ namespace ChartRendering.Shapes
 
 		public LineDrawCommand(PointF[] points)
 		{
-			hsd = points;
+			this.points = points;
 		}
 
 		public LineDrawCommand(Line line, PointF[] points)
 		{
-			hsc = line;
-			hsd = points;
+			this.line = line;
+			this.points = points;
 		}
 
 		public LineDrawCommand(Line line, PointF start, PointF end) : this(line, new PointF[] { start, end })
 		{
 		}
 
-		public Line LineStyle { get { return hsc; } set { hsc = value; } }
+		public Line LineStyle { get { return line; } set { line = value; } }
 
-		public PointF[] Points { get { return hsd; } set { hsd = value; } }
+		public PointF[] Points { get { return points; } set { points = value; } }
 
 		protected override void DrawInternal(GraphicsDevice device)
 		{
-			if (hsc != null && hsd != null && hsd.Length > 1)
-				device.DrawPolyline(hsc, hsd, false);
+			if (line != null && points != null && points.Length > 1)
+				device.DrawPolyline(line, points, false);
 		}
 	}
 
 	/// <summary>A text at an anchor point.</summary>
 	internal sealed class TextDrawCommand : GraphicShape
 	{
-		internal ChartTextStyle htj;
-		internal PointF htk;
-		internal string htl;
+		internal ChartTextStyle Style;
+		internal PointF AnchorPoint;
+		internal string Text;
 		/// <summary>Outline and fill of the text's box.</summary>
-		internal Line htm;
-		internal Backdrop htn;
+		internal Line BoundLine;
+		internal Backdrop BoundFill;
 
 		public TextDrawCommand(ChartTextStyle style, PointF anchorPoint, string text)
 		{
-			htj = style;
-			htk = anchorPoint;
-			htl = text;
+			Style = style;
+			AnchorPoint = anchorPoint;
+			Text = text;
 		}
 
 		protected override void DrawInternal(GraphicsDevice device)
 		{
-			device.DrawText(htj, htk, htl, htm, htn);
+			device.DrawText(Style, AnchorPoint, Text, BoundLine, BoundFill);
 		}
 	}
 
 	/// <summary>A ribbon of the given depth along a cardinal spline through the points (3D lines and areas).</summary>
 	internal sealed class CurveShape : GraphicShape
 	{
-		internal Line hrw;
-		internal Backdrop hrx;
+		internal Line Line;
+		internal Backdrop Fill;
 		private readonly float width;
 		private readonly float tension;
 		private PointF[] points;
 
 		public CurveShape(Line line, Backdrop fill, float width, float tension, PointF[] points)
 		{
-			hrw = line;
-			hrx = fill;
+			Line = line;
+			Fill = fill;
 			this.width = width;
 			this.tension = tension;
 			this.points = points;
@@ -141,7 +141,7 @@ namespace ChartRendering.Shapes
 		protected override void DrawInternal(GraphicsDevice device)
 		{
 			if (points != null && points.Length > 1)
-				device.DrawSpline3d(hrw, hrx, width, tension, points);
+				device.DrawSpline3d(Line, Fill, width, tension, points);
 		}
 	}
 
@@ -200,35 +200,35 @@ namespace ChartRendering.Shapes
 	/// </summary>
 	internal sealed class AnnularSectorPrimitive : GraphicShape
 	{
-		internal Line hsz;
-		internal Backdrop hta;
-		internal PointF htd;
+		internal Line Line;
+		internal Backdrop Fill;
+		internal PointF Center;
 		private readonly float radiusX, radiusY;
-		internal float htg;
-		internal float hth;
-		internal float hti;
+		internal float Height;
+		internal float StartAngle;
+		internal float SweepAngle;
 		public float gradientScale;
 
 		public AnnularSectorPrimitive(Line line, Backdrop fill, PointF center, float radiusX, float radiusY, float height, float startAngle, float sweepAngle)
 		{
-			hsz = line;
-			hta = fill;
-			htd = center;
+			Line = line;
+			Fill = fill;
+			Center = center;
 			this.radiusX = radiusX;
 			this.radiusY = radiusY;
-			htg = height;
-			hth = startAngle;
-			hti = sweepAngle;
+			Height = height;
+			StartAngle = startAngle;
+			SweepAngle = sweepAngle;
 		}
 
 		/// <summary>Outer ellipse around the centre.</summary>
-		internal RectangleF hte
+		internal RectangleF OuterBounds
 		{
 			get { return new RectangleF(-radiusX, -radiusY, 2 * radiusX, 2 * radiusY); }
 		}
 
 		/// <summary>Inner ellipse (the hole), empty when there is none.</summary>
-		internal RectangleF htf
+		internal RectangleF InnerBounds
 		{
 			get
 			{

@@ -106,7 +106,7 @@ namespace ChartRendering.Text
 
 		internal override TextMeasure MeasureText(TextDrawCommand text)
 		{
-			return graphics.MeasureText(text.htl, text.htk, text.htj);
+			return graphics.MeasureText(text.Text, text.AnchorPoint, text.Style);
 		}
 
 		protected override void DrawTextInternal(
@@ -1555,7 +1555,7 @@ namespace ChartRendering.Text
 					device.IsPlaneOrientedToObserver(device.Origin, planeOrigin, planeOrtX);
 
 				// The XOR with isVisible picks which flat face this pass draws. One is at the
-				// sector origin with the outer-wall fill. The other is shifted by htg along
+				// sector origin with the outer-wall fill. The other is shifted by Height along
 				// planeOrtY and uses the inner-wall fill.
 				vectorOrtX ^= isVisible;
 
@@ -1588,25 +1588,25 @@ namespace ChartRendering.Text
 										planeOrigin,
 										planeOrtX);
 
-							offsetStyle = SectorPainter.GetFaceBackdrop(FaceElement.OuterWall, sector.hta);
+							offsetStyle = SectorPainter.GetFaceBackdrop(FaceElement.OuterWall, sector.Fill);
 						}
 						else
 						{
 							this.device.SetPlane(
 										Vector3d.Sum(
 											userData.Origin,
-											Vector3d.Multiply(planeOrtY, sector.htg)),
+											Vector3d.Multiply(planeOrtY, sector.Height)),
 										planeOrigin,
 										planeOrtX);
 
-							offsetStyle = SectorPainter.GetFaceBackdrop(FaceElement.InnerWall, sector.hta);
+							offsetStyle = SectorPainter.GetFaceBackdrop(FaceElement.InnerWall, sector.Fill);
 						}
 						
-						RectangleF outkingRadius = sector.hte;
-						RectangleF innkingRadius = sector.htf;
+						RectangleF outkingRadius = sector.OuterBounds;
+						RectangleF innkingRadius = sector.InnerBounds;
 
 						this.device.DrawSectorInternal(
-							sector.hsz, offsetStyle,
+							sector.Line, offsetStyle,
 							new PointF(0, 0),
 							innkingRadius.Width / 2,
 							innkingRadius.Height / 2,
@@ -1689,7 +1689,7 @@ namespace ChartRendering.Text
 					if (i == first)
 					{
 						this.device.DrawLitPolarPolygon(
-							sector.hsz, sector.hta,
+							sector.Line, sector.Fill,
 						polygon, this.device.DrawPolarPolygonShape, this.device.fnd);
 					}
 
@@ -1701,14 +1701,14 @@ namespace ChartRendering.Text
 							// sector's own start or end modulo 2π (tolerance 1e-5). Ends created
 							// by splitting get no cap.
 							if ((prior == prior1)
-								&& Math.Abs((polygon.StartAngle-sector.hth)%(Math.PI*2))<0.00001)
+								&& Math.Abs((polygon.StartAngle-sector.StartAngle)%(Math.PI*2))<0.00001)
 							{
 								this.DrawCap(sector, FaceElement.TopFace);
 							}
 
 							if ((prior == prior2))
 							{
-								double startAngle=sector.hth+sector.hti;
+								double startAngle=sector.StartAngle+sector.SweepAngle;
 								if (Math.Abs((polygon.EndAngle - startAngle) % (Math.PI*2)) < 0.00001)
 								{
 									this.DrawCap(sector, FaceElement.BottomFace);
@@ -1719,8 +1719,8 @@ namespace ChartRendering.Text
 
 					if (i == third)
 					{
-						RectangleF bounds = sector.htf;
-						// An empty htf means no inner wall. Otherwise the inner wall reuses this
+						RectangleF bounds = sector.InnerBounds;
+						// An empty InnerBounds means no inner wall. Otherwise the inner wall reuses this
 						// piece's angles with the inner bounds and is marked not visible.
 						if (bounds != RectangleF.Empty)
 						{
@@ -1728,7 +1728,7 @@ namespace ChartRendering.Text
 							bound.IsVisible = false;
 
 							this.device.DrawLitPolarPolygon(
-								sector.hsz, sector.hta,
+								sector.Line, sector.Fill,
 								bound, this.device.DrawPolarPolygonShape, this.device.fnd);
 						}
 					}
@@ -1746,23 +1746,23 @@ namespace ChartRendering.Text
 				if (element == FaceElement.TopFace)
 				{
 					phi =
-						sector.hth;
+						sector.StartAngle;
 				}
 				else
 				{
 					phi =
-						sector.hth + sector.hti;
+						sector.StartAngle + sector.SweepAngle;
 				}
 
 				Vector2d point =
 					new Vector2d(
-					sector.htf.Width / 2f * (float)Math.Cos(phi),
-					sector.htf.Height / 2f * (float)Math.Sin(phi));
+					sector.InnerBounds.Width / 2f * (float)Math.Cos(phi),
+					sector.InnerBounds.Height / 2f * (float)Math.Sin(phi));
 
 				Vector2d cPoint =
 					new Vector2d(
-					sector.hte.Width / 2f * (float)Math.Cos(phi),
-					sector.hte.Height / 2f * (float)Math.Sin(phi));
+					sector.OuterBounds.Width / 2f * (float)Math.Cos(phi),
+					sector.OuterBounds.Height / 2f * (float)Math.Sin(phi));
 
 				Vector3d center =
 					this.device.AxisX;
@@ -1790,8 +1790,8 @@ namespace ChartRendering.Text
 					planeOrigin =
 						Vector3d.Sum(
 						Vector3d.Sum(
-						this.device.Origin, Vector3d.Multiply(center, sector.htd.X)),
-						Vector3d.Multiply(centerAxisX, sector.htd.Y));
+						this.device.Origin, Vector3d.Multiply(center, sector.Center.X)),
+						Vector3d.Multiply(centerAxisX, sector.Center.Y));
 
 					if (element == FaceElement.TopFace)
 					{
@@ -1799,8 +1799,8 @@ namespace ChartRendering.Text
 						{
 							new PointF(height, 0),
 							new PointF(cHeight, 0),
-							new PointF(cHeight, sector.htg),
-							new PointF(height, sector.htg),
+							new PointF(cHeight, sector.Height),
+							new PointF(height, sector.Height),
 						};
 
 						this.device.SetPlane(planeOrigin,
@@ -1811,8 +1811,8 @@ namespace ChartRendering.Text
 						plane = new PointF[]
 						{
 							new PointF(0, height),
-							new PointF(sector.htg, height),
-							new PointF(sector.htg, cHeight),
+							new PointF(sector.Height, height),
+							new PointF(sector.Height, cHeight),
 							new PointF(0, cHeight),						
 						};
 
@@ -1820,12 +1820,12 @@ namespace ChartRendering.Text
 							centerAxisZ, planeOrtY);
 					}
 
-					offsetStyle = SectorPainter.GetFaceBackdrop(FaceElement.TopFace, sector.hta);
+					offsetStyle = SectorPainter.GetFaceBackdrop(FaceElement.TopFace, sector.Fill);
 
 					offsetStyle.FitToRectangle(plane);
 
 					this.device.DrawPolygonInternal(
-						sector.hsz,
+						sector.Line,
 						offsetStyle, plane);
 				}
 			}
@@ -1911,7 +1911,7 @@ namespace ChartRendering.Text
 
 				foreach (AnnularSectorPrimitive sector in sectors)
 				{
-					if (sector.hta.IsInvisible)
+					if (sector.Fill.IsInvisible)
 					{
 						continue;
 					}
@@ -1919,15 +1919,15 @@ namespace ChartRendering.Text
 					Vector3d globalCenter =
 						Vector3d.Sum(
 						Vector3d.Sum(
-						this.device.Origin, Vector3d.Multiply(center, sector.htd.X)),
-						Vector3d.Multiply(centerAxisX, sector.htd.Y));
+						this.device.Origin, Vector3d.Multiply(center, sector.Center.X)),
+						Vector3d.Multiply(centerAxisX, sector.Center.Y));
 
 					SectorFace userData = new SectorFace(sector);
 					userData.Origin = globalCenter;
 
-					PolarPolygon polygon = new PolarPolygon(sector.htd,
-						sector.hte, sector.htg, 1f,
-						(double)sector.hth, (double)(sector.hth + sector.hti));
+					PolarPolygon polygon = new PolarPolygon(sector.Center,
+						sector.OuterBounds, sector.Height, 1f,
+						(double)sector.StartAngle, (double)(sector.StartAngle + sector.SweepAngle));
 					polygon.Tag = userData;
 
 					result.Add(polygon);
@@ -1967,7 +1967,7 @@ namespace ChartRendering.Text
 				}
 
 				// For non-gradient fills this returns the caller's own Backdrop, not a copy.
-				// FitToRectangle in DrawCap therefore changes sector.hta itself.
+				// FitToRectangle in DrawCap therefore changes sector.Fill itself.
 				return fillStyle;
 			}
 
