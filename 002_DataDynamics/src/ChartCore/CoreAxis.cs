@@ -105,12 +105,12 @@ namespace ChartCore
 		/// <summary>Labels are put on the far side (used for the layout of the paired axis).</summary>
 		public bool LabelsOnFarSide;
 		/// <summary>Space the axis needs across its direction (its custom axes' lanes included), and beyond its ends.</summary>
-		public float boh;
+		public float Space;
 		/// <summary>Space of the axis's own ticks, labels and title; a custom axis's distance from its parent's line.</summary>
 		private float ownSpace, lane;
-		public AxisMargins boi;
-		public bool gyk, gyl;
-		public double gzf = double.NaN, gzc = double.NaN;
+		public AxisMargins EndMargins;
+		public bool MinDerived, MaxDerived;
+		public double PlacementLength = double.NaN, PlacementLocation = double.NaN;
 
 		#endregion
 
@@ -190,7 +190,7 @@ namespace ChartCore
 		}
 
 		/// <summary>Start of the visible range: the scroll position, or the minimum.</summary>
-		public double gyi
+		public double StartValue
 		{
 			get
 			{
@@ -201,23 +201,22 @@ namespace ChartCore
 		}
 
 		/// <summary>End of the visible range.</summary>
-		public double gyj
+		public double EndValue
 		{
 			get
 			{
 				if (ScrollBar != null && ScrollBar.IsEnabled && ScrollBar.PageSize > 0 && !double.IsNaN(ScrollBar.Position))
-					return Math.Min(max, gyi + ScrollBar.PageSize);
+					return Math.Min(max, StartValue + ScrollBar.PageSize);
 				return max;
 			}
 		}
 
-		public double StartPoint { get { return gyi; } }
-		public double StartValue { get { return gyi; } }
-		public double ScrollPosition { get { return gyi; } }
-		public double EndPoint { get { return gyj; } }
+		public double StartPoint { get { return StartValue; } }
+		public double ScrollPosition { get { return StartValue; } }
+		public double EndPoint { get { return EndValue; } }
 
-		protected double worldRangeMin { get { return gyi; } }
-		protected double worldRangeMax { get { return gyj; } }
+		protected double worldRangeMin { get { return StartValue; } }
+		protected double worldRangeMax { get { return EndValue; } }
 
 		public double bon { get { return multiplyer; } }
 		public AxisLabels pointLabels { get { return Labels; } }
@@ -225,7 +224,7 @@ namespace ChartCore
 
 		protected virtual void recalcScaleFactor()
 		{
-			double span = gyj - gyi;
+			double span = EndValue - StartValue;
 			multiplyer = span != 0 && !double.IsNaN(span) && !double.IsInfinity(span) ? (highestWorldCoord - lowestWorldCoord) / span : 0;
 		}
 
@@ -235,13 +234,13 @@ namespace ChartCore
 
 		public virtual float ToWorldFromValue(double val)
 		{
-			return (float)((val - gyi) * multiplyer) + lowestWorldCoord;
+			return (float)((val - StartValue) * multiplyer) + lowestWorldCoord;
 		}
 
 		/// <summary>Value at a world coordinate along the axis.</summary>
 		public double ToValueFromWorld(float world)
 		{
-			return multiplyer == 0 ? gyi : (world - lowestWorldCoord) / multiplyer + gyi;
+			return multiplyer == 0 ? StartValue : (world - lowestWorldCoord) / multiplyer + StartValue;
 		}
 
 		PointF ICoordinateTransform.TransformDeviceToUser(PointF point)
@@ -251,8 +250,8 @@ namespace ChartCore
 
 		public virtual void GetPointsRange(out int startPointIndex, out int pointCount)
 		{
-			startPointIndex = (int)Math.Floor(gyi);
-			pointCount = (int)Math.Ceiling(gyj) - startPointIndex;
+			startPointIndex = (int)Math.Floor(StartValue);
+			pointCount = (int)Math.Ceiling(EndValue) - startPointIndex;
 		}
 
 		public virtual void GetPointBounds(int pointIndex, out float startX, out float endX)
@@ -283,12 +282,12 @@ namespace ChartCore
 			double step = tick.Step;
 			if (step <= 0 || double.IsNaN(step))
 			{
-				val = gyi;
+				val = StartValue;
 				nTicks = 0;
 				return;
 			}
-			val = Math.Ceiling((gyi - step * 1e-9) / step) * step;
-			nTicks = Math.Max(0, (int)Math.Floor((gyj - val) / step + 1e-9) + 1);
+			val = Math.Ceiling((StartValue - step * 1e-9) / step) * step;
+			nTicks = Math.Max(0, (int)Math.Floor((EndValue - val) / step + 1e-9) + 1);
 		}
 
 		#endregion
@@ -339,14 +338,14 @@ namespace ChartCore
 		{
 			if (ParentAxis != null)
 			{
-				if (gyk)
+				if (MinDerived)
 					min = ParentAxis.gyg;
-				if (gyl)
+				if (MaxDerived)
 					max = ParentAxis.gyh;
 			}
 			recalcScaleFactor();
-			boh = 0;
-			boi = new AxisMargins();
+			Space = 0;
+			EndMargins = new AxisMargins();
 			if (!Visible)
 				return;
 			ArrayList positions;
@@ -359,24 +358,24 @@ namespace ChartCore
 			}
 			if (StaggerLabels)
 				across *= 2;
-			boh = TickLength + (across > 0 ? LabelGap + across : 0);
+			Space = TickLength + (across > 0 ? LabelGap + across : 0);
 			string title = getAxisTitle();
 			if (title != null && title.Length > 0)
-				boh += Measure(device, TitleStyle, title).Height + 2;
+				Space += Measure(device, TitleStyle, title).Height + 2;
 			if (IsHorizontal)
-				boi.Left = boi.Right = along / 2;
+				EndMargins.Left = EndMargins.Right = along / 2;
 			else
-				boi.Top = boi.Bottom = along / 2;
+				EndMargins.Top = EndMargins.Bottom = along / 2;
 			// Each custom axis gets its range now (the walls draw its grid lines before the axes
 			// draw) and a lane of its own beyond this axis's labels.
-			ownSpace = boh;
+			ownSpace = Space;
 			if (customAxes != null)
 				foreach (CoreAxis custom in customAxes)
 				{
 					custom.Place(device, this);
-					custom.lane = boh;
+					custom.lane = Space;
 					if (custom.Visible)
-						boh += custom.boh;
+						Space += custom.Space;
 				}
 		}
 
@@ -429,8 +428,8 @@ namespace ChartCore
 		/// <summary>Puts a custom axis over the part of its parent's range it is placed on.</summary>
 		private void Place(GraphicsDevice device, CoreAxis parent)
 		{
-			double start = double.IsNaN(gzc) ? parent.gyi : gzc;
-			double end = double.IsNaN(gzf) ? parent.gyj : start + gzf;
+			double start = double.IsNaN(PlacementLocation) ? parent.StartValue : PlacementLocation;
+			double end = double.IsNaN(PlacementLength) ? parent.EndValue : start + PlacementLength;
 			SetWorldRange(parent.ToWorldFromValue(start), parent.ToWorldFromValue(end));
 			Prepare(device);
 		}

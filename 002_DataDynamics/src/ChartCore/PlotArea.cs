@@ -358,10 +358,10 @@ namespace ChartCore
 				// The x-axis is marked for a crossing position only when its crossing value is a
 				// number lying inside the y range and is not the y minimum. Crossing exactly at
 				// the minimum is left to the default placement.
-				xAxis.bop = !double.IsNaN(xAxis.CrossingValue) && ChartData.ChartUtil.IsInRange(xAxis.CrossingValue, yAxis.gyi, yAxis.gyj) &&
-					!(xAxis.CrossingValue == yAxis.gyi);
-				yAxis.bop = !double.IsNaN(yAxis.CrossingValue) && ChartData.ChartUtil.IsInRange(yAxis.CrossingValue, xAxis.gyi, xAxis.gyj) &&
-					!(yAxis.CrossingValue == xAxis.gyi);
+				xAxis.bop = !double.IsNaN(xAxis.CrossingValue) && ChartData.ChartUtil.IsInRange(xAxis.CrossingValue, yAxis.StartValue, yAxis.EndValue) &&
+					!(xAxis.CrossingValue == yAxis.StartValue);
+				yAxis.bop = !double.IsNaN(yAxis.CrossingValue) && ChartData.ChartUtil.IsInRange(yAxis.CrossingValue, xAxis.StartValue, xAxis.EndValue) &&
+					!(yAxis.CrossingValue == xAxis.StartValue);
 				topAxis.IsSecondary = true;
 				rightAxis.IsSecondary = true;
 				// Axes are prepared before the walls, so the walls see their final ranges.
@@ -932,11 +932,11 @@ namespace ChartCore
 							// tick space on the other axis of the plane.
 							if (otherAxis.LabelsOnFarSide ^ topBottom) // top
 							{
-								subDistance += axis.boh;
+								subDistance += axis.Space;
 							}
 							else // Bottom
 							{
-								addDistance += axis.boh;
+								addDistance += axis.Space;
 							}
 							if (axis.LabelsOnFarSide)
 							{
@@ -951,11 +951,11 @@ namespace ChartCore
 						{
 							if (otherAxis.LabelsOnFarSide ^ topBottom)
 							{
-								addRightDistance += axis.boh;
+								addRightDistance += axis.Space;
 							}
 							else
 							{
-								subLeftDistance += axis.boh;
+								subLeftDistance += axis.Space;
 							}
 							if (!axis.LabelsOnFarSide) // Top
 							{
@@ -967,10 +967,10 @@ namespace ChartCore
 							}
 						}
 
-						maxLeft = System.Math.Max(maxLeft, axis.boi.Left);
-						maxRight = System.Math.Max(maxRight, axis.boi.Right);
-						maxTop = System.Math.Max(maxTop, axis.boi.Top);
-						maxBottom = System.Math.Max(maxBottom, axis.boi.Bottom);
+						maxLeft = System.Math.Max(maxLeft, axis.EndMargins.Left);
+						maxRight = System.Math.Max(maxRight, axis.EndMargins.Right);
+						maxTop = System.Math.Max(maxTop, axis.EndMargins.Top);
+						maxBottom = System.Math.Max(maxBottom, axis.EndMargins.Bottom);
 					}
 				}
 				// Each edge takes the larger of the summed axis space and the largest margin any

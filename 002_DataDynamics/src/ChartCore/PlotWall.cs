@@ -304,7 +304,7 @@ namespace ChartCore
             float s_p = float.MinValue;
             // The step Step must be positive, or the loop would never end; the check above ensures
             // it.
-            for (; val <= axis.gyj; val += tick.Step)
+            for (; val <= axis.EndValue; val += tick.Step)
             {
                 float pos = (float)(System.Math.Round(axis.ToWorldFromValue(val), 0));
                 // Positions closer than 2 to the last drawn line are skipped, which avoids

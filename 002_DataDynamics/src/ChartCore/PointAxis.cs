@@ -36,9 +36,9 @@ namespace ChartCore
 
 		public override void GetPointsRange(out int startPointIndex, out int pointCount)
 		{
-			// The start index truncates gyi, and the count is measured from that truncated start.
-			startPointIndex = (int)gyi;
-			pointCount = (int)gyj - startPointIndex;
+			// The start index truncates StartValue, and the count is measured from that truncated start.
+			startPointIndex = (int)StartValue;
+			pointCount = (int)EndValue - startPointIndex;
 		}
 
 		/// <summary>
@@ -86,8 +86,8 @@ namespace ChartCore
 		protected override string getPointLabel(int tickNumber, double tickValue)
 		{
 			string str_ = string.Empty;
-			// Ticks within half of MajorTick.Step of gyj get no label.
-			if ((gyj - tickValue) > 0.5 * MajorTick.Step)
+			// Ticks within half of MajorTick.Step of EndValue get no label.
+			if ((EndValue - tickValue) > 0.5 * MajorTick.Step)
 			{
 				str_ = Labels[tickNumber];
 				// An empty explicit label falls back first to the point's name, then to the

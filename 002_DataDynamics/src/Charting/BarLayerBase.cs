@@ -48,7 +48,7 @@ namespace Charting
 			PrecalcData(device);
 			// Nothing is drawn when no point is visible, when the X axis range is empty or
 			// reversed, or when there are no series; the precalculated points are still released.
-			if (visibleCount <= 0 || Layer.AxisX.gyj <= Layer.AxisX.gyi || seriesCount == 0)
+			if (visibleCount <= 0 || Layer.AxisX.EndValue <= Layer.AxisX.StartValue || seriesCount == 0)
 			{
 				ReleasePrecalcData();
 				return;
@@ -146,8 +146,8 @@ namespace Charting
 			double halfSlot = 1d / (2d * (gapWidth / 100f + seriesCount));
 			// A point whose bar still reaches into the visible range counts as visible, so the
 			// range is widened by half a bar at each end before rounding.
-			firstVisibleIndex = (int)Math.Max(0d, Math.Ceiling(Layer.AxisX.gyi - halfSlot));
-			visibleCount = Math.Min((int)Math.Floor(Layer.AxisX.gyj + halfSlot) + 1, maxCount) - firstVisibleIndex;
+			firstVisibleIndex = (int)Math.Max(0d, Math.Ceiling(Layer.AxisX.StartValue - halfSlot));
+			visibleCount = Math.Min((int)Math.Floor(Layer.AxisX.EndValue + halfSlot) + 1, maxCount) - firstVisibleIndex;
 			if (visibleCount <= 0)
 				return;
 
@@ -165,7 +165,7 @@ namespace Charting
 		{
 			// An explicit value for the bar base wins; otherwise the base comes from one of the
 			// two axes, chosen by a flag on the X axis.
-			return !double.IsNaN(propHoleValue) ? propHoleValue : (axisX.bop ? axisX.CrossingValue : axisY.gyi);
+			return !double.IsNaN(propHoleValue) ? propHoleValue : (axisX.bop ? axisX.CrossingValue : axisY.StartValue);
 		}
 
 		protected virtual void ReleasePrecalcData()

@@ -32,11 +32,11 @@ namespace Charting
 			if (seriesCount == 0) return; // Nothing to draw
 
 			CoreAxis hAxis = this.Layer.AxisX;
-			firstPoint = (int)hAxis.gyi;
+			firstPoint = (int)hAxis.StartValue;
 			// For example, a window of 3 to 10 over a longest series of 8 points gives pointCount
 			// = 8 - 3 = 5.
-			pointCount = Math.Min((int)hAxis.gyj, iMaxSeriesPointCount) - firstPoint;
-			if ((pointCount <= 0) || (hAxis.gyj <= hAxis.gyi)) return;
+			pointCount = Math.Min((int)hAxis.EndValue, iMaxSeriesPointCount) - firstPoint;
+			if ((pointCount <= 0) || (hAxis.EndValue <= hAxis.StartValue)) return;
 
 			DrawLayer(device);
 		}

@@ -136,7 +136,7 @@ namespace Charting
 			// Marker point i belongs to data point seriesClipFromX + i. For example, with a scroll
 			// start of 5, markerPoints[0] is point 5.
 			int seriesClipFromX =
-				this.Layer.AxisX is PointAxis ? (int)((PointAxis)this.Layer.AxisX).gyi : 0;
+				this.Layer.AxisX is PointAxis ? (int)((PointAxis)this.Layer.AxisX).StartValue : 0;
 			seriesClipFromX = Math.Max(0, seriesClipFromX);
 			// Limits drawing so iPoint never runs past the series data or the marker array.
 			int visibleMarkerCount =

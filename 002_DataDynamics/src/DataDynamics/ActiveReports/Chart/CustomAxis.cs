@@ -153,10 +153,10 @@ namespace DataDynamics.ActiveReports.Chart
                 if (Parent == null) return null;
                 CoreAxis parentAxis = (CoreAxis)Parent.GetCoreObject(generation);
                 coreAxis = CreateCoreAxis(parentAxis, generation);
-                coreAxis.gyl = maxDerrived;
-                coreAxis.gyk = minDerrived;
-                coreAxis.gzf = placementLength;
-                coreAxis.gzc = PlacementLocation;
+                coreAxis.MaxDerived = maxDerrived;
+                coreAxis.MinDerived = minDerrived;
+                coreAxis.PlacementLength = placementLength;
+                coreAxis.PlacementLocation = PlacementLocation;
                 ((IGraphItem)this).IsDirty = false;
                 coreObjGeneration = generation;
 		    }
