@@ -100,7 +100,7 @@ namespace ChartCore
 			Backdrop fill = Fill != null ? Fill.Backdrop : null;
 			if (fill != null)
 				fill.FitToRectangle(box);
-			device.DrawShape(new BackdropItem2(BorderLine, fill, box));
+			device.DrawShape(new RectangleShape(BorderLine, fill, box));
 			if (Text != null && Text.Length > 0)
 			{
 				ChartTextStyle style = TextStyle.ToGraphicsStyle();

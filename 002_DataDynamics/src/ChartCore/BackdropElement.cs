@@ -62,7 +62,7 @@ namespace ChartCore
 			// Registers the drawing with the MouseHandler handler only when one is set.
 			if (MouseHandler != null)
 				device.RegisteredDrawStart();
-			device.DrawShape(new BackdropItem2((Line)null, backdrop, Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height));
+			device.DrawShape(new RectangleShape((Line)null, backdrop, Bounds.X, Bounds.Y, Bounds.Width, Bounds.Height));
 			if (MouseHandler != null)
 				device.RegisteredDrawEnd(MouseHandler);
 		}

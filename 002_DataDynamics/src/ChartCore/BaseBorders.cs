@@ -143,7 +143,7 @@ namespace ChartCore
 				// instead.
 				if ((newInt_Width > 0) && (newInt_Height > 0))
 				{
-					BackdropItem2 shape_ = new BackdropItem2(line, backdrop, (int)actual_bounding.X, (int)actual_bounding.Y, newInt_Width, newInt_Height);
+					RectangleShape shape_ = new RectangleShape(line, backdrop, (int)actual_bounding.X, (int)actual_bounding.Y, newInt_Width, newInt_Height);
 					device.DrawShape(shape_);
 				}
 				else if (newInt_Width > 0)

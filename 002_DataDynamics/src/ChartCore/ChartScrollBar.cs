@@ -478,7 +478,7 @@ namespace ChartCore
 				// there is a gap before the thumb.
 				if (nRectWork.X > rect.X)
 				{
-					BackdropItem2 workRectBack = new BackdropItem2(line, backdrop, rect.X, rect.Y, nRectWork.X - rect.X, rect.Height);
+					RectangleShape workRectBack = new RectangleShape(line, backdrop, rect.X, rect.Y, nRectWork.X - rect.X, rect.Height);
 					device.RegisteredDrawStart();
 					device.DrawShape(workRectBack);
 					device.RegisteredDrawEnd(pageBackHandler);
@@ -487,7 +487,7 @@ namespace ChartCore
 				// the track end.
 				if (nRectWork.Right < rect.Right)
 				{
-					BackdropItem2 nRectBack = new BackdropItem2(line, backdrop, nRectWork.Right, rect.Y, rect.Right - nRectWork.Right, rect.Height);
+					RectangleShape nRectBack = new RectangleShape(line, backdrop, nRectWork.Right, rect.Y, rect.Right - nRectWork.Right, rect.Height);
 					device.RegisteredDrawStart();
 					device.DrawShape(nRectBack);
 					device.RegisteredDrawEnd(pageForwardHandler);
@@ -504,7 +504,7 @@ namespace ChartCore
 		private void DrawGlyph(GraphicsDevice device, RectangleF rect, ThumbGlyph type)
 		{
 			Line line = new Line(lineColor, 1);
-			BackdropItem2 rectObj = new BackdropItem2(line, new Backdrop(thumbColor), rect.X, rect.Y, rect.Width, rect.Height);
+			RectangleShape rectObj = new RectangleShape(line, new Backdrop(thumbColor), rect.X, rect.Y, rect.Width, rect.Height);
 			device.DrawShape(rectObj);
 
 			// At a thickness of 6 or less there is no room for decoration, so only the plain

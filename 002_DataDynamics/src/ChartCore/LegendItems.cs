@@ -217,7 +217,7 @@ namespace ChartCore
 				if(line.Weight > 1)
 					rcMarker = RectangleF.Inflate(rcMarker, - (int)Math.Floor((float)(line.Weight / 2)), - (int)Math.Floor((float)(line.Weight / 2)));
 
-				BackdropItem2 rc = new BackdropItem2(line, null, rcMarker.X, rcMarker.Y, rcMarker.Width, rcMarker.Height);
+				RectangleShape rc = new RectangleShape(line, null, rcMarker.X, rcMarker.Y, rcMarker.Width, rcMarker.Height);
 				if(li.Fill != null)
 				{
 					li.Fill.Backdrop.FitToRectangle(rcMarker);

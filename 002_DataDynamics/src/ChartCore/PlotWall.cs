@@ -149,7 +149,7 @@ namespace ChartCore
 					else
 					{
 						if(drawGrid)
-							bdps=new BackdropItem2(null, bd, rect);
+							bdps=new RectangleShape(null, bd, rect);
 					}
 					if(bdps!=null)
 						bdps.Draw(device);

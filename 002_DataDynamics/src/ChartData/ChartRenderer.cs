@@ -139,7 +139,7 @@ namespace ChartData
 
 				this.Device.DrawShapes(new GraphicShape[]
 				{
-					new ChartRendering.Shapes.BackdropItem2(borderLine, borderBackdrop, chartRect),
+					new ChartRendering.Shapes.RectangleShape(borderLine, borderBackdrop, chartRect),
 					textItem0,
 					textItem1,
 					textItem2,

@@ -131,7 +131,7 @@ namespace Charting
 				}
 
 				// Set default fill style
-				BackdropItem2 rectangle = new BackdropItem2(seriesStyle.ChartFillStyle,backdrop,0,0,_iBarD2Width*seriesStyle.Gap,endingPoint.Y - zeroPoint.Y);
+				RectangleShape rectangle = new RectangleShape(seriesStyle.ChartFillStyle,backdrop,0,0,_iBarD2Width*seriesStyle.Gap,endingPoint.Y - zeroPoint.Y);
 				device.Path(rectangle);
 			}
 		}
@@ -156,7 +156,7 @@ namespace Charting
 				}
 
 				// Set default fill style
-				BackdropItem2 rectangle = new BackdropItem2(seriesStyle.ChartFillStyle, backdrop, 0, 0,p2.X-p1.X,_iBarD2Width*seriesStyle.Gap);
+				RectangleShape rectangle = new RectangleShape(seriesStyle.ChartFillStyle, backdrop, 0, 0,p2.X-p1.X,_iBarD2Width*seriesStyle.Gap);
 				device.Path(rectangle);
 			}
 		}

@@ -244,7 +244,7 @@ namespace Charting
 			if ((backdrop != null) || (borderAttrs != null))
 			{
 				// Создаем фигуру для устройства
-				shape = new BackdropItem2 ( borderAttrs, backdrop, rcBar);
+				shape = new RectangleShape ( borderAttrs, backdrop, rcBar);
 				
 				// Дополняем информацией для отображения маркера
 				markerPointOut = ptMarkerPoint;

@@ -83,7 +83,7 @@ namespace Charting
 			// Draw the bar as a rectangle with a border line and a backdrop
 			if (backdrop != null || line != null)
 			{
-				shape = new BackdropItem2(line, backdrop, bR);
+				shape = new RectangleShape(line, backdrop, bR);
 				markerPointOut = markerPoint;
 			}
 			else

@@ -130,7 +130,7 @@ namespace Charting
 			ChartCore.LabelStyle style = baseStyle as ChartCore.LabelStyle;
 			// Falling steps use the shadow backdrop, while rising steps use the fill backdrop.
 			DataDynamics.ActiveReports.Chart.Graphics.Backdrop backdrop = direction == SwingDirection.Down ? style.ShadowBackdrop : style.FillBackdrop;
-			return new ChartRendering.Shapes.BackdropItem2 (style.Border, backdrop, bounds);
+			return new ChartRendering.Shapes.RectangleShape (style.Border, backdrop, bounds);
 		}
 
 		public override ChartCore.LegendItemBase[] CreateLegendItems (ChartCore.ChartSeries seriesView)

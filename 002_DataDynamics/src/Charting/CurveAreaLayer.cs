@@ -139,7 +139,7 @@ namespace Charting
 				else
 					fillBKD.FitToRectangle( rcBackdrop );
 
-				BackdropItem2 side = new BackdropItem2(   seriesStyle.Border, fillBKD, 
+				RectangleShape side = new RectangleShape(   seriesStyle.Border, fillBKD, 
 					0, 0, seriesStyle.Gap, endingPoint.Y - zeroPoint.Y  );
 
 				device.DrawShape( side );
@@ -178,7 +178,7 @@ namespace Charting
 				else
 					fillBKD.FitToRectangle( rcBackdrop );
 				
-				BackdropItem2 side = new BackdropItem2(  
+				RectangleShape side = new RectangleShape(  
 					seriesStyle.Border, fillBKD, 
 					0, 0, p2.X - p1.X, seriesStyle.Gap );
 				

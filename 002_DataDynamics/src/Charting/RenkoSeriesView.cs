@@ -125,7 +125,7 @@ namespace Charting
 				body.IsInvertedY = true;
 				body.FitToRectangle(bounds);
 			}
-			return new ChartRendering.Shapes.BackdropItem2(style.GridLine, body, bounds);
+			return new ChartRendering.Shapes.RectangleShape(style.GridLine, body, bounds);
 		}
 
 		//Create default backdrop for specific direction.

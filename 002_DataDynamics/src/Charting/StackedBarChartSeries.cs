@@ -134,7 +134,7 @@ namespace Charting
 
 			if(backdrop==null && barContour==null) return null;
 
-			GraphicShape bar = new BackdropItem2(barContour,backdrop,rectBar.X,rectBar.Y,rectBar.Width,rectBar.Height);
+			GraphicShape bar = new RectangleShape(barContour,backdrop,rectBar.X,rectBar.Y,rectBar.Width,rectBar.Height);
 			return bar;
 		}
 

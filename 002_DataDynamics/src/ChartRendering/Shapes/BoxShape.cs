@@ -113,7 +113,7 @@ namespace ChartRendering.Shapes
                 // Each face is drawn as a 1000x1000 backdrop in a plane whose axes are divided by
                 // 1000, so one fill shape fits every face.
                 RectangleF planeBounds = new RectangleF(0f, 0f, 1000f, 1000f);
-                BackdropItem2 planeShape = new BackdropItem2(this.lineStyle, this.fillStyle, planeBounds);
+                RectangleShape planeShape = new RectangleShape(this.lineStyle, this.fillStyle, planeBounds);
                 this.fillStyle.FitToRectangle(planeBounds);
                 // With a transparent fill and depth sorting on, the faces that IsPlaneOrientedToObserver rejects are
                 // drawn first so they show through. The faces it accepts are then drawn over them
@@ -149,7 +149,7 @@ namespace ChartRendering.Shapes
         /// and Color2. The other faces get the gradient itself. Fills that are not gradients leave
         /// the shape's fill unchanged.
         /// </summary>
-        private void ApplyPlaneFill(BackdropItem2 planeShape, int planeIndex)
+        private void ApplyPlaneFill(RectangleShape planeShape, int planeIndex)
         {
             if (this.fillStyle.Style == BackdropStyle.Gradient)
             {

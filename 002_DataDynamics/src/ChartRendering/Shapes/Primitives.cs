@@ -8,21 +8,21 @@ namespace ChartRendering.Shapes
 	/// A rectangle, filled and outlined. With a chord point set, a line is also drawn across the
 	/// rectangle at the chord's height (legend line samples).
 	/// </summary>
-	internal sealed class BackdropItem2 : GraphicShape
+	internal sealed class RectangleShape : GraphicShape
 	{
 		private Line line;
 		internal Backdrop fill;
 		private RectangleF bounds;
 		private PointF chord = PointF.Empty;
 
-		public BackdropItem2(Line line, Backdrop fill, RectangleF bounds)
+		public RectangleShape(Line line, Backdrop fill, RectangleF bounds)
 		{
 			this.line = line;
 			this.fill = fill;
 			this.bounds = bounds;
 		}
 
-		public BackdropItem2(Line line, Backdrop fill, float x, float y, float width, float height)
+		public RectangleShape(Line line, Backdrop fill, float x, float y, float width, float height)
 			: this(line, fill, new RectangleF(x, y, width, height))
 		{
 		}
