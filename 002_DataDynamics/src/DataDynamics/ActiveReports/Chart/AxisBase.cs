@@ -683,7 +683,7 @@ namespace DataDynamics.ActiveReports.Chart
                 result.AutoScale |= AxisAutoScale.SmartLabels;
 			if(scroll != null)
 			{
-				result.ScrollBar = this.scroll.acg(generation);
+				result.ScrollBar = this.scroll.GetCoreObject(generation);
 			}
 			result.CrossingValue = this.position;
 			result.TickOffset = this.ticksOffset;

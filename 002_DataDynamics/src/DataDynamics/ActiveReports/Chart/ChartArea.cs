@@ -51,7 +51,7 @@ namespace DataDynamics.ActiveReports.Chart
 		}
 
 		/// <summary>The engine's scroll bar; scrolling it moves ScrollPosition and redraws the chart.</summary>
-		internal ChartCore.ChartScrollBar acg(int generation)
+		internal ChartCore.ChartScrollBar GetCoreObject(int generation)
 		{
 			if (((IGraphItem)this).IsDirty || core == null || (generation != 0 && generation != coreGeneration))
 			{
