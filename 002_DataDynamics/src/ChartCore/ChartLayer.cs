@@ -294,9 +294,9 @@ namespace ChartCore
 			{
 				AddParameter(pars, pl, n++, @"Name", sv.LabelProvider.GetPointName(pointNo));
 			}
-			// Columns flagged hjd hold OLE Automation dates and are turned back into DateTime, so
+			// Columns flagged HasDates hold OLE Automation dates and are turned back into DateTime, so
 			// date format strings apply to them.
-			if(sv.Points[yValueIndex].hjd)
+			if(sv.Points[yValueIndex].HasDates)
 			{
 				AddParameter(pars, pl, n++, @"Value", DateTime.FromOADate(sv.Points[yValueIndex][pointNo]));
 			}
@@ -309,7 +309,7 @@ namespace ChartCore
 			if(this.Renderer.SeriesIndex(Charting.ScaleMode.XValue) >= 0)
 			{
 				double x = sv.Points[this.Renderer.SeriesIndex(Charting.ScaleMode.XValue)][pointNo];
-				if(sv.Points[this.Renderer.SeriesIndex(Charting.ScaleMode.XValue)].hjd)
+				if(sv.Points[this.Renderer.SeriesIndex(Charting.ScaleMode.XValue)].HasDates)
 				{
 					xvalue = DateTime.FromOADate(x);
 				}
@@ -328,7 +328,7 @@ namespace ChartCore
 			if(this.Renderer.SeriesIndex(Charting.ScaleMode.YEnd) >= 0)
 			{
 				double y = sv.Points[this.Renderer.SeriesIndex(Charting.ScaleMode.YEnd)][pointNo];
-				if(sv.Points[this.Renderer.SeriesIndex(Charting.ScaleMode.YEnd)].hjd)
+				if(sv.Points[this.Renderer.SeriesIndex(Charting.ScaleMode.YEnd)].HasDates)
 				{
 					yvalue = DateTime.FromOADate(y);
 				}
@@ -340,7 +340,7 @@ namespace ChartCore
 			else
 			{
 				double y = sv.Points[yValueIndex][pointNo];
-				if(sv.Points[yValueIndex].hjd)
+				if(sv.Points[yValueIndex].HasDates)
 				{
 					yvalue = DateTime.FromOADate(y);
 				}
@@ -359,7 +359,7 @@ namespace ChartCore
 				object total = (double)0.0;
 				foreach(ChartSeries svc in this.SeriesCollection)
 				{
-					if(pointNo < svc.Points[yValueIndex].hja)
+					if(pointNo < svc.Points[yValueIndex].Count)
 					{
 						total = (double)total + svc.Points[yValueIndex][pointNo];
 					}
@@ -375,7 +375,7 @@ namespace ChartCore
 			{
 				// Total is the sum of this series' whole Y column, and Pct is this point's share
 				// of it in percent.
-				object total = sv.Points[yValueIndex].cwa(ChartData.FrameStyle.Sum);
+				object total = sv.Points[yValueIndex].Aggregate(ChartData.FrameStyle.Sum);
 				AddParameter(pars, pl, n++, @"Total", total);
 				AddParameter(pars, pl, n++, @"Pct", 
 					(double)total == 0 ? double.PositiveInfinity
@@ -402,7 +402,7 @@ namespace ChartCore
 			// count.
 			for(int i = 0; i < dbValuesCount; i++)
 			{
-				if(sv.Points[i].hjd)
+				if(sv.Points[i].HasDates)
 				{
 					AddParameter(pars, pl, i, @"Value"+i, DateTime.FromOADate(sv.Points[i][pointNo]));
 				}
@@ -1005,9 +1005,7 @@ namespace ChartCore
 
 		public IPointStyleProvider Rotation { set { StyleProvider = value; } }
 		public bool HasStyles { get { return HasStyleProvider; } }
-		public bool hbq { get { return HasStyleProvider; } }
 		public bool IsVisible { get { return HasStyleProvider; } }
-		public bool byw(int i) { return HasSeriesStyle(i); }
 
 		/// <summary>
 		///		<p>

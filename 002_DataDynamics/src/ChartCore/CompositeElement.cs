@@ -206,7 +206,7 @@ namespace ChartCore
 			// If a layout is set, enlarge the size to fit its items.
 			if (Layout != null)
 			{
-				Layout.caz(device);
+				Layout.PrepareChildren(device);
 				SizeF nAxisZoomControlSize = Layout.MaxSize;
 				nInnerRectSize.Width = Math.Max(nInnerRectSize.Width, nAxisZoomControlSize.Width); 
 				nInnerRectSize.Height = Math.Max(nInnerRectSize.Height, nAxisZoomControlSize.Height); 

@@ -177,13 +177,13 @@ namespace ChartCore
 
 		#region Values
 
-		public double gyg
+		public double Minimum
 		{
 			get { return min; }
 			set { min = value; recalcScaleFactor(); }
 		}
 
-		public double gyh
+		public double Maximum
 		{
 			get { return max; }
 			set { max = value; recalcScaleFactor(); }
@@ -277,7 +277,7 @@ namespace ChartCore
 		}
 
 		/// <summary>The first tick value of the visible range and the number of ticks in it.</summary>
-		public void brh(AxisTick tick, out double val, out int nTicks)
+		public void GetTicks(AxisTick tick, out double val, out int nTicks)
 		{
 			double step = tick.Step;
 			if (step <= 0 || double.IsNaN(step))
@@ -312,7 +312,7 @@ namespace ChartCore
 				return labels;
 			double val;
 			int count;
-			brh(MajorTick, out val, out count);
+			GetTicks(MajorTick, out val, out count);
 			count = Math.Min(count, 1000);
 			for (int i = 0; i < count; i++, val += MajorTick.Step)
 			{
@@ -339,9 +339,9 @@ namespace ChartCore
 			if (ParentAxis != null)
 			{
 				if (MinDerived)
-					min = ParentAxis.gyg;
+					min = ParentAxis.Minimum;
 				if (MaxDerived)
-					max = ParentAxis.gyh;
+					max = ParentAxis.Maximum;
 			}
 			recalcScaleFactor();
 			Space = 0;
@@ -415,7 +415,7 @@ namespace ChartCore
 				}
 				if (ScrollBar != null && ScrollBar.IsVisible)
 				{
-					ScrollBar.SetRange(gyg, gyh);
+					ScrollBar.SetRange(Minimum, Maximum);
 					ScrollBar.ResetToRange();
 					ScrollBar.Draw(device, new RectangleF(lowestWorldCoord, -ScrollBar.Thickness, Size, ScrollBar.Thickness), this);
 				}
@@ -465,7 +465,7 @@ namespace ChartCore
 					continue;
 				double val;
 				int count;
-				brh(tick, out val, out count);
+				GetTicks(tick, out val, out count);
 				count = Math.Min(count, 5000);
 				for (int i = 0; i < count; i++, val += tick.Step)
 				{

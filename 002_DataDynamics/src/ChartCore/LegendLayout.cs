@@ -339,7 +339,7 @@ namespace ChartCore
 		/// Prepares the visible children and sums their sizes along the stacking direction (the
 		/// largest across it); children placed by margins take no space.
 		/// </summary>
-		public void caz(GraphicsDevice device)
+		public void PrepareChildren(GraphicsDevice device)
 		{
 			float along = 0, across = 0;
 			foreach (HideableElement c in components)

@@ -19,7 +19,7 @@ namespace ChartCore
 		/// Fits the plot into the bounds: takes off the space the axes need, then sizes the 3D space
 		/// so that its projection fills what is left, centred on it. Returns false when no room is left.
 		/// </summary>
-		private bool cho(GraphicsDevice device, RectangleF bounds)
+		private bool FitPlot(GraphicsDevice device, RectangleF bounds)
 		{
 			RectangleF area = bounds;
 			AdjustBounds(device, ref area);

@@ -583,8 +583,8 @@ namespace ChartCore
 			}
 			// The axis ends are snapped outward to whole steps. Example: 3..87 with step 20 gives
 			// 0..100.
-			axis.gyg = System.Math.Floor(min / step) * step;
-			axis.gyh = System.Math.Ceiling(max / step) * step;
+			axis.Minimum = System.Math.Floor(min / step) * step;
+			axis.Maximum = System.Math.Ceiling(max / step) * step;
 			double mult = 1;
 			// When the step is smaller than 0.01 or larger than 100, labels are scaled by a power
 			// of ten. Example: a step of 0.0005 gives mult 0.001, so the step becomes 0.5 and the
@@ -650,15 +650,15 @@ namespace ChartCore
 					// current end.
 					if ((axis.AutoScale & AxisAutoScale.Min) == 0)
 					{
-						minB = axis.gyg;
+						minB = axis.Minimum;
 					}
 					if ((axis.AutoScale & AxisAutoScale.Max) == 0)
 					{
-						maxB = axis.gyh;
+						maxB = axis.Maximum;
 					}
-					axis.gyg = minB;
+					axis.Minimum = minB;
 					// The maximum is never allowed below the minimum.
-					axis.gyh = System.Math.Max(minB, maxB);
+					axis.Maximum = System.Math.Max(minB, maxB);
 				}
 				else
 				{
@@ -761,11 +761,11 @@ namespace ChartCore
 					maxB += delt;
 					if ((axis.AutoScale & AxisAutoScale.Min) == 0)
 					{
-						minB = axis.gyg;
+						minB = axis.Minimum;
 					}
 					if ((axis.AutoScale & AxisAutoScale.Max) == 0)
 					{
-						maxB = axis.gyh;
+						maxB = axis.Maximum;
 					}
 					if ((axis.AutoScale & AxisAutoScale.SmartLabels) != 0)
 					{
@@ -783,8 +783,8 @@ namespace ChartCore
 						}
 						// Snaps outward to whole major intervals; the interval is 1 unless a
 						// positive major tick interval is set. Example: -0.5..202 gives -1..202.
-						axis.gyg = System.Math.Floor(minB / interv) * interv;
-						axis.gyh = System.Math.Ceiling(maxB / interv) * interv;
+						axis.Minimum = System.Math.Floor(minB / interv) * interv;
+						axis.Maximum = System.Math.Ceiling(maxB / interv) * interv;
 					}
 				}
 			}
@@ -1011,7 +1011,7 @@ namespace ChartCore
 				// Keeps a 12-unit margin inside the element bounds. If the first layout fails,
 				// nothing is drawn.
 				RectangleF bounds = RectangleF.Inflate(this.Bounds, -12f, -12f);
-				if (!cho(device, bounds))
+				if (!FitPlot(device, bounds))
 				{
 					return;
 				}
@@ -1036,7 +1036,7 @@ namespace ChartCore
 					topAxis.Prepare(device);
 					rightAxis.Prepare(device);
 					zAxis.Prepare(device);
-					cho(device, bounds);
+					FitPlot(device, bounds);
 					width = (!swapAxes) ? plotSize.Width : plotSize.Height;
 					height = (!swapAxes) ? plotSize.Height : plotSize.Width;
 				}

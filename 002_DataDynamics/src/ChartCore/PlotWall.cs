@@ -299,7 +299,7 @@ namespace ChartCore
             LineDrawCommand line = new LineDrawCommand(tick.GridLine, null);
             int nTicks;
             double val;
-            axis.brh(tick, out val, out nTicks);
+            axis.GetTicks(tick, out val, out nTicks);
 
             float s_p = float.MinValue;
             // The step Step must be positive, or the loop would never end; the check above ensures

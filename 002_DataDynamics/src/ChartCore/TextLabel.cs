@@ -19,7 +19,7 @@ namespace ChartCore
 		private ItemPlacement alignment=ItemPlacement.MiddleCenter;
 
 		/// <summary>Font and colour of the text.</summary>
-		public LabelTextStyle gyd = new LabelTextStyle();
+		public LabelTextStyle TextStyle = new LabelTextStyle();
 		
 		#endregion
 
@@ -51,7 +51,7 @@ namespace ChartCore
 			base.draw(device);
 			if(Text!=null && Text.Length>0)
 			{
-                LabelTextStyle ts = gyd;
+                LabelTextStyle ts = TextStyle;
 				bool ex = false;
 				RectangleF s=new RectangleF(PointF.Empty, ContentSize);
 				if(Border!=null)
@@ -61,9 +61,9 @@ namespace ChartCore
 				if(s.Width>Bounds.Width+3 || s.Height>Bounds.Height+3)
 				{
                     ts = new LabelTextStyle();
-                    ts.OutlineWidth = gyd.OutlineWidth;
-                    ts.TextColor = gyd.TextColor;
-					ts.Font=gyd.Font;
+                    ts.OutlineWidth = TextStyle.OutlineWidth;
+                    ts.TextColor = TextStyle.TextColor;
+					ts.Font=TextStyle.Font;
 					// The +1 guards against division by zero; 100 over 200 gives a ratio of about
 					// 0.5, which halves the font size.
 					float ratio=Math.Min(Bounds.Width/(s.Width+1), Bounds.Height/(s.Height+1));
@@ -119,7 +119,7 @@ namespace ChartCore
 			RectangleF r=RectangleF.Empty;
 			if(Text!=null && Text.Length>0)
 			{
-				textCommand.Style=gyd.ToGraphicsStyle();
+				textCommand.Style=TextStyle.ToGraphicsStyle();
 				r=device.MeasureText(textCommand).RotatedBounds;
 			}
 			// Both dimensions are rounded up, so 10.2 by 5.1 becomes 11 by 6, and empty text gives

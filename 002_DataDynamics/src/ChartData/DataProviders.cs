@@ -246,20 +246,14 @@ namespace ChartData
 
 		public bool IsNull(int index) => IsEmpty(index) || provider.IsNull(index);
 
-		public bool IsReversed => provider.HasValues;
-
 		/// <summary>The values are dates.</summary>
-		public bool hjd => IsReversed;
-
-		public int hja => Count;
-
-		public double cwa(FrameStyle func) => Aggregate(func);
+		public bool HasDates => provider.HasValues;
 
 		int IDataSeries.LastIndex => Count;
 
 		int IDataSeries.FirstIndex => Offset;
 
-		bool IDataSeries.HasValues => IsReversed;
+		bool IDataSeries.HasValues => HasDates;
 
 		#endregion
 	}

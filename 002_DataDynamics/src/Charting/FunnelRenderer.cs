@@ -90,7 +90,7 @@ namespace Charting
 			#endregion
 
 			#region 'Abort drawing'
-			if (sv.SeriesStyle == null && !sv.PointStyles.hbq)
+			if (sv.SeriesStyle == null && !sv.PointStyles.HasStyleProvider)
 				return;
 			#endregion
 
@@ -217,7 +217,7 @@ namespace Charting
 			#endregion
 
 			#region 'Abort drawing'
-			if (sv.SeriesStyle == null && !sv.PointStyles.hbq)
+			if (sv.SeriesStyle == null && !sv.PointStyles.HasStyleProvider)
 				return;
 			#endregion
 

@@ -37,7 +37,7 @@ namespace Charting
 	internal sealed partial class SimpleLineLayer
 	{
 		/// <summary>The range of a smooth curve through the values, which can pass beyond the values.</summary>
-		internal static void bat(IDataSeries data, out double minValue, out double maxValue)
+		internal static void CalcCurveRange(IDataSeries data, out double minValue, out double maxValue)
 		{
 			minValue = double.MaxValue;
 			maxValue = double.MinValue;

@@ -213,7 +213,7 @@ namespace Charting
 			{
 				// Points in Ranges will be shown if the layer is initially enabled
 				if (seriesView.ParentLayer != null &&
-					seriesView.PointStyles.hbq) // Use point as markers
+					seriesView.PointStyles.HasStyleProvider) // Use point as markers
 				{
 					// Add a legend for each filled range
 					for (int i = 0; i < seriesView.MinimumPointIndex; i++)
@@ -222,7 +222,7 @@ namespace Charting
 						StyleBase itemStyle = null;
 						string text = string.Empty;
 						LegendMarker marker = null;
-						if (seriesView.PointStyles.byw(i))
+						if (seriesView.PointStyles.HasSeriesStyle(i))
 						{
 							PointStyle bucketItem = seriesView.PointStyles[i];
 							// This dereference happens before the null check on the next line.
@@ -255,12 +255,12 @@ namespace Charting
 				// Points in Points will be shown if the layer is initially enabled
 
 				if (seriesView.ParentLayer != null &&
-					seriesView.PointStyles.hbq) // Use point as markers
+					seriesView.PointStyles.HasStyleProvider) // Use point as markers
 				{
 					// Add legends for filtered and filled points
 					for (int i = 0; i < seriesView.MinimumPointIndex; i++)
 					{
-						if (seriesView.PointStyles.byw(i) &&
+						if (seriesView.PointStyles.HasSeriesStyle(i) &&
 							!seriesView.FirstPoint.IsEmpty(i))
 						{
 							PointStyle bucketItem = seriesView.PointStyles[i];

@@ -54,7 +54,7 @@ namespace Charting
 
 		public void CalcMinMaxValue(IDataSeries dataProvider, out double minValue, out double maxValue)
 		{
-			SimpleLineLayer.bat(dataProvider, out minValue, out maxValue);
+			SimpleLineLayer.CalcCurveRange(dataProvider, out minValue, out maxValue);
 		}
 
 		#endregion

@@ -38,7 +38,7 @@ namespace Charting
 				return;
 
 			// A swing needs at least two points.
-			if (sv.FirstPoint.hja >= 2)
+			if (sv.FirstPoint.Count >= 2)
 			{
 				// One extra point slot is allocated beyond pointCount.
 				this.AllocatePoints (this.seriesCount, this.pointCount + 1);

@@ -646,8 +646,8 @@ namespace DataDynamics.ActiveReports.Chart
 			{
 				result = new PointAxis(parentAxis, this.Direction);
 			}
-			result.gyg = min;
-			result.gyh = max;
+			result.Minimum = min;
+			result.Maximum = max;
 			result.Title = this.Title;
 			result.TitleStyle = this.TitleFont.GetCoreObject(generation);
 			result.MajorTick = this.majorTick.ToCoreTick(generation);

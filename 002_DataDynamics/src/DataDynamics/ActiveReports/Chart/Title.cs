@@ -408,7 +408,7 @@ namespace DataDynamics.ActiveReports.Chart
 		{
 			coreTitle.Backdrop = (global::ChartCore.BackdropElement)this.Backdrop.GetCoreObject( generation );
 			coreTitle.Border = Border.aei(generation);
-			coreTitle.gyd = Font.GetCoreObject( generation );
+			coreTitle.TextStyle = Font.GetCoreObject( generation );
 			coreTitle.Text = Text;
 			coreTitle.Visible = Visible;
 			coreTitle.Alignment = (global::ChartCore.ItemPlacement) Alignment;
