@@ -104,7 +104,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				// The whole strip is first filled flat with the colour set's second colour; the
 				// gradient pass below then covers only the button row height, so any area below it
 				// stays solid.
-				FillBackground(e.Graphics, new Gradients.ButtonColorSet(colors.czd), false, rect);
+				FillBackground(e.Graphics, new Gradients.ButtonColorSet(colors.ColorEnd), false, rect);
 
 				// The height comes from Buttons[1], not Buttons[0], so the gradient stops at that
 				// button's height when there are two or more buttons.
@@ -117,7 +117,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 				if (BorderStyle != BorderStyle.None)
 				{
-					using (Pen pen = new Pen(ChartColors.czp))
+					using (Pen pen = new Pen(ChartColors.BorderColor))
 					{
 						Rectangle rectangle = ClientRectangle;
 						rectangle.Inflate(1, 1);
@@ -308,17 +308,17 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 			// A brush with equal start and end colours gives a flat fill, so a plain SolidBrush is
 			// used instead.
-			if (colors.czc != colors.czd)
+			if (colors.ColorStart != colors.ColorEnd)
 			{
 				using (Brush backBrush = new System.Drawing.Drawing2D.LinearGradientBrush(rect,
-					colors.czc, colors.czd, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
+					colors.ColorStart, colors.ColorEnd, System.Drawing.Drawing2D.LinearGradientMode.Vertical))
 				{
 					g.FillRectangle(backBrush, rect);
 				}
 			}
 			else
 			{
-				using (Brush backBrush = new SolidBrush(colors.czc))
+				using (Brush backBrush = new SolidBrush(colors.ColorStart))
 				{
 					g.FillRectangle(backBrush, rect);
 				}

@@ -100,8 +100,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		internal struct ButtonColorSet
 		{
-			public readonly Color czc;
-			public readonly Color czd;
+			public readonly Color ColorStart;
+			public readonly Color ColorEnd;
 
 			public ButtonColorSet(Color color) : this(color, color)
 			{
@@ -109,14 +109,12 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 			public ButtonColorSet(Color start, Color end)
 			{
-				czc = start;
-				czd = end;
+				ColorStart = start;
+				ColorEnd = end;
 			}
 
-			public Color ColorStart { get { return czc; } }
-			public Color ColorEnd { get { return czd; } }
-			public Color Color1 { get { return czc; } }
-			public Color Color2 { get { return czd; } }
+			public Color Color1 { get { return ColorStart; } }
+			public Color Color2 { get { return ColorEnd; } }
 		}
 	}
 
@@ -129,7 +127,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 		public static readonly Color ColorDefault = SystemColors.Control;
 		public static readonly Color LightGray = Color.FromArgb(235, 235, 235);
-		public static readonly Color czp = SystemColors.ControlDark;
+		public static readonly Color BorderColor = SystemColors.ControlDark;
 		public static readonly Color BorderColorHot = Color.FromArgb(49, 106, 197);
 		public static readonly Color Selected1 = Color.FromArgb(255, 200, 80);
 		public static readonly Color ButtonBackColor1 = Color.FromArgb(224, 224, 224);
@@ -150,7 +148,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		{
 		}
 
-		public static readonly Color cze = SystemColors.Window;
+		public static readonly Color DropDownBackColor = SystemColors.Window;
 		public static readonly Color GridLineColor = SystemColors.ControlLight;
 		public static readonly Color PanelCaptionTop = Color.FromArgb(89, 135, 214);
 		public static readonly Color PanelCaptionBottom = Color.FromArgb(3, 56, 147);

@@ -32,7 +32,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			InitializeComponent();
 
 			// Set our back color
-			BackColor = Theme.cze;
+			BackColor = Theme.DropDownBackColor;
 		}
 
 
@@ -79,7 +79,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 
 			control.Dock = DockStyle.Fill;
 			control.Visible = true;
-			control.BackColor = Theme.cze;
+			control.BackColor = Theme.DropDownBackColor;
 	
 			ResumeLayout(true);
 
