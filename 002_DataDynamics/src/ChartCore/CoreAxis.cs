@@ -91,8 +91,8 @@ namespace ChartCore
 		public bool StaggerLabels;
 		/// <summary>Value of the other axis where this axis crosses it (NaN: at its start).</summary>
 		public double CrossingValue = double.NaN;
-		public bool bop;
-		public float boq;
+		public bool HasCrossing;
+		public float CrossingWorld;
 		/// <summary>Thickness of the wall the axis runs along.</summary>
 		public float WallThickness;
 		/// <summary>A secondary (top or right) axis.</summary>
@@ -403,9 +403,9 @@ namespace ChartCore
 				return;
 			using (new GraphicsDevice.DeviceScope(device))
 			{
-				if (bop)
+				if (HasCrossing)
 				{
-					float cross = boq * (LabelsInside ? 1 : -1);
+					float cross = CrossingWorld * (LabelsInside ? 1 : -1);
 					device.SetPlane(Vector3d.Sum(device.Origin, Vector3d.Multiply(device.AxisY, cross)), device.AxisX, device.AxisY);
 				}
 				using (new ChartData.ChartUtil.RegisteredDrawScope(this, device))

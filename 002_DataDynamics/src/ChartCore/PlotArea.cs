@@ -358,9 +358,9 @@ namespace ChartCore
 				// The x-axis is marked for a crossing position only when its crossing value is a
 				// number lying inside the y range and is not the y minimum. Crossing exactly at
 				// the minimum is left to the default placement.
-				xAxis.bop = !double.IsNaN(xAxis.CrossingValue) && ChartData.ChartUtil.IsInRange(xAxis.CrossingValue, yAxis.StartValue, yAxis.EndValue) &&
+				xAxis.HasCrossing = !double.IsNaN(xAxis.CrossingValue) && ChartData.ChartUtil.IsInRange(xAxis.CrossingValue, yAxis.StartValue, yAxis.EndValue) &&
 					!(xAxis.CrossingValue == yAxis.StartValue);
-				yAxis.bop = !double.IsNaN(yAxis.CrossingValue) && ChartData.ChartUtil.IsInRange(yAxis.CrossingValue, xAxis.StartValue, xAxis.EndValue) &&
+				yAxis.HasCrossing = !double.IsNaN(yAxis.CrossingValue) && ChartData.ChartUtil.IsInRange(yAxis.CrossingValue, xAxis.StartValue, xAxis.EndValue) &&
 					!(yAxis.CrossingValue == xAxis.StartValue);
 				topAxis.IsSecondary = true;
 				rightAxis.IsSecondary = true;
@@ -1044,13 +1044,13 @@ namespace ChartCore
 
 				// Crossing positions are set only after the layout settles, since they depend on
 				// the final axis scaling.
-				if (xAxis.bop)
+				if (xAxis.HasCrossing)
 				{
-					xAxis.boq = yAxis.ToWorldFromValue(xAxis.CrossingValue);
+					xAxis.CrossingWorld = yAxis.ToWorldFromValue(xAxis.CrossingValue);
 				}
-				if (yAxis.bop)
+				if (yAxis.HasCrossing)
 				{
-					yAxis.boq = xAxis.ToWorldFromValue(yAxis.CrossingValue);
+					yAxis.CrossingWorld = xAxis.ToWorldFromValue(yAxis.CrossingValue);
 				}
 				device.Volume = plotSize;
 				device.Viewport = Rectangle.Ceiling(plotBounds);

@@ -165,7 +165,7 @@ namespace Charting
 		{
 			// An explicit value for the bar base wins; otherwise the base comes from one of the
 			// two axes, chosen by a flag on the X axis.
-			return !double.IsNaN(propHoleValue) ? propHoleValue : (axisX.bop ? axisX.CrossingValue : axisY.StartValue);
+			return !double.IsNaN(propHoleValue) ? propHoleValue : (axisX.HasCrossing ? axisX.CrossingValue : axisY.StartValue);
 		}
 
 		protected virtual void ReleasePrecalcData()

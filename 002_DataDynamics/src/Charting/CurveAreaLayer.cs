@@ -13,7 +13,7 @@ namespace Charting
 	/// </summary>
     internal sealed class CurveAreaLayer : AreaRenderer
 	{
-        private float bap = 0.5f;
+        private float tension = 0.5f;
 
         #region Class Contructor
 		public CurveAreaLayer(ChartLayer layer) : base(layer, true) {}
@@ -68,9 +68,9 @@ namespace Charting
                 pBackDrop = seriesStyle.Fill.haa;
             }			
 			
-			// The tension stored in bap is 0.5, the same value GetAreaTop passes to AddCurve, so
+			// The tension stored in this.tension is 0.5, the same value GetAreaTop passes to AddCurve, so
 			// the strip and its top follow one curve.
-			CurveShape newStripe = new CurveShape ( seriesStyle.Border, pBackDrop, seriesStyle.Gap, this.bap, pPoints );
+			CurveShape newStripe = new CurveShape ( seriesStyle.Border, pBackDrop, seriesStyle.Gap, this.tension, pPoints );
 			if( newStripe.Line != null && newStripe.Line.Weight == 0 )
 				newStripe.Line = null;
 
@@ -209,7 +209,7 @@ namespace Charting
 			{
 				// The curve is flattened to short segments within 1 unit, so the top becomes a
 				// polygon the device can fill.
-				gpHPath.AddCurve(fillPath, this.bap);
+				gpHPath.AddCurve(fillPath, this.tension);
 			
 				// Преобразуем кривые в массив
 				gpHPath.Flatten(new System.Drawing.Drawing2D.Matrix(), 1.0f);
