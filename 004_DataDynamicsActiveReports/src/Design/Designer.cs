@@ -1636,9 +1636,9 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			try 
 			{
-				ReportLayoutUndo pdc = new ReportLayoutUndo(this._Report,this._UndoManager);
+				ReportLayoutUndo undo = new ReportLayoutUndo(this._Report,this._UndoManager);
 				this.Report.LoadLayout(fileName);
-				this._UndoManager.AddUndoItem(pdc);
+				this._UndoManager.AddUndoItem(undo);
 			} 
 			catch (ReportException ex) 
 			{
@@ -1901,9 +1901,9 @@ namespace DataDynamics.ActiveReports.Design
 				try 
 				{
 					// create redo Item
-					ReportLayoutUndo pdc=new ReportLayoutUndo(_Report,base.undoManager);
+					ReportLayoutUndo undo=new ReportLayoutUndo(_Report,base.undoManager);
 					_Report.LoadLayout(streamUndoReport);
-					base.undoManager.AddUndoItem(pdc);
+					base.undoManager.AddUndoItem(undo);
 				} 
 				catch(Exception) 
 				{

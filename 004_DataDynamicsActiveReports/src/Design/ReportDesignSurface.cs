@@ -3486,11 +3486,11 @@ namespace DataDynamics.ActiveReports.Design
 			/// </summary>
 			public override void Do()
 			{
-				RemoveControlsUndo ig = new RemoveControlsUndo(
+				RemoveControlsUndo undo = new RemoveControlsUndo(
 					this.owner, this.section, this.controls);
 
-				this.owner.DesignUndo.BeginComposite(ig.name);
-				this.owner.DesignUndo.AddUndoItem(ig);
+				this.owner.DesignUndo.BeginComposite(undo.name);
+				this.owner.DesignUndo.AddUndoItem(undo);
 
 				// remove the controls
 				for (int q = this.controls.Length, i = 0; i < q; i++)
@@ -3522,11 +3522,11 @@ namespace DataDynamics.ActiveReports.Design
 
 			public override void Do()
 			{
-				PasteControlsUndo rh = new PasteControlsUndo(
+				PasteControlsUndo undo = new PasteControlsUndo(
 					this.owner, this.section, this.controls);
 
-				this.owner.DesignUndo.BeginComposite(rh.name);
-				this.owner.DesignUndo.AddUndoItem(rh);
+				this.owner.DesignUndo.BeginComposite(undo.name);
+				this.owner.DesignUndo.AddUndoItem(undo);
 
 				this.section.Controls.AddRange(this.controls);
 
@@ -3647,7 +3647,7 @@ namespace DataDynamics.ActiveReports.Design
 
 						for (int j = 0; j < surface.selectionState.Count; j++)
 						{
-							ReportDesignSite.IControlHolder dwo = (ReportDesignSite.IControlHolder)surface.selectionState[j];
+							ReportDesignSite.IControlHolder holder = (ReportDesignSite.IControlHolder)surface.selectionState[j];
 
 							// last chance before we actually delete the controls.
 							CancelEventArgs cancelArgs = new CancelEventArgs();
@@ -3659,11 +3659,11 @@ namespace DataDynamics.ActiveReports.Design
 
 							// The surface index doubles as the section index, which relies on the
 							// surfaces list mirroring report.Sections.
-							ControlRemoveUndo jh = new ControlRemoveUndo(
-								this, report.Sections[i], dwo.ControlRef);
-							this.DesignUndo.AddUndoItem(jh);
+							ControlRemoveUndo undo = new ControlRemoveUndo(
+								this, report.Sections[i], holder.ControlRef);
+							this.DesignUndo.AddUndoItem(undo);
 
-							report.Sections[i].Controls.Remove(dwo.ControlRef);
+							report.Sections[i].Controls.Remove(holder.ControlRef);
 							delete = true;
 						}
 
@@ -3768,9 +3768,9 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				owner.DesignUndo.BeginComposite(String.Format(Localizer.GetString("UNDOCREATECONTROL", "Create control {0}"), control.Name));
 
-				ControlAddUndo qb = new ControlAddUndo(
+				ControlAddUndo undo = new ControlAddUndo(
 					owner, section, control);
-				owner.DesignUndo.AddUndoItem(qb);
+				owner.DesignUndo.AddUndoItem(undo);
 
 				section.Controls.Add(control);
 
@@ -3799,10 +3799,10 @@ namespace DataDynamics.ActiveReports.Design
 
 			public override void Do()
 			{
-				ControlRemoveUndo rf = new ControlRemoveUndo(
+				ControlRemoveUndo undo = new ControlRemoveUndo(
 					owner, section, control);
-				owner.DesignUndo.BeginComposite(rf.name);
-				owner.DesignUndo.AddUndoItem(rf);
+				owner.DesignUndo.BeginComposite(undo.name);
+				owner.DesignUndo.AddUndoItem(undo);
 
 				section.Controls.Remove(control);
 
@@ -5663,10 +5663,10 @@ namespace DataDynamics.ActiveReports.Design
 
 			DesignUndo.BeginComposite(String.Format(Localizer.GetString("UNDOCREATECONTROL", "Create control {0}"), control.Name));
 
-			ControlAddUndo ar = new ControlAddUndo(
+			ControlAddUndo undo = new ControlAddUndo(
 				this, ssectioni, control);
 
-			DesignUndo.AddUndoItem(ar);
+			DesignUndo.AddUndoItem(undo);
 
 			// Text defaults to the control name
 			PropertyDescriptor pd = TypeDescriptor.GetProperties(control)["Text"];
