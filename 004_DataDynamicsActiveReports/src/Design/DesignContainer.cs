@@ -311,11 +311,11 @@ namespace DataDynamics.ActiveReports.Design
 
 			int i;
 			int nCount = elements.Count;
-			GraphicsCache gpc = new GraphicsCache(g);
+			GraphicsCache graphicsCache = new GraphicsCache(g);
 			for(i=0; i<nCount; i++)
 			{
 				IDesignObject element = (IDesignObject)elements[i];
-				element.PaintContent(gpc, offsetP);
+				element.PaintContent(graphicsCache, offsetP);
 			}
 			for(i = 0; i<nCount; i++) 
 			{

@@ -1229,9 +1229,9 @@ namespace DataDynamics.ActiveReports.Design
 				bool bCanceled = false;
 				if (this.SizeObjects != null)
 				{
-					SizeObjectsEventArgs sh = new SizeObjectsEventArgs(null, SizeAction.Begin, PointF.Empty);
-					this.SizeObjects(this, sh);
-					bCanceled = sh.bCanceled;
+					SizeObjectsEventArgs args = new SizeObjectsEventArgs(null, SizeAction.Begin, PointF.Empty);
+					this.SizeObjects(this, args);
+					bCanceled = args.bCanceled;
 				}
 				if (!bCanceled)
 				{
@@ -1420,9 +1420,9 @@ namespace DataDynamics.ActiveReports.Design
 
 			if (this.SizeObjects != null)
 			{
-				SizeObjectsEventArgs sh = new SizeObjectsEventArgs(null, SizeAction.Begin, PointF.Empty);
-				this.SizeObjects(this, sh);
-				if(sh.bCanceled) return;
+				SizeObjectsEventArgs args = new SizeObjectsEventArgs(null, SizeAction.Begin, PointF.Empty);
+				this.SizeObjects(this, args);
+				if(args.bCanceled) return;
 			}
 
 			this.m_bMoving = false;
