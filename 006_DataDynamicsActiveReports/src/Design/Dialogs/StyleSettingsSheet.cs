@@ -1136,42 +1136,42 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			backColorOverride.Checked = style.BackColor != null;
 			if (style.BackColor != null)
 			{
-				backColorDropDown.mhw = (System.Drawing.Color) style.BackColor;
+				backColorDropDown.SelectedColor = (System.Drawing.Color) style.BackColor;
 			}
 			else if (style.Parent != null)
 			{
 				if (style.Parent.BackColor != null)
 				{
-					backColorDropDown.mhw = (System.Drawing.Color) style.Parent.BackColor;
+					backColorDropDown.SelectedColor = (System.Drawing.Color) style.Parent.BackColor;
 				}
 				else
 				{
-					backColorDropDown.mhw = System.Drawing.Color.Empty;
+					backColorDropDown.SelectedColor = System.Drawing.Color.Empty;
 				}
 			}
 			else
 			{
-				backColorDropDown.mhw = System.Drawing.Color.Empty;
+				backColorDropDown.SelectedColor = System.Drawing.Color.Empty;
 			}
 			foreColorOverride.Checked = style.ForeColor != null;
 			if (style.ForeColor != null)
 			{
-				foreColorDropDown.mhw = (System.Drawing.Color) style.ForeColor;
+				foreColorDropDown.SelectedColor = (System.Drawing.Color) style.ForeColor;
 			}
 			else if (style.Parent != null)
 			{
 				if (style.Parent.ForeColor != null)
 				{
-					foreColorDropDown.mhw = (System.Drawing.Color) style.Parent.ForeColor;
+					foreColorDropDown.SelectedColor = (System.Drawing.Color) style.Parent.ForeColor;
 				}
 				else
 				{
-					foreColorDropDown.mhw = System.Drawing.Color.Empty;
+					foreColorDropDown.SelectedColor = System.Drawing.Color.Empty;
 				}
 			}
 			else
 			{
-				foreColorDropDown.mhw = System.Drawing.Color.Empty;
+				foreColorDropDown.SelectedColor = System.Drawing.Color.Empty;
 			}
 			horizontalAlignOverride.Checked = style.Alignment != null;
 			if (style.Alignment != null)
@@ -1272,11 +1272,11 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					updating = true;
 					if (style.Parent.ForeColor == null)
 					{
-						foreColorDropDown.mhw = System.Drawing.Color.Empty;
+						foreColorDropDown.SelectedColor = System.Drawing.Color.Empty;
 					}
 					else
 					{
-						foreColorDropDown.mhw = (System.Drawing.Color) style.Parent.ForeColor;
+						foreColorDropDown.SelectedColor = (System.Drawing.Color) style.Parent.ForeColor;
 					}
 					updating = false;
 				}
@@ -1286,11 +1286,11 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 					updating = true;
 					if (style.Parent.BackColor == null)
 					{
-						backColorDropDown.mhw = System.Drawing.Color.Empty;
+						backColorDropDown.SelectedColor = System.Drawing.Color.Empty;
 					}
 					else
 					{
-						backColorDropDown.mhw = (System.Drawing.Color) style.Parent.BackColor;
+						backColorDropDown.SelectedColor = (System.Drawing.Color) style.Parent.BackColor;
 					}
 					updating = false;
 				}
@@ -1447,7 +1447,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			if (!updating)
 			{
 				Style style = styleSheet[styleListBox.SelectedIndex];
-				style.ForeColor = foreColorDropDown.mhw;
+				style.ForeColor = foreColorDropDown.SelectedColor;
 				if (overridesVisible)
 				{
 					foreColorOverride.Checked = true;
@@ -1459,7 +1459,7 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 			if (!updating)
 			{
 				Style style = styleSheet[styleListBox.SelectedIndex];
-				style.BackColor = backColorDropDown.mhw;
+				style.BackColor = backColorDropDown.SelectedColor;
 				if (overridesVisible)
 				{
 					backColorOverride.Checked = true;
@@ -1542,23 +1542,23 @@ namespace DataDynamics.ActiveReports.Design.Dialogs
 		{
 			NewStyleDialog dialog = new NewStyleDialog(styleSheet);
 			dialog.ShowDialog(this);
-			// Nothing is added unless the dialog produced a result in mii. When mij is set, the
+			// Nothing is added unless the dialog produced a result in StyleName. When ParentStyleName is set, the
 			// new style is added under it as its parent.
-			if (dialog.mii != null)
+			if (dialog.StyleName != null)
 			{
 				try
 				{
-					if (dialog.mij != null)
+					if (dialog.ParentStyleName != null)
 					{
-						styleSheet.Add(dialog.mii, dialog.mij);
+						styleSheet.Add(dialog.StyleName, dialog.ParentStyleName);
 					}
 					else
 					{
-						styleSheet.Add(dialog.mii);
+						styleSheet.Add(dialog.StyleName);
 					}
 					// This line is reached only if Add succeeded. If Add throws, the exception is
 					// swallowed and the list stays unchanged.
-					int index = styleListBox.Items.Add(dialog.mii);
+					int index = styleListBox.Items.Add(dialog.StyleName);
 					styleListBox.SelectedIndex = index;
 				}
 				catch (System.Exception)
