@@ -875,7 +875,7 @@ namespace DataDynamics.ActiveReports.Design
 		#region  Mouse event
 		public void ClearSelection( )
 		{
-			mcf = null ;
+			selectedDesignControl = null ;
 			foreach( SectionHeader header in sectionHeaders )
 			{
 				header.IsSelected = false ;
@@ -902,7 +902,7 @@ namespace DataDynamics.ActiveReports.Design
 					if ( sectionInfo.DesignControl.Section == section )
 					{
 						sectionInfo.IsSelected = true ;
-						mcf = sectionInfo.DesignControl ;
+						selectedDesignControl = sectionInfo.DesignControl ;
 					}
 					else
 					{
@@ -1726,7 +1726,7 @@ namespace DataDynamics.ActiveReports.Design
 		#region About paint enent
 		/// <summary>
 		/// The surface paints the headers itself, offset by DisplayRectangle.Location for
-		/// scrolling. Selection is taken from mcf on every paint, and the highlight is drawn only
+		/// scrolling. Selection is taken from selectedDesignControl on every paint, and the highlight is drawn only
 		/// when the primary selection is a Section.
 		/// </summary>
 		protected override void OnPaint(PaintEventArgs e)
@@ -1741,7 +1741,7 @@ namespace DataDynamics.ActiveReports.Design
 			foreach ( SectionHeader sectionInfo in sectionHeaders)
 			{
 				sectionInfo.Theme = colorTheme ;
-				sectionInfo.IsSelected = ( sectionInfo.DesignControl == mcf ) ;
+				sectionInfo.IsSelected = ( sectionInfo.DesignControl == selectedDesignControl ) ;
 				bool isSectionSelected =sectionInfo.IsSelected && selectionService.PrimarySelection is Section ;
 
 				sectionInfo.Paint( gpcs , this.DisplayRectangle.Location , isSectionSelected , 
@@ -1992,7 +1992,7 @@ namespace DataDynamics.ActiveReports.Design
 						// zero size.
 						Point ptt = new Point( pt.X , 0) ;
 						Resources.DesignerSettings.SnapPoint( ref ptt ) ;
-						sectionInfo.DesignControl.dbr( toolboxItem , ptt.X , ptt.Y , 0 , 0 ) ;
+						sectionInfo.DesignControl.CreateComponent( toolboxItem , ptt.X , ptt.Y , 0 , 0 ) ;
 						Invalidate();
 						break ;
 					}
@@ -2611,7 +2611,7 @@ namespace DataDynamics.ActiveReports.Design
 				return ;
 
 			if ( _main.ScriptEditorView != null )
-				_main.ScriptEditorView.hpn( report.ScriptLanguage );
+				_main.ScriptEditorView.SetLanguage( report.ScriptLanguage );
 		}
 
 		#endregion
@@ -2708,13 +2708,13 @@ namespace DataDynamics.ActiveReports.Design
 				Section section = selectionService.PrimarySelection as Section ;
 				foreach ( SectionDesignControl child in Controls )
 				{
-					if ( child.Section == section && mcf != child )
+					if ( child.Section == section && selectedDesignControl != child )
 					{
-						mcf = child ;
+						selectedDesignControl = child ;
 						reportDesigner.RefreshDesignerView();
 						break ;
 					}
-					else if ( child.Section == section && mcf == child )
+					else if ( child.Section == section && selectedDesignControl == child )
 					{
 						break ;
 					}
@@ -2722,9 +2722,9 @@ namespace DataDynamics.ActiveReports.Design
 			}
 			else
 			{
-				if ( mcf != null )
+				if ( selectedDesignControl != null )
 				{
-					mcf = null ;
+					selectedDesignControl = null ;
 					reportDesigner.RefreshDesignerView();
 				}
 			}
