@@ -258,17 +258,17 @@ namespace DataDynamics.ActiveReports
 			normalBrush.Dispose();
 
 			//trailing width
-			RectangleF cpn = new System.Drawing.RectangleF(
+			RectangleF trailingBounds = new System.Drawing.RectangleF(
 				se.Right,
 				se.Top,
 				defaultW,
 				se.Height );
 
-			g.FillRectangle( forceBrush, cpn );
+			g.FillRectangle( forceBrush, trailingBounds );
 			forceBrush.Dispose();
 
 			// Ticks run over the body and the trailing strip, not the leading one.
-			paint.Width = paint.Width + cpn.Width;
+			paint.Width = paint.Width + trailingBounds.Width;
 
 			if ( -1 != this.HighlightIndex )
 			{

@@ -465,14 +465,14 @@ namespace DataDynamics.ActiveReports.Design
 					else
 						um.AddUndoListDescription(string.Format(Resources.DesignerSettings.GetString("UNDOREMOVECONTROL", "Remove tray control"), string.Empty, true));
 
-					UndoManager.UndoAction edo;
+					UndoManager.UndoAction undo;
 
 					if (creation)
-						edo = new ControlCreateUndo(host, um, components);
+						undo = new ControlCreateUndo(host, um, components);
 					else
-						edo = new ControlPasteUndo(host, um, components);
+						undo = new ControlPasteUndo(host, um, components);
 
-					um.AddUndoUnit(edo);
+					um.AddUndoUnit(undo);
 					um.EndUndo();
 
 					umdave.UpdateEUDToolBars();
@@ -1010,8 +1010,8 @@ namespace DataDynamics.ActiveReports.Design
 				um.ClearRedo();
 
 			um.AddUndoListDescription(string.Format(Resources.DesignerSettings.GetString("UNDOCHANGECONTROL", "Change tray control"), string.Empty, true));
-			ComponentPropertyUndo edo = new ComponentPropertyUndo(host, um, e.Component as IComponent, e.Member, e.OldValue, e.NewValue, null);
-			um.AddUndoUnit(edo);
+			ComponentPropertyUndo undo = new ComponentPropertyUndo(host, um, e.Component as IComponent, e.Member, e.OldValue, e.NewValue, null);
+			um.AddUndoUnit(undo);
 			um.EndUndo();
 
 			umdave.UpdateEUDToolBars();
