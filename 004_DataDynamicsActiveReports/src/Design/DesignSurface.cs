@@ -1663,7 +1663,7 @@ namespace DataDynamics.ActiveReports.Design
 
 		internal class GrabClickEventArgs : EventArgs
 		{
-			public MouseEventArgs cp;
+			public MouseEventArgs mouseArgs;
 			public bool bClick;
 			public Point pStart;
 
@@ -1671,7 +1671,7 @@ namespace DataDynamics.ActiveReports.Design
 			{
 				bClick = click;
 				pStart = p;
-				cp = e;
+				mouseArgs = e;
 			}
 		}
 

@@ -2162,9 +2162,9 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			// Swapping moves only the designer-side lists. The caller reorders the report's
 			// sections.
-			SectionInfo tr = (SectionInfo)sections[to];
+			SectionInfo toSection = (SectionInfo)sections[to];
 			sections[to] = sections[from];
-			sections[from] = tr;
+			sections[from] = toSection;
 
 			object obj = surfaces[to];
 			surfaces[to] = surfaces[from];
@@ -3142,8 +3142,8 @@ namespace DataDynamics.ActiveReports.Design
 				DesignSurface surface = (DesignSurface)surfaces[n];
 				for (int p = 0; p < surface.selectionState.Count; p++)
 				{
-					ReportDesignSite.IControlHolder ee = (ReportDesignSite.IControlHolder)surface.selectionState[p];
-					controls.Add(ee.ControlRef);
+					ReportDesignSite.IControlHolder holder = (ReportDesignSite.IControlHolder)surface.selectionState[p];
+					controls.Add(holder.ControlRef);
 				}
 			}
 
@@ -4280,7 +4280,7 @@ namespace DataDynamics.ActiveReports.Design
 		{
 			if (e.bClick)
 			{
-				ProcessMouseEvent(e.pStart, e.cp, true);
+				ProcessMouseEvent(e.pStart, e.mouseArgs, true);
 			}
 			else
 				System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.SizeNS;
