@@ -1964,9 +1964,9 @@ namespace DataDynamics.ActiveReports.Design
 						}
 						// The session is cleared before DropControls, so drag events raised during
 						// the drop do not find it.
-						SelectionDragSession dh = dragSession ;
+						SelectionDragSession session = dragSession ;
 						dragSession= null;
-						dh.DropControls( drgevent.X , drgevent.Y , sectionInfo.DesignControl , dragWithCopy );
+						session.DropControls( drgevent.X , drgevent.Y , sectionInfo.DesignControl , dragWithCopy );
 						break ;
 					}
 				}

@@ -596,10 +596,10 @@ namespace DataDynamics.ActiveReports.Design
 
                 ControlMoveRedo newAction = new ControlMoveRedo(m_host, m_undo, oldSection, newSection, retvalue, m_oldLocations, m_newLocations);
                 m_undo.AddAction(newAction);
-                IReportDesigner ls = this.m_host.GetService(typeof(IReportDesigner)) as IReportDesigner;
-                if (ls != null)
+                IReportDesigner designer = this.m_host.GetService(typeof(IReportDesigner)) as IReportDesigner;
+                if (designer != null)
                 {
-                    ls.OnLayoutChanged(LayoutChangeType.ControlAdd);
+                    designer.OnLayoutChanged(LayoutChangeType.ControlAdd);
                 }
                 ((UndoManager)this.m_undo).EndAction();
             }
@@ -716,10 +716,10 @@ namespace DataDynamics.ActiveReports.Design
                 m_undo.AddAction(newAction);
                 if (this.m_host != null)
                 {
-                    IReportDesigner ls = this.m_host.GetService(typeof(IReportDesigner)) as IReportDesigner;
-                    if (ls != null)
+                    IReportDesigner designer = this.m_host.GetService(typeof(IReportDesigner)) as IReportDesigner;
+                    if (designer != null)
                     {
-                        ls.OnLayoutChanged(LayoutChangeType.ControlAdd);
+                        designer.OnLayoutChanged(LayoutChangeType.ControlAdd);
                     }
                 }
                 m_undo.EndAction();
