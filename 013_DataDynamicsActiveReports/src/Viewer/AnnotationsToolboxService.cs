@@ -100,7 +100,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			Capture = true;
 		}
 
-		private Color lgt(Color color, int value)
+		private Color Lighten(Color color, int value)
 		{
 			if(value > 100)
 			{

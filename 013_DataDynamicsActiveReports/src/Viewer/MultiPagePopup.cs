@@ -62,7 +62,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			}
 
 			// Paints the background 86% of the way from the control colour towards white.
-			m_shadow = lgt(SystemColors.Control, 86);
+			m_shadow = Lighten(SystemColors.Control, 86);
 			click = false;
 		}
 
@@ -140,7 +140,7 @@ namespace DataDynamics.ActiveReports.Viewer
 		/// Moves each channel towards 255 by the given percentage, with values above 100 capped at
 		/// 100. For a channel of 200 and value 86, 200 + 55*86/100 gives 247.
 		/// </summary>
-		private Color lgt(Color color, int value)
+		private Color Lighten(Color color, int value)
 		{
 			if(value > 100)
 			{

@@ -109,10 +109,10 @@ namespace DataDynamics.ActiveReports.Viewer
                 SystemColorsChanged -= new EventHandler(HandleSystemColorsChanged);
                 ClosePressed -= new EventHandler(HandleClosePressed);
 
-                if (dxp != null)
+                if (toolTip != null)
                 {
-                    dxp.Dispose();
-                    dxp = null;
+                    toolTip.Dispose();
+                    toolTip = null;
                 }
 
             }

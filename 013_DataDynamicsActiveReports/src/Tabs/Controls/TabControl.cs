@@ -59,7 +59,7 @@ namespace DataDynamics.ActiveReports.Tabs.Controls
 		private NewTabStatus newTab = NewTabStatus.Hidden;
 		private ImageList imageList;
 		private bool showTooltip = true;
-		protected ToolTip dxp = new ToolTip();
+		protected ToolTip toolTip = new ToolTip();
 
 		public event EventHandler SelectionChanging;
 		public event EventHandler SelectionChanged;
@@ -262,7 +262,7 @@ namespace DataDynamics.ActiveReports.Tabs.Controls
 			if (page != mouseOverTab)
 			{
 				MouseOverTab = page;
-				dxp.SetToolTip(this, page == null || !showTooltip ? null : page.Title);
+				toolTip.SetToolTip(this, page == null || !showTooltip ? null : page.Title);
 			}
 		}
 
@@ -284,10 +284,10 @@ namespace DataDynamics.ActiveReports.Tabs.Controls
 
 		protected override void Dispose(bool disposing)
 		{
-			if (disposing && dxp != null)
+			if (disposing && toolTip != null)
 			{
-				dxp.Dispose();
-				dxp = null;
+				toolTip.Dispose();
+				toolTip = null;
 			}
 			base.Dispose(disposing);
 		}
