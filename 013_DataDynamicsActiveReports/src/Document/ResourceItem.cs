@@ -228,11 +228,11 @@ namespace DataDynamics.ActiveReports.Document
         if (len != resourceIn.resourceStream.Length) return false;
 
         byte[] buf = resourceStream.ToArray();
-        byte[] xxx = resourceIn.resourceStream.ToArray();
+        byte[] otherBytes = resourceIn.resourceStream.ToArray();
 
         for (long i = 0; i < len; i++)
         {
-          if (buf[i] != xxx[i]) return false;
+          if (buf[i] != otherBytes[i]) return false;
         }
         return true;
       }
