@@ -364,8 +364,8 @@ namespace Layout
 		/// </summary>
 		private void ProcessBorders(BorderItem border)
 		{
-			Border bis = border.InternalBorder;
-			if (XlsFormatHelpers.HasNoBorderLines(bis))
+			Border internalBorder = border.InternalBorder;
+			if (XlsFormatHelpers.HasNoBorderLines(internalBorder))
 				return;
 			RectangleF bounds = border.Bounds;
 			// Zero-width or zero-height borders are dropped.
@@ -388,12 +388,12 @@ namespace Layout
 				TextCell dStr = new TextCell(riAdjustedRect, _context, " ", null, _referenceGraphics, true, _sf);
 				if (Color.Empty != backColor)
 					dStr.FillColor = backColor;
-				dStr.Border = bis;
+				dStr.Border = internalBorder;
 				_pageItems.AddItem(dStr);
 			}
 			else
 			{
-				BorderElement ni = new BorderElement(border.Bounds, _context, bounds, bis);
+				BorderElement ni = new BorderElement(border.Bounds, _context, bounds, internalBorder);
 				_pageItems.AddItem(ni);
 			}
 		}
@@ -408,11 +408,11 @@ namespace Layout
 			LineItem tLineCanvasItem = lineCanvasItem;
 			if (_context.ClipRectSet)
 			{
-				LineItem aux;
-				if (ClipGeometry.ClipLineItem(_context.ClipRect, out aux, tLineCanvasItem))
+				LineItem clippedLine;
+				if (ClipGeometry.ClipLineItem(_context.ClipRect, out clippedLine, tLineCanvasItem))
 					return;
 
-				tLineCanvasItem = aux;
+				tLineCanvasItem = clippedLine;
 			}
 			_pageItems.AddItem(new LineElement(tLineCanvasItem, _context));
 		}
