@@ -940,8 +940,7 @@ namespace DataDynamics.ActiveReports.Document
 
 		internal static ControlInfoEnd CreateRead(BinaryReader reader, short fileVersion)
 		{
-			ControlInfoEnd cie = new ControlInfoEnd();
-			return cie;
+			return new ControlInfoEnd();
 		}
 
 		internal override void Write(BinaryWriter writer, short fileVersion)
@@ -978,8 +977,7 @@ namespace DataDynamics.ActiveReports.Document
 
 		internal static SectionInfoEnd CreateRead(BinaryReader reader, short fileVersion)
 		{
-			SectionInfoEnd cie = new SectionInfoEnd();
-			return cie;
+			return new SectionInfoEnd();
 		}
 
 		internal override void Write(BinaryWriter writer, short fileVersion)
