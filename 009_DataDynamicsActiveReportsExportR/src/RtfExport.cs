@@ -1420,7 +1420,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 			pictureRecords.Add(prevMerge);
 		}
 
-		private void MergeImageData(byte[] rtfBytes, Stream mms)
+		private void MergeImageData(byte[] rtfBytes, Stream outputStream)
 		{	
 			if(pictureRecords==null) return;
 			int arrLen = pictureRecords.Count;
@@ -1438,13 +1438,13 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 				// first block
 				firstPart = new byte[pictureStart - pos];
 				Array.Copy(rtfBytes, pos, firstPart, 0, firstPart.Length);
-				mms.Write(firstPart, 0, firstPart.Length);
+				outputStream.Write(firstPart, 0, firstPart.Length);
 
 				//move to the begginning of second block
 				pos = pictureStart;
 
 				byte[] srcbuf = this.pictureStore[imgIdx].ConvertedBytes;
-				mms.Write(srcbuf, 0, srcbuf.Length); // picture block
+				outputStream.Write(srcbuf, 0, srcbuf.Length); // picture block
 
 				// merge third block
 				if (nextInfo.StartPosition == -1)
@@ -1453,7 +1453,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 					// bytes is written.
 					secondPart = new byte[rtfBytes.Length - pictureStart];
 					Array.Copy(rtfBytes, pictureStart, secondPart, 0, secondPart.Length);
-					mms.Write(secondPart, 0, secondPart.Length);
+					outputStream.Write(secondPart, 0, secondPart.Length);
 				}
 				else
 				{

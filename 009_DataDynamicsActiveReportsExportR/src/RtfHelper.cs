@@ -637,9 +637,9 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 		/// <summary>
 		/// Insert @"\ulnone" into the RTF if underlining is on, then turn it off.
 		/// </summary>
-		public void EndUnderline(out bool pdw)
+		public void EndUnderline(out bool wasUnderlined)
 		{
-			pdw = _underline;
+			wasUnderlined = _underline;
 			if (_underline)
 			{
 				this._stringBuilder.Append(@"\ulnone");
