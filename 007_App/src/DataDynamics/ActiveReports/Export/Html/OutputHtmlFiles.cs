@@ -41,8 +41,8 @@ namespace DataDynamics.ActiveReports.Export.Html
 			this.htmlExport = htmlExport;
 			// Write access to the target directory is demanded at construction, so a denial fails
 			// before any output is produced.
-			FileIOPermission ftd = new FileIOPermission(FileIOPermissionAccess.Write | FileIOPermissionAccess.Append, this.targetFileInfo.DirectoryName);
-			ftd.Demand();
+			FileIOPermission permission = new FileIOPermission(FileIOPermissionAccess.Write | FileIOPermissionAccess.Append, this.targetFileInfo.DirectoryName);
+			permission.Demand();
 		}
 
 		/// <summary>
