@@ -469,7 +469,7 @@ namespace DataDynamics.ActiveReports.Viewer
 	internal class RulerBandInfo
 	{
 		private float pos = 0;
-		private float lefx = 0;
+		private float end = 0;
 		private int type = 0;
 
 		public RulerBandInfo()
@@ -492,11 +492,11 @@ namespace DataDynamics.ActiveReports.Viewer
 		{
 			get
 			{
-				return lefx;
+				return end;
 			}
 			set
 			{
-				lefx = value;
+				end = value;
 			}
 		}
 
