@@ -422,29 +422,29 @@ namespace Layout
 				cell.OuterBorder = this.Border;
 			}
 			
-			DataDynamics.ActiveReports.Border crdr = cell.OuterBorder;
+			DataDynamics.ActiveReports.Border cellBorder = cell.OuterBorder;
 
 			// Only sides with a line style overwrite the cell's border; a side set to None leaves
 			// whatever an earlier element set on that side.
 			if (this.Border.TopStyle != BorderLineStyle.None)
 			{
-				crdr.TopStyle = this.Border.TopStyle;
-				crdr.TopColor = this.Border.TopColor;
+				cellBorder.TopStyle = this.Border.TopStyle;
+				cellBorder.TopColor = this.Border.TopColor;
 			}
 			if (this.Border.LeftStyle != BorderLineStyle.None)
 			{
-				crdr.LeftStyle = this.Border.LeftStyle;
-				crdr.LeftColor = this.Border.LeftColor;
+				cellBorder.LeftStyle = this.Border.LeftStyle;
+				cellBorder.LeftColor = this.Border.LeftColor;
 			}
 			if (this.Border.RightStyle != BorderLineStyle.None)
 			{
-				crdr.RightStyle = this.Border.RightStyle;
-				crdr.RightColor = this.Border.RightColor;
+				cellBorder.RightStyle = this.Border.RightStyle;
+				cellBorder.RightColor = this.Border.RightColor;
 			}
 			if (this.Border.BottomStyle != BorderLineStyle.None)
 			{
-				crdr.BottomStyle = this.Border.BottomStyle;
-				crdr.BottomColor = this.Border.BottomColor;
+				cellBorder.BottomStyle = this.Border.BottomStyle;
+				cellBorder.BottomColor = this.Border.BottomColor;
 			}
 		}
 		

@@ -160,16 +160,16 @@ namespace Layout
 								// is defined by multiple characters
 								if (culture.NumberFormat.CurrencySymbol.Length != 1)
 								{
-									string csss = string.Empty;
+									string candidateSymbol = string.Empty;
 									int indexToLook = Math.Min(i + culture.NumberFormat.CurrencySymbol.Length, theChars.Length);
 									for(int j = i; j < indexToLook; j++)
 									{
-										csss += theChars[j].ToString();
+										candidateSymbol += theChars[j].ToString();
 									}
-									if (isCurrencySymbol(csss, culture))
+									if (isCurrencySymbol(candidateSymbol, culture))
 									{
 										isCurrency = true;
-										theCurrencySymbol = csss;
+										theCurrencySymbol = candidateSymbol;
 										isSymbolOnly = true;														
 										// On a match, i moves to the last character of the symbol
 										// so the loop increment lands on the next character after

@@ -779,12 +779,12 @@ namespace DataDynamics.SpreadBuilder
 
 			for(int j=0;j<i;j++)
 			{
-				PictureObject mfile = (PictureObject)images[j];
+				PictureObject picture = (PictureObject)images[j];
 
-				mfile.BlipInfo.FillColorIndex = (byte)(8 + (byte)patchColor[(int)mfile.ReservedWordB]);
-				mfile.BlipInfo.LineColorIndex = (byte)(8 + (byte)patchColor[(int)mfile.ReservedWordA]);
+				picture.BlipInfo.FillColorIndex = (byte)(8 + (byte)patchColor[(int)picture.ReservedWordB]);
+				picture.BlipInfo.LineColorIndex = (byte)(8 + (byte)patchColor[(int)picture.ReservedWordA]);
 
-				mfile.WriteObjectRecord(biffVer, binWriter, (uint)(j+1), (ushort)(j+1));
+				picture.WriteObjectRecord(biffVer, binWriter, (uint)(j+1), (ushort)(j+1));
 			}
 		}
 
