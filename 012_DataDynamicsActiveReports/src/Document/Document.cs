@@ -297,13 +297,13 @@ namespace DataDynamics.ActiveReports.Document
 					webPermission.AddPermission(NetworkAccess.Connect, m_strLoadUrl);
 					webPermission.AddPermission(NetworkAccess.Accept, m_strLoadUrl);
 					webPermission.Demand();
-					this.m_idd = new BackgroundDownloader();
-					this.m_idd.DataAvailable += new DataAvailableEventHandler(m_DataAvailable);
-					this.m_idd.DownloadError += new UrlErrorEventHandler(d_DownloadError);
+					this.m_downloader = new BackgroundDownloader();
+					this.m_downloader.DataAvailable += new DataAvailableEventHandler(m_DataAvailable);
+					this.m_downloader.DownloadError += new UrlErrorEventHandler(d_DownloadError);
 					// The state has to be DownloaderStart before Download runs, because the first
 					// DataAvailable chunk relies on it to begin loading.
 					AsynchronousLoadState = ActiveReports.Document.AsynchronousLoadState.DownloaderStart;
-					this.m_idd.Download(m_strLoadUrl);
+					this.m_downloader.Download(m_strLoadUrl);
 				}
 				catch (SecurityException se)
 				{
@@ -1014,9 +1014,9 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				// A running background download is cancelled first. Otherwise its chunks would
 				// keep feeding m_Load while this synchronous load replaces the pages.
-				if (m_AsynchronousLoadState != ActiveReports.Document.AsynchronousLoadState.Finished && m_idd != null)
+				if (m_AsynchronousLoadState != ActiveReports.Document.AsynchronousLoadState.Finished && m_downloader != null)
 				{
-					m_idd.Cancel();
+					m_downloader.Cancel();
 				}
 
 				// BeginLoading clears existing pages and bookmarks, so a failed load leaves an
@@ -1048,9 +1048,9 @@ namespace DataDynamics.ActiveReports.Document
 				FileIOPermission fp = new FileIOPermission(FileIOPermissionAccess.Read, fi.FullName);
 				fp.Demand();
 
-				if (m_AsynchronousLoadState != ActiveReports.Document.AsynchronousLoadState.Finished && m_idd != null)
+				if (m_AsynchronousLoadState != ActiveReports.Document.AsynchronousLoadState.Finished && m_downloader != null)
 				{
-					m_idd.Cancel();
+					m_downloader.Cancel();
 				}
 
 				this.BeginLoading();
@@ -1560,7 +1560,7 @@ namespace DataDynamics.ActiveReports.Document
 
 		private AsynchronousLoadState m_AsynchronousLoadState = ActiveReports.Document.AsynchronousLoadState.Finished;
 
-		private BackgroundDownloader m_idd;
+		private BackgroundDownloader m_downloader;
 
 		private BinaryReader m_binReader;
 
