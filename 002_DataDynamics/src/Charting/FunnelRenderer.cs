@@ -175,7 +175,7 @@ namespace Charting
 				if (sv.DefaultShape != null && sv.DefaultShape.LabelStyle != null && sv.DefaultShape.LabelStyle.hby.Length > 0)
 				{
 					lines.AddRange(
-						this.bcu(center, bounds, bottomFactor, layerWidth, sv, 
+						this.CreatePointNumbers(center, bounds, bottomFactor, layerWidth, sv, 
 						seriesStyle, originalIndex, chartLayer));
 				}
 				#endregion
@@ -297,7 +297,7 @@ namespace Charting
 				{
 					// Current point
 					lines.AddRange(
-						this.bcv(
+						this.CreatePointNumbersAt(
 						center, bounds, 
 						topFactor, bounds.Height, 
 						layerWidth, sv, 
@@ -309,7 +309,7 @@ namespace Charting
 						// The last segment also carries the label of the point below it, so no
 						// point is left without a label.
 						lines.AddRange(
-							this.bcv(
+							this.CreatePointNumbersAt(
 							center, bounds, 
 							bottomFactor, 0.0f, 
 							layerWidth, sv, 

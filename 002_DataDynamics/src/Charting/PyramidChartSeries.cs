@@ -213,7 +213,7 @@ namespace Charting
 			private float topFactor;
 			private PointF center;
 			private ChartCore.PyramidBase labelStyle;
-			private float alp;
+			private float rotation;
 																					
 			private Line line;
 			private Backdrop background;
@@ -241,7 +241,7 @@ namespace Charting
 				{
 					ChartRendering.Shapes.Bar3DShape bar = new ChartRendering.Shapes.Bar3DShape(this.OutlineStyle, this.FillBackdrop, this.bounds);
 					bar.TopRadius = this.topFactor;
-					bar.BottomRadius = alp;
+					bar.BottomRadius = rotation;
 					bar.Pitch = 4;
 					bar.Scale = 1f;
 					shape = bar;

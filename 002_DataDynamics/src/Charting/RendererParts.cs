@@ -122,13 +122,13 @@ namespace Charting
 
 	internal partial class FunnelRenderer
 	{
-		private ICollection bcu(PointF center, RectangleF bounds, float factor, float layerWidth, ChartSeries sv, FunnelPyramidStyle style, int pointIndex, ChartLayer chartLayer)
+		private ICollection CreatePointNumbers(PointF center, RectangleF bounds, float factor, float layerWidth, ChartSeries sv, FunnelPyramidStyle style, int pointIndex, ChartLayer chartLayer)
 		{
 			return CreateSegmentLabel(center, bounds, layerWidth, sv, pointIndex, chartLayer);
 		}
 
 		/// <summary>The label at the edge of a proportional funnel: at height y of the bounds.</summary>
-		private ICollection bcv(PointF center, RectangleF bounds, float factor, float y, float layerWidth, ChartSeries sv, FunnelPyramidStyle style, int pointIndex, ChartLayer chartLayer)
+		private ICollection CreatePointNumbersAt(PointF center, RectangleF bounds, float factor, float y, float layerWidth, ChartSeries sv, FunnelPyramidStyle style, int pointIndex, ChartLayer chartLayer)
 		{
 			return CreateSegmentLabel(center, new RectangleF(bounds.X, bounds.Y + y, bounds.Width, 0), layerWidth, sv, pointIndex, chartLayer);
 		}
@@ -359,7 +359,7 @@ namespace Charting
 				if (style != null)
 				{
 					labelStyle = style.Symbol;
-					alp = style.Rotation;
+					rotation = style.Rotation;
 				}
 			}
 		}
