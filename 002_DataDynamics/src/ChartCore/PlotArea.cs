@@ -872,9 +872,9 @@ namespace ChartCore
 													};
 			PointF[] front = (PointF[])segment.Clone();
 			device.SetPlane(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitZ, offset.huu), DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY);
-			segment = (PointF[])device.fmr(segment);
+			segment = device.ToScreen(segment);
 			device.SetPlane(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitZ, offset.huu + spaceSize.Depth), DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY);
-			front = (PointF[])device.fmr(front);
+			front = device.ToScreen(front);
 			PointF[] all = new PointF[8];
 			segment.CopyTo(all, 0);
 			front.CopyTo(all, 4);

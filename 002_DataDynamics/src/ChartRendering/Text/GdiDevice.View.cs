@@ -71,7 +71,7 @@ namespace ChartRendering.Text
 		}
 
 		/// <summary>Screen points of points already projected by ProjectionMatrix.</summary>
-		internal PointF[] fmq(Vector3d[] projected)
+		internal PointF[] ProjectedToScreen(Vector3d[] projected)
 		{
 			Rectangle view = Viewport;
 			PointF[] result = new PointF[projected.Length];
@@ -80,14 +80,8 @@ namespace ChartRendering.Text
 			return result;
 		}
 
-		/// <summary>Screen points of points of the current plane.</summary>
-		internal object fmr(PointF[] points)
-		{
-			return TransformPoints(points);
-		}
-
 		/// <summary>The transform that takes a fill's bounds on the current plane to the screen.</summary>
-		internal Matrix fmt(Backdrop fillStyle)
+		internal Matrix GetFillTransform(Backdrop fillStyle)
 		{
 			RectangleF bounds = fillStyle.Bounds;
 			if (ProjectionType != ProjectionType.Perspective || bounds.Width <= 0 || bounds.Height <= 0)
@@ -99,7 +93,7 @@ namespace ChartRendering.Text
 		}
 
 		/// <summary>Lights the side of a cone: solid fills get the lit colour, others a shade over them.</summary>
-		private void fnd(Backdrop fillStyle, PolarPolygon polygon)
+		private void LightPolarPolygon(Backdrop fillStyle, PolarPolygon polygon)
 		{
 			double middle = (polygon.StartAngle + polygon.EndAngle) / 2;
 			Vector3d normal = Vector3d.Unit(Vector3d.Sum(

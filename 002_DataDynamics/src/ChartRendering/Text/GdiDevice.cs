@@ -265,7 +265,7 @@ namespace ChartRendering.Text
 					vectors[i] = Project(vectors[i]);
 				}
 
-				result = fmq(vectors);
+				result = ProjectedToScreen(vectors);
 				return result;
 			}
 
@@ -448,14 +448,14 @@ namespace ChartRendering.Text
 			{
 				DrawLitPolarPolygon(lineStyle, fillStyle, item as PolarPolygon,
 					new PolarPolygonDrawer(DrawPolarPolygonShape),
-					new PolarLightmapDrawer(fnd));
+					new PolarLightmapDrawer(LightPolarPolygon));
 			}
 
 			foreach (object item in frontPolygons)
 			{
 				DrawLitPolarPolygon(lineStyle, fillStyle, item as PolarPolygon,
 					new PolarPolygonDrawer(DrawPolarPolygonShape),
-					new PolarLightmapDrawer(fnd));
+					new PolarLightmapDrawer(LightPolarPolygon));
 			}
 		}
 
@@ -682,14 +682,14 @@ namespace ChartRendering.Text
 		private Brush CreateFillBrush(Backdrop fillStyle)
 		{
 			// Solid and pattern brushes do not depend on geometry. Other styles get a transform
-			// from fmt so they follow the current plane.
+			// from GetFillTransform so they follow the current plane.
 			bool isPlain =
 				fillStyle.GraphicsBackdropStyle == BackdropStyle.Solid
 				|| fillStyle.GraphicsBackdropStyle == BackdropStyle.Pattern;
 
 			return isPlain
 				? ChartGraphics.CreateBrush(fillStyle)
-				: ChartGraphics.CreateBrushWithTransform(fillStyle, fmt(fillStyle));
+				: ChartGraphics.CreateBrushWithTransform(fillStyle, GetFillTransform(fillStyle));
 		}
 
 		private void DrawLightmap(PointF[] polygon, Color[] colors)
@@ -1333,7 +1333,7 @@ namespace ChartRendering.Text
 					try
 					{
 						// A temporary plane is set with its origin at the first vertex and its x
-						// axis along the chord. fmt then fits the fill to a rectangle of chord
+						// axis along the chord. GetFillTransform then fits the fill to a rectangle of chord
 						// length by width. The finally block restores the renderer plane.
 						device.SetPlane(
 							currentOrigin,
@@ -1345,7 +1345,7 @@ namespace ChartRendering.Text
 						bounds = new RectangleF(0, 0, currentOrtYLength, width);
 						rectangleStyle.FitToRectangle(bounds);
 
-						transformation = device.fmt(rectangleStyle);
+						transformation = device.GetFillTransform(rectangleStyle);
 					}
 					finally
 					{
@@ -1690,7 +1690,7 @@ namespace ChartRendering.Text
 					{
 						this.device.DrawLitPolarPolygon(
 							sector.Line, sector.Fill,
-						polygon, this.device.DrawPolarPolygonShape, this.device.fnd);
+						polygon, this.device.DrawPolarPolygonShape, this.device.LightPolarPolygon);
 					}
 
 					if (i == second)
@@ -1729,7 +1729,7 @@ namespace ChartRendering.Text
 
 							this.device.DrawLitPolarPolygon(
 								sector.Line, sector.Fill,
-								bound, this.device.DrawPolarPolygonShape, this.device.fnd);
+								bound, this.device.DrawPolarPolygonShape, this.device.LightPolarPolygon);
 						}
 					}
 				}
