@@ -201,7 +201,6 @@ namespace DataDynamics.ActiveReports.Chart
 
 		internal ChartCore.LineBorder GetCoreBorder(int generation) { return ToCoreObject(generation); }
 		internal ChartCore.LineBorder ToCoreBorder(int generation) { return ToCoreObject(generation); }
-		internal ChartCore.LineBorder aei(int generation) { return ToCoreObject(generation); }
 
 		public override object Clone()
 		{

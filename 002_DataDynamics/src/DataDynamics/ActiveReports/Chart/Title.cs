@@ -407,7 +407,7 @@ namespace DataDynamics.ActiveReports.Chart
 		internal void PopulateCoreTitle( global::ChartCore.TextLabel coreTitle, int generation )
 		{
 			coreTitle.Backdrop = (global::ChartCore.BackdropElement)this.Backdrop.GetCoreObject( generation );
-			coreTitle.Border = Border.aei(generation);
+			coreTitle.Border = Border.ToCoreObject(generation);
 			coreTitle.TextStyle = Font.GetCoreObject( generation );
 			coreTitle.Text = Text;
 			coreTitle.Visible = Visible;
