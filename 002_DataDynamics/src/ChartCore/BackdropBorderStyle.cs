@@ -1,5 +1,5 @@
 using System;
-using dp=DataDynamics.ActiveReports.Chart.Graphics;
+using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace ChartCore
 {
@@ -13,8 +13,8 @@ namespace ChartCore
 		/// <summary>
 		/// Both backdrops are null until assigned.
 		/// </summary>
-		private dp.Backdrop innerBackdrop = null;
-        private dp.Backdrop outerBackdrop = null;
+		private Backdrop innerBackdrop = null;
+        private Backdrop outerBackdrop = null;
 
 		#endregion
 
@@ -33,13 +33,13 @@ namespace ChartCore
 
         #region Properties
 
-        public dp.Backdrop InnerBackdrop
+        public Backdrop InnerBackdrop
         {
             get { return innerBackdrop; }
             set { innerBackdrop = value; }
         }
 
-        public dp.Backdrop OuterBackdrop
+        public Backdrop OuterBackdrop
         {
             get { return outerBackdrop; }
             set { outerBackdrop = value; }

@@ -1,5 +1,5 @@
 using System;
-using dp=DataDynamics.ActiveReports.Chart.Graphics;
+using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace ChartCore
 {
@@ -57,7 +57,7 @@ namespace ChartCore
 			set { height = value; }
 		}
 
-		public dp.Line Outline
+		public Line Outline
 		{
 			get { return outline; }
 			set { outline = value; }
@@ -91,7 +91,7 @@ namespace ChartCore
 		/// <summary>
 		/// Null means no outline line is set for the marker.
 		/// </summary>
-		private dp.Line outline = null;
+		private Line outline = null;
 		private float rotation = 0;
 
 		#endregion

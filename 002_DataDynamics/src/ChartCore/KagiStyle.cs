@@ -1,4 +1,4 @@
-using dp=DataDynamics.ActiveReports.Chart.Graphics;
+using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace ChartCore
 {
@@ -28,8 +28,8 @@ namespace ChartCore
         /// Thickness is stored as given, with no range check.
         /// </summary>
         private float thickness = 1.0F;
-		private dp.Line innerLine=null;
-		private dp.Line outerLine=null;
+		private Line innerLine=null;
+		private Line outerLine=null;
 
 		#endregion
 
@@ -47,13 +47,13 @@ namespace ChartCore
 			set { thickness = value; }
 		}
 
-		public dp.Line InnerLine
+		public Line InnerLine
 		{
 			get{return innerLine;}
 			set{innerLine = value;}
 		}
 
-		public dp.Line OuterLine
+		public Line OuterLine
 		{
 			get{return outerLine;}
 			set{outerLine=value;}

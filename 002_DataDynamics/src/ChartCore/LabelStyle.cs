@@ -1,4 +1,4 @@
-using dp=DataDynamics.ActiveReports.Chart.Graphics;
+using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace ChartCore
 {
@@ -15,9 +15,9 @@ namespace ChartCore
 		/// <summary>
 		/// The border and both backdrops are null until assigned.
 		/// </summary>
-		private dp.Line border = null;
-        private dp.Backdrop fillBackdrop = null;
-        private dp.Backdrop shadowBackdrop = null;
+		private Line border = null;
+        private Backdrop fillBackdrop = null;
+        private Backdrop shadowBackdrop = null;
 
 		#endregion
 
@@ -29,19 +29,19 @@ namespace ChartCore
 			set { digits = value; }
 		}
 
-		public dp.Line Border
+		public Line Border
 		{
 			get{return border;}
 			set{border = value;}
 		}
 
-        public dp.Backdrop FillBackdrop
+        public Backdrop FillBackdrop
         {
             get { return fillBackdrop; }
             set { fillBackdrop = value; }
         }
 
-        public dp.Backdrop ShadowBackdrop
+        public Backdrop ShadowBackdrop
         {
             get { return shadowBackdrop; }
             set { shadowBackdrop = value; }

@@ -1,6 +1,6 @@
 using System;
 using System.Drawing;
-using ip=DataDynamics.ActiveReports.Chart.Graphics;
+using DataDynamics.ActiveReports.Chart.Graphics;
 using ChartData;
 using ChartRendering.Shapes;
 
@@ -98,22 +98,22 @@ namespace ChartCore
 
 		#region Methods
 
-		public override void Prepare(ip.GraphicsDevice device)
+		public override void Prepare(GraphicsDevice device)
 		{
 		}
 
-		protected override void draw(ip.GraphicsDevice device)
+		protected override void draw(GraphicsDevice device)
 		{
             if (!Visible)
                 return;
 
-			ip.Vector3d xAxis=ip.Vector3d.VectorProduct(firstAxis.Axis, secondAxis.Axis);
+			Vector3d xAxis=Vector3d.VectorProduct(firstAxis.Axis, secondAxis.Axis);
 			if(device.SwapAxes)
-				xAxis=ip.Vector3d.Negate(xAxis);
+				xAxis=Vector3d.Negate(xAxis);
 
 			// The grid is skipped only when the plane value is zero and the projection is
 			// Identical.
-			bool drawGrid = (xAxis.huu!=0.0F || device.ProjectionType!=ip.ProjectionType.Identical);
+			bool drawGrid = (xAxis.huu!=0.0F || device.ProjectionType!=ProjectionType.Identical);
 
 			using(new ChartUtil.RegisteredDrawScope(this, device))
 			{
@@ -122,27 +122,27 @@ namespace ChartCore
 				{
 					Backdrop.Backdrop.IsInvertedY = true;
 				}
-				device.SetPlane(ip.Vector3d.Zero, firstAxis.Axis, secondAxis.Axis);
+				device.SetPlane(Vector3d.Zero, firstAxis.Axis, secondAxis.Axis);
 				float thickness=0.0F;
 				if(Backdrop!=null)
 				{
 					RectangleF rect=new RectangleF(0, 0, firstAxis.Size, secondAxis.Size);
 					// The backdrop is cloned, so fitting it to the wall rectangle leaves the
 					// shared backdrop unchanged.
-					ip.Backdrop bd=(ip.Backdrop)Backdrop.Backdrop.Clone();
+					Backdrop bd=(Backdrop)Backdrop.Backdrop.Clone();
 					bd.FitToRectangle(rect);
-					ip.GraphicShape bdps=null;
+					GraphicShape bdps=null;
 					// A box with depth is drawn only when the thickness is positive and the
 					// projection is not Identical; otherwise a flat backdrop is used, and only
 					// when the grid is drawn.
-					if(wallThickness>0.0F && device.ProjectionType!=ip.ProjectionType.Identical)			
+					if(wallThickness>0.0F && device.ProjectionType!=ProjectionType.Identical)			
 					{
 						bdps=new BoxShape(null, bd, rect);
 						thickness=wallThickness;
-						bool treeD = (ip.Vector3d.ScalarProduct(ip.Vector3d.VectorProduct(firstAxis.Axis, secondAxis.Axis), ip.Vector3d.UnitZ)!=0.0F);
+						bool treeD = (Vector3d.ScalarProduct(Vector3d.VectorProduct(firstAxis.Axis, secondAxis.Axis), Vector3d.UnitZ)!=0.0F);
 						// In orthogonal projection with depth, the thickness is divided by 1 plus
 						// the length of (OffsetX, OffsetY); with 3 and 4 it becomes thickness/6.
-						if(device.ProjectionType==ip.ProjectionType.Orthogonal && treeD)
+						if(device.ProjectionType==ProjectionType.Orthogonal && treeD)
 							thickness/=1f+(float)Math.Sqrt(device.OffsetX*device.OffsetX + device.OffsetY*device.OffsetY);
 						((BoxShape) bdps).Depth = thickness;
 					}
@@ -155,23 +155,23 @@ namespace ChartCore
 						bdps.Draw(device);
 				}
 				// The side planes are drawn only after a box gave the wall a positive thickness.
-				if(thickness>0.0F && device.ProjectionType!=ip.ProjectionType.Identical)
+				if(thickness>0.0F && device.ProjectionType!=ProjectionType.Identical)
 				{
 					//left plane
-					ip.Vector3d yAxis=ip.Vector3d.VectorProduct(secondAxis.Axis, firstAxis.Axis);
+					Vector3d yAxis=Vector3d.VectorProduct(secondAxis.Axis, firstAxis.Axis);
 					if(device.SwapAxes)
-						yAxis=ip.Vector3d.Negate(yAxis);		
-					ip.Vector3d yz=ip.Vector3d.Multiply(firstAxis.Axis, firstAxis.Size);
+						yAxis=Vector3d.Negate(yAxis);		
+					Vector3d yz=Vector3d.Multiply(firstAxis.Axis, firstAxis.Size);
 					// Each side plane is set and its grid lines drawn only when IsPlaneOrientedToObserver accepts the
 					// plane.
-					if(device.IsPlaneOrientedToObserver(yz, secondAxis.Axis, ip.Vector3d.Negate(yAxis)))
+					if(device.IsPlaneOrientedToObserver(yz, secondAxis.Axis, Vector3d.Negate(yAxis)))
 					{
 						device.SetPlane(yz, secondAxis.Axis,yAxis);
 						DrawAxisGridLines(device, secondAxis, thickness, true);
 					}
 		
 					//bottom plane
-					ip.Vector3d xz=ip.Vector3d.Multiply(secondAxis.Axis, secondAxis.Size);
+					Vector3d xz=Vector3d.Multiply(secondAxis.Axis, secondAxis.Size);
 					if(device.IsPlaneOrientedToObserver(xz, firstAxis.Axis, yAxis))
 					{
 						device.SetPlane(xz, firstAxis.Axis, yAxis);
@@ -182,7 +182,7 @@ namespace ChartCore
 
 			if(drawGrid && PlotArea.IsWallVisible(device, this))
 			{
-				device.SetPlane(ip.Vector3d.Zero, firstAxis.Axis, secondAxis.Axis);
+				device.SetPlane(Vector3d.Zero, firstAxis.Axis, secondAxis.Axis);
 				// Lines that are not on top are drawn before the axis grid lines, and lines on top
 				// after them.
 				DrawWallGridLines(device, false);
@@ -201,7 +201,7 @@ namespace ChartCore
             }
         }
         
-        private void DrawWallGridLines(ip.GraphicsDevice device, bool drawOnTopOfGrid)
+        private void DrawWallGridLines(GraphicsDevice device, bool drawOnTopOfGrid)
         {
             if (gridLines == null || gridLines.Count == 0)
                 return;
@@ -274,7 +274,7 @@ namespace ChartCore
 		/// <summary>
 		/// Child axes in CustomAxes are drawn first, then the minor and major ticks of the axis.
 		/// </summary>
-		private void DrawAxisGridLines(ip.GraphicsDevice device, CoreAxis axis, float gridLineWidth, bool isAxis1)
+		private void DrawAxisGridLines(GraphicsDevice device, CoreAxis axis, float gridLineWidth, bool isAxis1)
 		{
             if (!axis.Visible)
                 return;
@@ -288,7 +288,7 @@ namespace ChartCore
 			DrawTickGridLines(device, axis.MajorTick, axis, gridLineWidth, isAxis1);
 		}
 
-        private void DrawTickGridLines(ip.GraphicsDevice device, AxisTick tick, CoreAxis axis, float gridLineWidth, bool isAxis1)
+        private void DrawTickGridLines(GraphicsDevice device, AxisTick tick, CoreAxis axis, float gridLineWidth, bool isAxis1)
         {
             // Nothing is drawn for a disabled tick, a non-positive step, a missing line, or a line
             // with zero weight, zero style, or transparent colour.
@@ -316,16 +316,16 @@ namespace ChartCore
             }//for
         }
 
-		protected override void PreparePlaneSettings(ip.GraphicsDevice device)
+		protected override void PreparePlaneSettings(GraphicsDevice device)
         {
-            device.SetPlane(ip.Vector3d.Zero, firstAxis.Axis, secondAxis.Axis);
+            device.SetPlane(Vector3d.Zero, firstAxis.Axis, secondAxis.Axis);
         }
 
         private bool AreOrthogonal(CoreAxis axis1, CoreAxis axis2)
         {
             // The axes are treated as orthogonal when the absolute product is at most
             // float.Epsilon.
-            return Math.Abs(ip.Vector3d.ScalarProduct(axis1.Axis, axis2.Axis)) <= float.Epsilon;
+            return Math.Abs(Vector3d.ScalarProduct(axis1.Axis, axis2.Axis)) <= float.Epsilon;
         }
 
 		#endregion

@@ -1,4 +1,4 @@
-using dp=DataDynamics.ActiveReports.Chart.Graphics;
+using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace ChartCore
 {
@@ -15,9 +15,9 @@ namespace ChartCore
 		/// <summary>
 		/// The grid line and both backdrops stay null until assigned.
 		/// </summary>
-		private dp.Line gridLine=null;
-        private dp.Backdrop minorBackdrop = null;
-        private dp.Backdrop majorBackdrop = null;
+		private Line gridLine=null;
+        private Backdrop minorBackdrop = null;
+        private Backdrop majorBackdrop = null;
 
 		#endregion
 
@@ -29,19 +29,19 @@ namespace ChartCore
 			set{spacing = value;}
 		}
 
-		public dp.Line GridLine
+		public Line GridLine
 		{
 			get{return gridLine;}
 			set{gridLine = value;}
 		}
 
-        public dp.Backdrop MinorBackdrop
+        public Backdrop MinorBackdrop
         {
             get { return minorBackdrop; }
             set { minorBackdrop = value; }
         }
 
-        public dp.Backdrop MajorBackdrop
+        public Backdrop MajorBackdrop
         {
             get { return majorBackdrop; }
             set { majorBackdrop = value; }

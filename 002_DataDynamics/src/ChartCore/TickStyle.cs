@@ -1,4 +1,4 @@
-using dp=DataDynamics.ActiveReports.Chart.Graphics;
+using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace ChartCore
 {
@@ -16,8 +16,8 @@ namespace ChartCore
 		/// Density defaults to 3 and is stored without any range check.
 		/// </summary>
 		private int density = 3;
-		private dp.Line majorLine =null;
-		private dp.Line minorLine = null;
+		private Line majorLine =null;
+		private Line minorLine = null;
 
 		#endregion
 
@@ -35,13 +35,13 @@ namespace ChartCore
 			set{density = value;}
 		}
 
-		public dp.Line MajorLine
+		public Line MajorLine
 		{
 			get{return majorLine;}
 			set{majorLine=value;}
 		}
 
-		public dp.Line MinorLine
+		public Line MinorLine
 		{
 			get{return minorLine;}
 			set{minorLine=value;}

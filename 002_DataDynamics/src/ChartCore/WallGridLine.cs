@@ -1,4 +1,4 @@
-using ip=DataDynamics.ActiveReports.Chart.Graphics;
+using DataDynamics.ActiveReports.Chart.Graphics;
 
 namespace ChartCore
 {
@@ -70,7 +70,7 @@ namespace ChartCore
 		/// Walks up the ParentAxis chain to find the top axis, which is used as the primary axis; it is
 		/// null when no Axis is set.
 		/// </summary>
-		public override void Prepare(ip.GraphicsDevice device)
+		public override void Prepare(GraphicsDevice device)
 		{
 			base.Prepare (device);
             primaryAxis = null;
@@ -87,7 +87,7 @@ namespace ChartCore
             }
         }
 
-		protected override void draw(ip.GraphicsDevice device)
+		protected override void draw(GraphicsDevice device)
 		{
 			base.draw (device);
 		}

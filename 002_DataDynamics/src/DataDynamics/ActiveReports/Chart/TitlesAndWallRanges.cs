@@ -2,10 +2,8 @@ using System;
 using System.Collections;
 using System.ComponentModel;
 using System.ComponentModel.Design;
-using prg=DataDynamics.ActiveReports.Chart.Globalization;
-using gcg=DataDynamics.ActiveReports.Chart.Graphics;
-using cnv=DataDynamics.ActiveReports.Chart.Exchange;
-using an=DataDynamics.ActiveReports.Chart.Annotations;
+using DataDynamics.ActiveReports.Chart.Globalization;
+using DataDynamics.ActiveReports.Chart.Graphics;
 using DataDynamics.ActiveReports.Chart.InternalC;
 
 namespace DataDynamics.ActiveReports.Chart
@@ -239,7 +237,7 @@ namespace DataDynamics.ActiveReports.Chart
 			{
 				string name=t.Name;
 				if(names.Contains(name))
-					throw new ArgumentException(prg::ResourceLoader.GetFormattedString("Exception_NonUniqueName",new object[]{"Title",name}),"Name");
+					throw new ArgumentException(ResourceLoader.GetFormattedString("Exception_NonUniqueName",new object[]{"Title",name}),"Name");
 				names.Add(name);
 			}
 		}
@@ -275,7 +273,7 @@ namespace DataDynamics.ActiveReports.Chart
 		public override object Clone()
 		{
 			WallRange p=(WallRange)base.Clone();
-			p.Backdrop=(gcg::Backdrop)_backdrop.Clone();
+			p.Backdrop=(Backdrop)_backdrop.Clone();
 			p.Border=(Border)_border.Clone();
 
 			p._adjacentAxes=new AxesCollection();
@@ -423,7 +421,7 @@ namespace DataDynamics.ActiveReports.Chart
 		double _startValue=0;
 		double _endValue=0;
 
-		gcg.Backdrop _backdrop;
+		Backdrop _backdrop;
 		Border _border;
 		AxesCollection _adjacentAxes;
 

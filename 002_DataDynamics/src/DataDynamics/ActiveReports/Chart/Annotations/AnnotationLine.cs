@@ -2,9 +2,8 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Drawing.Design;
-using prg=DataDynamics.ActiveReports.Chart.Globalization;
+using DataDynamics.ActiveReports.Chart.Globalization;
 using Gr=DataDynamics.ActiveReports.Chart.Graphics;
-using an=DataDynamics.ActiveReports.Chart.Annotations;
 using DataDynamics.ActiveReports.Chart.InternalC;
 
 namespace DataDynamics.ActiveReports.Chart.Annotations
@@ -122,7 +121,7 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 			set
 			{
 				if(value<MinConnectionIndex || value>MaxConnectionIndex)
-					throw new ArgumentException(prg::ResourceLoader.GetFormattedString("Exception_Argument_InvalidRange",new object[]{value,"StartConnectionIndex",MinConnectionIndex,MaxConnectionIndex}),"StartConnectionIndex");
+					throw new ArgumentException(ResourceLoader.GetFormattedString("Exception_Argument_InvalidRange",new object[]{value,"StartConnectionIndex",MinConnectionIndex,MaxConnectionIndex}),"StartConnectionIndex");
 				_start_inx=value;
 				((IGraphItem)this).IsDirty=true;
 			}
@@ -136,7 +135,7 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 			set
 			{
 				if(value<MinConnectionIndex || value>MaxConnectionIndex)
-					throw new ArgumentException(prg::ResourceLoader.GetFormattedString("Exception_Argument_InvalidRange",new object[]{value,"EndConnectionIndex",MinConnectionIndex,MaxConnectionIndex}),"EndConnectionIndex");
+					throw new ArgumentException(ResourceLoader.GetFormattedString("Exception_Argument_InvalidRange",new object[]{value,"EndConnectionIndex",MinConnectionIndex,MaxConnectionIndex}),"EndConnectionIndex");
 				_end_inx=value;
 				((IGraphItem)this).IsDirty=true;
 			}

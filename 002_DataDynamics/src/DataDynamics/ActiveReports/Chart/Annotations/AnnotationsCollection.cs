@@ -7,10 +7,7 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Xml;
 using DataDynamics.ActiveReports.Chart.InternalC;
-using Gr=DataDynamics.ActiveReports.Chart.Graphics;
-using gcg=DataDynamics.ActiveReports.Chart.Graphics;
-using an=DataDynamics.ActiveReports.Chart.Annotations;
-using prs=DataDynamics.ActiveReports.Chart.Exchange;
+using DataDynamics.ActiveReports.Chart.Exchange;
 
 namespace DataDynamics.ActiveReports.Chart.Annotations
 {
@@ -228,10 +225,10 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 		protected override void OnInsertComplete(int index, object value)
 		{
 			Annotation ann=(Annotation)value;
-			if(ann is an::AnnotationTextBar)
+			if(ann is AnnotationTextBar)
 			{
 				//Check Name
-				SetAnnotation((an::AnnotationTextBar)ann);
+				SetAnnotation((AnnotationTextBar)ann);
 			}
 			((IGraphItem)ann).AttachParent(this);
 		}
@@ -239,10 +236,10 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 		protected override void OnSetComplete(int index, object oldValue, object newValue)
 		{
 			Annotation ann=(Annotation)newValue;
-			if(ann is an::AnnotationTextBar)
+			if(ann is AnnotationTextBar)
 			{
 				//Check Name
-				SetAnnotation((an::AnnotationTextBar)ann);
+				SetAnnotation((AnnotationTextBar)ann);
 			}
 			((IGraphItem)ann).AttachParent(this);
 		}
@@ -278,17 +275,17 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 				|| generation!=0 && generation!=_2dAnnCol_Generation)
 			{
 				_2dAnnCol=new ChartCore.CoreAnnotationCollection();
-				foreach(an::Annotation ann in this)
+				foreach(Annotation ann in this)
 				{
 					ChartCore.CoreAnnotation _2dAnn=(ChartCore.CoreAnnotation)ann.GetCoreObject(generation);
 					if(_2dAnn is ChartCore.CoreConnectableAnnotation)
 						_2dAnnCol.Annotations.Add(_2dAnn);
 				}
-				foreach(an::Annotation ann in this)
+				foreach(Annotation ann in this)
 				{
-					if(ann is an::AnnotationLine)
+					if(ann is AnnotationLine)
 					{
-						an::AnnotationLine al=(an::AnnotationLine)ann;
+						AnnotationLine al=(AnnotationLine)ann;
 						ChartCore.CoreAnnotationLine _2dAnnLine=(ChartCore.CoreAnnotationLine)al.GetCoreObject(generation);
 						_2dAnnCol.Annotations.Add(_2dAnnLine);
 						// Core objects are cached per annotation, so this returns the same
@@ -360,7 +357,7 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 		{
 			this.Clear();
 
-			Type t=typeof(an::Annotation);
+			Type t=typeof(Annotation);
 			Assembly asm=t.Assembly;
 			Hashtable annotationTypes=new Hashtable();
 			foreach(Type t2 in asm.GetExportedTypes())
@@ -377,7 +374,7 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 				{
 					ConstructorInfo ci=annType.GetConstructor(new Type[0]);
 					object ann=ci.Invoke(null);
-					prs.GraphXmlHelper.DeserializeNode(ref ann,annNode,annType,context);
+					GraphXmlHelper.DeserializeNode(ref ann,annNode,annType,context);
 					Add((Annotation)ann);
 				}
 			}
@@ -392,7 +389,7 @@ namespace DataDynamics.ActiveReports.Chart.Annotations
 			XmlElement coll=context.Doc.CreateElement(nodeName);
 			foreach(Annotation ann in this)
 			{
-				XmlNode n=prs.GraphXmlHelper.SerializeNode(ann,ann.GetType().Name,context);
+				XmlNode n=GraphXmlHelper.SerializeNode(ann,ann.GetType().Name,context);
 				coll.AppendChild(n);
 			}
 			return coll;
