@@ -40,7 +40,6 @@ namespace ChartCore
 
 		public Backdrop OwnedBackdrop { get { return backdrop; } }
 		public Backdrop ChartBackdrop { get { return backdrop; } }
-		public Backdrop haa { get { return backdrop; } }
 
 		/// <summary>
 		/// Prepare backdrop fill.

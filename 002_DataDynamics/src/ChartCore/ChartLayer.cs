@@ -848,7 +848,6 @@ namespace ChartCore
 			set{seriesStyle = value;}
 		}
 
-		public StyleBase hbj { get { return seriesStyle; } }
 		public StyleBase Style { get { return seriesStyle; } }
 		public StyleBase BarStyle { get { return seriesStyle; } }
 

@@ -162,7 +162,7 @@ namespace ChartCore
 		/// </summary>
 		public Line GetPointLine(int pointIndex)
 		{
-			BorderFillStyle s=(PointStyles!=null && PointStyles.HasSeriesStyle(pointIndex)?PointStyles[pointIndex].hbj:SeriesStyle) as BorderFillStyle;
+			BorderFillStyle s=(PointStyles!=null && PointStyles.HasSeriesStyle(pointIndex)?PointStyles[pointIndex].SeriesStyle:SeriesStyle) as BorderFillStyle;
 			if(s!=null && s.Edge!=null)
 				return s.Edge;
             return null;
@@ -174,7 +174,7 @@ namespace ChartCore
         /// </summary>
         public Backdrop GetPointBackdrop(int pointIndex, System.Drawing.RectangleF rectangleToFeet, bool invertY)
         {
-            BorderFillStyle s = (PointStyles != null && PointStyles.HasSeriesStyle(pointIndex) ? PointStyles[pointIndex].hbj : SeriesStyle) as BorderFillStyle;
+            BorderFillStyle s = (PointStyles != null && PointStyles.HasSeriesStyle(pointIndex) ? PointStyles[pointIndex].SeriesStyle : SeriesStyle) as BorderFillStyle;
             if (s != null && s.Fill != null)
             {
                 Backdrop backdrop = s.Fill.Backdrop;

@@ -80,9 +80,7 @@ namespace ChartCore
 			set{ bounds=value;}
 		}
 
-		public RectangleF hbz { get { return bounds; } set { bounds = value; } }
 		public string Markers { get { return text ?? string.Empty; } }
-		public string hby { get { return Markers; } }
 		
 		#endregion // *** Public Properties ***
 

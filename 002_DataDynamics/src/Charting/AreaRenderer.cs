@@ -58,12 +58,12 @@ namespace Charting
 							);
 
 					// Scale backdrop to available space
-					l.Fill.haa.IsInvertedY = true;
+					l.Fill.Backdrop.IsInvertedY = true;
 					// Fits the backdrop to the accumulated bounds, so gradients span every run
 					// drawn so far, not just this one.
-					l.Fill.haa.FitToRectangle(r);
+					l.Fill.Backdrop.FitToRectangle(r);
 
-					Backdrop bd = l.Fill.haa;
+					Backdrop bd = l.Fill.Backdrop;
 
 					if (bd != null)
 						device.DrawPolygon(bd, bounds);

@@ -223,7 +223,7 @@ namespace Charting
 			bool barInvisible = !base.CalcBarRect ( sv, seriesNo, pointIndex, ref rcBar, ref ptMarkerPoint );
 			
 			// Получаем стиль: бэкдроп и атрибуты линии рамки
-			BorderFillStyle seriesStyle = sv.PointStyles[pointIndex].hbj as BorderFillStyle;
+			BorderFillStyle seriesStyle = sv.PointStyles[pointIndex].SeriesStyle as BorderFillStyle;
 
 			bool lineIsNotZeroWeight = ( seriesStyle != null && seriesStyle.Edge != null && seriesStyle.Edge.Weight > 0 );
             Line borderAttrs = (!barInvisible && lineIsNotZeroWeight) ? seriesStyle.Edge : null;
@@ -234,7 +234,7 @@ namespace Charting
 			{
 				// The style's fill is cloned so that inverting and fitting it here leave the
 				// shared style unchanged.
-				backdrop = seriesStyle.Fill.haa.Clone() as Backdrop;
+				backdrop = seriesStyle.Fill.Backdrop.Clone() as Backdrop;
 				backdrop.IsInvertedY = true;
 				// A bar of zero height gets no fill; then only a visible border keeps the shape.
 				backdrop.FitToRectangle(rcBar );

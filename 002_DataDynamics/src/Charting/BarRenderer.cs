@@ -59,7 +59,7 @@ namespace Charting
 		protected override void GetPointShape(ChartSeries sv, int seriesNo, int pointIndex, 
 			out GraphicShape shape, out PointF markerPointOut)
 		{
-			BorderFillStyle ptSt = sv.PointStyles[pointIndex].hbj as BorderFillStyle;
+			BorderFillStyle ptSt = sv.PointStyles[pointIndex].SeriesStyle as BorderFillStyle;
 
 			// Calculate the rectangle that represents the bar (boundary)
 			RectangleF bR = RectangleF.Empty;

@@ -61,11 +61,11 @@ namespace Charting
 			Backdrop pBackDrop = null;
             if (seriesStyle.Paint != null)
             {
-                pBackDrop = seriesStyle.Paint.haa;
+                pBackDrop = seriesStyle.Paint.Backdrop;
             }
             else if (seriesStyle.Fill != null)
             {
-                pBackDrop = seriesStyle.Fill.haa;
+                pBackDrop = seriesStyle.Fill.Backdrop;
             }			
 			
 			// The tension stored in this.tension is 0.5, the same value GetAreaTop passes to AddCurve, so
@@ -130,7 +130,7 @@ namespace Charting
 				
 				RectangleF rcBackdrop = new RectangleF( 0, 0, seriesStyle.Gap, maxY - minY );
 
-				Backdrop fillBKD = (seriesStyle.Fill != null) ? seriesStyle.Fill.haa : seriesStyle.Paint.haa;
+				Backdrop fillBKD = (seriesStyle.Fill != null) ? seriesStyle.Fill.Backdrop : seriesStyle.Paint.Backdrop;
 
 				// A horizontal centre gradient is replaced by its second colour alone on a side;
 				// other fills are stretched over the side rectangle.
@@ -171,7 +171,7 @@ namespace Charting
 				
 				RectangleF rcBackdrop = new RectangleF( 0, 0, Math.Abs(p2.X - p1.X), seriesStyle.Gap );
 				
-				Backdrop fillBKD = (seriesStyle.Fill != null) ? seriesStyle.Fill.haa : seriesStyle.Paint.haa;
+				Backdrop fillBKD = (seriesStyle.Fill != null) ? seriesStyle.Fill.Backdrop : seriesStyle.Paint.Backdrop;
 				
 				if(fillBKD.GraphicsBackdropStyle == BackdropStyle.Gradient && fillBKD.Gradient == GradientType.HorizontalCenter )
 					fillBKD = new Backdrop( fillBKD.GraphicsColor2 );

@@ -91,11 +91,11 @@ namespace Charting
             // The series paint is used before the plain fill when both are set.
             if (depthStyle.Paint != null)
             {
-                pBackDrop = depthStyle.Paint.haa;
+                pBackDrop = depthStyle.Paint.Backdrop;
             }
             else if (depthStyle.Fill != null)
             {
-                pBackDrop = depthStyle.Fill.haa;
+                pBackDrop = depthStyle.Fill.Backdrop;
             }
 
 

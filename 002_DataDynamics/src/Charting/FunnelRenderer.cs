@@ -172,7 +172,7 @@ namespace Charting
 				#endregion
 
 				#region 'Create Markers'
-				if (sv.DefaultShape != null && sv.DefaultShape.LabelStyle != null && sv.DefaultShape.LabelStyle.hby.Length > 0)
+				if (sv.DefaultShape != null && sv.DefaultShape.LabelStyle != null && sv.DefaultShape.LabelStyle.Markers.Length > 0)
 				{
 					lines.AddRange(
 						this.CreatePointNumbers(center, bounds, bottomFactor, layerWidth, sv, 
@@ -293,7 +293,7 @@ namespace Charting
 				#endregion
 
 				#region 'Create Markers'
-				if (sv.DefaultShape != null && sv.DefaultShape.LabelStyle != null && sv.DefaultShape.LabelStyle.hby.Length > 0)
+				if (sv.DefaultShape != null && sv.DefaultShape.LabelStyle != null && sv.DefaultShape.LabelStyle.Markers.Length > 0)
 				{
 					// Current point
 					lines.AddRange(

@@ -158,7 +158,7 @@ namespace Charting
 				}
 				if (marker != null && markerPoints[i] != PointF.Empty)
 				{
-					marker.LabelStyle.hbz = new System.Drawing.RectangleF(
+					marker.LabelStyle.Bounds = new System.Drawing.RectangleF(
 						0, 0,
 						this.Layer.AxisX.Size,
 						this.Layer.AxisY.Size
@@ -167,9 +167,9 @@ namespace Charting
 					// map it back.
 					using (new ChartUtil.RegisteredDrawScope(sv.Container, device, iPoint))
 					{
-						marker.FillStyle.haa.IsInvertedY = true;
+						marker.FillStyle.Backdrop.IsInvertedY = true;
 						marker.DrawAt(device, markerPoints[i],
-							this.Layer.FormatLabel(sv, iPoint, marker.LabelStyle.hby));
+							this.Layer.FormatLabel(sv, iPoint, marker.LabelStyle.Markers));
 					}
 				}
 			}

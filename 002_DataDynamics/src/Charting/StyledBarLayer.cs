@@ -41,7 +41,7 @@ namespace Charting
 			bool barInvisible = !base.CalcBarRect ( sv, seriesNo, pointIndex, ref rcBar, ref ptMarkerPoint );
 			
 			// Получаем стиль: бэкдроп и атрибуты линии рамки
-			BorderFillStyle seriesStyle = sv.PointStyles[pointIndex].hbj as BorderFillStyle;
+			BorderFillStyle seriesStyle = sv.PointStyles[pointIndex].SeriesStyle as BorderFillStyle;
 
             bool lineIsNotZeroWeight = (seriesStyle != null && seriesStyle.Edge != null && seriesStyle.Edge.Weight > 0);
             Line borderAttrs = (!barInvisible && lineIsNotZeroWeight) ? seriesStyle.Edge : null;
@@ -50,7 +50,7 @@ namespace Charting
 			//стиль позволяет прорисовывать либо фон, либо линию
 			if ((seriesStyle != null) && (seriesStyle.Fill != null) && (rcBar.Height > 0))
 			{
-				backdrop = seriesStyle.Fill.haa.Clone() as Backdrop;
+				backdrop = seriesStyle.Fill.Backdrop.Clone() as Backdrop;
 				backdrop.IsInvertedY = true;
 			}
 
