@@ -114,10 +114,10 @@ namespace Charting
 		{
 			switch (idx)
 			{
-				case ScaleMode.heb:
+				case ScaleMode.values:
 					return 1;
-				case ScaleMode.hec:
-				case ScaleMode.hee:
+				case ScaleMode.yvalues:
+				case ScaleMode.YValue:
 					return 0;
 			}
 			return -1;

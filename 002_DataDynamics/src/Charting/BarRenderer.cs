@@ -14,18 +14,18 @@ namespace Charting
 		}
 
 		/// <summary>
-		/// Returns 2 for hse and 0 for hsf and hsh. Any other mode returns -1.
+		/// Returns 2 for values and 0 for yvalues and YValue. Any other mode returns -1.
 		/// </summary>
 		public override int SeriesIndex(ScaleMode idx)
 		{
 			int retVal = -1;
 			switch(idx)
 			{
-				case ScaleMode.hse:
+				case ScaleMode.values:
 					retVal = 2;
 					break;
-				case ScaleMode.hsf:
-				case ScaleMode.hsh:
+				case ScaleMode.yvalues:
+				case ScaleMode.YValue:
 					retVal = 0;
 					break;
 			}
@@ -34,14 +34,14 @@ namespace Charting
 		}
 
 		/// <summary>
-		/// For hsf and hsh the result is the indices 0 to n-1, where n is the count returned for
-		/// hse. Any other mode uses the base class.
+		/// For yvalues and YValue the result is the indices 0 to n-1, where n is the count returned for
+		/// values. Any other mode uses the base class.
 		/// </summary>
 		public override int[] SeriesIndexA(ScaleMode idx)
 		{
-			int seriesCount = this.SeriesIndex(ScaleMode.hse);
+			int seriesCount = this.SeriesIndex(ScaleMode.values);
 
-			if (idx == ScaleMode.hsf || idx == ScaleMode.hsh)
+			if (idx == ScaleMode.yvalues || idx == ScaleMode.YValue)
 			{
 				int[] indices = new int[seriesCount];
 				for (int i = 0; i < seriesCount; i++)

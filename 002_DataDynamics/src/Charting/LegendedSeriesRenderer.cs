@@ -39,7 +39,7 @@ namespace Charting
 		protected override void DrawSeriesPoint(GraphicsDevice device, float x, int dataSetItem, out System.Drawing.PointF markerPoint)
 		{
 			// High and low come first; open and close follow when the series has four values.
-			int count = SeriesIndex(ScaleMode.hse);
+			int count = SeriesIndex(ScaleMode.values);
 			double hi = seriesSettings[0][dataSetItem], low = seriesSettings[1][dataSetItem];
 			double open = count > 2 ? seriesSettings[2][dataSetItem] : hi;
 			double close = count > 3 ? seriesSettings[3][dataSetItem] : low;
@@ -52,7 +52,7 @@ namespace Charting
 
 		public override int SeriesIndex(ScaleMode idx)
 		{
-			if (idx != ScaleMode.hse)
+			if (idx != ScaleMode.values)
 			{
 				return base.SeriesIndex (idx);
 			}
@@ -64,9 +64,9 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			// This is true only while SeriesIndex(hse) returns 4. A subclass that overrides
+			// This is true only while SeriesIndex(values) returns 4. A subclass that overrides
 			// SeriesIndex turns it off.
-			bool hasLegendItems = this.SeriesIndex(ScaleMode.hse) == 4;
+			bool hasLegendItems = this.SeriesIndex(ScaleMode.values) == 4;
 			LegendItemBase item = new HlocLegendItem (seriesView, SeriesRenderer.GetSeriesLabel (seriesView), hasLegendItems);
 			LegendItemBase[] legendItems = new LegendItemBase[]{item};
 			return legendItems;

@@ -147,13 +147,13 @@ namespace Charting
 		{			
 			switch (idx)
 			{
-				case ScaleMode.heb		:
+				case ScaleMode.values		:
 					return 2;
-				case ScaleMode.hec		:
+				case ScaleMode.yvalues		:
 					return 1;
-				case ScaleMode.hed		:
+				case ScaleMode.xvalues		:
 					return 0;
-				case ScaleMode.hee		:
+				case ScaleMode.YValue		:
 					return 1;
 			}
 			return -1;

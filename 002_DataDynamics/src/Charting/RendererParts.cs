@@ -21,7 +21,7 @@ namespace Charting
 			float left = Layer.AxisX.ToWorldFromValue(pointIndex) + leftMargin + barWidth * seriesNo;
 			float from = baselineWorld;
 			float to;
-			if (SeriesIndex(ScaleMode.hse) >= 2 && sv.Points.Count >= 2)
+			if (SeriesIndex(ScaleMode.values) >= 2 && sv.Points.Count >= 2)
 			{
 				from = Layer.AxisY.ToWorldFromValue(sv.Points[0][pointIndex]);
 				to = Layer.AxisY.ToWorldFromValue(sv.Points[1][pointIndex]);

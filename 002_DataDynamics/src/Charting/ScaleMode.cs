@@ -7,10 +7,10 @@ namespace Charting
 	/// </summary>
 	internal enum ScaleMode
 	{
-		None = 0, values = 0, hse = 0, heb = 0, STKX_HIGH = 0, Y = 0, Range = 0,
-		yvalues = 1, hsf = 1, hec = 1, STKX_CLOSE = 1, X = 1, Category = 1,
-		xvalues = 2, XValue = 2, hsg = 2, hed = 2, STKX_LOW = 2, Label = 2,
-		YValue = 3, hsh = 3, hee = 3, STKX_OPEN = 3, Value = 3,
-		YEnd = 4, hsi = 4, hef = 4
+		None = 0, values = 0, STKX_HIGH = 0, Y = 0, Range = 0,
+		yvalues = 1, STKX_CLOSE = 1, X = 1, Category = 1,
+		xvalues = 2, XValue = 2, STKX_LOW = 2, Label = 2,
+		YValue = 3, STKX_OPEN = 3, Value = 3,
+		YEnd = 4
 	}
 }

@@ -2,7 +2,7 @@
 namespace Charting
 {
 	/// <summary>
-	/// Returns 2 for hse, so the legend item is created without the extra entries that the base
+	/// Returns 2 for values, so the legend item is created without the extra entries that the base
 	/// class enables for 4.
 	/// </summary>
 	internal sealed class StackedSeriesRenderer : LegendedSeriesRenderer
@@ -16,11 +16,11 @@ namespace Charting
 			int retVal = -1;
 			switch(idx)
 			{
-				case ScaleMode.hse:
+				case ScaleMode.values:
 					retVal = 2;
 					break;
-				case ScaleMode.hsf:
-				case ScaleMode.hsh:
+				case ScaleMode.yvalues:
+				case ScaleMode.YValue:
 					retVal = 0;
 					break;
 			}

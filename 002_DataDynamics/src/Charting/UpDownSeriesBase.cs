@@ -53,14 +53,14 @@ namespace Charting
 			int retVal = -1;
 			switch(idx)
 			{
-				case ScaleMode.hse:
+				case ScaleMode.values:
 					retVal = 1;
 					break;
-				case ScaleMode.hsf:
-				case ScaleMode.hsh:
+				case ScaleMode.yvalues:
+				case ScaleMode.YValue:
 					retVal = 0;
 					break;
-				case ScaleMode.hsi:
+				case ScaleMode.YEnd:
 					retVal = 1;
 					break;
 			}
