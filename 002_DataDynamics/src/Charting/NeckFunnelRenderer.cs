@@ -184,10 +184,10 @@ namespace Charting
 				{
 					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
 					{
-						bar.hsl = localFactor;
-						bar.hsm = this.shapeDepth;
-						bar.hsk = 4;
-						bar.hsi = 1f;
+						bar.RelativeWidth = localFactor;
+						bar.Angle = this.shapeDepth;
+						bar.Sides = 4;
+						bar.BottomWidthPct = 1f;
 					}
 					shape = bar;
 				}
@@ -212,10 +212,10 @@ namespace Charting
 				{
 					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
 					{
-						bar.hsl = 1f;
-						bar.hsm = this.shapeDepth;
-						bar.hsk = 4;
-						bar.hsi = 1f;
+						bar.RelativeWidth = 1f;
+						bar.Angle = this.shapeDepth;
+						bar.Sides = 4;
+						bar.BottomWidthPct = 1f;
 					}
 					shape = bar;
 				}
@@ -241,10 +241,10 @@ namespace Charting
 					Bar3DShape bar = new Bar3DShape(this.Outline, this.Fill, localBounds);
 					{
 						// Bars have no neck, so they are tapered to the neck width instead.
-						bar.hsl = neckWidth / localBounds.Width;
-						bar.hsm = this.shapeDepth;
-						bar.hsk = 4;
-						bar.hsi = 1f;
+						bar.RelativeWidth = neckWidth / localBounds.Width;
+						bar.Angle = this.shapeDepth;
+						bar.Sides = 4;
+						bar.BottomWidthPct = 1f;
 					}
 					shape = bar;
 				}

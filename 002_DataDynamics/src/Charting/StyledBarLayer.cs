@@ -122,11 +122,11 @@ namespace Charting
 			}
 			
 			// !!!ПАРАМЕТРЫ
-			barsShape.hsl = GetProportion(seriesStyle);
-			barsShape.hsi = seriesStyle.MaxRadius / 100;								// Доля занимаемой ширины
-			barsShape.hsk = sides;								// Определяем сторонность фигуры - сколько углов
+			barsShape.RelativeWidth = GetProportion(seriesStyle);
+			barsShape.BottomWidthPct = seriesStyle.MaxRadius / 100;								// Доля занимаемой ширины
+			barsShape.Sides = sides;								// Определяем сторонность фигуры - сколько углов
 			// Degrees converted to radians; for example 45 gives about 0.785.
-			barsShape.hsm = (float)Math.PI * angle / 180.0f;	// Задаем угол поворота верхушки
+			barsShape.Angle = (float)Math.PI * angle / 180.0f;	// Задаем угол поворота верхушки
 
 			return barsShape;
 		}

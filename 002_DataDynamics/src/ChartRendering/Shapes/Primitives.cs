@@ -258,10 +258,10 @@ namespace ChartRendering.Shapes
 		private readonly Line line;
 		private readonly Backdrop fill;
 		private readonly RectangleF bounds;
-		internal float hsl = 1f;
-		internal float hsi = 1f;
-		internal int hsk = 4;
-		internal float hsm = (float)(Math.PI / 4);
+		internal float relativeWidth = 1f;
+		internal float bottomWidthPct = 1f;
+		internal int sides = 4;
+		internal float angle = (float)(Math.PI / 4);
 
 		public Bar3DShape(Line line, Backdrop fill, RectangleF bounds)
 		{
@@ -270,14 +270,14 @@ namespace ChartRendering.Shapes
 			this.bounds = bounds;
 		}
 
-		public float RelativeWidth { get { return hsl; } set { hsl = value; } }
-		public float TopRadius { get { return hsl; } set { hsl = value; } }
-		public float BottomWidthPct { get { return hsi; } set { hsi = value; } }
-		public float Scale { get { return hsi; } set { hsi = value; } }
-		public int Sides { get { return hsk; } set { hsk = value; } }
-		public int Pitch { get { return hsk; } set { hsk = value; } }
-		public float Angle { get { return hsm; } set { hsm = value; } }
-		public float BottomRadius { get { return hsm; } set { hsm = value; } }
+		public float RelativeWidth { get { return relativeWidth; } set { relativeWidth = value; } }
+		public float TopRadius { get { return relativeWidth; } set { relativeWidth = value; } }
+		public float BottomWidthPct { get { return bottomWidthPct; } set { bottomWidthPct = value; } }
+		public float Scale { get { return bottomWidthPct; } set { bottomWidthPct = value; } }
+		public int Sides { get { return sides; } set { sides = value; } }
+		public int Pitch { get { return sides; } set { sides = value; } }
+		public float Angle { get { return angle; } set { angle = value; } }
+		public float BottomRadius { get { return angle; } set { angle = value; } }
 
 		public override float GetVerticalPosition()
 		{
@@ -286,28 +286,28 @@ namespace ChartRendering.Shapes
 
 		protected override void DrawInternal(GraphicsDevice device)
 		{
-			if (fill == null || hsk < 3)
+			if (fill == null || sides < 3)
 				return;
 			using (new GraphicsDevice.DeviceScope(device))
 			{
 				Vector3d ax = device.AxisX, ay = device.AxisY, az = Vector3d.Negate(device.AxisZ);
-				float r = Math.Abs(bounds.Width) / 2 * hsi;
-				float rt = r * Math.Max(0, hsl);
+				float r = Math.Abs(bounds.Width) / 2 * bottomWidthPct;
+				float rt = r * Math.Max(0, relativeWidth);
 				Vector3d bottom = Vector3d.Sum(device.Origin, Vector3d.Sum(Vector3d.Multiply(ax, bounds.X + bounds.Width / 2), Vector3d.Multiply(ay, bounds.Y)));
 				Vector3d top = Vector3d.Sum(bottom, Vector3d.Multiply(ay, bounds.Height));
-				Vector3d[] b = new Vector3d[hsk], t = new Vector3d[hsk];
-				for (int k = 0; k < hsk; k++)
+				Vector3d[] b = new Vector3d[sides], t = new Vector3d[sides];
+				for (int k = 0; k < sides; k++)
 				{
-					double a = hsm + 2 * Math.PI * k / hsk;
+					double a = angle + 2 * Math.PI * k / sides;
 					Vector3d dir = Vector3d.Sum(Vector3d.Multiply(ax, (float)Math.Cos(a)), Vector3d.Multiply(az, (float)Math.Sin(a)));
 					b[k] = Vector3d.Sum(bottom, Vector3d.Multiply(dir, r));
 					t[k] = Vector3d.Sum(top, Vector3d.Multiply(dir, rt));
 				}
 				Vector3d up = Vector3d.Multiply(ay, Math.Sign(bounds.Height == 0 ? 1 : bounds.Height));
 				DrawFace(device, b, Vector3d.Negate(up));
-				for (int k = 0; k < hsk; k++)
+				for (int k = 0; k < sides; k++)
 				{
-					int n = (k + 1) % hsk;
+					int n = (k + 1) % sides;
 					Vector3d mid = Vector3d.Multiply(Vector3d.Sum(b[k], b[n]), 0.5f);
 					DrawFace(device, new Vector3d[] { b[k], b[n], t[n], t[k] }, Vector3d.Subtract(mid, bottom));
 				}
