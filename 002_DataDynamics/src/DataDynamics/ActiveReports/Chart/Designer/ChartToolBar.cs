@@ -56,11 +56,11 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.BorderStyle = BorderStyle.None;
 			this.Divider = false;
 
-			dpe(this);
+			UpdateColors(this);
 		}
 
 		/// <summary>Takes the tool bar colours from the designer's colour scheme.</summary>
-		private static void dpe(ChartToolBar bar)
+		private static void UpdateColors(ChartToolBar bar)
 		{
 			backColor = bar.BackColor;
 			borderColor = ChartColors.BorderColorHot;
@@ -92,7 +92,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		{
 			base.OnPaint(e);
 
-			dpe(this);
+			UpdateColors(this);
 
 			// Drawing errors in either pass are swallowed, so a failed background paint never
 			// stops the buttons from painting.
