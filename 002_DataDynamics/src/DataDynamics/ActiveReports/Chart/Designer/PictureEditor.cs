@@ -30,7 +30,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
                 if (HasHostedControl)
                 {
                     PicturePicker list = HostedControl as PicturePicker;
-                    list.hnt = _value;
+                    list.Picture = _value;
                 }
             }
         }
@@ -40,9 +40,9 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		{
 			PicturePicker list = new PicturePicker();
 			// The picker starts with the current picture each time it is created.
-			list.hnt = this.Picture;
+			list.Picture = this.Picture;
 
-			list.ecw += new EventHandler(OnPicked);
+			list.Picked += new EventHandler(OnPicked);
 			return list;
 		}
 
@@ -86,7 +86,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 		{
 			PicturePicker picker = sender as PicturePicker;
 			if (picker != null)
-				Picture = picker.hnt;
+				Picture = picker.Picture;
 		}
 	}
 }
