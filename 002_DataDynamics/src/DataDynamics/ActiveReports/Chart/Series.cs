@@ -1959,124 +1959,124 @@ namespace DataDynamics.ActiveReports.Chart
                 styleProps.ColorPaletteHandler.ApplyColor(styleProps, colorPalletes);
             }
             
-            BorderFillStyle xys = styleBase as BorderFillStyle;
-            if (xys != null && !(styleBase is BarStyle))
+            BorderFillStyle borderFillStyle = styleBase as BorderFillStyle;
+            if (borderFillStyle != null && !(styleBase is BarStyle))
             {
                 if (HasProperty(styleProps, CustomPropertyType.Backdrop))
                 {
-                    xys.Fill = new BackdropElement(styleProps[GetPropertyKey(CustomPropertyType.Backdrop)] as DataDynamics.ActiveReports.Chart.Graphics.Backdrop);
+                    borderFillStyle.Fill = new BackdropElement(styleProps[GetPropertyKey(CustomPropertyType.Backdrop)] as DataDynamics.ActiveReports.Chart.Graphics.Backdrop);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.Line))
                 {
-                    xys.Border = (styleProps[GetPropertyKey(CustomPropertyType.Line)] as Graphics.Line);
+                    borderFillStyle.Border = (styleProps[GetPropertyKey(CustomPropertyType.Line)] as Graphics.Line);
                 }
                 else if (HasProperty(styleProps, CustomPropertyType.BorderLine))
                 {
-                    xys.Border = (styleProps[GetPropertyKey(CustomPropertyType.BorderLine)] as Graphics.Line);
+                    borderFillStyle.Border = (styleProps[GetPropertyKey(CustomPropertyType.BorderLine)] as Graphics.Line);
                 }
             }
-            BarStyle cs = styleBase as BarStyle;
-            if (cs != null)
+            BarStyle barStyle = styleBase as BarStyle;
+            if (barStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.Backdrop))
                 {
-                    cs.Fill = new BackdropElement(styleProps[GetPropertyKey(CustomPropertyType.Backdrop)] as DataDynamics.ActiveReports.Chart.Graphics.Backdrop);
+                    barStyle.Fill = new BackdropElement(styleProps[GetPropertyKey(CustomPropertyType.Backdrop)] as DataDynamics.ActiveReports.Chart.Graphics.Backdrop);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.LineBackdrop))
                 {
-                    cs.Paint = new BackdropElement(styleProps[GetPropertyKey(CustomPropertyType.LineBackdrop)] as DataDynamics.ActiveReports.Chart.Graphics.Backdrop);
+                    barStyle.Paint = new BackdropElement(styleProps[GetPropertyKey(CustomPropertyType.LineBackdrop)] as DataDynamics.ActiveReports.Chart.Graphics.Backdrop);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BorderLine))
                 {
-                    cs.Border = styleProps[GetPropertyKey(CustomPropertyType.BorderLine)] as Graphics.Line;
+                    barStyle.Border = styleProps[GetPropertyKey(CustomPropertyType.BorderLine)] as Graphics.Line;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.Thickness))
                 {
-                    cs.Width = (float)styleProps[GetPropertyKey(CustomPropertyType.Thickness)];
+                    barStyle.Width = (float)styleProps[GetPropertyKey(CustomPropertyType.Thickness)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.Width))
                 {
-                    cs.Gap = (float)styleProps[GetPropertyKey(CustomPropertyType.Width)];
+                    barStyle.Gap = (float)styleProps[GetPropertyKey(CustomPropertyType.Width)];
                 }
             }
-            RadialStyle bs = styleBase as RadialStyle;
-            if (bs != null)
+            RadialStyle radialStyle = styleBase as RadialStyle;
+            if (radialStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.PointBarDepth))
                 {
-                    bs.MaxRadius = (float)styleProps[GetPropertyKey(CustomPropertyType.PointBarDepth)];
+                    radialStyle.MaxRadius = (float)styleProps[GetPropertyKey(CustomPropertyType.PointBarDepth)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BarType))
                 {
-                    bs.Mode = (BarShape)(int)styleProps[GetPropertyKey(CustomPropertyType.BarType)];
+                    radialStyle.Mode = (BarShape)(int)styleProps[GetPropertyKey(CustomPropertyType.BarType)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BarTopPercent))
                 {
-                    bs.Density = (int)((float)styleProps[GetPropertyKey(CustomPropertyType.BarTopPercent)]);
+                    radialStyle.Density = (int)((float)styleProps[GetPropertyKey(CustomPropertyType.BarTopPercent)]);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.VertexNumber))
                 {
-                    bs.VertexCount = (int)styleProps[GetPropertyKey(CustomPropertyType.VertexNumber)];
+                    radialStyle.VertexCount = (int)styleProps[GetPropertyKey(CustomPropertyType.VertexNumber)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.RotationAngle))
                 {
-                    bs.Angle = (float)styleProps[GetPropertyKey(CustomPropertyType.RotationAngle)];
+                    radialStyle.Angle = (float)styleProps[GetPropertyKey(CustomPropertyType.RotationAngle)];
                 }
             }
-            AxisStyle hs = styleBase as AxisStyle;
-            if (hs != null)
+            AxisStyle axisStyle = styleBase as AxisStyle;
+            if (axisStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.BodyDownswingBackdrop))
                 {
-                    hs.TickFill = new BackdropElement(styleProps[GetPropertyKey(CustomPropertyType.BodyDownswingBackdrop)] as DataDynamics.ActiveReports.Chart.Graphics.Backdrop);
+                    axisStyle.TickFill = new BackdropElement(styleProps[GetPropertyKey(CustomPropertyType.BodyDownswingBackdrop)] as DataDynamics.ActiveReports.Chart.Graphics.Backdrop);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BodyUpswingBackdrop))
                 {
-                    hs.AxisFill = new BackdropElement(styleProps[GetPropertyKey(CustomPropertyType.BodyUpswingBackdrop)] as DataDynamics.ActiveReports.Chart.Graphics.Backdrop);
+                    axisStyle.AxisFill = new BackdropElement(styleProps[GetPropertyKey(CustomPropertyType.BodyUpswingBackdrop)] as DataDynamics.ActiveReports.Chart.Graphics.Backdrop);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.WickLine))
                 {
-                    hs.AxisLine = (styleProps[GetPropertyKey(CustomPropertyType.WickLine)] as Graphics.Line);
+                    axisStyle.AxisLine = (styleProps[GetPropertyKey(CustomPropertyType.WickLine)] as Graphics.Line);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BorderLine))
                 {
-                    hs.TickLine = styleProps[GetPropertyKey(CustomPropertyType.BorderLine)] as Graphics.Line;
+                    axisStyle.TickLine = styleProps[GetPropertyKey(CustomPropertyType.BorderLine)] as Graphics.Line;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BodyWidth))
                 {
-                    hs.TickLength = (float)styleProps[GetPropertyKey(CustomPropertyType.BodyWidth)];
+                    axisStyle.TickLength = (float)styleProps[GetPropertyKey(CustomPropertyType.BodyWidth)];
                 }
             }
-            GridStyle ocs = styleBase as GridStyle;
-            if (ocs != null)
+            GridStyle gridStyle = styleBase as GridStyle;
+            if (gridStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.CloseLine))
                 {
-                    ocs.ZeroGrid = styleProps[GetPropertyKey(CustomPropertyType.CloseLine)] as Graphics.Line;
+                    gridStyle.ZeroGrid = styleProps[GetPropertyKey(CustomPropertyType.CloseLine)] as Graphics.Line;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.OpenLine))
                 {
-                    ocs.MinorGrid = styleProps[GetPropertyKey(CustomPropertyType.OpenLine)] as Graphics.Line;
+                    gridStyle.MinorGrid = styleProps[GetPropertyKey(CustomPropertyType.OpenLine)] as Graphics.Line;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.HiloLine))
                 {
-                    ocs.MajorGrid = styleProps[GetPropertyKey(CustomPropertyType.HiloLine)] as Graphics.Line;
+                    gridStyle.MajorGrid = styleProps[GetPropertyKey(CustomPropertyType.HiloLine)] as Graphics.Line;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.TickLen))
                 {
-                    ocs.GridSpacing = (float)styleProps[GetPropertyKey(CustomPropertyType.TickLen)];
+                    gridStyle.GridSpacing = (float)styleProps[GetPropertyKey(CustomPropertyType.TickLen)];
                 }
             }
-            KagiStyle kys = styleBase as KagiStyle;
-            if (kys != null)
+            KagiStyle kagiStyle = styleBase as KagiStyle;
+            if (kagiStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.UpswingLine))
                 {
-                    kys.InnerLine = styleProps[GetPropertyKey(CustomPropertyType.UpswingLine)] as Graphics.Line;
+                    kagiStyle.InnerLine = styleProps[GetPropertyKey(CustomPropertyType.UpswingLine)] as Graphics.Line;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.DownswingLine))
                 {
-                    kys.OuterLine = styleProps[GetPropertyKey(CustomPropertyType.DownswingLine)] as Graphics.Line;
+                    kagiStyle.OuterLine = styleProps[GetPropertyKey(CustomPropertyType.DownswingLine)] as Graphics.Line;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.ReversalAmount))
                 {
@@ -2085,199 +2085,199 @@ namespace DataDynamics.ActiveReports.Chart
                     string s = styleProps[GetPropertyKey(CustomPropertyType.ReversalAmount)].ToString().Trim();
                     if (s.EndsWith("%"))
                     {
-                        kys.Mode = KagiStyle.ToggleMode.Percent;
-                        kys.Thickness = Convert.ToSingle(s.TrimEnd('%'));
+                        kagiStyle.Mode = KagiStyle.ToggleMode.Percent;
+                        kagiStyle.Thickness = Convert.ToSingle(s.TrimEnd('%'));
                     }
                     else
                     {
-                        kys.Mode = KagiStyle.ToggleMode.Absolute;
-                        kys.Thickness = Convert.ToSingle(s);
+                        kagiStyle.Mode = KagiStyle.ToggleMode.Absolute;
+                        kagiStyle.Thickness = Convert.ToSingle(s);
                     }
                 }
             }
-            BackdropBorderStyle hkys = styleBase as BackdropBorderStyle;
-            if (hkys != null)
+            BackdropBorderStyle backdropBorderStyle = styleBase as BackdropBorderStyle;
+            if (backdropBorderStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.Width))
                 {
-                    hkys.Spread = (float)styleProps[GetPropertyKey(CustomPropertyType.Width)];
+                    backdropBorderStyle.Spread = (float)styleProps[GetPropertyKey(CustomPropertyType.Width)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BodyUpswingBackdrop))
                 {
-                    hkys.InnerBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyUpswingBackdrop)] as Graphics.Backdrop;
+                    backdropBorderStyle.InnerBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyUpswingBackdrop)] as Graphics.Backdrop;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BodyDownswingBackdrop))
                 {
-                    hkys.OuterBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyDownswingBackdrop)] as Graphics.Backdrop;
+                    backdropBorderStyle.OuterBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyDownswingBackdrop)] as Graphics.Backdrop;
                 }
             }
-            RenkoStyle rkys = styleBase as RenkoStyle;
-            if (rkys != null)
+            RenkoStyle renkoStyle = styleBase as RenkoStyle;
+            if (renkoStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.BoxSize))
                 {
-                    rkys.Spacing = Convert.ToSingle(styleProps[GetPropertyKey(CustomPropertyType.BoxSize)]);
+                    renkoStyle.Spacing = Convert.ToSingle(styleProps[GetPropertyKey(CustomPropertyType.BoxSize)]);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.Line))
                 {
-                    rkys.GridLine = styleProps[GetPropertyKey(CustomPropertyType.Line)] as Graphics.Line;
+                    renkoStyle.GridLine = styleProps[GetPropertyKey(CustomPropertyType.Line)] as Graphics.Line;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BodyUpswingBackdrop))
                 {
-                    rkys.MinorBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyUpswingBackdrop)] as Graphics.Backdrop;
+                    renkoStyle.MinorBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyUpswingBackdrop)] as Graphics.Backdrop;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BodyDownswingBackdrop))
                 {
-                    rkys.MajorBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyDownswingBackdrop)] as Graphics.Backdrop;
+                    renkoStyle.MajorBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyDownswingBackdrop)] as Graphics.Backdrop;
                 }
             }
-            TickStyle pfls = styleBase as TickStyle;
-            if (pfls != null)
+            TickStyle tickStyle = styleBase as TickStyle;
+            if (tickStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.BoxSize))
                 {
-                    pfls.Length = Convert.ToSingle(styleProps[GetPropertyKey(CustomPropertyType.BoxSize)]);
+                    tickStyle.Length = Convert.ToSingle(styleProps[GetPropertyKey(CustomPropertyType.BoxSize)]);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.ReversalAmount))
                 {
-                    pfls.Density = Convert.ToInt32(styleProps[GetPropertyKey(CustomPropertyType.ReversalAmount)]);
+                    tickStyle.Density = Convert.ToInt32(styleProps[GetPropertyKey(CustomPropertyType.ReversalAmount)]);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.UpswingLine))
                 {
-                    pfls.MajorLine = styleProps[GetPropertyKey(CustomPropertyType.UpswingLine)] as Graphics.Line;
+                    tickStyle.MajorLine = styleProps[GetPropertyKey(CustomPropertyType.UpswingLine)] as Graphics.Line;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.DownswingLine))
                 {
-                    pfls.MinorLine = styleProps[GetPropertyKey(CustomPropertyType.DownswingLine)] as Graphics.Line;
+                    tickStyle.MinorLine = styleProps[GetPropertyKey(CustomPropertyType.DownswingLine)] as Graphics.Line;
                 }
             }
-            LabelStyle tlbls = styleBase as LabelStyle;
-            if (tlbls != null)
+            LabelStyle labelStyle = styleBase as LabelStyle;
+            if (labelStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.NewLineBreak))
                 {
-                    tlbls.Digits = Convert.ToInt32(styleProps[GetPropertyKey(CustomPropertyType.NewLineBreak)]);
+                    labelStyle.Digits = Convert.ToInt32(styleProps[GetPropertyKey(CustomPropertyType.NewLineBreak)]);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.Line))
                 {
-                    tlbls.Border = styleProps[GetPropertyKey(CustomPropertyType.Line)] as Graphics.Line;
+                    labelStyle.Border = styleProps[GetPropertyKey(CustomPropertyType.Line)] as Graphics.Line;
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BodyUpswingBackdrop))
                 {
-                    tlbls.FillBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyUpswingBackdrop)] as Graphics.Backdrop;
+                    labelStyle.FillBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyUpswingBackdrop)] as Graphics.Backdrop;
                 }
                 else
                 {
-                    tlbls.FillBackdrop = new DataDynamics.ActiveReports.Chart.Graphics.Backdrop(System.Drawing.Color.RoyalBlue);
+                    labelStyle.FillBackdrop = new DataDynamics.ActiveReports.Chart.Graphics.Backdrop(System.Drawing.Color.RoyalBlue);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BodyDownswingBackdrop))
                 {
-                    tlbls.ShadowBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyDownswingBackdrop)] as Graphics.Backdrop;
+                    labelStyle.ShadowBackdrop = styleProps[GetPropertyKey(CustomPropertyType.BodyDownswingBackdrop)] as Graphics.Backdrop;
                 }
                 else
                 {
-                    tlbls.ShadowBackdrop = new DataDynamics.ActiveReports.Chart.Graphics.Backdrop(System.Drawing.Color.LightCoral);
+                    labelStyle.ShadowBackdrop = new DataDynamics.ActiveReports.Chart.Graphics.Backdrop(System.Drawing.Color.LightCoral);
                 }
             }
-            RotationStyle ps = styleBase as RotationStyle;
-            if (ps != null)
+            RotationStyle rotationStyle = styleBase as RotationStyle;
+            if (rotationStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.ExplodeFactor))
                 {
-                    ps.Brightness = (float)styleProps[GetPropertyKey(CustomPropertyType.ExplodeFactor)];
+                    rotationStyle.Brightness = (float)styleProps[GetPropertyKey(CustomPropertyType.ExplodeFactor)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.OutsideLabels))
                 {
-                    ps.Filled = (bool)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabels)];
+                    rotationStyle.Filled = (bool)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabels)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.HoleSize))
                 {
-                    ps.Alpha = (float)styleProps[GetPropertyKey(CustomPropertyType.HoleSize)];
+                    rotationStyle.Alpha = (float)styleProps[GetPropertyKey(CustomPropertyType.HoleSize)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.StartAngle))
                 {
                     // Degrees to radians: 90 gives PI/2, about 1.571.
-                    ps.Rotation = (float)(System.Math.PI * ((float)styleProps[GetPropertyKey(CustomPropertyType.StartAngle)]) / 180d);
+                    rotationStyle.Rotation = (float)(System.Math.PI * ((float)styleProps[GetPropertyKey(CustomPropertyType.StartAngle)]) / 180d);
                 }
             }
-            BubbleStyle scs = styleBase as BubbleStyle;
-            if (scs != null)
+            BubbleStyle bubbleStyle = styleBase as BubbleStyle;
+            if (bubbleStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.Shape))
                 {
-                    scs.Shape = (LegendMarker.MarkerShape)(MarkerStyle)styleProps[GetPropertyKey(CustomPropertyType.Shape)];
+                    bubbleStyle.Shape = (LegendMarker.MarkerShape)(MarkerStyle)styleProps[GetPropertyKey(CustomPropertyType.Shape)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.MaxSizeFactor))
                 {
-                    scs.Transparency = (float)styleProps[GetPropertyKey(CustomPropertyType.MaxSizeFactor)];
+                    bubbleStyle.Transparency = (float)styleProps[GetPropertyKey(CustomPropertyType.MaxSizeFactor)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.MinValue))
                 {
-                    scs.Offset = (double)styleProps[GetPropertyKey(CustomPropertyType.MinValue)];
+                    bubbleStyle.Offset = (double)styleProps[GetPropertyKey(CustomPropertyType.MinValue)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.MaxValue))
                 {
-                    scs.BubbleSize = (double)styleProps[GetPropertyKey(CustomPropertyType.MaxValue)];
+                    bubbleStyle.BubbleSize = (double)styleProps[GetPropertyKey(CustomPropertyType.MaxValue)];
                 }
             }
-            FunnelPyramidStyle pyrs = styleBase as FunnelPyramidStyle;
-            if (pyrs != null)
+            FunnelPyramidStyle funnelPyramidStyle = styleBase as FunnelPyramidStyle;
+            if (funnelPyramidStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.OutsideLabels))
                 {
-                    pyrs.OutsideLabels = (bool)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabels)];
+                    funnelPyramidStyle.OutsideLabels = (bool)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabels)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.MinPointHeight))
                 {
-                    pyrs.OffsetX = (float)styleProps[GetPropertyKey(CustomPropertyType.MinPointHeight)];
+                    funnelPyramidStyle.OffsetX = (float)styleProps[GetPropertyKey(CustomPropertyType.MinPointHeight)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.PointGapPct))
                 {
-                    pyrs.OffsetY = (float)styleProps[GetPropertyKey(CustomPropertyType.PointGapPct)];
+                    funnelPyramidStyle.OffsetY = (float)styleProps[GetPropertyKey(CustomPropertyType.PointGapPct)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.BaseStyle))
                 {
-                    pyrs.Symbol = (PyramidBase)(int)styleProps[GetPropertyKey(CustomPropertyType.BaseStyle)];
+                    funnelPyramidStyle.Symbol = (PyramidBase)(int)styleProps[GetPropertyKey(CustomPropertyType.BaseStyle)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.OutsideLabelsPlacement))
                 {
-                    pyrs.OutsideLabelsPlacement = (PieLabelSide)(int)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabelsPlacement)];
+                    funnelPyramidStyle.OutsideLabelsPlacement = (PieLabelSide)(int)styleProps[GetPropertyKey(CustomPropertyType.OutsideLabelsPlacement)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.FunnelStyle))
                 {
-                    pyrs.Stroke = (FunnelSizing)(int)styleProps[GetPropertyKey(CustomPropertyType.FunnelStyle)];
+                    funnelPyramidStyle.Stroke = (FunnelSizing)(int)styleProps[GetPropertyKey(CustomPropertyType.FunnelStyle)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.NeckHeight))
                 {
-                    pyrs.Height = (float)styleProps[GetPropertyKey(CustomPropertyType.NeckHeight)];
+                    funnelPyramidStyle.Height = (float)styleProps[GetPropertyKey(CustomPropertyType.NeckHeight)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.NeckWidth))
                 {
-                    pyrs.Width = (float)styleProps[GetPropertyKey(CustomPropertyType.NeckWidth)];
+                    funnelPyramidStyle.Width = (float)styleProps[GetPropertyKey(CustomPropertyType.NeckWidth)];
                 }
                 if (HasProperty(styleProps, CustomPropertyType.RotationAngle))
                 {
-                    pyrs.Rotation = (float)(System.Math.PI * ((float)styleProps[GetPropertyKey(CustomPropertyType.RotationAngle)]) / 180d);
+                    funnelPyramidStyle.Rotation = (float)(System.Math.PI * ((float)styleProps[GetPropertyKey(CustomPropertyType.RotationAngle)]) / 180d);
                 }
                 if (HasProperty(styleProps, CustomPropertyType.CalloutLine))
                 {
-                    pyrs.Outline = styleProps[GetPropertyKey(CustomPropertyType.CalloutLine)] as Graphics.Line;
+                    funnelPyramidStyle.Outline = styleProps[GetPropertyKey(CustomPropertyType.CalloutLine)] as Graphics.Line;
                 }
             }
-            OffsetStyle sls = styleBase as OffsetStyle;
-            if (sls != null)
+            OffsetStyle offsetStyle = styleBase as OffsetStyle;
+            if (offsetStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.Tension))
                 {
-                    sls.Offset = (float)styleProps[GetPropertyKey(CustomPropertyType.Tension)];
+                    offsetStyle.Offset = (float)styleProps[GetPropertyKey(CustomPropertyType.Tension)];
                 }
             }
-            DepthStyle sals = styleBase as DepthStyle;
-            if (sals != null)
+            DepthStyle depthStyle = styleBase as DepthStyle;
+            if (depthStyle != null)
             {
                 if (HasProperty(styleProps, CustomPropertyType.Tension))
                 {
-                    sals.Depth = (float)styleProps[GetPropertyKey(CustomPropertyType.Tension)];
+                    depthStyle.Depth = (float)styleProps[GetPropertyKey(CustomPropertyType.Tension)];
                 }
             }
 
