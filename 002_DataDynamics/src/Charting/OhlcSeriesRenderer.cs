@@ -32,12 +32,12 @@ namespace Charting
 			IEnumerable seriesView = GetFilteredSeriesColl();
 			int seriesCount = 0;
 			int maxNumPoints = 0;	// max number of points in the category
-			int spo, epo;
+			int startPoint, endPoint;
 
 			foreach(ChartSeries sv2 in seriesView)
 			{
-				GetSeriesRange(sv2, out spo, out epo);
-				maxNumPoints = System.Math.Max(maxNumPoints, epo - spo + 1);
+				GetSeriesRange(sv2, out startPoint, out endPoint);
+				maxNumPoints = System.Math.Max(maxNumPoints, endPoint - startPoint + 1);
 				++ seriesCount;
 			}
 

@@ -1168,11 +1168,11 @@ namespace ChartRendering.Text
 						vertexList.Add(xi);
 						lastPoint = xi;
 
-						float vlc = vertexList.Count;
+						float vertexCount = vertexList.Count;
 						// This is a running mean. A centroid of 2 over three vertices plus a new
 						// vertex at 6 gives (2·3 + 6) / 4 = 3.
-						centroid.X = (centroid.X * (vlc - 1) + lastPoint.X) / vlc;
-						centroid.Y = (centroid.Y * (vlc - 1) + lastPoint.Y) / vlc;
+						centroid.X = (centroid.X * (vertexCount - 1) + lastPoint.X) / vertexCount;
+						centroid.Y = (centroid.Y * (vertexCount - 1) + lastPoint.Y) / vertexCount;
 
 						return true;
 					}

@@ -46,14 +46,14 @@ namespace DataDynamics.ActiveReports.Chart {
                 parentItem = parentItem.Parent;
             }
 
-            SharpGraphPropertyHolder sgp = parentItem as SharpGraphPropertyHolder;
+            SharpGraphPropertyHolder holder = parentItem as SharpGraphPropertyHolder;
 
-            if (sgp == null)
+            if (holder == null)
                 return false;
 
             // ForceHitTesting also counts as customizable, as well as ContextCustomize or design
             // mode.
-            return ((sgp.Options & UIOptions.ContextCustomize) != 0 || sgp.graph.IsDesignMode || (sgp.Options & UIOptions.ForceHitTesting) != 0);
+            return ((holder.Options & UIOptions.ContextCustomize) != 0 || holder.graph.IsDesignMode || (holder.Options & UIOptions.ForceHitTesting) != 0);
         }
         #endregion
         #region Private methods

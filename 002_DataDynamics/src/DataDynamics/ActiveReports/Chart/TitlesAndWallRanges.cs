@@ -656,14 +656,14 @@ namespace DataDynamics.ActiveReports.Chart
 		/// </summary>
 		internal ChartCore.WallGridLineCollection ToCoreCollection(int generation)
 		{
-			ChartCore.WallGridLineCollection wrs = new ChartCore.WallGridLineCollection();
+			ChartCore.WallGridLineCollection coreLines = new ChartCore.WallGridLineCollection();
 			foreach(WallRange w in this)
 			{
-				ChartCore.WallGridLine _2dwr=(ChartCore.WallGridLine)w.GetCoreObject(generation);
-				if(_2dwr!=null)
-					wrs.Add(_2dwr);
+				ChartCore.WallGridLine coreLine=(ChartCore.WallGridLine)w.GetCoreObject(generation);
+				if(coreLine!=null)
+					coreLines.Add(coreLine);
 			}
-			return wrs;
+			return coreLines;
 		}
 		#endregion
 	}

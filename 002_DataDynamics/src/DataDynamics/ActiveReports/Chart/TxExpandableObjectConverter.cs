@@ -20,23 +20,23 @@ namespace DataDynamics.ActiveReports.Chart
 		public override PropertyDescriptorCollection GetProperties( ITypeDescriptorContext context, object value, Attribute[] attributes )
 		{
 			// A non-graph-item instance is itself taken as the owner.
-			object cgr = (context.Instance is IGraphItem) ? null : context.Instance;
-			if( cgr == null )
+			object owner = (context.Instance is IGraphItem) ? null : context.Instance;
+			if( owner == null )
 			{
 				IGraphItem gi = ( IGraphItem ) context.Instance;
 				// Walks to the root item; a cycle in Parent links would loop forever.
 				for( ; gi.Parent != null; gi = gi.Parent ){}
 				if( gi is SharpGraphPropertyHolder )
-					cgr = ( ( SharpGraphPropertyHolder ) gi ).graph;
+					owner = ( ( SharpGraphPropertyHolder ) gi ).graph;
 			}
 		
 			PropertyDescriptorCollection props = base.GetProperties( context, value, attributes );
 			// With no owner found, the base descriptors are returned unwrapped.
-			if( cgr != null )
+			if( owner != null )
 			{
 				ArrayList newProps = new ArrayList( props.Count );
 				foreach( PropertyDescriptor pd in props )
-					newProps.Add( new ComponentPropertyDescriptor( pd, cgr ) );
+					newProps.Add( new ComponentPropertyDescriptor( pd, owner ) );
 				return new PropertyDescriptorCollection( ( PropertyDescriptor[] ) 
 					newProps.ToArray( typeof( PropertyDescriptor ) ) );
 			}

@@ -30,8 +30,8 @@ namespace DataDynamics.ActiveReports.Chart.Exchange
 			Bitmap bmp = new Bitmap(width, height, PixelFormat.Format32bppArgb);
 			System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bmp);
 			DataDynamics.ActiveReports.Chart.Graphics.ChartGraphics dev = new GdiChartGraphics(g);
-			DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice sgd = new GdiDevice(dev);
-			RenderToDevice(sharpGraphControl, sgd, width, height);
+			DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device = new GdiDevice(dev);
+			RenderToDevice(sharpGraphControl, device, width, height);
 			return bmp;
 		}
 
@@ -39,18 +39,18 @@ namespace DataDynamics.ActiveReports.Chart.Exchange
 		/// Draws the whole chart onto the given device, filling the rectangle from (0,0) to width
 		/// by height.
 		/// </summary>
-		public static void RenderToDevice(SharpGraph sharpGraphControl, DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice sgd, int width, int height)
+		public static void RenderToDevice(SharpGraph sharpGraphControl, DataDynamics.ActiveReports.Chart.Graphics.GraphicsDevice device, int width, int height)
 		{
-			ChartRenderer il = new ChartRenderer();
-			il.Device = sgd;
+			ChartRenderer renderer = new ChartRenderer();
+			renderer.Device = device;
 
 			// The device's Volume and Viewport are set before the engine is prepared, so rendering sees
 			// the target size.
-			sgd.Volume = new DataDynamics.ActiveReports.Chart.Graphics.Bar( width, height, 100 );
-			sgd.Viewport = new Rectangle(0, 0, width, height);
+			device.Volume = new DataDynamics.ActiveReports.Chart.Graphics.Bar( width, height, 100 );
+			device.Viewport = new Rectangle(0, 0, width, height);
 
-			sharpGraphControl.PrepareCoreEngine(il);
-			il.Render(new System.Drawing.RectangleF(0, 0, width, height));
+			sharpGraphControl.PrepareCoreEngine(renderer);
+			renderer.Render(new System.Drawing.RectangleF(0, 0, width, height));
 		}
 
 		
