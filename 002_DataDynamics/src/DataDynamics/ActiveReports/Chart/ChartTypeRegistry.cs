@@ -21,7 +21,7 @@ namespace DataDynamics.ActiveReports.Chart
 		/// Maps each CustomPropertyType value to its name string. Every property key used in
 		/// chartProps comes from here.
 		/// </summary>
-		private static Hashtable pt;
+		private static Hashtable propertyNames;
 		/// <summary>
 		/// Gives the string key used to read and write a custom property on a series. The value
 		/// comes from the table built in the type initializer. A value that is not in that table
@@ -30,7 +30,7 @@ namespace DataDynamics.ActiveReports.Chart
 		/// </summary>
 		public static String GetPropertyName(CustomPropertyType pt)
 		{
-			return (String) ChartTypeRegistry.pt[pt];
+			return (String) propertyNames[pt];
 		}
 
 		/// <summary>
@@ -52,12 +52,12 @@ namespace DataDynamics.ActiveReports.Chart
 			// The name table must be filled before any chartProps entry is built, because every
 			// entry below calls GetPropertyName. If this order were reversed, each lookup would
 			// miss and give null, and every custom property name would be null.
-			pt = new Hashtable();
+			propertyNames = new Hashtable();
 			// One entry is made per enum value, and the value is the enum member's own name. For
 			// example, CustomPropertyType.Backdrop maps to "Backdrop". Renaming an enum member
 			// therefore renames the key under which series store that setting.
 			foreach ( CustomPropertyType prop in Enum.GetValues(typeof(CustomPropertyType)) )
-				pt[prop] = prop.ToString();
+				propertyNames[prop] = prop.ToString();
 
 			chartProps = new System.Collections.Hashtable();
 			// Hashtable.Add throws on a duplicate key. Registering the same ChartType twice would
