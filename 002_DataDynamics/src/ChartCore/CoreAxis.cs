@@ -296,7 +296,7 @@ namespace ChartCore
 
 		private bool IsHorizontal
 		{
-			get { return Math.Abs(Axis.hus) >= Math.Abs(Axis.hut); }
+			get { return Math.Abs(Axis.X) >= Math.Abs(Axis.Y); }
 		}
 
 		private float TickLength

@@ -865,15 +865,15 @@ namespace ChartCore
 			// The face at the near depth, in plot space, is projected on one plane and its copy at
 			// full depth on another. The eight corners bound the projected box.
 			PointF[] segment = new PointF[]{
-												   new PointF((float)offset.hus,(float)offset.hut),
-													(new PointF((float)offset.hus + spaceSize.Width,(float)offset.hut)),
-													(new PointF ((float)offset.hus + spaceSize.Width,(float)offset.hut + spaceSize.Height)),
-													(new PointF((float)offset.hus,(float)offset.hut + spaceSize.Height))
+												   new PointF((float)offset.X,(float)offset.Y),
+													(new PointF((float)offset.X + spaceSize.Width,(float)offset.Y)),
+													(new PointF ((float)offset.X + spaceSize.Width,(float)offset.Y + spaceSize.Height)),
+													(new PointF((float)offset.X,(float)offset.Y + spaceSize.Height))
 													};
 			PointF[] front = (PointF[])segment.Clone();
-			device.SetPlane(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitZ, offset.huu), DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY);
+			device.SetPlane(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitZ, offset.Z), DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY);
 			segment = device.ToScreen(segment);
-			device.SetPlane(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitZ, offset.huu + spaceSize.Depth), DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY);
+			device.SetPlane(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.Multiply(DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitZ, offset.Z + spaceSize.Depth), DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitX, DataDynamics.ActiveReports.Chart.Graphics.Vector3d.UnitY);
 			front = device.ToScreen(front);
 			PointF[] all = new PointF[8];
 			segment.CopyTo(all, 0);

@@ -113,7 +113,7 @@ namespace ChartCore
 
 			// The grid is skipped only when the plane value is zero and the projection is
 			// Identical.
-			bool drawGrid = (xAxis.huu!=0.0F || device.ProjectionType!=ProjectionType.Identical);
+			bool drawGrid = (xAxis.Z!=0.0F || device.ProjectionType!=ProjectionType.Identical);
 
 			using(new ChartUtil.RegisteredDrawScope(this, device))
 			{

@@ -199,7 +199,7 @@ namespace Charting
 			this.currentPlane = this.originalPlane;
 			// Starts half the available depth back, so the later advances spread the series around
 			// the original plane.
-			this.currentPlane.huu -= this.Layer.ContextHeight * this.Layer.ContextWidth / 2;
+			this.currentPlane.Z -= this.Layer.ContextHeight * this.Layer.ContextWidth / 2;
 
 			device.SetPlane( this.currentPlane,
 				this.Layer.AxisX.Axis,
@@ -217,7 +217,7 @@ namespace Charting
 		{
 			// Each call shifts the plane by one spacing plus the series' scaled width, so each
 			// series is drawn one step further along.
-			currentPlane.huu += barSpacing + barWidth * this.getWidth(sv);
+			currentPlane.Z += barSpacing + barWidth * this.getWidth(sv);
 
 			device.SetPlane( this.currentPlane,
 				this.Layer.AxisX.Axis,

@@ -282,8 +282,8 @@ namespace Charting
 					NeckFunnelRenderer.NeckedSegment f2 = (NeckFunnelRenderer.NeckedSegment) x;
 					NeckFunnelRenderer.NeckedSegment f3 = (NeckFunnelRenderer.NeckedSegment) y;
 
-					double f1_delta = Math.Abs(this.viewPlane.hut - f2.Anchor.Y);
-					double f2_delta = Math.Abs(this.viewPlane.hut - f3.Anchor.Y);
+					double f1_delta = Math.Abs(this.viewPlane.Y - f2.Anchor.Y);
+					double f2_delta = Math.Abs(this.viewPlane.Y - f3.Anchor.Y);
 					return Math.Sign(f2_delta - f1_delta);
 				}
 

@@ -42,9 +42,9 @@ namespace Charting
 				if ( swapXY )
 				{
 					// Меняем местами
-					float tmp = this._observerPosition.hus;
-					this._observerPosition.hus = this._observerPosition.hut;
-					this._observerPosition.hut = tmp;
+					float tmp = this._observerPosition.X;
+					this._observerPosition.X = this._observerPosition.Y;
+					this._observerPosition.Y = tmp;
 				}
 			}
 
@@ -73,13 +73,13 @@ namespace Charting
                 }
 
 				//При измерении расстояния используем только 2ой и 3ий координатный интервал
-                result = Math.Abs(ir2.Center.X - this._observerPosition.hus).CompareTo(
-                    Math.Abs(ir1.Center.X - this._observerPosition.hus));
+                result = Math.Abs(ir2.Center.X - this._observerPosition.X).CompareTo(
+                    Math.Abs(ir1.Center.X - this._observerPosition.X));
 
 				if (result == 0)
 				{
-                    result = Math.Abs(ir2.Center.Y - this._observerPosition.hut).CompareTo(
-                        Math.Abs(ir1.Center.Y - this._observerPosition.hut));
+                    result = Math.Abs(ir2.Center.Y - this._observerPosition.Y).CompareTo(
+                        Math.Abs(ir1.Center.Y - this._observerPosition.Y));
 				}
                 return result;
             }

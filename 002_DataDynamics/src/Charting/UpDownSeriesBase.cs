@@ -158,8 +158,8 @@ namespace Charting
 				UpDownSeriesBase.IPositionedShape f1 = (UpDownSeriesBase.IPositionedShape) x;
 				UpDownSeriesBase.IPositionedShape f2 = (UpDownSeriesBase.IPositionedShape) y;
 
-				double f1_delta = Math.Abs(this.viewPlane.hus - f1.Position.X);
-				double f2_delta = Math.Abs(this.viewPlane.hus - f2.Position.X);
+				double f1_delta = Math.Abs(this.viewPlane.X - f1.Position.X);
+				double f2_delta = Math.Abs(this.viewPlane.X - f2.Position.X);
 				return Math.Sign(f2_delta - f1_delta);
 			}
 

@@ -55,9 +55,9 @@ namespace ChartRendering.Text
 			float[] r = rotation.Values;
 			// The inverse of a rotation is its transpose.
 			Vector3d back = new Vector3d(
-				eye.hus * r[0] + eye.hut * r[1] + eye.huu * r[2],
-				eye.hus * r[4] + eye.hut * r[5] + eye.huu * r[6],
-				eye.hus * r[8] + eye.hut * r[9] + eye.huu * r[10]);
+				eye.X * r[0] + eye.Y * r[1] + eye.Z * r[2],
+				eye.X * r[4] + eye.Y * r[5] + eye.Z * r[6],
+				eye.X * r[8] + eye.Y * r[9] + eye.Z * r[10]);
 			ObserverPoint = Vector3d.Sum(back, new Vector3d(space.Width / 2f, space.Height / 2f, space.Depth / 2f));
 			if (PlaneMatrix == null)
 				PlaneMatrix = Matrix3d.Identity;
@@ -76,7 +76,7 @@ namespace ChartRendering.Text
 			Rectangle view = Viewport;
 			PointF[] result = new PointF[projected.Length];
 			for (int i = 0; i < projected.Length; i++)
-				result[i] = new PointF(view.X + view.Width / 2f + projected[i].hus, view.Y + view.Height / 2f - projected[i].hut);
+				result[i] = new PointF(view.X + view.Width / 2f + projected[i].X, view.Y + view.Height / 2f - projected[i].Y);
 			return result;
 		}
 
@@ -141,7 +141,7 @@ namespace ChartRendering.Text
 					Vector3d direction = Vector3d.Sum(
 						Vector3d.Multiply(renderer.axisX, second.X - first.X),
 						Vector3d.Multiply(renderer.axisY, second.Y - first.Y));
-					orientation = renderer.device.IsPlaneOrientedToObserver(new Vector3d(first.X, first.Y, renderer.origin.huu), renderer.axisZ, direction);
+					orientation = renderer.device.IsPlaneOrientedToObserver(new Vector3d(first.X, first.Y, renderer.origin.Z), renderer.axisZ, direction);
 					side = second.Y - first.Y >= 0 ? Side.Inner : Side.Outer;
 				}
 			}

@@ -177,15 +177,15 @@ namespace ChartRendering.Text
 			// This is a row-major 4x4 matrix with ortX in row 0, ortY in row 1 and origin in the
 			// translation row. Row 2 stays zero because plane points always have z = 0.
 			float[] values = new float[16];
-			values[0] = ortX.hus;
-			values[1] = ortX.hut;
-			values[2] = ortX.huu;
-			values[4] = ortY.hus;
-			values[5] = ortY.hut;
-			values[6] = ortY.huu;
-			values[12] = origin.hus;
-			values[13] = origin.hut;
-			values[14] = origin.huu;
+			values[0] = ortX.X;
+			values[1] = ortX.Y;
+			values[2] = ortX.Z;
+			values[4] = ortY.X;
+			values[5] = ortY.Y;
+			values[6] = ortY.Z;
+			values[12] = origin.X;
+			values[13] = origin.Y;
+			values[14] = origin.Z;
 			values[15] = 1f;
 
 			PlaneMatrix = new Matrix3d(values);
@@ -720,13 +720,13 @@ namespace ChartRendering.Text
 			Vector3d firstAxis;
 			// (y, -x, 0) is perpendicular to a normal (x, y, z). When x and y are both zero, (0,
 			// z, -y) is used instead.
-			if (planeNormal.hus != 0f || planeNormal.hut != 0f)
+			if (planeNormal.X != 0f || planeNormal.Y != 0f)
 			{
-				firstAxis = new Vector3d(planeNormal.hut, -planeNormal.hus, 0f);
+				firstAxis = new Vector3d(planeNormal.Y, -planeNormal.X, 0f);
 			}
 			else
 			{
-				firstAxis = new Vector3d(0f, planeNormal.huu, -planeNormal.hut);
+				firstAxis = new Vector3d(0f, planeNormal.Z, -planeNormal.Y);
 			}
 
 			Vector3d secondAxis = Vector3d.VectorProduct(planeNormal, firstAxis);
@@ -741,7 +741,7 @@ namespace ChartRendering.Text
 			Vector3d projectedV2 = Vector3d.Subtract(Project(Vector3d.Sum(origin, v2)), projectedOrigin);
 
 			// A zero result counts as facing the observer.
-			return Vector3d.VectorProduct(projectedV1, projectedV2).huu >= 0f;
+			return Vector3d.VectorProduct(projectedV1, projectedV2).Z >= 0f;
 		}
 
 		internal Matrix3d PlaneMatrix
@@ -1137,7 +1137,7 @@ namespace ChartRendering.Text
 				{
 					Vector3d directionPoint =
 						 new Vector3d(
-						lastPoint.X, lastPoint.Y, renderer.origin.huu);
+						lastPoint.X, lastPoint.Y, renderer.origin.Z);
 
 					Vector3d sectorVector =
 						Vector3d.Sum(
@@ -1491,9 +1491,9 @@ namespace ChartRendering.Text
 					// When SwapAxes is set, the observer's X and Y are swapped before any comparison.
 					if (device.SwapAxes)
 					{
-						float t = observer.hus;
-						observer.hus = observer.hut;
-						observer.hut = t;
+						float t = observer.X;
+						observer.X = observer.Y;
+						observer.Y = t;
 					}
 				}
 
@@ -1508,10 +1508,10 @@ namespace ChartRendering.Text
 					CurveSegment x2 = (CurveSegment)y;
 
 					double xLength =
-						Math.Abs(observer.hus - x1.Centroid.X);
+						Math.Abs(observer.X - x1.Centroid.X);
 					
 					double yLength =
-						Math.Abs(observer.hus - x2.Centroid.X);
+						Math.Abs(observer.X - x2.Centroid.X);
 
 					// Segments whose centroid X is farther from the observer X sort first and are
 					// drawn first. Only X is compared; Y is ignored.
@@ -2300,8 +2300,8 @@ namespace ChartRendering.Text
 				Vector3d localCenter = Matrix3d.Transform(center, localToWorld);
 				Vector3d localTop = Matrix3d.Transform(top, localToWorld);
 
-				double yorlocal = (localTop.hus - localCenter.hus);
-				double xorlocal = (localTop.hut - localCenter.hut);
+				double yorlocal = (localTop.X - localCenter.X);
+				double xorlocal = (localTop.Y - localCenter.Y);
 
 				double m11 = viewTransform.M11;
 				double m12 = viewTransform.M12;
@@ -2338,7 +2338,7 @@ namespace ChartRendering.Text
 						rx * (
 						yorlocal * (m42 * m13 - m12 * m43)
 						+ xorlocal * (m11 * m43 - m41 * m13)
-						+ center.huu * (
+						+ center.Z * (
 						yorlocal * (m32 * m13 - m12 * m33)
 						+ xorlocal * (m11 * m33 - m31 * m13)
 						)
@@ -2348,7 +2348,7 @@ namespace ChartRendering.Text
 						ry * (
 						yorlocal * (m22 * m43 - m42 * m23)
 						+ xorlocal * (m41 * m23 - m21 * m43)
-						+ center.huu * (
+						+ center.Z * (
 						yorlocal * (m22 * m33 - m32 * m23)
 						+ xorlocal * (m31 * m23 - m21 * m33)
 						)
@@ -2440,8 +2440,8 @@ namespace ChartRendering.Text
 
 				Vector3d localTop = Matrix3d.Transform(top, localToWorld);
 
-				float xc = localTop.hus;
-				float yc = localTop.hut;
+				float xc = localTop.X;
+				float yc = localTop.Y;
 
 				double m11 = viewTransform.M11;
 				double m12 = viewTransform.M12;
@@ -2465,13 +2465,13 @@ namespace ChartRendering.Text
 					anglesFormula_Sin =
 						rx * (
 						xc * m12 - yc * m11 - m41 * m12 + m42 * m11
-						+ center.huu * (m32 * m11 - m31 * m12)
+						+ center.Z * (m32 * m11 - m31 * m12)
 						);
 
 					anglesFormula_Cos =
 						ry * (
 						yc * m21 - xc * m22 + m41 * m22 - m42 * m21
-						+ center.huu * (m31 * m22 - m32 * m21)
+						+ center.Z * (m31 * m22 - m32 * m21)
 						);
 
 					resultExpr =
@@ -2482,7 +2482,7 @@ namespace ChartRendering.Text
 					anglesFormula_Sin =
 						rx * (
 						xc * (m12 * m43 - m13 * m42) - yc * (m11 * m43 - m13 * m41) - m41 * m12 + m42 * m11
-						+ center.huu * (
+						+ center.Z * (
 						xc * (m33 * m12 - m32 * m13) - yc * (m33 * m11 - m31 * m13) - m31 * m12 + m32 * m11
 						)
 						);
@@ -2490,7 +2490,7 @@ namespace ChartRendering.Text
 					anglesFormula_Cos =
 						ry * (
 						xc * (m42 * m23 - m22 * m43) - yc * (m41 * m23 - m21 * m43) + m41 * m22 - m42 * m21
-						+ center.huu * (
+						+ center.Z * (
 						xc * (m32 * m23 - m33 * m22) - yc * (m31 * m23 - m33 * m21) + m31 * m22 - m32 * m21
 						)
 						);
@@ -2570,8 +2570,8 @@ namespace ChartRendering.Text
 
 				// Z is zeroed so the two lengths compare the projected top and bottom radii on
 				// screen only.
-				cLocalCenter.huu = 0;
-				fLocalCenter.huu = 0;
+				cLocalCenter.Z = 0;
+				fLocalCenter.Z = 0;
 
 				float cLength = cLocalCenter.Length;
 				float fLength = fLocalCenter.Length;

@@ -65,10 +65,10 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		/// <summary>The point v transformed by m, divided by w when m is projective.</summary>
 		public static Vector3d Transform(Vector3d v, Matrix3d m)
 		{
-			float x = v.hus * m.M11 + v.hut * m.M21 + v.huu * m.M31 + m.M41;
-			float y = v.hus * m.M12 + v.hut * m.M22 + v.huu * m.M32 + m.M42;
-			float z = v.hus * m.M13 + v.hut * m.M23 + v.huu * m.M33 + m.M43;
-			float w = v.hus * m.M14 + v.hut * m.M24 + v.huu * m.M34 + m.M44;
+			float x = v.X * m.M11 + v.Y * m.M21 + v.Z * m.M31 + m.M41;
+			float y = v.X * m.M12 + v.Y * m.M22 + v.Z * m.M32 + m.M42;
+			float z = v.X * m.M13 + v.Y * m.M23 + v.Z * m.M33 + m.M43;
+			float w = v.X * m.M14 + v.Y * m.M24 + v.Z * m.M34 + m.M44;
 			if (w != 0 && w != 1)
 				return new Vector3d(x / w, y / w, z / w);
 			return new Vector3d(x, y, z);

@@ -8,15 +8,15 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 	/// </summary>
 	internal struct Vector3d
 	{
-		public float hus;
-		public float hut;
-		public float huu;
+		public float xValue;
+		public float yValue;
+		public float zValue;
 
 		public Vector3d(float x, float y, float z)
 		{
-			hus = x;
-			hut = y;
-			huu = z;
+			xValue = x;
+			yValue = y;
+			zValue = z;
 		}
 
 		public static readonly Vector3d Zero = new Vector3d(0f, 0f, 0f);
@@ -25,53 +25,53 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 		public static readonly Vector3d UnitZ = new Vector3d(0f, 0f, 1f);
 		public static readonly Vector3d I = UnitY;
 
-		public float X { get { return hus; } set { hus = value; } }
+		public float X { get { return xValue; } set { xValue = value; } }
 		/// <summary>Depth alias (SliceSeriesRenderer moves its plane to half the plot depth through it).</summary>
-		public float x { get { return huu; } set { huu = value; } }
-		public float Y { get { return hut; } set { hut = value; } }
-		public float Z { get { return huu; } set { huu = value; } }
+		public float x { get { return zValue; } set { zValue = value; } }
+		public float Y { get { return yValue; } set { yValue = value; } }
+		public float Z { get { return zValue; } set { zValue = value; } }
 		/// <summary>Depth of a plane origin; moving it shifts the plane along z.</summary>
-		public float Move { get { return huu; } set { huu = value; } }
+		public float Move { get { return zValue; } set { zValue = value; } }
 
 		/// <summary>Length of the vector.</summary>
 		public float Length
 		{
-			get { return (float)Math.Sqrt(hus * hus + hut * hut + huu * huu); }
+			get { return (float)Math.Sqrt(xValue * xValue + yValue * yValue + zValue * zValue); }
 		}
 
 		public static Vector3d Sum(Vector3d a, Vector3d b)
 		{
-			return new Vector3d(a.hus + b.hus, a.hut + b.hut, a.huu + b.huu);
+			return new Vector3d(a.xValue + b.xValue, a.yValue + b.yValue, a.zValue + b.zValue);
 		}
 
 		public static Vector3d Subtract(Vector3d a, Vector3d b)
 		{
-			return new Vector3d(a.hus - b.hus, a.hut - b.hut, a.huu - b.huu);
+			return new Vector3d(a.xValue - b.xValue, a.yValue - b.yValue, a.zValue - b.zValue);
 		}
 
 		public static Vector3d Multiply(Vector3d a, float factor)
 		{
-			return new Vector3d(a.hus * factor, a.hut * factor, a.huu * factor);
+			return new Vector3d(a.xValue * factor, a.yValue * factor, a.zValue * factor);
 		}
 
 		public static Vector3d Divide(Vector3d a, float divisor)
 		{
-			return new Vector3d(a.hus / divisor, a.hut / divisor, a.huu / divisor);
+			return new Vector3d(a.xValue / divisor, a.yValue / divisor, a.zValue / divisor);
 		}
 
 		public static Vector3d Negate(Vector3d a)
 		{
-			return new Vector3d(-a.hus, -a.hut, -a.huu);
+			return new Vector3d(-a.xValue, -a.yValue, -a.zValue);
 		}
 
 		public static float ScalarProduct(Vector3d a, Vector3d b)
 		{
-			return a.hus * b.hus + a.hut * b.hut + a.huu * b.huu;
+			return a.xValue * b.xValue + a.yValue * b.yValue + a.zValue * b.zValue;
 		}
 
 		public static Vector3d VectorProduct(Vector3d a, Vector3d b)
 		{
-			return new Vector3d(a.hut * b.huu - a.huu * b.hut, a.huu * b.hus - a.hus * b.huu, a.hus * b.hut - a.hut * b.hus);
+			return new Vector3d(a.yValue * b.zValue - a.zValue * b.yValue, a.zValue * b.xValue - a.xValue * b.zValue, a.xValue * b.yValue - a.yValue * b.xValue);
 		}
 
 		/// <summary>The unit vector of a vector whose length is given (callers have it already); a zero length leaves it.</summary>
@@ -88,7 +88,7 @@ namespace DataDynamics.ActiveReports.Chart.Graphics
 
 		public static bool IsEqual(Vector3d a, Vector3d b)
 		{
-			return a.hus == b.hus && a.hut == b.hut && a.huu == b.huu;
+			return a.xValue == b.xValue && a.yValue == b.yValue && a.zValue == b.zValue;
 		}
 
 		public static Vector3d Add(Vector3d a, Vector3d b) { return Sum(a, b); }
