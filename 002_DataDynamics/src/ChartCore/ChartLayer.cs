@@ -271,8 +271,8 @@ namespace ChartCore
 			ChartUtil.StringItemCollection slInsertedParams = new ChartUtil.StringItemCollection();
 			// Matches "{Name}" or "{Name:", and also "{Name|", because the bracket is a character
 			// class containing ':', '|' and '}'.
-			Regex vz = new Regex(@"\{(\w+)[:|\}]");
-			MatchCollection mc = vz.Matches(formatMask);
+			Regex namePattern = new Regex(@"\{(\w+)[:|\}]");
+			MatchCollection mc = namePattern.Matches(formatMask);
 			int c = mc.Count;
 			string name;
 			// Collects each distinct name used in the mask. Only these decide whether the totals

@@ -114,9 +114,9 @@ namespace Charting
 		#region Protected overriden methods of LineAreaRenderer
 		protected override float getWidth( ChartSeries sv ) 
 		{
-			BarStyle vt = sv.SeriesStyle as BarStyle;
-			if ( vt != null )
-				return vt.Gap;
+			BarStyle barStyle = sv.SeriesStyle as BarStyle;
+			if ( barStyle != null )
+				return barStyle.Gap;
 			return base.getWidth( sv );
 		}
 		#endregion
