@@ -107,7 +107,7 @@ namespace ChartCore
 				layout.Anchor = anchor;
 				ChartRendering.Shapes.TextDrawCommand textItem = new ChartRendering.Shapes.TextDrawCommand(layout, point, label);
 				System.Drawing.RectangleF rt2 = device.MeasureText(textItem).RotatedBounds;
-				SizeF psz = new SizeF(reverted ? rt2.Height : rt2.Width, reverted ? rt2.Width : rt2.Height);
+				SizeF labelSize = new SizeF(reverted ? rt2.Height : rt2.Width, reverted ? rt2.Width : rt2.Height);
 				// The label stands away from the point by 60% of the marker size or 30% of the
 				// text height, whichever is larger. For example, marker 10 and text 20 give 6.
 				float dd = (float)Math.Max(markerSize*0.6, rt2.Height*0.3);
@@ -117,21 +117,21 @@ namespace ChartCore
 				// by the label size.
 				if(!bounds.IsEmpty)
 				{
-					if(bounds.Right < offset.X + psz.Width*dx)
+					if(bounds.Right < offset.X + labelSize.Width*dx)
 					{
-						offset.X = bounds.Right - psz.Width*dx;
+						offset.X = bounds.Right - labelSize.Width*dx;
 					}
-					else if(bounds.Left > offset.X + psz.Width*dx)
+					else if(bounds.Left > offset.X + labelSize.Width*dx)
 					{
-						offset.X = bounds.Left - psz.Width*dx;
+						offset.X = bounds.Left - labelSize.Width*dx;
 					}
-					if(bounds.Bottom < offset.Y + psz.Height*dy)
+					if(bounds.Bottom < offset.Y + labelSize.Height*dy)
 					{
-						offset.Y = bounds.Bottom - psz.Height*dy;
+						offset.Y = bounds.Bottom - labelSize.Height*dy;
 					}
-					else if(bounds.Top > offset.Y + psz.Height*dy)
+					else if(bounds.Top > offset.Y + labelSize.Height*dy)
 					{
-						offset.Y = bounds.Top - psz.Height*dy;
+						offset.Y = bounds.Top - labelSize.Height*dy;
 					}
 				}
 				textItem.AnchorPoint = offset;

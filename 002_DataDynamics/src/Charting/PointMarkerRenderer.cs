@@ -46,10 +46,10 @@ namespace Charting
 
 		public override LegendItemBase[] CreateLegendItems(ChartSeries seriesView)
 		{
-			LegendItemBase di = new CandlestickLegendItem(seriesView, SeriesRenderer.GetSeriesLabel(seriesView));
-			LegendItemBase[] ldi = new LegendItemBase[1];
-			ldi[0] = di;
-			return ldi;
+			LegendItemBase item = new CandlestickLegendItem(seriesView, SeriesRenderer.GetSeriesLabel(seriesView));
+			LegendItemBase[] items = new LegendItemBase[1];
+			items[0] = item;
+			return items;
 		}
 	}
 }
