@@ -63,7 +63,7 @@ namespace DataDynamics.ActiveReports
 		private SummaryRunning fSummaryRunning;
 		private string fSummaryGroup;
 		private string fSummaryDistinct;
-		private TextBlock te;
+		private TextBlock measureBlock;
 		private OverrideStyle sheetItem;
 		private object value;
 		#endregion
@@ -287,12 +287,12 @@ namespace DataDynamics.ActiveReports
 			{
 				// The TextBlock is cached only for measuring. Draw and Render each build their
 				// own.
-				if (te == null) 
-					te = new TextBlock();
-				te.Text = this.Text;
-				te.AddTextRun(0, te.Text.Length, this.Font, this.ForeColor);
-				te.MultiLine = MultiLine;
-				newSize = te.GetLayoutSize(cache,size.Width-margin*2);
+				if (measureBlock == null) 
+					measureBlock = new TextBlock();
+				measureBlock.Text = this.Text;
+				measureBlock.AddTextRun(0, measureBlock.Text.Length, this.Font, this.ForeColor);
+				measureBlock.MultiLine = MultiLine;
+				newSize = measureBlock.GetLayoutSize(cache,size.Width-margin*2);
                 newSize.Width += margin*2;
                 newSize.Height += margin*2;
             }
