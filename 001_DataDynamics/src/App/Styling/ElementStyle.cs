@@ -714,7 +714,7 @@ namespace App.Styling
 		/// Returns true when the vertical alignment is not set or is inherited in the datastore;
 		/// without a datastore, returns whether there is a parent
 		/// </summary>
-		public bool HasVisibility
+		public bool HasHorizontalAlign
 		{
 			get
 			{
@@ -736,7 +736,7 @@ namespace App.Styling
 		/// ReadWrite Property which gets the vertical alignment of text in theGraphElement.
 		/// ex: sub, super, baseline
 		/// </summary>
-		public CssHorizontalAlign Visibility
+		public CssHorizontalAlign HorizontalAlign
 		{
 			get
 			{
@@ -777,7 +777,7 @@ namespace App.Styling
 		/// Returns true when the white space is not set or is inherited in the datastore;
 		/// without a datastore, returns whether there is a parent
 		/// </summary>
-		public bool HasPosition
+		public bool HasVerticalAlign
 		{
 			get
 			{
@@ -798,7 +798,7 @@ namespace App.Styling
 		/// <summary>
 		/// Returns the whitespace Present in the style/parent
 		/// </summary>
-		public CssVerticalAlign Position
+		public CssVerticalAlign VerticalAlign
 		{
 			get
 			{
@@ -835,7 +835,7 @@ namespace App.Styling
 		/// <summary>
 		/// Returns the Text Alignment within the class
 		/// </summary>
-		public Direction TextAlign
+		public Direction WhiteSpace
 		{
 			get
 			{
@@ -938,9 +938,9 @@ namespace App.Styling
 		// BackgroundColor inherits a parent's ForeColor, and Style.BackColor sets it; Color is the text colour.
 		System.Drawing.Color IStyleBase.BackgroundColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
 		System.Drawing.Color IStyleBase.Color { get { return Color; } set { Color = value; } }
-		CssHorizontalAlign IStyleBase.HorizontalAlign { get { return Visibility; } set { Visibility = value; } }
-		CssVerticalAlign IStyleBase.VerticalAlign { get { return Position; } set { Position = value; } }
-		Direction IStyleBase.WhiteSpace { get { return TextAlign; } set { TextAlign = value; } }
+		CssHorizontalAlign IStyleBase.HorizontalAlign { get { return HorizontalAlign; } set { HorizontalAlign = value; } }
+		CssVerticalAlign IStyleBase.VerticalAlign { get { return VerticalAlign; } set { VerticalAlign = value; } }
+		Direction IStyleBase.WhiteSpace { get { return WhiteSpace; } set { WhiteSpace = value; } }
 		string IStyleBase.CssText { get { return CssText; } set { CssText = value; } }
 		IStyleBase IStyleBase.Parent { get { return ParentStyle; } set { ParentStyle = value; } }
 		StyleSheet IStyleBase.Sheet { get { return ParentStyleSheet; } }

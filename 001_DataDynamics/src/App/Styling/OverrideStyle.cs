@@ -126,7 +126,7 @@ namespace App.Styling
 			}
 		}
 
-		public Direction TextAlign
+		public Direction WhiteSpace
 		{
 			get
 			{
@@ -147,7 +147,7 @@ namespace App.Styling
 			}
 		}
 		
-		public CssVerticalAlign Position
+		public CssVerticalAlign VerticalAlign
 		{
 			get
 			{
@@ -190,7 +190,7 @@ namespace App.Styling
 			}
 		}
 		
-		public CssHorizontalAlign Visibility
+		public CssHorizontalAlign HorizontalAlign
 		{
 			get
 			{
@@ -705,9 +705,9 @@ namespace App.Styling
 		// BackgroundColor inherits a parent's ForeColor, and Style.BackColor sets it; Color is the text colour.
 		System.Drawing.Color IStyleBase.BackgroundColor { get { return BackgroundColor; } set { BackgroundColor = value; } }
 		System.Drawing.Color IStyleBase.Color { get { return Color; } set { Color = value; } }
-		CssHorizontalAlign IStyleBase.HorizontalAlign { get { return Visibility; } set { Visibility = value; } }
-		CssVerticalAlign IStyleBase.VerticalAlign { get { return Position; } set { Position = value; } }
-		Direction IStyleBase.WhiteSpace { get { return TextAlign; } set { TextAlign = value; } }
+		CssHorizontalAlign IStyleBase.HorizontalAlign { get { return HorizontalAlign; } set { HorizontalAlign = value; } }
+		CssVerticalAlign IStyleBase.VerticalAlign { get { return VerticalAlign; } set { VerticalAlign = value; } }
+		Direction IStyleBase.WhiteSpace { get { return WhiteSpace; } set { WhiteSpace = value; } }
 		string IStyleBase.CssText { get { return CssText; } set { CssText = value; } }
 		IStyleBase IStyleBase.Parent { get { return ParentStyle; } set { ParentStyle = value; } }
 		StyleSheet IStyleBase.Sheet { get { return ParentStyleSheet; } }

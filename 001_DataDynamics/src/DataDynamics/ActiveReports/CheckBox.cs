@@ -247,7 +247,7 @@ namespace DataDynamics.ActiveReports
 				if (m_Attributes != null)
 				{
 					// Only NoWrap counts as not wrapping; every other direction reads as wrapping.
-					switch (m_Attributes.TextAlign)
+					switch (m_Attributes.WhiteSpace)
 					{
 						case Direction.NoWrap:
 							return false;
@@ -264,9 +264,9 @@ namespace DataDynamics.ActiveReports
 					// Turning wrapping on sets Direction.Normal, replacing any other direction the
 					// style held.
 					if (value)
-						m_Attributes.TextAlign = Direction.Normal;
+						m_Attributes.WhiteSpace = Direction.Normal;
 					else
-						m_Attributes.TextAlign = Direction.NoWrap;
+						m_Attributes.WhiteSpace = Direction.NoWrap;
 					
 					RaiseViewChanged();
 					MarkDirty( true );

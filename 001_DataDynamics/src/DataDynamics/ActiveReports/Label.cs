@@ -510,7 +510,7 @@ namespace DataDynamics.ActiveReports
 				{
 					// Wrapping is stored in the style's TextAlign; None means no wrap and any
 					// other value means wrap.
-					Direction wrap = this.m_style.TextAlign;
+					Direction wrap = this.m_style.WhiteSpace;
 					if (wrap ==  Direction.None) 
 						return false;
 					else
@@ -524,9 +524,9 @@ namespace DataDynamics.ActiveReports
 				if (this.m_style != null)
 				{
 					if(value)
-						this.m_style.TextAlign = Direction.HyphenWrap;
+						this.m_style.WhiteSpace = Direction.HyphenWrap;
 					else
-						this.m_style.TextAlign = Direction.None;
+						this.m_style.WhiteSpace = Direction.None;
 					RaiseViewChanged();
                     MarkDirty(true);
 				}
@@ -540,14 +540,14 @@ namespace DataDynamics.ActiveReports
 			get 
 			{
 				if (this.m_style != null)
-					return ARControl.ToVerticalTextAlignment(this.m_style.Position); 
+					return ARControl.ToVerticalTextAlignment(this.m_style.VerticalAlign); 
 				else 
 					return VerticalTextAlignment.Top;
 			}
 			set 
 			{
 				if (this.m_style == null) return;
-				this.m_style.Position = ARControl.ToVerticalAlignmentCode(value); 
+				this.m_style.VerticalAlign = ARControl.ToVerticalAlignmentCode(value); 
 				RaiseViewChanged();
                 MarkDirty(true);
 			}
@@ -559,14 +559,14 @@ namespace DataDynamics.ActiveReports
 			get 
 			{
 				if (this.m_style != null)
-					return ARControl.ToTextAlignment(this.m_style.Visibility);
+					return ARControl.ToTextAlignment(this.m_style.HorizontalAlign);
 				else
 					return TextAlignment.Left;
 			}
 			set 
 			{
 				if (this.m_style == null) return;
-				this.m_style.Visibility = ARControl.ToHorizontalAlignmentCode(value); 
+				this.m_style.HorizontalAlign = ARControl.ToHorizontalAlignmentCode(value); 
 				RaiseViewChanged();
                 MarkDirty(true);
 			}

@@ -253,9 +253,9 @@ namespace DataDynamics.ActiveReports
 			get
 			{
 				ElementStyle rule = (ElementStyle)this._rule;
-				if (rule.HasVisibility)
+				if (rule.HasHorizontalAlign)
 					return null;
-				switch(rule.Visibility)
+				switch(rule.HorizontalAlign)
 				{
 					case CssHorizontalAlign.Right:
 						return TextAlignment.Right;
@@ -303,9 +303,9 @@ namespace DataDynamics.ActiveReports
 			get
 			{
 				ElementStyle rule = (ElementStyle)this._rule;
-				if (rule.HasPosition)
+				if (rule.HasVerticalAlign)
 					return null;
-				switch(rule.Position)
+				switch(rule.VerticalAlign)
 				{
 					case CssVerticalAlign.Middle:
 						return VerticalTextAlignment.Middle;

@@ -809,7 +809,7 @@ namespace DataDynamics.ActiveReports
 				if (sheetItem != null)
 				{
 					// Word wrap is kept in the style's TextAlign slot, as either Wrap or NoWrap.
-					Direction style = sheetItem.TextAlign;
+					Direction style = sheetItem.WhiteSpace;
 					if (style == Direction.NoWrap)
 						return false;
 					return true;
@@ -821,9 +821,9 @@ namespace DataDynamics.ActiveReports
 				if (sheetItem != null)
 				{
 					if (value)
-						sheetItem.TextAlign = Direction.Wrap;
+						sheetItem.WhiteSpace = Direction.Wrap;
 					else
-						sheetItem.TextAlign = Direction.NoWrap;
+						sheetItem.WhiteSpace = Direction.NoWrap;
 					RaiseViewChanged();
 					MarkDirty(true);
 				}
@@ -839,7 +839,7 @@ namespace DataDynamics.ActiveReports
 			get
 			{ 
 				if (sheetItem != null)
-                    return ARControl.ToVerticalTextAlignment(sheetItem.Position);
+                    return ARControl.ToVerticalTextAlignment(sheetItem.VerticalAlign);
 				return VerticalTextAlignment.Top;
 			}
 			set	
@@ -847,7 +847,7 @@ namespace DataDynamics.ActiveReports
 				if (sheetItem == null)
 					return;
 				
-				sheetItem.Position = ARControl.ToVerticalAlignmentCode(value);
+				sheetItem.VerticalAlign = ARControl.ToVerticalAlignmentCode(value);
 				RaiseViewChanged();
 				MarkDirty(true);
 			}
@@ -862,7 +862,7 @@ namespace DataDynamics.ActiveReports
 			get
 			{ 
 				if (sheetItem != null)
-                    return ARControl.ToTextAlignment(sheetItem.Visibility);
+                    return ARControl.ToTextAlignment(sheetItem.HorizontalAlign);
 				return TextAlignment.Left;
 			}
 			set	
@@ -870,7 +870,7 @@ namespace DataDynamics.ActiveReports
 				if (sheetItem == null)
 					return;
 				
-				sheetItem.Visibility = ARControl.ToHorizontalAlignmentCode(value);
+				sheetItem.HorizontalAlign = ARControl.ToHorizontalAlignmentCode(value);
 				RaiseViewChanged();
 				MarkDirty(true);
 			}
