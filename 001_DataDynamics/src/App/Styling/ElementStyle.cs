@@ -720,8 +720,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					CssValue oCurrentVertAlignDatum = declarationData.Border.TextAlign;
-					return (CssUnit.ExplicitValueInherit == oCurrentVertAlignDatum.Kind) || (CssUnit.None == oCurrentVertAlignDatum.Kind);
+					CssValue oCurrentHorzAlignDatum = declarationData.Border.TextAlign;
+					return (CssUnit.ExplicitValueInherit == oCurrentHorzAlignDatum.Kind) || (CssUnit.None == oCurrentHorzAlignDatum.Kind);
 				}
 				else if (parentStyle != null)
 				{
@@ -749,13 +749,13 @@ namespace App.Styling
 					return CssHorizontalAlign.baseline;
 				}
 				
-				CssValue oCurrentVertAlignDatum = declarationData.Border.TextAlign;
-				bool boolTest = (CssUnit.ExplicitValueInherit == oCurrentVertAlignDatum.Kind) || (CssUnit.None == oCurrentVertAlignDatum.Kind);
+				CssValue oCurrentHorzAlignDatum = declarationData.Border.TextAlign;
+				bool boolTest = (CssUnit.ExplicitValueInherit == oCurrentHorzAlignDatum.Kind) || (CssUnit.None == oCurrentHorzAlignDatum.Kind);
 				if(!boolTest)
 				{
 					// Vertical-align reads go through the converter named ToHorizontalAlign; it
 					// must stay paired with FromHorizontalAlign in the setter.
-					return CssConverter.ToHorizontalAlign(oCurrentVertAlignDatum);
+					return CssConverter.ToHorizontalAlign(oCurrentHorzAlignDatum);
 				}
 				if(CanInherit())
 				{
@@ -783,8 +783,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					CssValue oCurrentWhiteSpaceDatum = declarationData.Border.VerticalAlign;
-					return (CssUnit.None == oCurrentWhiteSpaceDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
+					CssValue oCurrentVertAlignDatum = declarationData.Border.VerticalAlign;
+					return (CssUnit.None == oCurrentVertAlignDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentVertAlignDatum.Kind);
 				}
 				else if (parentStyle != null)
 				{
@@ -809,8 +809,8 @@ namespace App.Styling
 					return parentStyle.VerticalAlign;
 				}
 
-				CssValue oCurrentWhiteSpaceDatum = declarationData.Border.VerticalAlign;
-				bool boolTest = (CssUnit.None == oCurrentWhiteSpaceDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
+				CssValue oCurrentVertAlignDatum = declarationData.Border.VerticalAlign;
+				bool boolTest = (CssUnit.None == oCurrentVertAlignDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentVertAlignDatum.Kind);
 				if(!boolTest)
 				{
 					return CssConverter.ToVerticalAlign(declarationData.Border.VerticalAlign);
@@ -844,20 +844,20 @@ namespace App.Styling
 					return parentStyle.WhiteSpace;
 				}
 
-				CssValue oCurrentTextAlignDatum = declarationData.Border.WhiteSpace;
-				bool boolTest = (CssUnit.None == oCurrentTextAlignDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentTextAlignDatum.Kind);
+				CssValue oCurrentWhiteSpaceDatum = declarationData.Border.WhiteSpace;
+				bool boolTest = (CssUnit.None == oCurrentWhiteSpaceDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
 				if(!boolTest)
 				{
-					return CssConverter.ToWhiteSpace(oCurrentTextAlignDatum);
+					return CssConverter.ToWhiteSpace(oCurrentWhiteSpaceDatum);
 				}
 
 				// These are only reached for None or inherit kinds, because every other kind has
 				// already been converted above.
-				if(CssUnit.UnknownParcel == oCurrentTextAlignDatum.Kind)
+				if(CssUnit.UnknownParcel == oCurrentWhiteSpaceDatum.Kind)
 				{
 					// A raw integer parcel maps 2 to Right and 1 to Center; any other value falls
 					// through to inheritance.
-					switch(oCurrentTextAlignDatum.GetIntValue())
+					switch(oCurrentWhiteSpaceDatum.GetIntValue())
 					{
 						case 2:
 							return Direction.Right;
@@ -866,7 +866,7 @@ namespace App.Styling
 					}
 				}
 
-				if(CssUnit.Number == oCurrentTextAlignDatum.Kind)
+				if(CssUnit.Number == oCurrentWhiteSpaceDatum.Kind)
 				{
 					return Direction.None;
 				}
