@@ -711,7 +711,7 @@ namespace App.Styling
 		
 		
 		/// <summary>
-		/// Returns true when the vertical alignment is not set or is inherited in the datastore;
+		/// Returns true when the horizontal alignment (text-align) is not set or is inherited in the datastore;
 		/// without a datastore, returns whether there is a parent
 		/// </summary>
 		public bool HasHorizontalAlign
@@ -733,7 +733,7 @@ namespace App.Styling
 
 
 		/// <summary>
-		/// ReadWrite Property which gets the vertical alignment of text in theGraphElement.
+		/// ReadWrite Property which gets the horizontal alignment (text-align) of text in theGraphElement.
 		/// ex: sub, super, baseline
 		/// </summary>
 		public CssHorizontalAlign HorizontalAlign
@@ -753,7 +753,7 @@ namespace App.Styling
 				bool boolTest = (CssUnit.ExplicitValueInherit == oCurrentHorzAlignDatum.Kind) || (CssUnit.None == oCurrentHorzAlignDatum.Kind);
 				if(!boolTest)
 				{
-					// Vertical-align reads go through the converter named ToHorizontalAlign; it
+					// Text-align reads go through the converter named ToHorizontalAlign; it
 					// must stay paired with FromHorizontalAlign in the setter.
 					return CssConverter.ToHorizontalAlign(oCurrentHorzAlignDatum);
 				}
@@ -774,7 +774,7 @@ namespace App.Styling
 		}
 
 		/// <summary>
-		/// Returns true when the white space is not set or is inherited in the datastore;
+		/// Returns true when the vertical alignment is not set or is inherited in the datastore;
 		/// without a datastore, returns whether there is a parent
 		/// </summary>
 		public bool HasVerticalAlign
@@ -796,7 +796,7 @@ namespace App.Styling
 
 
 		/// <summary>
-		/// Returns the whitespace Present in the style/parent
+		/// Returns the vertical alignment Present in the style/parent
 		/// </summary>
 		public CssVerticalAlign VerticalAlign
 		{
@@ -833,7 +833,7 @@ namespace App.Styling
 
 
 		/// <summary>
-		/// Returns the Text Alignment within the class
+		/// Returns the white-space setting within the class
 		/// </summary>
 		public Direction WhiteSpace
 		{
