@@ -2343,17 +2343,17 @@ namespace DataDynamics.ActiveReports {
 		}
 
 		internal class SharedState : IDisposable {
-			public object Payload;
-			public bool IsCached;
-			public bool IsLocked;
+			public object GroupValueCache;
+			public bool Visible;
+			public bool CanBreak;
 			public Color BackColor;
-			public bool IsTransparent;
-			public byte Opacity;
-			public bool IsShared;
+			public bool IsLocked;
+			public byte LayoutFlags;
+			public bool IsRepeated;
 			public bool IsPersistent;
-			public bool IsCompressed;
+			public bool IsGrouped;
 			public NewPage PageBreak;
-			public float Scale;
+			public float Height;
 
 			/// <summary>
 			/// Reference counted: CopyTo shares one SharedState between fragments, and only the

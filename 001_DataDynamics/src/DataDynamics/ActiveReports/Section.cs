@@ -926,15 +926,15 @@ namespace DataDynamics.ActiveReports
 		internal LayoutEngine.SharedState CreateState()
 		{
 			LayoutEngine.SharedState dsi = new LayoutEngine.SharedState();
-			dsi.IsTransparent = isLocked;
+			dsi.IsLocked = isLocked;
 			dsi.BackColor = this.backColor;
-			dsi.IsShared = isRepeated;
-			dsi.IsCompressed = isGrouped;
-			dsi.IsLocked = canBreak;
-			dsi.IsCached = visible;
-			dsi.Scale = height;
-			dsi.Opacity = layoutFlags;
-			dsi.Payload = groupValueCache;
+			dsi.IsRepeated = isRepeated;
+			dsi.IsGrouped = isGrouped;
+			dsi.CanBreak = canBreak;
+			dsi.Visible = visible;
+			dsi.Height = height;
+			dsi.LayoutFlags = layoutFlags;
+			dsi.GroupValueCache = groupValueCache;
 			dsi.PageBreak = newPage;
 			dsi.Content = new MemoryStream();
 			SaveToStream(dsi.Content);
@@ -943,15 +943,15 @@ namespace DataDynamics.ActiveReports
 
 		internal void ApplyState(LayoutEngine.SharedState data)
 		{
-			isLocked = data.IsTransparent;
+			isLocked = data.IsLocked;
 			this.backColor = data.BackColor;
-			isRepeated = data.IsShared;
-			isGrouped = data.IsCompressed;
-			canBreak = data.IsLocked;
-			visible = data.IsCached;
-			height = data.Scale;
-			layoutFlags = data.Opacity;
-			groupValueCache = data.Payload;
+			isRepeated = data.IsRepeated;
+			isGrouped = data.IsGrouped;
+			canBreak = data.CanBreak;
+			visible = data.Visible;
+			height = data.Height;
+			layoutFlags = data.LayoutFlags;
+			groupValueCache = data.GroupValueCache;
 			newPage = data.PageBreak;
 
 			data.Content.Seek(0, System.IO.SeekOrigin.Begin);
@@ -963,15 +963,15 @@ namespace DataDynamics.ActiveReports
 		/// </summary>
 		internal LayoutEngine.SharedState SaveState(LayoutEngine.SharedState data)
 		{
-			data.IsTransparent = isLocked;
+			data.IsLocked = isLocked;
 			data.BackColor = this.backColor;
-			data.IsShared = isRepeated;
-			data.IsCompressed = isGrouped;
-			data.IsLocked = canBreak;
-			data.IsCached = visible;
-			data.Scale = height;
-			data.Opacity = layoutFlags;
-			data.Payload = groupValueCache;
+			data.IsRepeated = isRepeated;
+			data.IsGrouped = isGrouped;
+			data.CanBreak = canBreak;
+			data.Visible = visible;
+			data.Height = height;
+			data.LayoutFlags = layoutFlags;
+			data.GroupValueCache = groupValueCache;
 			data.Content.Seek(0, System.IO.SeekOrigin.Begin);
 			SaveToStream(data.Content);
 			return data;
