@@ -919,9 +919,7 @@ namespace DataDynamics.ActiveReports
 
 		/// <summary>
 		/// Snapshots the section's layout fields and the streamed control, bookmark and subreport
-		/// state. The field names in SharedState do not match their meaning. For example,
-		/// IsTransparent holds isLocked and Scale holds height. ApplyState must map them back the
-		/// same way.
+		/// state into a SharedState; ApplyState copies them back.
 		/// </summary>
 		internal LayoutEngine.SharedState CreateState()
 		{
