@@ -551,8 +551,8 @@ namespace Rtf
 				paraDiff = document.GetParagraphInfo(i);
 
 				bool wasFields=true;
-				RichTextDocument.ParagraphRuns rtr = document.GetParagraphRuns(i);
-				if (rtr == null)
+				RichTextDocument.ParagraphRuns paragraphRuns = document.GetParagraphRuns(i);
+				if (paragraphRuns == null)
 				{
 					if (i < count - 1)
 					{
@@ -568,16 +568,16 @@ namespace Rtf
 					WriteLineBreak();
 					WriteParagraphFormat(paraDiff, ref wasFields);
 					WriteParagraphCharFormat(paraDiff, ref wasFields);
-					int runCount = rtr.RunCount;
+					int runCount = paragraphRuns.RunCount;
 					for(int j = 0; j < runCount; j++) 
 					{
-						string str = rtr.GetRunText(j);
+						string str = paragraphRuns.GetRunText(j);
 						if ((str == null) || (str.Length != 0))
 						{
 							Write("{");
 						}
 						WriteLineBreak();
-						RichTextDocument.RunFormat charDiff = rtr.GetRun(j);
+						RichTextDocument.RunFormat charDiff = paragraphRuns.GetRun(j);
 						int codePage =document.GetCodePage( charDiff.CharFormat.m_fontTableIndex );
 						WriteRunFormat(charDiff, ref wasFields);
 						WriteLineBreak();
@@ -591,7 +591,7 @@ namespace Rtf
 									inTable = true;
 									tableStack.Push("true");
 									tableStack.Push("true");
-									table = rtr.GetRunTable(i);
+									table = paragraphRuns.GetRunTable(i);
 									if (table == null)
 										continue;
 									BuildSpanMap(table);
@@ -665,7 +665,7 @@ namespace Rtf
 									RichTextDocument.PictureCollection.PictureEntry pictItem= null; 
 									if (!inTable) 
 									{
-										pictItem = rtr.GetRunPicture(j, out goalSizeInTwips);
+										pictItem = paragraphRuns.GetRunPicture(j, out goalSizeInTwips);
 										if (pictItem == null) 
 											continue;
 										WritePicture(pictItem, goalSizeInTwips);
@@ -676,7 +676,7 @@ namespace Rtf
 											continue;
 										int pictIdx = document.PictCache.IndexOf(cell.ColumnStart + k);
 										if (pictIdx == -1)
-											pictItem = rtr.GetRunPicture(j, out goalSizeInTwips);
+											pictItem = paragraphRuns.GetRunPicture(j, out goalSizeInTwips);
 										else
 											pictItem = document.PictCache.GetEntry(pictIdx);
 										if (pictItem == null) 
@@ -701,7 +701,7 @@ namespace Rtf
 						}
 						if ((str == null) || (str.Length != 0))
 						{
-							if (j == (rtr.RunCount - 1))
+							if (j == (paragraphRuns.RunCount - 1))
 							{
 								if (tableStack.Count != 1)
 								{
