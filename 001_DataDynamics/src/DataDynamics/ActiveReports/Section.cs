@@ -923,20 +923,20 @@ namespace DataDynamics.ActiveReports
 		/// </summary>
 		internal LayoutEngine.SharedState CreateState()
 		{
-			LayoutEngine.SharedState dsi = new LayoutEngine.SharedState();
-			dsi.IsLocked = isLocked;
-			dsi.BackColor = this.backColor;
-			dsi.IsRepeated = isRepeated;
-			dsi.IsGrouped = isGrouped;
-			dsi.CanBreak = canBreak;
-			dsi.Visible = visible;
-			dsi.Height = height;
-			dsi.LayoutFlags = layoutFlags;
-			dsi.GroupValueCache = groupValueCache;
-			dsi.PageBreak = newPage;
-			dsi.Content = new MemoryStream();
-			SaveToStream(dsi.Content);
-			return dsi;
+			LayoutEngine.SharedState state = new LayoutEngine.SharedState();
+			state.IsLocked = isLocked;
+			state.BackColor = this.backColor;
+			state.IsRepeated = isRepeated;
+			state.IsGrouped = isGrouped;
+			state.CanBreak = canBreak;
+			state.Visible = visible;
+			state.Height = height;
+			state.LayoutFlags = layoutFlags;
+			state.GroupValueCache = groupValueCache;
+			state.PageBreak = newPage;
+			state.Content = new MemoryStream();
+			SaveToStream(state.Content);
+			return state;
 		}
 
 		internal void ApplyState(LayoutEngine.SharedState data)
