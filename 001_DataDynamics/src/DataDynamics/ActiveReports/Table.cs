@@ -1429,7 +1429,7 @@ namespace DataDynamics.ActiveReports
             RectangleF rect;
             PointF pointTmp = PointF.Empty;
             float offset;
-            VerticalLine lv, lvt = null;
+            VerticalLine lv, lvPrev = null;
 
             int lineCount = m_verticalLines.Count;
 
@@ -1440,10 +1440,10 @@ namespace DataDynamics.ActiveReports
 
                 // Previous and Next are relinked on every pass because lines may have been added
                 // or removed since the last one.
-                if (lvt != null)
-                    lvt.Next = lv;
+                if (lvPrev != null)
+                    lvPrev.Next = lv;
 
-                lv.Previous = lvt;
+                lv.Previous = lvPrev;
 
                 if (lv.LeftCells.Count > 0)
                 {
@@ -1481,21 +1481,21 @@ namespace DataDynamics.ActiveReports
                 }
 
                 lv.Bounds = rect;
-                lvt = lv;
+                lvPrev = lv;
             }
 
             float horOffset;
-            LayoutLine hl, hlt = null;
+            LayoutLine hl, hlPrev = null;
             lineCount = m_horizontalLines.Count;
             for (int iRow = 0; iRow < lineCount; iRow++)
             {
                 hl = m_horizontalLines[iRow];
                 rect = RectangleF.Empty;
 
-                if (hlt != null)
-                    hlt.Next = hl;
+                if (hlPrev != null)
+                    hlPrev.Next = hl;
 
-                hl.Previous = hlt;
+                hl.Previous = hlPrev;
 
                 if (hl.UpperCells.Count > 0)
                 {
@@ -1532,7 +1532,7 @@ namespace DataDynamics.ActiveReports
                 }
 
                 hl.Bounds = rect;
-                hlt = hl;
+                hlPrev = hl;
             }
         }
 
