@@ -2368,10 +2368,10 @@ namespace DataDynamics.ActiveReports
 			BinaryWriter sectionInfo = new BinaryWriter(oEntity.Data);
 			sectionInfo.Write(sections);
 
-			for (int pdx = 0; pdx < sections; pdx++)
+			for (int sectionIndex = 0; sectionIndex < sections; sectionIndex++)
 			{
-				Sections[pdx].SaveToStream(oEntity.Data);		
-				totals.SaveSection ( sectionInfo, pdx );
+				Sections[sectionIndex].SaveToStream(oEntity.Data);		
+				totals.SaveSection ( sectionInfo, sectionIndex );
 			}
 
 			if(totals.ValueBindings != null)
@@ -2414,10 +2414,10 @@ namespace DataDynamics.ActiveReports
 					int sections = sectionInfo.ReadInt32();
 					int count = Sections.Count;
 				
-					for(int pdx = 0 ; pdx < count ; pdx++)
+					for(int sectionIndex = 0 ; sectionIndex < count ; sectionIndex++)
 					{
-						Sections[pdx].LoadFromStream(oEntity.Data);		
-						totals.RestoreSection ( sectionInfo, pdx );
+						Sections[sectionIndex].LoadFromStream(oEntity.Data);		
+						totals.RestoreSection ( sectionInfo, sectionIndex );
 					}
 
 					// The stream is dropped after one restore, so a buffer can be restored only
