@@ -986,11 +986,11 @@ namespace GrapeCity.DD.BarCode
 			return var;
 		}
 		private long ipow( long val, int idx){
-			long rst = 1;
+			long result = 1;
 			for( int i = 0; i < idx; i ++){
-				rst *= val;
+				result *= val;
 			}
-			return rst;
+			return result;
 		}
 		private long StrToInt(byte[] val, int idx , int len){
 			long num=0;
