@@ -2348,9 +2348,9 @@ iStyle = i;
 colorMap.Add((short) i, (short) iStyle);
 }
 }
-private RtfErrorCode endDestination(RtfDestination rds)
+private RtfErrorCode endDestination(RtfDestination destination)
 {
-switch (rds)
+switch (destination)
 {
 case RtfDestination.StyleSheet:
 mergeStyles();
