@@ -645,7 +645,7 @@ namespace App.Styling
 
         CssVerticalAlign VerticalAlign { get; set; }
 
-        Direction WhiteSpace { get; set; }
+        CssWhiteSpace WhiteSpace { get; set; }
 
         string CssText { get; set; }
 
@@ -1182,7 +1182,7 @@ namespace App.Styling
 
 namespace App.Styling
 {
-    internal enum Direction
+    internal enum CssWhiteSpace
     {
         Normal = 0,
         Pre = 1,

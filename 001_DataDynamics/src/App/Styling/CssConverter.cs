@@ -488,17 +488,17 @@ namespace App.Styling
 			return result;
 		}
 
-		public static CssValue FromWhiteSpace(Direction wsValue)
+		public static CssValue FromWhiteSpace(CssWhiteSpace wsValue)
 		{
-			Direction direction = wsValue;
+			CssWhiteSpace direction = wsValue;
 			CssValue result;
-			if (direction != Direction.Inherit)
+			if (direction != CssWhiteSpace.Inherit)
 			{
-				if (direction != Direction.Normal)
+				if (direction != CssWhiteSpace.Normal)
 				{
-					if (direction != Direction.Nowrap)
+					if (direction != CssWhiteSpace.Nowrap)
 					{
-						if (direction != Direction.Pre)
+						if (direction != CssWhiteSpace.Pre)
 						{
 							result = new CssValue(CssUnit.Inherit);
 						}
@@ -587,7 +587,7 @@ namespace App.Styling
 			}
 		}
 
-		public static Direction ToWhiteSpace(CssValue cssWhiteSpace)
+		public static CssWhiteSpace ToWhiteSpace(CssValue cssWhiteSpace)
 		{
 			if (CssUnit.Ident == cssWhiteSpace.Kind)
 			{
@@ -597,19 +597,19 @@ namespace App.Styling
 				{
 					if (result == 2)
 					{
-						return Direction.Nowrap;
+						return CssWhiteSpace.Nowrap;
 					}
 				}
 				else
 				{
-					return Direction.Pre;
+					return CssWhiteSpace.Pre;
 				}
 			}
 			if (CssUnit.Normal == cssWhiteSpace.Kind)
 			{
-				return Direction.Normal;
+				return CssWhiteSpace.Normal;
 			}
-			return Direction.Inherit;
+			return CssWhiteSpace.Inherit;
 		}
 	}
 }

@@ -835,7 +835,7 @@ namespace App.Styling
 		/// <summary>
 		/// Returns the white-space setting within the class
 		/// </summary>
-		public Direction WhiteSpace
+		public CssWhiteSpace WhiteSpace
 		{
 			get
 			{
@@ -860,15 +860,15 @@ namespace App.Styling
 					switch(oCurrentWhiteSpaceDatum.GetIntValue())
 					{
 						case 2:
-							return Direction.Right;
+							return CssWhiteSpace.Right;
 						case 1:
-							return Direction.Center;
+							return CssWhiteSpace.Center;
 					}
 				}
 
 				if(CssUnit.Number == oCurrentWhiteSpaceDatum.Kind)
 				{
-					return Direction.None;
+					return CssWhiteSpace.None;
 				}
 
 				if(CanInherit())
@@ -877,7 +877,7 @@ namespace App.Styling
 				}
 				else
 				{
-					return Direction.Left;
+					return CssWhiteSpace.Left;
 				}
 			}
 			set
@@ -940,7 +940,7 @@ namespace App.Styling
 		System.Drawing.Color IStyleBase.Color { get { return Color; } set { Color = value; } }
 		CssHorizontalAlign IStyleBase.HorizontalAlign { get { return HorizontalAlign; } set { HorizontalAlign = value; } }
 		CssVerticalAlign IStyleBase.VerticalAlign { get { return VerticalAlign; } set { VerticalAlign = value; } }
-		Direction IStyleBase.WhiteSpace { get { return WhiteSpace; } set { WhiteSpace = value; } }
+		CssWhiteSpace IStyleBase.WhiteSpace { get { return WhiteSpace; } set { WhiteSpace = value; } }
 		string IStyleBase.CssText { get { return CssText; } set { CssText = value; } }
 		IStyleBase IStyleBase.Parent { get { return ParentStyle; } set { ParentStyle = value; } }
 		StyleSheet IStyleBase.Sheet { get { return ParentStyleSheet; } }

@@ -126,20 +126,20 @@ namespace App.Styling
 			}
 		}
 
-		public Direction WhiteSpace
+		public CssWhiteSpace WhiteSpace
 		{
 			get
 			{
 				StyleInfo modData = new StyleInfo();
 				if(fetchStyleDatum(CssPropertyId.WhiteSpace, ref modData)) 
 				{
-					return (Direction)modData.Index;
+					return (CssWhiteSpace)modData.Index;
 				}
 				if(parentStyle != null) 
 				{
 					return parentStyle.WhiteSpace;
 				}
-				return Direction.Left;
+				return CssWhiteSpace.Left;
 			}
 			set
 			{
@@ -502,7 +502,7 @@ namespace App.Styling
 							declarationData.SetProperty(property,CssConverter.FromFontWeight((CssFontWeight)modData.Index));
 							break;
 						case CssPropertyId.WhiteSpace:
-							declarationData.SetProperty(property,CssConverter.FromWhiteSpace((Direction)modData.Index));
+							declarationData.SetProperty(property,CssConverter.FromWhiteSpace((CssWhiteSpace)modData.Index));
 							break;
 						case CssPropertyId.Text_Decoration:
 							declarationData.SetProperty(property,CssConverter.FromTextDecoration((CssTextDecoration)modData.Index));
@@ -707,7 +707,7 @@ namespace App.Styling
 		System.Drawing.Color IStyleBase.Color { get { return Color; } set { Color = value; } }
 		CssHorizontalAlign IStyleBase.HorizontalAlign { get { return HorizontalAlign; } set { HorizontalAlign = value; } }
 		CssVerticalAlign IStyleBase.VerticalAlign { get { return VerticalAlign; } set { VerticalAlign = value; } }
-		Direction IStyleBase.WhiteSpace { get { return WhiteSpace; } set { WhiteSpace = value; } }
+		CssWhiteSpace IStyleBase.WhiteSpace { get { return WhiteSpace; } set { WhiteSpace = value; } }
 		string IStyleBase.CssText { get { return CssText; } set { CssText = value; } }
 		IStyleBase IStyleBase.Parent { get { return ParentStyle; } set { ParentStyle = value; } }
 		StyleSheet IStyleBase.Sheet { get { return ParentStyleSheet; } }

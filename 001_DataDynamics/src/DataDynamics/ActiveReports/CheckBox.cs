@@ -249,7 +249,7 @@ namespace DataDynamics.ActiveReports
 					// Only NoWrap counts as not wrapping; every other direction reads as wrapping.
 					switch (m_Attributes.WhiteSpace)
 					{
-						case Direction.NoWrap:
+						case CssWhiteSpace.NoWrap:
 							return false;
 						default:
 							return true;
@@ -261,12 +261,12 @@ namespace DataDynamics.ActiveReports
 			{
 				if (m_Attributes != null)
 				{
-					// Turning wrapping on sets Direction.Normal, replacing any other direction the
+					// Turning wrapping on sets CssWhiteSpace.Normal, replacing any other direction the
 					// style held.
 					if (value)
-						m_Attributes.WhiteSpace = Direction.Normal;
+						m_Attributes.WhiteSpace = CssWhiteSpace.Normal;
 					else
-						m_Attributes.WhiteSpace = Direction.NoWrap;
+						m_Attributes.WhiteSpace = CssWhiteSpace.NoWrap;
 					
 					RaiseViewChanged();
 					MarkDirty( true );

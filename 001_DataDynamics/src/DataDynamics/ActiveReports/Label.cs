@@ -510,8 +510,8 @@ namespace DataDynamics.ActiveReports
 				{
 					// Wrapping is stored in the style's TextAlign; None means no wrap and any
 					// other value means wrap.
-					Direction wrap = this.m_style.WhiteSpace;
-					if (wrap ==  Direction.None) 
+					CssWhiteSpace wrap = this.m_style.WhiteSpace;
+					if (wrap ==  CssWhiteSpace.None) 
 						return false;
 					else
 						return true;
@@ -524,9 +524,9 @@ namespace DataDynamics.ActiveReports
 				if (this.m_style != null)
 				{
 					if(value)
-						this.m_style.WhiteSpace = Direction.HyphenWrap;
+						this.m_style.WhiteSpace = CssWhiteSpace.HyphenWrap;
 					else
-						this.m_style.WhiteSpace = Direction.None;
+						this.m_style.WhiteSpace = CssWhiteSpace.None;
 					RaiseViewChanged();
                     MarkDirty(true);
 				}

@@ -809,8 +809,8 @@ namespace DataDynamics.ActiveReports
 				if (sheetItem != null)
 				{
 					// Word wrap is kept in the style's TextAlign slot, as either Wrap or NoWrap.
-					Direction style = sheetItem.WhiteSpace;
-					if (style == Direction.NoWrap)
+					CssWhiteSpace style = sheetItem.WhiteSpace;
+					if (style == CssWhiteSpace.NoWrap)
 						return false;
 					return true;
 				}
@@ -821,9 +821,9 @@ namespace DataDynamics.ActiveReports
 				if (sheetItem != null)
 				{
 					if (value)
-						sheetItem.WhiteSpace = Direction.Wrap;
+						sheetItem.WhiteSpace = CssWhiteSpace.Wrap;
 					else
-						sheetItem.WhiteSpace = Direction.NoWrap;
+						sheetItem.WhiteSpace = CssWhiteSpace.NoWrap;
 					RaiseViewChanged();
 					MarkDirty(true);
 				}
