@@ -13,17 +13,17 @@ namespace App.Styling
 	{
 		public FontProperties Font;
 		public BackgroundProperties Background;
-		public BorderProperties Border;
+		public TextProperties Border;
 		public EdgeProperties Edges;
 		public SizeProperties Sizing;
 		public OutlineProperties Outline;
 		public ClipProperties Display;
 		public LayoutProperties Layout;
-		public TextProperties Transition;
+		public PagedMediaProperties Transition;
 		public TableProperties Table;
 		public ShadowProperties Shadow;
 		public ImageProperties Image;
-		public TextDecorationProperties Text;
+		public AuralProperties Text;
 		public CursorProperties Cursor;
 		public ContentProperties Content;
 		/// <summary>

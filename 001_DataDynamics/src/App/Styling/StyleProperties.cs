@@ -163,7 +163,7 @@ namespace App.Styling
     /// Reset clears 14 values, the ten single values plus the four inside TextShadow,
     /// and keeps TextShadow.Next.
     /// </summary>
-    internal struct BorderProperties
+    internal struct TextProperties
     {
         public CssValue LetterSpacing; 
         public CssValue LineHeight; 
@@ -176,7 +176,7 @@ namespace App.Styling
         public CssValue VerticalAlign; 
         public CssValue WhiteSpace; 
         public CssValue WordSpacing; 
-        public BorderProperties(BorderProperties aCopy)
+        public TextProperties(TextProperties aCopy)
         {
             this.LetterSpacing = aCopy.LetterSpacing;
             this.LineHeight = aCopy.LineHeight;
@@ -338,7 +338,7 @@ namespace App.Styling
     /// Nineteen values handled one by one with no loop, so each new field needs its own line in
     /// both the constructor and Reset.
     /// </summary>
-    internal struct TextDecorationProperties
+    internal struct AuralProperties
     {
         public CssValue Azimuth; 
         public CssValue CueAfter; 
@@ -359,7 +359,7 @@ namespace App.Styling
         public CssValue Stress; 
         public CssValue VoiceFamily; 
         public CssValue Volume; 
-        public TextDecorationProperties(TextDecorationProperties aCopy)
+        public AuralProperties(AuralProperties aCopy)
         {
             this.Azimuth = aCopy.Azimuth;
             this.CueAfter = aCopy.CueAfter;
@@ -407,7 +407,7 @@ namespace App.Styling
 
 
 
-    internal struct TextProperties
+    internal struct PagedMediaProperties
     {
         public CssValue Orphans; 
         public CssValue Page; 
@@ -415,7 +415,7 @@ namespace App.Styling
         public CssValue PageBreakBefore; 
         public CssValue PageBreakInside; 
         public CssValue Widows; 
-        public TextProperties(TextProperties aCopy)
+        public PagedMediaProperties(PagedMediaProperties aCopy)
         {
             this.Orphans = aCopy.Orphans;
             this.Page = aCopy.Page;
