@@ -320,8 +320,8 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					return ((CssUnit.None == declarationData.Border.TextDecoration.Kind)
-						|| (CssUnit.ExplicitValueInherit == declarationData.Border.TextDecoration.Kind));
+					return ((CssUnit.None == declarationData.Text.TextDecoration.Kind)
+						|| (CssUnit.ExplicitValueInherit == declarationData.Text.TextDecoration.Kind));
 				}
 				else if (parentStyle != null)
 				{
@@ -423,9 +423,9 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					if((CssUnit.None != declarationData.Border.TextDecoration.Kind) && (CssUnit.ExplicitValueInherit != declarationData.Border.TextDecoration.Kind))
+					if((CssUnit.None != declarationData.Text.TextDecoration.Kind) && (CssUnit.ExplicitValueInherit != declarationData.Text.TextDecoration.Kind))
 					{
-						return CssConverter.ToTextDecoration(declarationData.Border.TextDecoration);
+						return CssConverter.ToTextDecoration(declarationData.Text.TextDecoration);
 					}
 					else if(CanInherit())
 					{
@@ -720,7 +720,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					CssValue oCurrentHorzAlignDatum = declarationData.Border.TextAlign;
+					CssValue oCurrentHorzAlignDatum = declarationData.Text.TextAlign;
 					return (CssUnit.ExplicitValueInherit == oCurrentHorzAlignDatum.Kind) || (CssUnit.None == oCurrentHorzAlignDatum.Kind);
 				}
 				else if (parentStyle != null)
@@ -749,7 +749,7 @@ namespace App.Styling
 					return CssHorizontalAlign.baseline;
 				}
 				
-				CssValue oCurrentHorzAlignDatum = declarationData.Border.TextAlign;
+				CssValue oCurrentHorzAlignDatum = declarationData.Text.TextAlign;
 				bool boolTest = (CssUnit.ExplicitValueInherit == oCurrentHorzAlignDatum.Kind) || (CssUnit.None == oCurrentHorzAlignDatum.Kind);
 				if(!boolTest)
 				{
@@ -783,7 +783,7 @@ namespace App.Styling
 			{
 				if(declarationData != null)
 				{
-					CssValue oCurrentVertAlignDatum = declarationData.Border.VerticalAlign;
+					CssValue oCurrentVertAlignDatum = declarationData.Text.VerticalAlign;
 					return (CssUnit.None == oCurrentVertAlignDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentVertAlignDatum.Kind);
 				}
 				else if (parentStyle != null)
@@ -809,11 +809,11 @@ namespace App.Styling
 					return parentStyle.VerticalAlign;
 				}
 
-				CssValue oCurrentVertAlignDatum = declarationData.Border.VerticalAlign;
+				CssValue oCurrentVertAlignDatum = declarationData.Text.VerticalAlign;
 				bool boolTest = (CssUnit.None == oCurrentVertAlignDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentVertAlignDatum.Kind);
 				if(!boolTest)
 				{
-					return CssConverter.ToVerticalAlign(declarationData.Border.VerticalAlign);
+					return CssConverter.ToVerticalAlign(declarationData.Text.VerticalAlign);
 				}
 				if(CanInherit())
 				{
@@ -844,7 +844,7 @@ namespace App.Styling
 					return parentStyle.WhiteSpace;
 				}
 
-				CssValue oCurrentWhiteSpaceDatum = declarationData.Border.WhiteSpace;
+				CssValue oCurrentWhiteSpaceDatum = declarationData.Text.WhiteSpace;
 				bool boolTest = (CssUnit.None == oCurrentWhiteSpaceDatum.Kind) || (CssUnit.ExplicitValueInherit == oCurrentWhiteSpaceDatum.Kind);
 				if(!boolTest)
 				{

@@ -13,17 +13,17 @@ namespace App.Styling
 	{
 		public FontProperties Font;
 		public BackgroundProperties Background;
-		public TextProperties Border;
+		public TextProperties Text;
 		public EdgeProperties Edges;
 		public SizeProperties Sizing;
 		public OutlineProperties Outline;
 		public ClipProperties Display;
 		public LayoutProperties Layout;
-		public PagedMediaProperties Transition;
+		public PagedMediaProperties PagedMedia;
 		public TableProperties Table;
 		public ShadowProperties Shadow;
 		public ImageProperties Image;
-		public AuralProperties Text;
+		public AuralProperties Aural;
 		public CursorProperties Cursor;
 		public ContentProperties Content;
 		/// <summary>
@@ -61,17 +61,17 @@ namespace App.Styling
 		{
 			this.Font.Reset();
 			this.Background.Reset();
-			this.Border.Reset();
+			this.Text.Reset();
 			this.Edges.Reset();
 			this.Sizing.Reset();
 			this.Outline.Reset();
 			this.Display.Reset();
 			this.Layout.Reset();
-			this.Transition.Reset();
+			this.PagedMedia.Reset();
 			this.Table.Reset();
 			this.Shadow.Reset();
 			this.Image.Reset();
-			this.Text.Reset();
+			this.Aural.Reset();
 			// The parent is shared by reference, so resetting it also clears values seen by any
 			// other declaration that uses the same parent.
 			if (this.Parent != null)
@@ -180,34 +180,34 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.LetterSpacing:
-					this.Border.LetterSpacing = aValue;
+					this.Text.LetterSpacing = aValue;
 					break;
 				case CssPropertyId.TextDecoration:
-					this.Border.TextDecoration = aValue;
+					this.Text.TextDecoration = aValue;
 					break;
 				case CssPropertyId.WordSpacing:
-					this.Border.WordSpacing = aValue;
+					this.Text.WordSpacing = aValue;
 					break;
 				case CssPropertyId.VerticalAlign:
-					this.Border.VerticalAlign = aValue;
+					this.Text.VerticalAlign = aValue;
 					break;
 				case CssPropertyId.TextTransform:
-					this.Border.TextTransform = aValue;
+					this.Text.TextTransform = aValue;
 					break;
 				case CssPropertyId.TextIndent:
-					this.Border.TextIndent = aValue;
+					this.Text.TextIndent = aValue;
 					break;
 				case CssPropertyId.TextAlign:
-					this.Border.TextAlign = aValue;
+					this.Text.TextAlign = aValue;
 					break;
 				case CssPropertyId.UnicodeBidi:
-					this.Border.UnicodeBidi = aValue;
+					this.Text.UnicodeBidi = aValue;
 					break;
 				case CssPropertyId.LineHeight:
-					this.Border.LineHeight = aValue;
+					this.Text.LineHeight = aValue;
 					break;
 				case CssPropertyId.WhiteSpace:
-					this.Border.WhiteSpace = aValue;
+					this.Text.WhiteSpace = aValue;
 					break;
 				}
 				break;
@@ -218,21 +218,21 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.TextShadowColor:
-					this.Border.TextShadow.Color = aValue;
+					this.Text.TextShadow.Color = aValue;
 					break;
 				case CssPropertyId.TextShadowRadius:
-					this.Border.TextShadow.Radius = aValue;
+					this.Text.TextShadow.Radius = aValue;
 					break;
 				case CssPropertyId.TextShadowX:
-					this.Border.TextShadow.XOffset = aValue;
+					this.Text.TextShadow.XOffset = aValue;
 					break;
 				case CssPropertyId.TextShadowY:
-					this.Border.TextShadow.YOffset = aValue;
+					this.Text.TextShadow.YOffset = aValue;
 					break;
 				}
 				// Setting any single text-shadow part drops the rest of the shadow chain, so the
 				// shorthand then writes only this first shadow.
-				this.Border.TextShadow.Next = null;
+				this.Text.TextShadow.Next = null;
 				break;
 			case CssPropertyId.Clear:
 			case CssPropertyId.Direction:
@@ -558,22 +558,22 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.Orphans:
-					this.Transition.Orphans = aValue;
+					this.PagedMedia.Orphans = aValue;
 					break;
 				case CssPropertyId.Widows:
-					this.Transition.Widows = aValue;
+					this.PagedMedia.Widows = aValue;
 					break;
 				case CssPropertyId.Page:
-					this.Transition.Page = aValue;
+					this.PagedMedia.Page = aValue;
 					break;
 				case CssPropertyId.PageBreakAfter:
-					this.Transition.PageBreakAfter = aValue;
+					this.PagedMedia.PageBreakAfter = aValue;
 					break;
 				case CssPropertyId.PageBreakBefore:
-					this.Transition.PageBreakBefore = aValue;
+					this.PagedMedia.PageBreakBefore = aValue;
 					break;
 				case CssPropertyId.PageBreakInside:
-					this.Transition.PageBreakInside = aValue;
+					this.PagedMedia.PageBreakInside = aValue;
 					break;
 				}
 				break;
@@ -683,61 +683,61 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.Azimuth:
-					this.Text.Azimuth = aValue;
+					this.Aural.Azimuth = aValue;
 					break;
 				case CssPropertyId.CueAfter:
-					this.Text.CueAfter = aValue;
+					this.Aural.CueAfter = aValue;
 					break;
 				case CssPropertyId.CueBefore:
-					this.Text.CueBefore = aValue;
+					this.Aural.CueBefore = aValue;
 					break;
 				case CssPropertyId.Elevation:
-					this.Text.Elevation = aValue;
+					this.Aural.Elevation = aValue;
 					break;
 				case CssPropertyId.PauseAfter:
-					this.Text.PauseAfter = aValue;
+					this.Aural.PauseAfter = aValue;
 					break;
 				case CssPropertyId.PauseBefore:
-					this.Text.PauseBefore = aValue;
+					this.Aural.PauseBefore = aValue;
 					break;
 				case CssPropertyId.Pitch:
-					this.Text.Pitch = aValue;
+					this.Aural.Pitch = aValue;
 					break;
 				case CssPropertyId.PitchRange:
-					this.Text.PitchRange = aValue;
+					this.Aural.PitchRange = aValue;
 					break;
 				case CssPropertyId.PlayDuring:
-					this.Text.PlayDuring = aValue;
+					this.Aural.PlayDuring = aValue;
 					break;
 				case CssPropertyId.PlayDuringMode:
-					this.Text.PlayDuringMode = aValue;
+					this.Aural.PlayDuringMode = aValue;
 					break;
 				case CssPropertyId.Richness:
-					this.Text.Richness = aValue;
+					this.Aural.Richness = aValue;
 					break;
 				case CssPropertyId.Speak:
-					this.Text.Speak = aValue;
+					this.Aural.Speak = aValue;
 					break;
 				case CssPropertyId.SpeakHeader:
-					this.Text.SpeakHeader = aValue;
+					this.Aural.SpeakHeader = aValue;
 					break;
 				case CssPropertyId.SpeakNumeral:
-					this.Text.SpeakNumeral = aValue;
+					this.Aural.SpeakNumeral = aValue;
 					break;
 				case CssPropertyId.SpeakPunctuation:
-					this.Text.SpeakPunctuation = aValue;
+					this.Aural.SpeakPunctuation = aValue;
 					break;
 				case CssPropertyId.SpeechRate:
-					this.Text.SpeechRate = aValue;
+					this.Aural.SpeechRate = aValue;
 					break;
 				case CssPropertyId.Stress:
-					this.Text.Stress = aValue;
+					this.Aural.Stress = aValue;
 					break;
 				case CssPropertyId.VoiceFamily:
-					this.Text.VoiceFamily = aValue;
+					this.Aural.VoiceFamily = aValue;
 					break;
 				case CssPropertyId.Volume:
-					this.Text.Volume = aValue;
+					this.Aural.Volume = aValue;
 					break;
 				}
 				break;
@@ -937,34 +937,34 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.LetterSpacing:
-					result = this.Border.LetterSpacing;
+					result = this.Text.LetterSpacing;
 					break;
 				case CssPropertyId.TextDecoration:
-					result = this.Border.TextDecoration;
+					result = this.Text.TextDecoration;
 					break;
 				case CssPropertyId.WordSpacing:
-					result = this.Border.WordSpacing;
+					result = this.Text.WordSpacing;
 					break;
 				case CssPropertyId.VerticalAlign:
-					result = this.Border.VerticalAlign;
+					result = this.Text.VerticalAlign;
 					break;
 				case CssPropertyId.TextTransform:
-					result = this.Border.TextTransform;
+					result = this.Text.TextTransform;
 					break;
 				case CssPropertyId.TextIndent:
-					result = this.Border.TextIndent;
+					result = this.Text.TextIndent;
 					break;
 				case CssPropertyId.TextAlign:
-					result = this.Border.TextAlign;
+					result = this.Text.TextAlign;
 					break;
 				case CssPropertyId.UnicodeBidi:
-					result = this.Border.UnicodeBidi;
+					result = this.Text.UnicodeBidi;
 					break;
 				case CssPropertyId.LineHeight:
-					result = this.Border.LineHeight;
+					result = this.Text.LineHeight;
 					break;
 				case CssPropertyId.WhiteSpace:
-					result = this.Border.WhiteSpace;
+					result = this.Text.WhiteSpace;
 					break;
 				}
 				break;
@@ -975,16 +975,16 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.TextShadowColor:
-					result = this.Border.TextShadow.Color;
+					result = this.Text.TextShadow.Color;
 					break;
 				case CssPropertyId.TextShadowX:
-					result = this.Border.TextShadow.XOffset;
+					result = this.Text.TextShadow.XOffset;
 					break;
 				case CssPropertyId.TextShadowY:
-					result = this.Border.TextShadow.YOffset;
+					result = this.Text.TextShadow.YOffset;
 					break;
 				case CssPropertyId.TextShadowRadius:
-					result = this.Border.TextShadow.Radius;
+					result = this.Text.TextShadow.Radius;
 					break;
 				}
 				break;
@@ -1309,22 +1309,22 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.Orphans:
-					result = this.Transition.Orphans;
+					result = this.PagedMedia.Orphans;
 					break;
 				case CssPropertyId.Widows:
-					result = this.Transition.Widows;
+					result = this.PagedMedia.Widows;
 					break;
 				case CssPropertyId.Page:
-					result = this.Transition.Page;
+					result = this.PagedMedia.Page;
 					break;
 				case CssPropertyId.PageBreakAfter:
-					result = this.Transition.PageBreakAfter;
+					result = this.PagedMedia.PageBreakAfter;
 					break;
 				case CssPropertyId.PageBreakBefore:
-					result = this.Transition.PageBreakBefore;
+					result = this.PagedMedia.PageBreakBefore;
 					break;
 				case CssPropertyId.PageBreakInside:
-					result = this.Transition.PageBreakInside;
+					result = this.PagedMedia.PageBreakInside;
 					break;
 				}
 				break;
@@ -1426,61 +1426,61 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.Azimuth:
-					result = this.Text.Azimuth;
+					result = this.Aural.Azimuth;
 					break;
 				case CssPropertyId.CueAfter:
-					result = this.Text.CueAfter;
+					result = this.Aural.CueAfter;
 					break;
 				case CssPropertyId.CueBefore:
-					result = this.Text.CueBefore;
+					result = this.Aural.CueBefore;
 					break;
 				case CssPropertyId.Elevation:
-					result = this.Text.Elevation;
+					result = this.Aural.Elevation;
 					break;
 				case CssPropertyId.PauseAfter:
-					result = this.Text.PauseAfter;
+					result = this.Aural.PauseAfter;
 					break;
 				case CssPropertyId.PauseBefore:
-					result = this.Text.PauseBefore;
+					result = this.Aural.PauseBefore;
 					break;
 				case CssPropertyId.Pitch:
-					result = this.Text.Pitch;
+					result = this.Aural.Pitch;
 					break;
 				case CssPropertyId.PitchRange:
-					result = this.Text.PitchRange;
+					result = this.Aural.PitchRange;
 					break;
 				case CssPropertyId.PlayDuring:
-					result = this.Text.PlayDuring;
+					result = this.Aural.PlayDuring;
 					break;
 				case CssPropertyId.PlayDuringMode:
-					result = this.Text.PlayDuringMode;
+					result = this.Aural.PlayDuringMode;
 					break;
 				case CssPropertyId.Richness:
-					result = this.Text.Richness;
+					result = this.Aural.Richness;
 					break;
 				case CssPropertyId.Speak:
-					result = this.Text.Speak;
+					result = this.Aural.Speak;
 					break;
 				case CssPropertyId.SpeakHeader:
-					result = this.Text.SpeakHeader;
+					result = this.Aural.SpeakHeader;
 					break;
 				case CssPropertyId.SpeakNumeral:
-					result = this.Text.SpeakNumeral;
+					result = this.Aural.SpeakNumeral;
 					break;
 				case CssPropertyId.SpeakPunctuation:
-					result = this.Text.SpeakPunctuation;
+					result = this.Aural.SpeakPunctuation;
 					break;
 				case CssPropertyId.SpeechRate:
-					result = this.Text.SpeechRate;
+					result = this.Aural.SpeechRate;
 					break;
 				case CssPropertyId.Stress:
-					result = this.Text.Stress;
+					result = this.Aural.Stress;
 					break;
 				case CssPropertyId.VoiceFamily:
-					result = this.Text.VoiceFamily;
+					result = this.Aural.VoiceFamily;
 					break;
 				case CssPropertyId.Volume:
-					result = this.Text.Volume;
+					result = this.Aural.Volume;
 					break;
 				}
 				break;
@@ -2059,7 +2059,7 @@ namespace App.Styling
 			}
 			case CssPropertyId.Cue:
 				// Both parts must be defined. They are written as after, then before.
-				if (this.Text.CueAfter.Kind != CssUnit.Undefined && this.Text.CueBefore.Kind != CssUnit.Undefined)
+				if (this.Aural.CueAfter.Kind != CssUnit.Undefined && this.Aural.CueBefore.Kind != CssUnit.Undefined)
 				{
 					this.AppendProperty(CssPropertyId.CueAfter, ref stringBuilder);
 					stringBuilder.Append(' ');
@@ -2110,7 +2110,7 @@ namespace App.Styling
 					this.AppendProperty(CssPropertyId.FontSize, ref stringBuilder);
 					// A defined line height follows the size after a slash. For example, 12pt with
 					// a line height of 14pt gives "12pt/14pt".
-					if (this.Border.LineHeight.Kind != CssUnit.Undefined)
+					if (this.Text.LineHeight.Kind != CssUnit.Undefined)
 					{
 						stringBuilder.Append('/');
 						this.AppendProperty(CssPropertyId.LineHeight, ref stringBuilder);
@@ -2274,7 +2274,7 @@ namespace App.Styling
 				}
 				break;
 			case CssPropertyId.Pause:
-				if (this.Text.PauseAfter.Kind != CssUnit.Undefined && this.Text.PauseBefore.Kind != CssUnit.Undefined)
+				if (this.Aural.PauseAfter.Kind != CssUnit.Undefined && this.Aural.PauseBefore.Kind != CssUnit.Undefined)
 				{
 					this.AppendProperty(CssPropertyId.PauseAfter, ref stringBuilder);
 					stringBuilder.Append(' ');
@@ -2291,9 +2291,9 @@ namespace App.Styling
 				break;
 			case CssPropertyId.TextShadow:
 				// A shadow whose X offset is not a length is written as that single value alone.
-				if (this.Border.TextShadow.XOffset.IsLengthUnit())
+				if (this.Text.TextShadow.XOffset.IsLengthUnit())
 				{
-					BorderLink shadow = this.Border.TextShadow;
+					BorderLink shadow = this.Text.TextShadow;
 					// The chain is written only when all four parts of the first shadow are
 					// defined.
 					if (shadow.Color.Kind != CssUnit.Undefined && shadow.Radius.Kind != CssUnit.Undefined && shadow.XOffset.Kind != CssUnit.Undefined && shadow.YOffset.Kind != CssUnit.Undefined)
@@ -2335,10 +2335,10 @@ namespace App.Styling
 				break;
 			case CssPropertyId.PlayDuring:
 				// The mode is written only after a defined PlayDuring value.
-				if (this.Text.PlayDuring.Kind != CssUnit.Undefined)
+				if (this.Aural.PlayDuring.Kind != CssUnit.Undefined)
 				{
 					this.AppendProperty(CssPropertyId.PlayDuring, ref stringBuilder);
-					if (this.Text.PlayDuringMode.Kind != CssUnit.Undefined)
+					if (this.Aural.PlayDuringMode.Kind != CssUnit.Undefined)
 					{
 						stringBuilder.Append(' ');
 						this.AppendProperty(CssPropertyId.PlayDuringMode, ref stringBuilder);
