@@ -16,13 +16,13 @@ namespace App.Styling
 		public TextProperties Text;
 		public EdgeProperties Edges;
 		public SizeProperties Sizing;
-		public OutlineProperties Outline;
+		public ListStyleProperties Outline;
 		public ClipProperties Display;
-		public LayoutProperties Layout;
+		public TableProperties Layout;
 		public PagedMediaProperties PagedMedia;
-		public TableProperties Table;
-		public ShadowProperties Shadow;
-		public ImageProperties Image;
+		public PageBoxProperties Table;
+		public GeneratedContentProperties Shadow;
+		public UserInterfaceProperties Image;
 		public AuralProperties Aural;
 		public CursorProperties Cursor;
 		public ContentProperties Content;

@@ -7,12 +7,12 @@ namespace App.Styling
     /// be added both to the copy constructor and to the release method, or it is neither copied nor
     /// cleared.
     /// </summary>
-    internal struct OutlineProperties
+    internal struct ListStyleProperties
     {
         public CssValue ListStyleImage; 
         public CssValue ListStylePosition; 
         public CssValue ListStyleType; 
-        public OutlineProperties(OutlineProperties aCopy)
+        public ListStyleProperties(ListStyleProperties aCopy)
         {
             this.ListStyleImage = aCopy.ListStyleImage;
             this.ListStylePosition = aCopy.ListStylePosition;
@@ -33,14 +33,14 @@ namespace App.Styling
     /// Mixes three kinds of nested node with one plain value. Reset clears the values
     /// inside every node but leaves each node's Next link in place.
     /// </summary>
-    internal struct ShadowProperties
+    internal struct GeneratedContentProperties
     {
         public ValueNode Content; 
         public LayerNode CounterIncrement; 
         public LayerNode CounterReset; 
         public CssValue MarkerOffset; 
         public ShadowNode Quotes; 
-        public ShadowProperties(ShadowProperties aCopy)
+        public GeneratedContentProperties(GeneratedContentProperties aCopy)
         {
             this.Content = aCopy.Content;
             this.CounterIncrement = aCopy.CounterIncrement;
@@ -312,12 +312,12 @@ namespace App.Styling
 
 
 
-    internal struct TableProperties
+    internal struct PageBoxProperties
     {
         public CssValue Marks; 
         public CssValue SizeHeight; 
         public CssValue SizeWidth; 
-        public TableProperties(TableProperties aCopy)
+        public PageBoxProperties(PageBoxProperties aCopy)
         {
             this.Marks = aCopy.Marks;
             this.SizeHeight = aCopy.SizeHeight;
@@ -437,7 +437,7 @@ namespace App.Styling
 
 
 
-    internal struct LayoutProperties
+    internal struct TableProperties
     {
         public CssValue BorderCollapse; 
         public CssValue BorderXSpacing; 
@@ -445,7 +445,7 @@ namespace App.Styling
         public CssValue CaptionSide; 
         public CssValue EmptyCells; 
         public CssValue TableLayout; 
-        public LayoutProperties(LayoutProperties aCopy)
+        public TableProperties(TableProperties aCopy)
         {
             this.BorderCollapse = aCopy.BorderCollapse;
             this.BorderXSpacing = aCopy.BorderXSpacing;
@@ -534,7 +534,7 @@ namespace App.Styling
     /// Reset resets UserInput before Icon, although UserInput is declared after
     /// it. Seven values are cleared in all, and Icon.Next is kept.
     /// </summary>
-    internal struct ImageProperties
+    internal struct UserInterfaceProperties
     {
         public CssValue Binding; 
         public CssValue Resize; 
@@ -543,7 +543,7 @@ namespace App.Styling
         public CssValue UserInput; 
         public CssValue UserModify; 
         public CssValue UserSelect; 
-        public ImageProperties(ImageProperties aCopy)
+        public UserInterfaceProperties(UserInterfaceProperties aCopy)
         {
             this.Binding = aCopy.Binding;
             this.Resize = aCopy.Resize;
