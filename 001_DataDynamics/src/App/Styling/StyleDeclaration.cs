@@ -16,13 +16,13 @@ namespace App.Styling
 		public TextProperties Text;
 		public EdgeProperties Edges;
 		public SizeProperties Sizing;
-		public ListStyleProperties Outline;
+		public ListStyleProperties ListStyle;
 		public ClipProperties Display;
-		public TableProperties Layout;
+		public TableProperties Table;
 		public PagedMediaProperties PagedMedia;
-		public PageBoxProperties Table;
-		public GeneratedContentProperties Shadow;
-		public UserInterfaceProperties Image;
+		public PageBoxProperties PageBox;
+		public GeneratedContentProperties GeneratedContent;
+		public UserInterfaceProperties UserInterface;
 		public AuralProperties Aural;
 		public CursorProperties Cursor;
 		public ContentProperties Content;
@@ -64,13 +64,13 @@ namespace App.Styling
 			this.Text.Reset();
 			this.Edges.Reset();
 			this.Sizing.Reset();
-			this.Outline.Reset();
+			this.ListStyle.Reset();
 			this.Display.Reset();
-			this.Layout.Reset();
-			this.PagedMedia.Reset();
 			this.Table.Reset();
-			this.Shadow.Reset();
-			this.Image.Reset();
+			this.PagedMedia.Reset();
+			this.PageBox.Reset();
+			this.GeneratedContent.Reset();
+			this.UserInterface.Reset();
 			this.Aural.Reset();
 			// The parent is shared by reference, so resetting it also clears values seen by any
 			// other declaration that uses the same parent.
@@ -511,13 +511,13 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.ListStyleType:
-					this.Outline.ListStyleType = aValue;
+					this.ListStyle.ListStyleType = aValue;
 					break;
 				case CssPropertyId.ListStyleImage:
-					this.Outline.ListStyleImage = aValue;
+					this.ListStyle.ListStyleImage = aValue;
 					break;
 				case CssPropertyId.ListStylePosition:
-					this.Outline.ListStylePosition = aValue;
+					this.ListStyle.ListStylePosition = aValue;
 					break;
 				}
 				break;
@@ -530,22 +530,22 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.BorderCollapse:
-					this.Layout.BorderCollapse = aValue;
+					this.Table.BorderCollapse = aValue;
 					break;
 				case CssPropertyId.BorderXSpacing:
-					this.Layout.BorderXSpacing = aValue;
+					this.Table.BorderXSpacing = aValue;
 					break;
 				case CssPropertyId.BorderYSpacing:
-					this.Layout.BorderYSpacing = aValue;
+					this.Table.BorderYSpacing = aValue;
 					break;
 				case CssPropertyId.CaptionSide:
-					this.Layout.CaptionSide = aValue;
+					this.Table.CaptionSide = aValue;
 					break;
 				case CssPropertyId.EmptyCells:
-					this.Layout.EmptyCells = aValue;
+					this.Table.EmptyCells = aValue;
 					break;
 				case CssPropertyId.TableLayout:
-					this.Layout.TableLayout = aValue;
+					this.Table.TableLayout = aValue;
 					break;
 				}
 				break;
@@ -583,13 +583,13 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.Marks:
-					this.Table.Marks = aValue;
+					this.PageBox.Marks = aValue;
 					break;
 				case CssPropertyId.SizeWidth:
-					this.Table.SizeWidth = aValue;
+					this.PageBox.SizeWidth = aValue;
 					break;
 				case CssPropertyId.SizeHeight:
-					this.Table.SizeHeight = aValue;
+					this.PageBox.SizeHeight = aValue;
 					break;
 				}
 				break;
@@ -604,27 +604,27 @@ namespace App.Styling
 				case CssPropertyId.Content:
 					// Content, Quotes and Icon are linked lists. A single set replaces the head
 					// and drops every later node.
-					this.Shadow.Content.Value = aValue;
-					this.Shadow.Content.Next = null;
+					this.GeneratedContent.Content.Value = aValue;
+					this.GeneratedContent.Content.Next = null;
 					break;
 				case CssPropertyId.CounterIncrement:
 					// Only the counter name is set here. Amount keeps its earlier value and is
 					// written only if it is defined.
-					this.Shadow.CounterIncrement.Name = aValue;
+					this.GeneratedContent.CounterIncrement.Name = aValue;
 					break;
 				case CssPropertyId.CounterReset:
-					this.Shadow.CounterReset.Name = aValue;
+					this.GeneratedContent.CounterReset.Name = aValue;
 					break;
 				case CssPropertyId.MarkerOffset:
-					this.Shadow.MarkerOffset = aValue;
+					this.GeneratedContent.MarkerOffset = aValue;
 					break;
 				case CssPropertyId.QuotesOpen:
-					this.Shadow.Quotes.Open = aValue;
-					this.Shadow.Quotes.Next = null;
+					this.GeneratedContent.Quotes.Open = aValue;
+					this.GeneratedContent.Quotes.Next = null;
 					break;
 				case CssPropertyId.QuotesClose:
-					this.Shadow.Quotes.Close = aValue;
-					this.Shadow.Quotes.Next = null;
+					this.GeneratedContent.Quotes.Close = aValue;
+					this.GeneratedContent.Quotes.Next = null;
 					break;
 				}
 				break;
@@ -638,26 +638,26 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.UserInput:
-					this.Image.UserInput = aValue;
+					this.UserInterface.UserInput = aValue;
 					break;
 				case CssPropertyId.UserModify:
-					this.Image.UserModify = aValue;
+					this.UserInterface.UserModify = aValue;
 					break;
 				case CssPropertyId.UserSelect:
-					this.Image.UserSelect = aValue;
+					this.UserInterface.UserSelect = aValue;
 					break;
 				case CssPropertyId.Icon:
-					this.Image.Icon.Value = aValue;
-					this.Image.Icon.Next = null;
+					this.UserInterface.Icon.Value = aValue;
+					this.UserInterface.Icon.Next = null;
 					break;
 				case CssPropertyId.UserFocus:
-					this.Image.UserFocus = aValue;
+					this.UserInterface.UserFocus = aValue;
 					break;
 				case CssPropertyId.Resize:
-					this.Image.Resize = aValue;
+					this.UserInterface.Resize = aValue;
 					break;
 				case CssPropertyId.Binding:
-					this.Image.Binding = aValue;
+					this.UserInterface.Binding = aValue;
 					break;
 				}
 				break;
@@ -1262,13 +1262,13 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.ListStyleType:
-					result = this.Outline.ListStyleType;
+					result = this.ListStyle.ListStyleType;
 					break;
 				case CssPropertyId.ListStyleImage:
-					result = this.Outline.ListStyleImage;
+					result = this.ListStyle.ListStyleImage;
 					break;
 				case CssPropertyId.ListStylePosition:
-					result = this.Outline.ListStylePosition;
+					result = this.ListStyle.ListStylePosition;
 					break;
 				}
 				break;
@@ -1281,22 +1281,22 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.BorderCollapse:
-					result = this.Layout.BorderCollapse;
+					result = this.Table.BorderCollapse;
 					break;
 				case CssPropertyId.BorderXSpacing:
-					result = this.Layout.BorderXSpacing;
+					result = this.Table.BorderXSpacing;
 					break;
 				case CssPropertyId.BorderYSpacing:
-					result = this.Layout.BorderYSpacing;
+					result = this.Table.BorderYSpacing;
 					break;
 				case CssPropertyId.CaptionSide:
-					result = this.Layout.CaptionSide;
+					result = this.Table.CaptionSide;
 					break;
 				case CssPropertyId.EmptyCells:
-					result = this.Layout.EmptyCells;
+					result = this.Table.EmptyCells;
 					break;
 				case CssPropertyId.TableLayout:
-					result = this.Layout.TableLayout;
+					result = this.Table.TableLayout;
 					break;
 				}
 				break;
@@ -1334,13 +1334,13 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.Marks:
-					result = this.Table.Marks;
+					result = this.PageBox.Marks;
 					break;
 				case CssPropertyId.SizeWidth:
-					result = this.Table.SizeWidth;
+					result = this.PageBox.SizeWidth;
 					break;
 				case CssPropertyId.SizeHeight:
-					result = this.Table.SizeHeight;
+					result = this.PageBox.SizeHeight;
 					break;
 				}
 				break;
@@ -1353,22 +1353,22 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.Content:
-					result = this.Shadow.Content.Value;
+					result = this.GeneratedContent.Content.Value;
 					break;
 				case CssPropertyId.CounterIncrement:
-					result = this.Shadow.CounterIncrement.Name;
+					result = this.GeneratedContent.CounterIncrement.Name;
 					break;
 				case CssPropertyId.CounterReset:
-					result = this.Shadow.CounterReset.Name;
+					result = this.GeneratedContent.CounterReset.Name;
 					break;
 				case CssPropertyId.MarkerOffset:
-					result = this.Shadow.MarkerOffset;
+					result = this.GeneratedContent.MarkerOffset;
 					break;
 				case CssPropertyId.QuotesOpen:
-					result = this.Shadow.Quotes.Open;
+					result = this.GeneratedContent.Quotes.Open;
 					break;
 				case CssPropertyId.QuotesClose:
-					result = this.Shadow.Quotes.Close;
+					result = this.GeneratedContent.Quotes.Close;
 					break;
 				}
 				break;
@@ -1382,25 +1382,25 @@ namespace App.Styling
 				switch (aProperty)
 				{
 				case CssPropertyId.UserInput:
-					result = this.Image.UserInput;
+					result = this.UserInterface.UserInput;
 					break;
 				case CssPropertyId.UserModify:
-					result = this.Image.UserModify;
+					result = this.UserInterface.UserModify;
 					break;
 				case CssPropertyId.UserSelect:
-					result = this.Image.UserSelect;
+					result = this.UserInterface.UserSelect;
 					break;
 				case CssPropertyId.Icon:
-					result = this.Image.Icon.Value;
+					result = this.UserInterface.Icon.Value;
 					break;
 				case CssPropertyId.UserFocus:
-					result = this.Image.UserFocus;
+					result = this.UserInterface.UserFocus;
 					break;
 				case CssPropertyId.Resize:
-					result = this.Image.Resize;
+					result = this.UserInterface.Resize;
 					break;
 				case CssPropertyId.Binding:
-					result = this.Image.Binding;
+					result = this.UserInterface.Binding;
 					break;
 				}
 				break;
@@ -1978,7 +1978,7 @@ namespace App.Styling
 				break;
 			case CssPropertyId.Content:
 			{
-				ValueNode node = this.Shadow.Content;
+				ValueNode node = this.GeneratedContent.Content;
 				bool more = true;
 				// The head node is always visited, and an Undefined value there writes nothing. A
 				// space goes between nodes, not after the last one.
@@ -2003,7 +2003,7 @@ namespace App.Styling
 			}
 			case CssPropertyId.CounterIncrement:
 			{
-				LayerNode counter = this.Shadow.CounterIncrement;
+				LayerNode counter = this.GeneratedContent.CounterIncrement;
 				bool more = true;
 				do
 				{
@@ -2032,7 +2032,7 @@ namespace App.Styling
 			}
 			case CssPropertyId.CounterReset:
 			{
-				LayerNode counter = this.Shadow.CounterReset;
+				LayerNode counter = this.GeneratedContent.CounterReset;
 				bool more = true;
 				do
 				{
@@ -2206,7 +2206,7 @@ namespace App.Styling
 			}
 			case CssPropertyId.Icon:
 			{
-				ValueNode node = this.Image.Icon;
+				ValueNode node = this.UserInterface.Icon;
 				bool more = true;
 				do
 				{
@@ -2282,7 +2282,7 @@ namespace App.Styling
 				}
 				break;
 			case CssPropertyId.Size:
-				if (this.Table.SizeWidth.Kind != CssUnit.Undefined && this.Table.SizeHeight.Kind != CssUnit.Undefined)
+				if (this.PageBox.SizeWidth.Kind != CssUnit.Undefined && this.PageBox.SizeHeight.Kind != CssUnit.Undefined)
 				{
 					this.AppendProperty(CssPropertyId.SizeWidth, ref stringBuilder);
 					stringBuilder.Append(' ');
@@ -2347,7 +2347,7 @@ namespace App.Styling
 				break;
 			case CssPropertyId.Quotes:
 			{
-				ShadowNode quote = this.Shadow.Quotes;
+				ShadowNode quote = this.GeneratedContent.Quotes;
 				bool more = true;
 				do
 				{
