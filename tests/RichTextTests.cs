@@ -320,6 +320,19 @@ namespace Tests
 		}
 
 		[Test]
+		public void ParagraphRunsStayInTextOrderWhenOneIsAddedPastTheLast()
+		{
+			App.Documents.Formatting.FormattingRunList runs = new App.Documents.Formatting.FormattingRunList();
+			foreach (int cp in new[] { 5, 8, 2, 12 })
+				runs.InsertRun(cp, 0, null);
+			List<int> positions = new List<int>();
+			for (int i = 0; i < runs.GetRunCount(); i++)
+				positions.Add(runs.GetRun(i).CharPosition);
+			CollectionAssert.AreEqual(new[] { 2, 5, 8, 12 }, positions);
+			Assert.AreEqual(8, runs.FindRun(7).CharPosition);
+		}
+
+		[Test]
 		public void StyleFontFollowsNewStyleText()
 		{
 			ElementStyle style = new ElementStyle("font-size: 10pt", "Normal", null);

@@ -177,7 +177,8 @@ namespace App.Documents.Formatting
         }
 
         /// <summary>
-        /// Inserts the new run at the index FindRunIndex returns for cp. A copy of pInitList is
+        /// Inserts the new run at the index FindRunIndex returns for cp, or after the last run when
+        /// cp lies past every run. A copy of pInitList is
         /// stored, so later changes to the caller's list do not reach the run. A null pInitList
         /// leaves Modifiers null.
         /// </summary>
@@ -186,6 +187,8 @@ namespace App.Documents.Formatting
             int n = RunCount;
 
             int i = FindRunIndex(cp);
+            if (i < n && RunAt(i).CharPosition < cp)
+                i++;
 
             FormattingRun epItem = new FormattingRun();
             epItem.CharPosition = cp; // a cp
