@@ -333,6 +333,28 @@ namespace Tests
 		}
 
 		[Test]
+		public void TextInsertedInATableMovesItsEndOnce()
+		{
+			App.Documents.Formatting.ReportTable table = new App.Documents.Formatting.ReportTable();
+			table.CurrentPage = 0;
+			table.EndPosition = 20;
+			App.Documents.Formatting.BoxStyle row = new App.Documents.Formatting.BoxStyle();
+			table.Rows.Add(row);
+			for (int c = 0; c < 3; c++)
+			{
+				App.Documents.Formatting.TableCell cell = new App.Documents.Formatting.TableCell();
+				cell.ColumnStart = 1 + c * 6;
+				cell.ColumnEnd = 6 + c * 6;
+				row.Cells.Add(cell);
+			}
+			App.Documents.Formatting.TableCollection tables = new App.Documents.Formatting.TableCollection();
+			tables.AddTable(table);
+			tables.ShiftContent(3, 2);
+			Assert.AreEqual(22, table.EndPosition);
+			Assert.AreEqual(15, ((App.Documents.Formatting.TableCell)row.Cells[2]).ColumnStart);
+		}
+
+		[Test]
 		public void StyleFontFollowsNewStyleText()
 		{
 			ElementStyle style = new ElementStyle("font-size: 10pt", "Normal", null);

@@ -194,19 +194,16 @@ namespace App.Documents.Formatting
 								if(begin <= curPos && end > curPos)
 								{
 									cell.ColumnEnd += offset;
-									// EndPosition grows once for each affected cell, not once for
-									// the table.
-									table.EndPosition += offset;
 								}
 								else if(begin >= curPos && end > curPos)
 								{
 									cell.ColumnStart += offset;
 									cell.ColumnEnd += offset;
-									table.EndPosition += offset;
 								}
 							}
 						}
 					}
+					table.EndPosition += offset;
 					continue;
 				}
 				
