@@ -308,6 +308,18 @@ namespace Tests
 			CollectionAssert.IsSubsetOf(new[] { "0:First", "0:Second" }, Runs(OrderLines(rtf)));
 		}
 
+		[Test]
+		public void FontNameEndingInAnEscapedByteOfADoubleByteCharsetEndsAtItsSemicolon()
+		{
+			// the escaped byte is followed by the name's end, or by a control word, not by a trail byte
+			foreach (string name in new[] { @"Mincho\'41;", @"Mincho\'41\fprq2;" })
+			{
+				RichTextBox rtf = new RichTextBox();
+				rtf.RTF = @"{\rtf1\ansi{\fonttbl{\f0\fcharset128 " + name + @"}{\f1 Arial;}}\f1\fs20 Hello\par}";
+				CollectionAssert.Contains(Runs(OrderLines(rtf)), "0:Hello", name);
+			}
+		}
+
 		[Test, Timeout(10000)]
 		public void PositionInAGapBetweenFormatRunsIsInNoRun()
 		{

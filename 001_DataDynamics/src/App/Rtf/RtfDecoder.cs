@@ -2824,9 +2824,11 @@ if (isEndOfInput())
 return RtfErrorCode.InvalidCharCode;
 }
 // A trail byte is read only when the next two characters form another \' escape. If they do not,
-// ch stays '\0' and the caller treats the first byte alone.
-if (c0 != '\\' && c1 != '\'')
+// they are put back, ch stays '\0' and the caller treats the first byte alone.
+if (c0 != '\\' || c1 != '\'')
 {
+unreadChar();
+unreadChar();
 return RtfErrorCode.Ok;
 }
 if (isEndOfInput())
