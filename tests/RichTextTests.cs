@@ -320,6 +320,14 @@ namespace Tests
 			}
 		}
 
+		[Test]
+		public void DoubleByteFontNameAfterASingleByteFontIsDecodedInPairs()
+		{
+			App.Documents.Formatting.RichTextDocument doc = new App.Documents.Formatting.RichTextDocument();
+			doc.Text = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}{\f1\fcharset128 \'82\'6c\'82\'72 Mincho;}}\f1\fs20 Hello\par}";
+			Assert.AreEqual("\uFF2D\uFF33 Mincho", doc.GetFont(1).m_name);
+		}
+
 		[Test, Timeout(10000)]
 		public void PositionInAGapBetweenFormatRunsIsInNoRun()
 		{

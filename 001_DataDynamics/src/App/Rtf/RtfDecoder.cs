@@ -2803,7 +2803,7 @@ private RtfErrorCode readTrailByte(out char ch, out int codePage)
 char c0, c1;
 codePage = 1;
 ch = '\0';
-FontEntry font = (FontEntry) fonts[(int) charFormat.m_fontTableIndex];
+FontEntry font = currentFont;
 if (font.m_charset != 128 && font.m_charset != 129)
 {
 return RtfErrorCode.Ok;
