@@ -425,5 +425,38 @@ namespace Tests
 			}
 			Assert.AreEqual(heights[1], heights[0]);
 		}
+
+		[Test]
+		public void JustifiedTextSplitAcrossPagesGoesOnWhereTheLeftAlignedTextDoes()
+		{
+			List<string> pages = new List<string>();
+			foreach (TextAlignment alignment in new[] { TextAlignment.Left, TextAlignment.Justify })
+			{
+				ActiveReport report = new ActiveReport();
+				Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+				TextBox box = Box("T", null, 0, 0);
+				box.Text = "";
+				for (int i = 1; i <= 60; i++)
+					box.Text += "word" + i + " ";
+				box.Text += "\r\nEnd.";
+				box.Alignment = alignment;
+				box.CanGrow = true;
+				detail.Controls.Add(box);
+				report.PageSettings.PaperKind = System.Drawing.Printing.PaperKind.Custom;
+				report.PageSettings.PaperWidth = 5f;
+				report.PageSettings.PaperHeight = 2f;
+				report.PageSettings.Margins.Top = 0.2f;
+				report.PageSettings.Margins.Bottom = 0.2f;
+				report.Run();
+				List<string> texts = new List<string>();
+				foreach (Page page in report.Document.Pages)
+					foreach (Match m in Regex.Matches(page.ToString(), @"Text: (word[\s\S]*?)\r?\nType: ControlInfoEnd"))
+						texts.Add(Regex.Replace(m.Groups[1].Value, @"\s+", " ").Trim());
+				pages.Add(string.Join(" | ", texts.ToArray()));
+			}
+			StringAssert.Contains("| word", pages[0]);
+			StringAssert.EndsWith(" End.", pages[0]);
+			Assert.AreEqual(pages[0], pages[1]);
+		}
 	}
 }

@@ -1106,9 +1106,19 @@ namespace DataDynamics.ActiveReports
 				if (n > 0)
 				{
 					string[] ss = new string[n];
-					if (page.TextAlignment == TextAlignment.Justify)
-						lines = te.GetUnWrappedText(n);
 					Array.Copy(lines, first, ss, 0, n);
+					if (page.TextAlignment == TextAlignment.Justify)
+					{
+						// The paragraphs of the lines not yet printed; the one the cut goes through
+						// keeps only its text from the first line on.
+						string[] done = te.GetUnWrappedText(first);
+						string[] all = te.GetUnWrappedText(lines.Length);
+						int k = te.GetUnWrappedText(first + 1).Length - 1;
+						ss = new string[all.Length - k];
+						Array.Copy(all, k, ss, 0, ss.Length);
+						if (k < done.Length)
+							ss[0] = ss[0].Substring(done[k].Length);
+					}
 					rect.Offset(0, startPos);
 					lines = ss;
 				}
