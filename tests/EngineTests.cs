@@ -458,5 +458,16 @@ namespace Tests
 			StringAssert.EndsWith(" End.", pages[0]);
 			Assert.AreEqual(pages[0], pages[1]);
 		}
+
+		[Test]
+		public void PlainRichTextHasNoSelectionColours()
+		{
+			RichTextBox box = new RichTextBox();
+			box.Load(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("plain text")), RichTextType.Text);
+			box.SelectionStart = 0;
+			box.SelectionLength = 5;
+			Assert.AreEqual(System.Drawing.Color.Empty, box.SelectionColor);
+			Assert.AreEqual(System.Drawing.Color.Empty, box.SelectionBackColor);
+		}
 	}
 }

@@ -400,7 +400,7 @@ namespace DataDynamics.ActiveReports
 				// Reads the document's back color for the range, so this getter and
 				// SelectionBackColor are not symmetric.
 				object o = RichText.GetBackColor(SelectionStart, SelectionLength);
-				if(o == null)
+				if(!(o is int))
 					return Color.Empty;
 				return Color.FromArgb((int)o);
 			}
@@ -423,7 +423,7 @@ namespace DataDynamics.ActiveReports
 			get
 			{
 				object o = RichText.GetForeColor(SelectionStart, SelectionLength);
-				if(o == null)
+				if(!(o is int))
 					return Color.Empty;
 				return Color.FromArgb((int)o);
 			}
