@@ -469,5 +469,30 @@ namespace Tests
 			Assert.AreEqual(System.Drawing.Color.Empty, box.SelectionColor);
 			Assert.AreEqual(System.Drawing.Color.Empty, box.SelectionBackColor);
 		}
+
+		[Test]
+		public void RichTextSelectionAlignmentCentresAndRightAligns()
+		{
+			List<double> lefts = new List<double>();
+			foreach (TextAlignment alignment in new[] { TextAlignment.Center, TextAlignment.Right })
+			{
+				ActiveReport report = new ActiveReport();
+				Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+				RichTextBox box = new RichTextBox();
+				box.Name = "R";
+				box.Size = new System.Drawing.SizeF(4f, 0.5f);
+				box.RTF = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 mid\par}";
+				box.SelectionStart = 0;
+				box.SelectionLength = 3;
+				box.SelectionAlignment = alignment;
+				detail.Controls.Add(box);
+				report.Run();
+				Match m = Regex.Match(report.Document.Pages[0].ToString(), @"Left: ([\d.]+) Top: [\d.]+ Width: ([\d.]+) .* Text: mid");
+				lefts.Add(double.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture) + double.Parse(m.Groups[2].Value, System.Globalization.CultureInfo.InvariantCulture) / 2);
+			}
+			// the box runs from 1 to 5 inches across the page
+			Assert.AreEqual(3.0, lefts[0], 0.1);
+			Assert.Greater(lefts[1], 4.5);
+		}
 	}
 }

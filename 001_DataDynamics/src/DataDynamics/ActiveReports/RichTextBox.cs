@@ -253,16 +253,16 @@ namespace DataDynamics.ActiveReports
 					target.SelectionAlignment = value;
 				else
 				{
-					// Maps the public alignment to the byte the document expects: Left is 0, Right
-					// is 1, Center is 2 and Justify is 3. Any unknown value falls back to Left.
+					// Maps the public alignment to the byte the document expects: Left is 0, Center
+					// is 1, Right is 2 and Justify is 3. Any unknown value falls back to Left.
 					byte alignment = 0;
 					switch(value)
 					{
 						case TextAlignment.Center:
-							alignment = 2;
+							alignment = 1;
 							break;
 						case TextAlignment.Right:
-							alignment = 1;
+							alignment = 2;
 							break;
 						case TextAlignment.Justify:
 							alignment = 3;
