@@ -104,6 +104,23 @@ namespace Tests
 		}
 
 		[Test]
+		public void StyleBasedOnNormalKeepsNormalsColourAfterASave()
+		{
+			ActiveReport report = OneLabel();
+			report.StyleSheet["Normal"].ForeColor = System.Drawing.Color.Blue;
+			report.StyleSheet.Add("Big", "Normal");
+			report.StyleSheet["Big"].FontSize = 20f;
+			((Label)report.Sections["Detail"].Controls["Box"]).ClassName = "Big";
+			MemoryStream layout = new MemoryStream();
+			report.SaveLayout(layout);
+			layout.Position = 0;
+			ActiveReport loaded = new ActiveReport();
+			loaded.LoadLayout(layout);
+			loaded.Run();
+			StringAssert.IsMatch(@"Name: Box\r?\n(?:.*\n)*?ForeColor Color: Color \[A=255, R=0, G=0, B=255\]", loaded.Document.Pages[0].ToString());
+		}
+
+		[Test]
 		public void UrlLoadWithAWrongPasswordReportsTheError()
 		{
 			ActiveReport report = OneLabel();

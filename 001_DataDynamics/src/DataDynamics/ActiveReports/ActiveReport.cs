@@ -891,8 +891,6 @@ namespace DataDynamics.ActiveReports
 			XmlElement	stylesNode			= layoutDoc.CreateElement("StyleSheet");
 			layoutDoc.DocumentElement.AppendChild(stylesNode);
 
-			App.Styling.ElementStyle	pStyle2 = Styles.GetStyle("Normal");
-
 			for (int i = 0; i < ic; i++)
 			{
 				App.Styling.ElementStyle		pStyle	= Styles[i];
@@ -904,9 +902,9 @@ namespace DataDynamics.ActiveReports
 				attr					= layoutDoc.CreateAttribute("Value");
 				attr.Value				= pStyle.CssText;
 				styleNode.Attributes.Append(attr);
-				// A parent of Normal is not written. The loader links Heading styles back to
-				// Normal on its own.
-				if(pStyle.ParentStyle != null && (object)pStyle.ParentStyle != pStyle2)
+				// Every parent is written, Normal too. The loader also links Heading styles saved
+				// without one back to Normal.
+				if(pStyle.ParentStyle != null)
 				{	
 					attr				= layoutDoc.CreateAttribute("Parent");
 					attr.Value			= pStyle.ParentStyle.Name;
