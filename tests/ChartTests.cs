@@ -650,5 +650,20 @@ namespace Tests
 				}
 			}
 		}
+
+		[Test]
+		public void PropertiesPaneLaysOutAgainAfterAnItemWithoutOwner()
+		{
+			DataDynamics.ActiveReports.Chart.Designer.ObjectPropertiesPane pane = new DataDynamics.ActiveReports.Chart.Designer.ObjectPropertiesPane();
+			pane.Size = new Size(300, 600);
+			// a fill with no owner cannot be shown; the pane reports it in its title
+			pane.SelectedObject = new Backdrop(Color.Red);
+			StringAssert.StartsWith("Error", ((Control)Field(pane, "panelPropertiesBox")).Text);
+			// the next selection is laid out: its editors stack one below the other
+			pane.SelectedObject = new ChartArea();
+			Control.ControlCollection editors = ((Panel)Field(pane, "panelProperties")).Controls;
+			Assert.AreEqual(2, editors.Count);
+			Assert.AreNotEqual(editors[0].Top, editors[1].Top);
+		}
 	}
 }

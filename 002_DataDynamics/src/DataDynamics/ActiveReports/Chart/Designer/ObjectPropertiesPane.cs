@@ -241,6 +241,8 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.SuspendLayout();
 			this.panelProperties.SuspendLayout();
 			this.panelPropertiesBox.SuspendLayout();
+			try
+			{
 
 			// Fill, line, border and font items are never shown alone. Their owner is shown
 			// instead: the chart control when the item has one parent and a control is set, else
@@ -331,12 +333,16 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 				#endregion
 			}
 
+			}
+			finally
+			{
 			// Refresh panel
 			this.panelProperties.Visible = false;
 			this.panelProperties.ResumeLayout(true);
 			this.panelProperties.Visible = true;
 			this.panelPropertiesBox.ResumeLayout(false);
 			this.ResumeLayout(false);
+			}
 
 			// set visible area
 			if(this.panelProperties.Controls.Count > 0)
