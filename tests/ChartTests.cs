@@ -665,5 +665,21 @@ namespace Tests
 			Assert.AreEqual(2, editors.Count);
 			Assert.AreNotEqual(editors[0].Top, editors[1].Top);
 		}
+
+		[Test]
+		public void SeriesPageShowsNoAreaForASeriesWithoutOne()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar2D, 10, 20);
+			Series second = new Series();
+			chart.Series.Add(second);
+			second.ChartArea = null;
+			DataDynamics.ActiveReports.Chart.Designer.SeriesPage page = new DataDynamics.ActiveReports.Chart.Designer.SeriesPage();
+			page.Chart = chart;
+			ComboBox areas = (ComboBox)Field(page, "comboBoxArea");
+			page.OnSelectionChange(chart.Series[0]);
+			Assert.AreSame(chart.ChartAreas[0], areas.SelectedItem);
+			page.OnSelectionChange(second);
+			Assert.AreEqual(0, areas.SelectedIndex, "(none)");
+		}
 	}
 }

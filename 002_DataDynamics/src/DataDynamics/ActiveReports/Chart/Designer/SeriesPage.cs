@@ -1558,7 +1558,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 							comboBoxAxisY.SelectedIndex = 0;
 				}
 				else
-					comboBoxLegend.SelectedIndex = 0;
+					comboBoxArea.SelectedIndex = 0;
 
 				if( series.Legend != null )
 					comboBoxLegend.SelectedItem = series.Legend ;
