@@ -681,5 +681,15 @@ namespace Tests
 			page.OnSelectionChange(second);
 			Assert.AreEqual(0, areas.SelectedIndex, "(none)");
 		}
+
+		[Test]
+		public void LegendChangeListenersSeeTheNewDockInsideArea()
+		{
+			Legend legend = new Legend();
+			bool seen = false;
+			legend.Change += delegate { seen = legend.DockInsideArea; };
+			legend.DockInsideArea = true;
+			Assert.IsTrue(seen);
+		}
 	}
 }

@@ -353,10 +353,8 @@ namespace DataDynamics.ActiveReports.Chart
 			{
 				if (_dockInsideArea != value)
 				{
-					// The notification is raised before the field is updated, so handlers still
-					// read the old value.
-					NotifyOnAnyPropertyChange(value);
 					_dockInsideArea = value;
+					NotifyOnAnyPropertyChange(value);
 				}
 			}
 		}
