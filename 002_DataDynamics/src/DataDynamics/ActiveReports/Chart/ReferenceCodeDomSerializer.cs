@@ -238,14 +238,14 @@ namespace DataDynamics.ActiveReports.Chart
                     UpdateExpressions(propertiesStatements);
                     
                     
-                    //Property statements should be ready to go
-                    statements.AddRange(propertiesStatements);
-
                     CodeVariableDeclarationStatement statement = new CodeVariableDeclarationStatement(type, name);
                     statement.InitExpression = (CodeExpression)assignedExpression;
                     assignedExpression = new CodeVariableReferenceExpression(name);
 
                     statements.Add(statement);
+
+                    //Property statements should be ready to go
+                    statements.AddRange(propertiesStatements);
 
                     return assignedExpression;
                 }
