@@ -1,8 +1,12 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Design;
 using System.IO;
 using System.Reflection;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using System.Windows.Forms;
 using DataDynamics.ActiveReports;
@@ -111,6 +115,59 @@ namespace Tests
 					.Invoke(surface, new object[] { new DragEventArgs(data, 0, p.X, p.Y, DragDropEffects.All, DragDropEffects.Copy) });
 			Line line = (Line)designer.Report.Sections[1].Controls[0];
 			Assert.AreEqual(new PointF(0.5f, 0.25f), new PointF(line.X1, line.Y1));
+		}
+
+		[Serializable]
+		private class Deserialized
+		{
+			public static int Count;
+
+			[OnDeserialized]
+			private void Counted(StreamingContext context)
+			{
+				Count++;
+			}
+		}
+
+		/// <summary>Notes each type a stream names and leaves the binding to the formatter.</summary>
+		private class NamesBinder : SerializationBinder
+		{
+			public readonly List<string[]> Names = new List<string[]>();
+
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Names.Add(new[] { assemblyName, typeName });
+				return null;
+			}
+		}
+
+		[Test]
+		public void DotNetToolboxStreamReadsOnlyTheTypesOfAToolboxItem()
+		{
+			MemoryStream item = new MemoryStream();
+			new BinaryFormatter().Serialize(item, new ToolboxItem(typeof(TextBox)));
+			item.Position = 0;
+			NamesBinder names = new NamesBinder();
+			// Every type is named before any object is made; Mono's ToolboxItem has no constructor
+			// to deserialize with, so the read itself may fail after that.
+			try { new BinaryFormatter { Binder = names }.Deserialize(item); } catch (SerializationException) { }
+			Assert.IsNotEmpty(names.Names);
+			foreach (string[] name in names.Names)
+				Assert.IsNotNull(new Designer.ToolboxItemBinder().BindToType(name[0], name[1]), name[1]);
+
+			MemoryStream stream = new MemoryStream();
+			BinaryWriter writer = new BinaryWriter(stream);
+			writer.Write((short)2);
+			writer.Write("Deserialized");
+			writer.Write((short)1);
+			writer.Write("System.Windows.Forms");
+			writer.Write((short)0);
+			new BinaryFormatter().Serialize(stream, new Deserialized());
+			new BinaryFormatter().Serialize(stream, new Deserialized());
+			stream.Position = 0;
+			Deserialized.Count = 0;
+			Assert.IsNull(Designer.GetToolboxItemInfo(new DataObject(".NET Toolbox Item", stream)));
+			Assert.AreEqual(0, Deserialized.Count);
 		}
 
 		[Test]
