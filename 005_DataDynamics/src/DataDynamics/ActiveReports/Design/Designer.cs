@@ -1817,9 +1817,9 @@ namespace DataDynamics.ActiveReports.Design
 				case DesignerAction.FormatTextAlignLeft:
 					return _designer.GetTextAlignment() == 0;
 				case DesignerAction.FormatTextAlignRight:
-					return _designer.GetTextAlignment() == 2;
-				case DesignerAction.FormatTextAlignCenter:
 					return _designer.GetTextAlignment() == 1;
+				case DesignerAction.FormatTextAlignCenter:
+					return _designer.GetTextAlignment() == 2;
 				case DesignerAction.FormatTextAlignJustify:
 					return _designer.GetTextAlignment() == 3;
 				case DesignerAction.FormatFontBold:
