@@ -15,7 +15,7 @@ namespace DataDynamics.ActiveReports.Design
 	{		
 		private const int MinimumSize = 5;
         protected ARControl designedControl;
-		protected static readonly Size HandleSize;
+		protected static readonly Size HandleSize = new Size(7, 7);
         private bool isNewerVisualStudio;
         protected bool suppressUpdates;
         protected float zoomFactor = 1;
