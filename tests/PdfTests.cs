@@ -636,5 +636,32 @@ namespace Tests
 			}
 			Assert.AreEqual(0, Directory.GetFiles(dir, "*.tmp", SearchOption.AllDirectories).Length, "temporary file left behind");
 		}
+
+		/// <summary>
+		/// A run wider than the line is wrapped at a space, and a colon, semicolon or exclamation
+		/// mark stays on the line of the word it follows.
+		/// </summary>
+		[Test]
+		public void WrappedTextKeepsPunctuationWithItsWord()
+		{
+			string text = "one two: three four! five six: seven eight; nine ten: eleven twelve! thirteen fourteen: fifteen";
+			using (Bitmap bmp = new Bitmap(10, 10))
+			using (Graphics g = Graphics.FromImage(bmp))
+			using (Font font = new Font("Arial", 10))
+			{
+				for (int tenths = 10; tenths <= 20; tenths++)
+				{
+					TextLayout layout = new TextLayout();
+					layout.Text = text;
+					layout.WordWrap = true;
+					layout.AddRun(0, text.Length, font, Color.Black);
+					layout.Layout(new TextContext(g), tenths / 10f);
+					string[] lines = layout.GetLineTexts();
+					Assert.AreEqual(text, string.Concat(lines), "width " + tenths);
+					foreach (string line in lines)
+						StringAssert.DoesNotMatch("^\\s*[:;!]", line ?? "", "width " + tenths);
+				}
+			}
+		}
 	}
 }

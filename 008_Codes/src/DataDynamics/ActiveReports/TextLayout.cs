@@ -737,12 +737,13 @@ namespace DataDynamics.ActiveReports
 							i = charactersFilled;
 
 						// This walks back from the fit limit looking for a better break point. j
-						// stays 0 when none is found, and then the fit limit itself is used.
+						// stays 0 when none is found or the fit limit is a line break, and then the
+						// fit limit itself is used.
 						int j = i;
 						for (; j != 0; j--)
 						{
-							char ch = toBeLayedOut[i];
-							if (InternalC.CharEscapeRules.NeedsEscaping(ch))
+							char ch = toBeLayedOut[j];
+							if (InternalC.CharEscapeRules.NeedsEscaping(toBeLayedOut[i]))
 							{
 								if (i == 0)
 								{
