@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
@@ -412,6 +413,64 @@ namespace Tests
 			loaded.Content = doc.Content;
 			Assert.IsTrue(loaded.Pages[0].IsEval);
 			Assert.AreEqual(copy.EvaluationBounds, loaded.Pages[0].EvaluationBounds);
+		}
+
+		/// <summary>A value whose converter notes when one is made from the text saved for it.</summary>
+		[TypeConverter(typeof(MarkedValueConverter))]
+		public class MarkedValue
+		{
+		}
+
+		public class MarkedValueConverter : TypeConverter
+		{
+			internal static bool made;
+
+			public override object ConvertFrom(ITypeDescriptorContext context, System.Globalization.CultureInfo culture, object value)
+			{
+				made = true;
+				return new MarkedValue();
+			}
+		}
+
+		public class MarkedAnnotation : DataDynamics.ActiveReports.Viewer.Annotations.AnnotationText
+		{
+			public MarkedAnnotation()
+			{
+				MarkedValueConverter.made = true;
+			}
+		}
+
+		/// <summary>
+		/// A picture resource comes back from a saved document; a resource naming a type other
+		/// than a picture is not made from the file, and the items after it are still read. An
+		/// annotation is made only of the annotation types of the program.
+		/// </summary>
+		[Test]
+		public void OnlyPicturesAndTheProgramsAnnotationsAreMadeFromAFile()
+		{
+			Document doc = new Document();
+			doc.Pages.Add(new Page());
+			doc.Pages[0].DrawImage(Picture(Color.Magenta), 1f, 8f, 1f, 1f);
+			doc.Pages.Add(new Page());
+			doc.Pages[1].AddResourceItem(new ResourceItem(7, new MarkedValue()));
+			doc.Pages[1].DrawText("after", 1f, 1f, 2f, 0.5f);
+			MemoryStream file = new MemoryStream();
+			doc.Save(file);
+			file.Position = 0;
+			MarkedValueConverter.made = false;
+			Document loaded = new Document();
+			loaded.Load(file);
+			Assert.AreEqual(Color.Magenta.ToArgb(), Render(loaded.Pages[0]).GetPixel(150, 850).ToArgb());
+			Assert.AreEqual(doc.Pages[1].ToString(), loaded.Pages[1].ToString(), "the items after it are read");
+			Assert.IsFalse(MarkedValueConverter.made);
+
+			MemoryStream annotations = new MemoryStream();
+			BinaryWriter writer = new BinaryWriter(annotations);
+			writer.Write(1);
+			writer.Write(typeof(MarkedAnnotation).AssemblyQualifiedName);
+			annotations.Position = 0;
+			Assert.Catch(() => new DataDynamics.ActiveReports.Viewer.Annotations.AnnotationCollection().LoadAnnotations(new BinaryReader(annotations), 1));
+			Assert.IsFalse(MarkedValueConverter.made, "annotation");
 		}
 	}
 }

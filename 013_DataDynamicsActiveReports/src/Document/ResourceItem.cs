@@ -322,13 +322,15 @@ namespace DataDynamics.ActiveReports.Document
       if (asmbname == null || asmbname.Length < 1)
         return;
 
-      Assembly asmb = Assembly.Load(asmbname);
+      // Resources are pictures: a type is looked up in System.Drawing only, and a resource of
+      // any other type is read past and left empty, as one that could not be saved.
+      Assembly asmb = typeof(Image).Assembly;
 
       string typName = reader.ReadString();
       if (typName == null || typName.Length < 1)
         return;
 
-      Type typ = asmb.GetType(typName);
+      Type typ = new AssemblyName(asmbname).Name == asmb.GetName().Name ? asmb.GetType(typName) : null;
 
       if (typName.CompareTo("System.Drawing.Imaging.Metafile") == 0)
       {
@@ -370,7 +372,7 @@ namespace DataDynamics.ActiveReports.Document
       }
       else
       {
-        TypeConverter tc = TypeDescriptor.GetConverter(typ);
+        TypeConverter tc = typ != null && typeof(Image).IsAssignableFrom(typ) ? TypeDescriptor.GetConverter(typ) : null;
 
         int type = reader.ReadInt32();
         switch (type)
@@ -378,14 +380,16 @@ namespace DataDynamics.ActiveReports.Document
           case 0:
             {
               string str = reader.ReadString();
-              this.resourceObject = tc.ConvertFromString(str);
+              if (tc != null)
+                this.resourceObject = tc.ConvertFromString(str);
               break;
             }
           case 1:
             {
               int ln = reader.ReadInt32();
               byte[] blob = reader.ReadBytes(ln);
-              this.resourceObject = tc.ConvertFrom(blob);
+              if (tc != null)
+                this.resourceObject = tc.ConvertFrom(blob);
               break;
             }
           case -1:

@@ -126,9 +126,9 @@ namespace DataDynamics.ActiveReports.Viewer.Annotations
 			for ( int idx = 0;idx < nCount; idx ++)
 			{
 				string typeAssemblyQualifiedName = reader.ReadString();
-				Type annotationType = Type.GetType(typeAssemblyQualifiedName);
-				// Only concrete Annotation subclasses are created; any other name stops the load
-				// with InvalidDataException.
+				Type annotationType = typeof(Annotation).Assembly.GetType(typeAssemblyQualifiedName);
+				// Only concrete Annotation subclasses of this assembly, the names SaveAnnotations
+				// writes, are created; any other name stops the load with InvalidDataException.
 				if ( annotationType == null || annotationType.IsAbstract || !typeof(Annotation).IsAssignableFrom(annotationType))
 				{
 					throw new InvalidDataException("Unsupported annotation type: " + typeAssemblyQualifiedName);
