@@ -153,7 +153,7 @@ namespace Tests
 			try { new BinaryFormatter { Binder = names }.Deserialize(item); } catch (SerializationException) { }
 			Assert.IsNotEmpty(names.Names);
 			foreach (string[] name in names.Names)
-				Assert.IsNotNull(new Designer.ToolboxItemBinder().BindToType(name[0], name[1]), name[1]);
+				Assert.IsNotNull(new ToolboxItemBinder().BindToType(name[0], name[1]), name[1]);
 
 			MemoryStream stream = new MemoryStream();
 			BinaryWriter writer = new BinaryWriter(stream);
