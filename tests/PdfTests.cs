@@ -331,6 +331,31 @@ namespace Tests
 		}
 
 		[Test]
+		public void CachedPagesGoIntoAFreeSegmentOnlyWhenTheyFitIt()
+		{
+			PdfDocument doc = NewDocument("Arial");
+			doc.PageList.OptimizeMemory = true;
+			int arial = doc.AddFont("Arial", FontStyle.Regular, 12, 0);
+			System.Collections.ArrayList segments = (System.Collections.ArrayList)typeof(PdfDocumentWriter)
+				.GetField("_streams", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(doc.PageList);
+			for (int i = 1; i <= 3; i++)
+			{
+				PdfEnginePage page = doc.PageList.CreatePage();
+				page.Size = new SizeF(8.5f, 11f);
+				page.DrawString(arial, "Page number " + i, 1, 1);
+				doc.PageList.Close(page);
+				if (i == 1)
+				{
+					segments.Add(new StreamSegment(1 << 20, 4));
+					segments.Add(new StreamSegment(2 << 20, 1 << 16));
+				}
+			}
+			string path = Save(doc, null);
+			for (int i = 1; i <= 3; i++)
+				StringAssert.Contains("Page number " + i, Run("pdftotext", "-f " + i + " -l " + i + " " + path + " -"));
+		}
+
+		[Test]
 		public void LongRightToLeftTextWithAShapedArabicRunIsWritten()
 		{
 			PdfDocument doc = NewDocument("Arial");

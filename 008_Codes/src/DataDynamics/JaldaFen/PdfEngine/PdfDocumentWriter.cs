@@ -313,20 +313,21 @@ namespace DataDynamics.JaldaFen.PdfEngine
 			psStream.Position = 0;
 			long psStreamSize = psStream.Length;
 
-			// When free segments are listed, the page goes into the first one no larger than its
-			// content and that segment is removed from the list; if none fits, the page is not
-			// written and its data is still released.
+			// When free segments are listed, the page goes into the first one large enough for its
+			// content and that segment is removed from the list; if none fits, the page is written
+			// at the end of the file.
 			int tmpstreamsCount = _streams.Count;
+			bool written = false;
 			if ( tmpstreamsCount > 0 )
 			{
 				for ( int i = 0; i < tmpstreamsCount; i++ )
 				{
 					StreamSegment ts = (StreamSegment)_streams[i];
-					if ( ts.Size <= psStreamSize )
+					if ( ts.Size >= psStreamSize )
 					{
 						_streams.RemoveAt( i );
 						psPage.SourcePosition = psStreamSize;
-						psPage.SourceLength = ts.Size;
+						psPage.SourceLength = psStreamSize;
 						psPage.SourceOffset = ts.Offset;
 						_tempFile.Position = ts.Offset;
 						// The read buffer is static and shared by all writers, so access goes
@@ -340,11 +341,12 @@ namespace DataDynamics.JaldaFen.PdfEngine
 							psStream.Read( _readTempFileBuffer, 0, (int)psStreamSize );			
 							_reader.Write( _readTempFileBuffer, 0, (int)psStreamSize );	
 						}
+						written = true;
 						break;
 					}
 				}
 			}
-			else
+			if ( !written )
 			{
 				psPage.SourcePosition = psStreamSize;
 				psPage.SourceLength = psStreamSize;
