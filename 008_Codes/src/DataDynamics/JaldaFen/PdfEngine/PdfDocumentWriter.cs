@@ -33,6 +33,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		private StringCollection _tempFiles = null;
 
 		private static byte[] _readTempFileBuffer = new byte[bufferSize];
+		private static readonly object _readTempFileBufferSync = new object();
 		private static AutoResetEvent _tempFileSync = new AutoResetEvent( true );
 		private static int tmpDocumentCount = -1;
 
@@ -332,7 +333,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 						_tempFile.Position = ts.Offset;
 						// The read buffer is static and shared by all writers, so access goes
 						// through a lock, and the buffer only ever grows to hold the largest page.
-						lock ( _readTempFileBuffer )
+						lock ( _readTempFileBufferSync )
 						{						
 							if ( _readTempFileBuffer.Length < psStreamSize )
 								_readTempFileBuffer = new byte[psStreamSize];
@@ -354,7 +355,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 				if ( _tempFile == null )
 					CreateTempFile();
 				_tempFile.Position = _current_stream_pos;
-				lock ( _readTempFileBuffer )
+				lock ( _readTempFileBufferSync )
 				{
 					if ( _readTempFileBuffer.Length < psStreamSize )
 						_readTempFileBuffer = new byte[psStreamSize];

@@ -125,7 +125,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
              && folderContentStream == null)
             {
                 folderContentStream = new MemoryStream((int)folderContentCount);
-                byte[] buffer = buffercharacterstore;
+                object buffer = buffercharacterstoreSync;
                 System.Threading.Monitor.Enter(buffer);
                 try
                 {
@@ -1362,6 +1362,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
 		}
 
         static byte[] buffercharacterstore = new byte[DefaultBufferSize];
+        static readonly object buffercharacterstoreSync = new object();
 
         private class ColoredRegion
         {
