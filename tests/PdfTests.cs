@@ -356,6 +356,23 @@ namespace Tests
 		}
 
 		[Test]
+		public void CachedPagesKeepTheirTextCharacterSpacing()
+		{
+			PdfDocument doc = NewDocument("Arial");
+			doc.PageList.OptimizeMemory = true;
+			int arial = doc.AddFont("Arial", FontStyle.Regular, 12, 0);
+			PdfEnginePage page = doc.PageList.CreatePage();
+			page.Size = new SizeF(8.5f, 11f);
+			page.DrawString(arial, "Wide", 1, 1, Color.Black, 0.25f);
+			doc.PageList.Close(page);
+			string path = Save(doc, null);
+			// each of the four letters is followed by a quarter inch (18 pt)
+			System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(Run("pdftotext", "-bbox " + path + " -"), "xMax=\"([0-9.]+)\"[^>]*>e<");
+			Assert.IsTrue(m.Success);
+			Assert.Greater(float.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 72 + 3 * 18);
+		}
+
+		[Test]
 		public void LongRightToLeftTextWithAShapedArabicRunIsWritten()
 		{
 			PdfDocument doc = NewDocument("Arial");

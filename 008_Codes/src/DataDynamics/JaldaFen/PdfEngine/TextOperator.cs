@@ -292,8 +292,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
         }
 
         /// <summary>
-        /// The field order here must match Read exactly. charSpacing is not written, so it reads
-        /// back as 0.
+        /// The field order here must match Read exactly.
         /// </summary>
         internal override void Write(BinaryWriter writer)
         {
@@ -305,6 +304,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
             writer.Write(text);
             writer.Write(textAngle);
             writer.Write(rtl);
+            writer.Write(charSpacing);
         }
 
         internal override void Read(BinaryReader reader)
@@ -317,6 +317,7 @@ namespace DataDynamics.JaldaFen.PdfEngine
             text = String.Intern(reader.ReadString());
             textAngle = reader.ReadInt32();
             rtl = reader.ReadBoolean();
+            charSpacing = reader.ReadSingle();
         }
 
         public static TextOperator ReadText(BinaryReader reader)
