@@ -161,6 +161,28 @@ namespace Tests
 			}
 		}
 
+		// A text object with no value, which the width measuring lets through, is written as
+		// an empty run; with a link the field keeps a space to click on.
+		[TestCase(false)]
+		[TestCase(true)]
+		public void TextObjectWithoutAValueIsWrittenEmpty(bool enableShapes)
+		{
+			using (RtfHelper h = new RtfHelper())
+			{
+				h.WriteHeader(new ArrayList { new Font("Arial", 10) }, 12240, 15840, false);
+				PageObject empty = new PageObject(PageObjectKind.Text);
+				empty.Font = new Font("Arial", 10);
+				empty.Text = "http://example.org/a";
+				LineGroup row = new LineGroup();
+				row.objects.Add(empty);
+				RtfExport export = new RtfExport();
+				export.EnableShapes = enableShapes;
+				typeof(RtfExport).GetMethod("WritePageToRtf", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(export, new object[] { 1, true, h, new Page(), new ArrayList { row } });
+				StringAssert.Contains("HYPERLINK \"http://example.org/a\"", h.ToString());
+			}
+		}
+
 		[Test]
 		public void InsertedLengthCountsCellFontsAndColors()
 		{

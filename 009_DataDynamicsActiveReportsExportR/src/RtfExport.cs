@@ -1020,7 +1020,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								}
 
 								//Now get the text of this item and check for trailing spaces...
-								text = (string)item.Value;
+								text = (string)item.Value ?? string.Empty;
 								int trailLength = text.Length;
 								if(!spanRow.IsVisible(j))
 								{
@@ -1108,7 +1108,7 @@ namespace DataDynamics.ActiveReports.Export.Rtf
 								}
 
 								//Now get the text of this item and check for trailing spaces...
-								text = (string)item.Value;
+								text = (string)item.Value ?? string.Empty;
 								int trailLength = text.Length;
 								if(!spanRow.IsVisible(j))
 								{
