@@ -120,8 +120,8 @@ namespace DataDynamics.ActiveReports.Export.Text
 						break;
 
 					case CanvasType.PushClipRect:
-						// RestoreState saves and SaveState restores here; the pairing is reversed
-						// relative to the command names.
+						// Push saves the current clip and Pop restores it, as the page's own
+						// SaveClip and RestoreClip write them.
 						_graphicsState.SaveClip();
 						break;
 
