@@ -104,6 +104,40 @@ namespace Tests
 		}
 
 		[Test]
+		public void SplittingAWideCellVerticallyLengthensItsRowNeighbours()
+		{
+			Page page = new Page();
+			PageTable table = page.DrawTable(new RectangleF(1f, 1f, 3f, 1f));
+			table.SuspendLayout();
+			table.Border = Solid();
+			table.Rules = Solid();
+			for (int r = 0; r < 2; r++)
+			{
+				Row row = new Row();
+				row.Height = 0.5f;
+				table.Rows.Add(row);
+			}
+			PageCell wide = new PageCell();
+			wide.Attributes.ColSpan = 2;
+			PageCell beside = new PageCell();
+			table.Rows[0].Cells.Add(wide);
+			table.Rows[0].Cells.Add(beside);
+			for (int c = 0; c < 3; c++)
+			{
+				table.Rows[1].Cells.Add(new PageCell());
+				ColumnElement column = new ColumnElement();
+				column.Style.Width.Value = 1f;
+				table.Columns.Add(column);
+			}
+			table.ResumeLayout();
+
+			wide.SplitVertically(2);
+			Assert.AreEqual(3, table.Rows.Count);
+			Assert.AreEqual(1, wide.Attributes.RowSpan);
+			Assert.AreEqual(2, beside.Attributes.RowSpan, "the cell beside spans the new row too");
+		}
+
+		[Test]
 		public void DocumentWithATableIsSavedAndLoadedBack()
 		{
 			Document doc = new Document("tables");

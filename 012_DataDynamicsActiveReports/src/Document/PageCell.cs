@@ -717,12 +717,12 @@ namespace DataDynamics.ActiveReports.Document
 			int newSpanCount	= this.Attributes.RowSpan/ splitRowIntoRows;
 			if(this.Attributes.RowSpan % splitRowIntoRows != 0)
 				newSpanCount++;
-			this.Attributes.RowSpan = newSpanCount;
 
 			int newRowsForSplit	= (newSpanCount) * splitRowIntoRows;
-			// The surplus is measured against ColSpan, not RowSpan, so it is zero only when
-			// ColSpan happens to equal newSpanCount times the split count.
-			remainingRowsToMergeIntoLastCell = (newRowsForSplit - this.Attributes.ColSpan);
+			// Number of rows the split cells cover beyond the original span. Zero when RowSpan
+			// divides evenly by the split count.
+			remainingRowsToMergeIntoLastCell = (newRowsForSplit - this.Attributes.RowSpan);
+			this.Attributes.RowSpan = newSpanCount;
 			bottomCellsToMerge = splitRowIntoRows - 1;	
 			// Index in the table's Rows, which can differ from _rowIndex in the layout grid.
 			int rowIndex		= _container.Grid.IndexOfRowWithCell(this);
