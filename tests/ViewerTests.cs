@@ -283,7 +283,7 @@ namespace Tests
 			next.PerformClick();
 			Pump();
 			Assert.AreEqual(4, viewer.ReportViewer.CurrentPage);
-			Assert.AreEqual(3, foundPage, "the event gives the page index of the hit");
+			Assert.AreEqual(4, foundPage, "the event gives the page number of the hit");
 			Assert.Greater(Pixels(OnPage(1f, 3f), SystemColors.Highlight), 100, "the hit is highlighted");
 
 			dialog.Controls.Find("m_cbFind", true)[0].Text = "haystack";

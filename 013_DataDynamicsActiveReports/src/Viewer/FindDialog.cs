@@ -532,7 +532,7 @@ namespace DataDynamics.ActiveReports.Viewer
 					}					
 
 					if( null != m_onFind )
-						m_onFind.Invoke( this, new FindEventArgs( retCode == DataDynamics.ActiveReports.Document.PaintMode.Found, m_PageNumber ));
+						m_onFind.Invoke( this, new FindEventArgs( retCode == DataDynamics.ActiveReports.Document.PaintMode.Found, m_PageNumber + 1 ));
 					break;
 			}
 
