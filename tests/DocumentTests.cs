@@ -363,6 +363,56 @@ namespace Tests
 			Assert.IsTrue(emptyDone.WaitOne(20000), "a document with no pages loads");
 		}
 
+		/// <summary>A web request whose response stream fails on the first read, as a dropped connection does.</summary>
+		private class DroppedRequest : System.Net.WebRequest, System.Net.IWebRequestCreate
+		{
+			public System.Net.WebRequest Create(Uri uri)
+			{
+				return new DroppedRequest();
+			}
+
+			public override IAsyncResult BeginGetResponse(AsyncCallback callback, object state)
+			{
+				System.Threading.Tasks.Task<System.Net.WebResponse> task = System.Threading.Tasks.Task.Factory.StartNew(s => (System.Net.WebResponse)new DroppedResponse(), state);
+				task.ContinueWith(t => callback(t));
+				return task;
+			}
+
+			public override System.Net.WebResponse EndGetResponse(IAsyncResult result)
+			{
+				return ((System.Threading.Tasks.Task<System.Net.WebResponse>)result).Result;
+			}
+		}
+
+		private class DroppedResponse : System.Net.WebResponse
+		{
+			public override Stream GetResponseStream()
+			{
+				return new DroppedStream();
+			}
+		}
+
+		private class DroppedStream : MemoryStream
+		{
+			public override int Read(byte[] buffer, int offset, int count)
+			{
+				throw new IOException("connection dropped");
+			}
+		}
+
+		[Test]
+		public void LoadUrlReportsAConnectionDroppedWhileReading()
+		{
+			System.Net.WebRequest.RegisterPrefix("dropped:", new DroppedRequest());
+			Document loaded = new Document();
+			Exception error = null;
+			ManualResetEvent reported = new ManualResetEvent(false);
+			loaded.DownloadError += delegate(object sender, UrlErrorEventArgs e) { error = e.Exception; reported.Set(); };
+			loaded.LoadUrl = "dropped://reports/doc.rdf";
+			Assert.IsTrue(reported.WaitOne(20000));
+			Assert.IsInstanceOf<IOException>(error);
+		}
+
 		[Test]
 		public void WidePagePrintsInStrips()
 		{

@@ -223,6 +223,13 @@ namespace DataDynamics.ActiveReports.Document
                     state.DownloadError(state, new UrlErrorEventArgs(e));
                 }
             }
+            catch (IOException e)
+            {
+                if (state.DownloadError != null)
+                {
+                    state.DownloadError(state, new UrlErrorEventArgs(e));
+                }
+            }
 		}
 
 		#endregion
