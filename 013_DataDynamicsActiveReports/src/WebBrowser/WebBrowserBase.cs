@@ -360,7 +360,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 				{
 					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("Busy", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return ((IWebBrowserCore)base.GetOcx()).Offline;
+				return ((IWebBrowserCore)base.GetOcx()).Busy;
 			}
 		}
 		/// <summary>
