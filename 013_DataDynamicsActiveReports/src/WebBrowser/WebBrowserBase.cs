@@ -376,7 +376,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 				{
 					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("Document", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return ((IWebBrowserCore)base.GetOcx()).Container;
+				return ((IWebBrowserCore)base.GetOcx()).Document;
 			}
 		}
 		/// <summary>
