@@ -454,7 +454,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 				{
 					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("ReadyState", System.Windows.Forms.AxHost.ActiveXInvokeKind.MethodInvoke);
 				}
-				return ((IWebBrowserCore)base.GetOcx()).Document;
+				return ((IWebBrowserCore)base.GetOcx()).ReadyState;
 			}
 		}
 		/// <summary>
