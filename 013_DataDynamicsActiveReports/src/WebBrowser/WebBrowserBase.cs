@@ -469,7 +469,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 				{
 					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("RegisterAsBrowser", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertyGet);
 				}
-				return ((IWebBrowserCore)base.GetOcx()).Silent;
+				return ((IWebBrowserCore)base.GetOcx()).RegisterAsBrowser;
 			}
 			set
 			{
@@ -477,7 +477,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 				{
 					throw new System.Windows.Forms.AxHost.InvalidActiveXStateException("RegisterAsBrowser", System.Windows.Forms.AxHost.ActiveXInvokeKind.PropertySet);
 				}
-				((IWebBrowserCore)base.GetOcx()).Silent = value;
+				((IWebBrowserCore)base.GetOcx()).RegisterAsBrowser = value;
 			}
 		}
 		#endregion IE Object/Control Specific
