@@ -206,13 +206,14 @@ namespace DataDynamics.ActiveReports.WebBrowser
 
 	/// <summary>
 	/// Method order must follow the native stream vtable. Read and Write move len bytes between the
-	/// raw buffer and the stream and return the HRESULT directly.
+	/// raw buffer and the stream and return the HRESULT directly. Read stores the count it read at
+	/// pcbRead when that is not null.
 	/// </summary>
 	[Guid("0000000C-0000-0000-C000-000000000046"), InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
 	internal interface IComStream
 	{
 		[PreserveSig]
-		int Read([In] nint buf, int len);
+		int Read([In] nint buf, int len, nint pcbRead);
 
 		[PreserveSig]
 		int Write([In] nint buf, int len);
