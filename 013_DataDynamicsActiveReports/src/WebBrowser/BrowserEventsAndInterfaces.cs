@@ -207,7 +207,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 	/// <summary>
 	/// Method order must follow the native stream vtable. Read and Write move len bytes between the
 	/// raw buffer and the stream and return the HRESULT directly. Read stores the count it read at
-	/// pcbRead when that is not null.
+	/// pcbRead, and Write the count it wrote at pcbWritten, when that pointer is not null.
 	/// </summary>
 	[Guid("0000000C-0000-0000-C000-000000000046"), InterfaceTypeAttribute(ComInterfaceType.InterfaceIsIUnknown)]
 	internal interface IComStream
@@ -216,7 +216,7 @@ namespace DataDynamics.ActiveReports.WebBrowser
 		int Read([In] nint buf, int len, nint pcbRead);
 
 		[PreserveSig]
-		int Write([In] nint buf, int len);
+		int Write([In] nint buf, int len, nint pcbWritten);
 
 		/// <summary>
 		/// Returns the new absolute position. dwOrigin counts from the start (0), the current
