@@ -489,6 +489,16 @@ namespace Tests
 			GraphXmlHelper.RenderToBitmap(chart, 300, 200).Dispose();
 		}
 
+		[Test]
+		public void Area3DWithOnlyALineBackdropDrawsTheArea()
+		{
+			SharpGraph chart = Viewed(ChartOf(ChartType.Area3D, 10, 30, 20), DataDynamics.ActiveReports.Chart.Graphics.ProjectionType.Orthogonal, 30, 20);
+			chart.ColorPalette = ColorPalette.None;
+			chart.Series[0].Properties["LineBackdrop"] = new Backdrop(Color.Red);
+			using (Bitmap bmp = GraphXmlHelper.RenderToBitmap(chart, 300, 200))
+				Assert.That(Extent(bmp, c => IsColor(c, Color.Red)).Width, Is.GreaterThan(100));
+		}
+
 		internal static object Field(object o, string name)
 		{
 			for (Type t = o.GetType(); t != null; t = t.BaseType)

@@ -118,14 +118,14 @@ namespace Charting
 
 				RectangleF recZeroLine = new RectangleF(0,0,_iBarD2Width*seriesStyle.Gap,maxY-minY);
 
-				Backdrop backdrop = seriesStyle.ChartBarStyleDefault.ChartBackdrop;
+				Backdrop backdrop = seriesStyle.ChartBarStyleDefault != null ? seriesStyle.ChartBarStyleDefault.ChartBackdrop : null;
 				// A vertical gradient becomes a solid fill in its second colour. Other backdrops
-				// are fitted to the face rectangle.
-				if (backdrop.GraphicsBackdropStyle == BackdropStyle.Gradient && backdrop.Gradient == GradientType.Vertical)
+				// are fitted to the face rectangle. Without a default bar style the face is not filled.
+				if (backdrop != null && backdrop.GraphicsBackdropStyle == BackdropStyle.Gradient && backdrop.Gradient == GradientType.Vertical)
 				{
 					backdrop = new Backdrop(backdrop.GraphicsColor2);
 				}
-				else
+				else if (backdrop != null)
 				{
 					backdrop.FitToRectangle(recZeroLine);
 				}
@@ -145,12 +145,12 @@ namespace Charting
 
 				RectangleF recZeroLine = new RectangleF(0,0,System.Math.Abs(p2.X-p1.X),_iBarD2Width*seriesStyle.Gap);
 
-				Backdrop backdrop = seriesStyle.ChartBarStyleDefault.ChartBackdrop;
-				if (backdrop.GraphicsBackdropStyle == BackdropStyle.Gradient && backdrop.Gradient == GradientType.Vertical)
+				Backdrop backdrop = seriesStyle.ChartBarStyleDefault != null ? seriesStyle.ChartBarStyleDefault.ChartBackdrop : null;
+				if (backdrop != null && backdrop.GraphicsBackdropStyle == BackdropStyle.Gradient && backdrop.Gradient == GradientType.Vertical)
 				{
 					backdrop = new Backdrop(backdrop.GraphicsColor2);
 				}
-				else
+				else if (backdrop != null)
 				{
 					backdrop.FitToRectangle(recZeroLine);
 				}
