@@ -417,5 +417,30 @@ namespace Tests
 				"style:vertical-align=\"top\"", "fo:border-top=\"0.74pt solid #000000\"", "double-thin #0000ff" })
 				StringAssert.Contains(property, flat);
 		}
+
+		[Test]
+		public void MoreThanFiftySixFontColoursKeepTheLastColourOfThePalette()
+		{
+			Workbook book = new Workbook();
+			DDSheet sheet = book.Sheets.AddNew();
+			// Black (the book's first colour) and 1,1,1 are the closest pair, so 1,1,1 is merged away;
+			// the other greys, 20 to 236, are far enough apart to keep their own palette entries.
+			List<int> greys = new List<int> { 1 };
+			for (int grey = 20; grey <= 236; grey += 4)
+				greys.Add(grey);
+			for (int i = 0; i < greys.Count; i++)
+			{
+				sheet.Cell(i, 0).SetValue("Grey " + greys[i]);
+				CellFormat format = new CellFormat();
+				format.ForeColor = Color.FromArgb(greys[i], greys[i], greys[i]);
+				format.Draw(sheet, i, 0, 0, 0, false);
+			}
+			string path = Path.Combine(Path.GetTempPath(), "greys.xls");
+			book.Save(path);
+
+			string flat = ConvertWithLibreOffice(path, "fods");
+			StringAssert.Contains("fo:color=\"#ececec\"", flat);
+			StringAssert.Contains("fo:color=\"#e8e8e8\"", flat);
+		}
 	}
 }

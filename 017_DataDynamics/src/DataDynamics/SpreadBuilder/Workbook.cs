@@ -1424,7 +1424,7 @@ namespace DataDynamics.SpreadBuilder
 				// The survivor at mini takes the extra weight.
 				if (colors[mini].Alpha >= colors[k].Alpha)
 				{
-					for (j = k; j < (n - 2); j++)
+					for (j = k; j < (n - 1); j++)
 						colors[j] = colors[j + 1];
 
 					n--;
