@@ -246,6 +246,25 @@ namespace Tests
 		}
 
 		[Test]
+		public void TwoBordersInOneCellGiveTheCellBothSidesAndLeaveTheFirstBorderAsItWas()
+		{
+			CanvasIteration.StyleContext context = new CanvasIteration.StyleContext(new Page());
+			RectangleF bounds = new RectangleF(1f, 1f, 2f, 0.5f);
+			DataDynamics.ActiveReports.Border top = new DataDynamics.ActiveReports.Border();
+			top.TopStyle = DataDynamics.ActiveReports.BorderLineStyle.Solid;
+			DataDynamics.ActiveReports.Border left = new DataDynamics.ActiveReports.Border();
+			left.LeftStyle = DataDynamics.ActiveReports.BorderLineStyle.Solid;
+			Layout.CellRenderer cell = new Layout.CellRenderer();
+			cell.Renderers.AddItem(new Layout.BorderElement(bounds, context, bounds, top));
+			cell.Renderers.AddItem(new Layout.BorderElement(bounds, context, bounds, left));
+			cell.RenderCell(new Workbook().Sheets.AddNew(), 0, 0, false);
+
+			Assert.AreEqual(DataDynamics.ActiveReports.BorderLineStyle.Solid, cell.OuterBorder.TopStyle);
+			Assert.AreEqual(DataDynamics.ActiveReports.BorderLineStyle.Solid, cell.OuterBorder.LeftStyle);
+			Assert.AreEqual(DataDynamics.ActiveReports.BorderLineStyle.None, top.LeftStyle, "the second border was merged into the first one's own object");
+		}
+
+		[Test]
 		public void WorkbookBuiltInCodeWithAMergeAndANumberReadsBack([Values(BiffVersion.V8, BiffVersion.V7)] BiffVersion version)
 		{
 			Workbook book = new Workbook();

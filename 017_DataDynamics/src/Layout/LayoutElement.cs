@@ -412,14 +412,13 @@ namespace Layout
 
 		public override void RenderStyle(CellRenderer cell)
 		{
-			// If 'cell' does not have a border of its own yet, setup 'cell' so that it uses the
-			// border of 'this'.
+			// If 'cell' does not have a border of its own yet, setup 'cell' so that it uses
+			// a copy of the border of 'this'.
 			if (cell.OuterBorder == null)
 			{
-				// When the cell has no border yet it receives this element's own Border object, so
-				// the merges below then write into that same object and any later element merging
-				// into the cell changes it too.
-				cell.OuterBorder = this.Border;
+				// The cell gets a copy of this element's border, so the merges below and those of
+				// later elements in the cell leave this element's own Border object unchanged.
+				cell.OuterBorder = this.Border.Clone();
 			}
 			
 			DataDynamics.ActiveReports.Border cellBorder = cell.OuterBorder;
