@@ -98,6 +98,20 @@ namespace Tests
 		}
 
 		[Test]
+		public void AccessReportThatFailsToConvertGivesItsErrorToTheCaller()
+		{
+			string database = Path.Combine(folder, "Broken.mdb");
+			File.WriteAllLines(database, new[] { "Report =\"Broken\"", "Begin Report", "RecordSource =\"Customers\"", "Begin Section", "Height =300",
+				"Begin Image", "Name =\"Logo\"", "Picture =\"missing.png\"", "Width =720", "Height =720", "End", "End", "End" });
+			File.WriteAllText(Path.Combine(folder, "Broken.cs"), "namespace Shop { public class Broken : DataDynamics.ActiveReports.ActiveReport { } }");
+			Ide.Dte ide = new Ide.Dte(folder);
+			EnvDTE.Window window = ide.Solution.Projects[0].ProjectItems.Item("Broken.cs").Com.Open(Constants.vsViewKindDesigner);
+
+			// the picture file is missing: the wizard's page logs the report as failed, not converted
+			Assert.Catch(() => new ReportGenerator((System.ComponentModel.Design.IDesignerHost)window.Object, "Broken", new FileInfo(database)).ConvertReport());
+		}
+
+		[Test]
 		public void AccessReportsModuleIsKeptAsAVisualBasicCommentAndTheLayoutRuns()
 		{
 			ActiveReport report = Import("CustomerList", "Customer List");

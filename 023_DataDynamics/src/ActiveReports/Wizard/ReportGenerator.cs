@@ -70,18 +70,17 @@ namespace DataDynamics.ActiveReports.Wizard
 			using (MSAccess.AccessApplication msAccess = MSAccess.AccessApplication.OpenDatabase(databaseFile))
 			{
 
+				//open the MS access report
+				managedAccessReport = msAccess.OpenReport(reportName);
 				try
 				{
-					//open the MS access report
-					managedAccessReport = msAccess.OpenReport(reportName);
-
 					CopyPageSettings();
 					ImportSource();
 					CopyReportSections();
-					msAccess.CloseReport(reportName);
 				}
-				catch (Exception)
+				finally
 				{
+					msAccess.CloseReport(reportName);
 				}
 			}
 		}
