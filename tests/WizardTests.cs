@@ -58,13 +58,13 @@ namespace Tests
 			}
 		}
 
-		/// <summary>The item wizard's import of an Access report of Sales.mdb into the layout of report class <paramref name="name"/>, loaded back.</summary>
-		private ActiveReport Import(string name, string accessReport)
+		/// <summary>The item wizard's import of an Access report of <paramref name="database"/> (Sales.mdb by default) into the layout of report class <paramref name="name"/>, loaded back.</summary>
+		private ActiveReport Import(string name, string accessReport, string database = null)
 		{
 			File.WriteAllText(Path.Combine(folder, name + ".cs"), "namespace Shop { public class " + name + " : DataDynamics.ActiveReports.ActiveReport { } }");
 			Ide.Dte ide = new Ide.Dte(folder);
 			EnvDTE.Window window = ide.Solution.Projects[0].ProjectItems.Item(name + ".cs").Com.Open(Constants.vsViewKindDesigner);
-			string database = Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "..", "example", "ide", "Sales.mdb");
+			database = database ?? Path.Combine(TestContext.CurrentContext.TestDirectory, "..", "..", "..", "..", "example", "ide", "Sales.mdb");
 
 			new ReportGenerator((System.ComponentModel.Design.IDesignerHost)window.Object, accessReport, new FileInfo(database)).ConvertReport();
 			window.Close(vsSaveChanges.vsSaveChangesYes);
@@ -95,6 +95,21 @@ namespace Tests
 			report.DataSource = rows;
 			report.Run();
 			Assert.AreEqual(1, report.Document.Pages.Count);
+		}
+
+		[Test]
+		public void AccessSectionsThatCanGrowButNotShrinkStillGrow()
+		{
+			string database = Path.Combine(folder, "Notes.mdb");
+			File.WriteAllLines(database, new[] { "Report =\"Notes\"", "Begin Report", "RecordSource =\"Notes\"",
+				"Begin FormHeader", "Height =360", "CanGrow =True", "End", "Begin Section", "Height =300", "CanGrow =True",
+				"Begin TextBox", "Name =\"Note\"", "ControlSource =\"Note\"", "Width =2880", "Height =300", "CanGrow =True", "End", "End", "End" });
+
+			ActiveReport report = Import("Notes", "Notes", database);
+
+			Assert.IsTrue(report.Sections["Detail"].CanGrow);
+			Assert.IsFalse(report.Sections["Detail"].CanShrink);
+			Assert.IsTrue(report.Sections.Cast<Section>().Single(s => s is ReportHeader).CanGrow);
 		}
 
 		[Test]

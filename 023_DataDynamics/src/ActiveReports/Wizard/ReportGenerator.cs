@@ -529,7 +529,7 @@ namespace DataDynamics.ActiveReports.Wizard
 					// Access's boolean KeepTogether maps to All when true and to None when false.
 					groupHeader.GroupKeepTogether = MapGroupKeepTogetherValue(accessSection.KeepTogether);
 					groupHeader.CanShrink = accessSection.CanShrink;
-					groupHeader.CanGrow = accessSection.CanShrink;
+					groupHeader.CanGrow = accessSection.CanGrow;
 					groupHeader.NewPage = MapNewPageValue(accessSection.ForceNewPage);
 					CopyControls(accessSection, groupHeader);
 				}
@@ -541,7 +541,7 @@ namespace DataDynamics.ActiveReports.Wizard
 					groupFooter.Visible = accessGroupFooter.Visible;
 					groupFooter.BackColor = ColorTranslator.FromOle(accessGroupFooter.BackColor);
 					groupFooter.KeepTogether = accessGroupFooter.KeepTogether;
-					groupFooter.CanGrow = accessGroupFooter.CanShrink;
+					groupFooter.CanGrow = accessGroupFooter.CanGrow;
 					groupFooter.CanShrink = accessGroupFooter.CanShrink;
 					groupFooter.NewPage = MapNewPageValue(accessGroupFooter.ForceNewPage);
 					CopyControls(accessGroupFooter, groupFooter);
@@ -634,7 +634,7 @@ namespace DataDynamics.ActiveReports.Wizard
 
 				reportHeader.BackColor = ColorTranslator.FromOle(accessReportHeader.BackColor);
 				reportHeader.CanShrink = accessReportHeader.CanShrink;
-				reportHeader.CanGrow = accessReportHeader.CanShrink;
+				reportHeader.CanGrow = accessReportHeader.CanGrow;
 				reportHeader.NewPage = MapNewPageValue(accessReportHeader.ForceNewPage);
 				reportHeader.Height = accessReportHeader.Height/1440;
 				reportHeader.Name = accessReportHeader.Name;
@@ -654,7 +654,7 @@ namespace DataDynamics.ActiveReports.Wizard
 
 				reportFooter.BackColor = ColorTranslator.FromOle(accessReportFooter.BackColor);
 				reportFooter.CanShrink = accessReportFooter.CanShrink;
-				reportFooter.CanGrow = accessReportFooter.CanShrink;
+				reportFooter.CanGrow = accessReportFooter.CanGrow;
 				reportFooter.NewPage = MapNewPageValue(accessReportFooter.ForceNewPage);
 				reportFooter.Height = accessReportFooter.Height/1440;
 				reportFooter.Name = accessReportFooter.Name;
@@ -715,7 +715,7 @@ namespace DataDynamics.ActiveReports.Wizard
 				PropertyDescriptor canGrow = TypeDescriptor.GetProperties(detailSection)["CanGrow"];
 				if(canGrow != null)
 				{
-					canGrow.SetValue(detailSection, detail.CanShrink);
+					canGrow.SetValue(detailSection, detail.CanGrow);
 				}
 
 				PropertyDescriptor newPage = TypeDescriptor.GetProperties(detailSection)["NewPage"];
