@@ -121,6 +121,22 @@ namespace Tests
 		}
 
 		[Test]
+		public void ImageLoadedFromBytesSavesTheNewPictureGivenToIt()
+		{
+			MemoryStream png = new MemoryStream();
+			new System.Drawing.Bitmap(2, 2).Save(png, System.Drawing.Imaging.ImageFormat.Png);
+			png.Position = 0;
+			DataDynamics.ActiveReports.Image image = DataDynamics.ActiveReports.Image.FromStream(png);
+			System.Drawing.Image old = image.Value;
+			image.Value = new System.Drawing.Bitmap(5, 3);
+			MemoryStream saved = new MemoryStream();
+			new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(saved, image);
+			saved.Position = 0;
+			Assert.AreEqual(5, ((DataDynamics.ActiveReports.Image)new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(saved)).Width);
+			Assert.Throws<ArgumentException>(delegate { int w = old.Width; }, "the old picture is disposed");
+		}
+
+		[Test]
 		public void UrlLoadWithAWrongPasswordReportsTheError()
 		{
 			ActiveReport report = OneLabel();

@@ -135,14 +135,24 @@ namespace DataDynamics.ActiveReports
 		#region Public properties
 
 		/// <summary>
-		/// Setting Value leaves m_Stream as it is; whenever m_Stream is set, saving and
-		/// serialization write those bytes rather than this image.
+		/// Whenever m_Stream is set, saving and serialization write those bytes rather than this
+		/// image, so setting a new Value drops the stored bytes and the picture decoded from them.
 		/// </summary>
 		[Browsable(false), DefaultValue(null)]
 		public System.Drawing.Image Value
 		{
 			get{return m_Image;}
-			set{m_Image=value;}
+			set
+			{
+				if (m_Stream != null && value != m_Image)
+				{
+					if (m_Image != null)
+						m_Image.Dispose();
+					m_Stream.Close();
+					m_Stream=null;
+				}
+				m_Image=value;
+			}
 		}
 
 		public int Height
