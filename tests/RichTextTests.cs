@@ -353,6 +353,17 @@ namespace Tests
 		}
 
 		[Test]
+		public void TabStopsOfAParagraphRunWithNoModifiersAreRecorded()
+		{
+			App.Documents.Formatting.FormattingRunList runs = new App.Documents.Formatting.FormattingRunList();
+			runs.InsertRun(0, 0, null);
+			App.Documents.Formatting.ParaFormat para = new App.Documents.Formatting.ParaFormat();
+			runs.EmitTabChanges(para, 0, new ArrayList { (short)1440 }, new ArrayList { (byte)0 });
+			runs.GetRun(0).Modifiers.ApplyToParagraph(para);
+			CollectionAssert.AreEqual(new[] { (short)1440 }, para.m_tabPositions);
+		}
+
+		[Test]
 		public void TextInsertedInATableMovesItsEndOnce()
 		{
 			App.Documents.Formatting.ReportTable table = new App.Documents.Formatting.ReportTable();

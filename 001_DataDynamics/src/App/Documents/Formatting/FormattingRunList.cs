@@ -396,6 +396,9 @@ namespace App.Documents.Formatting
             }
 
             // 6 最终生成PList并与runs的epx.Modifiers连接
+            if (sourceRun.Modifiers == null)
+                sourceRun.Modifiers = new ModifierList();
+
             sourceRun.Modifiers.SetTabChanges(pData);
         }
 
