@@ -270,6 +270,19 @@ namespace Tests
 		}
 
 		[Test]
+		public void CellBackColourIsFilledBeforeItsTextNotOverEarlierLines()
+		{
+			RichTextBox rtf = new RichTextBox();
+			rtf.RTF = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}{\colortbl;\red255\green255\blue0;}\f0\fs20 "
+				+ @"\trowd\clcbpat1\cellx2000\cellx4000\intbl A1\line A2\cell B1\cell\row\pard After\par}";
+			DataDynamics.ActiveReports.Document.Page page;
+			Places(rtf, out page);
+			string cell = ((DataDynamics.ActiveReports.Document.PageCell)Tables(page)[0].Rows[0].Cells[0]).Page.ToString();
+			StringAssert.Contains("FillRect", cell);
+			Assert.Less(cell.LastIndexOf("FillRect"), cell.IndexOf("Text: A1"));
+		}
+
+		[Test]
 		public void ExpressionOperatorsFollowPrecedenceAndTypes()
 		{
 			Hashtable fields = new Hashtable();

@@ -930,6 +930,7 @@ namespace App.Documents.Formatting
             // Starting above the offset by startPos means lines that lie wholly above the window
             // are skipped by the first branch below.
             segmentRect.Y = pageOffset.Y - startPos;
+            bool cellFilled = false;
             int lineCount = this._lines.Count;
             for (int lineIndex = 0; lineIndex < lineCount; lineIndex++)
             {
@@ -980,10 +981,10 @@ namespace App.Documents.Formatting
                             if (line.Justification != 1 && line.Justification != 2)
                             {
                                 // The cell background is written onto the segment. The whole cell
-                                // bounds are filled again for each segment, not just the segment's
-                                // own area.
+                                // bounds are filled for the first segment drawn only, so the fill
+                                // does not cover the text of earlier lines.
                                 segment.BackColor = this.BackColor;
-                                if (segment.BackColor != Color.Empty)
+                                if (segment.BackColor != Color.Empty && !cellFilled)
                                 {
                                     // Page colours and fonts are only set when they differ, so
                                     // each segment does not emit a redundant state change.
@@ -992,6 +993,7 @@ namespace App.Documents.Formatting
                                         page.BackColor = segment.BackColor;
                                     }
                                     page.FillRect(this._bounds);
+                                    cellFilled = true;
                                 }
                                 if (page.ForeColor != segment.ForeColor)
                                 {
@@ -1006,13 +1008,14 @@ namespace App.Documents.Formatting
                             {
                                 segment.BackColor = this.BackColor;
                                 string text = segment.Text.TrimEnd();
-                                if (segment.BackColor != Color.Empty)
+                                if (segment.BackColor != Color.Empty && !cellFilled)
                                 {
                                     if (page.BackColor != segment.BackColor)
                                     {
                                         page.BackColor = segment.BackColor;
                                     }
                                     page.FillRect(this._bounds);
+                                    cellFilled = true;
                                 }
                                 if (text.Length != 0)
                                 {
@@ -1028,13 +1031,14 @@ namespace App.Documents.Formatting
                             else if (line.Justification == 1)
                             {
                                 segment.BackColor = this.BackColor;
-                                if (segment.BackColor != Color.Empty)
+                                if (segment.BackColor != Color.Empty && !cellFilled)
                                 {
                                     if (page.BackColor != segment.BackColor)
                                     {
                                         page.BackColor = segment.BackColor;
                                     }
                                     page.FillRect(this._bounds);
+                                    cellFilled = true;
                                 }
                                 string text = segment.Text.TrimEnd();
                                 if (text.Length != 0)
