@@ -341,6 +341,14 @@ namespace Tests
 			Assert.AreEqual("\uFF2D\uFF33 Mincho", doc.GetFont(1).m_name);
 		}
 
+		[Test]
+		public void BinaryDataIsReadToTheLengthItsBinWordGives()
+		{
+			RichTextBox rtf = new RichTextBox();
+			rtf.RTF = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Hello{\header\bin2 x}} World\par}";
+			CollectionAssert.Contains(Runs(OrderLines(rtf)), "0:Hello World");
+		}
+
 		[Test, Timeout(10000)]
 		public void PositionInAGapBetweenFormatRunsIsInNoRun()
 		{

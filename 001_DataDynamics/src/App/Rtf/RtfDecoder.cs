@@ -1114,7 +1114,7 @@ return insertChar(System.Convert.ToChar(ki.DefaultValue));
 case RtfKeywordKind.Destination:
 return changeDestination(ki.Id);
 case RtfKeywordKind.Special:
-return handleSpecial(ref ki);
+return handleSpecial(ref ki, param);
 case RtfKeywordKind.DocumentProperty:
 switch (ki.Id)
 {
@@ -2418,7 +2418,7 @@ markParaFormatChanged();
 markCharFormatChanged();
 }
 }
-private RtfErrorCode handleSpecial(ref RtfKeywords.KeywordEntry keywordItem)
+private RtfErrorCode handleSpecial(ref RtfKeywords.KeywordEntry keywordItem, int param)
 {
 // In a skipped group only \bin is still acted on, so that binary data is never read as keywords.
 if (destination == RtfDestination.Skip)
@@ -2432,6 +2432,7 @@ switch (keywordItem.Id)
 {
 case SymbolCode.Bin:
 inputState = RtfInputState.Binary;
+binaryBytesLeft = param;
 break;
 case SymbolCode.SkipDestination:
 destination = RtfDestination.Skip;
@@ -2518,7 +2519,7 @@ return insertChar(System.Convert.ToChar(ki.DefaultValue));
 case RtfKeywordKind.Destination:
 return changeDestination(ki.Id);
 case RtfKeywordKind.Special:
-return handleSpecial(ref ki);
+return handleSpecial(ref ki, param);
 case RtfKeywordKind.DocumentProperty:
 default:
 return RtfErrorCode.Ok;
