@@ -349,6 +349,22 @@ namespace Tests
 			CollectionAssert.Contains(Runs(OrderLines(rtf)), "0:Hello World");
 		}
 
+		[Test]
+		public void BracesAndBackslashesOfStyleNamesAndTextAreWrittenEscaped()
+		{
+			// the long run of braces reaches the writer's line breaks, at either parity
+			foreach (string lead in new[] { "", "a" })
+			{
+				App.Documents.Formatting.RichTextDocument doc = new App.Documents.Formatting.RichTextDocument();
+				doc.Text = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}{\stylesheet{\s0 Normal;}{\s1 My\{Style\}\\;}}\f0\fs20 Hello\par\s1 Two\par}";
+				doc.InsertTextAt(0, lead + new string('{', 300));
+				App.Documents.Formatting.RichTextDocument read = new App.Documents.Formatting.RichTextDocument();
+				read.Text = doc.Text;
+				Assert.AreEqual(@"My{Style}\", read.Styles[1].Name);
+				Assert.AreEqual(doc.GetAllText(), read.GetAllText(), lead);
+			}
+		}
+
 		[Test, Timeout(10000)]
 		public void PositionInAGapBetweenFormatRunsIsInNoRun()
 		{

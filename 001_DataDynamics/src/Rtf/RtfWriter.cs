@@ -187,7 +187,7 @@ namespace Rtf
 					}
 					else 
 					{
-						Write(font.m_name);
+						Write(font.m_name.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}"));
 					}
 					Write(";}");
 					WriteLineBreak();
@@ -528,7 +528,7 @@ namespace Rtf
 				{
 					Write(" ");
 				}
-				Write(formation.Name);
+				Write(formation.Name.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}"));
 				Write(";}");
 				WriteLineBreak();
 			}
@@ -1608,8 +1608,9 @@ namespace Rtf
 			{
 				// RTF's own characters in the text are escaped
 				if (ch == '\\' || ch == '{' || ch == '}')
-					WriteChar('\\');
-				WriteChar(ch);
+					Write("\\" + ch);
+				else
+					WriteChar(ch);
 			}
 			else if (ch >= '\x0100')
 			{
