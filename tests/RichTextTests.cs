@@ -217,6 +217,20 @@ namespace Tests
 		}
 
 		[Test]
+		public void EmDashInAnRtfTableCellIsWrittenApartFromTheTextAfterIt()
+		{
+			RichTextBox letter = new RichTextBox();
+			letter.AutoReplaceFields = true;
+			letter.Load(new System.IO.MemoryStream(System.Text.Encoding.ASCII.GetBytes(@"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 "
+				+ @"\trowd\cellx2000\intbl [!Name]\emdash x\cell\row\pard After\par}")), RichTextType.Rtf);
+			ActiveReport report = OrderLines(letter);
+			report.Run();
+			// the second record reads the RTF its writer made of the first
+			DataDynamics.ActiveReports.Document.PageCell cell = (DataDynamics.ActiveReports.Document.PageCell)Tables(report.Document.Pages[0])[1].Rows[0].Cells[0];
+			StringAssert.Contains("Text: Bob\u2014x", cell.Page.ToString());
+		}
+
+		[Test]
 		public void TablesOfRtfAndHtmlPutTheirCellsInRowsAndColumns()
 		{
 			RichTextBox rtf = new RichTextBox();

@@ -694,8 +694,8 @@ namespace Rtf
 									break;
 
 								case '—':
-									Write(@"\emdash");
-									wasFields  = false;
+									Write(@"\emdash ");
+									wasFields  = true;
 									continue;
 							}
 						}
