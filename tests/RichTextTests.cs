@@ -355,12 +355,16 @@ namespace Tests
 			Assert.AreEqual("\uFF2D\uFF33 Mincho", doc.GetFont(1).m_name);
 		}
 
-		[Test]
+		[Test, Timeout(10000)]
 		public void BinaryDataIsReadToTheLengthItsBinWordGives()
 		{
 			RichTextBox rtf = new RichTextBox();
 			rtf.RTF = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Hello{\header\bin2 x}} World\par}";
 			CollectionAssert.Contains(Runs(OrderLines(rtf)), "0:Hello World");
+			// and in a picture
+			App.Documents.Formatting.RichTextDocument doc = new App.Documents.Formatting.RichTextDocument();
+			doc.Text = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 A{\pict\wmetafile8\bin3 x}}}B\par}";
+			StringAssert.StartsWith("A\0B", doc.GetAllText());
 		}
 
 		[Test]

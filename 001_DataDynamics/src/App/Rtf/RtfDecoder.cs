@@ -2722,7 +2722,8 @@ case SymbolCode.PicBpp:
 picture.Version = (byte) val;
 break;
 case SymbolCode.PicBin:
-inputState = RtfInputState.Hex;
+inputState = RtfInputState.Binary;
+binaryBytesLeft = val;
 break;
 default:
 break;
