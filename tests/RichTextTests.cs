@@ -367,6 +367,13 @@ namespace Tests
 			StringAssert.StartsWith("A\0B", doc.GetAllText());
 		}
 
+		[Test, Timeout(10000)]
+		public void PictureHexDataWithALetterThatIsNoHexDigitIsAnError()
+		{
+			App.Documents.Formatting.RichTextDocument doc = new App.Documents.Formatting.RichTextDocument();
+			Assert.Throws<App.Documents.Formatting.LayoutException>(delegate { doc.Text = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 A{\pict\wmetafile8 0a0bzz}B\par}"; });
+		}
+
 		[Test]
 		public void BracesAndBackslashesOfStyleNamesAndTextAreWrittenEscaped()
 		{

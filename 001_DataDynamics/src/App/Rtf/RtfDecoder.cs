@@ -2751,7 +2751,8 @@ converter = new HexDecoder(source, position, picture.BaseStream);
 }
 int bytesRead;
 bool success = converter.decodeHexInto(out bytesRead);
-if (!success)
+// A character that is no hex digit is left unread, so reading on would meet it again without end.
+if (!success || bytesRead == 0)
 {
 return RtfErrorCode.InvalidPicture;
 }
