@@ -187,7 +187,7 @@ namespace Rtf
 					}
 					else 
 					{
-						Write(font.m_name.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}"));
+						Write(EscapeName(font.m_name));
 					}
 					Write(";}");
 					WriteLineBreak();
@@ -528,7 +528,7 @@ namespace Rtf
 				{
 					Write(" ");
 				}
-				Write(formation.Name.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}"));
+				Write(EscapeName(formation.Name));
 				Write(";}");
 				WriteLineBreak();
 			}
@@ -1599,6 +1599,12 @@ namespace Rtf
 				}
 			}
 			return -1;
+		}
+
+		// A font or style name escapes RTF's own characters as the text does.
+		private static string EscapeName(string name)
+		{
+			return name.Replace("\\", "\\\\").Replace("{", "\\{").Replace("}", "\\}");
 		}
 
 		private void WriteEncodedChar(char ch, int codePage)
