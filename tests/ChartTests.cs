@@ -693,6 +693,20 @@ namespace Tests
 		}
 
 		[Test]
+		public void SeriesPageAppliesTheFifthValueBindingOfACandleSeries()
+		{
+			SharpGraph chart = ChartOf(ChartType.Candle);
+			DataDynamics.ActiveReports.Chart.Designer.SeriesPage page = new DataDynamics.ActiveReports.Chart.Designer.SeriesPage();
+			page.Chart = chart;
+			page.OnSelectionChange(chart.Series[0]);
+			ComboBox fifth = (ComboBox)Field(page, "comboBoxBind5");
+			fifth.Text = "Close";
+			// leaving the box validates it
+			typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(fifth, new object[] { new System.ComponentModel.CancelEventArgs() });
+			Assert.AreEqual(",,,Close", chart.Series[0].ValueMembersY);
+		}
+
+		[Test]
 		public void LegendChangeListenersSeeTheNewDockInsideArea()
 		{
 			Legend legend = new Legend();

@@ -714,6 +714,9 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.comboBoxBind5.TabIndex = ((int)(resources.GetObject("comboBoxBind5.TabIndex")));
 			this.comboBoxBind5.Text = resources.GetString("comboBoxBind5.Text");
 			this.comboBoxBind5.Visible = ((bool)(resources.GetObject("comboBoxBind5.Visible")));
+			this.comboBoxBind5.Validating += new CancelEventHandler(this.comboBoxBind_Validating);
+			this.comboBoxBind5.Validated += new EventHandler(this.comboBoxBind_Changed);
+			this.comboBoxBind5.SelectedIndexChanged += new EventHandler(this.comboBoxBind_Changed);
 			// 
 			// labelBindValue5
 			// 
