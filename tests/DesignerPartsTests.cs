@@ -120,5 +120,12 @@ namespace Tests
 			Assert.AreEqual("db1", connection.Source);
 			Assert.AreEqual("sa", connection.UserName);
 		}
+
+		// Two SQL logins to the same database as different users are not the same connection.
+		[Test]
+		public void ConnectionStringsOfDifferentSqlLoginsAreNotEquivalent()
+		{
+			Assert.IsFalse(DataDynamics.ActiveReports.Design.ConnectionString.Equivalent("server=db1;database=Sales;uid=sa", "server=db1;database=Sales;uid=guest"));
+		}
 	}
 }

@@ -165,13 +165,13 @@ namespace DataDynamics.ActiveReports.Design
 
 		/// <summary>
 		/// Integrated security must match exactly, including null on both sides. The user id is
-		/// compared only when integrated security is set.
+		/// compared only when integrated security is not set.
 		/// </summary>
 		public bool Equivalent(ConnectionString connection)
 		{
 			if (StringEqual(IntegratedSecurity, connection.IntegratedSecurity))
 			{
-				if (IntegratedSecurity != null)
+				if (IntegratedSecurity == null)
 				{
 					return StringEqual(Source, connection.Source) && StringEqual(Catalog, connection.Catalog) && StringEqual(UserName, connection.UserName);
 				}
