@@ -121,6 +121,35 @@ namespace Tests
 			Assert.AreEqual("sa", connection.UserName);
 		}
 
+		/// <summary>A C# provider whose parser gives the unit it is handed, as the IDE's parser would.</summary>
+		class ParsedCode : Microsoft.CSharp.CSharpCodeProvider, System.CodeDom.Compiler.ICodeParser
+		{
+			public System.CodeDom.CodeCompileUnit Unit = new System.CodeDom.CodeCompileUnit();
+			public System.CodeDom.Compiler.CodeDomProvider CodeDomProvider { get { return this; } }
+#pragma warning disable 618, 672
+			public override System.CodeDom.Compiler.ICodeParser CreateParser() { return this; }
+#pragma warning restore 618, 672
+			public System.CodeDom.CodeCompileUnit Parse(TextReader codeStream) { return Unit; }
+		}
+
+		// Code whose report class names its base as written (ActiveReport) has its event bindings
+		// read from the text, and gives no code back in place of failing.
+		[Test]
+		public void EventCodeForCodeWithoutAFoundReportClassReadsTheBindingsFromTheText()
+		{
+			ParsedCode provider = new ParsedCode();
+			System.CodeDom.CodeTypeDeclaration report = new System.CodeDom.CodeTypeDeclaration("Report1");
+			report.BaseTypes.Add("ActiveReport");
+			System.CodeDom.CodeNamespace space = new System.CodeDom.CodeNamespace("Reports");
+			space.Types.Add(report);
+			provider.Unit.Namespaces.Add(space);
+			string code = "public class Report1 : ActiveReport\r\n{\r\n\tpublic void InitializeReport()\r\n\t{\r\n"
+				+ "\t\t// Attach Report Events\r\n\t\tthis.ReportStart += new System.EventHandler(this.Report1_ReportStart);\r\n\t}\r\n}\r\n";
+			DataDynamics.ActiveReports.Design.ReportCodeBuilder builder = new DataDynamics.ActiveReports.Design.ReportCodeBuilder();
+			Assert.IsNull(builder.GenerateEventCode(new ActiveReport(), provider, code, null, "ReportEnd", "ReportEnd", 2, "N"));
+			Assert.AreEqual("Report1_ReportStart", builder.GetEventBinding("$this", "ReportStart"));
+		}
+
 		// Two SQL logins to the same database as different users are not the same connection.
 		[Test]
 		public void ConnectionStringsOfDifferentSqlLoginsAreNotEquivalent()

@@ -306,7 +306,8 @@ namespace DataDynamics.ActiveReports.Design
 		/// Regenerates the InitializeReport region for the report. If eventName has no existing
 		/// binding, it also returns a new handler stub as the second array element; otherwise the
 		/// array has one element. obj must expose a CodeDomProvider property. A "vb" extension
-		/// switches to VB output and leaves isVisualBasic set to true permanently.
+		/// switches to VB output and leaves isVisualBasic set to true permanently. Code that holds
+		/// no report class gives null, once its bindings are read from the text.
 		/// </summary>
 		public object[] GenerateEventCode( ActiveReports.ActiveReport Report, object obj, string currentCode, string sectionName, string eventName, string methodName, int leadTabCount, string resourceHint )
 		{
@@ -344,6 +345,10 @@ namespace DataDynamics.ActiveReports.Design
 				}
 			}
 			bindingsEdited = false;
+			if ( codeTypeDeclaration == null )
+			{
+				return null;
+			}
 			bool flag = false;
 			string text;
 			if ( eventName != null && eventName != "" )
@@ -470,13 +475,13 @@ namespace DataDynamics.ActiveReports.Design
 		/// <summary>
 		/// Rebuilds the list from InitializeReport in the parsed class. It accepts both "+=" attach
 		/// statements and explicit add_Event(delegate) calls, which some providers' parsers
-		/// produce. A null class leaves the existing bindings untouched.
+		/// produce. A null class throws, so the caller reads the bindings from the code's text.
 		/// </summary>
 		public void ReadReportBindings( CodeTypeDeclaration reportClass )
 		{
 			if ( reportClass == null )
 			{
-				return;
+				throw new ArgumentNullException( "reportClass" );
 			}
 			reportClassName = reportClass.Name;
 			eventBindings.Clear();

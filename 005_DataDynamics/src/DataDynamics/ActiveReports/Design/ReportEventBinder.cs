@@ -340,7 +340,8 @@ namespace DataDynamics.ActiveReports.Design
 				}
 				catch (Exception)
 				{
-					// The CodeDom walk failed, so bindings are scraped from the raw text instead.
+					// The CodeDom walk failed, or found no report class, so bindings are scraped from
+					// the raw text instead.
 					// This relies on the "// Attach Report Events" comment that
 					// GenerateCodeDomSource emits.
 					ParseEventBindingsFromText(currentCode);					
@@ -505,7 +506,7 @@ namespace DataDynamics.ActiveReports.Design
 		public void LoadEventBindings(CodeTypeDeclaration reportClass, bool isVBCode)
 		{
 			if(reportClass == null)
-				return;		
+				throw new ArgumentNullException("reportClass");
 
 			reportClassName = reportClass.Name;
 
