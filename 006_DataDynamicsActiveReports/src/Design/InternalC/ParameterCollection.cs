@@ -219,19 +219,7 @@ namespace DataDynamics.ActiveReports.Design.InternalC
 
         public int IndexOf(object value)
         {
-            System.ComponentModel.Design.IComponentChangeService service =
-                this.ComponentChangeService;
-            // Raises change notifications even though the lookup does not modify the list.
-            if (service != null)
-            {
-                service.OnComponentChanging(this.report, this.reportProperty);
-            }
             int ind = this.report.Parameters.IndexOf(value as DataDynamics.ActiveReports.Parameter);
-            if (service != null)
-            {
-                service.OnComponentChanged(this.report,
-                    this.reportProperty, null, null);
-            }
             return ind;
         }
 
