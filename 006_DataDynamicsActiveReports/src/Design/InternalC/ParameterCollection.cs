@@ -193,12 +193,9 @@ namespace DataDynamics.ActiveReports.Design.InternalC
             }
         }
 
-        /// <summary>
-        /// Always answers false, whatever the list holds.
-        /// </summary>
         public bool Contains(object value)
         {
-            return false;
+            return this.report.Parameters.IndexOf(value as DataDynamics.ActiveReports.Parameter) != -1;
         }
 
         public void Clear()
