@@ -264,6 +264,22 @@ namespace Tests
 			Assert.AreEqual(2, Regex.Matches(table.Groups[3].Value, "<tr>").Count);
 		}
 
+		// In legacy HTML a page table's cell carries its own alignment: a centred cell is a centred td.
+		[Test]
+		public void LegacyHtmlTableCellCarriesItsAlignment()
+		{
+			ActiveReport report = new ActiveReport();
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			detail.Controls.Add(new RichTextBox { Name = "Text", Size = new SizeF(4f, 1f), RTF =
+				@"{\rtf1\ansi\trowd\cellx1440\cellx2880\intbl Alpha\cell\qc Beta\cell\row\pard After\par}" });
+			report.Run();
+			Sink sink = new Sink();
+			HtmlExport export = new HtmlExport();
+			export.OutputType = HtmlOutputType.LegacyHtml;
+			export.Export(report.Document, sink, null);
+			StringAssert.IsMatch("(?s)<td [^>]*align=\"center\"[^>]*><table((?!</table>).)*>Beta", sink.Page, sink.Page);
+		}
+
 		// A linked text that holds two bookmarks closes each of its anchors before its span ends.
 		[Test]
 		public void LinkedTextWithTwoBookmarksClosesItsAnchors()

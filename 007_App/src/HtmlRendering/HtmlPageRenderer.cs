@@ -319,7 +319,6 @@ namespace HtmlRendering
 				this.AddBorderStyles(cell.Attributes.Border);
 			
 				this.Writer.AddAttribute( HtmlTextWriterAttribute.Valign, "top" );
-				this.Writer.RenderBeginTag(HtmlTextWriterTag.Td );
 			
 				string align = "left";
 				switch (cell.Attributes.Align) 
@@ -339,6 +338,7 @@ namespace HtmlRendering
 				}
 			
 				this.Writer.AddAttribute( HtmlTextWriterAttribute.Align, align );
+				this.Writer.RenderBeginTag(HtmlTextWriterTag.Td );
 			
 				PageCell pcell = cell as PageCell;
 				if (pcell == null) 
