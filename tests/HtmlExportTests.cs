@@ -433,8 +433,9 @@ namespace Tests
 			}
 		}
 
-		// Page numbers are 1-based; a reversed range counts up, numbers past the end are dropped,
-		// and a range that does not parse selects every page.
+		// Page numbers are 1-based; a reversed range counts up, numbers past the end are dropped
+		// (a range up to the largest number too, at once), and a range that does not parse selects
+		// every page.
 		[TestCase("3,1-2", new[] { 2, 0, 1 })]
 		[TestCase("3-2", new[] { 1, 2 })]
 		[TestCase("2,9", new[] { 1 })]
@@ -442,6 +443,8 @@ namespace Tests
 		[TestCase(null, new[] { 0, 1, 2 })]
 		[TestCase("99999999999", new[] { 0, 1, 2 })]
 		[TestCase("1-99999999999", new[] { 0, 1, 2 })]
+		[TestCase("2-2147483647", new[] { 1, 2 })]
+		[Timeout(10000)]
 		public void PageRangeSelectsThosePages(string range, int[] expected)
 		{
 			Document document = new Document("pages");

@@ -9,12 +9,13 @@ namespace PageRanges
 		/// Indicates whether the string is comma or hyphen delimited and fills the page numbers array if it is.
 		/// </summary>
 		/// <param name="rangeStr">The specified string.</param>
+		/// <param name="pageCount">The number of pages; a range adds no number past it.</param>
 		/// <param name="pageNumbers">An array of integers containing page numbers if the string is comma or hyphen delimited.</param>
 		/// <returns>True if the string is comma or hyphen delimited, false if the string is Null, empty or not a valid range. </returns>
 		/// <example>
 		/// Null can be passed as the argument rangeStr to indicate the pages range does not exist.
 		/// </example>
-		private static bool TryParsePageNumbers(string rangeStr, out int[] pageNumbers)
+		private static bool TryParsePageNumbers(string rangeStr, int pageCount, out int[] pageNumbers)
 		{
 			// Null or empty input returns false, which makes the callers fall back to every page
 			// of the document.
@@ -113,8 +114,8 @@ namespace PageRanges
 							return false;
 						}
 						// Reversed bounds are still accepted: "5-3" adds 3, 4 and 5 in ascending
-						// order.
-						for (int i = System.Math.Min(b, e); i <= System.Math.Max(b, e); i++)
+						// order. Numbers past the page count, which GetPagesMapped drops, are not added.
+						for (int i = System.Math.Min(b, e); i <= System.Math.Min(System.Math.Max(b, e), pageCount); i++)
 							al.Add(i);
 					}
 					else
@@ -153,7 +154,7 @@ namespace PageRanges
 			System.Collections.Hashtable pagesMap)
 		{
 			int[] pageNumbers;
-			if (PageRangeParser.TryParsePageNumbers(range, out pageNumbers))
+			if (PageRangeParser.TryParsePageNumbers(range, sourceDocument.Pages.Count, out pageNumbers))
 			{
 				System.Collections.ArrayList pagesList = new System.Collections.ArrayList(pageNumbers.Length);
 				foreach (int n in pageNumbers)

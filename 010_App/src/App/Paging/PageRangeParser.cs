@@ -11,9 +11,10 @@ namespace App.Paging
 		/// <summary>
 		/// Parses strings such as "1,3-5" into page numbers. It returns false for null or empty
 		/// input, for any character outside digits, space, comma and hyphen, for a part starting
-		/// with '-', or for an unparseable number. Duplicates and order are kept.
+		/// with '-', or for an unparseable number. Duplicates and order are kept. A range adds no
+		/// number past pageCount.
 		/// </summary>
-		private static bool TryParseRange(string rangeStr, out int[] pageNumbers)
+		private static bool TryParseRange(string rangeStr, int pageCount, out int[] pageNumbers)
 		{
 			if (rangeStr == null ||
 				rangeStr.Length < 1)
@@ -141,7 +142,7 @@ namespace App.Paging
 
 							// Reversed ranges are accepted, so "5-3" gives 3, 4, 5.
 							int x = Math.Min(_startPage, _stopPage);
-							int y = Math.Max(_startPage, _stopPage);
+							int y = Math.Min(Math.Max(_startPage, _stopPage), pageCount);
 
 							for (int z = x; z <= y; z++)
 							{
@@ -185,7 +186,7 @@ namespace App.Paging
 		{
 			ArrayList list;
 			int[] pageNumbers;
-			if (PageRangeParser.TryParseRange(range, out pageNumbers))
+			if (PageRangeParser.TryParseRange(range, sourceDocument.Pages.Count, out pageNumbers))
 			{
 				list = new ArrayList(pageNumbers.Length);
 				foreach (int i in pageNumbers)
