@@ -61,6 +61,15 @@ namespace Tests
 			File.Delete(path);
 		}
 
+		// A copy of the drawing state reads the same indent as the state it copies.
+		[Test]
+		public void ClonedDrawingStateKeepsTheIndent()
+		{
+			App.Rendering.GraphicsState state = new App.Rendering.GraphicsState(null);
+			state.Indent = 50;
+			Assert.AreEqual(state.Indent, ((App.Rendering.GraphicsState)state.Clone()).Indent);
+		}
+
 		/// <summary>A report whose rich text holds a table of two rows of two cells between two paragraphs.</summary>
 		internal static Document TablePage()
 		{

@@ -129,7 +129,7 @@ namespace App.Rendering
 			clone.PenWidth = PenWidth;
 
 			clone.HorizontalAlignment = HorizontalAlignment;
-			clone.Indent = Indent;
+			clone.indent = indent;
 			clone.VerticalAlignment = VerticalAlignment;
 
 			clone.stateStack = (Stack)stateStack.Clone();
