@@ -197,6 +197,22 @@ namespace Tests
 			Assert.Greater(title.ToColumn, 0);
 		}
 
+		// An empty stretch of the page is cut into rows of Excel's standard height, 12.75 points
+		// (255 twentieths of a point).
+		[Test]
+		public void EmptySpaceIsFilledWithRowsOfTheStandardHeight()
+		{
+			ActiveReport report = new ActiveReport();
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			detail.Controls.Add(new TextBox { Name = "Text", Text = "Text", Size = new SizeF(1f, 0.25f) });
+			report.Run();
+			List<double> heights = new List<double>();
+			using (IExcelDataReader reader = ExcelReaderFactory.CreateBinaryReader(new MemoryStream(Export(new XlsExport(), report.Document, ""))))
+				while (reader.Read())
+					heights.Add(reader.RowHeight);
+			Assert.AreEqual(12.75, heights[1]);
+		}
+
 		[Test]
 		public void PageTableCellsLandInTheirOwnRowsAndColumns()
 		{

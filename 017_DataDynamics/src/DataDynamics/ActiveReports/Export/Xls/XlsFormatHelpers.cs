@@ -161,9 +161,9 @@ namespace DataDynamics.ActiveReports.Export.Xls
 		internal static int InchesToPoints( float inches )
 		{			
 			float	t = inches * 72f;
-			// Row height is in twentieths of a point, counted as 21 per point and rounded up. For
-			// example, 1 inch gives 72 * 21 = 1512.
-			return (int)System.Math.Ceiling( t * 21f );
+			// Row height is in twentieths of a point, counted as 20 per point and rounded up. For
+			// example, 1 inch gives 72 * 20 = 1440.
+			return (int)System.Math.Ceiling( t * 20f );
 		}
 
 
