@@ -414,6 +414,21 @@ namespace Tests
 		}
 
 		[Test]
+		public void ADownloadThatFailsIsCompleteForItsWaiter()
+		{
+			System.Net.WebRequest.RegisterPrefix("dropped:", new DroppedRequest());
+			foreach (string url in new[] { "dropped://reports/doc.rdf", new Uri(Path.Combine(dir, "missing.rdf")).AbsoluteUri })
+			{
+				UrlDownloader loader = new UrlDownloader();
+				Assert.IsTrue(loader.StartDownload(url));
+				Thread waiter = new Thread(() => loader.WaitForCompletion());
+				waiter.IsBackground = true;
+				waiter.Start();
+				Assert.IsTrue(waiter.Join(20000), url);
+			}
+		}
+
+		[Test]
 		public void WidePagePrintsInStrips()
 		{
 			Document doc = new Document();

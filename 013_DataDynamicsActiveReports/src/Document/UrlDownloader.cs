@@ -27,7 +27,7 @@ namespace DataDynamics.ActiveReports.Document
         private MemoryStream mObuf = null;
         private byte[] mIbuf = new byte[constChunkSize];
         /// <summary>
-        /// Signalled when the download finishes or is cancelled; it is never reset, so after the
+        /// Signalled when the download finishes, fails or is cancelled; it is never reset, so after the
         /// first signal WaitForCompletion returns at once.
         /// </summary>
         private ManualResetEvent mDone = new ManualResetEvent(false);
@@ -126,8 +126,8 @@ namespace DataDynamics.ActiveReports.Document
 
 		public bool WaitForCompletion()
 		{
-			// Blocks until the last chunk has been delivered or Cancel is called; an error that
-			// leaves the event unset keeps this waiting.
+			// Blocks until the last chunk has been delivered, the download fails or Cancel is
+			// called.
 			return this.mDone.WaitOne();
 		}
 
@@ -167,6 +167,7 @@ namespace DataDynamics.ActiveReports.Document
                 {
                     state.DownloadError(state, new UrlErrorEventArgs(e));
                 }
+                state.mDone.Set();
             }
 		}
 
@@ -222,6 +223,7 @@ namespace DataDynamics.ActiveReports.Document
                 {
                     state.DownloadError(state, new UrlErrorEventArgs(e));
                 }
+                state.mDone.Set();
             }
             catch (IOException e)
             {
@@ -229,6 +231,7 @@ namespace DataDynamics.ActiveReports.Document
                 {
                     state.DownloadError(state, new UrlErrorEventArgs(e));
                 }
+                state.mDone.Set();
             }
 		}
 
