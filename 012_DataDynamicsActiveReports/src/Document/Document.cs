@@ -679,10 +679,6 @@ namespace DataDynamics.ActiveReports.Document
 					m_PrintDialog.PrinterSettings.MinimumPage = 1;
 					m_PrintDialog.PrinterSettings.MaximumPage = PageCount;
 
-					// A copy of the settings is kept before the dialog so that later prints
-					// without a dialog reuse them.
-					m_Printer.SavedSettings = m_Printer.PrinterSettings.Clone() as System.Drawing.Printing.PrinterSettings;
-
 					if (m_PrintDialog.ShowDialog() != DialogResult.OK)
 					{
 						Cursor.Current = Cursors.Default;
@@ -691,6 +687,9 @@ namespace DataDynamics.ActiveReports.Document
 					}
 
 					m_Printer.PrinterSettings = m_PrintDialog.PrinterSettings;
+					// A copy of the settings chosen in the dialog is kept so that later prints
+					// without a dialog reuse them.
+					m_Printer.SavedSettings = m_Printer.PrinterSettings.Clone() as System.Drawing.Printing.PrinterSettings;
 
 					Cursor.Current = Cursors.Default;
 				}

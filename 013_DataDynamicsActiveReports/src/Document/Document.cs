@@ -1011,10 +1011,6 @@ namespace DataDynamics.ActiveReports.Document
 					this.printDialog.PrinterSettings.MinimumPage = 1;
 					this.printDialog.PrinterSettings.MaximumPage = pageCount;
 					
-					// Snapshot the settings before showing the dialog; a later print without the
-					// dialog reuses this snapshot.
-					printer.SavedPrinterSettings = printer.PrinterSettings.Clone() as PrinterSettings;
-
 					if (DialogResult.OK != this.printDialog.ShowDialog())
 					{
 						System.Windows.Forms.Cursor.Current = Cursors.Default;
@@ -1022,6 +1018,9 @@ namespace DataDynamics.ActiveReports.Document
 					}
 
 					printer.PrinterSettings = printDialog.PrinterSettings;
+					// Snapshot the settings chosen in the dialog; a later print without the
+					// dialog reuses this snapshot.
+					printer.SavedPrinterSettings = printer.PrinterSettings.Clone() as PrinterSettings;
 					System.Windows.Forms.Cursor.Current = Cursors.Default;
 				}
 				catch (SecurityException se)
