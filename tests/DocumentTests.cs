@@ -462,6 +462,19 @@ namespace Tests
 		}
 
 		[Test]
+		public void PrintsWithoutTheProgressDialogAfterAPrintControllerOfItsOwn()
+		{
+			Assume.That(PrinterSettings.InstalledPrinters.Count > 0, "needs a printer (CUPS)");
+			Document doc = BuildDocument();
+			string file = Path.Combine(dir, "out.ps");
+			doc.Printer.PrinterSettings.PrintToFile = true;
+			doc.Printer.PrinterSettings.PrintFileName = file;
+			doc.Printer.PrintController = new StandardPrintController();
+			Assert.IsTrue(doc.Print(false, false, false));
+			Assert.Greater(new FileInfo(file).Length, 0);
+		}
+
+		[Test]
 		public void ItemsCopiedFromAnEvaluationPageKeepTheNotice()
 		{
 			Page eval = new Page();

@@ -1040,10 +1040,9 @@ namespace DataDynamics.ActiveReports.Document
 			{
 				if (!(this.printer.PrintController is ActiveReportPrintController))
 				{
-					// The cast assumes any controller that is not the plain one is the
-					// status-dialog controller; its progress handlers are carried over to the new
-					// plain controller.
-					Delegate[] del = ((ActiveReportPrintControllerWithStatusDialog)this.printer.PrintController).GetDelegetes();
+					// The status-dialog controller's progress handlers are carried over to the new
+					// plain controller; any other controller has none to carry.
+					Delegate[] del = this.printer.PrintController is ActiveReportPrintControllerWithStatusDialog ? ((ActiveReportPrintControllerWithStatusDialog)this.printer.PrintController).GetDelegetes() : null;
 
 					this.printer.PrintController = new ActiveReportPrintController();
 					if (del != null)
