@@ -140,5 +140,27 @@ namespace Tests
 			report.Run();
 			Assert.AreEqual(1, report.Document.Pages.Count);
 		}
+
+		[Test]
+		public void DatabaseWizardAddsNoRelationWhileItsPrimaryKeyIsLeftAtNone()
+		{
+			var wizard = new DataDynamics.ActiveReports.Wizards.DataBaseWizard.ARDBWizardForm();
+			var relate = new DataDynamics.ActiveReports.Wizards.DataBaseWizard.RelateTablesForm();
+			relate.fWizard = wizard;
+			var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+			var primary = (System.Windows.Forms.ComboBox)relate.GetType().GetField("cboPkFields", flags).GetValue(relate);
+			var foreign = (System.Windows.Forms.ComboBox)relate.GetType().GetField("cboFKFields", flags).GetValue(relate);
+			primary.Items.AddRange(new object[] { "(None)", "[Customers].[CustomerID]" });
+			foreign.Items.AddRange(new object[] { "(None)", "[Orders].[CustomerID]" });
+			primary.SelectedIndex = 0;
+			foreign.SelectedIndex = 1;
+
+			relate.GetType().GetMethod("btdADD_Click", flags).Invoke(relate, new object[] { null, EventArgs.Empty });
+			Assert.AreEqual(0, wizard.oReport.SelectedRelations.Count);
+
+			primary.SelectedIndex = 1;
+			relate.GetType().GetMethod("btdADD_Click", flags).Invoke(relate, new object[] { null, EventArgs.Empty });
+			Assert.AreEqual("CustomerID", wizard.oReport.SelectedRelations.getRelationForTables("Customers", "Orders").ColumnPrimary);
+		}
 	}
 }

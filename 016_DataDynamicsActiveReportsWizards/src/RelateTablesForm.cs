@@ -329,9 +329,9 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard
         {
             try
             {
-                // "(None)" is item 0 of each combo, so leaving the foreign key at "(None)" adds
+                // "(None)" is item 0 of each combo, so leaving either key at "(None)" adds
                 // nothing.
-                if (cboFKFields.Text != "(None)")
+                if (cboPkFields.Text != "(None)" && cboFKFields.Text != "(None)")
                 {
                     // This string is both the list text and the name passed to SelectedRelations.
                     // btnRemove depends on the two matching.
