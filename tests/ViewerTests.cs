@@ -324,6 +324,17 @@ namespace Tests
 		}
 
 		[Test]
+		public void MouseUpAndMoveOverThePageReachTheViewerAsThemselves()
+		{
+			string raised = "";
+			View.MouseUp += delegate { raised += "up "; };
+			View.MouseMove += delegate { raised += "move "; };
+			View.FirstReportView.ForwardMouseUp(new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0));
+			View.FirstReportView.ForwardMouseMove(new MouseEventArgs(MouseButtons.None, 0, 12, 10, 0));
+			Assert.AreEqual("up move ", raised);
+		}
+
+		[Test]
 		public void AnnotationsAreAddedMovedDeletedSavedAndLoaded()
 		{
 			Page page = doc.Pages[0];

@@ -394,7 +394,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			p = this.Parent.PointToClient(p);
 
 			MouseEventArgs args = new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta);
-			((ReportViewerControl)this.Parent).RaiseMouseMove(args);
+			((ReportViewerControl)this.Parent).RaiseMouseUp(args);
 		}
 
 		internal void ForwardMouseMove(MouseEventArgs e)
@@ -407,7 +407,7 @@ namespace DataDynamics.ActiveReports.Viewer
 			p = this.Parent.PointToClient(p);
 
 			MouseEventArgs args = new MouseEventArgs(e.Button, e.Clicks, p.X, p.Y, e.Delta);
-			((ReportViewerControl)this.Parent).RaiseMouseUp(args);
+			((ReportViewerControl)this.Parent).RaiseMouseMove(args);
 		}
 
 		protected override void InitLayout()
