@@ -341,47 +341,51 @@ namespace DataDynamics.ActiveReports.Document
 				CanvasItem.s_layoutRect.Width = m_fltWidth;
 				CanvasItem.s_layoutRect.Height = m_fltHeight;
 
-				// Unlike DrawText2, this path sets the shared layout without taking its lock.
+				// s_textLayout is shared by all items, so, as in DrawText2, its settings and attributes
+				// are set and used under one lock.
 				if (CanvasItem.s_textLayout == null)
 					CanvasItem.s_textLayout = new TextLayout();
 
-				CanvasItem.s_textLayout.Printing = context.Printing;
-				CanvasItem.s_textLayout.Angle    = context.TextAngle;
-				CanvasItem.s_textLayout.CharacterSpacing = context.TextLayoutStyle.CharacterSpacing;
-				CanvasItem.s_textLayout.WordWrap = context.TextLayoutStyle.WordWrap;
-				CanvasItem.s_textLayout.Alignment = context.TextLayoutStyle.Alignment;
-				CanvasItem.s_textLayout.VerticalAlignment = context.TextLayoutStyle.VerticalAlignment;
-				CanvasItem.s_textLayout.Text = m_strCleanText;
-				CanvasItem.s_textLayout.RightToLeft = context.TextLayoutStyle.RightToLeft;
-            
-				//
-				// TextSearch
-				if (m_iSearchTextStart != -1)
+				lock (CanvasItem.s_textLayout)
 				{
-					if (m_iSearchTextStart == 0)
+					CanvasItem.s_textLayout.Printing = context.Printing;
+					CanvasItem.s_textLayout.Angle    = context.TextAngle;
+					CanvasItem.s_textLayout.CharacterSpacing = context.TextLayoutStyle.CharacterSpacing;
+					CanvasItem.s_textLayout.WordWrap = context.TextLayoutStyle.WordWrap;
+					CanvasItem.s_textLayout.Alignment = context.TextLayoutStyle.Alignment;
+					CanvasItem.s_textLayout.VerticalAlignment = context.TextLayoutStyle.VerticalAlignment;
+					CanvasItem.s_textLayout.Text = m_strCleanText;
+					CanvasItem.s_textLayout.RightToLeft = context.TextLayoutStyle.RightToLeft;
+            
+					//
+					// TextSearch
+					if (m_iSearchTextStart != -1)
 					{
-						CanvasItem.s_textLayout.AddAttribute(0, m_iSearchTextLen, context.TextLayoutStyle.Font, System.Windows.Forms.ControlPaint.LightLight(context.ForeColor));
-						CanvasItem.s_textLayout.AddAttribute(m_iSearchTextLen, m_strCleanText.Length, context.TextLayoutStyle.Font, context.ForeColor);
-					}
-					else if (m_iSearchTextStart + m_iSearchTextLen == m_strCleanText.Length)
-					{
-						CanvasItem.s_textLayout.AddAttribute(0, m_strCleanText.Length - m_iSearchTextLen, context.TextLayoutStyle.Font, context.ForeColor);
-						CanvasItem.s_textLayout.AddAttribute(m_iSearchTextStart, m_strCleanText.Length, context.TextLayoutStyle.Font, System.Windows.Forms.ControlPaint.LightLight(context.ForeColor));
+						if (m_iSearchTextStart == 0)
+						{
+							CanvasItem.s_textLayout.AddAttribute(0, m_iSearchTextLen, context.TextLayoutStyle.Font, System.Windows.Forms.ControlPaint.LightLight(context.ForeColor));
+							CanvasItem.s_textLayout.AddAttribute(m_iSearchTextLen, m_strCleanText.Length, context.TextLayoutStyle.Font, context.ForeColor);
+						}
+						else if (m_iSearchTextStart + m_iSearchTextLen == m_strCleanText.Length)
+						{
+							CanvasItem.s_textLayout.AddAttribute(0, m_strCleanText.Length - m_iSearchTextLen, context.TextLayoutStyle.Font, context.ForeColor);
+							CanvasItem.s_textLayout.AddAttribute(m_iSearchTextStart, m_strCleanText.Length, context.TextLayoutStyle.Font, System.Windows.Forms.ControlPaint.LightLight(context.ForeColor));
+						}
+						else
+						{
+							CanvasItem.s_textLayout.AddAttribute(0, m_iSearchTextStart, context.TextLayoutStyle.Font, context.ForeColor);
+							CanvasItem.s_textLayout.AddAttribute(m_iSearchTextStart, m_iSearchTextStart + m_iSearchTextLen, context.TextLayoutStyle.Font, System.Windows.Forms.ControlPaint.LightLight(context.ForeColor));
+							CanvasItem.s_textLayout.AddAttribute(m_iSearchTextStart + m_iSearchTextLen, m_strCleanText.Length, context.TextLayoutStyle.Font, context.ForeColor);
+						}
 					}
 					else
 					{
-						CanvasItem.s_textLayout.AddAttribute(0, m_iSearchTextStart, context.TextLayoutStyle.Font, context.ForeColor);
-						CanvasItem.s_textLayout.AddAttribute(m_iSearchTextStart, m_iSearchTextStart + m_iSearchTextLen, context.TextLayoutStyle.Font, System.Windows.Forms.ControlPaint.LightLight(context.ForeColor));
-						CanvasItem.s_textLayout.AddAttribute(m_iSearchTextStart + m_iSearchTextLen, m_strCleanText.Length, context.TextLayoutStyle.Font, context.ForeColor);
+						CanvasItem.s_textLayout.AddAttribute(0, m_strCleanText.Length, context.TextLayoutStyle.Font, context.ForeColor);
 					}
-				}
-				else
-				{
-					CanvasItem.s_textLayout.AddAttribute(0, m_strCleanText.Length, context.TextLayoutStyle.Font, context.ForeColor);
-				}
                 
-				CanvasItem.s_textLayout.Draw(context.TextDevice, CanvasItem.s_layoutRect);
-				CanvasItem.s_textLayout.Release();
+					CanvasItem.s_textLayout.Draw(context.TextDevice, CanvasItem.s_layoutRect);
+					CanvasItem.s_textLayout.Release();
+				}
 			}
 			catch(System.OverflowException)
 			{
