@@ -153,6 +153,20 @@ namespace Tests
 			Assert.AreEqual(Color.White.ToArgb(), bmp.GetPixel(700, 200).ToArgb(), "empty place");
 		}
 
+		[Test]
+		public void APageOutsideADocumentDrawsItsLinkText()
+		{
+			Page page = new Page();
+			page.ForeColor = Color.Blue;
+			page.DrawText(new string[] { "a link" }, 1f, 1f, 3f, 0.5f, "http://localhost/");
+			Bitmap bmp = Render(page);
+			bool text = false;
+			for (int x = 100; x < 250 && !text; x++)
+				for (int y = 100; y < 150 && !text; y++)
+					text = bmp.GetPixel(x, y).GetBrightness() < 0.6f;
+			Assert.IsTrue(text);
+		}
+
 		/// <summary>
 		/// Two metafiles on a page are drawn, and drawn again after a save and load (under Mono the
 		/// document keeps a PNG picture of each).

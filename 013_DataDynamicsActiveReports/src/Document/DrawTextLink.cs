@@ -424,8 +424,8 @@ namespace DataDynamics.ActiveReports.Document
 				// selected and underline
 				Font newFont;
 
-				// This dereferences page.Pages outside the null check above.
-				if ( this.page.Pages.Document.UserPreferences.HyperLinkUnderline != context.state.font.Underline )
+				// Without a pages collection the context font stays in use as well.
+				if ( null != this.page.Pages && this.page.Pages.Document.UserPreferences.HyperLinkUnderline != context.state.font.Underline )
 				{
 					// if not same, need to build a new base
 					FontStyle fsNew = context.state.font.Style;
