@@ -162,5 +162,35 @@ namespace Tests
 			relate.GetType().GetMethod("btdADD_Click", flags).Invoke(relate, new object[] { null, EventArgs.Empty });
 			Assert.AreEqual("CustomerID", wizard.oReport.SelectedRelations.getRelationForTables("Customers", "Orders").ColumnPrimary);
 		}
+
+		[Test]
+		public void DatabaseWizardRemovingTheTopGroupLevelMovesEachLevelBelowUpOneRow()
+		{
+			var wizard = new DataDynamics.ActiveReports.Wizards.DataBaseWizard.ARDBWizardForm();
+			var table = new DataDynamics.ActiveReports.Wizards.DataBaseWizard.WizTableDef("Customers", false);
+			foreach (string field in new[] { "Country", "City", "Name" })
+				table.Fields.Add(new DataDynamics.ActiveReports.Wizards.DataBaseWizard.SelectedField("Customers", field, DbType.String), 0);
+			wizard.oReport.oDataSource.tableDefs.Add(table);
+			foreach (string field in new[] { "Country", "City", "Name" })
+				wizard.oReport.AddSelectedField(field, "Customers", 1);
+			wizard.Show();
+			var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+			Func<string, object> member = name => wizard.GetType().GetField(name, flags).GetValue(wizard);
+			Action<string, int> call = (name, arg) => wizard.GetType().GetMethod(name, flags).Invoke(wizard, new object[] { arg });
+			call("PrepStep", 2);
+			for (int i = 0; i < 3; i++)
+			{
+				((System.Windows.Forms.ListBox)member("lstAvlGrpFields")).SelectedIndex = 0;
+				call("btnGRpMove", 0);
+			}
+			// Name, the third level, moved to the top, then removed
+			call("GrpPrioritySelect", 0);
+			call("GrpPrioritySelect", 0);
+			call("btnGRpMove", 1);
+
+			Assert.AreEqual(new[] { "Customers.Country", "Customers.City" }, new[] { "lblGrpField0", "lblGrpField1" }.Select(name => ((System.Windows.Forms.Label)member(name)).Text));
+			Assert.IsFalse(((System.Windows.Forms.Label)member("lblGrpField2")).Visible);
+			wizard.Dispose();
+		}
 	}
 }

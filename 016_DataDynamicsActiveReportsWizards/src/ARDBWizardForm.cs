@@ -706,7 +706,7 @@ namespace DataDynamics.ActiveReports.Wizards.DataBaseWizard {
                     // removed. It is decremented only in the last switch.
                     if( this.oReport.iGroupFields > (iCurGrpField + 1) )   {
                         for( int iCt = iCurGrpField; iCt <= this.oReport.iGroupFields - 2; iCt ++ ) {
-                            switch ( iCurGrpField ) {
+                            switch ( iCt ) {
                                 case 0 :  
                                     this.lblGrpField0.Text = this.lblGrpField1.Text;
                                     break;
