@@ -402,6 +402,21 @@ namespace Tests
 		}
 
 		[Test]
+		public void ModifiersARunAlreadyHoldsLeaveTheRunWhole()
+		{
+			App.Documents.Formatting.FormatRunList runs = new App.Documents.Formatting.FormatRunList();
+			App.Documents.Formatting.ModifierList bold = new App.Documents.Formatting.ModifierList();
+			bold.SetCharBold(true);
+			runs.InsertRun(0, 10, bold, 0);
+			// a second list with the same bytes is the same modifiers
+			App.Documents.Formatting.ModifierList sameBold = new App.Documents.Formatting.ModifierList();
+			sameBold.SetCharBold(true);
+			int exIndex;
+			Assert.IsTrue(runs.ApplyModifier(0, 4, sameBold, out exIndex));
+			Assert.AreEqual(1, runs.Count);
+		}
+
+		[Test]
 		public void ParagraphRunsStayInTextOrderWhenOneIsAddedPastTheLast()
 		{
 			App.Documents.Formatting.FormattingRunList runs = new App.Documents.Formatting.FormattingRunList();

@@ -1364,7 +1364,7 @@ namespace App.Documents.Formatting
                 return false;
             if (Modifiers.DataLength == 0)
                 return true; // 式里有Modifiers和modList的指针保护。
-            return System.Object.Equals(modList.GetData(), Modifiers.GetData());
+            return System.Linq.Enumerable.SequenceEqual(modList.GetData(), Modifiers.GetData());
         }
     };
 }
