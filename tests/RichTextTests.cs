@@ -441,6 +441,30 @@ namespace Tests
 		}
 
 		[Test]
+		public void CellAlignmentLeavesTheStyleOfItsParagraphAsItWas()
+		{
+			// a centred cell written as the RTF reader writes one, its paragraph with no modifiers of its own
+			App.Documents.Formatting.RichTextDocument doc = new App.Documents.Formatting.RichTextDocument();
+			doc.ExternalTableStart();
+			doc.ExternalInsertTableRow(new App.Documents.Formatting.BoxStyle());
+			App.Documents.Formatting.TableCell cell = new App.Documents.Formatting.TableCell();
+			cell.Attributes2.Width.Value = 2880f;
+			cell.Attributes2.Width.Type = UnitType.Twips;
+			doc.ExternalInsertTableCell(cell);
+			foreach (char c in "Head")
+				doc.ExternalInsertChar(c);
+			cell.Format.m_alignment = 1;
+			doc.ExternalTableCellEnd();
+			doc.ExternalTableRowEnd();
+			doc.ExternalTableEnd();
+			foreach (char c in "After")
+				doc.ExternalInsertChar(c);
+			doc.ExternalEndParagraph();
+			doc.GetLayoutHeight(4f);
+			Assert.AreEqual(0, doc.Styles[0].ParagraphProps.m_alignment);
+		}
+
+		[Test]
 		public void TextInsertedInATableMovesItsEndOnce()
 		{
 			App.Documents.Formatting.ReportTable table = new App.Documents.Formatting.ReportTable();

@@ -366,8 +366,8 @@ namespace App.Documents.Formatting
 					}
 
 					// Paragraph modifiers are applied to a copy, so the shared style sheet entry
-					// is never changed. Without modifiers, paraProp is the style's own object, and
-					// the cell alignment override further down writes into it.
+					// is never changed. Without modifiers, paraProp is the style's own object, so
+					// the cell alignment override further down takes a copy of it first.
 					if (currParaRun.Modifiers == null)
 					{
 						paraProp = m_styleSheet[currParaRun.StyleIndex].ParagraphProps;
@@ -538,9 +538,14 @@ namespace App.Documents.Formatting
 
 					strFormat.Alignment = StringAlignment.Near;
 
-					// a table cell may override the paragraph alignment
-					if (m_cellAlignment != c_noCellAlignment && m_bNestedInTable)
+					// a table cell may override the paragraph alignment, on a copy of the paragraph format
+					if (m_cellAlignment != c_noCellAlignment && m_bNestedInTable && paraProp.m_alignment != m_cellAlignment)
+					{
+						ParaFormat cellParaProp = new ParaFormat();
+						cellParaProp.CopyFrom(paraProp);
+						paraProp = cellParaProp;
 						paraProp.m_alignment = m_cellAlignment;
+					}
 
 					switch (paraProp.m_alignment)
 					{
