@@ -465,6 +465,38 @@ namespace Tests
 		}
 
 		[Test]
+		public void LineAfterARightToLeftLineInACellIsDrawnLeftToRight()
+		{
+			App.Documents.Formatting.TableCell cell = new App.Documents.Formatting.TableCell(true);
+			((ILayoutItem)cell).Bounds = new System.Drawing.RectangleF(0f, 0f, 2f, 1f);
+			cell.BackColor = System.Drawing.Color.White;
+			System.Drawing.Font font = new System.Drawing.Font("Arial", 10f);
+			foreach (byte rightToLeft in new byte[] { 1, 0 })
+			{
+				App.Documents.Formatting.TextLayout.TextLine line = new App.Documents.Formatting.TextLayout.TextLine();
+				line.Height = 0.25f;
+				line.Ascent = 0.15f;
+				line.RightToLeft = rightToLeft;
+				line.AddText("Hello", 0.5f, 0.5f, 0.2f, 0.15f, font, System.Drawing.Color.Black, System.Drawing.Color.Empty);
+				cell.Lines.Add(line);
+			}
+			System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(192, 96);
+			bitmap.SetResolution(96f, 96f);
+			using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bitmap))
+				((ILayoutItem)cell).Render(new GraphicsRenderContext(g, System.Drawing.PointF.Empty));
+			// the right-to-left line ends at the segment's place, the next line starts there
+			int firstDark = -1;
+			for (int x = 0; x < bitmap.Width && firstDark < 0; x++)
+				for (int y = 24; y < 48; y++)
+					if (bitmap.GetPixel(x, y).GetBrightness() < 0.5f)
+					{
+						firstDark = x;
+						break;
+					}
+			Assert.GreaterOrEqual(firstDark, 48);
+		}
+
+		[Test]
 		public void TextInsertedInATableMovesItsEndOnce()
 		{
 			App.Documents.Formatting.ReportTable table = new App.Documents.Formatting.ReportTable();

@@ -815,6 +815,10 @@ namespace App.Documents.Formatting
                     {
                         format.FormatFlags |= StringFormatFlags.DirectionRightToLeft;
                     }
+                    else
+                    {
+                        format.FormatFlags &= ~StringFormatFlags.DirectionRightToLeft;
+                    }
                     if (segment.PictureIndex == -1)
                     {
                         float top = segmentRect.Y;
