@@ -494,5 +494,18 @@ namespace Tests
 			Assert.AreEqual(3.0, lefts[0], 0.1);
 			Assert.Greater(lefts[1], 4.5);
 		}
+
+		[Test]
+		public void RichTextBulletIsTurnedOnAndOffOnTheEmptyLineAtTheEnd()
+		{
+			RichTextBox box = new RichTextBox();
+			box.RTF = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 Hello\par}";
+			string text = box.Text;
+			box.SelectionStart = text.Length;
+			box.SelectionBullet = true;
+			Assert.AreEqual(text + "\u00b7\t", box.Text);
+			box.SelectionBullet = false;
+			Assert.AreEqual(text, box.Text);
+		}
 	}
 }

@@ -321,9 +321,9 @@ namespace DataDynamics.ActiveReports
 
 					if(value == false)
 					{
-						// On empty text there is no bullet to remove, and the GetText call below
-						// would have no character to index.
-						if(this.RichText.GetLength() < 1)
+						// At the end of the text (or on empty text) there is no bullet to remove, and
+						// the GetText call below would have no character to index.
+						if(tmpSelStart >= this.RichText.GetLength())
 							return;
 						else if(this.RichText.GetText(tmpSelStart, 1)[0] == '\u00b7')
 						{
@@ -332,7 +332,7 @@ namespace DataDynamics.ActiveReports
 							{
 								// Removes the tab that follows the bullet only when one is
 								// present. Otherwise only the bullet character is deleted.
-								if(this.RichText.GetLength() >= 2 && this.RichText.GetText(tmpSelStart + 1, 1)[0] == '\t')
+								if(tmpSelStart + 1 < this.RichText.GetLength() && this.RichText.GetText(tmpSelStart + 1, 1)[0] == '\t')
 									this.RichText.DeleteRange(tmpSelStart, 2);
 								else
 									this.RichText.DeleteRange(tmpSelStart, 1);
@@ -343,7 +343,7 @@ namespace DataDynamics.ActiveReports
 					{
 						// Adds a bullet followed by a tab and puts both in the Symbol font. If a
 						// bullet character is already there, only its font is reset.
-						if(this.RichText.GetLength() == 0 || this.RichText.GetText(tmpSelStart, 1)[0] != '\u00b7')
+						if(tmpSelStart >= this.RichText.GetLength() || this.RichText.GetText(tmpSelStart, 1)[0] != '\u00b7')
 						{
 							this.RichText.InsertCharAt(tmpSelStart, '\u00b7');
 							this.RichText.InsertCharAt(tmpSelStart + 1, '\t');
