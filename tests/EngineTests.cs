@@ -496,6 +496,25 @@ namespace Tests
 		}
 
 		[Test]
+		public void RichTextSelectionAlignmentLeavesTheNextParagraphAsItWas()
+		{
+			ActiveReport report = new ActiveReport();
+			Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+			RichTextBox box = new RichTextBox();
+			box.Name = "R";
+			box.Size = new System.Drawing.SizeF(4f, 1f);
+			box.RTF = @"{\rtf1\ansi{\fonttbl{\f0 Arial;}}\f0\fs20 mid\par next\par}";
+			box.SelectionStart = 0;
+			box.SelectionLength = 3;
+			box.SelectionAlignment = TextAlignment.Center;
+			detail.Controls.Add(box);
+			report.Run();
+			Match m = Regex.Match(report.Document.Pages[0].ToString(), @"Left: ([\d.]+) Top: [\d.]+ Width: ([\d.]+) .* Text: next");
+			// the box starts 1 inch into the page
+			Assert.AreEqual(1.0, double.Parse(m.Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture), 0.05);
+		}
+
+		[Test]
 		public void RichTextBulletIsTurnedOnAndOffOnTheEmptyLineAtTheEnd()
 		{
 			RichTextBox box = new RichTextBox();

@@ -152,7 +152,8 @@ namespace App.Documents.Formatting
 
         /// <summary>
         /// Like SetModifiers, but an existing list keeps its own codes and only takes on or
-        /// replaces the codes in pList. A run with no list gets a full copy.
+        /// replaces the codes in pList. A run with no list gets a full copy. It stops after the run
+        /// that holds the last character of the span, so the paragraphs after it keep their lists.
         /// </summary>
         public void AppendModifiers(cp cp, int len, ModifierList pList) // ReplaceSprm
         {
@@ -170,7 +171,7 @@ namespace App.Documents.Formatting
                 else
                     item.Modifiers.MergeFrom(pList);
 
-                if (cp + len < item.CharPosition)
+                if (cp + len - 1 <= item.CharPosition)
                     break;
 
             }
