@@ -707,6 +707,32 @@ namespace Tests
 		}
 
 		[Test]
+		public void SeriesPageBindsTheValueFieldsOfTheNewChartType()
+		{
+			SharpGraph chart = ChartOf(ChartType.Bar2D);
+			DataTable table = new DataTable();
+			table.Columns.Add("Name", typeof(string));
+			table.Columns.Add("Amount", typeof(double));
+			table.Columns.Add("Size", typeof(double));
+			chart.DataSource = table;
+			DataDynamics.ActiveReports.Chart.Designer.SeriesPage page = new DataDynamics.ActiveReports.Chart.Designer.SeriesPage();
+			page.Chart = chart;
+			page.OnSelectionChange(chart.Series[0]);
+			ComboBox type = (ComboBox)Field(page, "comboBoxChartType");
+			type.SelectedItem = new DataDynamics.ActiveReports.Chart.Designer.EditorHelpers.LocalizedItem(ChartType.BubbleXY, typeof(ChartType));
+			// leaving the box validates it
+			typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(type, new object[] { new System.ComponentModel.CancelEventArgs() });
+			typeof(Control).GetMethod("OnValidated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(type, new object[] { EventArgs.Empty });
+			Assert.AreEqual(ChartType.BubbleXY, chart.Series[0].Type);
+			// an XY chart's X value is a number
+			CollectionAssert.DoesNotContain(((ComboBox)Field(page, "comboBoxBind1")).Items, "Name");
+			ComboBox third = (ComboBox)Field(page, "comboBoxBind3");
+			third.Text = "Size";
+			typeof(Control).GetMethod("OnValidating", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(third, new object[] { new System.ComponentModel.CancelEventArgs() });
+			Assert.AreEqual(",Size", chart.Series[0].ValueMembersY);
+		}
+
+		[Test]
 		public void LegendChangeListenersSeeTheNewDockInsideArea()
 		{
 			Legend legend = new Legend();

@@ -770,6 +770,7 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			this.comboBoxChartType.Visible = ((bool)(resources.GetObject("comboBoxChartType.Visible")));
 			this.comboBoxChartType.Validating += new CancelEventHandler(this.comboBoxChartType_Validating);
 			this.comboBoxChartType.SelectedIndexChanged += new EventHandler(this.comboBoxChartType_SelectedIndexChanged);
+			this.comboBoxChartType.Validated += new EventHandler(this.comboBoxChartType_SelectedIndexChanged);
 			// 
 			// textBoxSeriesName
 			// 
@@ -1728,8 +1729,14 @@ namespace DataDynamics.ActiveReports.Chart.Designer
 			try
 			{
 				// A type change can change the configuration and the fields it binds, so the
-				// config is read again and the panels and property pane are refreshed.
+				// config is read again (again once validation has set the type), the panels are
+				// rebuilt for a new type and refilled, and the property pane is refreshed.
 				chartConfig = series.ChartConfig;
+				if ( boundChartType != series.Type )
+				{
+					DataMemberBinding.BindPanels( chart, chartConfig, valuePanels );
+					boundChartType = series.Type;
+				}
 				DataMemberBinding.FillPanels( chartConfig, series, valuePanels );
 				objectPropertiesPane.SelectedObject = series;
 			}
