@@ -399,6 +399,15 @@ namespace Tests
 			Assert.AreEqual(image, Convert.FromBase64String(string.Concat(lines)));
 		}
 
+		[Test]
+		public void MimeMessageHeadersHoldNoEmptyTransferEncoding()
+		{
+			MemoryStream stream = new MemoryStream();
+			new MimeMessage("Report").WriteTo(stream);
+			string text = Encoding.ASCII.GetString(stream.ToArray());
+			StringAssert.DoesNotContain("Content-Transfer-Encoding", text.Substring(0, text.IndexOf("\r\n\r\n")));
+		}
+
 		// Soft breaks keep lines under 76 characters; '=', controls and a space before a line
 		// break are escaped.
 		[TestCase("a=b\tc", "a=3Db\tc")]

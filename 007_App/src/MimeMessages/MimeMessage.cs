@@ -262,10 +262,11 @@ namespace MimeMessages
 		public MimePart(string contentType, string transferEncoding, string contentID, byte[] body)
 		{
 			this.m_headers = new MimeHeaderCollection();
-			// Passing null for the content type or encoding still adds a header, which then writes
-			// as "Name: " with an empty value.
+			// Passing null for the content type still adds a header, which then writes as "Name: "
+			// with an empty value; a null encoding adds no header.
 			this.ContentType = contentType;
-			this.ContentTransferEncoding = transferEncoding;
+			if (transferEncoding != null)
+				this.ContentTransferEncoding = transferEncoding;
 			this.ContentId = contentID;
 			this.m_body = body;
 		}
