@@ -684,6 +684,24 @@ namespace Tests
 		/// mark stays on the line of the word it follows.
 		/// </summary>
 		[Test]
+		public void ResetLayoutIsLaidOutAgainAtTheSameWidth()
+		{
+			using (Bitmap bmp = new Bitmap(10, 10))
+			using (Graphics g = Graphics.FromImage(bmp))
+			using (Font font = new Font("Arial", 10))
+			{
+				TextLayout layout = new TextLayout();
+				layout.Text = "one two";
+				layout.AddRun(0, 7, font, Color.Black);
+				layout.Measure(new TextContext(g), 2f);
+				layout.Reset();
+				layout.AddRun(0, 7, font, Color.Black);
+				layout.Measure(new TextContext(g), 2f);
+				Assert.AreEqual("one two", string.Concat(layout.GetLineTexts()));
+			}
+		}
+
+		[Test]
 		public void WrappedTextKeepsPunctuationWithItsWord()
 		{
 			string text = "one two: three four! five six: seven eight; nine ten: eleven twelve! thirteen fourteen: fifteen";

@@ -186,7 +186,7 @@ namespace DataDynamics.ActiveReports
 			}
 
 			clipOverflow = false;
-			layoutDirty = false;
+			layoutValid = false;
 		}
 
 		private float characterSpacing = 0f;
