@@ -355,6 +355,34 @@ namespace Tests
 				StringAssert.Contains("Page number " + i, Run("pdftotext", "-f " + i + " -l " + i + " " + path + " -"));
 		}
 
+		private class FailingOperator : PdfOperator
+		{
+			public FailingOperator() : base(PdfElementKind.Graphic) { }
+			public override string Render(GraphicsContext context) { throw new InvalidOperationException(); }
+			internal override void Read(BinaryReader reader) { }
+			internal override void Write(BinaryWriter writer) { }
+		}
+
+		[Test]
+		public void AnOperatorThatFailsAddsNothingToThePage()
+		{
+			PdfDocument doc = NewDocument("Arial");
+			int arial = doc.AddFont("Arial", FontStyle.Regular, 12, 0);
+			PdfEnginePage page = doc.PageList.CreatePage();
+			page.Size = new SizeF(8.5f, 11f);
+			page.DrawString(arial, "once", 1, 1);
+			((System.Collections.ArrayList)typeof(PdfEnginePage).GetField("temporaryElementCollection", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page)).Add(new FailingOperator());
+			page.DrawString(arial, "after", 1, 2);
+			string pdf = System.Text.Encoding.GetEncoding(28591).GetString(File.ReadAllBytes(Save(doc, null)));
+			System.Text.RegularExpressions.Match m = System.Text.RegularExpressions.Regex.Match(pdf, @"/Length (\d+) /Filter/FlateDecode\s*>>\s*stream\r\n");
+			MemoryStream content = new MemoryStream();
+			using (System.IO.Compression.DeflateStream z = new System.IO.Compression.DeflateStream(new MemoryStream(System.Text.Encoding.GetEncoding(28591).GetBytes(pdf), m.Index + m.Length + 2, int.Parse(m.Groups[1].Value) - 2), System.IO.Compression.CompressionMode.Decompress))
+				z.CopyTo(content);
+			string text = System.Text.Encoding.ASCII.GetString(content.ToArray());
+			Assert.AreEqual(1, System.Text.RegularExpressions.Regex.Matches(text, @"\(once\)").Count, text);
+			StringAssert.Contains("(after)", text);
+		}
+
 		[Test]
 		public void CachedPagesKeepTheirTextCharacterSpacing()
 		{

@@ -479,11 +479,11 @@ namespace DataDynamics.JaldaFen.PdfEngine
                         continue;
                     }
                     strPdfcontents = md.Render(context);
+                    pdfContents.Append(strPdfcontents);
                 }
                 catch (Exception)
                 {
                 }
-                pdfContents.Append(strPdfcontents);
             }
             string pdfPageContents = pdfContents.ToString();
             byte[] binaryContents = null;
