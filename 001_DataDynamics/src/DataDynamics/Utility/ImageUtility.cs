@@ -69,7 +69,8 @@ namespace DataDynamics.Utility {
 				case ImageKind.Jpeg:
 					data = reader.ReadBytes(dataLen);
 
-					// This stream is not closed, as in the PNG case, unlike the metafile case.
+					// The stream is not closed, here as in the PNG and metafile cases: the image needs it
+					// for its lifetime.
 					MemoryStream mStream = new MemoryStream(data);
 					if (mStream != null)
 						theImage = Image.FromStream(mStream);
@@ -87,7 +88,6 @@ namespace DataDynamics.Utility {
 					MemoryStream mStream1 = new MemoryStream(data);
 					if (mStream1 != null) {
 						theImage = new Metafile(mStream1);
-						mStream1.Close();
 					}
 					break;
 			}

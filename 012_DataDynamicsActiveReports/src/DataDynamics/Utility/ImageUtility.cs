@@ -123,7 +123,6 @@ namespace DataDynamics.Utility
 					if(mis!=null)
 					{
 						res = Bitmap.FromStream(mis);
-						mis.Close();
 					}
 					break;
 				}
@@ -135,7 +134,6 @@ namespace DataDynamics.Utility
 					if(mis!=null)
 					{
 						res = new Metafile(mis);
-						mis.Close();
 					}
 					break;
 				}
