@@ -138,6 +138,18 @@ namespace Tests
 		}
 
 		[Test]
+		public void ACellForwardsChangesOfTheAttributesItIsGiven()
+		{
+			PageCell cell = new PageCell();
+			TableCellAttributes attributes = new TableCellAttributes();
+			cell.Attributes = attributes;
+			string changed = null;
+			cell.PropertyChanged += delegate(object sender, System.ComponentModel.PropertyChangedEventArgs e) { changed = e.PropertyName; };
+			attributes.Width.Value = 2f;
+			Assert.AreEqual("Value", changed);
+		}
+
+		[Test]
 		public void DocumentWithATableIsSavedAndLoadedBack()
 		{
 			Document doc = new Document("tables");

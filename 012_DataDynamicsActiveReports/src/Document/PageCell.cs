@@ -283,11 +283,15 @@ namespace DataDynamics.ActiveReports.Document
 			get{ return _attributes;}
 			set
 			{
-				// Setting the same instance raises no event. The handler stays on the old
-				// attributes, so changes to the new object are not forwarded.
+				// Setting the same instance raises no event. The handler moves from the old
+				// attributes to the new ones, so changes to the new object are forwarded.
 				if (_attributes == value)
 					return;
+				if (_attributes != null)
+					_attributes.PropertyChangedHandler -= new PropertyChangedEventHandler(attributes_PropertyChanged);
 				_attributes = value; 
+				if (_attributes != null)
+					_attributes.PropertyChangedHandler += new PropertyChangedEventHandler(attributes_PropertyChanged);
 				if(PropertyChanged != null)
 					PropertyChanged(this, new PropertyChangedEventArgs("attributes"));
 				
