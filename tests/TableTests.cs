@@ -150,6 +150,15 @@ namespace Tests
 		}
 
 		[Test]
+		public void DisposingAShallowCloneOfACellLeavesTheCellsAttributes()
+		{
+			PageCell cell = new PageCell();
+			cell.Width = 2f;
+			((System.IDisposable)((ILayoutItem)cell).ShallowClone()).Dispose();
+			Assert.AreEqual(2f, cell.Width);
+		}
+
+		[Test]
 		public void DocumentWithATableIsSavedAndLoadedBack()
 		{
 			Document doc = new Document("tables");

@@ -47,6 +47,8 @@ namespace DataDynamics.ActiveReports.Document
 		int					_rowIndex = -1;
 
 		TableCellAttributes _attributes = new TableCellAttributes();
+		// Set on a shallow clone, whose attributes belong to the cell it was cloned from.
+		bool				_sharingAttributes = false;
 		string				_tagName = "TD";
 
 		bool				_visible = true;
@@ -86,8 +88,8 @@ namespace DataDynamics.ActiveReports.Document
 
 		#region Destructors
 		/// <summary>
-		/// The finalizer passes true, so it also detaches from and disposes _attributes, which may
-		/// already have been finalized.
+		/// The finalizer passes true, so it also detaches from and disposes _attributes (unless a
+		/// shallow clone shares them), which may already have been finalized.
 		/// </summary>
 		~PageCell()
 		{
@@ -105,7 +107,7 @@ namespace DataDynamics.ActiveReports.Document
 		{
 			if(disposing && !disposed)
 			{
-				if (_attributes != null)
+				if (_attributes != null && !_sharingAttributes)
 				{
 					_attributes.PropertyChangedHandler -= new PropertyChangedEventHandler (attributes_PropertyChanged);
 					_attributes.Dispose();
@@ -575,8 +577,9 @@ namespace DataDynamics.ActiveReports.Document
 		{
 			PageCell clone	= new PageCell();
 			// The attributes object is shared, not copied, so a change through either cell affects
-			// both.
+			// both; only this cell disposes it.
 			clone._attributes	= _attributes;
+			clone._sharingAttributes = true;
 			return clone;
 		}
 
