@@ -443,6 +443,19 @@ namespace Tests
 		}
 
 		[Test]
+		public void ADownloadFromAMalformedOrUnknownAddressDoesNotStart()
+		{
+			foreach (string url in new[] { "not an address", "unknown://reports/doc.rdf" })
+			{
+				UrlDownloader loader = new UrlDownloader();
+				Exception error = null;
+				loader.DownloadError += delegate(object sender, UrlErrorEventArgs e) { error = e.Exception; };
+				Assert.IsFalse(loader.StartDownload(url), url);
+				Assert.IsNotNull(error, url);
+			}
+		}
+
+		[Test]
 		public void WidePagePrintsInStrips()
 		{
 			Document doc = new Document();

@@ -56,8 +56,9 @@ namespace DataDynamics.ActiveReports.Document
 					return false;
 				}
 
-				// A malformed string makes the Uri constructor throw UriFormatException, which the
-				// WebException handler below does not catch.
+				// A malformed string makes the Uri constructor throw UriFormatException, and an
+				// unknown scheme makes WebRequest.Create throw NotSupportedException; the handler
+				// below reports both as it does a WebException.
 				Uri url = new Uri(uri);
 				if (url == null)
 				{
@@ -91,7 +92,7 @@ namespace DataDynamics.ActiveReports.Document
 					return false;
 				}
 			}
-            catch (WebException e)
+            catch (Exception e) when (e is WebException || e is UriFormatException || e is NotSupportedException)
 			{
                 if (this.DownloadError != null)
                 {
