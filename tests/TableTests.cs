@@ -147,6 +147,11 @@ namespace Tests
 			cell.PropertyChanged += delegate(object sender, System.ComponentModel.PropertyChangedEventArgs e) { changed = e.PropertyName; };
 			attributes.Width.Value = 2f;
 			Assert.AreEqual("Value", changed);
+			ITableCell clone = ((ITableCell)cell).Clone();
+			changed = null;
+			((PageCell)clone).PropertyChanged += delegate(object sender, System.ComponentModel.PropertyChangedEventArgs e) { changed = e.PropertyName; };
+			clone.Attributes.Width.Value = 3f;
+			Assert.AreEqual("Value", changed, "the clone's own attributes");
 		}
 
 		[Test]

@@ -319,7 +319,7 @@ namespace DataDynamics.ActiveReports.Document
 			// Only the attributes are copied. Page content, bounds and layout data start fresh in
 			// the clone.
 			if (_attributes!=null)
-				clone._attributes	 = _attributes.CloneDeep();
+				clone.Attributes	 = _attributes.CloneDeep();
 			return clone;
 		}
 		#endregion
