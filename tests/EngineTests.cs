@@ -526,5 +526,20 @@ namespace Tests
 			box.SelectionBullet = false;
 			Assert.AreEqual(text, box.Text);
 		}
+
+		[Test]
+		public void ReusedTextBoxLoadingASummaryWithNoGroupDropsItsOldGroup()
+		{
+			TextBox saved = new TextBox();
+			saved.SummaryType = SummaryType.GrandTotal;
+			MemoryStream stream = new MemoryStream();
+			((IControlLayout)saved).QuickSave(new BinaryWriter(stream));
+			TextBox reused = new TextBox();
+			reused.SummaryGroup = "CategoryHeader";
+			stream.Position = 0;
+			((IControlLayout)reused).QuickLoad(new BinaryReader(stream));
+			Assert.AreEqual(SummaryType.GrandTotal, reused.SummaryType);
+			Assert.IsNull(reused.SummaryGroup);
+		}
 	}
 }

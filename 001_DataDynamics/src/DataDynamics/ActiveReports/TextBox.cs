@@ -682,10 +682,10 @@ namespace DataDynamics.ActiveReports
 					fSummaryRunning = (SummaryRunning)binReader.ReadByte();
 				else
 					fSummaryRunning = SummaryRunning.None;
-				// Unlike the other summary fields, the group keeps its previous value when only
-				// its own flag is missing.
 				if ((flags & (uint)SerializationFlags.HasSummaryGroup) != 0) 
 					fSummaryGroup = binReader.ReadString();
+				else
+					fSummaryGroup = null;
 			}
 			else 
 			{
