@@ -441,6 +441,27 @@ namespace Tests
 		}
 
 		[Test]
+		public void TabStopsListedForDeletionLeaveNoneOfThemInTheParagraph()
+		{
+			App.Documents.Formatting.FormattingRunList runs = new App.Documents.Formatting.FormattingRunList();
+			runs.InsertRun(0, 0, null);
+			App.Documents.Formatting.ParaFormat para = new App.Documents.Formatting.ParaFormat();
+			para.m_tabPositions = new ArrayList { (short)720, (short)1440 };
+			para.m_tabKinds = new ArrayList { (byte)0, (byte)0 };
+			runs.EmitTabChanges(para, 0, null, null);
+			// a paragraph with the first tab only, and one with both in the other order
+			foreach (short[] tabs in new[] { new short[] { 720 }, new short[] { 1440, 720 } })
+			{
+				App.Documents.Formatting.ParaFormat target = new App.Documents.Formatting.ParaFormat();
+				target.m_tabPositions = new ArrayList(tabs);
+				target.m_tabKinds = new ArrayList(new byte[tabs.Length]);
+				runs.GetRun(0).Modifiers.ApplyToParagraph(target);
+				CollectionAssert.IsEmpty(target.m_tabPositions);
+				CollectionAssert.IsEmpty(target.m_tabKinds);
+			}
+		}
+
+		[Test]
 		public void CellAlignmentLeavesTheStyleOfItsParagraphAsItWas()
 		{
 			// a centred cell written as the RTF reader writes one, its paragraph with no modifiers of its own

@@ -1316,6 +1316,9 @@ namespace App.Documents.Formatting
                                 // positions and types paired.
                                 pap.m_tabPositions.RemoveAt(i);
                                 pap.m_tabKinds.RemoveAt(i);
+                                // the next tab has moved to index i: look at it again
+                                i--;
+                                break;
                             }
                         } // end_of_for
                     } // end_of_for
