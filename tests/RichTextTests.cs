@@ -462,6 +462,20 @@ namespace Tests
 		}
 
 		[Test]
+		public void RtfTextInAnOemOrMacFontIsReadThroughThatCodePage()
+		{
+			App.Documents.Formatting.RichTextDocument doc = new App.Documents.Formatting.RichTextDocument();
+			doc.Text = @"{\rtf1\ansi{\fonttbl{\f0\fcharset255 Terminal;}{\f1\fcharset77 Monaco;}}\f0 a\'82\par\f1 b\'8e\par}";
+			System.Globalization.TextInfo info = System.Globalization.CultureInfo.CurrentCulture.TextInfo;
+			StringAssert.Contains("a" + System.Text.Encoding.GetEncoding(info.OEMCodePage).GetString(new byte[] { 0x82 }), doc.GetAllText());
+			StringAssert.Contains("b" + System.Text.Encoding.GetEncoding(info.MacCodePage).GetString(new byte[] { 0x8e }), doc.GetAllText());
+			// and written back through the same code pages
+			App.Documents.Formatting.RichTextDocument read = new App.Documents.Formatting.RichTextDocument();
+			read.Text = doc.Text;
+			Assert.AreEqual(doc.GetAllText(), read.GetAllText());
+		}
+
+		[Test]
 		public void CellAlignmentLeavesTheStyleOfItsParagraphAsItWas()
 		{
 			// a centred cell written as the RTF reader writes one, its paragraph with no modifiers of its own

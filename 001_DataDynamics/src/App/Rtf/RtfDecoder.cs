@@ -367,7 +367,7 @@ switch (charset)
 case 2:
 return 42;
 case 77:
-return 2;
+return System.Globalization.CultureInfo.CurrentCulture.TextInfo.MacCodePage;
 case 128:
 return 932;
 case 129:
@@ -384,7 +384,7 @@ return 1252;
 case 136:
 return 950;
 case 255:
-return 1;
+return System.Globalization.CultureInfo.CurrentCulture.TextInfo.OEMCodePage;
 case 178:
 return 1256;
 case 177:
