@@ -541,5 +541,28 @@ namespace Tests
 			Assert.AreEqual(SummaryType.GrandTotal, reused.SummaryType);
 			Assert.IsNull(reused.SummaryGroup);
 		}
+
+		[Test]
+		public void MiddleAlignedTextCrossingAPageIsCutUnderAWholeLine()
+		{
+			List<float> cuts = new List<float>();
+			foreach (VerticalTextAlignment alignment in new[] { VerticalTextAlignment.Top, VerticalTextAlignment.Middle })
+			{
+				ActiveReport report = new ActiveReport();
+				Section detail = report.Sections.Add(SectionType.Detail, "Detail");
+				detail.Height = 0.3f;
+				TextBox box = Box("Long", null, 0, 0);
+				string[] lines = new string[90];
+				for (int i = 0; i < lines.Length; i++)
+					lines[i] = "Line " + (i + 1);
+				box.Text = string.Join("\r\n", lines);
+				box.VerticalAlignment = alignment;
+				detail.Controls.Add(box);
+				report.Run();
+				cuts.Add(float.Parse(Regex.Match(report.Document.Pages[0].ToString(), @"IntersectClip .* Height: ([\d.]+)").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture));
+			}
+			// the page ends under the same line as for top-aligned text, within a pixel
+			Assert.AreEqual(cuts[0], cuts[1], 0.02f);
+		}
 	}
 }

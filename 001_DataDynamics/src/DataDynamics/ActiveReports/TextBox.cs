@@ -952,22 +952,16 @@ namespace DataDynamics.ActiveReports
 						Text, this.Font, RectangleF.FromLTRB(0f, 0f, Width*dpix, Height*dpiy), stringFormat);
 				}
 
-				Region l = null;
 				if (arl.Length > 0)
 				{
-					if (arl[0].GetBounds(g).Bottom/dpiy + margin > pos)
+					// The one region covers all the lines: they start at its top, one line
+					// height apart, and the cut goes under the last whole line above pos.
+					float top = arl[0].GetBounds(g).Top/dpiy;
+					float line = this.Font.GetHeight(dpiy)/dpiy;
+					int count = (int)((pos - top)/line);
+					if (count <= 0)
 						return false;
-					foreach (Region r in arl)
-					{
-						if (r.GetBounds(g).Bottom/dpiy + margin > pos)
-						{
-							// l holds the previous region. If the very first region crossed pos,
-							// the method returned before this point, so l is set here.
-							pos = l.GetBounds(g).Bottom;
-							return true;
-						}
-						l = r;
-					}
+					pos = top + count*line;
 				}
 				return true;
 			}
