@@ -11,7 +11,6 @@ namespace DataDynamics.ActiveReports
 	{
 		private const float DeviceUnitsPerInch = 100f;
 		private System.Collections.ArrayList lineList;	// ArrayList of TextLine
-		internal bool layoutDirty = false;
 				
 		#region TextLayout.TextRun
 		internal class TextRun
